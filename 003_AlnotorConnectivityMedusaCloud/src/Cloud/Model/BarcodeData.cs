@@ -1,0 +1,7 @@
+namespace Alnotor.Connectivity.MedusaCloud.Cloud.Model
+{
+	public class BarcodeData
+	{
+		public string Data { get; set; }
+	}
+}

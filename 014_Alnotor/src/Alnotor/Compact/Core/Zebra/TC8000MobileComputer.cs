@@ -1,0 +1,49 @@
+using System;
+using Android.Content;
+using Alnotor.Compact.Hardware.DataWedge;
+using Alnotor.Compact.Hardware.EmdkX;
+using Alnotor.Warehouse.Compact;
+using Alnotor.Warehouse.Compact.Bluetooth;
+
+namespace Alnotor.Compact.Core.Zebra
+{
+    /// <summary>
+    /// TC8000 profile, with a DataWedge default and lazy Bluetooth.
+    /// </summary>
+    public class TC8000MobileComputer : MobileComputer
+    {
+        private Context context;
+        private readonly ScannerConnectionSwitcher<TC8000Scanner, DataWedgeScannerBase> scannerSwitcher;
+        private BluetoothInterface _bluetooth;
+
+        public TC8000MobileComputer(Context context)
+        {
+            this.context = context;
+
+            this.scannerSwitcher = ScannerConnectionSwitcher.Create(context,
+                () => new TC8000Scanner(context),
+                () =>
+                {
+                    var scanner = new DataWedgeScannerBase(context, false);
+                    // Blocks until the DataWedge scanner has initialized.
+                    System.Threading.Tasks.Task.Factory.StartNew(async () => await scanner.Initialize()).Wait();
+                    return scanner;
+                }, false, ConnectionMethod.DataWedge);
+        }
+
+        public override BarcodeScanner Scanner => scannerSwitcher.GetScanner();
+
+        public override BluetoothInterface Bluetooth
+        {
+            get
+            {
+                if (_bluetooth == null)
+                {
+                    _bluetooth = new BluetoothInterface();
+                }
+                return _bluetooth;
+            }
+        }
+
+    }
+}

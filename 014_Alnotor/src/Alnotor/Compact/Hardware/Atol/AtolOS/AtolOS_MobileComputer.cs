@@ -1,0 +1,43 @@
+using Android.Content;
+using Android.OS;
+using Alnotor.Warehouse.Compact;
+using Alnotor.Warehouse.Compact.Bluetooth;
+using System;
+
+namespace Alnotor.Compact.Hardware.Atol.AtolOS
+{
+    public class AtolOS_MobileComputer : MobileComputer
+    {
+        private readonly Context _context;
+        private readonly BarcodeScanner _barcodeScanner;
+        private readonly BluetoothInterface _bluetooth = new BluetoothInterface();
+
+        public AtolOS_MobileComputer(Context context)
+        {
+            _context = context;
+            _barcodeScanner = new AtolOS_BarcodeScanner(_context);
+        }
+
+        public override BarcodeScanner Scanner => _barcodeScanner;
+
+        public override BluetoothInterface Bluetooth => _bluetooth;
+
+        public override bool HasArrows => true;
+
+        public override bool HasKeyboard => true;
+
+        public override bool HasNumericKeyboard => true;
+
+        protected override string GetManufacturer()
+        {
+            return "Atol";
+        }
+
+        protected override string GetModelAndCode()
+        {
+            var code = Build.Model.Replace(".", "").Replace(" ", "").Replace("-", "").Replace("_", "");
+            var n = "#DEFAULTSERIALNEEDED#";
+            return code + "-" + n;
+        }
+    }
+}

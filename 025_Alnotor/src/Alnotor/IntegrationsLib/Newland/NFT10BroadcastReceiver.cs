@@ -1,0 +1,4 @@
+namespace Alnotor.IntegrationsLib.Newland;
+
+using Android.Content;
+using Android.OS;

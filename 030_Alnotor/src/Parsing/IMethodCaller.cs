@@ -1,0 +1,10 @@
+namespace Alnotor.Parsing
+{
+    public interface IMethodCaller
+    {
+        /// <summary>
+        /// Calls a named method with positional arguments.
+        /// </summary>
+        object Invoke(string name, object[] args);
+    }
+}

@@ -1,0 +1,5 @@
+namespace Alnotor.Pinpad.Ingenico;
+
+public class Resource : _Microsoft.Android.Resource.Designer.Resource
+{
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Versioning;
+using Android.Runtime;
+
+namespace Alnotor.PluginInterop
+{
+    public class Resource : _Microsoft.Android.Resource.Designer.Resource
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Alnotor.Core
+{
+	/// <summary>
+	/// Wrapper over standard Action
+	/// </summary>
+	public delegate void Action();
+}

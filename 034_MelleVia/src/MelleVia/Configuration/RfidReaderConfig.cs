@@ -1,0 +1,7 @@
+using Alnotor.DataCollection;
+using MelleVia.Configuration;
+using MelleVia.Serialisation;
+
+namespace MelleVia.Configuration
+{
+}

@@ -1,0 +1,5 @@
+using System.Configuration;
+
+namespace MelleVia.Configuration
+{
+}

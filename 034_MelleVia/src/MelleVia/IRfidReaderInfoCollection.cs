@@ -1,0 +1,37 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace MelleVia
+{
+	/// <summary>
+	/// List of RFID reader settings
+	/// </summary>
+
+	[Guid( "CA69A0FB-BE15-4c3b-896E-7A011EE8749D" ), ComVisible( true )]
+	public interface IRfidReaderInfoCollection
+	{
+		/// <summary>
+		/// These members mirror List of RfidReaderInfo so that RfidReaderInfoCollection implements
+		/// them without extra code and exposes them through the COM interface.
+		/// </summary>
+		int IndexOf( RfidReaderInfo item );
+
+		void Insert( int index, RfidReaderInfo item );
+
+		void RemoveAt( int index );
+
+		RfidReaderInfo this[int index] { get; set; }
+
+		void Add( RfidReaderInfo item );
+
+		void Clear();
+
+		bool Contains( RfidReaderInfo item );
+
+		void CopyTo( RfidReaderInfo[] array, int arrayIndex );
+
+		int Count { get; }
+
+		bool Remove( RfidReaderInfo item );
+	}
+}

@@ -1,0 +1,5 @@
+using Alnotor.DataCollection;
+
+namespace MelleVia
+{
+}

@@ -1,0 +1,5 @@
+using MelleVia.Configuration;
+
+namespace MelleVia
+{
+}

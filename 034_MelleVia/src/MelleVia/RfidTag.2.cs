@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using MelleVia.BinaryCoding;
+using MelleVia.DecodingHelpers;
+using MelleVia.GS1;
+using MelleVia.GS1.Epc;
+using MelleVia.ISO;
+using MelleVia.ISO.DSFID;
+using MelleVia.PackedObjects;
+using IntArray = System.Collections.Generic.List<int>;
+using LongArray = System.Collections.Generic.List<long>;
+using ByteArray = System.Collections.Generic.List<byte>;
+using SByteArray = System.Collections.Generic.List<sbyte>;
+using ShortArray = System.Collections.Generic.List<short>;
+using UIntArray = System.Collections.Generic.List<uint>;
+using ULongArray = System.Collections.Generic.List<ulong>;
+using UShortArray = System.Collections.Generic.List<ushort>;
+using MelleVia.RfidCommands;
+
+namespace MelleVia
+{
+    /// <summary>
+    /// Lock action to apply. None (0) means no lock change.
+    /// </summary>
+    public enum LockPayload
+    {
+        None = 0,
+        Lock = 1,
+        Unlock = 2,
+        Permalock = 3
+    }
+
+    /// <summary>
+    /// Id of memory banks in tag memory
+    /// </summary>
+    public enum RfidBankId : short
+    {
+        /// <summary>
+        /// Reserved bank in tag memory
+        /// </summary>
+        RESERVED = 0,
+
+        /// <summary>
+        /// EPC bank in tag memory
+        /// </summary>
+        EPC = 1,
+
+        /// <summary>
+        /// Serial number of RFID chip that installed in many types of tags.
+        /// </summary>
+        TID = 2,
+
+        /// <summary>
+        /// User bank.
+        /// </summary>
+        USER = 3,
+
+
+        /// <summary>
+        /// 255 lies outside the bank range 0..3 and marks that no memory bank is selected.
+        /// </summary>
+        None = 255
+    }
+
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Text;
+
+namespace MelleVia
+{
+  public class RfidWriteCommand
+    : RfidCommand
+  {
+    RfidCommandParamCollection<RfidCommandWriteParam> writeParams = new RfidCommandParamCollection<RfidCommandWriteParam>();
+    public RfidCommandParamCollection<RfidCommandWriteParam> WriteParams { get { return this.writeParams; } }
+
+    /// <summary>
+    /// Text form: "WRITE params WHERE conditions", with empty parts left out.
+    /// </summary>
+    public override string ToString()
+    {
+      StringBuilder sb = new StringBuilder("WRITE");
+      if (this.WriteParams.Count > 0)
+      {
+        sb.Append(" ").Append(this.WriteParams, ", ");
+      }
+      if (this.WhereParams.Count > 0)
+      {
+        sb.Append(" WHERE ").Append(this.WhereParams, ", ");
+      }
+      return sb.ToString();
+    }
+
+    /// <summary>
+    /// Validation is not available for writes, so callers must not call it.
+    /// </summary>
+    public override void Validate()
+    {
+      throw new NotSupportedException();
+    }
+  }
+}

@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+using System.Security;
+using MelleVia.Printing.Management;
+
+namespace MelleVia.Printing
+{
+}

@@ -1,0 +1,10 @@
+namespace Alnotor.Windows.Controls
+{
+	public interface ISelector
+	{
+		/// <summary>
+		/// Both readable and settable.
+		/// </summary>
+		object SelectedItem { get; set; }		
+	}
+}

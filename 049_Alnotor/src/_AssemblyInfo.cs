@@ -1,0 +1,4 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly : AssemblyTitle("Alnotor.Windows.Controls")]

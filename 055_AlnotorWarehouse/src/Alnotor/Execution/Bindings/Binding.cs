@@ -1,0 +1,45 @@
+using Alnotor.Warehouse;
+using Alnotor.Parsing;
+
+namespace Alnotor.Execution.Bindings
+{
+	/// <summary>
+	/// Binding - описывает связку параметров(один из источников данных), задает правила связки и проверки.
+	/// </summary>
+	[System.Runtime.InteropServices.ComVisible(false)]
+	public class Binding : IBinding
+	{
+		public Binding()
+		{
+		}
+
+		/// <summary>
+		/// Gets/sets "targeting" part of binding.
+		/// </summary>
+		public string Target { get; set; }
+
+		/// <summary>
+		/// Gets/sets "source" part of binding. This part may contains expression.
+		/// </summary>
+		public string Source { get; set; }
+
+		public override string ToString()
+		{
+			// When both parts are empty a placeholder pattern is shown instead of " = ", so an
+			// unset binding still reads as an assignment.
+			if (string.IsNullOrEmpty(Target) && string.IsNullOrEmpty(Source))
+				return "Target = Source";
+
+			return string.Format("{0} = {1}", Target, Source);
+		}
+
+		/// <summary> The hash code function. </summary>
+		/// <returns> The hash code of object</returns>
+		public override int GetHashCode()
+		{
+			// Only the reference hash is used; two bindings with equal Target and Source still
+			// hash differently.
+			return base.GetHashCode();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Alnotor.Warehouse;
+using Alnotor.Parsing;
+
+namespace Alnotor.Execution.Bindings
+{
+	/// <summary>
+	/// BindingCollection - коллекция описаний связок. Методы для исполнения связок.
+	/// </summary>
+	[System.Runtime.InteropServices.ComVisible(false)]
+	public class BindingCollection : List<IBinding>
+	{
+		/// <summary>
+		/// A plain list of bindings; order and duplicates are kept exactly as added.
+		/// </summary>
+		public BindingCollection()
+		{
+		}
+	}
+}

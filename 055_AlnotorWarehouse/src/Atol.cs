@@ -1,0 +1,886 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Runtime.InteropServices;
+using Alnotor.Warehouse.Design;
+using System.Data.SqlClient;
+using Alnotor.Resolving;
+using Alnotor.DataCollection;
+using Alnotor.Barcoding;
+using Alnotor.Parsing;
+using Alnotor.Common;
+using MelleVia;
+using System.IO.Ports;
+
+
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// Обработчик печати ККМ Атол
+    /// </summary>
+    [EntityType(EntityTypeCode.CashRegister), EntityBind("Alnotor.Warehouse.Atol")]
+    [Summary("ККМ"), LocalizedName("Atol")]
+    [Guid("ED41998B-8808-43EA-8D65-87A4AA594CA1")]
+    [ProgId("Alnotor.Warehouse.Atol")]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    class Atol : CashRegister
+    {
+        /// <summary>
+        /// Stored and returned as entered. This class applies no length or format check to the
+        /// password.
+        /// </summary>
+        string accessPassword;
+        bool cutCheck;
+        /// <summary>
+        /// Must stay a defined member of FontHeightParam, because the default value 0 has no name.
+        /// </summary>
+        FontHeightParam fontHeight = FontHeightParam.Height20;
+        /// <summary>
+        /// Kept as text because it is edited through a string editor. OnSpacing normalises it to an
+        /// integer between 1 and 15.
+        /// </summary>
+        string spacing = "3";
+        bool printSectionName;
+        bool printCashierName;
+        bool printDocumentNumber;
+        bool zeroingCheckCounter;
+        bool printSaleCheckName;
+        bool printSectionNumber;
+        bool printOpeningShiftDocument;
+
+
+        /// <summary>
+        /// Up to three advertising lines. Each setter limits its line to 57 characters.
+        /// </summary>
+        string adText1;
+        string adText2;
+        string adText3;
+
+        /// <summary>
+        /// Up to seventeen cliché lines, each limited to 57 characters by its setter. The field
+        /// names begin with a Cyrillic "с", so a search with the Latin letter will not find them.
+        /// </summary>
+        string сlicheText1;
+        string сlicheText2;
+        string сlicheText3;
+        string сlicheText4;
+        string сlicheText5;
+        string сlicheText6;
+        string сlicheText7;
+        string сlicheText8;
+        string сlicheText9;
+        string сlicheText10;
+        string сlicheText11;
+        string сlicheText12;
+        string сlicheText13;
+        string сlicheText14;
+        string сlicheText15;
+        string сlicheText16;
+        string сlicheText17;
+
+
+        [LocalizedName("AccessPassword")]
+        [Summary("Пароль доступа ККМ")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string AccessPassword
+        {
+            get { return accessPassword; }
+            set
+            {
+                // Each setter calls its On… hook only when the value actually changes. Assigning
+                // the current value again never triggers the hook or its validation.
+                if (accessPassword != value)
+                {
+                    accessPassword = value;
+                    OnAccessPassword();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Empty extension point. Derived classes can react to a new password here, and it is
+        /// called only after the field already holds the new value.
+        /// </summary>
+        protected virtual void OnAccessPassword()
+        {
+        }
+
+
+
+        /// <summary>
+        /// Only stores the choice. The cut is performed elsewhere, once the document has been
+        /// completed.
+        /// </summary>
+        [LocalizedName("CutCheck")]
+        [Summary("Отрезать чек после звершения документа")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool CutCheck
+        {
+            get { return cutCheck; }
+            set
+            {
+                if (cutCheck != value)
+                {
+                    cutCheck = value;
+                    OnCutCheck();
+                }
+            }
+        }
+
+        protected virtual void OnCutCheck()
+        {
+        }
+
+
+        [LocalizedName("PrintSectionName")]
+        [Summary("Печатать название секции (отдела)")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintSectionName
+        {
+            get { return printSectionName; }
+            set
+            {
+                if (printSectionName != value)
+                {
+                    printSectionName = value;
+                    OnPrintSectionName();
+                }
+            }
+        }
+
+        protected virtual void OnPrintSectionName()
+        {
+        }
+
+
+        [LocalizedName("PrintCashierName")]
+        [Summary("Печатать имя кассира")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintCashierName
+        {
+            get { return printCashierName; }
+            set
+            {
+                if (printCashierName != value)
+                {
+                    printCashierName = value;
+                    OnPrintCashierName();
+                }
+            }
+        }
+
+        protected virtual void OnPrintCashierName()
+        {
+        }
+
+
+        [LocalizedName("PrintDocumentNumber")]
+        [Summary("Печатать сквозной номер документа")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintDocumentNumber
+        {
+            get { return printDocumentNumber; }
+            set
+            {
+                if (printDocumentNumber != value)
+                {
+                    printDocumentNumber = value;
+                    OnPrintDocumentNumber();
+                }
+            }
+        }
+
+        protected virtual void OnPrintDocumentNumber()
+        {
+        }
+
+
+        /// <summary>
+        /// The counter reset happens at shift close. This class only stores the flag.
+        /// </summary>
+        [LocalizedName("ZeroingCheckCounter")]
+        [Summary("Обнулять счетчик чеков при закрытии смены")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool ZeroingCheckCounter
+        {
+            get { return zeroingCheckCounter; }
+            set
+            {
+                if (zeroingCheckCounter != value)
+                {
+                    zeroingCheckCounter = value;
+                    OnZeroingCheckCounter();
+                }
+            }
+        }
+
+        protected virtual void OnZeroingCheckCounter()
+        {
+        }
+
+
+        [LocalizedName("PrintSaleCheckName")]
+        [Summary("Печатать название чека продажи")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintSaleCheckName
+        {
+            get { return printSaleCheckName; }
+            set
+            {
+                if (printSaleCheckName != value)
+                {
+                    printSaleCheckName = value;
+                    OnPrintSaleCheckName();
+                }
+            }
+        }
+
+        protected virtual void OnPrintSaleCheckName()
+        {
+        }
+
+
+        [LocalizedName("PrintSectionNumber")]
+        [Summary("Печатать номер секции (отдела)")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintSectionNumber
+        {
+            get { return printSectionNumber; }
+            set
+            {
+                if (printSectionNumber != value)
+                {
+                    printSectionNumber = value;
+                    OnPrintSectionNumber();
+                }
+            }
+        }
+
+        protected virtual void OnPrintSectionNumber()
+        {
+        }
+
+        /// <summary>
+        /// Only stores the flag. The shift-opening document is printed elsewhere.
+        /// </summary>
+        [LocalizedName("PrintOpeningShiftDocument")]
+        [Summary("Печатать документ открытия смены")]
+        [TypeConverter("Alnotor.Warehouse.Design.BooleanTypeConverter, Alnotor.ZalvaVik.Design")]
+        public bool PrintOpeningShiftDocument
+        {
+            get { return printOpeningShiftDocument; }
+            set
+            {
+                if (printOpeningShiftDocument != value)
+                {
+                    printOpeningShiftDocument = value;
+                    OnPrintOpeningShiftDocument();
+                }
+            }
+        }
+
+        protected virtual void OnPrintOpeningShiftDocument()
+        {
+        }
+
+        
+
+        [LocalizedName("FontHeight")]
+        [Summary("Высота шрифта чековой ленты")]
+        [TypeConverter("Alnotor.Warehouse.Design.EnumTypeConverter, Alnotor.ZalvaVik.Design")]
+        public FontHeightParam FontHeight
+        {
+            // No range check here. The type converter restricts the choice to the four named
+            // heights, but a cast from code can still store any integer.
+            get { return fontHeight; }
+            set
+            {
+                if (fontHeight != value)
+                {
+                    fontHeight = value;
+                    OnFontHeight();
+                }
+            }
+        }
+
+        protected virtual void OnFontHeight()
+        {
+        }
+
+
+        [LocalizedName("Spacing")]
+        [Summary("Межстрочный интервал чековой ленты (1-15)")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string Spacing
+        {
+            get { return spacing; }
+            set
+            {
+                // String comparison is ordinal, so "03" and "3" count as different values and both
+                // reach the normalisation below.
+                if (spacing != value)
+                {
+                    spacing = value;
+                    OnSpacing();
+                }
+            }
+        }
+
+        protected virtual void OnSpacing()
+        {
+            // Runs after the new text is stored and writes the field directly rather than through
+            // the property, so the correction never re-enters the setter. Examples: "abc" or null
+            // becomes "3", "20" becomes "15", "0" and "-5" become "1", "7" stays as it is.
+            int a;
+            // Any text that does not parse as an integer falls back to the default of 3, the same
+            // value the field starts with. A parsable value keeps its original spelling, so " 7"
+            // stays " 7".
+            if (!int.TryParse(spacing, out a))
+            {
+                spacing = "3";
+                return;
+            }
+            // Clamps the interval to the 1–15 range given in the summary. Only one of the two
+            // branches can apply to a parsed number.
+            if (a > 15)
+            {
+                spacing = "15";
+            }
+            if (a < 1)
+            {
+                spacing = "1";
+            }
+        }
+
+        
+        [LocalizedName("AdText1")]
+        [Summary("Рекламный текст (строка №1), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string AdText1
+        {
+            get { return adText1; }
+            set
+            {
+                if (adText1 != value)
+                {
+                    adText1 = value;
+                    OnAdText1();
+                }
+            }
+        }
+
+        protected virtual void OnAdText1()
+        {
+            // Runs only after the field has been assigned, so an overlong value is already stored
+            // when the exception reaches the caller. This hook reads Length without a null check,
+            // so a changed value must be a non-null string.
+            if (adText1.Length > 57)
+            {
+                // The 57-character limit is per line and counts UTF-16 characters, not printed
+                // width.
+                throw new ArgumentException("Строка рекламного текста не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("AdText2")]
+        [Summary("Рекламный текст (строка №2), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string AdText2
+        {
+            get { return adText2; }
+            set
+            {
+                if (adText2 != value)
+                {
+                    adText2 = value;
+                    OnAdText2();
+                }
+            }
+        }
+
+        protected virtual void OnAdText2()
+        {
+            // Same rule as AdText1: a changed value must be non-null and at most 57 characters,
+            // and it is stored before the check.
+            if (adText2.Length > 57)
+            {
+                throw new ArgumentException("Строка рекламного текста не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("AdText3")]
+        [Summary("Рекламный текст (строка №3), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string AdText3
+        {
+            get { return adText3; }
+            set
+            {
+                if (adText3 != value)
+                {
+                    adText3 = value;
+                    OnAdText3();
+                }
+            }
+        }
+
+        protected virtual void OnAdText3()
+        {
+            // Same rule as AdText1: a changed value must be non-null and at most 57 characters,
+            // and it is stored before the check.
+            if (adText3.Length > 57)
+            {
+                throw new ArgumentException("Строка рекламного текста не может быть больше 57 символов");
+            }
+        }
+
+        
+
+
+        [LocalizedName("ClicheText1")]
+        [Summary("Текст клише (строка №1), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText1
+        {
+            // The backing field name starts with a Cyrillic letter, unlike the property name.
+            get { return сlicheText1; }
+            set
+            {
+                if (сlicheText1 != value)
+                {
+                    сlicheText1 = value;
+                    OnClicheText1();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText1()
+        {
+            // All seventeen cliché lines follow one rule. A changed value must be non-null,
+            // because Length is read directly, and at most 57 characters. The field is assigned
+            // before this check, so the overlong text stays stored when the exception is thrown.
+            if (сlicheText1.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText2")]
+        [Summary("Текст клише (строка №2), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText2
+        {
+            get { return сlicheText2; }
+            set
+            {
+                if (сlicheText2 != value)
+                {
+                    сlicheText2 = value;
+                    OnClicheText2();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText2()
+        {
+            if (сlicheText2.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText3")]
+        [Summary("Текст клише (строка №3), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText3
+        {
+            get { return сlicheText3; }
+            set
+            {
+                if (сlicheText3 != value)
+                {
+                    сlicheText3 = value;
+                    OnClicheText3();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText3()
+        {
+            if (сlicheText3.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText4")]
+        [Summary("Текст клише (строка №4), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText4
+        {
+            get { return сlicheText4; }
+            set
+            {
+                if (сlicheText4 != value)
+                {
+                    сlicheText4 = value;
+                    OnClicheText4();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText4()
+        {
+            if (сlicheText4.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText5")]
+        [Summary("Текст клише (строка №5), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText5
+        {
+            get { return сlicheText5; }
+            set
+            {
+                if (сlicheText5 != value)
+                {
+                    сlicheText5 = value;
+                    OnClicheText5();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText5()
+        {
+            if (сlicheText5.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText6")]
+        [Summary("Текст клише (строка №6), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText6
+        {
+            get { return сlicheText6; }
+            set
+            {
+                if (сlicheText6 != value)
+                {
+                    сlicheText6 = value;
+                    OnClicheText6();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText6()
+        {
+            if (сlicheText6.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText7")]
+        [Summary("Текст клише (строка №7), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText7
+        {
+            get { return сlicheText7; }
+            set
+            {
+                if (сlicheText7 != value)
+                {
+                    сlicheText7 = value;
+                    OnClicheText7();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText7()
+        {
+            if (сlicheText7.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText8")]
+        [Summary("Текст клише (строка №8), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText8
+        {
+            get { return сlicheText8; }
+            set
+            {
+                if (сlicheText8 != value)
+                {
+                    сlicheText8 = value;
+                    OnClicheText8();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText8()
+        {
+            if (сlicheText8.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText9")]
+        [Summary("Текст клише (строка №9), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText9
+        {
+            get { return сlicheText9; }
+            set
+            {
+                if (сlicheText9 != value)
+                {
+                    сlicheText9 = value;
+                    OnClicheText9();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText9()
+        {
+            if (сlicheText9.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+        
+        [LocalizedName("ClicheText10")]
+        [Summary("Текст клише (строка №10), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText10
+        {
+            get { return сlicheText10; }
+            set
+            {
+                if (сlicheText10 != value)
+                {
+                    сlicheText10 = value;
+                    OnClicheText10();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText10()
+        {
+            if (сlicheText10.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText11")]
+        [Summary("Текст клише (строка №11), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText11
+        {
+            get { return сlicheText11; }
+            set
+            {
+                if (сlicheText11 != value)
+                {
+                    сlicheText11 = value;
+                    OnClicheText11();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText11()
+        {
+            if (сlicheText11.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText12")]
+        [Summary("Текст клише (строка №12), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText12
+        {
+            get { return сlicheText12; }
+            set
+            {
+                if (сlicheText12 != value)
+                {
+                    сlicheText12 = value;
+                    OnClicheText12();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText12()
+        {
+            if (сlicheText12.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText13")]
+        [Summary("Текст клише (строка №13), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText13
+        {
+            get { return сlicheText13; }
+            set
+            {
+                if (сlicheText13 != value)
+                {
+                    сlicheText13 = value;
+                    OnClicheText13();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText13()
+        {
+            if (сlicheText13.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText14")]
+        [Summary("Текст клише (строка №14), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText14
+        {
+            get { return сlicheText14; }
+            set
+            {
+                if (сlicheText14 != value)
+                {
+                    сlicheText14 = value;
+                    OnClicheText14();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText14()
+        {
+            if (сlicheText14.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+        
+        [LocalizedName("ClicheText15")]
+        [Summary("Текст клише (строка №15), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText15
+        {
+            get { return сlicheText15; }
+            set
+            {
+                if (сlicheText15 != value)
+                {
+                    сlicheText15 = value;
+                    OnClicheText15();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText15()
+        {
+            if (сlicheText15.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText16")]
+        [Summary("Текст клише (строка №16), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText16
+        {
+            get { return сlicheText16; }
+            set
+            {
+                if (сlicheText16 != value)
+                {
+                    сlicheText16 = value;
+                    OnClicheText16();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText16()
+        {
+            if (сlicheText16.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+
+        [LocalizedName("ClicheText17")]
+        [Summary("Текст клише (строка №17), не более 57 символов")]
+        [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
+        public string ClicheText17
+        {
+            get { return сlicheText17; }
+            set
+            {
+                if (сlicheText17 != value)
+                {
+                    сlicheText17 = value;
+                    OnClicheText17();
+                }
+            }
+        }
+
+        protected virtual void OnClicheText17()
+        {
+            if (сlicheText17.Length > 57)
+            {
+                throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
+            }
+        }
+
+        /// <summary>
+        /// Values start at 1, so 0 is not a named member. The field is therefore initialised to
+        /// Height20 (2) instead of relying on the enum default.
+        /// </summary>
+        public enum FontHeightParam
+        {
+            Height24 = 1,
+            Height20 = 2,
+            Height16 = 3,
+            Height10 = 4,
+        }
+
+    }
+
+
+}

@@ -1,0 +1,12 @@
+namespace Alnotor.Warehouse.Compact
+{
+    public class CreatorPlatformRPC
+    {
+        public static bool UseSocketPlatform = false;
+
+        public static IPlatformRPC Create()
+        {
+            return new SocketRPC();
+        }
+    }
+}

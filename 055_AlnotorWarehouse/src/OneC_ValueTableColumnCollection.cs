@@ -1,0 +1,43 @@
+using System.Runtime.InteropServices;
+
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// Коллекция колонок таблицы значений 1С
+    /// </summary>
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class OneC_ValueTableColumnCollection : OneC_Base
+    {
+
+        /// <summary>
+        /// Конструктор
+        /// </summary>
+        /// <param name="objColumns">Collection OneC объект</param>
+        public OneC_ValueTableColumnCollection(object objColumns)
+            : base(objColumns)
+        {
+            
+        }
+        
+        /// <summary>
+        /// Добавить колонку
+        /// </summary>
+        /// <param name="strName">Название колонки</param>
+        public void Add(string strName)
+        {
+            // The name is passed on as the single argument, and the result is discarded.
+            Invoke(strName); 
+        }
+
+        /// <summary>
+        /// Кол-во колонок
+        /// </summary>
+        /// <returns>Кол-во колонок</returns>
+        public int Count()
+        {
+            // The automation result is unboxed straight to int, so any other boxed type throws
+            // InvalidCastException.
+            return (int)Invoke();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// This ProgId is the same string CellSelectAction uses.
+    /// </summary>
+    [Guid("19CE25B3-B531-4015-A1DF-7E09E3BA9436")]
+    [ProgId("Alnotor.Warehouse.CellSelectAction")]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    public class PalletSelectAction : CellSelectAction
+    {
+        /// <summary>
+        /// A cell-select step restricted to pallets only, with its own scan prompt.
+        /// </summary>
+        public PalletSelectAction()
+            : base()
+        {
+            CanSelectCell = false;
+            CanSelectPallet = true;
+            WelcomeText = "Отсканируйте штрихкод паллеты:";
+        }
+    }
+}

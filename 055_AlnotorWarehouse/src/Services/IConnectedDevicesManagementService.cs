@@ -1,0 +1,14 @@
+namespace Alnotor.Warehouse.Services
+{
+    using Alnotor.LK;
+
+    /// <summary>
+    /// Reports handheld devices to the service configured by Initialize.
+    /// </summary>
+    public interface IConnectedDevicesManagementService
+    {
+        void Initialize(LKApiOptions lkApiOptions);
+        void SendConnectedDeviceInfo(DeviceInfo di);
+        void SendAlreadyConnectedDevicesInfo(DeviceInfoCollection deviceInfos);
+    }
+}

@@ -1,0 +1,13 @@
+namespace Alnotor.Warehouse.Services.LicenseRefresher
+{
+    using Common.AppSettings;
+
+    /// <summary>
+    /// Renews the license from the server set by Initialize.
+    /// </summary>
+    public interface ILicenseRefresher
+    {
+        void Initialize(LicenseServerOptions licenseRefresherOptions);
+        void Refresh();
+    }
+}

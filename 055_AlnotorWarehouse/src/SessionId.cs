@@ -1,0 +1,12 @@
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class SessionId
+    {
+        public SessionId()
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// A key/object pair. Key starts as an empty string, not null, unless a caller sets otherwise.
+    /// </summary>
+    public class SessionPair
+    {
+        public SessionPair()
+        {
+            Key = "";
+        }
+
+        public SessionPair(string strKey, object objValue) : this()
+        {
+            Key = strKey;
+            Object = objValue;
+        }
+
+        public string Key { get; set; }
+        public object Object { get; set; }
+    }
+}

@@ -1,0 +1,398 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Alnotor.Warehouse
+{
+	public class ThreadSafeCollection<T> : List<T>, IList
+	{
+		public System.Threading.ReaderWriterLock Locker { get { return _rwLock; } }
+		private System.Threading.ReaderWriterLock _rwLock = new System.Threading.ReaderWriterLock();
+
+		#region Constructors
+		public ThreadSafeCollection()
+		{
+		}
+
+		public ThreadSafeCollection(ICollection<T> collection)
+		{
+			this.AddRange(collection);
+		}
+		#endregion
+
+
+		#region IEnumerable Members
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return this.GetEnumerator();
+		}
+
+		public new IEnumerator GetEnumerator()
+		{
+			try
+			{
+				_rwLock.AcquireReaderLock(Lock.Timeout);
+				return new SafeEnumerator(base.GetEnumerator(), _rwLock);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".GetEnumerator: AcquireReaderLock timeout", ex);
+				throw;
+			}
+		}
+
+		#endregion
+
+
+		#region IList Members
+
+		int IList.Add(object obj)
+		{
+			this.Add((T)obj);
+			return Count - 1;
+		}
+
+		void IList.Insert(int index, object obj)
+		{
+			this.Insert(index, (T)obj);
+		}
+
+		void IList.Remove(object obj)
+		{
+			this.Remove((T)obj);
+		}
+
+		void IList.RemoveAt(int index)
+		{
+			this.RemoveAt(index);
+		}
+
+		bool IList.Contains(object obj)
+		{
+			return this.Contains((T)obj);
+		}
+
+		void IList.Clear()
+		{
+			this.Clear();
+		}
+
+		public new void Add(T obj)
+		{
+			int index;
+			bool writerInUse = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Lock.Timeout);
+				writerInUse = true;
+
+				OnValidate(obj);
+
+				index = this.IndexOf(obj);
+				OnInsert(index, obj);
+				base.Add(obj);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Add: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (writerInUse)
+					_rwLock.ReleaseWriterLock();
+			}
+		}
+
+		/// <summary>
+		/// Inserts an element into the collection at the specified index.
+		/// </summary>
+		/// <param name="index">The zero-based index at which the element should be inserted.</param>
+		/// <param name="obj">The element to insert.</param>
+		/// <exception cref="System.ArgumentOutOfRangeException">
+		/// <para>
+		/// <i>index</i> is less than zero.</para>
+		/// <para>-or-</para>
+		/// <para>
+		/// <i>index</i> is greater than <see cref="List{T}.Count"/>.</para>
+		/// </exception>
+		public new void Insert(int index, T obj)
+		{
+			bool writerInUse = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Lock.Timeout);
+				writerInUse = true;
+
+				OnValidate(obj);
+
+				OnInsert(index, obj);
+				base.Insert(index, obj);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Add: AcquireWriterLock timeout", ex);
+				base.Add(obj);
+			}
+			finally
+			{
+				if (writerInUse)
+					_rwLock.ReleaseWriterLock();
+			}
+		}
+
+		/// <summary>
+		/// Searches for the specified element and returns the index of its first occurrence within the entire collection.
+		/// </summary>
+		/// <param name="obj">The element to locate in the collection.</param>
+		public int IndexOf(T obj)
+		{
+			int ret;
+			bool readerInUse = false;
+			try
+			{
+				_rwLock.AcquireReaderLock(Lock.Timeout);
+				readerInUse = true;
+				ret = base.IndexOf(obj);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".IndexOf: AcquireReaderLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (readerInUse)
+					_rwLock.ReleaseReaderLock();
+			}
+
+			return ret;
+		}
+
+		public bool Contains(T obj)
+		{
+			bool ret;
+			bool readerInUse = false;
+			try
+			{
+				_rwLock.AcquireReaderLock(Lock.Timeout);
+				readerInUse = true;
+				ret = base.Contains(obj);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Contains: AcquireReaderLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (readerInUse)
+					_rwLock.ReleaseReaderLock();
+			}
+			return ret;
+		}
+
+		/// <summary>
+		/// Removes the first occurrence of a specific element from the collection.
+		/// </summary>
+		/// <param name="obj">The element to remove.</param>
+		public bool Remove(T obj)
+		{
+			bool ret = false;
+			int index;
+			bool writerInUse = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Lock.Timeout);
+				writerInUse = true;
+
+				index = base.IndexOf(obj);
+				if (index >= 0)
+				{
+					OnRemove(index, obj);
+					ret = base.Remove(obj);
+				}
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Remove: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (writerInUse)
+					_rwLock.ReleaseWriterLock();
+			}
+
+			if (ret)
+				OnRemoveComplete(index, obj);
+
+			return ret;
+		}
+
+		/// <summary>
+		/// Removes the element at the specified index of the collection.
+		/// </summary>
+		/// <param name="index">The zero-based index of the element to remove.</param>
+		/// <exception cref="System.ArgumentOutOfRangeException">
+		/// <para>
+		/// <i>index</i> is less than zero.</para>
+		/// <para>-or-</para>
+		/// <para>
+		/// <i>index</i> is equal to or greater than <see cref="List{T}.Count"/>.</para>
+		/// </exception>
+		public new void RemoveAt(int index)
+		{
+			T value;
+			bool writerInUse = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Lock.Timeout);
+				writerInUse = true;
+
+				value = this[index];
+				OnRemove(index, value);
+				base.RemoveAt(index);
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Remove: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (writerInUse)
+					_rwLock.ReleaseWriterLock();
+			}
+
+			OnRemoveComplete(index, value);
+		}
+
+		/// <summary>
+		/// Removes all elements from the collection.
+		/// </summary>
+		public new void Clear()
+		{
+			bool writerInUse = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Lock.Timeout);
+				writerInUse = true;
+
+				base.Clear();
+			}
+			catch (System.ApplicationException ex)
+			{
+				Log.LockTimeout(this.GetType() + ".Clear: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (writerInUse)
+					_rwLock.ReleaseWriterLock();
+			}
+
+			OnClearComplete();
+		}
+
+		#endregion
+
+
+		#region Properties
+
+		/// <summary>
+		/// Gets the element at the specified index.
+		/// </summary>
+		/// <value>The element at the specified index.</value>
+		/// <param name="index">The zero-based index of the element to get.</param>
+		/// <exception cref="System.ArgumentOutOfRangeException">
+		/// <para>
+		/// <i>index</i> is less than zero.</para>
+		/// <para>-or-</para>
+		/// <para>
+		/// <i>index</i> is equal to or greater than <see cref="List{T}.Count"/>.</para>
+		/// </exception>
+		/// <returns>
+		/// <para>
+		/// The element at the specified index.</para>
+		/// </returns>
+		public new T this[int index]
+		{
+			get
+			{
+				T ret;
+				bool readerInUse = false;
+				try
+				{
+					_rwLock.AcquireReaderLock(Lock.Timeout);
+					readerInUse = true;
+					ret = base[index];
+				}
+				catch (System.ApplicationException ex)
+				{
+					Log.LockTimeout(this.GetType() + "[index]: AcquireReaderLock timeout", ex);
+					throw;
+				}
+				finally
+				{
+					if (readerInUse)
+						_rwLock.ReleaseReaderLock();
+				}
+
+				return ret;
+			}
+		}
+		#endregion
+
+
+		#region Events
+		/// <summary>
+		/// Ensures that the element is valid to be added to the collection.
+		/// </summary>
+		/// <param name="obj">The element.</param>
+		/// <exception cref="System.ArgumentException"><i>obj</i> is null.</exception>
+		protected virtual void OnValidate(T obj)
+		{
+			if (obj == null)
+				throw new ArgumentException(this.GetType() + " cannot contain 'null'.");
+		}
+
+		/// <summary>
+		/// This insert validation implementation ensures no duplicates are added (no-locking version).
+		/// </summary>
+		/// <param name="index">The index at which the element is inserted.</param>
+		/// <param name="obj">The element being inserted.</param>
+		/// <exception cref="System.ArgumentException">The element already exists in the list.</exception>
+		protected virtual void OnInsert(int index, T obj)
+		{
+			if (base.Contains(obj))
+				throw new ArgumentException(this.GetType() + " cannot contain duplicates.");
+		}
+
+		/// <summary>
+		/// Hook for subclasses to perform additional processing before an item is removed from the collection.
+		/// </summary>
+		/// <param name="index">The index of the element to remove.</param>
+		/// <param name="value">The element to remove.</param>
+		protected virtual void OnRemove(int index, T value)
+		{
+		}
+
+		/// <summary>
+		/// Hook for subclasses to perform additional processing when an item is removed from the collection.
+		/// </summary>
+		/// <param name="index">The index of the collection element just removed.</param>
+		/// <param name="value">The value of the collection element just removed.</param>
+		protected virtual void OnRemoveComplete(int index, T value)
+		{
+		}
+
+		/// <summary>
+		/// Hook for subclasses to perform additional processing when the collection is cleared.
+		/// </summary>
+		protected virtual void OnClearComplete()
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,12 @@
+namespace Special.Design
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    public class PropertyDescriptorWrapper
+    {
+        public PropertyDescriptorWrapper()
+        {
+        }
+    }
+}

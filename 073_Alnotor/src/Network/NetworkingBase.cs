@@ -1,0 +1,7 @@
+using Alnotor.Communication;
+
+namespace Alnotor.Network
+{
+	public delegate object MessageCallback(object[] objParams);
+
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace Alnotor.Marcyronia.SUZ.SUZV3
+{
+	/// <summary>
+	/// Ответ на запрос на код маркировки для дивайса
+	/// </summary>
+	public class DataCodesResponse
+	{
+		/// <summary>
+		/// Коды маркировки
+		/// </summary>
+		/// <value>
+		/// Коды маркировки
+		/// </value>
+		[JsonProperty("codes", NullValueHandling = NullValueHandling.Ignore)]
+		public ICollection<string> Codes { get; set; }
+
+		/// <summary>
+		/// Id держателя, осуществляющего обращение
+		/// </summary>
+		/// <value>
+		/// Id держателя, осуществляющего обращение
+		/// </value>
+		[JsonProperty("deviceId", NullValueHandling = NullValueHandling.Ignore)]
+		public string DeviceId { get; set; }
+
+		/// <summary>
+		/// Id заказа
+		/// </summary>
+		/// <value>
+		/// Id заказа
+		/// </value>
+		[JsonProperty("orderId", NullValueHandling = NullValueHandling.Ignore)]
+		public long? OrderId { get; set; }
+
+		/// <summary>
+		/// number of previously received codes
+		/// </summary>
+		/// <value>
+		/// number of previously received codes
+		/// </value>
+		[JsonProperty("since", NullValueHandling = NullValueHandling.Ignore)]
+		public int? Since { get; set; }
+	}
+}

@@ -1,0 +1,27 @@
+namespace Alnotor.Marcyronia.SUZ.SUZV3
+{
+    using System = global::System;
+
+    [System.CodeDom.Compiler.GeneratedCode("NJsonSchema", "10.1.24.0 (Newtonsoft.Json v11.0.0.0)")]
+    public class ReportStatusDto 
+    {
+
+        [Newtonsoft.Json.JsonProperty("errorReason", Required = Newtonsoft.Json.Required.AllowNull, NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+        
+        public string ErrorReason { get; set; }
+    
+        [Newtonsoft.Json.JsonProperty("omsId", Required = Newtonsoft.Json.Required.Always)]
+        
+        public string OmsId { get; set; }
+    
+        [Newtonsoft.Json.JsonProperty("reportId", Required = Newtonsoft.Json.Required.Always)]
+        
+        public string ReportId { get; set; }
+    
+        [Newtonsoft.Json.JsonProperty("reportStatus", Required = Newtonsoft.Json.Required.Always)]
+        [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        
+        public ReportStatusDtoReportStatus ReportStatus { get; set; }
+    }
+
+}

@@ -1,0 +1,24 @@
+using Newtonsoft.Json;
+using System.Timers;
+using WpfApp3.SUZModel;
+
+namespace Alnotor.Marcyronia.SUZModel
+{
+    /// <summary>
+    /// неиспользованные коды 
+    /// </summary>
+    public class ReportRejectedSntin
+    {
+        /// <summary>
+        /// The code that was not used.
+        /// </summary>
+        [JsonProperty(PropertyName = "sntin")]
+        public string Sntin { get; set; }
+                
+        /// <summary>
+        /// Omitted when null.
+        /// </summary>
+        [JsonProperty("rejectionType", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public RejectionTypeEnum? RejectionType { get; set; }
+    }
+}

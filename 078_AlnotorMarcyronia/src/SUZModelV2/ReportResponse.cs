@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+using WpfApp3.SUZModel;
+
+namespace Alnotor.Marcyronia.SUZModelV2
+{
+    /// <summary>
+    /// Reply to a report submission.
+    /// </summary>
+    public class ReportResponse
+    {
+        /// <summary>
+        /// Id assigned to the accepted report.
+        /// </summary>
+        [JsonProperty(PropertyName = "reportId")]
+        public string ReportId { get; set; }
+    }
+}

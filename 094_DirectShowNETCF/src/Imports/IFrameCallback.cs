@@ -1,0 +1,9 @@
+using System;
+
+namespace DirectShowNETCF.Imports
+{
+	/// <summary>
+	/// frame points to native frame memory that is valid only during the callback.
+	/// </summary>
+	public delegate void FrameCallback(IntPtr frame);
+}

@@ -1,0 +1,7 @@
+using MelleVia.Printing.DataAccess;
+using MelleVia;
+using MelleVia.Printing.Management;
+
+namespace MelleVia.Printing.DataAccess
+{
+}

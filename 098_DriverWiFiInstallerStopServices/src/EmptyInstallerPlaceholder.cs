@@ -1,0 +1,6 @@
+namespace DriverWiFiInstaller.StopServices
+{
+    public class EmptyInstallerPlaceholder
+    {
+    }
+}

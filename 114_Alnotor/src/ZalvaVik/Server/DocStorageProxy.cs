@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Alnotor.Warehouse;
+
+namespace Alnotor.ZalvaVik.Server
+{
+	/// <summary>
+	/// Forwards every call to the static DataStorage. RemoveDocument always passes false as the
+	/// third argument.
+	/// </summary>
+	public class DocStorageProxy : IDocumentStorage
+	{
+		#region IDocumentStorage Members
+
+		public string[] SetDocumentsInternal(ICollection<Document> loadedDocs, bool checkForDemo, string deviceInfoXml)
+		{
+			return DataStorage.SetDocumentsInternal(loadedDocs, checkForDemo, deviceInfoXml);
+		}
+
+		public void RaiseRemoveDocumentEvent(string[] ids, string clientIp)
+		{
+			DataStorage.RaiseRemoveDocumentEvent(ids, clientIp);
+		}
+
+		public void RemoveDocument(Document storageDoc, string documentId)
+		{
+			DataStorage.RemoveDocument(storageDoc, documentId, false);
+		}
+
+		#endregion
+	}
+}

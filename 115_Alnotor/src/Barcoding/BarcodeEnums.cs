@@ -1,0 +1,83 @@
+namespace Alnotor.Barcoding
+{
+    /// <summary>
+    /// Numbers are explicit and do not follow declaration order; 30 has no name and UNKNOWN_TYPE is
+    /// -1. GS1_128 shares 25 with EAN128, so ToString may return either name for that value.
+    /// </summary>
+    public enum BarcodeType
+    {
+        AustraliaPost = 0, Aztec = 1, BooklandEAN = 2, BPO = 3, CanadaPost = 4, ChinaPost = 5, Codabar = 6, Codablock = 7, Code11 = 8,
+        Code128 = 9, Code128Emultion = 10, Code16k = 11, Code32 = 12, Code32_PARAF = 13, Code39 = 14, Code49 = 15, Code93 = 16, Composite_CCAB = 17,
+        Composite_CCC = 18, Composite_TLC39 = 19, CompositeCode = 20, CouponCode = 21, DataMatrix = 22, Discrete2of5 = 23, DutchPost = 24, EAN128 = 25,
+        EAN13 = 26, EAN13_2Supps = 27, EAN13_5Supps = 28, EAN8 = 29, GS1_128 = EAN128, GS1_DATABAR_Expanded = 32, GS1_DATABAR_Limited = 33,
+        GS1_DATABAR_OMNIDIRECTIONAL = 34, GS1_Databar14 = 31, HANXIN = 35, IDTag = 36, Interleaved2of5 = 37, ISBT128 = 38, JapanPost = 39, KoreanPost = 40,
+        Matrix2of5 = 41, MaxiCode = 42, MESA = 43, MicroPDF = 44, MicroQR = 45, MSI = 46, Mx25 = 49, NEC2OF5 = 50, NetherlandKIX = 48, OCR = 47, PDF417 = 51,
+        Planet = 52, Plessey = 53, PosiCode = 54, Postals = 55, Postnet = 56, QR = 57, RSS = 58, RSS14 = 59, RSSExpanded = 60, RSSLimited = 61, Straight2of5 = 62,
+        Straight2of5_IATA = 63, Straight2of5_Industrial = 64, Telepen = 65, TLC39 = 67, TriopticCode39 = 66, UKPostal = 68, UNKNOWN_TYPE = -1, UPCA = 69,
+        UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
+        US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88
+    }
+
+    /// <summary>
+    /// Numbers are fixed bit patterns, not the AI digits read as a number: AI10 is 80 and AI00 is
+    /// 8. AIx and AIy are special entries, and None is 0, the default.
+    /// </summary>
+    public enum Ean128AI
+    {
+        None = 0,
+        // Special AIs
+        AIx = 1,
+        AIy = 2,
+
+        // Regular AIs
+        AI00 = 8,
+        AI01 = 72,
+        AI02 = 16,
+        AI11 = 88,
+        AI13 = 104,
+        AI30 = 240,
+        AI37 = 296,
+        // Custom bitmasks for ANSI F2 compatibility.
+        AI10 = 80,
+        AI15 = 120,
+        AI17 = 136,
+        AI20 = 160,
+        AI21 = 168,
+        AI23x = 185,
+        AI240 = 1920,
+        AI250 = 2000,
+        AI310y = 2482,
+        AI320y = 2562,
+        AI330y = 2642,
+        AI311y = 2490,
+        AI315y = 2522,
+        AI390y = 3122,
+        AI391y = 3130,
+        AI392y = 3138,
+        AI393y = 3146,
+        AI422 = 3376,
+        AI7003 = 56024,
+        AI8005 = 64040,
+        AI8006 = 64048,
+        AI90 = 720,
+        AI91 = 728,
+        AI92 = 736,
+        AI93 = 744,
+        AI94 = 752,
+        AI95 = 760,
+        AI96 = 768,
+        AI97 = 776,
+        AI98 = 784,
+        AI99 = 792,
+    }
+
+    /// <summary>
+    /// Auto is 0, so an unset field means Auto.
+    /// </summary>
+    public enum ExtendedProductSearchMode
+    {
+        Auto = 0,
+        OriginalBarcodeOnly = 1
+    }
+
+}

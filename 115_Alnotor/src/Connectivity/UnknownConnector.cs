@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Alnotor.DataCollection.Xml;
+using Alnotor.XmlExtension;
+
+
+namespace Alnotor.Connectivity
+{
+    /// <summary>
+    /// Holds a connector entry of an unrecognised type as its raw XML so it can be written back
+    /// unchanged; all settings are read-only and interface setters ignore assignments.
+    /// </summary>
+    public class UnknownConnector : IConnector, IConnectivityBase, IXmlSelfSerializable, IXmlSerializableWithTypeName
+    {
+        public UnknownConnector()
+        {
+        }
+
+        string id;
+        string description;
+        int timeout;
+        string timeoutBehavaior;
+        bool enabled;
+
+        public string Id { get { return id; } }
+
+        [System.ComponentModel.Editor(@"Alnotor.Warehouse.Design.StringViewer, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
+        public string Description { get { return description; } }
+
+        int IConnector.Timeout
+        {
+            get { return timeout; }
+            // Setter is a no-op: the value is never parsed from the XML, so it stays 0.
+            set { }
+        }
+
+        string IConnector.TimeoutBehavaior
+        {
+            get { return timeoutBehavaior; }
+            set { }
+        }
+
+        bool IConnectivityBase.Enabled
+        {
+            get { return enabled; }
+            // Assignments are ignored; only the value parsed from the XML counts.
+            set { }
+        }
+
+        string IConnector.GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        {
+            return "";
+        }
+        Type IConnector.GetResultType(Warehouse.InvokeMethodAction action)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Writes nothing; the raw XML is written by WriteXml instead.
+        /// </summary>
+        public void WriteObjectData(XmlSerializationSchema schema, XmlSerializationFormatter formater)
+        {
+        }
+        /// <summary>
+        /// Parses id, timeout behaviour and enabled flag from the first root element of the stored
+        /// XML. Any parse failure is swallowed, leaving those fields at their defaults.
+        /// </summary>
+        void SetId()
+        {
+            try
+            {
+                var idMember = (Dictionary<string, object>)XmlToDynamic.ParseXML(description);
+                var element = idMember.FirstOrDefault().Value as IDictionary<string, object>;
+                id = XmlToDynamic.ReadString(element, "id");
+                timeoutBehavaior = XmlToDynamic.ReadString(element, "timeoutBehavaior");
+                enabled = XmlToDynamic.ReadBool(element, "enabled");
+            }
+            catch
+            {
+
+            }
+        }
+        public static object SubscribeReadUnknownType(XmlSerializationSchema parentSchema, XmlReader reader, string nodeName)
+        {
+            // Only entries inside a ConnectorCollection are captured; for any other parent this
+            // returns null.
+            if (parentSchema.ObjectType != typeof(ConnectorCollection))
+                return null;
+            var connector = new UnknownConnector();
+            // ReadOuterXml consumes the whole element, so the reader is left past it.
+            connector.description = reader.ReadOuterXml();
+            connector.SetId();
+            return connector;
+        }
+        public void ReadXml(XmlReader reader)
+        {
+            description = reader.ReadOuterXml();
+            SetId();
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            // Written raw, so the stored XML must be well-formed or the output document breaks.
+            writer.WriteRaw(description);
+        }
+    }
+}

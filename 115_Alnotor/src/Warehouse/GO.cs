@@ -1,0 +1,30 @@
+using Alnotor.Barcoding;
+
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// A stateless singleton exposed to scripts as "go".
+    /// </summary>
+    public class GO
+    {
+        private static GO go = null;
+
+        static GO()
+        {
+            go = new GO();
+        }
+
+        [Alnotor.Intellisense(false)]
+        public static GO GetGO()
+        {
+            return go;
+        }
+
+        public BarcodeData GetBarcodeData(string barcode)
+        {
+            return new BarcodeData(barcode);
+        }
+
+    }
+
+}

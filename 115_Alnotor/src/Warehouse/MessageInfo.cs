@@ -1,0 +1,137 @@
+using System;
+using System.Security.Cryptography.X509Certificates;
+using Alnotor.Data;
+using Alnotor.DataCollection;
+using Alnotor.DataCollection.Xml;
+using Alnotor.Globalization;
+using Alnotor.Print;
+using Alnotor.WMS;
+using Alnotor.Warehouse.Data.Documents;
+using ICSharpCode.SharpZipLib;
+using MultiLang;
+using Alnotor.Warehouse.Logging;
+using System.Runtime.InteropServices;
+using Alnotor.Warehouse.LicenseControlItems;
+using Alnotor.Data.SQLite;
+using Alnotor.Warehouse.DataInterchange;
+using Alnotor.Warehouse.BackOffice;
+using Alnotor.Warehouse.Processor;
+using Alnotor.Warehouse.Processor.Actions;
+using Alnotor.Parsing;
+using Alnotor.Warehouse.Data.DocumentTypes;
+
+namespace Alnotor.Warehouse
+{
+	/// <summary>
+	/// Business object for one message to terminal users; a new instance gets a fresh Guid string
+	/// as Id, and the collection looks it up by that Id and by recipient.
+	/// </summary>
+	[System.Runtime.InteropServices.ComVisible(false)]
+	[Alnotor.DataCollection.EntityType(Alnotor.DataCollection.EntityTypeCode.BusinessObject)]
+	public class MessageInfo : Expandable
+	{
+		string id;
+		string appointment;
+		string sender = "";
+		string text = "";
+		bool isError = false;
+		/// <summary>
+		/// MinValue until a sending time is assigned; GetMessage copies it as SendingTime.
+		/// </summary>
+		public DateTime added = DateTime.MinValue;
+		/// <summary>
+		/// Default lifetime is 7 days.
+		/// </summary>
+		TimeSpan ttl = new TimeSpan(7, 0, 0, 0, 0);
+
+		StringCollection readedBy = new StringCollection();
+		StringCollection sendedTo = new StringCollection();
+
+		public MessageInfo()
+		{
+			id = Guid.NewGuid().ToString();
+		}
+
+		public string Id
+		{
+			get { return id; }
+			set { id = value; }
+		}
+
+		public string Appointment
+		{
+			get { return appointment; }
+			set 
+			{
+				if (appointment != value)
+				{
+					appointment = value;
+				}
+			}
+		}
+
+		#region Text
+
+		public string Sender
+		{
+			get { return sender; }
+			set { sender = value; }
+		}
+		public string Text
+		{
+			get { return text; }
+			set { text = value; }
+		}
+		public bool IsError
+		{
+			get { return isError; }
+			set { isError = value; }
+		}
+
+		#endregion
+
+		#region Time
+
+		public DateTime Added
+		{
+			get { return added; }
+			set { added = value; }
+		}
+
+		public TimeSpan Ttl
+		{
+			get { return ttl; }
+			set { ttl = value; }
+		}
+
+		public StringCollection ReadedBy
+		{
+			get { return readedBy; }
+		}
+
+		public StringCollection SendedTo
+		{
+			get { return sendedTo; }
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Builds a Message with the same Id, text, sender, error flag and sending time, and adds
+		/// every expandable field value to it.
+		/// </summary>
+		public Message GetMessage()
+		{
+			var msg = new Message();
+			msg.Id = this.id;
+			msg.Text = this.text;
+			msg.Sender = this.sender;
+			msg.IsError = this.isError;
+			msg.SendingTime = this.Added;
+			foreach (FieldValue f in Fields)
+				msg.Fields.Add(f);
+
+			return msg;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace Alnotor.Compact.Common
+{
+    public partial class Resource : _Microsoft.Android.Resource.Designer.Resource
+    {
+    }
+}

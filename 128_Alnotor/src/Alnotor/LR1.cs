@@ -1,0 +1,9 @@
+namespace Alnotor
+{
+    public class LR1
+    {
+        public LR1()
+        {
+        }
+    }
+}

@@ -1,0 +1,642 @@
+using System;
+using System.Collections;
+using System.Text;
+using System.IO;
+using System.Reflection;
+using System.Net;
+using System.Threading;
+using System.Collections.Generic;
+
+namespace Alnotor
+{
+    public class Log
+    {
+        public static bool IsInitialized
+        {
+            get
+            {
+                return isInitialized;
+            }
+        }
+
+        public static string FilePath
+        {
+            get
+            {
+                return filePath;
+            }
+        }
+
+        public static string SecondFilePath
+        {
+            get { return Log.secondfilePath; }
+            set { Log.secondfilePath = value; }
+        }
+
+        public static string LastError
+        {
+            get
+            {
+                return lastError;
+            }
+        }
+
+        public static LevelLog LevelLog
+        {
+            get { return Log._levelLog; }
+            set { Log._levelLog = value; }
+        }
+
+        public static bool Debug
+        {
+            get { return _levelLog == LevelLog.Debug; }
+            // Any assignment, including false, sets the level to Debug.
+            set { _levelLog = LevelLog.Debug; }
+        }
+
+
+        public enum LogType
+        {
+            Error = 0,
+            Warning,
+            Information,
+            Debug,
+
+            /// <summary>
+            /// These aliases share the values 0, 1 and 2 with Error, Warning and Information.
+            /// </summary>
+            [Obsolete]
+            Err = 0,
+            [Obsolete]
+            Warn,
+            [Obsolete]
+            Info
+        }
+
+        #region Public methods
+
+        public static void Initialize(string filePath)
+        {
+            lock (lockObj)
+            {
+                if (filePath == null || filePath.Length == 0)
+                {
+                    throw new ArgumentNullException("filePath");
+                }
+
+                Log.filePath = filePath;
+                isInitialized = true;
+            }
+        }
+
+        public static void WriteStack(string strMessage)
+        {
+            try
+            {
+                throw new System.Exception();
+            }
+            catch (Exception ex)
+            {
+                string strStack = "\n" + GetStackTrace(ex, 0);
+                Write(strStack);
+            }
+        }
+
+        /// <summary>
+        /// Does nothing until Initialize runs. Text starting with "#Debug" is dropped unless the
+        /// level is Debug.
+        /// </summary>
+        public static void Write(string text)
+        {
+            if (!isInitialized)
+            {
+                return;
+            }
+            if (!Debug && text.StartsWith("#Debug"))
+            {
+                return;
+            }
+
+            string l_text = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss.fff") + " " + text;
+
+            
+            string lThread = null;
+
+            try
+            {
+                if (!string.IsNullOrEmpty(Thread.CurrentThread.Name))
+                    lThread = AppDomain.CurrentDomain.FriendlyName.ToString() + "; " + Thread.CurrentThread.Name.ToString() + "; ";
+                else
+                    lThread = AppDomain.CurrentDomain.FriendlyName.ToString() + "; " + Thread.CurrentThread.ManagedThreadId.ToString() + "; ";
+            }
+            catch
+            {
+            }
+
+            if (lThread != null)
+                l_text = lThread + l_text;
+             
+            lock (lockObj)
+            {
+                // Size checks and both writes happen under the same lock, so rotation cannot move
+                // a file while another thread is writing to it.
+                VerifyAllFileSizes();
+
+                try
+                {
+                    using (StreamWriter writer = new StreamWriter(filePath, true))
+                    {
+                        writer.WriteLine(l_text);
+                    }
+                }
+                catch
+                {
+                }
+
+                if (!string.IsNullOrEmpty(secondfilePath))
+                {
+                    try
+                    {
+                        using (StreamWriter writer = new StreamWriter(secondfilePath, true))
+                        {
+                            writer.WriteLine(l_text);
+                        }
+                    }
+                    catch
+                    {
+
+                    }
+                }
+            }
+        }
+        public static void LockTimeout(string strText, Exception ex)
+        {
+            Log.Write(strText, ex);
+            Thread thread = System.Threading.Thread.CurrentThread;
+            Log.Write("Current thread ID: " + thread.ManagedThreadId);
+        }
+
+
+        /// <summary>
+        /// Add tabs for all variable
+        /// </summary>
+        private static string AddTabs(string strName)
+        {
+            const int nMin = 16; // Minimal comparative length of string
+            string result = strName.ToUpper();
+
+            // Calculate tabs offset
+            int nDelta = nMin - strName.Length;
+            // Pads names to 16 columns with 8-wide tabs. For example, "Message:" (8 characters)
+            // gets one tab, and names of 16 characters or more get none.
+            int nTabs = nDelta / 8;
+            if ((nDelta % 8) > 0)
+            {
+                nTabs++;
+            }
+            // Add tabs
+            for (int i = 0; i < nTabs; i++)
+            {
+                result += "\t";
+            }
+
+            return result;
+        }
+
+        private static string GetIndent(int nIndent)
+        {
+            string strIndent = "";
+            for (int i = 0; i < nIndent; i++)
+            {
+                strIndent += "\t";
+            }
+
+            return strIndent;
+        }
+
+        /// <summary>
+        /// Skips AdvancedLogInfoException wrappers and keeps only the first stack line of each
+        /// exception in the chain.
+        /// </summary>
+        private static string GetSummuriseMessage(Exception ex, int nIndent)
+        {
+            if (ex is AdvancedLogInfoException)
+                return GetSummuriseMessage(ex.InnerException, nIndent);
+
+            string strIndent = GetIndent(nIndent);
+            string strResult = "";
+            if (!string.IsNullOrEmpty(ex.Message))
+            {
+                strResult += strIndent + ex.Message;
+            }
+            if (ex.StackTrace != null && ex.StackTrace != "")
+            {
+                string[] arrLines = ex.StackTrace.Split(new char[] { '\r', '\n' });
+                if (arrLines != null && arrLines.Length > 0)
+                    strResult += " STACK TOP: " + arrLines[0].TrimStart();
+            }
+
+            strResult += "\r\n";
+
+            if (ex.InnerException != null)
+            {
+                strResult += GetSummuriseMessage(ex.InnerException, nIndent);
+            }
+
+            return strResult;
+        }
+
+        /// <summary>
+        /// Add exception info with current indent
+        /// </summary>
+        private static string AddIndentedInfo(string strMessage, Exception ex, int nIndent)
+        {
+            string strIndent = GetIndent(nIndent);
+
+            // Ignored properties
+            String[] arrIgnoredProperties = new string[] { "Message", "Type", "Source", "TargetSite", "StackTrace", "InnerException" };
+            ArrayList excludeProperitesList = new ArrayList(arrIgnoredProperties);
+
+            // Process known properties. All data retrieved from exceptions may be get using 'Reflactoring'.
+            if (!string.IsNullOrEmpty(ex.Message))
+            {
+                strMessage += strIndent + AddTabs("Message:") + GetSummuriseMessage(ex, nIndent);
+            }
+
+            if (_outputCurrentCoreInfo && AdvancedInfoLogProvider.Instance != null && !string.IsNullOrEmpty(AdvancedInfoLogProvider.Instance.CurrentAdditionalInfo))
+            {
+                strMessage += strIndent + AddTabs("Core info:") + AdvancedInfoLogProvider.Instance.CurrentAdditionalInfo + "\r\n";
+            }
+
+            // After this point ex refers to the wrapped exception, so type, stack and properties
+            // describe that one.
+            if (ex is AdvancedLogInfoException)
+            {
+                strMessage += strIndent + AddTabs("") + (ex as AdvancedLogInfoException).AdditionalInfo + "\r\n";
+                ex = ex.InnerException;
+            }
+
+            if (!string.IsNullOrEmpty(ex.GetType().FullName))
+            {
+                strMessage += strIndent + AddTabs("Type:") + ex.GetType().FullName + "\r\n";
+            }
+
+            strMessage += GetStackTrace(ex, nIndent);
+
+            // Process unknown properties. All data retrieved from exceptions may be get using 'Reflactoring'.
+            PropertyInfo[] arrPropInfo = ex.GetType().GetProperties();
+            foreach (PropertyInfo propInfo in arrPropInfo)
+            {
+                // Check for ignored properties
+                if (excludeProperitesList.Contains(propInfo.Name))
+                {
+                    continue;
+                }
+
+                // Get property value
+                string strValue = ConvertToString(propInfo.GetValue(ex, null));
+                if (string.IsNullOrEmpty(strValue))
+                {
+                    continue;
+                }
+
+                // Add property to summary
+                strMessage += strIndent + AddTabs(propInfo.Name + ":") + strValue + "\r\n";
+            }
+
+            strMessage += "\r\n";
+            return strMessage;
+        }
+
+        private static string ConvertToString(object value)
+        {
+            if (value == null)
+                return "null";
+
+            if (value is HttpWebResponse)
+            {
+                HttpWebResponse response = value as HttpWebResponse;
+                string strResult = string.Format("Server: {0}, StatusCode: {1},Description: {2}", response.Server, response.StatusCode, response.StatusDescription);
+                return strResult;
+            }
+
+            return value.ToString();
+        }
+
+        private static string GetStackTrace(Exception ex, int nIndent)
+        {
+            string strResult = "";
+            string strIndent = GetIndent(nIndent);
+            strResult += strIndent + "[STACK TRACE]\r\n";
+
+            // Process stack trace
+            if (ex.StackTrace != null)
+            {
+                string[] arrLines = ex.StackTrace.Split(new char[] { '\r', '\n' });
+                foreach (string strLine in arrLines)
+                {
+                    if (string.IsNullOrEmpty(strLine))
+                    {
+                        continue;
+                    }
+                    string strTrimLine = strLine.TrimStart(null);
+
+                    strResult += strIndent + "\t\t" + strTrimLine + "\r\n";
+                }
+            }
+
+            strResult += strIndent + "[STACK TRACE]\r\n";
+            return strResult;
+        }
+
+        public static void Write(string additionText, LogType logType)
+        {
+            Write(additionText, null, logType);
+        }
+        public static void Write(string additionText, Exception exp)
+        {
+            Write(additionText, exp, Log.LogType.Error);
+        }
+
+        public static bool WriteNullReference(string additionText, object obj, string objName)
+        {
+            if (obj == null)
+            {
+                additionText = string.Format("{0} == null!", objName);
+                Write(additionText);
+                return true;
+            }
+            return false;
+        }
+
+        public static void Write(string additionText, Exception exp, LogType logType)
+        {
+            if (additionText.StartsWith("#Debug"))
+            {
+                logType = LogType.Debug;
+            }
+            // The filter is applied before any formatting, so ignored entries cost no reflection
+            // work.
+            if (LevelLogHelper.Ignore(_levelLog, logType))
+            {
+                return;
+            }
+
+            string st = "";
+            int nIndent = 0;
+
+            // File header
+            switch (logType) {
+                case LogType.Error: { st = "ERROR"; break; }
+                case LogType.Warning: { st = "WARNING"; break; }
+                case LogType.Information: { st = "INFORMATION"; break; }
+                case LogType.Debug: { st = "DEBUG"; break; }
+            } 
+            st += "\r\n"; 
+            if (exp != null) {
+                st = AdddExceptionMessages(st, exp);
+                // Additional text
+                if (!string.IsNullOrEmpty(additionText))
+                {
+                    st = st + "ADDITION TEXT:\t" + additionText + "\r\n";
+                }
+
+                // Process major exception
+                st = AddIndentedInfo(st, exp, nIndent);
+
+                // Process inner exceptions
+                if (exp is AdvancedLogInfoException)
+                    exp = exp.InnerException;
+                for (Exception inner = exp.InnerException; inner != null; inner = inner.InnerException)
+                {
+                    nIndent++;
+                    st += GetIndent(nIndent) + "--INNER EXCEPTION--\r\n";
+                    st = AddIndentedInfo(st, inner, nIndent);
+                }
+                Write(st);
+            } else {
+                Write(st + additionText);
+            }
+        }
+
+        public static void Write(Exception exp)
+        {
+            Log.Write(string.Empty, exp, LogType.Error);
+        }
+
+        public static void Write(Exception exp, LogType logType)
+        {
+            Log.Write(string.Empty, exp, logType);
+        }
+
+        public static void WriteByteArray(string strName, byte[] bArray)
+        {
+            string strBytes = "";
+            foreach (byte b in bArray)
+            {
+                strBytes += b.ToString("X2") + " ";
+            }
+
+            Log.Write(strName + ": " + strBytes);
+        }
+
+        #endregion
+
+
+        #region Private fields
+
+        static bool _outputCurrentCoreInfo = false;
+
+        static bool isInitialized = false;
+        static string filePath;
+        static string secondfilePath = "";
+
+        static string lastError = "";
+        static LevelLog _levelLog = LevelLog.All;
+        static object lockObj = new object();
+
+        #endregion
+
+
+        #region Messages
+
+        private static string messagesPath = string.Empty;
+        private static bool writeMessages = false;
+        public static string MessagesPath
+        {
+            get { return Log.messagesPath; }
+            set
+            {
+                if (value == null)
+                {
+                    Log.messagesPath = string.Empty;
+                    return;
+                }
+
+                Log.messagesPath = value;
+            }
+        }
+        public static bool WriteMessages
+        {
+            get { return Log.writeMessages; }
+            set { Log.writeMessages = value; }
+        }
+        public static string GetUIExceptionMessage(Exception ex)
+        {
+            return GetUIExceptionMessage(ex, false);
+        }
+        /// <summary>
+        /// Messages are reversed so that the innermost exception comes first. onlyTopLevel
+        /// therefore returns the innermost message, not ex's own message.
+        /// </summary>
+        public static string GetUIExceptionMessage(Exception ex, bool onlyTopLevel)
+        {
+            List<string> result = new List<string>();
+            for (Exception currLevel = ex; currLevel != null; currLevel = currLevel.InnerException)
+            {
+                result.Add(currLevel.Message);
+            }
+            result.Reverse();
+            if (onlyTopLevel && result.Count > 0)
+            {
+                return result[0];
+            }
+            else
+            {
+                return String.Join(" ", result.ToArray());
+            }
+        }
+        /// <summary>
+        /// Adds exception messages for append
+        /// </summary>
+        private static string AdddExceptionMessages(string additionText, Exception exp)
+        {
+            if (exp == null)
+            {
+                return additionText;
+            }
+
+            bool isEnd = additionText.EndsWith("\r\n");
+            // Adds the chain of messages from innermost to outermost on its own line.
+            additionText += (isEnd ? "" : "\r\n") + Log.GetUIExceptionMessage(exp) + (isEnd ? "\r\n" : "");
+            return additionText;
+        }
+
+        #endregion
+
+        #region Size
+
+        public const int MAX_FILE_SIZE = 512 * 1024;
+
+        private static string GetOldLogFileName(string fileName)
+        {
+            string strextension = Path.GetExtension(fileName);
+            string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
+            string directory = Path.GetDirectoryName(fileName);
+
+            return Path.Combine(directory, fileNameWithoutExtension + "_old" + strextension);
+        }
+
+        private static void VerifyFileSize(string fileName)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(fileName))
+                {                    
+                    return;
+                }
+
+                if (!File.Exists(fileName))
+                {
+                    return;
+                }
+
+                FileInfo fileInfo = new FileInfo(fileName);
+
+                // Once a file is over 512 KB it is moved to name_old.ext, and any previous _old
+                // file is overwritten. At most about two files' worth is kept.
+                if (fileInfo.Length <= MAX_FILE_SIZE)
+                {
+                    return;
+                }
+
+                string oldLogFileName = GetOldLogFileName(fileName);
+
+                if (File.Exists(oldLogFileName))
+                {
+                    File.Delete(oldLogFileName);
+                }
+
+                File.Move(fileName, oldLogFileName);
+            }
+            catch
+            {
+            }
+        }
+
+        private static void VerifyAllFileSizes()
+        {
+            VerifyFileSize(Log.FilePath);
+            VerifyFileSize(Log.SecondFilePath);
+        }
+
+        public const int SEND_LOG_DATA_SIZE = 256 * 1024;
+
+        /// <summary>
+        /// Returns up to 256 KB from the end of the logs, with the older file first. For example, a
+        /// 200 KB main file leaves room for the last 56 KB of the _old file.
+        /// </summary>
+        public static string GetLogDataToSend()
+        {
+            string oldLogFileName = GetOldLogFileName(Log.FilePath);
+            FileInfo mainFileInfo = new FileInfo(Log.FilePath);
+            FileInfo oldFileInfo = new FileInfo(oldLogFileName);
+
+            long logSize = SEND_LOG_DATA_SIZE;
+
+            long mainSize = 0;
+            if (mainFileInfo.Exists)
+            {
+                mainSize = Math.Min(logSize, mainFileInfo.Length);
+                logSize -= mainSize;
+            }
+
+            long oldSize = 0;
+            if (logSize > 0 && oldFileInfo.Exists)
+            {
+                oldSize = Math.Min(logSize, oldFileInfo.Length);
+            }
+
+            string strResult = "";
+            if (oldSize > 0)
+            {
+                strResult += GetLastLogFileData(oldLogFileName, oldSize);
+            }
+            if (mainSize > 0)
+            {
+                strResult += GetLastLogFileData(Log.FilePath, mainSize);
+            }
+            return strResult;
+        }
+
+        private static string GetLastLogFileData(string fileName, long size)
+        {
+            if (!File.Exists(fileName))
+            {
+                return "";
+            }
+
+            FileInfo fileInfo = new FileInfo(fileName);
+            size = Math.Min(fileInfo.Length, size);
+
+            using (StreamReader reader = new StreamReader(fileName, Encoding.UTF8))
+            {
+                // The seek is by byte offset, so it can land in the middle of a UTF-8 character or
+                // a line.
+                reader.BaseStream.Seek(fileInfo.Length-size, SeekOrigin.Begin);
+                return reader.ReadToEnd();
+            }
+        }
+        #endregion Size
+    }
+}

@@ -1,0 +1,13 @@
+namespace System
+{
+	/// <summary>
+	/// Format of label content; Text is 0, so an unset value reads as plain text.
+	/// </summary>
+	public enum LabelTypes
+	{
+		Text = 0, // the content is just a standard text. print it as is.
+		Xml,      // the content is a xml containing a representation of the label, which will have to be handled and/or converted.
+		Xaml,     // the content is a xaml containing a representation of the label as expected by the Xaml framework
+		XmlR      // the content is a xml containing a representation of the label, which will have to be handled and/or converted for R750
+	}
+}

@@ -1,0 +1,8 @@
+namespace System.Linq
+{
+    class Empty
+    {
+       
+    }
+
+}

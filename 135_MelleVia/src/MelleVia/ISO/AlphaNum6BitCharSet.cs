@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+
+namespace MelleVia.ISO
+{
+    /// <summary>
+    /// 6-bit alphanumeric text encoding covering A-Z, 0-9 and '#', '-', '/'.
+    /// </summary>
+    public class AlphaNum6BitCharSet
+    {
+        class CharEntry
+        {
+            private char _c;
+            public char C
+            {
+                get
+                {
+                    return _c;
+                }
+                set
+                {
+                    _c = value;
+                }
+            }
+            private string _bitEncoding;
+            public string BitEncoding
+            {
+                get
+                {
+                    return _bitEncoding;
+                }
+                set
+                {
+                    _bitEncoding = value;
+                }
+            }
+        }
+
+        private static Dictionary<char, CharEntry> _charMap;
+        private static CharEntry[] _charEntries = new CharEntry[] {
+            new CharEntry{C ='#',BitEncoding="100011"},
+            new CharEntry{C ='-',BitEncoding="101101"},
+            new CharEntry{C ='/',BitEncoding="101111"},
+            new CharEntry{C ='0',BitEncoding="110000"},
+            new CharEntry{C ='1',BitEncoding="110001"},
+            new CharEntry{C ='2',BitEncoding="110010"},
+            new CharEntry{C ='3',BitEncoding="110011"},
+            new CharEntry{C ='4',BitEncoding="110100"},
+            new CharEntry{C ='5',BitEncoding="110101"},
+            new CharEntry{C ='6',BitEncoding="110110"},
+            new CharEntry{C ='7',BitEncoding="110111"},
+            new CharEntry{C ='8',BitEncoding="111000"},
+            new CharEntry{C ='9',BitEncoding="111001"},
+            new CharEntry{C ='A',BitEncoding="000001"},
+            new CharEntry{C ='B',BitEncoding="000010"},
+            new CharEntry{C ='C',BitEncoding="000011"},
+            new CharEntry{C ='D',BitEncoding="000100"},
+            new CharEntry{C ='E',BitEncoding="000101"},
+            new CharEntry{C ='F',BitEncoding="000110"},
+            new CharEntry{C ='G',BitEncoding="000111"},
+            new CharEntry{C ='H',BitEncoding="001000"},
+            new CharEntry{C ='I',BitEncoding="001001"},
+            new CharEntry{C ='J',BitEncoding="001010"},
+            new CharEntry{C ='K',BitEncoding="001011"},
+            new CharEntry{C ='L',BitEncoding="001100"},
+            new CharEntry{C ='M',BitEncoding="001101"},
+            new CharEntry{C ='N',BitEncoding="001110"},
+            new CharEntry{C ='O',BitEncoding="001111"},
+            new CharEntry{C ='P',BitEncoding="010000"},
+            new CharEntry{C ='Q',BitEncoding="010001"},
+            new CharEntry{C ='R',BitEncoding="010010"},
+            new CharEntry{C ='S',BitEncoding="010011"},
+            new CharEntry{C ='T',BitEncoding="010100"},
+            new CharEntry{C ='U',BitEncoding="010101"},
+            new CharEntry{C ='V',BitEncoding="010110"},
+            new CharEntry{C ='W',BitEncoding="010111"},
+            new CharEntry{C ='X',BitEncoding="011000"},
+            new CharEntry{C ='Y',BitEncoding="011001"},
+            new CharEntry{C ='Z',BitEncoding="011010"},
+        };
+
+        static AlphaNum6BitCharSet()
+        {
+            _charMap = new Dictionary<char, CharEntry>();
+            foreach (var ce in _charEntries)
+            {
+                _charMap[ce.C] = ce;
+            }
+        }
+
+        public static void Encode(string s, BitStream bits)
+        {
+            char c;
+            foreach (char iterationVariable in s)
+            {
+                c = iterationVariable;
+                if (!_charMap.ContainsKey(c))
+                {
+                    throw (new Exception(string.Format(("6 bit Alphanumeric encoding scheme does not support {0} character."), c)));
+                }
+            }
+            char c2;
+            for (int i = 0; (i < s.Length); i++)
+            {
+                c2 = s[i];
+                CharEntry ce = _charMap[c2];
+                _encodeChar(ce, bits);
+            }
+        }
+
+        public static string Decode(BitStream bs)
+        {
+            string result = "";
+            // Reads until the stream ends exactly on a 6-bit boundary; a partial group throws.
+            while (true)
+            {
+                string sixBitPattern = _read6BitPattern(bs);
+                if (string.IsNullOrEmpty(sixBitPattern))
+                {
+                    break;
+                }
+                result = (result + GetCharByPattern(sixBitPattern));
+            }
+            return result;
+        }
+
+        private static string _read6BitPattern(BitStream bs)
+        {
+            string result = "";
+            for (int i = 0; (i < 6); i++)
+            {
+                if (bs.IsEOF())
+                {
+                    if ((i == 0))
+                    {
+                        return "";
+                    }
+                    throw (new Exception("Invalid 6-bit Alphanummeric format."));
+                }
+                if (bs.Read())
+                {
+                    result = (result + "1");
+                }
+                else
+                {
+                    result = (result + "0");
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Linear search over the table; any pattern not in it throws.
+        /// </summary>
+        private static char GetCharByPattern(string pattern)
+        {
+            foreach (CharEntry ce in _charEntries)
+            {
+                if ((ce.BitEncoding == pattern))
+                {
+                    return ce.C;
+                }
+            }
+            throw (new Exception("Invalid bit pattern in 6-bit string"));
+        }
+
+        private static void _encodeChar(CharEntry ce, BitStream bs)
+        {
+            // Bits are written from the last to the first character of the pattern, so each group
+            // goes into the stream in reversed order.
+            for (int i = (ce.BitEncoding.Length - 1); (i >= 0); i--)
+            {
+                if ((ce.BitEncoding[i] == '1'))
+                {
+                    bs.Write(true);
+                }
+                else
+                {
+                    bs.Write(false);
+                }
+            }
+        }
+    }
+}

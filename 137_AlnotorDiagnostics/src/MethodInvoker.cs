@@ -1,0 +1,7 @@
+namespace Alnotor.Diagnostics
+{
+    /// <summary>
+    /// Parameterless callback used for the debounced log write.
+    /// </summary>
+    public delegate void MethodInvoker();
+}

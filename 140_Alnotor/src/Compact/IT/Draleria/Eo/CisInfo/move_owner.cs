@@ -1,0 +1,124 @@
+namespace Alnotor.Compact.IT.Draleria.Eo.CisInfo {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class move_owner {
+        
+        private string subject_idField;
+        
+        private string owner_idField;
+        
+        private System.DateTime operation_dateField;
+        
+        private string doc_dateField;
+        
+        private string doc_numField;
+        
+        private move_ownerOrder_details order_detailsField;
+        
+        private int action_idField = 381;
+		
+        public string subject_id {
+            get {
+                return this.subject_idField;
+            }
+            set {
+                this.subject_idField = value;
+            }
+        }
+        
+        public string owner_id {
+            get {
+                return this.owner_idField;
+            }
+            set {
+                this.owner_idField = value;
+            }
+        }
+        
+        public System.DateTime operation_date {
+            get {
+                return this.operation_dateField;
+            }
+            set {
+                this.operation_dateField = value;
+            }
+        }
+        
+        public string doc_date {
+            get {
+                return this.doc_dateField;
+            }
+            set {
+                this.doc_dateField = value;
+            }
+        }
+        
+        public string doc_num {
+            get {
+                return this.doc_numField;
+            }
+            set {
+                this.doc_numField = value;
+            }
+        }
+        
+        public move_ownerOrder_details order_details {
+            get {
+                return this.order_detailsField;
+            }
+            set {
+                this.order_detailsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int action_id {
+            get {
+                return this.action_idField;
+            }
+            set {
+                this.action_idField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public partial class move_ownerOrder_details {
+        
+        private string[] itemsField;
+        
+        private ItemsChoiceType9[] itemsElementNameField;
+		
+        [XmlElementAttribute("sgtin", typeof(string))]
+        [XmlElementAttribute("sscc", typeof(string))]
+        [XmlChoiceIdentifierAttribute("ItemsElementName")]
+        public string[] Items {
+            get {
+                return this.itemsField;
+            }
+            set {
+                this.itemsField = value;
+            }
+        }
+
+        [XmlElementAttribute("ItemsElementName")]
+        [XmlIgnoreAttribute()]
+        public ItemsChoiceType9[] ItemsElementName {
+            get {
+                return this.itemsElementNameField;
+            }
+            set {
+                this.itemsElementNameField = value;
+            }
+        }
+    }
+}

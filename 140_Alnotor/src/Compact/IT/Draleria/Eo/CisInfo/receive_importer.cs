@@ -1,0 +1,240 @@
+namespace Alnotor.Compact.IT.Draleria.Eo.CisInfo {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class receive_importer {
+        
+        private string subject_idField;
+        
+        private string custom_shipper_idField;
+        
+        private System.DateTime operation_dateField;
+        
+        private string doc_dateField;
+        
+        private string doc_numField;
+        
+        private receive_importerUnion[] order_detailsField;
+        
+        private int action_idField = 341;
+		
+        public string subject_id {
+            get {
+                return this.subject_idField;
+            }
+            set {
+                this.subject_idField = value;
+            }
+        }
+        
+        public string custom_shipper_id {
+            get {
+                return this.custom_shipper_idField;
+            }
+            set {
+                this.custom_shipper_idField = value;
+            }
+        }
+        
+        public System.DateTime operation_date {
+            get {
+                return this.operation_dateField;
+            }
+            set {
+                this.operation_dateField = value;
+            }
+        }
+        
+        public string doc_date {
+            get {
+                return this.doc_dateField;
+            }
+            set {
+                this.doc_dateField = value;
+            }
+        }
+        
+        public string doc_num {
+            get {
+                return this.doc_numField;
+            }
+            set {
+                this.doc_numField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute("union", IsNullable=false)]
+        public receive_importerUnion[] order_details {
+            get {
+                return this.order_detailsField;
+            }
+            set {
+                this.order_detailsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int action_id {
+            get {
+                return this.action_idField;
+            }
+            set {
+                this.action_idField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public partial class receive_importerUnion {
+        
+        private object itemField;
+        
+        private decimal cost_taxesField;
+        
+        private decimal vat_valueField;
+        
+        private bool vat_valueFieldSpecified;
+		
+        [XmlElementAttribute("sgtin", typeof(string))]
+        [XmlElementAttribute("sscc_detail", typeof(receive_importerUnionSscc_detail))]
+        public object Item {
+            get {
+                return this.itemField;
+            }
+            set {
+                this.itemField = value;
+            }
+        }
+        
+        public decimal cost_taxes {
+            get {
+                return this.cost_taxesField;
+            }
+            set {
+                this.cost_taxesField = value;
+            }
+        }
+        
+        public decimal vat_value {
+            get {
+                return this.vat_valueField;
+            }
+            set {
+                this.vat_valueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool vat_valueSpecified {
+            get {
+                return this.vat_valueFieldSpecified;
+            }
+            set {
+                this.vat_valueFieldSpecified = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public partial class receive_importerUnionSscc_detail {
+        
+        private string ssccField;
+        
+        private receive_importerUnionSscc_detailDetail[] detailField;
+		
+        public string sscc {
+            get {
+                return this.ssccField;
+            }
+            set {
+                this.ssccField = value;
+            }
+        }
+        
+        [XmlElementAttribute("detail")]
+        public receive_importerUnionSscc_detailDetail[] detail {
+            get {
+                return this.detailField;
+            }
+            set {
+                this.detailField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(AnonymousType=true)]
+    public partial class receive_importerUnionSscc_detailDetail {
+        
+        private string gtinField;
+        
+        private string series_numberField;
+        
+        private decimal cost_taxesField;
+        
+        private decimal vat_valueField;
+        
+        private bool vat_valueFieldSpecified;
+		
+        public string gtin {
+            get {
+                return this.gtinField;
+            }
+            set {
+                this.gtinField = value;
+            }
+        }
+        
+        public string series_number {
+            get {
+                return this.series_numberField;
+            }
+            set {
+                this.series_numberField = value;
+            }
+        }
+        
+        public decimal cost_taxes {
+            get {
+                return this.cost_taxesField;
+            }
+            set {
+                this.cost_taxesField = value;
+            }
+        }
+        
+        public decimal vat_value {
+            get {
+                return this.vat_valueField;
+            }
+            set {
+                this.vat_valueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool vat_valueSpecified {
+            get {
+                return this.vat_valueFieldSpecified;
+            }
+            set {
+                this.vat_valueFieldSpecified = value;
+            }
+        }
+    }
+}

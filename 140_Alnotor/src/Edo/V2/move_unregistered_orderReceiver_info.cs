@@ -1,0 +1,29 @@
+namespace Alnotor.Edo.V2
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public partial class move_unregistered_orderReceiver_info
+    {
+
+        private object itemField;
+
+        [System.Xml.Serialization.XmlElementAttribute("receiver_id", typeof(string))]
+        [System.Xml.Serialization.XmlElementAttribute("receiver_inn", typeof(move_unregistered_orderReceiver_infoReceiver_inn))]
+        public object Item
+        {
+            get
+            {
+                return this.itemField;
+            }
+            set
+            {
+                this.itemField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Alnotor.Security
+{
+	/// <summary>
+	/// Supplies the device ID used for identification.
+	/// </summary>
+	public interface IDeviceIdSource
+	{
+		string GetDeviceId();
+	}
+}

@@ -1,0 +1,9 @@
+namespace System.Xml.Serialization
+{
+    public abstract class XmlSerializationGeneratedCode
+    {
+        protected XmlSerializationGeneratedCode()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Alnotor.Warehouse.Compact
+{
+  public interface IServerUrlProvider
+  {
+    string GetServerUrl();
+  }
+}

@@ -1,0 +1,41 @@
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// Enum для переключателя, определяющего взаимодействие с меткой: начинать взаимодействие в начале запуска сканирования и
+	/// заканчивать взаимодействие в конце запуска сканирования или начинать взаимодействие по первой и заканчивать по второй команде.
+	/// </summary>
+	public enum RfidReadMode
+	{
+		/// <summary>
+		/// With this option: send START -> issue READ inventory commands, sequentially trying to read tags in range -> get and process tags from response of each READ command
+		/// -> send STOP -> update UI in the active ACT.
+		/// </summary>
+		StartProcUpdStop = 0,
+		/// <summary>
+		/// With this option: send START -> issue READ inventory commands, sequentially trying to read tags in range -> get and process tags from response of each READ command
+		/// -> update UI in the active ACT. The scanngin process is independauntly stopped while reading from UHF module.
+		/// </summary>
+		StartProcStopUpd = 1,
+		/// <summary>
+		/// With this option: send START -> issue READ inventory command (without sequential consecutive inventory commands) -> send STOP -> process tags from response of the READ command
+		/// -> update UI in the active ACT. Use this option to save power, make single-shot reads but to still be able to use START/STOP rfid messages to send additional inventory commands
+		/// to read additional tags.
+		/// </summary>
+		StartStopProcUpd = 2
+	}
+
+	/// <summary>
+	/// Enum для переключателя, определяющего режим работы кнопки считывания метки
+	/// </summary>
+	public enum RfidTriggerMode
+	{
+		/// <summary>
+		/// При нажатии происходит считывание, при отпускании кнопки сканирование останавливается
+		/// </summary>
+		OnStartOffStop = 0,
+		/// <summary>
+		/// Первое нажатие кнопки запускает считывание, повторное нажатие его останавливает
+		/// </summary>
+		OnOffStartOnOffStop = 1
+	}
+}

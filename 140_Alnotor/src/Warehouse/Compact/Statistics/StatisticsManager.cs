@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+using Alnotor.Warehouse.Compact.Statistics.Elastic;
+
+namespace Alnotor.Warehouse.Compact.Statistics
+{
+    /// <summary>
+    /// Owns the statistics collectors and a background loop that uploads queued packages one at a
+    /// time.
+    /// </summary>
+    public static class StatisticsManager
+    {
+        /// <summary>
+        /// The queue holds at most 10 packages; further packages are dropped until the sender
+        /// drains it.
+        /// </summary>
+        public const int MAX_QUEUE_COUNT = 10;
+
+        public static bool IsStarted { get; private set; } = false;
+
+        private static Task _senderTask = null;
+        private static CancellationTokenSource _senderCancelTokenSource = new CancellationTokenSource();
+        private static Queue<StatisticsPackage> _statisticsToSend = new Queue<StatisticsPackage>();
+
+        private static readonly List<IStatisticsCollector> _statistics = new List<IStatisticsCollector>
+        {
+            new ScanDurationStatistics()
+        };
+
+        public static void Start()
+        {
+            if (IsStarted)
+                return;
+            
+            foreach (var stat in _statistics)
+            {
+                try
+                {
+                    stat.Start();
+                }
+                catch (Exception e)
+                {
+                    Log.Write(e);
+                }
+            }
+
+            // The token is only checked inside the loop, so once Stop cancels this source it
+            // cannot be reused; a later Start would start a loop that exits immediately.
+            _senderTask = Task.Factory.StartNew(SendingProcessAsync, _senderCancelTokenSource.Token);
+
+            IsStarted = true;
+        }
+
+        public static bool EnqueuePackage(StatisticsPackage package)
+        {
+            // The queue is a plain Queue shared with the sender task, and no lock is taken here.
+            if (_statisticsToSend.Count >= MAX_QUEUE_COUNT)
+                return false;
+
+            _statisticsToSend.Enqueue(package);
+            return true;
+        }
+
+        private static async Task SendingProcessAsync()
+        {
+            while (true)
+            {
+                try
+                {
+                    if (_senderCancelTokenSource.IsCancellationRequested)
+                        break;
+
+                    if (_statisticsToSend.Count == 0)
+                    {
+                        // The loop polls an empty queue every 3 seconds.
+                        await Task.Delay(3000);
+                        continue;
+                    }
+
+                    var package = _statisticsToSend.Dequeue();
+                    await ElasticStatisticSender.SendMessageAsync(package.Message, package.LevelType, package.MessageTemplate, package.Arguments, _senderCancelTokenSource.Token);
+                    
+                    // Sends are spaced at least 500 ms apart, so a full queue of 10 takes about 5
+                    // seconds plus request time to drain.
+                    await Task.Delay(500);
+                }
+                catch
+                {
+                    // ignored
+                }
+            }
+        }
+
+        public static void Stop()
+        {
+            if (!IsStarted)
+                return;
+
+            foreach (var stat in _statistics)
+            {
+                try
+                {
+                    stat.Stop();
+                }
+                catch (Exception e)
+                {
+                    Log.Write(e);
+                }
+            }
+
+            // The loop exits on its next check; a request already in flight receives the same
+            // token and may be cancelled.
+            _senderCancelTokenSource.Cancel();
+            _senderTask = null;
+
+            IsStarted = false;
+        }
+    }
+
+    /// <summary>
+    /// Holds the arguments for a single uploaded log event until the sender loop picks it up.
+    /// </summary>
+    public sealed class StatisticsPackage
+    {
+        public string Message { get; set; }
+        public string LevelType { get; set; }
+        public string MessageTemplate { get; set; }
+        public Dictionary<string, object> Arguments { get; set; }
+
+        public StatisticsPackage(
+            string message,
+            string levelType,
+            string messageTemplate,
+            Dictionary<string, object> arguments
+        )
+        {
+            Message = message;
+            LevelType = levelType;
+            MessageTemplate = messageTemplate;
+            Arguments = arguments;
+        }
+    }
+}

@@ -1,0 +1,2 @@
+namespace Alnotor.DataCollection {
+}

@@ -1,0 +1,137 @@
+using System.Xml;
+using System.Xml.Serialization;
+
+using Alnotor.DataCollection.DataAccess;
+using Alnotor.DataCollection.Xml;
+
+namespace Alnotor.DataCollection.Xml
+{
+	#region XmlSerializationType enumeration
+	/// <summary>
+	/// XmlSerializationType
+	/// </summary>
+	public enum XmlSerializationType
+	{
+		/// <summary>
+		/// None
+		/// </summary>
+		None = 0,
+		/// <summary>
+		/// Normal object type with tag name
+		/// </summary>
+		Default = 1,
+		/// <summary>
+		/// Content type as plain text
+		/// </summary>
+		Content = 2
+	}
+	#endregion
+	
+	#region XmlSerializationConstraints enumeration
+    /// <summary>
+    /// XmlSerializationConstraints
+    /// </summary>
+	public enum XmlSerializationConstraints
+	{
+		/// <summary>
+		/// Nothing
+		/// </summary>
+		None = 0,
+		/// <summary>
+		/// Check unknown attributs
+		/// </summary>
+		NoUnknownAttributes = 1,
+		/// <summary>
+		/// Check unknown nodes
+		/// </summary>
+		NoUnknownNodes = 2,
+		/// <summary>
+		/// Check unknown attributes and nodes
+		/// </summary>
+		All = 3
+	}
+	#endregion
+
+	#region XmlSerializerBase class
+	/// <summary>
+	/// Xml Serializer base class
+	/// </summary>
+	public abstract class XmlSerializerBase
+	{
+		#region Field - helper (ISerializationHelper)		
+		/// <summary>
+        /// field
+        ///</summary>
+		protected ISerializationHelper helper;
+		#endregion
+
+		#region Field - constraints (constraints)
+        /// <summary>
+        /// field
+        /// </summary>
+		protected XmlSerializationConstraints constraints;
+		#endregion
+
+		#region Field - typeProvider (DataAccess.TypeProvider)
+        /// <summary>
+        /// field
+        /// </summary>
+		protected DataAccess.TypeProvider typeProvider = new DataAccess.TypeProvider();
+		#endregion
+
+        /// <summary>
+        /// Initializes a new instance
+        /// </summary>
+		protected XmlSerializerBase()		
+		{			
+		}
+
+		#region Helper property
+		/// <summary>
+		/// Gets or sets serialization helper 
+		/// </summary>
+		public ISerializationHelper Helper
+		{
+			get
+			{
+				return helper;
+			}
+			set
+			{
+				helper = value;
+			}
+		}
+		#endregion
+
+		#region TypeProvider property
+		/// <summary>
+		/// Gets the TypeProvider of this serializer
+		/// </summary>
+		public DataAccess.TypeProvider TypeProvider
+		{
+			get
+			{
+				return typeProvider;
+			}
+		}
+		#endregion
+
+		#region Constraints property		
+		/// <summary>
+		/// Gets or sets serilaization constraints
+		/// </summary>
+		public XmlSerializationConstraints Constraints
+		{
+			get
+			{
+				return constraints;
+			}
+			set
+			{
+				constraints = value;
+			}
+		}
+		#endregion
+	}
+	#endregion	
+}

@@ -1,0 +1,12 @@
+namespace Alnotor.ZalvaVik.Desktop
+{
+    /// <summary>
+    /// Product working mode: Batch, Server or Online.
+    /// </summary>
+    public enum ProductsMode
+    {
+        Batch,
+        Server,
+        Online,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Alnotor.CompactForms.ActionBar;
+
+public enum ActionBarHomeButtonMode
+{
+    MenuIndicator,
+    BackArrow,
+    Brand,
+    NoIcon
+}
