@@ -1,0 +1,31 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Enterprise.Tests
+{
+    /// <summary>Starts a program from out/ under Mono, the way the README starts it.</summary>
+    static class ProgramRunner
+    {
+        public static readonly string OutDir =
+            Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "out"));
+
+        public static (int ExitCode, string Output) Run(string exePath, string args, int timeoutMs = 60000)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + exePath + "\" " + args)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var p = Process.Start(psi))
+            {
+                var err = p.StandardError.ReadToEndAsync();
+                string output = p.StandardOutput.ReadToEnd();
+                if (!p.WaitForExit(timeoutMs)) { p.Kill(); throw new TimeoutException(exePath); }
+                return (p.ExitCode, output + err.Result);
+            }
+        }
+    }
+}
