@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
@@ -10,7 +11,8 @@ namespace Enterprise.Tests
         public static readonly string OutDir =
             Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "out"));
 
-        public static (int ExitCode, string Output) Run(string exePath, string args, int timeoutMs = 60000)
+        public static (int ExitCode, string Output) Run(string exePath, string args, int timeoutMs = 60000,
+            IDictionary<string, string> environment = null)
         {
             var psi = new ProcessStartInfo("mono", "\"" + exePath + "\" " + args)
             {
@@ -19,6 +21,8 @@ namespace Enterprise.Tests
                 RedirectStandardError = true,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (environment != null)
+                foreach (var pair in environment) psi.EnvironmentVariables[pair.Key] = pair.Value;
             using (var p = Process.Start(psi))
             {
                 var err = p.StandardError.ReadToEndAsync();

@@ -1,0 +1,139 @@
+/*
+ * Stand-in for winspool.drv (the Windows print spooler API), for Mono on Linux.
+ * Used by 158_MelleVia (MelleVia.PrintProcessor.Util.exe, RawPrinterApi) through
+ * <dllmap dll="winspool.drv" target="libwinspool.so"/> in the program's .config.
+ *
+ * Only the print processor calls that the program's jobs make:
+ * AddPrintProcessor, DeletePrintProcessor, EnumPrintProcessors (level 1).
+ * The registered processors are kept as files in one folder, one file a processor,
+ * named by the processor and holding its DLL name:
+ *   $WINSPOOL_STORE, else $HOME/.winspool, else /tmp/winspool.
+ * The built-in "winprint" is always listed, as on Windows.
+ * Mono marshals CharSet.Auto strings as UTF-8 here and reads errno as the last Win32 error.
+ */
+#include <dirent.h>
+#include <errno.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <sys/stat.h>
+#include <unistd.h>
+
+#define ERROR_ACCESS_DENIED 5
+#define ERROR_INVALID_PARAMETER 87
+#define ERROR_INSUFFICIENT_BUFFER 122
+#define ERROR_INVALID_LEVEL 124
+#define ERROR_UNKNOWN_PRINTPROCESSOR 1798
+#define BUILTIN_PROCESSOR "winprint"
+
+static void store_dir(char *buf, size_t size)
+{
+    const char *dir = getenv("WINSPOOL_STORE");
+    const char *home = getenv("HOME");
+    if (dir && *dir)
+        snprintf(buf, size, "%s", dir);
+    else if (home && *home)
+        snprintf(buf, size, "%s/.winspool", home);
+    else
+        snprintf(buf, size, "/tmp/winspool");
+}
+
+/* Fills path with the store file of name; 0 when the name cannot be a file name. */
+static int processor_path(const char *name, char *path, size_t size)
+{
+    char dir[4096];
+    if (!name || !*name || strchr(name, '/') || name[0] == '.')
+        return 0;
+    store_dir(dir, sizeof dir);
+    snprintf(path, size, "%s/%s", dir, name);
+    return 1;
+}
+
+int AddPrintProcessor(const char *pName, const char *pEnvironment, const char *pPathName,
+                      const char *pPrintProcessorName)
+{
+    char dir[4096], path[4352];
+    FILE *f;
+    (void)pName; (void)pEnvironment;
+    if (!pPathName || !*pPathName || !processor_path(pPrintProcessorName, path, sizeof path)) {
+        errno = ERROR_INVALID_PARAMETER;
+        return 0;
+    }
+    store_dir(dir, sizeof dir);
+    mkdir(dir, 0755);
+    f = fopen(path, "w");
+    if (!f) {
+        errno = ERROR_ACCESS_DENIED;
+        return 0;
+    }
+    fprintf(f, "%s\n", pPathName);
+    fclose(f);
+    return 1;
+}
+
+int DeletePrintProcessor(const char *pName, const char *pEnvironment, const char *pPrintProcessorName)
+{
+    char path[4352];
+    (void)pName; (void)pEnvironment;
+    if (!processor_path(pPrintProcessorName, path, sizeof path) || unlink(path) != 0) {
+        errno = ERROR_UNKNOWN_PRINTPROCESSOR;
+        return 0;
+    }
+    return 1;
+}
+
+static int compare_names(const void *a, const void *b)
+{
+    return strcmp(*(char *const *)a, *(char *const *)b);
+}
+
+/* Returns BOOL widened to a pointer, since the caller declares the result as IntPtr. */
+intptr_t EnumPrintProcessors(const char *pName, const char *pEnvironment, uint32_t Level,
+                             unsigned char *pPrintProcessorInfo, uint32_t cbBuf,
+                             uint32_t *pcbNeeded, uint32_t *pcReturned)
+{
+    char dir[4096];
+    char *names[1024];
+    size_t count = 0, needed, i;
+    DIR *d;
+    struct dirent *e;
+    char *text;
+    (void)pName; (void)pEnvironment;
+    if (Level != 1) {
+        errno = ERROR_INVALID_LEVEL;
+        return 0;
+    }
+    names[count++] = strdup(BUILTIN_PROCESSOR);
+    store_dir(dir, sizeof dir);
+    d = opendir(dir);
+    while (d && (e = readdir(d)) != NULL && count < 1024) {
+        if (e->d_name[0] != '.' && strcmp(e->d_name, BUILTIN_PROCESSOR) != 0)
+            names[count++] = strdup(e->d_name);
+    }
+    if (d)
+        closedir(d);
+    qsort(names + 1, count - 1, sizeof names[0], compare_names);
+
+    /* PRINTPROCESSOR_INFO_1 entries first, then the names they point to, in one buffer. */
+    needed = count * sizeof(char *);
+    for (i = 0; i < count; i++)
+        needed += strlen(names[i]) + 1;
+    *pcbNeeded = (uint32_t)needed;
+    *pcReturned = 0;
+    if (!pPrintProcessorInfo || cbBuf < needed) {
+        for (i = 0; i < count; i++)
+            free(names[i]);
+        errno = ERROR_INSUFFICIENT_BUFFER;
+        return 0;
+    }
+    text = (char *)pPrintProcessorInfo + count * sizeof(char *);
+    for (i = 0; i < count; i++) {
+        ((char **)pPrintProcessorInfo)[i] = text;
+        strcpy(text, names[i]);
+        text += strlen(names[i]) + 1;
+        free(names[i]);
+    }
+    *pcReturned = (uint32_t)count;
+    return 1;
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>158_MelleVia print processor util, with the winspool stand-in's store in a temporary folder.
+    /// `-exec add` re-launches itself elevated unless run as root (Mono maps Administrator to root).</summary>
+    public class PrintProcessorUtilTests : IDisposable
+    {
+        readonly string store = Path.Combine(Path.GetTempPath(), "winspool-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(store)) Directory.Delete(store, true);
+        }
+
+        (int ExitCode, string Output) Run(string args) =>
+            ProgramRunner.Run(Path.Combine(ProgramRunner.OutDir, "MelleVia.PrintProcessor.Util.exe"), args,
+                environment: new Dictionary<string, string> { ["WINSPOOL_STORE"] = store });
+
+        static string LastListing(string output) =>
+            output.Substring(output.LastIndexOf("PRINT PROCESSOR LIST:", StringComparison.Ordinal));
+
+        [Fact]
+        public void AddRegistersTheProcessorAndListsIt()
+        {
+            var (code, output) = Run("-exec add");
+            Assert.Equal(0, code);
+            Assert.Contains("STATUS: Добавлен обработчик печати", output);
+            Assert.Contains("Clspprf", LastListing(output));
+        }
+
+        [Fact]
+        public void RemoveUnregistersTheProcessor()
+        {
+            Run("-exec add");
+            var (_, output) = Run("-exec remove");
+            Assert.Contains("STATUS: Удален обработчик печати", output);
+            Assert.DoesNotContain("Clspprf", LastListing(output));
+        }
+
+        [Fact]
+        public void RemoveOfMissingProcessorReportsSpoolerError()
+        {
+            var (_, output) = Run("-exec remove");
+            Assert.Contains("LOG: Неудалось удалить. LastWin32Error: 1798, Отсутствует с таким именем.", output);
+        }
+
+        [Theory]
+        [InlineData("-exec list")]
+        [InlineData("-exec Add")]
+        [InlineData("add")]
+        public void UnknownArgumentsExitSilently(string args)
+        {
+            var (code, output) = Run(args);
+            Assert.Equal(0, code);
+            Assert.Equal("", output);
+            Assert.False(Directory.Exists(store));
+        }
+    }
+}
