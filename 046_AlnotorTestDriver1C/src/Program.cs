@@ -1,4 +1,5 @@
 using System;
+using _1C;
 
 namespace Alnotor.TestDriver1C
 {
