@@ -16,7 +16,7 @@ namespace Alnotor.Warehouse
 	/// names and under aliases from ReflectionAliases, plus numbered access through
 	/// ILanguageExtender.
 	/// </summary>
-	public class ReflectionProxy : IReflect, ILanguageExtender
+	public class ReflectionProxy : IReflect, _1C.ILanguageExtender
 	{
 		private Type type;
 
