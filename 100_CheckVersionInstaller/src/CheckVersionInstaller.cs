@@ -118,7 +118,8 @@ namespace CheckVersionInstaller
         try
         {
             System.Net.WebClient c = new System.Net.WebClient();
-            c.DownloadFile("http://vendor.example/ru/data/versions.xml", s);
+            // The optional custom-action parameter "versionsurl" points the check at another copy of the list.
+            c.DownloadFile(Context.Parameters["versionsurl"] ?? "http://vendor.example/ru/data/versions.xml", s);
             XmlDocument doc = new XmlDataDocument();
             // Clearing the resolver keeps the downloaded file from pulling in external DTDs or
             // entities.
