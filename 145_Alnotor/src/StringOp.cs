@@ -5,7 +5,7 @@ namespace Alnotor
     /// <summary>
     /// Provides methods for performing operations on strings.
     /// </summary>
-    public sealed class StringOp
+    public sealed partial class StringOp
     {
         private StringOp() 
         {

@@ -7,7 +7,7 @@ namespace Alnotor
     /// <summary>
     /// String helpers used when writing values as text.
     /// </summary>
-    public static class StringOp
+    public partial class StringOp
     {
         public static string Join(ICollection collection, string separator)
         {

@@ -26,6 +26,12 @@ namespace Alnotor.DataCollection
 
         }
 
+        public XmlWatchFileStream(string path, FileMode mode, FileAccess access, FileShare share)
+            : base(path, mode, access, share)
+        {
+            this.path = path;
+        }
+
         internal void AddTag(string tag)
         {
             watchingTags.Add(tag);

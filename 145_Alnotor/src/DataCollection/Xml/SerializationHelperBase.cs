@@ -103,8 +103,8 @@ namespace Alnotor.DataCollection.Xml
 				{
 					// Получаем данные аттрибута из проперти.
 					XmlSerializableAttribute serializableAttribute = Attribute.GetCustomAttribute(property, typeof(XmlSerializableAttribute)) as XmlSerializableAttribute;
-					// A property is included unless it is explicitly marked NoSerialization.
-					if (serializableAttribute == null || serializableAttribute.SerializationType != XmlSerializationType.NoSerialization)
+					// A property is included unless it is explicitly marked None.
+					if (serializableAttribute == null || serializableAttribute.SerializationType != XmlSerializationType.None)
 					{
 						bool serializeByContent = (serializableAttribute != null && serializableAttribute.SerializationType == XmlSerializationType.Content);
 

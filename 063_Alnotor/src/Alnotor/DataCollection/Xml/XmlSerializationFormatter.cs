@@ -72,8 +72,8 @@ namespace Alnotor.DataCollection.Xml
         /// set once every remaining attribute has been buffered into attributes, or when the
         /// element has none. After end is set, named lookups go only to the dictionary.
         /// </summary>
-        private bool startReadAttributesCalled = false;
-        private bool endReadAttributesCalled = false;
+        internal bool startReadAttributesCalled = false;
+        internal bool endReadAttributesCalled = false;
 
         /// <summary>
         /// Each instance takes one attributes dictionary and one nodes dictionary from the static
@@ -833,7 +833,7 @@ namespace Alnotor.DataCollection.Xml
             if (!endReadAttributesCalled) this.EndReadAttributes();
 
             // Unlike ReadNode, this does not check the node buffer.
-            return serializer.ReadNodeAsXml(schema, bag, xmlName);
+            return serializer.ReadNodeAsXml(schema, bag, xmlName, false);
         }
 
         /// <summary>
