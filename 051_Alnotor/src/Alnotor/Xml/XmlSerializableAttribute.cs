@@ -21,7 +21,7 @@ namespace Alnotor.Xml {
 		/// <summary>
 		/// Initializes a new instance of XmlSerializableAttribute class
 		/// </summary>
-		public XmlSerializableAttribute(bool serializable) : this(serializable ? XmlSerializationType.Default : XmlSerializationType.None) {
+		public XmlSerializableAttribute(bool serializable) : this(serializable ? XmlSerializationType.Default : XmlSerializationType.DoNotSerialize) {
 		}
 
 		/// <summary>

@@ -89,13 +89,13 @@ namespace Alnotor.Xml
 		void RegisterTypePrivate(Type type)
 		{
 			var schema = helper.GetSerializationSchema(type);
-			foreach (var entry in schema.Entries)
+			foreach (XmlSerializationSchemaEntry entry in schema.Entries)
 				if (!typeProvider.Contains(entry.MemberType))
 				{
 					typeProvider.Add(entry.memberType);
 					RegisterTypePrivate(entry.memberType);
 				}
-			foreach (var type1 in schema.ItemTypes)
+			foreach (Type type1 in schema.ItemTypes)
 				if (!typeProvider.Contains(type1))
 				{
 					typeProvider.Add(type1);

@@ -26,7 +26,7 @@ namespace Alnotor.DataCollection.DataAccess
 		#endregion
 
 		#region Field - namesLookup (Hashtable)
-		private Hashtable namesLookup = new Hashtable();
+		protected Hashtable namesLookup = new Hashtable();
 		#endregion
 
 		#region Field - longNamesLookup (Hashtable)
@@ -34,7 +34,7 @@ namespace Alnotor.DataCollection.DataAccess
 		#endregion
 
 		#region Field - registeredAssemblies (ArrayList)
-		private ArrayList registeredAssemblies = new ArrayList();
+		protected ArrayList registeredAssemblies = new ArrayList();
 		#endregion
 
 		#region Field - notFoundTypesLookup (Hashtable)
@@ -42,7 +42,7 @@ namespace Alnotor.DataCollection.DataAccess
 		/// Remembers names that failed to resolve, so they are not scanned again. Nothing ever
 		/// removes an entry, so a type added afterwards stays unresolved under that name.
 		/// </summary>
-		private Hashtable notFoundTypesLookup = new Hashtable();
+		protected Hashtable notFoundTypesLookup = new Hashtable();
 		#endregion
 
 		/// <summary>
