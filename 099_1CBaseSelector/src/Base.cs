@@ -5,9 +5,7 @@ using System.Windows.Forms;
 
 
 using Alnotor.Common;
-using Alnotor.DataCollection.Interfaces;
 using Alnotor.Infrastructure;
-using Alnotor.ZalvaVik.ComConnector;
 
 namespace _1CBaseSelector
 {

@@ -1,11 +1,11 @@
-namespace Cassini
+namespace Alnotor.Infrastructure
 {
 	using System;
 	using System.IO;
 	using System.Security.AccessControl;
 	using System.Security.Principal;
 
-	class FolderInfo
+	public partial class FolderInfo
 	{
 		public const string PATH_CLIENTINSTALLER = "Client Installer";
 		const string PATH_CLIENTINSTALLER_EXE = "Setup.exe";

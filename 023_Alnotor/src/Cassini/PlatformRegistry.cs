@@ -1,10 +1,10 @@
-namespace Cassini
+namespace Alnotor.Infrastructure
 {
 	using System;
 	using Microsoft.Win32;
 	using Alnotor;
 
-    class PlatformRegistry
+    public partial class PlatformRegistry
 	{
 		public const string DEFAULT_PLATFORM_PATH_X86 = @"SOFTWARE\Alnotor Soft\ZalvaVik";
 		public const string DEFAULT_PLATFORM_PATH_X64 = @"SOFTWARE\Wow6432Node\Alnotor Soft\ZalvaVik";

@@ -11,6 +11,11 @@ namespace Alnotor
         bool browsable;
         ContextInfo contextInfo = ContextInfo.All;
 
+        // [Intellisense(ContextInfo = ...)] in 055 and 141: browsable, as the name says.
+        public IntellisenseAttribute() : this(true)
+        {
+        }
+
         public IntellisenseAttribute(bool browsable)
         {
             this.browsable = browsable;

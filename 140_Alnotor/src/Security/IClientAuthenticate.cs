@@ -2,8 +2,7 @@ using System.Collections.Generic;
 
 namespace Alnotor.Security
 {
-	public delegate void TempuidHandler(bool isCloudToServerAuthMode);
-	public delegate void TokensUpdated(string accessToken, string refreshToken);
+	// TempuidHandler and TokensUpdated are declared in 089's IAuthCloudLiteProvider.cs.
 	/// <summary>
 	/// Keeps credentials or tokens and exposes the current auth provider, role and user.
 	/// </summary>

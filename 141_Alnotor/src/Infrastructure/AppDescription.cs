@@ -21,7 +21,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 
 using Newtonsoft.Json;
-using Alnotor.ZalvaVik.Systools;
 
 namespace Alnotor.Infrastructure
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Management;
 using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Barcode;
 using Alnotor.Reflect;
 using Alnotor.Common;
 using MultiLang;

@@ -27,7 +27,7 @@ namespace Alnotor.Infrastructure
 		{
 		}
 
-		public AppInstanceCollection(IEnumerable<AppInstance> insts) : base(insts)
+		public AppInstanceCollection(IEnumerable<AppInstance> insts) : base(new List<AppInstance>(insts))
 		{
 		}
 

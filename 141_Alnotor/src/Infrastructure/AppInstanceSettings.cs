@@ -660,7 +660,7 @@ namespace Alnotor.Infrastructure
                     }
                     catch (Exception e1)
                     {
-                        Log.Write(MultiLang.TR.Translate("AXsLTg-81", "Error resetting the settings cache on server"), e1, Log.LogType.FatalError);
+                        Log.Write(MultiLang.TR.Translate("AXsLTg-81", "Error resetting the settings cache on server"), e1, Log.LogType.Error);
                     }
 
                 }

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Collections.Generic;
 using System.Text;
 using System.Reflection;
-using Alnotor.Data;
 using MultiLang;
 
 using ICSharpCode.SharpZipLib.Checksum;
@@ -19,7 +18,7 @@ namespace Alnotor.Infrastructure
     {
         static AppTemplateFile()
         {
-            ZipConstants.DefaultCodePage = 866;
+            ZipStrings.CodePage = 866;
         }
 
         public static void CreateFile(string folderPath, string resultFileName)

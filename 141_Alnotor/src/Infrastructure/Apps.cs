@@ -2028,7 +2028,7 @@ namespace Alnotor.Infrastructure
             // "Магазин 15, Базовый с Кировкой".
             List<App> apps = new List<App>();
 
-            foreach (var item in appsList)
+            foreach (App item in appsList)
             {
                 if (!String.IsNullOrEmpty(item.Name))
                 {

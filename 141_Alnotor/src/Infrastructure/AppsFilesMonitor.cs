@@ -1,6 +1,5 @@
 using System.IO;
 using MultiLang;
-using Alnotor.Tools.Shared;
 using System;
 
 namespace Alnotor.Infrastructure

@@ -330,7 +330,7 @@ namespace Alnotor.Infrastructure
 		{
 			MSServerInfoList l = new MSServerInfoList();
 			try {
-				foreach (WS_Discovery_Device s in WS_Discovery.Discover())
+				foreach (WS_Discovery_Device s in WS_Discovery.Discover("AlnotorPlatform:Server", 5000))
 				{
 					// Matches any device whose model name contains the marker text, ignoring case.
 					if (s.ModelName.ToLower().IndexOf(WSServiceModel) >= 0)

@@ -349,7 +349,7 @@ namespace Alnotor.Infrastructure
             }
             catch (Exception err1)
             {
-                Log.Write(string.Format(TR.Translate("AmiMeA-220", "Backup error '{0}'"), archiveFileName), err1, Log.LogType.Trace);
+                Log.Write(string.Format(TR.Translate("AmiMeA-220", "Backup error '{0}'"), archiveFileName), err1, Log.LogType.Debug);
                 return false;
             }
             finally

@@ -1,4 +1,3 @@
-using Alnotor.Common.Win32;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -76,7 +75,7 @@ namespace Alnotor.Infrastructure
                     proc.WaitForExit(2 * 60 * 1000);
                     if (proc.ExitCode != 0)
                     {
-                        Log.Write(string.Format("exit code {0} for {1} {2}", proc.ExitCode, _path, args), Common.Log.LogType.Error);
+                        Log.Write(string.Format("exit code {0} for {1} {2}", proc.ExitCode, _path, args), Log.LogType.Error);
                     }
                     return proc.ExitCode == 0;
                 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Alnotor.Tools.Shared;
 using MultiLang;
 
 namespace Alnotor.Infrastructure {

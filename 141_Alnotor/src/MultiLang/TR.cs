@@ -43,6 +43,11 @@ namespace MultiLang
             // ID throws here.
             return _resMgr.GetString("_" + StringID.ToString());
         }
+        // TR.T("text"): the text is its own key and its own fallback.
+        public static string T(string Text)
+        {
+            return Translate(Text, Text);
+        }
         public static string Translate(object StringID, string Text)
         {
             try

@@ -32,6 +32,14 @@ namespace Alnotor.DataCollection
 		/// <summary>
 		/// BusinessProcess
 		/// </summary>
-		BusinessProcess
+		BusinessProcess,
+		/// <summary>
+		/// Icon (the Alnotor.Infrastructure/Warehouse classes use it)
+		/// </summary>
+		Icon,
+		/// <summary>
+		/// Application
+		/// </summary>
+		Application
 	}
 }

@@ -3,9 +3,9 @@ using System.Collections;
 using System.Net.NetworkInformation;
 using System.Management;
 
-namespace Alnotor.Warehouse.Design
+namespace Alnotor
 {
-	internal class NetworkAdapter
+	public class NetworkAdapter
 	{
         private static string queryArea = "Win32_NetworkAdapterConfiguration";
 
@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Design
                 : String.Empty;
 		}
 
-		internal static NetworkAdapter[] GetNetworkAdapters(bool onlyWithIp)
+		public static NetworkAdapter[] GetNetworkAdapters(bool onlyWithIp)
 		{
 			// Any failure while querying or reading an instance discards every result and returns
 			// an empty array, so an error looks the same as having no adapters.
@@ -93,7 +93,7 @@ namespace Alnotor.Warehouse.Design
 			}
 		}
 
-		internal static string GetAdapterIp(string adapterName)
+		public static string GetAdapterIp(string adapterName)
 		{
             NetworkAdapter[] nadapters = GetNetworkAdapters(true);
             foreach (NetworkAdapter nadapter in nadapters)

@@ -23,7 +23,14 @@ namespace Alnotor.DataCollection.Xml
 		/// <summary>
 		/// Content type as plain text
 		/// </summary>
-		Content = 2
+		Content = 2,
+		// The names the Alnotor.Infrastructure/Warehouse classes use: NotSerializable and Standard are
+		// None and Default; Attribute (an XML attribute where the value converts to text, else not
+		// written) and Nested (a nested element) are their own values.
+		NotSerializable = None,
+		Standard = Default,
+		Attribute = 3,
+		Nested = 4
 	}
 	#endregion
 	

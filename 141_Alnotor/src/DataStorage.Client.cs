@@ -1,0 +1,121 @@
+namespace Alnotor
+{
+    using System;
+    using System.Web.Services;
+    using System.Web.Services.Protocols;
+
+    /// <summary>
+    /// The rest of the data service client (DataStorage.cs holds its events and a few operations; the
+    /// generated remainder is not in the repo). Written from its callers in Alnotor.Infrastructure: the
+    /// constructor, the shared instance, the completed events and callback fields of the operations in DataStorage.cs, the
+    /// settings and version operations AppInstanceSettings and PlatformComponents call, and
+    /// IUserAuthenticateClient.
+    /// </summary>
+    [System.Web.Services.WebServiceBindingAttribute(Name="DataStorageSoap", Namespace="http://easywarehouse.example/EasyWarehouse")]
+    public partial class DataStorage {
+
+        private System.Threading.SendOrPostCallback SHGetLineIndexFromSelectionOperationCompleted;
+
+        private System.Threading.SendOrPostCallback SHLockOperationCompleted;
+
+        private System.Threading.SendOrPostCallback SHUnlockOperationCompleted;
+
+        private System.Threading.SendOrPostCallback SHExecuteOperationOperationCompleted;
+
+        private System.Threading.SendOrPostCallback GetTablePropertyValueOperationCompleted;
+
+        private System.Threading.SendOrPostCallback GetDocumentTableInfoOperationCompleted;
+
+        private System.Threading.SendOrPostCallback SetTablesInfoOperationCompleted;
+
+        private System.Threading.SendOrPostCallback SetTableOperationCompleted;
+
+        private System.Threading.SendOrPostCallback GetTableOperationCompleted;
+
+        private System.Threading.SendOrPostCallback GetTableVersionOperationCompleted;
+
+        public event SHGetLineIndexFromSelectionCompletedEventHandler SHGetLineIndexFromSelectionCompleted;
+
+        public event SHLockCompletedEventHandler SHLockCompleted;
+
+        public event SHUnlockCompletedEventHandler SHUnlockCompleted;
+
+        public event SHExecuteOperationCompletedEventHandler SHExecuteOperationCompleted;
+
+        public event GetTablePropertyValueCompletedEventHandler GetTablePropertyValueCompleted;
+
+        public event GetDocumentTableInfoCompletedEventHandler GetDocumentTableInfoCompleted;
+
+        public event SetTablesInfoCompletedEventHandler SetTablesInfoCompleted;
+
+        public event SetTableCompletedEventHandler SetTableCompleted;
+
+        public event GetTableCompletedEventHandler GetTableCompleted;
+
+        public event GetTableVersionCompletedEventHandler GetTableVersionCompleted;
+
+        public DataStorage() {
+        }
+
+        /// <summary>
+        /// A client shared by the process; AppInstanceSettings.GetDataStorage returns it when it points at
+        /// the database's data server.
+        /// </summary>
+        public static DataStorage Instance { get; set; }
+
+        public Alnotor.Security.IClientAuthenticate ClientAuth { get; set; }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/Authenticate", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string Authenticate(string login, string password, string authMethodName, object[] authMethodArgs, System.Boolean savePermanently) {
+            object[] results = this.Invoke("Authenticate", new object[] {
+                        login,
+                        password,
+                        authMethodName,
+                        authMethodArgs,
+                        savePermanently});
+            return ((string)(results[0]));
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetVersion", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetVersion() {
+            object[] results = this.Invoke("GetVersion", new object[0]);
+            return ((string)(results[0]));
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetCustomAppInstanceSettingsValue", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetCustomAppInstanceSettingsValue(string name) {
+            object[] results = this.Invoke("GetCustomAppInstanceSettingsValue", new object[] {
+                        name});
+            return ((string)(results[0]));
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/RemoveCustomAppInstanceSettingsValue", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void RemoveCustomAppInstanceSettingsValue(string name) {
+            this.Invoke("RemoveCustomAppInstanceSettingsValue", new object[] {
+                        name});
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/ResetCustomAppInstanceSettingsToDefault", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void ResetCustomAppInstanceSettingsToDefault(bool onlyDefault) {
+            this.Invoke("ResetCustomAppInstanceSettingsToDefault", new object[] {
+                        onlyDefault});
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SetCustomAppInstanceSettingsPartialList", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void SetCustomAppInstanceSettingsPartialList(string settingsListXml) {
+            this.Invoke("SetCustomAppInstanceSettingsPartialList", new object[] {
+                        settingsListXml});
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SaveCustomAppInstanceSettingsChanges", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool SaveCustomAppInstanceSettingsChanges() {
+            object[] results = this.Invoke("SaveCustomAppInstanceSettingsChanges", new object[0]);
+            return ((bool)(results[0]));
+        }
+
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/UndoCustomAppInstanceSettingsChanges", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void UndoCustomAppInstanceSettingsChanges() {
+            this.Invoke("UndoCustomAppInstanceSettingsChanges", new object[0]);
+        }
+    }
+}

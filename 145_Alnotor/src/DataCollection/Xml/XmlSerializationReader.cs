@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Alnotor.DataCollection.DataAccess;
+
+namespace Alnotor.DataCollection.Xml
+{
+	/// <summary>
+	/// Keeps singleton objects as XML files, one "&lt;type name&gt;.xml" per singleton, in one folder
+	/// (SerializationContext.DefaultReader). Written from its callers (141's AppsManager sets it; 055 reads
+	/// through it).
+	/// </summary>
+	public class XmlSerializationReader : ISerializationReader
+	{
+		readonly string folder;
+
+		public XmlSerializationReader(string folder)
+		{
+			this.folder = folder;
+		}
+
+		public string GetSingletonFilePath(string singletonTypeName)
+		{
+			return Path.Combine(folder, singletonTypeName + ".xml");
+		}
+
+		/// <summary>
+		/// Reads a singleton from its XML; the singleton takes its values while it is being built.
+		/// </summary>
+		public void ReadSingletonData(string singletonXml)
+		{
+			new XmlSerializer().Deserialize(singletonXml);
+		}
+
+		/// <summary>
+		/// Copies the stored values into the given singleton; without a file it keeps its own.
+		/// </summary>
+		public void ReadSingletonData(string singletonTypeName, object singleton)
+		{
+			string path = GetSingletonFilePath(singletonTypeName);
+			if (!File.Exists(path))
+				return;
+			object stored = new XmlSerializer().DeserializeFile(path);
+			foreach (PropertyInfo property in singleton.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+					property.SetValue(singleton, property.GetValue(stored, null), null);
+			}
+		}
+
+		public void WriteSingletonData(string singletonTypeName, object singleton)
+		{
+			new XmlSerializer().Serialize(singleton, GetSingletonFilePath(singletonTypeName));
+		}
+
+		public IDictionary<object, uint> WriteSingletonDataWithIndex(string singletonTypeName, object singleton)
+		{
+			return new XmlSerializer().SerializeWithIndex(singleton, GetSingletonFilePath(singletonTypeName));
+		}
+	}
+}
