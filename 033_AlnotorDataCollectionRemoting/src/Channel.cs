@@ -171,7 +171,7 @@ namespace Alnotor.DataCollection.Remoting
 			OnSessionComplete(session);
 		}
 
-		protected Session CreateSession(Socket acceptSocket)
+		protected virtual Session CreateSession(Socket acceptSocket)
 		{
 			return new HttpSession(this, acceptSocket);
 		}

@@ -59,7 +59,7 @@ Connection: Keep-Alive
 			return null;
 		}
 		
-		private string ParsePostSection(string requestData)
+		protected string ParsePostSection(string requestData)
 		{
 			return request.ParsePOST(requestData);
 		}
