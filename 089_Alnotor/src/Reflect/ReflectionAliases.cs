@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.IO;
 using System.Xml;
-using Alnotor.Resources.StringTranslating;
 
 namespace Alnotor.Reflect
 {

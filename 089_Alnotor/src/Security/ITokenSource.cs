@@ -13,6 +13,7 @@ namespace Alnotor.Security
 		void SetToken(String login, String token);
 		void SetToken(String login, String token, bool savePermanently);
 		void SetToken(String login, String token, String refreshToken);
+		void SetToken(String login, String token, String refreshToken, bool savePermanently);
 		void SaveState();
 		/// <summary>
 		/// Listeners learn of state changes through TokenSourceUpdated.

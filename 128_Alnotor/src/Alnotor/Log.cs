@@ -41,6 +41,16 @@ namespace Alnotor
             }
         }
 
+        /// <summary>
+        /// Once set (NLogger.SetLogProvider), entries go to the provider instead of the file.
+        /// </summary>
+        public static ILogProvider Provider { get; set; }
+
+        public static object LockObject
+        {
+            get { return lockObj; }
+        }
+
         public static LevelLog LevelLog
         {
             get { return Log._levelLog; }
@@ -108,6 +118,11 @@ namespace Alnotor
         /// </summary>
         public static void Write(string text)
         {
+            if (Provider != null)
+            {
+                Write(text, null, LogType.Information);
+                return;
+            }
             if (!isInitialized)
             {
                 return;
@@ -379,6 +394,12 @@ namespace Alnotor
             // work.
             if (LevelLogHelper.Ignore(_levelLog, logType))
             {
+                return;
+            }
+
+            if (Provider != null)
+            {
+                Provider.Write(additionText, exp, logType);
                 return;
             }
 

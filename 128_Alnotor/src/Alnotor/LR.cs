@@ -1,0 +1,14 @@
+namespace Alnotor
+{
+    /// <summary>
+    /// Localizer of interface text. No translation tables ship with this assembly, so a phrase is
+    /// returned as given.
+    /// </summary>
+    public class LR
+    {
+        public static string Get(string template)
+        {
+            return template;
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Alnotor
+{
+    /// <summary>
+    /// Windows CE (coredll.dll) declarations used by ChangeNotification, FileVersionInfo,
+    /// MemoryAllocator and Threading.
+    /// </summary>
+    public static class NativeMethods
+    {
+        public const uint INFINITE = 0xFFFFFFFF;
+        public const uint WAIT_TIMEOUT = 0x00000102;
+        public const int ERROR_ALREADY_EXISTS = 183;
+
+        public const uint FILE_ACTION_ADDED = 0x00000001;
+        public const uint FILE_ACTION_REMOVED = 0x00000002;
+        public const uint FILE_ACTION_RENAMED_OLD_NAME = 0x00000004;
+        public const uint FILE_ACTION_RENAMED_NEW_NAME = 0x00000005;
+
+        public enum EventFlags
+        {
+            PULSE = 1,
+            RESET = 2,
+            SET = 3
+        }
+
+        public enum CeVolumeInfoLevel
+        {
+            Standard = 0
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct CE_VOLUME_INFO
+        {
+            public uint cbSize;
+            public uint dwAttributes;
+            public uint dwFlags;
+            public uint dwBlockSize;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+            public string szStoreName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+            public string szPartitionName;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct MEMORYSTATUS
+        {
+            public uint dwLength;
+            public uint dwMemoryLoad;
+            public uint dwTotalPhys;
+            public uint dwAvailPhys;
+            public uint dwTotalPageFile;
+            public uint dwAvailPageFile;
+            public uint dwTotalVirtual;
+            public uint dwAvailVirtual;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct VS_FIXEDFILEINFO
+        {
+            public uint dwSignature;
+            public uint dwStrucVersion;
+            public uint dwFileVersionMS;
+            public uint dwFileVersionLS;
+            public uint dwProductVersionMS;
+            public uint dwProductVersionLS;
+            public uint dwFileFlagsMask;
+            public uint dwFileFlags;
+            public uint dwFileOS;
+            public uint dwFileType;
+            public uint dwFileSubtype;
+            public uint dwFileDateMS;
+            public uint dwFileDateLS;
+        }
+
+        public static bool IsInvalidHandle(IntPtr handle)
+        {
+            return handle == IntPtr.Zero || handle == new IntPtr(-1);
+        }
+
+        public static int GetWinCEMajorVersion()
+        {
+            return Environment.OSVersion.Version.Major;
+        }
+
+        // SetEvent is a macro over EventModify in the Windows CE headers.
+        public static bool SetEvent(IntPtr hEvent)
+        {
+            return EventModify(hEvent, EventFlags.SET);
+        }
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr CreateEvent(IntPtr lpEventAttributes, bool bManualReset, bool bInitialState, string lpName);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr OpenEvent(uint dwDesiredAccess, bool bInheritHandle, string lpName);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool EventModify(IntPtr hEvent, EventFlags func);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern uint WaitForSingleObject(IntPtr hHandle, uint dwMilliseconds);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern uint WaitForMultipleObjects(int nCount, IntPtr[] lpHandles, bool fWaitAll, uint dwMilliseconds);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr hObject);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr FindFirstChangeNotification(string lpPathName, bool bWatchSubtree, uint dwNotifyFilter);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FindNextChangeNotification(IntPtr hChangeHandle);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FindCloseChangeNotification(IntPtr hChangeHandle);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool CeGetFileNotificationInfo(IntPtr hChangeHandle, uint dwFlags, byte[] lpBuffer, int nBufferLength, out int lpBytesReturned, out int lpBytesAvailable);
+
+        [DllImport("coredll.dll", EntryPoint = "CeGetVolumeInfoW", SetLastError = true, CharSet = CharSet.Unicode)]
+        public static extern bool CeGetVolumeInfo(string pszRootPath, CeVolumeInfoLevel InfoLevel, ref CE_VOLUME_INFO lpVolumeInfo);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern int GetFileVersionInfoSize(string lptstrFilename, out uint lpdwHandle);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool GetFileVersionInfo(string lptstrFilename, int dwHandle, int dwLen, IntPtr lpData);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool VerQueryValue(IntPtr pBlock, string lpSubBlock, out IntPtr lplpBuffer, out int puLen);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern void GlobalMemoryStatus(ref MEMORYSTATUS lpBuffer);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool GetSystemMemoryDivision(ref uint lpdwStorePages, ref uint lpdwRamPages, ref uint lpdwPageSize);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern int SetSystemMemoryDivision(uint dwStorePages);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool GetDiskFreeSpaceEx(string lpDirectoryName, ref ulong lpFreeBytesAvailableToCaller, ref ulong lpTotalNumberOfBytes, ref ulong lpTotalNumberOfFreeBytes);
+    }
+}
