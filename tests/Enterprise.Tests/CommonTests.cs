@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Threading;
+using Alnotor;
+using Alnotor.Security;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class CommonTests
+    {
+        private static string TempFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "CommonTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+
+        [Fact]
+        public void LogWritesErrorsToFileThroughNLogger()
+        {
+            string path = TempFile("main.log");
+            try
+            {
+                NLogger.SetLogProvider(path);
+                for (int i = 0; i < 100 && !(Log.Provider is NLogger); i++)
+                    Thread.Sleep(50);
+                Assert.IsType<NLogger>(Log.Provider);
+
+                Log.Write("saving document", new InvalidOperationException("disk is full"));
+                Log.Write("#Debug not written at the default level");
+                Log.Provider.Shutdown();
+
+                string text = File.ReadAllText(path);
+                Assert.Contains("ERROR", text);
+                Assert.Contains("saving document", text);
+                Assert.Contains("System.InvalidOperationException", text);
+                Assert.Contains("disk is full", text);
+                Assert.DoesNotContain("#Debug", text);
+            }
+            finally
+            {
+                Log.Provider = null;
+            }
+        }
+
+        [Fact]
+        public void LogWithoutProviderWritesItsFileAndDropsEntriesBelowTheLevel()
+        {
+            string path = TempFile("plain.log");
+            LevelLog level = Log.LevelLog;
+            try
+            {
+                Log.Initialize(path);
+                Log.Write("scanner connected", Log.LogType.Warning);
+                Log.LevelLog = LevelLog.Error;
+                Log.Write("battery low", Log.LogType.Warning);
+
+                string text = File.ReadAllText(path);
+                Assert.Contains("WARNING\r\nscanner connected", text);
+                Assert.DoesNotContain("battery low", text);
+            }
+            finally
+            {
+                Log.LevelLog = level;
+            }
+        }
+
+        [Fact]
+        public void EncryptorRoundTripsAndAWrongKeyGivesEmptyText()
+        {
+            string secret = Encryptor.EncryptString("p@ssw0rd-Кассир", "device-key");
+            Assert.NotEqual("p@ssw0rd-Кассир", secret);
+            Assert.Equal("p@ssw0rd-Кассир", Encryptor.DecryptString(secret, "device-key"));
+
+            Assert.Equal("", Encryptor.DecryptString(secret, "other-key"));
+            Assert.Equal("", Encryptor.DecryptString("not base64!", "device-key"));
+            // An empty key leaves the text as it is, both ways.
+            Assert.Equal("plain", Encryptor.EncryptString("plain", ""));
+        }
+
+        [Fact]
+        public void IniFileReadsNumbersBySectionAndKeyAndFallsBackToTheDefault()
+        {
+            string path = TempFile("scanner.ini");
+            File.WriteAllText(path, "[Scanner]\r\nTimeout=30\r\nMode=fast\r\n\r\n[Beep]\r\nVolume=7\r\n");
+
+            var ini = new IniFile();
+            Assert.True(ini.Read(path));
+            Assert.Equal(30, ini.GetValue("SCANNER", "timeout", -1));
+            Assert.Equal(7, ini.GetValue("beep", "Volume", -1));
+            Assert.Equal(-1, ini.GetValue("scanner", "mode", -1));
+            Assert.Equal(-1, ini.GetValue("scanner", "absent", -1));
+            Assert.Equal(-1, ini.GetValue("absent", "timeout", -1));
+
+            Assert.False(new IniFile().Read(path + ".missing"));
+        }
+    }
+}
