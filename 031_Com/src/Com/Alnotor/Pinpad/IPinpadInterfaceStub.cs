@@ -62,7 +62,7 @@ namespace Com.Alnotor.Pinpad
         /// Each case must read arguments in the same order the Proxy writes them, and write the
         /// no-exception header before any return value.
         /// </summary>
-        protected override bool OnTransact(int code, Parcel data, Parcel? reply, int flags)
+        protected override bool OnTransact(int code, Parcel data, Parcel? reply, TransactionFlags flags)
         {
             switch (code)
             {

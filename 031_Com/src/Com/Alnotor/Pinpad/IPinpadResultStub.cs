@@ -76,7 +76,7 @@ namespace Com.Alnotor.Pinpad
 
         public IBinder AsBinder() => this;
 
-        protected override bool OnTransact(int code, Parcel data, Parcel? reply, int flags)
+        protected override bool OnTransact(int code, Parcel data, Parcel? reply, TransactionFlags flags)
         {
             switch (code)
             {

@@ -1,0 +1,75 @@
+// Stand-in for Android.App of Mono.Android (Xamarin/.NET for Android): Activity, Service and notifications.
+// No Android runtime runs here: an activity is never started by the system, and the calls below do nothing.
+using System;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+
+namespace Android.App
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Theme { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+    }
+
+    public class Activity : Context
+    {
+        public Intent Intent { get; set; }
+        public string Title { get; set; }
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnDestroy() { }
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
+        public void SetVisible(bool visible) { }
+        public void RunOnUiThread(Action action) { }
+        public virtual void Finish() { }
+    }
+
+    public abstract class Service : Context
+    {
+        public void StartForeground(int id, Notification notification) { }
+        public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }
+    }
+
+    public sealed class Notification : Java.Lang.Object
+    {
+        public const string CategoryService = "service";
+
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context) { }
+            public Builder(Context context, string channelId) { }
+            public Builder SetOngoing(bool ongoing) => this;
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetContentTitle(string title) => this;
+            public Builder SetContentText(string text) => this;
+            public Builder SetCategory(string category) => this;
+            public Notification Build() => new Notification();
+        }
+    }
+
+    public class NotificationManager : Java.Lang.Object
+    {
+        public void CreateNotificationChannel(NotificationChannel channel) { }
+    }
+
+    public sealed class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { }
+        public NotificationVisibility LockscreenVisibility { get; set; }
+    }
+
+    public enum NotificationImportance
+    {
+        None = 0,
+    }
+
+    public enum NotificationVisibility
+    {
+        Private = 0,
+    }
+}

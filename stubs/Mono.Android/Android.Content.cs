@@ -1,0 +1,89 @@
+// Stand-in for Android.Content and Android.Content.PM of Mono.Android (Xamarin/.NET for Android).
+// Intent extras store and return values; the Context calls that reach the system (start an activity,
+// send a broadcast, register a receiver) do nothing here, and every permission counts as granted.
+using System;
+using System.Collections.Generic;
+using Android.Content.PM;
+using Android.OS;
+
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+        public const string NotificationService = "notification";
+
+        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
+        public virtual void StartActivity(Intent intent) { }
+        public virtual Java.Lang.Object GetSystemService(string name) => null;
+        public virtual void SendBroadcast(Intent intent, string receiverPermission) { }
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => null;
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+    }
+
+    public class Intent : Java.Lang.Object
+    {
+        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+
+        public Intent(string action) { }
+
+        public Intent(Context packageContext, Type type) { }
+
+        public Intent AddFlags(ActivityFlags flags) => this;
+
+        public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string[] value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;
+
+        public string[] GetStringArrayExtra(string name) => extras.TryGetValue(name, out var v) ? v as string[] : null;
+    }
+
+    [Flags]
+    public enum ActivityFlags
+    {
+        NewTask = 0x10000000,
+    }
+
+    public abstract class BroadcastReceiver : Java.Lang.Object
+    {
+    }
+
+    public class IntentFilter : Java.Lang.Object
+    {
+    }
+
+    public class DialogClickEventArgs : EventArgs
+    {
+    }
+}
+
+namespace Android.Content.PM
+{
+    public enum Permission
+    {
+        Granted = 0,
+    }
+
+    [Flags]
+    public enum ConfigChanges
+    {
+        UiMode = 512,
+    }
+
+    [Flags]
+    public enum ForegroundService
+    {
+        TypeSpecialUse = 1073741824,
+    }
+}

@@ -1,0 +1,141 @@
+// Stand-in for Android.OS of Mono.Android (Xamarin/.NET for Android). Binder and Parcel work in-process:
+// IBinder.Transact calls the stub's OnTransact at once, and a Parcel reads back, in order, what was written
+// into it. Build reports the API level the projects are compiled for.
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Android.OS
+{
+    public interface IInterface : IJavaObject, IDisposable, IJavaPeerable
+    {
+        IBinder AsBinder();
+    }
+
+    public interface IBinder : IJavaObject, IDisposable, IJavaPeerable
+    {
+        IInterface QueryLocalInterface(string descriptor);
+        bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags);
+    }
+
+    [Flags]
+    public enum TransactionFlags
+    {
+    }
+
+    public class Binder : Java.Lang.Object, IBinder
+    {
+        public const int InterfaceTransaction = 1598968902;
+
+        IInterface owner;
+        string descriptor;
+
+        public Binder() { }
+
+        protected Binder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public void AttachInterface(IInterface owner, string descriptor)
+        {
+            this.owner = owner;
+            this.descriptor = descriptor;
+        }
+
+        public IInterface QueryLocalInterface(string descriptor)
+        {
+            return this.descriptor != null && this.descriptor == descriptor ? owner : null;
+        }
+
+        /// <summary>As Android's Binder.transact does for a binder of this process: both parcels are read from their start.</summary>
+        public bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags)
+        {
+            data?.SetDataPosition(0);
+            bool r = OnTransact(code, data, reply, flags);
+            reply?.SetDataPosition(0);
+            return r;
+        }
+
+        protected virtual bool OnTransact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags) => false;
+    }
+
+    public sealed class Parcel : Java.Lang.Object
+    {
+        readonly List<object> values = new List<object>();
+        int position;
+
+        Parcel() { }
+
+        public static Parcel Obtain() => new Parcel();
+
+        public void Recycle()
+        {
+            values.Clear();
+            position = 0;
+        }
+
+        public void SetDataPosition(int pos) => position = pos;
+
+        void Write(object value)
+        {
+            if (position < values.Count)
+                values[position] = value;
+            else
+                values.Add(value);
+            position++;
+        }
+
+        object Read() => position < values.Count ? values[position++] : null;
+
+        public void WriteInterfaceToken(string interfaceName) => Write(interfaceName);
+
+        public void EnforceInterface(string interfaceName)
+        {
+            if ((string)Read() != interfaceName)
+                throw new Java.Lang.SecurityException("Binder invocation to an incorrect interface");
+        }
+
+        public void WriteNoException() => Write(0);
+
+        public void ReadException() => Read();
+
+        public void WriteString(string val) => Write(val);
+
+        public string ReadString() => (string)Read();
+
+        public void WriteStringArray(string[] val) => Write(val == null ? null : (string[])val.Clone());
+
+        public string[] CreateStringArray() => (string[])Read();
+
+        public void WriteInt(int val) => Write(val);
+
+        public int ReadInt() => (int)(Read() ?? 0);
+
+        public void WriteStrongBinder(IBinder val) => Write(val);
+
+        public IBinder ReadStrongBinder() => (IBinder)Read();
+    }
+
+    public sealed class Bundle : Java.Lang.Object
+    {
+    }
+
+    public class Handler : Java.Lang.Object
+    {
+    }
+
+    public enum BuildVersionCodes
+    {
+        M = 23,
+        N = 24,
+        O = 26,
+        UpsideDownCake = 34,
+    }
+
+    public static class Build
+    {
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.UpsideDownCake;
+        }
+    }
+}

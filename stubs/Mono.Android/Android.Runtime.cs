@@ -1,0 +1,75 @@
+// Stand-in for Android.Runtime of Mono.Android (Xamarin/.NET for Android): binding attributes, IJavaObject,
+// and the JNIEnv/JValue/JNINativeWrapper helpers that generated bindings call. No Java VM runs here: JNI calls
+// return defaults.
+using System;
+using Java.Interop;
+
+namespace Android.Runtime
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Constructor
+        | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]
+    public sealed class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) { Name = name; }
+        public RegisterAttribute(string name, string signature, string connector) : this(name)
+        {
+            Signature = signature;
+            Connector = connector;
+        }
+        public string Name { get; }
+        public string Signature { get; }
+        public string Connector { get; }
+        public bool DoNotGenerateAcw { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+    public sealed class GeneratedEnumAttribute : Attribute
+    {
+    }
+
+    public interface IJavaObject : IDisposable
+    {
+        IntPtr Handle { get; }
+    }
+
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1,
+    }
+
+    public struct JValue
+    {
+        IntPtr value;
+        public JValue(IntPtr value) { this.value = value; }
+        public JValue(int value) { this.value = (IntPtr)value; }
+    }
+
+    public class XAPeerMembers : JniPeerMembers
+    {
+        public XAPeerMembers(string jniPeerTypeName, Type managedPeerType) : base(jniPeerTypeName, managedPeerType)
+        {
+        }
+    }
+
+    public static class JNINativeWrapper
+    {
+        public static Delegate CreateDelegate(Delegate dlg) => dlg;
+    }
+
+    public static unsafe class JNIEnv
+    {
+        public static IntPtr NewString(string text) => IntPtr.Zero;
+        public static string GetString(IntPtr value, JniHandleOwnership transfer) => null;
+        public static void DeleteLocalRef(IntPtr jobject) { }
+        public static IntPtr NewGlobalRef(IntPtr jobject) => jobject;
+        public static void DeleteGlobalRef(IntPtr jobject) { }
+        public static IntPtr GetObjectClass(IntPtr jobject) => IntPtr.Zero;
+        public static string GetClassNameFromInstance(IntPtr jobject) => null;
+        public static bool IsInstanceOf(IntPtr obj, IntPtr clazz) => false;
+        public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
+        public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;
+        public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : value.Handle;
+    }
+}

@@ -1,0 +1,135 @@
+// Stand-in for Android.Views, Android.Widget, Android.Text and Android.Util of Mono.Android
+// (Xamarin/.NET for Android). Android.Util.Log writes each line to standard output as logcat would show it.
+using System;
+
+namespace Android.Views
+{
+    public class View : Java.Lang.Object
+    {
+    }
+
+    public class KeyEvent : Java.Lang.Object
+    {
+        public KeyEventActions Action { get; }
+        public Keycode KeyCode { get; }
+        public long DownTime { get; }
+        public long EventTime { get; }
+        public int RepeatCount { get; }
+        public MetaKeyStates MetaState { get; }
+        public int DeviceId { get; }
+        public int ScanCode { get; }
+        public KeyEventFlags Flags { get; }
+        public InputSourceType Source { get; }
+    }
+
+    public enum KeyEventActions
+    {
+    }
+
+    public enum Keycode
+    {
+        Back = 4,
+        Escape = 111,
+    }
+
+    [Flags]
+    public enum MetaKeyStates
+    {
+    }
+
+    [Flags]
+    public enum KeyEventFlags
+    {
+    }
+
+    [Flags]
+    public enum InputSourceType
+    {
+    }
+}
+
+namespace Android.Widget
+{
+    public class TextView : Android.Views.View
+    {
+        public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+    }
+}
+
+namespace Android.Text
+{
+    public interface ISpanned : Java.Lang.ICharSequence
+    {
+    }
+
+    public enum FromHtmlOptions
+    {
+        ModeLegacy = 0,
+    }
+
+    public class Html : Java.Lang.Object
+    {
+        public static ISpanned FromHtml(string source) => null;
+        public static ISpanned FromHtml(string source, FromHtmlOptions flags) => null;
+    }
+}
+
+namespace Android.Text.Method
+{
+    public interface IMovementMethod : Android.Runtime.IJavaObject
+    {
+    }
+
+    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
+    {
+        public static IMovementMethod Instance => null;
+    }
+}
+
+namespace Java.Lang
+{
+    public interface ICharSequence : Android.Runtime.IJavaObject
+    {
+    }
+}
+
+namespace Android.Util
+{
+    public static class Log
+    {
+        static int Println(string priority, string tag, string msg)
+        {
+            string line = priority + "/" + tag + ": " + msg;
+            Console.WriteLine(line);
+            return line.Length;
+        }
+
+        public static int Debug(string tag, string msg) => Println("D", tag, msg);
+        public static int Info(string tag, string msg) => Println("I", tag, msg);
+        public static int Warn(string tag, string msg) => Println("W", tag, msg);
+        public static int Error(string tag, string msg) => Println("E", tag, msg);
+    }
+}
+
+namespace Android
+{
+    /// <summary>Ids of the Android framework resources (android.R) that the code names.</summary>
+    public sealed class Resource
+    {
+        public sealed class Drawable
+        {
+            public const int IcDialogAlert = 17301543;
+        }
+
+        public sealed class Id
+        {
+            public const int Message = 16908299;
+        }
+
+        public sealed class String
+        {
+            public const int Ok = 17039370;
+            public const int Yes = 17039379;
+        }
+    }
+}

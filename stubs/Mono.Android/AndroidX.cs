@@ -1,0 +1,39 @@
+// Stand-in for the AndroidX.AppCompat and AndroidX.Core bindings (Xamarin.AndroidX.* packages, which build only
+// for Android): AppCompatActivity, the AppCompat AlertDialog and ActivityCompat. No Android runtime runs here:
+// dialogs are not shown and permission requests are not made.
+using System;
+using Android.App;
+using Android.Content;
+
+namespace AndroidX.AppCompat.App
+{
+    public class AppCompatActivity : Activity
+    {
+    }
+
+    public class AlertDialog : Java.Lang.Object
+    {
+        public void Show() { }
+
+        public T FindViewById<T>(int id) where T : Android.Views.View => null;
+
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context) { }
+            public Builder SetTitle(string title) => this;
+            public Builder SetMessage(string message) => this;
+            public Builder SetMessage(Java.Lang.ICharSequence message) => this;
+            public Builder SetIcon(int iconId) => this;
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => this;
+            public AlertDialog Create() => new AlertDialog();
+        }
+    }
+}
+
+namespace AndroidX.Core.App
+{
+    public class ActivityCompat : Java.Lang.Object
+    {
+        public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) { }
+    }
+}

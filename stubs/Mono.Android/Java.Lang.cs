@@ -1,0 +1,58 @@
+// Stand-in for Java.Lang.Object and Java.Lang.Throwable of Mono.Android (Xamarin/.NET for Android).
+// Object keeps the JNI handle it is given; nothing behind the handle exists here.
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Java.Lang
+{
+    public class Object : IJavaObject, IJavaPeerable, IDisposable
+    {
+        IntPtr handle;
+
+        public Object() { }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            SetHandle(handle, transfer);
+        }
+
+        public IntPtr Handle => handle;
+        public int JniIdentityHashCode => GetHashCode();
+        public JniObjectReference PeerReference => new JniObjectReference(handle);
+        public virtual JniPeerMembers JniPeerMembers => null;
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+        protected virtual Type ThresholdType => GetType();
+
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            handle = value;
+        }
+
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+
+        public void UnregisterFromRuntime() { }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            handle = IntPtr.Zero;
+        }
+    }
+
+    public class Throwable : System.Exception
+    {
+        public Throwable(string message) : base(message) { }
+    }
+
+    public class SecurityException : Throwable
+    {
+        public SecurityException(string message) : base(message) { }
+    }
+}
