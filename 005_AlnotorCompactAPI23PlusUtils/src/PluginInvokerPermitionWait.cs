@@ -1,5 +1,4 @@
 using Alnotor.PluginInterop;
-using Alnotor.Compact.Common.Entities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -253,12 +252,13 @@ namespace Alnotor.Compact.API23Plus.Utils
                 var title = Intent.GetStringExtra(TITLE_INTENT_EXTRA_NAME);
                 lock (_activities)
                 {
-                    if (!_activities.TryAdd(requestGuid, this))
+                    if (_activities.ContainsKey(requestGuid)) // Dictionary.TryAdd is not in .NET Framework 4.8
                     {
                         Log.Write("OnCreate: i can't add the activity key " + requestGuid, Log.LogType.Error);
                     }
                     else
                     {
+                        _activities.Add(requestGuid, this);
                         // Each registered activity gets its own request code, and results with
                         // another code are ignored. If the id is already registered, the code
                         // stays 0.

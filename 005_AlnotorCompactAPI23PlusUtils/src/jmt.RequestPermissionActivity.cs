@@ -205,6 +205,53 @@ namespace Alnotor.Compact.API23Plus.Utils
         }
 
         /// <summary>
+        /// Registers the activity under the request guid of its intent, so the waiting threads find
+        /// it, and asks for the permissions; in message mode it only shows the dialog.
+        /// </summary>
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            _permissionResult = false;
+            _waitForPermissionRequestDone.Reset();
+
+            string task = Intent.GetStringExtra(INTENT_EXTRA_TASK);
+            if (task == TASK_SHOWMESSAGE)
+            {
+                ShowMessage(Intent.GetStringExtra(INTENT_EXTRA_TITLE), Intent.GetStringExtra(INTENT_EXTRA_TEXT));
+                return;
+            }
+
+            if (task == TASK_JUSTCREATE)
+            {
+                staticContext = this;
+                if (staticEvent != null)
+                {
+                    SetVisible(false);
+                    staticEvent.Set();
+                }
+                return;
+            }
+
+            string requestGuid = Intent.GetStringExtra(REQUEST_ID_INTENT_EXTRA_NAME);
+            lock (_activities)
+            {
+                if (_activities.ContainsKey(requestGuid))
+                {
+                    Log.Write("OnCreate: i can't add the activity key " + requestGuid, Log.LogType.Error);
+                }
+                else
+                {
+                    _activities.Add(requestGuid, this);
+                    _requestCodeCounter++;
+                    _internalRequestCode = _requestCodeCounter;
+                }
+            }
+
+            Title = Intent.GetStringExtra(TITLE_INTENT_EXTRA_NAME);
+            ActivityCompat.RequestPermissions(this, Intent.GetStringArrayExtra(PERMISSION_INTENT_EXTRA_NAME), _internalRequestCode);
+        }
+
+        /// <summary>
         /// Setting the event after base.OnDestroy releases the waiter only once the activity is
         /// torn down, with the result already stored.
         /// </summary>

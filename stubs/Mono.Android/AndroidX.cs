@@ -37,3 +37,10 @@ namespace AndroidX.Core.App
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) { }
     }
 }
+
+namespace AndroidX.Core.Content
+{
+    public class ContextCompat : Java.Lang.Object
+    {
+    }
+}
