@@ -80,7 +80,13 @@ namespace Alnotor
             [Obsolete]
             Warn,
             [Obsolete]
-            Info
+            Info,
+
+            /// <summary>
+            /// An error entry meant for the log file only (032's plug-in invoker); every entry of this
+            /// log goes to the file, so it shares the value 0 with Error.
+            /// </summary>
+            File = 0
         }
 
         #region Public methods
@@ -367,6 +373,15 @@ namespace Alnotor
         public static void Write(string additionText, LogType logType)
         {
             Write(additionText, null, logType);
+        }
+
+        /// <summary>
+        /// A line for logcat (called by the Android parts); it is a Debug entry, which 128's Android
+        /// FileLogger, set as Provider, also sends to logcat.
+        /// </summary>
+        public static void LogCat(string text)
+        {
+            Write(text, LogType.Debug);
         }
         public static void Write(string additionText, Exception exp)
         {
