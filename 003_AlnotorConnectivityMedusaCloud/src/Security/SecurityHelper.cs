@@ -120,7 +120,8 @@ namespace Alnotor.Connectivity.MedusaCloud.Security
 			agree.Init(privKey);
 
 			var secret = agree.CalculateAgreement(pubKey);
-			return secret.ToByteArrayUnsigned();
+			// Padded to the field size: a secret with a leading zero byte would give a 31-byte AES-256 key.
+			return Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray(agree.GetFieldSize(), secret);
 		}
 
 		private static T LoadPEMFile<T>(TextReader textReader, bool isPriv) where T : AsymmetricKeyParameter
