@@ -95,7 +95,7 @@ namespace Enterprise.Tests
                 Directory.Delete(targ, true);
                 if (oldConfig != null) File.WriteAllBytes(config, oldConfig);
                 else if (File.Exists(config)) File.Delete(config);
-                foreach (string d in dirs.Reverse())
+                foreach (string d in Enumerable.Reverse(dirs))
                     if (!existed.Contains(d) && Directory.Exists(d) && !Directory.EnumerateFileSystemEntries(d).Any())
                         Directory.Delete(d);
             }
