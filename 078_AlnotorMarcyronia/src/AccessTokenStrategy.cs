@@ -1,7 +1,6 @@
 using Alnotor.Marcyronia.ISMP.ISMPModel.Auth;
 using Alnotor.Marcyronia.ISMP.Security;
 using System;
-using System.Text.Json;
 
 namespace Alnotor.Marcyronia
 {

@@ -94,6 +94,11 @@ namespace Alnotor.Marcyronia
         }
 
 
+        public T Invoke<T>(Uri uri)
+        {
+            return Invoke<T>(uri, null, "GET", (byte[])null, _timeout);
+        }
+
         public T Invoke<T>(Uri uri, IList<KeyValuePair<string, string>> headers, string method, object postDataObject)
         {
             return Invoke<T>(uri, headers, method, postDataObject, _timeout);

@@ -3,7 +3,6 @@ using Alnotor.Marcyronia.ISMP.Security;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace Alnotor.Marcyronia

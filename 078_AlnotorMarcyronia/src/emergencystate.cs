@@ -181,7 +181,7 @@ namespace Alnotor.Marcyronia
 
         public static void CheckAndThrow() 
         {
-            if (level != EmergencyLevel.Normal)
+            if (level != EmergencyLevel.No)
             {
                 throw new Exception(LR.Get("Серевер находится в аварийном состоянии. Дисковые операции затруднены или невозможны. Срочно обратитесь к администратору сервера."));
             }

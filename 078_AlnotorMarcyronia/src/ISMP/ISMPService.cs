@@ -1,16 +1,8 @@
-using Alnotor.Common.Fresh;
-using Alnotor.Common.Fresh.Http;
-using Alnotor.Common.WMSModel.Authorization;
-using Alnotor.Common.WMSModel.ExtentionServiceMessages;
 using Alnotor.Marcyronia.General;
-using Alnotor.Marcyronia.General.GeneralModel.Codes;
-using Alnotor.Marcyronia.General.GeneralModel.Communication;
 using Alnotor.Marcyronia.General.GeneralModel.Documents;
-using Alnotor.Marcyronia.General.Kernel;
 using Newtonsoft.Json.Linq;
 using Alnotor.Marcyronia.General.GeneralModel.CISRequest;
 using Alnotor.Marcyronia.General.GeneralModel.CISProduct;
-using Alnotor.Marcyronia.General.Services.CIS;
 
 namespace Alnotor.Marcyronia.ISMP
 {

@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.ISMP.ISMPModel.Auth;
 using Alnotor.Marcyronia.ISMP.ISMPModel.CISProduct;
 using Alnotor.Marcyronia.ISMP.ISMPModel.Documents;

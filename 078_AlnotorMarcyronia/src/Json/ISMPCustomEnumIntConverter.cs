@@ -1,4 +1,5 @@
 using System;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.ISMP.ISMPModel;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

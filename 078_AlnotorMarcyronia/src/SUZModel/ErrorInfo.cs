@@ -17,7 +17,7 @@ namespace Alnotor.Marcyronia.SUZModel
 		[JsonProperty(PropertyName = "globalErrors")]
 		public string[] GlobalErrors { get; set; }
 		[JsonProperty(PropertyName = "fieldErrors")]
-		public FieldErr[] FieldErrors { get; set; }
+		public FieldError[] FieldErrors { get; set; }
 
 		#endregion
 	}

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using Alnotor.Marcyronia.SUZModelV2.Order;
 
 namespace Alnotor.Marcyronia.SUZModel
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using System.Timers;
-using WpfApp3.SUZModel;
+using Alnotor.Marcyronia.SUZModel;
 
 namespace Alnotor.Marcyronia.SUZModel
 {

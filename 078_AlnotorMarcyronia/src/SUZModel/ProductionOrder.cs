@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Timers;
-using WpfApp3.SUZModel;
+using Alnotor.Marcyronia.SUZModel;
 
 namespace Alnotor.Marcyronia.SUZModel
 {

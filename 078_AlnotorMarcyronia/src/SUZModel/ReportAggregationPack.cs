@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Timers;
-using WpfApp3.SUZModel;
+using Alnotor.Marcyronia.SUZModelV2.Aggregation;
 
 namespace Alnotor.Marcyronia.SUZModel
 {

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using WpfApp3.SUZModel;
+using Alnotor.Marcyronia.SUZModel;
 
 namespace Alnotor.Marcyronia.SUZModelV2
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using WpfApp3.SUZModel;
+using Alnotor.Marcyronia.SUZModel;
 
 namespace Alnotor.Marcyronia.SUZModelV2.Order
 {

@@ -11,5 +11,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Auth
         public string UUID { get; set; }
         [JsonProperty(PropertyName = "data")]
         public string Data { get; set; }
+        [JsonProperty(PropertyName = "inn")]
+        public string INN { get; set; }
     }
 }

@@ -41,6 +41,19 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Auth
         }
 
         /// <summary>
+        /// The token may be used while its expiry is more than two minutes away.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsEnable
+        {
+            get
+            {
+                var jwt = GetJwtToken();
+                return jwt != null && DateTime.Now.AddSeconds(120) < jwt.GetExpiredDate();
+            }
+        }
+
+        /// <summary>
         /// Decodes the claims once and caches them; returns null when there is no token.
         /// </summary>
         public JWTToken GetJwtToken()

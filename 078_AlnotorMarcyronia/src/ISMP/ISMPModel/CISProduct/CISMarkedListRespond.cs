@@ -1,4 +1,4 @@
-using Alnotor.Marcyronia.ISMP.ISMPModel.CISCommon;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.ISMP.ISMPModel.CISRequest;
 using Newtonsoft.Json;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Alnotor.Marcyronia.ISMP.ISMPModel.CISCommon;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.Json;
 using Newtonsoft.Json;
 

@@ -1,5 +1,5 @@
 using System;
-using Alnotor.Marcyronia.ISMP.ISMPModel.CISCommon;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.Json;
 using Newtonsoft.Json;
 

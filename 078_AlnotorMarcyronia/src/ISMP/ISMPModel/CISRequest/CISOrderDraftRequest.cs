@@ -1,4 +1,4 @@
-using Alnotor.Marcyronia.ISMP.ISMPModel.CISCommon;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Newtonsoft.Json;
 
 namespace Alnotor.Marcyronia.ISMP.ISMPModel.CISRequest

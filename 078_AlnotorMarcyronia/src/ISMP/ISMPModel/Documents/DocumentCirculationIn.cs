@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.General.GeneralModel;
 namespace Alnotor.Marcyronia.ISMP.ISMPModel.Documents
 {
     using Json;

@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.General.GeneralModel;
 using System;
 
 using Alnotor.Marcyronia.Json;

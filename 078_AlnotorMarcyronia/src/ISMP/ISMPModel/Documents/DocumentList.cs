@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Alnotor.Marcyronia.ISMP.Json;
+using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.Json;
 
 using Newtonsoft.Json;
