@@ -1,0 +1,51 @@
+// Stand-in for the state goods-marking services that 078_AlnotorMarcyronia's clients call: the True API
+// (ISMP: certificate sign-in, code info, documents) and the SUZ/OMS code-ordering service (API v2), on one
+// loopback HTTP port, with their state kept in memory. Start: mono out/MarkingServer.exe --port N
+// It prints "listening http://127.0.0.1:N/" once it serves and stops when its standard input closes.
+using System;
+using System.Net;
+using System.Threading;
+
+namespace MarkingServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = 0;
+            for (int i = 0; i + 1 < args.Length; i++)
+                if (args[i] == "--port")
+                    int.TryParse(args[i + 1], out port);
+            if (port <= 0)
+            {
+                Console.Error.WriteLine("usage: MarkingServer.exe --port N");
+                return 2;
+            }
+
+            var listener = new HttpListener();
+            string prefix = "http://127.0.0.1:" + port + "/";
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            var service = new MarkingService();
+            var worker = new Thread(() =>
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext ctx;
+                    try { ctx = listener.GetContext(); }
+                    catch (Exception) { break; }
+                    ThreadPool.QueueUserWorkItem(_ => service.Handle(ctx));
+                }
+            });
+            worker.IsBackground = true;
+            worker.Start();
+            Console.WriteLine("listening " + prefix);
+            Console.Out.Flush();
+
+            // Runs until whoever started it closes its standard input.
+            while (Console.In.ReadLine() != null) { }
+            listener.Stop();
+            return 0;
+        }
+    }
+}

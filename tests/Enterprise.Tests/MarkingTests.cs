@@ -1,0 +1,225 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Alnotor.Marcyronia;
+using Alnotor.Marcyronia.CryptoApiStandIn;
+using Alnotor.Marcyronia.General.GeneralModel;
+using Alnotor.Marcyronia.ISMP;
+using Alnotor.Marcyronia.ISMP.ISMPModel;
+using Alnotor.Marcyronia.ISMP.ISMPModel.Auth;
+using Alnotor.Marcyronia.ISMP.ISMPModel.Documents;
+using Alnotor.Marcyronia.SUZModelV2;
+using Alnotor.Marcyronia.SUZModelV2.Order;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>The marking-services stand-in, started as the README starts it: mono out/MarkingServer.exe --port N.</summary>
+    public sealed class MarkingServerFixture : IDisposable
+    {
+        readonly Process _process;
+        public readonly string Url;
+
+        public MarkingServerFixture()
+        {
+            // As the hosts do: the client writes its HTTP trace beside the second log file.
+            string logDir = Path.Combine(Path.GetTempPath(), "marking-tests");
+            Directory.CreateDirectory(logDir);
+            Alnotor.Log.SecondFilePath = Path.Combine(logDir, "errors.log");
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port " + port)
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            _process = Process.Start(psi);
+            string line = _process.StandardOutput.ReadLine();
+            if (line == null || !line.StartsWith("listening "))
+                throw new InvalidOperationException("MarkingServer did not start: " + line + _process.StandardError.ReadToEnd());
+            Url = "http://127.0.0.1:" + port;
+        }
+
+        public void Dispose()
+        {
+            _process.StandardInput.Close();
+            if (!_process.WaitForExit(10000))
+                _process.Kill();
+            _process.Dispose();
+        }
+    }
+
+    public class MarkingTests : IClassFixture<MarkingServerFixture>
+    {
+        const string Gtin = "04601234567893";
+        readonly MarkingServerFixture _server;
+        static readonly TestKeySecurity Signer = new TestKeySecurity();
+
+        public MarkingTests(MarkingServerFixture server)
+        {
+            _server = server;
+        }
+
+        ISMPServiceBase Ismp()
+        {
+            return new ISMPServiceBase { BaseUrl = _server.Url, CertificateThumb = "A1B2C3", SignService = Signer, DefaultPG = ProductGroup.shoes };
+        }
+
+        SUZServiceV2 Suz(string connectionId)
+        {
+            return new SUZServiceV2(_server.Url)
+            {
+                AuthUrl = _server.Url + "/api/v3",
+                ConnectionId = connectionId,
+                CertificateThumb = "A1B2C3",
+                ProductGroup = "shoes",
+                SignService = Signer
+            };
+        }
+
+        static T WaitFor<T>(Func<T> read, Func<T, bool> done)
+        {
+            var sw = Stopwatch.StartNew();
+            T value = read();
+            while (!done(value) && sw.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(100);
+                value = read();
+            }
+            return value;
+        }
+
+        // Orders codes in SUZ and takes them once the pool is ready.
+        static (string OrderId, List<string> Codes) OrderCodes(SUZServiceV2 suz, int quantity, int take)
+        {
+            var order = new Order
+            {
+                Products = new List<OrderProduct>
+                {
+                    new OrderProduct { Gtin = Gtin, Quantity = quantity, SerialNumberType = SerialNumberTypeEnum.OPERATOR, TemplateId = 1 }
+                }
+            };
+            string orderId = suz.SendOrder(order).OrderId;
+            var status = WaitFor(() => suz.GetICArrayStatus(orderId, Gtin), s => s.Status != ICStatusEnum.NOT_APPROVED);
+            Assert.Equal(ICStatusEnum.READY, status.Status);
+            return (orderId, suz.GetICFromOrder(orderId, Gtin, take));
+        }
+
+        [Fact]
+        public void Authenticate_SignsTheChallengeAndGetsAToken()
+        {
+            var ismp = Ismp();
+            RandomDataResponse challenge = ismp.AuthRequestRandomData();
+            var request = new TokenRequest { UUID = challenge.UUID, Data = ismp.SignService.SignAuthData(challenge.Data, ismp.CertificateThumb) };
+
+            TokenResponse token = ismp.AuthGetToken(request);
+
+            Assert.False(string.IsNullOrEmpty(token.EncodedTokenBase64));
+            Assert.True(token.GetJwtToken().GetExpiredDate() > DateTime.Now.AddHours(1));
+        }
+
+        [Fact]
+        public void SuzOrder_StatusAndIssuedCodes()
+        {
+            var suz = Suz("order-conn");
+            var (orderId, codes) = OrderCodes(suz, 3, 2);
+
+            Assert.Equal(2, codes.Count);
+            Assert.All(codes, c => Assert.StartsWith("01" + Gtin + "21", c));
+            Assert.Equal(2, codes.Distinct().Count());
+            ICStatusResponse status = suz.GetICArrayStatus(orderId, Gtin);
+            Assert.Equal(3, status.Quantity);
+            Assert.Equal(1, status.Left);
+        }
+
+        [Fact]
+        public void CisInfo_OfAnIssuedCode()
+        {
+            string code = OrderCodes(Suz("cis-conn"), 1, 1).Codes[0];
+
+            var cis = Ismp().GetCIS(code);
+
+            Assert.Equal(code, cis.CIS);
+            Assert.Equal(Gtin, cis.GTIN);
+            Assert.Equal(Alnotor.Marcyronia.ISMP.ISMPModel.CISStatus.EMITTED, cis.Status);
+        }
+
+        [Fact]
+        public void SendDocument_IsCheckedAndIntroducesTheCodes()
+        {
+            var codes = OrderCodes(Suz("doc-conn"), 2, 2).Codes;
+            var ismp = Ismp();
+            var doc = new DocumentCirculationIn
+            {
+                ParticipantInn = "7700000001",
+                OwnerInn = "7700000001",
+                ProducerInn = "7700000001",
+                ProductionDate = new DateTime(2024, 5, 1),
+                ProductionType = ProductionType.OWN_PRODUCTION,
+                Products = codes.Select(c => new DocumentCirculationInProduct { UitCode = c, TNvedCode = "6403" }).ToArray()
+            };
+
+            string id = ismp.SendDocument(doc, ProductGroup.shoes);
+            var result = WaitFor(() => ismp.GetDocument(id), d => d.DocumentStatus != DocumentStatus.IN_PROGRESS);
+
+            Assert.Equal(DocumentStatus.CHECKED_OK, result.DocumentStatus);
+            Assert.Equal(DocumentType.LP_INTRODUCE_GOODS, result.DocumentType);
+            var cis = ismp.GetCIS(codes[1]);
+            Assert.Equal(Alnotor.Marcyronia.ISMP.ISMPModel.CISStatus.INTRODUCED, cis.Status);
+            Assert.Equal("7700000001", cis.OwnerInn);
+        }
+
+        [Fact]
+        public void SendDocument_WithAnUnknownCode_IsRejected()
+        {
+            var ismp = Ismp();
+            var doc = new DocumentCirculationIn
+            {
+                ParticipantInn = "7700000001",
+                ProductionType = ProductionType.OWN_PRODUCTION,
+                Products = new[] { new DocumentCirculationInProduct { UitCode = "01" + Gtin + "21NEVERISSUED1" } }
+            };
+
+            string id = ismp.SendDocument(doc, ProductGroup.shoes);
+            var result = WaitFor(() => ismp.GetDocument(id), d => d.DocumentStatus != DocumentStatus.IN_PROGRESS);
+
+            Assert.Equal(DocumentStatus.CHECKED_NOT_OK, result.DocumentStatus);
+            Assert.Contains(result.Errors, e => e.Contains("NEVERISSUED1"));
+        }
+
+        [Fact]
+        public void RefusedToken_IsResetAndRenewed()
+        {
+            var suz = Suz("refused-conn");
+            TokenStorage.SetTokenFor(suz.AuthUrl, suz.ConnectionId, "not-issued-by-the-server");
+
+            var (orderId, codes) = OrderCodes(suz, 1, 1);
+
+            Assert.Single(codes);
+            string token = TokenStorage.GetToken(suz.AuthUrl, suz.ConnectionId);
+            Assert.False(string.IsNullOrEmpty(token));
+            Assert.NotEqual("not-issued-by-the-server", token);
+        }
+
+        [Fact]
+        public void SignInWithAForeignSignature_IsRefused()
+        {
+            var ismp = Ismp();
+            RandomDataResponse challenge = ismp.AuthRequestRandomData();
+            // Signed over other data than the challenge the server gave.
+            var request = new TokenRequest { UUID = challenge.UUID, Data = Signer.SignAuthData(challenge.Data + "x", ismp.CertificateThumb) };
+
+            var ex = Assert.Throws<MarcyroniaException>(() => ismp.AuthGetToken(request));
+            Assert.Contains("Invalid auth request", ex.Message);
+        }
+    }
+}
