@@ -388,7 +388,7 @@ namespace Alnotor.Marcyronia
                 relativeUri = relativeUri.Replace("/api/v2", "");
             if (string.IsNullOrEmpty(Url))
             {
-                throw new System.Exception(LR.GetLog("Не настроено подключение к СУЗ! Адрес подключения пустой!"));
+                throw new System.Exception(LR.Get("Не настроено подключение к СУЗ! Адрес подключения пустой!"));
             }
 
             // The ProductGroup segment goes between the base URL and the method. Example:
