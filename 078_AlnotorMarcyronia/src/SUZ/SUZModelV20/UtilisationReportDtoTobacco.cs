@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.SUZ.SUZV3;
 namespace Alnotor.Marcyronia.SUZ.SUZModelV20
 {
     using Newtonsoft.Json;

@@ -12,6 +12,6 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
         public string OmsId { get; set; }
 
         [JsonProperty("products", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
-        public ICollection<ProductDto> Products { get; set; }
+        public ICollection<ProductInfo> Products { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.SUZ.SUZV3.Model;
 namespace Alnotor.Marcyronia.SUZ.SUZV3
 {
     using System = global::System;

@@ -1,3 +1,4 @@
+using Alnotor.Marcyronia.SUZ.SUZV3.Model;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Alnotor.Marcyronia.SUZModel;

@@ -3,13 +3,10 @@ using System.Collections.Generic;
 namespace Alnotor.Marcyronia.SUZ.SUZV3.Model
 {
     /// <summary>
-    /// Shared shape of third-version order requests exposing their products.
+    /// Marks the third-version order requests. Each product group's order holds its own product type
+    /// (OrderProductBicycle, OrderProductMilk, ...), so the products are not part of this contract.
     /// </summary>
     public interface IOrderRequest
     {
-        /// <summary>
-        /// Implementers decide the initial value; OrderDtoBicycle starts with an empty collection.
-        /// </summary>
-        System.Collections.Generic.ICollection<OrderProductBicycle> Products { get; set; }
     }
 }

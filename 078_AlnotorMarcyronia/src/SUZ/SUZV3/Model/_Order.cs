@@ -1,5 +1,4 @@
 using Alnotor.Marcyronia.General.GeneralModel;
-using Alnotor.Marcyronia.PrimaryDocs.Models;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Security.Cryptography;
