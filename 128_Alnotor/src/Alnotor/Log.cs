@@ -41,6 +41,16 @@ namespace Alnotor
             }
         }
 
+        /// <summary>
+        /// Once set (NLogger.SetLogProvider), entries go to the provider instead of the file.
+        /// </summary>
+        public static ILogProvider Provider { get; set; }
+
+        public static object LockObject
+        {
+            get { return lockObj; }
+        }
+
         public static LevelLog LevelLog
         {
             get { return Log._levelLog; }
@@ -70,7 +80,13 @@ namespace Alnotor
             [Obsolete]
             Warn,
             [Obsolete]
-            Info
+            Info,
+
+            /// <summary>
+            /// An error entry meant for the log file only (032's plug-in invoker); every entry of this
+            /// log goes to the file, so it shares the value 0 with Error.
+            /// </summary>
+            File = 0
         }
 
         #region Public methods
@@ -108,6 +124,11 @@ namespace Alnotor
         /// </summary>
         public static void Write(string text)
         {
+            if (Provider != null)
+            {
+                Write(text, null, LogType.Information);
+                return;
+            }
             if (!isInitialized)
             {
                 return;
@@ -353,6 +374,15 @@ namespace Alnotor
         {
             Write(additionText, null, logType);
         }
+
+        /// <summary>
+        /// A line for logcat (called by the Android parts); it is a Debug entry, which 128's Android
+        /// FileLogger, set as Provider, also sends to logcat.
+        /// </summary>
+        public static void LogCat(string text)
+        {
+            Write(text, LogType.Debug);
+        }
         public static void Write(string additionText, Exception exp)
         {
             Write(additionText, exp, Log.LogType.Error);
@@ -379,6 +409,12 @@ namespace Alnotor
             // work.
             if (LevelLogHelper.Ignore(_levelLog, logType))
             {
+                return;
+            }
+
+            if (Provider != null)
+            {
+                Provider.Write(additionText, exp, logType);
                 return;
             }
 
