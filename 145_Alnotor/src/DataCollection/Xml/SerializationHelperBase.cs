@@ -119,6 +119,11 @@ namespace Alnotor.DataCollection.Xml
 							{
 								treatAsAttribute = false;
 							}
+							// Attribute: written as an attribute where the value converts to text, else not at all.
+							if (serializableAttribute != null && serializableAttribute.SerializationType == XmlSerializationType.Attribute && !treatAsAttribute)
+							{
+								continue;
+							}
 
 							string memberName = property.Name;
 							string serializationName = memberName;
