@@ -8,7 +8,7 @@ namespace Alnotor
     /// ArgumentException. The new exception carries both values and their C# type names, with the
     /// original as inner exception.
     /// </summary>
-    public static class GenericMath
+    public static partial class GenericMath
     {
         /// <summary>
         /// Answer of CheckCasting(type, castTo). WiderThan means the second operand is converted to

@@ -276,6 +276,31 @@ namespace Alnotor.Parsing
         }
 
         /// <summary>
+        /// Finds the first item with specific nonterminal among the children, then among their
+        /// children, down to the given depth (1 means direct children only).
+        /// </summary>
+        /// <param name="nonterminal">Nonterminal to look for</param>
+        /// <param name="depth">How many levels down to look</param>
+        /// <returns>A child item or null.</returns>
+        public CodeItem FindFirstChild(string nonterminal, int depth)
+        {
+            if (depth < 1)
+                return null;
+            foreach (CodeItem item in this.childItems)
+            {
+                if (item.grammarItem.ReferenceName == nonterminal)
+                    return item;
+            }
+            foreach (CodeItem item in this.childItems)
+            {
+                CodeItem found = item.FindFirstChild(nonterminal, depth - 1);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Collapses code - deletes spurious empty items or items containing just one element.
         /// </summary>
         public void CollapseCode()

@@ -12,7 +12,7 @@ namespace Alnotor.Parsing
     /// One formula as a postfix instruction list. Literals and names are pushed as values; Operator
     /// instances pop their operands and push their result.
     /// </summary>
-    public class CompiledExpression
+    public class CompiledExpression : IEvaluate
     {
         /// <summary>
         /// A cache hit returns the same instance. Its null-reference settings, and the reflection
@@ -23,6 +23,7 @@ namespace Alnotor.Parsing
         static IGlobalScope defaultGlobalScope = new GlobalScope();
         
         string sourceCode;
+        CodeItem codeItem;
 
         ArrayList sequence;
         Stack<Operator> operators;
@@ -36,6 +37,14 @@ namespace Alnotor.Parsing
         public string SourceCode
         {
             get { return this.sourceCode; }
+        }
+
+        /// <summary>
+        /// The "expr" item the expression was compiled from.
+        /// </summary>
+        public CodeItem CodeItem
+        {
+            get { return this.codeItem; }
         }
 
         #region custom settings
@@ -81,6 +90,7 @@ namespace Alnotor.Parsing
             // Emits operators still queued at the end of the text.
             ce.CompleteSecuence();
             ce.sourceCode = expression.GetCode();
+            ce.codeItem = expression;
             // Reached only after compiling succeeded; an item that throws during compiling is
             // never cached.
             cache.Add(expression, ce);
@@ -168,7 +178,7 @@ namespace Alnotor.Parsing
 
             if (ci.GrammarItem.ReferenceName == "qstring")
             {
-                ce.PushArgument(Parsers.GetQStringValue(ci));
+                ce.PushArgument(Parsers.Parsers.GetQStringValue(ci));
                 return;
             }
 
@@ -442,6 +452,15 @@ namespace Alnotor.Parsing
 
         public object Evaluate(ILocalScope localScope, IGlobalScope globalScope)
         {
+            return Evaluate(localScope, globalScope, GenericMath.Default);
+        }
+
+        /// <summary>
+        /// Evaluates with the given operator semantics, so a math can turn operators into other
+        /// results, such as query conditions.
+        /// </summary>
+        public object Evaluate(ILocalScope localScope, IGlobalScope globalScope, IMath math)
+        {
             // Only localScope is checked. globalScope is used only by global lookups and global
             // function calls.
             if (localScope == null)
@@ -449,7 +468,7 @@ namespace Alnotor.Parsing
 
             // Each evaluation gets its own frame and value stack. The instruction sequence is only
             // read, so one compiled expression can be evaluated many times.
-            EvaluationFrame ef = new EvaluationFrame(this, localScope, globalScope);
+            EvaluationFrame ef = new EvaluationFrame(this, localScope, globalScope, math);
 
             while (!ef.Completed)
             {
@@ -478,6 +497,7 @@ namespace Alnotor.Parsing
         {
             public ILocalScope localScope;
             public IGlobalScope globalScope;
+            public IMath math;
 
             int instructionPointer;
             public CompiledExpression expr;
@@ -486,11 +506,12 @@ namespace Alnotor.Parsing
 
             public bool nullReference;
 
-            public EvaluationFrame(CompiledExpression expr, ILocalScope localScope, IGlobalScope globalScope)
+            public EvaluationFrame(CompiledExpression expr, ILocalScope localScope, IGlobalScope globalScope, IMath math)
             {
                 this.expr = expr;
                 this.localScope = localScope;
                 this.globalScope = globalScope;
+                this.math = math;
 
                 this.values = new Stack();
             }
@@ -596,9 +617,9 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    // object.Equals also compares types: "1 == 1.0" compiles an int and a decimal
-                    // and gives false.
-                    frame.PushValue(object.Equals(left, right));
+                    // GenericMath's Equals is object.Equals, which also compares types: "1 == 1.0"
+                    // compiles an int and a decimal and gives false.
+                    frame.PushValue(frame.math.Equals(left, right));
                 }
             }
 
@@ -610,7 +631,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(object.Equals(left, right) == false);
+                    frame.PushValue(frame.math.NotEquals(left, right));
                 }
             }
 
@@ -622,7 +643,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.IsGreaterThan(left, right));
+                    frame.PushValue(frame.math.IsGreaterThan(left, right));
                 }
             }
             public class GreaterThanOrEquals : BinaryOperator
@@ -633,7 +654,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(object.Equals(left, right) | GenericMath.IsGreaterThan(left, right));
+                    frame.PushValue(frame.math.IsGreaterOrEquals(left, right));
                 }
             }
             public class LowerThan : BinaryOperator
@@ -644,7 +665,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.IsLowerThan(left, right));
+                    frame.PushValue(frame.math.IsLowerThan(left, right));
                 }
             }
             public class LowerThanOrEquals : BinaryOperator
@@ -655,7 +676,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(object.Equals(left, right) | GenericMath.IsLowerThan(left, right));
+                    frame.PushValue(frame.math.IsLowerOrEquals(left, right));
                 }
             }
             /// <summary>
@@ -671,7 +692,10 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(Convert.ToBoolean(left) || Convert.ToBoolean(right));
+                    if (frame.math.LogicImplemented)
+                        frame.PushValue(frame.math.LogicalOr(left, right));
+                    else
+                        frame.PushValue(Convert.ToBoolean(left) || Convert.ToBoolean(right));
                 }
             }
             public class And : BinaryOperator
@@ -682,7 +706,10 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(Convert.ToBoolean(left) && Convert.ToBoolean(right));
+                    if (frame.math.LogicImplemented)
+                        frame.PushValue(frame.math.LogicalAnd(left, right));
+                    else
+                        frame.PushValue(Convert.ToBoolean(left) && Convert.ToBoolean(right));
                 }
             }
             public class BinaryOr : BinaryOperator
@@ -693,7 +720,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.BinaryOr(left, right));
+                    frame.PushValue(frame.math.BinaryOr(left, right));
                 }
             }
             public class BinaryAnd : BinaryOperator
@@ -704,7 +731,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.BinaryAnd(left, right));
+                    frame.PushValue(frame.math.BinaryAnd(left, right));
                 }
             }
 
@@ -716,7 +743,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.Add(left, right));
+                    frame.PushValue(frame.math.Add(left, right));
                 }
             }
 
@@ -728,7 +755,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.Substract(left, right));
+                    frame.PushValue(frame.math.Substract(left, right));
                 }
             }
             public class Multiply : BinaryOperator
@@ -739,7 +766,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.Multiply(left, right));
+                    frame.PushValue(frame.math.Multiply(left, right));
                 }
             }
             public class Divide : BinaryOperator
@@ -750,7 +777,7 @@ namespace Alnotor.Parsing
                 }
                 protected override void op(EvaluationFrame frame, object left, object right)
                 {
-                    frame.PushValue(GenericMath.Divide(left, right));
+                    frame.PushValue(frame.math.Divide(left, right));
                 }
             }
 

@@ -145,9 +145,9 @@ namespace Alnotor.Parsing
                 {
                     new ParserTableLine
                     {
-                        // Names hold only letters and '_'. A name ends at whitespace, end of
-                        // input, '|', a bracket or a quantifier, and any other non-letter raises
-                        // "unexpected".
+                        // Names hold only letters, '_' and, after the first letter, '-'. A name
+                        // ends at whitespace, end of input, '|', a bracket or a quantifier, and any
+                        // other non-letter raises "unexpected".
                         check = isWhitespase,
                         actions = new ParserAction[] {aPopNonterminal, aPopState}
                     },
@@ -198,6 +198,13 @@ namespace Alnotor.Parsing
                     {
                         check = isStar,
                         actions = new ParserAction[] { aPopNonterminal, aPush(Operator.Star), aPopState},
+                    },
+
+                    new ParserTableLine
+                    {
+                        // Code rules are named like "code-row", so '-' continues a name.
+                        check = isDash,
+                        actions = new ParserAction[] {aPushCharacter}
                     },
 
                     new ParserTableLine
@@ -593,6 +600,11 @@ namespace Alnotor.Parsing
         static bool isStar(char c)
         {
             return c == '*';
+        }
+
+        static bool isDash(char c)
+        {
+            return c == '-';
         }
 
         static bool isExclamation(char c)

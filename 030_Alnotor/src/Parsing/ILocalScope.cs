@@ -1,3 +1,5 @@
+using System.Collections;
+
 namespace Alnotor.Parsing
 {
     /// <summary>
@@ -12,5 +14,15 @@ namespace Alnotor.Parsing
         void SetPropertyValue(object obj, string propertyName, object value);
 
         object InvokeFunction(string name, object[] args);
+
+        /// <summary>
+        /// Debugger told about each statement of CompiledCode; null when none.
+        /// </summary>
+        IDebuggerAssignAction DebuggerAssignAction { get; }
+
+        /// <summary>
+        /// When set, CompiledCode adds the errors of its statements here and goes on.
+        /// </summary>
+        ArrayList ErrorList { get; set; }
     }
 }

@@ -54,6 +54,22 @@ namespace Alnotor.Parsing
             Reflection.SetPropertyValue(obj, propertyName, value);
         }
 
+        IDebuggerAssignAction ILocalScope.DebuggerAssignAction
+        {
+            get { return null; }
+        }
+
+        private ArrayList errorList;
+
+        /// <summary>
+        /// Errors of code statements, when set.
+        /// </summary>
+        public ArrayList ErrorList
+        {
+            get { return this.errorList; }
+            set { this.errorList = value; }
+        }
+
         /// <summary>
         /// Вызвать неизвестную функцию
         /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Alnotor.Common.Schema;
 
 // ReSharper disable once CheckNamespace
 namespace Alnotor.Parsing

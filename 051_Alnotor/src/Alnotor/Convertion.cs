@@ -11,7 +11,7 @@ namespace Alnotor
     /// <summary>
     /// Provides more powerful conversion functionalily than .net standard Convert class do.
     /// </summary>
-    public sealed class Convertion
+    public sealed partial class Convertion
     {
         #region Private members
 

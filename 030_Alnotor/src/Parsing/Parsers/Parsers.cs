@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-namespace Alnotor.Parsing
+namespace Alnotor.Parsing.Parsers
 {
 	/// <summary>
 	/// Provides instances of predefined grammars and parsers.
