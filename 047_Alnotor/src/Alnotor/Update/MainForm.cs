@@ -794,8 +794,7 @@ namespace Alnotor.Update
 			Text = Text + " (v" + fvi.ProductVersion + ")";
 			_productMyself = new Product("Обновление продуктов Клеверенс", strCommonPath, fvi.ProductVersion);
 
-			string[] args = System.Environment.CommandLine.Split(new char[] { '"' },
-				StringSplitOptions.RemoveEmptyEntries);
+			string[] args = System.Environment.GetCommandLineArgs();
 
 			if (args.Length > 1)
 			{
