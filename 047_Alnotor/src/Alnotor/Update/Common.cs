@@ -96,7 +96,8 @@ namespace Alnotor.Update
 			_comDlls.AddRange(Split(settings["ComDlls"]));
 			UpdateUrl = settings["UpdateUrl"];
 
-			product = new Product(settings["ProductName"] ?? Path.GetFileName(strInstallPath), strInstallPath, null);
+			string strName = settings["ProductName"];
+			product = new Product(string.IsNullOrEmpty(strName) ? Path.GetFileName(strInstallPath) : strName, strInstallPath, null);
 			product.ReadRegistry();
 			product.FindAvailableBackups();
 
