@@ -26,7 +26,7 @@ namespace Enterprise.Tests
         /// ActiveSync key, so the window does not stop at the "ActiveSync is not installed" question first.
         /// </summary>
         [Fact]
-        public void UpdaterForceUpdateRequestsTheGivenUpdatesList()
+        public async Task UpdaterForceUpdateRequestsTheGivenUpdatesList()
         {
             string dir = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "registry", "LocalMachine", "software", "microsoft", "windows",
@@ -55,13 +55,14 @@ namespace Enterprise.Tests
                 p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
 
-                var context = listener.GetContextAsync();
-                Assert.True(context.Wait(TimeSpan.FromSeconds(60)), "no request to " + url);
-                Assert.Equal("GET", context.Result.Request.HttpMethod);
-                Assert.Equal("/updates/list.xml", context.Result.Request.Url.AbsolutePath);
+                var request = listener.GetContextAsync();
+                Assert.True(await Task.WhenAny(request, Task.Delay(TimeSpan.FromSeconds(60))) == request, "no request to " + url);
+                var context = await request;
+                Assert.Equal("GET", context.Request.HttpMethod);
+                Assert.Equal("/updates/list.xml", context.Request.Url.AbsolutePath);
                 byte[] body = Encoding.UTF8.GetBytes("<Updates/>");
-                context.Result.Response.OutputStream.Write(body, 0, body.Length);
-                context.Result.Response.Close();
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
                 Assert.False(p.HasExited);
             }
             finally
