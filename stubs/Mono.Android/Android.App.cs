@@ -31,6 +31,7 @@ namespace Android.App
 
     public abstract class Service : Context
     {
+        public abstract IBinder OnBind(Intent intent);
         public void StartForeground(int id, Notification notification) { }
         public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }
     }

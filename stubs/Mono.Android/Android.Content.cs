@@ -57,6 +57,7 @@ namespace Android.Content
 
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
+        public abstract void OnReceive(Context context, Intent intent);
     }
 
     public class IntentFilter : Java.Lang.Object

@@ -1,4 +1,4 @@
-// Stand-in for Java.Lang.Object and Java.Lang.Throwable of Mono.Android (Xamarin/.NET for Android).
+// Stand-in for Java.Lang.Object, Throwable and Exception of Mono.Android (Xamarin/.NET for Android).
 // Object keeps the JNI handle it is given; nothing behind the handle exists here.
 using System;
 using Android.Runtime;
@@ -46,9 +46,47 @@ namespace Java.Lang
         }
     }
 
-    public class Throwable : System.Exception
+    public class Throwable : System.Exception, IJavaObject, IJavaPeerable
     {
+        IntPtr handle;
+
         public Throwable(string message) : base(message) { }
+
+        protected Throwable(IntPtr javaReference, JniHandleOwnership transfer)
+        {
+            SetHandle(javaReference, transfer);
+        }
+
+        public IntPtr Handle => handle;
+        public int JniIdentityHashCode => GetHashCode();
+        public JniObjectReference PeerReference => new JniObjectReference(handle);
+        public virtual JniPeerMembers JniPeerMembers => null;
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+        protected virtual Type ThresholdType => GetType();
+
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            handle = value;
+        }
+
+        public void UnregisterFromRuntime() { }
+
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            handle = IntPtr.Zero;
+        }
+    }
+
+    public class Exception : Throwable
+    {
+        public Exception(string message) : base(message) { }
+
+        protected Exception(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class SecurityException : Throwable

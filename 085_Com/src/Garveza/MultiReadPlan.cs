@@ -13,8 +13,8 @@ namespace Com.Garveza {
             get { return _members.JniPeerType.PeerReference.Handle; }
         }
 
+        [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public override global::Java.Interop.JniPeerMembers JniPeerMembers {
-            [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
             [global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Advanced)]
             get { return _members; }
         }
@@ -22,14 +22,14 @@ namespace Com.Garveza {
         /// <summary>
         /// This type's own Java class is the lookup point for the members it binds directly.
         /// </summary>
+        [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
         protected override IntPtr ThresholdClass {
-            [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
             [global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Advanced)]
             get { return _members.JniPeerType.PeerReference.Handle; }
         }
 
+        [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
         protected override global::System.Type ThresholdType {
-            [global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
             [global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Advanced)]
             get { return _members.ManagedPeerType; }
         }

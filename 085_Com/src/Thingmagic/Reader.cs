@@ -4,7 +4,7 @@ using Android.Runtime;
 using Com.Communication.Inf;
 using Com.Honeywell.Rfidservice;
 using Com.Garveza;
-using Com.Garveza.Custom;
+using static Com.Garveza.Custom;
 using Com.Thingmagic;
 using Java.Lang;
 using Java.Util;

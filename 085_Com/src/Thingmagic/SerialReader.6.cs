@@ -6,8 +6,6 @@ using Java.Interop;
 
 namespace Com.Thingmagic {
 
-	// Metadata.xml XPath class reference: path="/api/package[@name='com.thingmagic']/class[@name='SerialReader']"
-	[global::Android.Runtime.Register ("com/thingmagic/SerialReader", DoNotGenerateAcw=true)]
 	public partial class SerialReader : global::Com.Thingmagic.Reader {
 
 		/// <summary>

@@ -49,7 +49,7 @@ namespace Com.Lorrora.Usdk.Rfid.Util
 		protected DataTransform (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public DataTransform () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
+		public unsafe DataTransform () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
 		{
 			// A managed subclass or the runtime may already have attached a Java instance, and
 			// creating a second one here would orphan it.

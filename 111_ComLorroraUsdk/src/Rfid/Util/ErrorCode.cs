@@ -150,7 +150,7 @@ namespace Com.Lorrora.Usdk.Rfid.Util
 		protected ErrorCode (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public ErrorCode () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
+		public unsafe ErrorCode () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
 		{
 			// If a subclass or the runtime already attached a Java instance, this returns rather
 			// than creating a second one.

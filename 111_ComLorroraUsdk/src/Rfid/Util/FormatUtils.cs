@@ -45,7 +45,7 @@ namespace Com.Lorrora.Usdk.Rfid.Util
 		protected FormatUtils (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
 		[global::Android.Runtime.Register (".ctor", "()V", "")]
-		public FormatUtils () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
+		public unsafe FormatUtils () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
 		{
 			// Returns early if a Java instance is already attached, so none is created twice.
 			if (Handle != global::System.IntPtr.Zero)

@@ -1176,13 +1176,13 @@ namespace Com.Welverex.Api.Cls {
 			global::Com.Welverex.Api.Cls.Comm_Bluetooth __this = global::Java.Lang.Object.GetObject<global::Com.Welverex.Api.Cls.Comm_Bluetooth> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			// The managed list is wrapped or copied into a java.util.List of BLEServices before it
 			// is returned to Java.
-			return global::Android.Runtime.JavaList<global::BlueTooth4_C.BLEServices>.ToLocalJniHandle (__this.FindServices (millsecond));
+			return global::Android.Runtime.JavaList<global::Com.Welverex.Api.Cls.BlueTooth4_C.BLEServices>.ToLocalJniHandle (__this.FindServices (millsecond));
 		}
 #pragma warning restore 0169
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.welverex.api.cls']/class[@name='Comm_Bluetooth']/method[@name='FindServices' and count(parameter)=1 and parameter[1][@type='int']]"
 		[Register ("FindServices", "(I)Ljava/util/List;", "GetFindServices_IHandler")]
-		public virtual unsafe global::System.Collections.Generic.IList<global::BlueTooth4_C.BLEServices> FindServices (int millsecond)
+		public virtual unsafe global::System.Collections.Generic.IList<global::Com.Welverex.Api.Cls.BlueTooth4_C.BLEServices> FindServices (int millsecond)
 		{
 			const string __id = "FindServices.(I)Ljava/util/List;";
 			JniArgumentValue* __args = stackalloc JniArgumentValue [1];
@@ -1191,7 +1191,7 @@ namespace Com.Welverex.Api.Cls {
 			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, __args);
 			// JavaList wraps the Java list; reads go through JNI, and a null result comes back as
 			// null.
-			return global::Android.Runtime.JavaList<global::BlueTooth4_C.BLEServices>.FromJniHandle (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+			return global::Android.Runtime.JavaList<global::Com.Welverex.Api.Cls.BlueTooth4_C.BLEServices>.FromJniHandle (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 		}
 
 		static Delegate cb_GetUUID_Ljava_lang_String_;

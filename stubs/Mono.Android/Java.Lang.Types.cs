@@ -1,0 +1,54 @@
+// Stand-in for the Java.Lang value and helper classes of Mono.Android (Xamarin/.NET for Android): Enum, the boxed
+// primitives, ICloneable and Thread, as bound types. No Java VM runs here: they hold no Java value.
+using System;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    public abstract class Enum : Object, Java.IO.ISerializable
+    {
+        protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public abstract class Number : Object
+    {
+        protected Number(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Boolean : Object
+    {
+    }
+
+    public sealed class Byte : Number
+    {
+        public Byte(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Double : Number
+    {
+        public Double(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Float : Number
+    {
+        public Float(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Integer : Number
+    {
+        public Integer(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public sealed class Long : Number
+    {
+        public Long(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public interface ICloneable : IJavaObject
+    {
+    }
+
+    public class Thread : Object
+    {
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for Java.Util, Java.IO, Java.Nio and Java.Math of Mono.Android (Xamarin/.NET for Android): the bound
+// Java classes that the bindings take and return. No Java VM runs here: they hold no Java value.
+using System;
+using Android.Runtime;
+
+namespace Java.Util
+{
+    public sealed class UUID : Java.Lang.Object
+    {
+        public static UUID FromString(string name) => null;
+    }
+
+    public class Date : Java.Lang.Object
+    {
+    }
+
+    public class EventObject : Java.Lang.Object
+    {
+        protected EventObject(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public interface IEventListener : IJavaObject
+    {
+    }
+
+    public class LinkedHashMap : Java.Lang.Object
+    {
+    }
+}
+
+namespace Java.IO
+{
+    public interface ISerializable : IJavaObject
+    {
+    }
+}
+
+namespace Java.Nio
+{
+    public abstract class ByteBuffer : Java.Lang.Object
+    {
+    }
+}
+
+namespace Java.Nio.Channels
+{
+    public interface IByteChannel : IJavaObject
+    {
+    }
+}
+
+namespace Java.Math
+{
+    public class BigDecimal : Java.Lang.Number
+    {
+        public BigDecimal(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class BigInteger : Java.Lang.Number
+    {
+        public BigInteger(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+}
