@@ -50,5 +50,8 @@ namespace Java.Lang
 
     public class Thread : Object
     {
+        protected Thread(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public virtual void Run() { }
     }
 }

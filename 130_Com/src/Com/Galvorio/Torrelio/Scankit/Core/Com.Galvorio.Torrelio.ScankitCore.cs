@@ -9,7 +9,7 @@ namespace Com.Galvorio.Torrelio.Scankit.Core
     public sealed class ScanUtils : global::Com.Galvorio.Torrelio.Scankit.Core.ScanFormats {
 
 
-        [global::Android.Runtime.Register ("i", IsReadOnly=true)]
+        [global::Android.Runtime.Register ("i")]
         public static global::System.Collections.Generic.IList<int[]>? PatternTables {
             get {
                 // Every read fetches the static array again and builds a fresh managed wrapper, so

@@ -1,0 +1,48 @@
+// Stand-in for Android.Util's sparse arrays, Android.Hardware.Camera, Android.OS.IParcelable and Org.Json.JSONObject
+// of Mono.Android (Xamarin/.NET for Android), as the bindings take and return them. No Java VM or camera is
+// reached here: they hold no Java value.
+using Android.Runtime;
+
+namespace Android.Util
+{
+    public class SparseArray : Java.Lang.Object
+    {
+    }
+
+    public class SparseBooleanArray : Java.Lang.Object
+    {
+    }
+
+    public class SparseIntArray : Java.Lang.Object
+    {
+    }
+
+    public class SparseLongArray : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Hardware
+{
+    public class Camera : Java.Lang.Object
+    {
+        public interface IPreviewCallback : IJavaObject
+        {
+            void OnPreviewFrame(byte[] data, Camera camera);
+        }
+    }
+}
+
+namespace Android.OS
+{
+    public interface IParcelable : IJavaObject
+    {
+    }
+}
+
+namespace Org.Json
+{
+    public class JSONObject : Java.Lang.Object
+    {
+    }
+}
