@@ -10,7 +10,7 @@ using Java.Interop;
 namespace Com.Honeywell.Rfidservice.Bluetooth {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.honeywell.rfidservice.bluetooth']/class[@name='BleConnector']"
 	[global::Android.Runtime.Register ("com/honeywell/rfidservice/bluetooth/BleConnector", DoNotGenerateAcw=true)]
-	public partial class BleConnector : global::Com.Honeywell.Rfidservice.Bluetooth.Connector {
+	public partial class BleConnector : global::Com.Honeywell.Rfidservice.Connector {
 		/// <summary>
 		/// This table is specific to BleConnector. It must not be shared with the base type
 		/// Connector, so that method IDs resolve against this Java class.
