@@ -31,6 +31,10 @@ namespace Android.App
 
     public abstract class Service : Context
     {
+        protected Service() { }
+
+        protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         public abstract IBinder OnBind(Intent intent);
         public void StartForeground(int id, Notification notification) { }
         public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }

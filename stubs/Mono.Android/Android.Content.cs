@@ -5,12 +5,17 @@ using System;
 using System.Collections.Generic;
 using Android.Content.PM;
 using Android.OS;
+using Android.Runtime;
 
 namespace Android.Content
 {
     public abstract class Context : Java.Lang.Object
     {
         public const string NotificationService = "notification";
+
+        protected Context() { }
+
+        protected Context(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
         public virtual void StartActivity(Intent intent) { }
@@ -57,6 +62,10 @@ namespace Android.Content
 
     public abstract class BroadcastReceiver : Java.Lang.Object
     {
+        protected BroadcastReceiver() { }
+
+        protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         public abstract void OnReceive(Context context, Intent intent);
     }
 

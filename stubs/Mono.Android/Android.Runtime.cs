@@ -43,6 +43,7 @@ namespace Android.Runtime
         IntPtr value;
         public JValue(IntPtr value) { this.value = value; }
         public JValue(int value) { this.value = (IntPtr)value; }
+        public JValue(IJavaObject value) { this.value = value == null ? IntPtr.Zero : value.Handle; }
     }
 
     public class XAPeerMembers : JniPeerMembers
@@ -71,6 +72,12 @@ namespace Android.Runtime
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod) { }
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
+        public static int CallIntMethod(IntPtr jobject, IntPtr jmethod) => 0;
+        public static int CallIntMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
+        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod) => false;
+        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => false;
         public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : value.Handle;
         public static string GetJniName(Type type) => null;
         public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) => IntPtr.Zero;

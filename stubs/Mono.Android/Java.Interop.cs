@@ -11,9 +11,18 @@ namespace Java.Interop
         void UnregisterFromRuntime();
     }
 
+    public enum JniObjectReferenceType
+    {
+        Invalid = 0,
+        Local = 1,
+        Global = 2,
+        WeakGlobal = 3,
+    }
+
     public struct JniObjectReference
     {
         public JniObjectReference(IntPtr handle) { Handle = handle; }
+        public JniObjectReference(IntPtr handle, JniObjectReferenceType type) { Handle = handle; }
         public IntPtr Handle { get; }
     }
 

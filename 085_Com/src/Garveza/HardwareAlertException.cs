@@ -51,7 +51,7 @@ namespace Com.Garveza
 		{
 			// A nonzero handle means a Java peer already exists, so creating a second Java
 			// exception is skipped.
-			if (((global::Java.Lang.Object) this).Handle != global::System.IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != global::System.IntPtr.Zero)
 				return;
 
 			try {
@@ -74,7 +74,7 @@ namespace Com.Garveza
 		[global::Android.Runtime.Register (".ctor", "(Lcom/garveza/ReaderException$ERROR;Ljava/lang/String;)V", "")]
 		public unsafe HardwareAlertException (global::Com.Garveza.ReaderException.ERROR error, string decribe) : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != global::System.IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != global::System.IntPtr.Zero)
 				return;
 
 			// The string is copied into a JNI local reference before the try block, so the finally

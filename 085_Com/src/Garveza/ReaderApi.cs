@@ -7,6 +7,7 @@ namespace Com.Garveza {
 
 	[global::Android.Runtime.Register ("com/garveza/TagFilter", "", "Com.Garveza.ITagFilterInvoker")]
 	public interface ITagFilter : IJavaObject {
+		global::Java.Lang.Object? Attribe { get; }
 		byte[] FilterData ();
 		int Filteraddress ();
 		int Filterlength ();

@@ -18,7 +18,7 @@ namespace Com.Thingmagic
 		public global::Com.Communication.Inf.ICommunication Comm {
 			// The returned local reference is handed to the wrapper with TransferLocalRef, so the
 			// wrapper owns it and no explicit DeleteLocalRef is needed here.
-			get { return global::Java.Lang.Object.GetObject<global::Com.Communication.Inf.ICommunication> (_members.InstanceFields.GetObjectValue ("comm.Lcom/communication/inf/Communication;", this.PeerReference).Handle, JniHandleOwnership.TransferLocalRef); }
+			get { return global::Java.Lang.Object.GetObject<global::Com.Communication.Inf.ICommunication> (_members.InstanceFields.GetObjectValue ("comm.Lcom/communication/inf/Communication;", this).Handle, JniHandleOwnership.TransferLocalRef); }
 			set {
 				// A temporary local reference is enough because the Java field keeps its own
 				// reference to the object once it is set. A null value is passed through as a null
