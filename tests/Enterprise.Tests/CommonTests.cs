@@ -23,7 +23,7 @@ namespace Enterprise.Tests
             try
             {
                 NLogger.SetLogProvider(path);
-                for (int i = 0; i < 100 && !(Log.Provider is NLogger); i++)
+                for (int i = 0; i < 600 && !(Log.Provider is NLogger); i++)
                     Thread.Sleep(50);
                 Assert.IsType<NLogger>(Log.Provider);
 
