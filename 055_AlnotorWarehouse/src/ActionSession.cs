@@ -11,7 +11,6 @@ using Alnotor.DataCollection;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Parsers;
 using Alnotor.Warehouse.Debugging;
-using Alnotor.Warehouse.Execution;
 using MathParser;
 using static Alnotor.Log;
 

@@ -4,15 +4,12 @@ using System.IO;
 using Alnotor.Execution;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Collections;
-using Alnotor.Warehouse.Rules;
 using System.Data.SQLite;
 using Alnotor.Parsing;
 using System.Threading;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Screens;
 using System.Globalization;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Exceptions;
 
 namespace Alnotor.Warehouse
 {

@@ -6,13 +6,9 @@ using System.Xml;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.DataAccess.Columns;
 
 using Alnotor.Parsing;
-using Alnotor.Parsing.Expressions;
 
-using Alnotor.DataCollection.Queries;
-using Alnotor.DataCollection.Queries.Commands;
 
 namespace Alnotor.Warehouse
 {

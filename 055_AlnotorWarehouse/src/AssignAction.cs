@@ -4,7 +4,6 @@ using System.Collections;
 using System.Text;
 using Alnotor.Execution;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.Execution;
 
 namespace Alnotor.Warehouse
 {

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Runtime.InteropServices;
 using Alnotor.Warehouse.Design;
 using System.Data.SqlClient;
-using Alnotor.Resolving;
 using Alnotor.DataCollection;
 using Alnotor.Barcoding;
 using Alnotor.Parsing;

@@ -5,7 +5,6 @@ namespace Alnotor.Warehouse
 {
 	using Parsing;
 	using DataCollection;
-	using LK;
 
     /// <summary>
     /// Settings for an online fiscal register: credentials, endpoint, receipt templates and

@@ -4,8 +4,6 @@ using Alnotor.DataCollection;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Collections;
-using Alnotor.Warehouse.Rules;
-using Alnotor.Warehouse.Exceptions;
 using Alnotor.DataCollection.DataAccess;
 
 namespace Alnotor.Warehouse

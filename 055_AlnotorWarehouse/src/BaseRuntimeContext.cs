@@ -4,7 +4,6 @@ using Alnotor.Connectivity;
 using Alnotor.Infrastructure;
 using Alnotor.Threading;
 using Alnotor.Warehouse.Managers;
-using Alnotor.Warehouse.Managers.Settings;
 using Alnotor.Warehouse.Plugins;
 using Alnotor.DataCollection.Xml;
 

@@ -6,8 +6,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using Alnotor.Warehouse.Managers;
 using Alnotor.Warehouse.SQLite;
-using Alnotor.Warehouse.CellMaster;
-using Alnotor.Warehouse.Kinds;
 
 namespace Alnotor.Warehouse
 {

@@ -1,7 +1,6 @@
 using System;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.DataAccess.Columns;
 
 namespace Alnotor.Warehouse
 {

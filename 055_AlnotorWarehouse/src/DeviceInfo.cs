@@ -1,6 +1,5 @@
 using System;
 using Alnotor.Collections;
-using Alnotor.Data;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
 using Alnotor.DataCollection.Xml;

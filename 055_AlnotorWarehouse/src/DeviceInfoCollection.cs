@@ -3,7 +3,6 @@ using System.Collections;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Alnotor.Collections;
-using Alnotor.Data;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
 using Alnotor.Warehouse;

@@ -1,13 +1,11 @@
 using System;
 using System.IO;
 using System.ComponentModel;
-using Alnotor.Data;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse;
 using System.Runtime.InteropServices;
-using Alnotor.Pipes;
 
 namespace Alnotor.Warehouse
 {

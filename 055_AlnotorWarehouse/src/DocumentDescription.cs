@@ -4,11 +4,9 @@ using System.Runtime.InteropServices;
 using System.ComponentModel.DataAnnotations;
 
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Design;
 using Alnotor.DataCollection.Xml;
 
 using Alnotor.Collections;
-using Alnotor.Infrastructure;
 
 using Alnotor.Parsing;
 using System.Globalization;

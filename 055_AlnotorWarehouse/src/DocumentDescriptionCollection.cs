@@ -5,7 +5,6 @@ using System.Text;
 using System.ComponentModel.DataAnnotations;
 
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Design;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Collections;
 using Alnotor.Parsing;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 using MelleVia;
-using MelleVia.Services;
 
 using Alnotor.Parsing;
 
@@ -21,8 +20,6 @@ namespace Alnotor.Warehouse
 	using Alnotor.Collections;
 	using Alnotor.DataCollection.Xml;
 	using Alnotor.DataCollection;
-	using Alnotor.DataCollection.BaseTypes;
-	using Alnotor.Formatting;
 	using Alnotor.Common.API;
 
     /// <summary>

@@ -544,6 +544,27 @@ namespace Alnotor.Warehouse
         	set { fullscreen = value; }
         }
 
+        /// <summary>
+        /// Read-only view of the same field that Fullscreen reads and writes.
+        /// </summary>
+        public bool FullscreenValue
+        {
+            get { return fullscreen; }
+        }
+
+        /// <summary>
+        /// With no path the type falls back to the generated name; otherwise the file part of FilePath
+        /// is compared with it, ignoring case.
+        /// </summary>
+        bool IActivity.IsGeneratedFileName
+        {
+            get
+            {
+                return string.IsNullOrEmpty(FilePath) ||
+                    GenerateFileName().Equals(System.IO.Path.GetFileName(FilePath), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         #endregion
 
         #region Элементы (тип XML)

@@ -3,9 +3,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
-using Alnotor.Parsing.Metadata;
-using Alnotor.Warehouse.TerminalClient.Components;
-using Alnotor.Warehouse.TerminalClient.Config;
 
 namespace Alnotor.Warehouse
 {

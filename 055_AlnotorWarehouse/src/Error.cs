@@ -7,10 +7,6 @@ using System.Runtime.Serialization;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.DataAccess.Columns;
-using Alnotor.DataCollection.Queries;
-using Alnotor.DataCollection.Queries.Commands;
-using Alnotor.DataCollection.Collections;
 
 namespace Alnotor.Warehouse
 {

@@ -2,11 +2,6 @@ using System;
 using System.Text;
 using System.Runtime.InteropServices;
 
-using Alnotor.Data;
-using Alnotor.Parsing.VBScript;
-using Alnotor.Parsing.VBScript.ExpressionTree;
-using Alnotor.Warehouse.UI;
-using Alnotor.Forms;
 
 namespace Alnotor.Warehouse
 {

@@ -9,10 +9,6 @@ using System.Runtime.InteropServices;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.DataAccess.Columns;
-using Alnotor.DataCollection.Queries;
-using Alnotor.DataCollection.Queries.Commands;
-using Alnotor.DataCollection.Lookups;
 
 
 

@@ -11,10 +11,6 @@ using Alnotor.Collections;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse.Document.API.Shared;
-using Alnotor.Warehouse.TerminalClient.Components;
-using Alnotor.Warehouse.TerminalClient.Config;
-using Alnotor.Warehouse.TerminalClient.Extensions;
-using Alnotor.Warehouse.TerminalClient.Resources;
 using Translit = System.Translit;
 
 namespace Alnotor.Warehouse

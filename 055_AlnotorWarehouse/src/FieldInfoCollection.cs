@@ -9,7 +9,6 @@ using Alnotor.Common.API;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse.Document.API.Shared;
-using Alnotor.Warehouse.TerminalClient.Extensions;
 
 namespace Alnotor.Warehouse
 {

@@ -167,6 +167,27 @@ namespace Alnotor.Warehouse
             }
         }
 
+        /// <summary>
+        /// An explicit True or False wins; Inherit reads false.
+        /// </summary>
+        public bool FullscreenValue
+        {
+            get { return this.fullscreen == InheritableBool.True; }
+        }
+
+        /// <summary>
+        /// A group has no file of its own: no generated name.
+        /// </summary>
+        bool IActivity.IsGeneratedFileName
+        {
+            get { return false; }
+        }
+
+        string IActivity.GenerateFileName()
+        {
+            return null;
+        }
+
         #endregion
 
         #region ISynchronousAction Members

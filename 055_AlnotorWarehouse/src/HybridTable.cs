@@ -7,7 +7,6 @@ using Alnotor.Warehouse.Compact;
 using System.ComponentModel;
 using Alnotor.Warehouse.SQLite;
 using System.IO;
-using Alnotor.Warehouse.Utility;
 
 namespace Alnotor.Warehouse
 {

@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Text;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.DataCollection.Xml.DataAccess;
 
 
 namespace Alnotor.Warehouse

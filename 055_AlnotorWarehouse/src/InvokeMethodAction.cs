@@ -3,7 +3,6 @@ namespace Alnotor.Warehouse
     using System.Runtime.InteropServices;
     using Alnotor.DataCollection;
     using Alnotor.DataCollection.Xml;
-    using Alnotor.Errors;
     using Alnotor.Execution;
 
     /// <summary>

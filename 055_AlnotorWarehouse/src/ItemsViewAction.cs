@@ -2,7 +2,6 @@ namespace Alnotor.Warehouse
 {
     using System;
     using Alnotor.DataCollection.Xml;
-    using Alnotor.Warehouse.Datamodel;
 
     /// <summary>
     /// Shows document lines from a query, with columns and a number of tiles. Reading and writing

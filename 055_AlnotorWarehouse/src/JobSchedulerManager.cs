@@ -5,7 +5,6 @@ using System.Globalization;
 using Alnotor.Infrastructure;
 using Alnotor.Warehouse.Scheduler;
 using System.Reflection;
-using Alnotor.DataCollection.Json;
 using Alnotor.DataCollection;
 
 namespace Alnotor.Warehouse

@@ -5,8 +5,6 @@ using System.Runtime.Serialization;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.Shared;
-using Alnotor.DataCollection.Validation;
 
 namespace Alnotor.Warehouse
 {

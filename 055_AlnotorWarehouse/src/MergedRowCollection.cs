@@ -1,7 +1,5 @@
 using Alnotor.Collections;
-using Alnotor.ComponentModel;
 using Alnotor.Parsing;
-using Alnotor.Scripting;
 using Alnotor.Warehouse.Compact;
 using System;
 using System.Collections;

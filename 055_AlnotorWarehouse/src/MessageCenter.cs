@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using Alnotor.Infrastructure;
 using Alnotor.Collections;
 using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection.DataAccess;

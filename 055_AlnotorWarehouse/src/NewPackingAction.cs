@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Alnotor.Forms3;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Execution;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-using Alnotor.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Alnotor.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
 {

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using Alnotor.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
 {

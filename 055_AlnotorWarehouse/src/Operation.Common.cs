@@ -93,6 +93,23 @@ namespace Alnotor.Warehouse
             get { return fullscreen; }
             set { fullscreen = value; }
         }
+
+        /// <summary>
+        /// An operation has no parent activity here, so Inherit reads false.
+        /// </summary>
+        public bool FullscreenValue
+        {
+            get { return fullscreen == InheritableBool.True; }
+        }
+
+        bool IActivity.IsGeneratedFileName
+        {
+            get
+            {
+                return string.IsNullOrEmpty(FilePath) ||
+                    GenerateFileName().Equals(System.IO.Path.GetFileName(FilePath), StringComparison.OrdinalIgnoreCase);
+            }
+        }
         
         private FieldInfoCollection parameters = new FieldInfoCollection();
 

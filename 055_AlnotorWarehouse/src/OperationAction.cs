@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Alnotor.DataCollection;
 using Alnotor.Warehouse;
 using Alnotor.Execution;
-using Alnotor.Forms3;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Alnotor.Warehouse.Debugging;

@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.RuleCondition;
 
 namespace Alnotor.Warehouse
 {

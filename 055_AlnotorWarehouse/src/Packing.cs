@@ -5,10 +5,8 @@ using Alnotor.Barcoding;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Expressions;
 using Alnotor.Parsing;
 using System.Globalization;
-using Alnotor.ComponentModel.Design;
 using System.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse

@@ -4,7 +4,6 @@ using Alnotor.DataCollection;
 using System.Collections;
 using System.Xml.Serialization;
 
-using Alnotor.Warehouse.Expressions;
 using Alnotor.Barcoding;
 using System.Runtime.Serialization;
 using Alnotor.Common.API;

@@ -5,12 +5,9 @@ using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse;
 using Alnotor.Execution;
-using Alnotor.Forms3;
 using Alnotor.CompactForms;
-using Alnotor.Warehouse.Loyalty;
 using Alnotor.Licensing;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Printing.LabelProgs.Model;
 
 namespace Alnotor.Warehouse
 {

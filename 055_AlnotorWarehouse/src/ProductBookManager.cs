@@ -4,9 +4,6 @@ using System.Data.SQLite;
 #else
 using System.Data.SQLite;
 #endif
-using Alnotor.Warehouse.Database;
-using Alnotor.Warehouse.Logging;
-using Alnotor.Warehouse.DocumentModel;
 
 namespace Alnotor.Warehouse
 {

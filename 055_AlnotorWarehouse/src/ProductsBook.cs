@@ -14,9 +14,7 @@ namespace Alnotor.Warehouse
 	using Alnotor.DataCollection;
 	using Alnotor.DataCollection.Xml;
 	using Alnotor.DataCollection.DataAccess;
-	using Alnotor.DataCollection.Exceptions;
 	using Alnotor.Parsing;
-	using Alnotor.Warehouse.Exceptions;
 
 	using ICSharpCode.SharpZipLib.Zip;
 

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.Edit;
 
 namespace Alnotor.Warehouse
 {

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Runtime.InteropServices;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Edit;
 
 namespace Alnotor.Warehouse
 {

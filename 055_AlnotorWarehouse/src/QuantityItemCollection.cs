@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Reflection;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Edit;
 using Alnotor.Collections;
 
 namespace Alnotor.Warehouse

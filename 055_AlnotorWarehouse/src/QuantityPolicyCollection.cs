@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Reflection;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Edit;
 
 namespace Alnotor.Warehouse
 {

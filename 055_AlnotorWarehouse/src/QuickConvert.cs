@@ -1,6 +1,5 @@
 using System;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Edit;
 using Alnotor.Collections;
 
 namespace Alnotor.Warehouse

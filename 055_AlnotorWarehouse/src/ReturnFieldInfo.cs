@@ -1,6 +1,5 @@
 using System;
 using Alnotor.DataCollection.Xml;
-using Alnotor.DataCollection.Xml.DataAccess;
 
 namespace Alnotor.Warehouse
 {

@@ -10,11 +10,9 @@ using System.Text;
 using Alnotor.Collections;
 using Alnotor.Common;
 using Alnotor.Common.API;
-using Alnotor.Compatibility;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Parsing;
-using Alnotor.TypeHandling;
 using Alnotor.Warehouse.SQLite;
 
 namespace Alnotor.Warehouse

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using System;
-using Alnotor.DataCollection.Json;
 using Alnotor.DataCollection;
 using Alnotor.Collections;
 

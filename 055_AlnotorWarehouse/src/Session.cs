@@ -1,8 +1,4 @@
-using Alnotor.DataCollection.Json;
-using Alnotor.Infrastructure;
-using Alnotor.Infrastructure.Statistics;
 using Alnotor.Parsing;
-using Alnotor.Warehouse.Objects;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using Alnotor.Parsing;
 using Alnotor.Collections;
 using Alnotor.Execution;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Tsd;
 
 namespace Alnotor.Warehouse
 {

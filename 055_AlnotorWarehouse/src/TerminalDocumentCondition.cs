@@ -3,9 +3,6 @@ using System;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.DataAccess.Columns;
-using Alnotor.DataCollection.Queries;
-using Alnotor.DataCollection.Queries.Commands;
 using System.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse

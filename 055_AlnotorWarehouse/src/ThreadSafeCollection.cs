@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse
 			return this.GetEnumerator();
 		}
 
-		public new IEnumerator GetEnumerator()
+		public new virtual IEnumerator GetEnumerator()
 		{
 			try
 			{
@@ -77,7 +77,7 @@ namespace Alnotor.Warehouse
 			this.Clear();
 		}
 
-		public new void Add(T obj)
+		public new virtual int Add(T obj)
 		{
 			int index;
 			bool writerInUse = false;
@@ -91,6 +91,7 @@ namespace Alnotor.Warehouse
 				index = this.IndexOf(obj);
 				OnInsert(index, obj);
 				base.Add(obj);
+				index = base.Count - 1;
 			}
 			catch (System.ApplicationException ex)
 			{
@@ -102,6 +103,7 @@ namespace Alnotor.Warehouse
 				if (writerInUse)
 					_rwLock.ReleaseWriterLock();
 			}
+	return index;
 		}
 
 		/// <summary>
@@ -116,7 +118,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// <i>index</i> is greater than <see cref="List{T}.Count"/>.</para>
 		/// </exception>
-		public new void Insert(int index, T obj)
+		public new virtual void Insert(int index, T obj)
 		{
 			bool writerInUse = false;
 			try
@@ -145,7 +147,7 @@ namespace Alnotor.Warehouse
 		/// Searches for the specified element and returns the index of its first occurrence within the entire collection.
 		/// </summary>
 		/// <param name="obj">The element to locate in the collection.</param>
-		public int IndexOf(T obj)
+		public new virtual int IndexOf(T obj)
 		{
 			int ret;
 			bool readerInUse = false;
@@ -169,7 +171,7 @@ namespace Alnotor.Warehouse
 			return ret;
 		}
 
-		public bool Contains(T obj)
+		public new virtual bool Contains(T obj)
 		{
 			bool ret;
 			bool readerInUse = false;
@@ -196,7 +198,7 @@ namespace Alnotor.Warehouse
 		/// Removes the first occurrence of a specific element from the collection.
 		/// </summary>
 		/// <param name="obj">The element to remove.</param>
-		public bool Remove(T obj)
+		public new virtual bool Remove(T obj)
 		{
 			bool ret = false;
 			int index;
@@ -241,7 +243,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// <i>index</i> is equal to or greater than <see cref="List{T}.Count"/>.</para>
 		/// </exception>
-		public new void RemoveAt(int index)
+		public new virtual void RemoveAt(int index)
 		{
 			T value;
 			bool writerInUse = false;
@@ -271,7 +273,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// Removes all elements from the collection.
 		/// </summary>
-		public new void Clear()
+		public new virtual void Clear()
 		{
 			bool writerInUse = false;
 			try
@@ -316,7 +318,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// The element at the specified index.</para>
 		/// </returns>
-		public new T this[int index]
+		public new virtual T this[int index]
 		{
 			get
 			{
@@ -343,6 +345,59 @@ namespace Alnotor.Warehouse
 			}
 		}
 		#endregion
+
+
+		/// <summary>
+		/// Number of elements; subclasses that keep their elements elsewhere (a trie, an SQLite table)
+		/// override GetCount.
+		/// </summary>
+		public new virtual int Count
+		{
+			get { return GetCount(); }
+		}
+
+		protected virtual int GetCount()
+		{
+			return base.Count;
+		}
+
+		public new void AddRange(IEnumerable<T> collection)
+		{
+			AddRangeInternal(collection);
+		}
+
+		protected virtual void AddRangeInternal(IEnumerable collection)
+		{
+			foreach (T obj in collection)
+				this.Add(obj);
+		}
+
+		public virtual void CopyTo(Array array, int index)
+		{
+			foreach (T obj in this)
+				array.SetValue(obj, index++);
+		}
+
+		public new T[] ToArray()
+		{
+			T[] res = new T[Count];
+			CopyTo(res, 0);
+			return res;
+		}
+
+		/// <summary>
+		/// The count elements from index on.
+		/// </summary>
+		public virtual IList<T> this[int index, int count]
+		{
+			get
+			{
+				List<T> res = new List<T>(count);
+				for (int i = 0; i < count; i++)
+					res.Add(this[i + index]);
+				return res;
+			}
+		}
 
 
 		#region Events

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Screens;
 
 namespace Alnotor.Warehouse
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Collections;
-using Alnotor.Warehouse.UI;
 
 namespace Alnotor.Warehouse
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using Alnotor.Reporting;
-using Alnotor.Warehouse.Controls;
-using Alnotor.Warehouse.Data;
-using Alnotor.Warehouse.Engine;
 
 
 

@@ -4,7 +4,6 @@ namespace Alnotor.Warehouse.Compact {
     using System.Collections;
     using System.Collections.Generic;
     using System.Linq;
-    using Alnotor.Warehouse.Data;
     using System.Data.SqlClient;
     using System.Data.Common;
     using System.Reflection;

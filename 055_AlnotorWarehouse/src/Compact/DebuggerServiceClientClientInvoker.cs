@@ -1,6 +1,5 @@
 using System;
 using Alnotor.Parsing;
-using ClientRPC;
 
 namespace Alnotor.Warehouse.Compact
 {

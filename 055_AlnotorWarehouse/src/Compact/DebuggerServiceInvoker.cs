@@ -5,7 +5,6 @@ using Alnotor.Compact;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Parsing;
 using ServerRPC;
-using Alnotor.Common.LR;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -6,7 +6,6 @@ using Alnotor.Compact;
 using Alnotor.CompactForms;
 
 #if !COMPACT
-using Alnotor.CompactForms_PC;
 #endif
 
 namespace Alnotor.Warehouse.Compact

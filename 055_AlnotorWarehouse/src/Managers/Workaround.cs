@@ -59,6 +59,10 @@ namespace Alnotor.Warehouse.Plugins.APIExtender
 
 namespace Alnotor.Warehouse.SQLite
 {
+    /// <summary>
+    /// UNKNOWN is 0 and is the default. TEXT, INTEGER, REAL and BLOB match SQLite storage classes,
+    /// but DECIMAL is not one of them.
+    /// </summary>
     [ComVisible(false)]
     public enum SQLiteFieldType
     {

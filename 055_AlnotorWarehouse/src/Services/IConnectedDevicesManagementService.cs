@@ -1,6 +1,5 @@
 namespace Alnotor.Warehouse.Services
 {
-    using Alnotor.LK;
 
     /// <summary>
     /// Reports handheld devices to the service configured by Initialize.

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Alnotor.Infrastructure.Statistics.Event;
-using Alnotor.Infrastructure.Statistics.Storage;
-using Alnotor.Infrastructure.Statistics;
 using System.Diagnostics;
 
 namespace Alnotor.Warehouse.Statistics

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.DataObjects;
-using Alnotor.DataCollection.SQLiteDS;
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection.DataAccess;
 

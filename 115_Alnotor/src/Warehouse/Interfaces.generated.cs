@@ -8,19 +8,11 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Xml.Serialization;
 using Alnotor.Common;
-using Alnotor.Infrastructure;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.BusinessLogic;
-using Alnotor.Warehouse.BusinessLogic.DataPages;
 using Alnotor.Warehouse.Com;
 using Alnotor.Warehouse.Com.Lazy;
-using Alnotor.Warehouse.Common;
-using Alnotor.Warehouse.CompactFramework;
-using Alnotor.Warehouse.Data;
-using Alnotor.Warehouse.Exchange;
 using Alnotor.Warehouse.Plugins;
 using Alnotor.Warehouse.SQLite;
-using Alnotor.Warehouse.TerminalMocks;
 namespace Alnotor.Warehouse
 {
 	/// <summary>
@@ -898,33 +890,6 @@ namespace Alnotor.Warehouse.Compact
 		Unknown
 	}
 }
-namespace Alnotor.Warehouse.SQLite
-{
-	/// <summary>
-	/// UNKNOWN is 0 and is the default. TEXT, INTEGER, REAL and BLOB match SQLite storage classes,
-	/// but DECIMAL is not one of them.
-	/// </summary>
-	[ComVisible(false)]
-	public enum SQLiteFieldType
-	{
-		UNKNOWN,
-		TEXT,
-		INTEGER,
-		REAL,
-		BLOB,
-		DECIMAL
-	}
-}
-namespace Alnotor.Warehouse.SQLite
-{
-	[ComVisible(false)]
-	public enum SQLiteOrderDirection
-	{
-		ASC,
-		DESC
-	}
-}
-
 namespace PortableDeviceApiLib
 {
 	/// <summary>

@@ -1,24 +1,11 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
-using Alnotor.Data;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Globalization;
-using Alnotor.Print;
-using Alnotor.WMS;
-using Alnotor.Warehouse.Data.Documents;
 using ICSharpCode.SharpZipLib;
 using MultiLang;
-using Alnotor.Warehouse.Logging;
 using System.Runtime.InteropServices;
-using Alnotor.Warehouse.LicenseControlItems;
-using Alnotor.Data.SQLite;
-using Alnotor.Warehouse.DataInterchange;
-using Alnotor.Warehouse.BackOffice;
-using Alnotor.Warehouse.Processor;
-using Alnotor.Warehouse.Processor.Actions;
 using Alnotor.Parsing;
-using Alnotor.Warehouse.Data.DocumentTypes;
 
 namespace Alnotor.Warehouse
 {

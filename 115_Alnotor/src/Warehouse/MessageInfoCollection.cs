@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Alnotor.Warehouse.VendorLib;
 using MultiLang;
 using System.Runtime.InteropServices;
 #if !NORMTYPES

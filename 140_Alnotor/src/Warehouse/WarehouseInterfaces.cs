@@ -57,14 +57,6 @@ namespace Alnotor.Warehouse
 		int GetCount();
 	}
 
-	public interface IDocumentLinesFilter
-	{
-		bool IsIndexed(DocumentItemCollection items, StringCollection comparingFields);
-
-		int IndexedLinesCount(Document document, DocumentItemCollection items, DocumentItem addingItem, StringCollection comparingFields);
-
-		DocumentItemCollection FilterLines(Document document, DocumentItemCollection items, DocumentItem addingItem, StringCollection comparingFields);
-	}
 
 	public interface IExpandable
 	{
@@ -114,24 +106,8 @@ namespace Alnotor.Warehouse
 		List<SQLiteFieldValue> FindRowByFieldValue(string fieldName, object fieldValue, ref int rowIndex);
 	}
 
-	public interface ISearchable
-	{
-		bool IsIndexedField(string fieldName);
 
-		System.Collections.IList SearchByField(string fieldName, object value);
 
-		object SearchFirstByField(string fieldName, object value);
-	}
-
-	internal interface ISelectionInfoHolder
-	{
-		DocumentQuerySelectionInfo SelectionInfo { get; }
-	}
-
-	public interface IServerHostedItem
-	{
-		string Uid { get; }
-	}
 
 	public interface IWebCashRegister : ICashRegister
 	{

@@ -24,6 +24,15 @@ namespace Alnotor.DataCollection {
         }
 
         /// <summary>
+        /// Languages the Alnotor.Warehouse model names its classes in; Neutral is the invariant culture.
+        /// </summary>
+        public enum LanguageCodes { Neutral, Russian, English }
+
+        public LocalizedNameAttribute(string localizedName, LanguageCodes language)
+            : this(localizedName, language == LanguageCodes.Russian ? "ru" : language == LanguageCodes.English ? "en" : "") {
+        }
+
+        /// <summary>
         /// To Get List Name of Localized.
         /// </summary>
         public string LocalizedName {

@@ -1,6 +1,5 @@
 namespace Alnotor.Warehouse.Services.LicenseRefresher
 {
-    using Common.AppSettings;
 
     /// <summary>
     /// Renews the license from the server set by Initialize.

@@ -14,6 +14,15 @@ namespace Alnotor.Common.API
             None,
             OnlySet,
             OnlyGet,
+            // Kinds the Alnotor.Warehouse model marks its members with
+            All,
+            Any,
+            Binary,
+            FieldInfoCollectionForDocument,
+            Json,
+            NoApi,
+            ObjectData,
+            Xml,
         }
 
         private ApiNonSerializableType type;

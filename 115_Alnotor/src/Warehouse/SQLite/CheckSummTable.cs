@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using Alnotor.CompactForms;
-using Alnotor.Warehouse.Documents;
 using System.Data.SQLite;
 using System.Data.Common;
 

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Collections.Specialized;
 using ICSharpCode.SharpZipLib.Zip;
-using Alnotor.OSBridge;
 
 namespace Alnotor.Warehouse.SQLite
 {

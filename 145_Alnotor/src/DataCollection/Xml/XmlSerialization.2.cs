@@ -30,7 +30,24 @@ namespace Alnotor.DataCollection.Xml
 		NotSerializable = None,
 		Standard = Default,
 		Attribute = 3,
-		Nested = 4
+		Nested = 4,
+		// Names the Alnotor.Warehouse model marks its members with: "not serialized" ones are None, nodes Nested, the others Default
+		Never = None,
+		NotSerialize = None,
+		Skip = None,
+		Disabled = None,
+		All = Default,
+		Bookmark = Default,
+		Child = Nested,
+		Element = Nested,
+		Everywhere = Default,
+		Node = Nested,
+		NodeWithCollection = Nested,
+		Object = Default,
+		Property = Default,
+		SerializeOnlyProperty = Default,
+		Simple = Default,
+		Unique = Default
 	}
 	#endregion
 	

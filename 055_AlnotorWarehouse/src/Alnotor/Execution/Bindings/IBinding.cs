@@ -1,6 +1,5 @@
 namespace Alnotor.Execution.Bindings {
     using System.Runtime.InteropServices;
-    using Alnotor.Device;
 
 
     /// <summary>
