@@ -15,7 +15,6 @@ using Alnotor.DataCollection;
 using Alnotor.Execution;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Parsers;
-using MelleVia;
 
 using System.Web;
 using Newtonsoft.Json;

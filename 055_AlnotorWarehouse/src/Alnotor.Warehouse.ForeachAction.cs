@@ -15,7 +15,6 @@ using Alnotor.DataCollection;
 using Alnotor.Execution;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Parsers;
-using MelleVia;
 namespace Alnotor.Warehouse
 {
     [Guid("5F0F259A-BFC3-4ad6-833C-F72CF27B854A")]

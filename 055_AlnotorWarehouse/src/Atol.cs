@@ -9,7 +9,6 @@ using Alnotor.DataCollection;
 using Alnotor.Barcoding;
 using Alnotor.Parsing;
 using Alnotor.Common;
-using MelleVia;
 using System.IO.Ports;
 
 

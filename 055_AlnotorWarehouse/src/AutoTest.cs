@@ -47,7 +47,7 @@ namespace Alnotor.Warehouse
     
     [System.Runtime.InteropServices.ProgId("Alnotor.Warehouse.TestActionCollection")]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-    public class TestCollection : Alnotor.Collections.ThreadSafeCollection<Test>
+    public class TestCollection : ThreadSafeCollection<Test>
     {
         public TestCollection() { }
     }

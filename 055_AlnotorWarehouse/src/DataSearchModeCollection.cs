@@ -66,7 +66,7 @@ namespace Alnotor.Warehouse
     /// Коллекция режимов поиска справочника номенклатуры
     /// </summary>
     [TypeConverter(typeof(DataSearchModeCollectionConverter))]
-    public class DataSearchModeCollection : Collections.ThreadSafeCollection<DataSearchMode>
+    public class DataSearchModeCollection : ThreadSafeCollection<DataSearchMode>
     {
         public DataSearchModeCollection() : base() { }
         public DataSearchModeCollection(params DataSearchMode[] modes)

@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse
     [LocalizedName("FieldValue[]")]
     [ProgId("Alnotor.Warehouse.FieldValueCollection")]
     [ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-    public class FieldValueCollection : Alnotor.Collections.ThreadSafeCollection<FieldValue>, System.Runtime.Serialization.ISerializable
+    public class FieldValueCollection : ThreadSafeCollection<FieldValue>, System.Runtime.Serialization.ISerializable
     {
         #region Construction
 
@@ -436,7 +436,7 @@ namespace Alnotor.Warehouse
     [LocalizedName("IdReplacement[]")]
     [ProgId("Alnotor.Warehouse.IdReplacementCollection")]
     [ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-    public class IdReplacementCollection : Alnotor.Collections.ThreadSafeCollection<Alnotor.Warehouse.IdReplacement>, System.Runtime.Serialization.ISerializable
+    public class IdReplacementCollection : ThreadSafeCollection<Alnotor.Warehouse.IdReplacement>, System.Runtime.Serialization.ISerializable
     {
         #region Construction
 
@@ -751,7 +751,7 @@ namespace Alnotor.Warehouse
     [LocalizedName("InfoString[]")]
     [ProgId("Alnotor.Warehouse.InfoStringCollection")]
     [ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-    public class InfoStringCollection : Alnotor.Collections.ThreadSafeCollection<Alnotor.Warehouse.InfoString>, System.Runtime.Serialization.ISerializable
+    public class InfoStringCollection : ThreadSafeCollection<Alnotor.Warehouse.InfoString>, System.Runtime.Serialization.ISerializable
     {
         #region Construction
 

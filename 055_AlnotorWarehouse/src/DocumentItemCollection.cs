@@ -3,15 +3,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using MelleVia;
 
 using Alnotor.Parsing;
 
 
 namespace Alnotor.Warehouse
 {
-	using Warehouse.API;
-	using Warehouse.UI;
 	using Alnotor.Barcoding;
 	using System.Data;
 	using System.Linq;
@@ -35,7 +32,7 @@ namespace Alnotor.Warehouse
     [ProgId("Alnotor.Warehouse.DocumentItemCollection")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
 	[EntityType(EntityTypeCode.DocumentItemCollection)]
-	public class DocumentItemCollection:Alnotor.Collections.ThreadSafeCollection<DocumentItem>,IExpandable,IServerHostedItemCollection, IXmlSerializable, Alnotor.Collections.ISearchable
+	public class DocumentItemCollection:ThreadSafeCollection<DocumentItem>,IExpandable,IServerHostedItemCollection, IXmlSerializable, ISearchable
 	{
 		#region INNER CLASSES
 

@@ -1835,7 +1835,7 @@ namespace Alnotor.Warehouse
 			}
 		}
 
-		private class FieldFetchCollection : Collections.ThreadSafeCollection<FieldFetch>
+		private class FieldFetchCollection : ThreadSafeCollection<FieldFetch>
 		{
 		}
 

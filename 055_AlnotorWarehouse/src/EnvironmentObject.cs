@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
+using Alnotor.DataCollection.Xml;
 
 namespace Alnotor.Warehouse
 {

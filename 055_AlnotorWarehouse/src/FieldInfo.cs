@@ -10,7 +10,6 @@ using Alnotor.Barcoding;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Document.API.Shared;
 using Translit = System.Translit;
 
 namespace Alnotor.Warehouse

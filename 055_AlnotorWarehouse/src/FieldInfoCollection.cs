@@ -8,7 +8,6 @@ using Alnotor.Collections;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Document.API.Shared;
 
 namespace Alnotor.Warehouse
 {

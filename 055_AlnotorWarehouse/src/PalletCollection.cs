@@ -10,7 +10,7 @@ namespace Alnotor.Warehouse
 	[LocalizedName("Pallet[]", "")]
 	[ProgId("Alnotor.Warehouse.PalletCollection")]
 	[ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-	public class PalletCollection : Alnotor.Collections.ThreadSafeCollection<Pallet>, System.Runtime.Serialization.ISerializable
+	public class PalletCollection : ThreadSafeCollection<Pallet>, System.Runtime.Serialization.ISerializable
 	{
 		public PalletCollection()
 		{

@@ -10,7 +10,7 @@ namespace Alnotor.Warehouse
 	[LocalizedName("Printer[]", "")]
 	[ProgId("Alnotor.Warehouse.PrinterCollection")]
 	[ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-	public class PrinterCollection : Alnotor.Collections.ThreadSafeCollection<Printer>, System.Runtime.Serialization.ISerializable
+	public class PrinterCollection : ThreadSafeCollection<Printer>, System.Runtime.Serialization.ISerializable
 	{
 		public PrinterCollection()
 		{

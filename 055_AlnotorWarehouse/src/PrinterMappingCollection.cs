@@ -13,7 +13,7 @@ namespace Alnotor.Warehouse
 	[LocalizedName("PrinterMapping[]", "")]
 	[ProgId("Alnotor.Warehouse.PrinterMappingCollection")]
 	[ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-	public class PrinterMappingCollection : Alnotor.Collections.ThreadSafeCollection<PrinterMapping>, System.Runtime.Serialization.ISerializable
+	public class PrinterMappingCollection : ThreadSafeCollection<PrinterMapping>, System.Runtime.Serialization.ISerializable
 	{
 		public PrinterMappingCollection()
 		{

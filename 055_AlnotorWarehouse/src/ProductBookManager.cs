@@ -50,7 +50,7 @@ namespace Alnotor.Warehouse
         private static object asyncUploadProductsLock = new object();
         private static int uploadsCount = 0;
 
-        public void BeginUpload(string collectionName, bool overwrite, bool anyway, bool generateFullTextSearch)
+        public void BeginUpload(string collectionName, bool overwrite, bool anyway, bool generateFullTextSearch, bool allowVersionUpdate = true)
         {
             lock (asyncUploadProductsLock)
             {

@@ -14,7 +14,6 @@ using Alnotor.Security;
 using Alnotor.Exceptions;
 using Alnotor.Barcoding;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Statistics;
 using System.Linq;
 
 namespace Alnotor.Warehouse

@@ -374,7 +374,7 @@ namespace Alnotor.Warehouse
     [EntityType(EntityTypeCode.Collection)]
     [ProgId("Alnotor.Warehouse.ProductSchemaCollection")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
-    public class ProductSchemaCollection : Alnotor.Collections.ThreadSafeCollection<ProductSchema>
+    public class ProductSchemaCollection : ThreadSafeCollection<ProductSchema>
     {
     }
     #endregion

@@ -7,10 +7,10 @@ using System.Linq;
 using System.Threading;
 using Alnotor.DataCollection;
 using Alnotor.Collections;
-using Alnotor.Warehouse.Statistics;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Parsing;
 using System.Security.Cryptography;
+using Alnotor.DataCollection.Xml;
 
 namespace Alnotor.Warehouse
 {

@@ -4,8 +4,6 @@ namespace Alnotor.Warehouse
 {
 	using System.Runtime.InteropServices;
 	using Alnotor.Execution;
-	using DocumentItem = Document.DocumentItem;
-	using DocumentItemCollection = Document.DocumentItemCollection;
 
 	/// <summary>
 	/// Удаляет линию в документе

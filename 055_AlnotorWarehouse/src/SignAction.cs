@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection;
-using Alnotor.Log;
 
 namespace Alnotor.Warehouse
 {

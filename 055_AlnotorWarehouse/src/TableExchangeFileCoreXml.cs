@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.IO;
 using System.Runtime.InteropServices;
-using Alnotor.GenericMath;
 using MultiLang;
 
 namespace Alnotor.Warehouse

@@ -107,7 +107,7 @@ namespace Alnotor.Warehouse
         /// <summary>
         /// A set of readable or writable fields. 
         /// </summary>
-        private class FieldFetchCollection : Alnotor.Collections.ThreadSafeCollection<FieldFetch>
+        private class FieldFetchCollection : ThreadSafeCollection<FieldFetch>
         {
             /// <summary>
             /// Initializes a new instance of the class

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Alnotor;
 using Alnotor.Execution;
-using Alnotor.Reflection;
 using Alnotor.Warehouse.Debugging;
 
 // ReSharper disable once CheckNamespace

@@ -1,4 +1,3 @@
-using MelleVia;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Managers;
 using Alnotor.Warehouse.Plugins;
@@ -290,45 +289,5 @@ namespace SuffixArray
     interface BaseArray
     {
         int this[int i] { get; set; }
-    }
-}
-namespace MelleVia
-{
-    public class RfidCommonCoreSupportImpl : IRfidCommonCoreSupport
-    {
-        public string MainPath { get { return Alnotor.Warehouse.PathConfiguration.MainPath; } }
-        public int G2IMPlus_WritingVariableEPCBankSize => -1;
-
-        public object SelectedProduct(string productSearchCode)
-        {
-            // Null or empty codes return null without a lookup.
-            if (string.IsNullOrEmpty(productSearchCode))
-                return null;
-            try
-            {
-                // Errors from the lookup are logged and swallowed, so callers get null both for an
-                // unknown code and for a failure.
-                return BaseRuntimeContext.Current.ProductsManager.FindEverywhere(new Alnotor.Barcoding.BarcodeData(productSearchCode), logMissingBarcode: false, saveBarcode: true, useCache : true);
-            }
-            catch (Exception ex) { Alnotor.Log.Write(ex); };
-            return null;
-        }
-
-        public object GetValueCustomRfidField(RfidTag rfidTag, string nameAs)
-        {
-            // Null when the tag is null or does not implement IExpandable.
-            return (rfidTag as IExpandable)?.GetField(nameAs);
-        }
-
-        public bool TrySetValueCustomRfidField(RfidTag rfidTag, string nameAs, object value)
-        {
-            var xpa = rfidTag as IExpandable;
-            // False only for a null or non-IExpandable tag; exceptions from SetField are not
-            // caught.
-            if (xpa == null)
-                return false;
-            xpa.SetField(nameAs, value);
-            return true;
-        }
     }
 }

@@ -47,7 +47,7 @@ namespace MelleVia
                 return false;
             }
             expandable.SetField(nameAs, value);
-            return false;
+            return true;
         }
     }
 }

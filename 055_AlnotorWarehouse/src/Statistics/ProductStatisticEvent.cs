@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 
-namespace Alnotor.Warehouse.Statistics
+namespace Alnotor.Warehouse
 {
     /// <summary>
     /// Collects counters for one catalogue load and reports them as per-day statistics when Stop is

@@ -9,7 +9,6 @@ using System.Reflection;
 using System.Net.NetworkInformation;
 
 using Alnotor.Reflect;
-using Alnotor.ResourceManagement;
 using Alnotor.DataCollection;
 using System.Runtime.InteropServices;
 using MultiLang;

@@ -89,12 +89,6 @@ namespace Alnotor.Warehouse
 		UnknownError = 5
 	}
 
-	public enum PrecalculatedType
-	{
-		None = 0,
-		Partial = 1,
-		Total = 2
-	}
 
 	public enum QueryItemGroupType
 	{

@@ -85,6 +85,8 @@ namespace Alnotor.DataCollection
 		Structure,
 		Unknown,
 		XmlCollection,
-		XmlObject
+		XmlObject,
+		BusinessObjectsUnsupp,
+		Regular
 	}
 }

@@ -28,9 +28,21 @@ namespace Alnotor.DataCollection {
         /// </summary>
         public enum LanguageCodes { Neutral, Russian, English }
 
+        /// <summary>
+        /// A name in the invariant culture (the form the Alnotor.Warehouse model uses).
+        /// </summary>
+        public LocalizedNameAttribute(string localizedName)
+            : this(localizedName, "") {
+        }
+
         public LocalizedNameAttribute(string localizedName, LanguageCodes language)
             : this(localizedName, language == LanguageCodes.Russian ? "ru" : language == LanguageCodes.English ? "en" : "") {
         }
+
+        /// <summary>
+        /// A display text given beside the name (the Alnotor.Warehouse model sets it).
+        /// </summary>
+        public string Text { get; set; }
 
         /// <summary>
         /// To Get List Name of Localized.

@@ -21,6 +21,14 @@ namespace Alnotor.DataCollection
 		}
 
 		/// <summary>
+		/// A summary in the invariant culture (the form the Alnotor.Warehouse model uses).
+		/// </summary>
+		public SummaryAttribute(string summaryText)
+			: this(summaryText, "")
+		{
+		}
+
+		/// <summary>
 		/// Returns the parameter.
 		/// </summary>
 		public CultureInfo Culture

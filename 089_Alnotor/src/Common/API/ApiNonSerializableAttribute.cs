@@ -3,8 +3,7 @@ using System;
 namespace Alnotor.Common.API
 {
     /// <summary>
-    /// Can mark a class, property or event; the constructor always requires a kind, so there is no
-    /// parameterless form of this marker.
+    /// Can mark a class, property or event; without a kind the marker means None.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Event)]
     public class ApiNonSerializableAttribute : Attribute
@@ -33,6 +32,11 @@ namespace Alnotor.Common.API
         public ApiNonSerializableAttribute(ApiNonSerializableType type)
         {
             this.type = type;
+        }
+
+        public ApiNonSerializableAttribute()
+            : this(ApiNonSerializableType.None)
+        {
         }
 
         public ApiNonSerializableType NonSerializableType

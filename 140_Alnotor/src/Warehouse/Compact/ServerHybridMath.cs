@@ -7,7 +7,7 @@ using Alnotor.DataCollection;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
 
-namespace Alnotor.Warehouse.Compact
+namespace Alnotor.Warehouse
 {
   /// <summary>
   /// Гибридная машина вычислений. Для серверных элементов строит текст выражения, для остальных значений вычисляет результат.

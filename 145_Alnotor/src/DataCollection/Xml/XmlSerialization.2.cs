@@ -47,7 +47,8 @@ namespace Alnotor.DataCollection.Xml
 		Property = Default,
 		SerializeOnlyProperty = Default,
 		Simple = Default,
-		Unique = Default
+		Unique = Default,
+		Complex = Nested
 	}
 	#endregion
 	

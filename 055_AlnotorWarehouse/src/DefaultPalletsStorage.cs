@@ -1,0 +1,9 @@
+namespace Alnotor.Warehouse
+{
+	/// <summary>
+	/// The pallets book the runtime context starts with (PalletsBook holds the pallets).
+	/// </summary>
+	public class DefaultPalletsStorage : IPalletsStorage
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Alnotor.Warehouse
+{
+	/// <summary>
+	/// The environment (workflow configuration) manager of the runtime context (BaseRuntimeContext.EnvironmentManager).
+	/// </summary>
+	public class EnvironmentManager
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace Alnotor.Warehouse.Design
+{
+	/// <summary>
+	/// The name the editor shows for a model class (an action type, for example).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = true)]
+	public class DisplayTypeNameAttribute : Attribute
+	{
+		public DisplayTypeNameAttribute(string displayName)
+		{
+			DisplayName = displayName;
+		}
+
+		public string DisplayName { get; private set; }
+	}
+}
