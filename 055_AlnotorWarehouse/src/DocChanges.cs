@@ -194,5 +194,10 @@ namespace Alnotor.Warehouse
                 document.States.Add(docState);
             }
         }
+
+        public override void Rollback(Document document)
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -291,7 +291,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// The default sort uses _Sort, so a configured SortingExpression applies here as well.
 		/// </summary>
-		public override void Sort()
+		public new void Sort()
 		{
 			this.Sort(_Sort);
  		}

@@ -1116,7 +1116,7 @@ namespace Alnotor.Warehouse
         /// Объект строки, с которой данная строка связана (bind).
         /// </summary>
         [ApiNonSerializable(ApiNonSerializableAttribute.ApiNonSerializableType.Any)]
-        public  DocumentItem BindedLine
+        public virtual DocumentItem BindedLine
         {
             get 
             {

@@ -343,6 +343,26 @@ namespace Alnotor.Warehouse
 
 				return ret;
 			}
+			set
+			{
+				bool writerInUse = false;
+				try
+				{
+					_rwLock.AcquireWriterLock(Lock.Timeout);
+					writerInUse = true;
+					base[index] = value;
+				}
+				catch (System.ApplicationException ex)
+				{
+					Log.LockTimeout(this.GetType() + "[index]: AcquireWriterLock timeout", ex);
+					throw;
+				}
+				finally
+				{
+					if (writerInUse)
+						_rwLock.ReleaseWriterLock();
+				}
+			}
 		}
 		#endregion
 

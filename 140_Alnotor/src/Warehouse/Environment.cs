@@ -10,7 +10,6 @@ using System.Data.SQLite;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Runtime.InteropServices;
-using Alnotor.Common.Win32;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.SQLite;
 

@@ -87,6 +87,7 @@ namespace Alnotor.DataCollection
 		XmlCollection,
 		XmlObject,
 		BusinessObjectsUnsupp,
-		Regular
+		Regular,
+		Environment
 	}
 }

@@ -4,6 +4,7 @@ using System.Text;
 using System.Runtime.InteropServices;
 using Alnotor.Reflect;
 using Alnotor.DataCollection;
+using Alnotor.Warehouse;
 using System.ComponentModel;
 
 

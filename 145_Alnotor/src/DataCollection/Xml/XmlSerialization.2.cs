@@ -48,7 +48,11 @@ namespace Alnotor.DataCollection.Xml
 		SerializeOnlyProperty = Default,
 		Simple = Default,
 		Unique = Default,
-		Complex = Nested
+		Complex = Nested,
+		Field = Default,
+		Manual = Default,
+		Entity = Nested,
+		SingleNode = Nested
 	}
 	#endregion
 	

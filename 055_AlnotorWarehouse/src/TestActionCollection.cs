@@ -1,0 +1,10 @@
+namespace Alnotor.Warehouse
+{
+    /// <summary>
+    /// The steps of an auto test (Test.Actions).
+    /// </summary>
+    public class TestActionCollection : ThreadSafeCollection<TestAction>
+    {
+        public TestActionCollection() { }
+    }
+}
