@@ -10,6 +10,7 @@ using Alnotor.DataCollection.Xml;
 using Alnotor.Execution;
 using Alnotor.Parsing;
 using Alnotor.Warehouse.SQLite;
+using Alnotor.Warehouse.Compact;
 
 using Env = Alnotor.Warehouse.Environment;
 

@@ -31,17 +31,6 @@ namespace Alnotor.Connectivity
     }
 
 
-    /// <summary>
-    /// Интерфейс для реализации клиентской логики
-    /// </summary>
-    public interface IPlugin : IConnectivityBase
-    {
-        /// <summary>
-        /// Called when the plugin is unloaded; it is the place to release whatever was acquired
-        /// while the plugin was running.
-        /// </summary>
-        void Deinitialize();
-    }
 
     #endregion
 

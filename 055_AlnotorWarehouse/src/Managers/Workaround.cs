@@ -1,3 +1,4 @@
+using Alnotor.Connectivity;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Managers;
 using Alnotor.Warehouse.Plugins;

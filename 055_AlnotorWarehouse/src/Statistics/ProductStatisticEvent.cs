@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
+using Alnotor.Infrastructure.Statistics;
+using Alnotor.Infrastructure.Statistics.Event;
+using Alnotor.Infrastructure.Statistics.Storage;
 
 namespace Alnotor.Warehouse
 {

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Alnotor.Infrastructure.Statistics;
+using Alnotor.Infrastructure.Statistics.Event;
+using Alnotor.Infrastructure.Statistics.Storage;
 
 namespace Alnotor.Warehouse.DataService.Stats
 {

@@ -1,0 +1,9 @@
+namespace Alnotor.Warehouse.Services
+{
+    /// <summary>
+    /// Settings of the personal-account service that IConnectedDevicesManagementService reports to.
+    /// </summary>
+    public class LKApiOptions
+    {
+    }
+}
