@@ -172,7 +172,7 @@ namespace Alnotor.Warehouse
 			int count = (int) Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int)); 
 			// Items are restored by writing the private "list" field of CollectionBase through
 			// reflection, so this depends on that field name in the framework.
-			FieldInfo fi =
+			System.Reflection.FieldInfo fi =
 				typeof(System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
 			fi.SetValue(this, new System.Collections.ArrayList(items));
 

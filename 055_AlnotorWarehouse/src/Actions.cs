@@ -195,7 +195,7 @@ namespace Alnotor.Warehouse
                 }
             }
 
-            return new Alnotor.Execution.ActionResult(NextDirection, Alnotor.Warehouse.Compact.ApplicationState.Normal, "");
+            return new Alnotor.Execution.ActionResult(NextDirection, Alnotor.Execution.ApplicationState.Normal, "");
         }
 
         #endregion //--ISynchronousAction Members

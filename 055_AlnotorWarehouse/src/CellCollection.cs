@@ -24,7 +24,7 @@ namespace Alnotor.Warehouse
 			int cnt = (int)Alnotor.DataCollection.Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
 			// Initializing collection's item list fields
-			FieldInfo fieldInfo = typeof(CollectionBase).GetField("list",
+			System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list",
 				BindingFlags.Instance |
 				BindingFlags.NonPublic);
 

@@ -32,7 +32,7 @@ namespace Alnotor.Warehouse
 			int _0_count = (int)Convertion.Convert( info.GetValue("_count", typeof(string)), typeof(int) );
 			// The items are put straight into CollectionBase's private "list" field. This bypasses
 			// OnInsert, so Id uniqueness is not checked on deserialization.
-			FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			fi.SetValue(this, new ArrayList(_1_items));
 		}
 		

@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse
 			Array _1_items = info.GetValue("_items", typeof(object)) as Array;
 			// This count is parsed but unused. The collection is rebuilt from "_items" alone.
 			int _0_count = (int)Convertion.Convert( info.GetValue("_count", typeof(string)), typeof(int) );
-			FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			// The private list field is filled directly, so duplicate Ids in the stream are not
 			// rejected.
 			fi.SetValue(this, new ArrayList(_1_items));

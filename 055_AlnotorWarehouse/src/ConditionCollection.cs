@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse
 		{
 			Array _items = info.GetValue("_items", typeof(object)) as Array;
 			int _count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
-			FieldInfo _field = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
+			System.Reflection.FieldInfo _field = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
 			_field.SetValue(this, new ArrayList(_items));
 		}
 

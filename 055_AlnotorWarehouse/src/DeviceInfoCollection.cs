@@ -41,7 +41,7 @@ namespace Alnotor.Warehouse
 
 			// The inner list is set by reflection on CollectionBase's private "list" field, so
 			// this depends on that field keeping its name.
-			FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
+			System.Reflection.FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
 			fi.SetValue(this, new ArrayList(_items));
 		}
 

@@ -301,7 +301,7 @@ namespace Alnotor.Warehouse
 			System.Array items = info.GetValue("_items", typeof(object)) as System.Array;
 			int count = (int)Convertion.Convert( info.GetValue("_count", typeof(string)), typeof(int));
 
-			FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			fi.SetValue(this, new ArrayList(items));
 		}
 

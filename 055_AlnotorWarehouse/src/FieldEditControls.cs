@@ -296,7 +296,7 @@ namespace Alnotor.Warehouse
                                 // If no property is found, a field named as the member name with
                                 // its first letter in lower case is tried, for example "Columns"
                                 // gives "columns".
-                                FieldInfo fi = this.GetType().GetField(Char.ToLower(entry.XmlMemberName[0]) + entry.XmlMemberName.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                                System.Reflection.FieldInfo fi = this.GetType().GetField(Char.ToLower(entry.XmlMemberName[0]) + entry.XmlMemberName.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
                                 if (fi != null)
                                 {
                                     fi.SetValue(this, value);

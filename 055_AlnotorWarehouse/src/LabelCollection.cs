@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse
             // determines the contents.
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
 
-            FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+            System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
             // Assigning the field bypasses Add and OnInsert, so no insert hooks run for the
             // restored items.
             fieldInfo.SetValue(this, new ArrayList(array));

@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse
             Array array = info.GetValue("_items", typeof(System.Object)) as Array;
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
 
-            FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+            System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
             fieldInfo.SetValue(this, new ArrayList(array));
         }
 

@@ -97,7 +97,7 @@ namespace Alnotor.Warehouse {
 			int count = (int)Alnotor.DataCollection.Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
 			// Fills the base class's private "list" field through reflection, so this depends on
 			// the CollectionBase field name and fails if no such field exists.
-			FieldInfo listField = typeof(System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
+			System.Reflection.FieldInfo listField = typeof(System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
 			listField.SetValue(this, new System.Collections.ArrayList(array));
 		}
 

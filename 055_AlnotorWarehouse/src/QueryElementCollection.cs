@@ -41,7 +41,7 @@ namespace Alnotor.Warehouse
 			int dataSourceArrayCount = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
 			// Fill collection
-			FieldInfo dataSourceFieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
+			System.Reflection.FieldInfo dataSourceFieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
 			// The collection's private "list" field is replaced through reflection, so the stored
 			// items are set without running the insert hooks.
 			dataSourceFieldInfo.SetValue(this, new ArrayList(dataSourceArray));

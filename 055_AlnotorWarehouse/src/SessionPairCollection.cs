@@ -26,7 +26,7 @@ namespace Alnotor.Warehouse
             // The count is read and converted, yet the item array alone decides the contents.
             var count = (int) Convertion.Convert(info.GetValue("_count", typeof (string)), typeof (int));
 
-            FieldInfo field = typeof (CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
+            System.Reflection.FieldInfo field = typeof (CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
             field.SetValue(this, new ArrayList(items));
         }
 

@@ -7,6 +7,11 @@ namespace Alnotor.Warehouse
 	public class ThreadSafeCollection<T> : List<T>, IList
 	{
 		public System.Threading.ReaderWriterLock Locker { get { return _rwLock; } }
+
+		/// <summary>
+		/// Milliseconds a lock waits (Lock.Timeout).
+		/// </summary>
+		public int Timeout { get { return Lock.Timeout; } }
 		private System.Threading.ReaderWriterLock _rwLock = new System.Threading.ReaderWriterLock();
 
 		#region Constructors
@@ -27,12 +32,12 @@ namespace Alnotor.Warehouse
 			return this.GetEnumerator();
 		}
 
-		public new virtual IEnumerator GetEnumerator()
+		public new virtual IEnumerator<T> GetEnumerator()
 		{
 			try
 			{
 				_rwLock.AcquireReaderLock(Lock.Timeout);
-				return new SafeEnumerator(base.GetEnumerator(), _rwLock);
+				return new SafeEnumerator<T>(base.GetEnumerator(), _rwLock);
 			}
 			catch (System.ApplicationException ex)
 			{

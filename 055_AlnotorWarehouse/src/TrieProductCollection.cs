@@ -215,7 +215,7 @@ namespace Alnotor.Warehouse
 			}
 		}
 
-		public override IEnumerator GetEnumerator()
+		public override IEnumerator<Product> GetEnumerator()
 		{
 			try
 			{

@@ -45,7 +45,7 @@ namespace Alnotor.Warehouse
 			// Replaces the private list inside CollectionBase by reflection, because this
 			// constructor runs without the normal insert path and therefore without OnInsert
 			// validation.
-			FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			arrayListField.SetValue(this, new ArrayList(array));
 		}
 

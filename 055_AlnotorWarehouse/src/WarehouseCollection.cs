@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse
 
 			// Sets the private list of CollectionBase by reflection, so deserialized items bypass
 			// OnInsert and its duplicate-Id check.
-			FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			arrayListField.SetValue(this, new ArrayList(array));
 		}
 

@@ -3,19 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
 {
-	/// <summary>
-	/// Device is 0, so it means no bit set and has to be tested by equality. ServerErp (6) and
-	/// ErpServer (9) are not Server | Erp (3), so they keep the two search orders apart.
-	/// </summary>
-	[Flags]
-	public enum CombinedDataSearchMode
-	{
-		Device = 0,
-		Server = 1,
-		Erp = 2,
-		ServerErp = 6,
-		ErpServer = 9
-	}
 
 	[ComVisible(false)]
 	public enum ComparisonType
