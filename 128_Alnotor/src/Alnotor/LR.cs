@@ -10,5 +10,13 @@ namespace Alnotor
         {
             return template;
         }
+
+        /// <summary>
+        /// A phrase for the log (the same lookup as Get).
+        /// </summary>
+        public static string GetLog(string template)
+        {
+            return Get(template);
+        }
     }
 }
