@@ -14,10 +14,27 @@ namespace Alnotor.DataCollection.Xml
 	public class XmlSerializationReader : ISerializationReader
 	{
 		readonly string folder;
+		readonly XmlSerializer serializer = new XmlSerializer();
 
 		public XmlSerializationReader(string folder)
 		{
 			this.folder = folder;
+		}
+
+		/// <summary>
+		/// The folder the reader keeps its files in.
+		/// </summary>
+		public string DocumentsRoot
+		{
+			get { return folder; }
+		}
+
+		/// <summary>
+		/// The serializer the reader reads and writes with; callers register their types in it.
+		/// </summary>
+		public XmlSerializer SerializationService
+		{
+			get { return serializer; }
 		}
 
 		public string GetSingletonFilePath(string singletonTypeName)
@@ -30,7 +47,7 @@ namespace Alnotor.DataCollection.Xml
 		/// </summary>
 		public void ReadSingletonData(string singletonXml)
 		{
-			new XmlSerializer().Deserialize(singletonXml);
+			serializer.Deserialize(singletonXml);
 		}
 
 		/// <summary>
@@ -41,7 +58,7 @@ namespace Alnotor.DataCollection.Xml
 			string path = GetSingletonFilePath(singletonTypeName);
 			if (!File.Exists(path))
 				return;
-			object stored = new XmlSerializer().DeserializeFile(path);
+			object stored = serializer.DeserializeFile(path);
 			foreach (PropertyInfo property in singleton.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
 			{
 				if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
@@ -51,12 +68,12 @@ namespace Alnotor.DataCollection.Xml
 
 		public void WriteSingletonData(string singletonTypeName, object singleton)
 		{
-			new XmlSerializer().Serialize(singleton, GetSingletonFilePath(singletonTypeName));
+			serializer.Serialize(singleton, GetSingletonFilePath(singletonTypeName));
 		}
 
 		public IDictionary<object, uint> WriteSingletonDataWithIndex(string singletonTypeName, object singleton)
 		{
-			return new XmlSerializer().SerializeWithIndex(singleton, GetSingletonFilePath(singletonTypeName));
+			return serializer.SerializeWithIndex(singleton, GetSingletonFilePath(singletonTypeName));
 		}
 	}
 }

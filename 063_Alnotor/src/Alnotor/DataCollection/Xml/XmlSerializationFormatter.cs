@@ -129,6 +129,37 @@ namespace Alnotor.DataCollection.Xml
         public TypeProvider TypeProvider { get { return serializer.TypeProvider; } }
 
         /// <summary>
+        /// The parameters the caller gave to this serialization (file path, lazy mode...); empty when none.
+        /// </summary>
+        public System.Collections.Generic.IDictionary<string, object> ContextParams
+        {
+            get
+            {
+                if (bag.contextParams == null) bag.contextParams = new System.Collections.Generic.Dictionary<string, object>();
+                return bag.contextParams;
+            }
+        }
+
+        /// <summary>
+        /// The name of the next child node without reading it; false at the parent's end tag.
+        /// </summary>
+        public bool PeekNode(out string xmlName)
+        {
+            if (!startReadAttributesCalled) this.StartReadAttributes();
+            if (!endReadAttributesCalled) this.EndReadAttributes();
+
+            serializer.SkipWhitespaces(bag);
+
+            if (bag.reader.NodeType != XmlNodeType.Element)
+            {
+                xmlName = null;
+                return false;
+            }
+            xmlName = bag.reader.Name;
+            return true;
+        }
+
+        /// <summary>
         /// Writes an attribute to the xml stream.
         /// </summary>
         /// <param name="schema">Reference to the serialisation schema.</param>
