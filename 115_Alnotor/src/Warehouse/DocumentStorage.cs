@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.ComponentModel;
 using Alnotor.DataCollection;
 using System.Runtime.InteropServices;
@@ -20,7 +22,10 @@ namespace Alnotor.Warehouse
 		[NonSerialized]
 		private ISerializationReader dataReader;
 
-		DocumentCollection documents = new DocumentCollection();
+		private static readonly DocumentCollection documents = new DocumentCollection();
+		private static readonly Dictionary<string, object> documentLocks = new Dictionary<string, object>();
+		private static readonly object currentLock = new object();
+		private static DocumentStorage current;
 
 		public DocumentStorage()
 		{
@@ -48,12 +53,99 @@ namespace Alnotor.Warehouse
 		/// Gets the collection of all documents from the local storage.
 		/// </summary>
 		[DefaultValue("code: new Alnotor.Warehouse.DocumentCollection()")]
-		public DocumentCollection Documents
+		public static DocumentCollection Documents
 		{
 			get
 			{
 				return documents;
 			}
+		}
+
+		/// <summary>
+		/// The storage of the server's documents, made on first use.
+		/// </summary>
+		public static DocumentStorage Current
+		{
+			get
+			{
+				lock (currentLock)
+				{
+					if (current == null)
+						current = new DocumentStorage();
+					return current;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The object writers of one document lock on; the same object for the same id.
+		/// </summary>
+		public static object GetDocumentLock(string documentId)
+		{
+			lock (documentLocks)
+			{
+				object documentLock;
+				if (!documentLocks.TryGetValue(documentId ?? "", out documentLock))
+					documentLocks[documentId ?? ""] = documentLock = new object();
+				return documentLock;
+			}
+		}
+
+		/// <summary>
+		/// Keeps a document in use among the storage's documents.
+		/// </summary>
+		public static void UseDoc(Document document)
+		{
+			if (document == null)
+				return;
+			lock (documents)
+			{
+				if (documents.FindById(document.Id) == null)
+					documents.Add(document);
+			}
+		}
+
+		/// <summary>
+		/// Reads a document from its XML file; with lazyMode its lines stay in the file until used.
+		/// </summary>
+		public static Document LoadDocumentFromFile(string filePath, bool lazyMode)
+		{
+			var contextParams = new Dictionary<string, object>();
+			contextParams["FilePath"] = filePath;
+			contextParams["LazyMode"] = lazyMode;
+			return WarehouseModel.Serializer.DeserializeFile(filePath, contextParams) as Document;
+		}
+
+		/// <summary>
+		/// Writes a document back to its XML file.
+		/// </summary>
+		public static void Persist(Document document)
+		{
+			if (document == null || string.IsNullOrEmpty(document.FilePath))
+				return;
+			lock (GetDocumentLock(document.Id))
+				WarehouseModel.Serializer.Serialize(document, document.FilePath);
+		}
+
+		/// <summary>
+		/// The folder of a document's own files under the documents folder; created when asked.
+		/// </summary>
+		public static string GetPath(string documentId, bool create)
+		{
+			string path = Path.Combine(PathConfiguration.DocumentsPath, documentId);
+			if (create && !Directory.Exists(path))
+				Directory.CreateDirectory(path);
+			return path;
+		}
+
+		/// <summary>
+		/// Keeps a copy of a file that could not be read, beside it, named with the marker and the time.
+		/// </summary>
+		public static void BackupBrokenFiles(string fileName, string marker)
+		{
+			if (!File.Exists(fileName))
+				return;
+			File.Copy(fileName, fileName + "." + marker + "." + DateTime.Now.ToString("yyyyMMddHHmmss"), true);
 		}
 
 	}

@@ -52,7 +52,8 @@ namespace Alnotor.DataCollection.Xml
 		Field = Default,
 		Manual = Default,
 		Entity = Nested,
-		SingleNode = Nested
+		SingleNode = Nested,
+		Reference = Default
 	}
 	#endregion
 	
