@@ -547,7 +547,7 @@ namespace Alnotor.Warehouse
                 if (string.IsNullOrEmpty(tUserId))
                     return "";
 
-                User u = this.Environment.Users.FindById(tUserId);
+                User u = Environment.Users.FindById(tUserId);
                 if (u != null)
                 {
                     userName = u.Name;
@@ -1422,7 +1422,7 @@ namespace Alnotor.Warehouse
             {
                 if (string.IsNullOrEmpty(documentTypeName))
                     return null;
-                return this.Environment.DocumentTypes.FindByName(documentTypeName);
+                return Environment.DocumentTypes.FindByName(documentTypeName);
             }
         }
 
@@ -1717,7 +1717,7 @@ namespace Alnotor.Warehouse
                             FieldInfo fieldInfo = null;
                             try
                             {
-                                fieldInfo = this.Environment.DocumentTypes.FindByName(this.DocumentTypeName).Columns.FindByFieldName(fieldValue.FieldName);
+                                fieldInfo = Environment.DocumentTypes.FindByName(this.DocumentTypeName).Columns.FindByFieldName(fieldValue.FieldName);
                             }
                             catch { }
 
@@ -2430,7 +2430,7 @@ namespace Alnotor.Warehouse
             Dictionary<string, string> newUsers = new Dictionary<string, string>();
             if (string.IsNullOrEmpty(this.appointment))
             {
-                foreach (UserGroup userGroup in this.Environment.Groups)
+                foreach (UserGroup userGroup in Environment.Groups)
                     if (userGroup.ContainsDocumentTypeName(this.documentTypeName))
                         foreach (User user in userGroup.Users)
                             if (!newUsers.ContainsKey(user.Id))
@@ -2444,7 +2444,7 @@ namespace Alnotor.Warehouse
                 string[] appArr = this.Appointment.Split('|');
                 foreach (string str in appArr)
                 {
-                    User appUser = this.Environment.Users.FindById(str);
+                    User appUser = Environment.Users.FindById(str);
                     if (appUser != null)
                     {
                         if (!newUsers.ContainsKey(appUser.Id))
@@ -2452,7 +2452,7 @@ namespace Alnotor.Warehouse
                     }
                     else
                     {
-                        UserGroup appGroup = this.Environment.Groups.FindById(str);
+                        UserGroup appGroup = Environment.Groups.FindById(str);
                         if (appGroup != null)
                         {
                             foreach (User user in appGroup.Users)
@@ -2812,7 +2812,7 @@ namespace Alnotor.Warehouse
 
         public override FieldInfo GetAssociatedFieldInfo(string fieldName)
         {
-            DocumentType dt = this.Environment.DocumentTypes.FindByName(DocumentTypeName);
+            DocumentType dt = Environment.DocumentTypes.FindByName(DocumentTypeName);
             
             if (dt == null)
                 return base.GetAssociatedFieldInfo(fieldName);
@@ -2842,7 +2842,7 @@ namespace Alnotor.Warehouse
                         return dtable;
                     }
 
-                    DocumentType docType = this.Environment.DocumentTypes.FindByName(this.documentTypeName);
+                    DocumentType docType = Environment.DocumentTypes.FindByName(this.documentTypeName);
                     if (docType != null)
                     {
                         DocumentTableInfo dti = docType.Tables.FindByName(fieldName);

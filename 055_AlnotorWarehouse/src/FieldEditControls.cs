@@ -238,7 +238,7 @@ namespace Alnotor.Warehouse
                             else
                             {
                                 Ean128AI ai;
-                                if (Enum.TryParse(value, out ai))
+                                if (System.Enum.TryParse(value, out ai))
                                 {
                                     this.eanAI = Ean128.ConvertFromEnum(ai);
                                 }

@@ -83,7 +83,7 @@ namespace Alnotor.Warehouse
 					else
 					{
 						Ean128AI eanAIValue;
-						if (Enum.TryParse(value, out eanAIValue))
+						if (System.Enum.TryParse(value, out eanAIValue))
 						{
 							eanAI = Ean128.ConvertFromEnum(eanAIValue);
 							eanAICompat = value;
@@ -339,7 +339,7 @@ namespace Alnotor.Warehouse
 				// Picture.
 				if (string.Compare(fieldType, "Picture", true) == 0) return TypeCode.SByte; // Это просто так будет муссор в базу не класть.
 				// Enum.Parse is case-insensitive and throws for a name that is not a TypeCode.
-				return (TypeCode)Enum.Parse(typeof(TypeCode), fieldType, true);
+				return (TypeCode)System.Enum.Parse(typeof(TypeCode), fieldType, true);
 			}
 		}
 
@@ -392,7 +392,7 @@ namespace Alnotor.Warehouse
 		{
 			if (string.IsNullOrEmpty(tc)) return typeof(string);
 			if (string.Compare(tc, "Picture", true) == 0) return typeof(Picture);
-			return GetTypeFromTypeCode((TypeCode)Enum.Parse(typeof(TypeCode), tc, true));
+			return GetTypeFromTypeCode((TypeCode)System.Enum.Parse(typeof(TypeCode), tc, true));
 		}
 
 		/// <summary>

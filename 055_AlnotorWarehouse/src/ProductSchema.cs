@@ -327,7 +327,7 @@ namespace Alnotor.Warehouse
             {
                 // Case-sensitive and trimmed; any failure, including a null value, yields false
                 // and the default value.
-                tmp = (T)Enum.Parse(typeof(T), value.Trim());
+                tmp = (T)System.Enum.Parse(typeof(T), value.Trim());
                 condition = true;
             }
             catch (Exception) { }

@@ -56,13 +56,13 @@ namespace Alnotor.Warehouse
 			if (strCancelType == null)
 				cancelType = CancelType.None;
 			else
-				cancelType = (CancelType)Enum.Parse(typeof(CancelType), strCancelType, true);
+				cancelType = (CancelType)System.Enum.Parse(typeof(CancelType), strCancelType, true);
 
 			string strInh = formater.ReadAttribute(schema, "fullscreen", false);
 			// Left at its default value when absent, which is also why writing skips the Default
 			// value.
 			if (strInh != null)
-				fullscreen = (InheritableBool)Enum.Parse(typeof(InheritableBool), strInh, true);
+				fullscreen = (InheritableBool)System.Enum.Parse(typeof(InheritableBool), strInh, true);
 
 			this.backgroundImage = formater.ReadAttribute(schema, "backgroundImage", false);
 

@@ -354,7 +354,7 @@ namespace Alnotor.Warehouse
 				whs = new WarehouseCollection();
 				foreach (string s in warehouseIds)
 				{
-					Warehouse ww = Environment.Current.Warehouses.FindById(s);
+					Warehouse ww = Environment.Warehouses.FindById(s);
 					if (ww != null) whs.Add(ww);
 				}
 				whs.ListChanged += new ListChangedEventHandler(whs_ListChanged);

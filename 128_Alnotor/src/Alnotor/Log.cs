@@ -86,7 +86,20 @@ namespace Alnotor
             /// An error entry meant for the log file only (032's plug-in invoker); every entry of this
             /// log goes to the file, so it shares the value 0 with Error.
             /// </summary>
-            File = 0
+            File = 0,
+
+            /// <summary>
+            /// The kinds the Alnotor.Warehouse model writes: error ones share Error's value, the
+            /// diagnostic ones Debug's, the others Information's.
+            /// </summary>
+            ErrorInternal = 0,
+            Diagnostic = 3,
+            FullDebug = 3,
+            Default = 2,
+            Help = 2,
+            INFO_2 = 2,
+            Journal = 2,
+            Operation = 2
         }
 
         #region Public methods

@@ -163,7 +163,7 @@ namespace Alnotor.CompactForms
             {
                 return Formatter.FormatPrimitive(format, value, INVARIANT);
             }
-            else if (value is Enum && format.Length > 0)
+            else if (value is System.Enum && format.Length > 0)
             {
                 return Formatter.FormatPrimitive(format, value, INVARIANT);
             }
