@@ -366,9 +366,11 @@ namespace Alnotor.Warehouse
 			return result;
 		}
 
-		public virtual new IEnumerator GetEnumerator ()
+		// Typed, so that callers walking the packings with foreach var get Packing items.
+		public virtual new System.Collections.Generic.IEnumerator<Packing> GetEnumerator ()
 		{
-			return base.GetEnumerator ();
+			foreach (Packing packing in InnerList)
+				yield return packing;
 		}
 	}
 }
