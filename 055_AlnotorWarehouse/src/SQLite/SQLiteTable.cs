@@ -1905,7 +1905,7 @@ END", TableName, TableName);
                             SQLiteFieldType fieldType = SQLiteField.GetSQLiteType(t);
                             // Values of types that SQLite cannot map are bound as their ToString
                             // text.
-                            if (fieldType == SQLiteFieldType.Unknown)
+                            if (fieldType == SQLiteFieldType.UNKNOWN)
                             {
                                 fieldType = SQLiteFieldType.TEXT;
 

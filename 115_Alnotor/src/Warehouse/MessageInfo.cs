@@ -101,6 +101,52 @@ namespace Alnotor.Warehouse
 			get { return sendedTo; }
 		}
 
+		/// <summary>
+		/// The users the message has been handed to.
+		/// </summary>
+		public StringCollection DeliveredTo
+		{
+			get { return deliveredTo; }
+		}
+		StringCollection deliveredTo = new StringCollection();
+
+		/// <summary>
+		/// Every addressee has read the message.
+		/// </summary>
+		public bool AllReaded()
+		{
+			foreach (string user in sendedTo)
+			{
+				if (readedBy.IndexOf(user) == -1)
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The message has been handed to every addressee.
+		/// </summary>
+		public bool AllDelivered()
+		{
+			foreach (string user in sendedTo)
+			{
+				if (deliveredTo.IndexOf(user) == -1)
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The message's file name part: its id without characters a file name cannot hold.
+		/// </summary>
+		public string GetFileName()
+		{
+			string name = id ?? "";
+			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+				name = name.Replace(c, '_');
+			return name;
+		}
+
 		#endregion
 
 		/// <summary>

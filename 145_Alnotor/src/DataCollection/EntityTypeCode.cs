@@ -88,6 +88,8 @@ namespace Alnotor.DataCollection
 		XmlObject,
 		BusinessObjectsUnsupp,
 		Regular,
-		Environment
+		Environment,
+		ApplicationCommonEntity,
+		User
 	}
 }

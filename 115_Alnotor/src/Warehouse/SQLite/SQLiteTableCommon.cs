@@ -77,6 +77,31 @@ namespace Alnotor.Warehouse.SQLite
     [ComVisible(false)]
     public class SQLiteTableCommon : SQLiteTable
     {
+        private static readonly Dictionary<string, string> tableVersions = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The version of a table as last read or written; read with loadVersion the first time.
+        /// </summary>
+        public static string GetSQLiteTableVersion(string tableName, Func<string> loadVersion)
+        {
+            lock (tableVersions)
+            {
+                string version;
+                if (!tableVersions.TryGetValue(tableName, out version) || string.IsNullOrEmpty(version))
+                    tableVersions[tableName] = version = loadVersion();
+                return version;
+            }
+        }
+
+        /// <summary>
+        /// Records a table's new version; an empty one makes the next Get read it again.
+        /// </summary>
+        public static void UpdateSQLiteTableVersion(string tableName, string version)
+        {
+            lock (tableVersions)
+                tableVersions[tableName] = version;
+        }
+
         DocumentTableInfo _tableInfo;
         bool _hasUIDfield = true;
 

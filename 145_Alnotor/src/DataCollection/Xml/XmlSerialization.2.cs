@@ -53,7 +53,8 @@ namespace Alnotor.DataCollection.Xml
 		Manual = Default,
 		Entity = Nested,
 		SingleNode = Nested,
-		Reference = Default
+		Reference = Default,
+		Ignore = None
 	}
 	#endregion
 	
