@@ -312,7 +312,7 @@ namespace Alnotor.Warehouse
 			info.AddValue("_count", Count);
 		}
 
-		protected virtual string GetKey(Document  obj)
+		protected override string GetKey(Document  obj)
 		{
 			return obj.Id;
 		}

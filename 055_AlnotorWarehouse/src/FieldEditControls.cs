@@ -237,7 +237,7 @@ namespace Alnotor.Warehouse
                             }
                             else
                             {
-                                Ean128AI ai;
+                                Alnotor.Barcoding.Ean128AI ai;
                                 if (System.Enum.TryParse(value, out ai))
                                 {
                                     this.eanAI = Ean128.ConvertFromEnum(ai);

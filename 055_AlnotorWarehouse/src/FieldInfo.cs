@@ -82,7 +82,7 @@ namespace Alnotor.Warehouse
 					}
 					else
 					{
-						Ean128AI eanAIValue;
+						Alnotor.Barcoding.Ean128AI eanAIValue;
 						if (System.Enum.TryParse(value, out eanAIValue))
 						{
 							eanAI = Ean128.ConvertFromEnum(eanAIValue);

@@ -408,7 +408,7 @@ namespace Alnotor.Warehouse
 		/// Converts a quantity in this packing into the target packing, or into base units when the
 		/// target is null. With this packing at 12 and the target at 6, 2 converts to 4.
 		/// </summary>
-		public decimal ConvertTo(decimal value, Packing packing)
+		public decimal ConvertTo(decimal value, Packing packing = null)
 		{
 			if (packing == null)
 			{
@@ -428,7 +428,7 @@ namespace Alnotor.Warehouse
 		/// The reverse of ConvertTo: the value is in the given packing, or in base units when it is
 		/// null, and becomes a count of this packing: 24 base units at 12 per packing gives 2.
 		/// </summary>
-		public decimal ConvertFrom(decimal value, Packing packing)
+		public decimal ConvertFrom(decimal value, Packing packing = null)
 		{
 			if (packing == null)
 			{

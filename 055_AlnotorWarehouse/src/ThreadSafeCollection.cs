@@ -386,6 +386,39 @@ namespace Alnotor.Warehouse
 			return base.Count;
 		}
 
+		/// <summary>
+		/// Adds the element unless the collection holds it already; false then.
+		/// </summary>
+		public bool AddSafe(T obj)
+		{
+			if (this.Contains(obj))
+				return false;
+			this.Add(obj);
+			return true;
+		}
+
+		/// <summary>
+		/// The key TryFindById looks elements up by; collections of keyed elements return it (null: no key).
+		/// </summary>
+		protected virtual string GetKey(T obj)
+		{
+			return null;
+		}
+
+		protected bool TryFindById(string id, out T result)
+		{
+			foreach (T obj in this)
+			{
+				if (GetKey(obj) == id)
+				{
+					result = obj;
+					return true;
+				}
+			}
+			result = default(T);
+			return false;
+		}
+
 		public new void AddRange(IEnumerable<T> collection)
 		{
 			AddRangeInternal(collection);

@@ -21,6 +21,7 @@ namespace Alnotor.Common.API
             Json,
             NoApi,
             ObjectData,
+            Persistent,
             Xml,
         }
 
