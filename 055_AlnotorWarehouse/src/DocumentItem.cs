@@ -1833,7 +1833,7 @@ namespace Alnotor.Warehouse
                 if (info == null)
                     return null;
                 var userName = "";
-                var user = Warehouse.Environment.Users.FindById(info.UserId);
+                var user = Alnotor.Warehouse.Environment.Users.FindById(info.UserId);
                 if (user != null)
                     userName = user.Name;
 

@@ -619,7 +619,7 @@ namespace Alnotor.Warehouse
             get
             {
                 // The defaults come from the Document class and are cached after the first read.
-                if (defaultFields == null) { defaultFields = TypeToFieldInfoHelper.GetDefaultFields(typeof(Warehouse.Document), ""); defaultFields.SetParent(this); }
+                if (defaultFields == null) { defaultFields = TypeToFieldInfoHelper.GetDefaultFields(typeof(Alnotor.Warehouse.Document), ""); defaultFields.SetParent(this); }
                 return defaultFields;
             }
             set { }
@@ -671,7 +671,7 @@ namespace Alnotor.Warehouse
             {
                 // The default columns come from DocumentItem, the document line, not from Document
                 // itself.
-                if (defaultColumns == null) { defaultColumns = TypeToFieldInfoHelper.GetDefaultFields(typeof(Warehouse.DocumentItem), ""); defaultColumns.SetParent(this); }
+                if (defaultColumns == null) { defaultColumns = TypeToFieldInfoHelper.GetDefaultFields(typeof(Alnotor.Warehouse.DocumentItem), ""); defaultColumns.SetParent(this); }
                 return defaultColumns;
             }
             set { }

@@ -1651,7 +1651,7 @@ namespace Alnotor.Warehouse
             Update(StatIndex.StatCommon.PhysicalMemory, strCapacity);
 
             Update(StatIndex.StatCommon.OperatingSystemVersion,
-                Environment.OSVersion.ToString());
+                System.Environment.OSVersion.ToString());
             Update(StatIndex.StatCommon.OperatingSystemBitness, Is64Bit.OperatingSystem ?
                 "x64" : "x32");
         }

@@ -61,7 +61,7 @@ namespace Alnotor.Warehouse
                 {
                     dataReader = SerializationContext.GetReader("Alnotor.Warehouse.Environment") as XmlSerializationReader;
                     // Registers the serializers on each newly built reader before it is used.
-                    DataExchanging.FillSerializer(dataReader.SerializationService);
+                    WarehouseModel.FillSerializer(dataReader.SerializationService);
                 }
                 return dataReader;
             }
@@ -109,7 +109,7 @@ namespace Alnotor.Warehouse
 
 					//читаем дополнительные файлы
 					EnvironmentFiles.UpdateEnvironmentFromAdditionalFiles(
-						PathConfiguration.ConfigurationPath,
+						PathConfiguration.DocumentsPath,
 						1);
 
 					Authorization.Update();
@@ -120,9 +120,9 @@ namespace Alnotor.Warehouse
 				{
 					// AfterUpdate runs only after a full successful load. An exception still
 					// propagates out of Update.
-					if (loaded)
+					if (loaded && OnEnvironmentUpdated != null)
 					{
-						EnvironmentExtManager.AfterUpdate();
+						OnEnvironmentUpdated(null, EventArgs.Empty);
 					}
 				}
 			}
@@ -213,6 +213,41 @@ namespace Alnotor.Warehouse
 			set { version = value; }
 		}
 		static long version;
+
+		/// <summary>
+		/// Raised after the configuration has been loaded or saved.
+		/// </summary>
+		public static event EventHandler OnEnvironmentUpdated;
+
+		public static System.Version ServerVersion { get; set; }
+
+		public static System.Version DesignerVersion { get; set; }
+
+		/// <summary>
+		/// Marks a change of the configuration: a new version number when newVersion, the time of the
+		/// change when updateTime.
+		/// </summary>
+		public static void UpdateEnvironmentVersion(bool newVersion, bool updateTime)
+		{
+			if (newVersion)
+				version++;
+			if (updateTime)
+				lastUpdate = DateTime.Now;
+		}
+
+		/// <summary>
+		/// Saves the configuration to its file (Alnotor.Warehouse.Environment.xml in the documents
+		/// folder); withAdditionalFiles asks for the additional files too, which are not written here.
+		/// </summary>
+		public static void Persist(bool withAdditionalFiles)
+		{
+			lock (DataReader)
+			{
+				DataReader.WriteSingletonData("Alnotor.Warehouse.Environment", typeof(Environment));
+			}
+			if (OnEnvironmentUpdated != null)
+				OnEnvironmentUpdated(null, EventArgs.Empty);
+		}
 
 		/// <summary>
 		/// Coment for system configuration.

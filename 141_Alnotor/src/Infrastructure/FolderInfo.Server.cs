@@ -12,6 +12,7 @@ namespace Alnotor.Infrastructure
 		public string MainTablesFolder { get { return Path.Combine(MainDataFolder, PATH_TABLES); } }
 		public string MainPatchesFolder { get { return Path.Combine(MainDataFolder, PATH_PATCHES); } }
 		public string LicenseFolder { get { return Path.Combine(appInstance.Folder, "Licenses"); } }
+		public string PlatformLicenseDir { get { return GetPlatformLicenseDir(); } }
 
 		/// <summary>
 		/// The data folder of a connection (a connector) of the database.
