@@ -20,6 +20,17 @@ namespace Alnotor.Warehouse
 	[ClassInterface(ClassInterfaceType.AutoDual)]
 	public class FieldInfoCollection : ThreadSafeCollection<FieldInfo>, ISerializable
 	{
+		/// <summary>
+		/// Adds every field of the other collection, in its order.
+		/// </summary>
+		public void AddCollection(FieldInfoCollection fields)
+		{
+			if (fields == null)
+				return;
+			foreach (FieldInfo field in fields)
+				this.Add(field);
+		}
+
 		public FieldInfoCollection()
 		{
 		}

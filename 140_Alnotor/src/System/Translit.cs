@@ -212,7 +212,7 @@ namespace System
         }
 
         /// <summary> Возвращает или переводит строковое представление (если представление на русском)</summary>
-        public static string GetBestTranslit(this string str1, string str2)
+        public static string GetBestTranslit(this string str1, string str2 = null)
         {
             var isEmpty1 = String.IsNullOrEmpty(str1);
             var isEmpty2 = String.IsNullOrEmpty(str2);

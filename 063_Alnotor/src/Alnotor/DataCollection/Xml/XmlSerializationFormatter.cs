@@ -856,6 +856,14 @@ namespace Alnotor.DataCollection.Xml
         /// <param name="schema">Reference to the serialisation schema.</param>
         /// <param name="xmlName">Name of the node to be read.</param>
         /// <returns>Returns node from the xml as string.</returns>
+        /// <summary>
+        /// Reads past the named node without using it.
+        /// </summary>
+        public void Skip(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
+        {
+            ReadNodeAsXml(deserialisingObj, schema, xmlName);
+        }
+
         public string ReadNodeAsXml(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
         {
             // Initialize reading of attributes if needed
