@@ -95,7 +95,7 @@ namespace Alnotor.Warehouse
 			formater.WriteAttribute(schema, "cancelType", cancelType, false);
 
 			// Default is omitted so a reload keeps the inherited value.
-			if (fullscreen != InheritableBool.Default)
+			if (fullscreen != InheritableBool.Inherit)
 				formater.WriteAttribute(schema, "fullscreen", fullscreen, false);
 
 			formater.WriteAttribute(schema, "backgroundImage", backgroundImage, false);

@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse
 				SerializationContext.RegisteredAssemblies.Add(typeof(UnitsBook).Assembly);
 			}
 			#region Deserialize Persisted field data
-			dataReader = SerializationContext.GetXMLReaderForSingleton(typeof(UnitsBook), PathConfiguration.DatabaseDataPath);
+			dataReader = SerializationContext.GetReader("Alnotor.Warehouse.UnitsBook");
 		
 			// This key is shared with Persist and Update, and all three must stay identical.
 			dataReader.ReadSingletonData("Alnotor.Warehouse.UnitsBook", typeof(Alnotor.Warehouse.UnitsBook));
