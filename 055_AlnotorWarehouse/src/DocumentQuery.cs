@@ -743,7 +743,7 @@ namespace Alnotor.Warehouse
 
 				QueryItemWithInfo clause = queryElement as QueryItemWithInfo;
 
-				if (QueryComparison.Equal == clause.Comparison)
+				if (ComparisonType.Equals == clause.Comparison)
 				{
 					// The top-level clause is searched even when the field has no index, because
 					// it is the whole condition; nested clauses use only indexed fields.
@@ -837,7 +837,7 @@ namespace Alnotor.Warehouse
 
 				QueryItemWithInfo clause = queryElement as QueryItemWithInfo;
 
-				if (QueryComparison.Equal == clause.Comparison)
+				if (ComparisonType.Equals == clause.Comparison)
 				{
 					if (topLevel || list.IsIndexedField(clause.LeftValue))
 					{

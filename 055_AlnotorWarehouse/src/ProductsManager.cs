@@ -58,6 +58,16 @@ namespace Alnotor.Warehouse
             currentmanager.Register(product, di);
         }
 
+        static readonly ProductCollection newProducts = new ProductCollection();
+
+        /// <summary>
+        /// Products users created outside a session (packings with "new_" ids are looked up here).
+        /// </summary>
+        public static ProductCollection NewProducts
+        {
+            get { return newProducts; }
+        }
+
         static Product unknownProduct;
         public static Product UnknownProduct
         {

@@ -95,7 +95,7 @@ namespace Alnotor.Warehouse
 
                 try
                 {
-                    var valueToDelete = DataCollection.Convertion.ToDecimal(quantityObject);
+                    var valueToDelete = Convertion.ToDecimal(quantityObject);
                     if (valueToDelete == null)
                         throw new ApplicationException(string.Format(LR.Get("Невозможно распознать удаляемое количество {0}."), this.Quantity));
 

@@ -171,7 +171,7 @@ namespace Alnotor.Warehouse
         /// <param name="overwrite">Пересоздать таблицу целиком.</param>
         /// <param name="anyway">Очистить таблицу делать обновление заново, даже если обновление таблицы было начато.</param>
         /// <param name="generateFullTextSearch">Создавать объект полнотекстового поиска.</param>
-        public void BeginUpload(string tableName, bool overwrite, bool anyway, bool generateFullTextSearch, bool allowVersionUpdate = true)
+        public void BeginUpload(string tableName, bool overwrite, bool anyway = false, bool generateFullTextSearch = false, bool allowVersionUpdate = true)
         {
             var successBegin = false;
             try
@@ -233,7 +233,7 @@ namespace Alnotor.Warehouse
         /// Commits the batched update and raises UploadTableEnded. The table is always unregistered
         /// in finally, whether or not the commit succeeded.
         /// </summary>
-        public void EndUpload(string strTableName, bool overwriteExisting, bool generateFullTextSearch)
+        public void EndUpload(string strTableName, bool overwriteExisting, bool generateFullTextSearch = false)
         {
             var success = false;
             try

@@ -501,6 +501,13 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// Hook for subclasses to perform additional processing after an item is inserted.
+		/// </summary>
+		protected virtual void OnInsertComplete(int index, T value)
+		{
+		}
+
+		/// <summary>
 		/// Hook for subclasses to perform additional processing when the collection is cleared.
 		/// </summary>
 		protected virtual void OnClearComplete()

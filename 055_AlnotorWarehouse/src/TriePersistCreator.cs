@@ -44,7 +44,11 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		Dictionary<object, long> lastPackingsBlock = new Dictionary<object, long>(new ProductPackingComparer());
 
-		public TriePersistCreator(string triepath, string indexPath, XmlSerializer serializer, bool saveLookup, bool saveVersion)
+		/// <summary>
+		/// allowPartAdding is what the asynchronous loader asks for; this copy adds parts the same way
+		/// either way.
+		/// </summary>
+		public TriePersistCreator(string triepath, string indexPath, XmlSerializer serializer, bool saveLookup, bool saveVersion = false, bool allowPartAdding = false)
 		{
 			this._triePath = triepath;
 			this._indexPath = indexPath;

@@ -320,7 +320,7 @@ namespace Alnotor.Warehouse
 		/// пользователем. Если задано значение true, значение ищется в списке
 		/// созданных пользователем.</param>
 		/// <returns>Полученное значение либо, если не найдено n, null.</returns>
-		public virtual Packing FindById (string id, bool onlyLocal, bool inNewProductsToo)
+		public virtual Packing FindById (string id, bool onlyLocal, bool inNewProductsToo = true)
 		{
 			if (inNewProductsToo) {
 				Packing newPacking = FindNewById (id);
@@ -340,7 +340,7 @@ namespace Alnotor.Warehouse
 
 			// поиск в общем классификаторе
 			if (!onlyLocal && this.Product != null) {
-				Packing result = ProductsManager.FindPackingById (this.Product.Id, id);
+				Packing result = ProductsManager.FindPackingById (this.Product.Id, id, null);
 				if (result != null && !this.Product.Packings.Contains (id)) {
 					this.Product.Packings.Add (result);
 				}

@@ -47,7 +47,7 @@ namespace Alnotor.Connectivity
         public InvokeInfoCollection FindByConnectorId(string connectorId)
         {
             var res = new InvokeInfoCollection();
-            foreach(var i in this)
+            foreach(InvokeInfo i in this)
             {
                 if(i.ConnectorId == connectorId)
                 {
@@ -60,7 +60,7 @@ namespace Alnotor.Connectivity
         public InvokeInfoCollection FindByMethodPath(string methodPath)
         {
             var res = new InvokeInfoCollection();
-            foreach(var i in this)
+            foreach(InvokeInfo i in this)
             {
                 if(i.MethodPath == methodPath)
                 {
