@@ -315,7 +315,7 @@ namespace Alnotor.Warehouse
 					{
 						if (fInfo.IsSQLKeyIndex)
 						{
-							return GenericMath.Default.Equals(this.GetField(fInfo.FieldName), row.GetField(fInfo.FieldName));
+							return Convertion.ToBoolean(GenericMath.Default.Equals(this.GetField(fInfo.FieldName), row.GetField(fInfo.FieldName)));
 						}
 					}
 				}

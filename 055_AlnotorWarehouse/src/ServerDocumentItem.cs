@@ -75,8 +75,8 @@ namespace Alnotor.Warehouse
             bindedLineUid = formater.ReadAttribute(schema, "bindedLineUid", false);
             // Quantities are parsed with the invariant culture so a stored "1.5" reads the same
             // under any regional settings.
-            this.CurrentQuantity = Convert.ToDouble(formater.ReadAttribute(schema, "currentQuantity", false),CultureInfo.InvariantCulture);
-            this.DeclaredQuantity = Convert.ToDouble(formater.ReadAttribute(schema, "declaredQuantity", false), CultureInfo.InvariantCulture);
+            this.CurrentQuantity = Convert.ToDecimal(formater.ReadAttribute(schema, "currentQuantity", false),CultureInfo.InvariantCulture);
+            this.DeclaredQuantity = Convert.ToDecimal(formater.ReadAttribute(schema, "declaredQuantity", false), CultureInfo.InvariantCulture);
             this.ExpiredDate = (DateTime)Convertion.Convert(formater.ReadAttribute(schema, "expiredDate", false), typeof(DateTime));
             this.FirstCellId = formater.ReadAttribute(schema, "firstCellId", false);
             this.PackingId = formater.ReadAttribute(schema, "packingId", false);

@@ -67,7 +67,7 @@ namespace Alnotor.Warehouse
             // Overwrite always means a fresh file and no version update, even if the file exists.
             if (overwrite)
                 _updateVersion = false;
-            _tableFile = SQLiteFile.GetEnvironmentTableFileByFileName(normalFileName, _tableInfo, overwrite ? SQLiteFile.OpenType.CreateNew : SQLiteFile.OpenType.ReadWrite);
+            _tableFile = SQLiteFile.GetEnvironmentTableFileByFileName(normalFileName, _tableInfo, overwrite ? SQLiteFile.OpenType.Overwrite : SQLiteFile.OpenType.ReadWrite);
 
             if (_updateVersion)
             {

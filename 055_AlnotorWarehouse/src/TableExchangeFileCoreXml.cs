@@ -209,7 +209,7 @@ namespace Alnotor.Warehouse
             for (int i = 0; i < _uploadTable.Rows.Count; i++)
                 foreach (FieldInfo fi in _tableInfo.Fields)
                     if (fi.IsSQLKeyIndex)
-                        if (Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
+                        if (Convertion.ToBoolean(GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName))))
                         {
                             string uid = _uploadTable.Rows[i].Uid;
                             _uploadTable.Rows.RemoveAt(i);
@@ -227,7 +227,7 @@ namespace Alnotor.Warehouse
             for (int i = 0; i < _uploadTable.Rows.Count; i++)
                 foreach (FieldInfo fi in _tableInfo.Fields)
                     if (fi.IsSQLKeyIndex)
-                        if (Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
+                        if (Convertion.ToBoolean(GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName))))
                             return _uploadTable.Rows[i];
             return null;
         }

@@ -2986,6 +2986,14 @@ END", TableName, TableName);
             _recordsCountValid = false;
         }
 
+        /// <summary>
+        /// The checksum over the table's columns and unique index.
+        /// </summary>
+        public ResultCheckSummTable GetChechSumTable()
+        {
+            return GetChechSumTable(null);
+        }
+
         public ResultCheckSummTable GetChechSumTable(string strQuery)
         {
             try

@@ -15,7 +15,9 @@ namespace Alnotor.Barcoding
         Planet = 52, Plessey = 53, PosiCode = 54, Postals = 55, Postnet = 56, QR = 57, RSS = 58, RSS14 = 59, RSSExpanded = 60, RSSLimited = 61, Straight2of5 = 62,
         Straight2of5_IATA = 63, Straight2of5_Industrial = 64, Telepen = 65, TLC39 = 67, TriopticCode39 = 66, UKPostal = 68, UNKNOWN_TYPE = -1, UPCA = 69,
         UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
-        US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88
+        US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
+        // the names the callers give the unknown type
+        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE
     }
 
     /// <summary>
