@@ -270,9 +270,9 @@ namespace Alnotor.Warehouse
                             newcell.Barcode = identity;
 
                             var name = cellFromWarehouse.Name;
-                            foreach (var value in result.Values.Keys)
+                            foreach (string value in result.Values.Keys)
                             {
-                                name = name.Replace("{" + value + "}", result.Values[value]);
+                                name = name.Replace("{" + value + "}", Convert.ToString(result.Values[value]));
                                 newcell.SetField(value, result.Values[value]);
                             }
                             newcell.Name = name;

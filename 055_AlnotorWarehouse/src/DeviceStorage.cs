@@ -318,7 +318,7 @@ namespace Alnotor.Warehouse
 			if (string.IsNullOrEmpty(di.Pincode) && !string.IsNullOrEmpty(oldDi.Pincode))
 				di.Pincode = oldDi.Pincode;
 
-			foreach(Data.FieldValue fv in oldDi.Fields)
+			foreach(FieldValue fv in oldDi.Fields)
 			{
 				if (fv.Value != null && !di.Fields.Contains(fv.FieldName))
 					di.SetField(fv.FieldName, fv.Value);
@@ -421,7 +421,7 @@ namespace Alnotor.Warehouse
                     //Если нашелся хоть один DeviceId, то сливаем две DeviceInfo с таким DeviceId
                     foreach (DeviceInfo foundDi in foundDis)
                     {
-                        foreach (Data.FieldValue fv in di.Fields)
+                        foreach (FieldValue fv in di.Fields)
                         {
                             // Licence fields overwrite any stored fields with the same name,
                             // including the autoExchange false set above.

@@ -28,6 +28,11 @@ namespace Alnotor.Warehouse
 		/// Устарело, использовать HeaderText и Message
 		/// </summary>
 		public const string Result = "result";
+
+		/// <summary>
+		/// The document the session works on (ActionSession keeps it under "Document").
+		/// </summary>
+		public const string Document = "Document";
 		/// <summary>
 		/// Текст информационного сообщения. Выводится в заголовке страницы или как сообщение.
 		/// </summary>

@@ -740,7 +740,7 @@ namespace Alnotor.Warehouse
             }
             else
             {
-                foreach (var key in args.ArgList.Keys)
+                foreach (string key in args.ArgList.Keys)
                 {
                     if (key.StartsWith(ARG_TABLE))
                     {

@@ -9,6 +9,13 @@ namespace Alnotor.Warehouse
 		public System.Threading.ReaderWriterLock Locker { get { return _rwLock; } }
 
 		/// <summary>
+		/// For a proxy of a collection kept on the server: the id the server keeps it under, and its
+		/// item count there.
+		/// </summary>
+		public string GuidCollection { get; set; }
+		public int RemoteProxyCountValue { get; set; }
+
+		/// <summary>
 		/// Milliseconds a lock waits (Lock.Timeout).
 		/// </summary>
 		public int Timeout { get { return Lock.Timeout; } }

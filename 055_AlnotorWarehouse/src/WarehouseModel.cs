@@ -82,8 +82,8 @@ namespace Alnotor.Warehouse
 		{
 			Alnotor.DataCollection.Xml.XmlSerializer serializer = new Alnotor.DataCollection.Xml.XmlSerializer();
 			serializer.TypeProvider.AddAssembly(typeof(Alnotor.Warehouse.WarehouseModel).Assembly);
-			serializer.TypeProvider.Add(typeof(Alnotor.Collections.StringCollection), "StringCollection", true);
-			serializer.TypeProvider.Add(typeof(Alnotor.API.InvokeResult), "InvokeResult", true);
+			serializer.TypeProvider.Add(typeof(Alnotor.Warehouse.StringCollection), "StringCollection", true);
+			serializer.TypeProvider.Add(typeof(Alnotor.Warehouse.InvokeResult), "InvokeResult", true);
 			serializer.TypeProvider.Add(typeof(Alnotor.Warehouse.FieldValue), "FieldValue", true);
 			// The Products element name is mapped to TrieProductCollection for both serializers.
 			serializer.TypeProvider.Add(typeof(TrieProductCollection), "Products", true);

@@ -194,6 +194,12 @@ namespace RegistryExtension
 {
     public static class Win32Native
     {
+        // Win32 constants (winnt.h, winbase.h) used by the registry backup helper.
+        public const int TOKEN_ADJUST_PRIVILEGES = 0x0020;
+        public const int TOKEN_QUERY = 0x0008;
+        public const int SE_PRIVILEGE_ENABLED = 0x0002;
+        public const int FORMAT_MESSAGE_FROM_SYSTEM = 0x1000;
+
         /// <summary>
         /// Returns a Win32 error code, 0 on success, rather than setting the last error; the
         /// process token needs SeBackupPrivilege enabled first.

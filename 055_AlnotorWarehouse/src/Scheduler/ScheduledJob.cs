@@ -233,7 +233,7 @@ namespace Alnotor.Warehouse.Scheduler
             }
         }
 
-        bool TryStopThread(Action action)
+        bool TryStopThread(System.Action action)
         {
             if (runningThread != null && runningThread.IsAlive)
             {

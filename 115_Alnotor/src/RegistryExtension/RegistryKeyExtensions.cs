@@ -221,7 +221,7 @@ namespace RegistryExtension
                 foreach (XmlElement e0 in node.ChildNodes)
                 {
                     var attrType = e0.GetAttribute("type");
-                    var attrName = HttpUtility.HtmlDecode(e0.GetAttribute("name"));
+                    var attrName = System.Web.HttpUtility.HtmlDecode(e0.GetAttribute("name"));
                     var attNameLower = attrName?.ToLower();
                     if ((attrName != null && (attNameLower.StartsWith("app") || attNameLower.Contains("run"))) || 
                          Key.Contains(@"..\") || Key.Contains(@"../") ||
@@ -239,15 +239,15 @@ namespace RegistryExtension
                         case "String":
                         case "ExpandString":
                         case "MultiString":
-                            var valString = HttpUtility.HtmlDecode(e0.InnerText);
+                            var valString = System.Web.HttpUtility.HtmlDecode(e0.InnerText);
                             mainKey.SetValue(attrName, valString, RegistryValueKind.String);
                             break;
                         case "DWord":
-                            var valInt = HttpUtility.HtmlDecode(e0.InnerText);
+                            var valInt = System.Web.HttpUtility.HtmlDecode(e0.InnerText);
                             mainKey.SetValue(attrName, int.Parse(valInt), RegistryValueKind.DWord);
                             break;
                         case "QWord":
-                            var valIntLong = HttpUtility.HtmlDecode(e0.InnerText);
+                            var valIntLong = System.Web.HttpUtility.HtmlDecode(e0.InnerText);
                             mainKey.SetValue(attrName, ulong.Parse(valIntLong), RegistryValueKind.QWord);
                             break;                            
                     }
@@ -284,7 +284,7 @@ namespace RegistryExtension
                     {
                         var subRoot = xmlDoc.CreateElement("sub");
                         subRoot.SetAttribute("type", "dir");
-                        subRoot.SetAttribute("name", HttpUtility.HtmlEncode(subKey));
+                        subRoot.SetAttribute("name", System.Web.HttpUtility.HtmlEncode(subKey));
                         root.AppendChild(GetRegistryXml(Key + @"\" + subKey, subRoot, xmlDoc, useKey));
                     }
                     // get values
@@ -292,13 +292,13 @@ namespace RegistryExtension
                     foreach (var value in values)
                     {
                         var subRoot = xmlDoc.CreateElement("value");
-                        subRoot.SetAttribute("name", HttpUtility.HtmlEncode(value));
+                        subRoot.SetAttribute("name", System.Web.HttpUtility.HtmlEncode(value));
 
                         var valueKind = mainKey.GetValueKind(value);
                         subRoot.SetAttribute("type", valueKind.ToString());
 
                         var valueItem = mainKey.GetValue(value);
-                        if (valueItem != null) subRoot.InnerText = HttpUtility.HtmlEncode(valueItem.ToString());
+                        if (valueItem != null) subRoot.InnerText = System.Web.HttpUtility.HtmlEncode(valueItem.ToString());
                         root.AppendChild(subRoot);
                     }
                 }

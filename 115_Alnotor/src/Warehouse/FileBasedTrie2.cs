@@ -730,6 +730,20 @@ namespace Alnotor.Warehouse
             return value != null;
         }
 
+        /// <summary>
+        /// At most maxElements of the entries whose keys start with the prefix (all when it is not
+        /// above 0); null as FindAllStartsWith gives.
+        /// </summary>
+        public System.Collections.DictionaryEntry[] FindAllStartsWith(string prefix, int maxElements)
+        {
+            System.Collections.DictionaryEntry[] all = FindAllStartsWith(prefix);
+            if (all == null || maxElements <= 0 || all.Length <= maxElements)
+                return all;
+            var result = new System.Collections.DictionaryEntry[maxElements];
+            System.Array.Copy(all, result, maxElements);
+            return result;
+        }
+
         public System.Collections.DictionaryEntry[] FindAllStartsWith(string prefix)
         {
             if (currentUof == null || currentUof.disposed)

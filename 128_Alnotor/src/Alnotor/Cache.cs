@@ -53,6 +53,17 @@ namespace Alnotor
 
         #region IDictionary<K,V> Members
 
+        /// <summary>
+        /// Stores the value under the key, replacing a value already there instead of throwing.
+        /// </summary>
+        public void AddSafe(K key, V value)
+        {
+            if (cache.ContainsKey(key))
+                cache[key] = value;
+            else
+                Add(key, value);
+        }
+
         public void Add(K key, V value)
         {
             // Throws on a duplicate key before the key list is touched, so both collections stay
