@@ -545,7 +545,7 @@ namespace Alnotor.Warehouse
             double dres = 0;
             try
             {
-                var mp = new Parser(Mode.DEG);
+                var mp = new MathParser.Parser(Mode.DEG);
                 if (mp.Evaluate(replExp))
                     dres = mp.Result;
                 else

@@ -8,6 +8,7 @@ using Alnotor.Warehouse.Compact;
 using Alnotor.Collections;
 using System.Collections.Generic;
 using Alnotor.Warehouse.SQLite;
+using Alnotor.Warehouse.SQLite.Queryable;
 
 namespace Alnotor.Warehouse
 {

@@ -21,6 +21,12 @@ namespace Alnotor.Parsing
         static Dictionary<CodeItem, CompiledExpression> cache = new Dictionary<CodeItem,CompiledExpression>();
         static ILocalScope defaultLocalScope = new LocalScope();
         static IGlobalScope defaultGlobalScope = new GlobalScope();
+
+        /// <summary>
+        /// Builds the queries of "select ... from ..." expressions; the host sets it once (the
+        /// Alnotor.Warehouse model sets its QueryBuilder).
+        /// </summary>
+        public static IQueryBuilder DefaultQueryBuilder { get; set; }
         
         string sourceCode;
         CodeItem codeItem;

@@ -1,3 +1,4 @@
+using System;
 namespace Alnotor.Warehouse.Compact
 {
     public class CreatorPlatformRPC
@@ -6,7 +7,9 @@ namespace Alnotor.Warehouse.Compact
 
         public static IPlatformRPC Create()
         {
-            return new SocketRPC();
+            // The socket transport (SocketRPC over ServerRPC.TCPConnector and ClientRPC.TCPClientConnector)
+            // is not in the code, so the remote debugger cannot be hosted.
+            throw new NotSupportedException("The remote debugger's socket transport is not available.");
         }
     }
 }
