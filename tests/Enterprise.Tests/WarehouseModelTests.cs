@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Alnotor.Licensing;
 using Alnotor.Warehouse;
+using Alnotor.Warehouse.SQLite;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -13,6 +14,19 @@ namespace Enterprise.Tests
             string dir = Path.Combine(Path.GetTempPath(), "WarehouseModelTests_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>
+        /// The test host may run a shadow copy of System.Data.SQLite.dll; its native engine has to sit
+        /// beside that copy, as it sits beside the programs in out/.
+        /// </summary>
+        private static void PlaceSQLiteEngineBesideProvider()
+        {
+            string providerDir = Path.GetDirectoryName(typeof(System.Data.SQLite.SQLiteConnection).Assembly.Location);
+            string engine = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");
+            string target = Path.Combine(providerDir, "SQLite.Interop.dll");
+            if (File.Exists(engine) && !File.Exists(target))
+                File.Copy(engine, target);
         }
 
         private static Product MakeProduct(string id, string name, string barcode)
@@ -68,6 +82,50 @@ namespace Enterprise.Tests
                 Assert.Equal("Milk", loadedProduct.Name);
                 Assert.Equal(2, loadedProduct.Packings.Count);
                 Assert.Equal(6m, loadedProduct.Packings.FindById("box").UnitsQuantity);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void DocumentLinesRoundTripThroughSQLiteTableFile()
+        {
+            string dir = TempDir();
+            try
+            {
+                PlaceSQLiteEngineBesideProvider();
+                Document document = MakeDocument(3);
+                var info = new DocumentTableInfo { Name = "DocLines" };
+                info.Fields.Add(new FieldInfo { FieldName = "ProductId", FieldType = "String", IsSQLKeyIndex = true });
+                info.Fields.Add(new FieldInfo { FieldName = "PackingId", FieldType = "String" });
+                info.Fields.Add(new FieldInfo { FieldName = "Quantity", FieldType = "Decimal" });
+                var rows = new RowCollection();
+                foreach (DocumentItem item in document.CurrentItems)
+                {
+                    var row = new Row();
+                    row.SetField("ProductId", item.ProductId);
+                    row.SetField("PackingId", item.PackingId);
+                    row.SetField("Quantity", item.CurrentQuantity);
+                    rows.Add(row);
+                }
+                string fileName = Path.Combine(dir, SQLiteTableFile.GetEnvironmentTableFileName(info.Name));
+
+                using (var tableFile = new SQLiteTableFile(fileName, SQLiteFile.OpenType.ReadWrite, info))
+                    tableFile.EnvironmentTable.AddRows(rows);
+
+                using (var tableFile = new SQLiteTableFile(fileName, SQLiteFile.OpenType.ReadOnly, info))
+                {
+                    foreach (Row row in rows)
+                    {
+                        Row loaded = tableFile.EnvironmentTable.FindRow(row.Uid);
+                        Assert.NotNull(loaded);
+                        Assert.Equal(row.GetField("ProductId"), loaded.GetField("ProductId"));
+                        Assert.Equal(row.GetField("PackingId"), loaded.GetField("PackingId"));
+                        Assert.Equal(Convert.ToDecimal(row.GetField("Quantity")), Convert.ToDecimal(loaded.GetField("Quantity")));
+                    }
+                }
             }
             finally
             {
