@@ -11,7 +11,6 @@ using Alnotor.DataCollection;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Parsers;
 using Alnotor.Warehouse.Debugging;
-using Alnotor.Warehouse.Execution;
 using MathParser;
 using static Alnotor.Log;
 
@@ -546,7 +545,7 @@ namespace Alnotor.Warehouse
             double dres = 0;
             try
             {
-                var mp = new Parser(Mode.DEG);
+                var mp = new MathParser.Parser(Mode.DEG);
                 if (mp.Evaluate(replExp))
                     dres = mp.Result;
                 else

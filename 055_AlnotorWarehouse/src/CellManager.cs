@@ -6,8 +6,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using Alnotor.Warehouse.Managers;
 using Alnotor.Warehouse.SQLite;
-using Alnotor.Warehouse.CellMaster;
-using Alnotor.Warehouse.Kinds;
 
 namespace Alnotor.Warehouse
 {
@@ -272,9 +270,9 @@ namespace Alnotor.Warehouse
                             newcell.Barcode = identity;
 
                             var name = cellFromWarehouse.Name;
-                            foreach (var value in result.Values.Keys)
+                            foreach (string value in result.Values.Keys)
                             {
-                                name = name.Replace("{" + value + "}", result.Values[value]);
+                                name = name.Replace("{" + value + "}", Convert.ToString(result.Values[value]));
                                 newcell.SetField(value, result.Values[value]);
                             }
                             newcell.Name = name;

@@ -5,7 +5,6 @@ using System.Text;
 using System.ComponentModel.DataAnnotations;
 
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Design;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Collections;
 using Alnotor.Parsing;
@@ -292,7 +291,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// The default sort uses _Sort, so a configured SortingExpression applies here as well.
 		/// </summary>
-		public override void Sort()
+		public new void Sort()
 		{
 			this.Sort(_Sort);
  		}

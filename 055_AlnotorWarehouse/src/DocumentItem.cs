@@ -1116,7 +1116,7 @@ namespace Alnotor.Warehouse
         /// Объект строки, с которой данная строка связана (bind).
         /// </summary>
         [ApiNonSerializable(ApiNonSerializableAttribute.ApiNonSerializableType.Any)]
-        public  DocumentItem BindedLine
+        public virtual DocumentItem BindedLine
         {
             get 
             {
@@ -1833,7 +1833,7 @@ namespace Alnotor.Warehouse
                 if (info == null)
                     return null;
                 var userName = "";
-                var user = Warehouse.Environment.Users.FindById(info.UserId);
+                var user = Alnotor.Warehouse.Environment.Users.FindById(info.UserId);
                 if (user != null)
                     userName = user.Name;
 

@@ -544,6 +544,27 @@ namespace Alnotor.Warehouse
         	set { fullscreen = value; }
         }
 
+        /// <summary>
+        /// Read-only view of the same field that Fullscreen reads and writes.
+        /// </summary>
+        public bool FullscreenValue
+        {
+            get { return fullscreen; }
+        }
+
+        /// <summary>
+        /// With no path the type falls back to the generated name; otherwise the file part of FilePath
+        /// is compared with it, ignoring case.
+        /// </summary>
+        bool IActivity.IsGeneratedFileName
+        {
+            get
+            {
+                return string.IsNullOrEmpty(FilePath) ||
+                    GenerateFileName().Equals(System.IO.Path.GetFileName(FilePath), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         #endregion
 
         #region Элементы (тип XML)
@@ -598,7 +619,7 @@ namespace Alnotor.Warehouse
             get
             {
                 // The defaults come from the Document class and are cached after the first read.
-                if (defaultFields == null) { defaultFields = TypeToFieldInfoHelper.GetDefaultFields(typeof(Warehouse.Document), ""); defaultFields.SetParent(this); }
+                if (defaultFields == null) { defaultFields = TypeToFieldInfoHelper.GetDefaultFields(typeof(Alnotor.Warehouse.Document), ""); defaultFields.SetParent(this); }
                 return defaultFields;
             }
             set { }
@@ -650,7 +671,7 @@ namespace Alnotor.Warehouse
             {
                 // The default columns come from DocumentItem, the document line, not from Document
                 // itself.
-                if (defaultColumns == null) { defaultColumns = TypeToFieldInfoHelper.GetDefaultFields(typeof(Warehouse.DocumentItem), ""); defaultColumns.SetParent(this); }
+                if (defaultColumns == null) { defaultColumns = TypeToFieldInfoHelper.GetDefaultFields(typeof(Alnotor.Warehouse.DocumentItem), ""); defaultColumns.SetParent(this); }
                 return defaultColumns;
             }
             set { }

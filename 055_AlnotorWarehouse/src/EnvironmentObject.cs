@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
-using Alnotor.Parsing.Metadata;
-using Alnotor.Warehouse.TerminalClient.Components;
-using Alnotor.Warehouse.TerminalClient.Config;
+using Alnotor.DataCollection.Xml;
 
 namespace Alnotor.Warehouse
 {

@@ -237,8 +237,8 @@ namespace Alnotor.Warehouse
                             }
                             else
                             {
-                                Ean128AI ai;
-                                if (Enum.TryParse(value, out ai))
+                                Alnotor.Barcoding.Ean128AI ai;
+                                if (System.Enum.TryParse(value, out ai))
                                 {
                                     this.eanAI = Ean128.ConvertFromEnum(ai);
                                 }
@@ -296,7 +296,7 @@ namespace Alnotor.Warehouse
                                 // If no property is found, a field named as the member name with
                                 // its first letter in lower case is tried, for example "Columns"
                                 // gives "columns".
-                                FieldInfo fi = this.GetType().GetField(Char.ToLower(entry.XmlMemberName[0]) + entry.XmlMemberName.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                                System.Reflection.FieldInfo fi = this.GetType().GetField(Char.ToLower(entry.XmlMemberName[0]) + entry.XmlMemberName.Substring(1), BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
                                 if (fi != null)
                                 {
                                     fi.SetValue(this, value);

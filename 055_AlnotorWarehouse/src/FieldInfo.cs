@@ -10,11 +10,6 @@ using Alnotor.Barcoding;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Document.API.Shared;
-using Alnotor.Warehouse.TerminalClient.Components;
-using Alnotor.Warehouse.TerminalClient.Config;
-using Alnotor.Warehouse.TerminalClient.Extensions;
-using Alnotor.Warehouse.TerminalClient.Resources;
 using Translit = System.Translit;
 
 namespace Alnotor.Warehouse
@@ -87,8 +82,8 @@ namespace Alnotor.Warehouse
 					}
 					else
 					{
-						Ean128AI eanAIValue;
-						if (Enum.TryParse(value, out eanAIValue))
+						Alnotor.Barcoding.Ean128AI eanAIValue;
+						if (System.Enum.TryParse(value, out eanAIValue))
 						{
 							eanAI = Ean128.ConvertFromEnum(eanAIValue);
 							eanAICompat = value;
@@ -344,7 +339,7 @@ namespace Alnotor.Warehouse
 				// Picture.
 				if (string.Compare(fieldType, "Picture", true) == 0) return TypeCode.SByte; // Это просто так будет муссор в базу не класть.
 				// Enum.Parse is case-insensitive and throws for a name that is not a TypeCode.
-				return (TypeCode)Enum.Parse(typeof(TypeCode), fieldType, true);
+				return (TypeCode)System.Enum.Parse(typeof(TypeCode), fieldType, true);
 			}
 		}
 
@@ -397,7 +392,7 @@ namespace Alnotor.Warehouse
 		{
 			if (string.IsNullOrEmpty(tc)) return typeof(string);
 			if (string.Compare(tc, "Picture", true) == 0) return typeof(Picture);
-			return GetTypeFromTypeCode((TypeCode)Enum.Parse(typeof(TypeCode), tc, true));
+			return GetTypeFromTypeCode((TypeCode)System.Enum.Parse(typeof(TypeCode), tc, true));
 		}
 
 		/// <summary>

@@ -8,8 +8,6 @@ using Alnotor.Collections;
 using Alnotor.Common.API;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Document.API.Shared;
-using Alnotor.Warehouse.TerminalClient.Extensions;
 
 namespace Alnotor.Warehouse
 {
@@ -22,6 +20,17 @@ namespace Alnotor.Warehouse
 	[ClassInterface(ClassInterfaceType.AutoDual)]
 	public class FieldInfoCollection : ThreadSafeCollection<FieldInfo>, ISerializable
 	{
+		/// <summary>
+		/// Adds every field of the other collection, in its order.
+		/// </summary>
+		public void AddCollection(FieldInfoCollection fields)
+		{
+			if (fields == null)
+				return;
+			foreach (FieldInfo field in fields)
+				this.Add(field);
+		}
+
 		public FieldInfoCollection()
 		{
 		}

@@ -12,12 +12,8 @@ using Alnotor.Collections;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Security;
 using Alnotor.Exceptions;
-using Alnotor.Localization;
-using Alnotor.Patterns;
 using Alnotor.Barcoding;
-using Alnotor.Warehouse.Exceptions;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Statistics;
 using System.Linq;
 
 namespace Alnotor.Warehouse

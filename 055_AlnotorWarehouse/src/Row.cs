@@ -10,11 +10,9 @@ using System.Text;
 using Alnotor.Collections;
 using Alnotor.Common;
 using Alnotor.Common.API;
-using Alnotor.Compatibility;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Parsing;
-using Alnotor.TypeHandling;
 using Alnotor.Warehouse.SQLite;
 
 namespace Alnotor.Warehouse
@@ -317,7 +315,7 @@ namespace Alnotor.Warehouse
 					{
 						if (fInfo.IsSQLKeyIndex)
 						{
-							return GenericMath.Default.Equals(this.GetField(fInfo.FieldName), row.GetField(fInfo.FieldName));
+							return Convertion.ToBoolean(GenericMath.Default.Equals(this.GetField(fInfo.FieldName), row.GetField(fInfo.FieldName)));
 						}
 					}
 				}

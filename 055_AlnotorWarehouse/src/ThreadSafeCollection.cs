@@ -7,6 +7,18 @@ namespace Alnotor.Warehouse
 	public class ThreadSafeCollection<T> : List<T>, IList
 	{
 		public System.Threading.ReaderWriterLock Locker { get { return _rwLock; } }
+
+		/// <summary>
+		/// For a proxy of a collection kept on the server: the id the server keeps it under, and its
+		/// item count there.
+		/// </summary>
+		public string GuidCollection { get; set; }
+		public int RemoteProxyCountValue { get; set; }
+
+		/// <summary>
+		/// Milliseconds a lock waits (Lock.Timeout).
+		/// </summary>
+		public int Timeout { get { return Lock.Timeout; } }
 		private System.Threading.ReaderWriterLock _rwLock = new System.Threading.ReaderWriterLock();
 
 		#region Constructors
@@ -27,12 +39,12 @@ namespace Alnotor.Warehouse
 			return this.GetEnumerator();
 		}
 
-		public new IEnumerator GetEnumerator()
+		public new virtual IEnumerator<T> GetEnumerator()
 		{
 			try
 			{
 				_rwLock.AcquireReaderLock(Lock.Timeout);
-				return new SafeEnumerator(base.GetEnumerator(), _rwLock);
+				return new SafeEnumerator<T>(base.GetEnumerator(), _rwLock);
 			}
 			catch (System.ApplicationException ex)
 			{
@@ -77,7 +89,7 @@ namespace Alnotor.Warehouse
 			this.Clear();
 		}
 
-		public new void Add(T obj)
+		public new virtual int Add(T obj)
 		{
 			int index;
 			bool writerInUse = false;
@@ -91,6 +103,7 @@ namespace Alnotor.Warehouse
 				index = this.IndexOf(obj);
 				OnInsert(index, obj);
 				base.Add(obj);
+				index = base.Count - 1;
 			}
 			catch (System.ApplicationException ex)
 			{
@@ -102,6 +115,7 @@ namespace Alnotor.Warehouse
 				if (writerInUse)
 					_rwLock.ReleaseWriterLock();
 			}
+	return index;
 		}
 
 		/// <summary>
@@ -116,7 +130,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// <i>index</i> is greater than <see cref="List{T}.Count"/>.</para>
 		/// </exception>
-		public new void Insert(int index, T obj)
+		public new virtual void Insert(int index, T obj)
 		{
 			bool writerInUse = false;
 			try
@@ -145,7 +159,7 @@ namespace Alnotor.Warehouse
 		/// Searches for the specified element and returns the index of its first occurrence within the entire collection.
 		/// </summary>
 		/// <param name="obj">The element to locate in the collection.</param>
-		public int IndexOf(T obj)
+		public new virtual int IndexOf(T obj)
 		{
 			int ret;
 			bool readerInUse = false;
@@ -169,7 +183,7 @@ namespace Alnotor.Warehouse
 			return ret;
 		}
 
-		public bool Contains(T obj)
+		public new virtual bool Contains(T obj)
 		{
 			bool ret;
 			bool readerInUse = false;
@@ -196,7 +210,7 @@ namespace Alnotor.Warehouse
 		/// Removes the first occurrence of a specific element from the collection.
 		/// </summary>
 		/// <param name="obj">The element to remove.</param>
-		public bool Remove(T obj)
+		public new virtual bool Remove(T obj)
 		{
 			bool ret = false;
 			int index;
@@ -241,7 +255,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// <i>index</i> is equal to or greater than <see cref="List{T}.Count"/>.</para>
 		/// </exception>
-		public new void RemoveAt(int index)
+		public new virtual void RemoveAt(int index)
 		{
 			T value;
 			bool writerInUse = false;
@@ -271,7 +285,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// Removes all elements from the collection.
 		/// </summary>
-		public new void Clear()
+		public new virtual void Clear()
 		{
 			bool writerInUse = false;
 			try
@@ -316,7 +330,7 @@ namespace Alnotor.Warehouse
 		/// <para>
 		/// The element at the specified index.</para>
 		/// </returns>
-		public new T this[int index]
+		public new virtual T this[int index]
 		{
 			get
 			{
@@ -341,8 +355,114 @@ namespace Alnotor.Warehouse
 
 				return ret;
 			}
+			set
+			{
+				bool writerInUse = false;
+				try
+				{
+					_rwLock.AcquireWriterLock(Lock.Timeout);
+					writerInUse = true;
+					base[index] = value;
+				}
+				catch (System.ApplicationException ex)
+				{
+					Log.LockTimeout(this.GetType() + "[index]: AcquireWriterLock timeout", ex);
+					throw;
+				}
+				finally
+				{
+					if (writerInUse)
+						_rwLock.ReleaseWriterLock();
+				}
+			}
 		}
 		#endregion
+
+
+		/// <summary>
+		/// Number of elements; subclasses that keep their elements elsewhere (a trie, an SQLite table)
+		/// override GetCount.
+		/// </summary>
+		public new virtual int Count
+		{
+			get { return GetCount(); }
+		}
+
+		protected virtual int GetCount()
+		{
+			return base.Count;
+		}
+
+		/// <summary>
+		/// Adds the element unless the collection holds it already; false then.
+		/// </summary>
+		public bool AddSafe(T obj)
+		{
+			if (this.Contains(obj))
+				return false;
+			this.Add(obj);
+			return true;
+		}
+
+		/// <summary>
+		/// The key TryFindById looks elements up by; collections of keyed elements return it (null: no key).
+		/// </summary>
+		protected virtual string GetKey(T obj)
+		{
+			return null;
+		}
+
+		protected bool TryFindById(string id, out T result)
+		{
+			foreach (T obj in this)
+			{
+				if (GetKey(obj) == id)
+				{
+					result = obj;
+					return true;
+				}
+			}
+			result = default(T);
+			return false;
+		}
+
+		public new void AddRange(IEnumerable<T> collection)
+		{
+			AddRangeInternal(collection);
+		}
+
+		protected virtual void AddRangeInternal(IEnumerable collection)
+		{
+			foreach (T obj in collection)
+				this.Add(obj);
+		}
+
+		public virtual void CopyTo(Array array, int index)
+		{
+			foreach (T obj in this)
+				array.SetValue(obj, index++);
+		}
+
+		public new T[] ToArray()
+		{
+			T[] res = new T[Count];
+			CopyTo(res, 0);
+			return res;
+		}
+
+		/// <summary>
+		/// The count elements from index on.
+		/// </summary>
+		public virtual IList<T> this[int index, int count]
+		{
+			get
+			{
+				List<T> res = new List<T>(count);
+				for (int i = 0; i < count; i++)
+					res.Add(this[i + index]);
+				return res;
+			}
+		}
 
 
 		#region Events
@@ -384,6 +504,13 @@ namespace Alnotor.Warehouse
 		/// <param name="index">The index of the collection element just removed.</param>
 		/// <param name="value">The value of the collection element just removed.</param>
 		protected virtual void OnRemoveComplete(int index, T value)
+		{
+		}
+
+		/// <summary>
+		/// Hook for subclasses to perform additional processing after an item is inserted.
+		/// </summary>
+		protected virtual void OnInsertComplete(int index, T value)
 		{
 		}
 

@@ -1,4 +1,4 @@
-using MelleVia;
+using Alnotor.Connectivity;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Managers;
 using Alnotor.Warehouse.Plugins;
@@ -59,6 +59,10 @@ namespace Alnotor.Warehouse.Plugins.APIExtender
 
 namespace Alnotor.Warehouse.SQLite
 {
+    /// <summary>
+    /// UNKNOWN is 0 and is the default. TEXT, INTEGER, REAL and BLOB match SQLite storage classes,
+    /// but DECIMAL is not one of them.
+    /// </summary>
     [ComVisible(false)]
     public enum SQLiteFieldType
     {
@@ -190,6 +194,12 @@ namespace RegistryExtension
 {
     public static class Win32Native
     {
+        // Win32 constants (winnt.h, winbase.h) used by the registry backup helper.
+        public const int TOKEN_ADJUST_PRIVILEGES = 0x0020;
+        public const int TOKEN_QUERY = 0x0008;
+        public const int SE_PRIVILEGE_ENABLED = 0x0002;
+        public const int FORMAT_MESSAGE_FROM_SYSTEM = 0x1000;
+
         /// <summary>
         /// Returns a Win32 error code, 0 on success, rather than setting the last error; the
         /// process token needs SeBackupPrivilege enabled first.
@@ -286,45 +296,5 @@ namespace SuffixArray
     interface BaseArray
     {
         int this[int i] { get; set; }
-    }
-}
-namespace MelleVia
-{
-    public class RfidCommonCoreSupportImpl : IRfidCommonCoreSupport
-    {
-        public string MainPath { get { return Alnotor.Warehouse.PathConfiguration.MainPath; } }
-        public int G2IMPlus_WritingVariableEPCBankSize => -1;
-
-        public object SelectedProduct(string productSearchCode)
-        {
-            // Null or empty codes return null without a lookup.
-            if (string.IsNullOrEmpty(productSearchCode))
-                return null;
-            try
-            {
-                // Errors from the lookup are logged and swallowed, so callers get null both for an
-                // unknown code and for a failure.
-                return BaseRuntimeContext.Current.ProductsManager.FindEverywhere(new Alnotor.Barcoding.BarcodeData(productSearchCode), logMissingBarcode: false, saveBarcode: true, useCache : true);
-            }
-            catch (Exception ex) { Alnotor.Log.Write(ex); };
-            return null;
-        }
-
-        public object GetValueCustomRfidField(RfidTag rfidTag, string nameAs)
-        {
-            // Null when the tag is null or does not implement IExpandable.
-            return (rfidTag as IExpandable)?.GetField(nameAs);
-        }
-
-        public bool TrySetValueCustomRfidField(RfidTag rfidTag, string nameAs, object value)
-        {
-            var xpa = rfidTag as IExpandable;
-            // False only for a null or non-IExpandable tag; exceptions from SetField are not
-            // caught.
-            if (xpa == null)
-                return false;
-            xpa.SetField(nameAs, value);
-            return true;
-        }
     }
 }

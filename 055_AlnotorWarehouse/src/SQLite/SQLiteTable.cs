@@ -1905,7 +1905,7 @@ END", TableName, TableName);
                             SQLiteFieldType fieldType = SQLiteField.GetSQLiteType(t);
                             // Values of types that SQLite cannot map are bound as their ToString
                             // text.
-                            if (fieldType == SQLiteFieldType.Unknown)
+                            if (fieldType == SQLiteFieldType.UNKNOWN)
                             {
                                 fieldType = SQLiteFieldType.TEXT;
 
@@ -2984,6 +2984,14 @@ END", TableName, TableName);
         public virtual void ResetCachedValues()
         {
             _recordsCountValid = false;
+        }
+
+        /// <summary>
+        /// The checksum over the table's columns and unique index.
+        /// </summary>
+        public ResultCheckSummTable GetChechSumTable()
+        {
+            return GetChechSumTable(null);
         }
 
         public ResultCheckSummTable GetChechSumTable(string strQuery)

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Diagnostics;
+using Alnotor.Infrastructure.Statistics;
 using Alnotor.Infrastructure.Statistics.Event;
 using Alnotor.Infrastructure.Statistics.Storage;
-using Alnotor.Infrastructure.Statistics;
-using System.Diagnostics;
 
-namespace Alnotor.Warehouse.Statistics
+namespace Alnotor.Warehouse
 {
     /// <summary>
     /// Collects counters for one catalogue load and reports them as per-day statistics when Stop is

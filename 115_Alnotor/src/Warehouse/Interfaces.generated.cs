@@ -10,17 +10,10 @@ using System.Xml.Serialization;
 using Alnotor.Common;
 using Alnotor.Infrastructure;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.BusinessLogic;
-using Alnotor.Warehouse.BusinessLogic.DataPages;
 using Alnotor.Warehouse.Com;
 using Alnotor.Warehouse.Com.Lazy;
-using Alnotor.Warehouse.Common;
-using Alnotor.Warehouse.CompactFramework;
-using Alnotor.Warehouse.Data;
-using Alnotor.Warehouse.Exchange;
 using Alnotor.Warehouse.Plugins;
 using Alnotor.Warehouse.SQLite;
-using Alnotor.Warehouse.TerminalMocks;
 namespace Alnotor.Warehouse
 {
 	/// <summary>
@@ -83,136 +76,6 @@ namespace Alnotor.Warehouse
 }
 namespace Alnotor.Warehouse
 {
-	[ComVisible(false)]
-	public interface ICommonExchanger
-	{
-		AppInstanceMode Mode { get; }
-
-		/// <summary>
-		/// Load data to memori in compact terminals.
-		/// </summary>
-		void PreloadProducts();
-
-		void BeginUploadProducts(bool anyway, bool overwriteExisting, bool generateFullTextSearch);
-
-		void UploadProducts(ProductCollection products);
-
-		void EndUploadProducts();
-
-		void RemoveProduct(string strProductId);
-
-		void RemoveProducts(ProductCollection products);
-
-		void ClearProducts();
-
-		ProductsBook GetProducts();
-
-		ProductCollection GetProducts(int nIndex, int nCount);
-
-		Product GetProductByIndex(int index);
-
-		int GetProductsCount();
-
-		string GetProductsVersion();
-
-		Product GetProductById(string id, string docId);
-
-		int GetProductIndexById(string productId);
-
-		IList FindProductsByName(string name);
-
-		IList FindProductsByMarking(string marking);
-
-		IList FindProductsByBarcode(string barcode);
-
-		ProductCollection FindProductsAnyPropContainsWord(string word);
-
-		ProductCollection FindProductsByProp(string propName, object value);
-
-		void SetDocuments(DocumentCollection documents);
-
-		DocumentCollection GetDocuments(StringCollection idList, string docType, bool checkForFinish);
-
-		DocumentCollection FindDocuments(DocumentCollection list, DocumentQuery query);
-
-		DocumentCollection FindDocumentsByAnyPropContainsWord(DocumentCollection list, string word);
-
-		DocumentCollection FindDocumentsByProp(DocumentCollection list, string propName, object value);
-
-		void RemoveDocument(string documentId);
-
-		void SetInProcessDocument(Document document);
-
-		void SetDocumentType(DocumentType docType, string strDocTypeName);
-
-		void SetProductSchema(ProductSchema productSchema);
-
-		void SetOperation(Operation operation, string strOperationName);
-
-		void SetWarehouses(WarehouseCollection warehouses);
-
-		ConnectorState GetConnectorState(string strConnectorId);
-
-		Environment GetEnvironment();
-
-		void SetEnvironment(Environment environment);
-
-		EnvironmentUpdateInfo GetEnvironmentUpdateInfo();
-
-		ProductCollection GetUserAddedProducts(bool filterReplaced);
-
-		void UpdateUserAddedProducts(StringCollection barcodes);
-
-		Authorization GetAuthorization();
-
-		void SetAuthorization(Authorization authorization);
-
-		PalletsBook GetPallets();
-
-		void SetPallets(PalletsBook palletsBook);
-
-		PrintersBook GetPrintersBook();
-
-		void SetPrintersBook(PrintersBook book);
-
-		CashRegistersBook GetCashRegistersBook();
-
-		void SetCashRegistersBook(CashRegistersBook book);
-
-		StringCollection GetAvailableLabelNames();
-
-		LabelTemplate GetLabelTemplate(string name);
-
-		void SetLabelTemplates(LabelTemplateCollection templates, bool isFoolCollection);
-
-		void SetTablesInfo(DocumentTableInfoCollection infos);
-
-		ServerEvents GetServerEventsBook();
-
-		void SetServerEventsBook(ServerEvents book);
-
-		ServerTasks GetServerTasksBook();
-
-		void SetServerTasksBook(ServerTasks book);
-
-		StringCollection GetClientLogNames();
-
-		string GetServerErrorsLog();
-
-		GlobalVars GetGlobalVars();
-
-		void SetGlobalVars(GlobalVars globalVars);
-
-		DeviceInfoCollection GetDevices();
-
-		void UploadBase();
-
-		void UploadLicenses();
-
-		void UploadProducts();
-
-		bool CheckConnection();
-	}
 
 }
 namespace Alnotor.Warehouse
@@ -235,31 +98,9 @@ namespace Alnotor.Warehouse
 }
 namespace Alnotor.Warehouse
 {
-	/// <summary>
-	/// ComVisible(false) keeps this out of the exported type library, while the GUID and IUnknown
-	/// layout still fix its slot order for interop.
-	/// </summary>
-	[ComVisible(false)]
-	[Guid("3127CA40-446E-11CE-8135-00AA004BB851")]
-	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	public interface IErrorLog
-	{
-		void AddError(string pszPropName, ref ExcepInfo pExepInfo);
-	}
 }
 namespace Alnotor.Warehouse
 {
-	[ComVisible(false)]
-	public interface IExchangeFactory
-	{
-		AppInstanceMode Mode { get; }
-
-		ICommonExchanger CreateCommonExchanger();
-
-		ITableExchanger CreateTableExchanger();
-
-		ICellExchanger CreateCellExchanger();
-	}
 }
 namespace Alnotor.Warehouse
 {
@@ -848,152 +689,5 @@ namespace Alnotor.Warehouse.Com.Lazy
 	public interface ILazyCollection
 	{
 		void LoadAll();
-	}
-}
-namespace Alnotor.Warehouse.Compact
-{
-	/// <summary>
-	/// Accessors are IDisposable and hold a cache that ClearCache empties. Dispose each one when
-	/// finished with it.
-	/// </summary>
-	public interface IProductsAccessor : IDisposable
-	{
-		int Count { get; }
-
-		string Version { get; }
-
-		string SubVersion { get; }
-
-		void ClearCache();
-
-		bool ContainsWithId(string id);
-
-		Product FindById(string id);
-
-		Product FindByIndex(int index);
-
-		PackedProductCollection FindByMarkingAndId(string code, bool quick, bool onlyBase);
-
-		PackedProductCollection FindByPackingBarcode(Alnotor.Barcoding.BarcodeData barcodeData, bool quick);
-
-		PackedProductCollection FindByPackingBarcode(string barcode, bool quick);
-
-		PackedProductCollection FindByProductBarcode(Alnotor.Barcoding.BarcodeData barcodeData, bool quick);
-
-		PackedProductCollection FindByProductBarcode(string barcode, bool quick);
-
-		bool IsLookupSearchAvailable();
-
-		IList SearchInLookup(string query, bool onlyInNames);
-	}
-}
-namespace Alnotor.Warehouse.Compact
-{
-	public enum ReflectionCacheType
-	{
-		Property,
-		Method,
-		Field,
-		NotFound,
-		Unknown
-	}
-}
-namespace Alnotor.Warehouse.SQLite
-{
-	/// <summary>
-	/// UNKNOWN is 0 and is the default. TEXT, INTEGER, REAL and BLOB match SQLite storage classes,
-	/// but DECIMAL is not one of them.
-	/// </summary>
-	[ComVisible(false)]
-	public enum SQLiteFieldType
-	{
-		UNKNOWN,
-		TEXT,
-		INTEGER,
-		REAL,
-		BLOB,
-		DECIMAL
-	}
-}
-namespace Alnotor.Warehouse.SQLite
-{
-	[ComVisible(false)]
-	public enum SQLiteOrderDirection
-	{
-		ASC,
-		DESC
-	}
-}
-
-namespace PortableDeviceApiLib
-{
-	/// <summary>
-	/// ComImport interface bound by vtable: method order, GUID and signatures must match the native
-	/// interface exactly.
-	/// </summary>
-	[Guid("10ECE955-CF41-4728-BFA0-41EEDF1BBF19")]
-	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	[ComImport]
-	[ComVisible(false)]
-	public interface IEnumPortableDeviceObjectIDs
-	{
-		/// <summary>
-		/// pObjIDs receives a single string, so each call can return at most one object ID.
-		/// pcFetched reports how many came back, and zero means the enumeration is exhausted.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Next([In] uint cObjects, [MarshalAs(UnmanagedType.LPWStr)] out string pObjIDs, [In] [Out] ref uint pcFetched);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Skip([In] uint cObjects);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Reset();
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Clone([MarshalAs(UnmanagedType.Interface)] out IEnumPortableDeviceObjectIDs ppenum);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Cancel();
-	}
-	[Guid("625E2DF8-6392-4CF0-9AD1-3CFA5F17775C")]
-	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	[ComImport]
-	[ComVisible(false)]
-	public interface IPortableDevice
-	{
-		/// <summary>
-		/// Open must succeed before the other methods are used. Close releases the connection.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Open([In] [MarshalAs(UnmanagedType.LPWStr)] string pszPnPDeviceID, [In] [MarshalAs(UnmanagedType.Interface)] IPortableDeviceValues pClientInfo);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void SendCommand([In] uint dwFlags, [MarshalAs(UnmanagedType.Interface)] [In] IPortableDeviceValues pParameters, [MarshalAs(UnmanagedType.Interface)] out IPortableDeviceValues ppResults);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Content([MarshalAs(UnmanagedType.Interface)] out IPortableDeviceContent ppContent);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Capabilities([MarshalAs(UnmanagedType.Interface)] out IPortableDeviceCapabilities ppCapabilities);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Cancel();
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Close();
-
-		/// <summary>
-		/// The cookie returned here is the only handle Unadvise accepts. Keep it for as long as the
-		/// callback stays registered.
-		/// </summary>
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Advise([In] uint dwFlags, [In] [MarshalAs(UnmanagedType.Interface)] IPortableDeviceEventCallback pCallback, [In] [MarshalAs(UnmanagedType.Interface)] IPortableDeviceValues pParameters, [MarshalAs(UnmanagedType.LPWStr)] out string ppszCookie);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void Unadvise([In] [MarshalAs(UnmanagedType.LPWStr)] string pszCookie);
-
-		[MethodImpl(MethodImplOptions.InternalCall)]
-		void GetPnPDeviceID([MarshalAs(UnmanagedType.LPWStr)] out string ppszPnPDeviceID);
 	}
 }

@@ -1,24 +1,11 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
-using Alnotor.Data;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Globalization;
-using Alnotor.Print;
-using Alnotor.WMS;
-using Alnotor.Warehouse.Data.Documents;
 using ICSharpCode.SharpZipLib;
 using MultiLang;
-using Alnotor.Warehouse.Logging;
 using System.Runtime.InteropServices;
-using Alnotor.Warehouse.LicenseControlItems;
-using Alnotor.Data.SQLite;
-using Alnotor.Warehouse.DataInterchange;
-using Alnotor.Warehouse.BackOffice;
-using Alnotor.Warehouse.Processor;
-using Alnotor.Warehouse.Processor.Actions;
 using Alnotor.Parsing;
-using Alnotor.Warehouse.Data.DocumentTypes;
 
 namespace Alnotor.Warehouse
 {
@@ -112,6 +99,52 @@ namespace Alnotor.Warehouse
 		public StringCollection SendedTo
 		{
 			get { return sendedTo; }
+		}
+
+		/// <summary>
+		/// The users the message has been handed to.
+		/// </summary>
+		public StringCollection DeliveredTo
+		{
+			get { return deliveredTo; }
+		}
+		StringCollection deliveredTo = new StringCollection();
+
+		/// <summary>
+		/// Every addressee has read the message.
+		/// </summary>
+		public bool AllReaded()
+		{
+			foreach (string user in sendedTo)
+			{
+				if (readedBy.IndexOf(user) == -1)
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The message has been handed to every addressee.
+		/// </summary>
+		public bool AllDelivered()
+		{
+			foreach (string user in sendedTo)
+			{
+				if (deliveredTo.IndexOf(user) == -1)
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The message's file name part: its id without characters a file name cannot hold.
+		/// </summary>
+		public string GetFileName()
+		{
+			string name = id ?? "";
+			foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+				name = name.Replace(c, '_');
+			return name;
 		}
 
 		#endregion

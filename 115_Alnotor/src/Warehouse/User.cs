@@ -354,7 +354,7 @@ namespace Alnotor.Warehouse
 				whs = new WarehouseCollection();
 				foreach (string s in warehouseIds)
 				{
-					Warehouse ww = Environment.Current.Warehouses.FindById(s);
+					Warehouse ww = Environment.Warehouses.FindById(s);
 					if (ww != null) whs.Add(ww);
 				}
 				whs.ListChanged += new ListChangedEventHandler(whs_ListChanged);
@@ -483,7 +483,7 @@ namespace Alnotor.Warehouse
 		{
 			Array items = info.GetValue("_items", typeof(object)) as Array;
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
-			FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+			System.Reflection.FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 			fi.SetValue(this, new ArrayList(items));
 		}
 		/// <summary>

@@ -129,6 +129,37 @@ namespace Alnotor.DataCollection.Xml
         public TypeProvider TypeProvider { get { return serializer.TypeProvider; } }
 
         /// <summary>
+        /// The parameters the caller gave to this serialization (file path, lazy mode...); empty when none.
+        /// </summary>
+        public System.Collections.Generic.IDictionary<string, object> ContextParams
+        {
+            get
+            {
+                if (bag.contextParams == null) bag.contextParams = new System.Collections.Generic.Dictionary<string, object>();
+                return bag.contextParams;
+            }
+        }
+
+        /// <summary>
+        /// The name of the next child node without reading it; false at the parent's end tag.
+        /// </summary>
+        public bool PeekNode(out string xmlName)
+        {
+            if (!startReadAttributesCalled) this.StartReadAttributes();
+            if (!endReadAttributesCalled) this.EndReadAttributes();
+
+            serializer.SkipWhitespaces(bag);
+
+            if (bag.reader.NodeType != XmlNodeType.Element)
+            {
+                xmlName = null;
+                return false;
+            }
+            xmlName = bag.reader.Name;
+            return true;
+        }
+
+        /// <summary>
         /// Writes an attribute to the xml stream.
         /// </summary>
         /// <param name="schema">Reference to the serialisation schema.</param>
@@ -825,6 +856,14 @@ namespace Alnotor.DataCollection.Xml
         /// <param name="schema">Reference to the serialisation schema.</param>
         /// <param name="xmlName">Name of the node to be read.</param>
         /// <returns>Returns node from the xml as string.</returns>
+        /// <summary>
+        /// Reads past the named node without using it.
+        /// </summary>
+        public void Skip(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
+        {
+            ReadNodeAsXml(deserialisingObj, schema, xmlName);
+        }
+
         public string ReadNodeAsXml(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
         {
             // Initialize reading of attributes if needed

@@ -1,0 +1,158 @@
+using System;
+using System.IO;
+using Alnotor.Licensing;
+using Alnotor.Warehouse;
+using Alnotor.Warehouse.SQLite;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class WarehouseModelTests
+    {
+        private static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "WarehouseModelTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// The test host may run a shadow copy of System.Data.SQLite.dll; its native engine has to sit
+        /// beside that copy, as it sits beside the programs in out/.
+        /// </summary>
+        private static void PlaceSQLiteEngineBesideProvider()
+        {
+            string providerDir = Path.GetDirectoryName(typeof(System.Data.SQLite.SQLiteConnection).Assembly.Location);
+            string engine = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");
+            string target = Path.Combine(providerDir, "SQLite.Interop.dll");
+            if (File.Exists(engine) && !File.Exists(target))
+                File.Copy(engine, target);
+        }
+
+        private static Product MakeProduct(string id, string name, string barcode)
+        {
+            var product = new Product { Id = id, Name = name, Barcode = barcode };
+            product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = barcode });
+            product.Packings.Add(new Packing { Id = "box", Name = "box of 6", UnitsQuantity = 6m, Barcode = barcode + "6" });
+            return product;
+        }
+
+        private static Document MakeDocument(int lines)
+        {
+            var docType = new DocumentType { Name = "Receipt" };
+            var document = new Document(docType) { Id = "doc-1", Name = "Receipt 1" };
+            for (int i = 1; i <= lines; i++)
+            {
+                document.CurrentItems.Add(new DocumentItem
+                {
+                    ProductId = "p" + i,
+                    PackingId = i % 2 == 0 ? "box" : "pcs",
+                    CurrentQuantity = i,
+                    DeclaredQuantity = i * 2
+                });
+            }
+            return document;
+        }
+
+        [Fact]
+        public void DocumentAndProductsRoundTripThroughXmlExchangeFile()
+        {
+            string dir = TempDir();
+            try
+            {
+                Document document = MakeDocument(4);
+                Product product = MakeProduct("p1", "Milk", "4600000000017");
+                string docFile = Path.Combine(dir, "doc-1.xml");
+                string productFile = Path.Combine(dir, "p1.xml");
+
+                WarehouseModel.Serializer.Serialize(document, docFile);
+                WarehouseModel.Serializer.Serialize(product, productFile);
+                var loaded = (Document)WarehouseModel.Serializer.DeserializeFile(docFile);
+                var loadedProduct = (Product)WarehouseModel.Serializer.DeserializeFile(productFile);
+
+                Assert.Equal("doc-1", loaded.Id);
+                Assert.Equal("Receipt", loaded.DocumentTypeName);
+                Assert.Equal(4, loaded.CurrentItems.Count);
+                for (int i = 0; i < 4; i++)
+                {
+                    Assert.Equal(document.CurrentItems[i].ProductId, loaded.CurrentItems[i].ProductId);
+                    Assert.Equal(document.CurrentItems[i].PackingId, loaded.CurrentItems[i].PackingId);
+                    Assert.Equal(document.CurrentItems[i].CurrentQuantity, loaded.CurrentItems[i].CurrentQuantity);
+                }
+                Assert.Equal("Milk", loadedProduct.Name);
+                Assert.Equal(2, loadedProduct.Packings.Count);
+                Assert.Equal(6m, loadedProduct.Packings.FindById("box").UnitsQuantity);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void DocumentLinesRoundTripThroughSQLiteTableFile()
+        {
+            string dir = TempDir();
+            try
+            {
+                PlaceSQLiteEngineBesideProvider();
+                Document document = MakeDocument(3);
+                var info = new DocumentTableInfo { Name = "DocLines" };
+                info.Fields.Add(new FieldInfo { FieldName = "ProductId", FieldType = "String", IsSQLKeyIndex = true });
+                info.Fields.Add(new FieldInfo { FieldName = "PackingId", FieldType = "String" });
+                info.Fields.Add(new FieldInfo { FieldName = "Quantity", FieldType = "Decimal" });
+                var rows = new RowCollection();
+                foreach (DocumentItem item in document.CurrentItems)
+                {
+                    var row = new Row();
+                    row.SetField("ProductId", item.ProductId);
+                    row.SetField("PackingId", item.PackingId);
+                    row.SetField("Quantity", item.CurrentQuantity);
+                    rows.Add(row);
+                }
+                string fileName = Path.Combine(dir, SQLiteTableFile.GetEnvironmentTableFileName(info.Name));
+
+                using (var tableFile = new SQLiteTableFile(fileName, SQLiteFile.OpenType.ReadWrite, info))
+                    tableFile.EnvironmentTable.AddRows(rows);
+
+                using (var tableFile = new SQLiteTableFile(fileName, SQLiteFile.OpenType.ReadOnly, info))
+                {
+                    foreach (Row row in rows)
+                    {
+                        Row loaded = tableFile.EnvironmentTable.FindRow(row.Uid);
+                        Assert.NotNull(loaded);
+                        Assert.Equal(row.GetField("ProductId"), loaded.GetField("ProductId"));
+                        Assert.Equal(row.GetField("PackingId"), loaded.GetField("PackingId"));
+                        Assert.Equal(Convert.ToDecimal(row.GetField("Quantity")), Convert.ToDecimal(loaded.GetField("Quantity")));
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void WithoutLicenceOnlyTheDemoLinesStay()
+        {
+            string licenceDir = TempDir();
+            try
+            {
+                Document document = MakeDocument(5);
+                bool isDemo = LicenseManager.GetLicensedDevices(new[] { licenceDir }, null, LicenseManager.DeviceType.Terminal).Count == 0;
+
+                LicenseManager.ProcessCutDocIfDemoLicense(document, isDemo);
+
+                Assert.True(isDemo);
+                Assert.Equal(3, document.CurrentItems.Count);
+                Assert.Equal("p3", document.CurrentItems[2].ProductId);
+                Assert.Equal(1, document.LicenseStatus);
+            }
+            finally
+            {
+                Directory.Delete(licenceDir, true);
+            }
+        }
+    }
+}
