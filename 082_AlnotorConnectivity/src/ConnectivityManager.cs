@@ -598,7 +598,7 @@ namespace Alnotor.Connectivity
                         Log.Write(ex, Log.LogType.Trace);
                     }
 
-                    if (connector.TimeoutBehavaior == TimeoutBehavaior.Exception)
+                    if (connector.TimeoutBehavaior == TimeoutBehavaior.ThrowException)
                     {
                         throw new TimeoutException(
                             string.Format("Коннектор {0} не завершил вызов {1} за {2} мс", 

@@ -346,8 +346,8 @@ namespace Alnotor.Connectivity
         #endregion ConnectivityBase methods
        
         /// <summary>
-        /// Barcodes and ProductsByIds share GetProductByIdHandler and are told apart by mode. Any
-        /// other mode yields an empty name and mode 0.
+        /// Products_ByProductAndPackingIds and Product_ByProductAndPackingIds share GetProductByIdHandler
+        /// and are told apart by mode. Any other mode yields an empty name and mode 0.
         /// </summary>
         protected void GetProductSearchParams(SearchProductMode searchMode, out string methodName, out int mode)
         {
@@ -356,21 +356,21 @@ namespace Alnotor.Connectivity
 
             switch (searchMode)
             {
-                case (SearchProductMode.ProductsByIds):
+                case (SearchProductMode.Products_ByProductAndPackingIds):
                     methodName = GetProductByIdHandler;
-                    mode = (int)SearchProductMode.ProductsByIds;
+                    mode = (int)SearchProductMode.Products_ByProductAndPackingIds;
                     break;
-                case (SearchProductMode.RfidTag):
+                case (SearchProductMode.Product_ByIdentity):
                     methodName = GetProductByIdentityHandler;
-                    mode = (int)SearchProductMode.RfidTag;
+                    mode = (int)SearchProductMode.Product_ByIdentity;
                     break;
-                case (SearchProductMode.Barcodes):
+                case (SearchProductMode.Product_ByProductAndPackingIds):
                     methodName = GetProductByIdHandler;
-                    mode = (int)SearchProductMode.Barcodes;
+                    mode = (int)SearchProductMode.Product_ByProductAndPackingIds;
                     break;
-                case (SearchProductMode.PackingFullId):
+                case (SearchProductMode.Packing_ByProductAndPackingId):
                     methodName = GetPackingByIdsHandler;
-                    mode = (int)SearchProductMode.PackingFullId;
+                    mode = (int)SearchProductMode.Packing_ByProductAndPackingId;
                     break;
             }            
         }

@@ -91,7 +91,7 @@ namespace Alnotor.Connectivity
             protected override JsonContract CreateContract(System.Type objectType)
             {
                 JsonContract jsonContract = base.CreateContract(objectType);
-                if (typeof(Warehouse.Expandable).IsAssignableFrom(objectType))
+                if (typeof(Expandable).IsAssignableFrom(objectType))
                 {
                     JsonObjectContract jsonObjectContract = jsonContract as JsonObjectContract;
 
@@ -104,7 +104,7 @@ namespace Alnotor.Connectivity
                                 var expandable = o as Expandable;
                                 if (expandable != null)
                                 {
-                                    foreach (Warehouse.FieldValue xVal in expandable.Fields)
+                                    foreach (FieldValue xVal in expandable.Fields)
                                     {
                                         retVal.Add(new KeyValuePair<object, object>(xVal.FieldName, xVal.Value));
                                     }
@@ -120,7 +120,7 @@ namespace Alnotor.Connectivity
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
 
                 if ((member.Name == "FieldsEngDictionary" || member.Name == "Fields")
-                    && typeof(Warehouse.Expandable).IsAssignableFrom(member.DeclaringType))
+                    && typeof(Expandable).IsAssignableFrom(member.DeclaringType))
                 {
                     property.ShouldSerialize = (o => { return false; });
                 }
@@ -192,7 +192,7 @@ namespace Alnotor.Connectivity
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
             {
-                return Convertion.ToBoolean(reader.Value);
+                return Alnotor.Convertion.ToBoolean(reader.Value);
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

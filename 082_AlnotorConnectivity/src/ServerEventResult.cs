@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Alnotor.DataCollection;
 using Alnotor.Warehouse;
-using Alnotor.Connectivity.PluginInterfaces;
 
 namespace Alnotor.Connectivity
 {

@@ -7,7 +7,7 @@ using System.Reflection;
 using Alnotor;
 using Alnotor.Common;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Main;
+using static Alnotor.Warehouse.Main;
 using Alnotor.DataCollection;
 using Alnotor.Collections;
 using System.Text.RegularExpressions;
@@ -630,7 +630,7 @@ namespace Alnotor.Connectivity
 				}
 
 				IConnector conn2 = connector as IConnector;
-				if (conn2.TimeoutBehavaior == TimeoutBehavaior.Exception)
+				if (conn2.TimeoutBehavaior == TimeoutBehavaior.ThrowException)
 				{
 					throw new TimeoutException(string.Format("Коннектор {0} не завершил обработку события {1} за {2} мс", connector.Id, eventType, timeout));
 				}
@@ -966,7 +966,7 @@ namespace Alnotor.Connectivity
 			}
 
 			string appName = AppInstance.AppName;
-			if (evproc.NameMatching == AppNameMatchingType.SimpleText)
+			if (evproc.NameMatching == AppNameMatchingType.Exact)
 			{
 				return evproc.Application.Trim() == appName;
 			}
@@ -1073,7 +1073,7 @@ namespace Alnotor.Connectivity
 					Log.Write("Операция '" + operation.Name + "' вернула ошибку: " + ar.Error + ".", Log.LogType.Error);
 				}
 
-				if (ar.IsSuccess && ar.State == ApplicationState.Completed)
+				if (ar.IsSuccess && ar.State == ApplicationState.Normal)
 				{
 					if (session.Contains(resultOpParamName))
 					{

@@ -5,7 +5,6 @@ using Alnotor.Warehouse;
 using System.Text;
 using Alnotor.DataCollection;
 using Alnotor.Execution;
-using Alnotor.Logic;
 using Environment = Alnotor.Warehouse.Environment;
 
 namespace Alnotor.Connectivity

@@ -5,19 +5,6 @@ using Alnotor.Warehouse;
 namespace Alnotor.Connectivity
 {
     /// <summary>
-    /// Products_GetList is 100, leaving a gap after 4.
-    /// </summary>
-    public enum SearchProductMode
-    {
-        Product_ByProductId = 0,
-        Product_ByIdentity = 1,
-        Product_ByProductAndPackingIds = 2,
-        Packing_ByProductAndPackingId = 3,
-        Products_ByProductAndPackingIds = 4,
-        Products_GetList = 100,
-    }
-
-    /// <summary>
     /// ThrowException is 0 and so the default.
     /// </summary>
     [ComVisible(false)]

@@ -128,6 +128,17 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The stored version of a document, read again from its XML file (the document itself when it has none).
+		/// </summary>
+		public static Document Update(Document document)
+		{
+			if (document == null || string.IsNullOrEmpty(document.FilePath) || !File.Exists(document.FilePath))
+				return document;
+			lock (GetDocumentLock(document.Id))
+				return LoadDocumentFromFile(document.FilePath, false);
+		}
+
+		/// <summary>
 		/// The folder of a document's own files under the documents folder; created when asked.
 		/// </summary>
 		public static string GetPath(string documentId, bool create)
