@@ -98,6 +98,16 @@ namespace Alnotor.Connectivity
         [Browsable(false)]
         public TimeoutBehavaior TimeoutBehavaior { get; set; }
 
+        public string GetDisplayTextForAction(InvokeMethodAction action)
+        {
+            return null;
+        }
+
+        public Type GetResultType(InvokeMethodAction action)
+        {
+            return null;
+        }
+
         [Browsable(false)]
         public bool IsSupportDeviceInfoInArgs { get { return true; } }
 

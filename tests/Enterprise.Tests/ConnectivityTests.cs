@@ -1,0 +1,97 @@
+using System;
+using System.Threading;
+using Alnotor.Connectivity;
+using Alnotor.Warehouse;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>A server connector as add-ins write it: ConnectorBase, methods called by name.</summary>
+    public class EchoTestConnector : ConnectorBase
+    {
+        private bool initialized;
+        public int InitCount;
+
+        public override bool Initialized { get { return initialized; } }
+        public override void Initialize() { InitCount++; initialized = true; }
+        public override void Deinitialize() { initialized = false; }
+
+        public override object InvokeMethod(string methodName, object[] args)
+        {
+            if (methodName == "Echo.Upper")
+                return ((string)args[0]).ToUpperInvariant();
+            throw new MissingMethodException("EchoTestConnector", methodName);
+        }
+    }
+
+#pragma warning disable 618 // OrderedConnector is marked obsolete, but the server events still dispatch to it
+    /// <summary>A connector whose event handlers the strategy finds by their attributes.</summary>
+    public class TableRequestTestConnector : OrderedConnector
+    {
+        public string LastArg;
+
+        [EventProcessor(EventType = EventType.TableRequest)]
+        public object OnTableRequest(DeviceInfo di, string tableName)
+        {
+            LastArg = tableName;
+            return "rows of " + tableName + " for " + di.DeviceId;
+        }
+    }
+#pragma warning restore 618
+
+    public class ConnectivityTests
+    {
+        private static ConnectivityManager StartManager(params IConnectivityBase[] connectors)
+        {
+            var manager = new ConnectivityManager();
+            foreach (var connector in connectors)
+                manager.Connectors.Add(connector);
+            manager.InitializeAllConnectors(true);
+            for (int i = 0; i < 100 && manager.Initializing; i++)
+                Thread.Sleep(50);
+            return manager;
+        }
+
+        [Fact]
+        public void Manager_initialises_enabled_connectors_and_invokes_connectorId_method()
+        {
+            var echo = new EchoTestConnector { Id = "echo", Enabled = true };
+            var off = new EchoTestConnector { Id = "off", Enabled = false };
+            var manager = StartManager(echo, off);
+
+            Assert.True(echo.Initialized);
+            Assert.False(off.Initialized);
+            Assert.Equal("ABC", manager.InvokeMethod("echo:Echo.Upper", new object[] { "abc" }));
+            Assert.Equal(1, echo.InitCount);
+        }
+
+        [Fact]
+        public void Invoke_rejects_unknown_connector_id_missing_separator_and_passes_connector_errors()
+        {
+            var manager = StartManager(new EchoTestConnector { Id = "echo", Enabled = true });
+
+            var unknown = Assert.Throws<ArgumentException>(() => manager.InvokeMethod("nobody:Echo.Upper", new object[] { "x" }));
+            Assert.Contains("nobody", unknown.Message);
+            Assert.Throws<ArgumentException>(() => manager.InvokeMethod("Echo.Upper", new object[] { "x" }));
+            Assert.Null(manager.GetConnectorForMethod("nobody:Echo.Upper", false));
+            Assert.Throws<MissingMethodException>(() => manager.InvokeMethod("echo:Echo.Lower", new object[] { "x" }));
+        }
+
+        [Fact]
+        public void Server_event_runs_the_handler_a_connector_marks_by_attribute()
+        {
+            var connector = new TableRequestTestConnector { Id = "tables", Enabled = true };
+            connector.Initialize();
+            ServerConnectorsManager.Intialize(new ServerEventsStrategyBase());
+            ServerConnectorsManager.Add(connector);
+
+            Assert.True(ServerConnectorsManager.EventExists(EventType.TableRequest));
+            Assert.False(ServerConnectorsManager.EventExists(EventType.DocumentAdded));
+            var di = new DeviceInfo { DeviceId = "dev-1" };
+            object result = ServerConnectorsManager.RunEvent(EventType.TableRequest, new ServerEventParams(di, null, new object[] { "Cells" }));
+
+            Assert.Equal("Cells", connector.LastArg);
+            Assert.Equal("rows of Cells for dev-1", result);
+        }
+    }
+}
