@@ -3,8 +3,12 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Threading.Tasks;
+using System.Xml;
+using Alnotor.Licensing;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -71,6 +75,134 @@ namespace Enterprise.Tests
                     p.Kill();
                 p?.WaitForExit(10000);
                 listener.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "LicensingTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        private const string DeviceId = "DEV-0001";
+
+        /// <summary>
+        /// The licence as LicenseManager.ParseLicenseXml reads it: the Object with Id "License" holding the
+        /// license element, whose licenseData lists the licensed terminal (with a feature on it).
+        /// </summary>
+        private static XmlNodeList LicenceContent(XmlDocument doc)
+        {
+            var holder = doc.CreateElement("holder");
+            holder.InnerXml =
+                "<license uid=\"lic-1\"><company Value=\"Test company\" /><maxClients Value=\"5\" />" +
+                "<licenseData><Company>Test company</Company><EndDate>31.12.2099</EndDate>" +
+                "<Terminals><Terminal printEnabled=\"true\">" + DeviceId + "</Terminal></Terminals></licenseData></license>";
+            return holder.ChildNodes;
+        }
+
+        /// <summary>
+        /// "unsigned": the Signature element with the licence object but no SignedInfo/SignatureValue.
+        /// "other key": an enveloping RSA signature over the object made with a throwaway key, which the file
+        /// also carries in its KeyInfo; only the public key built into LicenseManager may be trusted.
+        /// </summary>
+        private static void WriteBadLicence(string path, string variant)
+        {
+            var doc = new XmlDocument();
+            XmlElement signature;
+            if (variant == "unsigned")
+            {
+                signature = doc.CreateElement("Signature", SignedXml.XmlDsigNamespaceUrl);
+                XmlElement obj = doc.CreateElement("Object", SignedXml.XmlDsigNamespaceUrl);
+                obj.SetAttribute("Id", "License");
+                obj.AppendChild(LicenceContent(doc)[0]);
+                signature.AppendChild(obj);
+            }
+            else
+            {
+                using (var otherKey = new RSACryptoServiceProvider(1024))
+                {
+                    var data = new DataObject { Id = "License", Data = LicenceContent(doc) };
+                    var signedXml = new SignedXml { SigningKey = otherKey };
+                    signedXml.AddObject(data);
+                    signedXml.AddReference(new Reference("#License"));
+                    var keyInfo = new KeyInfo();
+                    keyInfo.AddClause(new RSAKeyValue(otherKey));
+                    signedXml.KeyInfo = keyInfo;
+                    signedXml.ComputeSignature();
+                    signature = signedXml.GetXml();
+                }
+            }
+            doc.AppendChild(doc.ImportNode(signature, true));
+            doc.Save(path);
+        }
+
+        /// <summary>
+        /// A licence folder with no licence file (only another xml file): each check refuses the way its code
+        /// says — the product-name check (001, 026, 029) with the demo-mode MissingDeviceIdException, the
+        /// instance check (114, 115, 097) and the common licence check with a LicensingException.
+        /// </summary>
+        [Fact]
+        public void FolderWithoutLicenceFileIsRefused()
+        {
+            string dir = TempDir();
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "settings.xml"), "<settings />");
+                var folders = new[] { dir };
+
+                var missing = Assert.Throws<MissingDeviceIdException>(() =>
+                    LicenseManager.CheckLicense(folders, DeviceId, "Test product", LicenseManager.DeviceType.Terminal));
+                Assert.Equal(DeviceId, missing.TerminalId);
+                Assert.Contains("демо-режиме", missing.Message);
+
+                var instance = Assert.Throws<LicensingException>(() =>
+                    LicenseManager.CheckLicense(folders, DeviceId, null, "", "", LicenseManager.DeviceType.Terminal, true));
+                Assert.Contains("Не найдено ни одного файла лицензий", instance.Message);
+
+                var common = Assert.Throws<LicensingException>(() => LicenseManager.CheckCommonLicense(folders, "Test product"));
+                Assert.Contains("Не найдено ни одного файла лицензий", common.Message);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// A licence file shaped like a real one but unsigned or signed with another key: loading it fails
+        /// the signature check, and the terminal it lists is granted by none of the checks — no licence for
+        /// the product name or the instance (the "no device codes found" refusal, the listed terminal is not
+        /// even offered as another licensed one) and no licensed devices for the statistics and print checks.
+        /// </summary>
+        [Theory]
+        [InlineData("unsigned")]
+        [InlineData("other key")]
+        public void BadlySignedLicenceGrantsNothing(string variant)
+        {
+            string dir = TempDir();
+            try
+            {
+                string file = Path.Combine(dir, "lic_test.xml");
+                WriteBadLicence(file, variant);
+                var folders = new[] { dir };
+
+                var load = Assert.Throws<LicensingException>(() => LicenseManager.GetLicensingInfo(file));
+                Assert.IsAssignableFrom<CryptographicException>(load.InnerException);
+
+                var byName = Assert.Throws<MissingDeviceIdException>(() =>
+                    LicenseManager.CheckLicense(folders, DeviceId, "Test product", LicenseManager.DeviceType.Terminal));
+                Assert.Contains("Не обнаружено ни одного кода", byName.Message);
+
+                var byInstance = Assert.Throws<MissingDeviceIdException>(() =>
+                    LicenseManager.CheckLicense(folders, DeviceId, null, "", "", LicenseManager.DeviceType.Terminal, true));
+                Assert.Contains("Не обнаружено ни одного кода", byInstance.Message);
+
+                Assert.Empty(LicenseManager.GetLicensedDevices(folders, null, LicenseManager.DeviceType.Terminal));
+            }
+            finally
+            {
                 Directory.Delete(dir, true);
             }
         }
