@@ -62,6 +62,15 @@ namespace Alnotor.Warehouse
 			TypesForField.Add(typeof(char).Name);
 		}
 
+		/// <summary>
+		/// Gets or sets the <see cref="System.Object"/> with the specified field name.
+		/// </summary>
+		public object this[string name]
+		{
+			get { return GetField( name ); }
+			set { SetField( name, value ); }
+		}
+
 		public static Row CreateRowWithUid()
 		{
 			var row = new Row();

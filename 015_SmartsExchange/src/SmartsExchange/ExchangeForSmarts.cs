@@ -1610,7 +1610,7 @@ namespace SmartsExchange
         {
             PositionType_Alnotor p;
             positions[line.Key] = p = new PositionType_Alnotor();
-            p.FARegId = new FARegIdClass() { Id = line.FARegId, DateOfBottling = line.DateOfBottling };
+            p.FARegId = new FARegIdClass() { Id = line.FARegId, DateOfBottling = line.DateOfBottling.GetValueOrDefault() };
             p.InformF2 = new InformF2TypeItemBC_Alnotor() { F2RegId = line.FB };
             p.InformF2.MarkInfo = new List<boxamcType_Alnotor>();
             p.Product = new ProductInfo_v2_Alnotor { AlcCode = line.AlcCode, FullName = line.AlcoName };

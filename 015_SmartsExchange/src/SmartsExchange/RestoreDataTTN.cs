@@ -41,7 +41,7 @@ namespace SmartsExchange
         public override int GetHashCode()
         {
             var calc = new Alnotor.Common.HashCodeObjectsCalculator();
-            calc.Add(AlcCode).Add(FormA).Add(FormB);
+            calc.Add(AlcCode); calc.Add(FormA); calc.Add(FormB);
             return calc.GetHashCode();
         }
 
@@ -202,7 +202,7 @@ namespace SmartsExchange
 
                         /*заполнение FARegId*/
                         if (position.FARegId == null)
-                            position.FARegId = new FARegIdClass() { Id = lineDoc.FARegId, DateOfBottling = lineDoc.DateOfBottling };
+                            position.FARegId = new FARegIdClass() { Id = lineDoc.FARegId, DateOfBottling = lineDoc.DateOfBottling.GetValueOrDefault() };
 
                         /*заполнение Quantity*/
                         position.Quantity = position.Quantity + 1;
