@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Alnotor.DataCollection.DataAccess;
+using Alnotor.DataCollection.Xml;
+using Alnotor.Egais;
+using Alnotor.Warehouse;
+using SmartsExchange;
+using Xunit;
+using WhEnvironment = Alnotor.Warehouse.Environment;
+
+namespace Enterprise.Tests
+{
+    public class SmartsExchangeTests
+    {
+        static ProductInfo_v2_Alnotor EgaisProduct(string alcCode, string name, string ean) => new ProductInfo_v2_Alnotor
+        {
+            AlcCode = alcCode,
+            FullName = name,
+            ProductEAN = ean,
+            Producer = new OrgInfo_v2 { Item = new ULType { FullName = "Distillery JSC", INN = "7700000001", KPP = "770001001" } }
+        };
+
+        static boxamcType_Alnotor MarkBox(string box, params string[] pdfs) => new boxamcType_Alnotor
+        {
+            boxnumber = box,
+            Barcode = box,
+            amclist = pdfs.Select(p => new amcType_Alnotor { BarcodePDF417 = p, BarcodeDataMatrix = "DM-" + p, Status = StatusProduct.wait }).ToList()
+        };
+
+        static boxtype_Alnotor TreeBox(string num, params boxtype_Alnotor[] items) => new boxtype_Alnotor
+        {
+            boxnum = new boxnum_Alnotor { boxnum = num, Barcode = num, Status = StatusContentBox.wait },
+            Items = items.Length == 0 ? null : items.ToList()
+        };
+
+        static GroupDocument_Alnotor Arrival(params PositionType_Alnotor[] positions)
+        {
+            var waybill = new WayBillType_v3_Alnotor
+            {
+                Identity = "wb-1",
+                RegId = "TTN-0000017",
+                Header = new WayBillType_v3Header
+                {
+                    NUMBER = "17",
+                    Date = new DateTime(2024, 3, 5),
+                    DateD = new DateTime(2024, 3, 6),
+                    Shipper = new OrgInfoRus_v2 { Item = new ULType { FullName = "Wholesale LLC" } },
+                },
+                Content = positions.ToList(),
+            };
+            var egDoc = new Documents_Alnotor { Document = new DocBody_Alnotor { Item = waybill } };
+            return new GroupDocument_Alnotor { Document = new Order_V3_Alnotor { Identity = "g-1", Documents = new List<Documents_Alnotor> { egDoc } } };
+        }
+
+        static Product CatalogProduct(string id, string name, string packingBarcode)
+        {
+            var product = new Product { Id = id, Name = name, BasePackingId = "pcs" };
+            product.Packings.Add(new Packing { Id = "pcs", Name = "pcs", UnitsQuantity = 1m, Barcode = packingBarcode });
+            return product;
+        }
+
+        /// <summary>
+        /// What the server host (DataStorage) sets up before the catalog is used: the data reader and
+        /// a warehouse.
+        /// </summary>
+        static void EnsureWarehouse()
+        {
+            if (SerializationContext.DefaultReader == null)
+                SerializationContext.DefaultReader = new XmlSerializationReader(Path.Combine(Path.GetTempPath(), "SmartsExchangeTests"));
+            if (WhEnvironment.Warehouses.Count == 0)
+                WhEnvironment.Warehouses.Add(new Warehouse { Id = "wh-main", Name = "Main" });
+        }
+
+        /// <summary>
+        /// A waybill position with marks in two boxes on a pallet, and one without marks: the document
+        /// gets one line a mark (box, Form A, bottling date) and one line for the unmarked quantity,
+        /// products are matched in the catalog by EAN and by alcohol code, and the box tree becomes the
+        /// box table with content counts and the pallet flag.
+        /// </summary>
+        [Fact]
+        public void EgaisArrivalBecomesWarehouseDocumentWithBoxesAndMarks()
+        {
+            EnsureWarehouse();
+            var byEan = CatalogProduct("sx-p1", "Vodka 0.5", "4600000000178");
+            var byAlcCode = CatalogProduct("sx-p2", "Wine 0.75", "0300000000000000002");
+            ProductsBook.Products.Add(byEan);
+            ProductsBook.Products.Add(byAlcCode);
+            try
+            {
+                var marked = new PositionType_Alnotor
+                {
+                    Identity = "1",
+                    Product = EgaisProduct("0300000000000000001", "ВОДКА", "4600000000178"),
+                    Quantity = 3,
+                    FARegId = new FARegIdClass { Id = "FA-1", DateOfBottling = new DateTime(2024, 1, 15) },
+                    InformF2 = new InformF2TypeItemBC_Alnotor { F2RegId = "FB-1", MarkInfo = new List<boxamcType_Alnotor> { MarkBox("BOX-1", "PDF-1", "PDF-2"), MarkBox("BOX-2", "PDF-3") } },
+                    boxInfo = new List<boxtype_Alnotor> { TreeBox("PAL-1", TreeBox("BOX-1"), TreeBox("BOX-2")) },
+                };
+                var unmarked = new PositionType_Alnotor
+                {
+                    Identity = "2",
+                    Product = EgaisProduct("0300000000000000002", "ВИНО", null),
+                    Quantity = 5,
+                    FARegId = new FARegIdClass { Id = "FA-2" },
+                    InformF2 = new InformF2TypeItemBC_Alnotor { F2RegId = "FB-2" },
+                };
+
+                Document doc = ExchangeForSmarts.CreateDocumentFromEgaisDocuments(Arrival(marked, unmarked), "doc-17");
+
+                Assert.Equal("doc-17", doc.Id);
+                Assert.Equal("Поступление 17 от 05.03.24  из Wholesale LLC", doc.Name);
+                Assert.Equal(new DateTime(2024, 3, 6), doc.CreateDate);
+                Assert.Equal(WhEnvironment.Warehouses[0].Id, doc.WarehouseId);
+
+                var items = doc.DeclaredItems.Cast<DocumentItem>().ToList();
+                Assert.Equal(4, items.Count);
+                var marks = items.Where(i => i.GetField("АлкоПДФ") != null).ToList();
+                Assert.Equal(new[] { "PDF-1", "PDF-2", "PDF-3" }, marks.Select(i => (string)i.GetField("АлкоПДФ")));
+                Assert.Equal(new[] { "BOX-1", "BOX-1", "BOX-2" }, marks.Select(i => (string)i.GetField("РодительПлан")));
+                Assert.All(marks, i =>
+                {
+                    Assert.Equal(1m, i.DeclaredQuantity);
+                    Assert.Equal("sx-p1", i.ProductId);
+                    Assert.Equal("FA-1", i.GetField("КодФормыА"));
+                    Assert.Equal(new DateTime(2024, 1, 15), i.GetField("ДатаРозлива"));
+                    Assert.Equal("новая", i.GetField("ПоПлану"));
+                });
+                var rest = items.Single(i => i.GetField("АлкоПДФ") == null);
+                Assert.Equal(5m, rest.DeclaredQuantity);
+                Assert.Equal("sx-p2", rest.ProductId);
+                Assert.Equal("pcs", rest.PackingId);
+                Assert.Equal("FA-2", rest.GetField("КодФормыА"));
+
+                var boxes = doc.Tables.FindByName("Коробки").Rows.Cast<Row>().ToList();
+                Assert.Equal(new[] { "BOX-1", "BOX-2", "PAL-1" }, boxes.Select(r => (string)r.GetField("Ид")));
+                Assert.Equal(new object[] { 2, 1, 0 }, boxes.Select(r => r.GetField("Содержит")));
+                Assert.Equal(new object[] { "PAL-1", "PAL-1", null }, boxes.Select(r => r.GetField("РодительПлан")));
+                Assert.Equal(true, boxes[2].GetField("ЭтоПалета"));
+                Assert.Null(boxes[0].GetField("ЭтоПалета"));
+            }
+            finally
+            {
+                ProductsBook.Products.Remove(byEan);
+                ProductsBook.Products.Remove(byAlcCode);
+            }
+        }
+
+        /// <summary>
+        /// An arrival without positions gives a document with no lines; the arrival validation marks it
+        /// as an error and says why.
+        /// </summary>
+        [Fact]
+        public void ArrivalWithoutPositionsFailsValidation()
+        {
+            EnsureWarehouse();
+            var type = new DocumentType { Name = "Поступление" };
+            var egDoc = Arrival().Document.Documents[0];
+
+            Document doc = ExchangeForSmarts.CreateDocumentFromEgais(egDoc, "doc-empty", type);
+            DocumentValidator.ValidateDocument(doc);
+
+            Assert.Equal(0, doc.DeclaredItems.Count);
+            Assert.Equal((int)SimpleDocumentValidator.DocumentValidationState.Error, doc.GetField(SimpleDocumentValidator.StateFieldName));
+            Assert.Contains("DeclaredItems", (string)doc.GetField(SimpleDocumentValidator.MessageFieldNmae));
+        }
+    }
+}
