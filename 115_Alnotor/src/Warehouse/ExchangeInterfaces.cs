@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Alnotor.Common;
 using Alnotor.Warehouse.SQLite;
+using Alnotor.Infrastructure;
+using Alnotor.Connectivity;
 
 namespace Alnotor.Warehouse
 {

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Data;
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Script;
-using Alnotor.Warehouse.Internals;
 using System.Text.RegularExpressions;
 using System.Runtime.InteropServices.ComTypes;
 
@@ -69,12 +67,12 @@ namespace Alnotor.Warehouse
 				return type.GetProperty(name, bindingAttr);
 		}
 
-		public FieldInfo[] GetFields(BindingFlags bindingAttr)
+		public System.Reflection.FieldInfo[] GetFields(BindingFlags bindingAttr)
 		{
 			return type.GetFields(bindingAttr);
 		}
 
-		public FieldInfo GetField(string name, BindingFlags bindingAttr)
+		public System.Reflection.FieldInfo GetField(string name, BindingFlags bindingAttr)
 		{
 			return type.GetField(name, bindingAttr);
 		}

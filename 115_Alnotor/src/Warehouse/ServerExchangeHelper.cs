@@ -747,7 +747,7 @@ namespace Alnotor.Warehouse
         /// <summary>
         /// Получить состояние коннектора задач
         /// </summary>
-        public Alnotor.ConnectorState GetConnectorState(string strConnectorId)
+        public Alnotor.Connectivity.ConnectorState GetConnectorState(string strConnectorId)
         {
             return this.DataStorage.GetConnectorState(strConnectorId);
         }
