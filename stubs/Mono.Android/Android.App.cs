@@ -14,6 +14,18 @@ namespace Android.App
         public string Label { get; set; }
         public string Theme { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
+        public bool Exported { get; set; }
+        public bool MainLauncher { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { }
+    }
+
+    public class Application : Context
+    {
     }
 
     public class Activity : Context
@@ -27,6 +39,11 @@ namespace Android.App
         public void SetVisible(bool visible) { }
         public void RunOnUiThread(Action action) { }
         public virtual void Finish() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnSaveInstanceState(Bundle outState) { }
+        public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e) => false;
+        public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
     }
 
     public abstract class Service : Context
@@ -36,6 +53,9 @@ namespace Android.App
         protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public abstract IBinder OnBind(Intent intent);
+        public virtual void OnCreate() { }
+        public virtual void OnDestroy() { }
+        public virtual bool OnUnbind(Intent intent) => false;
         public void StartForeground(int id, Notification notification) { }
         public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }
     }

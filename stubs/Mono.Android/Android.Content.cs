@@ -12,6 +12,8 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string NotificationService = "notification";
+        public const string TelephonyService = "phone";
+        public const string WifiService = "wifi";
 
         protected Context() { }
 
@@ -21,6 +23,8 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent) { }
         public virtual Java.Lang.Object GetSystemService(string name) => null;
         public virtual void SendBroadcast(Intent intent, string receiverPermission) { }
+        public virtual void SendBroadcast(Intent intent) { }
+        public virtual Android.Content.Res.Resources Resources => null;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => null;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
@@ -38,6 +42,12 @@ namespace Android.Content
         public Intent AddFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, string value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtra(string name, int value)
         {
             extras[name] = value;
             return this;

@@ -110,6 +110,10 @@ namespace Android.OS
 
         public int ReadInt() => (int)(Read() ?? 0);
 
+        public void WriteLong(long val) => Write(val);
+
+        public long ReadLong() => (long)(Read() ?? 0L);
+
         public void WriteStrongBinder(IBinder val) => Write(val);
 
         public IBinder ReadStrongBinder() => (IBinder)Read();
@@ -117,6 +121,16 @@ namespace Android.OS
 
     public sealed class Bundle : Java.Lang.Object
     {
+        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+
+        public void PutString(string key, string value) => strings[key] = value;
+
+        public string GetString(string key) => strings.TryGetValue(key, out var v) ? v : null;
+    }
+
+    public sealed class LocaleList : Java.Lang.Object
+    {
+        public Java.Util.Locale Get(int index) => null;
     }
 
     public class Handler : Java.Lang.Object
@@ -133,6 +147,11 @@ namespace Android.OS
 
     public static class Build
     {
+        public static string Manufacturer => string.Empty;
+        public static string Model => string.Empty;
+        public static string Device => string.Empty;
+        public static string Serial => "unknown";
+
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.UpsideDownCake;

@@ -6,10 +6,55 @@ namespace Android.Views
 {
     public class View : Java.Lang.Object
     {
+        public class KeyEventArgs : EventArgs
+        {
+            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
+            {
+                Handled = handled;
+                KeyCode = keyCode;
+                Event = e;
+            }
+
+            public bool Handled { get; set; }
+            public KeyEvent Event { get; }
+            public Keycode KeyCode { get; }
+        }
+
+        public class TouchEventArgs : EventArgs
+        {
+            public bool Handled { get; set; }
+        }
+    }
+
+    public interface IMenuItem : Android.Runtime.IJavaObject
+    {
+        int ItemId { get; }
+    }
+
+    public class ViewGroup : View
+    {
+    }
+
+    public abstract class LayoutInflater : Java.Lang.Object
+    {
     }
 
     public class KeyEvent : Java.Lang.Object
     {
+        public KeyEvent(long downTime, long eventTime, KeyEventActions action, Keycode code, int repeat, MetaKeyStates metaState, int deviceId, int scancode, KeyEventFlags flags, InputSourceType source)
+        {
+            DownTime = downTime;
+            EventTime = eventTime;
+            Action = action;
+            KeyCode = code;
+            RepeatCount = repeat;
+            MetaState = metaState;
+            DeviceId = deviceId;
+            ScanCode = scancode;
+            Flags = flags;
+            Source = source;
+        }
+
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
         public long DownTime { get; }
@@ -24,6 +69,8 @@ namespace Android.Views
 
     public enum KeyEventActions
     {
+        Down = 0,
+        Up = 1,
     }
 
     public enum Keycode
@@ -123,6 +170,8 @@ namespace Android
 
         public sealed class Id
         {
+            public const int Content = 16908290;
+            public const int Home = 16908332;
             public const int Message = 16908299;
         }
 

@@ -35,6 +35,12 @@ namespace Java.Lang
 
         public void UnregisterFromRuntime() { }
 
+        public static explicit operator bool(Object value) => bool.Parse(value.ToString());
+
+        public static explicit operator string(Object value) => value?.ToString();
+
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+
         public void Dispose()
         {
             Dispose(true);

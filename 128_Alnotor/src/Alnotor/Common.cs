@@ -9,7 +9,7 @@ namespace Alnotor
     /// <summary>
     /// Содержит полезные для .Net Compact статические методы (не являются обёрткой для других статических классов)
     /// </summary>
-    public class Common
+    public partial class Common
     {
         /// <summary>
         /// Получает папку текущей сборки (библиотеки или exe-файла)

@@ -89,6 +89,11 @@ namespace Alnotor
             File = 0,
 
             /// <summary>
+            /// The upper-case spelling of Error that the Android parts write.
+            /// </summary>
+            ERROR = 0,
+
+            /// <summary>
             /// The kinds the Alnotor.Warehouse model writes: error ones share Error's value, the
             /// diagnostic ones Debug's, the others Information's.
             /// </summary>
@@ -395,6 +400,14 @@ namespace Alnotor
         public static void LogCat(string text)
         {
             Write(text, LogType.Debug);
+        }
+
+        /// <summary>
+        /// A line for logcat under a tag (called by the Android parts), written as an entry of the given kind.
+        /// </summary>
+        public static void LogCat(string text, string tag, LogType logType)
+        {
+            Write(tag + ": " + text, logType);
         }
         public static void Write(string additionText, Exception exp)
         {

@@ -1,5 +1,4 @@
 using Alnotor.Barcoding.Perference;
-using Alnotor.DataCollection.Collections;
 using Alnotor.DataCollection.Xml;
 using System;
 

@@ -16,7 +16,7 @@ using Android.App;
 using Android.Util;
 using Alnotor.DataCollection.Xml;
 using Java.Util;
-using Log = Alnotor.Barcoding.Log;
+using Log = Alnotor.Log;
 using XmlSerializer = Alnotor.DataCollection.Xml.XmlSerializer;
 
 namespace Alnotor.Barcoding.Preference

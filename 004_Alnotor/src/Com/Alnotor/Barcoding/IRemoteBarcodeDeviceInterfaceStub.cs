@@ -140,7 +140,7 @@ namespace Com.Alnotor.Barcoding {
 		/// them, runs the method, and writes a no-exception marker before any result. Changing the
 		/// read order in one place without the other shifts every later field.
 		/// </summary>
-		protected override bool OnTransact(int code, Parcel data, Parcel? reply, int flags) {
+		protected override bool OnTransact(int code, Parcel data, Parcel? reply, TransactionFlags flags) {
 			switch (code) {
 			case 1:
 			{

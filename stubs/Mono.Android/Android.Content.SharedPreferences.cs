@@ -1,0 +1,148 @@
+// Stand-in for Mono.Android's shared preferences (Android.Content.ISharedPreferences), Android.Content.Res,
+// Android.Telephony, Android.Net.Wifi, Android.Manifest, Java.Util.Locale and Java.Lang.Class/Reflect (Xamarin/.NET for Android).
+// Preferences live in memory for the process; the device services report nothing here.
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Android.Content
+{
+    public interface ISharedPreferences : IJavaObject, IDisposable
+    {
+        IDictionary<string, object> All { get; }
+        bool Contains(string key);
+        bool GetBoolean(string key, bool defValue);
+        ISharedPreferencesEditor Edit();
+    }
+
+    public interface ISharedPreferencesEditor : IJavaObject, IDisposable
+    {
+        ISharedPreferencesEditor PutBoolean(string key, bool value);
+        ISharedPreferencesEditor Remove(string key);
+        bool Commit();
+    }
+
+    internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
+    {
+        internal static readonly SharedPreferences Default = new SharedPreferences();
+
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        public IDictionary<string, object> All => new Dictionary<string, object>(values);
+        public bool Contains(string key) => values.ContainsKey(key);
+        public bool GetBoolean(string key, bool defValue) => values.TryGetValue(key, out var v) ? (bool)v : defValue;
+        public ISharedPreferencesEditor Edit() => new Editor(this);
+
+        sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
+        {
+            readonly SharedPreferences owner;
+            readonly Dictionary<string, object> puts = new Dictionary<string, object>();
+            readonly List<string> removes = new List<string>();
+
+            public Editor(SharedPreferences owner) { this.owner = owner; }
+
+            public ISharedPreferencesEditor PutBoolean(string key, bool value) { puts[key] = value; return this; }
+            public ISharedPreferencesEditor Remove(string key) { removes.Add(key); return this; }
+
+            public bool Commit()
+            {
+                foreach (var key in removes)
+                    owner.values.Remove(key);
+                foreach (var kv in puts)
+                    owner.values[kv.Key] = kv.Value;
+                return true;
+            }
+        }
+    }
+}
+
+namespace Android.Content.Res
+{
+    public class Resources : Java.Lang.Object
+    {
+        public Configuration Configuration => null;
+    }
+
+    public class Configuration : Java.Lang.Object
+    {
+        public Android.OS.LocaleList Locales => null;
+    }
+}
+
+namespace Android.Telephony
+{
+    public class TelephonyManager : Java.Lang.Object
+    {
+        public string DeviceId => null;
+    }
+}
+
+namespace Android.Net.Wifi
+{
+    public class WifiManager : Java.Lang.Object
+    {
+        public WifiInfo ConnectionInfo => null;
+    }
+
+    public class WifiInfo : Java.Lang.Object
+    {
+        public string MacAddress => null;
+    }
+}
+
+namespace Java.Util
+{
+    public sealed class Locale : Java.Lang.Object
+    {
+    }
+}
+
+namespace Java.Lang
+{
+    public sealed class String : Object
+    {
+        readonly string value;
+
+        public String(string value) { this.value = value; }
+
+        public override string ToString() => value;
+    }
+
+    public sealed class Class : Object
+    {
+        public static Class ForName(string className) => throw new ClassNotFoundException(className);
+        public static Class FromType(Type type) => new Class();
+        public Java.Lang.Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => throw new NoSuchMethodException(name);
+    }
+
+    public class ClassNotFoundException : Exception
+    {
+        public ClassNotFoundException(string message) : base(message) { }
+    }
+
+    public class NoSuchMethodException : Exception
+    {
+        public NoSuchMethodException(string message) : base(message) { }
+    }
+}
+
+namespace Java.Lang.Reflect
+{
+    public sealed class Method : Java.Lang.Object
+    {
+        public bool Accessible { get; set; }
+        public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => null;
+    }
+}
+
+namespace Android
+{
+    public static class Manifest
+    {
+        public static class Permission
+        {
+            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+        }
+    }
+}
