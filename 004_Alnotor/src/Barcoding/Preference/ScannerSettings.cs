@@ -2,14 +2,10 @@ namespace Alnotor.Barcoding.Preference
 {
     /// <summary>
     /// The list of settings (SwitchTypeScannerSetting, ComboBoxTypeScannerSetting) that the scanner and
-    /// the settings screen pass to each other as XML.
+    /// the settings screen pass to each other as XML; an ArrayList, which the XmlSerializer writes and
+    /// fills back item by item.
     /// </summary>
-    public class ScannerSettings : System.Collections.CollectionBase
+    public class ScannerSettings : System.Collections.ArrayList
     {
-        public ScannerSettings() { }
-        public void Add(object setting)
-        {
-            this.InnerList.Add(setting);
-        }
     }
 }
