@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Alnotor.Warehouse.Cards;
-using Alnotor.Warehouse.Cells.CellSearchCodes;
 using System.Linq;
 
 namespace Alnotor.Warehouse

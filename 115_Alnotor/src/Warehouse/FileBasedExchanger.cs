@@ -10,6 +10,7 @@ using Alnotor.Infrastructure;
 using Alnotor.Licensing;
 using Alnotor.Parsing;
 using Alnotor.Warehouse.Compact;
+using Alnotor.Connectivity;
 
 namespace Alnotor.Warehouse
 {

@@ -7,13 +7,9 @@ using Alnotor.Infrastructure;
 using Alnotor.Security;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection;
-using Alnotor.IO;
 using System.Security;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Warehouse.SQLite;
-using MovementDocument = Alnotor.Warehouse.MovementDocument;
-using InventoryDocument = Alnotor.Warehouse.InventoryDocument;
-using Alnotor.Warehouse.Configurator;
 
 namespace Alnotor.Warehouse
 {

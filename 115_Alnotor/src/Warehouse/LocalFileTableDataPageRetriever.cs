@@ -1,5 +1,4 @@
 using System;
-using Alnotor.Warehouse.Com.ExchangeHelpers.XmlAndJson;
 
 namespace Alnotor.Warehouse
 {

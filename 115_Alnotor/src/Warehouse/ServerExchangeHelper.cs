@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.Mappings.Port;
 using System;
 using System.Collections.Generic;
 using System.Linq;

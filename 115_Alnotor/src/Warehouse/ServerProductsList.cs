@@ -3,8 +3,6 @@ using System.Management;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
-using Alnotor.Warehouse.Cells.CellSearchCodes;
-using Alnotor.Warehouse.Cards;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SQLite;
-using Alnotor.Warehouse.Com.ExchangeHelpers;
 
 namespace Alnotor.Warehouse
 {

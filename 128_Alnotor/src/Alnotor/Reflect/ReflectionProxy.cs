@@ -488,6 +488,9 @@ namespace Alnotor.Reflect
 
          // Methods are tried only when the name is a known method name. Otherwise the call goes
          // straight to property lookup below.
+         // The method names are filled with the DISPID tables; a host that calls by name (IReflect) has not asked
+         // GetIDsOfNames first.
+         CheckFillAliasDict();
          if (methodsHames.Contains(name))
          {
             if (methodAliases.ContainsKey(name))
