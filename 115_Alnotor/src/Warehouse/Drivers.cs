@@ -11,7 +11,6 @@ using Alnotor.Infrastructure;
 using Alnotor.ZalvaVik.Desktop;
 using PortableDevices;
 using MultiLang;
-using form = Alnotor.CompactForms.Form;
 
 namespace Alnotor.Warehouse
 {

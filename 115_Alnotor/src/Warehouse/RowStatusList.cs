@@ -1,4 +1,3 @@
-using Alnotor.MultiLang;
 using Alnotor.Warehouse.SQLite;
 using System;
 using System.Collections.Generic;

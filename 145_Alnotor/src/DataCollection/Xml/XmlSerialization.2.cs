@@ -54,7 +54,9 @@ namespace Alnotor.DataCollection.Xml
 		Entity = Nested,
 		SingleNode = Nested,
 		Reference = Default,
-		Ignore = None
+		Ignore = None,
+		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types) with it: a nested node
+		Poly = Nested
 	}
 	#endregion
 	
