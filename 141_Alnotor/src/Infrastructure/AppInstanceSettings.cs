@@ -1099,8 +1099,10 @@ namespace Alnotor.Infrastructure
         [XmlSerializable(XmlSerializationType.Nested)]
         public ReadOnlyCollection<SettingsValueNode> Values
         {
-            // Callers get a read-only view of the local list and cannot add or remove through it.
+            // Callers get a read-only view of the local list and cannot add or remove through it; the
+            // serializer sets it when settings.xml is read back, and the local list takes its items.
             get { return _settingsList.AsReadOnly(); }
+            private set { _settingsList = new List<SettingsValueNode>(value); }
         }
 
         #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -294,7 +295,10 @@ namespace Alnotor.DataCollection.Xml
 			}
 
 			// Arrays are a special case. We must handle it, because we cannot use PopulateObject in this specific case.
-			if (info.schema.ObjectType.IsArray)
+			// So is a ReadOnlyCollection<T> (a read-only view such as AppInstanceSettings.Values): it has no default
+			// constructor and cannot be filled, so it is made around the array of its items.
+			bool readOnlyCollection = info.schema.ObjectType.IsGenericType && info.schema.ObjectType.GetGenericTypeDefinition() == typeof(ReadOnlyCollection<>);
+			if (info.schema.ObjectType.IsArray || readOnlyCollection)
 			{
 				// Items are first copied into an indexable list if needed, because arrays cannot
 				// be filled through PopulateObject.
@@ -309,9 +313,9 @@ namespace Alnotor.DataCollection.Xml
 					}
 				}
 
-				Array result = Array.CreateInstance(info.schema.ObjectType.GetElementType(), indexedItems.Count);
+				Array result = Array.CreateInstance(readOnlyCollection ? info.schema.ObjectType.GetGenericArguments()[0] : info.schema.ObjectType.GetElementType(), indexedItems.Count);
 				indexedItems.CopyTo(result, 0);
-				return result;
+				return readOnlyCollection ? Activator.CreateInstance(info.schema.ObjectType, new object[] { result }) : result;
 			}
 
 			// Если не получилось... создадим объект явно
