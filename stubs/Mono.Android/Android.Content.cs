@@ -29,6 +29,8 @@ namespace Android.Content
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+        public virtual Java.IO.File GetExternalFilesDir(string type) => null;
+        public virtual Java.IO.File FilesDir => null;
     }
 
     public class Intent : Java.Lang.Object

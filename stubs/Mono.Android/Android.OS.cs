@@ -142,6 +142,7 @@ namespace Android.OS
         M = 23,
         N = 24,
         O = 26,
+        R = 30,
         UpsideDownCake = 34,
     }
 

@@ -46,6 +46,11 @@ namespace Alnotor
         /// </summary>
         public static ILogProvider Provider { get; set; }
 
+        /// <summary>
+        /// The Android context (service) the log runs for, set by 004's plug-in service.
+        /// </summary>
+        public static object Context { get; set; }
+
         public static object LockObject
         {
             get { return lockObj; }
@@ -122,6 +127,15 @@ namespace Alnotor
                 Log.filePath = filePath;
                 isInitialized = true;
             }
+        }
+
+        /// <summary>
+        /// Also sets whether exception entries carry the current core's info (AdvancedInfoLogProvider).
+        /// </summary>
+        public static void Initialize(string filePath, bool outputCurrentCoreInfo)
+        {
+            _outputCurrentCoreInfo = outputCurrentCoreInfo;
+            Initialize(filePath);
         }
 
         public static void WriteStack(string strMessage)

@@ -1,0 +1,47 @@
+// Stand-in for Android.Media.MediaScannerConnection, Android.Net.Uri, Android.OS.Environment and Java.IO.File of
+// Mono.Android (Xamarin/.NET for Android), as 128's LaunchDirectoryHelper and Common.NotifyFileChanged call them.
+// No media scanner or Java file system is here: a scan request does nothing and never calls its listener back,
+// and a Java file has no path, kind or entries.
+using Android.Content;
+using Android.Runtime;
+
+namespace Android.Media
+{
+    public class MediaScannerConnection : Java.Lang.Object
+    {
+        public static void ScanFile(Context context, string[] paths, string[] mimeTypes, IOnScanCompletedListener callback) { }
+
+        public interface IOnScanCompletedListener : IJavaObject
+        {
+            void OnScanCompleted(string path, Android.Net.Uri uri);
+        }
+    }
+}
+
+namespace Android.Net
+{
+    public abstract class Uri : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.OS
+{
+    public class Environment : Java.Lang.Object
+    {
+    }
+}
+
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public virtual string Path => null;
+        public virtual string Name => null;
+        public virtual bool IsHidden => false;
+        public virtual bool IsDirectory => false;
+        public virtual bool IsFile => false;
+        public virtual File[] ListFiles() => new File[0];
+        public virtual bool Delete() => false;
+    }
+}
