@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's shared preferences (Android.Content.ISharedPreferences), Android.Content.Res,
-// Android.Telephony, Android.Net.Wifi, Android.Manifest, Java.Util.Locale and Java.Lang.Class/Reflect (Xamarin/.NET for Android).
+// Android.Telephony, Android.Net.Wifi, Android.Manifest, Android.Content.PM's PackageManager, Java.Util.Locale and Java.Lang.Class/Reflect (Xamarin/.NET for Android).
 // Preferences live in memory for the process; the device services report nothing here.
 using System;
 using System.Collections.Generic;
@@ -19,12 +19,31 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor Remove(string key);
+        ISharedPreferencesEditor Clear();
         bool Commit();
+        void Apply();
+    }
+
+    public enum FileCreationMode
+    {
+        Private = 0,
     }
 
     internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         internal static readonly SharedPreferences Default = new SharedPreferences();
+
+        static readonly Dictionary<string, SharedPreferences> named = new Dictionary<string, SharedPreferences>();
+
+        internal static SharedPreferences Named(string name)
+        {
+            lock (named)
+            {
+                if (!named.TryGetValue(name, out var prefs))
+                    named[name] = prefs = new SharedPreferences();
+                return prefs;
+            }
+        }
 
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -38,14 +57,19 @@ namespace Android.Content
             readonly SharedPreferences owner;
             readonly Dictionary<string, object> puts = new Dictionary<string, object>();
             readonly List<string> removes = new List<string>();
+            bool clear;
 
             public Editor(SharedPreferences owner) { this.owner = owner; }
 
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { puts[key] = value; return this; }
             public ISharedPreferencesEditor Remove(string key) { removes.Add(key); return this; }
+            public ISharedPreferencesEditor Clear() { clear = true; return this; }
+            public void Apply() => Commit();
 
             public bool Commit()
             {
+                if (clear)
+                    owner.values.Clear();
                 foreach (var key in removes)
                     owner.values.Remove(key);
                 foreach (var kv in puts)
@@ -66,6 +90,24 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Android.OS.LocaleList Locales => null;
+    }
+}
+
+namespace Android.Content.PM
+{
+    public class PackageManager : Java.Lang.Object
+    {
+        public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
+    }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string VersionName => null;
+    }
+
+    [Flags]
+    public enum PackageInfoFlags : long
+    {
     }
 }
 

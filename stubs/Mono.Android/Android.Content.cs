@@ -14,6 +14,8 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string TelephonyService = "phone";
         public const string WifiService = "wifi";
+        public const string SensorService = "sensor";
+        public const string WindowService = "window";
 
         protected Context() { }
 
@@ -31,17 +33,26 @@ namespace Android.Content
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
         public virtual Java.IO.File GetExternalFilesDir(string type) => null;
         public virtual Java.IO.File FilesDir => null;
+        public virtual string PackageName => null;
+        public virtual PackageManager PackageManager => null;
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Named(name);
     }
 
     public class Intent : Java.Lang.Object
     {
+        public const string ActionView = "android.intent.action.VIEW";
+
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
         public Intent(string action) { }
 
+        public Intent(string action, Android.Net.Uri uri) { }
+
         public Intent(Context packageContext, Type type) { }
 
         public Intent AddFlags(ActivityFlags flags) => this;
+
+        public Intent SetData(Android.Net.Uri data) => this;
 
         public Intent PutExtra(string name, string value)
         {
@@ -95,6 +106,15 @@ namespace Android.Content.PM
     public enum Permission
     {
         Granted = 0,
+    }
+
+    public enum ScreenOrientation
+    {
+        Unspecified = -1,
+        Landscape = 0,
+        Portrait = 1,
+        ReverseLandscape = 8,
+        ReversePortrait = 9,
     }
 
     [Flags]

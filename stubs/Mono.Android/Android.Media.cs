@@ -1,7 +1,8 @@
-// Stand-in for Android.Media.MediaScannerConnection, Android.Net.Uri, Android.OS.Environment and Java.IO.File of
+// Stand-in for Android.Media.MediaScannerConnection and MediaPlayer, Android.Net.Uri, Android.OS.Environment and Java.IO.File of
 // Mono.Android (Xamarin/.NET for Android), as 128's LaunchDirectoryHelper and Common.NotifyFileChanged call them.
 // No media scanner or Java file system is here: a scan request does nothing and never calls its listener back,
-// and a Java file has no path, kind or entries.
+// and a Java file has no path, kind or entries. No sound resources exist here: MediaPlayer.Create gives null, as
+// Android does when a resource cannot be prepared. Uri.Parse gives null.
 using Android.Content;
 using Android.Runtime;
 
@@ -16,12 +17,24 @@ namespace Android.Media
             void OnScanCompleted(string path, Android.Net.Uri uri);
         }
     }
+
+    public class MediaPlayer : Java.Lang.Object
+    {
+        public static MediaPlayer Create(Context context, int resid) => null;
+
+        public event System.EventHandler Completion;
+
+        public virtual void Start() { }
+
+        public virtual void Release() { }
+    }
 }
 
 namespace Android.Net
 {
     public abstract class Uri : Java.Lang.Object
     {
+        public static Uri Parse(string uriString) => null;
     }
 }
 

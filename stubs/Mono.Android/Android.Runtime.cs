@@ -43,6 +43,7 @@ namespace Android.Runtime
         IntPtr value;
         public JValue(IntPtr value) { this.value = value; }
         public JValue(int value) { this.value = (IntPtr)value; }
+        public JValue(long value) { this.value = (IntPtr)value; }
         public JValue(IJavaObject value) { this.value = value == null ? IntPtr.Zero : value.Handle; }
     }
 
@@ -69,6 +70,13 @@ namespace Android.Runtime
         public static string GetClassNameFromInstance(IntPtr jobject) => null;
         public static bool IsInstanceOf(IntPtr obj, IntPtr clazz) => false;
         public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
+        public static IntPtr FindClass(string classname) => IntPtr.Zero;
+        public static IntPtr GetStaticMethodID(IntPtr jclass, string name, string signature) => IntPtr.Zero;
+        public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod) => IntPtr.Zero;
+        public static long CallLongMethod(IntPtr jobject, IntPtr jmethod) => 0;
+        public static long CallLongMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => 0;
+        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => false;
+        public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) { }
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod) { }
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;

@@ -67,6 +67,21 @@ namespace Android.Views
         public InputSourceType Source { get; }
     }
 
+    public interface IWindowManager : Android.Runtime.IJavaObject
+    {
+        Display DefaultDisplay { get; }
+    }
+
+    public class Display : Java.Lang.Object
+    {
+        public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
+    }
+
+    public enum SurfaceOrientation
+    {
+        Rotation0 = 0,
+    }
+
     public enum KeyEventActions
     {
         Down = 0,

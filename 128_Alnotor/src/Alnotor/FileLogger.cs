@@ -12,6 +12,9 @@ namespace Alnotor
 {
     internal class FileLogger : ILogProvider, ILogFileSynchronizationProvider
     {
+        // Writes straight to Log.FilePath: there is nothing to set up first.
+        public bool IsInitialized => true;
+
         /// <summary>
         /// Вызывается при выходе из приложения. Предоставляет логгеру возможность завершить все процессы.
         /// </summary>

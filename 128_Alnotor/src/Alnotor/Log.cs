@@ -33,6 +33,11 @@ namespace Alnotor
             set { Log.secondfilePath = value; }
         }
 
+        /// <summary>
+        /// A further file that FileLogger copies each entry to, when set.
+        /// </summary>
+        public static string TransientLogPath { get; set; }
+
         public static string LastError
         {
             get

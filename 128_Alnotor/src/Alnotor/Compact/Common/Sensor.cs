@@ -6,7 +6,6 @@ using Android.Runtime;
 using Java.Lang;
 using Java.Util;
 using System.Threading;
-using Alnotor.Common;
 using System.Collections.Generic;
 using System;
 

@@ -55,7 +55,7 @@ public static class UserAgentHelper
 
             // Strips trailing non-digits, e.g. "2.4.1-beta" becomes "2.4.1". With no digit at all
             // the string empties and indexing throws, so the catch keeps the default.
-            while (!char.IsDigit(version[^1]))
+            while (!char.IsDigit(version[version.Length - 1]))
                 version = version.Substring(0, version.Length - 1);
 
             // For example "Alnotor Application 2.4.1".
