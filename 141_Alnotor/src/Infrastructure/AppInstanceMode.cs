@@ -2,9 +2,8 @@ namespace Alnotor.Infrastructure
 {
 	/// <summary>
 	/// How a database is connected (written from its callers). Device, Folder and Server are the
-	/// modes ModeViewHelper lists; Web is a connection through the web client. InSameProcess,
-	/// Standalone, Client, Remote and ZalvaVikServer are the older names callers use for the server
-	/// mode (each is compared together with RemoteServerMode, which needs Server).
+	/// modes ModeViewHelper lists; Web is a connection through the web client. InSameProcess is the
+	/// older name Welcome uses for the server mode.
 	/// </summary>
 	[System.Runtime.InteropServices.ComVisible(true)]
 	public enum AppInstanceMode
@@ -13,10 +12,6 @@ namespace Alnotor.Infrastructure
 		Folder = 1,
 		Server = 2,
 		Web = 3,
-		InSameProcess = Server,
-		Standalone = Server,
-		Client = Server,
-		Remote = Server,
-		ZalvaVikServer = Server
+		InSameProcess = Server
 	}
 }
