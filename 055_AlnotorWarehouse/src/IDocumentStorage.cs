@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Alnotor.Warehouse
 {
     /// <summary>
@@ -7,8 +5,5 @@ namespace Alnotor.Warehouse
     /// </summary>
     public interface IDocumentStorage
     {
-        string[] SetDocumentsInternal(ICollection<Document> loadedDocs, bool checkForDemo, string deviceInfoXml);
-        void RaiseRemoveDocumentEvent(string[] ids, string clientIp);
-        void RemoveDocument(Document storageDoc, string documentId);
     }
 }

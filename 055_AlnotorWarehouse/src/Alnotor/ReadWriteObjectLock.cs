@@ -26,21 +26,6 @@ namespace Alnotor
             _lock.EnterWriteLock();
         }
 
-        /// <summary>
-        /// With useTimeout, waits ThreadSafeLock.Timeout milliseconds at most and throws
-        /// TimeoutException then; without it, waits as long as readers hold the lock.
-        /// </summary>
-        public void AcquireWriteEx(bool useTimeout)
-        {
-            if (!useTimeout)
-            {
-                _lock.EnterWriteLock();
-                return;
-            }
-            if (!_lock.TryEnterWriteLock(ThreadSafeLock.Timeout))
-                throw new TimeoutException("ReadWriteObjectLock: AcquireWriteEx timeout");
-        }
-
         public void ReleaseWrite()
         {
             _lock.ExitWriteLock();

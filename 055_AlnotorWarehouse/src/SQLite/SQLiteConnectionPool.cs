@@ -31,17 +31,6 @@ namespace Alnotor.Warehouse.SQLite
             return GetNode(GetKey(FileNameOf(connectionString))).GetConnection(connectionString, parseViaFramework, isReadOnly, true, inTransaction);
         }
 
-        public bool CheckConnectionExist(string fileName)
-        {
-            SQLiteConnectionPoolFileNode node;
-            lock (_nodes)
-            {
-                if (!_nodes.TryGetValue(GetKey(fileName), out node))
-                    return false;
-            }
-            return node.ActiveConnectionCount > 0;
-        }
-
         /// <summary>
         /// Closes every pooled connection of the file.
         /// </summary>
