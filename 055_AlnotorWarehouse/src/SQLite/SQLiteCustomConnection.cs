@@ -55,11 +55,6 @@ namespace Alnotor.Warehouse.SQLite
             get { return _transaction; }
         }
 
-        public ConnectionState State
-        {
-            get { return _c.State; }
-        }
-
         /// <summary>
         /// Needs a build of SQLite with encryption; the package's build has none and throws.
         /// </summary>

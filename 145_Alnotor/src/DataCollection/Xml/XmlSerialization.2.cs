@@ -52,7 +52,6 @@ namespace Alnotor.DataCollection.Xml
 		Field = Default,
 		Manual = Default,
 		Entity = Nested,
-		SingleNode = Nested,
 		Reference = Default,
 		Ignore = None,
 		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types) with it: a nested node

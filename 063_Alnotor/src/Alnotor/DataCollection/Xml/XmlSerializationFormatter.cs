@@ -850,13 +850,6 @@ namespace Alnotor.DataCollection.Xml
         }
 
         /// <summary>
-        /// Reads next node from the xml stream with children from xml format
-        /// </summary>
-        /// <param name="deserialisingObj">Instance of object that consumes the deserialisation.</param>
-        /// <param name="schema">Reference to the serialisation schema.</param>
-        /// <param name="xmlName">Name of the node to be read.</param>
-        /// <returns>Returns node from the xml as string.</returns>
-        /// <summary>
         /// Reads past the named node without using it.
         /// </summary>
         public void Skip(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
@@ -864,6 +857,13 @@ namespace Alnotor.DataCollection.Xml
             ReadNodeAsXml(deserialisingObj, schema, xmlName);
         }
 
+        /// <summary>
+        /// Reads next node from the xml stream with children from xml format
+        /// </summary>
+        /// <param name="deserialisingObj">Instance of object that consumes the deserialisation.</param>
+        /// <param name="schema">Reference to the serialisation schema.</param>
+        /// <param name="xmlName">Name of the node to be read.</param>
+        /// <returns>Returns node from the xml as string.</returns>
         public string ReadNodeAsXml(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
         {
             // Initialize reading of attributes if needed
