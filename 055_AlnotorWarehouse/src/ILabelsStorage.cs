@@ -5,9 +5,5 @@ namespace Alnotor.Warehouse
 	/// </summary>
 	public interface ILabelsStorage
 	{
-		/// <summary>
-		/// The text of the template, or null when there is none.
-		/// </summary>
-		string LoadLabelTemplate(string templateName, string printerLabelDir);
 	}
 }
