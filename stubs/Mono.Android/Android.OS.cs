@@ -121,11 +121,7 @@ namespace Android.OS
 
     public sealed class Bundle : Java.Lang.Object
     {
-        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
-
-        public void PutString(string key, string value) => strings[key] = value;
-
-        public string GetString(string key) => strings.TryGetValue(key, out var v) ? v : null;
+        public string GetString(string key) => null;
     }
 
     public sealed class LocaleList : Java.Lang.Object

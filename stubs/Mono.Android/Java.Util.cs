@@ -7,7 +7,6 @@ namespace Java.Util
 {
     public sealed class UUID : Java.Lang.Object
     {
-        public static UUID FromString(string name) => null;
     }
 
     public class Date : Java.Lang.Object
