@@ -9,7 +9,6 @@ namespace Alnotor.Warehouse
     using Alnotor.DataCollection.DataAccess;
     using Alnotor.DataCollection.Xml;
     using Alnotor.DataCollection;
-    using Alnotor.DataCollection.Reflection;
     using Alnotor.Warehouse.Design;
     using System.Collections.Generic;
     using DocumentTypesInfo = System.Collections.Generic.KeyValuePair<int, Alnotor.Warehouse.DocumentTypeCollection>;
@@ -326,7 +325,7 @@ namespace Alnotor.Warehouse
             }
         }
 
-        [TypeConverter(typeof(Alnotor.DataCollection.VersionConverter))]
+        [TypeConverter(typeof(Alnotor.VersionConverter))]
         [Editor("Alnotor.Warehouse.Design.ClientVersionEditor, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [ml_Category("BLL-nw-721", "Compatible components")]
         [System.Runtime.InteropServices.ComVisible(false)]
@@ -341,7 +340,7 @@ namespace Alnotor.Warehouse
             }
         }
 
-        [TypeConverter(typeof(Alnotor.DataCollection.VersionConverter))]
+        [TypeConverter(typeof(Alnotor.VersionConverter))]
         [Editor("Alnotor.Warehouse.Design.ClientVersionEditor, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [ml_Category("BLL-nw-721", "Compatible components")]
         [System.Runtime.InteropServices.ComVisible(false)]

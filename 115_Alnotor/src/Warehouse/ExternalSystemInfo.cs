@@ -7,11 +7,7 @@ using Alnotor.Barcoding;
 using Alnotor.DataCollection.Xml;
 using System.Drawing.Design;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.Data;
 using System.Xml.Serialization;
-using Alnotor.Device;
-using Alnotor.Device.Configuration;
-using Alnotor.Device.Designs;
 namespace Alnotor.Warehouse
 {
 	/// <summary>

@@ -4,7 +4,6 @@ using Alnotor.DataCollection;
 using Alnotor.Warehouse;
 using Alnotor.Reflect;
 using Alnotor.Security;
-using Alnotor.Security.Passwords;
 namespace Alnotor.Warehouse
 {
 	/// <summary>

@@ -88,6 +88,8 @@ namespace Alnotor.DataCollection
 		Regular,
 		Environment,
 		ApplicationCommonEntity,
-		User
+		User,
+		Element,
+		BusinessObjectsUnsupp
 	}
 }

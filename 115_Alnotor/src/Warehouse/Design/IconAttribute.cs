@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.ComponentModel.Design;
 using System.Runtime.InteropServices;
 
-using Alnotor.Controls.ComponentModel;
 using Alnotor.DataCollection.DataAccess;
 
 namespace Alnotor.Warehouse.Design

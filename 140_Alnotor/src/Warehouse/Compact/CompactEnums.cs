@@ -226,15 +226,6 @@ namespace Alnotor.Warehouse.Compact
 		WiFi = 4
 	}
 
-	public enum ReflectionCacheType
-	{
-		Property = 0,
-		Method = 1,
-		Field = 2,
-		NotFound = 3,
-		Unknown = 4
-	}
-
 	public enum StorageType
 	{
 		FirstStorage = 0,

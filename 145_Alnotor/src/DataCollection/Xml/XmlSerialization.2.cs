@@ -55,7 +55,9 @@ namespace Alnotor.DataCollection.Xml
 		Reference = Default,
 		Ignore = None,
 		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types) with it: a nested node
-		Poly = Nested
+		Poly = Nested,
+		// 115's Environment marks its ProductSchema with it: one nested node
+		SingleNode = Nested
 	}
 	#endregion
 	
