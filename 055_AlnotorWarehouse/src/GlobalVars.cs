@@ -53,6 +53,14 @@ namespace Alnotor.Warehouse
             return gv;
         }
 
+        public static string DefaultFileName 
+        {
+            get
+            {
+                return "Alnotor.Warehouse.GlobalVars.xml";
+            }
+        }        
+
         #region IExpandable Members
 
         /// <summary>

@@ -300,12 +300,20 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public static void _PersistWithoutVersionUpdateForTrie(bool fullTextSearch)
 		{
+			PersistWithTrie(((XmlSerializationReader)dataReader).DocumentsRoot, fullTextSearch, true);
+		}
+
+		/// <summary>
+		/// Writes the book (xml, trie, index and version files) into dir. Only the documents root's
+		/// copy is also zipped and reloaded into the trie collection.
+		/// </summary>
+		public static void PersistWithTrie(string dir, bool fullTextSearch, bool documentsRoot = false)
+		{
 			TriePersistCreator persistCreator = null;
 			try
 			{
 
 				//нужно записать во временные файлы и потом переносить.
-				var dir = ((XmlSerializationReader)dataReader).DocumentsRoot;
 
 				string productsTriePath = Path.Combine(dir, "tmp_products.trie");
 				string productsIndexPath = Path.Combine(dir, "tmp_productsIndex.txt");
@@ -338,6 +346,8 @@ namespace Alnotor.Warehouse
 				// The swap has to come before zipping, because SaveZippedProducts packs the final
 				// names, not the tmp_ ones.
 				ConvertTmpToReal(dir);
+				if (!documentsRoot)
+					return;
 
 				SaveZippedProducts();
 
@@ -1304,7 +1314,7 @@ namespace Alnotor.Warehouse
  			// Updates are used only for large catalogs: they are off when UpdateMaxSize is 0, when
  			// the book xml is missing, or when the book xml is smaller than
  			// ProductsXmlSizeForSupportUpdates.
- 			if (Environment.ProductSchema.UpdateMaxSize == 0)
+ 			if (Environment.Instance.ProductSchema.UpdateMaxSize == 0)
 			{
 				return false;
 			}
@@ -1315,7 +1325,7 @@ namespace Alnotor.Warehouse
 
 			// размер продуктов оказался достаточно мал для того чтобы обновляться??
 			System.IO.FileInfo finfo = new System.IO.FileInfo(productsXml);
-			if (finfo.Length < Environment.ProductSchema.ProductsXmlSizeForSupportUpdates)
+			if (finfo.Length < Environment.Instance.ProductSchema.ProductsXmlSizeForSupportUpdates)
 				return false;
 
 			return true;
@@ -1342,7 +1352,7 @@ namespace Alnotor.Warehouse
 				// Saving stops once the update file is strictly larger than the limit. For
 				// example, with a limit of 1000, a 1000-byte file still passes and a 1001-byte
 				// file does not. A missing update file counts as room to save.
-				if (Environment.ProductSchema.UpdateMaxSize < updatesize)
+				if (Environment.Instance.ProductSchema.UpdateMaxSize < updatesize)
 				{
 					return false;
 				}
@@ -2242,8 +2252,97 @@ namespace Alnotor.Warehouse
 				{
 					tmp_products = new ProductCollection();
 				}
+				// A book object read from a file outside Update (the connector's exchangers): its
+				// products are the book's.
+				if (!Updating)
+				{
+					products = tmp_products;
+					tmp_products = null;
+				}
 			}
 		}
+
+		/// <summary>
+		/// A handle on the book, whose products and version are static (the connector's exchangers
+		/// pass books around as objects).
+		/// </summary>
+		public ProductsBook()
+		{
+		}
+
+		#region Local products (the connector's searches)
+
+		/// <summary>
+		/// The products held in memory for searches: a loaded book, or the server's paged list.
+		/// </summary>
+		public static ServerProductsList InternalProducts { get; set; }
+
+		/// <summary>
+		/// The trie over the local copy of the book that SetLocalProducts(folder) points at.
+		/// </summary>
+		public static TrieProductsWrapper TrieWrapper { get; private set; }
+
+		/// <summary>
+		/// Whether products can be searched without loading: a local trie or a product list is set.
+		/// </summary>
+		public static bool ProductsSearchAvaible
+		{
+			get { return TrieWrapper != null || InternalProducts != null; }
+		}
+
+		/// <summary>
+		/// Whether the whole book is held in memory (a local list, not the server's).
+		/// </summary>
+		public static bool PreloadedInMemory
+		{
+			get { return InternalProducts != null && !InternalProducts.ProductsOnServer; }
+		}
+
+		public static void SetLocalProducts(ProductCollection localProducts)
+		{
+			InternalProducts = new ServerProductsList(localProducts);
+		}
+
+		public static void SetLocalProducts(ServerProductsList serverProducts)
+		{
+			InternalProducts = serverProducts;
+		}
+
+		/// <summary>
+		/// Points the searches at the book copy in folder (book xml and products.trie).
+		/// </summary>
+		public static void SetLocalProducts(string folder)
+		{
+			SetLocalProducts(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml"), Path.Combine(folder, "products.trie"));
+		}
+
+		/// <summary>
+		/// Opens the trie over the given book; a missing file leaves the current trie as it is.
+		/// </summary>
+		public static void SetLocalProducts(string bookPath, string triePath)
+		{
+			if (!File.Exists(bookPath) || !File.Exists(triePath))
+				return;
+			TrieProductsWrapper old = TrieWrapper;
+			TrieWrapper = new TrieProductsWrapper(triePath, bookPath);
+			if (old != null)
+				old.Dispose();
+		}
+
+		/// <summary>
+		/// The product from the list in memory, else from the local trie; null when neither has it.
+		/// </summary>
+		public static Product FindProductInLoadedById(string id, string docId = null)
+		{
+			Product product = null;
+			if (InternalProducts != null)
+				product = InternalProducts.FindById(id, docId);
+			if (product == null && TrieWrapper != null)
+				product = TrieWrapper.FindById(id);
+			return product;
+		}
+
+		#endregion
 
 		internal class ProductsBookForSaveInTrieMode
 		{

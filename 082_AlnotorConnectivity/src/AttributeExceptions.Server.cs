@@ -76,6 +76,9 @@ namespace Alnotor.Connectivity
         public KnownException(string message)
             : base(message) { }
 
+        public KnownException(string message, Exception innerException)
+            : base(message, innerException) { }
+
         /// <summary>
         /// Deserialization constructor that the derived serializable exceptions chain to.
         /// </summary>

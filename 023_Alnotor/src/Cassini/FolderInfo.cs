@@ -138,7 +138,27 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// To store information about system: info ADO versions etc
 			/// </summary>
-			SystemInfo
+			SystemInfo,
+			/// <summary>
+			/// The storage connector (COM)
+			/// </summary>
+			Connector
+		}
+
+		/// <summary>
+		/// The log file of a function at a level: the platform's log folder, the database's (appInstance)
+		/// or its connection's (connectionId), e.g. Platform and Connector give ...\Alnotor\Logs\Connector.log.
+		/// </summary>
+		public static string GetLogFilePath(LevelType levelType, LogFunction logFunction, string connectionId, AppInstance appInstance)
+		{
+			string folder;
+			if (levelType == LevelType.Base)
+				folder = Path.Combine(appInstance.Folder, PATH_LOGS);
+			else if (levelType == LevelType.Connection)
+				folder = Path.Combine(appInstance.Folders.GetConnectionDataFolder(connectionId), PATH_LOGS);
+			else
+				folder = GetPlatformLogsDir();
+			return Path.Combine(folder, logFunction + ".log");
 		}
 		#endregion
 

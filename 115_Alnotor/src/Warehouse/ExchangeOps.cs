@@ -135,7 +135,7 @@ namespace Alnotor.Warehouse
                     // second failure is rethrown with the original exception inside.
                     if (retryCount == 2)
                     {
-                        throw new Alnotor.KnownException(string.Format(TR.Translate(@"File access error: {0} synchronization may be in progress, wait a bit and try again."), sourceFileName), ex);
+                        throw new Alnotor.Connectivity.KnownException(string.Format(TR.Translate(@"File access error: {0} synchronization may be in progress, wait a bit and try again."), sourceFileName), ex);
                     }
                     else
                         Thread.Sleep(2000);
@@ -145,14 +145,14 @@ namespace Alnotor.Warehouse
             }
             // Confirms the copy actually produced the destination file.
             if (!File.Exists(destFileName))
-                throw new Alnotor.KnownException(string.Format(TR.Translate(@"The {0} file could not be copied to {1}. Repeat the operation again."), sourceFileName, destFileName));
+                throw new Alnotor.Connectivity.KnownException(string.Format(TR.Translate(@"The {0} file could not be copied to {1}. Repeat the operation again."), sourceFileName, destFileName));
 
             FileInfo from = new FileInfo(sourceFileName);
             FileInfo to = new FileInfo(destFileName);
             // A length mismatch is treated as an incomplete copy, e.g. a 1000-byte source with a
             // 512-byte destination.
             if (from.Length != to.Length)
-                throw new Alnotor.KnownException(string.Format(TR.Translate(@"The {0} file is copied to {1}. Repeat the operation again."), sourceFileName, destFileName));
+                throw new Alnotor.Connectivity.KnownException(string.Format(TR.Translate(@"The {0} file is copied to {1}. Repeat the operation again."), sourceFileName, destFileName));
         }
 
         public static void TryDeleteFile(string fileName)
@@ -171,7 +171,7 @@ namespace Alnotor.Warehouse
                     // attempts.
                     if (retryCount == 2)
                     {
-                        throw new Alnotor.KnownException(string.Format(TR.Translate(@"File access error: {0} synchronization may be in progress, wait a bit and try again."), fileName), ex);
+                        throw new Alnotor.Connectivity.KnownException(string.Format(TR.Translate(@"File access error: {0} synchronization may be in progress, wait a bit and try again."), fileName), ex);
                     }
                     else
                         Thread.Sleep(2000);
@@ -230,13 +230,13 @@ namespace Alnotor.Warehouse
         {
             // Every save gets a new version id, so each saved catalogue is distinguishable even
             // with identical products.
-            products.Version = Guid.NewGuid().ToString();
+            ProductsBook.Version = Guid.NewGuid().ToString();
 
-            products.PersistWithTrie(folder, useFullTextSearch);
+            ProductsBook.PersistWithTrie(folder, useFullTextSearch);
             // The folder is set before the in-memory list, after persisting, so both refer to the
             // freshly written catalogue.
             ProductsBook.SetLocalProducts(folder);
-            ProductsBook.SetLocalProducts(products.Products);
+            ProductsBook.SetLocalProducts(ProductsBook.Products);
         }
 
         public static bool DownloadFile(ITerminal terminal, string from, string to)

@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Xml.Schema;
 using MultiLang;
+using Alnotor.Connectivity;
 
 namespace Alnotor.Warehouse
 {
@@ -109,7 +110,7 @@ namespace Alnotor.Warehouse
 			if (loadInMemory)
 			{
 			    products = ExchangeOps.LoadObjectFromFile(connDataFile, storageConnector.Serializer) as ProductsBook;
-			    if (products != null) ProductsBook.SetLocalProducts(products.Products);
+			    if (products != null) ProductsBook.SetLocalProducts(ProductsBook.Products);
 			}
 			// Runs even when loadInMemory is false, so search always points at the local
 			// connection folder.
@@ -353,7 +354,7 @@ namespace Alnotor.Warehouse
 			if (loadInMemory)
 			{
 				products = ExchangeOps.LoadObjectFromFile(connDataFolderProductsBookPath, serializer) as ProductsBook;
-				if (products != null) ProductsBook.SetLocalProducts(products.Products);
+				if (products != null) ProductsBook.SetLocalProducts(ProductsBook.Products);
 			}
 			ProductsBook.SetLocalProducts(connDataFolder); 
 		}

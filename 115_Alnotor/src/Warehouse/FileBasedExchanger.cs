@@ -536,7 +536,7 @@ namespace Alnotor.Warehouse
 
 		public ConnectorState GetConnectorState(string strConnectorId)
 		{
-			return ConnectorState.Started;
+			return ConnectorState.Enabled;
 		}
 		#endregion
 
@@ -615,14 +615,14 @@ namespace Alnotor.Warehouse
 		{
 			if (products == null)
 				GetProducts();
-			return products.Products.FindProductsAnyPropContainsWord(word);
+			return ProductsBook.Products.FindProductsAnyPropContainsWord(word);
 		}
 
 		protected ProductCollection FindProductsByProp(ICommonExchanger exch, string propName, object value)
 		{
 			if (products == null)
 				GetProducts();
-			var collection = FilterDocumentsForPropName.FilterProductsForProp(products.Products, propName, value);
+			var collection = FilterDocumentsForPropName.FilterProductsForProp(ProductsBook.Products, propName, value);
 			return collection;
 		}
 
@@ -814,11 +814,11 @@ namespace Alnotor.Warehouse
 			// Clamps the end to the product count. An nIndex past the end yields an empty
 			// collection.
 			int nLength = nIndex + nCount;
-			if (nLength > products.Products.Count) nLength = products.Products.Count;
+			if (nLength > ProductsBook.Products.Count) nLength = ProductsBook.Products.Count;
 
 			for (int i = nIndex; i < nLength; i++)
 			{
-				newProducts.Add(products.Products[i]);
+				newProducts.Add(ProductsBook.Products[i]);
 			}
 			return newProducts;
 		}
@@ -832,9 +832,9 @@ namespace Alnotor.Warehouse
 				// Publishes the cached products as local when none are set or the current ones are
 				// server-side.
 				if (ProductsBook.InternalProducts == null || ProductsBook.InternalProducts.ProductsOnServer)
-					ProductsBook.SetLocalProducts(products.Products);
+					ProductsBook.SetLocalProducts(ProductsBook.Products);
 			}
-			return products.Products.Count;
+			return ProductsBook.Products.Count;
 		}
 
 		#endregion
@@ -1003,7 +1003,7 @@ namespace Alnotor.Warehouse
 			{
 				// allowDefaultTrue lets a license with no document-type restriction accept any
 				// type, so only licenses that list types can block an upload.
-				if (info.AppLicenceData.IsSupportedDocumentType(documentTypeName, envId, allowDefaultTrue: true))
+				if (info.AppLicenceData.IsSupportedDocumentType(documentTypeName, envId, forUpload: true))
 					return true;
 			}
 

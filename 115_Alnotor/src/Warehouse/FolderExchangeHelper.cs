@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse
 			this.useFullTextSearch = generateFullTextSearch;
 			string docsFolder = this.currentApp.Folders.GetConnectionDataFolder("");
 
-			ProductsBookAsync.BeginPersist(docsFolder, docsFolder, generateFullTextSearch, false);
+			ProductsBookAsync.BeginPersist(docsFolder, overwriteExisting, generateFullTextSearch, false);
 		}
 		// ReSharper disable once InconsistentNaming
 		public void UploadProducts(ProductCollection products)
@@ -48,30 +48,30 @@ namespace Alnotor.Warehouse
 
 		public void EndUploadProducts()
 		{
-			// When not overwriting, the current book is loaded first so EndPersist can merge the
-			// uploaded products into it. With overwrite on, this.products is handed over as is.
+			// When not overwriting, the current book is loaded into memory first so EndPersist can
+			// merge it with the uploaded products.
 			if (!overwriteProductsBook)
-				LoadProducts(false, true, false, false);
+				LoadProducts(true, true, false, false);
 
-			ProductsBookAsync.EndPersist(this.products, overwriteProductsBook, useFullTextSearch);
+			ProductsBookAsync.EndPersist(overwriteProductsBook, useFullTextSearch);
 
 			// The in-memory book is rebuilt from the async book after persisting, so later lookups
 			// and the version match what was written to disk.
 			this.products = new ProductsBook();
-			this.products.Version = ProductsBookAsync.Version;
+			ProductsBook.Version = ProductsBookAsync.Version;
 
 			foreach (Product p in ProductsBookAsync.Products)
 			{
-				this.products.Products.Add(p);
+				ProductsBook.Products.Add(p);
 			}
 
 			string docsFolder = this.currentApp.Folders.GetConnectionDataFolder("");
-			string configFilename = Path.Combine(docsFolder, ExchangerCommon.PRODUCTS_FILENAME);
+			string configFilename = Path.Combine(docsFolder, PRODUCTS_FILENAME);
 
 			// The local products are set both from the folder and from the rebuilt collection
 			// before anything is copied to the exchange folder.
 			ProductsBook.SetLocalProducts(docsFolder);
-			ProductsBook.SetLocalProducts(this.products.Products);
+			ProductsBook.SetLocalProducts(ProductsBook.Products);
 
 			WriteProductsAndConfiguration();
 		}
@@ -86,13 +86,13 @@ namespace Alnotor.Warehouse
 			foreach (Product p in products)
 			{
 				// If an id is not in the book, FindById's result is passed to Remove as is.
-				Product productInBook = book.Products.FindById(p.Id);
-				book.Products.Remove(productInBook);
+				Product productInBook = ProductsBook.Products.FindById(p.Id);
+				ProductsBook.Products.Remove(productInBook);
 			}
 
 			// Terminals detect catalog changes by version, so skipping this would leave them on
 			// the old catalog.
-			book.UpdateVersion(); //The version should be updated after changes!
+			ProductsBook.UpdateVersion(); //The version should be updated after changes!
 			this.WriteProducts(book, configFolder, docsFolder);
 			ExchangeOps.WriteUpdateFile("", docsFolder);
 		}
@@ -103,10 +103,10 @@ namespace Alnotor.Warehouse
 			string configFolder = this.currentApp.Folders.GetConnectionDataFolder("");
 
 			ProductsBook book = this.GetProducts();
-			Product productInBook = book.Products.FindById(strProductId);
-			book.Products.Remove(productInBook);
+			Product productInBook = ProductsBook.Products.FindById(strProductId);
+			ProductsBook.Products.Remove(productInBook);
 
-			book.UpdateVersion(); //The version should be updated after changes!
+			ProductsBook.UpdateVersion(); //The version should be updated after changes!
 			this.WriteProducts(book, configFolder, docsFolder);
 			ExchangeOps.WriteUpdateFile("", docsFolder);
 		}
@@ -117,7 +117,8 @@ namespace Alnotor.Warehouse
 			string configFolder = this.currentApp.Folders.GetConnectionDataFolder("");
 
 			this.products = new ProductsBook();
-			products.UpdateVersion(); //The version should be updated after changes!
+			ProductsBook.Products.Clear();
+			ProductsBook.UpdateVersion(); //The version should be updated after changes!
 			this.WriteProducts(this.products, configFolder, docsFolder);
 			ExchangeOps.WriteUpdateFile("", docsFolder);
 		}
@@ -133,8 +134,8 @@ namespace Alnotor.Warehouse
 		{
 			// The cached version is preferred. Otherwise products.ver is read from the exchange
 			// folder through a temporary copy, so the shared file is not held open.
-			if (this.products != null && !String.IsNullOrEmpty(this.products.Version) )
-				return this.products.Version;
+			if (this.products != null && !String.IsNullOrEmpty(ProductsBook.Version) )
+				return ProductsBook.Version;
 				
 				string exchangeFolder = this.GetExchangeFolder();
 				string configFolder = this.currentApp.Folders.GetConnectionDataFolder("");
@@ -249,7 +250,7 @@ namespace Alnotor.Warehouse
 							// Products are persisted locally first. Then every file in that
 							// directory, including ones left from earlier runs, is copied to the
 							// matching exchange subfolder.
-							ProductsBookAsync.PersistProducts(productCollection, localProductDir, useFullTextSearch);
+							ProductsBook.PersistProducts(productCollection, localProductDir, useFullTextSearch);
 							
 							//Checkimg for existing products
 							var filesList = Directory.GetFiles(localProductDir);
@@ -378,7 +379,7 @@ namespace Alnotor.Warehouse
 				}
 				catch (Exception ex)
 				{
-					Log.Write(String.Format(MultiLang.TR.Translate("AZ6yxQ-328", "Failed to delete the '{0}'file"), oldFile), ex, Log.LogType.DebugInfo);
+					Log.Write(String.Format(MultiLang.TR.Translate("AZ6yxQ-328", "Failed to delete the '{0}'file"), oldFile), ex, Log.LogType.Debug);
 				}
 			}
 		}
@@ -518,7 +519,7 @@ namespace Alnotor.Warehouse
 		private void BackupEnvironment()
 		{
 			string mainFolder = currentApp.Folders.MainDataFolder;
-			string finalSrcName = Path.Combine(mainFolder, ExchangerCommon.ENV_FILENAME);
+			string finalSrcName = Path.Combine(mainFolder, ENV_FILENAME);
 
 			string backupDir = currentApp.Folders.MainBackupFolder;
 
@@ -533,7 +534,7 @@ namespace Alnotor.Warehouse
 		{
 			BackupEnvironment();
 			environment.LastUpdate = DateTime.Now;
-			this.SaveAndUploadObject(environment, ExchangerCommon.ENV_FILENAME);
+			this.SaveAndUploadObject(environment, ENV_FILENAME);
 		}
 
 		public EnvironmentUpdateInfo GetEnvironmentUpdateInfo()
@@ -550,19 +551,19 @@ namespace Alnotor.Warehouse
 
 		public Authorization GetAuthorization()
 		{
-			object oAuth = this.GetObjectFromFileFromExchangeFolder(ExchangerCommon.AUTH_FILENAME);
+			object oAuth = this.GetObjectFromFileFromExchangeFolder(AUTH_FILENAME);
 			if (oAuth == null || !(oAuth is Authorization)) return null;
 			return oAuth as Authorization;
 		}
 
 		public void SetAuthorization(Authorization authorization)
 		{
-			SaveAndUploadObject(authorization, ExchangerCommon.AUTH_FILENAME);
+			SaveAndUploadObject(authorization, AUTH_FILENAME);
 		}
 
 		public PalletsBook GetPallets()
 		{
-			object oPallets = this.GetObjectFromFileFromExchangeFolder(ExchangerCommon.PALLETS_FILENAME);
+			object oPallets = this.GetObjectFromFileFromExchangeFolder(PALLETS_FILENAME);
 			if (oPallets == null || !(oPallets is PalletsBook)) return null;
 			return oPallets as PalletsBook;
 		}
@@ -571,7 +572,7 @@ namespace Alnotor.Warehouse
 		{
 			Environment env = this.GetEnvironment();
 			this.SaveFullEnvironmentForTSD(env, true, true);
-			this.SaveAndUploadObject(palletsBook, ExchangerCommon.PALLETS_FILENAME);
+			this.SaveAndUploadObject(palletsBook, PALLETS_FILENAME);
 		}
 
 		public ProductCollection GetUserAddedProducts(bool filterReplaced)
@@ -604,7 +605,7 @@ namespace Alnotor.Warehouse
 				this.LoadProducts(true, true, false, true);
 
 			//Need to create new book to remove duplicated items
-			newProd = UpdateNewProducts(newProd, this.products.Products, barcodes); 
+			newProd = UpdateNewProducts(newProd, ProductsBook.Products, barcodes); 
 			WriteNewProducts(this.products, newProd);
 			
 		}
@@ -737,7 +738,7 @@ namespace Alnotor.Warehouse
 			if (uploadTables)
 				this.UploadTables(currentApp.Folders.MainDataFolder, exchangeFolder);
 
-			string docsProductsFile = GetLocalFileNameFromExchangeFolder(configFolder, ExchangerCommon.PRODUCTS_FILENAME);
+			string docsProductsFile = GetLocalFileNameFromExchangeFolder(configFolder, PRODUCTS_FILENAME);
 			if (!string.IsNullOrEmpty(docsProductsFile))
 			{
 				ExchangeOps.PackProductsToZip(configFolder, exchangeFolder);
@@ -747,7 +748,7 @@ namespace Alnotor.Warehouse
 				if (!isExchangeFolderNetworkPath)
 				{
 					//TSD does not understand zipped products yet
-					ExchangeOps.TryCopyFile(docsProductsFile, Path.Combine(exchangeFolder, ExchangerCommon.PRODUCTS_FILENAME));
+					ExchangeOps.TryCopyFile(docsProductsFile, Path.Combine(exchangeFolder, PRODUCTS_FILENAME));
 					ExchangeOps.TryCopyFile(GetLocalFileNameFromExchangeFolder(configFolder, "productsIndex.txt"), Path.Combine(exchangeFolder, "productsIndex.txt"));
 					ExchangeOps.TryCopyFile(GetLocalFileNameFromExchangeFolder(configFolder, "products.trie"), Path.Combine(exchangeFolder, "products.trie"));
 					ExchangeOps.TryCopyFile(GetLocalFileNameFromExchangeFolder(configFolder, "products.trie.1"), Path.Combine(exchangeFolder, "products.trie.1"));
@@ -769,25 +770,25 @@ namespace Alnotor.Warehouse
 
 			string resultConfigFolder = configFolder;
 
-			string appInfoFileName = Path.Combine(resultConfigFolder, ExchangerCommon.APPINFO_FILENAME);
+			string appInfoFileName = Path.Combine(resultConfigFolder, APPINFO_FILENAME);
 			var info = currentApp.CreateAppInstanceInfo(true, false);
 			string text = info.Serialize();
 			ExchangeOps.SaveXmlContent(appInfoFileName, text);
-			ExchangeOps.TryCopyFile(appInfoFileName, Path.Combine(exchangeFolder, ExchangerCommon.APPINFO_FILENAME));
+			ExchangeOps.TryCopyFile(appInfoFileName, Path.Combine(exchangeFolder, APPINFO_FILENAME));
 
-			string sourceFileName = Path.Combine(sourceFolder, ExchangerCommon.ENV_FILENAME);
+			string sourceFileName = Path.Combine(sourceFolder, ENV_FILENAME);
 			if (File.Exists(sourceFileName))
 			{
 				CopyEnvironmentForTSD();
 			}
 
-			sourceFileName = Path.Combine(sourceFolder, ExchangerCommon.WAREHOUSES_FILENAME);
+			sourceFileName = Path.Combine(sourceFolder, WAREHOUSES_FILENAME);
 			if (File.Exists(sourceFileName))
-				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, ExchangerCommon.WAREHOUSES_FILENAME));
+				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, WAREHOUSES_FILENAME));
 
-			sourceFileName = Path.Combine(sourceFolder, ExchangerCommon.AUTH_FILENAME);
+			sourceFileName = Path.Combine(sourceFolder, AUTH_FILENAME);
 			if (File.Exists(sourceFileName))
-				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, ExchangerCommon.AUTH_FILENAME));
+				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, AUTH_FILENAME));
 
 			// Resources from the application folder are copied before those from the data folder,
 			// so data-folder resources with the same name replace them.
@@ -806,9 +807,9 @@ namespace Alnotor.Warehouse
 
 			this.UploadFiles(sourceFolder, "lang*.txt", exchangeFolder);
 
-			sourceFileName = Path.Combine(sourceFolder, ExchangerCommon.PALLETS_FILENAME);
+			sourceFileName = Path.Combine(sourceFolder, PALLETS_FILENAME);
 			if (File.Exists(sourceFileName))
-				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, ExchangerCommon.PALLETS_FILENAME));
+				ExchangeOps.TryCopyFile(sourceFileName, Path.Combine(exchangeFolder, PALLETS_FILENAME));
 
 			this.WriteLicenses(exchangeFolder, configFolder, false);
 
@@ -851,7 +852,7 @@ namespace Alnotor.Warehouse
 		{
 			ExchangeOps.SaveProducts(book, useFullTextSearch, configFolder);
 
-			ExchangeOps.UploadFile(Path.Combine(configFolder, ExchangerCommon.PRODUCTS_FILENAME), Path.Combine(docsFolder, ExchangerCommon.PRODUCTS_FILENAME));
+			ExchangeOps.UploadFile(Path.Combine(configFolder, PRODUCTS_FILENAME), Path.Combine(docsFolder, PRODUCTS_FILENAME));
 			ExchangeOps.UploadFile(Path.Combine(configFolder, "productsIndex.txt"), Path.Combine(docsFolder, "productsIndex.txt"));
 			ExchangeOps.UploadFile(Path.Combine(configFolder, "products.ver"), Path.Combine(docsFolder, "products.ver"));
 			ExchangeOps.UploadFile(Path.Combine(configFolder, "products.trie"), Path.Combine(docsFolder, "products.trie"));

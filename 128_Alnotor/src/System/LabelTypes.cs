@@ -8,6 +8,7 @@ namespace System
 		Text = 0, // the content is just a standard text. print it as is.
 		Xml,      // the content is a xml containing a representation of the label, which will have to be handled and/or converted.
 		Xaml,     // the content is a xaml containing a representation of the label as expected by the Xaml framework
-		XmlR      // the content is a xml containing a representation of the label, which will have to be handled and/or converted for R750
+		XmlR,     // the content is a xml containing a representation of the label, which will have to be handled and/or converted for R750
+		None      // no type given: the storage connector keeps such a template in its .lbl file, else in a .raw file
 	}
 }

@@ -12,6 +12,10 @@ namespace Alnotor.Infrastructure
 		Folder = 1,
 		Server = 2,
 		Web = 3,
-		InSameProcess = Server
+		InSameProcess = Server,
+		// The storage connector's names: DataServer for a connection to the data server, ConnectionExchange
+		// for the exchange through a connection's folder.
+		DataServer = Server,
+		ConnectionExchange = Folder
 	}
 }

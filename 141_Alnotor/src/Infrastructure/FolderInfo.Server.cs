@@ -13,6 +13,29 @@ namespace Alnotor.Infrastructure
 		public string MainPatchesFolder { get { return Path.Combine(MainDataFolder, PATH_PATCHES); } }
 		public string LicenseFolder { get { return Path.Combine(appInstance.Folder, "Licenses"); } }
 		public string PlatformLicenseDir { get { return GetPlatformLicenseDir(); } }
+		public string LabelTemplatesFolder { get { return Path.Combine(appInstance.Folder, PATH_LABELTEMPLATES); } }
+
+		/// <summary>
+		/// Where the exchangers keep copies of the main data files (environment, books) they replace;
+		/// created on first use, as the platform folders are.
+		/// </summary>
+		public string MainBackupFolder
+		{
+			get
+			{
+				string folder = Path.Combine(MainDataFolder, PATH_BACKUP);
+				CreateDirWithFullRights(folder);
+				return folder;
+			}
+		}
+
+		/// <summary>
+		/// The log file of one function in the database's main data folder, e.g. Server\Logs\SystemInfo.log.
+		/// </summary>
+		public string GetMainLogFilePath(LogFunction logFunction)
+		{
+			return Path.Combine(Path.Combine(MainDataFolder, PATH_LOGS), logFunction + ".log");
+		}
 
 		/// <summary>
 		/// The data folder of a connection (a connector) of the database.
