@@ -211,7 +211,7 @@ namespace Alnotor.Warehouse
             Alnotor.Warehouse.ProductsBook book = Connector.GetProducts();
             if (book != null)
             {
-                return book.Products;
+                return ProductsBook.Products;
             }
             return null;
         }
@@ -222,14 +222,14 @@ namespace Alnotor.Warehouse
             Alnotor.Warehouse.PalletsBook book = Connector.GetPallets();
             if (book == null)
                 return null;
-            return book.Pallets;
+            return PalletsBook.Pallets;
         }
 
         /// <inheritdoc />
         public override void SetPallets(PalletCollection pallets)
         {
             Alnotor.Warehouse.PalletsBook book = new Alnotor.Warehouse.PalletsBook();
-            book.Pallets = pallets;
+            PalletsBook.Pallets = pallets;
             Connector.SetPallets(book);
         }
 
@@ -245,13 +245,13 @@ namespace Alnotor.Warehouse
             // replaces any existing user with the same Id rather than being duplicated.
             Authorization authorization = Connector.GetAuthorization();
             if (overwriteAllExisting)
-                authorization.Users.Clear();
+                Authorization.Users.Clear();
             foreach (User user in users)
             {
-                User existingUser = authorization.Users.FindById(user.Id);
+                User existingUser = Authorization.Users.FindById(user.Id);
                 if (existingUser != null)
-                    authorization.Users.Remove(existingUser);
-                authorization.Users.Add(user);
+                    Authorization.Users.Remove(existingUser);
+                Authorization.Users.Add(user);
             }
             Connector.SetAuthorization(authorization);
         }

@@ -223,7 +223,7 @@ namespace Alnotor.Warehouse
                 retval = new ProductsBook();
             // Replaces the shared product list with the loaded products even when the load failed
             // and an empty book was created.
-            ProductsBook.InternalProducts = new ServerProductsList(retval.Products);
+            ProductsBook.InternalProducts = new ServerProductsList(ProductsBook.Products);
 
             return retval;
         }
@@ -967,7 +967,7 @@ namespace Alnotor.Warehouse
             {
                 retVal = new PalletsBook();
                 // An empty book created here is given a version right away.
-                retVal.UpdateVersion();
+                PalletsBook.UpdateVersion();
             }
 			return retVal;
 		}
@@ -979,7 +979,7 @@ namespace Alnotor.Warehouse
 		{
             if (palletsBook == null) return;
             // The version is updated on every save, so a caller's book is changed by this call.
-            palletsBook.UpdateVersion();
+            PalletsBook.UpdateVersion();
 			var strXml = this.storageConnector.SaveObjectToString(palletsBook);
 			this.DataStorage.SetPalletsBook(strXml);
 		}

@@ -45,7 +45,7 @@ namespace Alnotor.Warehouse
 			this.storageConnector = storageConnector;
 		}
 
-		public Alnotor.DataStorage DataStorage
+		public DataStorage DataStorage
 		{
 			get
 			{

@@ -6,6 +6,7 @@ using System.Data.SQLite;
 namespace Alnotor.Warehouse
 {
     using System.Runtime.InteropServices;
+    using Alnotor.Warehouse.Com.ExchangeHelpers;
 
     /// <summary>
     /// Exchanger over a server data store. Uploaded rows are buffered per table and sent in
