@@ -26,55 +26,40 @@ namespace Alnotor.Warehouse.Com.ExchangeHelpers
             this.storageConnector = storageConnector;
         }
 
-        #region IDataPageRetriever Members
-
         public object[] SupplyPageOfData(int lowerPageBoundary, int rowsPerPage)
         {
+            IList items = null;
             try
             {
                 string serialized = dataStorage.GetCollectionItems(guidCollection, lowerPageBoundary, rowsPerPage);
-                if (string.IsNullOrEmpty(serialized))
-                    return new object[0];
-                var items = storageConnector.LoadObjectFromString(serialized) as IList;
-                if (items == null)
-                    return new object[0];
-                var page = new object[items.Count];
-                items.CopyTo(page, 0);
-                return page;
+                if (!string.IsNullOrEmpty(serialized))
+                    items = storageConnector.LoadObjectFromString(serialized) as IList;
             }
             catch (Exception ex)
             {
-                string message = string.Format("CollectionBaseDataPageRetriever::SupplyPageOfData({0}, {1}) failed", lowerPageBoundary, rowsPerPage);
-                Log.Write(message, ex);
-                return new object[0];
+                Log.Write(string.Format("CollectionBaseDataPageRetriever::SupplyPageOfData({0}, {1}) failed", lowerPageBoundary, rowsPerPage), ex);
             }
+            var page = new object[items == null ? 0 : items.Count];
+            if (items != null) items.CopyTo(page, 0);
+            return page;
         }
 
         /// <summary>
-        /// The count is asked once and kept.
+        /// The count is asked once and kept; a failed request counts as an empty collection.
         /// </summary>
         public int GetCount()
         {
             try
             {
-                if (count < 0)
-                    count = dataStorage.GetCollectionCount(guidCollection);
-                return count;
+                if (count < 0) count = dataStorage.GetCollectionCount(guidCollection);
             }
             catch
             {
                 return 0;
             }
+            return count;
         }
 
-        #endregion
-
-        #region IDisposable Members
-
-        public void Dispose()
-        {
-        }
-
-        #endregion
+        public void Dispose() { }
     }
 }
