@@ -18,7 +18,7 @@ namespace Alnotor.Reflect
    /// <summary>
    /// Класс для проксирования объекта с сопоставлениями альясов
    /// </summary>
-   public class ReflectionProxy : IReflect
+   public class ReflectionProxy : IReflect, _1C.ILanguageExtender
    {
 
       private static object _lockAliasFillObject = new object();
