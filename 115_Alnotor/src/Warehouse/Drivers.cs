@@ -11,6 +11,7 @@ using Alnotor.Infrastructure;
 using Alnotor.ZalvaVik.Desktop;
 using PortableDevices;
 using MultiLang;
+using Alnotor.Connectivity;
 
 namespace Alnotor.Warehouse
 {
