@@ -338,6 +338,8 @@ namespace Alnotor.Warehouse
 
 		string GetDeviceId();
 
+		string GetLastExchangeInfo(string subFolder);
+
 		string CombinePath(string path1, string path2);
 	}
 }

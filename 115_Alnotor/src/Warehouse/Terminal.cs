@@ -548,6 +548,30 @@ namespace Alnotor.Warehouse
 			return RemoteFile.GetLastWriteTime(remoteDev, strFile);
 		}
 
+		/// <summary>
+		/// The ExchangeInfo file that ZalvaVik leaves in its data folder on the device, as text; empty when the program
+		/// folder or the file is not found, as with the other drivers.
+		/// </summary>
+		public string GetLastExchangeInfo(string subFolder)
+		{
+			try
+			{
+				string progDir = GetProgDir();
+				if (string.IsNullOrEmpty(progDir)) return "";
+
+				string remoteFile = CombinePath(CombinePath(progDir, subFolder), "ExchangeInfo");
+				if (!DeviceFileExists(remoteFile)) return "";
+
+				string localFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ExchangeInfo");
+				CopyFileFromDevice(localFile, remoteFile, true);
+				return System.IO.File.ReadAllText(localFile, System.Text.Encoding.UTF8);
+			}
+			catch
+			{
+				return "";
+			}
+		}
+
 		public string CombinePath(string path1, string path2)
 		{
 			return System.IO.Path.Combine(path1, path2);

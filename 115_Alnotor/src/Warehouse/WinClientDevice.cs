@@ -201,6 +201,15 @@ namespace Alnotor.Warehouse
             return WinMachineHardwareId.WinPrefixValue();
         }
 
+        /// <summary>
+        /// The ExchangeInfo file in the client's data folder, as text; empty when it is not there, as with the other drivers.
+        /// </summary>
+        public string GetLastExchangeInfo(string subFolder)
+        {
+            string file = Path.Combine(Path.Combine(documentsPath, subFolder), "ExchangeInfo");
+            return File.Exists(file) ? File.ReadAllText(file, System.Text.Encoding.UTF8) : "";
+        }
+
         public string CombinePath(string path1, string path2)
         {
             return Path.Combine(path1, path2);
