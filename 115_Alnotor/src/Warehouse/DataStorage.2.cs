@@ -11,13 +11,37 @@ namespace Alnotor.Warehouse {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.3053")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="DataStorageSoap", Namespace="http://alnotor.ru/EasyWarehouse")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(object[]))]
-    [System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    // The class attributes stand once, in Alnotor.Warehouse.cs.
     public partial class DataStorage : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        // The backing fields of the events below (their accessors name them).
+        private GetDocumentByBarcodeCompletedEventHandler bf;
+        private SubmitDocumentsCompletedEventHandler bg;
+        private GetDocumentByIdCompletedEventHandler bh;
+        private GetDistributedDocumentsCountForTypesCompletedEventHandler bi;
+        private GetDistributedDocumentsCountCompletedEventHandler bj;
+        private GetServerHostedDescriptionsCompletedEventHandler bk;
+        private GetAllDocumentsCompletedEventHandler bl;
+        private GetAllDocumentsWithFinishedCheckCompletedEventHandler bm;
+        private SetDocumentsCompletedEventHandler bn;
+        private SetDocumentsFromTerminalCompletedEventHandler bo;
+        private SetInProcessDocumentCompletedEventHandler bp;
+        private ReleaseDocumentsCompletedEventHandler bq;
+        private RemoveDocumentCompletedEventHandler bt;
+        private RemoveDocumentsByBarcodeCompletedEventHandler bu;
+        private RemoveDocumentsCompletedEventHandler bv;
+        private CheckRemovingDocumentsFromTerminalCompletedEventHandler bx;
+        private SetTablesInfoCompletedEventHandler bz;
+        private SetTableCompletedEventHandler ca;
+        private GetTableCompletedEventHandler cb;
+        private GetTableVersionCompletedEventHandler cc;
+        private RemoveTableCompletedEventHandler cd;
+        private GetAllTablesCompletedEventHandler ce;
+        private SetTablesCompletedEventHandler cf;
+        private CheckUpdateStatusCompletedEventHandler cg;
+        private GetEnvironmentCompletedEventHandler ch;
+        private SetEnvironmentCompletedEventHandler ci;
+        private SetDocumentTypeCompletedEventHandler cj;
         
         private static void CombineEventHandler<T>(ref T handlerField, T value) where T : class {
             T current = handlerField;

@@ -477,6 +477,20 @@ namespace Alnotor.Warehouse {
             this.GetDevicesAsync(null);
         }
         
+        public void GetDevicesAsync(object userState) {
+            if ((this.GetDevicesOperationCompleted == null)) {
+                this.GetDevicesOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGetDevicesOperationCompleted);
+            }
+            this.InvokeAsync("GetDevices", new object[0], this.GetDevicesOperationCompleted, userState);
+        }
+        
+        private void OnGetDevicesOperationCompleted(object arg) {
+            if ((this.GetDevicesCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.GetDevicesCompleted(this, new GetDevicesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
         /// <summary>
         /// The events declared below follow the same pattern as the Completed events above. Each is
         /// raised only if it has a subscriber.

@@ -7,6 +7,36 @@ namespace Alnotor.Warehouse {
     
     public partial class DataStorage : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
+        // The backing fields of the events below (their accessors name them).
+        private GetLicenseInfoCompletedEventHandler ac;
+        private SetLicenseCompletedEventHandler ad;
+        private PersistAllCompletedEventHandler ae;
+        private UpdateAllCompletedEventHandler af;
+        private RefreshProductsFileCompletedEventHandler ag;
+        private SaveClientErrorLogCompletedEventHandler ah;
+        private GetServerErrorsLogCompletedEventHandler ai;
+        private GetClientLogNamesCompletedEventHandler aj;
+        private GetClientLogCompletedEventHandler ak;
+        private PrintLabelWithMappingCompletedEventHandler al;
+        private PrintLabelCompletedEventHandler am;
+        private GetServerEventsBookCompletedEventHandler an;
+        private GetConnectorStateCompletedEventHandler ao;
+        private EnableConnectorCompletedEventHandler ap;
+        private DisableConnectorCompletedEventHandler aq;
+        private InitializeConnectorCompletedEventHandler ar;
+        private DeinitializeConnectorCompletedEventHandler at;
+        private SetServerEventsBookCompletedEventHandler au;
+        private GetServerSessionCompletedEventHandler av;
+        private InvokeRemoteMethodCompletedEventHandler aw;
+        private InvokeServerMethodCompletedEventHandler ax;
+        private GetPalletsBookCompletedEventHandler ay;
+        private SetPalletsBookCompletedEventHandler az;
+        private GetCurrentDateTimeCompletedEventHandler ba;
+        private CheckConnectionCompletedEventHandler bb;
+        private NeedExchangeTerminalCompletedEventHandler bc;
+        private GetDocumentsForProcessingCompletedEventHandler bd;
+        private GetDocumentForProcessingByIdCompletedEventHandler be;
+        
         /// <summary>
         /// Every event below keeps its subscribers without a lock. Each accessor reads the current
         /// delegate, builds a new one, and publishes it with Interlocked.CompareExchange only if no
