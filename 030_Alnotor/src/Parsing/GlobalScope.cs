@@ -27,6 +27,12 @@ namespace Alnotor.Parsing
         /// assembly added to Usings later is never consulted for a name that already missed.
         /// </summary>
         private static Dictionary<string, Type> cache = new Dictionary<string, Type>();
+
+        /// <summary>
+        /// Asked for the assembly of a type name that neither Type.GetType nor Usings found
+        /// (args.Name is the type name); a handler returns the assembly or null.
+        /// </summary>
+        public static event ResolveEventHandler AssemblyForTypeResolve;
         
         /// <summary>
         /// Ищет тип по полному имени
@@ -47,6 +53,15 @@ namespace Alnotor.Parsing
                 foreach (Assembly usingAssembly in GlobalScope.usings)
                 {
                     type = usingAssembly.GetType(name, false);
+                    if (type != null)
+                        break;
+                }
+
+            if (type == null && AssemblyForTypeResolve != null)
+                foreach (ResolveEventHandler handler in AssemblyForTypeResolve.GetInvocationList())
+                {
+                    Assembly assembly = handler(null, new ResolveEventArgs(name));
+                    type = assembly == null ? null : assembly.GetType(name, false);
                     if (type != null)
                         break;
                 }

@@ -36,10 +36,32 @@ namespace Alnotor.Connectivity
             set { }
         }
 
-        string IConnector.TimeoutBehavaior
+        TimeoutBehavaior IConnector.TimeoutBehavaior
         {
-            get { return timeoutBehavaior; }
+            get { TimeoutBehavaior behavaior; Enum.TryParse(timeoutBehavaior, out behavaior); return behavaior; }
             set { }
+        }
+
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
+
+        /// <summary>
+        /// Its type is unknown here, so nothing can be invoked on it.
+        /// </summary>
+        object IConnector.InvokeMethod(string methodName, object[] args)
+        {
+            throw new NotSupportedException(id);
+        }
+
+        void IConnectivityBase.Initialize()
+        {
+        }
+
+        bool IConnectivityBase.Initialized { get { return true; } }
+
+        void IConnectivityBase.CheckLicenseLimitations(List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems)
+        {
         }
 
         bool IConnectivityBase.Enabled
@@ -49,11 +71,11 @@ namespace Alnotor.Connectivity
             set { }
         }
 
-        string IConnector.GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        Type IConnector.GetResultType(Warehouse.InvokeMethodAction action)
+        public Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }

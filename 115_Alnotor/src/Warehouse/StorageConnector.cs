@@ -56,6 +56,7 @@ using SystemInfo = Alnotor.Infrastructure.SystemInfo;
 using Warehouse = Alnotor.Warehouse.Warehouse;
 using TableAccessor = Alnotor.Warehouse.TableAccessor;
 using UserGroupCollection = Alnotor.Warehouse.UserGroupCollection;
+using LicenseManager = Alnotor.Licensing.LicenseManager;
 
 
 
@@ -2518,8 +2519,8 @@ namespace Alnotor.Warehouse
 
                 Authorization am = exchangeHelper.GetAuthorization();
                 if (am == null) am = new Authorization();
-                am.Users.Clear();
-                foreach (User user in users) am.Users.Add(user);
+                Authorization.Users.Clear();
+                foreach (User user in users) Authorization.Users.Add(user);
                 exchangeHelper.SetAuthorization(am);
             }
             catch (Exception exp)
@@ -2542,7 +2543,7 @@ namespace Alnotor.Warehouse
                 // Null authorization returns null rather than an empty collection.
                 if (am == null) return null;
 
-                return am.Users;
+                return Authorization.Users;
             }
             catch (Exception exp)
             {
@@ -2563,8 +2564,8 @@ namespace Alnotor.Warehouse
 
                 Authorization am = exchangeHelper.GetAuthorization();
                 if (am == null) am = new Authorization();
-                am.Groups.Clear();
-                foreach (UserGroup group in userGroups) am.Groups.Add(group);
+                Authorization.Groups.Clear();
+                foreach (UserGroup group in userGroups) Authorization.Groups.Add(group);
                 exchangeHelper.SetAuthorization(am);
             }
             catch (Exception exp)
@@ -2586,7 +2587,7 @@ namespace Alnotor.Warehouse
                 Authorization am = exchangeHelper.GetAuthorization();
                 if (am == null) return null;
 
-                return am.Groups;
+                return Authorization.Groups;
             }
             catch (Exception exp)
             {
@@ -2610,8 +2611,10 @@ namespace Alnotor.Warehouse
                 // A fresh authorization is built, so any other data held in the stored
                 // authorization is not carried over.
                 Authorization am = new Authorization();
-                foreach (User user in users) am.Users.Add(user);
-                foreach (UserGroup group in userGroups) am.Groups.Add(group);
+                Authorization.Users.Clear();
+                Authorization.Groups.Clear();
+                foreach (User user in users) Authorization.Users.Add(user);
+                foreach (UserGroup group in userGroups) Authorization.Groups.Add(group);
                 exchangeHelper.SetAuthorization(am);
             }
             catch (Exception exp)
@@ -3428,7 +3431,7 @@ namespace Alnotor.Warehouse
                 CheckCommonInitialization();
                 if (printersBook == null) return;
                 // The book's version is updated before it is saved; a null book is ignored.
-                printersBook.UpdateVersion();
+                PrintersBook.UpdateVersion();
                 exchangeHelper.SetPrintersBook(printersBook);
             }
             catch (Exception exp)
@@ -3505,7 +3508,7 @@ namespace Alnotor.Warehouse
             {
                 CheckCommonInitialization();
                 if (cashRegistersBook == null) return;
-                cashRegistersBook.UpdateVersion();
+                CashRegistersBook.UpdateVersion();
                 exchangeHelper.SetCashRegistersBook(cashRegistersBook);
             }
             catch (Exception exp)
@@ -4087,12 +4090,12 @@ namespace Alnotor.Warehouse
                 licApp.Id = appId;
 
                 resLicInfo = new LicensingInfo(
-                    applicationName: appName,
+                    application: appName,
                     companyName: company,
                     maxClients: clientsCount,
                     endDate: (minDate == null || minDate == DateTime.MinValue ? (DateTime?)null : minDate),
-                    supportUntil: (minSupportDate == null || minSupportDate == DateTime.MinValue ? (DateTime?)null : minSupportDate),
-                    appLicData: licApp
+                    supportUntilDate: (minSupportDate == null || minSupportDate == DateTime.MinValue ? (DateTime?)null : minSupportDate),
+                    appData: licApp
                     );
 
                 return resLicInfo;
