@@ -17,6 +17,11 @@ namespace Alnotor.Security
 		Administrator = 2,
 
 		User = 3,
+
+		/// <summary>
+		/// Manages a database (StorageConnector's sign-in to a database asks for it).
+		/// </summary>
+		DatabaseManager = 4,
 	};
 
 	public interface IUserAuthenticateClient
