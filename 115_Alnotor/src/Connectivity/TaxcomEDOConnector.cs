@@ -81,14 +81,10 @@ namespace Alnotor.Connectivity
 
 		[Editor("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		[TypeConverter("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeConverter, Alnotor.ZalvaVik.Design")]
-		public string TimeoutBehavaior
+		public TimeoutBehavaior TimeoutBehavaior
 		{
-			// The enum is exposed as a string so the designer's editor and converter can work with
-			// text; the getter always returns the member name.
-			get { return timeoutBehavaior.ToString(); }
-			// Parsing ignores case, so any casing of a member name is accepted; text that names no
-			// member makes Enum.Parse throw, and the stored behaviour stays unchanged.
-			set { timeoutBehavaior = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+			get { return timeoutBehavaior; }
+			set { timeoutBehavaior = value; }
 		}
 		
 		#endregion
@@ -108,6 +104,14 @@ namespace Alnotor.Connectivity
 		{
 			return null;
 		}
+
+		// 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+		void IConnectivityBase.Initialize() { }
+		bool IConnectivityBase.Initialized { get { return true; } }
+		void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+		object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+		bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+		bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 		#endregion
 	}
 }

@@ -36,9 +36,10 @@ namespace Alnotor.Connectivity
             set { }
         }
 
-        string IConnector.TimeoutBehavaior
+        TimeoutBehavaior IConnector.TimeoutBehavaior
         {
-            get { return timeoutBehavaior; }
+            // The name read from the XML, or ThrowException where it names no member.
+            get { TimeoutBehavaior value; Enum.TryParse(timeoutBehavaior, true, out value); return value; }
             set { }
         }
 
@@ -49,14 +50,21 @@ namespace Alnotor.Connectivity
             set { }
         }
 
-        string IConnector.GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        Type IConnector.GetResultType(Warehouse.InvokeMethodAction action)
+        public Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         /// <summary>
         /// Writes nothing; the raw XML is written by WriteXml instead.

@@ -541,21 +541,14 @@ namespace Alnotor.Connectivity.ActiveMQ
             set { _nTimeout = value; }
         }
 
-        /// <summary>
-        /// Stored as the enum but exposed as a string so the grid and serialization work with its
-        /// name.
-        /// </summary>
         private TimeoutBehavaior _timeoutBehaviour = Alnotor.Connectivity.TimeoutBehavaior.ThrowException;
         [Category(CATEGORY_BEHAVIOR)]
         [TypeConverter("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeConverter, Alnotor.ZalvaVik.Design")]
         [Editor("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
-        public string TimeoutBehavaior
+        public TimeoutBehavaior TimeoutBehavaior
         {
-            // Returns the enum member name, so renaming a member changes the saved value.
-            get { return _timeoutBehaviour.ToString(); }
-            // Parsing ignores case; a null or unknown name makes Enum.Parse throw, and the stored
-            // value stays unchanged.
-            set { _timeoutBehaviour = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+            get { return _timeoutBehaviour; }
+            set { _timeoutBehaviour = value; }
         }
 
         #endregion Свойства Id, Enabled, Timeout, TimeoutBehavaior
@@ -580,6 +573,13 @@ namespace Alnotor.Connectivity.ActiveMQ
             return null;
         }
 
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
         #endregion
     }
 }

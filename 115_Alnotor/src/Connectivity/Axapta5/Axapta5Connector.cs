@@ -19,11 +19,11 @@ namespace Alnotor.Connectivity.Axapta5
         private string objectServer;
         private string configurationName;
 
-        public override string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        public override Type GetResultType(Warehouse.InvokeMethodAction action)
+        public Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }
@@ -31,10 +31,14 @@ namespace Alnotor.Connectivity.Axapta5
         /// Always reports true.
         /// </summary>
         [System.ComponentModel.Browsable(false)]
-        public bool Initialized
+        public override bool Initialized
         {
             get { return true; }
         }
+        // 082's ConnectorBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { return null; }
         [ml_Description("BLL99w-661", "User name.")]
         public string UserName
         {

@@ -37,5 +37,10 @@ namespace Alnotor.Connectivity.BackupDataPlugin
         /// </summary>
         [ml_Description("BLL-Pw-682", "A list of table names to reserve.")]
         public string BackupTables { get; set; }
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        void IPlugin.Deinitialize() { }
     }
 }

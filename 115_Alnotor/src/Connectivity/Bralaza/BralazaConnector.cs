@@ -71,14 +71,13 @@ namespace Alnotor.Connectivity.Bralaza
         }
 
         /// <summary>
-        /// Default ThrowException; the setter parses case-insensitively and throws on an unknown
-        /// name.
+        /// Default ThrowException.
         /// </summary>
         TimeoutBehavaior timeoutBehavaior = Alnotor.Connectivity.TimeoutBehavaior.ThrowException;
-        public string TimeoutBehavaior
+        public TimeoutBehavaior TimeoutBehavaior
         {
-            get { return timeoutBehavaior.ToString(); }
-            set { timeoutBehavaior = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+            get { return timeoutBehavaior; }
+            set { timeoutBehavaior = value; }
         }
 
         public BralazaConnector()
@@ -135,6 +134,14 @@ namespace Alnotor.Connectivity.Bralaza
         {
             return typeof(Row);
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         #endregion
     }

@@ -86,7 +86,7 @@ namespace Alnotor.Connectivity.CloudLite
         }
 
         [Browsable(false)]
-        public string TimeoutBehavaior { get; set; }
+        public TimeoutBehavaior TimeoutBehavaior { get; set; }
 
         public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
@@ -97,5 +97,10 @@ namespace Alnotor.Connectivity.CloudLite
         {
             return null;
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { Initialized = true; }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Alnotor.WM;
 using Alnotor.Warehouse;
 using MultiLang;
 
@@ -60,7 +59,7 @@ namespace Alnotor.Connectivity.ExcelCsv
         [Browsable(false)]
         public string TemplatesFolder { get { return this.templatesFolder; } set { this.templatesFolder = value; } }
 
-        private ConverterType converterType = ConverterType.Utf8;
+        private ConverterType converterType = ConverterType.Csv;
         [Browsable(false)]
         public ConverterType ConverterType { get { return converterType; } set { this.converterType = value; } }
 
@@ -90,6 +89,11 @@ namespace Alnotor.Connectivity.ExcelCsv
         {
             return null;
         }
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        void IPlugin.Deinitialize() { }
 
         [ml_Category("BLL9DA-592", "Document Event Handlers")]
         [ml_DisplayName("BLL9DA-598", "The document is completed")]

@@ -26,7 +26,7 @@ namespace Alnotor.Connectivity.OneC
         /// <summary>
         /// Field initialisers run before the constructor, which overrides several of them.
         /// </summary>
-        private SerializationType serializationType = SerializationType.Unknown;
+        private SerializationType serializationType = SerializationType.Auto;
 
         [ml_Description("BLL-aA-700", "The path to the database folder (When working with a file database).")]
         public string Path // path to database folder
@@ -175,8 +175,7 @@ namespace Alnotor.Connectivity.OneC
             // Overwritten with 0 a few lines below, so 30 never survives construction.
             this.ComConnectorPoolTimeout = 30;
             Timeout = 90000;
-            // Stored as the enum name string, matching the string-typed property.
-            TimeoutBehavaior = Connectivity.TimeoutBehavaior.ThrowException.ToString();
+            TimeoutBehavaior = Connectivity.TimeoutBehavaior.ThrowException;
             AutoCloseHungSession = false;
             this.OneCVer = OneCVersion.OneC_83;
             // This later assignment is the effective default pool timeout.
@@ -184,7 +183,14 @@ namespace Alnotor.Connectivity.OneC
             // Replaces the Application default from the field initialiser.
             OneCTypeName = ConnectorTypeName.ComConnector;
             this.MaxConcurrentWaitingConnections = 48;
-            SerializationType = SerializationType.Unknown;
+            SerializationType = SerializationType.Auto;
         }
+
+        // 082's ConnectorBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        [Browsable(false)]
+        public override bool Initialized { get { return true; } }
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { return null; }
     }
 }

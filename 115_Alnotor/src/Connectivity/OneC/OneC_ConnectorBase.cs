@@ -22,10 +22,6 @@ namespace Alnotor.Connectivity.OneC
         /// Zero is the default; no range check is made on assignment.
         /// </summary>
         int timeout = 0;
-        /// <summary>
-        /// The enum is kept internally, but the public property exposes it as a string so the
-        /// designer's converter and editor can work with text.
-        /// </summary>
         TimeoutBehavaior timeoutBehavaior = Alnotor.Connectivity.TimeoutBehavaior.ThrowException;
         string connectionString = "";
         #endregion
@@ -52,12 +48,10 @@ namespace Alnotor.Connectivity.OneC
 
         [System.ComponentModel.TypeConverter("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeConverter, Alnotor.ZalvaVik.Design")]
         [System.ComponentModel.Editor("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeEditor, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
-        public string TimeoutBehavaior
+        public TimeoutBehavaior TimeoutBehavaior
         {
-            get { return timeoutBehavaior.ToString(); }
-            // Parsing ignores case; a name that is not a member of the enum throws from
-            // Enum.Parse, and the stored value stays unchanged.
-            set { timeoutBehavaior = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+            get { return timeoutBehavaior; }
+            set { timeoutBehavaior = value; }
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -135,6 +129,13 @@ namespace Alnotor.Connectivity.OneC
         {
             return null;
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         #endregion
     }

@@ -90,11 +90,10 @@ namespace Alnotor.Connectivity.OneCERP
 
         [TypeConverter("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeConverter, Alnotor.ZalvaVik.Design")]
         [Editor("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeEditor, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
-        public string TimeoutBehavaior
+        public TimeoutBehavaior TimeoutBehavaior
         {
-            get { return timeoutBehavaior.ToString(); }
-            // Case-insensitive; an unknown or null name throws.
-            set { timeoutBehavaior = (TimeoutBehavaior)System.Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+            get { return timeoutBehavaior; }
+            set { timeoutBehavaior = value; }
         }
 
         #region IConnector Members
@@ -111,6 +110,14 @@ namespace Alnotor.Connectivity.OneCERP
         {
             return null;
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         #endregion
     }

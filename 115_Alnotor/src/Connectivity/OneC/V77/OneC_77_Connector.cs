@@ -30,7 +30,11 @@ namespace Alnotor.Connectivity.OneC.V77
         /// Always reports true.
         /// </summary>
         [Browsable(false)]
-        public bool Initialized { get { return true; } }
+        public override bool Initialized { get { return true; } }
+        // 082's ConnectorBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { return null; }
 
         [Browsable(false)]
         public string ConnectionString { get { return connectionString; } }
@@ -73,11 +77,11 @@ namespace Alnotor.Connectivity.OneC.V77
         /// <summary>
         /// Returns an empty text and null type for every action.
         /// </summary>
-        public override string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        public override Type GetResultType(Warehouse.InvokeMethodAction action)
+        public Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }

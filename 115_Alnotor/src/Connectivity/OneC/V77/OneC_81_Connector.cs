@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 
-using Alnotor.Warehouse.Common;
 using Alnotor.Warehouse.Design;
 
 namespace Alnotor.Connectivity.OneC.V77
@@ -104,5 +103,14 @@ namespace Alnotor.Connectivity.OneC.V77
             get { return database; }
             set { database = value; }
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
+        int IConnector.Timeout { get; set; }
+        TimeoutBehavaior IConnector.TimeoutBehavaior { get; set; }
     }
 }

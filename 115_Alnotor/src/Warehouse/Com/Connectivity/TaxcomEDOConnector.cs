@@ -105,14 +105,10 @@ namespace Alnotor.Warehouse.Com.Connectivity
         /// </summary>
         [System.ComponentModel.Editor("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeEditor, Alnotor.ZalvaVik.Design", typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.TypeConverter("Alnotor.Warehouse.Design.TimeoutBehavaiorTypeConverter, Alnotor.ZalvaVik.Design")]
-        public string TimeoutBehavaior
+        public TimeoutBehavaior TimeoutBehavaior
         {
-            // The property is exposed as a string rather than the enum so the custom editor and
-            // converter below can work with plain names.
-            get { return this.timeoutBehavaior.ToString(); }
-            // The parse ignores case, so "throwexception" is accepted, but a null value or a name
-            // not defined in the enum throws and leaves the previous behaviour in place.
-            set { this.timeoutBehavaior = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
+            get { return this.timeoutBehavaior; }
+            set { this.timeoutBehavaior = value; }
         }
 
         public string GetDisplayTextForAction(InvokeMethodAction action)
@@ -124,5 +120,13 @@ namespace Alnotor.Warehouse.Com.Connectivity
         {
             return null;
         }
+
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
     }
 }
