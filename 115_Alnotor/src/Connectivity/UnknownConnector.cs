@@ -38,30 +38,9 @@ namespace Alnotor.Connectivity
 
         TimeoutBehavaior IConnector.TimeoutBehavaior
         {
-            get { TimeoutBehavaior behavaior; Enum.TryParse(timeoutBehavaior, out behavaior); return behavaior; }
+            // The name read from the XML, or ThrowException where it names no member.
+            get { TimeoutBehavaior value; Enum.TryParse(timeoutBehavaior, true, out value); return value; }
             set { }
-        }
-
-        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
-
-        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
-
-        /// <summary>
-        /// Its type is unknown here, so nothing can be invoked on it.
-        /// </summary>
-        object IConnector.InvokeMethod(string methodName, object[] args)
-        {
-            throw new NotSupportedException(id);
-        }
-
-        void IConnectivityBase.Initialize()
-        {
-        }
-
-        bool IConnectivityBase.Initialized { get { return true; } }
-
-        void IConnectivityBase.CheckLicenseLimitations(List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems)
-        {
         }
 
         bool IConnectivityBase.Enabled
@@ -79,6 +58,13 @@ namespace Alnotor.Connectivity
         {
             return null;
         }
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        void IConnectivityBase.Initialize() { }
+        bool IConnectivityBase.Initialized { get { return true; } }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         /// <summary>
         /// Writes nothing; the raw XML is written by WriteXml instead.
