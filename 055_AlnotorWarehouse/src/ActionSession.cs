@@ -101,7 +101,7 @@ namespace Alnotor.Warehouse
                 case "currentdate":             // Текущая дата
                     return DateTime.Now;
                 case "warehouses":              // Список складов
-                    return Environment.Warehouses;
+                    return Environment.Instance.Warehouses;
                 case "globalvars":              // Глобальные переменные
                     return GlobalVars.GetOne();
                 case "go":
@@ -147,7 +147,7 @@ namespace Alnotor.Warehouse
 
             // A table name found here always yields a fresh HybridTable wrapper; a session value
             // with the same name is then never returned.
-            DocumentTableInfo tableInfo = Environment.Tables.FindByName(name);
+            DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(name);
             if (tableInfo != null)
                 return new HybridTable(Document, tableInfo);
 

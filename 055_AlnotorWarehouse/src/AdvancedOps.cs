@@ -31,15 +31,15 @@ namespace Alnotor.Warehouse
 			ServerSession session = ServerSession.Get();
 			Warehouse warehouse = null;
 			if (session == null)
-				warehouse = Environment.Warehouses.FindById(warehouseId);
+				warehouse = Environment.Instance.Warehouses.FindById(warehouseId);
 			else
-				warehouse = Environment.Warehouses.FindById(session.DeviceInfo.WarehouseId);
+				warehouse = Environment.Instance.Warehouses.FindById(session.DeviceInfo.WarehouseId);
 
 			if (warehouse == null)
 			{
 				// An unknown warehouse falls back to the first one; null only when none exist.
-				if (Environment.Warehouses.Count > 0)
-					warehouse = Environment.Warehouses[0];
+				if (Environment.Instance.Warehouses.Count > 0)
+					warehouse = Environment.Instance.Warehouses[0];
 				else
 					return null;
 			}

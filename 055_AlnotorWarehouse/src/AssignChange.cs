@@ -133,7 +133,7 @@ namespace Alnotor.Warehouse
 					Type fieldNativeType = typeof(object);
 					FieldValueCollection destinationFields = null;
 
-					var dtype = Environment.DocumentTypes.FindByName(document.DocumentTypeName);
+					var dtype = Environment.Instance.DocumentTypes.FindByName(document.DocumentTypeName);
 					if (dtype == null)
 						throw new Exception("Не найден тип " + document.DocumentTypeName);
 

@@ -11,14 +11,14 @@ namespace Alnotor.Warehouse
         /// </summary>
         public void UploadTemplateCells(CellCollection cells, string warehouseStorageId, bool overwrite)
         {
-            var wh = Environment.Warehouses.FindByStorageId(warehouseStorageId);
+            var wh = Environment.Instance.Warehouses.FindByStorageId(warehouseStorageId);
             if (wh == null)
             {
-                wh = Environment.Warehouses.FindById(warehouseStorageId);
+                wh = Environment.Instance.Warehouses.FindById(warehouseStorageId);
             }
-            if (wh == null && Environment.Warehouses.Count == 1)
+            if (wh == null && Environment.Instance.Warehouses.Count == 1)
             {
-                wh = Environment.Warehouses[0];
+                wh = Environment.Instance.Warehouses[0];
             }
             if (wh == null)
             {
@@ -44,8 +44,8 @@ namespace Alnotor.Warehouse
             // and no cells, nothing is written.
             if (hasChanges)
             {
-                Alnotor.Warehouse.Environment.UpdateEnvironmentVersion(true, true);
-                Alnotor.Warehouse.Environment.Persist(false);
+                Alnotor.Warehouse.Environment.Instance.UpdateEnvironmentVersion(true, true);
+                Alnotor.Warehouse.Environment.Instance.Persist(false);
             }
         }
     }

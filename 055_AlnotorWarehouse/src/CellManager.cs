@@ -77,7 +77,7 @@ namespace Alnotor.Warehouse
             if (warehouseStorageId == null)
                 return null;
 
-            var warehouses = Environment.Warehouses;
+            var warehouses = Environment.Instance.Warehouses;
             var warehouse = warehouses.FindByStorageId(warehouseStorageId);
             if (warehouse == null)
                 warehouse = warehouses.FindById(warehouseStorageId);
@@ -409,8 +409,8 @@ namespace Alnotor.Warehouse
 		{
             //Fix: временное исправление проблем с упрощенной настройкой слоев, где склад не обязательно определять
             var warehouse = GetWarehouse(strWarehouseId);
-		    if (warehouse == null && Environment.Warehouses.Count == 1)
-		        warehouse = Environment.Warehouses[0];
+		    if (warehouse == null && Environment.Instance.Warehouses.Count == 1)
+		        warehouse = Environment.Instance.Warehouses[0];
             if (warehouse == null)
                 throw new Exception(string.Format("Склад с указанным Id='{0}' не найден.", strWarehouseId));
 
@@ -468,7 +468,7 @@ namespace Alnotor.Warehouse
         public object GetCellByIdentity(string identity, string warehouseId, DeviceInfo deviceInfo, bool byIdOnly = false)
         {
             object result = null;
-            System.Collections.IList searchOrder = Environment.CellSearchOrder;
+            System.Collections.IList searchOrder = Environment.Instance.CellSearchOrder;
             if (searchOrder == null || searchOrder.Count == 0)
                 searchOrder = new[] { DataSearchMode.Server, DataSearchMode.Erp };
 

@@ -547,7 +547,7 @@ namespace Alnotor.Warehouse
                 if (string.IsNullOrEmpty(tUserId))
                     return "";
 
-                User u = Environment.Users.FindById(tUserId);
+                User u = Environment.Instance.Users.FindById(tUserId);
                 if (u != null)
                 {
                     userName = u.Name;
@@ -1422,7 +1422,7 @@ namespace Alnotor.Warehouse
             {
                 if (string.IsNullOrEmpty(documentTypeName))
                     return null;
-                return Environment.DocumentTypes.FindByName(documentTypeName);
+                return Environment.Instance.DocumentTypes.FindByName(documentTypeName);
             }
         }
 
@@ -1717,7 +1717,7 @@ namespace Alnotor.Warehouse
                             FieldInfo fieldInfo = null;
                             try
                             {
-                                fieldInfo = Environment.DocumentTypes.FindByName(this.DocumentTypeName).Columns.FindByFieldName(fieldValue.FieldName);
+                                fieldInfo = Environment.Instance.DocumentTypes.FindByName(this.DocumentTypeName).Columns.FindByFieldName(fieldValue.FieldName);
                             }
                             catch { }
 
@@ -2430,7 +2430,7 @@ namespace Alnotor.Warehouse
             Dictionary<string, string> newUsers = new Dictionary<string, string>();
             if (string.IsNullOrEmpty(this.appointment))
             {
-                foreach (UserGroup userGroup in Environment.Groups)
+                foreach (UserGroup userGroup in Environment.Instance.Groups)
                     if (userGroup.ContainsDocumentTypeName(this.documentTypeName))
                         foreach (User user in userGroup.Users)
                             if (!newUsers.ContainsKey(user.Id))
@@ -2444,7 +2444,7 @@ namespace Alnotor.Warehouse
                 string[] appArr = this.Appointment.Split('|');
                 foreach (string str in appArr)
                 {
-                    User appUser = Environment.Users.FindById(str);
+                    User appUser = Environment.Instance.Users.FindById(str);
                     if (appUser != null)
                     {
                         if (!newUsers.ContainsKey(appUser.Id))
@@ -2452,7 +2452,7 @@ namespace Alnotor.Warehouse
                     }
                     else
                     {
-                        UserGroup appGroup = Environment.Groups.FindById(str);
+                        UserGroup appGroup = Environment.Instance.Groups.FindById(str);
                         if (appGroup != null)
                         {
                             foreach (User user in appGroup.Users)
@@ -2812,7 +2812,7 @@ namespace Alnotor.Warehouse
 
         public override FieldInfo GetAssociatedFieldInfo(string fieldName)
         {
-            DocumentType dt = Environment.DocumentTypes.FindByName(DocumentTypeName);
+            DocumentType dt = Environment.Instance.DocumentTypes.FindByName(DocumentTypeName);
             
             if (dt == null)
                 return base.GetAssociatedFieldInfo(fieldName);
@@ -2842,7 +2842,7 @@ namespace Alnotor.Warehouse
                         return dtable;
                     }
 
-                    DocumentType docType = Environment.DocumentTypes.FindByName(this.documentTypeName);
+                    DocumentType docType = Environment.Instance.DocumentTypes.FindByName(this.documentTypeName);
                     if (docType != null)
                     {
                         DocumentTableInfo dti = docType.Tables.FindByName(fieldName);
@@ -2871,7 +2871,7 @@ namespace Alnotor.Warehouse
 
         private DocumentTable GetGlobalTable(string tableName)
         {
-            var tbl_info = Environment.Tables.FindByName(tableName);
+            var tbl_info = Environment.Instance.Tables.FindByName(tableName);
             if (tbl_info != null)
             {
                 var dt = new DocumentTable(tbl_info.Name);

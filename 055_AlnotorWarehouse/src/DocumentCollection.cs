@@ -431,7 +431,7 @@ namespace Alnotor.Warehouse
 
             DocumentCollection result = new DocumentCollection();
             User user = null;
-            user = Environment.Users.FindById(userId);
+            user = Environment.Instance.Users.FindById(userId);
 
             if (user == null) return result;
 

@@ -1191,7 +1191,7 @@ namespace Alnotor.Warehouse
 			}
 	
 			Document doc = Lines.Document;
-			DocumentType docType = Environment.DocumentTypes.FindByName(doc.DocumentTypeName);
+			DocumentType docType = Environment.Instance.DocumentTypes.FindByName(doc.DocumentTypeName);
 			if (docType != null)
 			{
 				FieldInfo fi = docType.Columns.FindByFieldName(fieldName);
@@ -1833,7 +1833,7 @@ namespace Alnotor.Warehouse
                 if (info == null)
                     return null;
                 var userName = "";
-                var user = Alnotor.Warehouse.Environment.Users.FindById(info.UserId);
+                var user = Alnotor.Warehouse.Environment.Instance.Users.FindById(info.UserId);
                 if (user != null)
                     userName = user.Name;
 

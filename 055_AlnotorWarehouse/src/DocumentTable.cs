@@ -231,7 +231,7 @@ namespace Alnotor.Warehouse
                 // Если не найдено в Info, тогда ищем по имени во всей Environment.
                 if (info == null && ParentDocument != null)
                 {
-                    var dt = Env.DocumentTypes.FindByName(ParentDocument.DocumentTypeName);
+                    var dt = Env.Instance.DocumentTypes.FindByName(ParentDocument.DocumentTypeName);
                     if (dt != null)
                         info = dt.Tables.FindByName(Name);
                     // The flag is set on the instance held by the document type, because tables
@@ -243,7 +243,7 @@ namespace Alnotor.Warehouse
                 // Если не нашли в типе документа или документ отсутствует, тогда ищем по всей Environment.
                 if (info == null)
                 {
-                    info = Environment.Tables.FindByName(name);
+                    info = Environment.Instance.Tables.FindByName(name);
 
                     if (info != null && ParentDocument != null) // таблицы в документе - не SQL-таблицы
                     {

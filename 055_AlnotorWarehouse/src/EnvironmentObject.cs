@@ -275,27 +275,27 @@ namespace Alnotor.Warehouse
 		    EnvironmentObject result = new EnvironmentObject();
 			// Backing fields are set directly, so OnCommentChanged is not raised while the
 			// snapshot is being built.
-			result.askReleaseDocumentsOnLogoff = Environment.AskReleaseDocumentsOnLogoff;
-			result.autoReleaseDocuments = Environment.AutoReleaseDocuments;
-			result.barcodeLogin = Environment.BarcodeLogin;
-			result.ClientVersion = Environment.ClientVersion;
-			result.comment = Environment.Comment;
-			result.DesignerVersion = Environment.DesignerVersion;
-			result.documentTypes = Environment.DocumentTypes;
-			result.exitPassword = Environment.ExitPassword;
-			result.groups = Environment.Groups;
-			result.LastUpdate = Environment.LastUpdate;
-			result.name = Environment.Name;
-			result.OwnerUserMachineName = Environment.OwnerUserMachineName;
-			result.OwnerUserName = Environment.OwnerUserName;
-			result.productSchema = Environment.ProductSchema;
-			result.ServerVersion = Environment.ServerVersion;
-			result.showDetailedMessages = Environment.ShowDetailedMessages;
-			result.tables = Environment.Tables;
-			result.useBaloons = Environment.UseBaloons;
-			result.users = Environment.Users;
-			result.Version = Environment.Version;
-			result.warehouses = Environment.Warehouses;
+			result.askReleaseDocumentsOnLogoff = Environment.Instance.AskReleaseDocumentsOnLogoff;
+			result.autoReleaseDocuments = Environment.Instance.AutoReleaseDocuments;
+			result.barcodeLogin = Environment.Instance.BarcodeLogin;
+			result.ClientVersion = Environment.Instance.ClientVersion;
+			result.comment = Environment.Instance.Comment;
+			result.DesignerVersion = Environment.Instance.DesignerVersion;
+			result.documentTypes = Environment.Instance.DocumentTypes;
+			result.exitPassword = Environment.Instance.ExitPassword;
+			result.groups = Environment.Instance.Groups;
+			result.LastUpdate = Environment.Instance.LastUpdate;
+			result.name = Environment.Instance.Name;
+			result.OwnerUserMachineName = Environment.Instance.OwnerUserMachineName;
+			result.OwnerUserName = Environment.Instance.OwnerUserName;
+			result.productSchema = Environment.Instance.ProductSchema;
+			result.ServerVersion = Environment.Instance.ServerVersion;
+			result.showDetailedMessages = Environment.Instance.ShowDetailedMessages;
+			result.tables = Environment.Instance.Tables;
+			result.useBaloons = Environment.Instance.UseBaloons;
+			result.users = Environment.Instance.Users;
+			result.Version = Environment.Instance.Version;
+			result.warehouses = Environment.Instance.Warehouses;
 		    return result;
 	    }
     }

@@ -101,8 +101,8 @@ namespace Alnotor.Warehouse
 		{
 			// Field metadata comes only from Environment.CommonFields; when that is null every
 			// name is treated as undeclared.
-			if (Environment.CommonFields != null)
-				return Environment.CommonFields.FindByFieldName( fieldName );
+			if (Environment.Instance.CommonFields != null)
+				return Environment.Instance.CommonFields.FindByFieldName( fieldName );
 			else
 				return null;
 		}

@@ -162,7 +162,7 @@ namespace Alnotor.Warehouse
             // Получаем документ и складскую операцию для загрузки и выполнения
             Document doc = session.Document;
             // An unknown operation name throws; it is not turned into an abort result.
-            Operation operation = Environment.Operations.FindByName(operationName);
+            Operation operation = Environment.Instance.Operations.FindByName(operationName);
             if (operation == null)
             { throw new Exception(String.Format(LR.Get("Операция с именем '{0}' не найдена."), operationName)); }
 

@@ -447,7 +447,7 @@ namespace Alnotor.Warehouse
 		{
 			// Field metadata comes from the product schema first, so packing fields are described
 			// as product fields.
-			var fi = Environment.ProductSchema.Fields.FindByFieldName(fieldName);
+			var fi = Environment.Instance.ProductSchema.Fields.FindByFieldName(fieldName);
 			if (fi != null)
 				return fi;
 			return base.GetAssociatedFieldInfo(fieldName);

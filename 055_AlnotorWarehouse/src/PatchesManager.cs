@@ -246,7 +246,7 @@ namespace Alnotor.Warehouse
 
         public static bool AddPatchesToZip(ZipFile zipFile, string tablePath, int fileCounter, string version, bool doCompress)
         {
-            var tableInfo = Alnotor.Warehouse.Environment.Tables.FindByPath(tablePath);
+            var tableInfo = Alnotor.Warehouse.Environment.Instance.Tables.FindByPath(tablePath);
             ReadWriteObjectLock tabelPatchesLock = GetLock(tableInfo.Name);
             tabelPatchesLock.AcquireRead();
             try

@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public override FieldInfo GetAssociatedFieldInfo(string fieldName)
 		{
-			FieldInfo info = Environment.ProductSchema.Fields.FindByFieldName(fieldName);
+			FieldInfo info = Environment.Instance.ProductSchema.Fields.FindByFieldName(fieldName);
 			return info != null ? info : base.GetAssociatedFieldInfo(fieldName);
 		}
 

@@ -52,7 +52,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public bool DeviceSide
         {
-            get { return Environment.ProductSchema.DeviceSide; }
+            get { return Environment.Instance.ProductSchema.DeviceSide; }
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public bool ServerSide
         {
-            get { return Environment.ProductSchema.ServerSide; }
+            get { return Environment.Instance.ProductSchema.ServerSide; }
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Alnotor.Warehouse
         public bool DevicePriority
         {
             // Always the opposite of ServerPriority, since both read the same schema flag.
-            get { return !Environment.ProductSchema.ServerSearchPriority; }
+            get { return !Environment.Instance.ProductSchema.ServerSearchPriority; }
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public bool ServerPriority
         {
-            get { return Environment.ProductSchema.ServerSearchPriority; }
+            get { return Environment.Instance.ProductSchema.ServerSearchPriority; }
         }
 
         public bool SearchByNameAvaible

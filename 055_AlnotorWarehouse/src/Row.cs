@@ -101,7 +101,7 @@ namespace Alnotor.Warehouse
 			}
 			else if (this.ParentTable != null)
 			{
-				tableInfo = Environment.Tables.FindByName(this.ParentTable.Name);
+				tableInfo = Environment.Instance.Tables.FindByName(this.ParentTable.Name);
 			}
 
 			// поиск в полях используемой таблицы документа

@@ -166,7 +166,7 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				switch (Environment.ProductSchema.DocumentProductsSavingMode)
+				switch (Environment.Instance.ProductSchema.DocumentProductsSavingMode)
 				{
 					case DocumentProductsSavingMode.No:
 						return false;
@@ -174,7 +174,7 @@ namespace Alnotor.Warehouse
 					case DocumentProductsSavingMode.Yes:
 						return true;
 					case DocumentProductsSavingMode.Auto:
-						return !Environment.ProductSchema.ErpSide || ProductsBook.Products.Count > 0;
+						return !Environment.Instance.ProductSchema.ErpSide || ProductsBook.Products.Count > 0;
 					default: 
 						return true;
 				}
@@ -266,7 +266,7 @@ namespace Alnotor.Warehouse
 
 				// Only YesWithSearch always builds the search data; Auto builds it when
 				// ProductsBook.IsSearchAvailable() is true, and other modes never do.
-				switch (Environment.ProductSchema.DocumentProductsSavingMode)
+				switch (Environment.Instance.ProductSchema.DocumentProductsSavingMode)
 				{
 					case DocumentProductsSavingMode.YesWithSearch:
 						forSearch = true;

@@ -109,7 +109,7 @@ namespace Alnotor.Warehouse
 				var doc = Document;
 				if (doc != null)
 				{
-					return Environment.Warehouses.FindById(doc.WarehouseId);
+					return Environment.Instance.Warehouses.FindById(doc.WarehouseId);
 				}
 				else
 				{

@@ -140,7 +140,7 @@ namespace Alnotor.Warehouse
 		{
 			// переопределили получение информации о таблице
 			// теперь создание таблиц будет осуществляться на основе этой информации
-			return Environment.Tables.FindByName(tableName);
+			return Environment.Instance.Tables.FindByName(tableName);
 		}
 
 		public string GetTableFileName(DocumentTableInfo tableInfo)

@@ -328,7 +328,7 @@ namespace Alnotor.Warehouse
         /// <param name="dirInfo">The tables folder</param>
         private static void UpdateSQLiteTables(DirectoryInfo dirInfo)
         {
-            foreach (DocumentTableInfo info in Environment.Tables)
+            foreach (DocumentTableInfo info in Environment.Instance.Tables)
             {
                 if (info.IsSQLTable)
                 {

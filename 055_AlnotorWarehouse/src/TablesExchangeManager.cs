@@ -80,7 +80,7 @@ namespace Alnotor.Warehouse
 
         private void BackupInt(string backupFolder)
         {
-            DocumentTableInfoCollection tables = Environment.Tables;
+            DocumentTableInfoCollection tables = Environment.Instance.Tables;
             if (tables.Count > 0)
             {
                 foreach (DocumentTableInfo tableInfo in tables)
@@ -182,7 +182,7 @@ namespace Alnotor.Warehouse
                     throw new ArgumentNullException("tableName");
 
                 // Получаем таблицу
-                DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+                DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
                 if (tableInfo == null)
                     throw new Exception(String.Format("Таблица '{0}' не найдена.", tableName));
 
@@ -260,7 +260,7 @@ namespace Alnotor.Warehouse
 
                 if (this.UploadTableEnded != null)
                 {
-                    DocumentTableInfo tableEndUpdated = Environment.Tables.FindByName(strTableName);
+                    DocumentTableInfo tableEndUpdated = Environment.Instance.Tables.FindByName(strTableName);
                     // The handler is checked again because subscribers may detach between the two
                     // checks.
                     if (tableEndUpdated != null && this.UploadTableEnded != null)
@@ -539,7 +539,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public IQueryable<Row> GetRowsQueryable(string key)
         {
-            DocumentTableInfo tableInfo = Environment.Tables.FindByName(key);
+            DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(key);
 
             if (tableInfo == null)
                 return new List<Row>().AsQueryable();
@@ -569,7 +569,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public Row GetRowByUid(string key, string uid)
         {
-            DocumentTableInfo tableInfo = Environment.Tables.FindByName(key);
+            DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(key);
 
             if (tableInfo == null)
                 return null;
@@ -747,7 +747,7 @@ namespace Alnotor.Warehouse
                     {
                         string tableName = key.Substring(ARG_TABLE.Length);
 
-                        DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+                        DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
                         if (tableInfo == null)
                             continue;
 
@@ -969,7 +969,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         private bool AddPatchesToZip(ICSharpCode.SharpZipLib.Zip.ZipFile zipFile, string tablePath, InvokeArgs args, bool doCompress)
         {
-            var tableInfo = Environment.Tables.FindByPath(tablePath);
+            var tableInfo = Environment.Instance.Tables.FindByPath(tablePath);
             if (tableInfo == null)
             {
                 return false;
@@ -1015,7 +1015,7 @@ namespace Alnotor.Warehouse
             var forExchange = new List<string>();
             var forExchangeSQL = new List<string>();
 
-            foreach (DocumentTableInfo table in Environment.Tables)
+            foreach (DocumentTableInfo table in Environment.Instance.Tables)
             {
                 if (table.OnlyLocal)
                     continue;
@@ -1052,7 +1052,7 @@ namespace Alnotor.Warehouse
                 var filePath = items[0];
                 var tableName = SQLiteTableFile.RemoveEnvironmentTablePrefix(Path.GetFileNameWithoutExtension(filePath));
 
-                var tableInfo = Environment.Tables.FindByName(tableName);
+                var tableInfo = Environment.Instance.Tables.FindByName(tableName);
                 int patchNeededCounter = -1;
 
                 if (tableInfo.IsSQLTable)

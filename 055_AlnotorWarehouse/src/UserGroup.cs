@@ -118,7 +118,7 @@ namespace Alnotor.Warehouse
 			var result = new DocumentTypeCollection();
 			foreach (string docTypeName in documentTypeNames)
 			{
-				var docType = Environment.DocumentTypes.FindByName(docTypeName);
+				var docType = Environment.Instance.DocumentTypes.FindByName(docTypeName);
 				if (docType == null) continue;
 				result.Add(docType);
 			}

@@ -354,7 +354,7 @@ namespace Alnotor.Connectivity
 				return ret.PreviousResult;
 			}
 
-			Operation op = Warehouse.Environment.Operations.FindByName(operationName);
+			Operation op = Warehouse.Environment.Instance.Operations.FindByName(operationName);
 			if (op == null)
 			{
 				return ret.PreviousResult;
@@ -1127,7 +1127,7 @@ namespace Alnotor.Connectivity
 			needSave = false;
 			needRestore = false;
 
-			Operation op = Warehouse.Environment.Operations.FindByName(operationName);
+			Operation op = Warehouse.Environment.Instance.Operations.FindByName(operationName);
 			if (op == null)
 			{
 				// A missing operation counts as success, but a client-side operation counts as

@@ -358,7 +358,7 @@ namespace Alnotor.Connectivity
         /// </summary>
         public override object InvokeMethod(string methodName, object[] args)
         {
-            Operation operation = Environment.Operations.FindByName(methodName);
+            Operation operation = Environment.Instance.Operations.FindByName(methodName);
 
             if (operation == null)
             {
@@ -509,7 +509,7 @@ namespace Alnotor.Connectivity
             string operationName, ref ActionSession session, bool throwExcIfFailed = false)
         {
             // Поиск обработчика по имени среди хранимых процедур 
-            Operation operation = Environment.Operations.FindByName(operationName);
+            Operation operation = Environment.Instance.Operations.FindByName(operationName);
 
             // Обработчик не задан
             if (operation == null)
@@ -590,7 +590,7 @@ namespace Alnotor.Connectivity
         public Product ProductUploading(DeviceInfo di, Product product, bool overwrite, bool generateFullTextSearch)
         {
             Operation operation = 
-                Environment.Operations.FindByName(ProductUploadingHandler);
+                Environment.Instance.Operations.FindByName(ProductUploadingHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + ProductUploadingHandler + "' не найдена в конфигурации.", Log.LogType.Error);
@@ -639,7 +639,7 @@ namespace Alnotor.Connectivity
         public void BeginProductsUploading(DeviceInfo di, bool success, bool overwrite, bool generateFullTextSearch)
         {
 
-            Operation operation = Environment.Operations.FindByName(BeginProductsUploadingHandler);
+            Operation operation = Environment.Instance.Operations.FindByName(BeginProductsUploadingHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + BeginProductsUploadingHandler + "' не найдена в конфигурации.", Log.LogType.Error);
@@ -678,7 +678,7 @@ namespace Alnotor.Connectivity
         [EventProcessor(EventType = EventType.ProductsUploaded)]
         public void ProductsUploaded(DeviceInfo di, bool success, bool overwrite, bool generateFullTextSearch)
         {
-            Operation operation = Environment.Operations.FindByName(ProductsUploadedHandler);
+            Operation operation = Environment.Instance.Operations.FindByName(ProductsUploadedHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + ProductsUploadedHandler + "' не найдена в конфигурации.", Log.LogType.Error);
@@ -720,7 +720,7 @@ namespace Alnotor.Connectivity
         public Row RowUploading(DeviceInfo di, string tableName, Row row, bool overwrite)
         {
             Operation operation =
-                Environment.Operations.FindByName(RowUploadingHandler);
+                Environment.Instance.Operations.FindByName(RowUploadingHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + RowUploadingHandler + "' не найдена в конфигурации.", Log.LogType.Error);
@@ -763,7 +763,7 @@ namespace Alnotor.Connectivity
         [EventProcessor(EventType = EventType.BeginTableUploading)]
         public void BeginTableUploading(DeviceInfo di, string tableName, bool success, bool overwrite)
         {
-            Operation operation = Environment.Operations.FindByName(BeginTableUploadingHandler);
+            Operation operation = Environment.Instance.Operations.FindByName(BeginTableUploadingHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + BeginTableUploadingHandler + "' не найдена в конфигурации.", Log.LogType.Error);
@@ -802,7 +802,7 @@ namespace Alnotor.Connectivity
         [EventProcessor(EventType = EventType.TableUploaded)]
         public void TableUploaded(DeviceInfo di, string tableName, bool success, bool overwrite)
         {
-            Operation operation = Environment.Operations.FindByName(TableUploadedHandler);
+            Operation operation = Environment.Instance.Operations.FindByName(TableUploadedHandler);
             if (operation == null)
             {
                 Log.Write("Операция '" + TableUploadedHandler + "' не найдена в конфигурации.", Log.LogType.Error);

@@ -175,7 +175,7 @@ namespace Alnotor.Warehouse.Compact
         /// </summary>
         private void CheckDebugingOperation()
         {
-            var operations = Environment.Operations.OfType<Operation>().Where(o => o.ServerHosted);
+            var operations = Environment.Instance.Operations.OfType<Operation>().Where(o => o.ServerHosted);
             var hostedOperationNames = new HashSet<string>();
             foreach (Operation operation in operations)
             {
@@ -288,7 +288,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 try
                 {
-                    if (Environment.LastUpdate == DateTime.MinValue)
+                    if (Environment.Instance.LastUpdate == DateTime.MinValue)
                     {
                         System.Threading.Thread.Sleep(1000);
                     }
@@ -322,7 +322,7 @@ namespace Alnotor.Warehouse.Compact
                 strDocument = string.Empty;
                 fFolderBasedExchange = false;
                 strAppInstanceId = Main.AppInstance.Id;
-                strEnvironmentLastUpdate = Environment.LastUpdate.ToUniversalTime().ToString(PatternDateTime);
+                strEnvironmentLastUpdate = Environment.Instance.LastUpdate.ToUniversalTime().ToString(PatternDateTime);
 
                 strClientType = "Windows";
 
@@ -414,7 +414,7 @@ namespace Alnotor.Warehouse.Compact
             var checkerId = new CheckerID();
             try
             {
-                foreach (Operation oper in Environment.Operations)
+                foreach (Operation oper in Environment.Instance.Operations)
                 {
                     foreach (Action action in oper.Actions)
                     {
@@ -431,7 +431,7 @@ namespace Alnotor.Warehouse.Compact
                     }
                 }
 
-                foreach (DocumentType docType in Environment.DocumentTypes)
+                foreach (DocumentType docType in Environment.Instance.DocumentTypes)
                 {
                     foreach (Action action in docType.Actions)
                     {
@@ -748,14 +748,14 @@ namespace Alnotor.Warehouse.Compact
         private Action FindActionById(string strActionId, out ActionCollection actions)
         {
 
-            foreach (DocumentType docType in Environment.DocumentTypes)
+            foreach (DocumentType docType in Environment.Instance.DocumentTypes)
             {
                 var action = FindActionById(docType, strActionId, out actions);
                 if (action != null)
                     return action;
             }
 
-            foreach (Operation oper in Environment.Operations)
+            foreach (Operation oper in Environment.Instance.Operations)
             {
                 var action = FindActionById(oper, strActionId, out actions);
                 if (action != null)
@@ -1080,10 +1080,10 @@ namespace Alnotor.Warehouse.Compact
                 DocumentType docType = (DocumentType)objDocumentType;
                 docType.Alias = strDocumentTypeAlias;
                 docType.Name = strDocumentTypeName;
-                if (!Insert(Environment.DocumentTypes, nIndex, docType))
+                if (!Insert(Environment.Instance.DocumentTypes, nIndex, docType))
                     return false;
 
-                foreach (UserGroup group in Environment.Groups)
+                foreach (UserGroup group in Environment.Instance.Groups)
                     Insert(group.DocumentTypeNames, nIndex, docType.Name);
 
                 return true;
@@ -1114,9 +1114,9 @@ namespace Alnotor.Warehouse.Compact
                 Action action = (Action)objActionType;
                 action.Id = strActionId;
 
-                IActivity activity = Environment.DocumentTypes.FindByName(strActivityName);
+                IActivity activity = Environment.Instance.DocumentTypes.FindByName(strActivityName);
                 if (activity == null)
-                    activity = Environment.Operations.FindByName(strActivityName);
+                    activity = Environment.Instance.Operations.FindByName(strActivityName);
                 if (activity == null)
                     activity = FindActionById(strActivityName) as GroupAction;
                 if (activity == null)
@@ -1143,7 +1143,7 @@ namespace Alnotor.Warehouse.Compact
 
                 Operation oper = (Operation)objOperationName;
                 oper.Name = strOperationName;
-                if (!Insert(Environment.Operations, nIndex, oper))
+                if (!Insert(Environment.Instance.Operations, nIndex, oper))
                     return false;
 
                 return true;
@@ -1158,13 +1158,13 @@ namespace Alnotor.Warehouse.Compact
         {
             try
             {
-                Operation oper = Environment.Operations.FindByName(strOperationName);
+                Operation oper = Environment.Instance.Operations.FindByName(strOperationName);
                 if (oper == null)
                     return false;
 
-                Environment.Operations.Remove(oper);
+                Environment.Instance.Operations.Remove(oper);
 
-                Environment.Version++;
+                Environment.Instance.Version++;
 
                 return true;
             }
@@ -1208,7 +1208,7 @@ namespace Alnotor.Warehouse.Compact
                 if (opSource == null)
                     return false;
 
-                Operation opTarget = Environment.Operations.FindByName(opSource.Name);
+                Operation opTarget = Environment.Instance.Operations.FindByName(opSource.Name);
                 if (opTarget == null)
                     return false;
 
@@ -1230,20 +1230,20 @@ namespace Alnotor.Warehouse.Compact
         {
             try
             {
-                DocumentType docType = Environment.DocumentTypes.FindByName(strDocumentTypeName);
+                DocumentType docType = Environment.Instance.DocumentTypes.FindByName(strDocumentTypeName);
                 if (docType == null)
                     return false;
 
                 // removing
-                foreach (UserGroup group in Environment.Groups)
+                foreach (UserGroup group in Environment.Instance.Groups)
                     group.DocumentTypeNames.Remove(docType.Name);
-                Environment.DocumentTypes.Remove(docType);
+                Environment.Instance.DocumentTypes.Remove(docType);
 
-                if (!Insert(Environment.DocumentTypes, nIndex, docType))
+                if (!Insert(Environment.Instance.DocumentTypes, nIndex, docType))
                     return false;
 
                 // adding
-                foreach (UserGroup group in Environment.Groups)
+                foreach (UserGroup group in Environment.Instance.Groups)
                     Insert(group.DocumentTypeNames, nIndex, docType.Name);
 
                 return true;
@@ -1284,14 +1284,14 @@ namespace Alnotor.Warehouse.Compact
                 if (string.IsNullOrEmpty(strDocumentTypeName))
                     return false;
 
-                DocumentType docType = Environment.DocumentTypes.FindByName(strDocumentTypeName);
+                DocumentType docType = Environment.Instance.DocumentTypes.FindByName(strDocumentTypeName);
                 if (docType == null)
                     return false;
 
-                foreach (UserGroup group in Environment.Groups)
+                foreach (UserGroup group in Environment.Instance.Groups)
                     group.DocumentTypeNames.Remove(docType.Name);
 
-                Environment.DocumentTypes.Remove(docType);
+                Environment.Instance.DocumentTypes.Remove(docType);
 
                 return true;
             }
@@ -1306,7 +1306,7 @@ namespace Alnotor.Warehouse.Compact
             try
             {
                 DocumentType docTypeSrc = (DocumentType)DataExchangingForDebugger.LoadObjectFromString(strDocumentType);
-                DocumentType docTypeTrg = Environment.DocumentTypes.FindByName(docTypeSrc.Name);
+                DocumentType docTypeTrg = Environment.Instance.DocumentTypes.FindByName(docTypeSrc.Name);
                 if (docTypeTrg == null)
                     return false;
 
@@ -1340,7 +1340,7 @@ namespace Alnotor.Warehouse.Compact
                 var xx = x.IndexOf(action);
                 x[xx] = actionNew;
 
-                Environment.Version++;
+                Environment.Instance.Version++;
 
                 return true;
             }

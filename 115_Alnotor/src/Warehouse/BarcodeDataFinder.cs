@@ -185,7 +185,7 @@ namespace Alnotor.Warehouse
             // Derived forms are tried only when the raw code found nothing and the schema permits
             // extended search.
             if (ret.Count == 0 && 
-                Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
+                Environment.Instance.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
             {
                 FindByProductBarcodeInt1(products, ret, barcode => SearchBarcodeData(barcode, false));
             }
@@ -318,7 +318,7 @@ namespace Alnotor.Warehouse
             // Derived-form search runs only if the raw code matched nothing and extended search is
             // allowed.
             if (packs.Count == 0 && 
-                Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
+                Environment.Instance.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
             {
                 FindByPackingBarcodeInt1(products, packs, packBarcode => SearchBarcodeData(packBarcode, false),
 
@@ -382,7 +382,7 @@ namespace Alnotor.Warehouse
                         packBarcode.Trim() == source);
                 }
                 
-                if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode
+                if (selection.Count == 0 && Environment.Instance.ProductSchema.BarcodeExtendedSearchMode
                     != ExtendedProductSearchMode.OriginalBarcodeOnly)
                 {
                     // onlyByGtin limits this fallback to the gtin form.

@@ -22,7 +22,7 @@ namespace Alnotor.Warehouse
 			// In original-only mode only source is set and every derived form stays null.
 			Data = barcodeData;
             // PT-773 All three barcodes extended search policy trick
-            if (Environment.ProductSchema.BarcodeExtendedSearchMode == ExtendedProductSearchMode.OriginalBarcodeOnly)
+            if (Environment.Instance.ProductSchema.BarcodeExtendedSearchMode == ExtendedProductSearchMode.OriginalBarcodeOnly)
             {
                 // skip all computations below, they are useless
                 source = barcodeData.BarcodeCleared;

@@ -23,7 +23,7 @@ namespace Alnotor.Warehouse
         public object CheckBarcodeInTrieAllPrefixes(Func<string, object> searchFunction)
         {
             object res = null;
-            if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
+            if (Environment.Instance.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
             {
                 var barcodes = FillList(new List<string> { ean8, ean13, upc, gtinBase, gtin, source});
                 res = FindInTrie(searchFunction, barcodes);    
@@ -42,7 +42,7 @@ namespace Alnotor.Warehouse
 		public CheckResult CheckPackingBarcodeInTrie(Func<string, object> searchFunction)
 		{
 			object res = null;
-			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
+			if (Environment.Instance.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
                 // gtin is tried first so the result can report IsGtin; gtin is then left out of
                 // the remaining list.
@@ -76,7 +76,7 @@ namespace Alnotor.Warehouse
         public object CheckProductBarcodeInTrie(Func<string, object> searchFunction)
         {
             object res = null;
-            if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
+            if (Environment.Instance.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
             {
                 // Every form gets the \pb prefix, so lookups here only hit product-barcode
                 // entries; the order differs from the other checks, with gtin second.

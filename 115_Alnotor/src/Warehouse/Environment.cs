@@ -153,6 +153,106 @@ namespace Alnotor.Warehouse
             dataReader.WriteSingletonData("Alnotor.Warehouse.Environment", typeof(Environment));
         }
 
+        [NonSerialized]
+        static XmlSerializationReader xmlDataReader;
+        static bool loaded;
+
+        static XmlSerializationReader DataReader
+        {
+            get
+            {
+                // Builds the reader again whenever DocumentsPath has changed since the last one
+                // was made, so a path switch takes effect on the next access.
+                if (xmlDataReader == null || xmlDataReader.DocumentsRoot != PathConfiguration.DocumentsPath)
+                {
+                    xmlDataReader = SerializationContext.GetReader("Alnotor.Warehouse.Environment") as XmlSerializationReader;
+                    // Registers the serializers on each newly built reader before it is used.
+                    WarehouseModel.FillSerializer(xmlDataReader.SerializationService);
+                }
+                return xmlDataReader;
+            }
+        }
+
+        /// <summary>
+        /// Is configuration loaded from file.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public static bool Loaded
+        {
+            get { return loaded; }
+        }
+
+        /// <summary>
+        /// Load configuration from file into Instance.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public static void Update()
+        {
+            // Cleared first, so Loaded stays false if any step below throws.
+            loaded = false;
+            // The lock is taken on the reader as it is at this moment. A later path change makes
+            // DataReader return a new object, so two callers may then hold different locks.
+            lock (DataReader)
+            {
+                try
+                {
+                    //проверяем наличие основного файла
+                    if (!File.Exists(Path.Combine(DataReader.DocumentsRoot, "Alnotor.Warehouse.Environment.xml")))
+                    {
+                        // The main file is required. Without it the update stops before any
+                        // settings are touched.
+                        throw new FileNotFoundException("", "Alnotor.Warehouse.Environment.xml");
+                    }
+                    //читаем его и дополнительные файлы
+                    Instance = LoadFromDirectory(DataReader.DocumentsRoot, null);
+
+                    Authorization.Update();
+
+                    loaded = true;
+                }
+                finally
+                {
+                    // AfterUpdate runs only after a full successful load. An exception still
+                    // propagates out of Update.
+                    if (loaded && OnEnvironmentUpdated != null)
+                    {
+                        OnEnvironmentUpdated(null, EventArgs.Empty);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raised after the configuration has been loaded or saved.
+        /// </summary>
+        public static event EventHandler OnEnvironmentUpdated;
+
+        /// <summary>
+        /// Marks a change of the configuration: a new version number when newVersion, the time of the
+        /// change when updateTime.
+        /// </summary>
+        public void UpdateEnvironmentVersion(bool newVersion, bool updateTime)
+        {
+            if (newVersion)
+                version++;
+            if (updateTime)
+                lastUpdate = DateTime.Now;
+        }
+
+        /// <summary>
+        /// Saves the configuration to its file (Alnotor.Warehouse.Environment.xml in the documents
+        /// folder); withAdditionalFiles asks for the additional files too, which are not written here.
+        /// </summary>
+        public void Persist(bool withAdditionalFiles)
+        {
+            lock (DataReader)
+            {
+                DataReader.WriteSingletonData("Alnotor.Warehouse.Environment", this);
+            }
+            if (OnEnvironmentUpdated != null)
+                OnEnvironmentUpdated(null, EventArgs.Empty);
+        }
+
         [System.Runtime.InteropServices.ComVisible(false)]
         public string Id { get; set; }
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection.Xml;
-using Alnotor.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Infrastructure;
 

@@ -263,7 +263,7 @@ namespace Alnotor.Warehouse
 				if( warehouseIds == null )
 				{
 					warehouseIds = new StringCollection();
-					foreach( Warehouse warehouse in Environment.Warehouses )
+					foreach( Warehouse warehouse in Environment.Instance.Warehouses )
 						warehouseIds.Add( warehouse.Id );
 				}
 				return warehouseIds;
@@ -288,7 +288,7 @@ namespace Alnotor.Warehouse
 			WarehouseCollection result = new WarehouseCollection();
 			foreach( string warehouseId in warehouseIds )
 			{
-				Warehouse warehouse = Environment.Warehouses.FindById( warehouseId );
+				Warehouse warehouse = Environment.Instance.Warehouses.FindById( warehouseId );
 				if ( warehouse != null )
 					result.Add( warehouse );
 			}
@@ -297,7 +297,7 @@ namespace Alnotor.Warehouse
 
 		public Warehouse GetWarehouse( int index )
 		{
-			Warehouse warehouse = Environment.Warehouses.FindById( WarehouseIds[ index ] );
+			Warehouse warehouse = Environment.Instance.Warehouses.FindById( WarehouseIds[ index ] );
 			if( warehouse == null )
 				Log.Write( String.Format(LR.Get("A warehouse with id = '{1}'" 
 					+"was not found for the user '{0}'"), this.ToString(), WarehouseIds[ index ] ) );
