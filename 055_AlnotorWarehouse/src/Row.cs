@@ -251,6 +251,7 @@ namespace Alnotor.Warehouse
 
 		public override void SetField(string fieldName, object value)
 		{			
+			object oldValue = fields[fieldName];
 			// The value is stored in memory first, then the whole row is pushed to the SQL table
 			// file; without a parent SQL table the change stays in memory only.
 			base.SetField(fieldName, value);
@@ -258,6 +259,24 @@ namespace Alnotor.Warehouse
 			{
 				UpdateSQLTable();
 			}
+
+			// This compares references. Boxed value types are separate objects, so setting an
+			// equal number still raises the event.
+			if (OnDataModified != null && oldValue != value)
+				OnDataModified(this, fieldName, oldValue, value);
+		}
+
+		[ComVisible(false)]
+		public delegate void OnDataModifiedEventHandler(Row row, string fieldName, object oldValue, object newValue);
+
+		public event OnDataModifiedEventHandler OnDataModified;
+
+		private int _originalIndex;
+		[ComVisible(false)]
+		public int OriginalIndex
+		{
+			get { return _originalIndex; }
+			set { _originalIndex = value; }
 		}
 
 		private void UpdateSQLTable()

@@ -16,6 +16,34 @@ namespace Alnotor.Warehouse
 		public int RemoteProxyCountValue { get; set; }
 
 		/// <summary>
+		/// Remote page cache. It stays null until Init is called.
+		/// </summary>
+		private DataCache _cache = null;
+
+		/// <summary>
+		/// Attaches the remote data source. Call it before setting GuidCollection, because Count
+		/// and the indexer use the cache only when it is non-null.
+		/// </summary>
+		public void Init(IDataPageRetriever retriever, bool loadFirst2page)
+		{
+			_cache = new DataCache(retriever, 40, loadFirst2page);
+		}
+
+		/// <summary>
+		/// Get the data cache
+		/// </summary>
+		public DataCache GetDataCache()
+		{
+			return _cache;
+		}
+
+		public bool IsRemoteProxyCollection
+		{
+			// A null or empty GUID means the collection works in local mode.
+			get { return !string.IsNullOrEmpty(GuidCollection); }
+		}
+
+		/// <summary>
 		/// Milliseconds a lock waits (Lock.Timeout).
 		/// </summary>
 		public int Timeout { get { return Lock.Timeout; } }
@@ -340,7 +368,14 @@ namespace Alnotor.Warehouse
 				{
 					_rwLock.AcquireReaderLock(Lock.Timeout);
 					readerInUse = true;
-					ret = base[index];
+					// Indexes at or past the remote count refer to locally added items stored
+					// after the remote block.
+					if (IsRemoteProxyCollection && _cache != null && index < _cache.GetCount())
+						ret = (T)_cache.RetrieveElement(index);
+					else if (IsRemoteProxyCollection && _cache != null)
+						ret = base[index - _cache.GetCount()];
+					else
+						ret = base[index];
 				}
 				catch (System.ApplicationException ex)
 				{
@@ -390,6 +425,9 @@ namespace Alnotor.Warehouse
 
 		protected virtual int GetCount()
 		{
+			// In remote mode the visible count is the remote total plus the local items.
+			if (IsRemoteProxyCollection && _cache != null)
+				return _cache.GetCount() + base.Count;
 			return base.Count;
 		}
 
@@ -462,6 +500,23 @@ namespace Alnotor.Warehouse
 					res.Add(this[i + index]);
 				return res;
 			}
+		}
+
+		/// <summary>
+		/// Moves an item in the InnerList from currentIndex to newIndex
+		/// </summary>
+		public void ChangeItemIndex(int currentIndex, int newIndex)
+		{
+			// An out-of-range source index is ignored instead of rejected.
+			if (currentIndex >= base.Count)
+				return;
+			T currentObject = base[currentIndex];
+			base.RemoveAt(currentIndex);
+			// A target index past the end appends the item.
+			if (newIndex < base.Count)
+				base.Insert(newIndex, currentObject);
+			else
+				base.Add(currentObject);
 		}
 
 

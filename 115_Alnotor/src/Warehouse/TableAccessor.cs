@@ -704,8 +704,8 @@ namespace Alnotor.Warehouse
             result = _prepareRowToReturn(result, originalIndex);
 
             // -----
-            if (result != null && result.DocumentTable == null)
-                result.InternalSetDocumentTableInfo(TableInfo);
+            if (result != null && result.ParentTable == null)
+                result.internalSetDocumentTableInfo(TableInfo);
 
             // -----
             return result;
