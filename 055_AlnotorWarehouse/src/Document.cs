@@ -641,6 +641,44 @@ namespace Alnotor.Warehouse
             }
         }
 
+        /// <summary>
+        /// The declared items as held now, without loading the lazy part.
+        /// </summary>
+        [ComVisible(false)]
+        public DocumentItemCollection GetDeclaredItems()
+        {
+            return declaredItems;
+        }
+
+        private DocumentAttachmentCollection attachments;
+
+        /// <summary>
+        /// Files attached to the document; they travel to the server apart from the document.
+        /// </summary>
+        [XmlSerializable(XmlSerializationType.NotSerialize)]
+        [ApiNonSerializable]
+        public DocumentAttachmentCollection Attachments
+        {
+            get
+            {
+                if (attachments == null)
+                    attachments = new DocumentAttachmentCollection(this);
+                return attachments;
+            }
+        }
+
+        [NonSerialized]
+        private DataStorage dataStorage;
+
+        /// <summary>
+        /// The server storage the document was loaded from.
+        /// </summary>
+        [ComVisible(false)]
+        public void SetDataStorage(DataStorage dataStorage)
+        {
+            this.dataStorage = dataStorage;
+        }
+
         public void ForceLoadLazyPart()
         {
             LoadLazyPart();

@@ -139,6 +139,14 @@ namespace Alnotor.Warehouse
 
 		public DocumentItemCollection() { }
 
+		/// <summary>
+		/// The items are held in the collection itself, so they are always loaded.
+		/// </summary>
+		public bool IsLoaded()
+		{
+			return true;
+		}
+
 		public DocumentItemCollection(ICollection<DocumentItem> collection)
 		{
 		    base.AddRange(collection);
