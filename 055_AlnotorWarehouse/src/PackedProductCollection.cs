@@ -91,6 +91,23 @@ namespace Alnotor.Warehouse
 			}
 			return finded;
 		}
+
+        /// <summary>
+        /// Items with no Product or no Packing are skipped; both Ids must match exactly.
+        /// </summary>
+        public Alnotor.Warehouse.PackedProductCollection FindByIds(string productId, string packingId)
+        {
+            PackedProductCollection result = new PackedProductCollection();
+            foreach (PackedProduct p in this)
+            {
+                if (p.Product == null || p.Packing == null)
+                    continue;
+
+                if (p.Product.Id == productId && p.Packing.Id == packingId)
+                    result.Add(p);
+            }
+            return result;
+        }		
 		//\ru {0}Отфильтровать элементы по объекту SSCC
 		//\en {0}Filter items by a SSCC
 		public PackedProductCollection FindBySSCC(string sSCC)

@@ -416,6 +416,13 @@ namespace Alnotor.Warehouse
         }
 		#endregion
 
+        /// <summary>
+        /// Set together with Offset for products read lazily from compact storage; plain instances
+        /// leave both at their defaults.
+        /// </summary>
+        internal TrieProductsWrapper SourceTrie;
+        internal int Offset;
+
         string id;
         string name;
         string unitId;

@@ -89,5 +89,26 @@ namespace Alnotor.Warehouse
                 return null;
             return dt.Rows.FindFirstByField(fieldName, value);
         }
+
+		public virtual IDataPageRetriever FindTableRows(string fieldName, object value)
+		{
+			// When the table cannot be loaded, callers get an empty retriever, never null.
+			DocumentTable table = _support.GetObject(_tableInfo);
+			if (table == null)
+				return new ListDataPageRetriever(new RowCollection());
+			RowCollection collection = table.Rows.FindByField(fieldName, value);
+			ListDataPageRetriever dataRetriever = new ListDataPageRetriever(collection);
+			return dataRetriever;
+		}
+
+		public virtual IDataPageRetriever SelectTableRows(DocumentQuery documentQuery)
+		{
+			DocumentTable table = _support.GetObject(_tableInfo);
+			if (table == null)
+				return new ListDataPageRetriever(new RowCollection());
+			System.Collections.IList collection = (System.Collections.IList)documentQuery.SelectLines(table.Rows, ActionSession.ActiveSession);
+			ListDataPageRetriever dataRetriever = new ListDataPageRetriever(collection);
+			return dataRetriever;
+		}
     }
 }

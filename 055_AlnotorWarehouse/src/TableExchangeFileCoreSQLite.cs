@@ -341,5 +341,21 @@ namespace Alnotor.Warehouse
                 return rows[0];
             return null;
         }
+
+		public override IDataPageRetriever FindTableRows(string fieldName, object value)
+		{
+			DocumentQuery dq = GetQuery(fieldName, value);
+
+            RowCollection collection = SelectFromQuery(dq);
+			ListDataPageRetriever dataRetriever = new ListDataPageRetriever(collection);
+			return dataRetriever;
+		}
+
+		public override IDataPageRetriever SelectTableRows(DocumentQuery documentQuery)
+		{
+			RowCollection collection = SelectFromQuery(documentQuery);	
+			ListDataPageRetriever dataRetriever = new ListDataPageRetriever(collection);
+			return dataRetriever;
+		}
     }
 }

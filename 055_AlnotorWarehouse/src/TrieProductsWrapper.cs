@@ -203,6 +203,8 @@ namespace Alnotor.Warehouse{
 					var product = WarehouseModel.Serializer.DeserializeFilePartially(bookPath, offset) as Product;
 
 					if (product != null) {
+						product.SourceTrie = this;
+						product.Offset = offset;
 						AddToOffsetCache(offset, product);
 						// Also fills the id cache, so a later FindById for this product skips the
 						// trie.
@@ -275,6 +277,7 @@ namespace Alnotor.Warehouse{
 		public object LoadByOffset(int offset) {
 			// Not cached, unlike LoadProductByOffset, so each call reads the file again.
 			var result=WarehouseModel.Serializer.DeserializeFilePartially(bookPath, offset);
+			if (result is Product) (result as Product).SourceTrie = this;
 			return result;
 		}
 

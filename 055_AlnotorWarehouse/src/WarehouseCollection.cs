@@ -104,6 +104,17 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// With exactly one warehouse that one is returned whatever the id; otherwise only an exact
+		/// id match, or null.
+		/// </summary>
+		public Warehouse FindWarehouseByIdOrDefault(string warehouseId)
+		{
+			if (this.Count == 1)
+				return this[0];
+			return this.FindById(warehouseId);
+		}
+
+		/// <summary>
 		/// Возвращят элементы коллекции по имени.
 		/// </summary>
 		/// <param name="name">Имя <see cref="Alnotor.Warehouse.Warehouse"/>, которые будут возвращены.</param>
