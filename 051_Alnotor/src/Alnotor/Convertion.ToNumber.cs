@@ -36,6 +36,22 @@ namespace Alnotor
             return System.Convert.ToInt64(value, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// Reads a number written in the given base (up to 36: digits, then letters in either case).
+        /// </summary>
+        public static ulong ToUlong(string value, int radix)
+        {
+            ulong result = 0;
+            foreach (char c in value)
+            {
+                int digit = (c >= '0' && c <= '9') ? c - '0' : char.ToUpperInvariant(c) - 'A' + 10;
+                if (digit < 0 || digit >= radix)
+                    throw new System.FormatException(value);
+                result = checked(result * (ulong)radix + (ulong)digit);
+            }
+            return result;
+        }
+
         private static bool IsEmpty(object value)
         {
             return value == null || (value is string && ((string)value).Length == 0);

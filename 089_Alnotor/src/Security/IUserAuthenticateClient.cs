@@ -17,6 +17,10 @@ namespace Alnotor.Security
 		Administrator = 2,
 
 		User = 3,
+
+		Observer = 4,
+
+		DatabaseManager = 5,
 	};
 
 	public interface IUserAuthenticateClient

@@ -99,7 +99,7 @@ namespace Alnotor.Warehouse
 		{
 			MemberInfoInt aliased;
 			// A dispid missing from the alias table leaves aliased null, and the member is then
-			// reported as a generic bindable reference.
+			// reported with every Can flag.
 			GetProxy().AliasDict.TryGetValue(dispid, out aliased);
 			flags = 0;
 			if (aliased != null)
@@ -107,23 +107,23 @@ namespace Alnotor.Warehouse
 				if (aliased.IsProperty)
 				{
 					if (aliased.CanRead)
-						flags = flags | DispatchPropFlags.Read;
+						flags = flags | DispatchPropFlags.CanGet;
 					else
-						flags = flags | DispatchPropFlags.NoRead;
+						flags = flags | DispatchPropFlags.CannotGet;
 					if (aliased.CanWrite)
-						flags = flags | DispatchPropFlags.Write | DispatchPropFlags.Refwrite;
+						flags = flags | DispatchPropFlags.CanPut | DispatchPropFlags.CanPutRef;
 					else
-						flags = flags | DispatchPropFlags.NoWrite | DispatchPropFlags.NoRefwrite;
+						flags = flags | DispatchPropFlags.CannotPut | DispatchPropFlags.CannotPutRef;
 				}
 				else
 				{
-					// Methods are reported only as Method plus AllCalls; read and write flags
-					// apply to properties alone.
-					flags = DispatchPropFlags.Method | DispatchPropFlags.AllCalls;
+					// Methods are reported only as callable; read and write flags apply to
+					// properties alone.
+					flags = DispatchPropFlags.CanCall;
 				}
 			}
 			else
-				flags = DispatchPropFlags.AllCalls | DispatchPropFlags.Reference | DispatchPropFlags.Bindable;
+				flags = DispatchPropFlags.CanAll;
 		}
 
 		/// <summary>

@@ -188,7 +188,7 @@ namespace Alnotor.Warehouse
 			}
 			else
 			{
-				filePath = Configurator.IActivityHelper.GetFilePath(docType, directory);
+				filePath = IActivityHelper.GetFilePath(docType, directory);
 			}
 
 			String filePathDirectory = Path.GetDirectoryName(filePath);
@@ -213,7 +213,7 @@ namespace Alnotor.Warehouse
 			}
 			else
 			{
-				filePath = Configurator.IActivityHelper.GetFilePath(operation, directory);
+				filePath = IActivityHelper.GetFilePath(operation, directory);
 			}
 
 			String filePathDirectory = Path.GetDirectoryName(filePath);

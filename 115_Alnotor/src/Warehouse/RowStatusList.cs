@@ -87,7 +87,7 @@ namespace Alnotor.Warehouse
             T existsModified = _modifiedRows.Get(getKey(row));
 
             if (existsAdded != null || existsDeleted != null || existsModified != null)
-                throw new Exception(TR.Translate("AZA4sQ-51", "The row cannot be added to the table because there is already a row with the same ID."));
+                throw new Exception(MultiLang.TR.Translate("AZA4sQ-51", "The row cannot be added to the table because there is already a row with the same ID."));
 
             _addedRows.Add(row);
         }

@@ -19,12 +19,12 @@ namespace Alnotor.Warehouse
 		{
 			var users = new UserCollection();
 			var ids = new HashSet<User>();
-			foreach (var u in environment.Users)
+			foreach (User u in environment.Users)
 			{
 				foreach (var gr in goodRoles)
 				{
 					var role = RoleUserGroup.Observer;
-					var group = environment.Groups.FindByName(u.GroupName);
+					var group = environment.Groups.FindByName(u.GroupId);
 					if (group != null)
 						role = group.Role;
 					if (role == gr)
