@@ -100,7 +100,7 @@ namespace Alnotor.Warehouse
 
         }
 
-		private CashRegistersBook()
+		internal CashRegistersBook()
 		{
 		}
 

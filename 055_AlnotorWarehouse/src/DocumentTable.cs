@@ -209,6 +209,12 @@ namespace Alnotor.Warehouse
         [XmlSerializable(XmlSerializationType.None)]
         internal Document ParentDocument { get; private set; }
 
+        [XmlSerializable(XmlSerializationType.None)]
+        public Document Document
+        {
+            get { return ParentDocument; }
+        }
+
         internal void SetIsTableInDocument(Document value)
         {
             if (ParentDocument != value)

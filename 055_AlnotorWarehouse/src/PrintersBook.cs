@@ -68,7 +68,7 @@ namespace Alnotor.Warehouse
             }
         }
 
-        PrintersBook()
+        internal PrintersBook()
         {
         }
 
