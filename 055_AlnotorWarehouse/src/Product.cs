@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public override FieldInfo GetAssociatedFieldInfo(string fieldName)
 		{
-			FieldInfo info = Environment.ProductSchema.Fields.FindByFieldName(fieldName);
+			FieldInfo info = Environment.Instance.ProductSchema.Fields.FindByFieldName(fieldName);
 			return info != null ? info : base.GetAssociatedFieldInfo(fieldName);
 		}
 
@@ -415,6 +415,13 @@ namespace Alnotor.Warehouse
 				this.versionNumber = (int)Convertion.Convert(table["versionNumber"], typeof(int));
         }
 		#endregion
+
+        /// <summary>
+        /// Set together with Offset for products read lazily from compact storage; plain instances
+        /// leave both at their defaults.
+        /// </summary>
+        internal TrieProductsWrapper SourceTrie;
+        internal int Offset;
 
         string id;
         string name;

@@ -18,10 +18,10 @@ namespace Alnotor.Security
 
 		User = 3,
 
-		/// <summary>
-		/// Manages a database (StorageConnector's sign-in to a database asks for it).
-		/// </summary>
-		DatabaseManager = 4,
+		// Roles 115's user extension and StorageConnector's database sign-in ask for; no part gives their numbers.
+		Observer = 4,
+
+		DatabaseManager = 5,
 	};
 
 	public interface IUserAuthenticateClient

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection.Xml;
-using Alnotor.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Infrastructure;
 
@@ -189,7 +188,7 @@ namespace Alnotor.Warehouse
 			}
 			else
 			{
-				filePath = Configurator.IActivityHelper.GetFilePath(docType, directory);
+				filePath = IActivityHelper.GetFilePath(docType, directory);
 			}
 
 			String filePathDirectory = Path.GetDirectoryName(filePath);
@@ -214,7 +213,7 @@ namespace Alnotor.Warehouse
 			}
 			else
 			{
-				filePath = Configurator.IActivityHelper.GetFilePath(operation, directory);
+				filePath = IActivityHelper.GetFilePath(operation, directory);
 			}
 
 			String filePathDirectory = Path.GetDirectoryName(filePath);
