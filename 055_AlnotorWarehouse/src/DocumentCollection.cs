@@ -292,6 +292,13 @@ namespace Alnotor.Warehouse
 		{
 		}
 
+		/// <summary> Create a new collection filled with the provided collection (140's copy of this class has it). </summary>
+		public DocumentCollection(ICollection collection) : base()
+		{
+			if (collection == null) { throw new ArgumentNullException("collection"); }
+			foreach (Document document in collection) Add(document);
+		}
+
 		// Десериализация
 		private DocumentCollection( SerializationInfo info, StreamingContext context) 
 		{

@@ -408,9 +408,15 @@ namespace Alnotor.Warehouse
 				// A field is read-only only when it has a template and that template is not
 				// limited to one run.
 				if (!string.IsNullOrEmpty(ValueTemplate) && !OneTimeTemplateExecution) return true;
-				return false;
+				return _readOnly;
+			}
+			// 115's copy of this class: a field may also be set read-only (StorageConnector does for properties without a setter)
+			internal set
+			{
+				_readOnly = value;
 			}
 		}
+		bool _readOnly = false;
 
 		/// <summary>
 		/// Шаблон значения

@@ -12,7 +12,7 @@ namespace Alnotor.Warehouse{
 	/// optional word lookup file. Trie reads that can restructure the tree are serialized through
 	/// _lockObject; the caches are read and written outside that lock.
 	/// </summary>
-	public class TrieProductsWrapper : IDisposable {
+	public class TrieProductsWrapper : Compact.IProductsAccessor, IDisposable {
 
 		string bookPath;
 		string lookupPath;
@@ -101,6 +101,34 @@ namespace Alnotor.Warehouse{
 		/// </summary>
 		public int Count {
 			get { return count; }
+		}
+
+		// Members of the products accessor that 140's copy of this class has (115's exchangers hand this wrapper on as one).
+		public string Version
+		{
+			get
+			{
+				object version = this["\\pbookversion"];
+				if (version == null) throw new Exception(LR.Get("Couldn't load the item reference version."));
+
+				return version.ToString();
+			}
+		}
+
+		public string SubVersion
+		{
+			get
+			{
+				object version = this["\\updversion"];
+				if (version == null) return string.Empty;
+
+				return version.ToString();
+			}
+		}
+
+		public IList SearchInLookup(string query, bool onlyInNames)
+		{
+			return new Compact.ProductsFromOffsetList(this, SearchOffsetsInLookup(query, false));
 		}
 
 		/// <summary>

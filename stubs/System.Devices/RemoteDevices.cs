@@ -22,6 +22,14 @@ namespace System.Devices
     }
 
     /// <summary>
+    /// A failed call on the device (here: a file that cannot be written in the device folder).
+    /// </summary>
+    public class RapiException : Exception
+    {
+        public RapiException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    /// <summary>
     /// The RAPI connection manager of the desktop.
     /// </summary>
     public class RemoteDeviceManager : IDisposable
@@ -120,7 +128,14 @@ namespace System.Devices
 
         public static void CopyFileToDevice(RemoteDevice device, string localFileName, string remoteFileName, bool overwrite)
         {
-            File.Copy(localFileName, device.ToLocal(remoteFileName), overwrite);
+            try
+            {
+                File.Copy(localFileName, device.ToLocal(remoteFileName), overwrite);
+            }
+            catch (IOException e)
+            {
+                throw new RapiException(e.Message, e);
+            }
         }
 
         public static void CopyFileFromDevice(RemoteDevice device, string remoteFileName, string localFileName, bool overwrite)

@@ -1275,7 +1275,7 @@ namespace Alnotor.Warehouse
             try
             {
                 // Any exception while checking the connection is reported as false.
-                return this.DataStorage.CheckConnection(string.Empty);
+                return this.DataStorage.CheckConnection();
             }
             catch
             {

@@ -1727,7 +1727,7 @@ namespace Alnotor.Warehouse
                     clientAuth.SetToken(login, token);
                     // The auth object built here is not assigned back to the client as in
                     // SetLoginAndPassword.
-                    this.DataStorage.CheckConnection(string.Empty);
+                    this.DataStorage.CheckConnection();
                     return token;
                 }
                 return string.Empty;
@@ -1958,7 +1958,7 @@ namespace Alnotor.Warehouse
                 // Returns false when the connection check passes, or when the server cannot be
                 // reached or the request was cancelled. Returns true only for HTTP 401. Any other
                 // failure is rethrown. Outside server mode DataStorage is null and this throws.
-                this.DataStorage.CheckConnection(string.Empty);
+                this.DataStorage.CheckConnection();
                 return false;
             }
             catch (System.Net.WebException exp)

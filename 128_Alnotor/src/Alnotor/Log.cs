@@ -143,6 +143,18 @@ namespace Alnotor
             Initialize(filePath);
         }
 
+        /// <summary>
+        /// Also sets the level by its name (LevelLog) and whether messages are written, and where (the form the storage
+        /// connector and the servers call).
+        /// </summary>
+        public static void Initialize(string filePath, bool outputCurrentCoreInfo, string levelLog, bool writeMessages, string messagesPath)
+        {
+            LevelLog = (LevelLog)Enum.Parse(typeof(LevelLog), levelLog, true);
+            WriteMessages = writeMessages;
+            MessagesPath = messagesPath;
+            Initialize(filePath, outputCurrentCoreInfo);
+        }
+
         public static void WriteStack(string strMessage)
         {
             try
