@@ -5,13 +5,12 @@ namespace Alnotor
     using System.Web.Services.Protocols;
 
     /// <summary>
-    /// The rest of the data service client (DataStorage.cs holds its events and a few operations; the
-    /// generated remainder is not in the repo). Written from its callers in Alnotor.Infrastructure: the
-    /// constructor, the shared instance, the completed events and callback fields of the operations in DataStorage.cs, the
-    /// settings and version operations AppInstanceSettings and PlatformComponents call, and
-    /// IUserAuthenticateClient.
+    /// Members of the data service client that neither 141's DataStorage.cs nor 115's DataStorage*.cs and
+    /// Alnotor.Warehouse.cs hold (the generated remainder is not in the repo). Written from its callers in
+    /// Alnotor.Infrastructure and the storage connector: the shared instance, the completed events and callback
+    /// fields of the operations in 141's DataStorage.cs that 115's files lack, the settings and version operations
+    /// AppInstanceSettings and PlatformComponents call, and IUserAuthenticateClient.
     /// </summary>
-    [System.Web.Services.WebServiceBindingAttribute(Name="DataStorageSoap", Namespace="http://easywarehouse.example/EasyWarehouse")]
     public partial class DataStorage {
 
         private System.Threading.SendOrPostCallback SHGetLineIndexFromSelectionOperationCompleted;
@@ -26,14 +25,6 @@ namespace Alnotor
 
         private System.Threading.SendOrPostCallback GetDocumentTableInfoOperationCompleted;
 
-        private System.Threading.SendOrPostCallback SetTablesInfoOperationCompleted;
-
-        private System.Threading.SendOrPostCallback SetTableOperationCompleted;
-
-        private System.Threading.SendOrPostCallback GetTableOperationCompleted;
-
-        private System.Threading.SendOrPostCallback GetTableVersionOperationCompleted;
-
         public event SHGetLineIndexFromSelectionCompletedEventHandler SHGetLineIndexFromSelectionCompleted;
 
         public event SHLockCompletedEventHandler SHLockCompleted;
@@ -46,22 +37,15 @@ namespace Alnotor
 
         public event GetDocumentTableInfoCompletedEventHandler GetDocumentTableInfoCompleted;
 
-        public event SetTablesInfoCompletedEventHandler SetTablesInfoCompleted;
-
-        public event SetTableCompletedEventHandler SetTableCompleted;
-
-        public event GetTableCompletedEventHandler GetTableCompleted;
-
-        public event GetTableVersionCompletedEventHandler GetTableVersionCompleted;
-
-        public DataStorage() {
-        }
-
         /// <summary>
         /// A client shared by the process; AppInstanceSettings.GetDataStorage returns it when it points at
-        /// the database's data server.
+        /// the database's data server. The storage connector publishes its client here and clears it.
         /// </summary>
-        public static DataStorage Instance { get; set; }
+        public static DataStorage Instance { get; private set; }
+
+        public static void SetInternalDataStorageInstance(DataStorage instance) {
+            Instance = instance;
+        }
 
         public Alnotor.Security.IClientAuthenticate ClientAuth { get; set; }
 

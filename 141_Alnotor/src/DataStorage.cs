@@ -33,20 +33,6 @@ namespace Alnotor
 
         public event EndUploadProductsCompletedEventHandler EndUploadProductsCompleted;
 
-        public event GetProductsBookCompletedEventHandler GetProductsBookCompleted;
-
-        public event GetProductsVersionCompletedEventHandler GetProductsVersionCompleted;
-
-        public event GetProductByIndexCompletedEventHandler GetProductByIndexCompleted;
-
-        public event GetProductIndexByIdCompletedEventHandler GetProductIndexByIdCompleted;
-
-        public event GetProductsByBarcodeCompletedEventHandler GetProductsByBarcodeCompleted;
-
-        public event GetProductsByPackingBarcodeCompletedEventHandler GetProductsByPackingBarcodeCompleted;
-
-        public event GetProductByIdCompletedEventHandler GetProductByIdCompleted;
-
         public event GetProductByIdExtendedCompletedEventHandler GetProductByIdExtendedCompleted;
 
         public event GetPackingByIdCompletedEventHandler GetPackingByIdCompleted;
@@ -57,24 +43,6 @@ namespace Alnotor
 
         public event GetProductsByIdentityCompletedEventHandler GetProductsByIdentityCompleted;
 
-        public event GetProductFindByMarkingAndIdCompletedEventHandler GetProductFindByMarkingAndIdCompleted;
-
-        public event SetProductsBookCompletedEventHandler SetProductsBookCompleted;
-
-        public event SetProductCompletedEventHandler SetProductCompleted;
-
-        public event SetProductsCompletedEventHandler SetProductsCompleted;
-
-        public event RemoveProductCompletedEventHandler RemoveProductCompleted;
-
-        public event RemoveProductsCompletedEventHandler RemoveProductsCompleted;
-
-        public event SetProductSchemaCompletedEventHandler SetProductSchemaCompleted;
-
-        public event GetProductsCountCompletedEventHandler GetProductsCountCompleted;
-
-        public event GetProductsCompletedEventHandler GetProductsCompleted;
-
         public event FindProductsPackedCompletedEventHandler FindProductsPackedCompleted;
 
         public event FindProductsAnyPropContainsWordCompletedEventHandler FindProductsAnyPropContainsWordCompleted;
@@ -84,8 +52,6 @@ namespace Alnotor
         public event BeginGetProductsBookZipCompletedEventHandler BeginGetProductsBookZipCompleted;
 
         public event EndGetProductsBookZipCompletedEventHandler EndGetProductsBookZipCompleted;
-
-        public event RefreshProductsFileCompletedEventHandler RefreshProductsFileCompleted;
 
         public event SHAcceptInDocumentCompletedEventHandler SHAcceptInDocumentCompleted;
 
@@ -107,77 +73,17 @@ namespace Alnotor
 
         public event SHGetLinesFromSelectionCompletedEventHandler SHGetLinesFromSelectionCompleted;
 
-        public event GetDocumentsForProcessingCompletedEventHandler GetDocumentsForProcessingCompleted;
-
         public event GetDocumentForProcessingByIdInZipCompletedEventHandler GetDocumentForProcessingByIdInZipCompleted;
-
-        public event GetDocumentForProcessingByIdCompletedEventHandler GetDocumentForProcessingByIdCompleted;
-
-        public event GetDocumentByBarcodeCompletedEventHandler GetDocumentByBarcodeCompleted;
-
-        public event SubmitDocumentsCompletedEventHandler SubmitDocumentsCompleted;
-
-        public event GetDocumentByIdCompletedEventHandler GetDocumentByIdCompleted;
-
-        public event GetDistributedDocumentsCountForTypesCompletedEventHandler GetDistributedDocumentsCountForTypesCompleted;
-
-        public event GetDistributedDocumentsCountCompletedEventHandler GetDistributedDocumentsCountCompleted;
-
-        public event GetServerHostedDescriptionsCompletedEventHandler GetServerHostedDescriptionsCompleted;
-
-        public event GetAllDocumentsCompletedEventHandler GetAllDocumentsCompleted;
-
-        public event GetAllDocumentsWithFinishedCheckCompletedEventHandler GetAllDocumentsWithFinishedCheckCompleted;
-
-        public event SetDocumentsCompletedEventHandler SetDocumentsCompleted;
 
         public event SetDocumentFromTerminalCompletedEventHandler SetDocumentFromTerminalCompleted;
 
-        public event SetDocumentsFromTerminalCompletedEventHandler SetDocumentsFromTerminalCompleted;
-
-        public event SetInProcessDocumentCompletedEventHandler SetInProcessDocumentCompleted;
-
-        public event ReleaseDocumentsCompletedEventHandler ReleaseDocumentsCompleted;
-
-        public event RemoveDocumentCompletedEventHandler RemoveDocumentCompleted;
-
-        public event RemoveDocumentsByBarcodeCompletedEventHandler RemoveDocumentsByBarcodeCompleted;
-
-        public event RemoveDocumentsCompletedEventHandler RemoveDocumentsCompleted;
-
-        public event CheckRemovingDocumentsFromTerminalCompletedEventHandler CheckRemovingDocumentsFromTerminalCompleted;
-
-        public event CheckLicenseForDeviceCompletedEventHandler CheckLicenseForDeviceCompleted;
-
-        public event IsDeviceRegisteredCompletedEventHandler IsDeviceRegisteredCompleted;
-
-        public event UnregisterDeviceCompletedEventHandler UnregisterDeviceCompleted;
-
         public event ChangeDeviceNameCompletedEventHandler ChangeDeviceNameCompleted;
-
-        public event SetDeviceInfoCompletedEventHandler SetDeviceInfoCompleted;
-
-        public event GetDevicesCompletedEventHandler GetDevicesCompleted;
-
-        public event GetLicenseInfoCompletedEventHandler GetLicenseInfoCompleted;
 
         public event AddLicenseCompletedEventHandler AddLicenseCompleted;
 
         public event LicenseFileExistsCompletedEventHandler LicenseFileExistsCompleted;
 
         public event GetLicenseInfoForAppCompletedEventHandler GetLicenseInfoForAppCompleted;
-
-        public event PersistAllCompletedEventHandler PersistAllCompleted;
-
-        public event UpdateAllCompletedEventHandler UpdateAllCompleted;
-
-        public event SaveClientErrorLogCompletedEventHandler SaveClientErrorLogCompleted;
-
-        public event GetServerErrorsLogCompletedEventHandler GetServerErrorsLogCompleted;
-
-        public event GetClientLogNamesCompletedEventHandler GetClientLogNamesCompleted;
-
-        public event GetClientLogCompletedEventHandler GetClientLogCompleted;
 
         public event SendMessageCompletedEventHandler SendMessageCompleted;
 
@@ -209,10 +115,6 @@ namespace Alnotor
 
         public event GetCellByIdCompletedEventHandler GetCellByIdCompleted;
 
-        public event CheckConnectionCompletedEventHandler CheckConnectionCompleted;
-
-        public event CheckUpdateStatusCompletedEventHandler CheckUpdateStatusCompleted;
-
         public event GetClientDataMiniCompletedEventHandler GetClientDataMiniCompleted;
 
         public event GetClientDataCompletedEventHandler GetClientDataCompleted;
@@ -241,85 +143,29 @@ namespace Alnotor
 
         public event DisposeServiceCompletedEventHandler DisposeServiceCompleted;
 
-        public event GetEnvironmentCompletedEventHandler GetEnvironmentCompleted;
-
-        public event SetEnvironmentCompletedEventHandler SetEnvironmentCompleted;
-
-        public event SetDocumentTypeCompletedEventHandler SetDocumentTypeCompleted;
-
         public event SetOperationCompletedEventHandler SetOperationCompleted;
-
-        public event GetEnvironmentUpdateInfoCompletedEventHandler GetEnvironmentUpdateInfoCompleted;
-
-        public event SetWarehousesCompletedEventHandler SetWarehousesCompleted;
-
-        public event SetUsersCompletedEventHandler SetUsersCompleted;
 
         public event SetAuthorizationCompletedEventHandler SetAuthorizationCompleted;
 
         public event GetAuthorizationCompletedEventHandler GetAuthorizationCompleted;
 
-        public event SetUsersAndGroupsCompletedEventHandler SetUsersAndGroupsCompleted;
-
-        public event SetUserProductsCompletedEventHandler SetUserProductsCompleted;
-
-        public event GetUserProductsCompletedEventHandler GetUserProductsCompleted;
-
-        public event GetIdReplacementsForUserAddedProductsCompletedEventHandler GetIdReplacementsForUserAddedProductsCompleted;
-
-        public event SetReplacementIdsCompletedEventHandler SetReplacementIdsCompleted;
-
-        public event GetAvailableLabelNamesCompletedEventHandler GetAvailableLabelNamesCompleted;
-
-        public event RemoveLabelCompletedEventHandler RemoveLabelCompleted;
-
-        public event GetLabelTemplateCompletedEventHandler GetLabelTemplateCompleted;
-
-        public event SetLabelTemplateCompletedEventHandler SetLabelTemplateCompleted;
-
-        public event SetLabelTemplatesCompletedEventHandler SetLabelTemplatesCompleted;
-
-        public event GetPrintersBookCompletedEventHandler GetPrintersBookCompleted;
-
         public event GetCashRegistersBookCompletedEventHandler GetCashRegistersBookCompleted;
 
         public event GetSystemPrinterNamesCompletedEventHandler GetSystemPrinterNamesCompleted;
-
-        public event SetPrintersBookCompletedEventHandler SetPrintersBookCompleted;
 
         public event SetCashRegistersBookCompletedEventHandler SetCashRegistersBookCompleted;
 
         public event GetPrintersInfoCompletedEventHandler GetPrintersInfoCompleted;
 
-        public event PrintLabelWithMappingCompletedEventHandler PrintLabelWithMappingCompleted;
-
-        public event PrintLabelCompletedEventHandler PrintLabelCompleted;
-
         public event PrintLabelTemplateCompletedEventHandler PrintLabelTemplateCompleted;
 
         public event SaveRegistryKeyForPrintersCompletedEventHandler SaveRegistryKeyForPrintersCompleted;
-
-        public event GetServerEventsBookCompletedEventHandler GetServerEventsBookCompleted;
 
         public event GetConnectorCompletedEventHandler GetConnectorCompleted;
 
         public event AddConnectorCompletedEventHandler AddConnectorCompleted;
 
-        public event GetConnectorStateCompletedEventHandler GetConnectorStateCompleted;
-
-        public event EnableConnectorCompletedEventHandler EnableConnectorCompleted;
-
-        public event DisableConnectorCompletedEventHandler DisableConnectorCompleted;
-
-        public event InitializeConnectorCompletedEventHandler InitializeConnectorCompleted;
-
-        public event DeinitializeConnectorCompletedEventHandler DeinitializeConnectorCompleted;
-
         public event SetServerEventCompletedEventHandler SetServerEventCompleted;
-
-        public event SetServerEventsBookCompletedEventHandler SetServerEventsBookCompleted;
-
-        public event GetServerSessionCompletedEventHandler GetServerSessionCompleted;
 
         public event SetServerTasksBookCompletedEventHandler SetServerTasksBookCompleted;
 
@@ -330,10 +176,6 @@ namespace Alnotor
         public event EnableServerTaskCompletedEventHandler EnableServerTaskCompleted;
 
         public event DisableServerTaskCompletedEventHandler DisableServerTaskCompleted;
-
-        public event InvokeRemoteMethodCompletedEventHandler InvokeRemoteMethodCompleted;
-
-        public event InvokeServerMethodCompletedEventHandler InvokeServerMethodCompleted;
 
         public event IsRemoteEventSubscribedCompletedEventHandler IsRemoteEventSubscribedCompleted;
 
@@ -347,19 +189,11 @@ namespace Alnotor
 
         public event InvokeServerEventCompletedEventHandler InvokeServerEventCompleted;
 
-        public event GetPalletsBookCompletedEventHandler GetPalletsBookCompleted;
-
-        public event SetPalletsBookCompletedEventHandler SetPalletsBookCompleted;
-
         public event GetPalletsCompletedEventHandler GetPalletsCompleted;
 
         public event SetPalletsCompletedEventHandler SetPalletsCompleted;
 
         public event GetTimeZoneCompletedEventHandler GetTimeZoneCompleted;
-
-        public event GetCurrentDateTimeCompletedEventHandler GetCurrentDateTimeCompleted;
-
-        public event NeedExchangeTerminalCompletedEventHandler NeedExchangeTerminalCompleted;
 
         public event GetDocumentIdsForProcessingCompletedEventHandler GetDocumentIdsForProcessingCompleted;
 
@@ -627,9 +461,9 @@ namespace Alnotor
         }
         
         private void OnSetTablesInfoOperationCompleted(object arg) {
-            if ((this.SetTablesInfoCompleted != null)) {
+            if ((this.bz != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SetTablesInfoCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.bz(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -657,9 +491,9 @@ namespace Alnotor
         }
         
         private void OnSetTableOperationCompleted(object arg) {
-            if ((this.SetTableCompleted != null)) {
+            if ((this.ca != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SetTableCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ca(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -687,9 +521,9 @@ namespace Alnotor
         }
         
         private void OnGetTableOperationCompleted(object arg) {
-            if ((this.GetTableCompleted != null)) {
+            if ((this.cb != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetTableCompleted(this, new GetTableCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cb(this, new GetTableCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -718,9 +552,9 @@ namespace Alnotor
         }
         
         private void OnGetTableVersionOperationCompleted(object arg) {
-            if ((this.GetTableVersionCompleted != null)) {
+            if ((this.cc != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetTableVersionCompleted(this, new GetTableVersionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cc(this, new GetTableVersionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
     }

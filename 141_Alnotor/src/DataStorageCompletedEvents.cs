@@ -3,7 +3,8 @@ namespace Alnotor
     // Delegates of the completed events of DataStorage (DataStorage.cs and DataStorage.Client.cs), in the form the SOAP proxy generator
     // writes them (the generated file is not in the repo). The operations whose async methods are in
     // DataStorage.cs get their *CompletedEventArgs; the others, whose proxy methods are absent, carry
-    // AsyncCompletedEventArgs (nothing raises them).
+    // AsyncCompletedEventArgs (nothing raises them). Those of the operations whose async methods are in 115's
+    // DataStorage*.cs stand in 115's DataStorageCompletedEvents.cs, with their *CompletedEventArgs.
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void AddConnectorCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -22,12 +23,6 @@ namespace Alnotor
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void ChangeDeviceNameCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void CheckConnectionCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void CheckLicenseForDeviceCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void CheckRemovingDocumentsFromTerminalCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -144,34 +139,16 @@ namespace Alnotor
     public delegate void GetConnectorStateCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetCurrentDateTimeCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetDevicesCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetDistributedDocumentsCountCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetDistributedDocumentsCountForTypesCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetDocumentByBarcodeCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetDocumentByIdCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetDocumentForProcessingByIdCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetDocumentForProcessingByIdInZipCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetDocumentIdsForProcessingCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetDocumentsForProcessingCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetEnvironmentCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -205,9 +182,6 @@ namespace Alnotor
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetPackingByIdCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetPalletsBookCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetPalletsCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -270,9 +244,6 @@ namespace Alnotor
     public delegate void GetServerHostedDescriptionsCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void GetServerSessionCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void GetServerTasksBookCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
@@ -288,16 +259,7 @@ namespace Alnotor
     public delegate void InitializeConnectorCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void InvokeRemoteMethodCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void InvokeServerEventCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void InvokeServerMethodCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void IsDeviceRegisteredCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void IsRemoteEventSubscribedCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -310,9 +272,6 @@ namespace Alnotor
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void MessagesDeliveredCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void NeedExchangeTerminalCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void PersistAllCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
@@ -505,9 +464,6 @@ namespace Alnotor
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void SetWarehousesCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
-    public delegate void SubmitDocumentsCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.34209")]
     public delegate void SupplyCellsRowsDataCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);

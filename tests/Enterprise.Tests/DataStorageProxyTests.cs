@@ -7,13 +7,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web.Services.Protocols;
 using System.Xml;
-using Alnotor.Warehouse;
+using Alnotor;
 using Xunit;
 
 namespace Enterprise.Tests
 {
-    // 115's DataStorage SOAP client (Alnotor.Warehouse.Com) against a loopback HTTP server that answers as the
-    // data server's DataStorage.asmx does.
+    // The data server's SOAP client Alnotor.DataStorage (Alnotor.Infrastructure: 141's and 115's parts) against a
+    // loopback HTTP server that answers as the data server's DataStorage.asmx does.
     public class DataStorageProxyTests
     {
         const string Ns = "http://alnotor.ru/EasyWarehouse";
@@ -117,6 +117,22 @@ namespace Enterprise.Tests
                 var inner = Assert.Throws<System.Reflection.TargetInvocationException>(() => args.Result);
                 Assert.IsType<SoapException>(inner.InnerException);
                 server.Wait();
+            });
+        }
+
+        [Fact]
+        public void ConnectorStateReplyReadsAsFlags()
+        {
+            WithServer((listener, storage) =>
+            {
+                var server = AnswerOne(listener, 200, Envelope(
+                    "<GetConnectorStateResponse xmlns=\"" + Ns + "\"><GetConnectorStateResult>Initialized Enabled</GetConnectorStateResult></GetConnectorStateResponse>"));
+
+                ConnectorState state = storage.GetConnectorState("c-1");
+
+                Assert.Equal(ConnectorState.Initialized | ConnectorState.Enabled, state);
+                XmlNode call = server.Result.Item2.GetElementsByTagName("GetConnectorState", Ns)[0];
+                Assert.Equal("c-1", call["connectorId", Ns].InnerText);
             });
         }
     }

@@ -1,4 +1,4 @@
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     using System.Diagnostics;
     using System.Web.Services;
     using System.ComponentModel;

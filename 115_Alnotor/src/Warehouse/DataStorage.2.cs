@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     using System;
     using System.Web.Services;
     using System.Diagnostics;

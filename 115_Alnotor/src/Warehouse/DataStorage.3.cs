@@ -1,4 +1,4 @@
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     public partial class DataStorage : System.Web.Services.Protocols.SoapHttpClientProtocol {
 
         /// <commentfrom cref="GetEnvironmentUpdateInfoCompleted" file="Developer Kit/Sources/Connector/ServiceReferences/Connector.cs" startline="586" endline="604"/>

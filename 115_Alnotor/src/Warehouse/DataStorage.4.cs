@@ -1,4 +1,4 @@
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     using System.Web.Services;
     using System.ComponentModel;
     using System.Web.Services.Protocols;
@@ -31,18 +31,16 @@ namespace Alnotor.Warehouse {
         }
         
         /// <summary>
-        /// The server receives the where, sortBy, groupBy and fields strings as plain text, exactly
-        /// as given. This proxy does not check or escape them, and the result comes back as a
+        /// The server receives the query (a serialized DocumentQuery) and device strings as plain text,
+        /// exactly as given. This proxy does not check or escape them, and the result comes back as a
         /// single string.
         /// </summary>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SelectTableLine", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public string SelectTableLine(string tableName, string where, string sortBy, string groupBy, string fields) {
+        public string SelectTableLine(string tableName, string queryXml, string deviceInfoXml) {
             object[] results = this.Invoke("SelectTableLine", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields});
+                        queryXml,
+                        deviceInfoXml});
             return ((string)(results[0]));
         }
         
@@ -51,13 +49,11 @@ namespace Alnotor.Warehouse {
         /// returned IAsyncResult to EndSelectTableLine, which is where any result or fault is
         /// collected.
         /// </summary>
-        public System.IAsyncResult BeginSelectTableLine(string tableName, string where, string sortBy, string groupBy, string fields, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSelectTableLine(string tableName, string queryXml, string deviceInfoXml, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("SelectTableLine", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields}, callback, asyncState);
+                        queryXml,
+                        deviceInfoXml}, callback, asyncState);
         }
         
         /// <summary>
@@ -68,8 +64,8 @@ namespace Alnotor.Warehouse {
             object[] results = this.EndInvoke(asyncResult);
             return ((string)(results[0]));
         }
-        public void SelectTableLineAsync(string tableName, string where, string sortBy, string groupBy, string fields) {
-            this.SelectTableLineAsync(tableName, where, sortBy, groupBy, fields, null);
+        public void SelectTableLineAsync(string tableName, string queryXml, string deviceInfoXml) {
+            this.SelectTableLineAsync(tableName, queryXml, deviceInfoXml, null);
         }
         
         /// <summary>
@@ -78,7 +74,7 @@ namespace Alnotor.Warehouse {
         /// so under Windows Forms, started from the UI thread, the Completed event is raised back
         /// on that thread.
         /// </summary>
-        public void SelectTableLineAsync(string tableName, string where, string sortBy, string groupBy, string fields, object userState) {
+        public void SelectTableLineAsync(string tableName, string queryXml, string deviceInfoXml, object userState) {
             // The delegate is created lazily on first use. Every later call reuses the same
             // delegate instance, so no new one is allocated per call.
             if ((this.SelectTableLineOperationCompleted == null)) {
@@ -89,10 +85,8 @@ namespace Alnotor.Warehouse {
             // event.
             this.InvokeAsync("SelectTableLine", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields}, this.SelectTableLineOperationCompleted, userState);
+                        queryXml,
+                        deviceInfoXml}, this.SelectTableLineOperationCompleted, userState);
         }
         
         /// <summary>
@@ -115,43 +109,37 @@ namespace Alnotor.Warehouse {
         /// The two must stay distinct because the server dispatches on the action URI.
         /// </summary>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SelectTableLines", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public string SelectTableLines(string tableName, string where, string sortBy, string groupBy, string fields) {
+        public string SelectTableLines(string tableName, string queryXml, string deviceInfoXml) {
             object[] results = this.Invoke("SelectTableLines", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields});
+                        queryXml,
+                        deviceInfoXml});
             return ((string)(results[0]));
         }
         
-        public System.IAsyncResult BeginSelectTableLines(string tableName, string where, string sortBy, string groupBy, string fields, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginSelectTableLines(string tableName, string queryXml, string deviceInfoXml, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("SelectTableLines", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields}, callback, asyncState);
+                        queryXml,
+                        deviceInfoXml}, callback, asyncState);
         }
         
         public string EndSelectTableLines(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
             return ((string)(results[0]));
         }
-        public void SelectTableLinesAsync(string tableName, string where, string sortBy, string groupBy, string fields) {
-            this.SelectTableLinesAsync(tableName, where, sortBy, groupBy, fields, null);
+        public void SelectTableLinesAsync(string tableName, string queryXml, string deviceInfoXml) {
+            this.SelectTableLinesAsync(tableName, queryXml, deviceInfoXml, null);
         }
         
-        public void SelectTableLinesAsync(string tableName, string where, string sortBy, string groupBy, string fields, object userState) {
+        public void SelectTableLinesAsync(string tableName, string queryXml, string deviceInfoXml, object userState) {
             if ((this.SelectTableLinesOperationCompleted == null)) {
                 this.SelectTableLinesOperationCompleted = new System.Threading.SendOrPostCallback(this.OnSelectTableLinesOperationCompleted);
             }
             this.InvokeAsync("SelectTableLines", new object[] {
                         tableName,
-                        where,
-                        sortBy,
-                        groupBy,
-                        fields}, this.SelectTableLinesOperationCompleted, userState);
+                        queryXml,
+                        deviceInfoXml}, this.SelectTableLinesOperationCompleted, userState);
         }
         
         private void OnSelectTableLinesOperationCompleted(object arg) {

@@ -1,4 +1,4 @@
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     using System;
     using System.Web.Services;
     using System.Diagnostics;
@@ -354,14 +354,16 @@ namespace Alnotor.Warehouse {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/CheckConnection", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool CheckConnection() {
-            object[] results = this.Invoke("CheckConnection", new object[0]);
+        public bool CheckConnection(string deviceInfoXml) {
+            object[] results = this.Invoke("CheckConnection", new object[] {
+                        deviceInfoXml});
             return ((bool)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginCheckConnection(System.AsyncCallback callback, object asyncState) {
-            return this.BeginInvoke("CheckConnection", new object[0], callback, asyncState);
+        public System.IAsyncResult BeginCheckConnection(string deviceInfoXml, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("CheckConnection", new object[] {
+                        deviceInfoXml}, callback, asyncState);
         }
         
         /// <remarks/>
@@ -371,16 +373,17 @@ namespace Alnotor.Warehouse {
         }
         
         /// <remarks/>
-        public void CheckConnectionAsync() {
-            this.CheckConnectionAsync(null);
+        public void CheckConnectionAsync(string deviceInfoXml) {
+            this.CheckConnectionAsync(deviceInfoXml, null);
         }
         
         /// <remarks/>
-        public void CheckConnectionAsync(object userState) {
+        public void CheckConnectionAsync(string deviceInfoXml, object userState) {
             if ((this.CheckConnectionOperationCompleted == null)) {
                 this.CheckConnectionOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCheckConnectionOperationCompleted);
             }
-            this.InvokeAsync("CheckConnection", new object[0], this.CheckConnectionOperationCompleted, userState);
+            this.InvokeAsync("CheckConnection", new object[] {
+                        deviceInfoXml}, this.CheckConnectionOperationCompleted, userState);
         }
         
         private void OnCheckConnectionOperationCompleted(object arg) {

@@ -1,4 +1,4 @@
-namespace Alnotor.Warehouse {
+namespace Alnotor {
     using System;
     using System.Web.Services;
     using System.Web.Services.Protocols;

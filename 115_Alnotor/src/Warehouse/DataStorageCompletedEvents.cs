@@ -1,11 +1,10 @@
 // The async completion types of the DataStorage SOAP client (DataStorage*.cs, Alnotor.Warehouse.cs), in the form
 // the SOAP proxy generator writes them (the generated file is not in the repo). The other completed-event delegates
-// of this service come from 141's DataStorageCompletedEvents.cs (namespace Alnotor, Alnotor.Infrastructure), the same
-// service's delegates, which these files find through the enclosing namespace. Written here: the operations whose
-// async methods in these files raise a *CompletedEventArgs (with Result from the results array; its constructor is
-// internal), and those 141 does not declare (AsyncCompletedEventArgs: their proxy methods are absent, nothing
-// raises them).
-namespace Alnotor.Warehouse {
+// of this service stand in 141's DataStorageCompletedEvents.cs (the same class, namespace Alnotor). Written here: the
+// operations whose async methods in these files raise a *CompletedEventArgs (with Result from the results array; its
+// constructor is internal), and those 141's file does not declare (AsyncCompletedEventArgs: their proxy methods are
+// absent, nothing raises them).
+namespace Alnotor {
     
     
     /// <remarks/>
