@@ -2,7 +2,8 @@
 // ServerExchangeHelper, TableServerXferT, FolderExchangerCell, the server page retrievers, DocumentAttachment) calls and
 // neither 141's nor 115's part of this client holds (the generated remainder is not in the repo). Written in the
 // generator's form from their callers, with the parameter names of the server's web methods where 114's
-// DataStorage.asmx.cs holds them (in the wrapped request they are the element names); callers use only the
+// DataStorage.asmx.cs or the handheld's proxy of this service (140's Compact/DataStorage.cs) hold them (in the
+// wrapped request they are the element names; the others are the callers' names); callers use only the
 // synchronous forms. GetConnectorState returns the service's ConnectorState (the handheld client's proxy of this
 // service, 140, has the same enum); callers that want Alnotor.Connectivity.ConnectorState cast it (same values).
 namespace Alnotor {
@@ -245,9 +246,9 @@ namespace Alnotor {
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetProducts", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public string GetProducts(int index, int count) {
+        public string GetProducts(int startIndex, int count) {
             object[] results = this.Invoke("GetProducts", new object[] {
-                        index,
+                        startIndex,
                         count});
             return ((string)(results[0]));
         }
@@ -288,10 +289,10 @@ namespace Alnotor {
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/FindProductsPacked", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public string FindProductsPacked(string name, string deviceInfoXml) {
+        public string FindProductsPacked(string strQuery, string strDeviceInfoXml) {
             object[] results = this.Invoke("FindProductsPacked", new object[] {
-                        name,
-                        deviceInfoXml});
+                        strQuery,
+                        strDeviceInfoXml});
             return ((string)(results[0]));
         }
 
