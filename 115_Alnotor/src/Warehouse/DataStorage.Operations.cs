@@ -654,24 +654,25 @@ namespace Alnotor {
                         fileName,
                         data});
         }
-    }
     
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.3053")]
-    [System.FlagsAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://alnotor.ru/EasyWarehouse")]
-    public enum ConnectorState {
-        
+        // Nested, so that code in the Alnotor.* namespaces keeps finding Alnotor.Connectivity.ConnectorState by its using.
         /// <remarks/>
-        NotInitialized = 1,
-        
-        /// <remarks/>
-        Initialized = 2,
-        
-        /// <remarks/>
-        Disabled = 4,
-        
-        /// <remarks/>
-        Enabled = 8,
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.3053")]
+        [System.FlagsAttribute()]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://alnotor.ru/EasyWarehouse")]
+        public enum ConnectorState {
+            
+            /// <remarks/>
+            NotInitialized = 1,
+            
+            /// <remarks/>
+            Initialized = 2,
+            
+            /// <remarks/>
+            Disabled = 4,
+            
+            /// <remarks/>
+            Enabled = 8,
+        }
     }
 }

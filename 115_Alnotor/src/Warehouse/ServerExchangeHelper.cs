@@ -748,7 +748,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public Alnotor.Connectivity.ConnectorState GetConnectorState(string strConnectorId)
         {
-            return this.DataStorage.GetConnectorState(strConnectorId);
+            return (Alnotor.Connectivity.ConnectorState)this.DataStorage.GetConnectorState(strConnectorId);
         }
 
         /// <summary>
