@@ -128,9 +128,9 @@ namespace Enterprise.Tests
                 var server = AnswerOne(listener, 200, Envelope(
                     "<GetConnectorStateResponse xmlns=\"" + Ns + "\"><GetConnectorStateResult>Initialized Enabled</GetConnectorStateResult></GetConnectorStateResponse>"));
 
-                ConnectorState state = storage.GetConnectorState("c-1");
+                DataStorage.ConnectorState state = storage.GetConnectorState("c-1");
 
-                Assert.Equal(ConnectorState.Initialized | ConnectorState.Enabled, state);
+                Assert.Equal(DataStorage.ConnectorState.Initialized | DataStorage.ConnectorState.Enabled, state);
                 XmlNode call = server.Result.Item2.GetElementsByTagName("GetConnectorState", Ns)[0];
                 Assert.Equal("c-1", call["connectorId", Ns].InnerText);
             });

@@ -69,8 +69,10 @@ namespace Enterprise.Tests
         {
             if (SerializationContext.DefaultReader == null)
                 SerializationContext.DefaultReader = new XmlSerializationReader(Path.Combine(Path.GetTempPath(), "SmartsExchangeTests"));
-            if (WhEnvironment.Warehouses.Count == 0)
-                WhEnvironment.Warehouses.Add(new Warehouse { Id = "wh-main", Name = "Main" });
+            if (WhEnvironment.Instance == null)
+                WhEnvironment.Instance = new WhEnvironment();
+            if (WhEnvironment.Instance.Warehouses.Count == 0)
+                WhEnvironment.Instance.Warehouses.Add(new Warehouse { Id = "wh-main", Name = "Main" });
         }
 
         /// <summary>
@@ -112,7 +114,7 @@ namespace Enterprise.Tests
                 Assert.Equal("doc-17", doc.Id);
                 Assert.Equal("Поступление 17 от 05.03.24  из Wholesale LLC", doc.Name);
                 Assert.Equal(new DateTime(2024, 3, 6), doc.CreateDate);
-                Assert.Equal(WhEnvironment.Warehouses[0].Id, doc.WarehouseId);
+                Assert.Equal(WhEnvironment.Instance.Warehouses[0].Id, doc.WarehouseId);
 
                 var items = doc.DeclaredItems.Cast<DocumentItem>().ToList();
                 Assert.Equal(4, items.Count);

@@ -931,7 +931,7 @@ namespace SmartsExchange
             result.Name = $"Поступление {header.NUMBER} от {header.Date:dd.MM.yy}  из {ProducerInfo.producerShortName(header.Shipper.Item)}";
             result.CreateDate =ad.DateDoc;
             result.Id = identity;
-            result.WarehouseId = _Environment.Warehouses[0].Id;
+            result.WarehouseId = _Environment.Instance.Warehouses[0].Id;
             WriteADToDocument(result, ad);
             
             return result;
@@ -985,7 +985,7 @@ namespace SmartsExchange
                 Name = GetDocNumbers(gd),
                 CreateDate = now,
                 Id = identity,
-                WarehouseId = _Environment.Warehouses[0].Id
+                WarehouseId = _Environment.Instance.Warehouses[0].Id
             };
 
             AggregationDocument ad = new AggregationDocument
