@@ -1368,9 +1368,9 @@ namespace Alnotor.Reflect
       }
 
       /// <summary>
-      /// Assigns dispatch ids to alias names only, starting at 1 and counting up with no gaps,
-      /// properties first and then methods. Example: two property aliases and three method aliases
-      /// give ids 1 to 5, and MaxDispId becomes 5. An alias name that has already been numbered,
+      /// Assigns dispatch ids to alias names, starting at 1 and counting up with no gaps,
+      /// properties first and then methods, then to the members that have no alias. Example: two property
+      /// aliases and three method aliases give ids 1 to 5. An alias name that has already been numbered,
       /// compared without regard to case, is skipped, so it keeps the first id it was given.
       /// </summary>
       private void FillAliasDict()
@@ -1467,6 +1467,13 @@ namespace Alnotor.Reflect
                   }
                }
             }
+         }
+
+         // COM-visible members without an alias answer under their own names, numbered after the aliases.
+         foreach (MemberInfoInt mInfo in specialFromCache.Values)
+         {
+            if (!usingAliases.Contains(mInfo.Name))
+               dispMemberMap.Add(id++, mInfo);
          }
 
          // This must run after dispMemberMap is complete, because the name lookup and the
