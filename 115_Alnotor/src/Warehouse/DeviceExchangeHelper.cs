@@ -372,43 +372,6 @@ namespace Alnotor.Warehouse
 			return true;
 		}
 
-		private string GetDirName(DocumentType docType)
-		{
-			string dirName = currentApp.Folders.MainDataFolder;
-			if (String.IsNullOrEmpty(docType.FilePath)) return Path.Combine(dirName, "DocumentTypes");
-			else return Path.GetDirectoryName(docType.FilePath);
-		}
-		private string GetDirName(Operation operation)
-		{
-			string dirName = currentApp.Folders.MainDataFolder;
-			if (String.IsNullOrEmpty(operation.FilePath)) return Path.Combine(dirName, operation.GetDefaultFileDirectory());
-			else return Path.GetDirectoryName(operation.FilePath);
-		}
-
-		private void BackupFile(string fileName)
-		{
-			if (string.IsNullOrEmpty(fileName)) return;
-			if (!File.Exists(fileName)) return;
-			string backupName = Path.GetFileNameWithoutExtension(fileName) + String.Format("_{0}", DateTime.Now.ToString("yyyyMMdd_HHmmssff")) + Path.GetExtension(fileName);
-			File.Copy(fileName, Path.Combine(currentApp.Folders.MainBackupFolder, backupName));
-		}
-
-		private static void CheckAndRemoveOldFile(string oldFile, string newFile)
-		{
-			if (String.IsNullOrEmpty(oldFile)) return;
-			if (!String.Equals(oldFile, newFile, StringComparison.OrdinalIgnoreCase))
-			{
-				try
-				{
-					File.Delete(oldFile);
-				}
-				catch (Exception ex)
-				{
-					Log.Write(String.Format(TR.Translate("AZ6yxQ-328", "Failed to delete the '{0}'file"), oldFile), ex, Log.LogType.Debug);
-				}
-			}
-		}
-
 		public void SetDocumentType(DocumentType docType, string strDocTypeName)
 		{
 			if (String.IsNullOrEmpty(strDocTypeName)) strDocTypeName = docType.Name;

@@ -1019,26 +1019,6 @@ namespace Alnotor.Warehouse
 			SaveFullEnvironmentForTSD(env);
 		}
 
-		private string GetDirName(DocumentType docType)
-		{
-			string directoryName = currentApp.Folders.MainDataFolder;
-			// Without a stored file path, document types default to the DocumentTypes folder under
-			// the main data folder.
-			if (string.IsNullOrEmpty(docType.FilePath))
-				return Path.Combine(directoryName, "DocumentTypes");
-			else
-				return Path.GetDirectoryName(docType.FilePath);
-		}
-
-		private string GetDirName(Operation operation)
-		{
-			string directoryName = currentApp.Folders.MainDataFolder;
-			if (string.IsNullOrEmpty(operation.FilePath))
-				return Path.Combine(directoryName, operation.GetDefaultFileDirectory());
-			else
-				return Path.GetDirectoryName(operation.FilePath);
-		}
-		
 		public Environment GetEnvironment()
 		{
 			string mainDataFolder = currentApp.Folders.MainDataFolder;

@@ -445,6 +445,58 @@ namespace Alnotor.Warehouse
 			return false;
 		}
 
+		protected string GetDirName(DocumentType docType)
+		{
+			string directoryName = currentApp.Folders.MainDataFolder;
+			// Without a stored file path, document types default to the DocumentTypes folder under
+			// the main data folder.
+			if (string.IsNullOrEmpty(docType.FilePath))
+				return Path.Combine(directoryName, "DocumentTypes");
+			else
+				return Path.GetDirectoryName(docType.FilePath);
+		}
+
+		protected string GetDirName(Operation operation)
+		{
+			string directoryName = currentApp.Folders.MainDataFolder;
+			if (string.IsNullOrEmpty(operation.FilePath))
+				return Path.Combine(directoryName, operation.GetDefaultFileDirectory());
+			else
+				return Path.GetDirectoryName(operation.FilePath);
+		}
+
+		protected void BackupFile(string fileName)
+		{
+			if (string.IsNullOrEmpty(fileName)) return;
+			if (!File.Exists(fileName)) return;
+			string backupFolder = currentApp.Folders.MainBackupFolder;
+			string fName = Path.GetFileNameWithoutExtension(fileName);
+            string ext = Path.GetExtension(fileName);
+            // The timestamp goes down to hundredths of a second. File.Copy without overwrite
+            // throws if two backups of the same file fall in the same hundredth.
+            string backupName = fName + String.Format("_{0}", DateTime.Now.ToString("yyyyMMdd_HHmmssff")) + ext;
+            backupName = Path.Combine(backupFolder, backupName);
+			File.Copy(fileName, backupName);
+		}
+
+		protected static void CheckAndRemoveOldFile(string oldFile, string newFile)
+		{
+			if (String.IsNullOrEmpty(oldFile)) return;
+			// Paths are compared case-insensitively to match Windows file names, so a case-only
+			// rename never deletes the file just written.
+			if (!String.Equals(oldFile, newFile, StringComparison.OrdinalIgnoreCase))
+			{
+				try
+				{
+					File.Delete(oldFile);
+				}
+				catch (Exception ex)
+				{
+					Log.Write(String.Format(MultiLang.TR.Translate("AZ6yxQ-328", "Failed to delete the '{0}'file"), oldFile), ex, Log.LogType.Debug);
+				}
+			}
+		}
+
 		protected virtual void CreateDirectoryIfNeed(string dirName)
 		{
 			if (!Directory.Exists(dirName))

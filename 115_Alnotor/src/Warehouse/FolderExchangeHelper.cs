@@ -327,18 +327,6 @@ namespace Alnotor.Warehouse
 			});
 		}
 
-		private string GetDirName(DocumentType docType)
-		{
-			string dirName = currentApp.Folders.MainDataFolder;
-			if (String.IsNullOrEmpty(docType.FilePath)) return Path.Combine(dirName, "DocumentTypes");
-			else return Path.GetDirectoryName(docType.FilePath);
-		}
-		private string GetDirName(Operation operation)
-		{
-			string dirName = currentApp.Folders.MainDataFolder;
-			if (String.IsNullOrEmpty(operation.FilePath)) return Path.Combine(dirName, operation.GetDefaultFileDirectory());
-			else return Path.GetDirectoryName(operation.FilePath);
-		}
 		private string GetDirName(DocumentTableInfo table)
 		{
 			string dirName = currentApp.Folders.MainDataFolder;
@@ -350,38 +338,6 @@ namespace Alnotor.Warehouse
 			string fileName = Path.GetFileName(filePath);
 			string exchangeFolder = this.BeginExchange();
             ExchangeOps.UploadFile(filePath, Path.Combine(exchangeFolder, fileName));
-		}
-
-		private void BackupFile(string fileName)
-		{
-			if (string.IsNullOrEmpty(fileName)) return;
-			if (!File.Exists(fileName)) return;
-			string backupFolder = currentApp.Folders.MainBackupFolder;
-			string fName = Path.GetFileNameWithoutExtension(fileName);
-            string ext = Path.GetExtension(fileName);
-            // The timestamp goes down to hundredths of a second. File.Copy without overwrite
-            // throws if two backups of the same file fall in the same hundredth.
-            string backupName = fName + String.Format("_{0}", DateTime.Now.ToString("yyyyMMdd_HHmmssff")) + ext;
-            backupName = Path.Combine(backupFolder, backupName);
-			File.Copy(fileName, backupName);
-		}
-
-		private static void CheckAndRemoveOldFile(string oldFile, string newFile)
-		{
-			if (String.IsNullOrEmpty(oldFile)) return;
-			// Paths are compared case-insensitively to match Windows file names, so a case-only
-			// rename never deletes the file just written.
-			if (!String.Equals(oldFile, newFile, StringComparison.OrdinalIgnoreCase))
-			{
-				try
-				{
-					File.Delete(oldFile);
-				}
-				catch (Exception ex)
-				{
-					Log.Write(String.Format(MultiLang.TR.Translate("AZ6yxQ-328", "Failed to delete the '{0}'file"), oldFile), ex, Log.LogType.Debug);
-				}
-			}
 		}
 
 		public void SetDocumentType(DocumentType docType, string strDocTypeName)
