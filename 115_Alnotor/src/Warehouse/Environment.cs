@@ -155,7 +155,6 @@ namespace Alnotor.Warehouse
 
         [NonSerialized]
         static XmlSerializationReader xmlDataReader;
-        static bool loaded;
 
         static XmlSerializationReader DataReader
         {
@@ -174,56 +173,7 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
-        /// Is configuration loaded from file.
-        /// </summary>
-        [System.Runtime.InteropServices.ComVisible(false)]
-        public static bool Loaded
-        {
-            get { return loaded; }
-        }
-
-        /// <summary>
-        /// Load configuration from file into Instance.
-        /// </summary>
-        [System.Runtime.InteropServices.ComVisible(false)]
-        public static void Update()
-        {
-            // Cleared first, so Loaded stays false if any step below throws.
-            loaded = false;
-            // The lock is taken on the reader as it is at this moment. A later path change makes
-            // DataReader return a new object, so two callers may then hold different locks.
-            lock (DataReader)
-            {
-                try
-                {
-                    //проверяем наличие основного файла
-                    if (!File.Exists(Path.Combine(DataReader.DocumentsRoot, "Alnotor.Warehouse.Environment.xml")))
-                    {
-                        // The main file is required. Without it the update stops before any
-                        // settings are touched.
-                        throw new FileNotFoundException("", "Alnotor.Warehouse.Environment.xml");
-                    }
-                    //читаем его и дополнительные файлы
-                    Instance = LoadFromDirectory(DataReader.DocumentsRoot, null);
-
-                    Authorization.Update();
-
-                    loaded = true;
-                }
-                finally
-                {
-                    // AfterUpdate runs only after a full successful load. An exception still
-                    // propagates out of Update.
-                    if (loaded && OnEnvironmentUpdated != null)
-                    {
-                        OnEnvironmentUpdated(null, EventArgs.Empty);
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Raised after the configuration has been loaded or saved.
+        /// Raised after the configuration has been saved (Persist).
         /// </summary>
         public static event EventHandler OnEnvironmentUpdated;
 
