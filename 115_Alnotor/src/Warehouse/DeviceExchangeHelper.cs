@@ -33,9 +33,6 @@ namespace Alnotor.Warehouse
 
 		public AppInstanceMode Mode { get { return AppInstanceMode.Device; } }
 
-		public bool OverwriteProductsBook { get { return overwriteProductsBook; } set { overwriteProductsBook = value; } }
-		public bool UseFullTextSearch { get { return useFullTextSearch; } set { useFullTextSearch = value; } }
-
 		/// <summary>
 		/// Connects to the device attached now (see ConnectWithDevice) and keeps it as the
 		/// exchangers' shared connection.
