@@ -761,6 +761,7 @@ namespace Alnotor.Warehouse
 			// object even though products is replaced during the update.
 			ProductCollection tmp = products; // специально для того, чтобы не вешать lock на products
 
+			inUpdate = true;
 			try
 			{
 				tmp.Locker.AcquireWriterLock(Lock.Timeout);
@@ -830,8 +831,14 @@ namespace Alnotor.Warehouse
 				}
 				Updating = false;
 				refresh = false;
+				inUpdate = false;
 			}
 		}
+
+		/// <summary>
+		/// Set while Update runs (its reads, the lock-timeout one too, keep their own handling of the products read).
+		/// </summary>
+		private static bool inUpdate = false;
 
 		/// <summary>
 		/// Обновить справочник из временной полной сопии и нового номера версии.
@@ -2254,7 +2261,7 @@ namespace Alnotor.Warehouse
 				}
 				// A book object read from a file outside Update (the connector's exchangers): its
 				// products are the book's.
-				if (!Updating)
+				if (!inUpdate)
 				{
 					products = tmp_products;
 					tmp_products = null;

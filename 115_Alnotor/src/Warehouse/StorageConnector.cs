@@ -2608,8 +2608,8 @@ namespace Alnotor.Warehouse
                 CheckCommonInitialization();
                 CheckUsers(users);
 
-                // A fresh authorization is built, so any other data held in the stored
-                // authorization is not carried over.
+                // The users and groups (the authorization's static lists) are replaced by the given
+                // ones before the authorization is stored.
                 Authorization am = new Authorization();
                 Authorization.Users.Clear();
                 Authorization.Groups.Clear();
