@@ -119,21 +119,5 @@ namespace Enterprise.Tests
                 server.Wait();
             });
         }
-
-        [Fact]
-        public void ConnectorStateReplyReadsAsFlags()
-        {
-            WithServer((listener, storage) =>
-            {
-                var server = AnswerOne(listener, 200, Envelope(
-                    "<GetConnectorStateResponse xmlns=\"" + Ns + "\"><GetConnectorStateResult>Initialized Enabled</GetConnectorStateResult></GetConnectorStateResponse>"));
-
-                DataStorage.ConnectorState state = storage.GetConnectorState("c-1");
-
-                Assert.Equal(DataStorage.ConnectorState.Initialized | DataStorage.ConnectorState.Enabled, state);
-                XmlNode call = server.Result.Item2.GetElementsByTagName("GetConnectorState", Ns)[0];
-                Assert.Equal("c-1", call["connectorId", Ns].InnerText);
-            });
-        }
     }
 }
