@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Alnotor.Infrastructure;
 using Alnotor.Warehouse;
@@ -44,28 +45,16 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The 1C example: StorageConnector found by its ProgId and created as 1C creates it, then called only
-        /// late-bound (IReflect.InvokeMember). It opens a folder-exchange database of apps.xml (settings.xml Mode
-        /// Folder; its configuration, made here, holds one document type) under its Russian alias, lists the document
+        /// late-bound (IReflect.InvokeMember). It opens a folder-exchange database of apps.xml under its Russian alias, lists the document
         /// types of the loaded configuration, uploads a new document (alias ВыгрузитьДокумент) and reads it back by id
         /// from the exchange folder; a method name the connector does not have ends in the dispatch failure.
         /// </summary>
         [Fact]
         public void StorageConnectorOpensAFolderDatabaseAndKeepsADocumentForOneC()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            var instance = new AppInstance { Name = "1C folder test", AppId = Apps.Driver1CWiFiProf.Id, Folder = folder };
-            new AppsManager().AddInstance(instance);
+            AppInstance instance = AddFolderDatabase();
             try
             {
-                AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
-                settings.Mode = AppInstanceMode.Folder;
-                AppInstanceSettings.SaveSettings(settings, folder);
-                var configuration = new Alnotor.Warehouse.Environment();
-                configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
-                Directory.CreateDirectory(instance.Folders.MainDataFolder);
-                Alnotor.Warehouse.Environment.PersistToDirectory(configuration, instance.Folders.MainDataFolder);
-
                 IReflect connector = (IReflect)CreateByProgId("Alnotor.Warehouse.StorageConnector");
                 Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
 
@@ -86,11 +75,7 @@ namespace Enterprise.Tests
                 var wrong = Assert.Throws<COMException>(() => Invoke(connector, "ПолучитьНесуществующее"));
                 Assert.Contains("ПолучитьНесуществующее", wrong.Message);
             }
-            finally
-            {
-                new AppsManager().RemoveInstance(instance.Id);
-                Directory.Delete(folder, true);
-            }
+            finally { RemoveDatabase(instance); }
         }
 
         /// <summary>
@@ -116,6 +101,92 @@ namespace Enterprise.Tests
             int unknown = 0;
             extension.FindMethod("НетТакогоМетода", ref unknown);
             Assert.Equal(-1, unknown);
+        }
+
+        /// <summary>
+        /// A document connector as a database's add-in: a DLL (compiled here with mcs) in the database's
+        /// Desktop\Connectors\bin folder, listed in the server events book that 1C saves through the connector. On
+        /// selecting the database the connector finds the add-in's connector types by reflection, registers and
+        /// initialises the book's connectors, and a document 1C uploads passes the connector's DocumentAdding handler
+        /// before it is kept.
+        /// </summary>
+        [Fact]
+        public void DocumentConnectorAddInHandlesTheDocumentAddingEventOfAnUpload()
+        {
+            AppInstance instance = AddFolderDatabase();
+            try
+            {
+                string addins = Path.Combine(instance.Folder, "Desktop", "Connectors", "bin");
+                Directory.CreateDirectory(addins);
+                File.WriteAllText(Path.Combine(addins, "Stamp.cs"), StampConnectorSource);
+                string references = string.Join(" ", new[] { "Alnotor.Warehouse.Com", "Alnotor.DataCollection", "Alnotor.Common", "Alnotor.Infrastructure" }
+                    .Select(a => "-r:\"" + Path.Combine(ProgramRunner.OutDir, a + ".dll") + "\""));
+                using (var mcs = Process.Start(new ProcessStartInfo("mcs", "-target:library -nowarn:618 -out:Stamp.dll " + references + " Stamp.cs")
+                    { WorkingDirectory = addins, UseShellExecute = false }))
+                {
+                    mcs.WaitForExit();
+                    Assert.Equal(0, mcs.ExitCode);
+                }
+                File.Delete(Path.Combine(addins, "Stamp.cs"));
+
+                IReflect connector = (IReflect)CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                var book = new ServerEvents();
+                dynamic stamp = Activator.CreateInstance(Assembly.LoadFile(Path.Combine(addins, "Stamp.dll")).GetType("StampAddIn.StampConnector"));
+                stamp.Id = "stamp";
+                stamp.Enabled = true;
+                book.ConnectivityManager.Connectors.Add((Alnotor.Connectivity.IConnectivityBase)stamp);
+                Invoke(connector, "SetServerEvents", book);
+                Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+
+                var document = (Document)Invoke(connector, "CreateDocument");
+                document.Id = "doc-2";
+                document.Name = "Приход 2";
+                document.DocumentTypeName = "Приход";
+                Invoke(connector, "ВыгрузитьДокумент", document);
+
+                Assert.Equal("Приход 2 (checked)", ((Document)Invoke(connector, "GetDocument", "doc-2")).Name);
+            }
+            finally { RemoveDatabase(instance); }
+        }
+
+        private const string StampConnectorSource = @"
+namespace StampAddIn
+{
+    public class StampConnector : Alnotor.Connectivity.OrderedConnector
+    {
+        [Alnotor.Connectivity.EventProcessor(EventType = Alnotor.Connectivity.EventType.DocumentAdding)]
+        public void OnDocumentAdding(Alnotor.Warehouse.DeviceInfo device, string documentType, Alnotor.Warehouse.Document document)
+        {
+            document.Name += "" (checked)"";
+        }
+    }
+}";
+
+        /// <summary>
+        /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
+        /// type, "Приход"; the folder is temporary.
+        /// </summary>
+        private static AppInstance AddFolderDatabase()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var instance = new AppInstance { Name = "1C folder test", AppId = Apps.Driver1CWiFiProf.Id, Folder = folder };
+            new AppsManager().AddInstance(instance);
+            AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
+            settings.Mode = AppInstanceMode.Folder;
+            AppInstanceSettings.SaveSettings(settings, folder);
+            var configuration = new Alnotor.Warehouse.Environment();
+            configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+            Directory.CreateDirectory(instance.Folders.MainDataFolder);
+            Alnotor.Warehouse.Environment.PersistToDirectory(configuration, instance.Folders.MainDataFolder);
+            return instance;
+        }
+
+        private static void RemoveDatabase(AppInstance instance)
+        {
+            new AppsManager().RemoveInstance(instance.Id);
+            Directory.Delete(instance.Folder, true);
         }
 
         private static object Invoke(IReflect target, string name, params object[] args)

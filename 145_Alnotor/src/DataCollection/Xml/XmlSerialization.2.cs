@@ -54,8 +54,9 @@ namespace Alnotor.DataCollection.Xml
 		Entity = Nested,
 		Reference = Default,
 		Ignore = None,
-		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types) with it: a nested node
-		Poly = Nested,
+		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types, whose setter
+		// ignores sets) with it: a nested node read into the existing object, as Content
+		Poly = Content,
 		// 115's Environment marks its ProductSchema with it: one nested node
 		SingleNode = Nested
 	}
