@@ -45,7 +45,7 @@ namespace Alnotor.Infrastructure
 			Version version = FindVersion(fileName);
 			if (version == null || version < minVersion)
 				return null;
-			return new SoftwareVersionDescription { Version = version, FilePath = siteDir + "/" + fileName };
+			return new SoftwareVersionDescription { FilePath = siteDir + "/" + fileName };
 		}
 
 		/// <summary>
@@ -70,12 +70,10 @@ namespace Alnotor.Infrastructure
 		}
 
 		/// <summary>
-		/// A published build: its version and where it is downloaded from.
+		/// A published build: where it is downloaded from.
 		/// </summary>
 		public class SoftwareVersionDescription
 		{
-			public Version Version { get; set; }
-
 			public string FilePath { get; set; }
 		}
 	}
