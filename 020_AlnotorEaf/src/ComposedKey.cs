@@ -9,7 +9,7 @@ namespace Alnotor.Eaf {
         int hashcode;
         object[] values = null;
 
-        public ComposedKey(object[] values) {
+        public ComposedKey(params object[] values) {
             this.values = values;
             // XOR of the element hashes, with null counting as zero; equal keys always get equal
             // hashes, but reordered values collide, since {a, b} and {b, a} hash alike.

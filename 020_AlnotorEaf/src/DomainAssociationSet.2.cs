@@ -121,7 +121,7 @@ namespace Alnotor.Eaf
         /// </summary>
         public IQueryable<TOtherEnd> Select()
         {
-            TypeInfo typeInfo = ServerData.GetTypeInfo(typeof(TAssociation));
+            DomainTypeInfo typeInfo = ServerData.GetTypeInfo(typeof(TAssociation));
             DomainPropertyInfo propertyInfo = typeInfo.Properties[resultMember];
             if (propertyInfo == null)
                 throw new MissingMemberException(resultMember, typeof(TAssociation).FullName);
@@ -212,7 +212,7 @@ namespace Alnotor.Eaf
         {
             var objectSet = ServerData.ObjectSet<TAssociation>();
 
-            TypeInfo typeInfo = ServerData.GetTypeInfo(typeof(TAssociation));
+            DomainTypeInfo typeInfo = ServerData.GetTypeInfo(typeof(TAssociation));
             DomainPropertyInfo propertyInfo = typeInfo.Properties[resultMember];
             if (propertyInfo == null)
                 throw new MissingMemberException(resultMember, typeof(TAssociation).FullName);

@@ -16,7 +16,7 @@ namespace Alnotor.Eaf
     /// Keyed by DomainObject.Key, with a second index per concrete runtime type so that the objects
     /// of one type can be looked up without scanning the whole list.
     /// </summary>
-    public class DomainObjectCollection : KeyedCollection<object, DomainObject>
+    public class DomainObjectCollection : System.Collections.ObjectModel.KeyedCollection<object, DomainObject>
     {
 		private Dictionary<Type, Dictionary<object, DomainObject>> types = new Dictionary<Type, Dictionary<object, DomainObject>>();
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.ComponentModel;
 using System.Reflection;
 using Alnotor.Eaf.Core;
+using Alnotor.Reflect;
 
 namespace Alnotor.Eaf
 {
