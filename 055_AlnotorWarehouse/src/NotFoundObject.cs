@@ -19,6 +19,9 @@ namespace Alnotor.Warehouse
         /// Overrides the default string conversion method
         /// </summary>
         /// <returns> Localized text naming the object that was not found </returns>
+        /// <summary>The name (data path) whose value was not found.</summary>
+        public string Path { get { return name; } }
+
         public override string ToString()
         {
             // The resource is a format string. The name fills its first placeholder and is empty

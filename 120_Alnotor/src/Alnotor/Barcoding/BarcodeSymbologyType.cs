@@ -49,5 +49,6 @@ namespace Alnotor.Barcoding
         DataMatrix,
         [Description("GS1 DataMatrix")]
         DataMatrix_GS1,
+        Aztec,
     }
 }

@@ -14,6 +14,8 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Xml;
 using Alnotor.Evaluate;
+using Formatter = Alnotor.CompactForms.Formatter;
+using NotFoundObject = Alnotor.Warehouse.NotFoundObject;
 
 namespace Alnotor.Reporting
 {

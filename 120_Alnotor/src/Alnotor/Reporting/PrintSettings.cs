@@ -243,7 +243,7 @@ namespace Alnotor.Reporting
 
             IntPtr hDevModeNew = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeNeeded);
 
-            long sizeNew = Alnotor.Warehouse.Design.MessageBoxEx.DocumentProperties(Handle, IntPtr.Zero, printerSettings.PrinterName, hDevModeNew, pDevMode, DM_IN_BUFFER | DM_OUT_BUFFER | DM_PROMPT);
+            long sizeNew = DocumentProperties(Handle, IntPtr.Zero, printerSettings.PrinterName, hDevModeNew, pDevMode, DM_IN_BUFFER | DM_OUT_BUFFER | DM_PROMPT);
 
             // A result of 1 means the user confirmed the dialog; any other value leaves the
             // settings unchanged and the result Cancel.

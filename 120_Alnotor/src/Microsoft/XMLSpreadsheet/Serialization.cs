@@ -27,7 +27,7 @@ namespace Microsoft.XMLSpreadsheet
         /// <summary>
         /// Value is stored as the element's text rather than as an attribute.
         /// </summary>
-        [XmlSerializable(XmlSerializationType.Text)]
+        [XmlSerializable(XmlSerializationType.TextContent)]
         public string Value { get; set; }
     }
 
@@ -52,7 +52,7 @@ namespace Microsoft.XMLSpreadsheet
         /// Cells are stored as repeated child elements; the list is created with the row and is
         /// never null.
         /// </summary>
-        [XmlSerializable(XmlSerializationType.ElementInList)]
+        [XmlSerializable(XmlSerializationType.EmbeddedList)]
         public List<Cell> Cells
         {
             get { return this.cells; }
@@ -128,7 +128,7 @@ namespace Microsoft.XMLSpreadsheet
 
         public double DefaultRowHeight { get; set; }
 
-        [XmlSerializable(XmlSerializationType.ElementInList)]
+        [XmlSerializable(XmlSerializationType.EmbeddedList)]
         public List<Row> Rows
         {
             get { return this.rows; }

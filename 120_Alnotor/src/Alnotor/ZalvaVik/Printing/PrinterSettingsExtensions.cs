@@ -14,7 +14,7 @@ namespace Alnotor.ZalvaVik.Printing
         /// <summary>
         /// Returns the public DEVMODE fields followed by the driver's private bytes.
         /// </summary>
-        public static byte[] GetDevModeData(PrinterSettings settings)
+        public static byte[] GetDevModeData(this PrinterSettings settings)
         {
             byte[] res;
             IntPtr hDevMode;
