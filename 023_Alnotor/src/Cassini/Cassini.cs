@@ -89,6 +89,16 @@ namespace Cassini
             CreateHost();
         }
 
+        /// <summary>
+        /// The form 065's PrintService and 070's WarehouseService call: plain HTTP on the port. Their code base's
+        /// folder reads "file:/..." under Mono, which their "file:\" check misses, so a file URI is read as a path.
+        /// </summary>
+        public Server(int port, string serverName, string virtualPath, string physicalPath, string version)
+            : this(serverName, version, new Settings { UseHttp = true, HttpPort = port, VirtualPath = virtualPath,
+                PhysicalPath = physicalPath.StartsWith("file:") ? new Uri(physicalPath).LocalPath : physicalPath })
+        {
+        }
+
         //  Get a lifetime service object to control the lifetime
         //  policy for this instance
         public override object InitializeLifetimeService()

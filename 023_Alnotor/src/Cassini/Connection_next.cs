@@ -452,7 +452,7 @@ namespace Cassini
             try
             {
                 string extension = Path.GetExtension(fileName);
-                string contentType = MimeMapping.GetMimeMapping(extension);
+                string contentType = System.Web.MimeMapping.GetMimeMapping(extension);
 
                 f = new FileStream(fileName,
                     FileMode.Open, FileAccess.Read, FileShare.Read);

@@ -350,7 +350,7 @@ namespace Cassini
             {
                 // Decoding happens before IsBadPath runs, so an encoded "..", "<" or ">" is still
                 // rejected.
-                _path = HttpUtility.UrlDecode(_path);
+                _path = System.Web.HttpUtility.UrlDecode(_path);
             }
 
             if (!_path.StartsWith(_host.NormalizedVirtualPath, StringComparison.InvariantCultureIgnoreCase))

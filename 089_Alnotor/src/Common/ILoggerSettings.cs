@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Alnotor
 {
     /// <summary>
@@ -18,5 +20,16 @@ namespace Alnotor
         bool LogResponseHeader { get; }
         bool LogResponseBody { get; }
         bool LogResponseBodyStream { get; }
+        /// <summary>Only requests matching one of these (where any of a kind is given) are written.</summary>
+        IList<LoggerFilter> FilterInclude { get; }
+        /// <summary>Requests matching one of these are not written.</summary>
+        IList<LoggerFilter> FilterExclude { get; }
+    }
+
+    /// <summary>A log filter: a regular expression over the calling IP address or the called function.</summary>
+    public class LoggerFilter
+    {
+        public LoggerFilterType FilterType { get; set; }
+        public string RegEx { get; set; }
     }
 }

@@ -109,6 +109,7 @@ namespace Alnotor
             /// </summary>
             ErrorInternal = 0,
             Diagnostic = 3,
+            ForDiagnostic = 3,
             FullDebug = 3,
             Trace = 3,
             Default = 2,
@@ -574,6 +575,27 @@ namespace Alnotor
         {
             get { return Log.writeMessages; }
             set { Log.writeMessages = value; }
+        }
+
+        /// <summary>
+        /// What the hosting server writes about each request (Alnotor.Hosting.HostingLog); null until a host sets it.
+        /// </summary>
+        public static ILoggerSettings LoggerSettings { get; set; }
+
+        /// <summary>
+        /// A service message: to the provider when one is set, else a line in MessagesPath when WriteMessages is on.
+        /// </summary>
+        public static void ProcessMessage(string message)
+        {
+            if (Provider != null)
+            {
+                Provider.ProcessMessage(message, false);
+                return;
+            }
+            if (string.IsNullOrEmpty(messagesPath) || !writeMessages)
+                return;
+            lock (lockObj)
+                File.AppendAllText(messagesPath, DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ";" + message + "\r\n");
         }
         public static string GetUIExceptionMessage(Exception ex)
         {

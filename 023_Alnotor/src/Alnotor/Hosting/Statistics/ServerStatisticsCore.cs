@@ -338,7 +338,7 @@ namespace Alnotor.Hosting.Statistics
 			}
 			if (settings.FilterInclude != null && settings.FilterInclude.Count > 0)
 			{
-				var actionFilters = settings.FilterInclude.Where(x => x.FilterType == LoggerFilterType.Action);
+				var actionFilters = settings.FilterInclude.Where(x => x.FilterType == LoggerFilterType.FUNCTION);
 				if (actionFilters.Any())
 				{
 					bool bOk = false;
@@ -360,7 +360,7 @@ namespace Alnotor.Hosting.Statistics
 			}
 			if (settings.FilterExclude != null && settings.FilterExclude.Count > 0)
 			{
-				var actionFilters = settings.FilterExclude.Where(x => x.FilterType == LoggerFilterType.Action);
+				var actionFilters = settings.FilterExclude.Where(x => x.FilterType == LoggerFilterType.FUNCTION);
 				if (actionFilters.Any())
 				{
 					foreach (var oneFilter in actionFilters)
@@ -388,7 +388,7 @@ namespace Alnotor.Hosting.Statistics
 
 			if (settings.FilterInclude != null && settings.FilterInclude.Count > 0)
 			{
-				var ipFilters = settings.FilterInclude.Where(x => x.FilterType == LoggerFilterType.Ip);
+				var ipFilters = settings.FilterInclude.Where(x => x.FilterType == LoggerFilterType.IP);
 				if (ipFilters.Any())
 				{
 					bool bOk = false;
@@ -410,7 +410,7 @@ namespace Alnotor.Hosting.Statistics
 			}
 			if (settings.FilterExclude != null && settings.FilterExclude.Count > 0)
 			{
-				var ipFilters = settings.FilterExclude.Where(x => x.FilterType == LoggerFilterType.Ip);
+				var ipFilters = settings.FilterExclude.Where(x => x.FilterType == LoggerFilterType.IP);
 				if (ipFilters.Any())
 				{
 					foreach (var oneFilter in ipFilters)
