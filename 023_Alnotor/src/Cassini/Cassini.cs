@@ -95,7 +95,7 @@ namespace Cassini
         /// </summary>
         public Server(int port, string serverName, string virtualPath, string physicalPath, string version)
             : this(serverName, version, new Settings { UseHttp = true, HttpPort = port, VirtualPath = virtualPath,
-                PhysicalPath = physicalPath.StartsWith("file:") ? new Uri(physicalPath).LocalPath : physicalPath })
+                PhysicalPath = physicalPath.StartsWith("file:") ? physicalPath.Substring(5) : physicalPath })
         {
         }
 

@@ -779,9 +779,9 @@ namespace Cassini
 
         public override string MapPath(string path)
         {
-            // The path must be at least as long as NormalizedVirtualPath or Substring throws;
-            // ParseRequestLine makes _path start with it.
-            var virtPath = path.Substring(_host.NormalizedVirtualPath.Length);
+            // ASP.NET also maps the application root ("/Zalvavik") and "/", shorter than
+            // NormalizedVirtualPath: they have no mapped part.
+            var virtPath = path.Substring(Math.Min(path.Length, _host.NormalizedVirtualPath.Length));
 
             var mapped = _host.GetMappedVirtualPathValue(virtPath);
             if (String.IsNullOrEmpty(mapped))
@@ -825,6 +825,10 @@ namespace Cassini
 
         internal static string PreparePhysicalPath(string path)
         {
+            // Under Mono on Unix a rooted path keeps its slashes (the settings' trailing
+            // backslash too becomes one) and only loses the trailing ones.
+            if (Path.DirectorySeparatorChar == '/')
+                return path.Replace('\\', '/').TrimEnd('/', ' ');
             path = path.Replace('/', '\\');
             // A bare drive root such as " C:\ " keeps its backslash, because "C:" alone is
             // drive-relative. Any other path loses outer backslashes and spaces: "C:/site/"
