@@ -1,0 +1,104 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    // 023's Cassini server, started as its users start it: the print server (065) `/debug` hosts the folder of its exe
+    // (the web root, with bin/) under /Zalvavik on the configured serverPort; a web service there answers over SOAP.
+    public class CassiniTests
+    {
+        static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        static string Send(string url, string body, string soapAction)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(url);
+            request.Proxy = null;
+            request.Timeout = 60000;
+            if (body != null)
+            {
+                request.Method = "POST";
+                request.ContentType = "text/xml; charset=utf-8";
+                request.Headers["SOAPAction"] = soapAction;
+                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                using (var s = request.GetRequestStream()) s.Write(bytes, 0, bytes.Length);
+            }
+            try
+            {
+                using (var response = request.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream())) return reader.ReadToEnd();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                using (var reader = new StreamReader(ex.Response.GetResponseStream()))
+                    return ((HttpWebResponse)ex.Response).StatusCode + " " + reader.ReadToEnd();
+            }
+        }
+
+        [Fact]
+        public void PrintServerDebugServesWebServiceOverSoap()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "cassini-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "bin"));
+            foreach (string f in new[] { "Alnotor.PrintServer.exe", "Hosting.dll", "Alnotor.Common.dll", "Alnotor.Infrastructure.dll", "NLog.dll" })
+                File.Copy(Path.Combine(ProgramRunner.OutDir, f), Path.Combine(root, f));
+            foreach (string f in new[] { "Hosting.dll", "Alnotor.Common.dll", "NLog.dll" })
+                File.Copy(Path.Combine(ProgramRunner.OutDir, f), Path.Combine(root, "bin", f));
+            int port = FreePort();
+            File.WriteAllText(Path.Combine(root, "Alnotor.PrintServer.exe.config"),
+                "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
+            File.WriteAllText(Path.Combine(root, "calc.asmx"),
+                "<%@ WebService Language=\"C#\" Class=\"Calc\" %>\n" +
+                "[System.Web.Services.WebService(Namespace = \"http://t/\")]\n" +
+                "public class Calc : System.Web.Services.WebService { [System.Web.Services.WebMethod] public int Add(int a, int b) { return a + b; } }\n");
+
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "Alnotor.PrintServer.exe") + "\" /debug")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var server = Process.Start(psi))
+            {
+                try
+                {
+                    string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
+                    string info = null;
+                    for (int i = 0; i < 60 && info == null; i++)
+                    {
+                        try { info = Send(baseUrl, null, null); }
+                        catch (WebException) { Thread.Sleep(500); }
+                    }
+                    Assert.Contains("Печать Драйвер 1С ПРОФ", info);
+
+                    string answer = Send(baseUrl + "calc.asmx",
+                        "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                        "<Add xmlns=\"http://t/\"><a>2</a><b>40</b></Add></soap:Body></soap:Envelope>", "\"http://t/Add\"");
+                    Assert.Contains("<AddResult>42</AddResult>", answer);
+
+                    Assert.StartsWith("NotFound", Send(baseUrl + "missing.asmx",
+                        "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body/></soap:Envelope>", "\"http://t/Add\""));
+                }
+                finally
+                {
+                    server.Kill();
+                    server.WaitForExit(10000);
+                    try { Directory.Delete(root, true); } catch { }
+                }
+            }
+        }
+    }
+}
