@@ -91,7 +91,7 @@ namespace Cassini
 
         /// <summary>
         /// The form 065's PrintService and 070's WarehouseService call: plain HTTP on the port. Their code base's
-        /// folder reads "file:/..." under Mono, which their "file:\" check misses, so a file URI is read as a path.
+        /// folder reads "file:/..." under Mono, which their "file:\" check misses: the "file:" prefix is dropped here.
         /// </summary>
         public Server(int port, string serverName, string virtualPath, string physicalPath, string version)
             : this(serverName, version, new Settings { UseHttp = true, HttpPort = port, VirtualPath = virtualPath,
