@@ -16,6 +16,15 @@ using ZXing.Datamatrix.Encoder;
 
 namespace ZintNet
 {
+    /// <summary>An error of the library while making or drawing a symbol.</summary>
+    public class ZintNetDLLException : Exception
+    {
+        public ZintNetDLLException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+
     public class ZintNetLib
     {
         private BitMatrix symbol;
@@ -24,6 +33,36 @@ namespace ZintNet
         public EncodingMode EncodingMode { get; set; }
         public GS1Separator SeparatorGS1 { get; set; }
         public DataMatrixSize DataMatrixSize { get; set; }
+
+        // Settings 120's designer passes on (kept; the DataMatrix encoder above picks the size from
+        // DataMatrixSize alone)
+        public float Rotation { get; set; }
+        public System.Drawing.Font Font { get; set; }
+        public CompositeMode CompositeMode { get; set; }
+        public int DatabarExpandedSegments { get; set; }
+        public bool DataMatrixSquare { get; set; }
+        public bool DataMatrixRectExtn { get; set; }
+
+        /// <summary>True once a symbol has been created.</summary>
+        public bool IsValid { get { return symbol != null; } }
+
+        /// <summary>The symbol's size: Multiplier units a module.</summary>
+        public System.Drawing.Size SymbolSize(System.Drawing.Graphics graphics)
+        {
+            if (symbol == null) return System.Drawing.Size.Empty;
+            return new System.Drawing.Size((int)Math.Ceiling(symbol.Width * Multiplier), (int)Math.Ceiling(symbol.Height * Multiplier));
+        }
+
+        /// <summary>Draws the symbol's dark modules (Multiplier units each) at the point.</summary>
+        public void DrawBarcode(System.Drawing.Graphics graphics, System.Drawing.PointF position)
+        {
+            if (symbol == null)
+                throw new InvalidOperationException("No barcode has been created.");
+            for (int y = 0; y < symbol.Height; y++)
+                for (int x = 0; x < symbol.Width; x++)
+                    if (symbol[x, y])
+                        graphics.FillRectangle(System.Drawing.Brushes.Black, position.X + x * Multiplier, position.Y + y * Multiplier, Multiplier, Multiplier);
+        }
 
         public void CreateBarcode(Symbology symbology, string barcodeData)
         {

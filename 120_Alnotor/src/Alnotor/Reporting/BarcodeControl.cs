@@ -104,7 +104,9 @@ namespace Alnotor.Reporting
                 case BarcodeSymbologyType.QRCodeUTF8:
                     return new QRCodeUTF8();
                 default:
-                    return null;
+                    // the DataBar and DataMatrix kinds are ZintNet's (same names)
+                    ZintNet.Symbology symbology;
+                    return System.Enum.TryParse(type.ToString(), out symbology) ? new ZIntBarcodes(symbology) : null;
             }
         }
 
@@ -147,7 +149,11 @@ namespace Alnotor.Reporting
                     }.Show();
                     break;
                 default:
-                    return false;
+                    var zint = BarcodeSymbology as ZIntBarcodes;
+                    if (zint == null)
+                        return false;
+                    settings.Click += zint.GetSelectSetting(owner, point, this);
+                    break;
             }
             var menu = new System.Windows.Controls.ContextMenu();
             menu.Items.Add(settings);
