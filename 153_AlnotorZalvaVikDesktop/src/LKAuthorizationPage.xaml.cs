@@ -112,6 +112,11 @@ namespace Alnotor.ZalvaVik.Desktop
             get { return MultiLang.TR.Translate("DLKAuth-0", "Log in to the Alnotor personal account"); }
         }
 
+        public string PageTitle
+        {
+            get { return Title; }
+        }
+
         public string Subtitle
         {
             get { return MultiLang.TR.Translate("DLKAuth-1", "Register a new account or use an existing one"); }

@@ -153,7 +153,7 @@ namespace Alnotor.ZalvaVik.Desktop
                 {
                     // The cause goes only to the log; the user sees a general message with the
                     // connector name.
-                    Log.Write(MultiLang.TR.Translate("AkTX0g-1390", "Unable to save settings on the ZalvaVik server for the connector ") + _connectorName, ex, Log.LogType.ErrorsAndWarnings);
+                    Log.Write(MultiLang.TR.Translate("AkTX0g-1390", "Unable to save settings on the ZalvaVik server for the connector ") + _connectorName, ex, Log.LogType.Error);
                     throw new Exception(MultiLang.TR.Translate("AkTX0g-1390", "Unable to save settings on the ZalvaVik server for the connector ") + _connectorName);
                 }
             }

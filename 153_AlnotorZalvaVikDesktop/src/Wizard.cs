@@ -1,5 +1,4 @@
 using System.Windows;
-using Alnotor.ZalvaVik.Desktop.Models;
 
 namespace Alnotor.ZalvaVik.Desktop
 {
@@ -15,7 +14,7 @@ namespace Alnotor.ZalvaVik.Desktop
 
     public enum ConnectionMethodType
     {
-        None,
+        notChosen,
         localOneCConfiguring,
         RemoteOneCConfiguring,
         OneCFreshConfiguring,

@@ -27,6 +27,7 @@ namespace Alnotor.Infrastructure
 
 		public string BackupPath { get { return Path.Combine(appInstance.Folder, PATH_BACKUP); } }
 		public string CustomSettingsPath { get { return Path.Combine(appInstance.Folder, CUSTOM_SETTINGS_FILE_NAME); } }
+		public string CustomSettingsDefaultsPath { get { return Path.Combine(appInstance.Folder, CUSTOM_SETTINGS_DEFAULTS_FILE_NAME); } }
 
 		/// <summary>
 		/// A folder named by the database's "forcefolder.txt" (first line); none when the file is absent.

@@ -51,6 +51,24 @@ namespace Alnotor.ZalvaVik.Desktop.Properties {
             }
         }
         
+        public static string support37773 {
+            get {
+                return ResourceManager.GetString("support37773", resourceCulture);
+            }
+        }
+        
+        public static string alnotorSD {
+            get {
+                return ResourceManager.GetString("alnotorSD", resourceCulture);
+            }
+        }
+        
+        public static string solutionUslugi {
+            get {
+                return ResourceManager.GetString("solutionUslugi", resourceCulture);
+            }
+        }
+        
         public static string _2015_2020_Клеверенс {
             get {
                 return ResourceManager.GetString("_2015_2020_Клеверенс", resourceCulture);

@@ -1,4 +1,3 @@
-using Alnotor.Infrastructure.ConfigurationModel;
 using Alnotor.Infrastructure.Helpers;
 using Alnotor.Infrastructure.Statistics;
 using Alnotor.Infrastructure.Statistics.Event;

@@ -18,10 +18,37 @@ namespace Alnotor.Infrastructure.Statistics
             get { return instance; }
         }
 
+        /// <summary>
+        /// The configuration given at Init (storage and event processor); null before Init and after Dispose.
+        /// </summary>
+        public PocoStatisticConfiguration Configuration { get; private set; }
+
+        public bool IsInitialized
+        {
+            get { return Configuration != null; }
+        }
+
+        public void Init(PocoStatisticConfiguration configuration)
+        {
+            Configuration = configuration;
+        }
+
+        /// <summary>
+        /// Ends the session: the counters are dropped and the configuration released.
+        /// </summary>
+        public void Dispose()
+        {
+            lock (counters)
+                counters.Clear();
+            Configuration = null;
+        }
+
         public void SendEvent(IEvent ev)
         {
             if (ev == null)
                 return;
+            if (Configuration != null && Configuration.EventProcessor != null)
+                Configuration.EventProcessor.Process(ev, Configuration.Storage);
             lock (counters)
             {
                 foreach (IData data in ev.GetData())

@@ -10,7 +10,7 @@ namespace Alnotor.ZalvaVik.Desktop
     /// edition. Most checks read appDescription.AppId without a null test, so only the methods that
     /// test for null accept it.
     /// </summary>
-    internal class AppOptions
+    public class AppOptions
     {
         /// <summary>
         /// A null description or the base ZalvaVik edition always gets the base store link. For

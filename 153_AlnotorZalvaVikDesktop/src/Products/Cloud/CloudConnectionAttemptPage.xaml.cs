@@ -1,5 +1,4 @@
-using Alnotor.ZalvaVik.DesktopMain;
-using Alnotor.MultiLang;
+using MultiLang;
 
 using System;
 using System.ComponentModel;

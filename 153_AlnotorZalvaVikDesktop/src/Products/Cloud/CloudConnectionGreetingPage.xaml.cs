@@ -1,5 +1,4 @@
 using System;
-using Alnotor.ComConnector.StorageConnectorProductApi;
 using System.ComponentModel;
 using System.Windows.Controls;
 using OpenFileDialog = Microsoft.Win32.OpenFileDialog;

@@ -1,6 +1,5 @@
+using MultiLang;
 using Alnotor.Infrastructure.Helpers;
-using Alnotor.ZalvaVik.DesktopMain;
-using Alnotor.MultiLang;
 
 using System;
 using System.ComponentModel;

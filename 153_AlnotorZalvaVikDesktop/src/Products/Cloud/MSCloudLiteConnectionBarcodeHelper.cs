@@ -61,5 +61,14 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud
 			bitmapImage.EndInit();
 			return bitmapImage;
 		}
+	
+		/// <summary>
+		/// Shows the code enlarged in a window of its own (MeduzaCloudConnection, on a click on the image).
+		/// </summary>
+		public static void ShowImage(Bitmap code)
+		{
+			var image = new System.Windows.Controls.Image { Source = ConvertByteArrayToBitmapImage(code), Stretch = System.Windows.Media.Stretch.Uniform };
+			new System.Windows.Window { Content = image, Width = 500, Height = 500, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterScreen }.ShowDialog();
+		}
 	}
 }

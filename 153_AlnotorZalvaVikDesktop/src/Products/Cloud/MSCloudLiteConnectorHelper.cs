@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using System.Text;
 using Alnotor.Warehouse;
 using Alnotor.Connectivity.CloudLite;
-using Alnotor.Connectivity.Medusa;
 using System.Linq;
 using Alnotor.Connectivity;
 using System.Windows;
 using System.Reflection;
 using System;
 using System.Security.Cryptography;
+using MD5 = System.Security.Cryptography.MD5;
 
 namespace Alnotor.ZalvaVik.Desktop.Products.Cloud
 {

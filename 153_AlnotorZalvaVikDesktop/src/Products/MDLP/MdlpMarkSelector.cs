@@ -1,9 +1,6 @@
 using Alnotor.ZalvaVik;
-using Alnotor.ZalvaVik.MTD;
 using Alnotor.Infrastructure;
 using System.Windows;
-using Alnotor.ZalvaVik.Desktop.Backend;
-using Alnotor.ZalvaVik.MarcyroniaClient;
 using Alnotor.Marcyronia;
 
 

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Alnotor.ZalvaVik;
+using BarcodeHelper = Alnotor.ZalvaVik.Desktop.Products.Cloud.MSCloudLiteConnectionBarcodeHelper;
 
 namespace Alnotor.ZalvaVik.Desktop.Products.MDLP
 {

@@ -30,8 +30,18 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
     /// </summary>
     class OneCContext : INotifyPropertyChanged
     {
-        private OneCConfiguration _oneCConfig;
-        private List<OneCConfiguration> _avaibleOneCConfigs;
+        private static OneCContext instance;
+
+        /// <summary>
+        /// The one context the wizard's 1C pages share (OneCConnectionMethod hands it to the page after it).
+        /// </summary>
+        public static OneCContext Instance
+        {
+            get { return instance ?? (instance = new OneCContext()); }
+        }
+
+        private OneCConfigurationElement _oneCConfig;
+        private List<OneCConfigurationElement> _avaibleOneCConfigs;
         /// <summary>
         /// Non-null only after the user picks a base on this screen; while set it takes priority
         /// over OneCInfo in every derived property.
@@ -198,19 +208,19 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
             }
         }
         
-        public List<OneCConfiguration> AvaibleOneCConfigs
+        public List<OneCConfigurationElement> AvaibleOneCConfigs
         {
             get
             {
                 if (_avaibleOneCConfigs==null)
                 {
-                    _avaibleOneCConfigs = OneCConfiguration.GetOneCConfigurations(App.Instance);
+                    _avaibleOneCConfigs = OneCConfigurationElement.GetAvaliableList(App.Instance.Folder);
                 }
                 return _avaibleOneCConfigs;
             }
         }
 
-        public OneCConfiguration SelectedOneCConfig
+        public OneCConfigurationElement SelectedOneCConfig
         {
             get
             {
@@ -1368,18 +1378,18 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
             {
                 // 7.7 is checked first; otherwise only versions starting with 8.1, 8.2 or 8.3 are
                 // accepted, so "8.2/8.3" maps to 8.2.
-                OneC_8_Connector.OneCVersion ver = OneC_8_Connector.OneCVersion.V81;
+                OneC_8_Connector.OneCVersion ver = OneC_8_Connector.OneCVersion.OneC_81;
                 if (bs.Version.StartsWith("8.1"))
                 {
-                    ver = OneC_8_Connector.OneCVersion.V81;
+                    ver = OneC_8_Connector.OneCVersion.OneC_81;
                 }
                 else if (bs.Version.StartsWith("8.2"))
                 {
-                    ver = OneC_8_Connector.OneCVersion.V82;
+                    ver = OneC_8_Connector.OneCVersion.OneC_82;
                 }                
                 else if (bs.Version.StartsWith("8.3"))
                 {
-                    ver = OneC_8_Connector.OneCVersion.V83;
+                    ver = OneC_8_Connector.OneCVersion.OneC_83;
                 }
                 else
                 {
@@ -1404,10 +1414,10 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
                 oneC8_Connector.User = (string.IsNullOrEmpty(userName) ? OneCConnectorDefaultUserName : userName);
                 oneC8_Connector.Password = password;
                 oneC8_Connector.DataProcessorPath = bs.HandlingName;
-                oneC8_Connector.OneCTypeName = IsWebConnector ? OneC_8_Connector.ConnectorTypeName.OneCWeb : OneC_8_Connector.ConnectorTypeName._1c_Com;
+                oneC8_Connector.OneCTypeName = IsWebConnector ? OneC_8_Connector.ConnectorTypeName.WebConnector : OneC_8_Connector.ConnectorTypeName.ComConnector;
                 if (IsWebConnector)
                 {
-                    oneC8_Connector.SerializationType = SerializationType.XML;                    
+                    oneC8_Connector.SerializationType = SerializationType.Xml;                    
                 }
                 oneC8_Connector.OneCVer = ver;
                 conn = oneC8_Connector;                

@@ -18,6 +18,15 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The page OneCConnectionMethod opens for a remote or a 1C Fresh database; both read the same
+        /// instructions (the page links to each).
+        /// </summary>
+        public OneCManualConnectionInfo(Window parent, bool oneCFresh = false) : this()
+        {
+            this.parent = new WeakReference<Window>(parent);
+        }
+
         protected override void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
         {
             base.OnLoaded(sender, e);

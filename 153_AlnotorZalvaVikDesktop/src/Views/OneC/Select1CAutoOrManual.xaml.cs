@@ -2,17 +2,14 @@ using Alnotor.ZalvaVik.Desktop.Views.Forms;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Alnotor.ZalvaVik.Util;
 using System.IO;
 using System.Management;
-using Alnotor.ZalvaVik.Desktop.Views.BaseConfiguration;
 using Microsoft.Win32;
 using System.ServiceProcess;
 using System.Windows.Interop;
 using System.Windows.Media;
 using Alnotor.Infrastructure;
 using System.Runtime;
-using Alnotor.ZalvaVik.FrontolInteraction;
 
 namespace Alnotor.ZalvaVik.Desktop.Views.OneC
 {
