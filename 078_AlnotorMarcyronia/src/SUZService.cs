@@ -230,7 +230,7 @@ namespace Alnotor.Marcyronia
 
             //получаем случайные данные 
             var rndData = RESTInvokeHelper.Instance.Invoke<ISMP.ISMPModel.Auth.RandomDataResponse>(CombineAuthUri("auth/cert/key"), null, "GET", (byte[])null, 3500);
-            Log.Write("AUTH: /cert/key ok", Log.LogType.Information);
+            Log.Write("AUTH: /cert/key ok", Log.LogType.UserNotify);
             //signing random string
             var request = new ISMP.ISMPModel.Auth.TokenRequest();
             request.UUID = rndData.UUID;
@@ -252,7 +252,7 @@ namespace Alnotor.Marcyronia
                         throw new MarcyroniaException(string.Format(LR.Get("Ошибка от сервера:{0},{1},{2}"), resp.Code, resp.ErrorMessage, resp.Description));
                     // The ping flag is cleared for every newly stored token.
                     TokenStorage.SetPingExecuted(AuthUrl, ConnectionId, false);
-                    Log.Write(string.Format(LR.Get("AUTH: Получен новый токен {0} в {1}"), MaskToken(resp.EncodedTokenBase64), TokenIssueTime), Log.LogType.Information);
+                    Log.Write(string.Format(LR.Get("AUTH: Получен новый токен {0} в {1}"), MaskToken(resp.EncodedTokenBase64), TokenIssueTime), Log.LogType.UserNotify);
                 }
                 catch (MarcyroniaException)
                 {
@@ -298,18 +298,18 @@ namespace Alnotor.Marcyronia
         {
             get
             {
-                Log.Write(string.Format(LR.Get("GETTOKEN: request for {0}, {1}"), AuthUrl, ConnectionId), Log.LogType.Information);
+                Log.Write(string.Format(LR.Get("GETTOKEN: request for {0}, {1}"), AuthUrl, ConnectionId), Log.LogType.UserNotify);
                 // Treats the token as expired 20 minutes before its 10-hour lifetime ends.
                 // Example: a token issued at 08:00 counts as expired from 17:40, so it is renewed
                 // before the server starts rejecting it.
                 if (TokenIssueTime.AddHours(tokenLifeTimeInHours) <= DateTime.Now.AddMinutes(newTokenMinutesShift))
                 {
                     var tok = TokenStorage.GetToken(AuthUrl, ConnectionId);
-                    Log.Write(string.Format(LR.Get("GETTOKEN: Токен {0}, выпущенный в {1} просрочен."), MaskToken(tok), TokenIssueTime), Log.LogType.Information);
+                    Log.Write(string.Format(LR.Get("GETTOKEN: Токен {0}, выпущенный в {1} просрочен."), MaskToken(tok), TokenIssueTime), Log.LogType.UserNotify);
                     ResetToken();
                 }
                 var res = TokenStorage.GetToken(AuthUrl, ConnectionId);
-                Log.Write(string.Format(LR.Get("GETTOKEN: returning {0}"), MaskToken(res)), Log.LogType.Information);
+                Log.Write(string.Format(LR.Get("GETTOKEN: returning {0}"), MaskToken(res)), Log.LogType.UserNotify);
                 return res;
             }
 
@@ -388,7 +388,7 @@ namespace Alnotor.Marcyronia
                 relativeUri = relativeUri.Replace("/api/v2", "");
             if (string.IsNullOrEmpty(Url))
             {
-                throw new System.Exception(LR.Get("Не настроено подключение к СУЗ! Адрес подключения пустой!"));
+                throw new System.Exception(LR.GetLog("Не настроено подключение к СУЗ! Адрес подключения пустой!"));
             }
 
             // The ProductGroup segment goes between the base URL and the method. Example:
@@ -523,7 +523,7 @@ namespace Alnotor.Marcyronia
                                     // a fresh one through PrepareHeaders.
                                     if (err.ErrorCode == 1100 || err.ErrorText.Contains(autherror))
                                     {
-                                        Log.Write(string.Format(LR.Get("AUTHERROR: {0}\r\n Resetting token"), err.ErrorText), Log.LogType.Information);
+                                        Log.Write(string.Format(LR.Get("AUTHERROR: {0}\r\n Resetting token"), err.ErrorText), Log.LogType.UserNotify);
                                         retry = true;
                                         ResetToken();
                                         break;
@@ -543,7 +543,7 @@ namespace Alnotor.Marcyronia
                                 foreach (var errString in errStr.GlobalErrors)
                                     if (errString.Contains(autherror))
                                     {
-                                        Log.Write(string.Format(LR.Get("AUTHERROR: {0}\r\n Resetting token"), errString), Log.LogType.Information);
+                                        Log.Write(string.Format(LR.Get("AUTHERROR: {0}\r\n Resetting token"), errString), Log.LogType.UserNotify);
                                         retry = true;
                                         ResetToken();
                                         break;
@@ -577,9 +577,9 @@ namespace Alnotor.Marcyronia
 
         private void ResetToken()
         {
-            Log.Write(string.Format("RESET: resetting token for {0}, {1}", AuthUrl, ConnectionId), Log.LogType.Information);
+            Log.Write(string.Format("RESET: resetting token for {0}, {1}", AuthUrl, ConnectionId), Log.LogType.UserNotify);
             TokenStorage.ResetToken(AuthUrl, ConnectionId);
-            Log.Write(string.Format("RESET: done. token {0}, time {1}", MaskToken(TokenStorage.GetToken(AuthUrl, ConnectionId)), TokenIssueTime), Log.LogType.Information);
+            Log.Write(string.Format("RESET: done. token {0}, time {1}", MaskToken(TokenStorage.GetToken(AuthUrl, ConnectionId)), TokenIssueTime), Log.LogType.UserNotify);
         }
 
         protected virtual void PrepareHeaders(List<KeyValuePair<string, string>> headers)
@@ -590,7 +590,7 @@ namespace Alnotor.Marcyronia
             {
                 if (string.IsNullOrEmpty(ClientToken))
                 {
-                    Log.Write(LR.Get("PREPHEADERS: Token null. Will prepare"), Log.LogType.Information);
+                    Log.Write(LR.Get("PREPHEADERS: Token null. Will prepare"), Log.LogType.UserNotify);
                     PrepareToken();
                 }
                 // ClientToken is read again because PrepareToken may have stored a token. If that
@@ -598,7 +598,7 @@ namespace Alnotor.Marcyronia
                 if (!string.IsNullOrEmpty(ClientToken))
                     headers.Add(new KeyValuePair<string, string>("ClientToken", ClientToken));
                 else
-                    Log.Write(LR.Get("PREPHEADERS: token still null"), Log.LogType.Information);
+                    Log.Write(LR.Get("PREPHEADERS: token still null"), Log.LogType.UserNotify);
             }
         }
 

@@ -115,7 +115,12 @@ namespace Alnotor
             Help = 2,
             INFO_2 = 2,
             Journal = 2,
-            Operation = 2
+            Operation = 2,
+
+            /// <summary>
+            /// The marking client's (078) notes on its sign-in and token steps: Information's value.
+            /// </summary>
+            UserNotify = 2
         }
 
         #region Public methods

@@ -35,6 +35,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
         /// <summary>Информация о товарах.</summary>
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductFashion> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
 
         /// <summary>Тип вывода КИЗ из оборота.</summary>
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]

@@ -36,6 +36,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         
         public ICollection<OrderProductWheelchairs> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
 
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]

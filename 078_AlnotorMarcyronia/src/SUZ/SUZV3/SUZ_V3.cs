@@ -304,6 +304,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductFashion> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
     
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
@@ -346,6 +347,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductMilk> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
     
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
@@ -388,6 +390,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductPerfum> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
     
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
@@ -422,6 +425,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductPharma> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
 
         /// <summary>
         /// Идентификатор сервис-провайдера
@@ -463,6 +467,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductPhoto> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
     
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
@@ -505,6 +510,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductTires> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
     
         [Newtonsoft.Json.JsonProperty("releaseMethodType", Required = Newtonsoft.Json.Required.Always)]
         [Newtonsoft.Json.JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
@@ -566,6 +572,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
     
         [Newtonsoft.Json.JsonProperty("products", Required = Newtonsoft.Json.Required.Always)]
         public System.Collections.Generic.ICollection<OrderProductTobacco> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
 
         /// <summary>
         /// Идентификатор сервис-провайдера

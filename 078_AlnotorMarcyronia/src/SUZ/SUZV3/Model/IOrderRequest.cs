@@ -3,10 +3,13 @@ using System.Collections.Generic;
 namespace Alnotor.Marcyronia.SUZ.SUZV3.Model
 {
     /// <summary>
-    /// Marks the third-version order requests. Each product group's order holds its own product type
-    /// (OrderProductBicycle, OrderProductMilk, ...), so the products are not part of this contract.
+    /// Shared shape of third-version order requests exposing their products.
     /// </summary>
     public interface IOrderRequest
     {
+        /// <summary>
+        /// Implementers decide the initial value; OrderDtoBicycle starts with an empty collection.
+        /// </summary>
+        System.Collections.Generic.ICollection<OrderProductBicycle> Products { get; set; }
     }
 }

@@ -52,6 +52,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3.Model
         /// </summary>
         [JsonProperty("products", Required = Required.Always)]
         public List<OrderProduct> Products { get; set; }
+        System.Collections.Generic.ICollection<OrderProductBicycle> Alnotor.Marcyronia.SUZ.SUZV3.Model.IOrderRequest.Products { get; set; } // this group's own lines are in Products
 
         /// <summary>
         /// [Опционально] Дополнительные атрибуты, позволяющие администраторам определенной схемы создания заказов управлять этими заказами
