@@ -21,7 +21,6 @@ namespace Com.Galvorio.Torrelio.Framework.Network.Grs
 {
     public class GrsBaseInfo : Java.Lang.Object
     {
-        protected GrsBaseInfo(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }
 
@@ -29,7 +28,6 @@ namespace Com.Galvorio.Torrelio.ML.Scan
 {
     public class TorrelioScan : Java.Lang.Object
     {
-        protected TorrelioScan(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }
 
@@ -76,16 +74,13 @@ namespace Com.Galvorio.Torrelio.Scankit.Core
 
     public class Pa : Java.Lang.Object
     {
-        protected Pa(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class ScanCode : Java.Lang.Object
     {
-        protected ScanCode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class ScanDataBridge : Java.Lang.Object
     {
-        protected ScanDataBridge(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

@@ -8,13 +8,11 @@ namespace Com.Lorrora.Usdk.Bean
     [Register("com/lorrora/usdk/bean/CustomRegionBean", DoNotGenerateAcw = true)]
     public class CustomRegionBean : Java.Lang.Object
     {
-        protected CustomRegionBean(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/lorrora/usdk/bean/RfidParameter", DoNotGenerateAcw = true)]
     public class RfidParameter : Java.Lang.Object
     {
-        protected RfidParameter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }
 
@@ -23,6 +21,5 @@ namespace Com.Lorrora.Usdk.Rfid.Aidl
     [Register("com/lorrora/usdk/rfid/aidl/RfidDate", DoNotGenerateAcw = true)]
     public class RfidDate : Java.Lang.Object
     {
-        protected RfidDate(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

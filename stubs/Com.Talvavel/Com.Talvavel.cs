@@ -9,175 +9,146 @@ namespace Com.Talvavel.Rfid
     [Register("com/talvavel/rfid/AllGen2Settings", DoNotGenerateAcw = true)]
     public class AllGen2Settings : Java.Lang.Object
     {
-        protected AllGen2Settings(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/AllQValue", DoNotGenerateAcw = true)]
     public class AllQValue : Java.Lang.Object
     {
-        protected AllQValue(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/AllRFLink", DoNotGenerateAcw = true)]
     public class AllRFLink : Java.Lang.Object
     {
-        protected AllRFLink(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/AuthenticateIncRepLen", DoNotGenerateAcw = true)]
     public class AuthenticateIncRepLen : Java.Lang.Object
     {
-        protected AuthenticateIncRepLen(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/AuthenticateSenRep", DoNotGenerateAcw = true)]
     public class AuthenticateSenRep : Java.Lang.Object
     {
-        protected AuthenticateSenRep(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/ContinuousInventoryTime", DoNotGenerateAcw = true)]
     public class ContinuousInventoryTime : Java.Lang.Object
     {
-        protected ContinuousInventoryTime(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/DeviceInfo", DoNotGenerateAcw = true)]
     public class DeviceInfo : Java.Lang.Object
     {
-        protected DeviceInfo(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/DeviceResponse", DoNotGenerateAcw = true)]
     public class DeviceResponse : Java.Lang.Object
     {
-        protected DeviceResponse(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/DeviceVoltageInfo", DoNotGenerateAcw = true)]
     public class DeviceVoltageInfo : Java.Lang.Object
     {
-        protected DeviceVoltageInfo(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/EPCEncodingScheme", DoNotGenerateAcw = true)]
     public class EPCEncodingScheme : Java.Lang.Object
     {
-        protected EPCEncodingScheme(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/Gen2Settings", DoNotGenerateAcw = true)]
     public class Gen2Settings : Java.Lang.Object
     {
-        protected Gen2Settings(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/InventoryType", DoNotGenerateAcw = true)]
     public class InventoryType : Java.Lang.Object
     {
-        protected InventoryType(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/JapanChannel", DoNotGenerateAcw = true)]
     public class JapanChannel : Java.Lang.Object
     {
-        protected JapanChannel(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/LockTarget", DoNotGenerateAcw = true)]
     public class LockTarget : Java.Lang.Object
     {
-        protected LockTarget(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/ModuleTemperature", DoNotGenerateAcw = true)]
     public class ModuleTemperature : Java.Lang.Object
     {
-        protected ModuleTemperature(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/NotificationParams", DoNotGenerateAcw = true)]
     public class NotificationParams : Java.Lang.Object
     {
-        protected NotificationParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/PowerMode", DoNotGenerateAcw = true)]
     public class PowerMode : Java.Lang.Object
     {
-        protected PowerMode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/QValue", DoNotGenerateAcw = true)]
     public class QValue : Java.Lang.Object
     {
-        protected QValue(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/RFIDMemoryBank", DoNotGenerateAcw = true)]
     public class RFIDMemoryBank : Java.Lang.Object
     {
-        protected RFIDMemoryBank(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/RFIDMode", DoNotGenerateAcw = true)]
     public class RFIDMode : Java.Lang.Object
     {
-        protected RFIDMode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/RFLink", DoNotGenerateAcw = true)]
     public class RFLink : Java.Lang.Object
     {
-        protected RFLink(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/RfidEpcFilter", DoNotGenerateAcw = true)]
     public class RfidEpcFilter : Java.Lang.Object
     {
-        protected RfidEpcFilter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/RfidOutputConfiguration", DoNotGenerateAcw = true)]
     public class RfidOutputConfiguration : Java.Lang.Object
     {
-        protected RfidOutputConfiguration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/ScanMode", DoNotGenerateAcw = true)]
     public class ScanMode : Java.Lang.Object
     {
-        protected ScanMode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/UntraceableRange", DoNotGenerateAcw = true)]
     public class UntraceableRange : Java.Lang.Object
     {
-        protected UntraceableRange(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/UntraceableTID", DoNotGenerateAcw = true)]
     public class UntraceableTID : Java.Lang.Object
     {
-        protected UntraceableTID(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/UntraceableU", DoNotGenerateAcw = true)]
     public class UntraceableU : Java.Lang.Object
     {
-        protected UntraceableU(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/UntraceableUser", DoNotGenerateAcw = true)]
     public class UntraceableUser : Java.Lang.Object
     {
-        protected UntraceableUser(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("com/talvavel/rfid/WorkMode", DoNotGenerateAcw = true)]
     public class WorkMode : Java.Lang.Object
     {
-        protected WorkMode(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }
 

@@ -80,7 +80,6 @@ namespace Android.Runtime
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod) { }
         public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;
-        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
         public static int CallIntMethod(IntPtr jobject, IntPtr jmethod) => 0;
         public static int CallIntMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
@@ -88,15 +87,10 @@ namespace Android.Runtime
         public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => false;
         public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : value.Handle;
         public static string GetJniName(Type type) => null;
-        public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) => IntPtr.Zero;
-        public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, JValue* constructorParameters) => IntPtr.Zero;
-        public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) { }
-        public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, JValue* constructorParameters) { }
         public static IntPtr StartCreateInstance(string jniClassName, string jniCtorSignature, params JValue[] constructorParameters) => IntPtr.Zero;
         public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, params JValue[] constructorParameters) { }
         public static IntPtr NewArray<T>(T[] array) => IntPtr.Zero;
         public static Array GetArray(IntPtr array_ptr, JniHandleOwnership transfer, Type element_type) => null;
-        public static T[] GetArray<T>(IntPtr array_ptr) => null;
         public static void CopyArray<T>(IntPtr src, T[] dest) { }
         public static void CopyArray<T>(T[] src, IntPtr dest) { }
     }

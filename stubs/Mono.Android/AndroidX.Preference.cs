@@ -46,14 +46,6 @@ namespace AndroidX.Preference
 
         public class PreferenceChangeEventArgs : EventArgs
         {
-            public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue)
-            {
-                Handled = handled;
-                Preference = preference;
-                NewValue = newValue;
-            }
-
-            public bool Handled { get; set; }
             public Preference Preference { get; }
             public Java.Lang.Object NewValue { get; }
         }

@@ -38,7 +38,6 @@ namespace Java.Interop
         public JniArgumentValue(long value) { this.value = (IntPtr)value; }
         public JniArgumentValue(float value) { this.value = (IntPtr)BitConverter.ToInt32(BitConverter.GetBytes(value), 0); }
         public JniArgumentValue(double value) { this.value = (IntPtr)BitConverter.DoubleToInt64Bits(value); }
-        public JniArgumentValue(JniObjectReference value) { this.value = value.Handle; }
         public JniArgumentValue(IJavaPeerable value) { this.value = value == null ? IntPtr.Zero : value.PeerReference.Handle; }
     }
 

@@ -27,13 +27,6 @@ namespace Java.Util
     }
 }
 
-namespace Java.IO
-{
-    public interface ISerializable : IJavaObject
-    {
-    }
-}
-
 namespace Java.Nio
 {
     public abstract class ByteBuffer : Java.Lang.Object
