@@ -671,12 +671,18 @@ namespace Alnotor.Warehouse
         private DataStorage dataStorage;
 
         /// <summary>
-        /// The server storage the document was loaded from.
+        /// The server storage the document was loaded from; its attachments are downloaded from there, also after
+        /// the connector has switched to another database.
         /// </summary>
         [ComVisible(false)]
         public void SetDataStorage(DataStorage dataStorage)
         {
             this.dataStorage = dataStorage;
+        }
+
+        internal DataStorage GetDataStorage()
+        {
+            return dataStorage;
         }
 
         public void ForceLoadLazyPart()

@@ -261,7 +261,7 @@ namespace Alnotor.Warehouse
             if (StorageConnector.Instance == null)
                 return null;
 
-            var ds = StorageConnector.Instance.DataStorage;
+            var ds = owner.GetDataStorage() ?? StorageConnector.Instance.DataStorage;
 
             var data = ds.GetDocumentAttachment(owner.Id, filename);
             if (data == null)
