@@ -37,7 +37,6 @@ namespace Alnotor.DataCollection.Xml
 		Skip = None,
 		Disabled = None,
 		All = Default,
-		Bookmark = Default,
 		Child = Nested,
 		Element = Nested,
 		Everywhere = Default,
@@ -47,13 +46,18 @@ namespace Alnotor.DataCollection.Xml
 		Property = Default,
 		SerializeOnlyProperty = Default,
 		Simple = Default,
-		Unique = Default,
 		Complex = Nested,
 		Field = Default,
 		Manual = Default,
 		Entity = Nested,
-		Reference = Default,
 		Ignore = None,
+		// A back-reference to the owner (140 PackingCollection.Product): not written, the owner
+		// sets it again when it reads its children (Product.ReadObjectData calls Packings.InternalSetProduct)
+		Reference = None,
+		// A view computed from the active session (055 Product.CurrentItems/DeclaredItems): not written
+		Unique = None,
+		// The book's run-time state (055 ProductsBook.Updating, Initialized, NewProducts...): not written
+		Bookmark = None,
 		// 115's ServerEvents marks its ConnectivityManager (an object of connectors of several types, whose setter
 		// ignores sets) with it: a nested node read into the existing object, as Content
 		Poly = Content,
