@@ -6,7 +6,8 @@ using Alnotor.Infrastructure.Statistics.Storage;
 namespace Alnotor.Infrastructure.Statistics
 {
     /// <summary>
-    /// Keeps the counters of the statistics events sent during the run, per category, name and day.
+    /// Writes the statistics events to the journal (the program's log, as Journal entries): each counter of an event
+    /// with its total for the day, kept per category, name and day during the run.
     /// </summary>
     public class Statistic
     {
@@ -26,10 +27,12 @@ namespace Alnotor.Infrastructure.Statistics
             {
                 foreach (IData data in ev.GetData())
                 {
-                    string key = data.Category + "|" + data.Name + "|" + data.Date.ToString("yyyy-MM-dd");
+                    string key = data.Category + " " + data.Name + " " + data.Date.ToString("yyyy-MM-dd");
                     long old;
                     counters.TryGetValue(key, out old);
-                    counters[key] = data.Replace ? data.Value : old + data.Value;
+                    long total = data.Replace ? data.Value : old + data.Value;
+                    counters[key] = total;
+                    Log.Write(string.Format("STAT: {0} = {1}", key, total), Log.LogType.Journal);
                 }
             }
         }
