@@ -154,7 +154,8 @@ namespace Alnotor.Update
 
 		/// <summary>
 		/// Объединяет конфигурацию из обновления с установленной: установленная остается,
-		/// в нее добавляются элементы верхнего уровня, которых в ней нет.
+		/// в нее добавляются элементы верхнего уровня, которых в ней нет (элементы сравниваются
+		/// по имени и атрибуту id; установленный элемент с другим содержимым остается как есть).
 		/// </summary>
 		public void MergeConfigurations(string strSrcEnvFileName)
 		{
@@ -172,10 +173,11 @@ namespace Alnotor.Update
 			src.Load(strSrcEnvFileName);
 			var dest = new XmlDocument { XmlResolver = null };
 			dest.Load(strDest);
-			var existing = new HashSet<string>(dest.DocumentElement.ChildNodes.OfType<XmlElement>().Select(x => x.OuterXml));
+			Func<XmlElement, string> key = x => x.Name + "|" + x.GetAttribute("id");
+			var existing = new HashSet<string>(dest.DocumentElement.ChildNodes.OfType<XmlElement>().Select(key));
 			foreach (XmlElement node in src.DocumentElement.ChildNodes.OfType<XmlElement>().ToList())
 			{
-				if (!existing.Contains(node.OuterXml))
+				if (existing.Add(key(node)))
 					dest.DocumentElement.AppendChild(dest.ImportNode(node, true));
 			}
 			dest.Save(strDest);
