@@ -75,6 +75,7 @@ namespace _1CBaseSelector
 				if (handling == null)
 					continue;
 				Base item = new Base() { Alias = Path.GetFileName(dir), FolderName = dir, HandlingName = handling };
+				ReadRange(item, Path.Combine(dir, "Base.xml"));
 				Base auto = item.Copy();
 				auto.AutoBase = true;
 				auto.CompatibleOneCInstance = platforms.FirstOrDefault(p => Fits(item, p));
@@ -91,6 +92,31 @@ namespace _1CBaseSelector
 				result.Add(item);
 			}
 			return result;
+		}
+
+		/// <summary>
+		/// A configuration's Base.xml (<Base minVersion="8.2" maxVersion="8.3" description="..." />) gives the
+		/// platform versions it runs on, each bound as precise as written ("8.3" takes every 8.3.x.x), and its
+		/// description; without the file any platform fits.
+		/// </summary>
+		static void ReadRange(Base item, string file)
+		{
+			if (!File.Exists(file))
+				return;
+			System.Xml.Linq.XElement info = System.Xml.Linq.XElement.Load(file);
+			item.Description = (string)info.Attribute("description");
+			item.MinVersion = ParseBound((string)info.Attribute("minVersion"), 0);
+			item.MaxVersion = ParseBound((string)info.Attribute("maxVersion"), int.MaxValue);
+		}
+
+		static Version ParseBound(string text, int missingPart)
+		{
+			if (string.IsNullOrEmpty(text))
+				return null;
+			List<string> parts = text.Split('.').ToList();
+			while (parts.Count < 4)
+				parts.Add(missingPart.ToString());
+			return new Version(string.Join(".", parts));
 		}
 
 		static bool Fits(Base item, OneCInstance platform)
