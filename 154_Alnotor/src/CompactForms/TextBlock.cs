@@ -1,11 +1,31 @@
+using System.Text;
+
 namespace Alnotor.CompactForms
 {
     /// <summary>
-    /// A block of marked-up text that the client builds from templates (TextBlockCollection holds
-    /// them). Written from the model's callers, which only turn it into its text (SQLiteHybridMath);
-    /// the client's members (Parse, Empty, the markup) are not written yet.
+    /// A block of marked-up text that the client builds from templates (TextBlockCollection holds them). The model's
+    /// caller (SQLiteHybridMath) stores a block as its text, ToString: the displayed text, which the client's block
+    /// kinds (TextTextBlock, BrTextBlock, ExpressionTextBlock...) give by overriding DisplayedText and
+    /// ToString(StringBuilder). Written from those callers; the rest of the base class (children, attributes, drawing,
+    /// Parse) comes with the handheld client, which builds the block kinds.
     /// </summary>
     public class TextBlock
     {
+        public virtual string DisplayedText
+        {
+            get { return string.Empty; }
+        }
+
+        public virtual void ToString(StringBuilder sb)
+        {
+            sb.Append(DisplayedText);
+        }
+
+        public override string ToString()
+        {
+            StringBuilder sb = new StringBuilder();
+            ToString(sb);
+            return sb.ToString();
+        }
     }
 }
