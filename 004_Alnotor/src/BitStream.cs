@@ -1,12 +1,13 @@
 using System;
 using System.Text;
+using MelleVia.BinaryCoding;
 
-namespace Alnotor
+namespace MelleVia
 {
     /// <summary>
     /// Битовый поток с расширенными возможностями
     /// </summary>
-    internal class BitStream
+    public partial class BitStream : IBitStream
     {
 
         /// <summary>

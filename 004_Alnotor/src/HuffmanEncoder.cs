@@ -1,4 +1,5 @@
 using System;
+using MelleVia;
 using System.Collections.Generic;
 using System.Text;
 

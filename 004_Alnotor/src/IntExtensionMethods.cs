@@ -1,3 +1,5 @@
+using MelleVia;
+
 namespace Alnotor
 {
     /// <summary>

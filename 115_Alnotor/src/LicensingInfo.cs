@@ -526,6 +526,15 @@ namespace Alnotor
                 }
             }
 
+            /// <summary>
+            /// A licence option (the MelleVia library asks for "library"), joined from 106's copy of this class: the
+            /// licence data value of that name, in lower case as 106 keyed its options, or "" when there is none.
+            /// </summary>
+            public string GetOption(string name)
+            {
+                return GetLicenseDataValue(name.ToLower()) ?? "";
+            }
+
             public string GetLicenseDataValue(string keyName)
             {
                 // Null or empty licence data yields null for every key, without parsing.

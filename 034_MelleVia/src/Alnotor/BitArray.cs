@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 
+using MelleVia;
+
 namespace Alnotor
 {
 	/// <summary>

@@ -2,7 +2,8 @@ namespace MelleVia
 {
     using System;
     using System.Text;
-    using MelleVia.ISO.MemoryBank;
+    using static MelleVia.ISO.MemoryBank;
+    using Alnotor.Execution.Bindings;
 
     /// <summary>
     /// Defines a RFID tag field of non-described format.
@@ -76,11 +77,11 @@ namespace MelleVia
                 // The string encodings are written without a length; decoding relies on the field
                 // length.
                 case CustomRfidFieldConvertion.ANSI:
-                    BinaryCoding.WriteANSIString(stream, Convert.ToString(value));
+                    ISO.MemoryBank.BinaryCoding.WriteANSIString(stream, Convert.ToString(value));
                     break;
 
                 case CustomRfidFieldConvertion.ASCII:
-                    BinaryCoding.WriteASCIIString(stream, Convert.ToString(value));
+                    ISO.MemoryBank.BinaryCoding.WriteASCIIString(stream, Convert.ToString(value));
                     break;
             }
         }
@@ -99,9 +100,9 @@ namespace MelleVia
                 case CustomRfidFieldConvertion.UInt:
                     return stream.Read(this.LengthInBits);
                 case CustomRfidFieldConvertion.ANSI:
-                    return BinaryCoding.ReadANSIString(stream, this.LengthInBits);
+                    return ISO.MemoryBank.BinaryCoding.ReadANSIString(stream, this.LengthInBits);
                 case CustomRfidFieldConvertion.ASCII:
-                    return BinaryCoding.ReadASCIIString(stream, this.LengthInBits);
+                    return ISO.MemoryBank.BinaryCoding.ReadASCIIString(stream, this.LengthInBits);
             }
 
             throw new ArgumentException();

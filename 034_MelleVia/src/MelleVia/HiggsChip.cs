@@ -41,7 +41,7 @@ namespace MelleVia
         protected override ulong GetSelfSerializationSerialNumber(BitStream bits)
         {
             // Checked before the indexer reads any bits.
-            Core.ThrowHelper.ArgumentNull.NotNull("bits", bits);
+            Alnotor.Core.ThrowHelper.ArgumentNull.NotNull("bits", bits);
             ulong model = (ulong)bits[20, 12];
             // Only the Higgs 3 and Higgs 4 TMNs are accepted. Other values throw rather than
             // return a serial.

@@ -14,6 +14,15 @@ namespace MelleVia
         {
         }
 
+        /// <summary>A field from fromBit to the end of its bank (a negative length, as RfidField reads it).</summary>
+        public KnownRfidField(string fieldPath, RfidBankId bankId, int fromBit) : this(fieldPath, bankId, fromBit, -1)
+        {
+        }
+
+        public KnownRfidField(KnownRfidField parent, string fieldPath, RfidBankId bankId, int fromBit) : this(parent, fieldPath, bankId, fromBit, -1)
+        {
+        }
+
         public KnownRfidField(KnownRfidField parent, string fieldPath, RfidBankId bankId, int fromBit, int lengthInBits, params RfidCommandWhereParam[] where)
             : this(parent, fieldPath, bankId, fromBit, lengthInBits, null, null, where)
         {
@@ -94,12 +103,12 @@ namespace MelleVia
         public override object GetValue(RfidTag tag)
         {
             // Values are reached on the tag through the field path.
-            return Reflection.GetPath(this.FieldPath, tag);
+            return tag.GetType().GetPath(this.FieldPath, tag);
         }
 
         public override void SetValue(RfidTag tag, object value)
         {
-            Reflection.SetPath(this.FieldPath, tag, value);
+            tag.GetType().SetPath(this.FieldPath, tag, value);
         }
 
         private RfidCommandParamCollection<RfidCommandReadParam> readBeforeWrites = new RfidCommandParamCollection<RfidCommandReadParam>();

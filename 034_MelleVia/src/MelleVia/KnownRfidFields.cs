@@ -4,7 +4,6 @@ using System.Reflection;
 using MelleVia.ANSI;
 using MelleVia.GS1;
 using MelleVia.ISO;
-using RFIDCommon.Properties;
 
 namespace MelleVia
 {

@@ -152,6 +152,15 @@ namespace MelleVia
 
         public abstract string GetEncodedDataDescription();
 
+        /// <summary>
+        /// The bits of the identity that its encoding fixes (LLRP's CommandBuilder narrows a filter to them); only Epc
+        /// overrides it, so other identities have none.
+        /// </summary>
+        public virtual bool GetEncodingBitRange(ref MemoryBankBitRange range)
+        {
+            return false;
+        }
+
         protected void SaveWrongDecodedArray(byte[] data)
         {
             _savedWrongDecodedArray = data;

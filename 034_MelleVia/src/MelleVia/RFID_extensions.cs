@@ -12,10 +12,11 @@ namespace MelleVia
     {
         TimeElapsed,
         Halted,
-        Exception
+        Exception,
+        // What RfidReader reports while a lookup still runs
+        NotEnded
     }
 
-    public delegate void LookupTagsEndedEventHandler(object sender, LookupTagsEndedEventArgs e);
 
     public delegate void ReaderFoundEventHandler(RfidReader reader);
 
@@ -36,7 +37,6 @@ namespace MelleVia
     /// <param name="value">Value to encode into a stream.</param>
     public delegate void RfidFieldCustomEncodeHandler(BitStream bits, object value);
 
-    public delegate void RfidReadEventHandler(object sender, RfidReadEventArgs e);
 
     public delegate void ProcessReadersStatusCheck(RfidReaderStateMonitor monitor);
 
@@ -52,13 +52,10 @@ namespace MelleVia
     [ComVisible(false)]
     public delegate void RfidReaderStatusСhanged(String readerUrl);
 
-    public delegate void RfidTagAppearedEventHandler(object sender, RfidTagAppearedEventArgs e);
 
     public delegate void RfidTagButtonEventHandler(object sender, RfidButtonEventArgs e);
 
-    public delegate void RfidTagChangedEventHandler(object sender, RfidTagChangedEventArgs e);
 
-    public delegate void RfidTagDisappearedEventHandler(object sender, RfidTagDisappearedEventArgs e);
 
 
     /// <summary>

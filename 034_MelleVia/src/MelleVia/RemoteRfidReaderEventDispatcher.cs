@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using MelleVia.Server;
 using System.Threading;
-using MelleVia.Server.Log;
 
 namespace MelleVia
 {

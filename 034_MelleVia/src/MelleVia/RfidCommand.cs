@@ -99,7 +99,7 @@ namespace MelleVia
         {
             // Fixed fields have a known offset and length, so only fields lacking one are checked
             // against the read tag here.
-            foreach (RfidCommandWhereParam where in Alnotor.Core.Enumerable.Where(this.WhereParams, new Predicate<RfidCommandWhereParam>(x => !x.Field.IsFixed)))
+            foreach (RfidCommandWhereParam where in System.Linq.Enumerable.Where(this.WhereParams, x => !x.Field.IsFixed))
             {
                 // All conditions must hold; the first mismatch rejects the tag.
                 if (where.IsFalse(tag))

@@ -2,6 +2,7 @@ namespace MelleVia
 {
     using System;
     using System.Text;
+    using Alnotor.Execution.Bindings;
 
     /// <summary>
     /// Encapsulates filter to a RFID field.

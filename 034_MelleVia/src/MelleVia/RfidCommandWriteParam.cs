@@ -2,6 +2,7 @@ namespace MelleVia
 {
     using System;
     using System.Text;
+    using Alnotor.Execution.Bindings;
 
     /// <summary>
     /// Encapsulates a mapping between RFID field and its value.

@@ -121,7 +121,7 @@ namespace MelleVia
 
       // Masks the digits 0, 1, 4 and letter C so the real id cannot be read from the demo tag.
       string str = tag.TagId.Replace('0', 'X').Replace('1', 'X').Replace('4', 'X').Replace('C', 'X');
-      string description = String.Format(RFIDCommon.Properties.SR.DEMO, reader.Id, str, "");
+      string description = String.Format(SR.DEMO, reader.Id, str, "");
       ObjectIdentity ei = null;
       if (tag.PC.EPCGlobalCompliant)
       {
@@ -146,7 +146,7 @@ namespace MelleVia
     public RfidTag CreateDemoTag(string tagid, bool isepc, RfidReader reader, int antennaId, int rssi, DateTime dtLastTimeSeen)
     {
       string str = tagid.Replace('0', 'X').Replace('1', 'X').Replace('4', 'X').Replace('C', 'X');
-      string description = string.Format(RFIDCommon.Properties.SR.DEMO, reader.Id, str, "");
+      string description = string.Format(SR.DEMO, reader.Id, str, "");
       ObjectIdentity ei = null;
       if (isepc)
       {

@@ -58,11 +58,11 @@ namespace MelleVia
       StringBuilder sb = new StringBuilder("READ");
       if (this.ReadParams.Count > 0)
       {
-        sb.Append(" ").Append(this.ReadParams, ", ");
+        sb.Append(" ").Append(string.Join(", ", this.ReadParams));
       }
       if (this.WhereParams.Count > 0)
       {
-        sb.Append(" WHERE ").Append(this.WhereParams, ", ");
+        sb.Append(" WHERE ").Append(string.Join(", ", this.WhereParams));
       }
       return sb.ToString();
     }

@@ -7,7 +7,7 @@ namespace MelleVia
     /// Holds a reader's shared state. Both properties are plain fields with no locking, so callers
     /// updating them concurrently must coordinate themselves.
     /// </summary>
-    internal class RfidReader
+    partial class RfidReader
     {
         Ping ping;
         RfidReaderStatus lastTaskStatus;

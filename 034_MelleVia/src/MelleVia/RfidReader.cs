@@ -13,6 +13,7 @@ using System.Collections.Concurrent;
 
 using System.Security.Cryptography;
 using MelleVia.Helpers;
+using Alnotor;
 using MelleVia.Etc;
 namespace MelleVia
 {
@@ -1675,7 +1676,7 @@ public abstract partial class RfidReader:
                 if (Api.Static_DetailedLog)
                     Log.Write("Lookup: WS-Discovery");
 
-                listDevices = WS_Discovery.Discover();
+                listDevices = WS_Discovery.Discover(WS_Discovery.DEVICE_TYPE_RFID, 5000);
             }
             else
             {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using MelleVia.BinaryCoding;
 using MelleVia.DecodingHelpers;
 using MelleVia.GS1;
-using MelleVia.GS1.Epc;
+using static MelleVia.GS1.Epc;
 using MelleVia.ISO;
 using MelleVia.ISO.DSFID;
 using MelleVia.PackedObjects;
@@ -58,7 +58,13 @@ namespace MelleVia
         /// <summary>
         /// 255 lies outside the bank range 0..3 and marks that no memory bank is selected.
         /// </summary>
-        None = 255
+        None = 255,
+
+        // The names the library's fields and readers also use: the reserved bank (RFU in RfidField), and the bank of
+        // values that come from no tag memory (the RSSI field).
+        Reserved = RESERVED,
+        RFU = RESERVED,
+        VIRTUAL = 4
     }
 
 }

@@ -17,11 +17,11 @@ namespace MelleVia
       StringBuilder sb = new StringBuilder("WRITE");
       if (this.WriteParams.Count > 0)
       {
-        sb.Append(" ").Append(this.WriteParams, ", ");
+        sb.Append(" ").Append(string.Join(", ", this.WriteParams));
       }
       if (this.WhereParams.Count > 0)
       {
-        sb.Append(" WHERE ").Append(this.WhereParams, ", ");
+        sb.Append(" WHERE ").Append(string.Join(", ", this.WhereParams));
       }
       return sb.ToString();
     }

@@ -1,5 +1,6 @@
 using System;
 using MelleVia.ISO;
+using DSFID = MelleVia.ISO.DSFID;
 using MelleVia.ANSI;
 using System.Runtime.InteropServices;
 

@@ -6,7 +6,7 @@ namespace MelleVia
     using System.Net;
     using System.Text;
 
-    internal static class IPAdress_Extension
+    public static class IPAdress_Extension
     {
         static int loc192_lower, loc192_upper, loc172_lower, loc172_upper, loc10_lower, loc10_upper, subn_upper, subn_lower;
         static IPAdress_Extension()

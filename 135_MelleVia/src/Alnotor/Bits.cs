@@ -1,7 +1,7 @@
 using System;
 using Alnotor.Core;
 
-namespace Alnotor
+namespace MelleVia
 {
 	public static class Bits
 	{

@@ -1,4 +1,4 @@
-namespace Alnotor
+namespace MelleVia
 {
     class CRC
     {

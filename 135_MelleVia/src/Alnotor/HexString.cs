@@ -4,7 +4,7 @@ using System.Text;
 using Alnotor.Core;
 using System.Collections.Generic;
 
-namespace Alnotor
+namespace MelleVia
 {
     public static class HexString
     {

@@ -907,10 +907,10 @@ namespace Alnotor.GS1
 
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
     [Obsolete]
-    public abstract class Epc: RFID.GS1.Epc
+    public abstract class Epc: MelleVia.GS1.Epc
     {
         protected Epc()
-            :base(default(RFID.GS1.EpcScheme))
+            :base(default(MelleVia.GS1.EpcScheme))
         {
         }
     }

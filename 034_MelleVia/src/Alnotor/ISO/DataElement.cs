@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Text;
 
-namespace Alnotor.ISO
+namespace MelleVia.ISO
 {
     /// <summary>
     /// Object for composite identification schemes, for example EPC.

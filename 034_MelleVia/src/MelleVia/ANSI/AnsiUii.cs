@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Text;
-using Alnotor.Barcoding;
 using MelleVia.ISO;
+using DSFID = MelleVia.ISO.DSFID;
 
 namespace MelleVia.ANSI
 {
@@ -68,11 +68,11 @@ namespace MelleVia.ANSI
 		public String this[String idString] {
 			get {
 				RelativeOid oid = RelativeOids.AnsiMH1082.GetOid(idString, Optimized);
-				if (oid != null && dataElements.Contains(oid)) {
+				if (oid != null && dataElements.Contains(oid.Oid)) {
 					return dataElements[oid];
 				}
 				oid = RelativeOids.AnsiMH1082.GetOid(idString, !Optimized);
-				if (oid != null && dataElements.Contains(oid)) {
+				if (oid != null && dataElements.Contains(oid.Oid)) {
 					return dataElements[oid];
 				}
 				return "";
@@ -131,7 +131,7 @@ namespace MelleVia.ANSI
 			if (!IsValid) {
 				return new byte[0];
 			}
-			MemoryBank memory = new MemoryBank(new DSFID {
+			MemoryBank memory = new MemoryBank(new MemoryBank.BinaryCoding.DSFID {
 				AccessMethod = DSFID.AccessMethod.NonDirectory,
 				DataFormat = Optimized ? DSFID.DataFormat.AnsiDiMappingTable : DSFID.DataFormat.Di,
 			});

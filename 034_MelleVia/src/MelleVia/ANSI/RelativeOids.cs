@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Alnotor.Barcoding;
 using MelleVia.BinaryCoding;
 using MelleVia.ISO;
 

@@ -1,6 +1,5 @@
 using Alnotor.DataCollection;
 using MelleVia.Configuration;
-using MelleVia.Serialisation;
 
 namespace MelleVia.Configuration
 {

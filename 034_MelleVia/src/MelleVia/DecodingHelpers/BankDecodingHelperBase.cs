@@ -73,17 +73,6 @@ namespace MelleVia.DecodingHelpers
     }
 
     /// <summary>
-    /// Тип данных в декодере
-    /// </summary>
-    [ComVisible(false)]
-    public enum BankDecodingDataType
-    {
-        BinString //бинарная строка
-        , HexString // шестнадц.
-        , Uri //URI
-    }
-
-    /// <summary>
     /// Класс результата декодирования
     /// </summary>
     [ComVisible(false)]

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
 
-using RfidTag;
+using static MelleVia.RfidTag;
 
 namespace MelleVia.DecodingHelpers
 {

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 using MelleVia;
 using MelleVia.GS1;
-using RfidTag;
+using static MelleVia.RfidTag;
 
 namespace MelleVia.DecodingHelpers
 {

@@ -19,6 +19,8 @@ namespace MelleVia.GS1
         GDTI = 7,
         GID = 8,
         USDOD = 9,
+        // EPCSchemeHelper's name for the location scheme
+        GLN = SGLN,
     }
 }
 

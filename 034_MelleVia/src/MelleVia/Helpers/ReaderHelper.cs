@@ -1,4 +1,4 @@
-using MelleVia.GS1.Epc;
+using static MelleVia.GS1.Epc;
 
 namespace MelleVia.Helpers
 {

@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using MemoryBank.BinaryCoding;
+using static MelleVia.ISO.MemoryBank.BinaryCoding;
 using MelleVia.PackedObjects;
 using System.Reflection;
 using Alnotor.GS1;
 using MelleVia.ISO;
+using DataCollection = Alnotor.DataCollection;
 
 // Спецификация на метод упаковки и ID таблицы
 // Packed-Objects-Implementation-Guideline-1.3.4.pdf
@@ -249,7 +250,7 @@ namespace MelleVia.ISO
         {
             if (String.IsNullOrEmpty(val))
                 return Decimal.Zero;
-            return DataCollection.Convertion.ToDecimal(val);
+            return Alnotor.Convertion.ToDecimal(val);
         }
 
         [RfidField(RfidBankId.EPC)]

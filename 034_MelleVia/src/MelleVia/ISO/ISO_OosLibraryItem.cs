@@ -27,6 +27,8 @@ namespace MelleVia.ISO
         EANUCC = 3,
         ANSI_MH10_8_2 = 4,
         ANSI_MH10_8_2_Optimised = 5,
+        // The product's own unformatted user memory (USER_BANK)
+        ALNOTOR = 6,
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace MelleVia.LLRP
 
             // Banks are visited in the fixed order of AllBanks, so the order of reads and writes
             // in the command follows RESERVED, EPC, TID, USER.
-            AllBanks.ForEach(
+            System.Array.ForEach(AllBanks,
                 bankId =>
                     {
                         FillAccessParams(llrpCommand, rfidCommand, bankId);
@@ -121,7 +121,7 @@ namespace MelleVia.LLRP
         private static AccessWrite GetWriteAccessParam(RfidBankId bankId, IEnumerable<RfidCommandWriteParam> writeParams)
         {
             var range = default(MemoryBankBitRange);
-            RfidTag tempTag = new RfidTag(null, 0, 0, null, null);
+            RfidTag tempTag = new RfidTag(null, 0, 0, null, (ObjectIdentity)null);
 
             bool variableParamsPresent = false;
             foreach (var writeParam in writeParams)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Numerics;
 using MelleVia.ISO;
 
 namespace MelleVia.PackedObjects
@@ -602,8 +603,10 @@ namespace MelleVia.PackedObjects
                 string chunkStr = data.Substring(0, charsInChunk);
                 data = data.Substring(charsInChunk);
 
-                BigInteger bi = new BigInteger(chunkStr, 10);
-                string binaryRepresentation = bi.ToRadixString(2);
+                BigInteger bi = BigInteger.Parse(chunkStr);
+                string binaryRepresentation = "";
+                for (BigInteger v = bi; v > 0; v >>= 1)
+                    binaryRepresentation = (v.IsEven ? "0" : "1") + binaryRepresentation;
 
                 int bitCountForChunk = PackedObjectsKTable.bitsForNumBase10[charsInChunk];
                 for (int i = 0; i < bitCountForChunk - binaryRepresentation.Length; ++i)

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using MelleVia;
+using MelleVia.BinaryCoding;
 
-namespace Alnotor.ISO
+namespace MelleVia.ISO
 {
 
     /// <summary>
@@ -142,6 +143,32 @@ namespace Alnotor.ISO
         public byte[] Encode (bool alignToWords)
         {
             return BinaryCoding.Encode_Private (this, alignToWords);
+        }
+
+        /// <summary>
+        /// The data elements with the DSFID byte in front or, when writeDsfid is false, without it (a library UII in the
+        /// EPC bank, whose AFI stands for it), as LibraryUii asks; written from that call.
+        /// </summary>
+        public byte[] Encode (bool alignToWords, bool writeDsfid)
+        {
+            if (writeDsfid)
+                return Encode (alignToWords);
+            BitStream bits = new BitStream ();
+            BinaryCoding.Encode_NonDirectory (bits, this, alignToWords);
+            return bits.ToBytesArray ();
+        }
+
+        /// <summary>
+        /// Data elements that follow no DSFID byte, their format given by the caller (Uii decodes a library UII so);
+        /// written from that call. Only the non-directory ISO 28560 format is decoded, as with a DSFID.
+        /// </summary>
+        public static MemoryBank Decode (IBitStream stream, global::MelleVia.ISO.DSFID.AccessMethod accessMethod, global::MelleVia.ISO.DSFID.DataFormat dataFormat)
+        {
+            if (accessMethod != global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory)
+                throw new NotImplementedException (string.Format (SR.accessMethod_not_implemented, accessMethod.ToString ()));
+            if (dataFormat != global::MelleVia.ISO.DSFID.DataFormat.Iso28560)
+                throw new NotImplementedException (string.Format (SR.dataFormat_not_implemented, dataFormat.ToString ()));
+            return BinaryCoding.Decode_NonDirectory (stream, dataFormat, RootOid.ISO28560);
         }
 
         /// <summary>
@@ -314,16 +341,16 @@ namespace Alnotor.ISO
                 {
                     // The first byte is the DSFID: 5 bits of data format, 1 lock bit, then 2 bits
                     // of access method. Encode_Private writes the same layout.
-                    BinaryCoding.DSFID.dataFormat dataFormat = (BinaryCoding.DSFID.dataFormat)(byte)bits.Read (5);
+                    global::MelleVia.ISO.DSFID.DataFormat dataFormat = (global::MelleVia.ISO.DSFID.DataFormat)(byte)bits.Read (5);
                     bool lockDSFID = bits.Read ();
-                    BinaryCoding.DSFID.accessMethod accessMethod = (BinaryCoding.DSFID.accessMethod)(byte)bits.Read (2);
+                    global::MelleVia.ISO.DSFID.AccessMethod accessMethod = (global::MelleVia.ISO.DSFID.AccessMethod)(byte)bits.Read (2);
 
                     // Популярные схемы
-                    if (dataFormat == BinaryCoding.DSFID.dataFormat.iso28560)
+                    if (dataFormat == global::MelleVia.ISO.DSFID.DataFormat.Iso28560)
                     {
-                        if (accessMethod != BinaryCoding.DSFID.accessMethod.nonDirectory)
+                        if (accessMethod != global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory)
                             throw new NotImplementedException (string.Format (SR.accessMethod_not_implemented, accessMethod.ToString ()));
-                        return Decode_NonDirectory (bits, dataFormat, IsoStandard.ISO28560);
+                        return Decode_NonDirectory (bits, dataFormat, RootOid.ISO28560);
                     }
                     throw new NotImplementedException (string.Format (SR.dataFormat_not_implemented, dataFormat.ToString ()));
                 }
@@ -333,18 +360,18 @@ namespace Alnotor.ISO
                 }
             }
 
-            static MemoryBank Decode_NonDirectory (IBitStream bits, BinaryCoding.DSFID.dataFormat dataFormat, IsoStandard standard)
+            internal static MemoryBank Decode_NonDirectory (IBitStream bits, global::MelleVia.ISO.DSFID.DataFormat dataFormat, RootOid standard)
             {
                 MemoryBank result = new MemoryBank (new BinaryCoding.DSFID ()
                 {
                     DataFormat = dataFormat,
-                    AccessMethod = BinaryCoding.DSFID.accessMethod.nonDirectory,
+                    AccessMethod = global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory,
                 });
                 while (!bits.IsEOF ())
                 {
                     try
                     {
-                        DataElement dataElement = ReadDataElement (bits, BinaryCoding.DSFID.accessMethod.nonDirectory, standard);
+                        DataElement dataElement = ReadDataElement (bits, global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory, standard);
                         if (dataElement == null)
                             break;
                         result.dataElements.Add (dataElement);
@@ -366,7 +393,7 @@ namespace Alnotor.ISO
                 return result;
             }
 
-            static DataElement ReadDataElement (IBitStream bits, BinaryCoding.DSFID.accessMethod accessMethod, IsoStandard standard)
+            static DataElement ReadDataElement (IBitStream bits, global::MelleVia.ISO.DSFID.AccessMethod accessMethod, RootOid standard)
             {
                 int oid = (int)(uint)bits.Read (4);
 
@@ -452,7 +479,7 @@ namespace Alnotor.ISO
 
             internal static byte[] Encode_Private (MemoryBank mb, bool alignToWords)
             {
-                if (mb.dsfid.AccessMethod != BinaryCoding.DSFID.accessMethod.nonDirectory)
+                if (mb.dsfid.AccessMethod != global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory)
                     throw new NotImplementedException (string.Format (SR.accessMethod_not_implemented, mb.dsfid.AccessMethod.ToString ()));
 
                 BitStream bits = new BitStream ();
@@ -466,19 +493,19 @@ namespace Alnotor.ISO
 
                 Encode_NonDirectory (bits, mb, alignToWords);
 
-                return bits.ToArray ();
+                return bits.ToBytesArray ();
             }
 
-            static void Encode_NonDirectory (BitStream bits, MemoryBank mb, bool alignToWords)
+            internal static void Encode_NonDirectory (BitStream bits, MemoryBank mb, bool alignToWords)
             {
                 // Elements with IsValid false are left out of the output, so an encode/decode
                 // round trip can return fewer elements.
                 foreach (DataElement de in mb.DataElements)
                     if (de.IsValid)
-                        WriteDataElement (bits, BinaryCoding.DSFID.accessMethod.nonDirectory, de, alignToWords);
+                        WriteDataElement (bits, global::MelleVia.ISO.DSFID.AccessMethod.NonDirectory, de, alignToWords);
             }
 
-            static void WriteDataElement (BitStream bits, BinaryCoding.DSFID.accessMethod accessMethod, DataElement dataElement, bool alignToWords)
+            static void WriteDataElement (BitStream bits, global::MelleVia.ISO.DSFID.AccessMethod accessMethod, DataElement dataElement, bool alignToWords)
             {
                 ulong oid = (ulong)dataElement.RelativeOid.Oid;
 
@@ -521,9 +548,9 @@ namespace Alnotor.ISO
                 bits.Write (length, 8);
                 // The value goes into a separate stream first, because the lock flag and the
                 // length depend on its size and are written before it.
-                tempStream.CopyTo (bits, BitsOrder.Handwritten);
+                tempStream.CopyTo (bits);
                 // NativeBytes is refreshed with exactly the bytes just written for the value.
-                dataElement.NativeBytes = tempStream.ToArray ();
+                dataElement.NativeBytes = tempStream.ToBytesArray ();
             }
 
             internal static CompactionScheme DetermineCompactionScheme (string value)
@@ -687,35 +714,10 @@ namespace Alnotor.ISO
                 UTF8 = 0x07,
             }
 
-            internal class DSFID
+            public class DSFID
             {
-                internal enum dataFormat : byte
-                {
-                    notFormatted = 0,
-                    fullFeatured = 1,
-                    rootOidEncoded = 2,
-
-                    iso15434 = 3,
-                    iso6523 = 4,
-                    iso15459 = 5,
-                    iso28560 = 6,
-                    iso15961combined = 8,
-                    eanUcc = 9,
-                    di = 10,
-                    upu = 11,
-                    iata = 12,
-
-                }
-
-                internal enum accessMethod : byte
-                {
-                    nonDirectory = 0,
-                    directory = 1,
-                    selfMappingTag = 2,
-                }
-
-                public accessMethod AccessMethod { get; set; }
-                public dataFormat DataFormat { get; set; }
+                public global::MelleVia.ISO.DSFID.AccessMethod AccessMethod { get; set; }
+                public global::MelleVia.ISO.DSFID.DataFormat DataFormat { get; set; }
             }
 
             static readonly char[] FourBitNumericSet = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '-', '+', 'C', 'D', 'E', '\0' };
@@ -733,7 +735,7 @@ namespace Alnotor.ISO
                 int i;
                 for (i = 0; i + currentSet.Width <= length; )
                 {
-                    byte byte_value = (byte)bits.Read (currentSet.Width, BitsOrder.Handwritten);
+                    byte byte_value = (byte)bits.Read (currentSet.Width);
                     i += currentSet.Width;
 
                     // The pending return set is restored before c is interpreted. A shift read
@@ -800,7 +802,7 @@ namespace Alnotor.ISO
 
                 // Если диапазонов бит недостаточно (они <5), он считается отступом, чтобы получить целое значение байта
                 if (i < length)
-                    bits.Read (length - i, BitsOrder.Handwritten);
+                    bits.Read (length - i);
 
                 return value.ToString ();
             }
@@ -827,7 +829,7 @@ namespace Alnotor.ISO
                     // Символ есть в текущем наборе, без переключений
                     if (currentSet.Contains (c))
                     {
-                        bits.Write (currentSet[c], currentSet.Width, BitsOrder.Handwritten);
+                        bits.Write (currentSet[c], currentSet.Width);
                     }
 
                     // Некоторые нуждаются в переключателях
@@ -856,12 +858,12 @@ namespace Alnotor.ISO
 
                         // Выбрать правильные теги смены или переключения
                         if (doShift)
-                            bits.Write (currentSet[newCharacterSet.LatchTo], currentSet.Width, BitsOrder.Handwritten); // Переключатель
+                            bits.Write (currentSet[newCharacterSet.LatchTo], currentSet.Width); // Переключатель
                         else
-                            bits.Write (currentSet[newCharacterSet.ShiftTo], currentSet.Width, BitsOrder.Handwritten);  // Смена
+                            bits.Write (currentSet[newCharacterSet.ShiftTo], currentSet.Width);  // Смена
 
                         // Добавить основной символ
-                        bits.Write (newCharacterSet[c], newCharacterSet.Width, BitsOrder.Handwritten);
+                        bits.Write (newCharacterSet[c], newCharacterSet.Width);
 
                         if (doShift)
                             currentSet = newCharacterSet;
@@ -871,12 +873,12 @@ namespace Alnotor.ISO
                 // Дополнить до границы байта
                 int paddingBits = (bits.WriteOffset - offset) % 8;
                 if (paddingBits > 0)
-                    bits.Write (0xFF, 8 - paddingBits, BitsOrder.Handwritten); // Padding
+                    bits.Write (0xFF, 8 - paddingBits); // Padding
             }
 
             public static ulong ReadInteger (IBitStream bits, int length)
             {
-                return bits.Read (length, BitsOrder.Digital);
+                return (ulong)bits.Read (length);
             }
 
             /// <summary>
@@ -896,7 +898,7 @@ namespace Alnotor.ISO
                         break;
 
                 int bytesCount = beytes.Length - offset;
-                bits.Write (value, bytesCount * 8, BitsOrder.Digital);
+                bits.Write (value, bytesCount * 8);
             }
 
             /// <summary>
@@ -907,7 +909,7 @@ namespace Alnotor.ISO
                 StringBuilder builder = new StringBuilder (length / 4 + 1);
                 for (int bitIndex = 0; bitIndex + 4 <= length; bitIndex += 4)
                 {
-                    byte ch = (byte)bits.Read (4, BitsOrder.Handwritten);
+                    byte ch = (byte)bits.Read (4);
                     if (ch < 15) builder.Append (FourBitNumericSet[ch]);
                 }
                 return builder.ToString ();
@@ -919,14 +921,14 @@ namespace Alnotor.ISO
                 {
                     int b = Array.IndexOf (FourBitNumericSet, c);
                     if (b >= 0)
-                        bits.Write ((ulong)b, 4, BitsOrder.Handwritten);
+                        bits.Write ((ulong)b, 4);
                     else
                         throw new ArgumentException (string.Format (SR.Illegal_char_for_encoding, c, "4-bit BCD", value), "value");
                 }
 
                 // Поддержка разгрузки до байтовых пограничных значений, нечетная длина
                 if ((value.Length % 2) != 0)
-                    bits.Write (15, 4, BitsOrder.Handwritten);   // Дополнение до границы байта
+                    bits.Write (15, 4);   // Дополнение до границы байта
             }
 
             // Читать 5-битную строку только для верхних символов
@@ -936,14 +938,14 @@ namespace Alnotor.ISO
                 int i;
                 for (i = 0; i + 5 <= length; i += 5)
                 {
-                    byte byte_value = (byte)bits.Read (5, BitsOrder.Handwritten);
+                    byte byte_value = (byte)bits.Read (5);
                     // Code | 0x40 maps 1 to 26 onto 'A' to 'Z'. Zero codes are dropped.
                     if (byte_value > 0) value.Append ((char)(byte_value | 0x40));
                 }
 
                 // Если диапазонов бит недостаточно (они <5), он считается отступом, чтобы получить целое значение байта
                 if (i < length)
-                    bits.Read (length - i, BitsOrder.Handwritten);
+                    bits.Read (length - i);
 
                 // Удалить завершающий символ '@'
                 if (value[value.Length - 1] == '@') value.Remove (value.Length - 1, 1);
@@ -963,13 +965,13 @@ namespace Alnotor.ISO
                     // which the reader either skips or discards as leftover. For example, 3
                     // characters take 15 bits and get 1 pad bit.
                     ulong val = (ulong)(c & 0x1F);
-                    bits.Write (val, 5, BitsOrder.Handwritten);
+                    bits.Write (val, 5);
                 }
 
                 // Дополнить до границы байта
                 int paddingBits = (str.Length * 5) % 8;
                 if (paddingBits > 0)
-                    bits.Write (0, 8 - paddingBits, BitsOrder.Handwritten); // Padding
+                    bits.Write (0, 8 - paddingBits); // Padding
             }
 
             public delegate string CustomDecodeHandler (IBitStream bits, int length);
@@ -981,7 +983,7 @@ namespace Alnotor.ISO
                 int i;
                 for (i = 0; i + 6 <= length; i += 6)
                 {
-                    byte ch = (byte)bits.Read (6, BitsOrder.Handwritten);
+                    byte ch = (byte)bits.Read (6);
 
                     if (ch == 0)
                         continue;
@@ -996,7 +998,7 @@ namespace Alnotor.ISO
 
                 // Если диапазонов бит недостаточно (они <6), он считается отступом, чтобы получить целое значение байта
                 if (i < length)
-                    bits.Read (length - i, BitsOrder.Handwritten);
+                    bits.Read (length - i);
 
                 // Строки могут быть заполнены пробелами, удалить последний пробел
                 if (value[value.Length - 1] == ' ') value.Remove (value.Length - 1, 1);
@@ -1013,16 +1015,16 @@ namespace Alnotor.ISO
                     if (c < sixBitsMinChar || c >= sixBitsMaxChar)
                         throw new ArgumentException (string.Format (SR.Illegal_char_for_encoding, c, "6-bit", str), "str");
                     ulong val = (ulong)(c & 0x3F);
-                    bits.Write (val, 6, BitsOrder.Handwritten);
+                    bits.Write (val, 6);
                 }
 
                 // Дополнить до границы байта
                 int paddingBits = (str.Length * 6) % 8;
                 if (paddingBits > 0)
                 {
-                    bits.Write (true, BitsOrder.Handwritten); // Endmark
+                    bits.Write (true); // Endmark
                     if (paddingBits < 7)
-                        bits.Write (0, 7 - paddingBits, BitsOrder.Handwritten); // Padding
+                        bits.Write (0, 7 - paddingBits); // Padding
                 }
             }
 
@@ -1032,7 +1034,7 @@ namespace Alnotor.ISO
                 int i;
                 for (i = 0; i + 7 <= length; i += 7)
                 {
-                    byte ch = (byte)bits.Read (7, BitsOrder.Handwritten);
+                    byte ch = (byte)bits.Read (7);
                     // 0x7F is the pad value and 0 is ignored, so neither ever appears in the text.
                     if (ch != 0 && ch <= 0x7E)
                         value.Append ((char)ch);
@@ -1040,7 +1042,7 @@ namespace Alnotor.ISO
 
                 // Если диапазонов бит недостаточно (они <7), он считается отступом, чтобы получить целое значение байта
                 if (i < length)
-                    bits.Read (length - i, BitsOrder.Handwritten);
+                    bits.Read (length - i);
 
                 // Строки могут быть заполнены знаком '~', удалить завершающие экземпляры завершающего знака
                 if (value[value.Length - 1] == '~') value.Remove (value.Length - 1, 1);
@@ -1056,13 +1058,13 @@ namespace Alnotor.ISO
                     if (c < asciiMinChar || c >= asciiMaxChar)
                         throw new ArgumentException (string.Format (SR.Illegal_char_for_encoding, c, "ASCII", str), "str");
                     ulong val = (ulong)(c & 0x7F);
-                    bits.Write (val, 7, BitsOrder.Handwritten);
+                    bits.Write (val, 7);
                 }
 
                 // Дополнить до границы байта
                 int paddingBits = (str.Length * 7) % 8;
                 if (paddingBits > 0)
-                    bits.Write (127, 8 - paddingBits, BitsOrder.Handwritten); // Padding 0x7F
+                    bits.Write (127, 8 - paddingBits); // Padding 0x7F
             }
 
             /// <summary>

@@ -1,8 +1,7 @@
 using System;
 using System.Globalization;
 using System.Collections.Generic;
-using Alnotor.Barcoding;
-using Alnotor.Warehouse;
+using Alnotor.GS1;
 using System.Text;
 using System.Runtime.InteropServices;
 
@@ -211,6 +210,20 @@ namespace MelleVia.GS1
             if (scheme != null)
                 return scheme.Encode(epc, company.Partition);
             throw new ArgumentException();
+        }
+
+        public override bool IsGs1EPC
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// As for the other identities: an invalid EPC is described by its error, a valid one by its text (empty here,
+        /// so the caller shows ToString).
+        /// </summary>
+        public override string GetEncodedDataDescription()
+        {
+            return IsValid ? "" : ErrorString;
         }
 
         /// <summary>
@@ -789,7 +802,7 @@ namespace MelleVia.GS1
         public class Sgtin : Epc
         {
             static uint companyPrefix;
-			private Alnotor.Warehouse.PackedProduct findedProduct;
+			private object findedProduct;
 
             internal Sgtin()
                 : base(EpcScheme.SGTIN)
@@ -1164,7 +1177,7 @@ namespace MelleVia.GS1
             }
 
 
-            public Alnotor.Warehouse.PackedProduct SelectedProduct
+            public object SelectedProduct
             {
                 get
                 {
@@ -1179,7 +1192,7 @@ namespace MelleVia.GS1
                     // Catalogue errors are logged and reported as "not found" (null).
                     try
                     {
-                        return ProductsManager.FindOneEverywhere(code, false, false, true);
+                        return RfidProductsProvider.ProductsProvider.SelectedProduct(code);
                     }
                     catch (Exception ex)
                     {

@@ -58,7 +58,11 @@ namespace Alnotor.DataCollection.Xml
 		// ignores sets) with it: a nested node read into the existing object, as Content
 		Poly = Content,
 		// 115's Environment marks its ProductSchema with it: one nested node
-		SingleNode = Nested
+		SingleNode = Nested,
+		// 034's RFID server objects mark computed getters with them (a server tag's Tag, the modes offered for
+		// selection): derived from the stored members, so not stored themselves
+		TypeOnly = None,
+		IncludeOnly = None
 	}
 	#endregion
 	

@@ -23,6 +23,30 @@ namespace Alnotor.Execution.Bindings
 		/// </summary>
 		public string Source { get; set; }
 
+		/// <summary>
+		/// The expression the value comes from: the source part (the RFID command parameters print it in braces).
+		/// </summary>
+		public string Expression
+		{
+			get { return Source; }
+		}
+
+		/// <summary>
+		/// Appends a parameter's value as the RFID commands print it: its binding's expression in braces, null,
+		/// a quoted string or the value itself (RfidCommandWhereParam.ToString does the same inline).
+		/// </summary>
+		public static void ValueToString(System.Text.StringBuilder result, object value, Binding binding)
+		{
+			if (binding != null)
+				result.Append('{').Append(binding.Expression).Append('}');
+			else if (value == null)
+				result.Append("null");
+			else if (value is string)
+				result.Append('\"').Append(value).Append('\"');
+			else
+				result.Append(value);
+		}
+
 		public override string ToString()
 		{
 			// When both parts are empty a placeholder pattern is shown instead of " = ", so an

@@ -16,5 +16,19 @@ namespace Alnotor.Execution.Bindings
 		public BindingCollection()
 		{
 		}
+
+		/// <summary>
+		/// The binding of a target (the RFID command parameters and fields ask for theirs by name, e.g. "Value"), or null.
+		/// </summary>
+		public Binding this[string target]
+		{
+			get
+			{
+				foreach (IBinding binding in this)
+					if (binding.Target == target)
+						return binding as Binding;
+				return null;
+			}
+		}
 	}
 }
