@@ -62,14 +62,14 @@ namespace Alnotor.Warehouse
             }
         }
 
-        /// <summary>
-        /// The Uid is not copied, so the target keeps its identity while taking every other value.
-        /// </summary>
         public override void Rollback(Document document)
         {
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The Uid is not copied, so the target keeps its identity while taking every other value.
+        /// </summary>
         private void SyncLine(ServerDocumentItem oldLine, ServerDocumentItem newLine)
         {
             oldLine.BindedLineUid = newLine.BindedLineUid;

@@ -143,7 +143,7 @@ namespace Alnotor.Warehouse
 				if (writerInUse)
 					_rwLock.ReleaseWriterLock();
 			}
-	return index;
+			return index;
 		}
 
 		/// <summary>

@@ -5,9 +5,6 @@ using System.Linq;
 using Alnotor.Compact;
 using Alnotor.CompactForms;
 
-#if !COMPACT
-#endif
-
 namespace Alnotor.Warehouse.Compact
 {
 	public class DemoChecker

@@ -1,5 +1,5 @@
 // The exchange interfaces of 115 (device/folder/server exchangers), moved here from Interfaces.generated.cs:
-// they belong with 115's exchange code, which the model (Alnotor.Warehouse.Com) does not compile yet.
+// they belong with 115's exchange code, which the model (Alnotor.Warehouse.Com) compiles with them.
 using System;
 using System.Collections;
 using System.Collections.Generic;

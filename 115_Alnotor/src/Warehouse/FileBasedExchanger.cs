@@ -1053,8 +1053,9 @@ namespace Alnotor.Warehouse
 			//и сузим правило так, чтобы контролировать и запрещать выгрузку документов, которых нету в старых лицензиях
 			foreach (LicensingInfo info in infos)
 			{
-				// allowDefaultTrue lets a license with no document-type restriction accept any
-				// type, so only licenses that list types can block an upload.
+				// A license with no document-type restriction accepts any type, so only licenses
+				// that list types can block an upload; forUpload also refuses a listed type the
+				// license marks UploadForbidden.
 				if (info.AppLicenceData.IsSupportedDocumentType(documentTypeName, envId, forUpload: true))
 					return true;
 			}

@@ -219,11 +219,12 @@ namespace Alnotor.Warehouse
         {
             string prodBookSource = this.DataStorage.GetProductsBook();
             ProductsBook retval = this.storageConnector.LoadObjectFromString(prodBookSource) as ProductsBook;
+            bool loaded = retval != null;
             if (retval == null)
                 retval = new ProductsBook();
-            // Replaces the shared product list with the loaded products even when the load failed
-            // and an empty book was created.
-            ProductsBook.InternalProducts = new ServerProductsList(ProductsBook.Products);
+            // Replaces the shared product list with the loaded products (reading the book fills the static one),
+            // and with an empty list when the load failed and an empty book was created.
+            ProductsBook.InternalProducts = new ServerProductsList(loaded ? ProductsBook.Products : new ProductCollection());
 
             return retval;
         }
