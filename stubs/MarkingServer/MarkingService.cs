@@ -2,13 +2,15 @@
 // True API: GET /api/v3/auth/cert/key, POST /api/v3/auth/cert/ (Bearer token) and /api/v3/auth/cert/{connectionId}
 // (SUZ ClientToken), GET /api/v3/facade/identifytools/info?cis=, POST /api/v3/lk/documents/create?pg=,
 // GET /api/v3/facade/doc/{id}/body. SUZ v2: POST /api/v2/{pg}/orders, GET /api/v2/{pg}/pool/status,
-// GET /api/v2/{pg}/codes. Signatures are those of stubs/CryptoApi (public key + content + RSA SHA-256 signature).
+// GET /api/v2/{pg}/codes. Signatures are CMS (PKCS#7) signed data, as 078's ISMPCryptoAPISecurity makes them: the
+// sign-in challenge attached, documents detached; a participant is known by its signing certificate's thumbprint.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
+using System.Security.Cryptography.Pkcs;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -23,11 +25,11 @@ namespace MarkingServer
         const string SerialChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
 
         class Challenge { public string Data; public DateTime Issued; }
-        class IsmpToken { public string PublicKey; public DateTime Expires; }
+        class IsmpToken { public string Signer; public DateTime Expires; }
         class OrderLine { public string Gtin; public int Quantity; public Queue<string> Pool = new Queue<string>(); public List<string> SerialNumbers; public bool SelfMade; }
         class Order { public string Id; public string Pg; public string Status = "NOT_APPROVED"; public string RejectionReason; public List<OrderLine> Lines = new List<OrderLine>(); }
         class Cis { public string Code; public string Gtin; public string Pg; public string Status; public DateTime EmissionDate; public string OwnerInn; public string ProducerInn; public DateTime? IntroducedDate; }
-        class Document { public string Id; public string Type; public string Pg; public string Status = "IN_PROGRESS"; public string Body; public string Signature; public string SignerKey; public DateTime Received; public List<string> Errors = new List<string>(); }
+        class Document { public string Id; public string Type; public string Pg; public string Status = "IN_PROGRESS"; public string Body; public string Signature; public string Signer; public DateTime Received; public List<string> Errors = new List<string>(); }
 
         readonly object _sync = new object();
         readonly Dictionary<string, Challenge> _challenges = new Dictionary<string, Challenge>();
@@ -101,8 +103,8 @@ namespace MarkingServer
             }
             if (method == "POST" && path == "/api/v3/lk/documents/create")
             {
-                string key = CheckBearer(req);
-                return CreateDocument(body, req.QueryString["pg"], key);
+                string signer = CheckBearer(req);
+                return CreateDocument(body, req.QueryString["pg"], signer);
             }
             if (method == "GET" && seg.Length == 6 && path.StartsWith("/api/v3/facade/doc/") && seg[5] == "body")
             {
@@ -148,8 +150,8 @@ namespace MarkingServer
                     throw new HttpError(404, TokenError("404", "Provided UUID is not found or has expired"));
                 _challenges.Remove(uuid);
             }
-            var signed = ParseSignature(data);
-            if (signed == null || signed.Content == null || Encoding.UTF8.GetString(signed.Content) != c.Data || !signed.Verify(signed.Content))
+            SignedCms signed = CheckSignature(data, null);
+            if (signed == null || Encoding.UTF8.GetString(signed.ContentInfo.Content) != c.Data)
                 throw new HttpError(400, TokenError("400", "Invalid auth request: the signature does not verify"));
 
             string token;
@@ -157,7 +159,7 @@ namespace MarkingServer
             {
                 DateTime expires = DateTime.UtcNow.AddHours(10);
                 token = NewJwt(expires);
-                lock (_sync) _ismpTokens[token] = new IsmpToken { PublicKey = signed.PublicKeyText, Expires = expires };
+                lock (_sync) _ismpTokens[token] = new IsmpToken { Signer = signed.SignerInfos[0].Certificate.Thumbprint, Expires = expires };
             }
             else
             {
@@ -192,7 +194,7 @@ namespace MarkingServer
             return Convert.ToBase64String(data).TrimEnd('=').Replace('+', '-').Replace('/', '_');
         }
 
-        // Returns the public key of the participant that signed in with this token.
+        // Returns the certificate thumbprint of the participant that signed in with this token.
         string CheckBearer(HttpListenerRequest req)
         {
             string auth = req.Headers["Authorization"];
@@ -200,7 +202,7 @@ namespace MarkingServer
             lock (_sync)
             {
                 if (token != null && _ismpTokens.TryGetValue(token, out var t) && t.Expires > DateTime.UtcNow)
-                    return t.PublicKey;
+                    return t.Signer;
             }
             throw new HttpError(401, new JObject { ["error_message"] = "Invalid token" });
         }
@@ -362,7 +364,7 @@ namespace MarkingServer
             }
         }
 
-        string CreateDocument(string body, string pg, string signerKey)
+        string CreateDocument(string body, string pg, string signer)
         {
             JObject req = ParseObject(body);
             string product = (string)req["product_document"];
@@ -384,7 +386,7 @@ namespace MarkingServer
                 Pg = pg ?? (string)req["product_group"],
                 Body = text,
                 Signature = signature,
-                SignerKey = signerKey,
+                Signer = signer,
                 Received = DateTime.UtcNow
             };
             lock (_sync) _documents[doc.Id] = doc;
@@ -396,11 +398,10 @@ namespace MarkingServer
         void Process(Document doc)
         {
             var errors = new List<string>();
-            var signed = ParseSignature(doc.Signature);
-            byte[] content = Encoding.UTF8.GetBytes(doc.Body);
-            if (signed == null || !signed.Verify(content))
+            SignedCms signed = CheckSignature(doc.Signature, Encoding.UTF8.GetBytes(doc.Body));
+            if (signed == null)
                 errors.Add("The signature does not match the document");
-            else if (signed.PublicKeyText != doc.SignerKey)
+            else if (signed.SignerInfos[0].Certificate.Thumbprint != doc.Signer)
                 errors.Add("The document is signed by another certificate than the sender's");
 
             JObject body = null;
@@ -496,37 +497,16 @@ namespace MarkingServer
             return sb.ToString();
         }
 
-        class SignedData
-        {
-            public byte[] PublicKey; public byte[] Content; public byte[] Signature;
-            public string PublicKeyText { get { return Convert.ToBase64String(PublicKey); } }
-            public bool Verify(byte[] content)
-            {
-                try
-                {
-                    using (var rsa = new RSACryptoServiceProvider())
-                    {
-                        rsa.ImportCspBlob(PublicKey);
-                        return rsa.VerifyData(content, CryptoConfig.MapNameToOID("SHA256"), Signature);
-                    }
-                }
-                catch (CryptographicException) { return false; }
-            }
-        }
-
-        static SignedData ParseSignature(string base64)
+        // A CMS signature (base64) checked against its signer's certificate: attached (content null) or detached
+        // over the content given; null when it does not decode or verify.
+        static SignedCms CheckSignature(string base64, byte[] detachedContent)
         {
             try
             {
-                using (var r = new BinaryReader(new MemoryStream(Convert.FromBase64String(base64))))
-                {
-                    var s = new SignedData();
-                    s.PublicKey = r.ReadBytes(r.ReadInt32());
-                    int contentLength = r.ReadInt32();
-                    s.Content = contentLength > 0 ? r.ReadBytes(contentLength) : null;
-                    s.Signature = r.ReadBytes(r.ReadInt32());
-                    return s.PublicKey.Length > 0 && s.Signature.Length > 0 ? s : null;
-                }
+                var cms = detachedContent == null ? new SignedCms() : new SignedCms(new ContentInfo(detachedContent), true);
+                cms.Decode(Convert.FromBase64String(base64));
+                cms.CheckSignature(true);
+                return cms.SignerInfos.Count == 1 ? cms : null;
             }
             catch (Exception) { return null; }
         }

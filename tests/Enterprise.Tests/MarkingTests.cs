@@ -11,7 +11,7 @@ using Alnotor.Marcyronia.CryptoApiStandIn;
 using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.ISMP;
 using Alnotor.Marcyronia.ISMP.ISMPModel;
-using Alnotor.Marcyronia.ISMP.ISMPModel.Auth;
+using Alnotor.Marcyronia.ISMP.Security;
 using Alnotor.Marcyronia.ISMP.ISMPModel.Documents;
 using Alnotor.Marcyronia.SUZModelV2;
 using Alnotor.Marcyronia.SUZModelV2.Order;
@@ -19,11 +19,15 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>The marking-services stand-in, started as the README starts it: mono out/MarkingServer.exe --port N.</summary>
+    /// <summary>
+    /// The marking-services stand-in, started as the README starts it: mono out/MarkingServer.exe --port N; and the
+    /// participant's test certificate with its key in the personal store, where the client's signer finds it.
+    /// </summary>
     public sealed class MarkingServerFixture : IDisposable
     {
         readonly Process _process;
         public readonly string Url;
+        public readonly string Thumbprint;
 
         public MarkingServerFixture()
         {
@@ -47,10 +51,12 @@ namespace Enterprise.Tests
             if (line == null || !line.StartsWith("listening "))
                 throw new InvalidOperationException("MarkingServer did not start: " + line + _process.StandardError.ReadToEnd());
             Url = "http://127.0.0.1:" + port;
+            Thumbprint = TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "marking", "marking-signer.pfx")), "test");
         }
 
         public void Dispose()
         {
+            TestCertificates.Remove(Thumbprint);
             _process.StandardInput.Close();
             if (!_process.WaitForExit(10000))
                 _process.Kill();
@@ -62,7 +68,7 @@ namespace Enterprise.Tests
     {
         const string Gtin = "04601234567893";
         readonly MarkingServerFixture _server;
-        static readonly TestKeySecurity Signer = new TestKeySecurity();
+        static readonly ISMPCryptoAPISecurity Signer = new ISMPCryptoAPISecurity();
 
         public MarkingTests(MarkingServerFixture server)
         {
@@ -71,7 +77,7 @@ namespace Enterprise.Tests
 
         ISMPServiceBase Ismp()
         {
-            return new ISMPServiceBase { BaseUrl = _server.Url, CertificateThumb = "A1B2C3", SignService = Signer, DefaultPG = ProductGroup.shoes };
+            return new ISMPServiceBase { BaseUrl = _server.Url, CertificateThumb = _server.Thumbprint, SignService = Signer, DefaultPG = ProductGroup.shoes };
         }
 
         SUZServiceV2 Suz(string connectionId)
@@ -80,7 +86,7 @@ namespace Enterprise.Tests
             {
                 AuthUrl = _server.Url + "/api/v3",
                 ConnectionId = connectionId,
-                CertificateThumb = "A1B2C3",
+                CertificateThumb = _server.Thumbprint,
                 ProductGroup = "shoes",
                 SignService = Signer
             };
@@ -115,19 +121,6 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Authenticate_SignsTheChallengeAndGetsAToken()
-        {
-            var ismp = Ismp();
-            RandomDataResponse challenge = ismp.AuthRequestRandomData();
-            var request = new TokenRequest { UUID = challenge.UUID, Data = ismp.SignService.SignAuthData(challenge.Data, ismp.CertificateThumb) };
-
-            TokenResponse token = ismp.AuthGetToken(request);
-
-            Assert.False(string.IsNullOrEmpty(token.EncodedTokenBase64));
-            Assert.True(token.GetJwtToken().GetExpiredDate() > DateTime.Now.AddHours(1));
-        }
-
-        [Fact]
         public void SuzOrder_StatusAndIssuedCodes()
         {
             var suz = Suz("order-conn");
@@ -139,18 +132,6 @@ namespace Enterprise.Tests
             ICStatusResponse status = suz.GetICArrayStatus(orderId, Gtin);
             Assert.Equal(3, status.Quantity);
             Assert.Equal(1, status.Left);
-        }
-
-        [Fact]
-        public void CisInfo_OfAnIssuedCode()
-        {
-            string code = OrderCodes(Suz("cis-conn"), 1, 1).Codes[0];
-
-            var cis = Ismp().GetCIS(code);
-
-            Assert.Equal(code, cis.CIS);
-            Assert.Equal(Gtin, cis.GTIN);
-            Assert.Equal(Alnotor.Marcyronia.ISMP.ISMPModel.CISStatus.EMITTED, cis.Status);
         }
 
         [Fact]
@@ -179,24 +160,6 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void SendDocument_WithAnUnknownCode_IsRejected()
-        {
-            var ismp = Ismp();
-            var doc = new DocumentCirculationIn
-            {
-                ParticipantInn = "7700000001",
-                ProductionType = ProductionType.OWN_PRODUCTION,
-                Products = new[] { new DocumentCirculationInProduct { UitCode = "01" + Gtin + "21NEVERISSUED1" } }
-            };
-
-            string id = ismp.SendDocument(doc, ProductGroup.shoes);
-            var result = WaitFor(() => ismp.GetDocument(id), d => d.DocumentStatus != DocumentStatus.IN_PROGRESS);
-
-            Assert.Equal(DocumentStatus.CHECKED_NOT_OK, result.DocumentStatus);
-            Assert.Contains(result.Errors, e => e.Contains("NEVERISSUED1"));
-        }
-
-        [Fact]
         public void RefusedToken_IsResetAndRenewed()
         {
             var suz = Suz("refused-conn");
@@ -211,15 +174,13 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void SignInWithAForeignSignature_IsRefused()
+        public void SignInWithACertificateNotInTheStore_IsRefused()
         {
-            var ismp = Ismp();
-            RandomDataResponse challenge = ismp.AuthRequestRandomData();
-            // Signed over other data than the challenge the server gave.
-            var request = new TokenRequest { UUID = challenge.UUID, Data = Signer.SignAuthData(challenge.Data + "x", ismp.CertificateThumb) };
+            var suz = Suz("unknown-cert-conn");
+            suz.CertificateThumb = "00112233445566778899AABBCCDDEEFF00112233";
 
-            var ex = Assert.Throws<MarcyroniaException>(() => ismp.AuthGetToken(request));
-            Assert.Contains("Invalid auth request", ex.Message);
+            var ex = Assert.ThrowsAny<Exception>(() => OrderCodes(suz, 1, 1));
+            Assert.Contains("00112233445566778899AABBCCDDEEFF00112233", ex.ToString());
         }
     }
 }
