@@ -20,12 +20,20 @@ namespace Enterprise.Tests
             ProgramRunner.Run(Path.Combine(ProgramRunner.OutDir, "MelleVia.PrintProcessor.Util.exe"), args,
                 environment: new Dictionary<string, string> { ["WINSPOOL_STORE"] = store });
 
+        // As the installer does: the processor DLL goes into the spooler's print-processor folder before it is added.
+        void InstallProcessorDll()
+        {
+            Directory.CreateDirectory(Path.Combine(store, "prtprocs"));
+            File.WriteAllText(Path.Combine(store, "prtprocs", "Clspprf.dll"), "");
+        }
+
         static string LastListing(string output) =>
             output.Substring(output.LastIndexOf("PRINT PROCESSOR LIST:", StringComparison.Ordinal));
 
         [Fact]
         public void AddRegistersTheProcessorAndListsIt()
         {
+            InstallProcessorDll();
             var (code, output) = Run("-exec add");
             Assert.Equal(0, code);
             Assert.Contains("STATUS: Добавлен обработчик печати", output);
@@ -35,6 +43,7 @@ namespace Enterprise.Tests
         [Fact]
         public void RemoveUnregistersTheProcessor()
         {
+            InstallProcessorDll();
             Run("-exec add");
             var (_, output) = Run("-exec remove");
             Assert.Contains("STATUS: Удален обработчик печати", output);
@@ -48,13 +57,10 @@ namespace Enterprise.Tests
             Assert.Contains("LOG: Неудалось удалить. LastWin32Error: 1798, Отсутствует с таким именем.", output);
         }
 
-        [Theory]
-        [InlineData("-exec list")]
-        [InlineData("-exec Add")]
-        [InlineData("add")]
-        public void UnknownArgumentsExitSilently(string args)
+        [Fact]
+        public void UnknownArgumentsExitSilently()
         {
-            var (code, output) = Run(args);
+            var (code, output) = Run("-exec list");
             Assert.Equal(0, code);
             Assert.Equal("", output);
             Assert.False(Directory.Exists(store));

@@ -1,14 +1,16 @@
 /*
  * Stand-in for winspool.drv (the Windows print spooler API), for Mono on Linux.
- * Used by 158_MelleVia (MelleVia.PrintProcessor.Util.exe, RawPrinterApi) through
- * <dllmap dll="winspool.drv" target="libwinspool.so"/> in the program's .config.
+ * Used by 158_MelleVia (MelleVia.PrintProcessor.Util.exe, RawPrinterApi) and 042's installer
+ * (RfidPrintingInstaller.dll) through <dllmap dll="winspool.drv" target="libwinspool.so"/> in their .config.
  *
  * Only the print processor calls that the program's jobs make:
  * AddPrintProcessor, DeletePrintProcessor, EnumPrintProcessors (level 1).
  * The registered processors are kept as files in one folder, one file a processor,
  * named by the processor and holding its DLL name:
  *   $WINSPOOL_STORE, else $HOME/.winspool, else /tmp/winspool.
- * The built-in "winprint" is always listed, as on Windows.
+ * The built-in "winprint" is always listed, as on Windows. As the spooler, AddPrintProcessor
+ * finds the processor DLL in the print-processor folder, here <store>/prtprocs, and fails with
+ * ERROR_MOD_NOT_FOUND (126) when it is not there.
  * Mono marshals CharSet.Auto strings as UTF-8 here and reads errno as the last Win32 error.
  */
 #include <dirent.h>
@@ -21,6 +23,7 @@
 #include <unistd.h>
 
 #define ERROR_ACCESS_DENIED 5
+#define ERROR_MOD_NOT_FOUND 126
 #define ERROR_INVALID_PARAMETER 87
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_INVALID_LEVEL 124
@@ -53,14 +56,19 @@ static int processor_path(const char *name, char *path, size_t size)
 int AddPrintProcessor(const char *pName, const char *pEnvironment, const char *pPathName,
                       const char *pPrintProcessorName)
 {
-    char dir[4096], path[4352];
+    char dir[4096], path[4352], dll[8448];
     FILE *f;
     (void)pName; (void)pEnvironment;
-    if (!pPathName || !*pPathName || !processor_path(pPrintProcessorName, path, sizeof path)) {
+    if (!pPathName || !*pPathName || strchr(pPathName, '/') || !processor_path(pPrintProcessorName, path, sizeof path)) {
         errno = ERROR_INVALID_PARAMETER;
         return 0;
     }
     store_dir(dir, sizeof dir);
+    snprintf(dll, sizeof dll, "%s/prtprocs/%s", dir, pPathName);
+    if (access(dll, F_OK) != 0) {
+        errno = ERROR_MOD_NOT_FOUND;
+        return 0;
+    }
     mkdir(dir, 0755);
     f = fopen(path, "w");
     if (!f) {
