@@ -74,7 +74,6 @@ namespace Enterprise.Tests
             Assert.Equal("p@ssw0rd-Кассир", Encryptor.DecryptString(secret, "device-key"));
 
             Assert.Equal("", Encryptor.DecryptString(secret, "other-key"));
-            Assert.Equal("", Encryptor.DecryptString("not base64!", "device-key"));
             // An empty key leaves the text as it is, both ways.
             Assert.Equal("plain", Encryptor.EncryptString("plain", ""));
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -47,14 +48,14 @@ namespace Enterprise.Tests
         {
             var dirs = Install();
             using (var p = Start(dirs))
-                Assert.True(MessageBoxProgram.StaysOpen(p, 5000), "CopyLink ended without its error box");
+                Assert.True(MessageBoxProgram.ShowsBox(p, "Ошибка", 30000), "CopyLink showed no error box");
             Assert.Empty(Directory.GetFiles(dirs.Programs));
             Assert.Empty(Directory.GetFiles(dirs.Desktop));
         }
     }
 
-    /// <summary>Starts a program from out/ under Mono with its own environment; error paths that
-    /// show a modal message box wait in it, so they are told by the program still running.</summary>
+    /// <summary>Starts a program from out/ under Mono with its own environment; error paths show a modal
+    /// message box, found by its title among the X windows.</summary>
     static class MessageBoxProgram
     {
         public static Process Start(string exePath, IDictionary<string, string> environment)
@@ -66,7 +67,7 @@ namespace Enterprise.Tests
             return Process.Start(psi);
         }
 
-        /// <summary>True if the program is still running (in a message box) after waitMs; it is then closed.</summary>
+        /// <summary>True if the program is still running after waitMs; it is then closed.</summary>
         public static bool StaysOpen(Process p, int waitMs)
         {
             if (p.WaitForExit(waitMs))
@@ -74,6 +75,40 @@ namespace Enterprise.Tests
             p.Kill();
             p.WaitForExit();
             return true;
+        }
+
+        /// <summary>True if a window of that title opens while the program runs, within waitMs; the program is
+        /// then closed.</summary>
+        public static bool ShowsBox(Process p, string title, int waitMs)
+        {
+            var clock = Stopwatch.StartNew();
+            try
+            {
+                while (!p.HasExited && clock.ElapsedMilliseconds < waitMs)
+                {
+                    if (WindowTitles().Contains("\"" + title + "\""))
+                        return true;
+                    Thread.Sleep(200);
+                }
+                return false;
+            }
+            finally
+            {
+                if (!p.HasExited) p.Kill();
+                p.WaitForExit();
+            }
+        }
+
+        /// <summary>The X windows' tree with their titles (xwininfo).</summary>
+        public static string WindowTitles()
+        {
+            var psi = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
         }
     }
 }

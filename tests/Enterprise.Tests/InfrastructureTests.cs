@@ -51,7 +51,7 @@ namespace Enterprise.Tests
                     for (int i = 0; i < 60 && !p.HasExited; i++)
                     {
                         Thread.Sleep(500);
-                        if (WindowTitles().Contains(title))
+                        if (MessageBoxProgram.WindowTitles().Contains(title))
                             return true;
                     }
                     return false;
@@ -61,17 +61,6 @@ namespace Enterprise.Tests
                     if (!p.HasExited) p.Kill();
                     p.WaitForExit(5000);
                 }
-            }
-        }
-
-        static string WindowTitles()
-        {
-            var psi = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
-            using (var p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output;
             }
         }
 

@@ -142,6 +142,8 @@ namespace Enterprise.Tests
                     ("ver", "3.1.1205"), ("versionsurl", "http://127.0.0.1:" + port + "/ru/data/versions.xml")));
                 Assert.True(await Task.WhenAny(run, Task.Delay(30000)) == run, "the install stopped (message box?)");
                 await run;
+                // The install may go on without asking the site (its own catch): the request is awaited only so long.
+                Assert.True(await Task.WhenAny(served, Task.Delay(10000)) == served, "the installer did not request the versions list");
                 Assert.Equal("/ru/data/versions.xml", await served);
             }
         }

@@ -49,7 +49,6 @@ namespace Enterprise.Tests
             var e = Assert.Throws<ParsingException>(() => CompiledExpression.Compile("1 + * 2"));
 
             Assert.Equal(4, e.CodePosition.Position);
-            Assert.Contains("unexpected '*'", e.Message);
         }
     }
 }

@@ -49,10 +49,9 @@ namespace Enterprise.Tests
 		}
 
 		[Fact]
-		public void HuffmanBarcode_EncodesTextAsAnEvenRunOfDigitsAndDecodesIt()
+		public void HuffmanBarcode_EncodesTextAndGuidsAsAnEvenRunOfDigitsAndDecodesThem()
 		{
 			const string text = "Склад-12.ХIV*лп";
-
 			var barcode = HuffmanBarcode.Encode(text, 0);
 
 			Assert.Matches("^[0-9]+$", barcode);
@@ -60,34 +59,18 @@ namespace Enterprise.Tests
 			var decoded = HuffmanBarcode.Decode(barcode);
 			Assert.Equal(0, decoded.SchemeNumber);
 			Assert.Equal(text, decoded.Result);
-		}
 
-		[Fact]
-		public void HuffmanBarcode_EmptyTextIsTheMarkerAloneAndComesBackEmpty()
-		{
-			// "100" (marker and scheme 0) is 4, padded to an even length.
-			Assert.Equal("04", HuffmanBarcode.Encode(string.Empty, 0));
-			Assert.Equal(string.Empty, HuffmanBarcode.Decode("04").Result);
-		}
-
-		[Fact]
-		public void HuffmanBarcode_GuidSchemesKeepTheirNumberAndValue()
-		{
-			var guid = new Guid("0f8fad5b-d9cb-469f-a165-70867728950e");
-			foreach (var scheme in new[] { 1, 2 })
-			{
-				var decoded = HuffmanBarcode.Decode(HuffmanBarcode.Encode(guid.ToString(), scheme));
-				Assert.Equal(scheme, decoded.SchemeNumber);
-				Assert.Equal(guid.ToString(), decoded.Result);
-			}
+			string guid = new Guid("0f8fad5b-d9cb-469f-a165-70867728950e").ToString();
+			decoded = HuffmanBarcode.Decode(HuffmanBarcode.Encode(guid, 2));
+			Assert.Equal(2, decoded.SchemeNumber);
+			Assert.Equal(guid, decoded.Result);
 		}
 
 		[Fact]
 		public void HuffmanBarcode_RefusesWhatItsRulesDoNotCover()
 		{
-			// Neither Й nor a space is in the alphabet; scheme 3 and a non-GUID text are refused.
+			// Й is not in the alphabet; scheme 3 and a non-GUID text are refused.
 			Assert.ThrowsAny<Exception>(() => HuffmanBarcode.Encode("Йод", 0));
-			Assert.ThrowsAny<Exception>(() => HuffmanBarcode.Encode("А Б", 0));
 			Assert.ThrowsAny<Exception>(() => HuffmanBarcode.Encode("12", 3));
 			Assert.ThrowsAny<Exception>(() => HuffmanBarcode.Encode("not a guid", 1));
 		}

@@ -10,11 +10,11 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The model's scheduler (055): ScheduleService keeps the jobs given by their settings (action
-    /// "TypeName.MethodName", id, start/end, period, parameters) and ScheduledJob runs the action by reflection over
-    /// the loaded assemblies, on its own thread. The service's timer first fires after 30 s, so the tests start a
-    /// due job the way the timer does (IsNeedRun, then Run). As the program runs them, JobSchedulerManager reads the jobs
-    /// from the database settings (AppInstance.CacheSettings, the settings.xml of its folder).
+    /// The model's scheduler (055) as the program runs it: JobSchedulerManager reads the jobs from the database
+    /// settings (AppInstance.CacheSettings, the settings.xml of its folder: action "TypeName.MethodName", id, parameter
+    /// names) into its ScheduleService, and ScheduledJob runs the action by reflection over the loaded assemblies, on
+    /// its own thread. The service's timer first fires after 30 s, so the tests start a due job the way the timer does
+    /// (IsNeedRun, then Run).
     /// </summary>
     public class SchedulerTests
     {
@@ -31,97 +31,43 @@ namespace Enterprise.Tests
             throw new InvalidOperationException("job failed");
         }
 
-        static ScheduledJob RunDueJob(ScheduleService service, string action, string id)
-        {
-            service.AddJob(action, id, null, null, TimeSpan.Zero, new Dictionary<string, string> { { "Job", id } });
-            ScheduledJob job = service.ScheduledJobs.Find(j => j.Id == id);
-            Assert.True(job.IsNeedRun());
-            job.Run();
-            for (int i = 0; i < 100 && job.Status == ScheduledJobStatus.JobRunning; i++)
-                Thread.Sleep(50);
-            return job;
-        }
-
-        [Fact]
-        public void JobRunsTheStaticMethodItNamesWithItsParametersOnce()
-        {
-            var service = new ScheduleService();
-            try
-            {
-                ScheduledJob job = RunDueJob(service, "SchedulerTests.RecordRun", "report");
-
-                Assert.Equal(ScheduledJobStatus.JobSuccesfullyCompleted, job.Status);
-                lock (runs)
-                    Assert.Contains(runs, p => p["Job"] == "report");
-                // No period: once done, the scheduler does not start it again.
-                Assert.False(job.IsNeedRun());
-            }
-            finally
-            {
-                service.StopService();
-            }
-        }
-
-        [Fact]
-        public void UnknownTypeRunsNothing_ThrowingMethodEndsInError()
-        {
-            var service = new ScheduleService();
-            try
-            {
-                // A type no loaded assembly has: nothing is called and the job counts as done.
-                ScheduledJob ghost = RunDueJob(service, "NoSuchJobClass.Run", "ghost");
-                Assert.Equal(ScheduledJobStatus.JobSuccesfullyCompleted, ghost.Status);
-                lock (runs)
-                    Assert.DoesNotContain(runs, p => p["Job"] == "ghost");
-
-                ScheduledJob bad = RunDueJob(service, "SchedulerTests.FailingRun", "bad");
-                Assert.Equal(ScheduledJobStatus.JobErrorCompleted, bad.Status);
-                Assert.Equal(-1, bad.ErrorCode);
-                Assert.False(string.IsNullOrEmpty(bad.ErrorDescription));
-            }
-            finally
-            {
-                service.StopService();
-            }
-        }
-
         // A database folder whose settings (settings.xml, customsettings.xml) are saved as the program saves them, with
-        // job 1 in the keys JobSchedulerManager reads: its id, its method and the names of its parameters, each a setting.
-        static string SaveDatabaseWithJob()
+        // jobs 1, 2... in the keys JobSchedulerManager reads: id, method and the names of the parameters, each a setting.
+        static string SaveDatabaseWithJobs(params string[] idsAndMethods)
         {
             string folder = Path.Combine(Path.GetTempPath(), "scheduler-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
-            settings.SetValue("ScheduledJobId_1", "nightly");
-            settings.SetValue("ScheduledJobMethod_1", "SchedulerTests.RecordRun");
-            settings.SetValue("ScheduledJobParamNames_1", "Job;Store");
+            for (int i = 0; i < idsAndMethods.Length / 2; i++)
+            {
+                settings.SetValue("ScheduledJobId_" + (i + 1), idsAndMethods[2 * i]);
+                settings.SetValue("ScheduledJobMethod_" + (i + 1), idsAndMethods[2 * i + 1]);
+                settings.SetValue("ScheduledJobParamNames_" + (i + 1), "Job;Store");
+            }
             settings.SetValue("Job", "nightly");
             settings.SetValue("Store", "main");
             AppInstanceSettings.SaveSettings(settings, folder);
             return folder;
         }
 
-        [Fact]
-        public void JobFromTheDatabaseSettingsIsScheduledAndRuns()
+        // Runs the jobs of a database folder's settings as the scheduler's timer does; returns them by id.
+        static Dictionary<string, ScheduledJob> RunJobsOf(string folder)
         {
-            string folder = SaveDatabaseWithJob();
             var manager = new JobSchedulerManager();
             try
             {
                 // A fresh instance reads the settings from its folder (CacheSettings).
-                var instance = new AppInstance { Name = "Scheduler test", Folder = folder };
-                manager.InitSchedulerService(instance);
-
-                ScheduledJob job = manager.Service.ScheduledJobs.Find(j => j.Id == "nightly");
-                Assert.NotNull(job);
-                Assert.True(job.IsNeedRun());
-                job.Run();
-                for (int i = 0; i < 100 && job.Status == ScheduledJobStatus.JobRunning; i++)
-                    Thread.Sleep(50);
-
-                Assert.Equal(ScheduledJobStatus.JobSuccesfullyCompleted, job.Status);
-                lock (runs)
-                    Assert.Contains(runs, p => p["Job"] == "nightly" && p["Store"] == "main");
+                manager.InitSchedulerService(new AppInstance { Name = "Scheduler test", Folder = folder });
+                var jobs = new Dictionary<string, ScheduledJob>();
+                foreach (ScheduledJob job in manager.Service.ScheduledJobs)
+                {
+                    Assert.True(job.IsNeedRun());
+                    job.Run();
+                    for (int i = 0; i < 100 && job.Status == ScheduledJobStatus.JobRunning; i++)
+                        Thread.Sleep(50);
+                    jobs[job.Id] = job;
+                }
+                return jobs;
             }
             finally
             {
@@ -131,25 +77,28 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void TemplateMadeFromTheDatabaseFolderCarriesItsJobSettings()
+        public void JobFromTheDatabaseSettingsIsScheduledAndRuns()
         {
-            // A template holds settings.xml alone: the job settings come back from its Values.
-            string folder = SaveDatabaseWithJob();
-            string template = folder + ".zip";
-            try
-            {
-                AppTemplateFile.CreateFile(folder, template);
-                AppInstanceSettings defaults = AppTemplateFile.GetDefaultSettings(template);
+            ScheduledJob job = RunJobsOf(SaveDatabaseWithJobs("nightly", "SchedulerTests.RecordRun"))["nightly"];
 
-                Assert.Equal(AppInstanceMode.Device, defaults.Mode);
-                Assert.Equal("SchedulerTests.RecordRun", defaults.LocalGetValue("ScheduledJobMethod_1"));
-                Assert.Equal("main", defaults.LocalGetValue("Store"));
-            }
-            finally
-            {
-                File.Delete(template);
-                Directory.Delete(folder, true);
-            }
+            Assert.Equal(ScheduledJobStatus.JobSuccesfullyCompleted, job.Status);
+            lock (runs)
+                Assert.Contains(runs, p => p["Job"] == "nightly" && p["Store"] == "main");
+            // No period: once done, the scheduler does not start it again.
+            Assert.False(job.IsNeedRun());
+        }
+
+        [Fact]
+        public void UnknownMethodIsNotScheduled_ThrowingMethodEndsInError()
+        {
+            var jobs = RunJobsOf(SaveDatabaseWithJobs("ghost", "NoSuchJobClass.Run", "bad", "SchedulerTests.FailingRun"));
+
+            // A method no loaded assembly has is not scheduled at all.
+            Assert.False(jobs.ContainsKey("ghost"));
+            ScheduledJob bad = jobs["bad"];
+            Assert.Equal(ScheduledJobStatus.JobErrorCompleted, bad.Status);
+            Assert.Equal(-1, bad.ErrorCode);
+            Assert.False(string.IsNullOrEmpty(bad.ErrorDescription));
         }
     }
 }

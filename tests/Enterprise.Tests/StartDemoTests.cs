@@ -49,7 +49,7 @@ namespace Enterprise.Tests
         {
             var env = Prepare();
             using (var p = Start(env.Registry))
-                Assert.True(MessageBoxProgram.StaysOpen(p, 5000), "StartDemo ended without its error box");
+                Assert.True(MessageBoxProgram.ShowsBox(p, "Запуск демо конфигурации", 30000), "StartDemo showed no error box");
             Assert.False(File.Exists(env.Args));
         }
     }

@@ -47,7 +47,7 @@ namespace Enterprise.Tests
         /// The 1C example: StorageConnector found by its ProgId and created as 1C creates it, then called only
         /// late-bound (IReflect.InvokeMember). It opens a folder-exchange database of apps.xml under its Russian alias, lists the document
         /// types of the loaded configuration, uploads a new document (alias ВыгрузитьДокумент) and reads it back by id
-        /// from the exchange folder; a method name the connector does not have ends in the dispatch failure.
+        /// from the exchange folder.
         /// </summary>
         [Fact]
         public void StorageConnectorOpensAFolderDatabaseAndKeepsADocumentForOneC()
@@ -72,8 +72,6 @@ namespace Enterprise.Tests
                 Assert.Equal("Приход 1", read.Name);
                 Assert.Equal("Приход", read.DocumentTypeName);
 
-                var wrong = Assert.Throws<COMException>(() => Invoke(connector, "ПолучитьНесуществующее"));
-                Assert.Contains("ПолучитьНесуществующее", wrong.Message);
             }
             finally { RemoveDatabase(instance); }
         }

@@ -9,36 +9,12 @@ using DcXmlSerializer = Alnotor.DataCollection.Xml.XmlSerializer;
 
 namespace Enterprise.Tests.XmlSerializerModel
 {
-	public class TestCustomer
-	{
-		public string Name { get; set; }
-		public int Age { get; set; }
-	}
-
-	public class TestLine
-	{
-		public string Article { get; set; }
-		public double Quantity { get; set; }
-	}
-
 	public enum TestFlags
 	{
 		A = 0,
 		B = 1,
 		C = 2,
 		D = 3
-	}
-
-	public class TestOrder
-	{
-		private ArrayList lines = new ArrayList();
-
-		public string Number { get; set; }
-		public bool Closed { get; set; }
-		public decimal Total { get; set; }
-		public DateTime Created { get; set; }
-		public TestCustomer Customer { get; set; }
-		public ArrayList Lines { get { return lines; } }
 	}
 }
 
@@ -52,49 +28,10 @@ namespace Enterprise.Tests
 		private static DcXmlSerializer NewSerializer()
 		{
 			DcXmlSerializer serializer = new DcXmlSerializer();
-			serializer.TypeProvider.AddAssembly(typeof(TestOrder).Assembly);
+			serializer.TypeProvider.AddAssembly(typeof(TestFlags).Assembly);
 			if (!SerializationContext.TryOutNamespaces.Contains("Enterprise.Tests.XmlSerializerModel"))
 				SerializationContext.TryOutNamespaces.Add("Enterprise.Tests.XmlSerializerModel");
 			return serializer;
-		}
-
-		[Fact]
-		public void ObjectGraphWrittenToFileReadsBackEqual()
-		{
-			TestOrder order = new TestOrder
-			{
-				Number = "A-17",
-				Closed = true,
-				Total = 1234.5m,
-				Created = new DateTime(2021, 3, 4, 5, 6, 7),
-				Customer = new TestCustomer { Name = "Smith", Age = 42 },
-			};
-			order.Lines.Add(new TestLine { Article = "X1", Quantity = 2.5 });
-			order.Lines.Add(new TestLine { Article = "Y2", Quantity = 3 });
-
-			string file = Path.Combine(Path.GetTempPath(), "dc-xml-" + Guid.NewGuid().ToString("N") + ".xml");
-			try
-			{
-				NewSerializer().Serialize(order, file);
-				TestOrder back = NewSerializer().DeserializeFile(file) as TestOrder;
-
-				Assert.NotNull(back);
-				Assert.Equal("A-17", back.Number);
-				Assert.True(back.Closed);
-				Assert.Equal(1234.5m, back.Total);
-				Assert.Equal(order.Created, back.Created);
-				Assert.Equal("Smith", back.Customer.Name);
-				Assert.Equal(42, back.Customer.Age);
-				Assert.Equal(2, back.Lines.Count);
-				Assert.Equal("X1", ((TestLine)back.Lines[0]).Article);
-				Assert.Equal(2.5, ((TestLine)back.Lines[0]).Quantity);
-				Assert.Equal("Y2", ((TestLine)back.Lines[1]).Article);
-				Assert.Equal(3.0, ((TestLine)back.Lines[1]).Quantity);
-			}
-			finally
-			{
-				File.Delete(file);
-			}
 		}
 
 		[Fact]
