@@ -115,9 +115,19 @@ namespace ZalvaVik_TestConnector_ClientSide
         private bool initialized = false;
         private string id;
         /// <summary>
-        /// Notify is the behaviour reported until the designer assigns another value.
+        /// ThrowException (the error goes to the user, what the older enum called Notify) is the behaviour reported until the designer assigns another value.
         /// </summary>
-        private TimeoutBehavaior timeoutBehavaior = TimeoutBehavaior.Notify;
+        private TimeoutBehavaior timeoutBehavaior = Alnotor.Connectivity.TimeoutBehavaior.ThrowException;
+
+        // The members of the server's IConnector that this sample, written for the designer's older interface (the
+        // timeout behaviour as a string, Initialized set by the host), lacks: the host's Initialize sets the flag, the
+        // sample has no methods to call and no licence limitation.
+        void IConnectivityBase.Initialize() { initialized = true; }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        TimeoutBehavaior IConnector.TimeoutBehavaior { get { return timeoutBehavaior; } set { timeoutBehavaior = value; } }
+        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
     }
 }

@@ -159,6 +159,11 @@ namespace ZalvaVik_TestConnector_ServerSide
             }
         }
 
+        // The members the server's IConnector added since this sample was written: no licence limitation, no device
+        // information in the arguments, the host's timeout.
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
     }
 }

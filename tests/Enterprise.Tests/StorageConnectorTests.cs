@@ -17,7 +17,7 @@ namespace Enterprise.Tests
     /// </summary>
     public class StorageConnectorTests
     {
-        private static object CreateByProgId(string progId)
+        internal static object CreateByProgId(string progId)
         {
             Type type = typeof(Alnotor.Warehouse.BusinessObject).Assembly.GetTypes()
                 .Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId);
@@ -167,7 +167,7 @@ namespace StampAddIn
         /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
         /// type, "Приход"; the folder is temporary.
         /// </summary>
-        private static AppInstance AddFolderDatabase()
+        internal static AppInstance AddFolderDatabase()
         {
             string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -183,13 +183,13 @@ namespace StampAddIn
             return instance;
         }
 
-        private static void RemoveDatabase(AppInstance instance)
+        internal static void RemoveDatabase(AppInstance instance)
         {
             new AppsManager().RemoveInstance(instance.Id);
             Directory.Delete(instance.Folder, true);
         }
 
-        private static object Invoke(IReflect target, string name, params object[] args)
+        internal static object Invoke(IReflect target, string name, params object[] args)
         {
             return target.InvokeMember(name, BindingFlags.InvokeMethod, null, target, args, null, null, null);
         }
