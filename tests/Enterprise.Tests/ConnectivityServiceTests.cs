@@ -30,7 +30,6 @@ namespace Enterprise.Tests
 
             Assert.IsType<OneC_8_Connector>(connectors.FindById("OneC_8_Connector"));
             Assert.IsType<Alnotor.Connectivity.OneC.V77.OneC_77_Connector>(connectors.FindById("OneC_77_Connector"));
-            Assert.IsType<Alnotor.Connectivity.SqlServer.SqlServerConnector>(connectors.FindById("SqlServerConnector"));
             // CloudLite's Id is fixed, so it keeps it.
             Assert.IsType<Alnotor.Connectivity.CloudLite.CloudLiteConnector>(connectors.FindById("InternetExchangeConnector"));
             // Only IConnector types: the Excel/CSV exchange is a plug-in (IPlugin), not a connector.

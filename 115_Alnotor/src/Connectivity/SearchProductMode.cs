@@ -14,5 +14,17 @@ namespace Alnotor.Connectivity
         Packing_ByProductAndPackingId = 3,
         Products_ByProductAndPackingIds = 4,
         Products_GetList = 100,
+
+        // The modes the SQL Server connector (118) branches on, of a later form of this enum whose values no part
+        // gives: members of their own, after the ones above.
+        ByCode = 101,
+        ById,
+        ByBarcode,
+        ByName,
+        ByPackingBarcode,
+        ByBarcodeOrName,
+        ByIdentity,
+        ByIdentityAndPack,
+        ByPart,
     }
 }

@@ -78,6 +78,27 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The storage's documents, as its instance gives them.
+		/// </summary>
+		public DocumentCollection AllDocuments
+		{
+			get { return documents; }
+		}
+
+		/// <summary>
+		/// Takes a document out of the storage and deletes its XML file (a connector that has passed a finished
+		/// document on to its own system).
+		/// </summary>
+		public void Delete(Document document)
+		{
+			lock (documents)
+				documents.Remove(document);
+			lock (GetDocumentLock(document.Id))
+				if (!string.IsNullOrEmpty(document.FilePath) && File.Exists(document.FilePath))
+					File.Delete(document.FilePath);
+		}
+
+		/// <summary>
 		/// The object writers of one document lock on; the same object for the same id.
 		/// </summary>
 		public static object GetDocumentLock(string documentId)

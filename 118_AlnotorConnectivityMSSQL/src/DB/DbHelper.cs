@@ -44,7 +44,7 @@ namespace Alnotor.Connectivity.MSSQL.DB
         }
         #endregion
 
-        public static SQLQuery BuildQuery( string rawSQL, TableMapping mapping, IExpandable entity, IExpandable parentEntity )
+        public static SQLQuery BuildQuery( string rawSQL, TableMapping mapping, IExpandable entity, IExpandable parentEntity = null )
         {
             //находим все имена параметров SQL запроса
             string[] paramList = GetSQLParamList( rawSQL );
@@ -140,7 +140,7 @@ namespace Alnotor.Connectivity.MSSQL.DB
         }
 
         public TEntity GetExtTableCollection<TEntity, TRow>( string query, ITableMapping mapping )
-          where  TEntity : ThreadSafeCollection<TRow>, new()
+          where  TEntity : Alnotor.Warehouse.ThreadSafeCollection<TRow>, new()
           where  TRow : IExpandable, new()
         {
             if ( String.IsNullOrEmpty( query ) )
@@ -391,7 +391,7 @@ namespace Alnotor.Connectivity.MSSQL.DB
 
         //получение коллекции TRow (заполнение полей)
         TEntity GetRowCollection<TEntity, TRow>( SqlDataReader reader, ITableMapping tableMapping )
-          where TEntity : ThreadSafeCollection<TRow>, new()
+          where TEntity : Alnotor.Warehouse.ThreadSafeCollection<TRow>, new()
           where TRow : IExpandable, new()
         {
 

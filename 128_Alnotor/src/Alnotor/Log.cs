@@ -104,13 +104,14 @@ namespace Alnotor
             ERROR = 0,
 
             /// <summary>
-            /// The kinds the Alnotor.Warehouse model and its connectivity write: error ones share Error's value, the
+            /// The kinds the Alnotor.Warehouse model and its connectivity (and its connector add-ins) write: error ones share Error's value, the
             /// diagnostic ones Debug's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
             Diagnostic = 3,
             FullDebug = 3,
             Trace = 3,
+            Detail = 3,
             Default = 2,
             Help = 2,
             INFO_2 = 2,

@@ -11,9 +11,15 @@ using Alnotor.Connectivity.MSSQL.DB;
 using Alnotor.Licensing;
 using static Alnotor.Log;
 using Alnotor.Warehouse;
+using Alnotor.Warehouse.Design;
 
 namespace Alnotor.Connectivity.SqlServer
 {
+	// The designer's attributes and members (the connection string setting, the script editor's text and result
+	// type) come from 115's settings copy of this class, which stays out of the build.
+	[ConnectorCheckingForm("Alnotor.Warehouse.Design.SqlServerConnectorCheckingForm, Alnotor.ZalvaVik.Design")]
+	[ConnectorInvokeParams("Alnotor.Warehouse.Design.SqlServerAllParamsForm, Alnotor.ZalvaVik.Design")]
+	[System.Runtime.InteropServices.ComVisible(false), DisplayTypeName("MsSql server")]
 	public class SqlServerConnector : ConnectorTypical, IDisposable
 	{
 		private bool _isInitialized;
@@ -157,6 +163,56 @@ namespace Alnotor.Connectivity.SqlServer
 
 		}
 
+		[Description("Строка подключения к базе ZalvaVik.")]
+		public string ZalvaVikConnectionString { get; set; }
+
+		/// <summary>
+		/// Получить текст для дерева
+		/// </summary>
+		public string GetDisplayTextForAction(InvokeMethodAction action)
+		{
+			// Builds a label such as "rows = select ..." from the session variable and the "query"
+			// parameter, with "?" and "???" standing in for missing values.
+			var t = string.IsNullOrEmpty(action.SessionVariable) ? "?" : action.SessionVariable;
+			t += " = ";
+			// The note about an undefined call type is added without a separator, then the query
+			// text follows it.
+			if (string.IsNullOrEmpty(action.MethodName))
+				t += "не определен тип вызова";
+			// Throws if Parameters is null.
+			var p = action.Parameters.FindByName("query");
+			if (p == null)
+				t += "???";
+			else
+				t += p.Value;
+			return t;
+		}
+
+		/// <summary>
+		/// Получить результат метода
+		/// </summary>
+		public Type GetResultType(InvokeMethodAction action)
+		{
+			var method = action.MethodName;
+			// A null MethodName throws here. A "stored_" prefix means a stored procedure; with an
+			// "@return" parameter the result is always InvokeResult.
+			if (action.MethodName.StartsWith("stored_"))
+			{
+				if (action.Parameters.FindByName("@return") != null)
+					return typeof(InvokeResult);
+				// 7 is the length of "stored_", so "stored_query" is treated as "query".
+				method = action.MethodName.Substring(7);
+			}
+			if (method == "query")
+				return typeof(RowCollection);
+			if (method == "scalar")
+				return typeof(object);
+			if (method == "nonquery")
+				return typeof(int);
+			// Any other method name gives null.
+			return null;
+		}
+
 		public string ConnectionString
 		{
 			get
@@ -173,7 +229,7 @@ namespace Alnotor.Connectivity.SqlServer
 			}
 		}
 
-		[DocumentEventProcessor(EventType = EventType.ExternalSource)]
+		[DocumentEventProcessor(EventType = EventType.ListDocuments)]
 		public override object GetDocumentsList(DeviceInfo di, string documentTypeName)
 		{
 			Log.Write("Запрос списка документов,  documentTypeName: " + documentTypeName, LogType.Info);
@@ -209,7 +265,7 @@ namespace Alnotor.Connectivity.SqlServer
 			}
 		}
 
-		[DocumentEventProcessor(EventType = EventType.OnDocumentSearch)]
+		[DocumentEventProcessor(EventType = EventType.GetDocument)]
 		public override object GetDocument(DeviceInfo di, string documentTypeName, string identity, GetDocumentMode mode)
 		{
 			Log.Write(
@@ -226,7 +282,7 @@ namespace Alnotor.Connectivity.SqlServer
 				var map = this.DocumentMapping.FirstOrDefault(x => x.NameMS.ToUpper() == documentTypeName.ToUpper());
 
 				string queryMain = null;
-				if (mode == GetDocumentMode.Open)
+				if (mode == GetDocumentMode.ByCode)
 				{
 					queryMain = DbHelper.GetDocumentSQL(map.SQLSearchByIdDoc, identity, (int)mode);
 				}
@@ -246,7 +302,7 @@ namespace Alnotor.Connectivity.SqlServer
 					var queryGoods = DbHelper.GetDocumentSQL(itemMap.SQLTemplate, identity, (int)mode);
 					var goods = dbHelper.GetExtTableCollection<DocumentItemCollection, DocumentItem>(
 						queryGoods, itemMap);
-					doc.DeclaredItems.AddCollection(goods);
+					doc.DeclaredItems.AddRange(goods);
 
 					// строим ПВХ
 					foreach (var currentMap in map.ExtTableMapping)
@@ -255,7 +311,7 @@ namespace Alnotor.Connectivity.SqlServer
 						var extRows =
 							dbHelper.GetExtTableCollection<RowCollection, Row>(queryExt, currentMap);
 						var table = new DocumentTable {Name = currentMap.NameMS};
-						table.Rows.AddCollection(extRows);
+						table.Rows.AddRange(extRows);
 						doc.Tables.Add(table);
 					}
 
@@ -269,7 +325,7 @@ namespace Alnotor.Connectivity.SqlServer
 			}
 		}
 
-		[DocumentEventProcessor(EventType = EventType.OnDocumentEnd)]
+		[DocumentEventProcessor(EventType = EventType.DocumentFinished)]
 		public override object DocumentFinished(DeviceInfo di, string documentTypeName, Document doc)
 		{
 			var isFinished = doc.Finished;
@@ -348,7 +404,7 @@ namespace Alnotor.Connectivity.SqlServer
 			return doc;
 		}
 
-		[EventProcessor(EventType = EventType.OnProductByNameRequest)]
+		[EventProcessor(EventType = EventType.GetProductByPartOfName)]
 		public override object GetProductByPartOfName(DeviceInfo di, string searchStr)
 		{
 			Log.Write("GetProductByPartOfName,  searchStr: " + searchStr, LogType.Info);
@@ -363,7 +419,7 @@ namespace Alnotor.Connectivity.SqlServer
 			return this.GetProductsFromDB(productId, packingId, SearchProductMode.ByName, searchStr);
 		}
 
-		[EventProcessor(EventType = EventType.OnProductsListRequest)]
+		[EventProcessor(EventType = EventType.ListProducts)]
 		public override object GetProductsList(DeviceInfo di, string searchStr)
 		{
 			Log.Write("GetProductsList,  searchStr: " + searchStr, LogType.Info);
@@ -378,7 +434,7 @@ namespace Alnotor.Connectivity.SqlServer
 			return this.GetProductsFromDB(productId, packingId, null, string.Empty, searchStr);
 		}
 
-		[EventProcessor(EventType = EventType.OnNomDatatypeRequest)]
+		[EventProcessor(EventType = EventType.ProductNotFound)]
 		public override object GetProduct(DeviceInfo di, string productId, string packingId, SearchProductMode searchMode, BarcodeData barcodeData)
 		{
 			Log.Write($"Запрос номенклатуры,  productId: {productId}, packingId: {packingId}, searchMode: {searchMode}", LogType.Info);
@@ -419,7 +475,7 @@ namespace Alnotor.Connectivity.SqlServer
 			return this.GetProductsFromDB(productId, packingId, searchMode);
 		}
 
-		[EventProcessor(EventType = EventType.OnTableRequest)]
+		[EventProcessor(EventType = EventType.TableRequest)]
 		public override object ProcessTableRequest(DeviceInfo di, DocumentQuery dq, DocumentTableInfo tableInfo)
 		{
 			var currentMapping = MappingTables.FirstOrDefault(x => x.NameMS == tableInfo.Name);
