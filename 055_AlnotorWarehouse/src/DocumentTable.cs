@@ -764,6 +764,16 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
+        /// Adds a new empty table (no name yet) and returns it.
+        /// </summary>
+        public DocumentTable AddNew()
+        {
+            DocumentTable table = new DocumentTable();
+            Add(table);
+            return table;
+        }
+
+        /// <summary>
         /// Поиск по имени.
         /// </summary>
         /// <param name="name">Имя таблицы.</param>

@@ -165,9 +165,9 @@ namespace StampAddIn
 
         /// <summary>
         /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
-        /// type, "Приход"; the folder is temporary.
+        /// type, "Приход" unless another is named; the folder is temporary.
         /// </summary>
-        internal static AppInstance AddFolderDatabase()
+        internal static AppInstance AddFolderDatabase(string documentType = "Приход")
         {
             string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -177,7 +177,7 @@ namespace StampAddIn
             settings.Mode = AppInstanceMode.Folder;
             AppInstanceSettings.SaveSettings(settings, folder);
             var configuration = new Alnotor.Warehouse.Environment();
-            configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+            configuration.DocumentTypes.Add(new DocumentType { Name = documentType });
             Directory.CreateDirectory(instance.Folders.MainDataFolder);
             Alnotor.Warehouse.Environment.PersistToDirectory(configuration, instance.Folders.MainDataFolder);
             return instance;

@@ -1857,6 +1857,8 @@ namespace Alnotor.Warehouse
             // events never run twice through both.
             if (eventsManager != null) eventsManager.ClearConnections();
             eventsManager = new ServerEventsStrategyBase();
+            // The host's database, which the events' application match (and the model's caches) read.
+            Main.AppInstance = currentApp;
 
             // With null settings no factory is built, and the connector stays without an
             // exchanger, so later calls fail their initialization checks.

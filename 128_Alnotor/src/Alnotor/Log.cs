@@ -112,6 +112,7 @@ namespace Alnotor
             FullDebug = 3,
             Trace = 3,
             Detail = 3,
+            Full = 3,
             Default = 2,
             Help = 2,
             INFO_2 = 2,

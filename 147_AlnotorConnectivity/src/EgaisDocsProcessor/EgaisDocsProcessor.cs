@@ -115,7 +115,7 @@ namespace Alnotor.Connectivity.EgaisDocsProcessor
             }
         }
 
-        [DocumentEventProcessor (EventType = EventType.DocumentAddingError)]
+        [DocumentEventProcessor (EventType = EventType.DocumentAdding | EventType.ErrorProcessor)]
         public override void DocumentAddingError(DeviceInfo di, string documentType, Exception ex, Document doc)
         {
         }
@@ -144,7 +144,7 @@ namespace Alnotor.Connectivity.EgaisDocsProcessor
             }
         }
 
-        [DocumentEventProcessor(EventType = EventType.DocumentComplited, DocumentType = "*", Application = "*ЕГАИС 3*" , NameMatching = AppNameMatchingType.WildCard)]
+        [DocumentEventProcessor(EventType = EventType.DocumentFinished, DocumentType = "*", Application = "*ЕГАИС 3*" , NameMatching = AppNameMatchingType.WildCard)]
         public override void DocumentComplited(DeviceInfo di, string docType, Document storageDoc, string clientIp, bool isFinished)
         {
             // Documents without this boxes table are left unchanged.
