@@ -155,7 +155,7 @@ namespace Alnotor.Connectivity.Axapta
 
             try
             {
-                Type type = Marshal.GetTypeFromCLSID(new Guid("80F444A3-46FF-11D2-8459-0008C7A0D1EA"));
+                Type type = Alnotor.Runtime.InteropServices.DispatchHelper.GetTypeFromCLSID(new Guid("80F444A3-46FF-11D2-8459-0008C7A0D1EA"));
                 _axapta = (AxaptaCOMConnector.Axapta2)Activator.CreateInstance(type);
                 // Settings never set are sent as empty strings rather than null.
                 _axapta.Logon2(_userName ?? String.Empty, _password ?? String.Empty, String.Empty, "ru", _serverManager ?? String.Empty, _objectServer ?? String.Empty, _configurationName ?? String.Empty, false, null, null);
@@ -167,6 +167,16 @@ namespace Alnotor.Connectivity.Axapta
                 _axapta = null;
                 throw;
             }
+        }
+
+        /// <summary>
+        /// "Class.Method": the static method of an Axapta class, called through the Business Connector with the
+        /// arguments given.
+        /// </summary>
+        public override object InvokeMethod(string methodName, object[] args)
+        {
+            int dot = methodName.LastIndexOf('.');
+            return _axapta.CallStaticClassMethod(methodName.Substring(0, dot), methodName.Substring(dot + 1), args);
         }
 
         public object GetPropertyValue(string propertyName)
