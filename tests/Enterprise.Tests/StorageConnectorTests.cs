@@ -17,7 +17,7 @@ namespace Enterprise.Tests
     /// </summary>
     public class StorageConnectorTests
     {
-        private static object CreateByProgId(string progId)
+        internal static object CreateByProgId(string progId)
         {
             Type type = typeof(Alnotor.Warehouse.BusinessObject).Assembly.GetTypes()
                 .Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId);
@@ -163,9 +163,9 @@ namespace StampAddIn
 
         /// <summary>
         /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
-        /// type, "Приход"; the folder is temporary.
+        /// type, "Приход" unless another is named; the folder is temporary.
         /// </summary>
-        private static AppInstance AddFolderDatabase()
+        internal static AppInstance AddFolderDatabase(string documentType = "Приход")
         {
             string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -175,19 +175,19 @@ namespace StampAddIn
             settings.Mode = AppInstanceMode.Folder;
             AppInstanceSettings.SaveSettings(settings, folder);
             var configuration = new Alnotor.Warehouse.Environment();
-            configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+            configuration.DocumentTypes.Add(new DocumentType { Name = documentType });
             Directory.CreateDirectory(instance.Folders.MainDataFolder);
             Alnotor.Warehouse.Environment.PersistToDirectory(configuration, instance.Folders.MainDataFolder);
             return instance;
         }
 
-        private static void RemoveDatabase(AppInstance instance)
+        internal static void RemoveDatabase(AppInstance instance)
         {
             new AppsManager().RemoveInstance(instance.Id);
             Directory.Delete(instance.Folder, true);
         }
 
-        private static object Invoke(IReflect target, string name, params object[] args)
+        internal static object Invoke(IReflect target, string name, params object[] args)
         {
             return target.InvokeMember(name, BindingFlags.InvokeMethod, null, target, args, null, null, null);
         }
