@@ -89,6 +89,16 @@ namespace Cassini
             CreateHost();
         }
 
+        /// <summary>
+        /// The form 065's PrintService and 070's WarehouseService call: plain HTTP on the port. Their code base's
+        /// folder reads "file:/..." under Mono, which their "file:\" check misses: the "file:" prefix is dropped here.
+        /// </summary>
+        public Server(int port, string serverName, string virtualPath, string physicalPath, string version)
+            : this(serverName, version, new Settings { UseHttp = true, HttpPort = port, VirtualPath = virtualPath,
+                PhysicalPath = physicalPath.StartsWith("file:") ? physicalPath.Substring(5) : physicalPath })
+        {
+        }
+
         //  Get a lifetime service object to control the lifetime
         //  policy for this instance
         public override object InitializeLifetimeService()
