@@ -207,6 +207,18 @@ namespace Alnotor.Warehouse
 			}
 		}
 
+		private bool notOpenedYet;
+
+		/// <summary>
+		/// A document the terminal has not opened yet: the desktop synchronizer marks the descriptions of the documents it
+		/// sends (joined from 115's copy).
+		/// </summary>
+		public bool NotOpenedYet
+		{
+			get { return notOpenedYet; }
+			set { notOpenedYet = value; }
+		}
+
 		public bool InProcess
 		{
 			get { return inProcess; }

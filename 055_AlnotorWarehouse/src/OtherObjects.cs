@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse
 			}
 		}
 
-        internal PalletsBook() {}
+        public PalletsBook() {}
 
 		/// <summary>
 		/// Takes a new version before writing, so readers comparing Version see a change even if

@@ -42,6 +42,18 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The policy with this Id, or null (joined from 115's copy: the synchronizer's converters look a product's policy
+		/// up by the Id its file names).
+		/// </summary>
+		public QuantityPolicy FindById(string id)
+		{
+			foreach (QuantityPolicy policy in this)
+				if (policy.Id == id)
+					return policy;
+			return null;
+		}
+
+		/// <summary>
 		/// Вернуть коллекцию item'ов с указанным признаком multiline.
 		/// </summary>
 		public QuantityPolicyCollection FindByMultiline(bool multiline)

@@ -1,6 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using NativeExcel;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -15,33 +16,30 @@ namespace Enterprise.Tests
             Assert.Contains("full|upload|download", output);
         }
 
-        // Stand-in for Alnotor.ZalvaVik.Synchronizer.exe until the real one is built: prints its arguments, returns 7.
-        const string SynchronizerStandIn =
-            "class S { static int Main(string[] a) { System.Console.WriteLine(\"synchronizer: \" + string.Join(\" \", a)); return 7; } }";
-
+        /// <summary>
+        /// SyncCon beside the synchronizer (both in out/): "download" runs the synchronizer's download from the phone,
+        /// SyncCon relays its output, and returns its exit code (1: no licence can be made, so the run is a demo one and
+        /// says so). The phone's finished document comes out as an XLS file by the template, cut to three lines in
+        /// demo mode, and leaves the phone.
+        /// </summary>
         [Fact]
-        public void FullRunsSynchronizerBesideItRelaysOutputAndExitCode()
+        public void DownloadRunsTheSynchronizerBesideItAndRelaysItsOutputAndExitCode()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "synccon-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            try
+            using (var sync = new SynchronizerTests())
             {
-                File.WriteAllText(Path.Combine(dir, "S.cs"), SynchronizerStandIn);
-                using (var mcs = Process.Start(new ProcessStartInfo("mcs", "-out:Alnotor.ZalvaVik.Synchronizer.exe S.cs")
-                    { WorkingDirectory = dir, UseShellExecute = false }))
-                {
-                    mcs.WaitForExit();
-                    Assert.Equal(0, mcs.ExitCode);
-                }
-                File.Copy(Path.Combine(ProgramRunner.OutDir, "SyncCon.exe"), Path.Combine(dir, "SyncCon.exe"));
+                sync.PutDocumentOnPhone();
+                sync.PutDownloadTemplate();
 
-                var (code, output) = ProgramRunner.Run(Path.Combine(dir, "SyncCon.exe"), "full noclose");
-                Assert.Equal(7, code);
-                Assert.Contains("synchronizer: full noclose", output);
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
+                var (code, output) = sync.Run("SyncCon.exe", "download close closeerr");
+
+                Assert.Equal(1, code);
+                Assert.Contains("Режим ДЕМО", output);
+                Assert.Contains("Документ Приход7.xml загружен", output);
+                IWorksheet sheet = Factory.OpenWorkbook(Path.Combine(sync.FromTerminal, "Приход 7.xls")).Worksheets[1];
+                Assert.Equal("Приход 7", sheet.Cells[1, 2].Value);
+                Assert.Equal(new object[] { "p1", "p2", "p3", null }, Enumerable.Range(2, 4).Select(r => sheet.Cells[r, 1].Value));
+                Assert.Equal(30.0, sheet.Cells[4, 2].Value);
+                Assert.False(File.Exists(Path.Combine(sync.PhoneDocuments, "Приход7.xml")));
             }
         }
     }

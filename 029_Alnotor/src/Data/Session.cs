@@ -53,7 +53,7 @@ namespace Alnotor.Data
         /// Stores without the comparison and without raising ValueChanged, for callers that must
         /// not trigger listeners.
         /// </summary>
-        internal void SetWithoutEvent(string name, object value)
+        public void SetWithoutEvent(string name, object value)
         {
             sessionObjects[name] = value;
         }

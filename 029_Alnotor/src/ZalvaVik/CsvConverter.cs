@@ -8,6 +8,7 @@ using Alnotor.Data;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Globalization;
+using StringCollection = System.Collections.Specialized.StringCollection;
 
 namespace Alnotor.ZalvaVik 
 {
@@ -381,7 +382,7 @@ namespace Alnotor.ZalvaVik
                     if (barcode == null || barcode == "") continue;
 
                     p.Barcode = barcode;
-                    palletsBook.Pallets.Add(p);
+                    PalletsBook.Pallets.Add(p);
                 } // while
             } // using
 
@@ -562,7 +563,7 @@ namespace Alnotor.ZalvaVik
                         {
                             product = new Product();
                             product.UnitId = "1";
-                            product.Id = productsBook.Products.Count.ToString();
+                            product.Id = ProductsBook.Products.Count.ToString();
 
                             Packing p = new Packing();
                             p.Id = "1";
@@ -572,7 +573,7 @@ namespace Alnotor.ZalvaVik
                             product.Packings.Add(p);
                             product.BasePackingId = p.Id;
 
-                            productsBook.Products.Add(product);
+                            ProductsBook.Products.Add(product);
 
                             packing = p;
 
@@ -595,13 +596,13 @@ namespace Alnotor.ZalvaVik
                                     continue;
                                 }
 
-                                product = productsBook.Products.FindById(productId);
+                                product = ProductsBook.Products.FindById(productId);
                                 if (product == null)
                                 {
                                     product = new Product();
                                     product.Id = productId;
                                     product.UnitId = "1";
-                                    productsBook.Products.Add(product);
+                                    ProductsBook.Products.Add(product);
                                 }
                             }
                             else if (nameColumnIndex != -1)
@@ -610,7 +611,7 @@ namespace Alnotor.ZalvaVik
                                 productName = productName.Trim();
                                 if (productName != "")
                                 {
-                                    ProductCollection products = productsBook.Products.FindByName(productName);
+                                    ProductCollection products = ProductsBook.Products.FindByName(productName);
                                     if (products.Count > 0)
                                         product = products[0];
                                     else
@@ -619,9 +620,9 @@ namespace Alnotor.ZalvaVik
                                         // A new product found by name gets the current product
                                         // count as its id, for example "5" when five products
                                         // already exist.
-                                        product.Id = productsBook.Products.Count.ToString();
+                                        product.Id = ProductsBook.Products.Count.ToString();
                                         product.UnitId = "1";
-                                        productsBook.Products.Add(product);
+                                        ProductsBook.Products.Add(product);
                                     }
                                 }
                             }
@@ -631,15 +632,15 @@ namespace Alnotor.ZalvaVik
                                 barcode = barcode.Trim();
                                 if (barcode != "")
                                 {
-                                    ProductCollection products = productsBook.Products.FindByBarcode(barcode);
+                                    ProductCollection products = ProductsBook.Products.FindByBarcode(barcode);
                                     if (products.Count > 0)
                                         product = products[0];
                                     else
                                     {
                                         product = new Product();
-                                        product.Id = productsBook.Products.Count.ToString();
+                                        product.Id = ProductsBook.Products.Count.ToString();
                                         product.UnitId = "1";
-                                        productsBook.Products.Add(product);
+                                        ProductsBook.Products.Add(product);
                                     }
                                 }
                             }
@@ -717,7 +718,7 @@ namespace Alnotor.ZalvaVik
                                     Log.Write(mess, error);
                                 }
 
-                                packing.UnitsQuantity = qty;
+                                packing.UnitsQuantity = (decimal)qty;
                             }
                             else if (remainsColumnIndex == i)
                             {
@@ -829,7 +830,7 @@ namespace Alnotor.ZalvaVik
             unit.Id = "1";
             unit.Name = "ед. изм.";
             unit.Quantity = 1;
-            unitsBook.Units.Add(unit);
+            UnitsBook.Units.Add(unit);
 
             return unitsBook;
         }
@@ -1360,16 +1361,16 @@ namespace Alnotor.ZalvaVik
                             // the packing.
                             if (productId != null && productId != "")
                             {
-                                product = products.Products.FindById(productId);
+                                product = ProductsBook.Products.FindById(productId);
                             }
 
                             if (product == null && barcode != null && barcode != "")
                             {
-                                ProductCollection products1 = products.Products.FindByBarcode(barcode);
+                                ProductCollection products1 = ProductsBook.Products.FindByBarcode(barcode);
                                 if (products1.Count > 0) product = products1[0];
                                 else
                                 {
-                                    foreach (Product iproduct in products.Products)
+                                    foreach (Product iproduct in ProductsBook.Products)
                                     {
                                         PackingCollection packings = iproduct.Packings.FindByBarcode(barcode);
                                         if (packings.Count > 0)
@@ -1384,13 +1385,13 @@ namespace Alnotor.ZalvaVik
 
                             if (product == null && marking != null && marking != "")
                             {
-                                ProductCollection products1 = products.Products.FindByMarking(marking);
+                                ProductCollection products1 = ProductsBook.Products.FindByMarking(marking);
                                 if (products1.Count > 0) product = products1[0];
                             }
 
                             if (product == null && productName != null && productName != "")
                             {
-                                ProductCollection products1 = products.Products.FindByName(productName);
+                                ProductCollection products1 = ProductsBook.Products.FindByName(productName);
                                 if (products1.Count > 0) product = products1[0];
                             }
 
@@ -1438,7 +1439,7 @@ namespace Alnotor.ZalvaVik
                                     // that cannot be parsed is ignored silently and leaves the
                                     // quantity at its default.
                                     declaredQuantity = Convert.ToDouble(line[declaredColumnIndex]);
-                                    docItem.DeclaredQuantity = declaredQuantity;
+                                    docItem.DeclaredQuantity = (decimal)declaredQuantity;
                                 }
                                 catch { }
                             }
@@ -1447,7 +1448,7 @@ namespace Alnotor.ZalvaVik
                                 try
                                 {
                                     currentQuantity = Convert.ToDouble(line[currentColumnIndex]);
-                                    docItem.CurrentQuantity = currentQuantity;
+                                    docItem.CurrentQuantity = (decimal)currentQuantity;
                                 }
                                 catch { }
                             }
@@ -1599,7 +1600,7 @@ namespace Alnotor.ZalvaVik
             string _fileName;
             // A document read from a file with a {Document} name field keeps that original file
             // name for its output.
-            if (doc.Fields.ContainsField("FileName"))
+            if (doc.Fields.Contains("FileName"))
             {
                 _fileName = doc.GetField("FileName") as string;
             }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.IO;
-using OpenNETCF.Desktop.Communication;
 using Alnotor.Licensing;
 using Special.Configuration;
 

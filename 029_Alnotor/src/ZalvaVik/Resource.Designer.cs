@@ -8,7 +8,7 @@ namespace Alnotor.ZalvaVik {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Resource {
+    public class Resource {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -22,7 +22,7 @@ namespace Alnotor.ZalvaVik {
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager {
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Alnotor.ZalvaVik.Resource", typeof(Resource).Assembly);
@@ -37,7 +37,7 @@ namespace Alnotor.ZalvaVik {
         ///   resource lookups using this strongly typed resource class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture {
+        public static global::System.Globalization.CultureInfo Culture {
             get {
                 return resourceCulture;
             }
@@ -46,1041 +46,1041 @@ namespace Alnotor.ZalvaVik {
             }
         }
         
-        internal static string AddTagShouldContainKeyAsValueAttributes {
+        public static string AddTagShouldContainKeyAsValueAttributes {
             get {
                 return ResourceManager.GetString("AddTagShouldContainKeyAsValueAttributes", resourceCulture);
             }
         }
         
-        internal static string AnExceptionOccurredDuringExecutionOfPFunctionName {
+        public static string AnExceptionOccurredDuringExecutionOfPFunctionName {
             get {
                 return ResourceManager.GetString("AnExceptionOccurredDuringExecutionOfPFunctionName", resourceCulture);
             }
         }
         
-        internal static string CanNotParseLicenseXml {
+        public static string CanNotParseLicenseXml {
             get {
                 return ResourceManager.GetString("CanNotParseLicenseXml", resourceCulture);
             }
         }
         
-        internal static string Company0MaxClients1 {
+        public static string Company0MaxClients1 {
             get {
                 return ResourceManager.GetString("Company0MaxClients1", resourceCulture);
             }
         }
         
-        internal static string DirectoryPathsMayNotExceed0Characters {
+        public static string DirectoryPathsMayNotExceed0Characters {
             get {
                 return ResourceManager.GetString("DirectoryPathsMayNotExceed0Characters", resourceCulture);
             }
         }
         
-        internal static string Documents {
+        public static string Documents {
             get {
                 return ResourceManager.GetString("Documents", resourceCulture);
             }
         }
         
-        internal static string EndDate0 {
+        public static string EndDate0 {
             get {
                 return ResourceManager.GetString("EndDate0", resourceCulture);
             }
         }
         
-        internal static string FileDoesNotContainConfigurationSection {
+        public static string FileDoesNotContainConfigurationSection {
             get {
                 return ResourceManager.GetString("FileDoesNotContainConfigurationSection", resourceCulture);
             }
         }
         
-        internal static string MaxDocs {
+        public static string MaxDocs {
             get {
                 return ResourceManager.GetString("MaxDocs", resourceCulture);
             }
         }
         
-        internal static string MicrosoftActiveSyncНеУстановленОткрытьСтраницуЗагрузкиНаСайтеПроизводителя {
+        public static string MicrosoftActiveSyncНеУстановленОткрытьСтраницуЗагрузкиНаСайтеПроизводителя {
             get {
                 return ResourceManager.GetString("MicrosoftActiveSyncНеУстановленОткрытьСтраницуЗагрузкиНаСайтеПроизводителя", resourceCulture);
             }
         }
         
-        internal static string QuantityPoliciesQty_pol {
+        public static string QuantityPoliciesQty_pol {
             get {
                 return ResourceManager.GetString("QuantityPoliciesQty_pol", resourceCulture);
             }
         }
         
-        internal static string SystemStringValueCannotContainNullItems {
+        public static string SystemStringValueCannotContainNullItems {
             get {
                 return ResourceManager.GetString("SystemStringValueCannotContainNullItems", resourceCulture);
             }
         }
         
-        internal static string TheGetProcAddressOfPFunctionNameCallOnTheDeviceFailed {
+        public static string TheGetProcAddressOfPFunctionNameCallOnTheDeviceFailed {
             get {
                 return ResourceManager.GetString("TheGetProcAddressOfPFunctionNameCallOnTheDeviceFailed", resourceCulture);
             }
         }
         
-        internal static string TheLoadLibraryPDllPathCallFailedOnTheDevice {
+        public static string TheLoadLibraryPDllPathCallFailedOnTheDevice {
             get {
                 return ResourceManager.GetString("TheLoadLibraryPDllPathCallFailedOnTheDevice", resourceCulture);
             }
         }
         
-        internal static string UserNameId {
+        public static string UserNameId {
             get {
                 return ResourceManager.GetString("UserNameId", resourceCulture);
             }
         }
         
-        internal static string ValueCannotBeLessThan1AndGreaterThanThan256 {
+        public static string ValueCannotBeLessThan1AndGreaterThanThan256 {
             get {
                 return ResourceManager.GetString("ValueCannotBeLessThan1AndGreaterThanThan256", resourceCulture);
             }
         }
         
-        internal static string ValueMustBeOfAKnownType {
+        public static string ValueMustBeOfAKnownType {
             get {
                 return ResourceManager.GetString("ValueMustBeOfAKnownType", resourceCulture);
             }
         }
         
-        internal static string ValueMustBeOfASystemStringType {
+        public static string ValueMustBeOfASystemStringType {
             get {
                 return ResourceManager.GetString("ValueMustBeOfASystemStringType", resourceCulture);
             }
         }
         
-        internal static string Артикул {
+        public static string Артикул {
             get {
                 return ResourceManager.GetString("Артикул", resourceCulture);
             }
         }
         
-        internal static string Архив {
+        public static string Архив {
             get {
                 return ResourceManager.GetString("Архив", resourceCulture);
             }
         }
         
-        internal static string ВФайлеЛицензий0ОбнаруженТерминалБЕЗЗаданногоКодаУстройства {
+        public static string ВФайлеЛицензий0ОбнаруженТерминалБЕЗЗаданногоКодаУстройства {
             get {
                 return ResourceManager.GetString("ВФайлеЛицензий0ОбнаруженТерминалБЕЗЗаданногоКодаУстройства", resourceCulture);
             }
         }
         
-        internal static string ВыборПапкиДляВыгрузкиФайловНаТерминал {
+        public static string ВыборПапкиДляВыгрузкиФайловНаТерминал {
             get {
                 return ResourceManager.GetString("ВыборПапкиДляВыгрузкиФайловНаТерминал", resourceCulture);
             }
         }
         
-        internal static string ВыборПапкиДляЗагрузкиФайловСТерминала {
+        public static string ВыборПапкиДляЗагрузкиФайловСТерминала {
             get {
                 return ResourceManager.GetString("ВыборПапкиДляЗагрузкиФайловСТерминала", resourceCulture);
             }
         }
         
-        internal static string Выгрузка {
+        public static string Выгрузка {
             get {
                 return ResourceManager.GetString("Выгрузка", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаДокументов {
+        public static string ВыгрузкаДокументов {
             get {
                 return ResourceManager.GetString("ВыгрузкаДокументов", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла1 {
+        public static string ВыгрузкаФайла1 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла1", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла10 {
+        public static string ВыгрузкаФайла10 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла10", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла11 {
+        public static string ВыгрузкаФайла11 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла11", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла12 {
+        public static string ВыгрузкаФайла12 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла12", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла13 {
+        public static string ВыгрузкаФайла13 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла13", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла14 {
+        public static string ВыгрузкаФайла14 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла14", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла15 {
+        public static string ВыгрузкаФайла15 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла15", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла16 {
+        public static string ВыгрузкаФайла16 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла16", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла17 {
+        public static string ВыгрузкаФайла17 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла17", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла18 {
+        public static string ВыгрузкаФайла18 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла18", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла2 {
+        public static string ВыгрузкаФайла2 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла2", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла3 {
+        public static string ВыгрузкаФайла3 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла3", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла4 {
+        public static string ВыгрузкаФайла4 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла4", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла5 {
+        public static string ВыгрузкаФайла5 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла5", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла6 {
+        public static string ВыгрузкаФайла6 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла6", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла7 {
+        public static string ВыгрузкаФайла7 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла7", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла8 {
+        public static string ВыгрузкаФайла8 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла8", resourceCulture);
             }
         }
         
-        internal static string ВыгрузкаФайла9 {
+        public static string ВыгрузкаФайла9 {
             get {
                 return ResourceManager.GetString("ВыгрузкаФайла9", resourceCulture);
             }
         }
         
-        internal static string ДляВременнойЛицензииПревышенСрокДействия {
+        public static string ДляВременнойЛицензииПревышенСрокДействия {
             get {
                 return ResourceManager.GetString("ДляВременнойЛицензииПревышенСрокДействия", resourceCulture);
             }
         }
         
-        internal static string ДляВременнойЛицензииПревышенСрокДействияЛицензияПредназначенаДляДругогоПродуктаТребуетсяЛицензияДля0ТекущаяЛицензияПредназначенаДля1 {
+        public static string ДляВременнойЛицензииПревышенСрокДействияЛицензияПредназначенаДляДругогоПродуктаТребуетсяЛицензияДля0ТекущаяЛицензияПредназначенаДля1 {
             get {
                 return ResourceManager.GetString("ДляВременнойЛицензииПревышенСрокДействияЛицензияПредназначенаДляДругогоПродуктаТребуетсяЛи" +
                         "цензияДля0ТекущаяЛицензияПредназначенаДля1", resourceCulture);
             }
         }
         
-        internal static string Документ0 {
+        public static string Документ0 {
             get {
                 return ResourceManager.GetString("Документ0", resourceCulture);
             }
         }
         
-        internal static string Документ0Загружен {
+        public static string Документ0Загружен {
             get {
                 return ResourceManager.GetString("Документ0Загружен", resourceCulture);
             }
         }
         
-        internal static string Документ0ПреобразованВФайл1 {
+        public static string Документ0ПреобразованВФайл1 {
             get {
                 return ResourceManager.GetString("Документ0ПреобразованВФайл1", resourceCulture);
             }
         }
         
-        internal static string ЕдИзмЕдиница {
+        public static string ЕдИзмЕдиница {
             get {
                 return ResourceManager.GetString("ЕдИзмЕдиница", resourceCulture);
             }
         }
         
-        internal static string ЗаблокированныйТСД {
+        public static string ЗаблокированныйТСД {
             get {
                 return ResourceManager.GetString("ЗаблокированныйТСД", resourceCulture);
             }
         }
         
-        internal static string ЗаблокированныйТСД2 {
+        public static string ЗаблокированныйТСД2 {
             get {
                 return ResourceManager.GetString("ЗаблокированныйТСД2", resourceCulture);
             }
         }
         
-        internal static string Загрузка {
+        public static string Загрузка {
             get {
                 return ResourceManager.GetString("Загрузка", resourceCulture);
             }
         }
         
-        internal static string ЗагрузкаДокументов {
+        public static string ЗагрузкаДокументов {
             get {
                 return ResourceManager.GetString("ЗагрузкаДокументов", resourceCulture);
             }
         }
         
-        internal static string ЗапускКлиента {
+        public static string ЗапускКлиента {
             get {
                 return ResourceManager.GetString("ЗапускКлиента", resourceCulture);
             }
         }
         
-        internal static string ЗаявленоПлан {
+        public static string ЗаявленоПлан {
             get {
                 return ResourceManager.GetString("ЗаявленоПлан", resourceCulture);
             }
         }
         
-        internal static string ИдентификаторИд {
+        public static string ИдентификаторИд {
             get {
                 return ResourceManager.GetString("ИдентификаторИд", resourceCulture);
             }
         }
         
-        internal static string ИдентификаторИдИд {
+        public static string ИдентификаторИдИд {
             get {
                 return ResourceManager.GetString("ИдентификаторИдИд", resourceCulture);
             }
         }
         
-        internal static string ИдПолитикиУчетаИдПолитикиУчета {
+        public static string ИдПолитикиУчетаИдПолитикиУчета {
             get {
                 return ResourceManager.GetString("ИдПолитикиУчетаИдПолитикиУчета", resourceCulture);
             }
         }
         
-        internal static string ИдУпаковкиИдУпаковки {
+        public static string ИдУпаковкиИдУпаковки {
             get {
                 return ResourceManager.GetString("ИдУпаковкиИдУпаковки", resourceCulture);
             }
         }
         
-        internal static string ИдУпаковкиИдУпаковкиУпаковка {
+        public static string ИдУпаковкиИдУпаковкиУпаковка {
             get {
                 return ResourceManager.GetString("ИдУпаковкиИдУпаковкиУпаковка", resourceCulture);
             }
         }
         
-        internal static string Имя {
+        public static string Имя {
             get {
                 return ResourceManager.GetString("Имя", resourceCulture);
             }
         }
         
-        internal static string ИмяУпаковкиИмяУпаковки {
+        public static string ИмяУпаковкиИмяУпаковки {
             get {
                 return ResourceManager.GetString("ИмяУпаковкиИмяУпаковки", resourceCulture);
             }
         }
         
-        internal static string КолБазовыхУпаковокКолБазовыхУпаковок {
+        public static string КолБазовыхУпаковокКолБазовыхУпаковок {
             get {
                 return ResourceManager.GetString("КолБазовыхУпаковокКолБазовыхУпаковок", resourceCulture);
             }
         }
         
-        internal static string КонвертацияЗавершена {
+        public static string КонвертацияЗавершена {
             get {
                 return ResourceManager.GetString("КонвертацияЗавершена", resourceCulture);
             }
         }
         
-        internal static string КонвертацияЗагруженныхДокументов {
+        public static string КонвертацияЗагруженныхДокументов {
             get {
                 return ResourceManager.GetString("КонвертацияЗагруженныхДокументов", resourceCulture);
             }
         }
         
-        internal static string Конец {
+        public static string Конец {
             get {
                 return ResourceManager.GetString("Конец", resourceCulture);
             }
         }
         
-        internal static string КонтейнерыPallets {
+        public static string КонтейнерыPallets {
             get {
                 return ResourceManager.GetString("КонтейнерыPallets", resourceCulture);
             }
         }
         
-        internal static string ЛицензииТерминалов {
+        public static string ЛицензииТерминалов {
             get {
                 return ResourceManager.GetString("ЛицензииТерминалов", resourceCulture);
             }
         }
         
-        internal static string ЛицензияНеПодтверждена {
+        public static string ЛицензияНеПодтверждена {
             get {
                 return ResourceManager.GetString("ЛицензияНеПодтверждена", resourceCulture);
             }
         }
         
-        internal static string ЛицензияПроверена {
+        public static string ЛицензияПроверена {
             get {
                 return ResourceManager.GetString("ЛицензияПроверена", resourceCulture);
             }
         }
         
-        internal static string МестаХраненияCells {
+        public static string МестаХраненияCells {
             get {
                 return ResourceManager.GetString("МестаХраненияCells", resourceCulture);
             }
         }
         
-        internal static string МетодНеНайден0 {
+        public static string МетодНеНайден0 {
             get {
                 return ResourceManager.GetString("МетодНеНайден0", resourceCulture);
             }
         }
         
-        internal static string НазваниеНаименование {
+        public static string НазваниеНаименование {
             get {
                 return ResourceManager.GetString("НазваниеНаименование", resourceCulture);
             }
         }
         
-        internal static string НаСкладеОстаток {
+        public static string НаСкладеОстаток {
             get {
                 return ResourceManager.GetString("НаСкладеОстаток", resourceCulture);
             }
         }
         
-        internal static string НаТерминал {
+        public static string НаТерминал {
             get {
                 return ResourceManager.GetString("НаТерминал", resourceCulture);
             }
         }
         
-        internal static string НеверноеЧислоПолейВСтроке0 {
+        public static string НеверноеЧислоПолейВСтроке0 {
             get {
                 return ResourceManager.GetString("НеверноеЧислоПолейВСтроке0", resourceCulture);
             }
         }
         
-        internal static string НеверныйФайлЛицензии {
+        public static string НеверныйФайлЛицензии {
             get {
                 return ResourceManager.GetString("НеверныйФайлЛицензии", resourceCulture);
             }
         }
         
-        internal static string НеЗагруженаКонфигурацияВыгрузкаНеВыполнена {
+        public static string НеЗагруженаКонфигурацияВыгрузкаНеВыполнена {
             get {
                 return ResourceManager.GetString("НеЗагруженаКонфигурацияВыгрузкаНеВыполнена", resourceCulture);
             }
         }
         
-        internal static string НеЗагруженФайлНастроек {
+        public static string НеЗагруженФайлНастроек {
             get {
                 return ResourceManager.GetString("НеЗагруженФайлНастроек", resourceCulture);
             }
         }
         
-        internal static string НеЗаданаПапкаДляЗагрузкиДокументов {
+        public static string НеЗаданаПапкаДляЗагрузкиДокументов {
             get {
                 return ResourceManager.GetString("НеЗаданаПапкаДляЗагрузкиДокументов", resourceCulture);
             }
         }
         
-        internal static string НеЗаданаПапкаСВыгружаемымиДокументами {
+        public static string НеЗаданаПапкаСВыгружаемымиДокументами {
             get {
                 return ResourceManager.GetString("НеЗаданаПапкаСВыгружаемымиДокументами", resourceCulture);
             }
         }
         
-        internal static string НеНайденаЗаписьВРеестреОПапке {
+        public static string НеНайденаЗаписьВРеестреОПапке {
             get {
                 return ResourceManager.GetString("НеНайденаЗаписьВРеестреОПапке", resourceCulture);
             }
         }
         
-        internal static string НеНайденаЗаписьВРеестреОПапкеУстановкиПрограммыНаТерминалеПопробуйтеПереустановитьКлиентТСД {
+        public static string НеНайденаЗаписьВРеестреОПапкеУстановкиПрограммыНаТерминалеПопробуйтеПереустановитьКлиентТСД {
             get {
                 return ResourceManager.GetString("НеНайденаЗаписьВРеестреОПапкеУстановкиПрограммыНаТерминалеПопробуйтеПереустановитьКлиентТСД", resourceCulture);
             }
         }
         
-        internal static string НеНайденаЗаписьВРеестреТерминалаОПапкеУстановкиПрограммыНаТеминалеПопробуйтеПереустановитьКлиентТСД {
+        public static string НеНайденаЗаписьВРеестреТерминалаОПапкеУстановкиПрограммыНаТеминалеПопробуйтеПереустановитьКлиентТСД {
             get {
                 return ResourceManager.GetString("НеНайденаЗаписьВРеестреТерминалаОПапкеУстановкиПрограммыНаТеминалеПопробуйтеПереустанови" +
                         "тьКлиентТСД", resourceCulture);
             }
         }
         
-        internal static string НеНайденаЛицензияДляТерминала0НеОбнаруженоНиОдногоКодаТерминаловВФайлахЛицензий1 {
+        public static string НеНайденаЛицензияДляТерминала0НеОбнаруженоНиОдногоКодаТерминаловВФайлахЛицензий1 {
             get {
                 return ResourceManager.GetString("НеНайденаЛицензияДляТерминала0НеОбнаруженоНиОдногоКодаТерминаловВФайлахЛицензий1", resourceCulture);
             }
         }
         
-        internal static string НеНайденаЛицензияДляТерминала0ОбнаруженныеЛицензии12 {
+        public static string НеНайденаЛицензияДляТерминала0ОбнаруженныеЛицензии12 {
             get {
                 return ResourceManager.GetString("НеНайденаЛицензияДляТерминала0ОбнаруженныеЛицензии12", resourceCulture);
             }
         }
         
-        internal static string НеНайденаПапкаПрограммыНаТерминалеУстановитеКлиентТСД {
+        public static string НеНайденаПапкаПрограммыНаТерминалеУстановитеКлиентТСД {
             get {
                 return ResourceManager.GetString("НеНайденаПапкаПрограммыНаТерминалеУстановитеКлиентТСД", resourceCulture);
             }
         }
         
-        internal static string НеНайденаПолитикаВводаКоличестваПоИд0Строка1 {
+        public static string НеНайденаПолитикаВводаКоличестваПоИд0Строка1 {
             get {
                 return ResourceManager.GetString("НеНайденаПолитикаВводаКоличестваПоИд0Строка1", resourceCulture);
             }
         }
         
-        internal static string НеНайденоНиОдногоФайлаЛицензийВПапках0 {
+        public static string НеНайденоНиОдногоФайлаЛицензийВПапках0 {
             get {
                 return ResourceManager.GetString("НеНайденоНиОдногоФайлаЛицензийВПапках0", resourceCulture);
             }
         }
         
-        internal static string НеНайденоНиОдногоФайлаЛицензийВПапках0Терминал1РаботаетРаботаетВДемоРежиме {
+        public static string НеНайденоНиОдногоФайлаЛицензийВПапках0Терминал1РаботаетРаботаетВДемоРежиме {
             get {
                 return ResourceManager.GetString("НеНайденоНиОдногоФайлаЛицензийВПапках0Терминал1РаботаетРаботаетВДемоРежиме", resourceCulture);
             }
         }
         
-        internal static string НеНайденТипДокумента0ВыгрузкаНеВыполнена {
+        public static string НеНайденТипДокумента0ВыгрузкаНеВыполнена {
             get {
                 return ResourceManager.GetString("НеНайденТипДокумента0ВыгрузкаНеВыполнена", resourceCulture);
             }
         }
         
-        internal static string НеОпределенТоварСтрока0 {
+        public static string НеОпределенТоварСтрока0 {
             get {
                 return ResourceManager.GetString("НеОпределенТоварСтрока0", resourceCulture);
             }
         }
         
-        internal static string НеПодключено {
+        public static string НеПодключено {
             get {
                 return ResourceManager.GetString("НеПодключено", resourceCulture);
             }
         }
         
-        internal static string НеПроверитьНаличиеЛицензийНаТерминале {
+        public static string НеПроверитьНаличиеЛицензийНаТерминале {
             get {
                 return ResourceManager.GetString("НеПроверитьНаличиеЛицензийНаТерминале", resourceCulture);
             }
         }
         
-        internal static string НетАвтозапуска {
+        public static string НетАвтозапуска {
             get {
                 return ResourceManager.GetString("НетАвтозапуска", resourceCulture);
             }
         }
         
-        internal static string НеТаЛицензия1 {
+        public static string НеТаЛицензия1 {
             get {
                 return ResourceManager.GetString("НеТаЛицензия1", resourceCulture);
             }
         }
         
-        internal static string НеТаЛицензия2 {
+        public static string НеТаЛицензия2 {
             get {
                 return ResourceManager.GetString("НеТаЛицензия2", resourceCulture);
             }
         }
         
-        internal static string НеУдаетсяВыгрузитьДокумент0СправочникНоменклатурыНеНайден {
+        public static string НеУдаетсяВыгрузитьДокумент0СправочникНоменклатурыНеНайден {
             get {
                 return ResourceManager.GetString("НеУдаетсяВыгрузитьДокумент0СправочникНоменклатурыНеНайден", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьЗагрузитьДокумент0 {
+        public static string НеУдалосьЗагрузитьДокумент0 {
             get {
                 return ResourceManager.GetString("НеУдалосьЗагрузитьДокумент0", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьЗагрузитьФайл0 {
+        public static string НеУдалосьЗагрузитьФайл0 {
             get {
                 return ResourceManager.GetString("НеУдалосьЗагрузитьФайл0", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьЗагрузитьФайлЛицензии0 {
+        public static string НеУдалосьЗагрузитьФайлЛицензии0 {
             get {
                 return ResourceManager.GetString("НеУдалосьЗагрузитьФайлЛицензии0", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьЗагрузитьФайлШаблона0 {
+        public static string НеУдалосьЗагрузитьФайлШаблона0 {
             get {
                 return ResourceManager.GetString("НеУдалосьЗагрузитьФайлШаблона0", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьЗапуститьУстановкуКлиента {
+        public static string НеУдалосьЗапуститьУстановкуКлиента {
             get {
                 return ResourceManager.GetString("НеУдалосьЗапуститьУстановкуКлиента", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьОткрытьФайл0 {
+        public static string НеУдалосьОткрытьФайл0 {
             get {
                 return ResourceManager.GetString("НеУдалосьОткрытьФайл0", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьПереписатьЛицензию0В1 {
+        public static string НеУдалосьПереписатьЛицензию0В1 {
             get {
                 return ResourceManager.GetString("НеУдалосьПереписатьЛицензию0В1", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьПолучитьИдентификаторТерминалаНевозможноПроверитьЛицензию {
+        public static string НеУдалосьПолучитьИдентификаторТерминалаНевозможноПроверитьЛицензию {
             get {
                 return ResourceManager.GetString("НеУдалосьПолучитьИдентификаторТерминалаНевозможноПроверитьЛицензию", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьРаспознатьСтроку0ВДокументе1 {
+        public static string НеУдалосьРаспознатьСтроку0ВДокументе1 {
             get {
                 return ResourceManager.GetString("НеУдалосьРаспознатьСтроку0ВДокументе1", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьРаспознатьЦену0ВСтроке1Документа2 {
+        public static string НеУдалосьРаспознатьЦену0ВСтроке1Документа2 {
             get {
                 return ResourceManager.GetString("НеУдалосьРаспознатьЦену0ВСтроке1Документа2", resourceCulture);
             }
         }
         
-        internal static string НеУдалосьСоединение {
+        public static string НеУдалосьСоединение {
             get {
                 return ResourceManager.GetString("НеУдалосьСоединение", resourceCulture);
             }
         }
         
-        internal static string НеуникальныйКодДляOpticon {
+        public static string НеуникальныйКодДляOpticon {
             get {
                 return ResourceManager.GetString("НеуникальныйКодДляOpticon", resourceCulture);
             }
         }
         
-        internal static string НиОднаПапкаЛицензийНеНайденаПоПутям0 {
+        public static string НиОднаПапкаЛицензийНеНайденаПоПутям0 {
             get {
                 return ResourceManager.GetString("НиОднаПапкаЛицензийНеНайденаПоПутям0", resourceCulture);
             }
         }
         
-        internal static string НоменклатураProducts {
+        public static string НоменклатураProducts {
             get {
                 return ResourceManager.GetString("НоменклатураProducts", resourceCulture);
             }
         }
         
-        internal static string ОбменДаннымиСТерминалом {
+        public static string ОбменДаннымиСТерминалом {
             get {
                 return ResourceManager.GetString("ОбменДаннымиСТерминалом", resourceCulture);
             }
         }
         
-        internal static string ОбнаруженаПросроченнаяЛицензия0ДляПродукта12 {
+        public static string ОбнаруженаПросроченнаяЛицензия0ДляПродукта12 {
             get {
                 return ResourceManager.GetString("ОбнаруженаПросроченнаяЛицензия0ДляПродукта12", resourceCulture);
             }
         }
         
-        internal static string ОбнаруженаПросроченнаяЛицензия0ДляТерминала12 {
+        public static string ОбнаруженаПросроченнаяЛицензия0ДляТерминала12 {
             get {
                 return ResourceManager.GetString("ОбнаруженаПросроченнаяЛицензия0ДляТерминала12", resourceCulture);
             }
         }
         
-        internal static string ОтсутствиеЛицензии {
+        public static string ОтсутствиеЛицензии {
             get {
                 return ResourceManager.GetString("ОтсутствиеЛицензии", resourceCulture);
             }
         }
         
-        internal static string Ошибка0 {
+        public static string Ошибка0 {
             get {
                 return ResourceManager.GetString("Ошибка0", resourceCulture);
             }
         }
         
-        internal static string Ошибка1 {
+        public static string Ошибка1 {
             get {
                 return ResourceManager.GetString("Ошибка1", resourceCulture);
             }
         }
         
-        internal static string Ошибка2 {
+        public static string Ошибка2 {
             get {
                 return ResourceManager.GetString("Ошибка2", resourceCulture);
             }
         }
         
-        internal static string ОшибкаЛицензии {
+        public static string ОшибкаЛицензии {
             get {
                 return ResourceManager.GetString("ОшибкаЛицензии", resourceCulture);
             }
         }
         
-        internal static string ОшибкаОбработкиШаблона {
+        public static string ОшибкаОбработкиШаблона {
             get {
                 return ResourceManager.GetString("ОшибкаОбработкиШаблона", resourceCulture);
             }
         }
         
-        internal static string ОшибкаОпределенияПутиКZalvaVikНаТСД {
+        public static string ОшибкаОпределенияПутиКZalvaVikНаТСД {
             get {
                 return ResourceManager.GetString("ОшибкаОпределенияПутиКZalvaVikНаТСД", resourceCulture);
             }
         }
         
-        internal static string ОшибкаПолученияКоличУпаковокСтрока0 {
+        public static string ОшибкаПолученияКоличУпаковокСтрока0 {
             get {
                 return ResourceManager.GetString("ОшибкаПолученияКоличУпаковокСтрока0", resourceCulture);
             }
         }
         
-        internal static string ОшибкаПриИнициализацииПрограммыПодробнееСмErrorsLogTxt {
+        public static string ОшибкаПриИнициализацииПрограммыПодробнееСмErrorsLogTxt {
             get {
                 return ResourceManager.GetString("ОшибкаПриИнициализацииПрограммыПодробнееСмErrorsLogTxt", resourceCulture);
             }
         }
         
-        internal static string ОшибкаПриОбработкеФормулы01 {
+        public static string ОшибкаПриОбработкеФормулы01 {
             get {
                 return ResourceManager.GetString("ОшибкаПриОбработкеФормулы01", resourceCulture);
             }
         }
         
-        internal static string ОшибкаПриПреобразованииПоля0Значение1ТипПоля2 {
+        public static string ОшибкаПриПреобразованииПоля0Значение1ТипПоля2 {
             get {
                 return ResourceManager.GetString("ОшибкаПриПреобразованииПоля0Значение1ТипПоля2", resourceCulture);
             }
         }
         
-        internal static string ОшибкаФорматирования {
+        public static string ОшибкаФорматирования {
             get {
                 return ResourceManager.GetString("ОшибкаФорматирования", resourceCulture);
             }
         }
         
-        internal static string ОшибкаШаблона1 {
+        public static string ОшибкаШаблона1 {
             get {
                 return ResourceManager.GetString("ОшибкаШаблона1", resourceCulture);
             }
         }
         
-        internal static string ОшибкаШаблона2 {
+        public static string ОшибкаШаблона2 {
             get {
                 return ResourceManager.GetString("ОшибкаШаблона2", resourceCulture);
             }
         }
         
-        internal static string ПаллетаПаллетПалетаПалетКонтейнерПоддон {
+        public static string ПаллетаПаллетПалетаПалетКонтейнерПоддон {
             get {
                 return ResourceManager.GetString("ПаллетаПаллетПалетаПалетКонтейнерПоддон", resourceCulture);
             }
         }
         
-        internal static string ПапкаЛицензийНеНайденаПоПути0 {
+        public static string ПапкаЛицензийНеНайденаПоПути0 {
             get {
                 return ResourceManager.GetString("ПапкаЛицензийНеНайденаПоПути0", resourceCulture);
             }
         }
         
-        internal static string ПапкиЛицензий {
+        public static string ПапкиЛицензий {
             get {
                 return ResourceManager.GetString("ПапкиЛицензий", resourceCulture);
             }
         }
         
-        internal static string Повреждение {
+        public static string Повреждение {
             get {
                 return ResourceManager.GetString("Повреждение", resourceCulture);
             }
         }
         
-        internal static string ПодключениеВыполнено {
+        public static string ПодключениеВыполнено {
             get {
                 return ResourceManager.GetString("ПодключениеВыполнено", resourceCulture);
             }
         }
         
-        internal static string ПодходящаяЛицензияНеНайдена0 {
+        public static string ПодходящаяЛицензияНеНайдена0 {
             get {
                 return ResourceManager.GetString("ПодходящаяЛицензияНеНайдена0", resourceCulture);
             }
         }
         
-        internal static string ПоПути0НайденNull {
+        public static string ПоПути0НайденNull {
             get {
                 return ResourceManager.GetString("ПоПути0НайденNull", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеДополнительныхТаблиц {
+        public static string ПреобразованиеДополнительныхТаблиц {
             get {
                 return ResourceManager.GetString("ПреобразованиеДополнительныхТаблиц", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеСправочникаЕдиницИзмерения {
+        public static string ПреобразованиеСправочникаЕдиницИзмерения {
             get {
                 return ResourceManager.GetString("ПреобразованиеСправочникаЕдиницИзмерения", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеСправочникаНоменклатуры {
+        public static string ПреобразованиеСправочникаНоменклатуры {
             get {
                 return ResourceManager.GetString("ПреобразованиеСправочникаНоменклатуры", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеСправочникаПаллет {
+        public static string ПреобразованиеСправочникаПаллет {
             get {
                 return ResourceManager.GetString("ПреобразованиеСправочникаПаллет", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеФайлаКонтейнеровНеУдалось {
+        public static string ПреобразованиеФайлаКонтейнеровНеУдалось {
             get {
                 return ResourceManager.GetString("ПреобразованиеФайлаКонтейнеровНеУдалось", resourceCulture);
             }
         }
         
-        internal static string ПреобразованиеФайлаНоменклатурыНеУдалось {
+        public static string ПреобразованиеФайлаНоменклатурыНеУдалось {
             get {
                 return ResourceManager.GetString("ПреобразованиеФайлаНоменклатурыНеУдалось", resourceCulture);
             }
         }
         
-        internal static string ПринятоФакт {
+        public static string ПринятоФакт {
             get {
                 return ResourceManager.GetString("ПринятоФакт", resourceCulture);
             }
         }
         
-        internal static string ПриСинхронизацииВозниклиОшибки {
+        public static string ПриСинхронизацииВозниклиОшибки {
             get {
                 return ResourceManager.GetString("ПриСинхронизацииВозниклиОшибки", resourceCulture);
             }
         }
         
-        internal static string ПустойИдентификаторТовараСтрока0 {
+        public static string ПустойИдентификаторТовараСтрока0 {
             get {
                 return ResourceManager.GetString("ПустойИдентификаторТовараСтрока0", resourceCulture);
             }
         }
         
-        internal static string ПустойИдентификаторУпаковкиСтрока0 {
+        public static string ПустойИдентификаторУпаковкиСтрока0 {
             get {
                 return ResourceManager.GetString("ПустойИдентификаторУпаковкиСтрока0", resourceCulture);
             }
         }
         
-        internal static string РежимДЕМОЗагружаютсяТолькоТриСтрокиДокумента {
+        public static string РежимДЕМОЗагружаютсяТолькоТриСтрокиДокумента {
             get {
                 return ResourceManager.GetString("РежимДЕМОЗагружаютсяТолькоТриСтрокиДокумента", resourceCulture);
             }
         }
         
-        internal static string Синхронизация {
+        public static string Синхронизация {
             get {
                 return ResourceManager.GetString("Синхронизация", resourceCulture);
             }
         }
         
-        internal static string СинхронизацияЗавершена {
+        public static string СинхронизацияЗавершена {
             get {
                 return ResourceManager.GetString("СинхронизацияЗавершена", resourceCulture);
             }
         }
         
-        internal static string СинхронизацияУспешноЗавершена {
+        public static string СинхронизацияУспешноЗавершена {
             get {
                 return ResourceManager.GetString("СинхронизацияУспешноЗавершена", resourceCulture);
             }
         }
         
-        internal static string СозданиеПапок {
+        public static string СозданиеПапок {
             get {
                 return ResourceManager.GetString("СозданиеПапок", resourceCulture);
             }
         }
         
-        internal static string СТерминала {
+        public static string СТерминала {
             get {
                 return ResourceManager.GetString("СТерминала", resourceCulture);
             }
         }
         
-        internal static string ТерминалСДаннымИдЗаблокирован {
+        public static string ТерминалСДаннымИдЗаблокирован {
             get {
                 return ResourceManager.GetString("ТерминалСДаннымИдЗаблокирован", resourceCulture);
             }
         }
         
-        internal static string ТипДокумента0НеСуществуетВКонфигурации1 {
+        public static string ТипДокумента0НеСуществуетВКонфигурации1 {
             get {
                 return ResourceManager.GetString("ТипДокумента0НеСуществуетВКонфигурации1", resourceCulture);
             }
         }
         
-        internal static string УстановитеИЗапуститеПрограммуТСД {
+        public static string УстановитеИЗапуститеПрограммуТСД {
             get {
                 return ResourceManager.GetString("УстановитеИЗапуститеПрограммуТСД", resourceCulture);
             }
         }
         
-        internal static string УтилитаПакетногоОбменаСТерминаламиСбораДанных {
+        public static string УтилитаПакетногоОбменаСТерминаламиСбораДанных {
             get {
                 return ResourceManager.GetString("УтилитаПакетногоОбменаСТерминаламиСбораДанных", resourceCulture);
             }
         }
         
-        internal static string ФайлДляКонвертацииОтсутствует {
+        public static string ФайлДляКонвертацииОтсутствует {
             get {
                 return ResourceManager.GetString("ФайлДляКонвертацииОтсутствует", resourceCulture);
             }
         }
         
-        internal static string ФайлДляКонвертацииОтсутствует0 {
+        public static string ФайлДляКонвертацииОтсутствует0 {
             get {
                 return ResourceManager.GetString("ФайлДляКонвертацииОтсутствует0", resourceCulture);
             }
         }
         
-        internal static string ФайлКонтейнеров0Преобразован {
+        public static string ФайлКонтейнеров0Преобразован {
             get {
                 return ResourceManager.GetString("ФайлКонтейнеров0Преобразован", resourceCulture);
             }
         }
         
-        internal static string ФайлМестХранения0Преобразован {
+        public static string ФайлМестХранения0Преобразован {
             get {
                 return ResourceManager.GetString("ФайлМестХранения0Преобразован", resourceCulture);
             }
         }
         
-        internal static string ФайлНастроекZalvaVikExeConfigНеНайденНаТерминалеПоПути {
+        public static string ФайлНастроекZalvaVikExeConfigНеНайденНаТерминалеПоПути {
             get {
                 return ResourceManager.GetString("ФайлНастроекZalvaVikExeConfigНеНайденНаТерминалеПоПути", resourceCulture);
             }
         }
         
-        internal static string ФайлНастроекПриложенияНеНайденПоПути {
+        public static string ФайлНастроекПриложенияНеНайденПоПути {
             get {
                 return ResourceManager.GetString("ФайлНастроекПриложенияНеНайденПоПути", resourceCulture);
             }
         }
         
-        internal static string ФайлНоменклатуры0Преобразован {
+        public static string ФайлНоменклатуры0Преобразован {
             get {
                 return ResourceManager.GetString("ФайлНоменклатуры0Преобразован", resourceCulture);
             }
         }
         
-        internal static string ФайлНоменклатурыНаОбнаруженВПапкеНаТерминал {
+        public static string ФайлНоменклатурыНаОбнаруженВПапкеНаТерминал {
             get {
                 return ResourceManager.GetString("ФайлНоменклатурыНаОбнаруженВПапкеНаТерминал", resourceCulture);
             }
         }
         
-        internal static string ФайлШаблонаНеНайденПоПути0 {
+        public static string ФайлШаблонаНеНайденПоПути0 {
             get {
                 return ResourceManager.GetString("ФайлШаблонаНеНайденПоПути0", resourceCulture);
             }
         }
         
-        internal static string Файлы {
+        public static string Файлы {
             get {
                 return ResourceManager.GetString("Файлы", resourceCulture);
             }
         }
         
-        internal static string ЦенаСтоимость {
+        public static string ЦенаСтоимость {
             get {
                 return ResourceManager.GetString("ЦенаСтоимость", resourceCulture);
             }
         }
         
-        internal static string ШтрихкодШтрихкоды {
+        public static string ШтрихкодШтрихкоды {
             get {
                 return ResourceManager.GetString("ШтрихкодШтрихкоды", resourceCulture);
             }
         }
         
-        internal static string ШтрихкодШтрихкодыИнвентарныйНомерИнвНомерИнвентаризационныйНомер {
+        public static string ШтрихкодШтрихкодыИнвентарныйНомерИнвНомерИнвентаризационныйНомер {
             get {
                 return ResourceManager.GetString("ШтрихкодШтрихкодыИнвентарныйНомерИнвНомерИнвентаризационныйНомер", resourceCulture);
             }
         }
         
-        internal static string ШтрихкодШтрихкодыКод {
+        public static string ШтрихкодШтрихкодыКод {
             get {
                 return ResourceManager.GetString("ШтрихкодШтрихкодыКод", resourceCulture);
             }
         }
         
-        internal static string ШтрихкодыШтрихкодИнвентаризационныйНомерИнвентарныйНомерИнвНомер {
+        public static string ШтрихкодыШтрихкодИнвентаризационныйНомерИнвентарныйНомерИнвНомер {
             get {
                 return ResourceManager.GetString("ШтрихкодыШтрихкодИнвентаризационныйНомерИнвентарныйНомерИнвНомер", resourceCulture);
             }
         }
         
-        internal static string Ячейка1ИсточникЯчейкаМестоХраненияИзЯчейкиОткуда {
+        public static string Ячейка1ИсточникЯчейкаМестоХраненияИзЯчейкиОткуда {
             get {
                 return ResourceManager.GetString("Ячейка1ИсточникЯчейкаМестоХраненияИзЯчейкиОткуда", resourceCulture);
             }
         }
         
-        internal static string Ячейка2ПриемникВЯчейкуКуда {
+        public static string Ячейка2ПриемникВЯчейкуКуда {
             get {
                 return ResourceManager.GetString("Ячейка2ПриемникВЯчейкуКуда", resourceCulture);
             }

@@ -146,8 +146,8 @@ namespace Alnotor.ZalvaVik
 		{
 			// This overwrites the Version set by ConvertProductsBook with a new GUID before
 			// saving. The stored value is therefore a GUID, not the source file time.
-			products.Version = Guid.NewGuid().ToString();
-			products.PersistWithTrie(folder, true);
+			ProductsBook.Version = Guid.NewGuid().ToString();
+			ProductsBook.PersistWithTrie(folder, true);
 		}
 
 		/// <summary>
@@ -191,7 +191,7 @@ namespace Alnotor.ZalvaVik
 				{
 					terminal = new Terminal();
 				}
-				else if (AndroidDevice.DeviceWithZalvaVikConnected())
+				else if (new AndroidDevice().DeviceWithZalvaVikConnected())
 				{
 					terminal = new AndroidDevice();
 				}
@@ -520,7 +520,13 @@ namespace Alnotor.ZalvaVik
 		public string UploadFolder
 		{
 			get { return uploadFolder; }
-			set { uploadFolder = value; }
+			set
+			{
+				uploadFolder = value;
+				// The model's books (products, units, pallets) are singletons that read their state through the
+				// default reader when first used: here, the books last converted into this folder.
+				Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new XmlSerializationReader(value);
+			}
 		}
         /// <summary>
         /// Папка для конвертированных на ПК файлов, которые не передаются на терминал
@@ -723,7 +729,7 @@ namespace Alnotor.ZalvaVik
 					// The book is reconverted only when the source file time, formatted to whole
 					// seconds, differs from the stored Version. For example, a file written at
 					// 14:05:09.7 matches "dd.MM.yy HH.mm.ss" = "…14.05.09".
-					if (lastWriteTime.ToString("dd.MM.yy HH.mm.ss") == productsBook.Version) return;
+					if (lastWriteTime.ToString("dd.MM.yy HH.mm.ss") == ProductsBook.Version) return;
 				}
 			}
 			
@@ -731,7 +737,7 @@ namespace Alnotor.ZalvaVik
 			if (book != null)
 			{
 				productsBook = book;
-				productsBook.Version = lastWriteTime.ToString("dd.MM.yy HH.mm.ss");
+				ProductsBook.Version = lastWriteTime.ToString("dd.MM.yy HH.mm.ss");
 				SaveProducts(productsBook, UploadFolder);
 				OnProgress(0, string.Format(Resource.ФайлНоменклатуры0Преобразован, Path.GetFileName(fileName)), false);
 			}
@@ -755,14 +761,14 @@ namespace Alnotor.ZalvaVik
 			{
 				// Pallets are skipped when the source file time to the second equals the stored
 				// Version, which is loaded from the upload folder on first use.
-				if (lastWriteTime.ToString("dd.MM.yy HH.mm.ss") == palletsBook.Version) return;
+				if (lastWriteTime.ToString("dd.MM.yy HH.mm.ss") == PalletsBook.Version) return;
 			}
 			
 			PalletsBook book = dataConverter.GetPalletsBook();
 			if (book != null)
 			{
 				palletsBook = book;
-				palletsBook.Version = lastWriteTime.ToString("dd.MM.yy HH.mm.ss");
+				PalletsBook.Version = lastWriteTime.ToString("dd.MM.yy HH.mm.ss");
 				SaveObjectToFile(palletsBook, Path.Combine(UploadFolder, palletsBookFileName));
 				OnProgress(0, string.Format(Resource.ФайлКонтейнеров0Преобразован, Path.GetFileName(fileName)), false);
 			}

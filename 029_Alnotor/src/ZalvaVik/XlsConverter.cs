@@ -312,7 +312,7 @@ namespace Alnotor.ZalvaVik
                     else
                         continue;
                 }
-                res.Products.Add(product);
+                ProductsBook.Products.Add(product);
             }
             return res;
         }
@@ -371,7 +371,7 @@ namespace Alnotor.ZalvaVik
                 Pallet pallet = new Pallet();
                 // All spaces are removed from pallet barcodes, not only leading and trailing ones.
                 pallet.Barcode = barcode.Replace(" ", "");
-                res.Pallets.Add(pallet);
+                PalletsBook.Pallets.Add(pallet);
             }
 
             return res;
@@ -394,7 +394,7 @@ namespace Alnotor.ZalvaVik
             unit.Id = "1";
             unit.Name = "ед. изм.";
             unit.Quantity = 1;
-            res.Units.Add(unit);
+            UnitsBook.Units.Add(unit);
             return res;
         }
 
@@ -1113,12 +1113,12 @@ namespace Alnotor.ZalvaVik
                     // packing), then marking, then name. The first match wins.
                     if (barcode != null && barcode != "")
                     {
-                        ProductCollection productsList = products.Products.FindByBarcode(barcode);
+                        ProductCollection productsList = ProductsBook.Products.FindByBarcode(barcode);
                         if (productsList.Count > 0)
                             product = productsList[0];
                         else
                         {
-                            foreach (Product prod in products.Products)
+                            foreach (Product prod in ProductsBook.Products)
                             {
                                 PackingCollection packingList = prod.Packings.FindByBarcode(barcode);
                                 if (packingList.Count > 0)
@@ -1132,20 +1132,20 @@ namespace Alnotor.ZalvaVik
                     }
                     if (product == null && marking != null && marking != "")
                     {
-                        ProductCollection productsList = products.Products.FindByMarking(marking);
+                        ProductCollection productsList = ProductsBook.Products.FindByMarking(marking);
                         if (productsList.Count > 0)
                             product = productsList[0];
                     }
                     if (product == null && productName != null && productName != "")
                     {
-                        ProductCollection productsList = products.Products.FindByName(productName);
+                        ProductCollection productsList = ProductsBook.Products.FindByName(productName);
                         if (productsList.Count > 0)
                             product = productsList[0];
                     }
                     if (product == null)
                     {
                         // Falls back to the catalogue entry with id "000000" when nothing matches.
-                        product = products.Products.FindById("000000");
+                        product = ProductsBook.Products.FindById("000000");
                     }
                     // Even without the fallback entry, a row that had identifying text is reported
                     // and skipped. A row with no text at all is skipped silently.
@@ -1185,7 +1185,7 @@ namespace Alnotor.ZalvaVik
                             declaredQuantity = Convert.ToDouble(constColumnValues[declaredColumn]);
                         else
                             declaredQuantity = Convert.ToDouble(sheet.Cells[row, declaredColumn].Value);
-                        item.DeclaredQuantity = declaredQuantity;
+                        item.DeclaredQuantity = (decimal)declaredQuantity;
                     }
                     catch
                     {
@@ -1200,7 +1200,7 @@ namespace Alnotor.ZalvaVik
                             currentQuantity = Convert.ToDouble(constColumnValues[currentColumn]);
                         else
                             currentQuantity = Convert.ToDouble(sheet.Cells[row, currentColumn].Value);
-                        item.CurrentQuantity = currentQuantity;
+                        item.CurrentQuantity = (decimal)currentQuantity;
                     }
                     catch
                     {

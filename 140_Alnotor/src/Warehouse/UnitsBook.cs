@@ -46,12 +46,12 @@ namespace Alnotor.Warehouse
 		}
 	
 		#endregion
-		#region Non-public Constructors
+		#region Constructors
 
-		/// NowSingleton Ctor private UnitsBook()
+		/// NowSingleton: the state is static; public because the desktop synchronizer's converters (029) make one to fill Units
 
 	
-		private UnitsBook()
+		public UnitsBook()
 		{}
 
 		#endregion

@@ -94,6 +94,45 @@ namespace Alnotor.ZalvaVik
             }
         }
 
+        /// <summary>
+        /// The next state for the current state (row) and the input kind (column: quote, separator, other). States: 0 a
+        /// cell ends (or the line starts), 1 an unquoted cell, 2 inside quotes after an opening quote or the second of a doubled one
+        /// (not kept), 3 inside quotes, 4 a quote inside quotes (kept: it closes the cell, or is the first of a doubled one),
+        /// 8 a closing quote before a separator.
+        /// </summary>
+        private static readonly int[,] Transitions =
+        {
+            { 2, 0, 1 },
+            { 1, 0, 1 },
+            { 4, 3, 3 },
+            { 4, 3, 3 },
+            { 2, 8, 3 },
+        };
+
+        /// <summary>
+        /// The cells of one line, split at the separator outside double quotes; a cell's enclosing quotes are dropped and
+        /// a doubled quote inside them reads as one. An empty line gives no cells, and a line whose quotes are not closed
+        /// gives none either.
+        /// </summary>
+        public static ArrayList ParseLine(string line, char separator)
+        {
+            ArrayList cells = new ArrayList();
+            if (string.IsNullOrEmpty(line)) return cells;
+
+            StringBuilder cell = new StringBuilder();
+            int state = 0;
+            foreach (char c in line)
+            {
+                // The new state's action runs: 8 closes a quoted cell and goes back to 0.
+                state = Transitions[state, GetInputID(c, separator)];
+                PerformAction(ref state, c, ref cell, ref cells);
+            }
+            // At the end of the line: the last cell is added (7 first drops its closing quote); open quotes reject it.
+            int end = state == 4 ? 7 : (state == 2 || state == 3) ? 6 : 5;
+            PerformAction(ref end, '\0', ref cell, ref cells);
+            return cells;
+        }
+
         /// <summary>Конструктор анализатора CSV</summary>
         public CsvParser()
         {

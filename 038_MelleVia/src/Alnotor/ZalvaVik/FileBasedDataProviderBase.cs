@@ -10,7 +10,6 @@ namespace Alnotor.ZalvaVik
 
     using Newtonsoft.Json.Linq;
 
-    using PluginClientData;
 
     /// <summary>
     /// File-based provider for 1C exchange

@@ -8,7 +8,6 @@ namespace Alnotor.ZalvaVik
     using Alnotor;
     using Newtonsoft.Json;
 
-    using PluginClientData;
 
     /// <summary>
     /// Имена колонок.

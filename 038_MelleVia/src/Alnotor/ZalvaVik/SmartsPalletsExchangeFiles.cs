@@ -1,6 +1,3 @@
-using MelleVia;
-using MelleVia.KIZ.DB;
-using Ionic.Zip;
 using System;
 using System.Collections.Generic;
 
@@ -129,16 +126,16 @@ namespace Alnotor.ZalvaVik
     /// </summary>
     internal class Math : IMath
     {
-        private static object genMath = new GenericMath();
+        private static object genMath = GenericMath.Default;
 
         public object Add(object left, object right)
         {
-            return ((GenericMath)genMath).Add(left, right);
+            return ((IMath)genMath).Add(left, right);
         }
 
         public object Substract(object left, object right)
         {
-            return ((GenericMath)genMath).Substract(left, right);
+            return ((IMath)genMath).Substract(left, right);
         }
 
         /// <summary>
@@ -155,67 +152,72 @@ namespace Alnotor.ZalvaVik
             {
                 return null;
             }
-            return ((GenericMath)genMath).Multiply(left, right);
+            return ((IMath)genMath).Multiply(left, right);
         }
 
         public object Divide(object left, object right)
         {
-            return ((GenericMath)genMath).Divide(left, right);
+            return ((IMath)genMath).Divide(left, right);
+        }
+
+        public object Mod(object left, object right)
+        {
+            return ((IMath)genMath).Mod(left, right);
         }
 
         public object Equals(object left, object right)
         {
-            return ((GenericMath)genMath).Equals(left, right);
+            return ((IMath)genMath).Equals(left, right);
         }
 
         public object NotEquals(object left, object right)
         {
-            return ((GenericMath)genMath).NotEquals(left, right);
+            return ((IMath)genMath).NotEquals(left, right);
         }
 
         public object IsGreaterThan(object left, object right)
         {
-            return ((GenericMath)genMath).IsGreaterThan(left, right);
+            return ((IMath)genMath).IsGreaterThan(left, right);
         }
 
         public object IsGreaterOrEquals(object left, object right)
         {
-            return ((GenericMath)genMath).IsGreaterOrEquals(left, right);
+            return ((IMath)genMath).IsGreaterOrEquals(left, right);
         }
 
         public object IsLowerThan(object left, object right)
         {
-            return ((GenericMath)genMath).IsLowerThan(left, right);
+            return ((IMath)genMath).IsLowerThan(left, right);
         }
 
         public object IsLowerOrEquals(object left, object right)
         {
-            return ((GenericMath)genMath).IsLowerOrEquals(left, right);
+            return ((IMath)genMath).IsLowerOrEquals(left, right);
         }
 
         public object BinaryOr(object left, object right)
         {
-            return ((GenericMath)genMath).BinaryOr(left, right);
+            return ((IMath)genMath).BinaryOr(left, right);
         }
 
         public object BinaryAnd(object left, object right)
         {
-            return ((GenericMath)genMath).BinaryAnd(left, right);
+            return ((IMath)genMath).BinaryAnd(left, right);
         }
 
         public bool LogicImplemented
         {
-            get { return ((GenericMath)genMath).LogicImplemented; }
+            get { return ((IMath)genMath).LogicImplemented; }
         }
 
         public object LogicalAnd(object left, object right)
         {
-            return ((GenericMath)genMath).LogicalAnd(left, right);
+            return ((IMath)genMath).LogicalAnd(left, right);
         }
 
         public object LogicalOr(object left, object right)
         {
-            return ((GenericMath)genMath).LogicalOr(left, right);
+            return ((IMath)genMath).LogicalOr(left, right);
         }
     }
 }

@@ -1,4 +1,3 @@
-using Alnotor.IO;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
 

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using Alnotor.Core.IO;
 using Alnotor.ZalvaVik;
 
 namespace Alnotor.Data.Convertion

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Alnotor.Warehouse;
+using NativeExcel;
+using Xunit;
+using Environment = System.Environment;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The synchronizer (029, out/Alnotor.ZalvaVik.Synchronizer.exe) as SyncCon starts it, with an Android phone played by
+    /// the WPD stand-in (a folder in PORTABLE_DEVICES) holding the client's folder. Its settings live in the common
+    /// application data folder (Mono: /usr/share/Alnotor/SyncUtil), made here for each run. No licence can be made, so
+    /// every exchange runs in demo mode and reports that (exit code 1).
+    /// </summary>
+    public class SynchronizerTests : IDisposable
+    {
+        public const string AppFolder = "Internal storage/Android/data/com.alnotor.android.ZalvaVik.v3/files";
+        public static readonly string AppData = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Alnotor", "SyncUtil");
+
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid().ToString("N"));
+        public string Phone { get { return Path.Combine(Root, "phone"); } }
+        public string PhoneDocuments { get { return Path.Combine(Phone, AppFolder, "Documents"); } }
+        public string ToTerminal { get { return Path.Combine(Root, "to"); } }
+        public string FromTerminal { get { return Path.Combine(Root, "from"); } }
+
+        public SynchronizerTests()
+        {
+            Directory.CreateDirectory(PhoneDocuments);
+            File.WriteAllText(Path.Combine(Phone, AppFolder, "ZalvaVik.exe.config"), "<configuration><appSettings /></configuration>");
+            File.WriteAllText(Path.Combine(Phone, AppFolder, "DeviceID"), "phone-1");
+            Directory.CreateDirectory(ToTerminal);
+            Directory.CreateDirectory(FromTerminal);
+            if (Directory.Exists(AppData)) Directory.Delete(AppData, true);
+            Directory.CreateDirectory(AppData);
+            File.WriteAllText(Path.Combine(AppData, "Alnotor.ZalvaVik.Synchronizer.exe.config"),
+                "<configuration><appSettings><add key=\"exchangeformat\" value=\"xls\" />" +
+                "<add key=\"uploadConvertFolder\" value=\"" + ToTerminal + "\" /><add key=\"downloadConvertFolder\" value=\"" + FromTerminal + "\" />" +
+                "</appSettings></configuration>");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Root, true);
+            if (Directory.Exists(AppData)) Directory.Delete(AppData, true);
+        }
+
+        public (int ExitCode, string Output) Run(string program, string args, bool phone = true)
+        {
+            return ProgramRunner.Run(Path.Combine(ProgramRunner.OutDir, program), args, 120000,
+                new Dictionary<string, string> { { "PORTABLE_DEVICES", phone ? Phone : "" } });
+        }
+
+        /// <summary>A finished document of 4 lines on the phone, as the client leaves it.</summary>
+        public void PutDocumentOnPhone()
+        {
+            var document = new Document(new DocumentType { Name = "Приход" }) { Id = "doc-7", Name = "Приход 7", Finished = true };
+            for (int i = 1; i <= 4; i++)
+                document.CurrentItems.Add(new DocumentItem { ProductId = "p" + i, CurrentQuantity = i * 10 });
+            WarehouseModel.Serializer.Serialize(document, Path.Combine(PhoneDocuments, "Приход7.xml"));
+        }
+
+        /// <summary>The download template: column A holds the row commands (the document's lines fill row 2).</summary>
+        public void PutDownloadTemplate()
+        {
+            IWorkbook book = Factory.CreateWorkbook();
+            IWorksheet sheet = book.Worksheets.Add();
+            sheet.Cells[1, 2].Value = "Документ";
+            sheet.Cells[1, 3].Value = "{Document.Name}";
+            sheet.Cells[2, 1].Value = "{Document.CurrentItems}";
+            sheet.Cells[2, 2].Value = "{Item.ProductId}";
+            sheet.Cells[2, 3].Value = "{Item.CurrentQuantity}";
+            string templates = Path.Combine(AppData, "Templates", "Download");
+            Directory.CreateDirectory(templates);
+            book.SaveAs(Path.Combine(templates, "Документ.xls"));
+        }
+
+
+        /// <summary>
+        /// upload: the products of "Номенклатура.xls" in the folder "На терминал" become the products book and its index
+        /// in the phone's documents folder, with the units book and the exchange's time stamp; the client then reads them.
+        /// </summary>
+        [Fact]
+        public void UploadPutsTheProductsOfTheXlsFileOnThePhone()
+        {
+            IWorkbook book = Factory.CreateWorkbook();
+            IWorksheet sheet = book.Worksheets.Add();
+            string[][] rows = { new[] { "product_id", "name", "barcode" }, new[] { "p1", "Молоко", "4600000000017" }, new[] { "p2", "Хлеб", "4600000000024" } };
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < 3; c++)
+                    sheet.Cells[r + 1, c + 1].Value = rows[r][c];
+            book.SaveAs(Path.Combine(ToTerminal, "Номенклатура.xls"));
+
+            var (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "upload close closeerr");
+
+            Assert.Equal(1, code);
+            Assert.Contains("Файл номенклатуры Номенклатура.xls преобразован", output);
+            foreach (string file in new[] { "Alnotor.Warehouse.ProductsBook.xml", "productsIndex.txt", "products.trie", "Alnotor.Warehouse.UnitsBook.xml", "update.txt" })
+                Assert.True(File.Exists(Path.Combine(PhoneDocuments, file)), file);
+            string products = File.ReadAllText(Path.Combine(PhoneDocuments, "Alnotor.Warehouse.ProductsBook.xml"));
+            Assert.Contains("Молоко", products);
+            Assert.Contains("4600000000024", products);
+        }
+    }
+}
