@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Alnotor.Warehouse;
 using NativeExcel;
 using Xunit;
@@ -35,8 +37,13 @@ namespace Enterprise.Tests
             Directory.CreateDirectory(FromTerminal);
             if (Directory.Exists(AppData)) Directory.Delete(AppData, true);
             Directory.CreateDirectory(AppData);
+            WriteSettings("xls");
+        }
+
+        public void WriteSettings(string exchangeFormat)
+        {
             File.WriteAllText(Path.Combine(AppData, "Alnotor.ZalvaVik.Synchronizer.exe.config"),
-                "<configuration><appSettings><add key=\"exchangeformat\" value=\"xls\" />" +
+                "<configuration><appSettings><add key=\"exchangeformat\" value=\"" + exchangeFormat + "\" />" +
                 "<add key=\"uploadConvertFolder\" value=\"" + ToTerminal + "\" /><add key=\"downloadConvertFolder\" value=\"" + FromTerminal + "\" />" +
                 "</appSettings></configuration>");
         }
@@ -102,6 +109,95 @@ namespace Enterprise.Tests
             string products = File.ReadAllText(Path.Combine(PhoneDocuments, "Alnotor.Warehouse.ProductsBook.xml"));
             Assert.Contains("Молоко", products);
             Assert.Contains("4600000000024", products);
+        }
+
+        /// <summary>
+        /// The CSV converter (exchange format csv) reads the products file by its header, a quoted cell keeping its
+        /// separator and doubled quotes.
+        /// </summary>
+        [Fact]
+        public void UploadReadsQuotedCellsOfTheCsvProductsFile()
+        {
+            WriteSettings("csv");
+            File.WriteAllLines(Path.Combine(ToTerminal, "Номенклатура.csv"), new[]
+            {
+                "product_id;name;barcode",
+                "p1;\"Молоко \"\"Домик\"\"; 1 л\";4600000000017",
+                "p2;Хлеб;4600000000024",
+            }, System.Text.Encoding.GetEncoding(1251));
+
+            var (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "upload close closeerr");
+
+            Assert.Equal(1, code);
+            Assert.Contains("Файл номенклатуры Номенклатура.csv преобразован", output);
+            string products = File.ReadAllText(Path.Combine(PhoneDocuments, "Alnotor.Warehouse.ProductsBook.xml"));
+            Assert.Contains("Молоко &quot;Домик&quot;; 1 л", products);
+            Assert.Contains("4600000000024", products);
+        }
+
+        /// <summary>
+        /// The code's error paths: a document type without a template (and no "Документ.xls") ends the download with
+        /// the template error, and with no phone the run cannot connect; both exit with 1.
+        /// </summary>
+        [Fact]
+        public void DownloadWithoutTemplateOrPhoneEndsInTheError()
+        {
+            PutDocumentOnPhone();
+            var (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "download close closeerr");
+            Assert.Equal(1, code);
+            Assert.Contains("Ошибка: Файл шаблона не найден по пути", output);
+            Assert.Empty(Directory.GetFiles(FromTerminal));
+
+            (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "download close closeerr", phone: false);
+            Assert.Equal(1, code);
+            Assert.Contains("Ошибка: Не удалось соединение", output);
+        }
+
+        /// <summary>
+        /// Without arguments the synchronizer opens its window; only one copy runs: a second start, even with a mode,
+        /// finds the first one's window by its title, brings it up and ends at once with 0, running no exchange.
+        /// </summary>
+        [Fact]
+        public void WindowOpensAndASecondCopyLeavesTheExchangeToIt()
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "Alnotor.ZalvaVik.Synchronizer.exe") + "\"")
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["PORTABLE_DEVICES"] = Phone;
+            using (var first = Process.Start(psi))
+            {
+                try
+                {
+                    bool shown = false;
+                    for (int i = 0; i < 60 && !shown && !first.HasExited; i++)
+                    {
+                        Thread.Sleep(500);
+                        shown = WindowTitles().Contains("\"Обмен данными с терминалом\"");
+                    }
+                    Assert.True(shown);
+
+                    var (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "full close closeerr");
+                    Assert.Equal(0, code);
+                    Assert.DoesNotContain("Синхронизация", output);
+                    Assert.False(first.HasExited);
+                }
+                finally
+                {
+                    if (!first.HasExited) first.Kill();
+                    first.WaitForExit(5000);
+                }
+            }
+        }
+
+        private static string WindowTitles()
+        {
+            var psi = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
         }
     }
 }
