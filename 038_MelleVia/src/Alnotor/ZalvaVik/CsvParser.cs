@@ -110,11 +110,12 @@ namespace Alnotor.ZalvaVik
         };
 
         /// <summary>
-        /// The cells of one line, split at the separator outside double quotes; a cell's enclosing quotes are dropped and
+        /// The cells of one line, split at the separator outside double quotes (';' when none is given, as 053's
+        /// converters read); a cell's enclosing quotes are dropped and
         /// a doubled quote inside them reads as one. An empty line gives no cells, and a line whose quotes are not closed
         /// gives none either.
         /// </summary>
-        public static ArrayList ParseLine(string line, char separator)
+        public static ArrayList ParseLine(string line, char separator = ';')
         {
             ArrayList cells = new ArrayList();
             if (string.IsNullOrEmpty(line)) return cells;

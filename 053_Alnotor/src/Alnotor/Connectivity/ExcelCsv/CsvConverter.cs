@@ -8,6 +8,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Globalization;
+using Session = Alnotor.Data.Session;
+using StringCollection = System.Collections.Specialized.StringCollection;
 
 
 namespace Alnotor.Connectivity.ExcelCsv
@@ -807,7 +809,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 			// is not kept when no type matches.
 			Session.ActiveSession.DocumentType = null;
 			DocumentType dt = null;
-			foreach (DocumentType t in Alnotor.Warehouse.Environment.DocumentTypes)
+			foreach (DocumentType t in Alnotor.Warehouse.Environment.Instance.DocumentTypes)
 			{
 				if (t.Name.ToLower() == document.DocumentTypeName.ToLower())
 				{
@@ -1254,15 +1256,15 @@ namespace Alnotor.Connectivity.ExcelCsv
 											{
 												try
 												{
-													if (fi.FieldType == TypeCode.Int32)
+													if (fi.FieldTypeCode == TypeCode.Int32)
 														addValueObj = Convert.ToInt32(addValueObj, CultureInfo.InvariantCulture);
-													else if (fi.FieldType == TypeCode.Int16)
+													else if (fi.FieldTypeCode == TypeCode.Int16)
 														addValueObj = Convert.ToInt16(addValueObj, CultureInfo.InvariantCulture);
-													else if (fi.FieldType == TypeCode.Single)
+													else if (fi.FieldTypeCode == TypeCode.Single)
 														addValueObj = Convert.ToSingle(addValueObj, CultureInfo.InvariantCulture);
-													else if (fi.FieldType == TypeCode.Double)
+													else if (fi.FieldTypeCode == TypeCode.Double)
 														addValueObj = Convert.ToDouble(addValueObj, CultureInfo.InvariantCulture);
-													else if (fi.FieldType == TypeCode.String)
+													else if (fi.FieldTypeCode == TypeCode.String)
 														addValueObj = addValueObj.ToString();
 												}
 												catch (Exception exc)
@@ -1539,7 +1541,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 											object val = Session.ActiveSession.FindTemplateValue(path);
 											if (val == null)
 											{
-												DocumentType dt = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(doc.DocumentTypeName);
+												DocumentType dt = Alnotor.Warehouse.Environment.Instance.DocumentTypes.FindByName(doc.DocumentTypeName);
 												if (dt != null)
 												{
 													FieldInfo fi = dt.Fields.FindByFieldName(addName);
@@ -1548,11 +1550,11 @@ namespace Alnotor.Connectivity.ExcelCsv
 														// Empty numeric fields are written as 0 of the
 														// field's type, other empty fields as an empty
 														// quoted value.
-														if (fi.FieldType == TypeCode.Int32 || fi.FieldType == TypeCode.Int16)
+														if (fi.FieldTypeCode == TypeCode.Int32 || fi.FieldTypeCode == TypeCode.Int16)
 															val = 0;
-														else if (fi.FieldType == TypeCode.Single)
+														else if (fi.FieldTypeCode == TypeCode.Single)
 															val = 0.0f;
-														else if (fi.FieldType == TypeCode.Double)
+														else if (fi.FieldTypeCode == TypeCode.Double)
 															val = 0.0;
 													}
 												}
@@ -1594,17 +1596,17 @@ namespace Alnotor.Connectivity.ExcelCsv
 														val = Session.ActiveSession.FindTemplateValue(varPath);
 														if (val == null)
 														{
-															DocumentType dt = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(doc.DocumentTypeName);
+															DocumentType dt = Alnotor.Warehouse.Environment.Instance.DocumentTypes.FindByName(doc.DocumentTypeName);
 															if (dt != null)
 															{
 																FieldInfo fi = dt.Columns.FindByFieldName(itemPath);
 																if (fi != null)
 																{
-																	if (fi.FieldType == TypeCode.Int32 || fi.FieldType == TypeCode.Int16)
+																	if (fi.FieldTypeCode == TypeCode.Int32 || fi.FieldTypeCode == TypeCode.Int16)
 																		val = 0;
-																	else if (fi.FieldType == TypeCode.Single)
+																	else if (fi.FieldTypeCode == TypeCode.Single)
 																		val = 0.0f;
-																	else if (fi.FieldType == TypeCode.Double)
+																	else if (fi.FieldTypeCode == TypeCode.Double)
 																		val = 0.0;
 																}
 															}

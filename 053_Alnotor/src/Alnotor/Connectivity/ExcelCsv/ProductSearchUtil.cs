@@ -16,12 +16,12 @@ namespace Alnotor.Connectivity.ExcelCsv
         /// </summary>
         public static PackedProduct FindByCommonTemplates(string barcode) {
             try {
-                if (Alnotor.Warehouse.Environment.ProductSchema.CommonTemplates == null || Alnotor.Warehouse.Environment.ProductSchema.CommonTemplates.Count == 0)
+                if (Alnotor.Warehouse.Environment.Instance.ProductSchema.CommonTemplates == null || Alnotor.Warehouse.Environment.Instance.ProductSchema.CommonTemplates.Count == 0)
                     return null;
 
                 // A template that parses but points to an unknown product or barcode is skipped,
                 // so a later template can still match the same code.
-                foreach (string tplText in Alnotor.Warehouse.Environment.ProductSchema.CommonTemplates) {
+                foreach (string tplText in Alnotor.Warehouse.Environment.Instance.ProductSchema.CommonTemplates) {
                     TemplateDescription tpl = TemplateParser.ProcessTemplate(tplText);
                     if (tpl != null) {
                         ParsingResult result = TemplateParser.Parse(barcode, tpl);

@@ -10,6 +10,7 @@ using Alnotor.DataCollection;
 using Alnotor.Common;
 using Alnotor.Warehouse;
 using Environment = Alnotor.Warehouse.Environment;
+using Session = Alnotor.Data.Session;
 using Alnotor.ZalvaVik;
 using Alnotor.Data;
 
@@ -830,7 +831,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 			// The type name is replaced by the configured type's spelling when they match ignoring
 			// case. If no configured type matches, FindByName fails below and an exception is
 			// thrown.
-			foreach(DocumentType dt in Environment.DocumentTypes)
+			foreach(DocumentType dt in Environment.Instance.DocumentTypes)
 			{
 				if(dt.Name.ToLower()==typeName.ToLower())
 				{
@@ -850,7 +851,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 			else
 				doc.Id = name;
 
-			DocumentType docType = Environment.DocumentTypes.FindByName(doc.DocumentTypeName);
+			DocumentType docType = Environment.Instance.DocumentTypes.FindByName(doc.DocumentTypeName);
 			if(docType==null)
 				throw new Exception("Не найден тип документа '" + doc.DocumentTypeName + "'. Выгрузка не выполнена!");
 			
@@ -1089,19 +1090,19 @@ namespace Alnotor.Connectivity.ExcelCsv
 						{
 							try
 							{
-								if(fi.FieldType==TypeCode.Int32)
+								if(fi.FieldTypeCode == TypeCode.Int32)
 									value = Convert.ToInt32(value,CultureInfo.InvariantCulture);
 								else
-								if(fi.FieldType==TypeCode.Int16)
+								if(fi.FieldTypeCode == TypeCode.Int16)
 									value = Convert.ToInt16(value,CultureInfo.InvariantCulture);
 								else
-								if(fi.FieldType==TypeCode.Single)
+								if(fi.FieldTypeCode == TypeCode.Single)
 									value = Convert.ToSingle(value,CultureInfo.InvariantCulture);
 								else
-								if(fi.FieldType==TypeCode.Double)
+								if(fi.FieldTypeCode == TypeCode.Double)
 									value = Convert.ToDouble(value,CultureInfo.InvariantCulture);
 								else
-								if(fi.FieldType==TypeCode.String)
+								if(fi.FieldTypeCode == TypeCode.String)
 									value = value.ToString();
 							}
 							catch(Exception e)
