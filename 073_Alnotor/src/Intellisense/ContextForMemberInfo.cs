@@ -1,5 +1,4 @@
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Com.Design.Runtime;
 using System;
 using System.Collections.Generic;
 using System.IO;

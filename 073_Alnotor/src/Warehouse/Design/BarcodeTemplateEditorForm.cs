@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Properties;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

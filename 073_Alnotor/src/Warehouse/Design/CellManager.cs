@@ -3,9 +3,6 @@ using System.Windows.Forms;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
-using DevExpress.Skins;
-using Alnotor.Device;
-using Alnotor.Device.Controls;
 using Alnotor.Warehouse;
 
 namespace Alnotor.Warehouse.Design

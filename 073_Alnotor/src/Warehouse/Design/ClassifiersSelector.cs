@@ -8,8 +8,6 @@ using System.Drawing.Design;
 namespace Alnotor.Warehouse.Design
 {
 	using PropertyGrid;
-	using Script;
-	using Controls;
 	using EnvPropertyGrid;
 
 	internal class ClassifiersSelector : ObjectSelectorEditor

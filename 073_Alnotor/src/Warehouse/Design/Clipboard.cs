@@ -6,7 +6,6 @@ using System.Reflection;
 
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 

@@ -7,7 +7,6 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using Alnotor.Device.Controls;
 using Alnotor.Warehouse;
 
 namespace Alnotor.Warehouse.Design

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using Alnotor;
 using Alnotor.Connectivity;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Design.Checking;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {

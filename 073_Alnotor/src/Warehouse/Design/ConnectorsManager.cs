@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using DevExpress.XtraTreeList.Nodes;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {

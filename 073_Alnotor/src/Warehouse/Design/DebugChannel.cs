@@ -1,4 +1,3 @@
-using Alnotor.DataCollection.Remoting;
 
 namespace Alnotor.Warehouse.Design
 {

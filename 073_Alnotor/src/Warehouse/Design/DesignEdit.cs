@@ -1,6 +1,5 @@
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using Alnotor.Warehouse.Data;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Alnotor.Warehouse;
 using Alnotor.GlyphDesigner;
-using Alnotor.Reporting;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Com.Design;
-using Alnotor.Warehouse.Com.Design.MultiLang;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 

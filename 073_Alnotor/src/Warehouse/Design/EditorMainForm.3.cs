@@ -14,17 +14,8 @@ using DevExpress.XtraEditors;
 
 using Alnotor.Warehouse.Com.Design.EnvironmentTree;
 using Alnotor.Warehouse.Com.Design;
-using Alnotor.Warehouse.SerializationHelper;
-using Alnotor.Warehouse.Com.Design.ClassVisualizer;
-using Alnotor.Warehouse.Design.Process;
-using Alnotor.Warehouse.Warehouses;
 using Alnotor.Warehouse.Com;
-using Alnotor.CommonClasses;
 using Alnotor.Warehouse.Com.Design.Forms;
-using Alnotor.Warehouse.CommandLine;
-using Alnotor.Warehouse.Utils.ResourcesViewer;
-using Alnotor.Warehouse.Utils;
-using Alnotor.Warehouse.Design.Dialogs;
 using Alnotor.CompactForms;
 
 namespace Alnotor.Warehouse.Design

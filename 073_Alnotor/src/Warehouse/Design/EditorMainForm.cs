@@ -13,14 +13,7 @@ using System.Threading;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Alnotor.Lib;
-using Alnotor.Warehouse.Eventing;
 using Alnotor.Warehouse.Com.Design;
-using Alnotor.Warehouse.Content;
-using Alnotor.Warehouse.Studio;
-using Alnotor.ZalvaVik.ComConnector;
-using Alnotor.Warehouse.Mobile;
-using Alnotor.Warehouse.Security;
 using Alnotor.Warehouse.Com.Security;
 
 namespace Alnotor.Warehouse.Design

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Alnotor.GlyphDesigner;
 using Alnotor.GlyphDesigner.Editor;
 using Alnotor.Infrastructure;
-using Alnotor.Warehouse.Configuration;
 using DevExpress.XtraTreeList.Nodes;
 using MultiLang;
 using System.IO;

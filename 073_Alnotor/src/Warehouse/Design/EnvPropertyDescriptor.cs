@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Special.Design;
 using Alnotor;
-using Alnotor.UI;
 using Alnotor.Warehouse;
 
 namespace Alnotor.Warehouse.Design

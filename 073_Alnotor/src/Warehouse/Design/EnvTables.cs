@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Configuration;
 using DevExpress.XtraTreeList.Nodes;
 using MultiLang;
 using Alnotor.Warehouse.Plugins;

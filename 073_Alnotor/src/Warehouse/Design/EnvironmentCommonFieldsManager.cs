@@ -1,7 +1,6 @@
 using DevExpress.XtraTreeList;
 
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {

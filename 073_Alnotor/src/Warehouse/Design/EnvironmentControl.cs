@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
@@ -21,7 +20,6 @@ using Alnotor.Warehouse;
 using Alnotor.Warehouse.Com.Design;
 using Alnotor.Warehouse.Com.Design.Forms;
 using Alnotor.Warehouse.Com.Design.EnvironmentTree;
-using Alnotor.Warehouse.Com.Metadata;
 
 namespace Alnotor.Warehouse.Design
 {

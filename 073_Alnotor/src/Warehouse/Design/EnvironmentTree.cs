@@ -6,9 +6,6 @@ using System.Media;
 using Special.CommonClasses;
 using System.Drawing;
 using DevExpress.XtraTreeList.Nodes;
-using Alnotor.Links;
-using Alnotor.Warehouse.Editor;
-using Alnotor.Warehouse.ExternalApi;
 using System.Xml.Serialization;
 using System.IO;
 

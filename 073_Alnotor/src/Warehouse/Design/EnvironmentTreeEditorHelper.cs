@@ -3,7 +3,6 @@ using System.Linq;
 using DevExpress.XtraTreeList;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.Container;
 using Alnotor.Warehouse;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;

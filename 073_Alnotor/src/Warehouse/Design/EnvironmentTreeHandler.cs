@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Handler;
 using DevExpress.Utils;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList.ViewInfo;

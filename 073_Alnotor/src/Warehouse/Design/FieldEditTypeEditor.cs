@@ -11,7 +11,6 @@ using System.CodeDom.Compiler;
 using System.Resources;
 
 using Special.Design;
-using Special.Datasets;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -6,7 +6,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using System.Windows.Forms;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Com.Design.MultiLang;
 using Alnotor.Warehouse.Com.Design.Forms;
 
 namespace Alnotor.Warehouse.Design

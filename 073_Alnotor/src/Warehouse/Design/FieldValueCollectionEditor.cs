@@ -4,14 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using DynamicParser.Datasets;
 
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.IO;
 using Alnotor.Warehouse.Design;
 
 using Special.Design;
-using Special.Datasets;
 using System.Drawing.Design;
 
 namespace Alnotor.Warehouse.Design

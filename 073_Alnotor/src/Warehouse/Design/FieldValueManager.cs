@@ -2,7 +2,6 @@ using System;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Com.Design.MultiLang;
 
 namespace Alnotor.Warehouse.Design
 {

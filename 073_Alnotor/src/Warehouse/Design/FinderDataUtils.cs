@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Alnotor.Warehouse.Com.Design.EnvironmentTree;
-using Alnotor.Warehouse.Com.Design.EnvironmentTree.Nodes;
 
 
 namespace Alnotor.Warehouse.Design

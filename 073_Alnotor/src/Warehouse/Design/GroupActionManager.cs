@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraTreeList.Nodes;
 using Alnotor.Warehouse.Com.Design;
-using Alnotor.Warehouse.Com.Design.MultiLang;
 using Alnotor.Warehouse.Com.Design.Forms;
 
 namespace Alnotor.Warehouse.Design

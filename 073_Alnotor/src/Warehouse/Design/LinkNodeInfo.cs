@@ -3,7 +3,6 @@
 using System;
 using System.Reflection;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Actions;
 
 #endregion
 

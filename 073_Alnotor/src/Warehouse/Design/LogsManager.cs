@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml.Serialization;
-using Alnotor.ZalvaVik.ComConnector;
 
-using MultiLang = Alnotor.Localization;
 
 namespace Alnotor.Warehouse.Design
 {

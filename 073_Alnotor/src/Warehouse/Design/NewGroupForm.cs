@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Alnotor.Security;
-using Alnotor.Warehouse.Control;
 using MultiLang;
 
 namespace Alnotor.Warehouse.Design

@@ -12,7 +12,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
-using Alnotor.MultiLang;
 
 namespace Alnotor.Warehouse.Design
 {	

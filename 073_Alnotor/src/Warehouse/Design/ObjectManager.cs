@@ -11,7 +11,6 @@ using DevExpress.XtraTreeList.Nodes;
 using System.Runtime.InteropServices;
 
 using Alnotor.Warehouse;
-using DevExpress.XtraTreeList.Handler;
 
 namespace Alnotor.Warehouse.Design
 {

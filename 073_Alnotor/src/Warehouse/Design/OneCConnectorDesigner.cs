@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 
 using System;
-using Alnotor.Connectivity.DBMSOneC;
 
 namespace Alnotor.Warehouse.Design
 {

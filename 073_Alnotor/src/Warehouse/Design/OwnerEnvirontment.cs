@@ -2,7 +2,6 @@ using DevExpress.XtraTreeList.Nodes;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using Alnotor.DataCollection;
-using DevExpress.XtraEditors.Container;
 
 namespace Alnotor.Warehouse.Design
 {

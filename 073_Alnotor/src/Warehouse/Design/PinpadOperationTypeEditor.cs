@@ -1,6 +1,5 @@
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Design.DocumentDesigner.CollectionsEditor;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 

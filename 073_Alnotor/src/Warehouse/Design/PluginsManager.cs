@@ -2,7 +2,6 @@
 
 using System;
 using System.Windows.Forms;
-using Alnotor.Warehouse.Design.Controls;
 using DevExpress.XtraTreeList.Nodes;
 using MultiLang;
 

@@ -8,7 +8,6 @@ using MultiLang;
 using System.Drawing.Printing;
 using System.IO;
 using System.Windows.Forms;
-using Alnotor.ZalvaVik.Printing;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {

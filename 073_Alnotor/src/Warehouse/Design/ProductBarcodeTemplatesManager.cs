@@ -7,7 +7,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
-using Alnotor.Warehouse.Design.Properties;
 using Alnotor.Warehouse;
 using System.Xml.XPath;
 using System.Xml.Schema;

@@ -5,7 +5,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {

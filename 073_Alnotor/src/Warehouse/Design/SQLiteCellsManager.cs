@@ -1,10 +1,8 @@
 using System;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Design.Properties;
 using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
-using Alnotor.Warehouse.DataCollection;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
-using Alnotor.Warehouse.Design.DocumentDesigner.CollectionsEditor;
 
 namespace Alnotor.Warehouse.Design
 {

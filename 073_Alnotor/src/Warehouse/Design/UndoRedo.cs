@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.Data;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;

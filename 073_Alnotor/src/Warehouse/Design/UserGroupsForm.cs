@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Alnotor.Controls;
-using Alnotor.Warehouse.Com.Design.Properties;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
@@ -15,7 +13,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
-using Alnotor.MultiLang;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -7,7 +7,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 
 using Alnotor.Warehouse;
-using Alnotor.Device.Controls;
 
 namespace Alnotor.Warehouse.Design
 {

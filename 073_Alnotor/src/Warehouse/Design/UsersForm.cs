@@ -14,11 +14,7 @@ using System.Data.SqlClient;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraGrid.Views.Base.Selection;
-using DevExpress.XtraGrid.Views.Base.ViewInfo;
-using DevExpress.XtraGrid.Views.Base.ViewsPrinting;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Printing;
 using System.Collections;
 using Alnotor.Security;
 

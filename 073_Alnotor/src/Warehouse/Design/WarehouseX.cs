@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Alnotor.Device.Hardware;
-using Alnotor.Reports.Schemes.Dispatcher;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Print;
 using Special.Design;
 using System.Windows.Forms.Design;
 using Alnotor.Diagnostics;
-using Alnotor.Diagnostics.Design;
-using Alnotor.Warehouse.Errors;
 using System.Xml.Schema;
 
 namespace Alnotor.Warehouse.Design

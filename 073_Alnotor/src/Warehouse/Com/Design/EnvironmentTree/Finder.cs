@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Alnotor.Network;
-using Alnotor.SL.ServerTasks;
 using Alnotor.Warehouse.Com.Design.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList.Nodes;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Alnotor.Localization;
 using MultiLang;
 
 namespace Alnotor.Warehouse.Com.Design.Forms
