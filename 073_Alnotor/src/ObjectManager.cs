@@ -169,7 +169,7 @@ namespace Alnotor
         /// The lookup is on the runtime type and includes static and non-public fields. Private
         /// fields declared in base classes are not found by these flags.
         /// </summary>
-        static FieldInfo GetField(ref object objObject, string strFieldName)
+        static System.Reflection.FieldInfo GetField(ref object objObject, string strFieldName)
         {
             Type typeObject = objObject.GetType();
             FieldInfo fld = typeObject.GetField(strFieldName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);

@@ -106,6 +106,13 @@ namespace DevExpress.XtraBars.Docking
 
 		public override string Text { get { return caption.Text; } set { caption.Text = value; base.Text = value; } }
 
+		/// <summary>Keeps the caption docked first (at the back), so a filling container lays out below it.</summary>
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			if (e.Control != caption) caption.SendToBack();
+		}
+
 		public new DockingStyle Dock
 		{
 			get { return dock; }

@@ -25,7 +25,7 @@ namespace Alnotor.Intellisense
 		/// </summary>
 		/// <param name="assignEditMode">Flag that the LoadDocument are in edit mode</param>
 		/// <param name="аction">Card Type</param>
-		public ForLoadDocumentData(bool assignEditMode, Action аction, StringTemplatesLoader st)
+		public ForLoadDocumentData(bool assignEditMode, Alnotor.Warehouse.Action аction, StringTemplatesLoader st)
 		{
 			// Setting IsServerContext through the property also sets contextInfo, so it must go
 			// through the setter and not the field.
@@ -37,7 +37,7 @@ namespace Alnotor.Intellisense
 		}
 		private StringTemplatesLoader StringTemplatesLoader { get { return this.st; } }
 		public bool AssignEditMode { get; set; }
-		public Action Action { get; set; }
+		public Alnotor.Warehouse.Action Action { get; set; }
 		internal IActivity DocType { get; private set; }
 		internal EnvironmentHost Host { get; private set; }
 		public IntellisenseManager Manager { get; set; }

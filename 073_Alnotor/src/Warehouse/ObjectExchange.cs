@@ -465,7 +465,7 @@ namespace Alnotor.Warehouse
                 return true;
             if (obj is DateTime)
                 return true;
-            if (obj is Warehouse.Design.Debugger.ObjectType)
+            if (obj is Alnotor.Warehouse.Design.Debugger.ObjectType)
                 return true;
             if (obj is DocumentLines)
                 return true;

@@ -7,8 +7,6 @@ using System.Drawing.Design;
 
 namespace Alnotor.Warehouse.Design
 {
-	using PropertyGrid;
-	using EnvPropertyGrid;
 
 	internal class ClassifiersSelector : ObjectSelectorEditor
 	{

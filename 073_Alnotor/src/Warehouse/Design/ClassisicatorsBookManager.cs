@@ -4,7 +4,7 @@ namespace Alnotor.Warehouse.Design
 {
 	class ClassisicatorsBookManager : EnvObjectManager
 	{
-		public ClassisicatorsBookManager(Warehouse.ClassificatorsBook clsBook, EnvironmentHost host)
+		public ClassisicatorsBookManager(Alnotor.Warehouse.ClassificatorsBook clsBook, EnvironmentHost host)
 			: base(clsBook, host)
 		{
 		}

@@ -16,7 +16,6 @@ using Alnotor.Infrastructure;
 using DevExpress.XtraTreeList.Nodes;
 using Diff.Net;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.EnvironmentFiles;
 using Alnotor.DataCollection.Xml;
 using System.Xml;
 using Alnotor.DataCollection.DataAccess;
@@ -177,7 +176,7 @@ namespace Alnotor.Warehouse.Design
             DevExpress.XtraBars.BarSubItem addItemsSubItem = new DevExpress.XtraBars.BarSubItem();
 
 
-            return new Warehouse.Design.CommandsManager(
+            return new Alnotor.Warehouse.Design.CommandsManager(
                           barManager
                         , bar1, lookupBar
                         , historyBar, actionsBar, standardToolsBar

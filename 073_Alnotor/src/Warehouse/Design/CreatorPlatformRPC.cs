@@ -1,3 +1,4 @@
+using Alnotor.Warehouse.Compact;
 namespace Alnotor.Warehouse.Design
 {
 	public class CreatorPlatformRPC

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.Threading.Tasks;
 using ServerRPC;
-
+using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using ServerRPC;
+using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse.Design
 {

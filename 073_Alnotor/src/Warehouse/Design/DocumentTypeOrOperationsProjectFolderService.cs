@@ -1,5 +1,4 @@
 using Alnotor.Infrastructure;
-using Alnotor.Warehouse.EnvironmentFiles;
 using DevExpress.XtraTreeList.Nodes;
 using MultiLang;
 using System;

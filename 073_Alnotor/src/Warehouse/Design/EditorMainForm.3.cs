@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Alnotor.Log;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
@@ -58,16 +57,7 @@ namespace Alnotor.Warehouse.Design
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
-		public enum DebugDevice
-		{
-			None = 0,
-			WinClient,
-			ActiveSync,
-			Server
-		}
-
 		private static EnvPropertyGrid mainPropertyGrid = null;
-		private static bool openWithoutSelectionServer = false;
 		private static string formText = MultiLang.TR.Translate("BLI11Q-1938", "Metadata Editor");
 
 		/// <summary>

@@ -15,7 +15,7 @@ namespace Alnotor.Warehouse.Design
 		/// Grid wrapper for the environment: masks secrets, hides handler properties, and exposes
 		/// Id and the owner machine name only in advanced mode.
 		/// </summary>
-		public EnvDesigner(Warehouse.Environment env, EnvironmentHost host)
+		public EnvDesigner(Alnotor.Warehouse.Environment env, EnvironmentHost host)
 		{
 			this.env = env;
 		    this.envHost = host;
@@ -168,7 +168,7 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>
 		/// Environment
 		/// </summary>
-		private Warehouse.Environment env;
+		private Alnotor.Warehouse.Environment env;
 	    private EnvironmentHost envHost;
 		#endregion
     }

@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse.Design
 	/// Panel that evaluates expressions or templates against the connected device session and lists
 	/// each distinct text once in the result grid.
 	/// </summary>
-	public class EvaluateControl : UserControl
+	public partial class EvaluateControl : UserControl
 	{
 		/// <summary>
 		/// One entry per distinct expression text; the evaluate type used first is kept in the

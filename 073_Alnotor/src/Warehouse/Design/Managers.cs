@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse.Design
         {
             get
             {
-                Warehouse.IExtEditable ee = this.Object as Warehouse.IExtEditable;
+                Alnotor.Warehouse.IExtEditable ee = this.Object as Alnotor.Warehouse.IExtEditable;
                 if (ee == null)
                     return String.Empty;
                 else
@@ -62,7 +62,7 @@ namespace Alnotor.Warehouse.Design
             }
             set
             {
-                Warehouse.IExtEditable ee = this.Object as Warehouse.IExtEditable;
+                Alnotor.Warehouse.IExtEditable ee = this.Object as Alnotor.Warehouse.IExtEditable;
                 if (ee == null)
                     return;
                 else

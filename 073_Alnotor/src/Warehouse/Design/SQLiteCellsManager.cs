@@ -12,7 +12,7 @@ namespace Alnotor.Warehouse.Design
 	/// </summary>
 	class SQLiteCellsManager : EnvObjectManager
 	{
-		private Warehouse.Warehouse _warehouse;
+		private Alnotor.Warehouse.Warehouse _warehouse;
 
 		public override bool CanBeCopied
 		{
@@ -34,7 +34,7 @@ namespace Alnotor.Warehouse.Design
 		/// The base object is a new empty collection; the cells come from the warehouse and the
 		/// connector.
 		/// </summary>
-		public SQLiteCellsManager(Warehouse.Warehouse warehouse, EnvironmentHost host) : base(new Warehouse.CellCollection(), host)
+		public SQLiteCellsManager(Alnotor.Warehouse.Warehouse warehouse, EnvironmentHost host) : base(new Warehouse.CellCollection(), host)
 		{
 			_warehouse = warehouse;
 		}

@@ -13,7 +13,7 @@ using System.Collections;
 using DorriZa.SyntaxHighlightingTextBox;
 using System.Linq;
 using System.Diagnostics;
-using Debugger = Alnotor.Warehouse.Debugger;
+using Debugger = Alnotor.Warehouse.Design.Debugger;
 using Alnotor.Intellisense;
 using System.IO;
 using System.Text.RegularExpressions;

@@ -638,7 +638,7 @@ namespace Alnotor.Warehouse.Design
 
 		internal EnvironmentHost envHost;
 		private Warehouse.StorageConnector connector;
-		private Warehouse.Environment envr;
+		private Alnotor.Warehouse.Environment envr;
 		/// <summary>
 		/// Cached count of users whose `GroupId` equals the group's Id. -1 marks "not cached yet".
 		/// The first call only creates the empty cache and then counts. Example: with users in
@@ -1161,7 +1161,7 @@ namespace Alnotor.Warehouse.Design
 					{
 						var whs = data as Warehouse.WarehouseCollection;
 
-						var freeWhs = envr.Warehouses.Cast<Warehouse.Warehouse>().Where(w => !whs.Contains(w));
+						var freeWhs = envr.Warehouses.Cast<Alnotor.Warehouse.Warehouse>().Where(w => !whs.Contains(w));
 
 						if (freeWhs == null || freeWhs.Count() == 0)
 						{
@@ -1179,7 +1179,7 @@ namespace Alnotor.Warehouse.Design
 						{
 							whs.Add(dialog.Result);
 							// The warehouse Ids are stored as a single string joined with '|'.
-							user.WarehouseIdsString = string.Join("|", whs.Cast<Warehouse.Warehouse>().Select(w => w.Id).ToArray());
+							user.WarehouseIdsString = string.Join("|", whs.Cast<Alnotor.Warehouse.Warehouse>().Select(w => w.Id).ToArray());
 						}
 					}
 					

@@ -3,6 +3,7 @@ using System.Threading;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Diagnostics;
+using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		#region Additional fields for Operations
 
 		TreeListNode targetNode;
-		Warehouse.Design.EnvironmentHost Host;
+		Alnotor.Warehouse.Design.EnvironmentHost Host;
 		string directionName;
 		Action<OperationReferencesControl> AddOperationReferences;
 
@@ -52,17 +52,17 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		/// node. Ancestors without a manager or object are skipped. For example, Root &gt; Doc &gt;
 		/// Step gives "Doc\Step".
 		/// </summary>
-		string GetDisplayText(TreeListNode node, Warehouse.Design.IObjectManager om)
+		string GetDisplayText(TreeListNode node, Alnotor.Warehouse.Design.IObjectManager om)
 		{
-			StringBuilder result = new StringBuilder(Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(om));
+			StringBuilder result = new StringBuilder(Alnotor.Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(om));
 			node = node.ParentNode;
 			while (node != null)
 			{
-				if (node.Tag is Warehouse.Design.EnvironmentManager)
+				if (node.Tag is Alnotor.Warehouse.Design.EnvironmentManager)
 					break;
-				Warehouse.Design.IObjectManager ioManager = null;
+				Alnotor.Warehouse.Design.IObjectManager ioManager = null;
 				if (GetOm(node, out ioManager))
-					result.Insert(0, Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(ioManager) + @"\");
+					result.Insert(0, Alnotor.Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(ioManager) + @"\");
 				node = node.ParentNode;
 			}
 			return result.ToString();
@@ -75,23 +75,23 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		List<FindItem> result = new List<FindItem>();
 
 		#region find operations
-		internal FinderDirections(TreeListNode targetNode, Warehouse.Design.EnvironmentHost Host, Action<OperationReferencesControl> AddOperationReferences)
+		internal FinderDirections(TreeListNode targetNode, Alnotor.Warehouse.Design.EnvironmentHost Host, Action<OperationReferencesControl> AddOperationReferences)
 		{
 			this.targetNode = targetNode;
 			this.Host = Host;
 			// The target node must hold an Operation; its Name is the string that every reference
 			// is matched against.
-			Operation op = (Operation)Warehouse.Design.CompareConfigForm.GetNodeValue(Host, targetNode);
+			Operation op = (Operation)Alnotor.Warehouse.Design.CompareConfigForm.GetNodeValue(Host, targetNode);
 			this.directionName = op.Name;
 			this.AddOperationReferences = AddOperationReferences;
 		}
 
 		#region Build Popup
-		public static void BuildPopup(PopupMenu popupMenu, Warehouse.Design.EnvironmentHost Host, TreeListNode targetNode, BarManager barManager, Action<OperationReferencesControl> AddOperationReferences)
+		public static void BuildPopup(PopupMenu popupMenu, Alnotor.Warehouse.Design.EnvironmentHost Host, TreeListNode targetNode, BarManager barManager, Action<OperationReferencesControl> AddOperationReferences)
 		{
 			// The menu item is added only for operation nodes, which also guarantees the cast in
 			// the constructor.
-			if (!(targetNode.Tag is Warehouse.Design.OperationManager))
+			if (!(targetNode.Tag is Alnotor.Warehouse.Design.OperationManager))
 				return;
 			FinderDirections finder = new FinderDirections(targetNode, Host, AddOperationReferences);
 			popupMenu.Manager.BeginInit();
@@ -118,7 +118,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			// An empty result gives a message box instead of an empty grid.
 			if (result.Count > 0)
 			{
-				Warehouse.Design.SelectorNode selector = new Warehouse.Design.SelectorNode(Host);
+				Alnotor.Warehouse.Design.SelectorNode selector = new Alnotor.Warehouse.Design.SelectorNode(Host);
 				OperationReferencesControl referencesControl = new Design.Forms.OperationReferencesControl(result, selector.SelectNode);
 				AddOperationReferences(referencesControl);
 			}
@@ -162,7 +162,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			var node = targetNode.ParentNode;
 			while (node != null)
 			{
-				if (node.Tag is Warehouse.Design.EnvironmentManager)
+				if (node.Tag is Alnotor.Warehouse.Design.EnvironmentManager)
 					return node;
 				node = node.ParentNode;
 			}
@@ -174,7 +174,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			result.Add(new FindItem(Node, DisplayName, PropertyName));
 		}
 
-		void AppendNode(TreeListNode node, Warehouse.Design.IObjectManager om)
+		void AppendNode(TreeListNode node, Alnotor.Warehouse.Design.IObjectManager om)
 		{
 			var obj = om.Object;
 			#region Procedures
@@ -219,7 +219,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			#endregion
 		}
 
-		bool GetOm(TreeListNode node, out Warehouse.Design.IObjectManager om)
+		bool GetOm(TreeListNode node, out Alnotor.Warehouse.Design.IObjectManager om)
 		{
 			om = Host.GetManager(node);
 			if (om != null && om.Object != null)
@@ -237,7 +237,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			while (node != null)
 			{
 				#region
-				Warehouse.Design.IObjectManager om = null;
+				Alnotor.Warehouse.Design.IObjectManager om = null;
 				if (GetOm(node, out om))
 				{
 					// The target itself counts only when it is not first among its siblings and
@@ -251,7 +251,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 							var action = (Action)obj;
 							if (action.NextDirection == "")
 							{
-								AppendResult(node, Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(om), "NextDirection");
+								AppendResult(node, Alnotor.Warehouse.Design.CompareConfigForm.GetDisplayTextOrDocumentTypeName(om), "NextDirection");
 							}
 						}
 					}
@@ -275,7 +275,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			while (node != null)
 			{
 				#region
-				Warehouse.Design.IObjectManager om = null;
+				Alnotor.Warehouse.Design.IObjectManager om = null;
 				if (GetOm(node, out om))
 				{
 					var obj = om.Object;
@@ -296,13 +296,13 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			}
 		}
 
-		internal static Connectivity.ServerOperationConnector FindServerOperationConnector(Warehouse.Design.EnvironmentHost envHost)
+		internal static Alnotor.Connectivity.ServerOperationConnector FindServerOperationConnector(Alnotor.Warehouse.Design.EnvironmentHost envHost)
 		{
 			var docType = envHost.DocumentTypesHost;
 			foreach (var connector in docType.GetConnectors())
 			{
-				if (connector is Connectivity.ServerOperationConnector)
-					return connector as Connectivity.ServerOperationConnector;
+				if (connector is Alnotor.Connectivity.ServerOperationConnector)
+					return connector as Alnotor.Connectivity.ServerOperationConnector;
 			}
 			return null;
 		}
@@ -340,7 +340,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		/// <summary>
 		/// Поиск в таблицах документов
 		/// </summary>
-		internal static List<DocumentTableInfo> FindOperationNameInTables(string operationName, Warehouse.Design.EnvironmentHost envHost)
+		internal static List<DocumentTableInfo> FindOperationNameInTables(string operationName, Alnotor.Warehouse.Design.EnvironmentHost envHost)
 		{
 			var result = new List<DocumentTableInfo>();
 			var env = envHost.LinkEnvironmentWhereChanged();
@@ -370,7 +370,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			if (pos == -1)
 				return method;
 			var soId = method.Substring(0, pos).Trim();
-			if (soId != Connectivity.ServerOperationConnector.ServerOperationConnectorId)
+			if (soId != Alnotor.Connectivity.ServerOperationConnector.ServerOperationConnectorId)
 				return null;
 			return method.Substring(pos + 1).Trim();
 		}
@@ -400,7 +400,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		/// <summary>
 		/// Поиск в таблицах документов
 		/// </summary>
-		internal static void AddOperationNamesInTables(Warehouse.Design.EnvironmentHost envHost, HashSet<string> reachableOperations)
+		internal static void AddOperationNamesInTables(Alnotor.Warehouse.Design.EnvironmentHost envHost, HashSet<string> reachableOperations)
 		{
 			var env = envHost.LinkEnvironmentWhereChanged();
 			#region Проверка в таблицах
@@ -440,7 +440,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 		}
 
 
-		internal static void AddReachableOperationsInTablesAndSOC(Warehouse.Design.EnvironmentHost envHost, HashSet<string> reachableOperations)
+		internal static void AddReachableOperationsInTablesAndSOC(Alnotor.Warehouse.Design.EnvironmentHost envHost, HashSet<string> reachableOperations)
 		{
 			AddOperationNamesInTables(envHost, reachableOperations);
 
@@ -451,13 +451,13 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			AddOperationInServerTasks(reachableOperations, envHost.ServerTasks.Tasks);
 		}
 
-		internal static bool OperationNameInTableMethodExists(string operationName, Warehouse.Design.EnvironmentHost envHost)
+		internal static bool OperationNameInTableMethodExists(string operationName, Alnotor.Warehouse.Design.EnvironmentHost envHost)
 		{
 			var result = FindOperationNameInTables(operationName, envHost);
 			return result.Count > 0;
 		}
 
-		internal static bool FindOperationNameInServerOperationConnector(string operationName, Warehouse.Design.EnvironmentHost envHost, out Connectivity.ServerOperationConnector soc, out string serverProp)
+		internal static bool FindOperationNameInServerOperationConnector(string operationName, Alnotor.Warehouse.Design.EnvironmentHost envHost, out Alnotor.Connectivity.ServerOperationConnector soc, out string serverProp)
 		{
 			soc = FindServerOperationConnector(envHost);
 			serverProp = null;
@@ -476,7 +476,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			return false;
 		}
 
-		internal static void AddOperationNamesInServerOperationConnector(Warehouse.Design.EnvironmentHost envHost, HashSet<string> result)
+		internal static void AddOperationNamesInServerOperationConnector(Alnotor.Warehouse.Design.EnvironmentHost envHost, HashSet<string> result)
 		{
 			if (result == null)
 				result = new HashSet<string>();
@@ -492,22 +492,22 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			}
 		}
 
-		internal static bool FindOperationNameInServerOperationConnector(string operationName, Warehouse.Design.EnvironmentHost envHost)
+		internal static bool FindOperationNameInServerOperationConnector(string operationName, Alnotor.Warehouse.Design.EnvironmentHost envHost)
 		{
-			Connectivity.ServerOperationConnector soc;
+			Alnotor.Connectivity.ServerOperationConnector soc;
 			string property;
 			return FindOperationNameInServerOperationConnector(operationName, envHost, out soc, out property);
 		}
 
 		void AddRefToServerOperation()
 		{
-			Connectivity.ServerOperationConnector soc;
+			Alnotor.Connectivity.ServerOperationConnector soc;
 			string property;
 			if (FindOperationNameInServerOperationConnector(directionName, Host, out soc, out property))
 			{
 				// A reference is listed only when the object has an ObjectManager in the tree.
 				// Otherwise it is silently skipped.
-				var manager = Host.GetManager(soc) as Warehouse.Design.ObjectManager;
+				var manager = Host.GetManager(soc) as Alnotor.Warehouse.Design.ObjectManager;
 				if (manager != null)
 				{
 					var objectNode = manager.ObjectNode;
@@ -521,7 +521,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			var foundTables = FindOperationNameInTables(directionName, Host);
 			foreach (var table in foundTables)
 			{
-				var manager = Host.GetManager(table) as Warehouse.Design.ObjectManager;
+				var manager = Host.GetManager(table) as Alnotor.Warehouse.Design.ObjectManager;
 				if (manager != null)
 				{
 					var objectNode = manager.ObjectNode;
@@ -535,7 +535,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 			FindOperationInServerTasks(directionName, foundServerTask, Host.ServerTasks.Tasks);
 			foreach (var task in foundServerTask)
 			{
-				var manager = Host.GetManager(task) as Warehouse.Design.ObjectManager;
+				var manager = Host.GetManager(task) as Alnotor.Warehouse.Design.ObjectManager;
 				if (manager != null)
 				{
 					var objectNode = manager.ObjectNode;
@@ -554,7 +554,7 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 				// listed once, under its own name.
 				if (directionName == docType.BeforeDocumentOpeningOperation || directionName == docType.OnUploadDocumentToServer)
 				{
-					var docManager = Host.GetManager(docType) as Warehouse.Design.ObjectManager;
+					var docManager = Host.GetManager(docType) as Alnotor.Warehouse.Design.ObjectManager;
 					if (docManager != null)
 					{
 						var objectNode = docManager.ObjectNode;

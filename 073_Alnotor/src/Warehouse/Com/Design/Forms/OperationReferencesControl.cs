@@ -16,7 +16,7 @@ namespace Alnotor.Warehouse.Com.Design.Forms
 		/// DisplayName are shown. The same list instance stays the DataSource so row indices map
 		/// straight into it.
 		/// </summary>
-		public OperationReferencesControl(List<Com.Design.EnvironmentTree.FindItem> items, Action<Warehouse.Com.Design.EnvironmentTree.FindItem> SelectNode)
+		public OperationReferencesControl(List<Com.Design.EnvironmentTree.FindItem> items, Action<Alnotor.Warehouse.Com.Design.EnvironmentTree.FindItem> SelectNode)
 		{
 			InitializeComponent();
 			this.dataGridView1.RowHeadersVisible = false;
@@ -34,7 +34,7 @@ namespace Alnotor.Warehouse.Com.Design.Forms
 			this.SelectNode = SelectNode;
 		}
 
-		public OperationReferencesControl(List<Warehouse.Com.Design.EnvironmentTree.FindItem> items, Action<Warehouse.Com.Design.EnvironmentTree.FindItem> SelectNode, bool useTypeColumn)
+		public OperationReferencesControl(List<Alnotor.Warehouse.Com.Design.EnvironmentTree.FindItem> items, Action<Alnotor.Warehouse.Com.Design.EnvironmentTree.FindItem> SelectNode, bool useTypeColumn)
 			: this(items, SelectNode)
 		{
 			if (useTypeColumn)
