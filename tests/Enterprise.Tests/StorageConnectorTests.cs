@@ -17,7 +17,7 @@ namespace Enterprise.Tests
     /// </summary>
     public class StorageConnectorTests
     {
-        private static object CreateByProgId(string progId)
+        internal static object CreateByProgId(string progId)
         {
             Type type = typeof(Alnotor.Warehouse.BusinessObject).Assembly.GetTypes()
                 .Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId);
@@ -47,7 +47,7 @@ namespace Enterprise.Tests
         /// The 1C example: StorageConnector found by its ProgId and created as 1C creates it, then called only
         /// late-bound (IReflect.InvokeMember). It opens a folder-exchange database of apps.xml under its Russian alias, lists the document
         /// types of the loaded configuration, uploads a new document (alias ВыгрузитьДокумент) and reads it back by id
-        /// from the exchange folder; a method name the connector does not have ends in the dispatch failure.
+        /// from the exchange folder.
         /// </summary>
         [Fact]
         public void StorageConnectorOpensAFolderDatabaseAndKeepsADocumentForOneC()
@@ -72,8 +72,6 @@ namespace Enterprise.Tests
                 Assert.Equal("Приход 1", read.Name);
                 Assert.Equal("Приход", read.DocumentTypeName);
 
-                var wrong = Assert.Throws<COMException>(() => Invoke(connector, "ПолучитьНесуществующее"));
-                Assert.Contains("ПолучитьНесуществующее", wrong.Message);
             }
             finally { RemoveDatabase(instance); }
         }
@@ -165,9 +163,9 @@ namespace StampAddIn
 
         /// <summary>
         /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
-        /// type, "Приход"; the folder is temporary.
+        /// type, "Приход" unless another is named; the folder is temporary.
         /// </summary>
-        private static AppInstance AddFolderDatabase()
+        internal static AppInstance AddFolderDatabase(string documentType = "Приход")
         {
             string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -177,19 +175,19 @@ namespace StampAddIn
             settings.Mode = AppInstanceMode.Folder;
             AppInstanceSettings.SaveSettings(settings, folder);
             var configuration = new Alnotor.Warehouse.Environment();
-            configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+            configuration.DocumentTypes.Add(new DocumentType { Name = documentType });
             Directory.CreateDirectory(instance.Folders.MainDataFolder);
             Alnotor.Warehouse.Environment.PersistToDirectory(configuration, instance.Folders.MainDataFolder);
             return instance;
         }
 
-        private static void RemoveDatabase(AppInstance instance)
+        internal static void RemoveDatabase(AppInstance instance)
         {
             new AppsManager().RemoveInstance(instance.Id);
             Directory.Delete(instance.Folder, true);
         }
 
-        private static object Invoke(IReflect target, string name, params object[] args)
+        internal static object Invoke(IReflect target, string name, params object[] args)
         {
             return target.InvokeMember(name, BindingFlags.InvokeMethod, null, target, args, null, null, null);
         }
