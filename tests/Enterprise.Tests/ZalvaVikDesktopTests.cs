@@ -15,11 +15,20 @@ namespace Enterprise.Tests
         {
             public string Run(string registry)
             {
+                // The variable is the process's: the other tests' registry is put back afterwards.
+                string before = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
                 Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-                var registered = Alnotor.ZalvaVik.Desktop.ForOneC.OneCVersionLocation.GetOneCRegisteredVersion();
-                var platform = Alnotor.ZalvaVik.Desktop.OneCInstance.LoadCurrentPlatform(8, 3);
-                var missingExe = Alnotor.ZalvaVik.Desktop.OneCInstance.LoadCurrentPlatform(8, 2);
-                return registered + "|" + platform.Path + "|" + (missingExe == null);
+                try
+                {
+                    var registered = Alnotor.ZalvaVik.Desktop.ForOneC.OneCVersionLocation.GetOneCRegisteredVersion();
+                    var platform = Alnotor.ZalvaVik.Desktop.OneCInstance.LoadCurrentPlatform(8, 3);
+                    var missingExe = Alnotor.ZalvaVik.Desktop.OneCInstance.LoadCurrentPlatform(8, 2);
+                    return registered + "|" + platform.Path + "|" + (missingExe == null);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", before);
+                }
             }
         }
 
