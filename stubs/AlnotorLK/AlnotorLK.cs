@@ -22,10 +22,7 @@ namespace Alnotor.LK.Authorization
     {
         public AuthorizationOptions(Alnotor.Common.AppSettings.CommonConfig config)
         {
-            Config = config;
         }
-
-        public Alnotor.Common.AppSettings.CommonConfig Config { get; private set; }
     }
 
     public class AuthorizationTables

@@ -18,12 +18,13 @@ namespace Alnotor.Infrastructure.Statistics
 
     public class PocoStatisticConfiguration
     {
+        /// <summary>
+        /// The desktop wizard collects all its statistics (TargetStatisticType.All), so the target selects nothing.
+        /// </summary>
         public PocoStatisticConfiguration(TargetStatisticType target)
         {
-            Target = target;
         }
 
-        public TargetStatisticType Target { get; private set; }
         public IStatisticStorage Storage { get; set; }
         public IEventProcessor EventProcessor { get; set; }
         public bool AutoStart { get; set; }
@@ -104,18 +105,17 @@ namespace Alnotor.Infrastructure.Statistics.Storage
 namespace Alnotor.Infrastructure.Statistics.Storage.SQLite
 {
     /// <summary>
-    /// The statistics file (its path and password) that the session's rows are written to and that is uploaded.
+    /// The statistics file that the session's rows are written to and that is uploaded; its rows are plain text
+    /// lines, so the password protects nothing.
     /// </summary>
     public class SQLiteFile
     {
         public SQLiteFile(string path, string password)
         {
             Path = path;
-            Password = password;
         }
 
         public string Path { get; private set; }
-        public string Password { get; private set; }
     }
 }
 
@@ -136,7 +136,7 @@ namespace Alnotor.Infrastructure.Statistics.Storage.DB
         public void Store(IEvent ev)
         {
             var lines = ev.GetData().OfType<DictionaryData>().Select(d => string.Join("\t",
-                new[] { d.TableName, d.Name }.Concat(d.Values.Select(v => v.Key + "=" + Convert.ToString(v.Value)))));
+                new[] { d.TableName, d.Id == null ? "" : d.Id.Name + "=" + d.Name }.Concat(d.Values.Select(v => v.Key + "=" + Convert.ToString(v.Value)))));
             lock (file)
                 System.IO.File.AppendAllLines(file.Path, lines);
         }
