@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Alnotor.Infrastructure;
 using Alnotor.ZalvaVik.Desktop.Statistics;
 using Alnotor.ZalvaVik.Desktop.Views.OneC;
@@ -44,6 +45,7 @@ namespace Alnotor.ZalvaVik.Desktop
         private readonly Button cancel = new Button { MinWidth = 90, Margin = new Thickness(5) };
         private FrameworkElement page;
         private int step;
+        private readonly EventHandler requerySuggested;
 
         public StartWizard()
         {
@@ -56,7 +58,7 @@ namespace Alnotor.ZalvaVik.Desktop
             cancel.Content = MultiLang.TR.Translate("AV43WQ-287", "Cancel");
             back.Click += (s, e) => GoBack();
             skip.Click += (s, e) => { WasSkipExecuted = true; GoForward(); };
-            forward.Click += (s, e) => GoForward();
+            forward.Click += (s, e) => Forward();
             cancel.Click += (s, e) => Close();
             var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
             buttons.Children.Add(back);
@@ -70,7 +72,14 @@ namespace Alnotor.ZalvaVik.Desktop
             root.Children.Add(buttons);
             root.Children.Add(pageHost);
             Content = root;
+            // A page without INavigationController answers ApplicationCommands.Close: its CanExecute enables Next,
+            // and its Executed hands Close (parameter true) up to the wizard when the step is done.
+            CommandBindings.Add(new CommandBinding(ApplicationCommands.Close, (s, e) => GoForward(), (s, e) => e.CanExecute = true));
             Loaded += (s, e) => { if (page == null) ShowPage(GetPageForward(0, null), true); };
+            // A page's CanExecute changes (a choice made, a base picked) re-enable Next; the command manager keeps
+            // its handlers weakly, so the window holds this one.
+            requerySuggested = UpdateButtons;
+            CommandManager.RequerySuggested += requerySuggested;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -82,7 +91,7 @@ namespace Alnotor.ZalvaVik.Desktop
         }
 
         /// <summary>
-        /// Set by Skip for the step it moves on; the next page sees it in DoSomethingBeforeForward.
+        /// Set by Skip for the step it moves on; the page being left sees it in DoSomethingBeforeForward.
         /// </summary>
         public bool WasSkipExecuted { get; private set; }
 
@@ -110,7 +119,12 @@ namespace Alnotor.ZalvaVik.Desktop
         private bool forwardEnabled = true;
         public virtual bool ForwardEnabled
         {
-            get { return forwardEnabled && (Navigation == null || Navigation.ForwardEnabled || Navigation.FinishEnabled); }
+            get
+            {
+                if (Navigation == null)
+                    return forwardEnabled && (page == null || ApplicationCommands.Close.CanExecute(null, page));
+                return forwardEnabled && (Navigation.ForwardEnabled || Navigation.FinishEnabled);
+            }
             set { forwardEnabled = value; OnPropertyChanged("ForwardEnabled"); }
         }
 
@@ -166,8 +180,21 @@ namespace Alnotor.ZalvaVik.Desktop
             return new InstallDevicePage(this);
         }
 
+        private int forwardCalls;
+
+        private void Forward()
+        {
+            int calls = forwardCalls;
+            // The page does its step's work in its Close handler; one that only allows Close is moved on from here.
+            if (Navigation == null && page != null)
+                ApplicationCommands.Close.Execute(null, page);
+            if (calls == forwardCalls)
+                GoForward();
+        }
+
         private void GoForward()
         {
+            forwardCalls++;
             if (IsFinish())
             {
                 WizardStatistics.Finish(WizardStatistics.FinishStatus.Finished);
@@ -176,7 +203,7 @@ namespace Alnotor.ZalvaVik.Desktop
             }
             var navigation = Navigation;
             // A page that starts work of its own before moving on (a sign-in, a save) keeps the wizard on it.
-            if (navigation != null && !WasSkipExecuted && navigation.DoSomethingBeforeForward())
+            if (navigation != null && navigation.DoSomethingBeforeForward() && !WasSkipExecuted)
                 return;
             if (!WasSkipExecuted && !CanForward(page))
                 return;
@@ -223,6 +250,11 @@ namespace Alnotor.ZalvaVik.Desktop
                 navigation.OnPropertiesChanged = UpdateButtons;
                 navigation.RefreshOnShow();
             }
+            UpdateButtons();
+        }
+
+        private void UpdateButtons(object sender, EventArgs e)
+        {
             UpdateButtons();
         }
 
