@@ -22,6 +22,32 @@ namespace Alnotor.Security
 		Observer = 4,
 
 		DatabaseManager = 5,
+
+		// Roles the data server's [AuthorizationPermit] attributes (114) and its predefined principals name; no part
+		// gives their numbers. A principal passes a method when its role's name is one the method permits.
+		Manager = 6,
+		Operator = 7,
+		Mobile = 8,
+		Admins = 9,
+		Supervisors = 10,
+		DataExchange = 11,
+		WarehouseSupport = 12,
+		WarehouseWorker = 13,
+		LoginOnly = 14,
+		Logon = 15,
+		Read = 16,
+		Administration = 17,
+		Service = 18,
+		Guest = 19,
+		Administrators = 20,
+		Workers = 21,
+		Selector = 22,
+		Users = 23,
+		AdministratorGroup = 24,
+		Login = 25,
+		ContentManager = 26,
+		System = 27,
+		Admin = 28,
 	};
 
 	public interface IUserAuthenticateClient

@@ -5,20 +5,13 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.IO;
-using Alnotor.CommandLine;
 using Alnotor.Connectivity.OneC;
-using Alnotor.Connectivity.OneC.AccessToProducts;
-using Alnotor.Connectivity.OneC.Cache;
-using Alnotor.Connectivity.OneC.Configuration;
-using Alnotor.Connectivity.OneC.SharedDriver;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Infrastructure;
 using Alnotor.Licensing;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Documents;
-using Alnotor.Warehouse.Documents.Types;
 using Alnotor.Warehouse.Plugins;
 
 namespace Alnotor.Connectivity

@@ -2,12 +2,8 @@ using System.ComponentModel;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Web.Services.Description;
-using Alnotor.Connectivity.Remote;
-using Alnotor.Cryptography;
 using Alnotor.Parsing;
-using Alnotor.CommandLine;
 using Alnotor.Barcoding;
-using Alnotor.Connectivity.InFileStates;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 

@@ -1,4 +1,5 @@
 using System;
+using PrintingService = Alnotor.Infrastructure.PrintingService;
 using System.Collections;
 using System.Collections.Generic;
 using System.Configuration;
@@ -8,14 +9,11 @@ using System.Web.Services;
 using Alnotor.Licensing;
 using Alnotor.Security;
 using Alnotor.Warehouse.DataService.Authorization;
-using Alnotor.Warehouse.WebViews;
 using Alnotor.Warehouse.Scheduler;
 using Alnotor.Infrastructure;
-using Alnotor.Provider.OneC;
 
 namespace Alnotor.Warehouse
 {
-    [WebServiceAttribute(Namespace = "http://dataservice.example/EasyWarehouse")]
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1724:TypeNamesShouldNotMatchNamespaces", Justification = "Back compatibility")]
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "")]
     public partial class DataStorage : System.Web.Services.WebService

@@ -11,26 +11,15 @@ using System.Net.Security;
 using System.Security.Cryptography;
 using System.Web.Configuration;
 
-using Alnotor.SystemStartup;
 using Alnotor.Collections;
 using Alnotor.Warehouse;
-using Alnotor.FileProcessor;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Infrastructure;
-using Alnotor.Tasks;
-using Alnotor.Tasks.WebClient;
 using Alnotor.Warehouse.DataService;
-using Alnotor.Warehouse.MobileJobs;
-using Alnotor.Diagnostics;
 using Alnotor.Hosting;
 using Alnotor.Security;
 
-using Alnotor.Warehouse.DataService.Diagnostics;
 using Alnotor.Warehouse.DataService.Authorization;
-using Alnotor.Warehouse.DataService.ExchangeLog;
-using Alnotor.Reporting.Renderer;
-using Alnotor.Warehouse.MobileJobs.Models;
-using Alnotor.Warehouse.DataService.MobileJobs.ReportFolder;
 using Alnotor.Warehouse.SQLite;
 
 namespace Alnotor.Warehouse

@@ -13,10 +13,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using Alnotor;
 using Alnotor.Parsing;
 using Alnotor.Security;
-using Alnotor.Warehouse.DataService.ExchangeOneC;
-using Alnotor.Warehouse.DataService.ServerEventsSupport;
 using Alnotor.Warehouse.DataService.Authorization;
-using Alnotor.DataCollection.DeviceConfigurationBase;
 using Alnotor.Hosting;
 
 using Alnotor.Warehouse.DataService;

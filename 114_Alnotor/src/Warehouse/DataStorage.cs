@@ -34,7 +34,7 @@ namespace Alnotor.Warehouse
 	/// <summary>
 	/// Представляет сервер данных системы WH32.Net
 	/// </summary>
-	[System.Web.Services.WebService(Namespace = "http://vendor.example/EasyWarehouse")]
+	[System.Web.Services.WebService(Namespace = "http://alnotor.ru/EasyWarehouse")]
 	public partial class DataStorage : System.Web.Services.WebService
 	{
         private void cctorDataStorage()

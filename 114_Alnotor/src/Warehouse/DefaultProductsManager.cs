@@ -220,6 +220,77 @@ namespace Alnotor.Warehouse
             AddToCache(product);
         }
 
+        // The lookups ProductsManager hands on (written from its calls): the products book of the database.
+
+        public Product FindById(string productId)
+        {
+            return ProductsBook.Products.FindById(productId);
+        }
+
+        public Product FindByIndex(int index)
+        {
+            return index < ProductsBook.Products.Count ? ProductsBook.Products[index] : null;
+        }
+
+        public int FindIndexByProductId(string productId)
+        {
+            return ProductsBook.Products.FindIndexById(productId);
+        }
+
+        public PackedProductCollection FindByMarkingAndId(string code, bool quick, bool onlyBase)
+        {
+            return ProductsBook.Products.FindByMarkingAndId(code, quick, onlyBase);
+        }
+
+        public PackedProductCollection FindByPackingBarcode(string barcode, bool quick, bool withCommonTemplates)
+        {
+            return ProductsBook.Products.FindByPackingBarcode(barcode, quick);
+        }
+
+        public PackedProductCollection FindByPackingBarcode(Alnotor.Barcoding.BarcodeData barcodeData, bool quick, bool withCommonTemplates)
+        {
+            return ProductsBook.Products.FindByPackingBarcode(barcodeData, quick);
+        }
+
+        public ProductCollection FindByBarcode(string barcode)
+        {
+            return ProductsBook.Products.FindByBarcode(barcode);
+        }
+
+        public ProductCollection FindByBarcode(Alnotor.Barcoding.BarcodeData barcodeData)
+        {
+            return ProductsBook.Products.FindByBarcode(barcodeData.BarcodeRaw);
+        }
+
+        public PackedProductCollection FindByQuery(string query)
+        {
+            return ProductsBook.Products.FindByQuery(query);
+        }
+
+        public ProductCollection FindByName(string name)
+        {
+            return ProductsBook.Products.FindByName(name);
+        }
+
+        public ProductCollection FindByMarking(string marking)
+        {
+            return ProductsBook.Products.FindByMarking(marking);
+        }
+
+        /// <summary>
+        /// The packed product of a packing barcode, else of a product barcode; a collection when several match.
+        /// </summary>
+        public object FindEverywhere(Alnotor.Barcoding.BarcodeData barcodeData, string docId = null, DeviceInfo deviceInfo = null, bool ignoreBaseBarcodes = false,
+            bool useCache = true, bool logMissingBarcode = true, bool saveBarcode = false)
+        {
+            PackedProductCollection found = ProductsBook.Products.FindByPackingBarcode(barcodeData, false);
+            if (found == null || found.Count == 0)
+                found = ProductsBook.Products.FindByProductBarcode(barcodeData, false);
+            if (found == null || found.Count == 0)
+                return null;
+            return found.Count == 1 ? (object)found[0] : found;
+        }
+
     }
  
 

@@ -2,11 +2,9 @@ using System;
 using System.Threading;
 using System.Web;
 using Alnotor.Collections;
-using Alnotor.WebServices;
 using Alnotor.Warehouse;
 using Alnotor.Hosting;
 using System.Collections;
-using Alnotor.Warehouse.WMServices;
 
 namespace Alnotor.Warehouse
 {

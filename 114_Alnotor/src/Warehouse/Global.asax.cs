@@ -3,14 +3,12 @@ using System.Configuration;
 using System.ComponentModel;
 using System.Web;
 using System.Web.SessionState;
-using Alnotor.ZalvaVik.Cloud;
 using Alnotor.ZalvaVik.Server;
 using Alnotor.Connectivity;
 using System.Threading;
 using System.IO;
 using Alnotor.DataCollection.DataAccess;
 using System.Configuration.Internal;
-using Alnotor.ZalvaVik.DataService;
 
 namespace Alnotor.Warehouse
 {

@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using Alnotor.Connectivity;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Documents;
-using Alnotor.Warehouse.DocumentViews;
 using Alnotor.Warehouse.Plugins;
-using Alnotor.Warehouse.Rules.Strategy;
 
 namespace Alnotor.Warehouse
 {

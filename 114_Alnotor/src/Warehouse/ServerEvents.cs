@@ -9,10 +9,8 @@ using Alnotor.Collections;
 using Alnotor.Connectivity;
 using Alnotor.Connectivity.OneC;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Attributes;
 using Alnotor.DataCollection.DataAccess;
 using Alnotor.DataCollection.Xml;
-using Alnotor.Warehouse.Common;
 using Alnotor.Parsing;
 
 namespace Alnotor.Warehouse

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Alnotor.SQLServer;
 
 namespace Alnotor.Warehouse
 {

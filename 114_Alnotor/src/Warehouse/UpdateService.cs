@@ -23,7 +23,7 @@ namespace Alnotor.Warehouse
 	/// <summary>
 	/// Сводное описание для UpdateService
 	/// </summary>
-	[WebService(Namespace = "http://alnotor.example/EasyWarehouse")]
+	[WebService(Namespace = "http://alnotor.ru/EasyWarehouse")]
 	public class UpdateService : System.Web.Services.WebService
 	{
 		/// <summary>

@@ -90,6 +90,9 @@ namespace Alnotor.DataCollection
 		ApplicationCommonEntity,
 		User,
 		Element,
-		BusinessObjectsUnsupp
+		BusinessObjectsUnsupp,
+		// Kinds the data server (114) marks its entities with
+		None,
+		ServerEvent
 	}
 }

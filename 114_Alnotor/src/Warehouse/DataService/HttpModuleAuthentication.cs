@@ -174,6 +174,11 @@ namespace Alnotor.Warehouse.DataService
       return _appAuthenticate.Request.ServerVariables["REMOTE_ADDR"];
     }
 
+    public string GetIPAddressForwarder()
+    {
+      return _appAuthenticate.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
+    }
+
     public bool IsInternalSoapAction()
     {
       if (_appAuthenticate == null || _soapActionAuthenticate == null)

@@ -1,8 +1,8 @@
 using System;
+using PrintingService = Alnotor.Infrastructure.PrintingService;
 using System.Web.Services.Protocols;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Printing;
-using Alnotor.Warehouse.Main;
 using Alnotor.Collections;
 
 namespace Alnotor.Warehouse.Managers

@@ -58,7 +58,11 @@ namespace Alnotor.DataCollection.Xml
 		// ignores sets) with it: a nested node read into the existing object, as Content
 		Poly = Content,
 		// 115's Environment marks its ProductSchema with it: one nested node
-		SingleNode = Nested
+		SingleNode = Nested,
+		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
+		// existing object, as Content; its ServerEventsDefaultImpl marks it with OnlyNotEmpty: written like Default
+		Readonly = Content,
+		OnlyNotEmpty = Default
 	}
 	#endregion
 	

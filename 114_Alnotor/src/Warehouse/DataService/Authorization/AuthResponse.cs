@@ -37,6 +37,11 @@ namespace Alnotor.Warehouse.DataService.Authorization
             return new AuthResponse(503, Common.HttpHelper.RESPONSE_STATUS_DESCR_503);
         }
 
+        public static AuthResponse Create_NotFound()
+        {
+            return new AuthResponse(404, "Not Found");
+        }
+
         public static AuthResponse Create_Ok_Description(string description)
         {
             return new AuthResponse(200, description);

@@ -7,7 +7,6 @@ using System.Security.Principal;
 using System.Text;
 using System.Web;
 
-using Alnotor.Infrastructure.Security;
 using Alnotor.Security;
 using Alnotor.Warehouse.Helpers;
 

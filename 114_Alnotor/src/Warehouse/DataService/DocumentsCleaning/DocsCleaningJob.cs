@@ -2,7 +2,6 @@ namespace Alnotor.Warehouse.DataService.DocumentsCleaning
 {
     using System;
     using System.Collections.Generic;
-    using Alnotor.Warehouse.WCF;
 
     /// <summary>
     /// Задача очистки документов.

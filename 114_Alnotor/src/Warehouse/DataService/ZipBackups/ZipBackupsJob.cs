@@ -1,8 +1,7 @@
 namespace Alnotor.Warehouse.DataService.ZipBackups
 {
     using Alnotor;
-    using Alnotor.Warehouse.WCF;
-    using ICSharpCode.SharpZipLib.Checksums;
+    using ICSharpCode.SharpZipLib.Checksum;
     using ICSharpCode.SharpZipLib.Core;
     using ICSharpCode.SharpZipLib.Zip;
     using System;

@@ -1,10 +1,7 @@
 using System;
 using System.IO;
-using Alnotor.WMS.Printing;
-using Alnotor.Warehouse.Logic;
 using Alnotor.Warehouse;
 using Alnotor.Hosting;
-using Alnotor.Reporting;
 using Alnotor.Parsing;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Infrastructure;
