@@ -9,5 +9,13 @@ namespace Alnotor.Warehouse
 		/// Milliseconds; a device whose last report is older than twice this is not active.
 		/// </summary>
 		public int ClientExchangeTimeEnd { get; set; }
+
+		/// <summary>
+		/// The log level the service's configuration names (appSettings "logLevel"), or null.
+		/// </summary>
+		public string LogLevel
+		{
+			get { return System.Configuration.ConfigurationManager.AppSettings["logLevel"]; }
+		}
 	}
 }

@@ -24,6 +24,9 @@ namespace Alnotor
 		All,
 		[ml_Description("Debug (all messages)", "Debug (all messages)")]
 		Debug,
+		// The level a service's Web.config gives when it names none (141's PrintServiceWebConfig); the print
+		// service starts its log at "All".
+		Normal = All,
 	}
 
 	public enum LoggerFilterType

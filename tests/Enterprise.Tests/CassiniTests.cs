@@ -13,7 +13,7 @@ namespace Enterprise.Tests
     // (the web root, with bin/) under /Zalvavik on the configured serverPort; a web service there answers over SOAP.
     public class CassiniTests
     {
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -22,7 +22,7 @@ namespace Enterprise.Tests
             return port;
         }
 
-        static string Send(string url, string body, string soapAction)
+        internal static string Send(string url, string body, string soapAction)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Proxy = null;
@@ -47,43 +47,71 @@ namespace Enterprise.Tests
             }
         }
 
-        [Fact]
-        public void PrintServerDebugServesWebServiceOverSoap()
+        /// <summary>
+        /// A copy of the print server's folder (out/PrintServer: the exe, the web root files and bin/) in a temporary
+        /// folder, with serverPort set to a free loopback port.
+        /// </summary>
+        internal static string CopyPrintServer(out int port)
         {
             string root = Path.Combine(Path.GetTempPath(), "cassini-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(root, "bin"));
-            foreach (string f in new[] { "Alnotor.PrintServer.exe", "Hosting.dll", "Alnotor.Common.dll", "Alnotor.Infrastructure.dll", "NLog.dll" })
-                File.Copy(Path.Combine(ProgramRunner.OutDir, f), Path.Combine(root, f));
-            foreach (string f in new[] { "Hosting.dll", "Alnotor.Common.dll", "NLog.dll" })
-                File.Copy(Path.Combine(ProgramRunner.OutDir, f), Path.Combine(root, "bin", f));
-            int port = FreePort();
+            string source = Path.Combine(ProgramRunner.OutDir, "PrintServer");
+            foreach (string dir in Directory.GetDirectories(source, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(root + dir.Substring(source.Length));
+            Directory.CreateDirectory(root);
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+                File.Copy(file, root + file.Substring(source.Length));
+            port = FreePort();
             File.WriteAllText(Path.Combine(root, "Alnotor.PrintServer.exe.config"),
                 "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
-            File.WriteAllText(Path.Combine(root, "calc.asmx"),
-                "<%@ WebService Language=\"C#\" Class=\"Calc\" %>\n" +
-                "[System.Web.Services.WebService(Namespace = \"http://t/\")]\n" +
-                "public class Calc : System.Web.Services.WebService { [System.Web.Services.WebMethod] public int Add(int a, int b) { return a + b; } }\n");
+            return root;
+        }
 
+        /// <summary>
+        /// Starts `mono Alnotor.PrintServer.exe /debug` in root and waits until /Zalvavik/ answers with the info page.
+        /// </summary>
+        internal static Process StartPrintServer(string root, int port)
+        {
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "Alnotor.PrintServer.exe") + "\" /debug")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                WorkingDirectory = root,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (var server = Process.Start(psi))
+            var server = Process.Start(psi);
+            string info = null;
+            for (int i = 0; i < 60 && info == null; i++)
+            {
+                try { info = Send("http://127.0.0.1:" + port + "/Zalvavik/", null, null); }
+                catch (WebException) { Thread.Sleep(500); }
+            }
+            Assert.Contains("Печать Драйвер 1С ПРОФ", info);
+            return server;
+        }
+
+        internal static void Stop(Process server, string root)
+        {
+            server.Kill();
+            server.WaitForExit(10000);
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        [Fact]
+        public void PrintServerDebugServesWebServiceOverSoap()
+        {
+            int port;
+            string root = CopyPrintServer(out port);
+            File.WriteAllText(Path.Combine(root, "calc.asmx"),
+                "<%@ WebService Language=\"C#\" Class=\"Calc\" %>\n" +
+                "[System.Web.Services.WebService(Namespace = \"http://t/\")]\n" +
+                "public class Calc : System.Web.Services.WebService { [System.Web.Services.WebMethod] public int Add(int a, int b) { return a + b; } }\n");
+
+            using (var server = StartPrintServer(root, port))
             {
                 try
                 {
                     string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
-                    string info = null;
-                    for (int i = 0; i < 60 && info == null; i++)
-                    {
-                        try { info = Send(baseUrl, null, null); }
-                        catch (WebException) { Thread.Sleep(500); }
-                    }
-                    Assert.Contains("Печать Драйвер 1С ПРОФ", info);
-
                     string answer = Send(baseUrl + "calc.asmx",
                         "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
                         "<Add xmlns=\"http://t/\"><a>2</a><b>40</b></Add></soap:Body></soap:Envelope>", "\"http://t/Add\"");
@@ -94,9 +122,7 @@ namespace Enterprise.Tests
                 }
                 finally
                 {
-                    server.Kill();
-                    server.WaitForExit(10000);
-                    try { Directory.Delete(root, true); } catch { }
+                    Stop(server, root);
                 }
             }
         }

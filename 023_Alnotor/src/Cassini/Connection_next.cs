@@ -484,6 +484,12 @@ namespace Cassini
             {
                 _listenerResponse.ContentLength64 = long.Parse(value);
             }
+            // The page's own content type replaces the default one (under Mono the ContentType property, not the
+            // header collection, is what the listener sends).
+            else if (String.Compare(name, "Content-Type", true) == 0)
+            {
+                _listenerResponse.ContentType = value;
+            }
             else
             {
                 _listenerResponse.AddHeader(name, value);

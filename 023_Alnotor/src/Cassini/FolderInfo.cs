@@ -77,7 +77,11 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// Запись в лог подключения
 			/// </summary>
-			Connection
+			Connection,
+			/// <summary>
+			/// The running service's own log (131's print service): the platform's log folder
+			/// </summary>
+			Local
 		}
 
 		/// <summary>
@@ -142,13 +146,25 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// The storage connector (COM)
 			/// </summary>
-			Connector
+			Connector,
+			/// <summary>
+			/// The printing web service (131)
+			/// </summary>
+			PrintingWebService
 		}
 
 		/// <summary>
 		/// The log file of a function at a level: the platform's log folder, the database's (appInstance)
 		/// or its connection's (connectionId), e.g. Platform and Connector give ...\Alnotor\Logs\Connector.log.
 		/// </summary>
+		/// <summary>
+		/// The log file of a function at a level that needs no database (the services' own logs, 131 and 114).
+		/// </summary>
+		public static string GetLogFilePath(LevelType levelType, LogFunction logFunction)
+		{
+			return GetLogFilePath(levelType, logFunction, null, null);
+		}
+
 		public static string GetLogFilePath(LevelType levelType, LogFunction logFunction, string connectionId, AppInstance appInstance)
 		{
 			string folder;

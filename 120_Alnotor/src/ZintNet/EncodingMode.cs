@@ -8,5 +8,7 @@ namespace ZintNet
         Standard,
         GS1,
         HIBC,
+        // The name 131's DataMatrixGS1BarcodeCreator gives the plain mode (text encoded as it is)
+        AUTO = Standard,
     }
 }

@@ -10,6 +10,8 @@ namespace ZintNet
         /// FNC1 is 0, so an unset separator value means FNC1.
         /// </summary>
         FNC1 = 0,
-        GS = 1
+        GS = 1,
+        // The name 131's DataMatrixGS1BarcodeCreator gives the default separator
+        CHAR_29 = FNC1
     }
 }

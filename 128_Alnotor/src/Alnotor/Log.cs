@@ -121,7 +121,12 @@ namespace Alnotor
             /// <summary>
             /// The marking client's (078) notes on its sign-in and token steps: Information's value.
             /// </summary>
-            UserNotify = 2
+            UserNotify = 2,
+
+            /// <summary>
+            /// The print service's (131) trace of each call: Debug's value.
+            /// </summary>
+            Full = 3
         }
 
         #region Public methods

@@ -27,5 +27,13 @@ namespace Alnotor.CompactForms
             ToString(sb);
             return sb.ToString();
         }
+
+        /// <summary>
+        /// A block's text where a caller takes it as a string (131's print service casts a label's block to it).
+        /// </summary>
+        public static explicit operator string(TextBlock block)
+        {
+            return block == null ? null : block.ToString();
+        }
     }
 }

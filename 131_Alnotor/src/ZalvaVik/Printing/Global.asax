@@ -1,0 +1,1 @@
+<%@ Application Inherits="Alnotor.ZalvaVik.Printing.Global" Language="C#" %>

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Alnotor.ZalvaVik.Printing
+{
+    /// <summary>
+    /// Prints a designer (graphic) label on a thread of its own in the single-threaded apartment that printing
+    /// needs (written from its caller PrintingService.PrintLabelFromXml): PrintPage hands the job over in a
+    /// DataForPrint and returns it; the caller waits for ThreadReadyEvent and reads Result and Exception.
+    /// The page itself is rendered by PrintGraphicLabel, which PrintingRaw (061's DesignPageInfo over 140's label
+    /// graphics) supplies; until those are built no graphic label is printed and Result stays false.
+    /// </summary>
+    public static partial class ThreadPrint
+    {
+        public static DataForPrint PrintPage(string printerName, string pageXml, string[] dataFieldNames, object[] data,
+            int copies, byte[] printerSetting, System.LabelTypes labelType, List<object[]> multiPrintData)
+        {
+            var df = new DataForPrint(printerName, pageXml, dataFieldNames, data, copies, printerSetting, labelType,
+                multiPrintData, new ManualResetEvent(false));
+            var thread = new Thread(Print);
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start(df);
+            return df;
+        }
+
+        private static void Print(object state)
+        {
+            var df = (DataForPrint)state;
+            try
+            {
+                PrintGraphicLabel(df);
+            }
+            catch (System.Exception ex)
+            {
+                df.Exception = ex;
+            }
+            finally
+            {
+                df.ThreadReadyEvent.Set();
+            }
+        }
+
+        /// <summary>
+        /// Renders df's page on its printer and sets df.Result.
+        /// </summary>
+        static partial void PrintGraphicLabel(DataForPrint df);
+    }
+}
