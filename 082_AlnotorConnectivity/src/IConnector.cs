@@ -46,7 +46,7 @@ namespace Alnotor.Connectivity
         /// <param name="methodName">имя метода</param>
         /// <param name="args">допустимый список параметров внешнего метода</param>
         /// <returns>Внешний метод не обязан вообще возвращать данные, в таком случае возвращается null</returns>
-        object InvokeMethod(string methodName, object[] args);
+        object InvokeMethod(string methodName, object[] args = null);
 
         /// <summary>
         /// Поведение таймаута

@@ -112,6 +112,11 @@ namespace Alnotor.Connectivity
         /// При истечении таймаута вызов повторяется.
         /// </summary>
         ReInvoke = 1,
+        /// <summary>
+        /// The timeout is not enforced (104's driver connectors start with it, so a debugged 1C call is not cut off):
+        /// on timeout the call is neither failed nor repeated.
+        /// </summary>
+        NoTimeoutForDebug = 2,
     }
 
 

@@ -8,7 +8,8 @@ namespace Alnotor.Warehouse.SQLite
     [System.Runtime.InteropServices.ComVisible(false)]
     public class SQLiteFile : IDisposable
     {
-        public enum OpenType { ReadOnly,  ReadWrite, Overwrite };
+        // Read and Write: the flag names 104's connection statistics open a file with (Read | Write is ReadWrite).
+        public enum OpenType { ReadOnly,  ReadWrite, Overwrite, Read = ReadOnly, Write = ReadWrite };
         private const string READONLY_CONNECTION_PARAM_STR = "Read Only=True;";
 
         public const string SQLITE_WAREHOUSE_CELLS_FILENAME = "Alnotor.Warehouse.Cells.sqlite";

@@ -118,6 +118,7 @@ namespace Alnotor
             Help = 2,
             INFO_2 = 2,
             Journal = 2,
+            CreateFile = 2,
             Operation = 2,
 
             /// <summary>

@@ -255,7 +255,7 @@ namespace Alnotor.Connectivity.OneC
 
                 string comTypeName = Get1CTypeName();
 
-                comType = Type.GetTypeFromProgID(comTypeName);
+                comType = Alnotor.Runtime.InteropServices.DispatchHelper.GetTypeFromProgID(comTypeName);
                 if (comType == null)
                     throw new InvalidOperationException("Компонент '" + comTypeName + "' приложения " + ApplicationName + " не зарегистрирован в реестре на данной машине.");
 
@@ -625,6 +625,15 @@ namespace Alnotor.Connectivity.OneC
         {
             Dispose();
         }
+
+        // The designer's members (from 115's and 076's settings copies of this class, which stay out of the build)
+        // and the members of the server's IConnector that this class lacked: no licence limitation, no device
+        // information in the arguments, the host's timeout.
+        public string GetDisplayTextForAction(InvokeMethodAction action) { return ""; }
+        public Type GetResultType(InvokeMethodAction action) { return null; }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         /// <summary>
         /// Releases the module, then the manager, then terminates and releases the connection

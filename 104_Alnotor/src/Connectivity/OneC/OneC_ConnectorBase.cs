@@ -9,6 +9,7 @@ namespace Alnotor.Connectivity.OneC
     /// Opens a COM session with the accounting platform, using the ProgID supplied by the subclass.
     /// Methods are called by name, and if the session is lost the call reconnects and retries once.
     /// </summary>
+    [ComVisible(false)]
     public abstract class OneC_ConnectorBase : IConnector, IDisposable, ILogClient
     {
         string connectionString;
@@ -126,7 +127,7 @@ namespace Alnotor.Connectivity.OneC
             }
 
             string oneCType = GetOneCConectorTypeName();
-            comType = Type.GetTypeFromProgID(oneCType);
+            comType = Alnotor.Runtime.InteropServices.DispatchHelper.GetTypeFromProgID(oneCType);
             if (comType == null)
                 throw new InvalidOperationException("Компонент" + oneCType + " не зарегистрирован. Зарегистрируйте его или переустановите 1С:Предприятие.");
 
@@ -314,6 +315,15 @@ namespace Alnotor.Connectivity.OneC
         }
 
         #region IDisposable Members
+
+        // The designer's members (from 115's and 076's settings copies of this class, which stay out of the build)
+        // and the members of the server's IConnector that this class lacked: no licence limitation, no device
+        // information in the arguments, the host's timeout.
+        public string GetDisplayTextForAction(InvokeMethodAction action) { return ""; }
+        public Type GetResultType(InvokeMethodAction action) { return null; }
+        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
+        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
+        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         /// <summary>
         /// Both fields are nulled after release, so calling this again does nothing.

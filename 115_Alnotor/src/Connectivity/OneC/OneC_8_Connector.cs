@@ -186,6 +186,41 @@ namespace Alnotor.Connectivity.OneC
             SerializationType = SerializationType.Auto;
         }
 
+        /// <summary>
+        /// The serialization the 1C side names when SerializationType is Auto (104's web connector asks it on
+        /// connect); the setting itself stays Auto.
+        /// </summary>
+        public void SetAutoSerialization(SerializationType serializationType)
+        {
+            autoSerializationType = serializationType;
+        }
+
+        private SerializationType autoSerializationType = SerializationType.Xml;
+
+        /// <summary>
+        /// JSON when the setting, or with Auto the type the 1C side named, is Json; otherwise the XML serializer.
+        /// </summary>
+        public override Alnotor.DataCollection.ISerializer GetSerializer()
+        {
+            SerializationType type = serializationType == SerializationType.Auto ? autoSerializationType : serializationType;
+            return type == SerializationType.Json ? new MSJsonSerializer() : base.GetSerializer();
+        }
+
+        /// <summary>
+        /// Lets an in-process COM class (the 1C COM connector) run in the system's surrogate process: its CLSID key
+        /// names an AppID whose DllSurrogate value is empty (the default surrogate). Keys already there are kept.
+        /// </summary>
+        public static void CheckAndCreateDllSurrogate(System.Type comType)
+        {
+            string clsid = comType.GUID.ToString("B").ToUpperInvariant();
+            using (var classKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(@"CLSID\" + clsid))
+                if (classKey.GetValue("AppID") == null)
+                    classKey.SetValue("AppID", clsid);
+            using (var appKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(@"AppID\" + clsid))
+                if (appKey.GetValue("DllSurrogate") == null)
+                    appKey.SetValue("DllSurrogate", "");
+        }
+
         // 082's ConnectorBase members: a settings entry has nothing to start, and a call to it returns nothing.
         [Browsable(false)]
         public override bool Initialized { get { return true; } }
