@@ -316,7 +316,7 @@ namespace Alnotor.Connectivity.OneC
 
         #region IDisposable Members
 
-        // The designer's members (from 115's and 076's settings copies of this class, which stay out of the build)
+        // The designer's members (from 115's settings copy of this class, which stays out of the build)
         // and the members of the server's IConnector that this class lacked: no licence limitation, no device
         // information in the arguments, the host's timeout.
         public string GetDisplayTextForAction(InvokeMethodAction action) { return ""; }
