@@ -1,4 +1,3 @@
-using System;
 namespace Alnotor.Warehouse.Compact
 {
     public class CreatorPlatformRPC
@@ -7,9 +6,7 @@ namespace Alnotor.Warehouse.Compact
 
         public static IPlatformRPC Create()
         {
-            // The socket transport (SocketRPC over ServerRPC.TCPConnector and ClientRPC.TCPClientConnector)
-            // is not in the code, so the remote debugger cannot be hosted.
-            throw new NotSupportedException("The remote debugger's socket transport is not available.");
+            return new SocketRPC();
         }
     }
 }

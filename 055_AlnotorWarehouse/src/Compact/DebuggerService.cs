@@ -179,5 +179,14 @@ namespace Alnotor.Warehouse.Compact
         {
             return MainForDebugger.Debugger.UpdateDebugDocument(strDocument);
         }
+
+        /// <summary>
+        /// This debugger keeps no scopes to page through (the client's later debugger does); the panel gets none,
+        /// as for GetDocument.
+        /// </summary>
+        public string GetScope(string scopeId, string[] keyPath, int from, int pageSize)
+        {
+            return null;
+        }
     }
 }

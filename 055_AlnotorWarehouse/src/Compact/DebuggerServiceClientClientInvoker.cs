@@ -1,5 +1,6 @@
 using System;
 using Alnotor.Parsing;
+using ClientRPC;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -152,6 +153,15 @@ namespace Alnotor.Warehouse.Compact
 
             asyncMessager.Add( new ForSendMessage( strEvalCommand, arrParam ) );
             return true;
+        }
+
+        /// <summary>
+        /// A call of the panel's member by name with its arguments packed as WorkWhithVariant writes them (the
+        /// panel's SendMessage unpacks and invokes them).
+        /// </summary>
+        public System.Threading.Tasks.Task<bool> SendMessageAsync(String MethodName, Byte[] data)
+        {
+            return TryInvokeMemberAsync(0, "SendMessage", new object[] { MethodName, data }, Connector);
         }
 
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 
 namespace ServerRPC {
     /// <summary>
@@ -43,6 +44,74 @@ namespace ServerRPC {
                 offset += size;
             }
             while (length > offset && size != 0);
+            return buffer;
+        }
+
+        // The TCPHeader fields: little-endian as BinaryWriter writes them.
+        public static long ReadInt64(NetworkStream networkStream)
+        {
+            return BitConverter.ToInt64(ReadExactly(networkStream, 8), 0);
+        }
+
+        public static bool ReadBool(NetworkStream networkStream)
+        {
+            return ReadExactly(networkStream, 1)[0] != 0;
+        }
+
+        public static void Write(NetworkStream networkStream, long value)
+        {
+            networkStream.Write(BitConverter.GetBytes(value), 0, 8);
+        }
+
+        public static void Write(NetworkStream networkStream, bool value)
+        {
+            networkStream.WriteByte(value ? (byte)1 : (byte)0);
+        }
+
+        public static async Task<long> ReadInt64Async(NetworkStream networkStream)
+        {
+            return BitConverter.ToInt64(await ReadExactlyAsync(networkStream, 8).ConfigureAwait(false), 0);
+        }
+
+        public static async Task<bool> ReadBoolAsync(NetworkStream networkStream)
+        {
+            return (await ReadExactlyAsync(networkStream, 1).ConfigureAwait(false))[0] != 0;
+        }
+
+        public static Task WriteAsync(NetworkStream networkStream, long value)
+        {
+            return networkStream.WriteAsync(BitConverter.GetBytes(value), 0, 8);
+        }
+
+        public static Task WriteAsync(NetworkStream networkStream, bool value)
+        {
+            return networkStream.WriteAsync(new[] { value ? (byte)1 : (byte)0 }, 0, 1);
+        }
+
+        // A connection that ends before the bytes are read is an IOException.
+        private static byte[] ReadExactly(NetworkStream networkStream, int length)
+        {
+            byte[] buffer = new byte[length];
+            for (int offset = 0; offset < length; )
+            {
+                int size = networkStream.Read(buffer, offset, length - offset);
+                if (size == 0)
+                    throw new System.IO.IOException("The connection closed.");
+                offset += size;
+            }
+            return buffer;
+        }
+
+        private static async Task<byte[]> ReadExactlyAsync(NetworkStream networkStream, int length)
+        {
+            byte[] buffer = new byte[length];
+            for (int offset = 0; offset < length; )
+            {
+                int size = await networkStream.ReadAsync(buffer, offset, length - offset).ConfigureAwait(false);
+                if (size == 0)
+                    throw new System.IO.IOException("The connection closed.");
+                offset += size;
+            }
             return buffer;
         }
         #endregion
