@@ -1,8 +1,10 @@
 using System;
 using System.Threading;
 using Alnotor.Connectivity;
+using Alnotor.Connectivity.OneC;
 using Alnotor.Warehouse;
 using Xunit;
+using DcXmlSerializer = Alnotor.DataCollection.Xml.XmlSerializer;
 
 namespace Enterprise.Tests
 {
@@ -92,6 +94,33 @@ namespace Enterprise.Tests
 
             Assert.Equal("Cells", connector.LastArg);
             Assert.Equal("rows of Cells for dev-1", result);
+        }
+
+        // A saved connector collection (the settings the designer writes) reads back, an entry of an unknown type kept
+        // as it was.
+        [Fact]
+        public void Saved_connector_collection_reads_back_and_keeps_an_unknown_connector_as_written()
+        {
+            const string partner = "<PartnerConnector id=\"partner\" timeoutBehavaior=\"ReInvoke\" enabled=\"True\"><Route>a</Route></PartnerConnector>";
+            var serializer = new DcXmlSerializer();
+            WarehouseModelReference.FillSerializer(serializer);
+            serializer.SubscribeReadUnknownType += UnknownConnector.SubscribeReadUnknownType;
+            var saved = new ConnectorCollection();
+            saved.Add(new OneC_8_Connector { Id = "erp", Path = "/srv/base", User = "store", Timeout = 5000, TimeoutBehavaior = TimeoutBehavaior.ReInvoke });
+            string xml = serializer.Serialize(saved).Replace("count=\"1\"", "count=\"2\"").Replace("</ConnectorCollection>", partner + "</ConnectorCollection>");
+
+            var read = (ConnectorCollection)serializer.Deserialize(xml);
+
+            var oneC = Assert.IsType<OneC_8_Connector>(read.FindById("erp"));
+            Assert.Equal("/srv/base", oneC.Path);
+            Assert.Equal("store", oneC.User);
+            Assert.Equal(5000, oneC.Timeout);
+            Assert.Equal(TimeoutBehavaior.ReInvoke, oneC.TimeoutBehavaior);
+            Assert.Equal(OneC_8_Connector.ConnectorTypeName.ComConnector, oneC.OneCTypeName);
+            var unknown = Assert.IsType<UnknownConnector>(read.FindById("partner"));
+            Assert.True(((IConnectivityBase)unknown).Enabled);
+            Assert.Equal(TimeoutBehavaior.ReInvoke, ((IConnector)unknown).TimeoutBehavaior);
+            Assert.Contains(partner, serializer.Serialize(read));
         }
     }
 }
