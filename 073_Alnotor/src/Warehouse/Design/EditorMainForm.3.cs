@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Alnotor.Log;
 
 using DevExpress.XtraBars;
 using DevExpress.Utils;
@@ -14,17 +13,8 @@ using DevExpress.XtraEditors;
 
 using Alnotor.Warehouse.Com.Design.EnvironmentTree;
 using Alnotor.Warehouse.Com.Design;
-using Alnotor.Warehouse.SerializationHelper;
-using Alnotor.Warehouse.Com.Design.ClassVisualizer;
-using Alnotor.Warehouse.Design.Process;
-using Alnotor.Warehouse.Warehouses;
 using Alnotor.Warehouse.Com;
-using Alnotor.CommonClasses;
 using Alnotor.Warehouse.Com.Design.Forms;
-using Alnotor.Warehouse.CommandLine;
-using Alnotor.Warehouse.Utils.ResourcesViewer;
-using Alnotor.Warehouse.Utils;
-using Alnotor.Warehouse.Design.Dialogs;
 using Alnotor.CompactForms;
 
 namespace Alnotor.Warehouse.Design
@@ -67,16 +57,7 @@ namespace Alnotor.Warehouse.Design
 			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
-		public enum DebugDevice
-		{
-			None = 0,
-			WinClient,
-			ActiveSync,
-			Server
-		}
-
 		private static EnvPropertyGrid mainPropertyGrid = null;
-		private static bool openWithoutSelectionServer = false;
 		private static string formText = MultiLang.TR.Translate("BLI11Q-1938", "Metadata Editor");
 
 		/// <summary>
