@@ -13,6 +13,8 @@ namespace Alnotor.Warehouse.Design
     /// </summary>
     interface IParentDirFieldsManager
     {
+        DesignHost Host { get; }
+        FieldInfoCollection Fields { get; }
         FieldManager CreateFieldManager();
         FieldManager CreateFieldManager(FieldInfo fieldInfo);
         void AddNewFieldInfo(FieldInfo fieldInfo);
