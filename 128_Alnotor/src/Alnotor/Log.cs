@@ -104,7 +104,7 @@ namespace Alnotor
             ERROR = 0,
 
             /// <summary>
-            /// The kinds the Alnotor.Warehouse model and its connectivity write: error ones share Error's value, the
+            /// The kinds the Alnotor.Warehouse model and its connectivity (and its connector add-ins) write: error ones share Error's value, the
             /// diagnostic ones Debug's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
@@ -112,11 +112,18 @@ namespace Alnotor
             ForDiagnostic = 3,
             FullDebug = 3,
             Trace = 3,
+            Detail = 3,
+            Full = 3,
             Default = 2,
             Help = 2,
             INFO_2 = 2,
             Journal = 2,
-            Operation = 2
+            Operation = 2,
+
+            /// <summary>
+            /// The marking client's (078) notes on its sign-in and token steps: Information's value.
+            /// </summary>
+            UserNotify = 2
         }
 
         #region Public methods
