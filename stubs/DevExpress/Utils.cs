@@ -208,8 +208,13 @@ namespace DevExpress.Utils
 		public ToolTipControlInfo GetInfo(Control control, Point point)
 		{
 			var e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, null, null, point);
-			if (GetActiveObjectInfo != null) GetActiveObjectInfo(this, e);
+			OnGetActiveObjectInfo(e);
 			return e.Info;
+		}
+
+		protected virtual void OnGetActiveObjectInfo(ToolTipControllerGetActiveObjectInfoEventArgs e)
+		{
+			if (GetActiveObjectInfo != null) GetActiveObjectInfo(this, e);
 		}
 
 		public void SetToolTip(Control control, string text) { tip.SetToolTip(control, text); }

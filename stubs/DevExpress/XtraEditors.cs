@@ -350,7 +350,7 @@ namespace DevExpress.XtraEditors
 			finally { showing = was; }
 		}
 
-		public int SelectedIndex
+		public virtual int SelectedIndex
 		{
 			get { return Properties.Items.IndexOf(EditValue); }
 			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }

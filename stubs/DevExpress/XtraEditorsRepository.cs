@@ -50,6 +50,9 @@ namespace DevExpress.XtraEditors.Repository
 
 		public virtual string GetDisplayText(object editValue) { return DisplayFormat.GetDisplayText(editValue); }
 
+		/// <summary>Ties the item to what uses it (a grid or tree column, an editor).</summary>
+		public virtual void Connect(object connector) { }
+
 		internal void RaiseEditValueChanged(object sender) { if (EditValueChanged != null) EditValueChanged(sender, EventArgs.Empty); }
 		internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) { if (ButtonClick != null) ButtonClick(sender, e); }
 		internal void RaiseButtonPressed(object sender, ButtonPressedEventArgs e) { if (ButtonPressed != null) ButtonPressed(sender, e); }

@@ -412,7 +412,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 		IList List { get { return binding == null ? null : binding.List; } }
 
-		public int RowCount { get { return List == null ? 0 : List.Count; } }
+		public virtual int RowCount { get { return List == null ? 0 : List.Count; } }
 		public int DataRowCount { get { return RowCount; } }
 
 		public virtual int FocusedRowHandle
@@ -931,8 +931,14 @@ namespace DevExpress.XtraGrid.Views.Base
 			}
 		}
 
-		public object GetRowCellValue(int rowHandle, GridColumn column) { return column == null ? null : GetRowCellValue(rowHandle, column.FieldName); }
-		public void SetRowCellValue(int rowHandle, GridColumn column, object value) { if (column != null) SetRowCellValue(rowHandle, column.FieldName, value); }
+		public virtual object GetRowCellValue(int rowHandle, GridColumn column) { return column == null ? null : GetRowCellValue(rowHandle, column.FieldName); }
+		public void SetRowCellValue(int rowHandle, GridColumn column, object value) { if (column != null) SetRowCellValueCore(rowHandle, column, value, false); }
+
+		/// <summary>Writes a cell; an editor's commit comes here with fromEditor set.</summary>
+		protected virtual void SetRowCellValueCore(int rowHandle, GridColumn column, object value, bool fromEditor)
+		{
+			SetRowCellValue(rowHandle, column.FieldName, value);
+		}
 		public object GetFocusedRowCellValue(string fieldName) { return GetRowCellValue(FocusedRowHandle, fieldName); }
 		public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(FocusedRowHandle, column); }
 		public void SetFocusedRowCellValue(GridColumn column, object value) { SetRowCellValue(FocusedRowHandle, column, value); }

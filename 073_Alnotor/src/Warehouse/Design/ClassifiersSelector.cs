@@ -322,12 +322,15 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>
 		/// Remove deletes this error's own node; AddError is never reached from the commands.
 		/// </summary>
-		public override void ExecuteCommand(Command command)
+		public override bool ExecuteCommand(Command command)
 		{
 			if (command == Commands.AddField)
 				AddField();
 			else if (command == Commands.Remove)
 				RemoveError();
+			else
+				return false;
+			return true;
 		}
 
 		private void AddError()

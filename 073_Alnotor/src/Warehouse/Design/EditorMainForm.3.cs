@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse.Design
 			find.ShowRefOperation();
 		}
 
-		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
 		{
 			//Opening search by ctrl+f hot key
 			if(keyData == (Keys.Control | Keys.F))
