@@ -66,7 +66,11 @@ namespace Alnotor.DataCollection.Xml
 		// 034's RFID server objects mark computed getters with them (a server tag's Tag, the modes offered for
 		// selection): derived from the stored members, so not stored themselves
 		TypeOnly = None,
-		IncludeOnly = None
+		IncludeOnly = None,
+		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
+		// existing object, as Content; its ServerEventsDefaultImpl marks it with OnlyNotEmpty: written like Default
+		Readonly = Content,
+		OnlyNotEmpty = Default
 	}
 	#endregion
 	
