@@ -470,7 +470,7 @@ namespace MelleVia
 
         public override void WriteEPCUIIforTID(string tagId, RfidTag.TID_BANK tid, ObjectIdentity epcuii, int accessPassword, bool _lock)
         {
-            byte[] tidWithoutBrand = Alnotor.HexString.GetBytes(tid.BinaryString);
+            byte[] tidWithoutBrand = HexString.GetBytes(tid.BinaryString);
 
             SelectPlan selectPlan = DataConvert.SelectPlanBuild(2, DataConvert.AddressBuild(0), 6, tidWithoutBrand);
             var accessPasswordArray = DataConvert.PasswordBuild(accessPassword);
@@ -484,7 +484,7 @@ namespace MelleVia
         public override void WriteEpcUiiWithBank(string tagId, ObjectIdentity epcUii, RfidTag.USER_BANK userBank, int accessPassword)
         {
             var accessPasswordArray = DataConvert.PasswordBuild(accessPassword);
-            byte[] tidWithoutBrand = Alnotor.HexString.GetBytes(userBank.BinaryString);
+            byte[] tidWithoutBrand = HexString.GetBytes(userBank.BinaryString);
 
             // The user-bank contents select the tag through the TID bank at word 0. The EPC data
             // is written to bank 3 from word 2.
@@ -545,7 +545,7 @@ namespace MelleVia
 
                 if (InternalLookupParams.ReadTid && tag.Data != null)
                 {
-                    rTag.TID = RfidTag.TID_BANK.Decode(Alnotor.HexString.GetString(tag.Data));
+                    rTag.TID = RfidTag.TID_BANK.Decode(HexString.GetString(tag.Data));
                 }
                 else if (InternalLookupParams.ReadUser && tag.Data != null)
                 {

@@ -12,18 +12,59 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaApiTests
     {
-        [Fact]
-        public void UnknownReaderUrlTakesTheErrorPath()
+        static object CreateApi()
         {
             Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
             Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
                 .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Api"));
-            object api = Activator.CreateInstance(apiType);
+            return Activator.CreateInstance(apiType);
+        }
 
-            var e = Assert.Throws<TargetInvocationException>(() =>
-                apiType.InvokeMember("ConnectToReader", BindingFlags.InvokeMethod, null, api, new object[] { "nosuch:xx:COM9" }));
+        internal static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().InvokeMember(name, BindingFlags.InvokeMethod, null, target, args);
+        }
+
+        internal static object Get(object target, string name)
+        {
+            return target.GetType().InvokeMember(name, BindingFlags.GetProperty, null, target, null);
+        }
+
+        [Fact]
+        public void UnknownReaderUrlTakesTheErrorPath()
+        {
+            object api = CreateApi();
+
+            var e = Assert.Throws<TargetInvocationException>(() => Call(api, "ConnectToReader", "nosuch:xx:COM9"));
             var inner = Assert.IsType<ArgumentException>(e.InnerException);
             Assert.Equal("url", inner.ParamName);
+        }
+
+        [Fact]
+        public void StandInReaderFoundBesideTheDllInventoriesItsTagsAsSgtinAndSscc()
+        {
+            // 037's driver (MelleVia.ISBC.dll) over the GRreader stand-in, which holds an SGTIN-96 and an SSCC-96 tag.
+            lock (GRreader.UHFreader.Field)
+            {
+                GRreader.UHFreader.Field.Clear();
+                GRreader.UHFreader.Field.Add(new GRreader.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+                GRreader.UHFreader.Field.Add(new GRreader.FieldTag("311519306400000001000000", "E2801105200074AB12350000") { Antenna = 2 });
+            }
+            object api = CreateApi();
+            object reader = Call(api, "ConnectToReader", "ISBC:SLR1104:COM3");
+            Assert.Equal("ISBC SLR1104", Get(reader, "DisplayName"));
+            Assert.Equal("SLR1104-000001", Get(reader, "Id"));
+            // No reader licence: the library reports it unlicensed.
+            Assert.Equal(false, Call(api, "IsReaderLicensed", "SLR1104-000001"));
+
+            var tags = ((System.Collections.IEnumerable)Call(reader, "LookupTags", 600, 0, false, false, false, int.MaxValue, 0))
+                .Cast<object>().ToDictionary(t => Get(t, "TagId"), t => Get(t, "Identity"));
+            Assert.Equal(2, tags.Count);
+            Assert.Equal("Sgtin", tags["30351930644B50C0000003E9"].GetType().Name);
+            Assert.Equal("urn:epc:id:sgtin:4607001.077123.1001", Get(tags["30351930644B50C0000003E9"], "URI"));
+            Assert.Equal("Sscc", tags["311519306400000001000000"].GetType().Name);
+            Assert.Equal("urn:epc:id:sscc:4607001.0000000001", Get(tags["311519306400000001000000"], "URI"));
+            Call(reader, "Disconnect");
         }
     }
 }

@@ -4,7 +4,7 @@ namespace MelleVia
 {
     // Members of RfidReader that its own lookup code (LookupTags, LookupTagsBegin_Impl, LookupTagsEnd) and IRfidReader
     // call and the drivers (035, 037, 040, 071, 102, 106) and VirtualRfidReader override, written from those calls:
-    // the hardware steps of an inventory. A reader that does not override a step has nothing to do in it.
+    // the hardware steps of an inventory, and Reconnect. A reader that does not override a step has nothing to do in it.
     public abstract partial class RfidReader
     {
         /// <summary>Sets the reader up for an inventory with InternalLookupParams.</summary>
@@ -34,6 +34,12 @@ namespace MelleVia
         public virtual void WriteHexDataForTID(string tagId, RfidTag.TID_BANK tid, RfidBankId bankId, uint accessPassword, string hexData, int byteOffset, bool _lock)
         {
             throw new NotSupportedException();
+        }
+
+        /// <summary>Connects a reader that lost its link again; true when it is connected.</summary>
+        public virtual bool Reconnect()
+        {
+            return IsConnected;
         }
 
         /// <summary>The tags stored on the reader's server; only a remote reader has them.</summary>
