@@ -104,8 +104,8 @@ namespace Alnotor
             ERROR = 0,
 
             /// <summary>
-            /// The kinds the Alnotor.Warehouse model and its connectivity (and its connector add-ins) write: error ones share Error's value, the
-            /// diagnostic ones Debug's, the others Information's.
+            /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
+            /// ones share Error's value, the diagnostic ones Debug's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
             Diagnostic = 3,
@@ -124,12 +124,7 @@ namespace Alnotor
             /// <summary>
             /// The marking client's (078) notes on its sign-in and token steps: Information's value.
             /// </summary>
-            UserNotify = 2,
-
-            /// <summary>
-            /// The print service's (131) trace of each call: Debug's value.
-            /// </summary>
-            Full = 3
+            UserNotify = 2
         }
 
         #region Public methods
