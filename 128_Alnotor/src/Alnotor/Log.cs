@@ -104,8 +104,8 @@ namespace Alnotor
             ERROR = 0,
 
             /// <summary>
-            /// The kinds the Alnotor.Warehouse model and its connectivity (and its connector add-ins) write: error ones share Error's value, the
-            /// diagnostic ones Debug's, the others Information's.
+            /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
+            /// ones share Error's value, the diagnostic ones Debug's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
             Diagnostic = 3,
@@ -118,6 +118,7 @@ namespace Alnotor
             Help = 2,
             INFO_2 = 2,
             Journal = 2,
+            CreateFile = 2,
             Operation = 2,
 
             /// <summary>
