@@ -4,7 +4,7 @@ using System.Linq;
 using Alnotor.Core.Helpers;
 using MelleVia.Etc;
 using MelleVia.Helpers;
-using MelleVia.GS1.Epc;
+using static MelleVia.GS1.Epc;
 
 namespace MelleVia.Nordic
 {
@@ -79,7 +79,7 @@ namespace MelleVia.Nordic
             NordicRfidReader nord = new NordicRfidReader();
             nord.Connect();
 
-            nord.TagRead += delegate(object s, RfidReadEventArgs e)
+            nord.TagRead += delegate(RfidReader s, RfidReadEventArgs e)
             {
                 foreach (RfidTag tag in e.Tags)
                 {

@@ -12,7 +12,7 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaApiTests
     {
-        static object CreateApi()
+        internal static object CreateApi()
         {
             Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
             Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
@@ -65,6 +65,27 @@ namespace Enterprise.Tests
             Assert.Equal("Sscc", tags["311519306400000001000000"].GetType().Name);
             Assert.Equal("urn:epc:id:sscc:4607001.0000000001", Get(tags["311519306400000001000000"], "URI"));
             Call(reader, "Disconnect");
+        }
+    
+        [Fact]
+        public void WriteWithoutReaderLicenceIsRefused()
+        {
+            // 040's Nordic driver (MelleVia.Nordic.dll) checks the reader licence before it writes; there is none.
+            const string tagId = "30351930644B50C0000003E9";
+            var tag = new NurApiDotNet.NurApi.FieldTag(tagId, "E2801105200074AB12340000");
+            lock (NurApiDotNet.NurApi.Field)
+            {
+                NurApiDotNet.NurApi.Field.Clear();
+                NurApiDotNet.NurApi.Field.Add(tag);
+            }
+            object api = CreateApi();
+            object reader = Call(api, "ConnectToReader", "NORDICID:usb");
+            object sscc = Call(api, "EPCfromSSCC", "4607001", "0000000002", (byte)0);
+
+            var e = Assert.Throws<TargetInvocationException>(() => Call(reader, "WriteEPCUII", tagId, sscc, 0));
+            Assert.Equal("RfidException", e.InnerException.GetType().Name);
+            Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
+            Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
         }
     }
 }

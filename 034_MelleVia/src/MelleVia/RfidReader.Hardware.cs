@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace MelleVia
 {
     // Members of RfidReader that its own lookup code (LookupTags, LookupTagsBegin_Impl, LookupTagsEnd) and IRfidReader
     // call and the drivers (035, 037, 040, 071, 102, 106) and VirtualRfidReader override, written from those calls:
-    // the hardware steps of an inventory, and Reconnect. A reader that does not override a step has nothing to do in it.
+    // the hardware steps of an inventory, Reconnect, the drivers' table of when each tag was last reported, and the
+    // LookupTags form that 040 calls for its ReadTIDs/ReadUSERs. A reader that does not override a step has nothing to do in it.
     public abstract partial class RfidReader
     {
         /// <summary>Sets the reader up for an inventory with InternalLookupParams.</summary>
@@ -34,6 +36,14 @@ namespace MelleVia
         public virtual void WriteHexDataForTID(string tagId, RfidTag.TID_BANK tid, RfidBankId bankId, uint accessPassword, string hexData, int byteOffset, bool _lock)
         {
             throw new NotSupportedException();
+        }
+
+        /// <summary>When each tag (by its hash) was last reported; the drivers clear it when they gather tags.</summary>
+        protected readonly Dictionary<int, DateTime> _dictTime = new Dictionary<int, DateTime>();
+
+        public RfidTagCollection LookupTags(int readTime, uint password, bool fReadTids, bool fReadUsers)
+        {
+            return LookupTags(readTime, password, fReadTids, fReadUsers, false);
         }
 
         /// <summary>Connects a reader that lost its link again; true when it is connected.</summary>

@@ -64,6 +64,10 @@ namespace MelleVia
         // values that come from no tag memory (the RSSI field).
         Reserved = RESERVED,
         RFU = RESERVED,
+        // The drivers' names of the banks (040, 071, 102, 106).
+        Epc = EPC,
+        Tid = TID,
+        User = USER,
         VIRTUAL = 4
     }
 

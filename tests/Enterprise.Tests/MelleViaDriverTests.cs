@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading;
+using Xunit;
+using static Enterprise.Tests.MelleViaApiTests;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The reader drivers (MelleVia.*.dll beside MelleVia.Api), each found by RfidReader.LoadSupportAssemblies and run
+    /// over its SDK's stand-in, through the COM object late-bound. Without a reader licence the library shows about
+    /// half of the tags an inventory reports as demo tags ("ДЕМО", the real id's hash kept).
+    /// </summary>
+    public class MelleViaDriverTests
+    {
+        /// <summary>The tags that a reader's TagAppeared event reports.</summary>
+        static List<object> CollectAppearedTags(object reader)
+        {
+            var tags = new List<object>();
+            var ev = reader.GetType().GetEvent("TagAppeared");
+            var ps = ev.EventHandlerType.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+            Action<object> add = args => { lock (tags) tags.AddRange(((System.Collections.IEnumerable)Get(args, "Tags")).Cast<object>()); };
+            var body = Expression.Invoke(Expression.Constant(add), Expression.Convert(ps[1], typeof(object)));
+            ev.AddEventHandler(reader, Expression.Lambda(ev.EventHandlerType, body, ps).Compile());
+            return tags;
+        }
+
+        /// <summary>Runs an inventory of readTime ms and gives the real ids of the tags it reported, demo tags by their hash.</summary>
+        static string[] InventoryIds(object reader, params string[] placed)
+        {
+            var tags = CollectAppearedTags(reader);
+            Call(reader, "LookupTagsBegin", 500);
+            Thread.Sleep(1200);
+            lock (tags)
+                return tags.Select(t => placed.Single(id => id == (string)Get(t, "TagId") ||
+                        ((string)Get(t, "TagId") == "ДЕМО" && (int)Get(t, "Hash") == id.GetHashCode())))
+                    .OrderBy(id => id).ToArray();
+        }
+
+        [Fact]
+        public void NordicDriverInventoriesItsStandInsTags()
+        {
+            lock (NurApiDotNet.NurApi.Field)
+            {
+                NurApiDotNet.NurApi.Field.Clear();
+                NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+                NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("311519306400000001000000", "E2801105200074AB12350000"));
+            }
+            object reader = Call(CreateApi(), "ConnectToReader", "NORDICID:usb");
+            Assert.Equal("RFIDNORDICID-NUR-05WL2-NUR0500001", Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+        }
+    }
+}
