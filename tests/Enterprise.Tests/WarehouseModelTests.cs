@@ -20,7 +20,7 @@ namespace Enterprise.Tests
         /// The test host may run a shadow copy of System.Data.SQLite.dll; its native engine has to sit
         /// beside that copy, as it sits beside the programs in out/.
         /// </summary>
-        private static void PlaceSQLiteEngineBesideProvider()
+        internal static void PlaceSQLiteEngineBesideProvider()
         {
             string providerDir = Path.GetDirectoryName(typeof(System.Data.SQLite.SQLiteConnection).Assembly.Location);
             string engine = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");

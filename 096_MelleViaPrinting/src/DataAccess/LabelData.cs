@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using MelleVia.Printing.Core;
 using MelleVia;
 
 namespace MelleVia.Printing.DataAccess
