@@ -63,6 +63,9 @@ namespace Alnotor.DataCollection.Xml
 		Poly = Content,
 		// 115's Environment marks its ProductSchema with it: one nested node
 		SingleNode = Nested,
+		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
+		// existing object, as Content
+		Readonly = Content,
 		// 034's RFID server objects mark computed getters with them (a server tag's Tag, the modes offered for
 		// selection): derived from the stored members, so not stored themselves
 		TypeOnly = None,
