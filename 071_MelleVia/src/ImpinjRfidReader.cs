@@ -720,7 +720,7 @@ namespace MelleVia
             }
         }
 
-        private static MemoryBank BankTypeConvert(RfidBankId rfidBankId)
+        private static Impinj.OctaneSdk.MemoryBank BankTypeConvert(RfidBankId rfidBankId)
         {
             if (rfidBankId == RfidBankId.Reserved)
                 return Impinj.OctaneSdk.MemoryBank.Reserved;

@@ -12,12 +12,22 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaApiTests
     {
-        internal static object CreateApi()
+        static object _api;
+
+        /// <summary>
+        /// The one Api object of the test run, as a COM client holds its own: a released Api disconnects every reader
+        /// when the finalizer disposes it.
+        /// </summary>
+        internal static object Api()
         {
-            Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
-            Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
-                .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Api"));
-            return Activator.CreateInstance(apiType);
+            if (_api == null)
+            {
+                Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
+                Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
+                    .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Api"));
+                _api = Activator.CreateInstance(apiType);
+            }
+            return _api;
         }
 
         internal static object Call(object target, string name, params object[] args)
@@ -33,7 +43,7 @@ namespace Enterprise.Tests
         [Fact]
         public void UnknownReaderUrlTakesTheErrorPath()
         {
-            object api = CreateApi();
+            object api = Api();
 
             var e = Assert.Throws<TargetInvocationException>(() => Call(api, "ConnectToReader", "nosuch:xx:COM9"));
             var inner = Assert.IsType<ArgumentException>(e.InnerException);
@@ -50,7 +60,7 @@ namespace Enterprise.Tests
                 GRreader.UHFreader.Field.Add(new GRreader.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
                 GRreader.UHFreader.Field.Add(new GRreader.FieldTag("311519306400000001000000", "E2801105200074AB12350000") { Antenna = 2 });
             }
-            object api = CreateApi();
+            object api = Api();
             object reader = Call(api, "ConnectToReader", "ISBC:SLR1104:COM3");
             Assert.Equal("ISBC SLR1104", Get(reader, "DisplayName"));
             Assert.Equal("SLR1104-000001", Get(reader, "Id"));
@@ -78,7 +88,7 @@ namespace Enterprise.Tests
                 NurApiDotNet.NurApi.Field.Clear();
                 NurApiDotNet.NurApi.Field.Add(tag);
             }
-            object api = CreateApi();
+            object api = Api();
             object reader = Call(api, "ConnectToReader", "NORDICID:usb");
             object sscc = Call(api, "EPCfromSSCC", "4607001", "0000000002", (byte)0);
 

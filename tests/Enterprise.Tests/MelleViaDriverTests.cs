@@ -48,11 +48,28 @@ namespace Enterprise.Tests
                 NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
                 NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("311519306400000001000000", "E2801105200074AB12350000"));
             }
-            object reader = Call(CreateApi(), "ConnectToReader", "NORDICID:usb");
+            object reader = Call(Api(), "ConnectToReader", "NORDICID:usb");
             Assert.Equal("RFIDNORDICID-NUR-05WL2-NUR0500001", Get(reader, "Id"));
 
             Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+        }
+    
+        [Fact]
+        public void ImpinjDriverInventoriesItsStandInsTags()
+        {
+            lock (Impinj.OctaneSdk.ImpinjReader.Field)
+            {
+                Impinj.OctaneSdk.ImpinjReader.Field.Clear();
+                Impinj.OctaneSdk.ImpinjReader.Field.Add(new Impinj.OctaneSdk.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+                Impinj.OctaneSdk.ImpinjReader.Field.Add(new Impinj.OctaneSdk.FieldTag("311519306400000001000000", "E2801105200074AB12350000") { Antenna = 3 });
+            }
+            object reader = Call(Api(), "ConnectToReader", "Impinj:SpeedwayR420:llrp://127.0.0.1:5084");
+            Assert.Equal("ImpinjSpeedwayR420-37017090613", Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+            Call(reader, "Disconnect");
         }
     }
 }
