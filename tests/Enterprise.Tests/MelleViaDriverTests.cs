@@ -71,5 +71,22 @@ namespace Enterprise.Tests
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
             Call(reader, "Disconnect");
         }
+    
+        [Fact]
+        public void MotorolaDriverInventoriesItsStandInsTags()
+        {
+            lock (Symbol.RFID3.RFIDReader.Field)
+            {
+                Symbol.RFID3.RFIDReader.Field.Clear();
+                Symbol.RFID3.RFIDReader.Field.Add(new Symbol.RFID3.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+                Symbol.RFID3.RFIDReader.Field.Add(new Symbol.RFID3.FieldTag("311519306400000001000000", "E2801105200074AB12350000") { Antenna = 2 });
+            }
+            object reader = Call(Api(), "ConnectToReader", "Motorola:FX7400:llrp://127.0.0.1:5084");
+            Assert.Equal("MotorolaFX7400-00-23-68-11-22-33", Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+            Call(reader, "Disconnect");
+        }
     }
 }

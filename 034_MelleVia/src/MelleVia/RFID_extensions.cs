@@ -192,15 +192,4 @@ namespace MelleVia
     public delegate void RfidWriteEventHandler(object sender, RfidWriteEventArgs e);
 
 
-    #region WSD types
-    /// <summary>
-    /// Plain string fields describing a service found through WS-Discovery.
-    /// </summary>
-    public struct WS_Discovery_Service
-    {
-        public string Address;
-        public string Types;
-        public string ServiceId;
-    } 
-    #endregion
 }

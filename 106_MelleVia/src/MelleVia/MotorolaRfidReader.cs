@@ -6,6 +6,7 @@ using Symbol.RFID3;
 using System.Threading;
 using System.Net;
 using System.Net.Sockets;
+using Alnotor;
 using Alnotor.Collections;
 using MelleVia.Helpers;
 
@@ -1722,7 +1723,7 @@ namespace MelleVia
                             // swallowed so the pass goes on.
                             try
                             {
-                                event_tagsLookupDict.Add(idHashCode, newTag);
+                                event_tagsLookupDict.TryAdd(idHashCode, newTag);
                             }
                             catch (ApplicationException)
                             {
