@@ -88,5 +88,22 @@ namespace Enterprise.Tests
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
             Call(reader, "Disconnect");
         }
+    
+        [Fact]
+        public void DorvatorDriverInventoriesItsStandInsTags()
+        {
+            lock (UHFAPP.UHFAPIInterop.Field)
+            {
+                UHFAPP.UHFAPIInterop.Field.Clear();
+                UHFAPP.UHFAPIInterop.Field.Add(new UHFAPP.UHFAPIInterop.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+                UHFAPP.UHFAPIInterop.Field.Add(new UHFAPP.UHFAPIInterop.FieldTag("311519306400000001000000", "E2801105200074AB12350000"));
+            }
+            object reader = Call(Api(), "ConnectToReader", "DORVATOR:UR4:COM3");
+            Assert.Equal("4711", Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+            Call(reader, "Disconnect");
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace MelleVia
     // Members of RfidReader that its own lookup code (LookupTags, LookupTagsBegin_Impl, LookupTagsEnd) and IRfidReader
     // call and the drivers (035, 037, 040, 071, 102, 106) and VirtualRfidReader override, written from those calls:
     // the hardware steps of an inventory, Reconnect, the drivers' table of when each tag was last reported, and the
-    // LookupTags form that 040 calls for its ReadTIDs/ReadUSERs, and 106's conversion of hex text. A reader that does not override a step has nothing to do in it.
+    // LookupTags form that 040 calls for its ReadTIDs/ReadUSERs, and 106's conversion of hex text, and what 035 overrides. A reader that does not override a step has nothing to do in it.
     public abstract partial class RfidReader
     {
         /// <summary>Sets the reader up for an inventory with InternalLookupParams.</summary>
@@ -50,6 +50,12 @@ namespace MelleVia
         protected static byte[] StringToByteArray(string hex)
         {
             return HexString.GetBytes(hex);
+        }
+
+        /// <summary>Whether the reader takes a new configuration at any time; 035's Dorvator readers do not.</summary>
+        public virtual bool AlwaysSupportSetConfiguration
+        {
+            get { return true; }
         }
 
         /// <summary>Connects a reader that lost its link again; true when it is connected.</summary>

@@ -53,7 +53,7 @@ namespace MelleVia.Dorvator.Classes
 			int antennaId = 1; 
 			// Bytes are reversed so that BitArray's low-bit-first order maps antenna 1 to bit 0 of
 			// byte 1 and antenna 16 to bit 7 of byte 0.
-			foreach (bool bit in new System.Collections.BitArray(antennasBytes.Reverse().ToArray()))
+			foreach (bool bit in new System.Collections.BitArray(Enumerable.Reverse(antennasBytes).ToArray()))
 			{
 				_antennas.Add(new Antenna(bit, antennaId++, UpdateAction));
 			}

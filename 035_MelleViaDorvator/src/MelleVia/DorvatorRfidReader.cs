@@ -152,7 +152,7 @@ namespace MelleVia
 				// Power is read once and reported identically for every antenna.
 				decimal _power = _reader.GetPower();
 
-				foreach (var antenna in _reader.Antenna)
+				foreach (AntennaController.Antenna antenna in _reader.Antenna)
 				{
 					result.Antennas.Add(new RfidAntennaInfo(antenna.Id, antenna.Enabled, antenna.Enabled, decimal.Zero, _power));
 				}
