@@ -1701,8 +1701,8 @@ public abstract partial class RfidReader:
                 }
             }
         }
-        
-        supportedList.AsParallel().WithDegreeOfParallelism(supportedList.Count).ForAll(support =>
+        // One worker a driver; with no driver installed PLINQ still needs a degree of at least one.
+        supportedList.AsParallel().WithDegreeOfParallelism(Math.Max(1, supportedList.Count)).ForAll(support =>
         {
             if (fWSDiscovery)
             {

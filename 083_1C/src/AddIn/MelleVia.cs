@@ -115,9 +115,9 @@ namespace AddIn {
                 // just the end type and "@".
                 String url = reader == null ? "" : reader.Url;
                 String eventName;
-                if (e.Type == LookupTagsEndType.TimeIsUp) {
+                if (e.Type == LookupTagsEndType.TimeElapsed) {
                     eventName = "ИстеклоВремя@";
-                } else if (e.Type == LookupTagsEndType.Canceled) {
+                } else if (e.Type == LookupTagsEndType.Halted) {
                     eventName = "Оборвано@";
                 } else {
                     eventName = "Исключение@";
@@ -139,7 +139,7 @@ namespace AddIn {
                 _1C.Application.AsyncEvent.ExternalEvent("JallazaLink", "Запись", data);
             });
         }
-        protected static void RfidReader_ReaderFound(MelleVia.RfidReader reader) {
+        protected static void RfidReader_ReaderFound(global::MelleVia.RfidReader reader) {
             StaticEvents_Handler("ReaderFound", delegate() {
                 if (Api.Static_DetailedLog) {
                     Log.Write("ReaderFound: url=«" + reader.Url + "»");

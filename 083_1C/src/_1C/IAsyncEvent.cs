@@ -8,7 +8,7 @@ namespace _1C
     /// </summary>
     [Guid("ab634004-f13d-11d0-a459-004095e1daea"),
     InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface IAsyncEvent
+    public interface IAsyncEvent
 	{
 		// Инициализация буферов и запуск потока оповещения
 		void SetEventBufferDepth(int lDepth);

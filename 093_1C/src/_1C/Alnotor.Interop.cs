@@ -10,6 +10,7 @@ using System.Runtime.Remoting.Proxies;
 using System.Runtime.Remoting;
 
 using _1C;
+using IDispatch = Alnotor.Connectivity.IDispatch;
 
 namespace _1C
 {

@@ -2,6 +2,7 @@ using System;
 using _1C;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
+using IDispatch = Alnotor.Connectivity.IDispatch;
 
 
 namespace _1C

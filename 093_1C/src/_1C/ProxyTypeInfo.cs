@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections;
-using ILanguageExtender = AddInNative._1C.ILanguageExtender;
+using ILanguageExtender = _1C.ILanguageExtender;
 
 namespace _1C
 {

@@ -37,6 +37,11 @@ namespace System
             return str.IndexOf(substr, comparisonType) >= 0;
         }
 
+        public static bool EqualsIgnoreCase(this string str, string other)
+        {
+            return string.Equals(str, other, StringComparison.InvariantCultureIgnoreCase);
+        }
+
         public static string ToLowerInvariant(this string str)
         {
             return str.ToLower(System.Globalization.CultureInfo.InvariantCulture);

@@ -14,6 +14,7 @@ using _1C;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
+using Action = System.Action;
 
 namespace MelleVia.ManagedCOMDriver1C
 {
@@ -607,7 +608,7 @@ namespace MelleVia.ManagedCOMDriver1C
                     catch (NotSupportedException)
                     {
                         // Not support TID bank in the `MB_UII` operation.
-                        if (filter.BankType == RfidBankId.TID_BANK && !string.IsNullOrEmpty(epcHex))
+                        if (filter.BankType == RfidBankId.TID && !string.IsNullOrEmpty(epcHex))
                         {
                             filter = TargetTagFilter.CreateByTagId(epcHex);
                             reader.WriteLowLevel(filter, dataForWrite, Timeout, _lockTag);
