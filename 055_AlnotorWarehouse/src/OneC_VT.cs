@@ -48,9 +48,9 @@ namespace Alnotor.Warehouse
             // Any version other than v7 or v8 gives null, and callers must allow for it.
             switch (OneC.Version)
             {
-                case OneC.OneCVersion.v7:
+                case Alnotor.Connectivity.OneC.OneCVersion.v7:
                     return new OneC_VT7(objValueTable);
-                case OneC.OneCVersion.v8:
+                case Alnotor.Connectivity.OneC.OneCVersion.v8:
                     return new OneC_VT8(objValueTable);
                 default:
                     return null;
@@ -70,12 +70,12 @@ namespace Alnotor.Warehouse
 
             switch (OneC.Version)
             {
-                case OneC.OneCVersion.v7:
+                case Alnotor.Connectivity.OneC.OneCVersion.v7:
                     // Version 7.7 is probed with the column count method and version 8 with the
                     // Indexes property; a non-null result is taken as proof of a table.
                     objResult = tCOMObject.InvokeMember("КоличествоКолонок", System.Reflection.BindingFlags.InvokeMethod, null, obj, null);
                     break;
-                case OneC.OneCVersion.v8:
+                case Alnotor.Connectivity.OneC.OneCVersion.v8:
                     objResult = tCOMObject.InvokeMember("Indexes", System.Reflection.BindingFlags.GetProperty, null, obj, null);
                     break;
                 default:

@@ -52,9 +52,9 @@ namespace Alnotor.Warehouse
             // under 8 it is the row object. Any other version gives null.
             switch (OneC.Version)
             {
-                case OneC.OneCVersion.v7:
+                case Alnotor.Connectivity.OneC.OneCVersion.v7:
                     return new OneC_ValueTableRow7(objValueTable);
-                case OneC.OneCVersion.v8:
+                case Alnotor.Connectivity.OneC.OneCVersion.v8:
                     return new OneC_ValueTableRow8(objValueTable);
                 default:
                     return null;

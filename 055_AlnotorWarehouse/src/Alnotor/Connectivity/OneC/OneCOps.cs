@@ -20,7 +20,7 @@ namespace Alnotor.Connectivity.OneC
             {
                 // The names are method names on the external COM objects, so they must match what
                 // each object exposes.
-                case OneCVersion.v77:
+                case OneCVersion.v7:
                     switch (action)
                     {
                         case OneCActions.ListSize:
@@ -52,7 +52,7 @@ namespace Alnotor.Connectivity.OneC
 
         public static int GetIndex(OneCVersion ver, int index)
         {
-            if(ver == OneCVersion.v77)
+            if(ver == OneCVersion.v7)
             {
                 // The v77 lists are 1-based, so a zero-based index of 0 becomes 1.
                 return index + 1;
