@@ -21,30 +21,41 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// 1C's equipment library with the driver AddIn.Alnotor.RfidDriver_Impl (the reader plugged in is the library's virtual
-        /// one): it looks for the local reader and takes its URL into the parameters table, tests it (the settings dialog's check), opens it, opens a reading
-        /// session, receives the "RFID" event with a package id and reads that package as a tags table. Closing a reader that
-        /// is not open fails, and GetLastError tells why.
+        /// 1C's equipment library with the driver AddIn.Alnotor.RfidDriver_Impl and an ISBC reader (037's driver over the GRreader
+        /// stand-in, no reader licence): the search for a local reader fails and GetLastError tells why; the reader's URL set as
+        /// the parameter the parameters table names, the settings dialog's test reports the reader working in DEMO mode; then
+        /// 1C opens it, opens a reading session, receives the "RFID" event with a package id and reads that package as a tags
+        /// table.
         /// </summary>
         [Fact]
-        public void FindsOpensAndReadsTheReaderForOneC()
+        public void TestsOpensAndReadsAnUnlicensedReaderForOneC()
         {
             var host = new OneCHost();
             var driver = (_1C.ILanguageExtender)OneCHost.CreateAddIn("AddIn.Alnotor.RfidDriver_Impl.dll", "AddIn.Alnotor.RfidDriver_Impl");
             ((_1C.IInitDone)driver).Init(host);
             ((AddIn.ICSharpComDriver1C)driver).SetLocale("eng");
-            MelleVia.RfidReader.VirtualMode.Enabled = true;
+            lock (GRreader.UHFreader.Field)
+            {
+                GRreader.UHFreader.Field.Clear();
+                GRreader.UHFreader.Field.Add(new GRreader.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
+            }
             try
             {
-                Assert.Equal(true, Call(driver, "DoAdditionalAction", new object[] { "SearchLocalReader" }));
+                // No local reader is attached (no serial port here): the search fails and GetLastError tells why.
+                Assert.Equal(false, Call(driver, "DoAdditionalAction", new object[] { "SearchLocalReader" }));
+                var error = new object[] { "" };
+                Assert.Equal(1, Call(driver, "GetLastError", error));
+                Assert.Equal("Считыватели не найдены", error[0]);
+
+                // The user enters the reader's URL in the parameters table instead.
                 var parameters = new object[] { "" };
                 Assert.Equal(true, Call(driver, "GetParameters", parameters));
                 XElement url = XDocument.Parse((string)parameters[0]).Descendants("Parameter").First(p => ((string)p.Attribute("Name")).StartsWith("Url_"));
-                Assert.Equal("virtual", (string)url.Attribute("DefaultValue"));
+                Assert.Equal(true, Call(driver, "SetParameter", new object[] { (string)url.Attribute("Name"), "ISBC:SLR1104:COM3" }));
 
                 var test = new object[] { "", "" };
                 Assert.Equal(true, Call(driver, "DeviceTest", test));
-                Assert.Contains("is ready for use", (string)test[0]);
+                Assert.Equal("Reader ISBC SLR1104 (code: SLR1104-000001) is ready for use. It hasn't lisence, work in DEMO mode.", test[0]);
 
                 var open = new object[] { "" };
                 Assert.Equal(true, Call(driver, "Open", open));
@@ -63,15 +74,9 @@ namespace Enterprise.Tests
                 Assert.NotEmpty(XDocument.Parse((string)tags[2]).Root.Elements("Tag").Select(t => (string)t.Attribute("EPC")));
                 Assert.Equal(true, Call(driver, "CloseSessionRFID", new object[] { deviceId }));
                 Assert.Equal(true, Call(driver, "Close", new object[] { deviceId }));
-
-                Assert.Equal(false, Call(driver, "Close", new object[] { deviceId }));
-                var error = new object[] { "" };
-                Assert.Equal(1, Call(driver, "GetLastError", error));
-                Assert.Equal("Reader with ID = " + deviceId + " is not opened.", error[0]);
             }
             finally
             {
-                MelleVia.RfidReader.VirtualMode.Enabled = false;
                 ((_1C.IInitDone)driver).Done();
             }
         }
