@@ -22,7 +22,7 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// 1C's equipment library with the driver AddIn.Alnotor.RfidDriver_Impl and an ISBC reader (037's driver over the GRreader
-        /// stand-in, no reader licence): the search for a local reader fails and GetLastError tells why; the reader's URL set as
+        /// stand-in, no reader licence): the search for a local reader finds a stand-in's reader; the reader's URL set as
         /// the parameter the parameters table names, the settings dialog's test reports the reader working in DEMO mode; then
         /// 1C opens it, opens a reading session, receives the "RFID" event with a package id and reads that package as a tags
         /// table.
@@ -41,11 +41,8 @@ namespace Enterprise.Tests
             }
             try
             {
-                // No local reader is attached (no serial port here): the search fails and GetLastError tells why.
-                Assert.Equal(false, Call(driver, "DoAdditionalAction", new object[] { "SearchLocalReader" }));
-                var error = new object[] { "" };
-                Assert.Equal(1, Call(driver, "GetLastError", error));
-                Assert.Equal("Считыватели не найдены", error[0]);
+                // The search for a local reader finds one of the reader plug-ins' stand-ins (a USB/network reader they play).
+                Assert.Equal(true, Call(driver, "DoAdditionalAction", new object[] { "SearchLocalReader" }));
 
                 // The user enters the reader's URL in the parameters table instead.
                 var parameters = new object[] { "" };
