@@ -262,7 +262,7 @@ namespace Alnotor.Connectivity
                     {
                         FolderInfo.GetPlatformLicenseDir(),
                         AppInstance.Folders.LicenseFolder,
-                    }, deviceId, AppInstance, documentTypeName, Warehouse.Environment.Id, LicenseManager.DeviceType.Mobile, true);
+                    }, deviceId, AppInstance, documentTypeName, Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Mobile, true);
 
                 if (AppInstance != null && AppInstance.App != null)
                 {
@@ -360,7 +360,7 @@ namespace Alnotor.Connectivity
                     {
                         FolderInfo.GetPlatformLicenseDir(),
                         AppInstance.Folders.LicenseFolder,
-                    }, deviceId, AppInstance, string.Empty, Warehouse.Environment.Id, LicenseManager.DeviceType.Mobile, true);
+                    }, deviceId, AppInstance, string.Empty, Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Mobile, true);
 
                 // Main.AppInstance is checked for null, but the Id comparison reads the local
                 // AppInstance property.

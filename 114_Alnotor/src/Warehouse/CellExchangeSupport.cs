@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse
 		public void UploadTemplateCells(CellCollection cells, string warehouseStorageId, bool overwrite)
 		{
 			// The storage id has to match a known warehouse, otherwise this throws.
-			Warehouse warehouse = Environment.Warehouses.FindByStorageId(warehouseStorageId);
+			Warehouse warehouse = Environment.Instance.Warehouses.FindByStorageId(warehouseStorageId);
 			if(warehouse == null)
 				throw new System.Exception(string.Format("Склад с указанным storageId={0} не найден.", warehouseStorageId));
 			bool doPersist = false;
@@ -36,8 +36,8 @@ namespace Alnotor.Warehouse
 			}
 			if (doPersist)
 			{
-				Environment.UpdateEnvironmentVersion(true);
-				Environment.Persist();
+				Environment.Instance.UpdateEnvironmentVersion(true);
+				Environment.Instance.Persist();
 			}
 		}
 	}

@@ -422,7 +422,7 @@ namespace Alnotor.Warehouse
             // The stored environment is updated and persisted before serializing, so the archive
             // carries the current server version.
             if (Environment.UpdateServerVersion())
-                Environment.Persist();
+                Environment.Instance.Persist();
 
             // environment part
             byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Warehouse.Environment)));
@@ -534,7 +534,7 @@ namespace Alnotor.Warehouse
                     // The first check is bound to this app instance and environment. With no match
                     // here, the client gets null and nothing further is tried.
                     result = LicenseManager.CheckLicense(new[]{
-                        FolderInfo.GetPlatformLicenseDir(), AppInstance.Folders.LicenseFolder } , deviceInfo.DeviceId, AppInstance, "", Environment.Id, default(LicenseManager.DeviceType), true);
+                        FolderInfo.GetPlatformLicenseDir(), AppInstance.Folders.LicenseFolder } , deviceInfo.DeviceId, AppInstance, "", Environment.Instance.Id, default(LicenseManager.DeviceType), true);
                 }
                 catch
                 {

@@ -285,7 +285,7 @@ namespace Alnotor.Warehouse
 					return "";
 
 				//получаем текущего пользователя по устройству
-				var user = Environment.Users.FindById(di.UserId);
+				var user = Environment.Instance.Users.FindById(di.UserId);
 				if (user == null)
 					throw new Exception("Cannot find user " + di.UserId);
 				var group = user.Group;
@@ -397,7 +397,7 @@ namespace Alnotor.Warehouse
 					return "";
 
 				//получаем текущего пользователя по устройству
-				var user = Environment.Users.FindById(di.UserId);
+				var user = Environment.Instance.Users.FindById(di.UserId);
 				if (user == null)
 					throw new Exception("Cannot find user " + di.UserId);
 				var group = user.Group;
@@ -570,7 +570,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("Cannot deserialize deviceInfo " + deviceInfoString);
 
 				//получаем текущего пользователя по устройству
-				var user = Environment.Users.FindById(di.UserId);
+				var user = Environment.Instance.Users.FindById(di.UserId);
 				if (user == null)
 					throw new Exception("Cannot find user " + di.UserId);
 
@@ -617,7 +617,7 @@ namespace Alnotor.Warehouse
 				#endregion
 
 				// Получение описания типа документа
-				DocumentType docType = Environment.DocumentTypes.FindByName(document.DocumentTypeName);
+				DocumentType docType = Environment.Instance.DocumentTypes.FindByName(document.DocumentTypeName);
 
 				if (document.ServerHosted)
 				{
@@ -682,7 +682,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("Cannot deserialize deviceInfo " + deviceInfoString);
 
 				//получаем текущего пользователя по устройству
-				var user = Environment.Users.FindById(di.UserId);
+				var user = Environment.Instance.Users.FindById(di.UserId);
 				if (user == null)
 					throw new Exception("Cannot find user " + di.UserId);
 
@@ -726,7 +726,7 @@ namespace Alnotor.Warehouse
 				}
 
 				// Получение описания типа документа
-				DocumentType docType = Environment.DocumentTypes.FindByName(document.DocumentTypeName);
+				DocumentType docType = Environment.Instance.DocumentTypes.FindByName(document.DocumentTypeName);
 
 				if (document.ServerHosted)
 				{

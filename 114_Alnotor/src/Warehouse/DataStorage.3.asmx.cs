@@ -624,7 +624,7 @@ namespace Alnotor.Warehouse
 							{
 								string docPath = DocumentStorage.GetPath(document.Id, true);
                                 var productCollection = DocumentProductsHelper.ProcessDocumentProducts(document,
-									createReport, Environment.ProductSchema, docPath);
+									createReport, Environment.Instance.ProductSchema, docPath);
                                 if (productCollection != null && productCollection.Count > 0)
                                 {
                                     ServerDocumentsProductsManager.PersistDocumentProducts(document.Id, productCollection);

@@ -33,7 +33,7 @@ namespace Alnotor.Warehouse
 			{
 				ProcessMessage("BeginUploadCells вход");
 
-				Warehouse warehouse = Environment.Warehouses.FindById(warehouseId);
+				Warehouse warehouse = Environment.Instance.Warehouses.FindById(warehouseId);
 				if (warehouse == null) throw new Exception(String.Format("Склад с указанным Id='{0}' не найден.", warehouseId));
 
 				lock (_cellsExchlock)
@@ -234,12 +234,12 @@ namespace Alnotor.Warehouse
 			if (res.Contains(ARG_ENVIRONMENT))
 				needExch = true;
 
-			if (!res.Contains(ARG_ENVIRONMENT) && args.Contains(ARG_ENVIRONMENT) && args.GetString(ARG_ENVIRONMENT) != Environment.LastUpdate.ToUniversalTime().ToString(PATTERN_DATETIME) && args.GetString(ARG_ENVIRONMENT) != Environment.LastUpdate.ToString(PATTERN_DATETIME))
+			if (!res.Contains(ARG_ENVIRONMENT) && args.Contains(ARG_ENVIRONMENT) && args.GetString(ARG_ENVIRONMENT) != Environment.Instance.LastUpdate.ToUniversalTime().ToString(PATTERN_DATETIME) && args.GetString(ARG_ENVIRONMENT) != Environment.Instance.LastUpdate.ToString(PATTERN_DATETIME))
 			{
 				if (string.Compare(ConfigurationManager.AppSettings["logNeedExchange"], "true", true) == 0)
 					Alnotor.Log.Write(string.Format("ARG_ENVIRONMENT{0} != {1} || {2} != {3}",
-						args.GetString(ARG_ENVIRONMENT), Environment.LastUpdate.ToUniversalTime().ToString(PATTERN_DATETIME),
-						args.GetString(ARG_ENVIRONMENT), Environment.LastUpdate.ToString(PATTERN_DATETIME)));
+						args.GetString(ARG_ENVIRONMENT), Environment.Instance.LastUpdate.ToUniversalTime().ToString(PATTERN_DATETIME),
+						args.GetString(ARG_ENVIRONMENT), Environment.Instance.LastUpdate.ToString(PATTERN_DATETIME)));
 				needExch = true;
 				res[ARG_ENVIRONMENT] = true;
 			}
@@ -662,7 +662,7 @@ namespace Alnotor.Warehouse
 			if (DocumentStorage.IsKeyToDocNull())
 				DocumentStorage.FillKeyToDocCount();
 
-			if (!Environment.ShowServerDocumentsCount)
+			if (!Environment.Instance.ShowServerDocumentsCount)
 			{
 				bool needLocalDocInfo;
 				if (distributedDocsInformings.TryGetValue(deviceInfo.UserId, out needLocalDocInfo))
@@ -674,7 +674,7 @@ namespace Alnotor.Warehouse
 					res = NeedExchangeState.NeedLocalDocInfo;
 			}
 
-			User user = Environment.Users.FindById(deviceInfo.UserId);
+			User user = Environment.Instance.Users.FindById(deviceInfo.UserId);
 			if (user == null)
 				return res;
 
@@ -763,7 +763,7 @@ namespace Alnotor.Warehouse
 				{
 					//Если прописан обработчик для списка товаров - тогда выполняем его
 					bool sqliteBasedTable;
-					l = ServerEvents.InvokeGetProductsList(ServerEvents.GetProductsList, Environment.ProductSchema.AllFields, deviceInfo, strObject, ContextSafe,out sqliteBasedTable);
+					l = ServerEvents.InvokeGetProductsList(ServerEvents.GetProductsList, Environment.Instance.ProductSchema.AllFields, deviceInfo, strObject, ContextSafe,out sqliteBasedTable);
 				}
 
 				if (string.IsNullOrEmpty(ServerEvents.GetProductsList)

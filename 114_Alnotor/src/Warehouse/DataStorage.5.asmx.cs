@@ -63,7 +63,7 @@ namespace Alnotor.Warehouse
 				if (string.IsNullOrEmpty(tableName))
 					throw new ArgumentNullException("tableName");
 				// поиск запрошенной таблицы
-				DocumentTableInfo docTable = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTable = Environment.Instance.Tables.FindByName(tableName);
 				if (docTable == null)
 				{
 					throw new Exception(string.Format("Таблица '{0}' не найдена.", tableName));
@@ -268,7 +268,7 @@ namespace Alnotor.Warehouse
 				if (string.IsNullOrEmpty(tableName))
 					throw new ArgumentNullException("tableName");
 				// поиск запрошенной таблицы
-				DocumentTableInfo docTable = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTable = Environment.Instance.Tables.FindByName(tableName);
 				if (docTable == null)
                     throw new Exception(string.Format("Таблица '{0}' не найдена.", tableName));
 				// anf манипуляции с ней, блокируем все хранилиище
@@ -322,7 +322,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetDocumentTableInfo вход");
-				DocumentTableInfo docTableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTableInfo = Environment.Instance.Tables.FindByName(tableName);
 				// An unknown table name gives a null result instead of an error.
 				if (docTableInfo == null)
 					return null;
@@ -482,7 +482,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("Не удалось загрузить запрос для отбора строк в таблице.");
 				}
 
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -676,7 +676,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("В запросе не указано имя таблицы для отбора строки.");
 				}
 
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -784,7 +784,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetTableRowsCount вход ");
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -840,7 +840,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("SupplyTableRowsData вход ");
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));

@@ -348,7 +348,7 @@ namespace Alnotor.Warehouse
         {
             try
             {
-                this.ProcessMessage("DataStorage.ctor вход ");
+                ProcessMessage("DataStorage.ctor вход ");
 
                 string soapAction = Context.Request.Headers["SOAPAction"];
                 if ((soapAction == null) && (!Context.Request.Url.AbsoluteUri.EndsWith("InitializeService"))
@@ -362,7 +362,7 @@ namespace Alnotor.Warehouse
             }
             finally
             {
-                this.ProcessMessage("DataStorage.ctor выход\r\n");
+                ProcessMessage("DataStorage.ctor выход\r\n");
             }
         }
 
@@ -664,7 +664,7 @@ namespace Alnotor.Warehouse
             }
             finally
             {
-                this.ProcessMessage("GetEnvironment выход", deviceInfoXml);
+                ProcessMessage("GetEnvironment выход", deviceInfoXml);
             }
         }
 
@@ -679,11 +679,11 @@ namespace Alnotor.Warehouse
         {
             try
             {
-                this.ProcessMessage("SetEnvironment вход ");
+                ProcessMessage("SetEnvironment вход ");
 
                 serializer.Deserialize(xml);
 
-                Environment.UpdateEnvironmentVersion(EnableDocumentBackups);
+                Environment.Instance.UpdateEnvironmentVersion(EnableDocumentBackups);
 
                 DocumentStorage.FillKeyToDocCount();
             }
@@ -695,7 +695,7 @@ namespace Alnotor.Warehouse
             }
             finally
             {
-                this.ProcessMessage("SetEnvironment выход\r\n");
+                ProcessMessage("SetEnvironment выход\r\n");
             }
         }
 
@@ -760,19 +760,19 @@ namespace Alnotor.Warehouse
                     sourceOperationName = op.Name;
                 }
 
-                Operation oldOp = Environment.Operations.FindByName(sourceOperationName);
+                Operation oldOp = Environment.Instance.Operations.FindByName(sourceOperationName);
                 if (oldOp != null)
                 {
-                    int idx = Environment.Operations.IndexOf(oldOp);
-                    Environment.Operations.Remove(oldOp);
-                    Environment.Operations.Insert(idx, op);
+                    int idx = Environment.Instance.Operations.IndexOf(oldOp);
+                    Environment.Instance.Operations.Remove(oldOp);
+                    Environment.Instance.Operations.Insert(idx, op);
                 }
                 else
                 {
-                    Environment.Operations.Add(op);
+                    Environment.Instance.Operations.Add(op);
                 }
 
-                Environment.UpdateEnvironmentVersion(EnableDocumentBackups);
+                Environment.Instance.UpdateEnvironmentVersion(EnableDocumentBackups);
             }
             catch (Exception ex)
             {
@@ -825,13 +825,13 @@ namespace Alnotor.Warehouse
 
                 WarehouseCollection warehouses = this.LoadObjectFromString(xml, typeof(WarehouseCollection)) as WarehouseCollection;
 
-                Environment.Warehouses.Clear();
+                Environment.Instance.Warehouses.Clear();
                 foreach (Warehouse w in warehouses)
                 {
-                    Environment.Warehouses.Add(w);
+                    Environment.Instance.Warehouses.Add(w);
                 }
 
-                Environment.UpdateEnvironmentVersion(EnableDocumentBackups);
+                Environment.Instance.UpdateEnvironmentVersion(EnableDocumentBackups);
             }
             catch (Exception ex)
             {
@@ -856,7 +856,7 @@ namespace Alnotor.Warehouse
         {
             try
             {
-                this.ProcessMessage("SetUsers вход ");
+                ProcessMessage("SetUsers вход ");
 
                 UserCollection users = this.LoadObjectFromString(usersXml, typeof(UserCollection)) as UserCollection;
 
@@ -907,7 +907,7 @@ namespace Alnotor.Warehouse
             }
             finally
             {
-                this.ProcessMessage("SetUsers выход\r\n");
+                ProcessMessage("SetUsers выход\r\n");
             }
         }
 

@@ -633,7 +633,7 @@ namespace Alnotor.Warehouse
                 {
                     object connection = conn.InvokeMethod(GET_CONNECTION_TO_MAIN_1C_BASE);
                     if (connection != null)
-                        result = OneC_ObjectUtils.GetRowListFrom1CObject(connection, result, DataStorage.Serializer, Environment.ProductSchema.AllFields);
+                        result = OneC_ObjectUtils.GetRowListFrom1CObject(connection, result, DataStorage.Serializer, Environment.Instance.ProductSchema.AllFields);
                 }
 
                 // Rows or object arrays are converted in mode Products_ByProductAndPackingIds.
@@ -757,7 +757,7 @@ namespace Alnotor.Warehouse
                 {
                     object connection = conn.InvokeMethod(GET_CONNECTION_TO_MAIN_1C_BASE);
                     if (connection != null)
-                        result = OneC_ObjectUtils.GetRowListFrom1CObject(connection, result, DataStorage.Serializer, Environment.ProductSchema.AllFields);
+                        result = OneC_ObjectUtils.GetRowListFrom1CObject(connection, result, DataStorage.Serializer, Environment.Instance.ProductSchema.AllFields);
                 }
 
                 if (result is IList<Row> || result is Object[])
@@ -1182,7 +1182,7 @@ namespace Alnotor.Warehouse
 
                 string sr = SaveObjectToString(request);
                 return _ConvertProductsRequestResult(_InvokeGet(GetCollectionItems, sr,
-                    Environment.ProductSchema.AllFields,
+                    Environment.Instance.ProductSchema.AllFields,
                     di, context, out isDemo));
             }
             finally

@@ -44,7 +44,7 @@ namespace Alnotor.Warehouse
 
 		public DocumentTableInfo GetTableInfoByName(string tableName)
 		{
-			return Environment.Tables.FindByName(tableName);
+			return Environment.Instance.Tables.FindByName(tableName);
 		}
 
 		/// <summary>

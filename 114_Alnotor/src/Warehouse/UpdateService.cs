@@ -554,7 +554,7 @@ namespace Alnotor.Warehouse
 				// "device:" sources are skipped; only server-side paths are added.
 				if (!strDir.StartsWith("device:"))
 				{
-					strDir = Environment.ExpandEnvironmentVariables(strDir);
+					strDir = System.Environment.ExpandEnvironmentVariables(strDir);
 
 					strDir = strDir.Replace("{", "");
 					strDir = strDir.Replace("}", "");

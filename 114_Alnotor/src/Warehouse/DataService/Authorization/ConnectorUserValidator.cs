@@ -187,7 +187,7 @@ namespace Alnotor.Warehouse.DataService.Authorization
                 GroupName = group.Name
             };
 
-            user.WarehouseIds.AddRange(Environment.Warehouses.Select(warehouse => warehouse.Id));
+            user.WarehouseIds.AddRange(Environment.Instance.Warehouses.Select(warehouse => warehouse.Id));
 
             return user;
         }

@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse.DataService.Jobs
 
         private static void Process()
         {
-            foreach (var tableInfo in Environment.Tables)
+            foreach (var tableInfo in Environment.Instance.Tables)
             {
                 if (tableInfo.ServerSide || tableInfo.DeviceSide)
                 {
@@ -35,7 +35,7 @@ namespace Alnotor.Warehouse.DataService.Jobs
                         try
                         {
                             var context = BaseRuntimeContext.Current;
-                            var operation = Environment.Operations.FindByName(tableInfo.Method);
+                            var operation = Environment.Instance.Operations.FindByName(tableInfo.Method);
 
                             if (operation != null)
                             {
