@@ -81,7 +81,11 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// The running service's own log (131's print service): the platform's log folder
 			/// </summary>
-			Local
+			Local,
+			/// <summary>
+			/// Запись в общий лог платформы для всех баз (сервер данных, 114)
+			/// </summary>
+			ForAllInstances
 		}
 
 		/// <summary>
@@ -150,7 +154,12 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// The printing web service (131)
 			/// </summary>
-			PrintingWebService
+			PrintingWebService,
+			/// <summary>
+			/// Журнал сервера данных (114) и его ошибки
+			/// </summary>
+			Log,
+			Errors
 		}
 
 		/// <summary>

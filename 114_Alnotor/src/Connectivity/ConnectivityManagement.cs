@@ -262,7 +262,7 @@ namespace Alnotor.Connectivity
                     {
                         FolderInfo.GetPlatformLicenseDir(),
                         AppInstance.Folders.LicenseFolder,
-                    }, deviceId, AppInstance, documentTypeName, Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Mobile, true);
+                    }, deviceId, AppInstance, documentTypeName, Alnotor.Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Terminal, true);
 
                 if (AppInstance != null && AppInstance.App != null)
                 {
@@ -360,7 +360,7 @@ namespace Alnotor.Connectivity
                     {
                         FolderInfo.GetPlatformLicenseDir(),
                         AppInstance.Folders.LicenseFolder,
-                    }, deviceId, AppInstance, string.Empty, Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Mobile, true);
+                    }, deviceId, AppInstance, string.Empty, Alnotor.Warehouse.Environment.Instance.Id, LicenseManager.DeviceType.Terminal, true);
 
                 // Main.AppInstance is checked for null, but the Id comparison reads the local
                 // AppInstance property.
@@ -368,7 +368,7 @@ namespace Alnotor.Connectivity
                 {
                     foreach (var info in li)
                     {
-                        var deviceInfo = info.GetDevice(deviceId, Licensing.LicenseManager.DeviceType.Mobile);
+                        var deviceInfo = info.GetDevice(deviceId, Licensing.LicenseManager.DeviceType.Terminal);
                         if (deviceInfo != null && deviceInfo.GetBoolField("autoExchange", false))
                             return string.Empty;
                     }

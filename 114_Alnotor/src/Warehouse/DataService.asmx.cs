@@ -425,8 +425,8 @@ namespace Alnotor.Warehouse
                 Environment.Instance.Persist();
 
             // environment part
-            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Warehouse.Environment)));
-            byte[] authorizationData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Warehouse.Authorization)));
+            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Environment)));
+            byte[] authorizationData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Authorization)));
             // archive all things to memory
             using (var compressedStream = new MemoryStream())
             {

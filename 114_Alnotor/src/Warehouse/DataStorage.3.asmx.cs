@@ -47,7 +47,7 @@ namespace Alnotor.Warehouse
 				ProcessMessage("GetDocumentByBarcode вход ", deviceInfoString);
 				deviceInfo = LoadObjectFromString(deviceInfoString) as DeviceInfo;
 				if (deviceInfo == null) return "";
-				User user = Alnotor.Warehouse.Environment.Users.FindById(deviceInfo.UserId);
+				User user = Alnotor.Warehouse.Environment.Instance.Users.FindById(deviceInfo.UserId);
 				if (user == null)
 					throw new Exception("Cannot find user " + deviceInfo.UserId);
 				distributedDocsInformings.Clear();
@@ -324,7 +324,7 @@ namespace Alnotor.Warehouse
 				if (!string.IsNullOrEmpty(docTypeName))
 				{
 					foundDocs = foundDocs.FindByDocumentTypeName(docTypeName);
-					docType = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(docTypeName);
+					docType = Alnotor.Warehouse.Environment.Instance.DocumentTypes.FindByName(docTypeName);
 					if (null != docType && !docType.ShowFinishedServerDocuments) foundDocs = foundDocs.FindByFinished(false);
 				}
 				foundDocs = foundDocs.FindByAllAppointments(deviceInfo.UserId);
@@ -347,7 +347,7 @@ namespace Alnotor.Warehouse
 				{
 					foreach (Document doc in allDocs.FindByAllAppointments(deviceInfo.UserId).FindByServerHosted(false))
 					{
-						DocumentType docTypeInList = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(doc.DocumentTypeName);
+						DocumentType docTypeInList = Alnotor.Warehouse.Environment.Instance.DocumentTypes.FindByName(doc.DocumentTypeName);
 						if (null != docTypeInList && docTypeInList.ShowDocumentsFromServerInList)
 							if (docTypeInList.ShowFinishedServerDocuments || !doc.Finished)
 								if (docTypeInList.ShowInProcessServerDocuments || !doc.InProcess)
@@ -629,7 +629,7 @@ namespace Alnotor.Warehouse
                                 {
                                     ServerDocumentsProductsManager.PersistDocumentProducts(document.Id, productCollection);
                                     if (document.ServerHosted)
-                                        ServerDocumentsProductsManager.AddDocumnetProductsBook(document.Id, productCollection);
+                                        ServerDocumentsProductsManager.AddDocumentProductsBook(document.Id, productCollection);
                                 }
 							}
 							catch (Exception e)

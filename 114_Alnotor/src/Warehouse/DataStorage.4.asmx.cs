@@ -521,7 +521,7 @@ namespace Alnotor.Warehouse
 				}
 
 				byte[] allHash;
-				using (var md5 = MD5.Create())
+				using (var md5 = System.Security.Cryptography.MD5.Create())
 				{
 					var allBytes = new List<Byte>();
 					var templatesFiles = new List<string>();
@@ -560,7 +560,7 @@ namespace Alnotor.Warehouse
 					return null;
 
 				byte[] allHash;
-				using (var md5 = MD5.Create())
+				using (var md5 = System.Security.Cryptography.MD5.Create())
 				{
 					var allBytes = new List<Byte>();
 					foreach (var fileName in templatesFiles)
@@ -617,7 +617,7 @@ namespace Alnotor.Warehouse
 					if (docFiles.Count > 0)
 					{
 						byte[] allHash;
-						var md5 = MD5.Create();
+						var md5 = System.Security.Cryptography.MD5.Create();
 						try
 						{
 							List<byte> allBytes = new List<byte>();

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Text;
@@ -164,7 +166,8 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// The object's XML, written with the serializer's context (a document's serialization options).
+		/// The object's XML, written with the serializer's context (a document's serialization options; true or
+		/// false stands for lazy collections or not).
 		/// </summary>
 		static string SaveObjectToString(object obj, object context)
 		{
@@ -172,6 +175,8 @@ namespace Alnotor.Warehouse
 				return "";
 			try
 			{
+				if (context is bool)
+					context = new DocumentSerializationContext((bool)context);
 				return context == null ? serializer.Serialize(obj) : serializer.Serialize(obj, context);
 			}
 			catch (Exception ex)
@@ -269,9 +274,10 @@ namespace Alnotor.Warehouse
 		{
 			if (schedulerService != null)
 			{
-				schedulerService.Dispose();
+				schedulerService.StopService();
 				schedulerService = null;
 			}
+			BaseRuntimeContext.Current.Dispose();
 		}
 
 		/// <summary>
@@ -286,6 +292,270 @@ namespace Alnotor.Warehouse
 			catch (Exception ex)
 			{
 				ProcessException(ex, "Предзагрузка товаров");
+			}
+		}
+
+		/// <summary>
+		/// The state of a connector as the server reports it (flags; the client's names in the XML).
+		/// </summary>
+		[Flags]
+		public enum ConnectorState
+		{
+			None = 0,
+			[System.Xml.Serialization.XmlEnum("NotInitialized")]
+			IsNotInitialized = 1,
+			[System.Xml.Serialization.XmlEnum("Initialized")]
+			IsInitialized = 2,
+			[System.Xml.Serialization.XmlEnum("Disabled")]
+			IsDisabled = 4,
+			[System.Xml.Serialization.XmlEnum("Enabled")]
+			IsEnabled = 8
+		}
+
+		/// <summary>
+		/// Whether a terminal has to exchange (the client's names in the XML): nothing changed, the documents
+		/// waiting for it are to be counted, or an exchange is needed.
+		/// </summary>
+		public enum NeedExchangeState
+		{
+			[System.Xml.Serialization.XmlEnum("No")]
+			None = 0,
+			[System.Xml.Serialization.XmlEnum("NeedCalculationDistributedDocuments")]
+			NeedLocalDocInfo = 1,
+			[System.Xml.Serialization.XmlEnum("NeedExchange")]
+			NeedUpdate = 2,
+			NotChanged = None
+		}
+
+		/// <summary>
+		/// The products of the server-hosted document the device works on (null without one).
+		/// </summary>
+		static ProductCollection GetServerHostedDocumentProducts(string deviceInfoXml)
+		{
+			return GetServerHostedDocumentProducts(LoadObjectFromString(deviceInfoXml) as DeviceInfo);
+		}
+
+		static ProductCollection GetServerHostedDocumentProducts(DeviceInfo deviceInfo)
+		{
+			if (deviceInfo == null || !deviceInfo.ServerHostedDocument)
+				return null;
+			return ServerDocumentsProductsManager.GetDocumentProductsBook(deviceInfo.DocumentId);
+		}
+
+		/// <summary>
+		/// Products whose barcode is the given one: those of the device's server-hosted document first.
+		/// </summary>
+		static ProductCollection _GetProductsByBarcode(string barcode, string deviceInfoXml)
+		{
+			var result = new ProductCollection();
+			ProductCollection documentProducts = GetServerHostedDocumentProducts(deviceInfoXml);
+			if (documentProducts != null)
+				result.AddRange(documentProducts.FindByBarcode(barcode));
+			result.AddRange(ProductsBook.Products.FindByBarcode(barcode));
+			return result;
+		}
+
+		static PackedProductCollection _GetProductsByPackingBarcode(string barcode, string deviceInfoXml)
+		{
+			var result = new PackedProductCollection();
+			ProductCollection documentProducts = GetServerHostedDocumentProducts(deviceInfoXml);
+			if (documentProducts != null)
+				result.AddRange(documentProducts.FindByPackingBarcode(barcode));
+			result.AddRange(ProductsBook.Products.FindByPackingBarcode(barcode));
+			return result;
+		}
+
+		/// <summary>
+		/// A product written for a terminal: only the given packing, and its base packing unless withoutBasePacking.
+		/// </summary>
+		static string SaveCutProductToString(Product product, Packing packing, bool withoutBasePacking)
+		{
+			product.TurnOnSmallSerializing(packing, withoutBasePacking);
+			try
+			{
+				return SaveObjectToString(product);
+			}
+			finally
+			{
+				product.TurnOffSmallSerializing();
+			}
+		}
+
+		static string SaveCutProductsToString(ProductCollection products, bool withoutBasePacking)
+		{
+			foreach (Product product in products)
+				product.TurnOnSmallSerializing(null, withoutBasePacking);
+			try
+			{
+				return SaveObjectToString(products);
+			}
+			finally
+			{
+				foreach (Product product in products)
+					product.TurnOffSmallSerializing();
+			}
+		}
+
+		/// <summary>
+		/// A found product in its packing written for a terminal, with the barcode it was found by.
+		/// </summary>
+		static string SaveCutPackedProductToString(PackedProduct packedProduct, string barcode)
+		{
+			packedProduct.TurnOnSmallSerializing(barcode);
+			try
+			{
+				return SaveObjectToString(packedProduct);
+			}
+			finally
+			{
+				packedProduct.TurnOffSmallSerializing();
+			}
+		}
+
+		static string SaveCutPackedProductsToString(PackedProductCollection packedProducts, string barcode)
+		{
+			foreach (PackedProduct packedProduct in packedProducts)
+				packedProduct.TurnOnSmallSerializing(barcode);
+			try
+			{
+				return SaveObjectToString(packedProducts);
+			}
+			finally
+			{
+				foreach (PackedProduct packedProduct in packedProducts)
+					packedProduct.TurnOffSmallSerializing();
+			}
+		}
+
+		/// <summary>
+		/// A server-hosted document handed to a terminal for editing: it stays on the server (not captured), the
+		/// terminal gets its description and the document.
+		/// </summary>
+		string GetServerHostedDocumentForEdit(Document document, User user)
+		{
+			var docXmls = new StringCollection();
+			docXmls.Add(SaveObjectToString(new DocumentDescription(document)));
+			docXmls.Add(SaveObjectToString(document, true));
+			return SaveObjectToString(docXmls);
+		}
+
+		/// <summary>
+		/// A document packed for a terminal: its XML zipped, in base 64.
+		/// </summary>
+		string PackDocument(Document document, string deviceInfoString)
+		{
+			string xml = SaveObjectToString(document, true);
+			using (var compressedStream = new MemoryStream())
+			{
+				using (var zipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(compressedStream))
+				{
+					zipStream.SetLevel(ModelOptions.ZipLevel);
+					zipStream.UseZip64 = ICSharpCode.SharpZipLib.Zip.UseZip64.Off;
+					zipStream.IsStreamOwner = false;
+					AddZipEntryData(zipStream, document.Id + ".xml", Encoding.UTF8.GetBytes(xml));
+				}
+				return Convert.ToBase64String(compressedStream.ToArray());
+			}
+		}
+
+		/// <summary>
+		/// The whole document collection kept under the id, with the documents' lines (null when the id holds no
+		/// documents).
+		/// </summary>
+		static string TryGetDocumentCollection(string guidCollection)
+		{
+			object context;
+			var documents = ServerCollectionCollector.GetCollection(guidCollection, out context) as DocumentCollection;
+			if (documents == null)
+				return null;
+			return SaveObjectToString(documents, false);
+		}
+
+		/// <summary>
+		/// The first connector that takes part in the terminals' exchange (null without one).
+		/// </summary>
+		static Alnotor.Connectivity.IConnectorExchanger GetConnectorsExchanger()
+		{
+			foreach (Alnotor.Connectivity.IConnector connector in ServerEvents.ConnectivityManager.Connectors)
+			{
+				var exchanger = connector as Alnotor.Connectivity.IConnectorExchanger;
+				if (exchanger != null)
+					return exchanger;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Whether the device's tables differ from the server's (the tables to send and to remove are filled).
+		/// </summary>
+		static bool _intNeedExchangeTables(DeviceInfo di, InvokeArgs args, ref List<string> changedTables, ref List<string> removedTables, bool isCheck)
+		{
+			bool delayedExchange = false;
+			return BaseRuntimeContext.Current.TablesManager.IntNeedExchangeTables(di, args, ref changedTables, ref removedTables, isCheck, ref delayedExchange);
+		}
+
+		/// <summary>
+		/// Writes the server-hosted documents (edited in memory) to their files.
+		/// </summary>
+		static void SaveChangedServerHostedDocuments()
+		{
+			foreach (Document document in DocumentStorage.Documents.FindByServerHosted(true))
+			{
+				try
+				{
+					DocumentStorage.Persist(document);
+				}
+				catch (Exception ex)
+				{
+					ProcessException(ex, "Сохранение документа " + document.Id);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Removes a document from the server: from the documents and their counts, its file, and its products;
+		/// raiseEvent tells the accounting system (the DocumentRemoved event).
+		/// </summary>
+		public static void RemoveDocument(Document storageDoc, string documentId, bool raiseEvent)
+		{
+			if (storageDoc == null)
+				storageDoc = DocumentStorage.Documents.FindById(documentId);
+			if (storageDoc == null)
+				return;
+			lock (DocumentStorage.GetDocumentLock(documentId))
+			{
+				if (!storageDoc.InProcess && !storageDoc.Finished)
+					DecreaseDocCount(storageDoc);
+				DocumentStorage.Current.Delete(storageDoc);
+				RemoveFromRemovingTimeTable(documentId);
+			}
+			if (raiseEvent)
+				RaiseRemoveDocumentEvent(new string[] { documentId }, GetClientIp(ContextSafe));
+		}
+
+		public static void RaiseRemoveDocumentEvent(string[] ids, string clientIp)
+		{
+			if (!string.IsNullOrEmpty(ServerEvents.DocumentRemoved))
+				ServerEvents.InvokeDocumentCall(ServerEvents.DocumentRemoved, ids, clientIp, null);
+		}
+
+		/// <summary>
+		/// A Windows client of a database whose desktops need no paid licence: one client at a time; the first one
+		/// of the session is the current client, the others are refused for the session.
+		/// </summary>
+		internal static string CheckLicenseForWinClient(string deviceId, string documentTypeName)
+		{
+			lock (Lock.CctorSyncRoot)
+			{
+				if (sessionBannedWinClientIds == null)
+					sessionBannedWinClientIds = new List<string>();
+				if (currentWinClientId == null && !sessionBannedWinClientIds.Contains(deviceId))
+					currentWinClientId = deviceId;
+				if (currentWinClientId == deviceId)
+					return string.Empty;
+				if (!sessionBannedWinClientIds.Contains(deviceId))
+					sessionBannedWinClientIds.Add(deviceId);
+				return string.Format("Windows-клиент '{0}' не лицензирован: сервер уже работает с Windows-клиентом '{1}'.", deviceId, currentWinClientId);
 			}
 		}
 	}

@@ -60,7 +60,7 @@ namespace Alnotor.Warehouse
                     OnGlobalAsaxApplicationStart();
 
                     // setting default code page for zip data compering
-                    ZipConstants.DefaultCodePage = System.Text.Encoding.UTF8.CodePage;
+                    ZipStrings.CodePage = System.Text.Encoding.UTF8.CodePage;
 
                     // Добавляем в список сериализуемых типов типы документов, состояния документа и операции пользователя
                     SerializationContext.RegisteredAssemblies.Add(typeof(Product).Assembly);

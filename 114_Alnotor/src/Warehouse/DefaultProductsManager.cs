@@ -98,7 +98,7 @@ namespace Alnotor.Warehouse
             {
                 if (deviceInfo != null && deviceInfo.ServerHostedDocument)
                 {
-                    pc = ServerDocumentsProductsManager.GetDocumnetProductsBook(deviceInfo.DocumentId);
+                    pc = ServerDocumentsProductsManager.GetDocumentProductsBook(deviceInfo.DocumentId);
                 }
             }
             return pc;
@@ -116,7 +116,7 @@ namespace Alnotor.Warehouse
                 ProductCollection pcTemp = null;
 
                 if (!String.IsNullOrEmpty(docId))
-                    pcTemp = ServerDocumentsProductsManager.GetDocumnetProductsBook(docId);
+                    pcTemp = ServerDocumentsProductsManager.GetDocumentProductsBook(docId);
 
                 if (pcTemp == null && deviceInfo != null)
                 {

@@ -789,7 +789,7 @@ namespace Alnotor.Warehouse
 		{
 			byte[] bEncoded = Encoding.GetEncoding(866).GetBytes(strEntryName);
 
-			ICSharpCode.SharpZipLib.Checksums.Crc32 crc = new ICSharpCode.SharpZipLib.Checksums.Crc32();
+			ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 			
 			crc.Reset();
 			crc.Update(bEncoded);

@@ -173,6 +173,88 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// Keeps a copy of a file that could not be read, beside it, named with the marker and the time.
 		/// </summary>
+		// The data server's count of documents waiting for each appointment on each warehouse (key: appointment
+		// + warehouse id), which its document requests read before they search the documents (114).
+		private static Dictionary<string, int> keyToDocCount;
+
+		/// <summary>
+		/// Opens the data server's documents: the documents folder, and each document file in it read into
+		/// Documents (lazily, when the server keeps a pool of documents in memory).
+		/// </summary>
+		public static void Initialize(string documentsPath, bool useDocumentsHashing, int docPoolSize)
+		{
+			PathConfiguration.DocumentsPath = documentsPath;
+			if (!Directory.Exists(documentsPath))
+				Directory.CreateDirectory(documentsPath);
+			foreach (string filePath in Directory.GetFiles(documentsPath, "*.xml", SearchOption.AllDirectories))
+			{
+				Document document = null;
+				try
+				{
+					document = LoadDocumentFromFile(filePath, docPoolSize > 0);
+				}
+				catch (Exception ex)
+				{
+					Log.Write("Не удалось загрузить документ " + filePath, ex);
+				}
+				UseDoc(document);
+			}
+		}
+
+		/// <summary>
+		/// Counts the waiting documents (neither in process nor finished) of each appointment and warehouse.
+		/// </summary>
+		public static void FillKeyToDocCount()
+		{
+			var counts = new Dictionary<string, int>();
+			lock (documents)
+			{
+				foreach (Document document in documents)
+				{
+					if (!document.InProcess && !document.Finished)
+						foreach (string appointment in document.GetSplittedAppointments())
+						{
+							int count;
+							counts.TryGetValue(appointment + document.WarehouseId, out count);
+							counts[appointment + document.WarehouseId] = count + 1;
+						}
+				}
+			}
+			keyToDocCount = counts;
+		}
+
+		public static bool IsKeyToDocNull()
+		{
+			return keyToDocCount == null;
+		}
+
+		public static bool TryGetCountFromKeyToDocCount(string key, out int count)
+		{
+			count = 0;
+			var counts = keyToDocCount;
+			if (counts == null)
+				return false;
+			lock (counts)
+				return counts.TryGetValue(key, out count);
+		}
+
+		/// <summary>
+		/// Adds delta to the counts of the document's appointments (a document added to or taken from the waiting ones).
+		/// </summary>
+		public static void ChangeKeyToDocCount(Document document, int delta)
+		{
+			var counts = keyToDocCount;
+			if (counts == null || document == null)
+				return;
+			lock (counts)
+				foreach (string appointment in document.GetSplittedAppointments())
+				{
+					int count;
+					counts.TryGetValue(appointment + document.WarehouseId, out count);
+					counts[appointment + document.WarehouseId] = Math.Max(0, count + delta);
+				}
+		}
+
 		public static void BackupBrokenFiles(string fileName, string marker)
 		{
 			if (!File.Exists(fileName))

@@ -190,6 +190,30 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
+        /// The data server's (114) reading of the configuration: the environment of its data folder
+        /// (PathConfiguration.MainPath) becomes the Instance, and the authorization is read with it.
+        /// </summary>
+        [System.Runtime.InteropServices.ComVisible(false)]
+        public static void Update()
+        {
+            Instance = LoadFromDirectory(PathConfiguration.MainPath, null);
+            Authorization.Update();
+            if (OnEnvironmentUpdated != null)
+                OnEnvironmentUpdated(null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The data server's change of the configuration: a new version and time, saved to its file.
+        /// </summary>
+        public void UpdateEnvironmentVersion(bool backups)
+        {
+            if (backups)
+                EnvironmentFiles.BackupEnvironment(PathConfiguration.MainPath, Path.Combine(PathConfiguration.MainPath, "Backup"), true);
+            UpdateEnvironmentVersion(true, true);
+            Persist();
+        }
+
+        /// <summary>
         /// Saves the configuration to its file (Alnotor.Warehouse.Environment.xml in the documents
         /// folder); withAdditionalFiles asks for the additional files too, which are not written here.
         /// </summary>

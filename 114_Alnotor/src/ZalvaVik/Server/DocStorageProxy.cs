@@ -13,17 +13,17 @@ namespace Alnotor.ZalvaVik.Server
 
 		public string[] SetDocumentsInternal(ICollection<Document> loadedDocs, bool checkForDemo, string deviceInfoXml)
 		{
-			return DataStorage.SetDocumentsInternal(loadedDocs, checkForDemo, deviceInfoXml);
+			return Alnotor.Warehouse.DataStorage.SetDocumentsInternal(loadedDocs, checkForDemo, deviceInfoXml);
 		}
 
 		public void RaiseRemoveDocumentEvent(string[] ids, string clientIp)
 		{
-			DataStorage.RaiseRemoveDocumentEvent(ids, clientIp);
+			Alnotor.Warehouse.DataStorage.RaiseRemoveDocumentEvent(ids, clientIp);
 		}
 
 		public void RemoveDocument(Document storageDoc, string documentId)
 		{
-			DataStorage.RemoveDocument(storageDoc, documentId, false);
+			Alnotor.Warehouse.DataStorage.RemoveDocument(storageDoc, documentId, false);
 		}
 
 		#endregion

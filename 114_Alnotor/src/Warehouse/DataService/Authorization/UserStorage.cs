@@ -8,7 +8,7 @@ namespace Alnotor.Warehouse.DataService.Authorization
         {
             get
             {
-                return Warehouse.Authorization.Users;
+                return Alnotor.Warehouse.Authorization.Users;
             }
         }
 
@@ -16,13 +16,13 @@ namespace Alnotor.Warehouse.DataService.Authorization
 
         public void DeInit()
         {
-            Warehouse.Authorization.OnPersist -= Authorization_OnPersist;
+            Alnotor.Warehouse.Authorization.OnPersist -= Authorization_OnPersist;
         }
 
         public void Init()
         {
-            Warehouse.Authorization.OnPersist -= Authorization_OnPersist;
-            Warehouse.Authorization.OnPersist += Authorization_OnPersist;
+            Alnotor.Warehouse.Authorization.OnPersist -= Authorization_OnPersist;
+            Alnotor.Warehouse.Authorization.OnPersist += Authorization_OnPersist;
         }
 
         private void Authorization_OnPersist(object sender, EventArgs e)

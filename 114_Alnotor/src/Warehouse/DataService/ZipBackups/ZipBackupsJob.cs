@@ -23,11 +23,11 @@ namespace Alnotor.Warehouse.DataService.ZipBackups
             var path = PathConfiguration.DocumentBackupsPath;
             // DefaultCodePage is process-wide static state, so it is saved here and restored in
             // finally.
-            var oldCodePage = ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage;
+            var oldCodePage = ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage;
             try
             {
                 // Code page 866 is used for entry names while this job runs.
-                ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 866;
+                ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 866;
                 if (Directory.Exists(path))
                 {
                     // ZipBackupsFilterPeriod is the bucket width in days. It defaults to 1, is
@@ -133,7 +133,7 @@ namespace Alnotor.Warehouse.DataService.ZipBackups
             }
             finally
             {
-                ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = oldCodePage;
+                ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = oldCodePage;
             }
         }
 
