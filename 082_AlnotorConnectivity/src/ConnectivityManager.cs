@@ -384,6 +384,11 @@ namespace Alnotor.Connectivity
 
         #endregion
 
+        /// <summary>
+        /// The id of the data server this manager works for (its statistics key; 114 sets it at start).
+        /// </summary>
+        public string ServerId { get; set; }
+
         public AppInstance AppInstance
         {
             get

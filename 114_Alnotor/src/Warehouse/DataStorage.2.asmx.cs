@@ -495,7 +495,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetConnector вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { return ""; }
 				return SaveObjectToString(connector);
 			}
@@ -520,7 +520,7 @@ namespace Alnotor.Warehouse
 				ProcessMessage("AddConnector вход ");
 				IConnector connector = LoadObjectFromString(connectorXml) as IConnector;
 				if (connector.Id == null) { throw new Exception("Идентификатор коннектора для добавления не может быть пустым!"); }
-				IConnector old = ServerEvents.ConnectivityManager.Connectors.FindById(connector.Id);
+				IConnector old = ServerEvents.ConnectivityManager.Connectors.FindById(connector.Id) as IConnector;
 				// When replaceIfExist is set, the old connector is disabled and disposed before
 				// removal, so it stops working before the new one with the same Id is added.
 				if (old != null)
@@ -556,7 +556,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetConnectorState вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { throw new InvalidOperationException(String.Format("Connector with id: {0} was not found", connectorId)); }
 				// The result always carries exactly one of IsEnabled/IsDisabled and exactly one of
 				// IsInitialized/IsNotInitialized.
@@ -586,7 +586,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("EnableConnector вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { throw new InvalidOperationException(String.Format("Connector with id: {0} was not found", connectorId)); }
 				connector.Enabled = true;
 				ServerEvents.Persist();
@@ -610,7 +610,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("DisableConnector вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { throw new InvalidOperationException(String.Format("Connector with id: {0} was not found", connectorId)); }
 				connector.Enabled = false;
 				ServerEvents.Persist();
@@ -634,7 +634,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("InitializeConnector вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { throw new InvalidOperationException(String.Format("Connector with id: {0} was not found", connectorId)); }
                 // Initialize may load connector assemblies that the default probing can't find.
                 // The resolver supplies them from the bin folder only for the length of this call.
@@ -676,7 +676,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("DeinitializeConnector вход ");
-				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId);
+				IConnector connector = ServerEvents.ConnectivityManager.Connectors.FindById(connectorId) as IConnector;
 				if (connector == null) { throw new InvalidOperationException(String.Format("Connector with id: {0} was not found", connectorId)); }
 				// Deinitializing only disposes the connector. It stays in the collection, and its
 				// Enabled flag and the persisted book are unchanged.

@@ -802,7 +802,7 @@ namespace Alnotor.Warehouse
 
                         // No fields, filter or order are given, so this counts every row in the
                         // file.
-                        using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, null, tableName, "", "", "", false, "", "", null))
+                        using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, null, tableName, "", "", "", false, "", null, null))
                         {
                             return  pageRetriever.GetCount();
                         }
@@ -869,7 +869,7 @@ namespace Alnotor.Warehouse
                                 retriveFields.Add(new SQLiteField("ROWID", typeof (System.Int64), false,false,false));
 
 
-                            using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, retriveFields, tableName, "ROWID", "ROWID", tableName, false, "", "", null))
+                            using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, retriveFields, tableName, "ROWID", "ROWID", tableName, false, "", null, null))
                             {
                                 object[] objs = pageRetriever.SupplyPageOfData(lowerPageBoundary, rowsPerPage);
 

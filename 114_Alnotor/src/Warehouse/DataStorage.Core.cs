@@ -26,6 +26,30 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public static AppInstance AppInstance { get; private set; }
 
+		static UserAddedProducts userAddedProducts;
+
+		/// <summary>
+		/// The products the users added (the book Alnotor.Warehouse.UserAddedProducts.xml of the data folder).
+		/// </summary>
+		static UserAddedProducts UserAddedProducts
+		{
+			get
+			{
+				lock (Lock.CctorSyncRoot)
+				{
+					if (userAddedProducts == null)
+					{
+						string path = Path.Combine(AppInstance.Folders.MainDataFolder, "Alnotor.Warehouse.UserAddedProducts.xml");
+						if (File.Exists(path))
+							userAddedProducts = serializer.DeserializeFile(path) as UserAddedProducts;
+						if (userAddedProducts == null)
+							userAddedProducts = new UserAddedProducts();
+					}
+					return userAddedProducts;
+				}
+			}
+		}
+
 		/// <summary>
 		/// The serializer of the model's objects, set at start.
 		/// </summary>
@@ -53,9 +77,11 @@ namespace Alnotor.Warehouse
 						Main.AppInstance = instance;
 						PathConfiguration.MainPath = instance.Folders.MainDataFolder;
 						AppInstance = instance;
+						BaseRuntimeContext.Current.Init(WarehouseModel.Serializer, new PluginManager(), new DefaultProductsManager());
 					}
 				}
 				cctorDataStorage();
+				BaseRuntimeContext.Current.OnEndInit();
 				IsInitialized = true;
 			}
 			catch (Exception ex)

@@ -179,7 +179,7 @@ namespace Alnotor.Warehouse
 
                     ServerEvents.ConnectivityManager.ServerId = verGuid.ToString();
 
-                    ServerEvents.ConnectivityManager.AppInstance = AppInstance;
+                    BaseRuntimeContext.Current.SetAppInstance(AppInstance);
 
                     string initConnectors = ConfigurationManager.AppSettings["initializeConnectorsAtStartup"];
                     if (!string.IsNullOrEmpty(initConnectors))
@@ -188,7 +188,7 @@ namespace Alnotor.Warehouse
                         {
                             if (bool.Parse(initConnectors))
                             {
-                                ServerEvents.ConnectivityManager.InitializeAllConnectors();
+                                ServerEvents.ConnectivityManager.InitializeAllConnectors(true);
                             }
                         }
                         catch (Exception e)

@@ -357,7 +357,7 @@ namespace Alnotor.Warehouse
 					{
 						// The client address and a new GUID give each request its own connection
 						// folder.
-						string strAppUpdate = _appInstance.Folders.GetConnectionFolder(
+						string strAppUpdate = _appInstance.Folders.GetConnectionDataFolder(
 							string.Format("{0}_{1}", HttpContext.Current.Request.UserHostAddressSafe(), Guid.NewGuid()));
 
 						// The copy gets a leading underscore and overwrites any earlier copy in
@@ -393,7 +393,7 @@ namespace Alnotor.Warehouse
 				File.Delete(strTempPath);
 				strTempPath = Path.GetFileName(strTempPath);
 
-				string strAppUpdate = _appInstance.Folders.GetConnectionFolder(
+				string strAppUpdate = _appInstance.Folders.GetConnectionDataFolder(
 					string.Format("{0}_{1}", HttpContext.Current.Request.UserHostAddressSafe(), Guid.NewGuid()));
 
 				strTempPath = Path.Combine(strAppUpdate, strTempPath);
@@ -606,7 +606,7 @@ namespace Alnotor.Warehouse
 				File.Delete(strTempPath);
 				strTempPath = Path.GetFileName(strTempPath);
 
-				strTempPath = Path.Combine(_appInstance.Folders.GetConnectionFolder(
+				strTempPath = Path.Combine(_appInstance.Folders.GetConnectionDataFolder(
 					string.Format("{0}_{1}", HttpContext.Current.Request.UserHostAddressSafe(), Guid.NewGuid())), 
 					strTempPath);
 

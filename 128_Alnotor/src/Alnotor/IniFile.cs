@@ -9,6 +9,30 @@ namespace Alnotor
         List<string> _listStrings = new List<string>();
         Dictionary<string, Dictionary<string, string>> _dictIniFile = new Dictionary<string, Dictionary<string, string>>();
 
+        public IniFile()
+        {
+        }
+
+        /// <summary>
+        /// An ini file read from its path (114's UpdateService).
+        /// </summary>
+        public IniFile(string strFileName)
+        {
+            Read(strFileName);
+        }
+
+        /// <summary>
+        /// The value of a key of a section ("" when missing).
+        /// </summary>
+        public string IniReadValue(string strSection, string strKey)
+        {
+            Dictionary<string, string> dictSection;
+            string strValue;
+            if (_dictIniFile.TryGetValue(strSection.ToLower(), out dictSection) && dictSection.TryGetValue(strKey.ToLower(), out strValue))
+                return strValue;
+            return "";
+        }
+
         /// <summary>
         /// Parses the file into lower-cased section and key names. Lines before the first section
         /// header that contain '=' hit a null section dictionary, and Read returns false.

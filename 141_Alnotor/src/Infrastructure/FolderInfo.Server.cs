@@ -38,6 +38,11 @@ namespace Alnotor.Infrastructure
 		}
 
 		/// <summary>
+		/// The database's own client installer folder (the data server's update service looks there first).
+		/// </summary>
+		public string ClientInstallPath { get { return Path.Combine(appInstance.Folder, PATH_CLIENTINSTALLER); } }
+
+		/// <summary>
 		/// The data folder of a connection (a connector) of the database.
 		/// </summary>
 		public string GetConnectionDataFolder(string connectionId)
