@@ -1228,6 +1228,15 @@ namespace Alnotor.Warehouse
             }  
         }
 
+        /// <summary>
+        /// The values of LicenseStatus the data server (114) sets: Demo (1) for a document cut by the demo licence,
+        /// as LicenseManager.ProcessCutDocIfDemoLicense marks it.
+        /// </summary>
+        public enum LicenseStatusEnum
+        {
+            Demo = 1
+        }
+
         [ApiNonSerializable(ApiNonSerializableAttribute.ApiNonSerializableType.Xml)]
         public int LicenseStatus
         {

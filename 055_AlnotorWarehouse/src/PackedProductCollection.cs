@@ -48,6 +48,14 @@ namespace Alnotor.Warehouse
 			info.AddValue("_count", this.Count);
 		}
 		
+		/// <summary>
+		/// Takes the items of a list of packed products (a connector's answer to the data server, 114).
+		/// </summary>
+		public void Wrap(IList<PackedProduct> source)
+		{
+			AddRange(source);
+		}
+
 		//\ru {0}Отфильтровать элементы по объекту продукта
 		//\en {0}Filter items by a product
 		public PackedProductCollection FindByProduct(Product product)

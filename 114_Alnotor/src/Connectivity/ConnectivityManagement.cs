@@ -249,7 +249,7 @@ namespace Alnotor.Connectivity
                     var appDescr = AppInstance.GetAppDescription();
 
                     if (appDescr == null || !appDescr.DesktopReqPayment)
-                        return DataStorage.CheckLicenseForWinClient(deviceId, null);
+                        return Alnotor.Warehouse.DataStorage.CheckLicenseForWinClient(deviceId, null);
                 }
 
                 // LicenseManager gets an empty string rather than null when no document type is
@@ -352,7 +352,7 @@ namespace Alnotor.Connectivity
                     var appDescr = AppInstance.GetAppDescription();
 
                     if (appDescr == null || !appDescr.DesktopReqPayment)
-                        return DataStorage.CheckLicenseForWinClient(deviceId, null);
+                        return Alnotor.Warehouse.DataStorage.CheckLicenseForWinClient(deviceId, null);
                 }
 
                 var li = LicenseManager.CheckLicense(

@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse
 		{
 			foreach (Cell cell in inputCells)
 			{
-				TemplateParser tp = TemplateParser.ProcessTemplate(cell.Barcode);
+				TemplateDescription tp = TemplateParser.ProcessTemplate(cell.Barcode);
 				if (tp == null) //Если шаблон не определился
 					fixedCells.Add(cell);
 				else

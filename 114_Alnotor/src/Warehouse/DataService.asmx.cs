@@ -421,7 +421,7 @@ namespace Alnotor.Warehouse
             ProcessMessage("CreateEnvironmentThingsAsZip вход ", deviceInfoXml);
             // The stored environment is updated and persisted before serializing, so the archive
             // carries the current server version.
-            if (Environment.UpdateServerVersion())
+            if (Environment.Instance.UpdateServerVersion())
                 Environment.Instance.Persist();
 
             // environment part

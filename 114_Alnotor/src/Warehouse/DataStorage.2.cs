@@ -316,7 +316,7 @@ namespace Alnotor.Warehouse
 					try
 					{
 						AssignChange transition;
-						object val = actionSession.EvaluateExpression(exp, out transition);
+						object val = actionSession.EvaluateExpression(exp);
 						if (val == null)
 						{
 							Log.Write(string.Format("Выражение {0} возвращает null. Ожидается true или false.", exp));

@@ -536,7 +536,7 @@ namespace Alnotor.Warehouse
 			{
 				var clientIp = ContextSafe == null ? "" : ContextSafe.Request.UserHostAddressSafe();
 				deviceInfo = LoadObjectFromString(deviceInfoXml) as DeviceInfo;
-				var stats = Alnotor.Log.Statistics.Get().GetServer(verGuid).GetAppInstance(AppInstance);
+				var stats = Statistics.Get().GetServer(verGuid).GetAppInstance(AppInstance);
 				var statDevice = deviceInfo != null ? stats.GetDevice(deviceInfo) : (Statistics)stats;
 				DocumentStorage.SimpleCheckDocuments(loadedDocs, statDevice);
                 DocumentStorage.ProcessDocumentFields(loadedDocs, statDevice);

@@ -776,7 +776,7 @@ namespace Alnotor.Warehouse
 					//Этот запрос - от подтягивания упаковок на лукапе
 					Product product = ProductsBook.Products.FindById(strObject);
 					if (product != null)
-						return SaveObjectToString(ServerCollectionCollector.AddCollection<Packing>(product.Packings));
+						return SaveObjectToString(ServerCollectionCollector.AddCollection(product.Packings, null));
 				}
 
 				if (l == null)

@@ -112,7 +112,7 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// Whether document backups are kept (the "enableDocumentBackups" setting; on by default).
+		/// Whether document backups are kept (the "enableDocumentBackups" setting; off unless true, as Backup reads it).
 		/// </summary>
 		static bool EnableDocumentBackups
 		{
@@ -121,7 +121,7 @@ namespace Alnotor.Warehouse
 				if (_enableDocumentBackups == null)
 				{
 					bool value;
-					_enableDocumentBackups = !bool.TryParse(ConfigurationManager.AppSettings["enableDocumentBackups"], out value) || value;
+					_enableDocumentBackups = bool.TryParse(ConfigurationManager.AppSettings["enableDocumentBackups"], out value) && value;
 				}
 				return _enableDocumentBackups.Value;
 			}

@@ -723,7 +723,7 @@ namespace Alnotor.Warehouse
                     sourceDocTypeName = dt.Name;
                 }
 
-                Environment.SetDocumentType(dt, sourceDocTypeName, true);
+                Environment.Instance.SetDocumentType(dt, sourceDocTypeName, true);
             }
             catch (Exception ex)
             {
@@ -797,7 +797,7 @@ namespace Alnotor.Warehouse
             try
             {
                 ProcessMessage("GetEnvironmentUpdateInfo вход ");
-                return SaveObjectToString(Environment.GetUpdateInfo());
+                return SaveObjectToString(Environment.Instance.GetUpdateInfo());
             }
             catch (Exception ex)
             {

@@ -113,7 +113,7 @@ namespace Alnotor.Warehouse
 			if (maxcount == 0)
 				return false;
 
-			HostingStatistics hs = HostingCallBack.GetRequestStatistics();
+			Alnotor.Hosting.Statistics.RequestStatistics hs = HostingCallBack.GetRequestStatistics();
 
 			// The server counts as busy only when the requests in process go above the configured
 			// count; 0 turns this off.

@@ -203,6 +203,47 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
+        /// The data server's replacement of a document type (114's SetDocumentType): the type of that name (else of
+        /// the new type's own name) is replaced in place, or the new one appended; persist saves the configuration
+        /// as a new version.
+        /// </summary>
+        public void SetDocumentType(DocumentType docType, string sourceDocTypeName, bool persist)
+        {
+            if (String.IsNullOrEmpty(sourceDocTypeName))
+                sourceDocTypeName = docType.Name;
+            DocumentType oldDocType = DocumentTypes.FindByName(sourceDocTypeName) ?? DocumentTypes.FindByName(docType.Name);
+            int index = DocumentTypes.Count;
+            if (oldDocType != null)
+            {
+                index = DocumentTypes.IndexOf(oldDocType);
+                DocumentTypes.RemoveAt(index);
+            }
+            DocumentTypes.Insert(index, docType);
+            if (persist)
+                UpdateEnvironmentVersion(false);
+        }
+
+        /// <summary>
+        /// The version stamp of the configuration (its last change, version and owner) that clients compare.
+        /// </summary>
+        public EnvironmentUpdateInfo GetUpdateInfo()
+        {
+            return new EnvironmentUpdateInfo { LastUpdate = LastUpdate, Version = Version, OwnerUserName = OwnerUserName, OwnerUserMachineName = OwnerUserMachineName };
+        }
+
+        /// <summary>
+        /// Notes the running platform's version as the configuration's server version; true when it changed.
+        /// </summary>
+        public bool UpdateServerVersion()
+        {
+            System.Version current = typeof(Environment).Assembly.GetName().Version;
+            if (current.Equals(ServerVersion))
+                return false;
+            ServerVersion = current;
+            return true;
+        }
+
+        /// <summary>
         /// The data server's change of the configuration: a new version and time, saved to its file.
         /// </summary>
         public void UpdateEnvironmentVersion(bool backups)

@@ -105,9 +105,11 @@ namespace Alnotor
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
-            /// ones share Error's value, the diagnostic ones Debug's, the others Information's.
+            /// ones share Error's value, the diagnostic ones Debug's, the data server's Bad (a misconfigured or refused
+            /// job) Warning's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
+            Bad = 1,
             Diagnostic = 3,
             ForDiagnostic = 3,
             FullDebug = 3,

@@ -256,6 +256,16 @@ namespace Alnotor.Warehouse
 			}
 		}
 
+		/// <summary>
+		/// Another name of GroupId (as in 115's copy of User), which the data server's external sign-in sets (114).
+		/// </summary>
+		[XmlSerializable( XmlSerializationType.Ignore )]
+		public string GroupName
+		{
+			get { return GroupId; }
+			set { GroupId = value; }
+		}
+
 		public StringCollection WarehouseIds
 		{
 			get

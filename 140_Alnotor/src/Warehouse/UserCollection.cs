@@ -119,6 +119,20 @@ namespace Alnotor.Warehouse
 			return null;
 		}
 
+		/// <summary>
+		/// Puts a user in place of the stored one with its id (added when there is none) and returns it (114's
+		/// external sign-in).
+		/// </summary>
+		public User UpdateUser(User user)
+		{
+			User stored = FindById(user.Id);
+			if (stored == null)
+				Add(user);
+			else if (!ReferenceEquals(stored, user))
+				List[IndexOf(stored)] = user;
+			return user;
+		}
+
 		public User FindById(string id)
 		{
 			if (Count == 0) return null;

@@ -152,7 +152,7 @@ namespace Alnotor.Warehouse.Managers
             PrintingService.PrintingService printService;
             if (printingService == null)
             {
-                string url = AppInstance.GetSettings().GetPrintServerAddress();
+                string url = BaseRuntimeContext.Current.AppInstance.GetSettings().GetPrintServerAddress();
                 printingService = new PrintingService.PrintingService();
                 printingService.Url = url;
             }

@@ -153,7 +153,7 @@ namespace Alnotor.Warehouse.DataService.Authorization
         private void ClearNotExistedUsers()
         {
             TokenSource.ClearNotExistInList(
-                Alnotor.Warehouse.Authorization.Users.Select(x => x.Name).Union(_winLogonUserDic.Select(x => x.Key)));
+                Alnotor.Warehouse.Authorization.Users.Cast<User>().Select(x => x.Name).Union(_winLogonUserDic.Select(x => x.Key)));
             TokenSource.Save();
         }
 

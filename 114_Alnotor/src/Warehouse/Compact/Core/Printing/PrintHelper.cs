@@ -41,7 +41,7 @@ namespace Alnotor.Warehouse.Compact.Core.Printing
             // The returned folder is relative to the label templates root, not a full path. If the
             // template file is missing, fall back; the fallback folder is not itself checked for
             // the file.
-            if (!File.Exists(Path.Combine(Alnotor.Infrastructure.PathConfiguration.LabelTemplatesPath
+            if (!File.Exists(Path.Combine(Alnotor.Warehouse.PathConfiguration.LabelTemplatesPath
                                     , Path.Combine(PrinterModel, _labelName))))
                 return GetDefaultPrinterLabelDir(PrinterModel);
 
