@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using FieldInfo = System.Reflection.FieldInfo;
 using System.Runtime.Remoting;
 using System.Collections;
 using Alnotor.Warehouse;

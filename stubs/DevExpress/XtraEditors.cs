@@ -445,6 +445,8 @@ namespace DevExpress.XtraEditors
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public new BorderStyles BorderStyle { get; set; }
+		public void BeginInit() { BeginUpdate(); }
+		public void EndInit() { EndUpdate(); }
 	}
 
 

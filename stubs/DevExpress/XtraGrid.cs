@@ -180,6 +180,7 @@ namespace DevExpress.XtraGrid.Columns
 		public ColumnFilterInfo() { }
 		public ColumnFilterInfo(string filterString) { FilterString = filterString; }
 		public ColumnFilterInfo(object value) { Value = value; }
+		public ColumnFilterInfo(string filterString, string displayText) : this(filterString) { }
 		public string FilterString { get; set; }
 		public object Value { get; set; }
 	}

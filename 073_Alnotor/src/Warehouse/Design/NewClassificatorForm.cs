@@ -61,7 +61,7 @@ namespace Alnotor.Warehouse.Design
         }
 		
         /// <summary>
-        /// On OK, the new entry has already been added to classBook.Classificators. On cancel, the
+        /// On OK, the new entry has already been added to ClassificatorsBook.Classificators. On cancel, the
         /// book is left unchanged and null is returned.
         /// </summary>
         public static Classificator AddClassificator(ClassificatorsBook classBook, ClassificatorType parentType)
@@ -267,7 +267,7 @@ namespace Alnotor.Warehouse.Design
             AddedClassificator.TypeId = parentType.Id;
 
             // Only new entries are added to the book. An edited entry is already in it.
-            if(mode_add) classBook.Classificators.Add(AddedClassificator);
+            if(mode_add) ClassificatorsBook.Classificators.Add(AddedClassificator);
 
             this.DialogResult = DialogResult.OK;
         }
@@ -287,7 +287,7 @@ namespace Alnotor.Warehouse.Design
                     return false;
                 }
 				
-                Classificator tempClassificator = classBook.Classificators.FindById(textEdit1.Text);
+                Classificator tempClassificator = ClassificatorsBook.Classificators.FindById(textEdit1.Text);
                 if(tempClassificator != null && tempClassificator != AddedClassificator)
                 {
                     MessageBox.Show(Alnotor.LocalizationResources.GetString("Design\\Forms\\NewClassificatorForm.cs:272"));

@@ -145,7 +145,7 @@ namespace Alnotor.Warehouse.Design
         public event EventHandler OnSearch;
 
         private bool _serchInGrid = true;
-        public event Action ClearFilter;
+        public event System.Action ClearFilter;
 
         internal void SetFromDocumentForm(EventHandler findClick, EventHandler fullFindClick)
         {

@@ -58,7 +58,7 @@ namespace Alnotor.Warehouse.Design
         /// </summary>
         private void OnDataChanged()
         {
-            GridControl.Invoke(new Action(() =>
+            GridControl.Invoke(new System.Action(() =>
             {
                 MessageBox.Show(MultiLang.TR.Translate("BLJSCw-2153", "The data on the server has changed and will be updated."), MultiLang.TR.Translate("BLJSDQ-2154", "Message"),MessageBoxButtons.OK,MessageBoxIcon.Asterisk );
                 if (Ca != null)

@@ -223,7 +223,7 @@ namespace Alnotor.Warehouse.Design
 					attrValue = match.Groups[i].ToString();
 					if (attrName.ToLower() == "color")
 					{
-						try {textBlock.color = (Color)new ColorConverter().ConvertFromString(attrValue);}
+						try {textBlock.color = (Color)new System.Drawing.ColorConverter().ConvertFromString(attrValue);}
 						catch {}
 					}
 					else if (nodeName == "font")
@@ -244,7 +244,7 @@ namespace Alnotor.Warehouse.Design
 			else if (nodeName == "hr") textBlock.hr = true;
 			else if (nodeName != "font")
 			{
-				try {textBlock.color = (Color)new ColorConverter().ConvertFromString(nodeName);}
+				try {textBlock.color = (Color)new System.Drawing.ColorConverter().ConvertFromString(nodeName);}
 				catch {}
 			}
 		}
