@@ -183,6 +183,15 @@ namespace DevExpress.Utils
 	}
 
 	/// <summary>Shows tool tips over the controls it is given; asks GetActiveObjectInfo what to show at the mouse.</summary>
+	public class ToolTipControllerShowEventArgs : EventArgs
+	{
+		public string ToolTip { get; set; }
+		public ToolTipIconType IconType { get; set; }
+		public bool Rounded { get; set; }
+		public Control SelectedControl { get; set; }
+		public object SelectedObject { get; set; }
+	}
+
 	public class ToolTipController : Component
 	{
 		readonly ToolTip tip = new ToolTip();
@@ -223,6 +232,13 @@ namespace DevExpress.Utils
 		public void ShowHint(ToolTipControlInfo info, Point screenPoint)
 		{
 			if (info != null) ShowHint(info.Text, screenPoint);
+		}
+
+		public ToolTipControllerShowEventArgs CreateShowArgs() { return new ToolTipControllerShowEventArgs(); }
+
+		public void ShowHint(ToolTipControllerShowEventArgs args, Point screenPoint)
+		{
+			if (args != null) ShowHint(args.ToolTip, screenPoint);
 		}
 
 		public void ShowHint(string text, Point screenPoint)

@@ -527,6 +527,18 @@ namespace DevExpress.XtraTreeList
 		public void ExpandAll() { view.ExpandAll(); }
 		public void CollapseAll() { view.CollapseAll(); }
 
+		/// <summary>The shown rows from the first node down to the bottom of the control, with their bounds.</summary>
+		public global::DevExpress.XtraTreeList.ViewInfo.TreeListViewInfo ViewInfo
+		{
+			get
+			{
+				var rows = new ArrayList();
+				for (TreeNode n = view.Nodes.Count > 0 ? view.Nodes[0] : null; n != null && n.Bounds.Top < view.ClientSize.Height; n = n.NextVisibleNode)
+					rows.Add(new global::DevExpress.XtraTreeList.ViewInfo.RowInfo(new Rectangle(view.Left + n.Bounds.Left, view.Top + n.Bounds.Top, n.Bounds.Width, n.Bounds.Height)));
+				return new global::DevExpress.XtraTreeList.ViewInfo.TreeListViewInfo(rows);
+			}
+		}
+
 		/// <summary>The node's position among the shown (expanded) nodes, -1 when hidden.</summary>
 		public int GetVisibleIndexByNode(TreeListNode node)
 		{
@@ -857,5 +869,26 @@ namespace DevExpress.XtraTreeList.Nodes
 		{
 			foreach (TreeListNode n in list.ToArray()) Remove(n);
 		}
+	}
+}
+
+namespace DevExpress.XtraTreeList.ViewInfo
+{
+	public class TreeListViewInfo
+	{
+		internal TreeListViewInfo(ArrayList rows) { RowsInfo = new TreeListRowsInfo(rows); }
+		public TreeListRowsInfo RowsInfo { get; private set; }
+	}
+
+	public class TreeListRowsInfo
+	{
+		internal TreeListRowsInfo(ArrayList rows) { Rows = rows; }
+		public ArrayList Rows { get; private set; }
+	}
+
+	public class RowInfo
+	{
+		internal RowInfo(Rectangle dataBounds) { DataBounds = dataBounds; }
+		public Rectangle DataBounds { get; private set; }
 	}
 }
