@@ -28,5 +28,38 @@ namespace Enterprise.Tests
             Assert.Equal(false, type.InvokeMember("ShowUsers", BindingFlags.GetProperty, null, settings, null));
             Assert.Equal(true, type.InvokeMember("ShowLabels", BindingFlags.GetProperty, null, settings, null));
         }
+
+        /// <summary>
+        /// The users check of the configuration (UsersValidator, as the designer runs it before saving): with barcode
+        /// sign-in, two users with one barcode are each refused as not unique, a user without a warehouse is refused,
+        /// and a user group is required.
+        /// </summary>
+        [Fact]
+        public void UsersCheckRefusesASharedBarcodeAndAUserWithoutWarehouse()
+        {
+            if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+            var env = Alnotor.Warehouse.Environment.Instance ?? (Alnotor.Warehouse.Environment.Instance = new Alnotor.Warehouse.Environment());
+            bool barcodeLogin = env.BarcodeLogin;
+            env.BarcodeLogin = true;
+            var users = new Alnotor.Warehouse.UserCollection();
+            foreach (var (id, name) in new[] { ("1", "Иванов"), ("2", "Петров") })
+            {
+                var user = new Alnotor.Warehouse.User { Id = id, Name = name, Barcode = "2000000000015" };
+                if (id == "1") user.WarehouseIds.Add("main");
+                users.Add(user);
+            }
+            Type validator = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly.GetType("Alnotor.Warehouse.Design.UsersValidator");
+            object check = Activator.CreateInstance(validator, new Alnotor.Warehouse.UserGroupCollection(), users, env);
+
+            var errors = ((System.Collections.IEnumerable)validator.GetMethod("GetErrors").Invoke(check, null)).Cast<object>().Select(e => e.ToString()).ToList();
+            env.BarcodeLogin = barcodeLogin;
+
+            Assert.Contains("No user group is specified", errors);
+            Assert.Contains("No warehouse is set for the user 'Петров'", errors);
+            Assert.Contains("The barcode/password of the user 'Иванов' is not unique", errors);
+            Assert.Contains("The barcode/password of the user 'Петров' is not unique", errors);
+            Assert.DoesNotContain("No warehouse is set for the user 'Иванов'", errors);
+        }
     }
 }

@@ -218,6 +218,33 @@ namespace Alnotor.Warehouse
         }
 
 		/// <summary>
+		/// The barcode as stored, without the fallback to the password (the designer's checks compare it).
+		/// </summary>
+		[System.ComponentModel.Browsable(false)]
+		[ComVisible(false)]
+		public string BarcodeOnly
+		{
+			get
+			{
+				return barcode;
+			}
+			set
+			{
+				Barcode = value;
+			}
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		[ComVisible(false)]
+		public bool IsEmptyBarcode()
+		{
+			if (String.IsNullOrEmpty(Barcode) || MD5.IsMD5FromEmptyString(Barcode))
+				return true;
+			else
+				return false;
+		}
+
+		/// <summary>
 		/// Действия, которые нужно выполнить при изменении значения свойства <see cref="Barcode"/>.
 		/// </summary>
 		protected virtual void OnBarcodeChanged()
