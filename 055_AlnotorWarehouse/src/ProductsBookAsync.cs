@@ -791,6 +791,10 @@ namespace Alnotor.Warehouse
 			}
 			finally
 			{
+				// The statistics count the load's products, so they are sent before the state is reset.
+				if( st != null )
+					st.Stop();
+
 				// Whatever the outcome, state is reset and a fresh serializer is built so the next
 				// BeginPersist starts clean.
 				_products = null;
@@ -806,9 +810,6 @@ namespace Alnotor.Warehouse
 				GC.Collect();
 				GC.WaitForPendingFinalizers();
 				ProductsBook.Products.ValidateInsertion = true;
-
-				if( st != null )
-					st.Stop();
 
 				// This decrement pairs with the increment made in the writer thread at start.
 				Interlocked.Decrement( ref ProductsBook.nBusy );

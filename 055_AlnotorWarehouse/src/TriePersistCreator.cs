@@ -46,14 +46,15 @@ namespace Alnotor.Warehouse
 
 		/// <summary>
 		/// allowPartAdding is what the asynchronous loader asks for; this copy adds parts the same way
-		/// either way.
+		/// either way. That loader publishes the version file with the book (its ConvertTmpToReal moves
+		/// tmp_products.ver, as 115's loader asks saveVersion), so the version is saved for it.
 		/// </summary>
 		public TriePersistCreator(string triepath, string indexPath, XmlSerializer serializer, bool saveLookup, bool saveVersion = false, bool allowPartAdding = false)
 		{
 			this._triePath = triepath;
 			this._indexPath = indexPath;
 			this._saveLookup = saveLookup;
-		    this._saveVersion = saveVersion;
+		    this._saveVersion = saveVersion || allowPartAdding;
 
 			this._serializer = serializer;
 		}

@@ -148,6 +148,40 @@ namespace Enterprise.Tests
             finally { RemoveDatabase(instance); }
         }
 
+        /// <summary>
+        /// 1C uploads a products table to a folder database through the connector's products upload (Begin, Upload,
+        /// End, as 1C calls them late-bound): the products book written to the database's folder reads back with the
+        /// products, and the upload's statistics event is written to the connector's journal.
+        /// </summary>
+        [Fact]
+        public void OneCUploadsProductsToAFolderDatabase()
+        {
+            // The shlwapi.dll stand-in sits beside the test host's (shadow) copy of the connector, as beside it in out/
+            string shlwapi = Path.Combine(Path.GetDirectoryName(typeof(StorageConnector).Assembly.Location), "libshlwapi.so");
+            if (!File.Exists(shlwapi))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libshlwapi.so"), shlwapi);
+            AppInstance instance = AddFolderDatabase();
+            try
+            {
+                IReflect connector = (IReflect)CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                var products = (ProductCollection)CreateByProgId("Alnotor.Warehouse.ProductCollection");
+                var milk = (Product)CreateByProgId("Alnotor.Warehouse.Product");
+                milk.Id = "p-1";
+                milk.Name = "Молоко";
+                products.Add(milk);
+
+                Invoke(connector, "BeginUploadProducts", true, true, false);
+                Invoke(connector, "UploadProducts", products);
+                Invoke(connector, "EndUploadProducts");
+
+                using (var book = new TrieProductCollection(Path.Combine(instance.Folder, "Alnotor.Warehouse.ProductsBook.xml"), Path.Combine(instance.Folder, "products.trie")))
+                    Assert.Equal("Молоко", book.FindById("p-1").Name);
+                Assert.Contains("STAT: CounterPerDay AllProductsCount " + DateTime.Now.ToString("yyyy-MM-dd") + " = 1", File.ReadAllText(Alnotor.Log.FilePath));
+            }
+            finally { RemoveDatabase(instance); }
+        }
+
         private const string StampConnectorSource = @"
 namespace StampAddIn
 {

@@ -43,11 +43,13 @@ namespace Alnotor.Infrastructure
 		public string ClientInstallPath { get { return Path.Combine(appInstance.Folder, PATH_CLIENTINSTALLER); } }
 
 		/// <summary>
-		/// The data folder of a connection (a connector) of the database.
+		/// The data folder of a connection (a connector) of the database; created on first use, as the platform folders are.
 		/// </summary>
 		public string GetConnectionDataFolder(string connectionId)
 		{
-			return Path.Combine(Path.Combine(appInstance.Folder, PATH_CONNECTIONS), connectionId);
+			string folder = Path.Combine(Path.Combine(appInstance.Folder, PATH_CONNECTIONS), connectionId);
+			CreateDirWithFullRights(folder);
+			return folder;
 		}
 	}
 }

@@ -75,7 +75,6 @@ namespace Alnotor.DataCollection
 		Object,
 		Other,
 		PackingRuleCollection,
-		ParsedDataCollection,
 		ProductDirectory,
 		Record,
 		Singleton,
@@ -93,6 +92,8 @@ namespace Alnotor.DataCollection
 		BusinessObjectsUnsupp,
 		// Kinds the data server (114) marks its entities with
 		None,
-		ServerEvent
+		ServerEvent,
+		// 055's ProductsBookAsync, a book of static members written by type (Serialize(typeof(ProductsBookAsync))): a Reference
+		ParsedDataCollection = Reference
 	}
 }

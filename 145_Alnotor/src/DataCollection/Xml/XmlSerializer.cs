@@ -1326,7 +1326,7 @@ namespace Alnotor.DataCollection.Xml
                                 {
                                     PropertyInfo resProp = ex.GetType().GetProperty("ResString", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                                    if (resProp != null && "Xml_MultipleRoots".Equals(resProp.GetValue(ex, null)) && bag.partialOffset != 0)
+                                    if (resProp != null && XmlResource("Xml_MultipleRoots").Equals(resProp.GetValue(ex, null)) && bag.partialOffset != 0)
                                     {
                                         // several roots are expected when reading from an offset
                                     }
@@ -1334,7 +1334,7 @@ namespace Alnotor.DataCollection.Xml
                                     {
                                         FieldInfo resReflection = ex.GetType().GetField("res", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                                        if (resReflection != null && ("Xml_UnexpectedEndTag".Equals(resReflection.GetValue(ex)) || 23.Equals(resReflection.GetValue(ex))) && parentSchema == null && bag.partialOffset != 0)
+                                        if (resReflection != null && (XmlResource("Xml_UnexpectedEndTag").Equals(resReflection.GetValue(ex)) || 23.Equals(resReflection.GetValue(ex))) && parentSchema == null && bag.partialOffset != 0)
                                         {
                                             // Do nothing
                                         }
@@ -1616,11 +1616,11 @@ namespace Alnotor.DataCollection.Xml
             {
                 PropertyInfo resProp = ex.GetType().GetProperty("ResString", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                if (resProp == null || !"Xml_MultipleRoots".Equals(resProp.GetValue(ex, null)))
+                if (resProp == null || !XmlResource("Xml_MultipleRoots").Equals(resProp.GetValue(ex, null)))
                 {
                     FieldInfo resReflection = ex.GetType().GetField("res", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                    if (resReflection == null || !("Xml_UnexpectedEndTag".Equals(resReflection.GetValue(ex)) || 23.Equals(resReflection.GetValue(ex))))
+                    if (resReflection == null || !(XmlResource("Xml_UnexpectedEndTag").Equals(resReflection.GetValue(ex)) || 23.Equals(resReflection.GetValue(ex))))
                     {
                         throw;
                     }
@@ -1821,6 +1821,15 @@ namespace Alnotor.DataCollection.Xml
             }
         }
 
+
+        /// <summary>
+        /// The framework's own value of an XmlException resource (its res field): the key on .NET, the text on Mono.
+        /// </summary>
+        internal static string XmlResource(string name)
+        {
+            FieldInfo field = typeof(XmlReader).Assembly.GetType("System.Xml.Res").GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            return field != null ? (string)field.GetValue(null) : name;
+        }
 
         /// <summary>
         /// Deserializes object from file from specified offset with default helper.

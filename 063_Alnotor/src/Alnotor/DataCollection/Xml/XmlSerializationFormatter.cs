@@ -985,7 +985,7 @@ namespace Alnotor.DataCollection.Xml
             if (fldExp != null) // Maybe era, or CF or some other platform have other implementation
             {
                 // Parent scheme null says that this caller is the top level caller
-                if (("Xml_UnexpectedEndTag".Equals(fldExp.GetValue(exp))) || (23.Equals(fldExp.GetValue(exp))))
+                if ((XmlSerializer.XmlResource("Xml_UnexpectedEndTag").Equals(fldExp.GetValue(exp))) || (23.Equals(fldExp.GetValue(exp))))
                 {
                     // An unexpected end tag is tolerated only for the top-level caller
                     // (parentSchema null), and only when bag.partialOffset is non-zero.
@@ -999,7 +999,7 @@ namespace Alnotor.DataCollection.Xml
             System.Reflection.PropertyInfo propExp = (exp.GetType().GetProperty("ResString", System.Reflection.BindingFlags.Default | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic));
             if (propExp != null)
             {
-                if ("Xml_MultipleRoots".Equals(propExp.GetValue(exp, null)))
+                if (XmlSerializer.XmlResource("Xml_MultipleRoots").Equals(propExp.GetValue(exp, null)))
                 {
                     if (this.bag.partialOffset != 0)
                         return true;
