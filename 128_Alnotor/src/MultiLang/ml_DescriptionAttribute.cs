@@ -3,9 +3,10 @@ using System.ComponentModel;
 namespace MultiLang
 {
     /// <summary>
-    /// This assembly's description attribute; the text goes through its own TR.
+    /// This assembly's description attribute; the text goes through its own TR. Public, as its TR is: 153
+    /// (ZalvaVik.Desktop), which holds neither, translates through both.
     /// </summary>
-    internal class ml_DescriptionAttribute : DescriptionAttribute
+    public class ml_DescriptionAttribute : DescriptionAttribute
     {
         public ml_DescriptionAttribute(string StringID, string Text)
             : base(TR.Translate(StringID, Text))
