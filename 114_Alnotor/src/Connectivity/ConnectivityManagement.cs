@@ -130,7 +130,7 @@ namespace Alnotor.Connectivity
                 {
                     if (oldConnector != null)
                     {
-                        foreach (var connector in oldConnector.Connectors)
+                        foreach (IConnectivityBase connector in oldConnector.Connectors)
                         {
                             // Deinitialization goes through the new manager, which is passed each
                             // connector of the old one.

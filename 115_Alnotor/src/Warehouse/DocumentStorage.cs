@@ -255,6 +255,42 @@ namespace Alnotor.Warehouse
 				}
 		}
 
+		/// <summary>
+		/// The data server's check of uploaded documents (114): each one present, with an id, a name and a
+		/// warehouse, and a barcode when it is distributed by barcode (as 115's StorageConnector.CheckDocuments
+		/// checks them); a document that fails stops the upload.
+		/// </summary>
+		public static void SimpleCheckDocuments(ICollection<Document> documents, Statistics statistics)
+		{
+			if (documents == null)
+				throw new ArgumentNullException("documents");
+			foreach (Document doc in documents)
+			{
+				if (doc == null) throw new Exception("Объект документа не может быть пустым.");
+				if (string.IsNullOrEmpty(doc.Id)) throw new Exception("Документ не должен иметь пустой Id.");
+				if (string.IsNullOrEmpty(doc.Name)) throw new Exception(string.Format("Документ {0} не должен иметь пустое имя.", doc.Id));
+				if (string.IsNullOrEmpty(doc.WarehouseId)) throw new Exception(string.Format("Документ {0} не должен иметь пустой Id склада.", doc.Id));
+				if (doc.DistributeByBarcode && string.IsNullOrEmpty(doc.Barcode)) throw new Exception(string.Format("Документ {0} распределяется по штрихкоду, но штрихкод пуст.", doc.Id));
+			}
+		}
+
+		/// <summary>
+		/// Brings the values of the uploaded documents' fields that their document type declares to the declared
+		/// types (values read from a terminal's XML come as text) (114).
+		/// </summary>
+		public static void ProcessDocumentFields(ICollection<Document> documents, Statistics statistics)
+		{
+			foreach (Document doc in documents)
+			{
+				DocumentType docType = doc.DocumentType;
+				if (docType == null)
+					continue;
+				foreach (FieldInfo field in docType.Fields)
+					if (doc.ContainsField(field.Uni))
+						doc.SetField(field.Uni, doc.GetField(field.Uni));
+			}
+		}
+
 		public static void BackupBrokenFiles(string fileName, string marker)
 		{
 			if (!File.Exists(fileName))

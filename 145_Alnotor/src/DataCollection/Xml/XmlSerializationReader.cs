@@ -37,6 +37,12 @@ namespace Alnotor.DataCollection.Xml
 			get { return serializer; }
 		}
 
+		/// <summary>
+		/// Whether a singleton's previous file is kept (as "&lt;file&gt;.bak") when it is written again (the data
+		/// server's "enableBackups" setting, 114).
+		/// </summary>
+		public bool EnableBackups { get; set; }
+
 		public string GetSingletonFilePath(string singletonTypeName)
 		{
 			return Path.Combine(folder, singletonTypeName + ".xml");
@@ -68,7 +74,10 @@ namespace Alnotor.DataCollection.Xml
 
 		public void WriteSingletonData(string singletonTypeName, object singleton)
 		{
-			serializer.Serialize(singleton, GetSingletonFilePath(singletonTypeName));
+			string path = GetSingletonFilePath(singletonTypeName);
+			if (EnableBackups && File.Exists(path))
+				File.Copy(path, path + ".bak", true);
+			serializer.Serialize(singleton, path);
 		}
 
 		public IDictionary<object, uint> WriteSingletonDataWithIndex(string singletonTypeName, object singleton)
