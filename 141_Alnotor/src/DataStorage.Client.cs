@@ -49,7 +49,7 @@ namespace Alnotor
 
         public Alnotor.Security.IClientAuthenticate ClientAuth { get; set; }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/Authenticate", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/Authenticate", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string Authenticate(string login, string password, string authMethodName, object[] authMethodArgs, System.Boolean savePermanently) {
             object[] results = this.Invoke("Authenticate", new object[] {
                         login,
@@ -60,44 +60,44 @@ namespace Alnotor
             return ((string)(results[0]));
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetVersion", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetVersion", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetVersion() {
             object[] results = this.Invoke("GetVersion", new object[0]);
             return ((string)(results[0]));
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetCustomAppInstanceSettingsValue", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetCustomAppInstanceSettingsValue", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetCustomAppInstanceSettingsValue(string name) {
             object[] results = this.Invoke("GetCustomAppInstanceSettingsValue", new object[] {
                         name});
             return ((string)(results[0]));
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/RemoveCustomAppInstanceSettingsValue", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/RemoveCustomAppInstanceSettingsValue", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void RemoveCustomAppInstanceSettingsValue(string name) {
             this.Invoke("RemoveCustomAppInstanceSettingsValue", new object[] {
                         name});
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/ResetCustomAppInstanceSettingsToDefault", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/ResetCustomAppInstanceSettingsToDefault", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void ResetCustomAppInstanceSettingsToDefault(bool onlyDefault) {
             this.Invoke("ResetCustomAppInstanceSettingsToDefault", new object[] {
                         onlyDefault});
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SetCustomAppInstanceSettingsPartialList", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SetCustomAppInstanceSettingsPartialList", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void SetCustomAppInstanceSettingsPartialList(string settingsListXml) {
             this.Invoke("SetCustomAppInstanceSettingsPartialList", new object[] {
                         settingsListXml});
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SaveCustomAppInstanceSettingsChanges", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SaveCustomAppInstanceSettingsChanges", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public bool SaveCustomAppInstanceSettingsChanges() {
             object[] results = this.Invoke("SaveCustomAppInstanceSettingsChanges", new object[0]);
             return ((bool)(results[0]));
         }
 
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/UndoCustomAppInstanceSettingsChanges", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/UndoCustomAppInstanceSettingsChanges", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void UndoCustomAppInstanceSettingsChanges() {
             this.Invoke("UndoCustomAppInstanceSettingsChanges", new object[0]);
         }

@@ -204,7 +204,7 @@ namespace Alnotor
         /// If the action or either namespace differs from the server's, the server will not
         /// recognize the request.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SHGetLineIndexFromSelection", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SHGetLineIndexFromSelection", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public System.Int32 SHGetLineIndexFromSelection(string uid, string lineuid, string deviceInfoXml) {
             // Invoke looks up the SOAP method description by this name, so the string must match
             // the C# method name exactly. Renaming one without the other makes the call fail at
@@ -262,7 +262,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SHLock", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SHLock", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void SHLock(string[] uids, string deviceInfoXml) {
             // Each uid is written as one child element of the uids element. An empty array still
             // sends the uids element, with no children.
@@ -297,7 +297,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SHUnlock", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SHUnlock", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void SHUnlock(string[] uids, string deviceInfoXml) {
             this.Invoke("SHUnlock", new object[] {
                         uids,
@@ -330,7 +330,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SHExecuteOperation", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SHExecuteOperation", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string SHExecuteOperation(string documentId, string operationName, string argsXml, string deviceInfoXml) {
             object[] results = this.Invoke("SHExecuteOperation", new object[] {
                         documentId,
@@ -370,7 +370,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetTablePropertyValue", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetTablePropertyValue", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetTablePropertyValue(string tableName, string propertyName, string deviceInfoXml) {
             object[] results = this.Invoke("GetTablePropertyValue", new object[] {
                         tableName,
@@ -406,7 +406,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetDocumentTableInfo", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetDocumentTableInfo", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetDocumentTableInfo(string tableName) {
             object[] results = this.Invoke("GetDocumentTableInfo", new object[] {
                         tableName});
@@ -436,7 +436,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SetTablesInfo", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SetTablesInfo", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void SetTablesInfo(string infos) {
             // No value comes back. Success shows only as the absence of an exception, or a null
             // Error in the async form.
@@ -467,7 +467,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/SetTable", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SetTable", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void SetTable(string tableXml) {
             // No deviceInfoXml is sent here, unlike the SH calls.
             this.Invoke("SetTable", new object[] {
@@ -497,7 +497,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetTable", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetTable", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetTable(string tableName) {
             object[] results = this.Invoke("GetTable", new object[] {
                         tableName});
@@ -527,7 +527,7 @@ namespace Alnotor
             }
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://easywarehouse.example/EasyWarehouse/GetTableVersion", RequestNamespace="http://easywarehouse.example/EasyWarehouse", ResponseNamespace="http://easywarehouse.example/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetTableVersion", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetTableVersion(string tableName) {
             // Only the table name is sent. The request carries no device information.
             object[] results = this.Invoke("GetTableVersion", new object[] {

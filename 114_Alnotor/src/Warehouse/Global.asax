@@ -1,0 +1,1 @@
+<%@ Application Inherits="Alnotor.Warehouse.Global" Language="C#" %>
