@@ -138,14 +138,26 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// Writes a document back to its XML file.
+		/// Writes a document back to its XML file; a document that has none yet (one the data server received) gets
+		/// one in its folder (GetPath), which it keeps from then on.
 		/// </summary>
 		public static void Persist(Document document)
 		{
-			if (document == null || string.IsNullOrEmpty(document.FilePath))
+			if (document == null)
 				return;
 			lock (GetDocumentLock(document.Id))
-				WarehouseModel.Serializer.Serialize(document, document.FilePath);
+			{
+				string filePath = document.FilePath;
+				if (string.IsNullOrEmpty(filePath))
+				{
+					if (string.IsNullOrEmpty(PathConfiguration.DocumentsPath))
+						return;
+					filePath = Path.Combine(GetPath(document.Id, true), document.Id + ".xml");
+				}
+				var contextParams = new Dictionary<string, object>();
+				contextParams["FilePath"] = filePath;
+				WarehouseModel.Serializer.Serialize(document, filePath, contextParams);
+			}
 		}
 
 		/// <summary>
@@ -178,8 +190,9 @@ namespace Alnotor.Warehouse
 		private static Dictionary<string, int> keyToDocCount;
 
 		/// <summary>
-		/// Opens the data server's documents: the documents folder, and each document file in it read into
-		/// Documents (lazily, when the server keeps a pool of documents in memory).
+		/// Opens the data server's documents: the documents folder, and each document file in it (a document's
+		/// folder holds "&lt;folder name&gt;.xml", as Persist writes it) read into Documents (lazily, when the server
+		/// keeps a pool of documents in memory).
 		/// </summary>
 		public static void Initialize(string documentsPath, bool useDocumentsHashing, int docPoolSize)
 		{
@@ -188,6 +201,8 @@ namespace Alnotor.Warehouse
 				Directory.CreateDirectory(documentsPath);
 			foreach (string filePath in Directory.GetFiles(documentsPath, "*.xml", SearchOption.AllDirectories))
 			{
+				if (Path.GetFileNameWithoutExtension(filePath) != Path.GetFileName(Path.GetDirectoryName(filePath)))
+					continue;
 				Document document = null;
 				try
 				{
