@@ -1,9 +1,7 @@
 using System;
-using Alnotor.WarehouseSDK;
 using Alnotor.DataCollection;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.FiscalDataObjects;
-using Alnotor.Warehouse.Compact.BusinessObjects;
 
 namespace Alnotor.Warehouse
 {

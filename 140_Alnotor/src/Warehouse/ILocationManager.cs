@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Alnotor.Warehouse.Compact.Data.Common;
 
 
 namespace Alnotor.Warehouse

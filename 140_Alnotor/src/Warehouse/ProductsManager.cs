@@ -1,9 +1,7 @@
 using Alnotor;
-using Alnotor.Common.Utils;
 using Alnotor.Barcoding;
 using Alnotor.Diagnostics;
 using Alnotor.Exceptions;
-using Alnotor.Provider;
 using Alnotor.Warehouse.Compact;
 using System;
 using System.Collections;

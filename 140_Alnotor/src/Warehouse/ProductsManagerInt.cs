@@ -9,7 +9,6 @@ using System.Globalization;
 using System.IO;
 using System.Web.Services.Protocols;
 using Alnotor.Barcoding;
-using Alnotor.Etl;
 using Alnotor.Parsing;
 using ICSharpCode.SharpZipLib.Zip;
 using Alnotor.Warehouse.Compact;

@@ -1,6 +1,5 @@
 using System;
 using Alnotor.DataCollection;
-using Alnotor.EDO;
 
 namespace Alnotor.Warehouse
 {

@@ -1,5 +1,4 @@
 using Alnotor.Parsing;
-using Alnotor.Attributed;
 using Alnotor.CompactForms;
 using System.Drawing;
 using System.Windows.Forms;

@@ -9,7 +9,6 @@ using Alnotor.Warehouse.Compact.FiscalDataObjects;
 using Alnotor.Compact;
 using Alnotor.DataCollection;
 using Alnotor.Barcoding;
-using Alnotor.Parsing.Samples;
 
 namespace Alnotor.Warehouse.Compact
 {

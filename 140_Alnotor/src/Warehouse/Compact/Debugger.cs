@@ -10,13 +10,11 @@ using System.Windows.Forms;
 
 using Alnotor.Barcoding;
 using Alnotor.CompactForms;
-using Alnotor.Diagnostics.Win;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Debug;
 using Alnotor.Printing;
 using Alnotor.Collections;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Common;
 
 namespace Alnotor.Warehouse.Compact
 {

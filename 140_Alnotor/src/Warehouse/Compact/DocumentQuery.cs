@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Alnotor.Parsing;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Compact.Server;
-using Alnotor.Warehouse.BarcodeDictionary;
-using TextParsing;
 
 namespace Alnotor.Warehouse.Compact
 {

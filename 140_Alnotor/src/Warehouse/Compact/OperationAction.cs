@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Alnotor.Barcoding;
-using UnapiLegacy;
 using Alnotor.CompactForms;
 using Alnotor.DataCollection;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using Alnotor.Execution;
 using System.Threading;
-using Alnotor.Tasks.Environment;
-using Alnotor.Diagnostics.Win;
 
 namespace Alnotor.Warehouse.Compact {
 	/// <summary>

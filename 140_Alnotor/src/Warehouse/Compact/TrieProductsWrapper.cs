@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using Alnotor;
 using Alnotor.Barcoding;
-using DataExchanging;
 using MultiLang;
 
 namespace Alnotor.Warehouse.Compact

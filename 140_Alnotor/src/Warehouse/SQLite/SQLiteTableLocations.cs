@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Runtime.InteropServices;
 using System.Text;
-using Alnotor.DataCollection.Eskort;
 using Alnotor.Platform.Metadata;
 using Alnotor.Warehouse.SQLite;
 using Mono.Data.Sqlite;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Alnotor.Barcoding;
 using Alnotor.Diagnostics;
-using Alnotor.Diagnostics.Win;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.SQLite.Inventory.Tables;
 

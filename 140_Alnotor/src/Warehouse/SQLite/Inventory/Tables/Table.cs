@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
-using Alnotor.Alnotor.Infrastructure.SQLite;
 
 
 namespace Alnotor.Warehouse.SQLite.Inventory.Tables
