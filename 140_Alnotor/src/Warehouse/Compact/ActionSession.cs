@@ -52,7 +52,7 @@ namespace Alnotor.Warehouse.Compact
 
         #region IDebugLocalScope Members
 
-        IDebuggerAssignAction IDebugLocalScope.DebuggerAssignAction
+        IDebuggerAssignAction ILocalScope.DebuggerAssignAction
         {
             get
             {

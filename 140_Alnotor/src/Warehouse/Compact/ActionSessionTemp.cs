@@ -50,7 +50,7 @@ namespace Alnotor.Warehouse.Compact
 			}
 		}
 
-		IDebuggerAssignAction IDebugLocalScope.DebuggerAssignAction
+		IDebuggerAssignAction ILocalScope.DebuggerAssignAction
 		{
 			get { return null; }
 		}
@@ -237,7 +237,7 @@ namespace Alnotor.Warehouse.Compact
 		ILocalScope _session;
 		System.Collections.ArrayList errorList;
 
-		IDebuggerAssignAction IDebugLocalScope.DebuggerAssignAction
+		IDebuggerAssignAction ILocalScope.DebuggerAssignAction
 		{
 			get { return null; }
 		}

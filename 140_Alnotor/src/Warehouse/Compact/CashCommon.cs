@@ -35,22 +35,6 @@ namespace Alnotor.Warehouse.Compact
 	}
 
 	/// <summary>
-	/// Типы коррекции
-	/// </summary>
-	public enum CRCorrectionType
-	{
-		/// <summary>
-		/// Корр. документ оформлен в связи с... (самостоятельно)
-		/// </summary>
-		BySelf = 0,
-
-		/// <summary>
-		/// Корр. документ оформлен в связи с... (на основании предписания)
-		/// </summary>
-		ByOrder = 1,
-	}
-
-	/// <summary>
 	/// Кодировка штриход в kkt ккт, зависит от типа взвешивания
 	/// детальнее описано в  Документации к драйверу ККТ, функция HardCopy
 	/// </summary>
@@ -72,54 +56,6 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		EAN_13 = 0x02
 	}
-	public enum PositionType
-	{
-		Wares = 1,
-		Excise = 2,
-		Job = 3,
-		Service = 4,
-		Payment = 5,
-		/// <summary>
-		/// Its value is 6, and after it the values jump to Other = 13. Keep the numbers as they
-		/// are, because they are passed on as numeric codes.
-		/// </summary>
-		PaySumDiv = 6,//	Платёж, сумма как часть суммы расчёта указанной в теге 1060 (регистрация сразу нескольких ККТ одним чеком)
-		Other = 13, //Иной предмет расчёта
-	}
-
-	public enum PositionPaymentType
-	{
-		/// <summary>
-		/// Предоплата 100%
-		/// </summary>
-		PrePay = 1,
-
-		/// <summary>
-		/// Частичная предоплата
-		/// </summary>
-		LimitedPrePay = 2,
-
-		/// <summary>
-		/// Аванс
-		/// </summary>
-		SilverOffer = 3,
-
-		/// <summary>
-		/// Полный расчет
-		/// </summary>
-		FullPay = 4,
-
-		/// <summary>
-		/// Частичный расчет и кредит
-		/// </summary>
-		LimitedPay = 5,
-
-		/// <summary>
-		/// Кредит
-		/// </summary>
-		OnlyCredit = 6
-	}
-
 	/// <summary>
 	/// Тип КНП
 	/// </summary>

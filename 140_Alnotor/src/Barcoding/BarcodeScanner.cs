@@ -1,0 +1,94 @@
+using System;
+using Alnotor.Warehouse.Compact;
+
+namespace Alnotor.Barcoding
+{
+    /// <summary>
+    /// The device scanner a MobileComputer exposes. Written from its callers: the drivers subclass it and call
+    /// OnScan with each code their reader decodes; the client turns it on and off around the forms that read
+    /// codes and listens to Scan. The base keeps the on/off state through TurnOnInternal/TurnOffInternal;
+    /// drivers of the older form override TurnOn/TurnOff themselves.
+    /// </summary>
+    public abstract class BarcodeScanner : IDisposable
+    {
+        public event EventHandler<ScanEventArgs> Scan;
+
+        public abstract bool IsTurnedOn { get; }
+
+        /// <summary>Whether the client shows an on-screen scan button for this scanner.</summary>
+        public virtual bool ShowScanButton
+        {
+            get { return true; }
+        }
+
+        public virtual bool IsSettingsAvailable
+        {
+            get { return false; }
+        }
+
+        public virtual void TurnOn()
+        {
+            if (!IsTurnedOn)
+                TurnOnInternal();
+        }
+
+        public virtual void TurnOff()
+        {
+            if (IsTurnedOn)
+                TurnOffInternal();
+        }
+
+        protected virtual void TurnOnInternal()
+        {
+        }
+
+        protected virtual void TurnOffInternal()
+        {
+        }
+
+        public virtual void ShowSettings()
+        {
+        }
+
+        public virtual void EnableBarcodeType(BarcodeType type, bool enableOnlyThis)
+        {
+        }
+
+        public virtual void DisableBarcodeType(BarcodeType type)
+        {
+        }
+
+        public virtual void EnableDefaultBarcodeTypes()
+        {
+        }
+
+        public virtual void BackupSymbologySettings()
+        {
+        }
+
+        public virtual void RestoreSymbologySettings()
+        {
+        }
+
+        /// <summary>Raises Scan; returns true when a handler consumed the code.</summary>
+        protected bool OnScan(string barcode, BarcodeType barcodeType)
+        {
+            ScanEventArgs args = new ScanEventArgs(barcode, barcodeType, true);
+            EventHandler<ScanEventArgs> handler = Scan;
+            if (handler != null)
+                handler(this, args);
+            return args.Handled;
+        }
+
+        protected bool OnScan(string barcode)
+        {
+            return OnScan(barcode, (BarcodeType)(-1));
+        }
+
+        public virtual void Dispose()
+        {
+            if (IsTurnedOn)
+                TurnOffInternal();
+        }
+    }
+}

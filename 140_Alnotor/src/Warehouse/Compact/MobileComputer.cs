@@ -1,0 +1,190 @@
+using System;
+using System.Drawing;
+using Alnotor.Barcoding;
+
+namespace Alnotor.Warehouse.Compact
+{
+    /// <summary>
+    /// The terminal the client runs on. CommonDevice.Current is the first subclass found in an
+    /// Alnotor.Compact.Core.*.dll driver beside the program, else this class itself: a plain computer with
+    /// a keyboard, whose scanner is the keyboard wedge (codes typed fast enough, caught by the forms), no
+    /// camera, video, Bluetooth, network monitor, RFID reader or built-in cash register. Written from its
+    /// callers: the client's forms and actions and the drivers that override it.
+    /// </summary>
+    public class MobileComputer : IDisposable
+    {
+        private AudioPlayer audioPlayer;
+        private BarcodeScanner scanner;
+
+        /// <summary>Raised with each code the device scanner reads.</summary>
+        public event EventHandler<ScanEventArgs> Scan
+        {
+            add { if (Scanner != null) Scanner.Scan += value; }
+            remove { if (Scanner != null) Scanner.Scan -= value; }
+        }
+
+        public virtual BarcodeScanner Scanner
+        {
+            get { return scanner ?? (scanner = new KeyboardWedgeScanner()); }
+        }
+
+        public virtual AudioPlayer AudioPlayer
+        {
+            get { return audioPlayer ?? (audioPlayer = new AudioPlayer()); }
+        }
+
+        public virtual BluetoothInterface Bluetooth
+        {
+            get { return null; }
+        }
+
+        public virtual PhotoImager PhotoImager
+        {
+            get { return null; }
+        }
+
+        public virtual VideoPlayer VideoPlayer
+        {
+            get { return null; }
+        }
+
+        public virtual NetworkManager NetworkInfo
+        {
+            get { return null; }
+        }
+
+        /// <summary>The RFID reader the device carries, null when it has none.</summary>
+        public virtual object Rfid
+        {
+            get { return null; }
+        }
+
+        public virtual Rectangle Screen
+        {
+            get { return System.Windows.Forms.Screen.PrimaryScreen.Bounds; }
+        }
+
+        public virtual bool HasKeyboard
+        {
+            get { return true; }
+        }
+
+        public virtual bool HasArrows
+        {
+            get { return true; }
+        }
+
+        public virtual bool HasNumericKeyboard
+        {
+            get { return true; }
+        }
+
+        /// <summary>True on a device without keys, where the forms hide their keyboard shortcuts.</summary>
+        public bool NoKeyboard
+        {
+            get { return !HasKeyboard && !HasNumericKeyboard; }
+        }
+
+        public virtual bool IsPriceChecker
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsHardwareScanner
+        {
+            get { return false; }
+        }
+
+        public void TurnOnScanner()
+        {
+            if (Scanner != null)
+                Scanner.TurnOn();
+        }
+
+        public void TurnOffScanner()
+        {
+            if (Scanner != null)
+                Scanner.TurnOff();
+        }
+
+        public virtual string GetDeviceId()
+        {
+            return CleanupDeviceId(System.Environment.MachineName);
+        }
+
+        /// <summary>Drops the characters a device id may not carry (separators of the licence files).</summary>
+        protected virtual string CleanupDeviceId(string deviceId)
+        {
+            if (deviceId == null)
+                return null;
+            return deviceId.Replace(" ", "").Replace(";", "").Replace("|", "");
+        }
+
+        public virtual string GetManufacturer()
+        {
+            return "";
+        }
+
+        public virtual string GetModelAndCode()
+        {
+            return GetManufacturer();
+        }
+
+        public virtual string GetDeviceName()
+        {
+            return System.Environment.MachineName;
+        }
+
+        public virtual int GetBatteryLifePercent()
+        {
+            return 100;
+        }
+
+        /// <summary>Called when the device wakes up or the user is active again.</summary>
+        public virtual void Wakeup()
+        {
+        }
+
+        /// <summary>Called before the client checks its connection to the server.</summary>
+        public virtual void OnBeginCheckConnection()
+        {
+        }
+
+        public virtual void Dispose()
+        {
+            if (scanner != null)
+                scanner.Dispose();
+            if (audioPlayer != null)
+                audioPlayer.Dispose();
+        }
+
+        /// <summary>
+        /// The scanner of a plain computer: a keyboard-wedge reader types the code and Enter into the focused
+        /// form, which tells it from typing by its speed (Form, FormControl); nothing is to turn on.
+        /// </summary>
+        private class KeyboardWedgeScanner : BarcodeScanner
+        {
+            private bool turnedOn;
+
+            public override bool IsTurnedOn
+            {
+                get { return turnedOn; }
+            }
+
+            public override bool ShowScanButton
+            {
+                get { return false; }
+            }
+
+            protected override void TurnOnInternal()
+            {
+                turnedOn = true;
+            }
+
+            protected override void TurnOffInternal()
+            {
+                turnedOn = false;
+            }
+        }
+    }
+}
