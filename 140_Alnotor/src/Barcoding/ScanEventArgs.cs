@@ -16,24 +16,22 @@ namespace Alnotor.Barcoding
 
         public ScanEventArgs(string barcode, BarcodeType barcodeType, bool hardware)
         {
-            BarcodeString = barcode;
-            BarcodeType = barcodeType;
-            Hardware = hardware;
+            BarcodeData = new BarcodeData(barcode, barcodeType, hardware);
         }
 
+        /// <summary>The code with what the scanner told of it (symbology, scanner or keyboard).</summary>
+        public BarcodeData BarcodeData { get; private set; }
+
         /// <summary>The code as read.</summary>
-        public string BarcodeString { get; private set; }
+        public string BarcodeString
+        {
+            get { return BarcodeData.BarcodeRaw; }
+        }
 
         public string Barcode
         {
-            get { return BarcodeString; }
+            get { return BarcodeData.BarcodeRaw; }
         }
-
-        /// <summary>The symbology the scanner reported; -1 when it is not known.</summary>
-        public BarcodeType BarcodeType { get; private set; }
-
-        /// <summary>True when the code came from the scanner, false when it was typed.</summary>
-        public bool Hardware { get; private set; }
 
         public bool Handled { get; set; }
     }

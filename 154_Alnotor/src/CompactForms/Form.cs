@@ -447,6 +447,11 @@ namespace Alnotor.CompactForms
 		}
 		public virtual void UpdateOnRestore(System.Windows.Forms.Form childForm) {
 		}
+		public virtual void UpdateOnRestore(FormControl childForm) {
+		}
+		public virtual System.Collections.Generic.List<MenuItem> MenuItems {
+			get { return null; }
+		}
 
 		public bool Suspended {
 			get { return suspended; }

@@ -1,0 +1,30 @@
+using System.Windows.Forms;
+
+namespace Alnotor.CompactForms
+{
+    /// <summary>
+    /// A button that keeps its place when its parent resizes (the Anchor* flags, as AdvPictureBox). Written
+    /// from the forms that use it (MessageBox).
+    /// </summary>
+    public class AdvButton : Button
+    {
+        private AnchorController ancController = new AnchorController();
+
+        public AdvButton()
+        {
+            ancController.Control = this;
+        }
+
+        public bool AnchorLeft
+        { get { return ancController.Left; } set { ancController.Left = value; } }
+
+        public bool AnchorRight
+        { get { return ancController.Right; } set { ancController.Right = value; } }
+
+        public bool AnchorTop
+        { get { return ancController.Top; } set { ancController.Top = value; } }
+
+        public bool AnchorBottom
+        { get { return ancController.Bottom; } set { ancController.Bottom = value; } }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Alnotor.CompactForms
+{
+    /// <summary>
+    /// A label that keeps its place when its parent resizes (the Anchor* flags, as AdvPictureBox) and draws a
+    /// border in BorderColor (none when Transparent). Written from the forms that use it.
+    /// </summary>
+    public class AdvLabel : Label
+    {
+        private AnchorController ancController = new AnchorController();
+
+        public AdvLabel()
+        {
+            ancController.Control = this;
+            BorderColor = Color.Transparent;
+        }
+
+        public bool AnchorLeft
+        { get { return ancController.Left; } set { ancController.Left = value; } }
+
+        public bool AnchorRight
+        { get { return ancController.Right; } set { ancController.Right = value; } }
+
+        public bool AnchorTop
+        { get { return ancController.Top; } set { ancController.Top = value; } }
+
+        public bool AnchorBottom
+        { get { return ancController.Bottom; } set { ancController.Bottom = value; } }
+
+        public Color BorderColor { get; set; }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (BorderColor != Color.Transparent)
+                using (Pen pen = new Pen(BorderColor))
+                    e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+        }
+    }
+}
