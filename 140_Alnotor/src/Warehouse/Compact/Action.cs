@@ -6,12 +6,12 @@ using Alnotor.DataCollection;
 using Alnotor.Execution.Bindings;
 using Alnotor.Warehouse.Compact.EnvironmentTest;
 using Alnotor.DataCollection.Xml;
-using DataStore = Alnotor.DataCollection.DataStore;
 using XmlSerializableAttribute = Alnotor.DataCollection.Xml.XmlSerializableAttribute;
 using XmlSerializationType = Alnotor.DataCollection.Xml.XmlSerializationType;
 using Alnotor.Win32;
 using System.Threading;
 using Alnotor.CompactForms;
+using Control = System.Windows.Forms.Control;
 
 namespace Alnotor.Warehouse.Compact
 {
