@@ -65,7 +65,7 @@ namespace Alnotor.Warehouse
 	[Intellisense(false)]
 	public class CollectionBase : System.Collections.CollectionBase,
 		System.Collections.ICollection, System.Collections.IEnumerable, System.Collections.IList,
-		Warehouse.Compact.IQueryable,
+		Compact.IQueryable,
 		IDisposable,
 		Alnotor.DataCollection.Xml.IXmlSerializable
 	{
@@ -667,7 +667,7 @@ namespace Alnotor.Warehouse
 		/// <returns>Значения</returns>
 		/// <resource cat="Intellisense">DocCollectionBase_SelectLines</resource>
 		[Intellisense(false)]
-		public virtual System.Collections.ICollection SelectLines(Alnotor.Parsing.ILocalScope localScope, Warehouse.Compact.DocumentQuery dq)
+		public virtual System.Collections.ICollection SelectLines(Alnotor.Parsing.ILocalScope localScope, Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.SelectLines(localScope, dq);
 		}
@@ -682,7 +682,7 @@ namespace Alnotor.Warehouse
 		/// <returns>Значение</returns>
 		/// <resource cat="Intellisense">DocCollectionBase_SelectLine</resource>
 		[Intellisense(false)]
-		public virtual object SelectLine(Alnotor.Parsing.ILocalScope localScope, Warehouse.Compact.DocumentQuery dq)
+		public virtual object SelectLine(Alnotor.Parsing.ILocalScope localScope, Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.SelectLine(localScope, dq);
 		}
@@ -696,7 +696,7 @@ namespace Alnotor.Warehouse
 		/// <resource cat="Intellisense">DocCollectionBase_DeleteLines</resource>
 		[Intellisense(false)]
 		public virtual int DeleteLines(Alnotor.Parsing.ILocalScope localScope,
-			Warehouse.Compact.DocumentQuery dq)
+			Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.DeleteLines(localScope, dq);
 		}

@@ -15,7 +15,7 @@ namespace Alnotor.Warehouse
 	/// найденные обертки разбираются в контейнеры.
 	/// </summary>
 	[IntellisenseAttribute(true)]
-	public class ContainersAccessObject : Warehouse.Compact.IQueryable
+	public class ContainersAccessObject : Compact.IQueryable
 	{
 		/// <summary>
 		/// Селектит контейнеры по шаблону без данных аггрегации
@@ -23,7 +23,7 @@ namespace Alnotor.Warehouse
 		/// <param name="localScope">Локальный контекст запроса</param>
 		/// <param name="query">Запрос</param>
 		/// <returns>Контейнеры</returns>
-		public System.Collections.ICollection SelectLines(ILocalScope localScope, Warehouse.Compact.DocumentQuery query)
+		public System.Collections.ICollection SelectLines(ILocalScope localScope, Compact.DocumentQuery query)
 		{
             // An empty condition selects nothing instead of every container.
             if (query.WhereExpression.Length == 0)
@@ -70,7 +70,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// Выбирает только первый контейнер, подходящий под условие запроса.
 		/// </summary>
-		public object SelectLine(ILocalScope localScope, Warehouse.Compact.DocumentQuery query)
+		public object SelectLine(ILocalScope localScope, Compact.DocumentQuery query)
 		{
             if (query.WhereExpression.Length == 0)
                 return null;
@@ -100,7 +100,7 @@ namespace Alnotor.Warehouse
 			return res;
 		}
 
-        public int DeleteLines(ILocalScope localScope, Warehouse.Compact.DocumentQuery dq)
+        public int DeleteLines(ILocalScope localScope, Compact.DocumentQuery dq)
         {
             throw new NotSupportedException();
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Alnotor;
 using Alnotor.Parsing;
-using Alnotor.Warehouse.Expressions;
 
 namespace Alnotor.Warehouse
 {

@@ -1,5 +1,4 @@
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.DataCollection;
 using System;
 using System.Collections.Generic;
 

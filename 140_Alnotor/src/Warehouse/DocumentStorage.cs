@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.PresentationBuilding.NavInfo;
 using ICSharpCode.SharpZipLib.GZip;
 using Alnotor.Barcoding;
 

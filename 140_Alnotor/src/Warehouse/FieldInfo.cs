@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Alnotor.Barcoding;
 using Alnotor.Common;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.CrossPlatform;
 using Alnotor.DataCollection.Xml;
 
 namespace Alnotor.Warehouse

@@ -6,19 +6,12 @@ using System.Runtime.InteropServices;
 using System.Collections;
 
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Data;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.FileManager;
-using Alnotor.DataCollection.Types;
-using Alnotor.DataCollection.Messaging;
-using Alnotor.DataCollection.Messaging.Serialization;
-using Alnotor.DataCollection.Messaging.Transport.Udp;
 
 using Alnotor.DataCollection.Xml;
 
 using Alnotor.Barcoding;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.DsdParsing;
 using System.Collections.Specialized;
 
 namespace Alnotor.Warehouse

@@ -3,16 +3,12 @@ using System.Collections;
 
 using System.Runtime.InteropServices;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Messaging;
-using Alnotor.DataCollection.Messaging.Serialization;
-using Alnotor.DataCollection.Messaging.Transport.Udp;
 
 using Alnotor.DataCollection.Xml;
 
 using System.Runtime.Serialization;
 using Alnotor.Barcoding;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.DsdParsing;
 
 namespace Alnotor.Warehouse
 {

@@ -2,10 +2,6 @@ using System;
 using System.ComponentModel;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.IO;
-using Alnotor.DataCollection.Messaging;
-using Alnotor.DataCollection.Messaging.Serialization;
-using Alnotor.DataCollection.Messaging.Transport.Udp;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse.Compact;
 

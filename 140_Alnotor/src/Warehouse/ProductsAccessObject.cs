@@ -1,5 +1,4 @@
 using System;
-using Alnotor.Diagnostics.Win;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Barcoding;
 using Alnotor.DataCollection.DataAccess;

@@ -1,7 +1,4 @@
-using Alnotor.Warehouse.Compact.Rules;
-using Alnotor.Warehouse.Compact.CustomCode;
 using Alnotor.Warehouse.Compact.FiscalDataObjects;
-using Alnotor.Warehouse.Compact.CashRegisters;
 using Alnotor.Diagnostics;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Parsing;

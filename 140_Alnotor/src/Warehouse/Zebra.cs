@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Timers;
-using Alnotor.Diagnostics.Win;
 using Alnotor.DataCollection;
 using Alnotor.Infrastructure;
 

@@ -90,6 +90,12 @@ namespace Alnotor.DataCollection
 		ApplicationCommonEntity,
 		User,
 		Element,
-		BusinessObjectsUnsupp
+		BusinessObjectsUnsupp,
+		// Kinds 140's client model (Alnotor.Compact.Core) marks its entities with
+		Array, Barcodes, BaseEntity, CellCollection, Container, ContainerCollection, Containers, DataRow,
+		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
+		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
+		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
+		VersatileEntity
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Alnotor.CompactForms.ObjectModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;

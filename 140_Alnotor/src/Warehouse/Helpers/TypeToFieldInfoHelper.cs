@@ -2,8 +2,6 @@ using System;
 using System.Reflection;
 using System.Xml;
 using Alnotor.Warehouse;
-using Alnotor.DataCollection.Compact;
-using Alnotor.Compact.CustomSettings;
 using Alnotor.Warehouse.Helpers;
 using Alnotor.Compact.Common;
 using Alnotor.Compact;

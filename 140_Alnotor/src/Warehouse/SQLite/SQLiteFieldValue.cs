@@ -10,7 +10,6 @@ using Alnotor;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Zip;
-using Alnotor.OSBridge;
 
 namespace Alnotor.Warehouse.SQLite
 {

@@ -62,7 +62,21 @@ namespace Alnotor.DataCollection.Xml
 		// ignores sets) with it: a nested node read into the existing object, as Content
 		Poly = Content,
 		// 115's Environment marks its ProductSchema with it: one nested node
-		SingleNode = Nested
+		SingleNode = Nested,
+		// Names 140's client model (Alnotor.Compact.Core) marks its members with: the ones its owner writes
+		// (DocumentItem.Lines, OwnerCollection), excluded or fixed views are not written, collections and xml
+		// nodes are nested, attribute forms are attributes, the device and property names plain values
+		IndirectSerializable = None,
+		Exclude = None,
+		XmlIgnore = None,
+		Locked = None,
+		Collection = Nested,
+		Xml = Nested,
+		AttributeField = Attribute,
+		Attr = Attribute,
+		AttributeOrElement = Default,
+		ExpressProviderType = Default,
+		Properties = Default
 	}
 	#endregion
 	

@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.AtolOnline;
 using ZalvaVik.AtolOnlineDataCashRegister.DTO.Response;
 using System.Threading.Tasks;
 

@@ -7,8 +7,6 @@ using Alnotor.Pinpad.Ingenico;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse;
 using Alnotor.CompactForms;
-using Alnotor.Logger;
-using Alnotor.Template.NumberToText;
 
 namespace Alnotor.Compact.Core.CashRegister.Atol
 {

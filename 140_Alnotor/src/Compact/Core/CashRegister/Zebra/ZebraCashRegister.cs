@@ -7,10 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Alnotor.CompactForms;
-using Alnotor.Expandables;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Compact.CashRegisterFiscal2;
-using Alnotor.Warehouse.Compact.CashRegister.Kkm;
 using Alnotor.Warehouse.Compact.FiscalDataObjects;
 
 namespace Alnotor.Compact.Core.CashRegister.Zebra
