@@ -127,7 +127,7 @@ namespace Alnotor.Warehouse
         /// Получить свойства объекта этого класса для сериализации
         /// </summary>
         /// <param name="declaredFields">Коллекция полей, возвращенная при селекте объекта. Может быть null, если селекта не было, например, если объект был создан вручную</param>
-        public PropertyInfo[] GetProperties(Platform.Metadata.FieldInfoCollection declaredFields)
+        public PropertyInfo[] GetProperties(FieldInfoCollection declaredFields)
         {
             // Nothing is exposed for serialization; this wrapper only lives during a query.
             return new PropertyInfo[0];
@@ -137,7 +137,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         /// <param name="propertyName">Имя свойства (например, fieldName1)</param>
         /// <param name="declaredFields">Коллекция полей, возвращенная при селекте объекта. Может быть null, если селекта не было, например, если объект был создан вручную</param>
-        public PropertyInfo GetProperty(string propertyName, Platform.Metadata.FieldInfoCollection declaredFields)
+        public PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
         {
             return null;
         }

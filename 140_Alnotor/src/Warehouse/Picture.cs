@@ -6,7 +6,6 @@ using System.Globalization;
 using Alnotor.CompactForms;
 using System.IO;
 using SW = System.Windows;
-using SWM = System.Windows.Media;
 using SWP = System.Windows.Forms.PictureBox;
 
 namespace Alnotor.Warehouse

@@ -143,7 +143,7 @@ namespace Alnotor.Warehouse
 			return resultRow;
 		}
 
-		protected virtual Warehouse.DocumentTableInfo GetDocumentTableInfo()
+		protected virtual DocumentTableInfo GetDocumentTableInfo()
 		{
 			if (ParentTable == null)
 				return null;

@@ -16,7 +16,7 @@ namespace Alnotor.Warehouse
 	/// </summary>
 	[EntityType(EntityTypeCode.Lines)]
 	[Intellisense(true)]
-	public class RowCollection : System.Collections.CollectionBase, ISerializable, IExpandable, IDisposable, ISearchable
+	public class RowCollection : CollectionBase, ISerializable, IExpandable, IDisposable, ISearchable
 	{
 		#region Методы, унаследованные от ObjectWithFields
 		/// <summary>

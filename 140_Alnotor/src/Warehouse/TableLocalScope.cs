@@ -24,7 +24,7 @@ namespace Alnotor.Warehouse
 			set { errorList = value; }
 		}
 
-		IDebuggerAssignAction IDebugLocalScope.DebuggerAssignAction
+		IDebuggerAssignAction ILocalScope.DebuggerAssignAction
 		{
 		    get { return null; }
 		}

@@ -68,12 +68,12 @@ namespace Alnotor.Warehouse
 			return GetPropertyValue(fieldName);
 		}
 
-	    public System.Reflection.PropertyInfo[] GetProperties(Platform.Metadata.FieldInfoCollection declaredFields)
+	    public System.Reflection.PropertyInfo[] GetProperties(FieldInfoCollection declaredFields)
 	    {
 		    return new System.Reflection.PropertyInfo[0];
 	    }
 
-	    public System.Reflection.PropertyInfo GetProperty(string propertyName, Platform.Metadata.FieldInfoCollection declaredFields)
+	    public System.Reflection.PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
 	    {
 		    return null;
 	    }

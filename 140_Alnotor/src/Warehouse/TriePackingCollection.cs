@@ -247,7 +247,7 @@ namespace Alnotor.Warehouse
 		/// Перекрытый метод нужен для того, чтоб по этой коллекции проходить циклом forеach()
 		/// </summary>
 		/// <returns></returns>
-		public override IEnumerator GetEnumerator()
+		public override IEnumerator<Packing> GetEnumerator()
 		{
 			return new TriePackingCollectionEnumerator(this, count);
 		}

@@ -28,6 +28,11 @@ namespace Alnotor.DataCollection {
             this.typeCode = typeCode;
         }
 
+        // 140's QueryItem names its kind by number
+        public EntityTypeAttribute(int typeCode)
+            : this((EntityTypeCode)typeCode) {
+        }
+
         #endregion
     }
 }

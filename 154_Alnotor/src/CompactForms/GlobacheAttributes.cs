@@ -397,7 +397,10 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// Percents is relative to a reference size; Pixels is absolute.
 		/// </summary>
-		Percents
+		Percents,
+		// The names the client's other files use: Percent is Percents; Dips are pixels at 96 dpi, scaled to the screen
+		Percent = Percents,
+		Dips
 	}
 
 	/// <summary>

@@ -93,7 +93,7 @@ namespace Alnotor.Warehouse.Compact
             get { return string.IsNullOrEmpty(Name) ? Id : Name; }
         }
 
-        [XmlSerializable(Type = XmlSerializationType.XmlIgnore)]
+        [XmlSerializable(XmlSerializationType.XmlIgnore)]
         public IActivity ParentActivity
         {
             // Falls back to the document type when no parent activity was set. Setting a parent

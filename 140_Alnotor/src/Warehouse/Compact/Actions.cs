@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Diagnostics;
 using System.Reflection;
 using System.Text;
-using System.Windows.Media;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.Drawing.Imaging;

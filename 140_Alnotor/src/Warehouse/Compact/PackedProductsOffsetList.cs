@@ -53,6 +53,12 @@ namespace Alnotor.Warehouse.Compact
       return false;
     }
 
+    // Like Contains: the view finds no item by value
+    public int IndexOf(object value)
+    {
+      return -1;
+    }
+
     public void Insert(int index, object value)
     {
     }

@@ -47,12 +47,12 @@ namespace Alnotor.Warehouse.Compact
             }
         }
 
-        public PropertyInfo GetProperty(string propertyName, Alnotor.Platform.Metadata.FieldInfoCollection declaredFields)
+        public PropertyInfo GetProperty(string propertyName, Alnotor.Warehouse.FieldInfoCollection declaredFields)
         {
             return privateExpandable.GetProperty(propertyName, declaredFields);
         }
 
-        public PropertyInfo[] GetProperties(Alnotor.Platform.Metadata.FieldInfoCollection declaredFields)
+        public PropertyInfo[] GetProperties(Alnotor.Warehouse.FieldInfoCollection declaredFields)
         {
             return privateExpandable.GetProperties(declaredFields);
         }

@@ -283,7 +283,7 @@ namespace Alnotor.Warehouse.SQLite.Inventory
 
         #region IEnumerable Members
 
-        public override IEnumerator GetEnumerator()
+        public override IEnumerator<Packing> GetEnumerator()
         {
             return new SQLiteLazyPackingCollectionEnumerator(this, Count);
         }
