@@ -104,18 +104,21 @@ namespace Alnotor
             ERROR = 0,
 
             /// <summary>
-            /// The kinds the Alnotor.Warehouse model and its connectivity write: error ones share Error's value, the
-            /// diagnostic ones Debug's, the others Information's.
+            /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
+            /// ones share Error's value, the diagnostic ones Debug's, the others Information's.
             /// </summary>
             ErrorInternal = 0,
             Diagnostic = 3,
             ForDiagnostic = 3,
             FullDebug = 3,
             Trace = 3,
+            Detail = 3,
+            Full = 3,
             Default = 2,
             Help = 2,
             INFO_2 = 2,
             Journal = 2,
+            CreateFile = 2,
             Operation = 2,
 
             /// <summary>

@@ -96,6 +96,9 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity
+		VersatileEntity,
+		// Kinds the data server (114) marks its entities with
+		None,
+		ServerEvent
 	}
 }

@@ -7,10 +7,6 @@ using System.Drawing.Design;
 
 namespace Alnotor.Warehouse.Design
 {
-	using PropertyGrid;
-	using Script;
-	using Controls;
-	using EnvPropertyGrid;
 
 	internal class ClassifiersSelector : ObjectSelectorEditor
 	{
@@ -326,12 +322,15 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>
 		/// Remove deletes this error's own node; AddError is never reached from the commands.
 		/// </summary>
-		public override void ExecuteCommand(Command command)
+		public override bool ExecuteCommand(Command command)
 		{
 			if (command == Commands.AddField)
 				AddField();
 			else if (command == Commands.Remove)
 				RemoveError();
+			else
+				return false;
+			return true;
 		}
 
 		private void AddError()

@@ -11,7 +11,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
-using ImagesLookup;
 using MultiLang;
 
 namespace Alnotor.Warehouse.Design
@@ -20,7 +19,7 @@ namespace Alnotor.Warehouse.Design
 	/// Panel that evaluates expressions or templates against the connected device session and lists
 	/// each distinct text once in the result grid.
 	/// </summary>
-	public class EvaluateControl : UserControl
+	public partial class EvaluateControl : UserControl
 	{
 		/// <summary>
 		/// One entry per distinct expression text; the evaluate type used first is kept in the

@@ -5,7 +5,6 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Design.Properties;
 
 namespace Alnotor.Warehouse.Design
 {
@@ -14,6 +13,8 @@ namespace Alnotor.Warehouse.Design
     /// </summary>
     interface IParentDirFieldsManager
     {
+        DesignHost Host { get; }
+        FieldInfoCollection Fields { get; }
         FieldManager CreateFieldManager();
         FieldManager CreateFieldManager(FieldInfo fieldInfo);
         void AddNewFieldInfo(FieldInfo fieldInfo);

@@ -76,7 +76,14 @@ namespace Alnotor.DataCollection.Xml
 		Attr = Attribute,
 		AttributeOrElement = Default,
 		ExpressProviderType = Default,
-		Properties = Default
+		Properties = Default,
+		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
+		// existing object, as Content
+		Readonly = Content,
+		// 034's RFID server objects mark computed getters with them (a server tag's Tag, the modes offered for
+		// selection): derived from the stored members, so not stored themselves
+		TypeOnly = None,
+		IncludeOnly = None
 	}
 	#endregion
 	
