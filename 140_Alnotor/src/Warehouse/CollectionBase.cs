@@ -248,8 +248,14 @@ namespace Alnotor.Warehouse
 		/// <resource cat="Intellisense">DocvCollectionBase_getItem</resource>
 		public virtual object this[int index]
 		{
-			get
-			{
+			get { return GetThisByIndex(index); }
+
+			set { SetThisByIndex(index, value); }
+		}
+
+		// The indexer's get and set, which collections that fetch their rows on demand (SQLiteQueryableCollection) override
+		protected virtual object GetThisByIndex(int index)
+		{
 				if (this.IsRemoteProxyCollection)
 				{
 					bool refreshed;
@@ -262,16 +268,15 @@ namespace Alnotor.Warehouse
 
 				else
 					return OnGetItem(this.InnerList[index], index);
-			}
+		}
 
-			set
-			{
+		protected virtual void SetThisByIndex(int index, object value)
+		{
 				// Items of a remote collection cannot be replaced through the indexer.
 				if (this.IsRemoteProxyCollection)
 					throw new NotImplementedException();
 				else
 					this.InnerList[index] = value;
-			}
 		}
 
 		object System.Collections.IList.this[int index]

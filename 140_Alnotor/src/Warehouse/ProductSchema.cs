@@ -8,9 +8,7 @@ using System.Windows.Forms;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse;
-using System.Windows.Controls;
 using Alnotor.Warehouse.Compact;
-using MessageBox = System.Windows.MessageBox;
 
 /// <summary>
 /// Collection of classes and components providing high-level warehouse operations.

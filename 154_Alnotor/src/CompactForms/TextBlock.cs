@@ -21,6 +21,36 @@ namespace Alnotor.CompactForms
             sb.Append(DisplayedText);
         }
 
+        /// <summary>
+        /// Whether the block shows nothing but white space (the inplace editors and layout skip such blocks).
+        /// </summary>
+        public virtual bool IsWhitespace
+        {
+            get { return string.IsNullOrWhiteSpace(DisplayedText); }
+        }
+
+        /// <summary>
+        /// The block written back as markup, which the kinds override (an image as its img tag, a CDATA as its
+        /// CDATA(...) form); a plain block is its text. The templated form is the same unless a kind writes its
+        /// template in place of its value.
+        /// </summary>
+        public virtual void ToFormattedString(StringBuilder sb)
+        {
+            sb.Append(DisplayedText);
+        }
+
+        public virtual void ToFormattedString(StringBuilder sb, bool templated)
+        {
+            ToFormattedString(sb);
+        }
+
+        public string ToFormattedString()
+        {
+            StringBuilder sb = new StringBuilder();
+            ToFormattedString(sb);
+            return sb.ToString();
+        }
+
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
