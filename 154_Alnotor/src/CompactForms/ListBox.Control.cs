@@ -1,0 +1,285 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Alnotor.CompactForms
+{
+	/// <summary>
+	/// The forms' list: draws its ListItems one under another (each item paints and measures itself through
+	/// PaintItem/GetItemSize with the list's PaintItemData), keeps the selected item in view, moves the selection
+	/// with the arrow keys and raises ItemClick on a tap or Enter. The items come from a ListItemCollection, which
+	/// a form may replace with its own (ChildPackingsListItemCollection builds its rows on demand). Written from the
+	/// forms and items that use it.
+	/// </summary>
+	public class ListBox : Control
+	{
+		/// <summary>
+		/// What an item is drawn and measured with: the width it has, the height it is at least, the list's font
+		/// and colours.
+		/// </summary>
+		public class PaintItemData
+		{
+			public int ItemWidth;
+			public int PreferedHeight;
+			public Font MainFont;
+			public Color ForeColor;
+			public Color BackColor;
+		}
+
+		/// <summary>
+		/// The list's items; ItemFormat is the template the collection's own rows are written with.
+		/// </summary>
+		public class ListItemCollection : IEnumerable
+		{
+			private readonly List<ListItem> items = new List<ListItem>();
+
+			public ListItemCollection(ListBox owner, string itemFormat)
+			{
+				Owner = owner;
+				ItemFormat = itemFormat;
+			}
+
+			public ListBox Owner { get; private set; }
+
+			public string ItemFormat { get; private set; }
+
+			public virtual int Count
+			{
+				get { return items.Count; }
+			}
+
+			public virtual ListItem this[int index]
+			{
+				get { return items[index]; }
+			}
+
+			/// <summary>
+			/// A ListItem is added as it is; any other object becomes an item showing its text, with the object as Tag.
+			/// </summary>
+			public int Add(object value)
+			{
+				ListItem item = value as ListItem ?? new ListItem(Convert.ToString(value), value);
+				item.SetHostListBox(Owner);
+				item.InternalSetItemIndex(items.Count);
+				items.Add(item);
+				if (Owner != null) Owner.OnItemsChanged();
+				return items.Count - 1;
+			}
+
+			public void Clear()
+			{
+				items.Clear();
+				if (Owner != null) Owner.OnItemsChanged();
+			}
+
+			public IEnumerator GetEnumerator()
+			{
+				for (int i = 0; i < Count; i++)
+					yield return this[i];
+			}
+		}
+
+		private ListItemCollection items;
+		private int selectedIndex = -1;
+		private int topIndex;
+		private bool pushed;
+
+		public ListBox()
+		{
+			items = new ListItemCollection(this, null);
+			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint |
+				ControlStyles.Selectable, true);
+			BackColor = Color.White;
+			TextColor = Color.Black;
+			DrawBorder = true;
+		}
+
+		public event EventHandler ItemClick;
+
+		public ListItemCollection Items
+		{
+			get { return items; }
+		}
+
+		public Color TextColor { get; set; }
+
+		public bool DrawBorder { get; set; }
+
+		/// <summary>
+		/// Whether the items are measured again on every drawing (for items whose size follows their data).
+		/// </summary>
+		public bool RecalcItems { get; set; }
+
+		/// <summary>
+		/// A template every item is written with instead of its own text.
+		/// </summary>
+		public string OverrideItemFormat { get; set; }
+
+		public int SelectedIndex
+		{
+			get { return selectedIndex; }
+			set
+			{
+				selectedIndex = value < -1 || value >= items.Count ? -1 : value;
+				EnsureVisible();
+				Invalidate();
+			}
+		}
+
+		public ListItem SelectedItem
+		{
+			get { return selectedIndex >= 0 && selectedIndex < items.Count ? items[selectedIndex] : null; }
+			set
+			{
+				int index = -1;
+				for (int i = 0; value != null && i < items.Count; i++)
+					if (items[i] == value) { index = i; break; }
+				SelectedIndex = index;
+			}
+		}
+
+		/// <summary>
+		/// Shows another collection (a level of a tree, search results) and selects the item at selectedIndex.
+		/// </summary>
+		public void SetItemsCollection(ListItemCollection collection, int selectedIndex)
+		{
+			items = collection ?? new ListItemCollection(this, null);
+			topIndex = 0;
+			SelectedIndex = selectedIndex;
+		}
+
+		/// <summary>
+		/// An item's look changed: the list is drawn again.
+		/// </summary>
+		public void DeleteItemCache(ListItem item)
+		{
+			Invalidate();
+		}
+
+		/// <summary>
+		/// The items from first to last changed; the list is drawn again.
+		/// </summary>
+		public void Invalidate(int first, int last)
+		{
+			Invalidate();
+		}
+
+		internal void OnItemsChanged()
+		{
+			if (selectedIndex >= items.Count) selectedIndex = items.Count - 1;
+			Invalidate();
+		}
+
+		private PaintItemData CreatePaintItemData()
+		{
+			PaintItemData pd = new PaintItemData();
+			pd.ItemWidth = ClientSize.Width - (DrawBorder ? 2 : 0);
+			pd.PreferedHeight = Font.Height + 4;
+			pd.MainFont = Font;
+			pd.ForeColor = TextColor;
+			pd.BackColor = BackColor;
+			return pd;
+		}
+
+		private int ItemHeight(ListItem item, PaintItemData pd)
+		{
+			if (RecalcItems) item.DeleteViewCache();
+			return Math.Max((int)Math.Ceiling(item.GetItemSize(pd).Height), 1);
+		}
+
+		private void EnsureVisible()
+		{
+			if (selectedIndex < 0) return;
+			if (selectedIndex < topIndex) { topIndex = selectedIndex; return; }
+			PaintItemData pd = CreatePaintItemData();
+			int height = 0;
+			for (int i = selectedIndex; i >= topIndex; i--)
+			{
+				height += ItemHeight(items[i], pd);
+				if (height > ClientSize.Height) { topIndex = Math.Min(i + 1, selectedIndex); break; }
+			}
+		}
+
+		private int IndexAt(Point point)
+		{
+			PaintItemData pd = CreatePaintItemData();
+			int y = DrawBorder ? 1 : 0;
+			for (int i = topIndex; i < items.Count && y < ClientSize.Height; i++)
+			{
+				int height = ItemHeight(items[i], pd);
+				if (point.Y >= y && point.Y < y + height) return i;
+				y += height;
+			}
+			return -1;
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			g.Clear(BackColor);
+			PaintItemData pd = CreatePaintItemData();
+			int offset = DrawBorder ? 1 : 0;
+			int y = offset;
+			for (int i = topIndex; i < items.Count && y < ClientSize.Height; i++)
+			{
+				ListItem item = items[i];
+				item.SetHostListBox(this);
+				item.InternalSetItemIndex(i);
+				int height = ItemHeight(item, pd);
+				item.PaintItem(g, pd, new Point(offset, y), pushed && i == selectedIndex);
+				y += height;
+			}
+			if (DrawBorder)
+				using (Pen pen = new Pen(TextColor))
+					g.DrawRectangle(pen, 0, 0, ClientSize.Width - 1, ClientSize.Height - 1);
+			base.OnPaint(e);
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			EnsureVisible();
+			Invalidate();
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			Focus();
+			int index = IndexAt(e.Location);
+			if (index < 0) return;
+			pushed = true;
+			SelectedIndex = index;
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (!pushed) return;
+			pushed = false;
+			Invalidate();
+			if (IndexAt(e.Location) == selectedIndex) OnItemClick();
+		}
+
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return keyData == Keys.Up || keyData == Keys.Down || keyData == Keys.Enter || base.IsInputKey(keyData);
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (e.Handled) return;
+			if (e.KeyCode == Keys.Down && selectedIndex < items.Count - 1) { SelectedIndex = selectedIndex + 1; e.Handled = true; }
+			else if (e.KeyCode == Keys.Up && selectedIndex > 0) { SelectedIndex = selectedIndex - 1; e.Handled = true; }
+			else if (e.KeyCode == Keys.Enter && SelectedItem != null) { OnItemClick(); e.Handled = true; }
+		}
+
+		protected virtual void OnItemClick()
+		{
+			if (ItemClick != null) ItemClick(this, EventArgs.Empty);
+		}
+	}
+}
