@@ -218,6 +218,33 @@ namespace Alnotor.Warehouse
         }
 
 		/// <summary>
+		/// The barcode as stored, without the fallback to the password (the designer's checks compare it).
+		/// </summary>
+		[System.ComponentModel.Browsable(false)]
+		[ComVisible(false)]
+		public string BarcodeOnly
+		{
+			get
+			{
+				return barcode;
+			}
+			set
+			{
+				Barcode = value;
+			}
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		[ComVisible(false)]
+		public bool IsEmptyBarcode()
+		{
+			if (String.IsNullOrEmpty(Barcode) || MD5.IsMD5FromEmptyString(Barcode))
+				return true;
+			else
+				return false;
+		}
+
+		/// <summary>
 		/// Действия, которые нужно выполнить при изменении значения свойства <see cref="Barcode"/>.
 		/// </summary>
 		protected virtual void OnBarcodeChanged()
@@ -254,6 +281,16 @@ namespace Alnotor.Warehouse
 					group = Authorization.Groups.FindById( groupId );
 				return group;
 			}
+		}
+
+		/// <summary>
+		/// Another name of GroupId (as in 115's copy of User), which the data server's external sign-in sets (114).
+		/// </summary>
+		[XmlSerializable( XmlSerializationType.Ignore )]
+		public string GroupName
+		{
+			get { return GroupId; }
+			set { GroupId = value; }
 		}
 
 		public StringCollection WarehouseIds
