@@ -1,7 +1,6 @@
 // Stand-in for Nordic ID's NurApiDotNet SDK (NurApi, its tag storage, inventory stream and singulated tag access):
 // only the members 040's NordicRfidReader calls. No reader is attached to these machines, so the stand-in plays one
-// that a test plugs into USB (NurApi.UsbAttached; it answers any socket address) and works on the tags a test places
-// in NurApi.Field: the
+// that is present on USB (and answers any socket address) and works on the tags a test places in NurApi.Field: the
 // inventory stream reports them every round, ReadSingulatedTag and WriteSingulatedTag read and change their banks.
 // Banks are numbered as in EPC Gen2 (0 reserved, 1 EPC, 2 TID, 3 user); select addresses are in bits, read and
 // write addresses in words.
@@ -108,9 +107,6 @@ namespace NurApiDotNet
         /// <summary>The tags the reader sees; a test places them here.</summary>
         public static readonly List<FieldTag> Field = new List<FieldTag>();
 
-        /// <summary>Whether the reader is plugged into USB; a test plugs it in.</summary>
-        public static bool UsbAttached;
-
         /// <summary>The module's name and serial number.</summary>
         public static string ModuleName = "NUR-05WL2", ModuleSerial = "NUR0500001";
 
@@ -154,8 +150,8 @@ namespace NurApiDotNet
 
         public void SetUsbAutoConnect(bool on)
         {
-            _connected = on && UsbAttached;
-            if (_connected && LogEvent != null)
+            _connected = on;
+            if (on && LogEvent != null)
                 LogEvent(this, new LogEventArgs { message = "USB connected" });
         }
 

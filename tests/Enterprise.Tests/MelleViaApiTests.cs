@@ -85,25 +85,17 @@ namespace Enterprise.Tests
             var tag = new NurApiDotNet.NurApi.FieldTag(tagId, "E2801105200074AB12340000");
             lock (NurApiDotNet.NurApi.Field)
             {
-                NurApiDotNet.NurApi.UsbAttached = true;
                 NurApiDotNet.NurApi.Field.Clear();
                 NurApiDotNet.NurApi.Field.Add(tag);
             }
-            try
-            {
-                object api = Api();
-                object reader = Call(api, "ConnectToReader", "NORDICID:usb");
-                object sscc = Call(api, "EPCfromSSCC", "4607001", "0000000002", (byte)0);
+            object api = Api();
+            object reader = Call(api, "ConnectToReader", "NORDICID:usb");
+            object sscc = Call(api, "EPCfromSSCC", "4607001", "0000000002", (byte)0);
 
-                var e = Assert.Throws<TargetInvocationException>(() => Call(reader, "WriteEPCUII", tagId, sscc, 0));
-                Assert.Equal("RfidException", e.InnerException.GetType().Name);
-                Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
-                Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
-            }
-            finally
-            {
-                NurApiDotNet.NurApi.UsbAttached = false;
-            }
+            var e = Assert.Throws<TargetInvocationException>(() => Call(reader, "WriteEPCUII", tagId, sscc, 0));
+            Assert.Equal("RfidException", e.InnerException.GetType().Name);
+            Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
+            Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
         }
     }
 }

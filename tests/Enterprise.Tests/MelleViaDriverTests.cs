@@ -44,23 +44,15 @@ namespace Enterprise.Tests
         {
             lock (NurApiDotNet.NurApi.Field)
             {
-                NurApiDotNet.NurApi.UsbAttached = true;
                 NurApiDotNet.NurApi.Field.Clear();
                 NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
                 NurApiDotNet.NurApi.Field.Add(new NurApiDotNet.NurApi.FieldTag("311519306400000001000000", "E2801105200074AB12350000"));
             }
-            try
-            {
-                object reader = Call(Api(), "ConnectToReader", "NORDICID:usb");
-                Assert.Equal("RFIDNORDICID-NUR-05WL2-NUR0500001", Get(reader, "Id"));
+            object reader = Call(Api(), "ConnectToReader", "NORDICID:usb");
+            Assert.Equal("RFIDNORDICID-NUR-05WL2-NUR0500001", Get(reader, "Id"));
 
-                Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
-                    InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
-            }
-            finally
-            {
-                NurApiDotNet.NurApi.UsbAttached = false;
-            }
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
         }
     
         [Fact]
