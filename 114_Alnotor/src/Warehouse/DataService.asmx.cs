@@ -425,7 +425,7 @@ namespace Alnotor.Warehouse
                 Environment.Instance.Persist();
 
             // environment part
-            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Environment)));
+            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(Alnotor.Warehouse.Environment.Instance));
             byte[] authorizationData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Authorization)));
             // archive all things to memory
             using (var compressedStream = new MemoryStream())

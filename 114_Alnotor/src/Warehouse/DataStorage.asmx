@@ -1,1 +1,1 @@
-<%@ WebService Language="C#" Class="Alnotor.Warehouse.DataStorage" %>
+<%@ WebService Language="C#" Class="Alnotor.Warehouse.DataStorage, Alnotor.ZalvaVik.DataService" %>

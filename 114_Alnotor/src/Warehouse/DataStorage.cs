@@ -654,7 +654,7 @@ namespace Alnotor.Warehouse
         {
             try
             {
-                string enviromentXmlData = serializer.Serialize(typeof(Environment));
+                string enviromentXmlData = serializer.Serialize(Environment.Instance);
                 return enviromentXmlData;
             }
             catch(Exception ex)
@@ -681,7 +681,7 @@ namespace Alnotor.Warehouse
             {
                 ProcessMessage("SetEnvironment вход ");
 
-                serializer.Deserialize(xml);
+                Environment.Instance = (Environment)serializer.Deserialize(xml);
 
                 Environment.Instance.UpdateEnvironmentVersion(EnableDocumentBackups);
 

@@ -1,1 +1,1 @@
-<%@ WebService Language="C#" Class="Alnotor.Warehouse.UpdateService" %>
+<%@ WebService Language="C#" Class="Alnotor.Warehouse.UpdateService, Alnotor.ZalvaVik.DataService" %>
