@@ -17,8 +17,11 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaPrintingTests
     {
-        [Fact]
-        public void PrintedLabelIsListedMarkedLoadedAndAnnounced()
+        /// <summary>
+        /// The label base RFIDPrinterDB.db as the print side leaves it: one printed label (job 7, uid A1B2) not yet loaded
+        /// to the ERP. Returns MelleVia.Printing's assembly.
+        /// </summary>
+        internal static Assembly FillLabelBase()
         {
             Assembly asm = Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "MelleVia.Printing.dll"));
             string dbPath = (string)asm.GetType("MelleVia.Printing.DataAccess.LabelDataDB")
@@ -41,6 +44,13 @@ namespace Enterprise.Tests
                     cmd.ExecuteNonQuery();
                 }
             }
+            return asm;
+        }
+
+        [Fact]
+        public void PrintedLabelIsListedMarkedLoadedAndAnnounced()
+        {
+            Assembly asm = FillLabelBase();
 
             Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
                 .Cast<ProgIdAttribute>().Any(p => p.Value == "Alnotor.RFIDPrintingApi"));
