@@ -4,16 +4,14 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Alnotor.DataCollection;
 using Alnotor.Execution.Bindings;
-using Alnotor.Execution.Bindings.Conversion;
 using Alnotor.Warehouse.Compact.EnvironmentTest;
-using Alnotor.Warehouse.Compact.Shared;
 using Alnotor.DataCollection.Xml;
-using DataStore = Alnotor.DataCollection.DataStore;
 using XmlSerializableAttribute = Alnotor.DataCollection.Xml.XmlSerializableAttribute;
 using XmlSerializationType = Alnotor.DataCollection.Xml.XmlSerializationType;
 using Alnotor.Win32;
 using System.Threading;
 using Alnotor.CompactForms;
+using Control = System.Windows.Forms.Control;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -95,7 +93,7 @@ namespace Alnotor.Warehouse.Compact
             get { return string.IsNullOrEmpty(Name) ? Id : Name; }
         }
 
-        [XmlSerializable(Type = XmlSerializationType.XmlIgnore)]
+        [XmlSerializable(XmlSerializationType.XmlIgnore)]
         public IActivity ParentActivity
         {
             // Falls back to the document type when no parent activity was set. Setting a parent
