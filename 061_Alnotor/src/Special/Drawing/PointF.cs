@@ -5,6 +5,8 @@ namespace Special.Drawing
 	/// </summary>
 	public struct PointF
 	{
+		public static readonly PointF Zero = new PointF(0, 0);
+
 		public PointF(float x, float y) : this()
 		{
 			X = x;
