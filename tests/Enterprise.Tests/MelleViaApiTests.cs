@@ -12,12 +12,22 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaApiTests
     {
-        static object CreateApi()
+        static object _api;
+
+        /// <summary>
+        /// The one Api object of the test run, as a COM client holds its own: a released Api disconnects every reader
+        /// when the finalizer disposes it.
+        /// </summary>
+        internal static object Api()
         {
-            Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
-            Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
-                .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Api"));
-            return Activator.CreateInstance(apiType);
+            if (_api == null)
+            {
+                Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
+                Type apiType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
+                    .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Api"));
+                _api = Activator.CreateInstance(apiType);
+            }
+            return _api;
         }
 
         internal static object Call(object target, string name, params object[] args)
@@ -33,7 +43,7 @@ namespace Enterprise.Tests
         [Fact]
         public void UnknownReaderUrlTakesTheErrorPath()
         {
-            object api = CreateApi();
+            object api = Api();
 
             var e = Assert.Throws<TargetInvocationException>(() => Call(api, "ConnectToReader", "nosuch:xx:COM9"));
             var inner = Assert.IsType<ArgumentException>(e.InnerException);
@@ -50,7 +60,7 @@ namespace Enterprise.Tests
                 GRreader.UHFreader.Field.Add(new GRreader.FieldTag("30351930644B50C0000003E9", "E2801105200074AB12340000"));
                 GRreader.UHFreader.Field.Add(new GRreader.FieldTag("311519306400000001000000", "E2801105200074AB12350000") { Antenna = 2 });
             }
-            object api = CreateApi();
+            object api = Api();
             object reader = Call(api, "ConnectToReader", "ISBC:SLR1104:COM3");
             Assert.Equal("ISBC SLR1104", Get(reader, "DisplayName"));
             Assert.Equal("SLR1104-000001", Get(reader, "Id"));
@@ -65,6 +75,27 @@ namespace Enterprise.Tests
             Assert.Equal("Sscc", tags["311519306400000001000000"].GetType().Name);
             Assert.Equal("urn:epc:id:sscc:4607001.0000000001", Get(tags["311519306400000001000000"], "URI"));
             Call(reader, "Disconnect");
+        }
+    
+        [Fact]
+        public void WriteWithoutReaderLicenceIsRefused()
+        {
+            // 040's Nordic driver (MelleVia.Nordic.dll) checks the reader licence before it writes; there is none.
+            const string tagId = "30351930644B50C0000003E9";
+            var tag = new NurApiDotNet.NurApi.FieldTag(tagId, "E2801105200074AB12340000");
+            lock (NurApiDotNet.NurApi.Field)
+            {
+                NurApiDotNet.NurApi.Field.Clear();
+                NurApiDotNet.NurApi.Field.Add(tag);
+            }
+            object api = Api();
+            object reader = Call(api, "ConnectToReader", "NORDICID:usb");
+            object sscc = Call(api, "EPCfromSSCC", "4607001", "0000000002", (byte)0);
+
+            var e = Assert.Throws<TargetInvocationException>(() => Call(reader, "WriteEPCUII", tagId, sscc, 0));
+            Assert.Equal("RfidException", e.InnerException.GetType().Name);
+            Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
+            Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
         }
     }
 }
