@@ -64,7 +64,9 @@ namespace MelleVia
         // values that come from no tag memory (the RSSI field).
         Reserved = RESERVED,
         RFU = RESERVED,
-        VIRTUAL = 4
+        VIRTUAL = 4,
+        // The TID and USER banks as one RFID command target (ZPL ^RF memory "0").
+        TIDUSER = TID
     }
 
 }

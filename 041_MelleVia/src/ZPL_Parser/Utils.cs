@@ -9,6 +9,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Collections.Generic;
 using Alnotor;
+using MelleVia.Printing;
 using System.Linq;
 using System.IO.Compression;
 

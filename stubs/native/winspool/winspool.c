@@ -4,7 +4,9 @@
  * (RfidPrintingInstaller.dll) through <dllmap dll="winspool.drv" target="libwinspool.so"/> in their .config.
  *
  * Only the print processor calls that the program's jobs make:
- * AddPrintProcessor, DeletePrintProcessor, EnumPrintProcessors (level 1).
+ * AddPrintProcessor, DeletePrintProcessor, EnumPrintProcessors (level 1);
+ * and for 041's printer lookup OpenPrinterW, GetPrinter (level 2: name, port, driver), ClosePrinter.
+ * A printer is a file <store>/printers/<name> whose first line is its driver name and second its port.
  * The registered processors are kept as files in one folder, one file a processor,
  * named by the processor and holding its DLL name:
  *   $WINSPOOL_STORE, else $HOME/.winspool, else /tmp/winspool.
@@ -28,6 +30,7 @@
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_INVALID_LEVEL 124
 #define ERROR_UNKNOWN_PRINTPROCESSOR 1798
+#define ERROR_INVALID_PRINTER_NAME 1801
 #define BUILTIN_PROCESSOR "winprint"
 
 static void store_dir(char *buf, size_t size)
@@ -144,4 +147,74 @@ intptr_t EnumPrintProcessors(const char *pName, const char *pEnvironment, uint32
     }
     *pcReturned = (uint32_t)count;
     return 1;
+}
+
+/* The handle is the printer's name. */
+int OpenPrinterW(const char *pPrinterName, void **phPrinter, void *pDefault)
+{
+    char dir[4096], path[8448];
+    (void)pDefault;
+    store_dir(dir, sizeof dir);
+    if (!pPrinterName || !*pPrinterName || strchr(pPrinterName, '/') || pPrinterName[0] == '.') {
+        errno = ERROR_INVALID_PRINTER_NAME;
+        return 0;
+    }
+    snprintf(path, sizeof path, "%s/printers/%s", dir, pPrinterName);
+    if (access(path, R_OK) != 0) {
+        errno = ERROR_INVALID_PRINTER_NAME;
+        return 0;
+    }
+    *phPrinter = strdup(pPrinterName);
+    return 1;
+}
+
+int ClosePrinter(void *hPrinter)
+{
+    free(hPrinter);
+    return 1;
+}
+
+/* PRINTER_INFO_2: 7 strings, pDevMode, 4 strings, pSecurityDescriptor, 8 numbers; the strings follow in the buffer. */
+int GetPrinter(void *hPrinter, uint32_t Level, unsigned char *pPrinter, uint32_t cbBuf, uint32_t *pcbNeeded)
+{
+    char dir[4096], path[8448], driver[1024] = "", port[1024] = "";
+    const char *name = (const char *)hPrinter;
+    size_t head = 13 * sizeof(void *) + 8 * sizeof(uint32_t), needed;
+    char *text;
+    FILE *f;
+    if (Level != 2) {
+        errno = ERROR_INVALID_LEVEL;
+        return 0;
+    }
+    store_dir(dir, sizeof dir);
+    snprintf(path, sizeof path, "%s/printers/%s", dir, name);
+    f = fopen(path, "r");
+    if (!f) {
+        errno = ERROR_INVALID_PRINTER_NAME;
+        return 0;
+    }
+    if (fgets(driver, sizeof driver, f))
+        driver[strcspn(driver, "\r\n")] = 0;
+    if (fgets(port, sizeof port, f))
+        port[strcspn(port, "\r\n")] = 0;
+    fclose(f);
+    needed = head + strlen(name) + 1 + strlen(port) + 1 + strlen(driver) + 1;
+    *pcbNeeded = (uint32_t)needed;
+    if (!pPrinter || cbBuf < needed) {
+        errno = ERROR_INSUFFICIENT_BUFFER;
+        return 0;
+    }
+    memset(pPrinter, 0, head);
+    text = (char *)pPrinter + head;
+    ((char **)pPrinter)[1] = strcpy(text, name);
+    text += strlen(name) + 1;
+    ((char **)pPrinter)[3] = strcpy(text, port);
+    text += strlen(port) + 1;
+    ((char **)pPrinter)[4] = strcpy(text, driver);
+    return 1;
+}
+
+int GetPrinterW(void *hPrinter, uint32_t Level, unsigned char *pPrinter, uint32_t cbBuf, uint32_t *pcbNeeded)
+{
+    return GetPrinter(hPrinter, Level, pPrinter, cbBuf, pcbNeeded);
 }

@@ -22,6 +22,7 @@ namespace MelleVia.Printing
 	/// </summary>
 	public enum SatoErrorNumber
 	{
+		None = -1,
 		Online = 0, Offline = 1,
         Memmory = 3,
         HeadOpen = 13,

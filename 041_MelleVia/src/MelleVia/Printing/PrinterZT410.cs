@@ -140,7 +140,7 @@ namespace MelleVia.Printing
 			throw new Exception("Не удалось прочитать TID метки.");
 		}
 
-		private string EPC_HEX = "";
+		protected string EPC_HEX = "";
 
 		/// <summary>
 		/// Stores the code only; the write happens later inside PrintLabel. EPC_HEX holds hex text,
@@ -249,7 +249,7 @@ namespace MelleVia.Printing
 		/// <summary>
 		/// Writes epcHex to bank 1 and then reads back the same byte count for checking.
 		/// </summary>
-		private string GetReadEPCString(LabelType labelType, string epcHex, int bytesLen)
+		protected string GetReadEPCString(LabelType labelType, string epcHex, int bytesLen)
 		{
 			var cmd = new StringBuilder();
 
@@ -413,7 +413,7 @@ namespace MelleVia.Printing
 			return PrinterStatus.NoError;
 		}
 
-		private bool inlineMode = false;
+		protected bool inlineMode = false;
 
 		public override void RestoreAfterError()
 		{

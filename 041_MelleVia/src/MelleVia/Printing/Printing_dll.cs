@@ -163,7 +163,7 @@ namespace MelleVia.Printing
             string driverName = "";
             try
             {
-                driverName = Management.RawPrinterApi.GetPrinterInfo2(printerName).pDriverName;
+                driverName = new Management.RawPrinterApi().GetPrinterInfo(printerName).pDriverName;
             }
             catch (Exception ex)
             {

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using Alnotor.DataCollection.Xml;
+
+namespace MelleVia.Printing
+{
+    /// <summary>
+    /// Общие пути и сериализатор настроек библиотеки печати.
+    /// </summary>
+    public static class Common
+    {
+        static XmlSerializer _serializer = null;
+
+        /// <summary>
+        /// Каталог настроек печати: Alnotor\RFIDPrinting в общих данных приложений.
+        /// </summary>
+        public static string CommonPath
+        {
+            get
+            {
+                string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Alnotor\RFIDPrinting");
+                if (!Directory.Exists(path))
+                {
+                    Directory.CreateDirectory(path);
+                }
+                return path;
+            }
+        }
+
+        /// <summary>
+        /// Сериализатор настроек; знает типы этой сборки.
+        /// </summary>
+        public static XmlSerializer Serializer
+        {
+            get
+            {
+                if (_serializer == null)
+                {
+                    _serializer = new XmlSerializer();
+                    _serializer.TypeProvider.AddAssembly(typeof(Common).Assembly);
+                }
+                return _serializer;
+            }
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+
+namespace MelleVia.Printing
+{
+    /// <summary>
+    /// Тип этикетки: размеры, отступы, параметры RFID-записи и схема кодирования.
+    /// </summary>
+    public class LabelType
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>Id схемы кодирования (EncodingScheme.Id).</summary>
+        public string EncodingSchemeId { get; set; }
+
+        public int LabelWidth { get; set; }
+        public int LabelHeight { get; set; }
+        public int LabelTop { get; set; }
+        public int TearingMovement { get; set; }
+        public int ContinuousModeLebelLength { get; set; }
+
+        public string RFIDAntenna { get; set; }
+        public int ReadPower { get; set; }
+        public int WritePower { get; set; }
+        public int TIDBankLengthInBytes { get; set; } = 12;
+
+        /// <summary>Смещение позиции записи/чтения банка EPC (точки).</summary>
+        public int EPCBankRWMovement { get; set; }
+        /// <summary>Смещение позиции записи/чтения банков TID и USER (точки).</summary>
+        public int TIDBankRWMovement { get; set; }
+
+        /// <summary>Смещение носителя перед печатью, мм (int.MinValue - не задано).</summary>
+        public int ShiftMediaBeforePrint_mm { get; set; } = int.MinValue;
+
+        /// <summary>Смещение позиции записи/чтения метки, мм.</summary>
+        public int RWMovement_mm { get; set; }
+
+        public int GetBankRWMovement(RfidBankId bank)
+        {
+            return bank == RfidBankId.EPC ? EPCBankRWMovement : TIDBankRWMovement;
+        }
+    }
+
+    /// <summary>
+    /// Перевод размеров носителя из миллиметров в точки печати.
+    /// </summary>
+    public static class ResolutionHelper
+    {
+        public static int GetSpanDotsAtMM(int dpi, int mm)
+        {
+            return (int)Math.Round(mm * dpi / 25.4);
+        }
+    }
+
+    /// <summary>
+    /// Параметры текущей этикетки, с которыми принтер проматывает метку.
+    /// </summary>
+    public class CurrentLabelSettings
+    {
+        public int TearOff { get; set; }
+        public int LabelTop { get; set; }
+        public int LabelWidth { get; set; }
+        public int LabelHeight { get; set; }
+    }
+}
