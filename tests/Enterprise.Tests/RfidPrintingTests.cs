@@ -102,5 +102,26 @@ namespace Enterprise.Tests
                 listener.Stop();
             }
         }
+
+        /// <summary>RFID encoding needs the printer's licence with the scheme's keys: without one nothing reaches the printer.</summary>
+        [Fact]
+        public void RfidEncodingWithoutLicenceIsRefused()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                SaveSettings(((IPEndPoint)listener.LocalEndpoint).Port, "HEXSTRING");
+
+                object error = ProcessJob("^XA^FO50,50^BCN,80^FD0123456789^FS^PQ1,0,1,Y^XZ");
+
+                Assert.Equal("EncodingError", error.ToString());
+                Assert.False(listener.Pending());
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }

@@ -91,14 +91,14 @@ namespace MelleVia.Printing
                         tid = RfidTag.TID_BANK.Decode(label.TID, true);
                     }
                     EncodingResult encoded = scheme.Encode(tid, GetLabelImage(zpl));
-                    if (encoded == null || !encoded.Success)
+                    if (encoded == null)
                     {
-                        AppLog.Write("Ошибка кодирования данных: " + (encoded == null ? "" : encoded.Error), null, AppLog.LogType.Error);
+                        AppLog.Write("Ошибка кодирования данных этикетки.", null, AppLog.LogType.Error);
                         LastError = PrintingError.EncodingError;
                         return;
                     }
-                    label.EPC = encoded.EPC;
-                    printer.WriteEPC(labelType, settings, encoded.EPC, true);
+                    label.EPC = encoded.PCAndTagIdHex;
+                    printer.WriteEPC(labelType, settings, label.EPC, true);
                     if (!printer.PrintLabel(labelType, settings, zpl, false))
                     {
                         LastError = PrintingError.MaybeNotPrinted;

@@ -181,22 +181,6 @@ namespace MelleVia.Printing
             return null;
         }
     }
-
-    /// <summary>
-    /// Status-bar flavour of ILogger: FixError records an error and also shows it, UpdateStatus
-    /// shows a message to the user.
-    /// </summary>
-    public interface IAppLog : ILogger
-    {
-        void FixError(string err, Exception ex);
-        void UpdateStatus(string msg);
-    }
-
-    public interface ILogger
-    {
-        void Write(string msg);
-        void Write(string text, Exception exception);
-    }
 }
 
 /// <summary>

@@ -9,7 +9,8 @@ using MelleVia.Printing.Management;
 using Alnotor.GS1;
 using MelleVia;
 using MelleVia.ISO;
-using Alnotor.Barcoding;
+using Alnotor.Warehouse;
+using Ean128 = Alnotor.GS1.Ean128;
 
 namespace MelleVia.Printing.EncodingSchemes
 {
@@ -270,7 +271,7 @@ namespace MelleVia.Printing.EncodingSchemes
 
 			foreach (string templText in BarcodeTemplatesForParse)
 			{
-				TemplateDescription td = BarcodeTemplateParser.ProcessTemplate(templText);
+				TemplateDescription td = TemplateParser.ProcessTemplate(templText);
 				if (td != null)
 					templates.Add(td);
 			}
@@ -285,7 +286,7 @@ namespace MelleVia.Printing.EncodingSchemes
 				string barcodeString = bc.Text.Trim();
 				foreach (TemplateDescription td in templates)
 				{
-					ParsingResult parseRes = BarcodeTemplateParser.Parse(barcodeString, td);
+					ParsingResult parseRes = TemplateParser.Parse(barcodeString, td);
 
 					if (parseRes != null)
 					{
@@ -298,7 +299,7 @@ namespace MelleVia.Printing.EncodingSchemes
 							Ean128.Entry newEntry = Ean128.Entry.Create(pi, parseRes[pi]);
 							// Entries with an unrecognised identifier are dropped; a template with
 							// none of them does not count as a match.
-							if (newEntry.AI != ApplicationIndentifier.Unknown)
+							if (newEntry.AI != ApplicationIndentifier.None)
 								entries.Add(newEntry);
 						}
 
@@ -338,7 +339,7 @@ namespace MelleVia.Printing.EncodingSchemes
 					// used so each tag stays unique.
 					if (!fHaveSerialNumber)
 					{
-						uccean.SetAI(ApplicationIndentifier.SerialNumber, tid.McsSerialValue);
+						uccean.SetAI(ApplicationIndentifier.AI21, tid.McsSerialValue);
 					}
 				}
 			}
@@ -365,7 +366,7 @@ namespace MelleVia.Printing.EncodingSchemes
 				if (SetApplicationIdentifier(uccean, ean128, ai))
 				{
 					fHaveAiWrited = true;
-					if (ai == ApplicationIndentifier.SerialNumber)
+					if (ai == ApplicationIndentifier.AI21)
 						fHaveSerialNumber = true;
 				}
 			}

@@ -29,14 +29,44 @@ namespace MelleVia.Printing.EncodingSchemes
         /// <summary>Что кодируется (описание источника данных).</summary>
         public string EncodingObject { get; set; }
 
+        public string Description { get; set; }
+        public string HelpURL { get; set; }
+
+        /// <summary>Виды штрихкодов, которые ищутся на этикетке; null - все.</summary>
+        public List<ZXing.BarcodeFormat> PossibleFormats { get; set; }
+
         public abstract EncodingResult Encode(RfidTag.TID_BANK tid, Bitmap label);
 
         protected abstract ZXing.Result[] Decode(Bitmap image);
 
+        /// <summary>
+        /// Все штрихкоды изображения этикетки; null, если их нет.
+        /// </summary>
+        protected static ZXing.Result[] Decode(Bitmap image, bool tryHarder, IList<ZXing.BarcodeFormat> possibleFormats)
+        {
+            if (image == null) return null;
+            var reader = new ZXing.BarcodeReader { AutoRotate = true };
+            reader.Options.TryHarder = tryHarder;
+            reader.Options.PossibleFormats = possibleFormats;
+            return reader.DecodeMultiple(image);
+        }
+
+        public virtual bool IsEditable()
+        {
+            return false;
+        }
+
+        public virtual IEncodingSchemeEditor GetEditor()
+        {
+            return null;
+        }
+
         /// <summary>Все известные вариации схем.</summary>
         public static IEnumerable<EncodingScheme> GetAllSchemes()
         {
-            return NOEncodingScheme.GetDefaultVariations();
+            return NOEncodingScheme.GetDefaultVariations()
+                .Concat(HexStringEncodingScheme.GetDefaultVariations())
+                .Concat(EANUCCEncodingScheme.GetDefaultVariations());
         }
 
         public static EncodingScheme Find(string id)
@@ -50,8 +80,27 @@ namespace MelleVia.Printing.EncodingSchemes
     /// </summary>
     public class EncodingResult
     {
-        public string EPC { get; set; }
-        public string Error { get; set; }
-        public bool Success { get { return string.IsNullOrEmpty(Error) && !string.IsNullOrEmpty(EPC); } }
+        public EncodingResult(RfidTag tag, string[] barcodes, string[] sourceCodes)
+        {
+            Tag = tag;
+            Barcodes = barcodes;
+            SourceCodes = sourceCodes;
+        }
+
+        /// <summary>Метка с данными для записи.</summary>
+        public RfidTag Tag { get; private set; }
+        /// <summary>Все штрихкоды этикетки.</summary>
+        public string[] Barcodes { get; private set; }
+        /// <summary>Штрихкоды (данные), из которых получен код метки.</summary>
+        public string[] SourceCodes { get; private set; }
+
+        /// <summary>PC и код метки (hex), если схема задала их сама.</summary>
+        public string DirectPCAndTagIdResult { get; set; }
+
+        /// <summary>PC и код метки (hex) для записи в банк EPC.</summary>
+        public string PCAndTagIdHex
+        {
+            get { return DirectPCAndTagIdResult ?? Tag.EPCUIIBANK.PCTagIdHex; }
+        }
     }
 }

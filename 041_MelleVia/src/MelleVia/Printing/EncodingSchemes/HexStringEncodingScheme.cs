@@ -138,7 +138,7 @@ namespace MelleVia.Printing.EncodingSchemes
 			{
 				string epc = pcEPC.Substring(4);
 				// Any EPC that EANUCC.Decode accepts without throwing counts as EANUCC.
-				EANUCC res = EANUCC.Decode(new BitStream(epc), Afi.None);
+				EANUCC res = EANUCC.Decode(new BitStream(epc), Afi.Unknown);
 				if (res == null)
 					return false;
 
