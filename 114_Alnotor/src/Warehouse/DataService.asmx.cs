@@ -421,12 +421,12 @@ namespace Alnotor.Warehouse
             ProcessMessage("CreateEnvironmentThingsAsZip вход ", deviceInfoXml);
             // The stored environment is updated and persisted before serializing, so the archive
             // carries the current server version.
-            if (Environment.UpdateServerVersion())
-                Environment.Persist();
+            if (Environment.Instance.UpdateServerVersion())
+                Environment.Instance.Persist();
 
             // environment part
-            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Warehouse.Environment)));
-            byte[] authorizationData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Warehouse.Authorization)));
+            byte[] environmentData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Environment)));
+            byte[] authorizationData = System.Text.Encoding.UTF8.GetBytes(serializer.Serialize(typeof(Alnotor.Warehouse.Authorization)));
             // archive all things to memory
             using (var compressedStream = new MemoryStream())
             {
@@ -534,7 +534,7 @@ namespace Alnotor.Warehouse
                     // The first check is bound to this app instance and environment. With no match
                     // here, the client gets null and nothing further is tried.
                     result = LicenseManager.CheckLicense(new[]{
-                        FolderInfo.GetPlatformLicenseDir(), AppInstance.Folders.LicenseFolder } , deviceInfo.DeviceId, AppInstance, "", Environment.Id, default(LicenseManager.DeviceType), true);
+                        FolderInfo.GetPlatformLicenseDir(), AppInstance.Folders.LicenseFolder } , deviceInfo.DeviceId, AppInstance, "", Environment.Instance.Id, default(LicenseManager.DeviceType), true);
                 }
                 catch
                 {

@@ -63,7 +63,7 @@ namespace Alnotor.Warehouse
 				if (string.IsNullOrEmpty(tableName))
 					throw new ArgumentNullException("tableName");
 				// поиск запрошенной таблицы
-				DocumentTableInfo docTable = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTable = Environment.Instance.Tables.FindByName(tableName);
 				if (docTable == null)
 				{
 					throw new Exception(string.Format("Таблица '{0}' не найдена.", tableName));
@@ -268,7 +268,7 @@ namespace Alnotor.Warehouse
 				if (string.IsNullOrEmpty(tableName))
 					throw new ArgumentNullException("tableName");
 				// поиск запрошенной таблицы
-				DocumentTableInfo docTable = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTable = Environment.Instance.Tables.FindByName(tableName);
 				if (docTable == null)
                     throw new Exception(string.Format("Таблица '{0}' не найдена.", tableName));
 				// anf манипуляции с ней, блокируем все хранилиище
@@ -322,7 +322,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetDocumentTableInfo вход");
-				DocumentTableInfo docTableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo docTableInfo = Environment.Instance.Tables.FindByName(tableName);
 				// An unknown table name gives a null result instead of an error.
 				if (docTableInfo == null)
 					return null;
@@ -482,7 +482,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("Не удалось загрузить запрос для отбора строк в таблице.");
 				}
 
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -676,7 +676,7 @@ namespace Alnotor.Warehouse
 					throw new Exception("В запросе не указано имя таблицы для отбора строки.");
 				}
 
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -784,7 +784,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("GetTableRowsCount вход ");
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -802,7 +802,7 @@ namespace Alnotor.Warehouse
 
                         // No fields, filter or order are given, so this counts every row in the
                         // file.
-                        using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, null, tableName, "", "", "", false, "", "", null))
+                        using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, null, tableName, "", "", "", false, "", null, null))
                         {
                             return  pageRetriever.GetCount();
                         }
@@ -840,7 +840,7 @@ namespace Alnotor.Warehouse
 			try
 			{
 				ProcessMessage("SupplyTableRowsData вход ");
-				DocumentTableInfo tableInfo = Environment.Tables.FindByName(tableName);
+				DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(tableName);
 				if (tableInfo == null)
 				{
 					throw new Exception(string.Format("Таблица с именем '{0}' не найдена.", tableName));
@@ -869,7 +869,7 @@ namespace Alnotor.Warehouse
                                 retriveFields.Add(new SQLiteField("ROWID", typeof (System.Int64), false,false,false));
 
 
-                            using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, retriveFields, tableName, "ROWID", "ROWID", tableName, false, "", "", null))
+                            using (SQLiteQueryDataPageRetriever pageRetriever = new SQLiteQueryDataPageRetriever(tableSQLite, retriveFields, tableName, "ROWID", "ROWID", tableName, false, "", null, null))
                             {
                                 object[] objs = pageRetriever.SupplyPageOfData(lowerPageBoundary, rowsPerPage);
 

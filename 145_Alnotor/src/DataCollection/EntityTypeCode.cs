@@ -91,6 +91,12 @@ namespace Alnotor.DataCollection
 		User,
 		Element,
 		BusinessObjectsUnsupp,
+		// Kinds 140's client model (Alnotor.Compact.Core) marks its entities with
+		Array, Barcodes, BaseEntity, CellCollection, Container, ContainerCollection, Containers, DataRow,
+		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
+		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
+		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
+		VersatileEntity,
 		// Kinds the data server (114) marks its entities with
 		None,
 		ServerEvent
