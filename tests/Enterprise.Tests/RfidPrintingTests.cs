@@ -1,0 +1,146 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 041's RFID label printing as the print processor drives it: the COM class found by its ProgId is called through
+    /// PPInterface.ProcessJob with the job's ZPL. The printer is a spooler printer of the winspool stand-in (its driver
+    /// names the model) whose settings, saved as the management tool saves them, point at a loopback TCP listener.
+    /// The print processor runs in its own application domain: the library's plug-in lookup (MEF over its folder, out/)
+    /// loads every assembly there, which must not reach the other tests.
+    /// </summary>
+    public class RfidPrintingTests : IDisposable
+    {
+        readonly string store = Path.Combine(Path.GetTempPath(), "winspool-" + Guid.NewGuid().ToString("N"));
+        readonly string printerName = "ZT411-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly AppDomain domain = AppDomain.CreateDomain("print processor", null,
+            new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+        readonly PrintProcessorHost host;
+
+        public RfidPrintingTests()
+        {
+            Environment.SetEnvironmentVariable("WINSPOOL_STORE", store);
+            Directory.CreateDirectory(Path.Combine(store, "printers"));
+            File.WriteAllText(Path.Combine(store, "printers", printerName), "ZDesigner ZT411R-203dpi ZPL\nIP_127.0.0.1\n");
+            host = (PrintProcessorHost)domain.CreateInstanceAndUnwrap(typeof(PrintProcessorHost).Assembly.FullName,
+                typeof(PrintProcessorHost).FullName);
+        }
+
+        public void Dispose()
+        {
+            host.DeleteSettings(printerName);
+            AppDomain.Unload(domain);
+            Directory.Delete(store, true);
+        }
+
+        /// <summary>Plays the print processor and the management tool in their application domain.</summary>
+        public class PrintProcessorHost : MarshalByRefObject
+        {
+            readonly Assembly asm = Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "MelleVia.Printing.dll"));
+
+            public PrintProcessorHost()
+            {
+                // The spooler calls are 158's RawPrinterApi; its dllmap finds the winspool stand-in beside it, as in out/.
+                Assembly spoolerApi = Assembly.Load(asm.GetReferencedAssemblies().Single(a => a.Name == "MelleVia.PrintProcessor.Util"));
+                string spooler = Path.Combine(Path.GetDirectoryName(spoolerApi.Location), "libwinspool.so");
+                if (!File.Exists(spooler)) File.Copy(Path.Combine(ProgramRunner.OutDir, "libwinspool.so"), spooler);
+            }
+
+            object New(string type) => Activator.CreateInstance(asm.GetType("MelleVia.Printing." + type));
+
+            static void Set(object o, string name, object value) => o.GetType().GetProperty(name).SetValue(o, value);
+
+            /// <summary>The printer's administrator settings: network address and the current label type.</summary>
+            public void SaveSettings(string printerName, int port, string encodingSchemeId)
+            {
+                object labelType = New("LabelType");
+                Set(labelType, "Id", "58x40");
+                Set(labelType, "EncodingSchemeId", encodingSchemeId);
+                object settings = New("RFIDPrinterSettings");
+                Set(settings, "PrinterId", printerName);
+                Set(settings, "IsNetwork", true);
+                Set(settings, "Host", "127.0.0.1");
+                Set(settings, "Port", port);
+                ((IList)settings.GetType().GetProperty("LabelTypes").GetValue(settings)).Add(labelType);
+                Set(settings, "CurrentLabelTypeId", "58x40");
+                settings.GetType().GetMethod("SaveAdminSettings").Invoke(settings, new object[] { true });
+            }
+
+            public void DeleteSettings(string printerName)
+            {
+                File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                    "Alnotor", "RFIDPrinting", "printers", printerName + ".xml"));
+            }
+
+            /// <summary>As the print processor: creates the ProgId's class and calls it through PPInterface.</summary>
+            public string ProcessJob(string zpl, string printerName)
+            {
+                Type helperType = asm.GetTypes().Single(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false)
+                    .Cast<ProgIdAttribute>().Any(p => p.Value == "MelleVia.Printing.PrintProcessorHelper"));
+                object helper = Activator.CreateInstance(helperType);
+                asm.GetType("MelleVia.Printing.PPInterface").GetMethod("ProcessJob")
+                    .Invoke(helper, new object[] { zpl, "PC1", printerName, "user", "label.prn", 7L });
+                return helperType.GetProperty("LastError").GetValue(helper).ToString();
+            }
+        }
+
+        [Fact]
+        public void ZplJobForZt411GoesToTheNetworkPrinter()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                Task<string> received = Task.Run(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream(), Encoding.GetEncoding(1252)))
+                        return reader.ReadToEnd();
+                });
+                host.SaveSettings(printerName, ((IPEndPoint)listener.LocalEndpoint).Port, "NOENCODING");
+
+                const string zpl = "^XA^FO50,50^A0N,30^FDRFID 0001^FS^PQ1,0,1,Y^XZ";
+                string error = host.ProcessJob(zpl, printerName);
+
+                Assert.True(received.Wait(10000));
+                Assert.Contains(zpl, received.Result);
+                Assert.Equal("NoError", error);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        /// <summary>RFID encoding needs the printer's licence with the scheme's keys: without one nothing reaches the printer.</summary>
+        [Fact]
+        public void RfidEncodingWithoutLicenceIsRefused()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                host.SaveSettings(printerName, ((IPEndPoint)listener.LocalEndpoint).Port, "HEXSTRING");
+
+                string error = host.ProcessJob("^XA^FO50,50^BCN,80^FD0123456789^FS^PQ1,0,1,Y^XZ", printerName);
+
+                Assert.Equal("EncodingError", error);
+                Assert.False(listener.Pending());
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+    }
+}
