@@ -112,6 +112,12 @@ namespace Alnotor.Eaf
         /// <summary>A new object whose creation was rolled back: it no longer exists.</summary>
         public bool IsForbidden { get { return isForbidden; } }
 
+        /// <summary>
+        /// An object that the program's own assembly persists: grids show it read-only. Domain types with such
+        /// objects override it.
+        /// </summary>
+        public virtual bool IsAssemblyPersisted { get { return false; } }
+
         public bool HaveUncommittedChanges()
         {
             if (isDeleted || isForbidden) return false;

@@ -35,7 +35,12 @@ namespace Alnotor.Xml
         /// <summary>
         /// Serialize as an embedded list of nodes.
         /// </summary>
-        EmbeddedList
+        EmbeddedList,
+
+        /// <summary>
+        /// Serialize as attribute, only when the member has a value.
+        /// </summary>
+        StoreOnlyIfValue
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Alnotor.Eaf;
+using ValidationResult = Alnotor.Eaf.ValidationResult;
 using System;
 using System.Windows.Input;
 

@@ -31,6 +31,14 @@ namespace Alnotor.Windows.Controls
                 CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
+        public IEnumerator<TDomainObject> GetEnumerator()
+        {
+            // The typed items: the empty first entry is null here.
+            List<TDomainObject> items = ServerData.ObjectSet<TDomainObject>().ToList();
+            items.Insert(0, null);
+            return items.GetEnumerator();
+        }
+
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             // Queries ServerData again on every enumeration, so each binding refresh reads current

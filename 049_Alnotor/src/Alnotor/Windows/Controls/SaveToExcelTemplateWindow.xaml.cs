@@ -9,6 +9,7 @@ using System.Windows.Input;
 
 using System.Windows.Forms;
 using Alnotor.Eaf.Client.WPF;
+using MessageBox = Alnotor.Eaf.Client.WPF.MessageBox;
 using Alnotor.Windows.Controls;
 
 namespace Alnotor.Windows.Controls

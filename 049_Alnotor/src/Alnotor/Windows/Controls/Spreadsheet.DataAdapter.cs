@@ -6,6 +6,7 @@ using System.Collections.Specialized;
 using System.Windows.Input;
 using Alnotor.Eaf;
 using System.Windows.Media;
+using System.Windows;
 
 namespace Alnotor.Windows.Controls
 {
@@ -485,6 +486,12 @@ namespace Alnotor.Windows.Controls
                 }
             }
             base.Refresh(spreadsheet);
+        }
+
+        private void domainObj_Changed(object sender, EventArgs e)
+        {
+            ClearCache(objectsList.IndexOf((TDomainObject)sender));
+            OnChanged();
         }
 
         protected virtual IEnumerable<TDomainObject> SelectAllEntities()

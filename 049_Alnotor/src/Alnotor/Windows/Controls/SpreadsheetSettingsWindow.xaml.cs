@@ -1,5 +1,6 @@
 namespace Alnotor.Windows.Controls
 {
+	using System;
 	using System.Collections.Generic;
 	using System.Windows;
 	using System.Windows.Controls;

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Media;
+using Alnotor.StockTaking;
 
 namespace Alnotor.Windows.Controls
 {

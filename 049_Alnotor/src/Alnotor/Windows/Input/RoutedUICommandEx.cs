@@ -10,7 +10,7 @@ namespace Alnotor.Windows.Input
 	/// </summary>
 	public class RoutedUICommandEx : RoutedUICommand
 	{
-		public RoutedUICommandEx(string text, string name, Type ownerType, string imageUri)
+		public RoutedUICommandEx(string text, string name, Type ownerType, string imageUri = null)
 			: base(text, name, ownerType)
 		{
 			this.imageUri = imageUri;

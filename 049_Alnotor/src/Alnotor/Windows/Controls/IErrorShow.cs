@@ -1,0 +1,12 @@
+using Alnotor.Eaf;
+
+namespace Alnotor.Windows.Controls
+{
+	/// <summary>
+	/// Content that shows the broken rules of a failed save.
+	/// </summary>
+	public interface IErrorShow
+	{
+		void ShowErrors(ValidationResult result);
+	}
+}
