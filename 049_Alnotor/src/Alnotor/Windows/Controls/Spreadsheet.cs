@@ -14,7 +14,8 @@ namespace Alnotor.Windows.Controls
 	/// <summary>
 	/// The spreadsheet control: a virtual view of the rows and columns that its data adapter presents. Column
 	/// settings are kept by data source column in SpreadsheetProperties and read by spreadsheet column index;
-	/// reordering the columns changes only the map between the two.
+	/// reordering the columns changes only the map between the two. The adapter is called with spreadsheet column
+	/// indexes and finds its member by GetDataAdapterColumnName.
 	/// </summary>
 	public class Spreadsheet : Control
 	{
@@ -323,24 +324,23 @@ namespace Alnotor.Windows.Controls
 		{
 			if (DataSourceAdapter == null)
 				return null;
-			return DataSourceAdapter.GetDataAt(this, rowIndex, GetDataSourceColumnIndex(columnIndex));
+			return DataSourceAdapter.GetDataAt(this, rowIndex, columnIndex);
 		}
 
 		public bool CanSetDataAt(int rowIndex, int columnIndex)
 		{
 			return DataSourceAdapter != null && !IsReadOnly && !GetColumnReadOnly(columnIndex)
-				&& DataSourceAdapter.CanSetDataAt(this, rowIndex, GetDataSourceColumnIndex(columnIndex));
+				&& DataSourceAdapter.CanSetDataAt(this, rowIndex, columnIndex);
 		}
 
 		public void SetDataAt(int rowIndex, int columnIndex, object value)
 		{
 			if (!CanSetDataAt(rowIndex, columnIndex))
 				return;
-			int dataSourceIndex = GetDataSourceColumnIndex(columnIndex);
-			if (!DataSourceAdapter.Validate(this, rowIndex, dataSourceIndex, value))
+			if (!DataSourceAdapter.Validate(this, rowIndex, columnIndex, value))
 				return;
 			object oldValue = GetDataAt(rowIndex, columnIndex);
-			DataSourceAdapter.SetDataAt(this, rowIndex, dataSourceIndex, value);
+			DataSourceAdapter.SetDataAt(this, rowIndex, columnIndex, value);
 			DataSourceAdapter.Update(this);
 			virtualView.InvalidateSpreadsheet();
 			if (CellChanged != null)
@@ -351,7 +351,7 @@ namespace Alnotor.Windows.Controls
 		{
 			if (!CanSetDataAt(rowIndex, columnIndex))
 				return;
-			DataSourceAdapter.ClearDataAt(this, rowIndex, GetDataSourceColumnIndex(columnIndex));
+			DataSourceAdapter.ClearDataAt(this, rowIndex, columnIndex);
 			virtualView.InvalidateSpreadsheet();
 		}
 
@@ -380,7 +380,7 @@ namespace Alnotor.Windows.Controls
 			Brush columnBrush = GetColumnForeground(columnIndex);
 			if (DataSourceAdapter == null)
 				return columnBrush;
-			return DataSourceAdapter.GetForeground(this, rowIndex, GetDataSourceColumnIndex(columnIndex), columnBrush);
+			return DataSourceAdapter.GetForeground(this, rowIndex, columnIndex, columnBrush);
 		}
 
 		/// <summary>
