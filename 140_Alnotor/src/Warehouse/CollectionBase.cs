@@ -65,7 +65,7 @@ namespace Alnotor.Warehouse
 	[Intellisense(false)]
 	public class CollectionBase : System.Collections.CollectionBase,
 		System.Collections.ICollection, System.Collections.IEnumerable, System.Collections.IList,
-		Warehouse.Compact.IQueryable,
+		Compact.IQueryable,
 		IDisposable,
 		Alnotor.DataCollection.Xml.IXmlSerializable
 	{
@@ -248,8 +248,14 @@ namespace Alnotor.Warehouse
 		/// <resource cat="Intellisense">DocvCollectionBase_getItem</resource>
 		public virtual object this[int index]
 		{
-			get
-			{
+			get { return GetThisByIndex(index); }
+
+			set { SetThisByIndex(index, value); }
+		}
+
+		// The indexer's get and set, which collections that fetch their rows on demand (SQLiteQueryableCollection) override
+		protected virtual object GetThisByIndex(int index)
+		{
 				if (this.IsRemoteProxyCollection)
 				{
 					bool refreshed;
@@ -262,16 +268,15 @@ namespace Alnotor.Warehouse
 
 				else
 					return OnGetItem(this.InnerList[index], index);
-			}
+		}
 
-			set
-			{
+		protected virtual void SetThisByIndex(int index, object value)
+		{
 				// Items of a remote collection cannot be replaced through the indexer.
 				if (this.IsRemoteProxyCollection)
 					throw new NotImplementedException();
 				else
 					this.InnerList[index] = value;
-			}
 		}
 
 		object System.Collections.IList.this[int index]
@@ -667,7 +672,7 @@ namespace Alnotor.Warehouse
 		/// <returns>Значения</returns>
 		/// <resource cat="Intellisense">DocCollectionBase_SelectLines</resource>
 		[Intellisense(false)]
-		public virtual System.Collections.ICollection SelectLines(Alnotor.Parsing.ILocalScope localScope, Warehouse.Compact.DocumentQuery dq)
+		public virtual System.Collections.ICollection SelectLines(Alnotor.Parsing.ILocalScope localScope, Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.SelectLines(localScope, dq);
 		}
@@ -682,7 +687,7 @@ namespace Alnotor.Warehouse
 		/// <returns>Значение</returns>
 		/// <resource cat="Intellisense">DocCollectionBase_SelectLine</resource>
 		[Intellisense(false)]
-		public virtual object SelectLine(Alnotor.Parsing.ILocalScope localScope, Warehouse.Compact.DocumentQuery dq)
+		public virtual object SelectLine(Alnotor.Parsing.ILocalScope localScope, Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.SelectLine(localScope, dq);
 		}
@@ -696,7 +701,7 @@ namespace Alnotor.Warehouse
 		/// <resource cat="Intellisense">DocCollectionBase_DeleteLines</resource>
 		[Intellisense(false)]
 		public virtual int DeleteLines(Alnotor.Parsing.ILocalScope localScope,
-			Warehouse.Compact.DocumentQuery dq)
+			Compact.DocumentQuery dq)
 		{
 			return this.BaseImpl.DeleteLines(localScope, dq);
 		}
