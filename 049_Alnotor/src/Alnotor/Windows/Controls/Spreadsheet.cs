@@ -54,6 +54,7 @@ namespace Alnotor.Windows.Controls
 		// spreadsheet column index -> data source column index, for the moved columns only
 		private readonly Dictionary<int, int> columnIndexRenumeration = new Dictionary<int, int>();
 		private readonly Dictionary<int, SpreadsheetRow> rows = new Dictionary<int, SpreadsheetRow>();
+		private bool stateRestored;
 
 		public Spreadsheet()
 		{
@@ -66,6 +67,27 @@ namespace Alnotor.Windows.Controls
 			virtualView.ApplySpreadsheet(this);
 			ColumnPropertyChanged += virtualView.AcceptSpreadsheetColumnPropertyChanged;
 			AddVisualChild(virtualView);
+			Loaded += Spreadsheet_Loaded;
+		}
+
+		/// <summary>
+		/// The saved state is applied when the spreadsheet is first shown; from then on each change of the columns
+		/// is saved under StateId (so a state removed by "restore default" stays removed while its tab closes).
+		/// </summary>
+		private void Spreadsheet_Loaded(object sender, RoutedEventArgs e)
+		{
+			if (stateRestored || string.IsNullOrEmpty(StateId))
+				return;
+			SpreadsheetSaveState state = SpreadsheetStateStorage.GetState(StateId);
+			if (state != null)
+				state.ApplyTo(this);
+			stateRestored = true;
+		}
+
+		private void SaveState()
+		{
+			if (stateRestored && !string.IsNullOrEmpty(StateId))
+				SpreadsheetStateStorage.States[StateId] = new SpreadsheetSaveState(this);
 		}
 
 		#region Layout and input
@@ -317,6 +339,7 @@ namespace Alnotor.Windows.Controls
 			for (int i = 0; i < count; i++)
 				if (order[i] != i)
 					columnIndexRenumeration.Add(i, order[i]);
+			SaveState();
 			virtualView.InvalidateSpreadsheet();
 		}
 
@@ -447,7 +470,11 @@ namespace Alnotor.Windows.Controls
 		private void SetColumnProperty<T>(SpreadsheetProperty property, int columnIndex, T value)
 		{
 			T oldValue = columnProperties.SetPropertyValue(property, columnIndex, value);
-			if (!object.Equals(oldValue, value) && ColumnPropertyChanged != null)
+			if (object.Equals(oldValue, value))
+				return;
+			if (property == ColumnWidthProperty || property == ColumnVisibleProperty)
+				SaveState();
+			if (ColumnPropertyChanged != null)
 				ColumnPropertyChanged(this, new SpreadsheetPropertyChangedEventArgs(property, columnIndex));
 		}
 
@@ -486,7 +513,49 @@ namespace Alnotor.Windows.Controls
 		/// </summary>
 		public class SpreadsheetSaveState
 		{
+			public SpreadsheetSaveState()
+			{
+				ColumnOrder = new List<int>();
+				ColumnWidths = new List<double>();
+				ColumnVisibles = new List<bool>();
+			}
+
+			public SpreadsheetSaveState(Spreadsheet spreadsheet)
+				: this()
+			{
+				StateId = spreadsheet.StateId;
+				for (int i = 0; i <= spreadsheet.LastDataSourceColumnIndex; i++)
+				{
+					ColumnOrder.Add(spreadsheet.GetDataSourceColumnIndex(i));
+					ColumnWidths.Add(spreadsheet.GetColumnWidth(i));
+					ColumnVisibles.Add(spreadsheet.GetColumnVisible(i));
+				}
+			}
+
 			public string StateId { get; set; }
+
+			/// <summary>
+			/// The data source column of each spreadsheet column.
+			/// </summary>
+			public List<int> ColumnOrder { get; set; }
+
+			public List<double> ColumnWidths { get; set; }
+
+			public List<bool> ColumnVisibles { get; set; }
+
+			internal void ApplyTo(Spreadsheet spreadsheet)
+			{
+				spreadsheet.columnIndexRenumeration.Clear();
+				for (int i = 0; i < ColumnOrder.Count; i++)
+					if (ColumnOrder[i] != i)
+						spreadsheet.columnIndexRenumeration.Add(i, ColumnOrder[i]);
+				for (int i = 0; i < ColumnWidths.Count && i < ColumnVisibles.Count; i++)
+				{
+					spreadsheet.SetColumnWidth(i, ColumnWidths[i]);
+					spreadsheet.SetColumnVisible(i, ColumnVisibles[i]);
+				}
+				spreadsheet.virtualView.InvalidateSpreadsheet();
+			}
 		}
 	}
 }
