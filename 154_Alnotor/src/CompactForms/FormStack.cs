@@ -84,6 +84,24 @@ namespace Alnotor.CompactForms
             return screen;
         }
 
+        /// <summary>
+        /// Shows a screen made by the caller; one already on the stack comes back to the top.
+        /// </summary>
+        public static void Show(FormControl screen)
+        {
+            lock (stack)
+            {
+                if (stack.Remove(screen))
+                {
+                    stack.Add(screen);
+                    screen.BringToFront();
+                    screen.UpdateOnShow();
+                    return;
+                }
+            }
+            Push(screen);
+        }
+
         private static void Push(object screen)
         {
             object previous;
