@@ -86,6 +86,8 @@ namespace Alnotor.Warehouse.Compact
 				_form = new ActionForm(this);
 				uiContext.WorkspaceForm = _form;
 				uiContext.Workspace = _form;
+				uiContext.HeaderControl = _form.HeaderTextLabel;
+				uiContext.FooterControl = _form.FooterTextLabel;
 			}));
 
 			Session = new ActionSession(_document, this, uiContext);
