@@ -36,6 +36,11 @@ namespace Alnotor.Warehouse.Compact
 
 		public Boolean Searching { get; internal set; }
 
+		/// <summary>
+		/// A finish raised while the action goes on reading (RFID tags): it shows no blocking dialogs.
+		/// </summary>
+		public Boolean WithoutLockUI { get; internal set; }
+
 		public Boolean BackWasPressed { get; set; }
 	}
 }
