@@ -68,7 +68,9 @@ namespace MelleVia
         Epc = EPC,
         Tid = TID,
         User = USER,
-        VIRTUAL = 4
+        VIRTUAL = 4,
+        // The TID and USER banks as one RFID command target (ZPL ^RF memory "0").
+        TIDUSER = TID
     }
 
 }

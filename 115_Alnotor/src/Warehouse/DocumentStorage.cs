@@ -138,14 +138,26 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// Writes a document back to its XML file.
+		/// Writes a document back to its XML file; a document that has none yet (one the data server received) gets
+		/// one in its folder (GetPath), which it keeps from then on.
 		/// </summary>
 		public static void Persist(Document document)
 		{
-			if (document == null || string.IsNullOrEmpty(document.FilePath))
+			if (document == null)
 				return;
 			lock (GetDocumentLock(document.Id))
-				WarehouseModel.Serializer.Serialize(document, document.FilePath);
+			{
+				string filePath = document.FilePath;
+				if (string.IsNullOrEmpty(filePath))
+				{
+					if (string.IsNullOrEmpty(PathConfiguration.DocumentsPath))
+						return;
+					filePath = Path.Combine(GetPath(document.Id, true), document.Id + ".xml");
+				}
+				var contextParams = new Dictionary<string, object>();
+				contextParams["FilePath"] = filePath;
+				WarehouseModel.Serializer.Serialize(document, filePath, contextParams);
+			}
 		}
 
 		/// <summary>
@@ -178,8 +190,9 @@ namespace Alnotor.Warehouse
 		private static Dictionary<string, int> keyToDocCount;
 
 		/// <summary>
-		/// Opens the data server's documents: the documents folder, and each document file in it read into
-		/// Documents (lazily, when the server keeps a pool of documents in memory).
+		/// Opens the data server's documents: the documents folder, and each document file in it (a document's
+		/// folder holds "&lt;folder name&gt;.xml", as Persist writes it) read into Documents (lazily, when the server
+		/// keeps a pool of documents in memory).
 		/// </summary>
 		public static void Initialize(string documentsPath, bool useDocumentsHashing, int docPoolSize)
 		{
@@ -188,6 +201,8 @@ namespace Alnotor.Warehouse
 				Directory.CreateDirectory(documentsPath);
 			foreach (string filePath in Directory.GetFiles(documentsPath, "*.xml", SearchOption.AllDirectories))
 			{
+				if (Path.GetFileNameWithoutExtension(filePath) != Path.GetFileName(Path.GetDirectoryName(filePath)))
+					continue;
 				Document document = null;
 				try
 				{
@@ -253,6 +268,42 @@ namespace Alnotor.Warehouse
 					counts.TryGetValue(appointment + document.WarehouseId, out count);
 					counts[appointment + document.WarehouseId] = Math.Max(0, count + delta);
 				}
+		}
+
+		/// <summary>
+		/// The data server's check of uploaded documents (114): each one present, with an id, a name and a
+		/// warehouse, and a barcode when it is distributed by barcode (as 115's StorageConnector.CheckDocuments
+		/// checks them); a document that fails stops the upload.
+		/// </summary>
+		public static void SimpleCheckDocuments(ICollection<Document> documents, Statistics statistics)
+		{
+			if (documents == null)
+				throw new ArgumentNullException("documents");
+			foreach (Document doc in documents)
+			{
+				if (doc == null) throw new Exception("Объект документа не может быть пустым.");
+				if (string.IsNullOrEmpty(doc.Id)) throw new Exception("Документ не должен иметь пустой Id.");
+				if (string.IsNullOrEmpty(doc.Name)) throw new Exception(string.Format("Документ {0} не должен иметь пустое имя.", doc.Id));
+				if (string.IsNullOrEmpty(doc.WarehouseId)) throw new Exception(string.Format("Документ {0} не должен иметь пустой Id склада.", doc.Id));
+				if (doc.DistributeByBarcode && string.IsNullOrEmpty(doc.Barcode)) throw new Exception(string.Format("Документ {0} распределяется по штрихкоду, но штрихкод пуст.", doc.Id));
+			}
+		}
+
+		/// <summary>
+		/// Brings the values of the uploaded documents' fields that their document type declares to the declared
+		/// types (values read from a terminal's XML come as text) (114).
+		/// </summary>
+		public static void ProcessDocumentFields(ICollection<Document> documents, Statistics statistics)
+		{
+			foreach (Document doc in documents)
+			{
+				DocumentType docType = doc.DocumentType;
+				if (docType == null)
+					continue;
+				foreach (FieldInfo field in docType.Fields)
+					if (doc.ContainsField(field.Uni))
+						doc.SetField(field.Uni, doc.GetField(field.Uni));
+			}
 		}
 
 		public static void BackupBrokenFiles(string fileName, string marker)
