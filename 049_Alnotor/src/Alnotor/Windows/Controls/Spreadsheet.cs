@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -37,6 +38,8 @@ namespace Alnotor.Windows.Controls
 			DependencyProperty.RegisterReadOnly("LastDataSourceColumnIndex", typeof(int), typeof(Spreadsheet), new FrameworkPropertyMetadata(-1, OnContentChanged));
 		public static readonly DependencyProperty DataSourceAdapterProperty =
 			DependencyProperty.Register("DataSourceAdapter", typeof(Spreadsheet_IDataAdapter), typeof(Spreadsheet), new FrameworkPropertyMetadata(null, OnDataSourceAdapterChanged));
+		public static readonly DependencyProperty DataSourceProperty =
+			DependencyProperty.Register("DataSource", typeof(object), typeof(Spreadsheet), new FrameworkPropertyMetadata(null, OnDataSourceChanged));
 		public static readonly DependencyProperty IsReadOnlyProperty =
 			DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(Spreadsheet), new FrameworkPropertyMetadata(false));
 		public static readonly DependencyProperty CellTemplateSelectorProperty =
@@ -178,6 +181,15 @@ namespace Alnotor.Windows.Controls
 			set { SetValue(DataSourceAdapterProperty, value); }
 		}
 
+		/// <summary>
+		/// The object that the data adapter presents (a worksheet, a table), for adapters that take it from here.
+		/// </summary>
+		public object DataSource
+		{
+			get { return GetValue(DataSourceProperty); }
+			set { SetValue(DataSourceProperty, value); }
+		}
+
 		public bool IsReadOnly
 		{
 			get { return (bool)GetValue(IsReadOnlyProperty); }
@@ -245,6 +257,15 @@ namespace Alnotor.Windows.Controls
 			INotifyCollectionChanged newSource = e.NewValue as INotifyCollectionChanged;
 			if (newSource != null)
 				newSource.CollectionChanged += spreadsheet.DataSourceAdapter_CollectionChanged;
+			spreadsheet.rows.Clear();
+			if (spreadsheet.DataSourceAdapter != null)
+				spreadsheet.DataSourceAdapter.RebuildContent(spreadsheet);
+			spreadsheet.virtualView.InvalidateSpreadsheet();
+		}
+
+		private static void OnDataSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			Spreadsheet spreadsheet = (Spreadsheet)d;
 			spreadsheet.rows.Clear();
 			if (spreadsheet.DataSourceAdapter != null)
 				spreadsheet.DataSourceAdapter.RebuildContent(spreadsheet);
@@ -439,6 +460,63 @@ namespace Alnotor.Windows.Controls
 			}
 			if (text.Length > 0)
 				Clipboard.SetText(text.ToString());
+		}
+
+		public void CanExecuteCopyCommand(CanExecuteRoutedEventArgs e)
+		{
+			e.CanExecute = selection.IsSomethingSelected;
+		}
+
+		public void CanExecuteSelectToLastRowCommand(CanExecuteRoutedEventArgs e)
+		{
+			e.CanExecute = selection.IsSomethingSelected && LastDataSourceRowIndex >= 0;
+		}
+
+		/// <summary>
+		/// Stretches the selection down to the last data row: selected rows from the first of them, a range or a cell
+		/// in its columns.
+		/// </summary>
+		public void ExecuteSelectToLastRow(ExecutedRoutedEventArgs e)
+		{
+			if (selection.SelectedRows.Count > 0)
+			{
+				selection.SelectRow(selection.SelectedRows[0], SelectionAction.Override);
+				selection.SelectRow(LastDataSourceRowIndex, SelectionAction.AddShift);
+			}
+			else if (selection.SelectedRange.IsSelected)
+				selection.SelectRange(selection.SelectedRange.RowFrom, LastDataSourceRowIndex, selection.SelectedRange.ColumnFrom, selection.SelectedRange.ColumnTo, SelectionAction.Override);
+			else if (selection.LastSelectedCell != CellIndex.None)
+			{
+				CellIndex cell = selection.LastSelectedCell;
+				selection.SelectRange(cell.RowIndex, LastDataSourceRowIndex, cell.ColumnIndex, cell.ColumnIndex, SelectionAction.Override);
+			}
+			e.Handled = true;
+		}
+
+		/// <summary>
+		/// Writes the visible columns, titles in the first row, into a new sheet of the Excel file; appendSheet adds
+		/// the sheet to an existing file, else the file is written anew.
+		/// </summary>
+		public void SaveToExcel(string fileName, string sheetName, bool appendSheet)
+		{
+			NativeExcel.IWorkbook book = appendSheet && File.Exists(fileName) ? NativeExcel.Factory.OpenWorkbook(fileName) : NativeExcel.Factory.CreateWorkbook();
+			NativeExcel.IWorksheet sheet = book.Worksheets.Add();
+			if (!string.IsNullOrEmpty(sheetName))
+				sheet.Name = sheetName;
+			int excelColumn = 1;
+			for (int columnIndex = 0; columnIndex <= LastDataSourceColumnIndex; columnIndex++)
+			{
+				if (!GetColumnVisible(columnIndex))
+					continue;
+				sheet.Cells[1, excelColumn].Value = GetColumnTitle(columnIndex);
+				for (int rowIndex = 0; rowIndex <= LastDataSourceRowIndex; rowIndex++)
+				{
+					object value = GetDataAt(rowIndex, columnIndex);
+					sheet.Cells[rowIndex + 2, excelColumn].Value = value is IConvertible ? value : GetFormattedDataAt(rowIndex, columnIndex);
+				}
+				excelColumn++;
+			}
+			book.SaveAs(fileName);
 		}
 
 		internal void AcceptCellSelect(SpreadsheetCell cell)
