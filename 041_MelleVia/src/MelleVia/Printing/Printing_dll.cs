@@ -163,7 +163,7 @@ namespace MelleVia.Printing
             string driverName = "";
             try
             {
-                driverName = Management.RawPrinterApi.GetPrinterInfo2(printerName).pDriverName;
+                driverName = new Management.RawPrinterApi().GetPrinterInfo(printerName).pDriverName;
             }
             catch (Exception ex)
             {
@@ -180,22 +180,6 @@ namespace MelleVia.Printing
             // printer.
             return null;
         }
-    }
-
-    /// <summary>
-    /// Status-bar flavour of ILogger: FixError records an error and also shows it, UpdateStatus
-    /// shows a message to the user.
-    /// </summary>
-    public interface IAppLog : ILogger
-    {
-        void FixError(string err, Exception ex);
-        void UpdateStatus(string msg);
-    }
-
-    public interface ILogger
-    {
-        void Write(string msg);
-        void Write(string text, Exception exception);
     }
 }
 
