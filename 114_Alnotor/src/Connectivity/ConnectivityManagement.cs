@@ -1,3 +1,4 @@
+extern alias Model;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Design;
@@ -13,6 +14,7 @@ using Alnotor.Licensing;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Plugins;
+using ServerEvents = Model::Alnotor.Warehouse.ServerEvents;
 
 namespace Alnotor.Connectivity
 {

@@ -21,7 +21,7 @@ namespace Alnotor.Warehouse
     [ProgId("Alnotor.Warehouse.ServerEvents")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
     [Design.Designer("Alnotor.Warehouse.Design.ServerEventsDesigner, Alnotor.ZalvaVik.Design")]
-    public class ServerEvents : BusinessObject, IDeserializationCallback
+    public partial class ServerEvents : BusinessObject, IDeserializationCallback
     {
         #region Backing fields
         private string documentAppointing;
@@ -641,7 +641,7 @@ namespace Alnotor.Warehouse
         void IDeserializationCallback.OnDeserialization(object sender)
         {
             AddServerOperationConnector();
-            UpdateConnectorsServerEventHandlers();
+            NeedPersist = UpdateConnectorsServerEventHandlers();
         }
         #endregion
 
