@@ -1,0 +1,80 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using Alnotor.Infrastructure;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    // The data server's job (070 hosting 114's data web application): `Alnotor.ZalvaVik.Server.exe /debug` serves
+    // /Zalvavik/DataStorage.asmx; until the host hands it a database (InitializeService) the service refuses calls;
+    // then CheckConnection through the Alnotor.Infrastructure client answers.
+    public class DataServerTests
+    {
+        const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
+
+        [Fact]
+        public void DebugServesDataStorageWhichAnswersOnceInitialized()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
+            string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(root + file.Substring(source.Length)));
+                File.Copy(file, root + file.Substring(source.Length));
+            }
+            int port = CassiniTests.FreePort();
+            File.WriteAllText(Path.Combine(root, "Alnotor.ZalvaVik.Server.exe.config"),
+                "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
+            string database = Path.Combine(root, "db");
+            Directory.CreateDirectory(Path.Combine(database, "Server"));
+            if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
+            Alnotor.Warehouse.Environment.PersistToDirectory(new Alnotor.Warehouse.Environment(), Path.Combine(database, "Server"));
+
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "Alnotor.ZalvaVik.Server.exe") + "\" /debug")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WorkingDirectory = root,
+            };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var server = Process.Start(psi);
+            try
+            {
+                string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
+                string info = null;
+                for (int i = 0; i < 60 && info == null; i++)
+                {
+                    try { info = CassiniTests.Send(baseUrl, null, null); }
+                    catch (WebException) { Thread.Sleep(500); }
+                }
+                Assert.Contains("Сервер Драйвер 1С ПРОФ", info);
+
+                var client = new Alnotor.DataStorage();
+                client.Url = baseUrl + "DataStorage.asmx";
+                client.Proxy = null;
+                var refused = Assert.ThrowsAny<Exception>(() => client.CheckConnection(null));
+                Assert.Contains("InitializeService", refused.Message);
+
+                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
+                string answer = CassiniTests.Send(client.Url, string.Format(Soap,
+                    "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" +
+                    System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance></InitializeService>"),
+                    "\"http://alnotor.ru/EasyWarehouse/InitializeService\"");
+                Assert.Contains("InitializeServiceResponse", answer);
+
+                Assert.True(client.CheckConnection(null));
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit(10000);
+                try { Directory.Delete(root, true); } catch { }
+            }
+        }
+    }
+}
