@@ -76,8 +76,38 @@ namespace Enterprise.Tests
             }
         }
 
+        // ScheduledJob and JobSchedulerManager look the action up in every assembly loaded in the process, and one whose
+        // types fail to load (the WPF tools' assemblies under Mono, loaded by other tests) stops the lookup: each test
+        // runs in a fresh domain that holds only what the scheduler's own run loads.
+        public class Isolated : MarshalByRefObject
+        {
+            public void Run(string test)
+            {
+                typeof(SchedulerTests).GetMethod(test, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
+            }
+        }
+
+        static void InFreshDomain(string test)
+        {
+            AppDomain domain = AppDomain.CreateDomain("scheduler", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var isolated = (Isolated)domain.CreateInstanceAndUnwrap(typeof(Isolated).Assembly.FullName, typeof(Isolated).FullName);
+                isolated.Run(test);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         [Fact]
         public void JobFromTheDatabaseSettingsIsScheduledAndRuns()
+        {
+            InFreshDomain(nameof(ScheduledAndRuns));
+        }
+
+        static void ScheduledAndRuns()
         {
             ScheduledJob job = RunJobsOf(SaveDatabaseWithJobs("nightly", "SchedulerTests.RecordRun"))["nightly"];
 
@@ -90,6 +120,11 @@ namespace Enterprise.Tests
 
         [Fact]
         public void UnknownMethodIsNotScheduled_ThrowingMethodEndsInError()
+        {
+            InFreshDomain(nameof(UnknownAndThrowing));
+        }
+
+        static void UnknownAndThrowing()
         {
             var jobs = RunJobsOf(SaveDatabaseWithJobs("ghost", "NoSuchJobClass.Run", "bad", "SchedulerTests.FailingRun"));
 
