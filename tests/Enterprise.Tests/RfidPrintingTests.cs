@@ -53,7 +53,12 @@ namespace Enterprise.Tests
                 // The spooler calls are 158's RawPrinterApi; its dllmap finds the winspool stand-in beside it, as in out/.
                 Assembly spoolerApi = Assembly.Load(asm.GetReferencedAssemblies().Single(a => a.Name == "MelleVia.PrintProcessor.Util"));
                 string spooler = Path.Combine(Path.GetDirectoryName(spoolerApi.Location), "libwinspool.so");
-                if (!File.Exists(spooler)) File.Copy(Path.Combine(ProgramRunner.OutDir, "libwinspool.so"), spooler);
+                var built = new FileInfo(Path.Combine(ProgramRunner.OutDir, "libwinspool.so"));
+                if (!File.Exists(spooler) || File.GetLastWriteTimeUtc(spooler) < built.LastWriteTimeUtc)
+                {
+                    File.Delete(spooler);
+                    built.CopyTo(spooler);
+                }
             }
 
             object New(string type) => Activator.CreateInstance(asm.GetType("MelleVia.Printing." + type));

@@ -213,8 +213,3 @@ int GetPrinter(void *hPrinter, uint32_t Level, unsigned char *pPrinter, uint32_t
     ((char **)pPrinter)[4] = strcpy(text, driver);
     return 1;
 }
-
-int GetPrinterW(void *hPrinter, uint32_t Level, unsigned char *pPrinter, uint32_t cbBuf, uint32_t *pcbNeeded)
-{
-    return GetPrinter(hPrinter, Level, pPrinter, cbBuf, pcbNeeded);
-}
