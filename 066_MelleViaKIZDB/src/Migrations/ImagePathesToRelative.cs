@@ -2,9 +2,10 @@ namespace MelleVia.KIZ.DB.Migrations
 {
     using System;
     using System.Data.Entity;
+    using System.Linq;
     using System.Data.Entity.Migrations;
     using Abstract;
-    using Core;
+    using Alnotor.Core;
 
     public sealed partial class ImagePathesToRelative : DbMigration, IManualMigration
     {

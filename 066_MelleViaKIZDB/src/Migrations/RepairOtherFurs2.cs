@@ -2,7 +2,7 @@ namespace MelleVia.KIZ.DB.Migrations
 {
     using System.Linq;
     using Abstract;
-    using Core;
+    using Alnotor.Core;
     using System.Data.Entity.Migrations;
     
     public sealed partial class RepairOtherFurs2 : DbMigration, IManualMigration

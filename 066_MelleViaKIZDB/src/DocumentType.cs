@@ -1,0 +1,15 @@
+// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+
+namespace MelleVia.KIZ.DB
+{
+    public enum DocumentType
+    {
+        Marking,
+        Move,
+        MoveCommitSigns,
+        MoveOrderCancel,
+        MoveOrderCommit,
+        Remarking,
+        SaleReturn
+    }
+}

@@ -1,0 +1,31 @@
+// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using MelleVia.KIZ.DB.Abstract;
+using MelleVia.KIZ.DB.HardTypes;
+
+namespace MelleVia.KIZ.DB
+{
+    /// <summary>A task of the GS1 portal exchange for some models.</summary>
+    public class GS1ExchangeTask
+    {
+        [Key]
+        public int ID { get; set; }
+
+        [MaxLength(70)]
+        public string CrownId { get; set; }
+
+        public DateTime CreatedDate { get; set; }
+
+        public int Type { get; set; }
+
+        public int State { get; set; }
+
+        public bool IsError { get; set; }
+
+        public virtual ICollection<DressModel> DressModels { get; set; } = new ObservableCollection<DressModel>();
+    }
+}

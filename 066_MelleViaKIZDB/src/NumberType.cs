@@ -1,0 +1,9 @@
+// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+
+namespace MelleVia.KIZ.DB
+{
+    public enum NumberType
+    {
+        NONE
+    }
+}

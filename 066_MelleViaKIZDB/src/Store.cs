@@ -1,0 +1,29 @@
+// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using MelleVia.KIZ.DB.Abstract;
+using MelleVia.KIZ.DB.HardTypes;
+
+namespace MelleVia.KIZ.DB
+{
+    public class Store : IDirectoryItemBase, ILogTrackerEntity
+    {
+        public Store() { }
+
+        [Key]
+        public int ID { get; set; }
+
+        [MaxLength(4000), Index]
+        public string Name { get; set; }
+
+        public override string ToString()
+        {
+            return this.Name ?? base.ToString();
+        }
+
+        int ILogTrackerEntity.Id { get { return this.ID; } }
+    }
+}
