@@ -75,7 +75,6 @@ namespace Alnotor.DataCollection
 		Object,
 		Other,
 		PackingRuleCollection,
-		ParsedDataCollection,
 		ProductDirectory,
 		Record,
 		Singleton,
@@ -99,6 +98,8 @@ namespace Alnotor.DataCollection
 		VersatileEntity,
 		// Kinds the data server (114) marks its entities with
 		None,
-		ServerEvent
+		ServerEvent,
+		// 055's ProductsBookAsync, a book of static members written by type (Serialize(typeof(ProductsBookAsync))): a Reference
+		ParsedDataCollection = Reference
 	}
 }
