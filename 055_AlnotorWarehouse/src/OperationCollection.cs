@@ -60,7 +60,7 @@ namespace Alnotor.Warehouse
         {
             if (Count == 0)
                 return null;
-            var e = this.GetEnumerator();
+            using (var e = this.GetEnumerator())
             while (e.MoveNext())
             {
                 Operation o = e.Current;
@@ -82,7 +82,7 @@ namespace Alnotor.Warehouse
         {
             if (Count == 0)
                 return null;
-            var e = this.GetEnumerator();
+            using (var e = this.GetEnumerator())
             while (e.MoveNext())
             {
                 Operation o = e.Current;

@@ -32,7 +32,9 @@ namespace Enterprise.Tests
             Directory.CreateDirectory(Path.Combine(database, "Server"));
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
-            Alnotor.Warehouse.Environment.PersistToDirectory(new Alnotor.Warehouse.Environment(), Path.Combine(database, "Server"));
+            var configuration = new Alnotor.Warehouse.Environment();
+            configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
+            Alnotor.Warehouse.Environment.PersistToDirectory(configuration, Path.Combine(database, "Server"));
 
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "Alnotor.ZalvaVik.Server.exe") + "\" /debug")
             {
@@ -68,6 +70,7 @@ namespace Enterprise.Tests
                 Assert.Contains("InitializeServiceResponse", answer);
 
                 Assert.True(client.CheckConnection(null));
+                Assert.Contains("Приход", client.GetEnvironment(null));
             }
             finally
             {
