@@ -32,6 +32,7 @@ namespace Enterprise.Tests
             Directory.CreateDirectory(Path.Combine(database, "Server"));
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
+            AppInstanceSettings.SaveSettings(AppInstanceSettings.CreateNewForLocalDB(), database);
             var configuration = new Alnotor.Warehouse.Environment();
             configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
             Alnotor.Warehouse.Environment.PersistToDirectory(configuration, Path.Combine(database, "Server"));
@@ -71,6 +72,11 @@ namespace Enterprise.Tests
 
                 Assert.True(client.CheckConnection(null));
                 Assert.Contains("Приход", client.GetEnvironment(null));
+
+                var documents = new Alnotor.Warehouse.DocumentCollection();
+                documents.Add(new Alnotor.Warehouse.Document { Id = "doc-1", Name = "Поступление 1", DocumentTypeName = "Приход", WarehouseId = "1" });
+                client.SetDocuments(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(documents));
+                Assert.Contains("Поступление 1", client.GetDocumentById("doc-1"));
             }
             finally
             {
