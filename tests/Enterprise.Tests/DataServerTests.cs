@@ -10,7 +10,8 @@ namespace Enterprise.Tests
 {
     // The data server's job (070 hosting 114's data web application): `Alnotor.ZalvaVik.Server.exe /debug` serves
     // /Zalvavik/DataStorage.asmx; until the host hands it a database (InitializeService) the service refuses calls;
-    // then CheckConnection through the Alnotor.Infrastructure client answers.
+    // then, through the Alnotor.Infrastructure client, CheckConnection answers, GetEnvironment gives the configuration's
+    // document types, an uploaded document is read back, and with password sign-in on a wrong password is refused.
     public class DataServerTests
     {
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
@@ -32,7 +33,8 @@ namespace Enterprise.Tests
             Directory.CreateDirectory(Path.Combine(database, "Server"));
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
-            AppInstanceSettings.SaveSettings(AppInstanceSettings.CreateNewForLocalDB(), database);
+            AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
+            AppInstanceSettings.SaveSettings(settings, database);
             var configuration = new Alnotor.Warehouse.Environment();
             configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
             Alnotor.Warehouse.Environment.PersistToDirectory(configuration, Path.Combine(database, "Server"));
@@ -77,6 +79,23 @@ namespace Enterprise.Tests
                 documents.Add(new Alnotor.Warehouse.Document { Id = "doc-1", Name = "Поступление 1", DocumentTypeName = "Приход", WarehouseId = "1" });
                 client.SetDocuments(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(documents));
                 Assert.Contains("Поступление 1", client.GetDocumentById("doc-1"));
+
+                // The administrator gives the database a user and turns on password sign-in: a terminal's client that
+                // signs in with a wrong password takes the refusal path (401, which its authentication records).
+                var users = new Alnotor.Warehouse.UserCollection();
+                users.Add(new Alnotor.Warehouse.User { Name = "Кладовщик", Password = "2718", GroupId = "operators" });
+                Assert.Contains("SetUsersResponse", CassiniTests.Send(client.Url, string.Format(Soap,
+                    "<SetUsers xmlns=\"http://alnotor.ru/EasyWarehouse\"><usersXml>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(users)) + "</usersXml></SetUsers>"),
+                    "\"http://alnotor.ru/EasyWarehouse/SetUsers\""));
+                settings.ServerSettings.DataService.PasswordAuth = true;
+                AppInstanceSettings.SaveSettings(settings, database);
+
+                var stranger = new Alnotor.DataStorage { Url = client.Url, Proxy = null };
+                stranger.ClientAuth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                stranger.ClientAuth.SetCredentials("Кладовщик", "1234");
+                Assert.ThrowsAny<Exception>(() => stranger.GetEnvironment(null));
+                Assert.True(stranger.ClientAuth.UnauthorizedLastTime);
             }
             finally
             {

@@ -230,7 +230,17 @@ namespace Alnotor {
             {
                 dhr.AutomaticDecompression = System.Net.DecompressionMethods.GZip | System.Net.DecompressionMethods.Deflate;
             }
+            if (ClientAuth != null)
+                ClientAuth.Request(webRequest);
             return webRequest;
+        }
+
+        protected override System.Net.WebResponse GetWebResponse(System.Net.WebRequest request)
+        {
+            System.Net.WebResponse response = base.GetWebResponse(request);
+            if (ClientAuth != null)
+                ClientAuth.Response(response as System.Net.HttpWebResponse);
+            return response;
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetProductByIds", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
