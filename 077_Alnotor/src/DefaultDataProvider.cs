@@ -1,9 +1,10 @@
+extern alias DataService;
 using System;
 using System.Collections.Specialized;
 using System.Threading;
 
-using Alnotor.Warehouse.ServerEvents;
-using Alnotor.Warehouse.DataStorage;
+using ServerEvents = DataService::Alnotor.Warehouse.ServerEvents;
+using static DataService::Alnotor.Warehouse.DataStorage;
 using Alnotor.Warehouse;
 using Environment = Alnotor.Warehouse.Environment;
 using StringCollection = Alnotor.Warehouse.StringCollection;
@@ -47,6 +48,8 @@ namespace Alnotor
             string checkRemovingDocumentsFromTerminalMethodName = "CheckRemovingDocumentsFromTerminal";
             string setDocumentsMethodName = "SetDocuments";
             string releaseDocumentsMethodName = "ReleaseDocuments";
+            /// <summary>The data server's connectors (its ServerEvents book).</summary>
+            static ConnectivityManager ConnectivityManager { get { return ServerEvents.ConnectivityManager; } }
 
             //-----------------------------------------------------------
             public DefaultDataProvider()
@@ -89,7 +92,7 @@ namespace Alnotor
                 {
                     // A configured connector must both exist and be enabled. This rule holds for
                     // every call, so disabling it at run time stops all requests.
-                    IConnector connector = ConnectivityManager.Connectors.FindById(connectorName);
+                    IConnector connector = ConnectivityManager.Connectors.FindById(connectorName) as IConnector;
                     if (connector == null)
                         throw new KnownException(String.Format("Вызов невозможен. Коннектор с id = {0} не найден.", connectorName));
 
@@ -314,9 +317,9 @@ namespace Alnotor
                 {
                     // The reader lock keeps writers out while the local user list is serialized
                     // and sent to the connector.
-                    Environment.Users.Locker.AcquireReaderLock(Lock.Timeout);
-                    users = Serializer.Serialize(Environment.Users);
-                    Environment.Users.Locker.ReleaseReaderLock();
+                    Authorization.Users.Locker.AcquireReaderLock(Lock.Timeout);
+                    users = Serializer.Serialize(Authorization.Users);
+                    Authorization.Users.Locker.ReleaseReaderLock();
                 }
                 catch (ApplicationException error)
                 {
@@ -324,11 +327,11 @@ namespace Alnotor
                     // case the lock is not held, so Serialize runs again without it and nothing is
                     // released afterwards.
                     Log.Write("DefaulDataProvider.GetUsers: AcquireReaderLock timeout", error);
-                    users = Serializer.Serialize(Environment.Users);
+                    users = Serializer.Serialize(Authorization.Users);
                 }
                 catch (Exception)
                 {
-                    Environment.Users.Locker.ReleaseReaderLock();
+                    Authorization.Users.Locker.ReleaseReaderLock();
                     throw;
                 }
 
@@ -375,18 +378,18 @@ namespace Alnotor
                     // The pattern is the same as in GetUsers: on a lock timeout the list is
                     // serialized without the lock, and on any other failure the lock is released
                     // before rethrowing.
-                    Environment.Warehouses.Locker.AcquireReaderLock(Lock.Timeout);
-                    warehouses = Serializer.Serialize(Environment.Warehouses);
-                    Environment.Warehouses.Locker.ReleaseReaderLock();
+                    Environment.Instance.Warehouses.Locker.AcquireReaderLock(Lock.Timeout);
+                    warehouses = Serializer.Serialize(Environment.Instance.Warehouses);
+                    Environment.Instance.Warehouses.Locker.ReleaseReaderLock();
                 }
                 catch (ApplicationException error)
                 {
                     Log.Write("DefaultDataProvider.GetWarehouses: AcquireReaderLock timeout", error);
-                    warehouses = Serializer.Serialize(Environment.Warehouses);
+                    warehouses = Serializer.Serialize(Environment.Instance.Warehouses);
                 }
                 catch (Exception)
                 {
-                    Environment.Warehouses.Locker.ReleaseReaderLock();
+                    Environment.Instance.Warehouses.Locker.ReleaseReaderLock();
                     throw;
                 }
 

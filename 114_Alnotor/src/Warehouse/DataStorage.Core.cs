@@ -59,6 +59,14 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The serializer of the data exchanged with connectors, set at start.
+		/// </summary>
+		public static Alnotor.DataCollection.Xml.XmlSerializer ConnectivitySerializer
+		{
+			get { return connectivitySerializer; }
+		}
+
+		/// <summary>
 		/// Starts the data server for the database instance the host hands over (its serialized form):
 		/// the first request of a server; later calls find it started and return.
 		/// </summary>

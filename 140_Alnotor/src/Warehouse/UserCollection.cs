@@ -12,6 +12,11 @@ namespace Alnotor.Warehouse
 	public class UserCollection : CollectionBase, ISerializable
 	{
 		string version = "";
+		readonly System.Threading.ReaderWriterLock locker = new System.Threading.ReaderWriterLock();
+
+		/// <summary>Guards the list while the data server's provider (077) serializes it.</summary>
+		[Intellisense(false)]
+		public System.Threading.ReaderWriterLock Locker { get { return locker; } }
 
 		[Intellisense(false)]
 		public UserCollection()
