@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -37,11 +38,9 @@ namespace Enterprise.Tests
         [Fact]
         public void UsersCheckRefusesASharedBarcodeAndAUserWithoutWarehouse()
         {
-            if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
-                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
-            var env = Alnotor.Warehouse.Environment.Instance ?? (Alnotor.Warehouse.Environment.Instance = new Alnotor.Warehouse.Environment());
-            bool barcodeLogin = env.BarcodeLogin;
-            env.BarcodeLogin = true;
+            // The check reads the environment's sign-in mode; the environment made here is put back as it was after.
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
             var users = new Alnotor.Warehouse.UserCollection();
             foreach (var (id, name) in new[] { ("1", "Иванов"), ("2", "Петров") })
             {
@@ -50,10 +49,22 @@ namespace Enterprise.Tests
                 users.Add(user);
             }
             Type validator = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly.GetType("Alnotor.Warehouse.Design.UsersValidator");
-            object check = Activator.CreateInstance(validator, new Alnotor.Warehouse.UserGroupCollection(), users, env);
-
-            var errors = ((System.Collections.IEnumerable)validator.GetMethod("GetErrors").Invoke(check, null)).Cast<object>().Select(e => e.ToString()).ToList();
-            env.BarcodeLogin = barcodeLogin;
+            List<string> errors;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var env = new Alnotor.Warehouse.Environment();
+                bool barcodeLogin = env.BarcodeLogin;
+                env.BarcodeLogin = true;
+                object check = Activator.CreateInstance(validator, new Alnotor.Warehouse.UserGroupCollection(), users, env);
+                errors = ((System.Collections.IEnumerable)validator.GetMethod("GetErrors").Invoke(check, null)).Cast<object>().Select(e => e.ToString()).ToList();
+                env.BarcodeLogin = barcodeLogin;
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
 
             Assert.Contains("No user group is specified", errors);
             Assert.Contains("No warehouse is set for the user 'Петров'", errors);
