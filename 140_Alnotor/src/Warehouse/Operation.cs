@@ -8,6 +8,9 @@ using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse
 {
+	// The reflection FieldInfo (GetField), not the model's Alnotor.Warehouse.FieldInfo.
+	using FieldInfo = System.Reflection.FieldInfo;
+
 	/// <summary>
 	/// Operation whose action list is built lazily on the first read of Actions.
 	/// </summary>

@@ -1,0 +1,324 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Alnotor.Infrastructure;
+using Alnotor.Security;
+using Special.Configuration;
+
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The handheld client's controller: the start's steps (ParseArgs, StartupInitialize, the update
+	/// check, Initialize), what the client is working with (application instance, user and his group,
+	/// warehouse, configuration, data storage connection, debugger, main form) and the modes that
+	/// the model and the exchange read (online, folder exchange, document exchange, inventory side).
+	/// Written from its callers, with the members they use.
+	/// </summary>
+	public class MainApp
+	{
+		/// <summary> The configuration file beside the program. </summary>
+		public const string ConfigurationFileName = "Alnotor.Compact.Core.config";
+
+		private static readonly MainApp _one = new MainApp();
+		private static readonly Dictionary<string, string> _args = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+		private static User _currentUser;
+		private static Warehouse _currentWarehouse;
+		private static bool _online;
+
+		private MainApp()
+		{
+		}
+
+		/// <summary> The one instance: what the exchange reads per connection (search on the server, the client's authentication). </summary>
+		public static MainApp GetOne()
+		{
+			return _one;
+		}
+
+		/// <summary> The server can search products (set from the connection). </summary>
+		public bool ServerSearchAvailable { get; set; }
+
+		/// <summary> Signs the web requests to the data server; null when the server needs no authentication. </summary>
+		public IClientAuthenticate ClientAuth { get; set; }
+
+		#region Start
+
+		/// <summary> "/name" and "/name:value" arguments of the start; "/debug" starts under the debugger. </summary>
+		public static void ParseArgs(string[] args)
+		{
+			_args.Clear();
+			if (args == null)
+				return;
+			foreach (string arg in args)
+			{
+				if (string.IsNullOrEmpty(arg))
+					continue;
+				string a = arg.TrimStart('/', '-');
+				int colon = a.IndexOf(':');
+				if (colon < 0)
+					_args[a] = "";
+				else
+					_args[a.Substring(0, colon)] = a.Substring(colon + 1);
+			}
+			IsDebug = _args.ContainsKey("debug");
+		}
+
+		/// <summary>
+		/// Reads the configuration beside the program and makes the debugger when debugging; false
+		/// (with FormStack.Session["ErrorMessage"]) when the configuration cannot be read.
+		/// </summary>
+		public static bool StartupInitialize()
+		{
+			try
+			{
+				Configuration = new ConfigurationFile(Path.Combine(LaunchDirectory, ConfigurationFileName));
+			}
+			catch (Exception ex)
+			{
+				Alnotor.CompactForms.FormStack.Session["ErrorMessage"] = ex.Message;
+				return false;
+			}
+			FolderBasedExchange = Setting("folderBasedExchange", true);
+			DeviceSideInventory = Setting("deviceSideInventory", true);
+			ServerSideInventory = Setting("serverSideInventory", false);
+			AllowSwitchDocuments = Setting("allowSwitchDocuments", false);
+			CheckDocumentsAfterSaving = Setting("checkDocumentsAfterSaving", false);
+			if (IsDebug)
+				Debugger = new Debugger();
+			return true;
+		}
+
+		/// <summary> The configuration's "true"/"false" setting; a missing or other value gives the default. </summary>
+		private static bool Setting(string key, bool defaultValue)
+		{
+			bool value;
+			return bool.TryParse(Configuration.AppSettings[key], out value) ? value : defaultValue;
+		}
+
+		/// <summary>
+		/// Loads the configuration's environment (document types, users, warehouses) and its
+		/// localization; false with FormStack.Session["ErrorMessage"] when it cannot be loaded.
+		/// </summary>
+		public static bool Initialize()
+		{
+			try
+			{
+				FreshEnvironment = !DataExchanging.LoadEnvironment(true, false);
+				if (FreshEnvironment)
+				{
+					Alnotor.CompactForms.FormStack.Session["ErrorMessage"] = LR.Get("The configuration is not loaded");
+					return false;
+				}
+				UpdateLocalization("", false);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				Alnotor.CompactForms.FormStack.Session["ErrorMessage"] = ex.Message;
+				return false;
+			}
+		}
+
+		/// <summary> True when the program's folder holds no environment yet (a first start): the debugger loads one. </summary>
+		public static bool FreshEnvironment { get; private set; }
+
+		/// <summary> Asks the data server whether a newer client is published; any failure leaves NeedUpdate false and the start goes on. </summary>
+		public static void CheckUpdate()
+		{
+			NeedUpdate = false;
+			if (FolderBasedExchange || DataStorageService == null)
+				return;
+			try
+			{
+				NeedUpdate = DataStorageService.IsMainUpdate(ProgramVersion);
+			}
+			catch (Exception ex)
+			{
+				Log.Write(ex);
+			}
+		}
+
+		/// <summary> A newer client is published (CheckUpdate); the splash then closes and BeginUpdate runs. </summary>
+		public static bool NeedUpdate { get; set; }
+
+		/// <summary> Starts the updater in the update folder the data server gives, and ends the client. </summary>
+		public static void BeginUpdate()
+		{
+			string updater = Path.Combine(DataStorageService.GetUpdateAppBasePath(), "Alnotor.Update.exe");
+			System.Diagnostics.Process.Start(updater, DataStorageService.UpdateServiceUrl);
+			System.Windows.Forms.Application.Exit();
+		}
+
+		#endregion
+
+		#region Current state
+
+		public static bool IsDebug { get; private set; }
+
+		public static Debugger Debugger { get; private set; }
+
+		public static ConfigurationFile Configuration { get; private set; }
+
+		public static IDataStorageService DataStorageService { get; set; }
+
+		public static AppInstanceInfo CurrentApp { get; set; }
+
+		public static MainForm MainForm { get; set; }
+
+		public static string LaunchDirectory
+		{
+			get { return Path.GetDirectoryName(typeof(MainApp).Assembly.Location); }
+		}
+
+		public static string ProgramVersion
+		{
+			get { return typeof(MainApp).Assembly.GetName().Version.ToString(); }
+		}
+
+		public static event EventHandler CurrentUserChanged;
+
+		/// <summary> The signed-in user; setting him raises CurrentUserChanged. </summary>
+		public static User CurrentUser
+		{
+			get { return _currentUser; }
+			set
+			{
+				_currentUser = value;
+				if (CurrentUserChanged != null)
+					CurrentUserChanged(null, EventArgs.Empty);
+			}
+		}
+
+		/// <summary> The current user's group (which document types and modes he has); null before sign-in. </summary>
+		public static UserGroup CurrentGroup
+		{
+			get { return _currentUser == null ? null : _currentUser.Group; }
+		}
+
+		/// <summary> After the environment is loaded again, the signed-in user is taken from it by id. </summary>
+		public static void UpdateCurrentUser()
+		{
+			if (_currentUser == null)
+				return;
+			User user = Environment.Users.FindById(_currentUser.Id);
+			if (user != null)
+				CurrentUser = user;
+		}
+
+		/// <summary> The warehouse chosen; the user's first one while none is chosen. </summary>
+		public static Warehouse CurrentWarehouse
+		{
+			get
+			{
+				if (_currentWarehouse == null && _currentUser != null && _currentUser.Warehouses.Count > 0)
+					return _currentUser.Warehouses[0];
+				return _currentWarehouse;
+			}
+			set { _currentWarehouse = value; }
+		}
+
+		/// <summary> The warehouse chosen, null while none is (the first selection may not be cancelled). </summary>
+		public static Warehouse CurrentWarehouseWithNull
+		{
+			get { return _currentWarehouse; }
+		}
+
+		/// <summary> Whether the data server answers; a change raises OnlineChanged. </summary>
+		public static bool Online
+		{
+			get { return _online; }
+			set
+			{
+				if (_online == value)
+					return;
+				_online = value;
+				if (OnlineChanged != null)
+					OnlineChanged(null, EventArgs.Empty);
+			}
+		}
+
+		public static event EventHandler OnlineChanged;
+
+		/// <summary> Documents go through the exchange folder rather than the data server. </summary>
+		public static bool FolderBasedExchange { get; set; }
+
+		/// <summary> A document exchange is running: the product calls wait for it. </summary>
+		public static bool InDocumentExchange { get; set; }
+
+		public static bool DeviceSideInventory { get; set; }
+
+		public static bool ServerSideInventory { get; set; }
+
+		/// <summary> Several documents are opened at once, one tab each. </summary>
+		public static bool AllowSwitchDocuments { get; set; }
+
+		/// <summary> A saved document is read back to check it. </summary>
+		public static bool CheckDocumentsAfterSaving { get; set; }
+
+		/// <summary> The cash register's parameters are to be written to it again. </summary>
+		public static bool UpdateCRParams { get; set; }
+
+		/// <summary> The stored (encrypted) automatic sign-in, the configuration's "autologin". </summary>
+		public static string intRPhCr
+		{
+			get { return Configuration == null ? "" : Configuration.AppSettings["autologin"]; }
+			set
+			{
+				Configuration.AppSettings["autologin"] = value;
+				Configuration.SaveDocument();
+			}
+		}
+
+		#endregion
+
+		#region Environment
+
+		/// <summary> Shows the strings in the language given (empty: the configuration's "language"); force sets it even when unchanged. </summary>
+		public static void UpdateLocalization(string language, bool force)
+		{
+			if (string.IsNullOrEmpty(language) && Configuration != null)
+				language = Configuration.AppSettings["language"];
+			if (string.IsNullOrEmpty(language))
+				return;
+			System.Globalization.CultureInfo culture = new System.Globalization.CultureInfo(language);
+			if (force || !culture.Equals(System.Threading.Thread.CurrentThread.CurrentUICulture))
+				System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
+		}
+
+		/// <summary> Drops the local data storage; it is made again on its next use. </summary>
+		public static void ResetDataStorage()
+		{
+			if (DataStorageService != null)
+				DataStorageService.ResetDataService();
+		}
+
+		/// <summary> Works with another application instance from now on: its data and environment are loaded. </summary>
+		public static void ForceSwitchDataBase(string appInstanceId)
+		{
+			CurrentApp = AppInstanceInfo.Load(Path.Combine(Path.Combine(PathConfiguration.MainDatabaseDataPath, appInstanceId), AppInstanceInfo.appInfoName));
+			ResetDataStorage();
+			Initialize();
+		}
+
+		#endregion
+
+		#region Licence
+
+		/// <summary> A virtual document type needs a licence like any other. </summary>
+		public static bool IsVirtualDocNeedLicense(string documentTypeName)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// "" when the document type is licensed on this device, else the message that it runs as a
+		/// demo. This client holds no licence: every type is a demo.
+		/// </summary>
+		public static string CheckLicense(string documentTypeName, bool isVirtual)
+		{
+			return LR.Get("The device is in DEMO mode!");
+		}
+
+		#endregion
+	}
+}
