@@ -306,7 +306,7 @@ namespace Alnotor.Warehouse.Compact
         /// Единоразовая инициализация элементов управления, необходимых действию; требуется
         /// для сокращения затрат на медленную инициализацию формы.
         /// </summary>
-        public void StartupInitialize()
+        public virtual void StartupInitialize()
         {
             OnStartupInitialize();
             // The flag is set only after OnStartupInitialize returns. If it throws, Initialized
@@ -389,7 +389,7 @@ namespace Alnotor.Warehouse.Compact
         /// Gets a value indicating whether this instance is working.
         /// </summary>
         /// <value><c>true</c> if working; otherwise, <c>false</c>.</value>
-        public bool Working
+        public virtual bool Working
         {
             get
             {
@@ -402,6 +402,12 @@ namespace Alnotor.Warehouse.Compact
                     return (Id == null);
                 return (ActionsApplication.GlobalCurrentAction.Id == this.Id);
             }
+        }
+
+        /// <summary> Between Begin and OnFinished, whichever action is current. </summary>
+        protected bool WorkingOnly
+        {
+            get { return working; }
         }
 
         /// <summary>

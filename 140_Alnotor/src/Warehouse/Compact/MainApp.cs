@@ -64,8 +64,9 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// Reads the configuration beside the program and makes the debugger when debugging; false
-		/// (with FormStack.Session["ErrorMessage"]) when the configuration cannot be read.
+		/// Reads the configuration beside the program (none yet: an empty one, written on its first
+		/// change) and makes the debugger when debugging; false (with FormStack.Session["ErrorMessage"])
+		/// when the file cannot be read.
 		/// </summary>
 		public static bool StartupInitialize()
 		{
