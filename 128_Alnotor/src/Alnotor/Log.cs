@@ -103,6 +103,10 @@ namespace Alnotor
             /// </summary>
             ERROR = 0,
 
+            // The handheld client's names: WARN for a warning, Ignore for a message that matters only when debugging.
+            WARN = 1,
+            Ignore = 3,
+
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
             /// ones share Error's value, the diagnostic ones Debug's, the data server's Bad (a misconfigured or refused
