@@ -88,6 +88,47 @@ namespace NativeExcel
         /// <summary>From the first to the last row and column that hold a cell (A1 on an empty sheet).</summary>
         IRange UsedRange { get; }
         IHPageBreaks HPageBreaks { get; }
+        IPageSetup PageSetup { get; }
+        /// <summary>Removes the sheet from its workbook.</summary>
+        void Delete();
+    }
+
+    public interface IComment
+    {
+        /// <summary>Setting it writes the comment onto the cell.</summary>
+        string Text { get; set; }
+    }
+
+    public enum XlPageOrientation { xlPortrait = 1, xlLandscape = 2 }
+
+    /// <summary>The sheet's print settings. Margins are in points; areas and titles are A1 addresses ("$1:$2").</summary>
+    public interface IPageSetup
+    {
+        double TopMargin { get; set; }
+        double BottomMargin { get; set; }
+        double LeftMargin { get; set; }
+        double RightMargin { get; set; }
+        double HeaderMargin { get; set; }
+        double FooterMargin { get; set; }
+        string LeftHeader { get; set; }
+        string CenterHeader { get; set; }
+        string RightHeader { get; set; }
+        string LeftFooter { get; set; }
+        string CenterFooter { get; set; }
+        string RightFooter { get; set; }
+        bool CenterHorizontally { get; set; }
+        bool CenterVertically { get; set; }
+        bool FitToPages { get; set; }
+        int FitToPagesTall { get; set; }
+        int FitToPagesWide { get; set; }
+        XlPageOrientation Orientation { get; set; }
+        int PaperSize { get; set; }
+        string PrintArea { get; set; }
+        bool PrintGridLines { get; set; }
+        bool PrintHeadings { get; set; }
+        string PrintTitleColumns { get; set; }
+        string PrintTitleRows { get; set; }
+        int Zoom { get; set; }
     }
 
     public interface IHPageBreaks
@@ -105,8 +146,8 @@ namespace NativeExcel
         IRange this[int index] { get; }
         int Row { get; }
         int Column { get; }
-        IRange Rows { get; }
-        IRange Columns { get; }
+        IRangeRows Rows { get; }
+        IRangeColumns Columns { get; }
         IRange Cells { get; }
         /// <summary>Cells in a cell range, rows in a Rows range, columns in a Columns range.</summary>
         int Count { get; }
@@ -124,6 +165,9 @@ namespace NativeExcel
         double RowHeight { get; set; }
         double ColumnWidth { get; set; }
         bool WrapText { get; set; }
+        bool ShrinkToFit { get; set; }
+        /// <summary>The first cell's value as shown: a formula's result rather than its formula (as Value).</summary>
+        object DisplayValue { get; }
         string NumberFormat { get; set; }
         XlHAlign HorizontalAlignment { get; set; }
         XlVAlign VerticalAlignment { get; set; }
@@ -137,6 +181,32 @@ namespace NativeExcel
         void Copy(IRange destination);
         void Copy(IRange destination, XlPasteType what);
         void AddComment(string text);
+        /// <summary>A comment on the first cell, written when its Text is set.</summary>
+        IComment AddComment();
+        /// <summary>
+        /// The range as a table: with columnNames the first row names the columns (a repeated or empty name throws);
+        /// with columnTypes a column whose values are all numbers, dates or booleans gets that type, else every
+        /// column is a string column of the cells' text.
+        /// </summary>
+        System.Data.DataTable GetDataTable(bool columnNames, bool columnTypes);
+    }
+
+    public interface IRangeRows : IRange
+    {
+        new IRangeRow this[int index] { get; }
+    }
+
+    public interface IRangeColumns : IRange
+    {
+        new IRangeColumn this[int index] { get; }
+    }
+
+    public interface IRangeRow : IRange { }
+
+    public interface IRangeColumn : IRange
+    {
+        /// <summary>The column's width in characters, as ColumnWidth.</summary>
+        double Width { get; }
     }
 
     public interface IBorders
@@ -315,10 +385,84 @@ namespace NativeExcel
 
         public IHPageBreaks HPageBreaks { get { return this; } }
 
+        public IPageSetup PageSetup { get { return new PageSetup(this); } }
+
+        public void Delete()
+        {
+            Book.Book.RemoveSheetAt(Book.Book.GetSheetIndex(Sheet));
+        }
+
         public void Add(IRange before)
         {
             Sheet.SetRowBreak(before.Row - 2);
         }
+    }
+
+    /// <summary>The print settings of an NPOI sheet.</summary>
+    internal class PageSetup : IPageSetup
+    {
+        private readonly Worksheet sheet;
+
+        internal PageSetup(Worksheet sheet)
+        {
+            this.sheet = sheet;
+        }
+
+        private NpoiSheet Sheet { get { return sheet.Sheet; } }
+        private IPrintSetup Print { get { return sheet.Sheet.PrintSetup; } }
+        private double Margin(MarginType type) { return Sheet.GetMargin(type) * 72; }
+        private void Margin(MarginType type, double points) { Sheet.SetMargin(type, points / 72); }
+
+        public double TopMargin { get { return Margin(MarginType.TopMargin); } set { Margin(MarginType.TopMargin, value); } }
+        public double BottomMargin { get { return Margin(MarginType.BottomMargin); } set { Margin(MarginType.BottomMargin, value); } }
+        public double LeftMargin { get { return Margin(MarginType.LeftMargin); } set { Margin(MarginType.LeftMargin, value); } }
+        public double RightMargin { get { return Margin(MarginType.RightMargin); } set { Margin(MarginType.RightMargin, value); } }
+        public double HeaderMargin { get { return Print.HeaderMargin * 72; } set { Print.HeaderMargin = value / 72; } }
+        public double FooterMargin { get { return Print.FooterMargin * 72; } set { Print.FooterMargin = value / 72; } }
+        public string LeftHeader { get { return Sheet.Header.Left; } set { Sheet.Header.Left = value; } }
+        public string CenterHeader { get { return Sheet.Header.Center; } set { Sheet.Header.Center = value; } }
+        public string RightHeader { get { return Sheet.Header.Right; } set { Sheet.Header.Right = value; } }
+        public string LeftFooter { get { return Sheet.Footer.Left; } set { Sheet.Footer.Left = value; } }
+        public string CenterFooter { get { return Sheet.Footer.Center; } set { Sheet.Footer.Center = value; } }
+        public string RightFooter { get { return Sheet.Footer.Right; } set { Sheet.Footer.Right = value; } }
+        public bool CenterHorizontally { get { return Sheet.HorizontallyCenter; } set { Sheet.HorizontallyCenter = value; } }
+        public bool CenterVertically { get { return Sheet.VerticallyCenter; } set { Sheet.VerticallyCenter = value; } }
+        public bool FitToPages { get { return Sheet.FitToPage; } set { Sheet.FitToPage = value; } }
+        public int FitToPagesTall { get { return Print.FitHeight; } set { Print.FitHeight = (short)value; } }
+        public int FitToPagesWide { get { return Print.FitWidth; } set { Print.FitWidth = (short)value; } }
+        public XlPageOrientation Orientation
+        {
+            get { return Print.Landscape ? XlPageOrientation.xlLandscape : XlPageOrientation.xlPortrait; }
+            set { Print.Landscape = value == XlPageOrientation.xlLandscape; }
+        }
+        public int PaperSize { get { return Print.PaperSize; } set { Print.PaperSize = (short)value; } }
+        private int Index { get { return sheet.Book.Book.GetSheetIndex(Sheet); } }
+        public string PrintArea
+        {
+            get
+            {
+                string area = sheet.Book.Book.GetPrintArea(Index);
+                return area == null ? "" : area.Substring(area.IndexOf('!') + 1);
+            }
+            set
+            {
+                if (string.IsNullOrEmpty(value)) sheet.Book.Book.RemovePrintArea(Index);
+                else sheet.Book.Book.SetPrintArea(Index, value);
+            }
+        }
+        public bool PrintGridLines { get { return Sheet.IsPrintGridlines; } set { Sheet.IsPrintGridlines = value; } }
+        public bool PrintHeadings { get { return Sheet.IsPrintRowAndColumnHeadings; } set { Sheet.IsPrintRowAndColumnHeadings = value; } }
+        public string PrintTitleColumns
+        {
+            get { return Sheet.RepeatingColumns == null ? "" : Sheet.RepeatingColumns.FormatAsString(); }
+            set { Sheet.RepeatingColumns = string.IsNullOrEmpty(value) ? null : CellRangeAddress.ValueOf(value); }
+        }
+        public string PrintTitleRows
+        {
+            get { return Sheet.RepeatingRows == null ? "" : Sheet.RepeatingRows.FormatAsString(); }
+            set { Sheet.RepeatingRows = string.IsNullOrEmpty(value) ? null : CellRangeAddress.ValueOf(value); }
+        }
+        public int Zoom { get { return Print.Scale; } set { Print.Scale = (short)value; } }
     }
 
     namespace Core
@@ -345,7 +489,7 @@ namespace NativeExcel
         }
 
         /// <summary>A rectangle of cells of a worksheet (1-based, inclusive).</summary>
-        public class CellRange : CellAddress, IRange, IBorders, IFont
+        public class CellRange : CellAddress, IRangeRows, IRangeColumns, IRangeRow, IRangeColumn, IBorders, IFont
         {
             private readonly Worksheet sheet;
             private readonly int r1, c1, r2, c2;
@@ -399,8 +543,11 @@ namespace NativeExcel
 
             public int Row { get { return r1; } }
             public int Column { get { return c1; } }
-            public IRange Rows { get { return new CellRange(sheet, r1, c1, r2, c2, RangeKind.Rows); } }
-            public IRange Columns { get { return new CellRange(sheet, r1, c1, r2, c2, RangeKind.Columns); } }
+            IRangeRow IRangeRows.this[int index] { get { return (CellRange)this[index]; } }
+            IRangeColumn IRangeColumns.this[int index] { get { return (CellRange)this[index]; } }
+            public double Width { get { return ColumnWidth; } }
+            public IRangeRows Rows { get { return new CellRange(sheet, r1, c1, r2, c2, RangeKind.Rows); } }
+            public IRangeColumns Columns { get { return new CellRange(sheet, r1, c1, r2, c2, RangeKind.Columns); } }
             public IRange Cells { get { return new CellRange(sheet, r1, c1, r2, c2, RangeKind.Cells); } }
 
             public int Count
@@ -512,6 +659,38 @@ namespace NativeExcel
                 }
             }
 
+            public System.Data.DataTable GetDataTable(bool columnNames, bool columnTypes)
+            {
+                var table = new System.Data.DataTable();
+                int first = columnNames ? 2 : 1, height = r2 - r1 + 1, width = c2 - c1 + 1;
+                for (int c = 1; c <= width; c++)
+                {
+                    Type type = null;
+                    for (int r = first; columnTypes && r <= height; r++)
+                    {
+                        object value = this[r, c].Value;
+                        if (value == null) continue;
+                        if (value is string || (type != null && type != value.GetType())) { type = typeof(string); break; }
+                        type = value.GetType();
+                    }
+                    string name = columnNames ? this[1, c].Text : "";
+                    if (columnNames && (name.Length == 0 || table.Columns.Contains(name)))
+                        throw new ArgumentException("The first row holds no column name, or a repeated one, in column " + c + ".");
+                    table.Columns.Add(columnNames ? name : "Column" + c, type ?? typeof(string));
+                }
+                for (int r = first; r <= height; r++)
+                {
+                    var values = new object[width];
+                    for (int c = 1; c <= width; c++)
+                    {
+                        IRange cell = this[r, c];
+                        values[c - 1] = cell.Value == null ? (object)DBNull.Value : table.Columns[c - 1].DataType == typeof(string) ? cell.Text : cell.Value;
+                    }
+                    table.Rows.Add(values);
+                }
+                return table;
+            }
+
             public string Text
             {
                 get
@@ -605,6 +784,14 @@ namespace NativeExcel
                 get { return Style.WrapText; }
                 set { ChangeStyle("wrap" + value, s => s.WrapText = value); }
             }
+
+            public bool ShrinkToFit
+            {
+                get { return Style.ShrinkToFit; }
+                set { ChangeStyle("shrink" + value, s => s.ShrinkToFit = value); }
+            }
+
+            public object DisplayValue { get { return Value; } }
 
             public string NumberFormat
             {
@@ -1014,9 +1201,31 @@ namespace NativeExcel
                 anchor.Row1 = r1 - 1;
                 anchor.Col2 = c1 + 3;
                 anchor.Row2 = r1 + 3;
-                IComment comment = drawing.CreateCellComment(anchor);
+                NPOI.SS.UserModel.IComment comment = drawing.CreateCellComment(anchor);
                 comment.String = sheet.Book.Book.GetCreationHelper().CreateRichTextString(text);
                 cell.CellComment = comment;
+            }
+
+            public IComment AddComment()
+            {
+                return new CellComment(this);
+            }
+
+            private class CellComment : IComment
+            {
+                private readonly CellRange range;
+                private string text;
+
+                internal CellComment(CellRange range)
+                {
+                    this.range = range;
+                }
+
+                public string Text
+                {
+                    get { return text; }
+                    set { text = value; range.AddComment(value); }
+                }
             }
         }
     }

@@ -7,26 +7,6 @@ using System.Text;
 namespace ExcelFormulaParser
 {
     /// <summary>
-    /// One token of a formula. A function's Start token holds the function's name, a subexpression's Start token and
-    /// every Stop token are empty, a text operand holds its text without the quotes.
-    /// </summary>
-    public class ExcelFormulaToken
-    {
-        public ExcelFormulaToken(string value, ExcelFormulaTokenType type, ExcelFormulaTokenSubtype subtype)
-        {
-            Value = value;
-            Type = type;
-            Subtype = subtype;
-        }
-
-        public string Value { get; private set; }
-
-        public ExcelFormulaTokenType Type { get; private set; }
-
-        public ExcelFormulaTokenSubtype Subtype { get; private set; }
-    }
-
-    /// <summary>
     /// An Excel formula ("=SUM(B2:B9)*2") split into tokens, in order; the converters rewrite the Range operands of a
     /// template's formulas for the rows a filled document adds. Text without a leading "=" is one operand.
     /// </summary>
