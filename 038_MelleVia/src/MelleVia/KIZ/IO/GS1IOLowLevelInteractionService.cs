@@ -263,7 +263,7 @@ namespace MelleVia.KIZ.IO
             }
             catch (Exception e)
             {
-                Log.Write(e, Log.LogType.Error);
+                Alnotor.Log.Write(e, Alnotor.Log.LogType.Error);
                 // Non-web exceptions are logged first and rethrown unless the caller asked to
                 // ignore them.
                 if (needIgnoredException)

@@ -130,7 +130,7 @@ namespace MelleVia.KIZ.IO {
 		/// Makes up to 10 attempts, 300 ms apart, and then rethrows the last failure. Cancellation
 		/// passes through at once and is never retried.
 		/// </summary>
-		private void Trying(Action action, ILog log) {
+		private void Trying(System.Action action, ILog log) {
 			Exception exception = null;
 			for (var i = 0; i < 10; i++) {
 				try {

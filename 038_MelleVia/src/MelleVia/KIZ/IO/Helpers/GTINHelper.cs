@@ -1,5 +1,4 @@
 using System;
-using MelleVia.KIZ.DB.Data;
 
 namespace MelleVia.KIZ.IO.Helpers
 {

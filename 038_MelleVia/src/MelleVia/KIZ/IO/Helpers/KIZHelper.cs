@@ -12,7 +12,7 @@ namespace MelleVia.KIZ.IO.Helpers
 
             var uri = GetURI(stringHasUri);
             // Input without an SGTIN URI yields null here, so decoding is skipped.
-            if (uri.IsNullOrEmpty()) return null;
+            if (string.IsNullOrEmpty(uri)) return null;
 
             var gtinString = URIStringBankDecodingHelper.Instance.DecodeEPCTagIdGs1ISO(uri, true);
             return gtinString?.ResultEAN13;

@@ -2,6 +2,10 @@ namespace MelleVia.KIZ.IO.Marcyronia
 {
 	public class MarkingSignedXml : System.Security.Cryptography.Xml.SignedXml
 	{
+		public MarkingSignedXml(System.Xml.XmlDocument document) : base(document)
+		{
+		}
+
 		/// <summary>
 		/// Resolves signature references by the wsu:Id attribute, which the base SignedXml lookup
 		/// does not match on its own.
