@@ -11,7 +11,8 @@ namespace Enterprise.Tests
     // The data server's job (070 hosting 114's data web application): `Alnotor.ZalvaVik.Server.exe /debug` serves
     // /Zalvavik/DataStorage.asmx; until the host hands it a database (InitializeService) the service refuses calls;
     // then, through the Alnotor.Infrastructure client, CheckConnection answers, GetEnvironment gives the configuration's
-    // document types, an uploaded document is read back, and with password sign-in on a wrong password is refused.
+    // document types, an uploaded document is read back, and with password sign-in on a wrong password is refused
+    // and a user of a group the administrator set signs in and is let through by the group's role.
     public class DataServerTests
     {
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
@@ -80,8 +81,19 @@ namespace Enterprise.Tests
                 client.SetDocuments(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(documents));
                 Assert.Contains("Поступление 1", client.GetDocumentById("doc-1"));
 
-                // The administrator gives the database a user and turns on password sign-in: a terminal's client that
-                // signs in with a wrong password takes the refusal path (401, which its authentication records).
+                // The administrator gives the database a group (SetAuthorization, the Authorization book written by
+                // type) and a user of it, and turns on password sign-in: a terminal's client that signs in with a wrong
+                // password takes the refusal path (401, which its authentication records); with the right one it gets
+                // its token (TokenMS) and the group's role lets GetEnvironment through.
+                var group = new Alnotor.Warehouse.UserGroup { Id = "operators", Name = "operators", Role = Alnotor.Security.RoleUserGroup.Operator };
+                Alnotor.Warehouse.Authorization.Groups.Add(group);
+                string authorization;
+                try { authorization = Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(typeof(Alnotor.Warehouse.Authorization)); }
+                finally { Alnotor.Warehouse.Authorization.Groups.Remove(group); }
+                Assert.Contains("SetAuthorizationResponse", CassiniTests.Send(client.Url, string.Format(Soap,
+                    "<SetAuthorization xmlns=\"http://alnotor.ru/EasyWarehouse\"><xml>" +
+                    System.Security.SecurityElement.Escape(authorization) + "</xml></SetAuthorization>"),
+                    "\"http://alnotor.ru/EasyWarehouse/SetAuthorization\""));
                 var users = new Alnotor.Warehouse.UserCollection();
                 users.Add(new Alnotor.Warehouse.User { Name = "Кладовщик", Password = "2718", GroupId = "operators" });
                 Assert.Contains("SetUsersResponse", CassiniTests.Send(client.Url, string.Format(Soap,
@@ -96,6 +108,12 @@ namespace Enterprise.Tests
                 stranger.ClientAuth.SetCredentials("Кладовщик", "1234");
                 Assert.ThrowsAny<Exception>(() => stranger.GetEnvironment(null));
                 Assert.True(stranger.ClientAuth.UnauthorizedLastTime);
+
+                var storekeeper = new Alnotor.DataStorage { Url = client.Url, Proxy = null };
+                storekeeper.ClientAuth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                storekeeper.ClientAuth.SetCredentials("Кладовщик", "2718");
+                Assert.Contains("Приход", storekeeper.GetEnvironment(null));
+                Assert.False(storekeeper.ClientAuth.UnauthorizedLastTime);
             }
             finally
             {

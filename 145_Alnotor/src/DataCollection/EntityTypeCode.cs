@@ -77,8 +77,6 @@ namespace Alnotor.DataCollection
 		PackingRuleCollection,
 		ProductDirectory,
 		Record,
-		Singleton,
-		SingletonObject,
 		StaticCollection,
 		Structure,
 		Unknown,
@@ -100,6 +98,10 @@ namespace Alnotor.DataCollection
 		None,
 		ServerEvent,
 		// 055's ProductsBookAsync, a book of static members written by type (Serialize(typeof(ProductsBookAsync))): a Reference
-		ParsedDataCollection = Reference
+		ParsedDataCollection = Reference,
+		// 055's Authorization, CashRegistersBook, DeviceStorage, PalletsBook and 140's UnitsBook, ProductsVersionBook:
+		// books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
+		Singleton = Reference,
+		SingletonObject = Reference
 	}
 }
