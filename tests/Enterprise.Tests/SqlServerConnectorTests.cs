@@ -24,8 +24,15 @@ namespace Enterprise.Tests
             var serializer = new DcXmlSerializer();
             WarehouseModelReference.FillSerializer(serializer);
             foreach (string file in Directory.GetFiles(ProgramRunner.OutDir, "*.dll").Where(f => f.ToLower().Contains(".connectivity.")))
-                foreach (Type type in Assembly.Load(AssemblyName.GetAssemblyName(file)).GetTypes().Where(t => typeof(IConnector).IsAssignableFrom(t)))
+            {
+                Assembly addIn = Assembly.Load(AssemblyName.GetAssemblyName(file));
+                Type[] connectors = addIn.GetTypes().Where(t => typeof(IConnector).IsAssignableFrom(t)).ToArray();
+                foreach (Type type in connectors)
                     serializer.TypeProvider.Add(type);
+                // As the server's RegisterAssembly: the add-in's other types (TableMapping...) are looked up in it first.
+                if (connectors.Length > 0 && !Alnotor.DataCollection.DataAccess.SerializationContext.RegisteredAssemblies.Contains(addIn))
+                    Alnotor.DataCollection.DataAccess.SerializationContext.RegisteredAssemblies.Add(addIn);
+            }
             return serializer;
         }
 
