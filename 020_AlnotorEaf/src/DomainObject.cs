@@ -233,6 +233,19 @@ namespace Alnotor.Eaf
             SetValue(uidPropertyName, value == null ? Guid.Empty : value.Uid);
         }
 
+        /// <summary>
+        /// The object of a known type that a Uid property refers to.
+        /// </summary>
+        public T GetRef<T>(string uidPropertyName) where T : DomainObjectWithUid
+        {
+            return (T)ServerData.RequestDomainObject(typeof(T), GetGuidValue(uidPropertyName));
+        }
+
+        public void SetRef<T>(string uidPropertyName, T value) where T : DomainObjectWithUid
+        {
+            SetValue(uidPropertyName, value == null ? Guid.Empty : value.Uid);
+        }
+
         protected virtual void OnValueChanged(string propertyName)
         {
             OnPropertyChanged(propertyName);

@@ -10,6 +10,7 @@ using Alnotor.Reporting;
 
 using NativeExcel;
 using Alnotor.Windows.Controls;
+using MessageBox = System.Windows.MessageBox;
 
 namespace Alnotor.EasyWarehouse3
 {

@@ -10,6 +10,7 @@ using Alnotor.Excel;
 using Alnotor.Reporting;
 using Alnotor.StockTaking.Properties;
 using Alnotor.Windows.Controls;
+using MessageBox = System.Windows.MessageBox;
 using Xceed.Wpf.Controls;
 
 namespace Alnotor.StockTaking

@@ -15,6 +15,11 @@ namespace Alnotor.Windows.Controls
 			return Alnotor.Eaf.Client.WPF.MessageBox.Show(text, caption, buttons, defaultButton);
 		}
 
+		public static int Show(string text, string caption, string[] buttons)
+		{
+			return Show(text, caption, buttons, 0);
+		}
+
 		/// <summary>
 		/// Shows the message with the buttons of the set; closing the box without a button gives None.
 		/// </summary>

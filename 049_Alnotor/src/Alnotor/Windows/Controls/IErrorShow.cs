@@ -8,5 +8,8 @@ namespace Alnotor.Windows.Controls
 	public interface IErrorShow
 	{
 		void ShowErrors(ValidationResult result);
+
+		/// <summary>Brings the content to the place of one broken rule (chosen in the validation panel).</summary>
+		void ShowError(BrokenRule rule);
 	}
 }

@@ -20,6 +20,12 @@ namespace Alnotor.Windows.Controls
 	/// </summary>
 	public class Spreadsheet : Control
 	{
+		/// <summary>The command that a spreadsheet's host binds to ExecuteSelectToLastRow (Ctrl+Shift+End).</summary>
+		public static readonly RoutedUICommand SelectToLastRowCommand = new RoutedUICommand("Выделить до последней строки", "SelectToLastRow", typeof(Spreadsheet),
+			new InputGestureCollection { new KeyGesture(Key.End, ModifierKeys.Control | ModifierKeys.Shift) });
+
+		/// <summary>Whether the spreadsheet shows its toolbox; the Excel viewer's sheets hide it.</summary>
+		public bool IsToolboxVisible { get; set; } = true;
 		public static readonly SpreadsheetProperty ColumnWidthProperty = new SpreadsheetProperty("ColumnWidth", 100d);
 		public static readonly SpreadsheetProperty ColumnNameProperty = new SpreadsheetProperty("ColumnName", null);
 		public static readonly SpreadsheetProperty ColumnTitleProperty = new SpreadsheetProperty("ColumnTitle", null);

@@ -63,6 +63,20 @@ namespace Alnotor.Windows.Controls
 				|| selectedCells.Exists(c => c.RowIndex == rowIndex);
 		}
 
+		/// <summary>
+		/// The highlighted rows in order: selected rows, the rows of the range and of the selected cells.
+		/// </summary>
+		public int[] GetHighlightedRowsIndexes()
+		{
+			SortedSet<int> rows = new SortedSet<int>(selectedRows);
+			if (selectedRange.IsSelected)
+				for (int i = Math.Min(selectedRange.RowFrom, selectedRange.RowTo); i <= Math.Max(selectedRange.RowFrom, selectedRange.RowTo); i++)
+					rows.Add(i);
+			foreach (CellIndex cell in selectedCells)
+				rows.Add(cell.RowIndex);
+			return new List<int>(rows).ToArray();
+		}
+
 		public bool GetCellSelected(int rowIndex, int columnIndex)
 		{
 			return selectedRows.Contains(rowIndex) || selectedColumns.Contains(columnIndex)
