@@ -81,19 +81,19 @@ namespace Enterprise.Tests
         // runs in a fresh domain that holds only what the scheduler's own run loads.
         public class Isolated : MarshalByRefObject
         {
-            public void Run(string test)
+            public void Run(string type, string test)
             {
-                typeof(SchedulerTests).GetMethod(test, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
+                Type.GetType(type).GetMethod(test, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
             }
         }
 
-        static void InFreshDomain(string test)
+        internal static void InFreshDomain(string test, Type type = null)
         {
-            AppDomain domain = AppDomain.CreateDomain("scheduler", null, AppDomain.CurrentDomain.SetupInformation);
+            AppDomain domain = AppDomain.CreateDomain("isolated", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 var isolated = (Isolated)domain.CreateInstanceAndUnwrap(typeof(Isolated).Assembly.FullName, typeof(Isolated).FullName);
-                isolated.Run(test);
+                isolated.Run((type ?? typeof(SchedulerTests)).AssemblyQualifiedName, test);
             }
             finally
             {

@@ -24,15 +24,8 @@ namespace Enterprise.Tests
             var serializer = new DcXmlSerializer();
             WarehouseModelReference.FillSerializer(serializer);
             foreach (string file in Directory.GetFiles(ProgramRunner.OutDir, "*.dll").Where(f => f.ToLower().Contains(".connectivity.")))
-            {
-                Assembly addIn = Assembly.Load(AssemblyName.GetAssemblyName(file));
-                Type[] connectors = addIn.GetTypes().Where(t => typeof(IConnector).IsAssignableFrom(t)).ToArray();
-                foreach (Type type in connectors)
+                foreach (Type type in Assembly.Load(AssemblyName.GetAssemblyName(file)).GetTypes().Where(t => typeof(IConnector).IsAssignableFrom(t)))
                     serializer.TypeProvider.Add(type);
-                // As the server's RegisterAssembly: the add-in's other types (TableMapping...) are looked up in it first.
-                if (connectors.Length > 0 && !Alnotor.DataCollection.DataAccess.SerializationContext.RegisteredAssemblies.Contains(addIn))
-                    Alnotor.DataCollection.DataAccess.SerializationContext.RegisteredAssemblies.Add(addIn);
-            }
             return serializer;
         }
 
@@ -42,8 +35,15 @@ namespace Enterprise.Tests
             "<MappingTables count=\"1\"><TableMapping nameMS=\"Cells\" nameExt=\"dbo.Cells\" sQLTemplate=\"select * from dbo.Cells\" />" +
             "</MappingTables></SqlServerConnector></ConnectorCollection>";
 
+        // TableMapping, the settings' nested element, is found by its short name among the loaded assemblies, as in the
+        // server's process; another test's EntityFramework has a type of that name: the test runs in a fresh domain.
         [Fact]
         public void SettingsReadAndAnUnreachableServerTakesTheErrorPaths()
+        {
+            SchedulerTests.InFreshDomain(nameof(SettingsAndUnreachableServer), typeof(SqlServerConnectorTests));
+        }
+
+        static void SettingsAndUnreachableServer()
         {
             var connectors = (ConnectorCollection)ServerSerializerWithAddIns().Deserialize(Settings);
             dynamic mssql = connectors.FindById("mssql");
