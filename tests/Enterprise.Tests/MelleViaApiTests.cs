@@ -20,6 +20,9 @@ namespace Enterprise.Tests
         /// </summary>
         internal static object Api()
         {
+            // Another test's released Api disconnects every reader from its finalizer: let those run before a reader connects.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             if (_api == null)
             {
                 Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
