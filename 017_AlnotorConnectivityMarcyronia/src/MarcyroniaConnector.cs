@@ -13,11 +13,7 @@ using Alnotor.Licensing;
 using Alnotor.Marcyronia;
 using Alnotor.Marcyronia.ISMP;
 using Alnotor.Warehouse;
-using Label = Alnotor.Marcyronia.ISMP.ISMPModel.Label;
 using TrueApiProductGroup = Alnotor.Marcyronia.ISMP.ISMPModel.ProductGroup;
-using TrueApiDocumentFormat = Alnotor.Marcyronia.ISMP.ISMPModel.DocumentFormat;
-using TrueApiProductDocument = Alnotor.Marcyronia.ISMP.ISMPModel.ProductDocument;
-using Participant =  Alnotor.Marcyronia.ISMP.ISMPModel.Participant;
 using System.Runtime.CompilerServices;
 
 namespace Alnotor.Connectivity.Marcyronia

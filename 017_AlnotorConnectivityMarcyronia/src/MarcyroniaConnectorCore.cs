@@ -15,6 +15,8 @@ using Alnotor.Marcyronia.General.GeneralModel.CISProduct;
 using Alnotor.Marcyronia.General;
 using Alnotor.Marcyronia.General.GeneralModel.Documents;
 using Alnotor.Marcyronia.General.GeneralModel;
+using CISStatus = Alnotor.Marcyronia.General.GeneralModel.CISStatus;
+using DocumentType = Alnotor.Marcyronia.General.GeneralModel.DocumentType;
 
 namespace Alnotor.Connectivity.Marcyronia
 {
@@ -369,10 +371,10 @@ namespace Alnotor.Connectivity.Marcyronia
         {
             var request = new DocumentListRequest()
             {
-                DocumentType = DocumentType.RemainsInfoSend,
+                DocumentType = DocumentType.OST_DESCRIPTION,
                 Limit = 50,
-                Order = SortOrder.Desc,
-                OrderColumn = OrderColumnName.StatusChangeDate
+                Order = SortOrder.DESC,
+                OrderColumn = OrderColumnName.statusChangeDate
             };
 
             var responses = _service.GetDocumentList(request);
@@ -386,7 +388,7 @@ namespace Alnotor.Connectivity.Marcyronia
                 Log.Write("GetRemainsDocList result^DocumentStatus" + response.DocumentStatus.ToString(), Log.LogType.Log);
                 // Documents not yet in a final state are fetched again for a current status, and
                 // the list entry is used if that fetch returns nothing.
-                if (response.DocumentStatus != DocumentStatus.Accepted && response.DocumentStatus != DocumentStatus.Error)
+                if (response.DocumentStatus != DocumentStatus.ACCEPTED && response.DocumentStatus != DocumentStatus.PROCESSING_ERROR)
                 {
                     var freshDoc = _service.GetDocument(response.Number);
                     if (freshDoc != null)
@@ -405,8 +407,8 @@ namespace Alnotor.Connectivity.Marcyronia
                     {
                         if (remainDoc.Products.Any(
                             x => string.IsNullOrEmpty(x.Gtin) ||
-                            x.ProductGender == RamainGender.None ||
-                            x.ReleaseMethod == ReleaseMethod.None))
+                            x.ProductGender == RamainGender.UNKNOWN ||
+                            x.ReleaseMethod == ReleaseMethod.UNKNOWN))
                         {
                             var freshDoc = _service.GetDocument(response.Number);
                             if (freshDoc != null)
@@ -559,7 +561,7 @@ namespace Alnotor.Connectivity.Marcyronia
                     ci.OrderLineId = ps.OrderLineId;
                     ci.FullCIS = item;
                     ci.GTIN = ps.GTIN;
-                    ci.Status = CISStatus.Emitted;
+                    ci.Status = CISStatus.EMITTED;
                     ci.CIS = Utils.GetTruncteNormalizeCIS(item);
                     ci.EmissionDate = DateTime.UtcNow;
                     ci.TNVedEaesGroup = ps.TNVED;
@@ -697,7 +699,7 @@ namespace Alnotor.Connectivity.Marcyronia
                 if (filter.Contains(FIELD_CIS_EMITTED) && filter.GetBool(FIELD_CIS_EMITTED))
                 {
                     IList<CISInfo> codes = Storage.GetByProductGroup(ProductGroup).GetCISList(
-                        CISStatus.Emitted.ToString(),
+                        CISStatus.EMITTED.ToString(),
                         request.DateFrom,
                         request.EmissionType);
                     if (codes != null)
@@ -708,7 +710,7 @@ namespace Alnotor.Connectivity.Marcyronia
                 if (filter.Contains(FIELD_CIS_INTRODUCED) && filter.GetBool(FIELD_CIS_INTRODUCED))
                 {
                     IList<CISInfo> codes = Storage.GetByProductGroup(ProductGroup).GetCISList(
-                        CISStatus.Introduced.ToString(),
+                        CISStatus.INTRODUCED.ToString(),
                         request.DateFrom,
                         request.EmissionType);
                     if (codes != null)
@@ -719,7 +721,7 @@ namespace Alnotor.Connectivity.Marcyronia
                 if (filter.Contains(FIELD_CIS_RETIRED) && filter.GetBool(FIELD_CIS_RETIRED))
                 {
                     IList<CISInfo> codes = Storage.GetByProductGroup(ProductGroup).GetCISList(
-                        CISStatus.Retired.ToString(),
+                        CISStatus.RETIRED.ToString(),
                         request.DateFrom,
                         request.EmissionType);
                     if (codes != null)
@@ -735,7 +737,7 @@ namespace Alnotor.Connectivity.Marcyronia
                 if (result.Count == 0 &&  request.DateFrom > DateTime.Now.AddYears(-1))
                 {
                     IList<CISInfo> codes = Storage.GetByProductGroup(ProductGroup).GetCISList(
-                        CISStatus.Emitted.ToString(),
+                        CISStatus.EMITTED.ToString(),
                         request.DateFrom,
                         request.EmissionType);
                     if (codes != null)
@@ -774,6 +776,16 @@ namespace Alnotor.Connectivity.Marcyronia
                         result.Add(cis);
                 }
             }
+        }
+
+        public override string ReportUtilisations(InvokeArgs list)
+        {
+            return _service.ReportUtilization(ProductGroup.CreateUtilizationReport(list));
+        }
+
+        public override Tuple<string, string> UtilisationReportState(InvokeArgs ReportId)
+        {
+            return _service.GetReportStateOrTicket(ReportId.GetString(REPORT_ID));
         }
 
         public override RegistrationResponce intGetConnectionId(RegistrationRequest request,string regID, string authUrl, string certThmb, string suzomsID)

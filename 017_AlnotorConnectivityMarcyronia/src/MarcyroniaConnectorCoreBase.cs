@@ -10,8 +10,10 @@ using Alnotor.Marcyronia.General.GeneralModel.CISRequest;
 using System.Linq;
 using Alnotor.Marcyronia.General.GeneralModel.Documents;
 using System.Xml.Serialization;
-using Alnotor.Marcyronia.SUZ.SUZRequests;
-using Alnotor.Marcyronia.Connector.UsrPrefs;
+using RemainSend = Alnotor.Marcyronia.ISMP.ISMPModel.Documents.RemainSend;
+using RemainSendProductsList = Alnotor.Marcyronia.ISMP.ISMPModel.Documents.RemainSendProductsList;
+using RemainInfoSend = Alnotor.Marcyronia.General.GeneralModel.Documents.DocumentRemainsInfo;
+using AggregationType = Alnotor.Marcyronia.General.GeneralModel.AggregationType;
 
 namespace Alnotor.Connectivity.Marcyronia
 {
@@ -356,7 +358,7 @@ namespace Alnotor.Connectivity.Marcyronia
 			if (req.Contains(FIELD_CONTRACT_NUMBER))
 				reqDoc.ContractNumber = req.GetString(FIELD_CONTRACT_NUMBER);
 
-			reqDoc.ReleaseMethodType = Alnotor.Marcyronia.General.GeneralModel.OrderReleaseMethodType.Commercial;// by default
+			reqDoc.ReleaseMethodType = Alnotor.Marcyronia.General.GeneralModel.OrderReleaseMethodType.PRODUCTION;// by default
 			if (req.Contains(FIELD_EMISSION_TYPE))
 			{
 				// A value that cannot be converted is logged and ignored, so the order keeps the
@@ -383,7 +385,7 @@ namespace Alnotor.Connectivity.Marcyronia
 
 
 			// Every code order built here is marked SelfMade, whatever the request contains.
-			reqDoc.CreateMethodType = ProductionType.SelfMade;
+			reqDoc.CreateMethodType = ProductionType.SELF_MADE;
 
 			if (req.Contains(FIELD_PRODUCTS))
 			{
@@ -423,7 +425,7 @@ namespace Alnotor.Connectivity.Marcyronia
 		/// </summary>
 		static void ThrowIfRemains(CISOrderConnectorDocument reqDoc, string fieldName)
 		{
-			if (reqDoc.ReleaseMethodType == OrderReleaseMethodType.Remains)
+			if (reqDoc.ReleaseMethodType == OrderReleaseMethodType.REMAINS)
 				throw new InvalidOperationException(
 					fieldName + " is mandatory in case when the release method REMAINS (residue marking) is chosen (since 01.03.2020).");
 		}
@@ -514,8 +516,8 @@ namespace Alnotor.Connectivity.Marcyronia
 				foreach (Row row in rows)
 				{
 					AggregationUnit nodle = new AggregationUnit();
-					// Every unit built here is typed AggregationToSet, regardless of row content.
-					nodle.AggregationType = AggregationType.AggregationToSet;//For SNTINS in the kit
+					// Every unit built here is typed AGGREGATION, regardless of row content.
+					nodle.AggregationType = AggregationType.AGGREGATION;//For SNTINS in the kit
 					nodle.UnitSerialNumber = row.GetField("UnitSerialNumber") as string;
 					// A row without Sntins leaves the unit's Sntins null, not an empty array.
 					if (row.Contains("Sntins"))
@@ -660,7 +662,7 @@ namespace Alnotor.Connectivity.Marcyronia
 				doc.ProductionDate = (DateTime)invokeArgs[FIELD_PRODUCTION_DATE];
 
 
-			doc.ProductionType = ProductionType.OwnProduction;
+			doc.ProductionType = ProductionType.OWN_PRODUCTION;
 			if (invokeArgs.Contains(FIELD_PRODUCTION_TYPE))
 				doc.ProductionType = (ProductionType)Enum.Parse(typeof(ProductionType), invokeArgs.GetString(FIELD_PRODUCTION_TYPE));
 

@@ -9,7 +9,9 @@ using Alnotor.Marcyronia.General.GeneralModel;
 using Alnotor.Marcyronia.General.GeneralModel.CISProduct;
 using Alnotor.Marcyronia.General.GeneralModel.Documents;
 using Alnotor.Marcyronia.SUZ.SUZV3;
+using RemainInfoSend = Alnotor.Marcyronia.General.GeneralModel.Documents.DocumentRemainsInfo;
 using Alnotor.Warehouse;
+using DocumentType = Alnotor.Marcyronia.General.GeneralModel.DocumentType;
 
 namespace Alnotor.Connectivity.Marcyronia
 {
@@ -239,14 +241,14 @@ namespace Alnotor.Connectivity.Marcyronia
                         CISInfo posInfo = new CISInfo();
                         posInfo.FullCIS = CreateDemoCIS(product.GTIN);
                         posInfo.CIS = ProductGroup.GetTruncatedCode(posInfo.FullCIS);
-                        posInfo.CISType = CISType.PRODUCT;
+                        posInfo.CISType = CISType.PRINTED;
                         posInfo.EmissionDate = DateTime.Now;
                         // This mapping relies on each EmissionType value sitting one above the
                         // matching ReleaseMethodType value. Reordering either enum changes the
                         // result.
                         posInfo.EmissionType = (EmissionType)((int)dbDoc.ReleaseMethodType + 1);
                         posInfo.GTIN = product.GTIN;
-                        posInfo.MarkingType = MarkingType.NATURAL_PRODUCT;
+                        posInfo.MarkingType = MarkingType.PRODUCT;
                         posInfo.OwnerInn = INN;
                         posInfo.ProductName = $"Продукт {product.GTIN}";
                         posInfo.Status = CISStatus.EMITTED;
@@ -316,8 +318,8 @@ namespace Alnotor.Connectivity.Marcyronia
 
             // Cгенерировать случайные данные
             doc.Number = Guid.NewGuid().ToString();
-            doc.DocumentType = DocumentType.LEAVE;
-            doc.DocumentStatus = DocumentStatus.READY;
+            doc.DocumentType = DocumentType.OST_DESCRIPTION;
+            doc.DocumentStatus = DocumentStatus.CHECKED_OK;
 
             if (doc.Products != null)
             {
@@ -410,17 +412,17 @@ namespace Alnotor.Connectivity.Marcyronia
                 CISInfo posInfo = new CISInfo();
                 posInfo.FullCIS = CreateDemoCIS(gtin);
                 posInfo.CIS = ProductGroup.GetTruncatedCode(posInfo.FullCIS);
-                posInfo.CISType = CISType.PRODUCT;
+                posInfo.CISType = CISType.PRINTED;
                 posInfo.EmissionDate = currTime;
                 // Self-produced codes are the ones where i is divisible by TEST_DATA.Length (11),
                 // that is i = 0, 11, 22 and so on. When all 11 products are found, they all belong
                 // to the first product. When fewer are found, they spread over several products.
                 if (i % TEST_DATA.Length == 0)
-                    posInfo.EmissionType = EmissionType.SELF_PRODUSED;
+                    posInfo.EmissionType = EmissionType.LOCAL;
                 else
-                    posInfo.EmissionType = EmissionType.FEDERAL_BUDGET;
+                    posInfo.EmissionType = EmissionType.FOREIGN;
                 posInfo.GTIN = gtin;
-                posInfo.MarkingType = MarkingType.NATURAL_PRODUCT;
+                posInfo.MarkingType = MarkingType.PRODUCT;
                 posInfo.OwnerInn = INN;
                 posInfo.ProductName = posName;
                 posInfo.Status = CISStatus.EMITTED;             // во время эмиссии продукт становится эмитированным

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Alnotor.Marcyronia.ISMP.ISMPModel;
 using Alnotor.Marcyronia.SUZ.SUZV3;
+using Alnotor.Marcyronia.SUZ.SUZV3.Model;
 using Alnotor.Warehouse;
 
 namespace Alnotor.Connectivity.Marcyronia
@@ -66,7 +67,7 @@ namespace Alnotor.Connectivity.Marcyronia
             // Milk keeps everything before the last "93", minus one more character for the
             // separator in front of it. If "93" is missing, LastIndexOf gives -1 and Substring
             // throws ArgumentOutOfRangeException.
-            if(ProductGroup.Milk == theGroup)
+            if(ProductGroup.milk == theGroup)
             {
                 // Молоко - до разделителя перед 93
                 return fullCis.Substring(0, fullCis.LastIndexOf("93") - 1);
@@ -83,16 +84,16 @@ namespace Alnotor.Connectivity.Marcyronia
         {
             switch(theGroup)
             {
-                case ProductGroup.Tobacco:              return "1";
-                case ProductGroup.Tires:                return "7";
-                case ProductGroup.Shoes:                return "8";
-                case ProductGroup.Linens:               return "9";
-                case ProductGroup.Lp:                   return "10";
-                case ProductGroup.Parfums:              return "11";
-                case ProductGroup.Photo:                return "12";
-                case ProductGroup.Water:                return "16";
-                case ProductGroup.Otp:                  return "18";
-                case ProductGroup.Milk:                 return "20";
+                case ProductGroup.tobacco:              return "1";
+                case ProductGroup.tires:                return "7";
+                case ProductGroup.shoes:                return "8";
+                case ProductGroup.linens:               return "9";
+                case ProductGroup.lp:                   return "10";
+                case ProductGroup.perfumery:              return "11";
+                case ProductGroup.photo:                return "12";
+                case ProductGroup.water:                return "16";
+                case ProductGroup.otp:                  return "18";
+                case ProductGroup.milk:                 return "20";
                 default:                                return null;
             }
         }
@@ -103,7 +104,7 @@ namespace Alnotor.Connectivity.Marcyronia
         /// </summary>
         public static string GetSampleCryptoTail(this ProductGroup theGroup)
         {
-            if(ProductGroup.Tobacco == theGroup)
+            if(ProductGroup.tobacco == theGroup)
             {
                 return "Q8Npdq/9TVTItp9Imn6WK9/aiw8cG7op8LPwU03vLPbn+G0dZNRQQu6cDqlCYQWPtBxY+3cqJgd2caC1VuStIg==";
             }
@@ -118,7 +119,7 @@ namespace Alnotor.Connectivity.Marcyronia
             // long.
             string rand = Guid.NewGuid().ToString().Replace("-", "").Substring(0, 13).ToLower();
 
-            if(ProductGroup.Milk == theGroup) {
+            if(ProductGroup.milk == theGroup) {
                 const int lenFront = 3;
                 return DEMO_STRING.Substring(0, lenFront) + rand.Substring(lenFront);
             }
@@ -129,12 +130,12 @@ namespace Alnotor.Connectivity.Marcyronia
 
         public static string CombineDemoCis(this ProductGroup theGroup, string gtin, string serialNumber, string currentTail)
         {
-            if (ProductGroup.Milk == theGroup)
+            if (ProductGroup.milk == theGroup)
             {
                 return "01" + gtin + "21" + serialNumber.Substring(0, 6) + "\u001D93demo";
             }
 
-            if (ProductGroup.Water == theGroup)
+            if (ProductGroup.water == theGroup)
             {
                 return "01" + gtin + "21" + serialNumber.Substring(0, 13) + "\u001D93demo";
             }
@@ -206,7 +207,7 @@ namespace Alnotor.Connectivity.Marcyronia
 
             switch (theGroup)
             {
-                case ProductGroup.Milk:
+                case ProductGroup.milk:
                     string expDate = getInvokeArg(EXPDATE, args);
                     string expDate72 = getInvokeArg(EXPDATE72, args);
 
@@ -245,7 +246,7 @@ namespace Alnotor.Connectivity.Marcyronia
 
                 // Water carries UsedInProduction but no dates. Every other group gets the general
                 // report, which has no UsedInProduction.
-                case ProductGroup.Water:
+                case ProductGroup.water:
                     return new UtilisationReportDtoWater() {
                         Sntins = sntins,
                         UsageType = usageType,

@@ -15,6 +15,15 @@ namespace Alnotor.Marcyronia
             return date.ToUniversalTime().ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'", CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// Reads a date written as FormatISMPDateTime writes it (ISO 8601), as local time (the marking connector's
+        /// tables, 017).
+        /// </summary>
+        public static DateTime ParseISMPDateTime(string date)
+        {
+            return DateTime.Parse(date, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind).ToLocalTime();
+        }
+
         public static string FormatShortDate(DateTime date)
         {
             return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);

@@ -25,14 +25,14 @@ namespace Alnotor.Connectivity.Marcyronia.DB
         {
             // A table name already registered in the shared environment is refused, so each
             // per-group table is opened here only once at a time.
-            if (Warehouse.Environment.Tables.FindByName(tableInfo.Name) != null)
+            if (Alnotor.Warehouse.Environment.Instance.Tables.FindByName(tableInfo.Name) != null)
             {
                 throw new InvalidOperationException("Таблица с именем " + tableInfo.Name + " уже существует в базе.");
             }
 
             // The file is created on first use, so a product group with no stored data still gets
             // an empty database.
-            SQLiteTableFile file = new SQLiteTableFile(GetSourceFileName(pg), SQLiteFile.OpenType.CreateIfNeeded, tableInfo);
+            SQLiteTableFile file = new SQLiteTableFile(GetSourceFileName(pg), SQLiteFile.OpenType.ReadWrite, tableInfo);
             try
             {
                 return tableCtor(file, tableInfo) as T;

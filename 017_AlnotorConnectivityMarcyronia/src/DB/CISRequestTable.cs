@@ -8,7 +8,6 @@ namespace Alnotor.Connectivity.Marcyronia.DB
     using Alnotor.Warehouse.SQLite.Queryable;
     using Alnotor.Marcyronia.ISMP.ISMPModel;
 
-    using Common.CommonModel.WarehouseCommand;
 
     using Alnotor.Marcyronia.General.GeneralModel;
 
@@ -77,7 +76,7 @@ namespace Alnotor.Connectivity.Marcyronia.DB
         {                                                      
             // Newest orders come first; the order depends on OrderDate being stored as an ISO 8601
             // string so that text order follows time order.
-            var query = "SELECT * FROM " + TableName + " WHERE OrderStatus <> '" + OrderStatus.Exported.ToString() + "' AND OrderStatus <> '" + OrderStatus.Closed.ToString() + "' ORDER BY OrderDate DESC";
+            var query = "SELECT * FROM " + TableName + " WHERE OrderStatus <> '" + OrderStatus.EXPORTED.ToString() + "' AND OrderStatus <> '" + OrderStatus.CLOSED.ToString() + "' ORDER BY OrderDate DESC";
             // Zero or a negative count means no limit.
             if (totalCount > 0)
             {

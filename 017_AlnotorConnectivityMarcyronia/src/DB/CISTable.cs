@@ -10,11 +10,9 @@ namespace Alnotor.Connectivity.Marcyronia.DB
     using Alnotor.Marcyronia;
     using Alnotor.Marcyronia.ISMP.ISMPModel;
 
-    using Common.CommonModel.WarehouseCommand;
 
     using Alnotor.Marcyronia.General.GeneralModel;
     using Alnotor.Marcyronia.General.GeneralModel.CISProduct;
-    using Alnotor.Marcyronia.General.ITRequest;
 
     /// <summary>
     /// Таблица кодов марок Честного Знака

@@ -16,15 +16,11 @@ namespace Alnotor.Connectivity.Marcyronia.DB
     using Alnotor.Marcyronia.ISMP;
     using Alnotor.Marcyronia.ISMP.ISMPModel;
 
-    using Common.CommonModel.WarehouseCommand;
 
-    using Common.Commands.Detail;
 
     using Alnotor.Marcyronia.General.GeneralModel;
     using Alnotor.Marcyronia.General.GeneralModel.CISProduct;
     using Alnotor.Marcyronia.General.GeneralModel.CISRequest;
-    using Alnotor.Marcyronia.General.ITRequest;
-    using Alnotor.Marcyronia.Exceptions;
 
     /// <summary>
     /// Класс для работы с внутренней базой данных
@@ -227,7 +223,7 @@ namespace Alnotor.Connectivity.Marcyronia.DB
                                     // This rethrow leaves the loop, and the outer catch rolls back
                                     // the whole batch and wraps the error in a
                                     // MarcyroniaException.
-                                    throw new EmergencyStateException(ex, Warehouse.Main.AppInstance.Folders.MainDataFolder, "d:\\zips");
+                                    throw new EmergencyStateException(ex, Alnotor.Warehouse.Main.AppInstance.Folders.MainDataFolder, "d:\\zips");
                                 }
                             }
                         }
@@ -470,7 +466,7 @@ namespace Alnotor.Connectivity.Marcyronia.DB
         /// <returns>переданный путь</returns>
         private string GetBackupFolderPath()
         {
-            string backupFolder = Path.Combine(Warehouse.PathConfiguration.DocumentBackupsPath, "ISMPInternalTableBackup");
+            string backupFolder = Path.Combine(Alnotor.Warehouse.PathConfiguration.DocumentBackupsPath, "ISMPInternalTableBackup");
             try
             {
                 if (!Directory.Exists(backupFolder))
@@ -482,7 +478,7 @@ namespace Alnotor.Connectivity.Marcyronia.DB
             {
                 // If the subfolder cannot be created, backups go straight into the main backup
                 // folder.
-                return Warehouse.PathConfiguration.DocumentBackupsPath;
+                return Alnotor.Warehouse.PathConfiguration.DocumentBackupsPath;
             }
 
             return backupFolder;

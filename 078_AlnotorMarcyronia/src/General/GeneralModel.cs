@@ -870,7 +870,11 @@ namespace Alnotor.Marcyronia.General.GeneralModel
         /// <summary>
         /// Дата приема
         /// </summary>
-        receivedAt
+        receivedAt,
+        /// <summary>
+        /// Дата изменения статуса (the marking connector's (017) remains list)
+        /// </summary>
+        statusChangeDate
     }
 
     /// <summary>
@@ -895,7 +899,9 @@ namespace Alnotor.Marcyronia.General.GeneralModel
     /// </summary>
     public enum OrderStatus
     {
-        CREATED, PENDING, DECLINED, APPROVED, READY, CLOSED
+        CREATED, PENDING, DECLINED, APPROVED, READY, CLOSED,
+        /// <summary>The marking connector's (017) local state of an order whose codes were all taken</summary>
+        EXPORTED
     }
 
     [JsonConverter(typeof(StringEnumSafeConvertor<PacksType>))]

@@ -130,7 +130,18 @@ namespace Alnotor
             /// <summary>
             /// The marking client's (078) notes on its sign-in and token steps: Information's value.
             /// </summary>
-            UserNotify = 2
+            UserNotify = 2,
+
+            /// <summary>
+            /// The marking connector's (017) kinds: E and Errors share Error's value, V, Everything, Log and
+            /// Performance Debug's.
+            /// </summary>
+            E = 0,
+            Errors = 0,
+            V = 3,
+            Everything = 3,
+            Log = 3,
+            Performance = 3
         }
 
         #region Public methods

@@ -441,6 +441,7 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3
         PRINTED,
         PRINTER_LOST,
         VERIFIED,
+        APPLIED, // the marking connector's (017) default usage
     }
 
     // as UtilisationReportDtoPhotoUsageType

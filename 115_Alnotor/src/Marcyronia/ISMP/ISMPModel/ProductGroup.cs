@@ -51,6 +51,11 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel
         bio,
         
         /// <summary>Антисептики</summary>
-        antiseptic
+        antiseptic,
+
+        /// <summary>The marking connector's (017) groups: no group (its tables' bare names), linens, photo goods</summary>
+        none,
+        linens,
+        photo
     }
 }

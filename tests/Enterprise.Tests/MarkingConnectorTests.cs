@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using Alnotor.Collections;
+using Alnotor.Connectivity;
+using Alnotor.Marcyronia.General.GeneralModel;
+using Alnotor.Marcyronia.ISMP;
+using Alnotor.Marcyronia.ISMP.ISMPModel;
+using Alnotor.Marcyronia.ISMP.ISMPModel.Documents;
+using Alnotor.Warehouse;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The marking connector add-in (017) read from the server's connectors book and called through its connectivity
+    /// manager, against the marking-services stand-in: a document's status is asked for and parsed into a row; a job
+    /// that needs the licence is refused while no licence names the marking system.
+    /// </summary>
+    public class MarkingConnectorTests : IClassFixture<MarkingServerFixture>
+    {
+        readonly MarkingServerFixture _server;
+
+        public MarkingConnectorTests(MarkingServerFixture server)
+        {
+            _server = server;
+        }
+
+        [Fact]
+        public void DocumentStatusComesBackThroughTheConnector_AndAnUnlicensedDocumentIsRefused()
+        {
+            // A participant's document, sent with 078's client; its code was never issued, so the check refuses it.
+            var ismp = new ISMPServiceBase { BaseUrl = _server.Url, CertificateThumb = _server.Thumbprint, DefaultPG = ProductGroup.shoes };
+            string id = ismp.SendDocument(new DocumentCirculationIn
+            {
+                ParticipantInn = "7700000001", OwnerInn = "7700000001", ProducerInn = "7700000001",
+                ProductionDate = new DateTime(2024, 5, 1), ProductionType = ProductionType.OWN_PRODUCTION,
+                Products = new[] { new DocumentCirculationInProduct { UitCode = "0104601234567893215NotIssued", TNvedCode = "6403" } }
+            });
+
+            var connectors = (ConnectorCollection)SqlServerConnectorTests.ServerSerializerWithAddIns().Deserialize(
+                "<ConnectorCollection count=\"1\"><MarcyroniaConnector id=\"marking\" enabled=\"True\" emulator=\"False\" " +
+                "iSMPConnectionUrl=\"" + _server.Url + "\" iSMPCertificateThumb=\"" + _server.Thumbprint + "\" productGroup=\"shoes\" /></ConnectorCollection>");
+            var manager = new ConnectivityManager();
+            manager.Connectors.Add(connectors.FindById("marking"));
+            manager.InitializeAllConnectors(true);
+            for (int i = 0; i < 100 && manager.Initializing; i++) Thread.Sleep(50);
+
+            Func<InvokeResult> status = () => (InvokeResult)manager.InvokeMethod("marking:ПолучитьСтатусДокумента", new object[] { new InvokeArgs { ["DocId"] = id } });
+            var sw = Stopwatch.StartNew();
+            InvokeResult result = status();
+            while ((string)((Row)result["DocInfo"])["DocumentStatus"] == "IN_PROGRESS" && sw.ElapsedMilliseconds < 10000)
+            {
+                Thread.Sleep(100);
+                result = status();
+            }
+            Assert.True((bool)result.Result);
+            var row = (Row)result["DocInfo"];
+            Assert.Equal(id, row["Number"]);
+            Assert.Equal("LP_INTRODUCE_GOODS", row["DocumentType"]);
+            Assert.Equal("CHECKED_NOT_OK", row["DocumentStatus"]);
+
+            var refused = (InvokeResult)manager.InvokeMethod("marking:ВвестиВОборот", new object[] { new InvokeArgs { ["INN"] = "7700000001" } });
+            Assert.False((bool)refused.Result);
+            Assert.True(refused.IsDemo);
+        }
+    }
+}
