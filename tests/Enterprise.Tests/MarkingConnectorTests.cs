@@ -14,8 +14,9 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The marking connector add-in (017) read from the server's connectors book and called through its connectivity
-    /// manager, against the marking-services stand-in: a document's status is asked for and parsed into a row; a job
-    /// that needs the licence is refused while no licence names the marking system.
+    /// manager, against the marking-services stand-in: a document's status is asked for and parsed into a row; a
+    /// participant the services cannot sign in gets the error back; a job that needs the licence is refused while no
+    /// licence names the marking system.
     /// </summary>
     public class MarkingConnectorTests : IClassFixture<MarkingServerFixture>
     {
@@ -39,10 +40,13 @@ namespace Enterprise.Tests
             });
 
             var connectors = (ConnectorCollection)SqlServerConnectorTests.ServerSerializerWithAddIns().Deserialize(
-                "<ConnectorCollection count=\"1\"><MarcyroniaConnector id=\"marking\" enabled=\"True\" emulator=\"False\" " +
-                "iSMPConnectionUrl=\"" + _server.Url + "\" iSMPCertificateThumb=\"" + _server.Thumbprint + "\" productGroup=\"shoes\" /></ConnectorCollection>");
+                "<ConnectorCollection count=\"2\"><MarcyroniaConnector id=\"marking\" enabled=\"True\" emulator=\"False\" " +
+                "iSMPConnectionUrl=\"" + _server.Url + "\" iSMPCertificateThumb=\"" + _server.Thumbprint + "\" productGroup=\"shoes\" />" +
+                "<MarcyroniaConnector id=\"stranger\" enabled=\"True\" emulator=\"False\" iSMPConnectionUrl=\"" + _server.Url + "\" " +
+                "iSMPCertificateThumb=\"00112233445566778899AABBCCDDEEFF00112233\" productGroup=\"shoes\" /></ConnectorCollection>");
             var manager = new ConnectivityManager();
             manager.Connectors.Add(connectors.FindById("marking"));
+            manager.Connectors.Add(connectors.FindById("stranger"));
             manager.InitializeAllConnectors(true);
             for (int i = 0; i < 100 && manager.Initializing; i++) Thread.Sleep(50);
 
@@ -59,6 +63,11 @@ namespace Enterprise.Tests
             Assert.Equal(id, row["Number"]);
             Assert.Equal("LP_INTRODUCE_GOODS", row["DocumentType"]);
             Assert.Equal("CHECKED_NOT_OK", row["DocumentStatus"]);
+
+            // A participant whose certificate is not in the store cannot sign in: the signer's error comes back in the result.
+            var stranger = (InvokeResult)manager.InvokeMethod("stranger:ПолучитьСтатусДокумента", new object[] { new InvokeArgs { ["DocId"] = id } });
+            Assert.False((bool)stranger.Result);
+            Assert.Equal("Сертификат с отпечатком 00112233445566778899AABBCCDDEEFF00112233 не найден среди личных сертификатов.", (string)stranger["Error"]);
 
             var refused = (InvokeResult)manager.InvokeMethod("marking:ВвестиВОборот", new object[] { new InvokeArgs { ["INN"] = "7700000001" } });
             Assert.False((bool)refused.Result);
