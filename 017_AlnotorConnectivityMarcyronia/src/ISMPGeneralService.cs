@@ -88,6 +88,9 @@ namespace Alnotor.Connectivity.Marcyronia
             document.OrderId = _suz.SendOrder(order).OrderId;
         }
 
+        /// <summary>
+        /// The pool of each ordered GTIN as SUZ v2 reports it (by order and GTIN).
+        /// </summary>
         public IList<SUZPoolStatus> UpdateCISOrderStatus(IList<CISOrderDocument> docs)
         {
             var result = new List<SUZPoolStatus>();
@@ -95,9 +98,12 @@ namespace Alnotor.Connectivity.Marcyronia
             {
                 foreach (var product in doc.Products)
                 {
-                    var ps = new SUZPoolStatus { OrderId = doc.OrderId, OrderLineId = product.GTIN };
-                    _suz.UpdateCISPoolStatus(ref ps);
-                    result.Add(ps);
+                    var status = _suz.GetICArrayStatus(doc.OrderId, product.GTIN);
+                    result.Add(new SUZPoolStatus
+                    {
+                        OrderId = doc.OrderId, GTIN = product.GTIN, TotalCount = status.Quantity, LeftCount = status.Left,
+                        Status = status.Status.ToString(), RejectionReason = status.RejectionReason
+                    });
                 }
             }
             return result;
@@ -187,14 +193,14 @@ namespace Alnotor.Connectivity.Marcyronia
         }
 
         /// <summary>
-        /// Takes from SUZ the codes left in each ready pool.
+        /// Takes from SUZ the codes left in each ready pool (by order and GTIN, as UpdateCISOrderStatus reads them).
         /// </summary>
         public IList<string> EmitCIS(IList<SUZPoolStatus> pool, string emergencyStateId)
         {
             var codes = new List<string>();
             foreach (var ps in pool.Where(p => p.IsReady && p.LeftCount > 0))
             {
-                var emitted = _suz.EmitCIS(ps.OrderId, ps.OrderLineId, ps.LeftCount);
+                var emitted = _suz.GetICFromOrder(ps.OrderId, ps.GTIN, ps.LeftCount);
                 ps.EmittedCodes = emitted;
                 codes.AddRange(emitted);
             }
