@@ -1,4 +1,5 @@
-// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+// Written from its callers (066's entities, migrations and seed initializer; 001's CydaLix exchange tasks, which
+// derive from it): only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,17 +13,33 @@ namespace MelleVia.KIZ.DB
     /// <summary>A task of the GS1 portal exchange for some models.</summary>
     public class GS1ExchangeTask
     {
+        public enum Types { Import }
+
+        public enum Statuses { None, Requested, Completed }
+
         [Key]
         public int ID { get; set; }
 
         [MaxLength(70)]
         public string CrownId { get; set; }
 
-        public DateTime CreatedDate { get; set; }
+        [Column("CreatedDate")]
+        public DateTime CreationTime { get; set; }
 
-        public int Type { get; set; }
+        public Types Type { get; set; }
 
-        public int State { get; set; }
+        [Column("State")]
+        public Statuses Status { get; set; }
+
+        /// <summary>The file the portal makes for the task; the add-in keeps it with its tasks, not in the database.</summary>
+        [NotMapped]
+        public string FileName { get; set; }
+
+        [NotMapped]
+        public bool Canceled { get; set; }
+
+        [NotMapped]
+        public int NumberOfAttempts { get; set; }
 
         public bool IsError { get; set; }
 

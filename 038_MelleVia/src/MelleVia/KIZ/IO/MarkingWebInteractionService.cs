@@ -223,6 +223,17 @@ namespace MelleVia.KIZ.IO {
 			return result;
 		}
 
+		/// <summary>
+		/// Written from its caller (001's KIZExchangeService): the KIZ's track history, signed in and read page by page as
+		/// the other lists are.
+		/// </summary>
+		public List<KIZTrackInfo> GetKIZTrackInfo(ref string cerThumbprint, string kiz, ILog log, Action<double> progressInPercent) {
+			CertificateHelper.GetCerteficate(ref cerThumbprint);
+			var cert = cerThumbprint;
+			TryLogin(cert, log);
+			return GetList<KIZTrackInfo>(cert, "https://alpha.cibp-marcyronia.ru/v2/cises/" + Uri.EscapeDataString(kiz) + "/history/?page={0}&count={1}", log, progressInPercent);
+		}
+
 		private T GetObject<T>(string cerThumbprint, string url, ILog log) {
 			var result = default(T);
 			GetWebClient(delegate(WebClientEx client) {
