@@ -22,11 +22,12 @@ namespace Enterprise.Tests
             return port;
         }
 
-        internal static string Send(string url, string body, string soapAction)
+        internal static string Send(string url, string body, string soapAction, Action<HttpWebRequest> prepare = null)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Proxy = null;
             request.Timeout = 60000;
+            prepare?.Invoke(request);
             if (body != null)
             {
                 request.Method = "POST";

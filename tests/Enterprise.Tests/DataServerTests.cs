@@ -17,10 +17,11 @@ namespace Enterprise.Tests
     {
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
 
-        [Fact]
-        public void DebugServesDataStorageWhichAnswersOnceInitialized()
+        // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
+        // one document type, and the given files), waits for its page and initializes the service with the database.
+        static Process StartServer(out string root, out string url, out AppInstanceSettings settings, params string[] serverFiles)
         {
-            string root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
+            root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
@@ -32,9 +33,15 @@ namespace Enterprise.Tests
                 "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
             string database = Path.Combine(root, "db");
             Directory.CreateDirectory(Path.Combine(database, "Server"));
+            for (int i = 0; i < serverFiles.Length; i += 2)
+            {
+                string file = Path.Combine(database, "Server", serverFiles[i]);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, serverFiles[i + 1]);
+            }
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
-            AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
+            settings = AppInstanceSettings.CreateNewForLocalDB();
             AppInstanceSettings.SaveSettings(settings, database);
             var configuration = new Alnotor.Warehouse.Environment();
             configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
@@ -49,30 +56,46 @@ namespace Enterprise.Tests
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             var server = Process.Start(psi);
+            string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
+            url = baseUrl + "DataStorage.asmx";
+            string info = null;
+            for (int i = 0; i < 60 && info == null; i++)
+            {
+                try { info = CassiniTests.Send(baseUrl, null, null); }
+                catch (WebException) { Thread.Sleep(500); }
+            }
+            Assert.Contains("Сервер Драйвер 1С ПРОФ", info);
+
+            var client = new Alnotor.DataStorage { Url = url, Proxy = null };
+            var refused = Assert.ThrowsAny<Exception>(() => client.CheckConnection(null));
+            Assert.Contains("InitializeService", refused.Message);
+
+            var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
+            string answer = CassiniTests.Send(url, string.Format(Soap,
+                "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" +
+                System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance></InitializeService>"),
+                "\"http://alnotor.ru/EasyWarehouse/InitializeService\"");
+            Assert.Contains("InitializeServiceResponse", answer);
+            return server;
+        }
+
+        static void Stop(Process server, string root)
+        {
+            server.Kill();
+            server.WaitForExit(10000);
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        [Fact]
+        public void DebugServesDataStorageWhichAnswersOnceInitialized()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
             try
             {
-                string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
-                string info = null;
-                for (int i = 0; i < 60 && info == null; i++)
-                {
-                    try { info = CassiniTests.Send(baseUrl, null, null); }
-                    catch (WebException) { Thread.Sleep(500); }
-                }
-                Assert.Contains("Сервер Драйвер 1С ПРОФ", info);
-
-                var client = new Alnotor.DataStorage();
-                client.Url = baseUrl + "DataStorage.asmx";
-                client.Proxy = null;
-                var refused = Assert.ThrowsAny<Exception>(() => client.CheckConnection(null));
-                Assert.Contains("InitializeService", refused.Message);
-
-                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
-                string answer = CassiniTests.Send(client.Url, string.Format(Soap,
-                    "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" +
-                    System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance></InitializeService>"),
-                    "\"http://alnotor.ru/EasyWarehouse/InitializeService\"");
-                Assert.Contains("InitializeServiceResponse", answer);
-
+                var client = new Alnotor.DataStorage { Url = url, Proxy = null };
                 Assert.True(client.CheckConnection(null));
                 Assert.Contains("Приход", client.GetEnvironment(null));
 
@@ -114,12 +137,47 @@ namespace Enterprise.Tests
                 storekeeper.ClientAuth.SetCredentials("Кладовщик", "2718");
                 Assert.Contains("Приход", storekeeper.GetEnvironment(null));
                 Assert.False(storekeeper.ClientAuth.UnauthorizedLastTime);
+
+                // A terminal behind a proxy (X-Forwarded-For) that keeps giving a wrong password is banned after ten
+                // refusals: its address joins the black list and even the right password is refused from it.
+                Func<string, string, string> signIn = (address, password) =>
+                {
+                    var auth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                    auth.SetCredentials("Кладовщик", password);
+                    return CassiniTests.Send(client.Url, string.Format(Soap, "<GetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"/>"),
+                        "\"http://alnotor.ru/EasyWarehouse/GetEnvironment\"", r => { r.Headers["X-Forwarded-For"] = address; auth.Request(r); });
+                };
+                for (int i = 0; i < 11; i++)
+                    Assert.StartsWith("Unauthorized", signIn("10.9.9.9", "1234"));
+                Assert.StartsWith("Forbidden", signIn("10.9.9.9", "1234"));
+                Assert.StartsWith("Forbidden", signIn("10.9.9.9", "2718"));
+                Assert.Contains("Приход", signIn("10.9.9.8", "2718"));
             }
             finally
             {
-                server.Kill();
-                server.WaitForExit(10000);
-                try { Directory.Delete(root, true); } catch { }
+                Stop(server, root);
+            }
+        }
+
+        // The IP black list (Server/blacklist.dat of the database's data folder, db/Server): a request from a listed address, as the proxy in
+        // front of the server names it, is refused with 403 whatever it asks; other addresses are served.
+        [Fact]
+        public void BlackListedAddressIsRefused()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, "Server/blacklist.dat", "10.20.30.40\n10.1.0.0/16");
+            try
+            {
+                string request = string.Format(Soap, "<GetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"/>");
+                string action = "\"http://alnotor.ru/EasyWarehouse/GetEnvironment\"";
+                Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.40"));
+                Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.1.2.3"));
+                Assert.Contains("Приход", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.41"));
+            }
+            finally
+            {
+                Stop(server, root);
             }
         }
     }

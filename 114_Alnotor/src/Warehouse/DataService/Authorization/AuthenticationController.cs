@@ -4,6 +4,7 @@ using Alnotor.Infrastructure;
 using System.IO;
 using Alnotor.Warehouse.DataService.Authorization;
 using Alnotor.Common;
+using Alnotor.Warehouse.DataService.Authorization.IPFilter;
 
 namespace Alnotor.Warehouse.DataService.Authorization
 {
@@ -69,6 +70,14 @@ namespace Alnotor.Warehouse.DataService.Authorization
       if (StorageSource.IsInitialized == false)
       {
         SetResponseServiceUnavailable();
+        return;
+      }
+      #endregion
+
+      #region IP filter
+      if (IPFilterService.Instance.IsBlockedIP(RequestSource))
+      {
+        Response = AuthResponse.Create_Forbidden();
         return;
       }
       #endregion
@@ -233,7 +242,7 @@ namespace Alnotor.Warehouse.DataService.Authorization
       }
       else
       {
-        SetResponseUnathorized();
+        Response = IPFilterService.Instance.ProcessBadAuth(RequestSource, AuthType.LoginPass, authParser.Password, authParser.Login);
       }
       #endregion
     }
