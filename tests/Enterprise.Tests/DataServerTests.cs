@@ -18,8 +18,9 @@ namespace Enterprise.Tests
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
 
         // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
-        // one document type, and the given files), waits for its page and initializes the service with the database.
-        static Process StartServer(out string root, out string url, out AppInstanceSettings settings, params string[] serverFiles)
+        // one document type, its settings as configure leaves them, and the given files, named from the database folder),
+        // waits for its page and initializes the service with the database.
+        static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
         {
             root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
@@ -33,15 +34,16 @@ namespace Enterprise.Tests
                 "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
             string database = Path.Combine(root, "db");
             Directory.CreateDirectory(Path.Combine(database, "Server"));
-            for (int i = 0; i < serverFiles.Length; i += 2)
+            for (int i = 0; i < files.Length; i += 2)
             {
-                string file = Path.Combine(database, "Server", serverFiles[i]);
+                string file = Path.Combine(database, files[i]);
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
-                File.WriteAllText(file, serverFiles[i + 1]);
+                File.WriteAllText(file, files[i + 1]);
             }
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
             settings = AppInstanceSettings.CreateNewForLocalDB();
+            configure?.Invoke(settings);
             AppInstanceSettings.SaveSettings(settings, database);
             var configuration = new Alnotor.Warehouse.Environment();
             configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
@@ -166,7 +168,7 @@ namespace Enterprise.Tests
         {
             string root, url;
             AppInstanceSettings settings;
-            var server = StartServer(out root, out url, out settings, "Server/blacklist.dat", "10.20.30.40\n10.1.0.0/16");
+            var server = StartServer(out root, out url, out settings, null, "Server/Server/blacklist.dat", "10.20.30.40\n10.1.0.0/16");
             try
             {
                 string request = string.Format(Soap, "<GetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"/>");
@@ -174,6 +176,34 @@ namespace Enterprise.Tests
                 Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.40"));
                 Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.1.2.3"));
                 Assert.Contains("Приход", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.41"));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
+        // A background job of the settings (ScheduledJobId_1, ScheduledJobMethod_1): the server's scheduler, started
+        // with the database, runs ZipBackupsJob on its first round (30 s after the start), which packs the document
+        // backups of days gone by into a zip and deletes them.
+        [Fact]
+        public void ZipBackupsJobRunsOnItsSchedule()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, s =>
+            {
+                s.SetValue("ScheduledJobId_1", "zip");
+                s.SetValue("ScheduledJobMethod_1", "ZipBackupsJob.ZipBackups");
+            }, "Backup/doc-1.xml", "<Document/>");
+            try
+            {
+                string backups = Path.Combine(root, "db", "Backup");
+                File.SetLastWriteTime(Path.Combine(backups, "doc-1.xml"), DateTime.Now.AddDays(-3));
+                for (int i = 0; i < 120 && File.Exists(Path.Combine(backups, "doc-1.xml")); i++)
+                    Thread.Sleep(500);
+                Assert.False(File.Exists(Path.Combine(backups, "doc-1.xml")));
+                Assert.Single(Directory.GetFiles(backups, "Backup_*.zip"));
             }
             finally
             {
