@@ -210,5 +210,60 @@ namespace Enterprise.Tests
                 Stop(server, root);
             }
         }
+
+        // A cabinet of one file, stored without compression (the form the installer's cabinets are read in).
+        static void WriteCabinet(string path, string name, byte[] content)
+        {
+            const int Block = 32768;
+            byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(name + "\0");
+            int blocks = (content.Length + Block - 1) / Block, coffFiles = 36 + 8, coffData = coffFiles + 16 + nameBytes.Length;
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(System.Text.Encoding.ASCII.GetBytes("MSCF")); w.Write(0); w.Write(coffData + blocks * 8 + content.Length); w.Write(0); w.Write(coffFiles); w.Write(0);
+                w.Write((byte)3); w.Write((byte)1); w.Write((ushort)1); w.Write((ushort)1); w.Write(0); w.Write((ushort)0);
+                w.Write(coffData); w.Write((ushort)blocks); w.Write((ushort)0);
+                w.Write(content.Length); w.Write(0); w.Write((ushort)0); w.Write(0); w.Write((ushort)0x20); w.Write(nameBytes);
+                for (int i = 0; i < content.Length; i += Block)
+                {
+                    int n = Math.Min(Block, content.Length - i);
+                    w.Write(0); w.Write((ushort)n); w.Write((ushort)n); w.Write(content, i, n);
+                }
+            }
+        }
+
+        // UpdateService: the database's "Client Installer" folder names its cabinet in install20.ini; the version of the
+        // Alnotor.Compact.Core.dll in it is the client version a terminal's update check (IsMainUpdate) compares with
+        // its own, and PrepareMainUpdate packs the cabinet's files into a zip under the database folder.
+        [Fact]
+        public void UpdateServiceFindsTheClientInItsCabinet()
+        {
+            string core = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Alnotor.Compact.Core.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(core));
+            var parameters = new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = core };
+            Assert.False(System.CodeDom.Compiler.CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyInformationalVersion(\"2.5.0.0\")] class C { }").Errors.HasErrors);
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Client Installer/install20.ini", "[App]\nCabFiles=client.cab\n");
+            try
+            {
+                WriteCabinet(Path.Combine(root, "db", "Client Installer", "client.cab"), "Alnotor.Compact.Core.dll", File.ReadAllBytes(core));
+                string update = url.Replace("DataStorage.asmx", "UpdateService.asmx");
+                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = Path.Combine(root, "db") };
+                Func<string, string, string> call = (method, arguments) => CassiniTests.Send(update, string.Format(Soap,
+                    "<" + method + " xmlns=\"http://alnotor.ru/EasyWarehouse\">" + arguments + "</" + method + ">"), "\"http://alnotor.ru/EasyWarehouse/" + method + "\"");
+                call("InitializeService", "<strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance>");
+                Assert.Contains("<IsMainUpdateResult>true<", call("IsMainUpdate", "<strVersionClient>2.4</strVersionClient>"));
+                Assert.Contains("<IsMainUpdateResult>false<", call("IsMainUpdate", "<strVersionClient>2.5.0.0</strVersionClient>"));
+                string answer = call("PrepareMainUpdate", "");
+                string zip = answer.Substring(answer.IndexOf("<PrepareMainUpdateResult>") + 25);
+                zip = Path.Combine(root, "db") + zip.Substring(0, zip.IndexOf('<'));
+                Assert.Contains("Alnotor.Compact.Core.dll", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(zip)));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
     }
 }
