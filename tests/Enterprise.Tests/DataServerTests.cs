@@ -100,6 +100,7 @@ namespace Enterprise.Tests
                 var client = new Alnotor.DataStorage { Url = url, Proxy = null };
                 Assert.True(client.CheckConnection(null));
                 Assert.Contains("Приход", client.GetEnvironment(null));
+                Assert.Null(client.Authenticate("Кладовщик", "2718", null, null, false));
 
                 var documents = new Alnotor.Warehouse.DocumentCollection();
                 documents.Add(new Alnotor.Warehouse.Document { Id = "doc-1", Name = "Поступление 1", DocumentTypeName = "Приход", WarehouseId = "1" });
@@ -139,6 +140,13 @@ namespace Enterprise.Tests
                 storekeeper.ClientAuth.SetCredentials("Кладовщик", "2718");
                 Assert.Contains("Приход", storekeeper.GetEnvironment(null));
                 Assert.False(storekeeper.ClientAuth.UnauthorizedLastTime);
+                // Authenticate (the 1C connector's Login) answers the token the user signed in with; a client that
+                // carries only that token (the connector's LoginByToken) is let through.
+                string token = storekeeper.Authenticate("Кладовщик", "2718", null, null, false);
+                var byToken = new Alnotor.DataStorage { Url = client.Url, Proxy = null };
+                byToken.ClientAuth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                byToken.ClientAuth.SetToken("Кладовщик", token);
+                Assert.Contains("Приход", byToken.GetEnvironment(null));
 
                 // A terminal behind a proxy (X-Forwarded-For) that keeps giving a wrong password is banned after ten
                 // refusals: its address joins the black list and even the right password is refused from it.

@@ -104,6 +104,20 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// Signs a client in (the 1C connector's Login, IUserAuthenticateClient): the authentication module has already
+		/// checked the login and password the request carries and refused a wrong one; the answer is the access token
+		/// the user now holds (the identity the module gives a signed-in user), or null when the database asks for none.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Operator)]
+		[AuthorizationPermit(RoleUserGroup.Administrator)]
+		[AuthorizationPermit(RoleUserGroup.DatabaseManager)]
+		public string Authenticate(string login, string password, string authMethodName, object[] authMethodArgs, bool savePermanently)
+		{
+			return new SettingsWarper().UseAuth() ? User.Identity.Name : null;
+		}
+
+		/// <summary>
 		/// Whether the "processMessages" setting asks for the entry and exit of each call in the log.
 		/// </summary>
 		static bool ProcessMessages
