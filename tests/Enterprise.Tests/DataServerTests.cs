@@ -273,5 +273,42 @@ namespace Enterprise.Tests
                 Stop(server, root);
             }
         }
+
+        // 115's StorageConnector (the 1C add-in) on a database in data-server mode (settings Mode Server, the data
+        // service's port): selecting it by id, the connector talks to the running data server over SOAP (its
+        // ServerExchangeHelper through the Alnotor.Infrastructure client at GetDataServerAddress); a document 1C uploads
+        // is kept by the server and read back through it.
+        [Fact]
+        public void StorageConnectorInServerModeKeepsADocumentOnTheDataServer()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = "1C server test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                StorageConnectorTests.Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                var document = (Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "CreateDocument");
+                document.Id = "doc-s";
+                document.Name = "Приход с сервера";
+                document.DocumentTypeName = "Приход";
+                document.WarehouseId = "1";
+                StorageConnectorTests.Invoke(connector, "ВыгрузитьДокумент", document);
+
+                Assert.Contains("Приход с сервера", new Alnotor.DataStorage { Url = url, Proxy = null }.GetDocumentById("doc-s"));
+                Assert.Equal("Приход с сервера", ((Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "GetDocument", "doc-s")).Name);
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+            }
+        }
     }
 }

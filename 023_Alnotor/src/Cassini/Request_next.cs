@@ -365,6 +365,12 @@ namespace Cassini
                     _path = _host.NormalizedVirtualPath + _path.Substring(index + 1);
                 }
             }
+            else
+            {
+                // The application path keeps the host's spelling: clients write it in another case
+                // ("/ZalvaVik/"), which Windows' ASP.NET matches and Mono's does not.
+                _path = _host.NormalizedVirtualPath + _path.Substring(_host.NormalizedVirtualPath.Length);
+            }
             
             int qmi = _path.LastIndexOf('.');
             int si = _path.LastIndexOf('/');

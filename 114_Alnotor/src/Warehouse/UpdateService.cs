@@ -20,6 +20,9 @@ using System.Globalization;
 
 namespace Alnotor.Warehouse
 {
+	// The desktop's version reader: Alnotor.FileVersionInfo (128, built in Alnotor.Common) is the handheld's, over coredll.
+	using FileVersionInfo = System.Diagnostics.FileVersionInfo;
+
 	/// <summary>
 	/// Сводное описание для UpdateService
 	/// </summary>
