@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Alnotor.Infrastructure;
@@ -307,6 +308,33 @@ namespace Enterprise.Tests
             finally
             {
                 new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+            }
+        }
+
+        // A terminal hands in a finished document (SetDocumentFromTerminal): the licence of its device is checked, and
+        // with no licence the server keeps the demo cut of it, its first three lines.
+        [Fact]
+        public void UnlicensedTerminalsDocumentIsCutToThreeLines()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            try
+            {
+                var document = new Alnotor.Warehouse.Document { Id = "doc-t", Name = "С терминала", DocumentTypeName = "Приход", WarehouseId = "1", DeviceId = "terminal-1" };
+                for (int i = 1; i <= 5; i++)
+                    document.CurrentItems.Add(new Alnotor.Warehouse.DocumentItem { ProductId = "p-" + i });
+                Assert.Contains("<SetDocumentFromTerminalResult>true<", CassiniTests.Send(url, string.Format(Soap,
+                    "<SetDocumentFromTerminal xmlns=\"http://alnotor.ru/EasyWarehouse\"><strDocument>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(document)) + "</strDocument></SetDocumentFromTerminal>"),
+                    "\"http://alnotor.ru/EasyWarehouse/SetDocumentFromTerminal\""));
+                var kept = (Alnotor.Warehouse.Document)Alnotor.Warehouse.WarehouseModel.Serializer.Deserialize(
+                    new Alnotor.DataStorage { Url = url, Proxy = null }.GetDocumentById("doc-t"));
+                Assert.Equal(new[] { "p-1", "p-2", "p-3" }, kept.CurrentItems.Cast<Alnotor.Warehouse.DocumentItem>().Select(item => item.ProductId));
+            }
+            finally
+            {
                 Stop(server, root);
             }
         }
