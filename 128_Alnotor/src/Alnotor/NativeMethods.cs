@@ -145,6 +145,19 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool GetDiskFreeSpaceEx(string lpDirectoryName, ref ulong lpFreeBytesAvailableToCaller, ref ulong lpTotalNumberOfBytes, ref ulong lpTotalNumberOfFreeBytes);
 
+        // The handheld client's forms (154's FormControl and FormsControlExtnesions): key timing, window checks and the
+        // screen's vertical DPI.
+        public const int LOGPIXELSY = 90;
+
+        [DllImport("coredll.dll")]
+        public static extern uint GetTickCount();
+
+        [DllImport("coredll.dll")]
+        public static extern int IsWindow(IntPtr hWnd);
+
+        [DllImport("coredll.dll")]
+        public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
+
         public enum TCP_TABLE_CLASS
         {
             TCP_TABLE_BASIC_LISTENER,

@@ -15,8 +15,8 @@ namespace Alnotor.CompactForms
 		/// </summary>
 		public bool Top, Left, Right, Bottom;
 		
-		private Control control;
-		private Control parentControl = null;
+		private System.Windows.Forms.Control control;
+		private System.Windows.Forms.Control parentControl = null;
 		// исходный размер родителя
 		private Size parentOldSize;
 		// исходные положение и размер контрола
@@ -37,7 +37,7 @@ namespace Alnotor.CompactForms
 		//свойство Control
 		//при установке контроллер подписывается на смену родителя
 		//контрола и таким образом знает, с каким контролом работать
-		public Control Control{
+		public System.Windows.Forms.Control Control{
 			get{ return control;}
 			set{
 				// Handlers are detached from the previous control first, so reassigning never

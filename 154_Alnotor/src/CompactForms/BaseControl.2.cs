@@ -104,8 +104,6 @@ namespace Alnotor.CompactForms
 
     public delegate void TextChangedEventHandler(Object sender, TextChangedEventExArgs ea);
 
-    public delegate void CancelEventHandler(object sender, CancelEventArgs e);
-
     public delegate void CheckChangedEventHandler(object sender, bool isChecked);
 
     public delegate ITextMarkup GetMarkuperDelegate();

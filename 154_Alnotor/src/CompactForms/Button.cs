@@ -5,5 +5,12 @@ namespace Alnotor.CompactForms
 	/// </summary>
 	public class Button : System.Windows.Forms.Button
 	{
+		/// <summary>
+		/// Gives the button the width its text needs (FormControl.CalcSystemButtons then fits the row to the form).
+		/// </summary>
+		public void RecalcSizeOfSystemButtonsDependingOnText()
+		{
+			Width = GetPreferredSize(System.Drawing.Size.Empty).Width;
+		}
 	}
 }

@@ -29,4 +29,5 @@ namespace Alnotor.CompactForms
 
     }
 
+    public delegate void CancelEventHandler(object sender, CancelEventArgs e);
 }

@@ -164,7 +164,7 @@ namespace Alnotor.CompactForms
 			else {
 				base.OnPaint (e);
 
-				Control focused = FindFocusedControl();
+				System.Windows.Forms.Control focused = FindFocusedControl();
 				// Only direct children are scanned, so a focused TextBox inside a panel gets no
 				// frame.
 				if (focused is TextBox || focused is BarcodeScanner)
@@ -173,7 +173,7 @@ namespace Alnotor.CompactForms
 			}
 		}
 
-		private Control FindFocusedControl() {
+		private System.Windows.Forms.Control FindFocusedControl() {
 			for (int i=0; i < Controls.Count; i++) {
 				if (Controls[i].Focused)
 					return Controls[i];

@@ -99,7 +99,7 @@ namespace Alnotor.CompactForms
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            foreach (Control con in this.Controls)
+            foreach (System.Windows.Forms.Control con in this.Controls)
             {
                 if (con.Visible && con is TextBox && ((TextBox)con).ContentError)
                 {
@@ -109,7 +109,7 @@ namespace Alnotor.CompactForms
 
             if (FormStyle.CurrentStyle.AutoFocusBorder)
             {
-                Control focusedControl = FindFocusedControl();
+                System.Windows.Forms.Control focusedControl = FindFocusedControl();
                 if (focusedControl is TextBox || focusedControl is BarcodeScanner)
                 {
                     if (!(focusedControl is TextBox && ((TextBox)focusedControl).ContentError))
@@ -228,9 +228,9 @@ namespace Alnotor.CompactForms
             }
         }
 
-        private void InvalidateChild(Control c)
+        private void InvalidateChild(System.Windows.Forms.Control c)
         {
-            foreach (Control ctrl in c.Controls)
+            foreach (System.Windows.Forms.Control ctrl in c.Controls)
             {
                 ctrl.Invalidate();
                 InvalidateChild(ctrl);
@@ -240,7 +240,7 @@ namespace Alnotor.CompactForms
         /// <summary>
         /// Only direct children are checked, so focus inside a nested container finds nothing.
         /// </summary>
-        private Control FindFocusedControl()
+        private System.Windows.Forms.Control FindFocusedControl()
         {
             for (int i = 0; i < this.Controls.Count; i++)
             {
@@ -470,7 +470,7 @@ namespace Alnotor.CompactForms
         {
             get
             {
-                Control parent = this.Parent;
+                System.Windows.Forms.Control parent = this.Parent;
                 // Walks up to the nearest Form and returns null if there is none.
                 while (parent != null)
                 {
@@ -744,7 +744,7 @@ namespace Alnotor.CompactForms
             {
                 do
                 {
-                    this.Controls.Remove((Control)_listLabels[0].Value);
+                    this.Controls.Remove(_listLabels[0].Value);
                     caller = _listLabels[0].Key;
                     _listLabels.RemoveAt(0);
                 } while (caller != objCaller);
@@ -814,7 +814,7 @@ namespace Alnotor.CompactForms
                 return;
             try
             {
-                Control ctrl = Control.FromHandle(ptr);
+                System.Windows.Forms.Control ctrl = System.Windows.Forms.Control.FromHandle(ptr);
                 if (ctrl != null)
                     ctrl.Focus();
             }

@@ -192,7 +192,7 @@ namespace Alnotor.CompactForms
                 ownerForm = form;
         }
 
-        private static Control InvokeTarget
+        private static System.Windows.Forms.Control InvokeTarget
         {
             get
             {
@@ -204,7 +204,7 @@ namespace Alnotor.CompactForms
         /// <summary>Runs the delegate on the owner window's thread and waits for it (at once when there is no window).</summary>
         public static object Invoke(Delegate method)
         {
-            Control target = InvokeTarget;
+            System.Windows.Forms.Control target = InvokeTarget;
             if (target != null && target.InvokeRequired)
                 return target.Invoke(method);
             return method.DynamicInvoke();
@@ -223,7 +223,7 @@ namespace Alnotor.CompactForms
         /// <summary>Queues the delegate on the owner window's thread without waiting.</summary>
         public static void BeginInvoke(Delegate method)
         {
-            Control target = InvokeTarget;
+            System.Windows.Forms.Control target = InvokeTarget;
             if (target != null)
                 target.BeginInvoke(method);
             else

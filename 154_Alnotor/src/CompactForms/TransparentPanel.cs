@@ -13,7 +13,7 @@ namespace Alnotor.CompactForms
     {
         private Image _backgroundParentImage;
 
-        public TransparentPanel(Control parent)
+        public TransparentPanel(System.Windows.Forms.Control parent)
         {
             // The capture must happen while Parent is still unset, before the panel joins the
             // parent's layout.
@@ -44,7 +44,7 @@ namespace Alnotor.CompactForms
         /// <summary>
         /// Инициализация картинки с фоном родительского элемента в панель
         /// </summary>
-        private void InitBackgroundImage(Control parent)
+        private void InitBackgroundImage(System.Windows.Forms.Control parent)
         {
             try
             {
