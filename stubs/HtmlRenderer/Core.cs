@@ -13,6 +13,23 @@ namespace TheArtOfDev.HtmlRenderer.Adapters.Entities
 	}
 }
 
+namespace TheArtOfDev.HtmlRenderer.Adapters
+{
+	/// <summary>
+	/// An image the layout places (142's ImageAdapter wraps a System.Drawing image in it).
+	/// </summary>
+	public abstract class RImage : IDisposable
+	{
+		public abstract double Width { get; }
+
+		public abstract double Height { get; }
+
+		public abstract bool IsStretech { get; set; }
+
+		public abstract void Dispose();
+	}
+}
+
 namespace TheArtOfDev.HtmlRenderer.Core
 {
 	public class CssData
