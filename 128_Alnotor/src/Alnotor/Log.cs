@@ -102,8 +102,6 @@ namespace Alnotor
             /// The upper-case spelling of Error that the Android parts write.
             /// </summary>
             ERROR = 0,
-            /// <summary>The plural spelling that 017's connector and 154's wait clocks write.</summary>
-            Errors = 0,
 
             // The handheld client's names: WARN for a warning, Ignore for a message that matters only when debugging.
             WARN = 1,
