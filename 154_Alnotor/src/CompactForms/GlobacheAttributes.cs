@@ -64,18 +64,6 @@ namespace Alnotor.CompactForms
 	/// </summary>
 	public delegate void HardBlockEventHandler(IHardBlock block);
 
-	/// <summary>
-	/// Types of HTML to render in HTML-style text manarkup.
-	/// </summary>
-	public enum HtmlTextBlockType
-	{
-		Default,
-		Regular,
-		Bold,
-		Italic,
-		Underline
-	}
-
 	public interface IAnchorHost
 	{
 		Size ADesignSize { get; set; }
@@ -94,24 +82,6 @@ namespace Alnotor.CompactForms
 	{
 		void CleanNativeResources();
 	}
-	[ComVisible(false)]
-	public interface ICssBoxTreeCreator
-	{
-		/// <summary>
-		/// cssData is by ref, so the creator may replace the caller's CssData. The value passed to
-		/// Update should be the one returned through this parameter.
-		/// </summary>
-		CssBox CreateTree(HtmlContainerInt container, TextBlock rootBlock, Font fnt, ITextMarkup markuper, ref CssData cssData);
-		void Update(CssBox box, ActiveCssDisplayParams dp, ITextMarkup markuper, CssData cssData);
-	}
-	public interface IFormStackable
-	{
-		void InitUI();
-		void UpdateOnShow();
-		void UpdateOnRestore(FormControl childForm);
-		List<MenuItem> MenuItems { get; }
-	}
-
 	public interface IHardBlock : IInteractableBlock
 	{
 		ITextMarkup RootMarkuper { get; set; }
@@ -245,38 +215,6 @@ namespace Alnotor.CompactForms
 		string ParsedTemplate { get; }
 
 
-	}
-	public interface ITextMarkupCoreUtils
-	{
-		/// <summary>
-		/// pumpMaxRecordsCount caps how many records the filter returns.
-		/// </summary>
-		ICollection PerformFilter(object source, string where, string orderby, int pumpMaxRecordsCount);
-		ListBox.ListItemCollection CreateComboBoxListItemCollection(ListBox listBox, IList items, string itemFormat);
-		/// <summary>
-		/// The extra arguments add an entry for "nothing selected" with the given text.
-		/// </summary>
-		ListBox.ListItemCollection CreateComboBoxListItemCollection(ListBox listBox, IList items, string itemFormat, bool withNonSelectedItem, string notSelectedText);
-		void GoToDirection(string direction);
-		/// <summary>
-		/// fastFieldIndex is passed by ref so the callee can update it. Callers should keep the
-		/// same variable across repeated lookups of one field.
-		/// </summary>
-		object GetExpandableFieldValue(object expandableObject, string fieldName, ref int fastFieldIndex);
-		/// <summary>
-		/// nchars is by ref and may be replaced by the callee. The bool return reports the outcome
-		/// separately from the list.
-		/// </summary>
-		bool GetSQLNCharInCollection(object collection, string fieldName, int charIndex, ref IList<string> nchars);
-
-		Alnotor.Parsing.ILocalScope ActiveSessionLocalScope { get; }
-		Alnotor.Parsing.ILocalScope CreateTempSession(Alnotor.Parsing.ILocalScope parentSession, string[] tempVarNames);
-
-		void EvaluteCode(string code);
-		bool ExecutionInDocument { get; }
-		bool HasKeyboard { get; }
-		bool HasNumericKeyboard { get; }
-		bool IsCommonField(string fieldName);
 	}
 	public interface ITextMarkupEvents
 	{

@@ -12,7 +12,7 @@ namespace Alnotor.CompactForms
     /// BrTextBlock, ExpressionTextBlock...) give by overriding DisplayedText and ToString(StringBuilder). Written from
     /// those callers; a plain block shows its children.
     /// </summary>
-    public class TextBlock
+    public partial class TextBlock
     {
         private readonly TextBlockType blockType;
         private TextBlock parent;
