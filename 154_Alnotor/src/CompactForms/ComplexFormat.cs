@@ -43,7 +43,7 @@ namespace Alnotor.CompactForms
             // Only direct inner blocks are scanned. A ";" nested deeper does not start a new
             // section. For example, "a;b;c" gives three sections, and a format without ";" gives
             // one section holding every block.
-            foreach (var tb in  format.EnumerateInnerBlocks())
+            foreach (TextBlock tb in  format.EnumerateInnerBlocks())
             {
                 var ttb = tb as TextTextBlock;
                 if ((ttb != null) && (ttb.DisplayedText == ";"))

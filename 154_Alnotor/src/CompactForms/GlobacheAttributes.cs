@@ -23,7 +23,9 @@ namespace Alnotor.CompactForms
 		/// CustomFixed is the implicit 0 and therefore the default style.
 		/// </summary>
 		CustomFixed,
-		PEK
+		PEK,
+		// The name the inplace combo box compares with: the fixed list is CustomFixed
+		Fixed = CustomFixed
 	}
 
 	/// <summary>
@@ -249,9 +251,9 @@ namespace Alnotor.CompactForms
 	public interface ITextMarkupSessionUtils
 	{
 		object ExtractTemplate(string template, Alnotor.Parsing.ILocalScope localScope);
-		object ExtractTemplate(string template, KeyValuePair<string, object>[] sessionUpdates);
+		object ExtractTemplate(string template, params KeyValuePair<string, object>[] sessionUpdates);
 		void SetTemplateValue(string template, object value);
-		void SetTemplateValue(string template, object value, KeyValuePair<string, object>[] sessionUpdates);
+		void SetTemplateValue(string template, object value, params KeyValuePair<string, object>[] sessionUpdates);
 		object GetVariable(string name, Alnotor.Parsing.ILocalScope localScope);
 		void SetVariable(string name, object value);
 		/// <summary>

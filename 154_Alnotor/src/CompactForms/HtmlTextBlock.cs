@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Text;
-using ContentAlignment = Alnotor.Drawing.ContentAlignment;
 
 namespace Alnotor.CompactForms
 {

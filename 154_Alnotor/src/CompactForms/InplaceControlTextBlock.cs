@@ -312,6 +312,11 @@ namespace Alnotor.CompactForms
             }
         }
 
+        /// <summary>
+        /// The tag's markup as written (the parser keeps it for a controlbox, whose control is set up from it).
+        /// </summary>
+        public string Html { get; set; }
+
         public virtual void OnMouseDown(object sender, MouseEventArgs ea,
             System.Drawing.Rectangle rect, ITextMarkup markuper, ITextMarkupGraphics gri)
         {

@@ -155,6 +155,58 @@ namespace Alnotor.CompactForms
             return RefreshImpl(source, localScope, globalScope, math);
         }
 
+        /// <summary>
+        /// The shorter forms: the default session (CompiledExpression's default scopes) and the default math.
+        /// </summary>
+        public bool Refresh(object source)
+        {
+            return Refresh(source, CompiledExpression.DefaultLocalScope);
+        }
+
+        public bool Refresh(object source, ILocalScope localScope)
+        {
+            return Refresh(source, localScope, CompiledExpression.DefaultGlobalScope);
+        }
+
+        public bool Refresh(object source, ILocalScope localScope, IGlobalScope globalScope)
+        {
+            return Refresh(source, localScope, globalScope, GenericMath.Default);
+        }
+
+        /// <summary>
+        /// The first inner block (not below it) that matches.
+        /// </summary>
+        public TextBlock FindFirstShallow(System.Predicate<TextBlock> match)
+        {
+            foreach (TextBlock child in EnumerateInnerBlocks())
+                if (match(child))
+                    return child;
+            return null;
+        }
+
+        /// <summary>
+        /// The blocks below this one that match, looking into the inner blocks of those that descend allows.
+        /// </summary>
+        public IEnumerable<TextBlock> FindAll(System.Predicate<TextBlock> match, System.Predicate<TextBlock> descend)
+        {
+            foreach (TextBlock child in EnumerateInnerBlocks())
+            {
+                if (match(child))
+                    yield return child;
+                if (descend(child))
+                    foreach (TextBlock inner in child.FindAll(match, descend))
+                        yield return inner;
+            }
+        }
+
+        /// <summary>
+        /// The enabled attribute as written (a template such as "{...}" or true/false), null when the tag has none.
+        /// </summary>
+        public string EnabledStr
+        {
+            get { return GetAttribute("enabled"); }
+        }
+
         protected virtual bool RefreshImpl(object source, ILocalScope localScope, IGlobalScope globalScope, IMath math)
         {
             _lastRefreshLocalScope = localScope;

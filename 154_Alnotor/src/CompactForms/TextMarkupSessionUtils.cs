@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TextMarkup;
+using static Alnotor.CompactForms.TextMarkup;
 using Alnotor.Parsing;
 
 namespace Alnotor.CompactForms
