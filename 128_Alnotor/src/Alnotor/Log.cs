@@ -106,6 +106,8 @@ namespace Alnotor
             // The handheld client's names: WARN for a warning, Ignore for a message that matters only when debugging.
             WARN = 1,
             Ignore = 3,
+            // The client's technical (debugging) detail, as ImageBlock logs a failed image measure
+            Technical = 3,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error

@@ -287,7 +287,7 @@ namespace Alnotor.CompactForms
         {
             // The markup is rebuilt against the current form when there is one, otherwise the
             // owner form, so measurement uses that control's context.
-            Control ownerForMarkup = FormStack.Current;
+            System.Windows.Forms.Control ownerForMarkup = FormStack.Current;
 
             if (ownerForMarkup == null)
                 ownerForMarkup = FormStack.OwnerForm;
@@ -462,7 +462,7 @@ namespace Alnotor.CompactForms
         {
             if (markup != null)
             {
-                Control ownerForMarkup = FormStack.Current;
+                System.Windows.Forms.Control ownerForMarkup = FormStack.Current;
 
                 if (ownerForMarkup == null)
                     ownerForMarkup = FormStack.OwnerForm;

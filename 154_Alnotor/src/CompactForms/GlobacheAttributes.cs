@@ -91,11 +91,11 @@ namespace Alnotor.CompactForms
 
 	public interface IInplaceControlContext
 	{
-		Control CreateControlWithContext();
-		void PerformInitializationFocus(Control control, int x, int y);
-		void UpdateControlWithContext(Control control);
-		void SaveControlContext(Control ctrl);
-		void DetachControlFromContext(Control ctrl);
+		System.Windows.Forms.Control CreateControlWithContext();
+		void PerformInitializationFocus(System.Windows.Forms.Control control, int x, int y);
+		void UpdateControlWithContext(System.Windows.Forms.Control control);
+		void SaveControlContext(System.Windows.Forms.Control ctrl);
+		void DetachControlFromContext(System.Windows.Forms.Control ctrl);
 		InplaceContextStorage Storage { get; }
 		HorizontalAlignment TextAlign { get; set; }
 		Color TextColor { get; set; }
@@ -183,7 +183,7 @@ namespace Alnotor.CompactForms
 	public interface ITextMarkup
 	{
 		bool Trimmed { get; }
-		bool Refresh(Control control, Font font);
+		bool Refresh(System.Windows.Forms.Control control, Font font);
 		/// <summary>
 		/// uint, so a negative line limit can't be expressed.
 		/// </summary>
@@ -202,11 +202,11 @@ namespace Alnotor.CompactForms
 		/// Indexed by character position within the marked-up text.
 		/// </summary>
 		MarkupCharStyle this[int charIndex] { get; }
-		Dictionary<char, float> MeasureTable(Font font, Control control);
+		Dictionary<char, float> MeasureTable(Font font, System.Windows.Forms.Control control);
 		ITextMarkupEvents EventsInterface { get; }
 		InplaceContextStorage ContextStorage { get; }
 
-		Control MarkuperControl { get; }
+		System.Windows.Forms.Control MarkuperControl { get; }
 		void UpdateContextClass(IInplaceControlContext ctx, string pseduClass);
 		void UpdateCssBoxPseudoClass(string normalClass, string pseduClass);
 
@@ -245,7 +245,7 @@ namespace Alnotor.CompactForms
 		Graphics CreateMemoryGraphics(Rectangle r, bool paintBackgorund);
 		Image GetMemoryImage();
 		Graphics CreateControlGraphics(Rectangle r);
-		Control InplaceParentControl { get; }
+		System.Windows.Forms.Control InplaceParentControl { get; }
 
 	}
 	public interface ITextMarkupSessionUtils
@@ -265,25 +265,25 @@ namespace Alnotor.CompactForms
 	}
 	public interface ITextMarkupStatic
 	{
-		SizeF MeasureText(string text, Font font, Control control, int width);
-		SizeF MeasureText(string text, Font font, Control control, int width, int height);
-		SizeF MeasureTextOnlyText(string text, Font font, Control control, Graphics g, int width);
-		SizeF MeasureText(string text, Font font, Control control, Graphics g, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width, int height);
+		SizeF MeasureTextOnlyText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width);
 
-		void DrawText(string str, Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf);
-		Dictionary<char, float> GetMeasureTable(Font font, Control control);
+		void DrawText(string str, System.Windows.Forms.Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf);
+		Dictionary<char, float> GetMeasureTable(Font font, System.Windows.Forms.Control control);
 
 		string GetControlClassName(string controlClass, string defaultClass, bool enabled, bool pushed, bool hover);
 
-		ITextMarkup Markup(string text, Font font, Control control);
-		ITextMarkup Markup(string text, Font font, Control control, bool trim);
-		ITextMarkup Markup(string text, Font font, Control control, Graphics g);
-		ITextMarkup Markup(string text, Font font, Control control, Graphics g, bool trim);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, bool trim);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g, bool trim);
-		ITextMarkup GetEmptyMarkup(Font font, Control control, Graphics g, bool trim);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
+		ITextMarkup GetEmptyMarkup(Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
 		void DrawControlFace(MarkuperDrawSource src, Graphics g, Rectangle rect, string faceStyle);
 		void DrawControlFace(MarkuperDrawSource src, Graphics g, Rectangle rect, string faceStyle, Color backgroundColor);
 
@@ -472,7 +472,9 @@ namespace Alnotor.CompactForms.WindowsInput.Native
 	{
 		Mouse,
 		Keyboard,
-		Hardware
+		Hardware,
+		// The name InplaceKeyboardKeyGenerator sends a key under
+		INPUT_KEYBOARD = Keyboard
 	}
 
 	internal struct KEYBDINPUT

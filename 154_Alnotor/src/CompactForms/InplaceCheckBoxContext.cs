@@ -12,12 +12,12 @@ namespace Alnotor.CompactForms
     {
         public InplaceCheckBoxContext(InplaceContextStorage storage) : base(storage) { }
 
-        public override Control CreateControlWithContext()
+        public override System.Windows.Forms.Control CreateControlWithContext()
         {
             return null;
         }
 
-        public override void SaveControlContext(Control ctrl)
+        public override void SaveControlContext(System.Windows.Forms.Control ctrl)
         {  
             CheckBox cb = ctrl as CheckBox;
             if (cb == null) return;

@@ -22,7 +22,7 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// Управляющий элемент, ассоциированный с выделенным контролом
 		/// </summary>
-		private static Control _activeControl;
+		private static System.Windows.Forms.Control _activeControl;
 
 		/// <summary>
 		/// Последний активный контекст (даже если он деактивирован)
@@ -51,7 +51,7 @@ namespace Alnotor.CompactForms
 		}
 
 		// Ссылка на владыку по украшательству
-		public Control MarkuperControl
+		public System.Windows.Forms.Control MarkuperControl
 		{
 			get { return _parentMarkup.MarkuperControl; }
 		}
@@ -129,7 +129,7 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// Получает загруженный активный редактируемый контрол, если такой есть
 		/// </summary>
-		public static Control ActiveControl
+		public static System.Windows.Forms.Control ActiveControl
 		{
 			get { return _activeControl; }
 		}
@@ -139,7 +139,7 @@ namespace Alnotor.CompactForms
 		/// </summary>
 		/// <param name="ctx">Контекст для активации</param>
 		/// <param name="parentControl">Управляющий контрол, в котором он будет отображен</param>
-		public static void ActivateContext( IInplaceControlContext ctx, Control parentControl )
+		public static void ActivateContext( IInplaceControlContext ctx, System.Windows.Forms.Control parentControl )
 		{
 			lock ( typeof( InplaceContextStorage ) )
 			{
@@ -165,7 +165,7 @@ namespace Alnotor.CompactForms
 					initCtx();
 			}
 		}
-		private static void InitContextInt( IInplaceControlContext ctx, Control parentControl )
+		private static void InitContextInt( IInplaceControlContext ctx, System.Windows.Forms.Control parentControl )
 		{
 			// Элемент с id уже имеет контроллер, а новый хочет просто пересоздать экземпляр
 			if ( ctx.InplaceAfterLayout ) return;
@@ -216,7 +216,7 @@ namespace Alnotor.CompactForms
 			}
 		}
 
-		private static void DeactiveControlInt( Control ctrl )
+		private static void DeactiveControlInt( System.Windows.Forms.Control ctrl )
 		{
 			CustomSIP.HideKeyboard();
 			if ( ctrl.IsDisposed ) return;

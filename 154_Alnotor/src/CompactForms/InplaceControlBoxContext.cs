@@ -18,12 +18,12 @@ namespace Alnotor.CompactForms
         {
         }
 
-        public override Control CreateControlWithContext()
+        public override System.Windows.Forms.Control CreateControlWithContext()
         {
             return null;
         }
 
-        public override void SaveControlContext(Control ctrl)
+        public override void SaveControlContext(System.Windows.Forms.Control ctrl)
         {
 
         }

@@ -40,7 +40,7 @@ namespace Alnotor.CompactForms
         public virtual bool InplaceAfterLayout
         { get { return false; } }
 
-        public virtual void PerformInitializationFocus(Control control, int x, int y) { }
+        public virtual void PerformInitializationFocus(System.Windows.Forms.Control control, int x, int y) { }
 
         public virtual InplaceContextStorage Storage { get { return _storage; } }
         public virtual HorizontalAlignment TextAlign { get; set; }
@@ -133,7 +133,7 @@ namespace Alnotor.CompactForms
         /// Writes the value through the "value" attribute template; an empty template writes
         /// nothing and errors are logged, not thrown.
         /// </summary>
-        public virtual void SetTemplateValue(Control ctrl, object value)
+        public virtual void SetTemplateValue(System.Windows.Forms.Control ctrl, object value)
         {
             try
             {
@@ -174,7 +174,7 @@ namespace Alnotor.CompactForms
         /// For a checkbox bound to a row, a template of the form {Item.field} naming a common field
         /// is not written.
         /// </summary>
-        private bool IsNeedSetTemplateValue(Control ctrl, string template, object obj)
+        private bool IsNeedSetTemplateValue(System.Windows.Forms.Control ctrl, string template, object obj)
         {
             if (!(ctrl is CheckBox))
                 return true;
@@ -198,12 +198,12 @@ namespace Alnotor.CompactForms
             return true;
         }
 
-        private ILocalScope GetListItemSessionByControl(Control ctrl)
+        private ILocalScope GetListItemSessionByControl(System.Windows.Forms.Control ctrl)
         {
             return null;
         }
 
-        private object GetListItemObjectForSession(Control ctrl)
+        private object GetListItemObjectForSession(System.Windows.Forms.Control ctrl)
         {
             return null;
         }
@@ -220,7 +220,7 @@ namespace Alnotor.CompactForms
             if (TextMarkup.SessionUtils == null || TextBlock == null)
                 return template;
 
-            Control ctrl = Storage.MarkuperControl;
+            System.Windows.Forms.Control ctrl = Storage.MarkuperControl;
 
             ILocalScope curLocalScope = GetListItemSessionByControl(ctrl);
             if (curLocalScope != null)
@@ -304,10 +304,10 @@ namespace Alnotor.CompactForms
         }
 
 
-        public virtual void UpdateControlWithContext(Control control)
+        public virtual void UpdateControlWithContext(System.Windows.Forms.Control control)
         {
         }
-        public virtual void DetachControlFromContext(Control ctrl)
+        public virtual void DetachControlFromContext(System.Windows.Forms.Control ctrl)
         {
         }
         #region abstract methods
@@ -315,12 +315,12 @@ namespace Alnotor.CompactForms
         /// <summary>
         /// Create and return context based control
         /// </summary>
-        public abstract Control CreateControlWithContext();
+        public abstract System.Windows.Forms.Control CreateControlWithContext();
 
         /// <summary>
         /// Save data represented in control during user input and syncronize them with internal object
         /// </summary>
-        public abstract void SaveControlContext(Control ctrl);
+        public abstract void SaveControlContext(System.Windows.Forms.Control ctrl);
 
         public abstract object Value { get; set; }
 

@@ -65,7 +65,7 @@ namespace Alnotor.CompactForms
             };
         }
 
-        public override void SaveControlContext(Control ctrl)
+        public override void SaveControlContext(System.Windows.Forms.Control ctrl)
         {
             MaskedTextBox tb = ctrl as MaskedTextBox;
             if (tb == null)

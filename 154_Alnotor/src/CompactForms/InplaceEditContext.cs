@@ -138,7 +138,7 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// Возвращает управляющий элемент, инициализированный значениями из связанного текстового блока
 		/// </summary>
-		public override Control CreateControlWithContext()
+		public override System.Windows.Forms.Control CreateControlWithContext()
 		{
 			// The order matters: the text is set before ConnectEvents, so this first assignment
 			// does not raise the TextChanged handler; the key locks are instead updated explicitly
@@ -174,7 +174,7 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// Зашивает в очередь обработку сообщений LBUTTONDOWN и LBUTTONUP на переданный контрол, эмулируя нажатие на контрол в указанных координатах
 		/// </summary>
-		public override void PerformInitializationFocus( Control control, int x, int y )
+		public override void PerformInitializationFocus( System.Windows.Forms.Control control, int x, int y )
 		{
 			try
 			{
@@ -222,7 +222,7 @@ namespace Alnotor.CompactForms
 
 		private void Result_TextChanged( object sender, EventArgs e )
 		{
-			var ctrl = sender as Control;
+			var ctrl = sender as System.Windows.Forms.Control;
 			if ( ctrl.IsDisposed ) return;
 			// Обновление блокировки клавиш ввода текста связанной id-шником. Клавиши очищаются когда inplace-контекст активируется,
 			// а блокированность клавиш для выбранного контекста обновляется только тогда, когда контрол получает новый текст
@@ -234,12 +234,12 @@ namespace Alnotor.CompactForms
 		/// </summary>
 		protected virtual void result_KeyDown( object sender, KeyEventArgs e )
 		{
-			if ( ( sender as Control ).IsDisposed ) return;
+			if ( ( sender as System.Windows.Forms.Control ).IsDisposed ) return;
 			if ( e.KeyCode == Keys.Return )
 			{
 				// Enter saves before raising the event, so handlers of the entered value see the
 				// converted, post-processed value.
-				SaveControlContext( sender as Control );
+				SaveControlContext( sender as System.Windows.Forms.Control );
 				RaiseOnValueEntered( null );
 			}
 		}
@@ -249,7 +249,7 @@ namespace Alnotor.CompactForms
 		/// в слотах текстового блока
 		/// </summary>
 		/// <param name="ctrl">InplaceEditControl, в котором необходимо сохранить значение</param>
-		public override void SaveControlContext( Control ctrl )
+		public override void SaveControlContext( System.Windows.Forms.Control ctrl )
 		{
 			var ctrlTxt = ctrl as TextBoxBase;
 			if ( ctrlTxt == null )

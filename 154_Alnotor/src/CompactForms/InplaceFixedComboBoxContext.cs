@@ -22,7 +22,7 @@ namespace Alnotor.CompactForms
             : base(storage)
         {
         }
-        public override Control CreateControlWithContext()
+        public override System.Windows.Forms.Control CreateControlWithContext()
         {
             // The control is rebuilt from markup on each activation, so every style and value
             // below must be reapplied here.
@@ -158,7 +158,7 @@ namespace Alnotor.CompactForms
 
         }
 
-        public override void SaveControlContext(Control ctrl)
+        public override void SaveControlContext(System.Windows.Forms.Control ctrl)
         {
             CustomFixedComboBox control = ctrl as CustomFixedComboBox;
             if (control == null)

@@ -31,42 +31,42 @@ namespace Alnotor.CompactForms
             get { return Markuper != null; }
         }
 
-        public static ITextMarkup Markup(string text, Font font, Control control)
+        public static ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control)
         {
             return Markuper.Markup(text, font, control);
         }
 
-        public static ITextMarkup Markup(string text, Font font, Control control, bool trim)
+        public static ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim)
         {
             return Markuper.Markup(text, font, control, trim);
         }
 
-        public static ITextMarkup Markup(string text, Font font, Control control, Graphics g, bool trim)
+        public static ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
         {
             return Markuper.Markup(text, font, control, g, trim);
         }
 
-        public static ITextMarkup Markup(TextBlock textBlock, Font font, Control control)
+        public static ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control)
         {
             return Markuper.Markup(textBlock, font, control);
         }
 
-        public static ITextMarkup Markup(TextBlock textBlock, Font font, Control control, bool trim)
+        public static ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim)
         {
             return Markuper.Markup(textBlock, font, control, trim);
         }
 
-        public static ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g, bool trim)
+        public static ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
         {
             return Markuper.Markup(textBlock, font, control, g, trim);
         }
 
-        public static SizeF MeasureText(string text, Font font, Control control, int width)
+        public static SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width)
         {
             return Markuper.MeasureText(text, font, control, width);
         }
 
-        public static void DrawText(string str, Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf)
+        public static void DrawText(string str, System.Windows.Forms.Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf)
         {
             Markuper.DrawText(str, control, g, font, foreColor, rect, sf);
         }

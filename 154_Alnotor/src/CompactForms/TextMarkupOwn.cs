@@ -30,7 +30,7 @@ namespace Alnotor.CompactForms
         private readonly TextBlock rootTextBlock;
         private readonly bool trimmed;
         private Font font;
-        private Control control;
+        private System.Windows.Forms.Control control;
         private readonly List<MarkupCharStyle> chars = new List<MarkupCharStyle>();
         private readonly List<ContentAlignment?> aligns = new List<ContentAlignment?>();
         private readonly List<KeyValuePair<IHardBlock, Rectangle>> drawnBlocks = new List<KeyValuePair<IHardBlock, Rectangle>>();
@@ -38,7 +38,7 @@ namespace Alnotor.CompactForms
         private InplaceContextStorage contextStorage;
         private string text;
 
-        public TextMarkupOwn(TextBlock textBlock, Font font, Control control, bool trim)
+        public TextMarkupOwn(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim)
         {
             rootTextBlock = textBlock ?? new TextTextBlock(string.Empty);
             trimmed = trim;
@@ -62,7 +62,7 @@ namespace Alnotor.CompactForms
 
         public string ParsedTemplate { get { return rootTextBlock.TemplatedText; } }
 
-        public Control MarkuperControl { get { return control; } }
+        public System.Windows.Forms.Control MarkuperControl { get { return control; } }
 
         public ITextMarkupEvents EventsInterface { get { return events; } }
 
@@ -81,7 +81,7 @@ namespace Alnotor.CompactForms
         /// <summary>
         /// The characters of the blocks as they show now (after their refresh); true when the text changed.
         /// </summary>
-        public virtual bool Refresh(Control control, Font font)
+        public virtual bool Refresh(System.Windows.Forms.Control control, Font font)
         {
             this.control = control;
             this.font = font;
@@ -191,7 +191,7 @@ namespace Alnotor.CompactForms
             return w;
         }
 
-        public Dictionary<char, float> MeasureTable(Font font, Control control)
+        public Dictionary<char, float> MeasureTable(Font font, System.Windows.Forms.Control control)
         {
             return GetMeasureTable(font);
         }
@@ -418,28 +418,28 @@ namespace Alnotor.CompactForms
             {
             }
 
-            public override SizeF MeasureTextOnlyText(string text, Font font, Control control, Graphics g, int width)
+            public override SizeF MeasureTextOnlyText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width)
             {
                 lock (measureGraphics)
                     return (g ?? measureGraphics).MeasureString(text, font, width);
             }
 
-            public override ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g, bool trim)
+            public override ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
             {
                 return new TextMarkupOwn(textBlock, font, control, trim);
             }
 
-            public override ITextMarkup Markup(string text, Font font, Control control, bool trim)
+            public override ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim)
             {
                 return Markup(text, font, control, null, trim);
             }
 
-            public override ITextMarkup Markup(TextBlock textBlock, Font font, Control control, bool trim)
+            public override ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim)
             {
                 return Markup(textBlock, font, control, null, trim);
             }
 
-            public override Dictionary<char, float> GetMeasureTable(Font font, Control control)
+            public override Dictionary<char, float> GetMeasureTable(Font font, System.Windows.Forms.Control control)
             {
                 return TextMarkupOwn.GetMeasureTable(font);
             }
@@ -549,15 +549,15 @@ namespace Alnotor.CompactForms
     /// </summary>
     public class TextMarkupGraphicsCommon : ITextMarkupGraphics
     {
-        private readonly Control control;
+        private readonly System.Windows.Forms.Control control;
         private Bitmap memoryImage;
 
-        public TextMarkupGraphicsCommon(Control control)
+        public TextMarkupGraphicsCommon(System.Windows.Forms.Control control)
         {
             this.control = control;
         }
 
-        public Control InplaceParentControl { get { return control; } }
+        public System.Windows.Forms.Control InplaceParentControl { get { return control; } }
 
         public Graphics CreateBackgroundMemoryGraphics(Rectangle r)
         {

@@ -10,14 +10,14 @@ namespace Alnotor.CompactForms
     /// </summary>
     public abstract class TextMarkupStaticBase : ITextMarkupStatic
     {
-        public abstract SizeF MeasureTextOnlyText(string text, Font font, Control control, Graphics g, int width);
+        public abstract SizeF MeasureTextOnlyText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width);
 
-        public abstract ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g, bool trim);
+        public abstract ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
 
         /// <summary>
         /// Получить таблицу размеров 
         /// </summary>
-        public abstract Dictionary<char, float> GetMeasureTable(Font font, Control control);        
+        public abstract Dictionary<char, float> GetMeasureTable(Font font, System.Windows.Forms.Control control);        
                 
         /// <summary>
         /// Нарисовать фон компонента в соответствии с графой и кэшем
@@ -65,12 +65,12 @@ namespace Alnotor.CompactForms
         /// Each measure or draw call builds a fresh markup, so repeated calls with the same text
         /// parse it again.
         /// </summary>
-        public virtual SizeF MeasureText(string text, Font font, Control control, int width)
+        public virtual SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width)
         {            
             return Markup(text, font, control).MeasureText(width);
         }
 
-        public virtual SizeF MeasureText(string text, Font font, Control control, int width, int height)
+        public virtual SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width, int height)
         {            
             return Markup(text, font, control).MeasureText(width, height);
         }
@@ -79,7 +79,7 @@ namespace Alnotor.CompactForms
         /// Only this overload checks control for null; the others fail inside CreateGraphics or the
         /// subclass instead.
         /// </summary>
-        public virtual SizeF MeasureText(string text, Font font, Control control, Graphics g, int width)
+        public virtual SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width)
         {
             if (control == null)
             {
@@ -88,19 +88,19 @@ namespace Alnotor.CompactForms
             return Markup(text, font, control, g).MeasureText(width);
         }
 
-        public virtual void DrawText(string str, Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf)
+        public virtual void DrawText(string str, System.Windows.Forms.Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf)
         {                        
             Markup(str, font, control).DrawText(g, foreColor, rect, sf);
         }
 
         #endregion
         #region Markup
-        public virtual ITextMarkup Markup(string text, Font font, Control control)
+        public virtual ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control)
         {
             return Markup(text, font, control, true);
         }
 
-        public virtual ITextMarkup Markup(string text, Font font, Control control, bool trim)
+        public virtual ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim)
         {
             // The Graphics exists only for the Markup call; the returned markup must not keep
             // using it after this returns.
@@ -110,12 +110,12 @@ namespace Alnotor.CompactForms
             }
         }
 
-        public virtual ITextMarkup Markup(string text, Font font, Control control, Graphics g)
+        public virtual ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g)
         {
             return Markup(text, font, control, g, true);
         }
 
-        public virtual ITextMarkup Markup(string text, Font font, Control control, Graphics g, bool trim)
+        public virtual ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
         {
             // Empty and null input skip parsing entirely and share the cached empty markup.
             if (string.IsNullOrEmpty(text))            
@@ -124,12 +124,12 @@ namespace Alnotor.CompactForms
             return Markup(TextBlock.Parse(text), font, control, g, trim);
         }
 
-        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, Control control)
+        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control)
         {
             return Markup(textBlock, font, control, true);
         }
 
-        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, Control control, bool trim)
+        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim)
         {
             using (Graphics g = control.CreateGraphics())
             {
@@ -137,7 +137,7 @@ namespace Alnotor.CompactForms
             }
         }
 
-        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g)
+        public virtual ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g)
         {
             return Markup(textBlock, font, control, g, true);
         }
@@ -154,7 +154,7 @@ namespace Alnotor.CompactForms
         /// Null or empty text always yields this cached markup, built once from an empty text
         /// block.
         /// </summary>
-        public virtual ITextMarkup GetEmptyMarkup(Font font, Control control, Graphics g, bool trim)
+        public virtual ITextMarkup GetEmptyMarkup(Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
         {
             if (_emptyMarkup == null)
                 _emptyMarkup = Markup(new TextTextBlock(string.Empty), font, control, g, trim);
