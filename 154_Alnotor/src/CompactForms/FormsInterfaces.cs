@@ -52,7 +52,7 @@ namespace Alnotor.CompactForms
 		bool GetSQLNCharInCollection(object collection, string fieldName, int charIndex, ref IList<string> nchars);
 
 		Alnotor.Parsing.ILocalScope ActiveSessionLocalScope { get; }
-		Alnotor.Parsing.ILocalScope CreateTempSession(Alnotor.Parsing.ILocalScope parentSession, string[] tempVarNames);
+		Alnotor.Parsing.ILocalScope CreateTempSession(Alnotor.Parsing.ILocalScope parentSession, params string[] tempVarNames);
 
 		void EvaluteCode(string code);
 		bool ExecutionInDocument { get; }

@@ -25,7 +25,7 @@ namespace Alnotor.CompactForms
 
             System.Drawing.SizeF ButtonTextSizeF = new SizeF();
 
-            Form FormTopHiararchy = FormStack.Current;
+            System.Windows.Forms.Control FormTopHiararchy = FormStack.Current;
 
             if (FormStack.Current == null)
                 FormTopHiararchy = FormStack.OwnerForm;
