@@ -21,17 +21,6 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// The field's value as text; null when the cell has no such field.
-		/// </summary>
-		public string GetStringField(string fieldName)
-		{
-			object val = GetField(fieldName);
-			if (val == null)
-				return null;
-			return Alnotor.DataCollection.Convertion.Convert(val, typeof(string)) as string;
-		}
-
-		/// <summary>
 		/// Missing keys leave fields at their defaults, so id stays "" when no "id" entry exists.
 		/// </summary>
 		private Cell(SerializationInfo info, StreamingContext context)

@@ -122,6 +122,9 @@ namespace Alnotor.Warehouse
             return this.FindByFieldName(fieldName) != null;
         }
 
+        /// <summary>The name 097's and 073's callers use for Contains.</summary>
+        public bool ContainsField(string fieldName) { return Contains(fieldName); }
+
         /// <summary>
         /// Ищет объект FieldValue в наборе полей, определенный именем поля FieldName.
         /// </summary>

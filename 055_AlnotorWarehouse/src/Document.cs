@@ -1230,11 +1230,13 @@ namespace Alnotor.Warehouse
 
         /// <summary>
         /// The values of LicenseStatus the data server (114) sets: Demo (1) for a document cut by the demo licence,
-        /// as LicenseManager.ProcessCutDocIfDemoLicense marks it.
+        /// as LicenseManager.ProcessCutDocIfDemoLicense marks it; ItemsAmountTooLarge for a document 097's unlicensed
+        /// driver cut to three rows.
         /// </summary>
         public enum LicenseStatusEnum
         {
-            Demo = 1
+            Demo = 1,
+            ItemsAmountTooLarge = 2
         }
 
         [ApiNonSerializable(ApiNonSerializableAttribute.ApiNonSerializableType.Xml)]

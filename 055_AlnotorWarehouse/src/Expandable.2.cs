@@ -337,6 +337,17 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The field's value as text; null when it has no such field.
+		/// </summary>
+		public string GetStringField(string fieldName)
+		{
+			object val = GetField(fieldName);
+			if (val == null)
+				return null;
+			return Alnotor.DataCollection.Convertion.Convert(val, typeof(string)) as string;
+		}
+
+		/// <summary>
 		/// Finds if an expandable has a named field, that's all there is to it.
 		/// </summary>
 		public virtual bool ContainsField( string fieldName )

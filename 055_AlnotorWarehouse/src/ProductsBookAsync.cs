@@ -52,6 +52,9 @@ namespace Alnotor.Warehouse
 
 		public static string Version { get { return _version; } set { _version = value; } }
 		#region file paths
+		// The server's download zip, not the book's content (its field is [NonSerialized]): the book written without an
+		// application instance (the 1C driver) does not ask for it.
+		[XmlSerializable(XmlSerializationType.None)]
 		public static string LastProductsBookFilePath
 		{
 			get
@@ -74,6 +77,7 @@ namespace Alnotor.Warehouse
 			}
 		}
 
+		[XmlSerializable(XmlSerializationType.None)]
 		public static string LastProductsUpdateFilePath
 		{
 			get
@@ -98,6 +102,9 @@ namespace Alnotor.Warehouse
 
 		public static string SaveFileForDownloading(string sourceFilePath, string fileNamePattern)
 		{
+			// A book written with no application instance (097's 1C driver writes into its own folder) has no
+			// connection data folder to publish a copy in.
+			if (Main.AppInstance == null) return null;
 			var directory = Main.AppInstance.Folders.GetConnectionDataFolder("Common");
 			var destFilePath = Path.Combine(directory, string.Format(fileNamePattern, DateTime.Now.Ticks));
 

@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse
         /// Returns docItems.Count + 1 elements: index 0 holds the field names, index i + 1 holds
         /// row i. With 3 rows and 5 fields the result has 4 elements of 5 values each.
         /// </summary>
-        private static object[] GetItemsArray(FieldInfoCollection docItemFields, CollectionBase docItems)
+        private static object[] GetItemsArray(FieldInfoCollection docItemFields, IList docItems)
         {
             //Первая строка - поля; вторая - первая строка данных.
             object[] pArr = new object[docItems.Count + 1];

@@ -434,7 +434,7 @@ namespace Alnotor.Warehouse
         {
             // Both the settings file and the backups live under CommonApplicationData, so they are
             // shared by all users of the machine. The folder is created on first use.
-            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Alnotor\Driver1C");
+            string path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), @"Alnotor\Driver1C");
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
 
             return path;
@@ -446,7 +446,7 @@ namespace Alnotor.Warehouse
         /// <returns></returns>
         private static string GetDriverAppDataLicenseFolder()
         {
-            string licenseFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Alnotor\Driver1C\Лицензии терминалов");
+            string licenseFolder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), @"Alnotor\Driver1C\Лицензии терминалов");
             if (!Directory.Exists(licenseFolder)) Directory.CreateDirectory(licenseFolder);
             return licenseFolder;
         }

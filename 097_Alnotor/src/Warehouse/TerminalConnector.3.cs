@@ -75,8 +75,8 @@ namespace Alnotor.Warehouse
 				#region Создание коллекций
 
 				// Коллекция товаров, заполняемая данными
-				var products = new ProductsBook();
-				var existsProducts = new ProductsBook();
+				var products = new ProductCollection();
+				var existsProducts = new ProductCollection();
 				var units = new UnitsBook();
 
                 // Создание единицы хранения "ед." если её не может быть в справочнике Единиц хранения
@@ -87,7 +87,7 @@ namespace Alnotor.Warehouse
                 newUnit.Name = "ед.";
                 newUnit.IsWeight = false;
                 newUnit.Quantity = 1;
-                units.Units.Add(newUnit);
+                UnitsBook.Units.Add(newUnit);
 
                 #endregion
 
@@ -136,7 +136,7 @@ namespace Alnotor.Warehouse
                     var fulllocalconfigpath = GetConfigFolder();
 
                     // Начать выгрузку на терминал
-                    ProductsBookAsync.BeginPersist(fulllocalconfigpath, false);
+                    ProductsBookAsync.BeginPersist(fulllocalconfigpath, rewriteProductsBook, useFullTextSearch, false);
                 }
 				for (int i = 0; i < rows; i++)
 				{
@@ -159,21 +159,21 @@ namespace Alnotor.Warehouse
                     {
                         // In server mode the current batch is handed off once it holds 1000
                         // products, and a new empty batch is started so memory stays bounded.
-                        if (workWithServer && products.Products.Count >= 1000)
+                        if (workWithServer && products.Count >= 1000)
                         {
-                            if (!AsyncUploadProducts(products.Products))
+                            if (!AsyncUploadProducts(products))
                             {
                                 if (asyncUploadException != null) throw asyncUploadException;
                                 return false;
                             }
-                            products = new ProductsBook();
+                            products = new ProductCollection();
                         }
                         // Создать новый товар
                         newProduct = new Product();
                         // Without a code column the product id is the 1-based row number, so row 0
                         // gets id "1". These ids restart from "1" on every call.
                         newProduct.Id = (i + 1).ToString();
-                        products.Products.Add(newProduct);
+                        products.Add(newProduct);
                     }
                     else
                     {
@@ -200,33 +200,33 @@ namespace Alnotor.Warehouse
                         {
                             throw new KnownException("Код товара не должен быть пустым!");
                         }
-                        newProduct = products.Products.FindById(sProductCode);
+                        newProduct = products.FindById(sProductCode);
                         if (newProduct == null)
                         {
                             // existsProducts is never reset by a batch flush. A code seen before a
                             // flush is found here and added back to the current batch, so its
                             // later rows still extend the same Product object.
-                            newProduct = existsProducts.Products.FindById(sProductCode);
-                            if (newProduct != null) products.Products.Add(newProduct);
+                            newProduct = existsProducts.FindById(sProductCode);
+                            if (newProduct != null) products.Add(newProduct);
                         }// найден в хранилище
                         if (newProduct == null)
                         {
                             //иначе создать новый товар
-                            if (workWithServer && products.Products.Count >= 1000)
+                            if (workWithServer && products.Count >= 1000)
                             {
-                                if (!AsyncUploadProducts(products.Products))
+                                if (!AsyncUploadProducts(products))
                                 {
                                     if (asyncUploadException != null) throw asyncUploadException;
                                     return false;
                                 }
-                                products = new ProductsBook();
+                                products = new ProductCollection();
                             }
                             newProduct = new Product();
                             newProduct.Id = sProductCode;
-                            products.Products.Add(newProduct);
+                            products.Add(newProduct);
                             // The product is recorded in both collections: products is the batch
                             // to send, and existsProducts holds every code seen in this call.
-                            existsProducts.Products.Add(newProduct);
+                            existsProducts.Add(newProduct);
                         }
                     }
 
@@ -290,7 +290,7 @@ namespace Alnotor.Warehouse
 							// codes.
 							if (sGoodsUnitCode == string.Empty) sGoodsUnitCode = "0";
                             //добавить единицу хранения в справочник единиц хранения
-                            Unit packingUnit = units.Units.FindById(sGoodsUnitCode);
+                            Unit packingUnit = UnitsBook.Units.FindById(sGoodsUnitCode);
                             if (packingUnit == null)
                             {
                                 packingUnit = new Unit();
@@ -298,7 +298,7 @@ namespace Alnotor.Warehouse
                                 if (sGoodsUnitCode == "0") packingUnit.Name = "шт";
                                 else packingUnit.Name = sGoodsUnitCode;
                                 packingUnit.Quantity = 1;
-                                units.Units.Add(packingUnit);
+                                UnitsBook.Units.Add(packingUnit);
                             }
 						}
 						else if (sColName == "GoodsDescription") // GoodsDescription
@@ -471,7 +471,7 @@ namespace Alnotor.Warehouse
                         // Формируем и выделяем уникальный идентификатор упаковки, если код упаковки повторяется
                         if (newProduct.Packings.Count == 0) newPacking.Id = sGoodsUnitCode;
                         else {
-                            if (newProduct.Packings.FindById(sGoodsUnitCode) == null) newPacking.Id = sGoodsUnitCode;
+                            if (newProduct.Packings.FindById(sGoodsUnitCode, true) == null) newPacking.Id = sGoodsUnitCode;
                             else {
                                 // Ids are made unique with a numbered suffix. If packings "кор"
                                 // and "кор_1" already exist, the new one gets "кор_2". The count
@@ -483,7 +483,7 @@ namespace Alnotor.Warehouse
                         }
                         newPacking.Name = sGoodsUnitCode;
                         // A pack quantity of 0 is stored as 1.
-                        newPacking.UnitsQuantity = UnitQty == 0 ? 1 : UnitQty;
+                        newPacking.UnitsQuantity = UnitQty == 0 ? 1 : (decimal)UnitQty;
                         newProduct.Packings.Add(newPacking);
                         // Only the first packing flagged as base becomes the base packing; later
                         // flagged packings do not replace it.
@@ -516,7 +516,7 @@ namespace Alnotor.Warehouse
             	// products holds only the last batch.
             	if(!workWithServer) {
 	                //Если базовая упаковка товара не выставлена, то взять первую упаковку
-	                foreach (Product prod in products.Products) {
+	                foreach (Product prod in products) {
 	                    if (string.IsNullOrEmpty(prod.BasePackingId)) {
 	                        // A product with no flagged base packing gets its first packing as the
 	                        // base.
@@ -525,7 +525,7 @@ namespace Alnotor.Warehouse
 	                }
 				}
                 // Whatever batch is still pending is written here, after all rows are read.
-                WriteProductsAndUnits(products.Products, units);
+                WriteProductsAndUnits(products, units);
 				#endregion
 			}
 			catch (Exception ex)
@@ -558,7 +558,7 @@ namespace Alnotor.Warehouse
 				{
 				    Connect();
 				}
-                WriteProductsAndUnits(products.Products, units);
+                WriteProductsAndUnits(ProductsBook.Products, units);
                 return true;
 			}
             catch (Exception ex)
@@ -756,12 +756,13 @@ namespace Alnotor.Warehouse
                     //если работаем не с сервером, то заменим склад и у пользователей
                     if (!workWithServer) {
                         foreach (User user in env.Users) {
-                            Warehouse oldWarehouse = user.Warehouses.FindById(warehouse.Id);
+                            WarehouseCollection userWarehouses = user.GetWarehouses(); // the model's users keep warehouse ids
+                            Warehouse oldWarehouse = userWarehouses.FindById(warehouse.Id);
                             if (oldWarehouse != null) {
-                                oldIndex = user.Warehouses.IndexOf(oldWarehouse);
-                                user.Warehouses.Remove(oldWarehouse);
-                                newIndex = user.Warehouses.Add(warehouse);
-                                user.Warehouses.ChangeItemIndex(newIndex, oldIndex);
+                                oldIndex = userWarehouses.IndexOf(oldWarehouse);
+                                userWarehouses.Remove(oldWarehouse);
+                                newIndex = userWarehouses.Add(warehouse);
+                                userWarehouses.ChangeItemIndex(newIndex, oldIndex);
                             }
                         }
                     }
@@ -875,7 +876,7 @@ namespace Alnotor.Warehouse
 
                 // Finishing the upload is skipped after any failure, so an incomplete catalog is
                 // not committed.
-                storageConnector.EndUploadProducts(rewriteProductsBook, useFullTextSearch);
+                storageConnector.EndUploadProducts();
             }
         }
 
@@ -925,22 +926,23 @@ namespace Alnotor.Warehouse
             //Перезагрузить файлы с терминала, если не указано их перезаписывать с нуля
             if (!rewriteProductsBook) LoadProducts(true, true);
             //Конец выгрузки
-            ProductsBookAsync.EndPersist(products, rewriteProductsBook, useFullTextSearch);
+            ProductsBookAsync.EndPersist(rewriteProductsBook, useFullTextSearch);
 
             // The field is rebuilt from the persisted result so later local lookups see the merged
             // catalog with its version.
             products = new ProductsBook();
-            products.Version = ProductsBookAsync.Version;
+            ProductsBook.Version = ProductsBookAsync.Version;
+            ProductsBook.Products.Clear();
             //Заполнение справочника товаров из асинхронной выгрузки
             foreach (Product p in ProductsBookAsync.Products)
             {
-                products.Products.Add(p);
+                ProductsBook.Products.Add(p);
             }
             string file = Path.Combine(fullLocalConfigPath, "Alnotor.Warehouse.ProductsBook.xml");
             ProductsBook.SetLocalProducts(file, Path.Combine(fullLocalConfigPath, "products.trie"));
 
             //установка локального справочника товаров
-            ProductsBook.SetLocalProducts(products.Products);
+            ProductsBook.SetLocalProducts(ProductsBook.Products);
 
             string configpath = GetBaseConfigFolder();
             //файл environment

@@ -290,7 +290,7 @@ namespace Alnotor.Warehouse
 				if (code == null || code == String.Empty || code == "00000000" || code == "0" || code.IndexOf('{') > -1)
 					code = item.Fields["barcode"] as string;
 
-				double quantity = item.CurrentQuantity;
+				double quantity = (double)item.CurrentQuantity;
 
 				// If there is still no code, it is taken from the product in this order: base
 				// packing barcode, then marking, then the "advCode" field. Any failure while

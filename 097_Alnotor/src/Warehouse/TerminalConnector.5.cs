@@ -10,10 +10,6 @@ namespace Alnotor.Warehouse
 	using System.Threading;
 	using System.IO;
     using System.Xml;
-	using Alnotor.Configuration;
-	using Alnotor.Documents;
-	using Alnotor.ZalvaVik.ComConnector;
-	using Alnotor.TerminalConnection;
 
 	#region Management of the COM class interface
 	public partial class TerminalConnector : BusinessObject
@@ -95,14 +91,14 @@ namespace Alnotor.Warehouse
 				if(Unit != null && Unit != string.Empty)
 				{
 					UnitId = Unit;
-					vUnit = uploadUnits.Units.FindById(UnitId);
+					vUnit = UnitsBook.Units.FindById(UnitId);
 					if(vUnit == null)
 					{
 						vUnit = new Unit();
 						vUnit.Id = UnitId;
 						vUnit.Name = UnitId;
 						vUnit.Quantity = 1;
-						uploadUnits.Units.Add(vUnit);
+						UnitsBook.Units.Add(vUnit);
 					}
 				}
 				else
@@ -242,7 +238,7 @@ namespace Alnotor.Warehouse
 					{
 						// Packing ids must be unique within a product. A clash gets "_n", where n
 						// is one more than the number of ids already carrying that prefix.
-						if(product.Packings.FindById(UnitId) == null)
+						if(product.Packings.FindById(UnitId, true) == null)
 							packing.Id = UnitId;
 						else
 						{
@@ -404,14 +400,14 @@ namespace Alnotor.Warehouse
 			if(Unit != null && Unit != string.Empty)
 			{
 				UnitId = Unit;
-				vUnit = uploadUnits.Units.FindById(UnitId);
+				vUnit = UnitsBook.Units.FindById(UnitId);
 				if(vUnit == null)
 				{
 					vUnit = new Unit();
 					vUnit.Id = UnitId;
 					vUnit.Name = UnitId;
 					vUnit.Quantity = 1;
-					uploadUnits.Units.Add(vUnit);
+					UnitsBook.Units.Add(vUnit);
 				}
 			}
 			else
@@ -560,7 +556,7 @@ namespace Alnotor.Warehouse
 					packing.Id = UnitId;
 				else
 				{
-					if(product.Packings.FindById(UnitId) == null)
+					if(product.Packings.FindById(UnitId, true) == null)
 						packing.Id = UnitId;
 					else
 					{
@@ -586,7 +582,7 @@ namespace Alnotor.Warehouse
 					catch 
 					{ }
 				}
-				packing.UnitsQuantity = qty == 0 ? 1 : qty;
+				packing.UnitsQuantity = qty == 0 ? 1 : (decimal)qty;
 				product.Packings.Add(packing);
 
 				// Only a row flagged as base sets the base packing, and only the first such
@@ -1515,7 +1511,7 @@ namespace Alnotor.Warehouse
 			vUnit.IsWeight = false;
 			vUnit.Quantity = 1;
 
-			units.Units.Add(vUnit);
+			UnitsBook.Units.Add(vUnit);
 
 			unitsLoaded = true;
 		}

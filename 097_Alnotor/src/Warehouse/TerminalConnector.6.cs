@@ -127,7 +127,7 @@ namespace Alnotor.Warehouse
           // The in-memory copy is optional. If the file does not deserialise into a ProductsBook,
           // only the file-based search below is set up.
           products = LoadObjectFromFile(productsFileNameLocal) as ProductsBook;
-          if (products != null) ProductsBook.SetLocalProducts(products.Products);
+          if (products != null) ProductsBook.SetLocalProducts(ProductsBook.Products);
         }
         // This runs in both branches, so file-based search is always pointed at the local XML and
         // trie, even after an in-memory load.
@@ -156,7 +156,7 @@ namespace Alnotor.Warehouse
             throw new KnownException("Демо версия допускает загрузку не более 3-х строк документа.");
           // A demo-licensed document exposes at most 3 rows. With 10 rows the count is 3; with 2
           // rows it stays 2.
-          if (downloadDocument.LicenseStatus == DocumentLicenseStatus.Demo)
+          if (downloadDocument.LicenseStatus == (int)Document.LicenseStatusEnum.Demo)
             count = (downloadDocument.CurrentItems.Count < 3 ? downloadDocument.CurrentItems.Count : 3);
           else
             count = downloadDocument.CurrentItems.Count;
@@ -179,7 +179,7 @@ namespace Alnotor.Warehouse
           Document doc = downloadDocuments[currentDocumentIndex] as Document;
           if (!workWithServer && demo && currentItemIndex >= 3)
             throw new KnownException("Демо версия допускает загрузку не более 3-х строк документа.");
-          if (doc.LicenseStatus == DocumentLicenseStatus.Demo)
+          if (doc.LicenseStatus == (int)Document.LicenseStatusEnum.Demo)
             count = (doc.CurrentItems.Count < 3 ? doc.CurrentItems.Count : 3);
           else
             count = doc.CurrentItems.Count;

@@ -120,20 +120,20 @@ namespace Alnotor.Warehouse
             }
 
             // Делаем во временном файле на клиенте xml документа
-            string txdoc = this.SaveObjectToString(document);
+            string txdoc = SaveObjectToString(document);
             // The file on the terminal is named from the type name plus the id, for example
             // "Order" + "42" gives "Order42.xml", with its description file "d_Order42.xml".
             // Uploading a document again with the same id overwrites both files.
             string fnamdoc = document.DocumentTypeName + document.Id + ".xml";
             string fnamedoc = Path.GetTempFileName();
-            this.SaveXmlContent(fnamedoc, txdoc);
+            SaveXmlContent(fnamedoc, txdoc);
 
             // Делаем во временном файле на клиенте xml описания документа
             DocumentDescription docdesc = new DocumentDescription(document);
-            string txdocdesc = this.SaveObjectToString(docdesc);
+            string txdocdesc = SaveObjectToString(docdesc);
             string fnamdocdesc = "d_" + document.DocumentTypeName + document.Id + ".xml";
             string fnamedocdesc = Path.GetTempFileName();
-            this.SaveXmlContent(fnamedocdesc, txdocdesc);
+            SaveXmlContent(fnamedocdesc, txdocdesc);
 
             // Копируем оба файла одинаково в каталог терминала
             this.UploadFile(fnamedoc, Path.Combine(folderDevice, fnamdoc));
@@ -318,13 +318,13 @@ namespace Alnotor.Warehouse
             foreach (DocumentTable docTable in docTables)
             {
                 // Делаем в каталоге конфигурации xml дополнительной таблицы
-                string txDocTable = this.SaveObjectToString(docTable);
+                string txDocTable = SaveObjectToString(docTable);
                 // Each table is also kept as "<Name>.xml" in the local config folder, not in a
                 // temporary file. This leaves a local copy behind, which WriteUpdateFile gets as
                 // folderLocal.
                 string fileName = docTable.Name + ".xml";
                 string fileLocalName = Path.Combine(folderLocal, fileName);
-                this.SaveXmlContent(fileLocalName, txDocTable);
+                SaveXmlContent(fileLocalName, txDocTable);
 
                 // Копируем в каталог терминала
                 this.UploadFile(fileLocalName, Path.Combine(folderDevice, fileName));
@@ -1237,7 +1237,7 @@ namespace Alnotor.Warehouse
             {
                 string localPath = GetConfigFolder();
                 // Выгрузка на локальный драйвер
-                ProductsBookAsync.BeginPersist(localPath, false);
+                ProductsBookAsync.BeginPersist(localPath, rewriteProductsBook, useFullTextSearch, false);
             }
             // Memory pressure is reported only once setup has succeeded; the two early returns
             // above skip it.
@@ -1273,9 +1273,9 @@ namespace Alnotor.Warehouse
             Hashtable table;
 
             if (isProduct)
-                table = ReflectionAliases.GetPropertiesTable(typeof(Product));
+                table = new Hashtable(ReflectionAliases.GetPropertiesTable(typeof(Product)));
             else
-                table = ReflectionAliases.GetPropertiesTable(typeof(Packing));
+                table = new Hashtable(ReflectionAliases.GetPropertiesTable(typeof(Packing)));
 
             // Field aliases are resolved through the property table of the matching type; an
             // unknown name passes through unchanged. The replacement acts on every occurrence of

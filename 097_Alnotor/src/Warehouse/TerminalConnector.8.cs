@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Alnotor.ZalvaVik.ComConnector;
 using System.Collections;
 using System.Runtime.InteropServices;
-using Alnotor.Warehouse.Logic;
 
 namespace Alnotor.Warehouse
 {

@@ -5,10 +5,7 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml.XPath;
-using Util = Alnotor.Warehouse.ZalvaVikIntegrationUtil;
 using Alnotor.Collections;
-using PdaType = Alnotor.Warehouse.PdaTypeEnum;
-using DocumentDirection = Alnotor.Warehouse.DocumentDirectionEnum;
 using System.Xml.Schema;
 
 namespace Alnotor.Warehouse
@@ -128,12 +125,12 @@ namespace Alnotor.Warehouse
                         doc.CurrentItems.RemoveAt(doc.CurrentItems.Count - 1);
                         // The status is set only when an item is actually removed, so a document
                         // of three items or fewer keeps its status.
-                        doc.LicenseStatus = LicenseStatusEnum.ItemsAmountTooLarge;
+                        doc.LicenseStatus = (int)Document.LicenseStatusEnum.ItemsAmountTooLarge;
                     }
                     while (doc.DeclaredItems.Count > 3)
                     {
                         doc.DeclaredItems.RemoveAt(doc.DeclaredItems.Count - 1);
-                        doc.LicenseStatus = LicenseStatusEnum.ItemsAmountTooLarge;
+                        doc.LicenseStatus = (int)Document.LicenseStatusEnum.ItemsAmountTooLarge;
                     }
                 }
             }
@@ -365,14 +362,14 @@ namespace Alnotor.Warehouse
                         // "Box_2" are taken it becomes "Box_3".
                         if (pkOfs.Count == 0)
                         {
-                            if (resP.Packings.FindById(pk.Name) == null)
+                            if (resP.Packings.FindById(pk.Name, true) == null)
                                 pk.Id = pk.Name;
                             else
                             {
                                 int partN = 2;
                                 while (true)
                                 {
-                                    if (resP.Packings.FindById(pk.Name + "_" + partN) == null)
+                                    if (resP.Packings.FindById(pk.Name + "_" + partN, true) == null)
                                     {
                                         pk.Id = pk.Name + "_" + partN;
                                         break;
@@ -531,13 +528,13 @@ namespace Alnotor.Warehouse
             for (int i = 0; i < newProducts.Count; i++)
             {
                 Product p = newProducts[i];
-                Product baseP = products.Products.FindById(p.Id);
+                Product baseP = ProductsBook.Products.FindById(p.Id);
                 // A product unknown to the catalogue is added whole and removed from the new list;
                 // i is decremented so the next item is not skipped.
                 if (baseP == null)
                 {
                     baseP = p;
-                    products.Products.Add(p);
+                    ProductsBook.Products.Add(p);
                     newProducts.RemoveAt(i);
                     i--;
                     continue;
@@ -560,19 +557,19 @@ namespace Alnotor.Warehouse
                     }
                     // A packing whose id already exists in the catalogue product is not merged
                     // again.
-                    if (baseP.Packings.FindById(pk.Id) != null)
+                    if (baseP.Packings.FindById(pk.Id, true) != null)
                         continue;
                     PackingCollection pkOfs = baseP.Packings.FindByName(pk.Name);
                     if (pkOfs.Count == 0)
                     {
-                        if (baseP.Packings.FindById(pk.Name) == null)
+                        if (baseP.Packings.FindById(pk.Name, true) == null)
                             pk.Id = pk.Name;
                         else
                         {
                             int partN = 2;
                             while (true)
                             {
-                                if (baseP.Packings.FindById(pk.Name + "_" + partN) == null)
+                                if (baseP.Packings.FindById(pk.Name + "_" + partN, true) == null)
                                 {
                                     pk.Id = pk.Name + "_" + partN;
                                     break;
@@ -896,7 +893,7 @@ namespace Alnotor.Warehouse
                 else
                 {
                     string localConfigFolder = GetConfigFolder();
-                    ProductsBookAsync.BeginPersist(localConfigFolder, false);
+                    ProductsBookAsync.BeginPersist(localConfigFolder, rewriteProductsBook, useFullTextSearch, false);
                 }
             }
             catch (Exception e)

@@ -14,7 +14,6 @@ using Alnotor.DataCollection;
 using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection.DataAccess;
 using ICSharpCode.SharpZipLib.Zip;
-using ActiveSynchronization;
 
 namespace Alnotor.Warehouse
 {
@@ -25,7 +24,7 @@ namespace Alnotor.Warehouse
 	[Guid("90BD9942-533B-44fb-9A2C-495262948025")]
 	[ProgId("AddIn.Cl.TerminalConnector")]
 	[ClassInterface(ClassInterfaceType.AutoDual)]
-	public partial class TerminalConnector : Alnotor.WarehouseDriver.BusinessObject
+	public partial class TerminalConnector : BusinessObject
 	{
 		private const long _lMemoryPressure = 1073741824L;
 
@@ -96,10 +95,10 @@ namespace Alnotor.Warehouse
 			// The variable name aside, this version is 6.2.9200, so the check applies only from
 			// that version onward; earlier systems fall through to false.
 			Version vistaVersion = new Version(6, 2, 9200, 0);
-			if (Environment.OSVersion.Platform == PlatformID.Win32NT
-			    && Environment.OSVersion.Version >= vistaVersion)
+			if (System.Environment.OSVersion.Platform == PlatformID.Win32NT
+			    && System.Environment.OSVersion.Version >= vistaVersion)
 			{
-				string system = Environment.GetFolderPath(Environment.SpecialFolder.System);
+				string system = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
 				string exePath = Path.Combine(system, @"..\WindowsMobile\wmdc.exe");
 
 				if (!File.Exists(exePath))
@@ -129,7 +128,7 @@ namespace Alnotor.Warehouse
 		/// Зарегистрировать расширение
 		/// </summary>
 		/// <param name="bstrExtensionName">bstrExtensionName</param>
-		protected override void RegisterExtensionInternal(ref string bstrExtensionName)
+		protected virtual void RegisterExtensionInternal(ref string bstrExtensionName)
 		{
 			bstrExtensionName = "Cl.TerminalConnector";
 		}
@@ -178,15 +177,15 @@ namespace Alnotor.Warehouse
 		{
 			// A fresh version GUID is assigned on every save so each saved catalogue is
 			// distinguishable from the last.
-			products.Version = Guid.NewGuid().ToString();
+			ProductsBook.Version = Guid.NewGuid().ToString();
 			string fileName = System.IO.Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml");
 
 			// Writes the trie index with the current static full-text setting, before the
 			// in-memory local catalogue is switched to the new files.
-			products.PersistWithTrie(configFolder, useFullTextSearch);
+			ProductsBook.PersistWithTrie(configFolder, useFullTextSearch);
 
 			ProductsBook.SetLocalProducts(fileName, System.IO.Path.Combine(configFolder, "products.trie"));
-			ProductsBook.SetLocalProducts(products.Products);
+			ProductsBook.SetLocalProducts(ProductsBook.Products);
 		}
 
 		private static object LoadObjectFromString(string objectXml)
@@ -407,16 +406,16 @@ namespace Alnotor.Warehouse
 				// and the whole inner-exception chain appended.
 				if (!(lastException is KnownException))
 				{
-					message.Append(Environment.NewLine).Append(Environment.NewLine)
+					message.Append(System.Environment.NewLine).Append(System.Environment.NewLine)
 						.Append("Stack trace: " + lastException.StackTrace);
 					for (Exception inner = lastException.InnerException; inner != null; inner = inner.InnerException)
 					{
-						message.Append(Environment.NewLine).Append("Inner exception:");
-						message.Append(Environment.NewLine).Append(inner.GetType().FullName + ", ").Append(inner.Message);
+						message.Append(System.Environment.NewLine).Append("Inner exception:");
+						message.Append(System.Environment.NewLine).Append(inner.GetType().FullName + ", ").Append(inner.Message);
 						if (!string.IsNullOrEmpty(inner.StackTrace))
 						{
-							message.Append(Environment.NewLine).Append("Inner exception stack trace:");
-							message.Append(Environment.NewLine).Append(inner.StackTrace);
+							message.Append(System.Environment.NewLine).Append("Inner exception stack trace:");
+							message.Append(System.Environment.NewLine).Append(inner.StackTrace);
 						}
 					}
 				}
@@ -1127,7 +1126,7 @@ namespace Alnotor.Warehouse
 						}
 					}
 				}
-				else if (Alnotor.Warehouse.AndroidDevice.DeviceWithZalvaVikConnected())
+				else if (new Alnotor.Warehouse.AndroidDevice().DeviceWithZalvaVikConnected())
 				{
 					terminal = new Alnotor.Warehouse.AndroidDevice();
 					terminal.Connect();

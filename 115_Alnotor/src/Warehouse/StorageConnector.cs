@@ -934,6 +934,25 @@ namespace Alnotor.Warehouse
                 throw;
             }
         }
+
+        /// <summary>
+        /// The server's licence text for the device's documents ("" when licensed); written from 097's driver, which
+        /// shows it beside each document of the server.
+        /// </summary>
+        public string CheckLicenseForDevice(string deviceId)
+        {
+            try
+            {
+                CheckServerInitialization();
+
+                return DataStorage.CheckLicenseForDevice(deviceId);
+            }
+            catch (Exception exp)
+            {
+                ProcessException(exp);
+                throw;
+            }
+        }
         #endregion
 
         #region SetInProccessDocument

@@ -52,7 +52,10 @@ namespace Alnotor.Warehouse
 
 	
 		public UnitsBook()
-		{}
+		{
+			// A new book starts empty, as the 1C drivers (097) and the synchronizer's converters fill it.
+			units.Clear();
+		}
 
 		#endregion
 		#region Singleton methods

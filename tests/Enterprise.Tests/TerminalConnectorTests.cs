@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Alnotor.Warehouse;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 1C's value table, array, row and column list as the driver calls them late-bound (Количество, Получить, Добавить,
+    /// Установить; a table's Колонки, a column's Имя and Заголовок): the test's data, and what the driver writes back.
+    /// </summary>
+    public class OneCValues
+    {
+        public readonly List<object> Items = new List<object>();
+        public OneCValues Колонки { get; set; }
+        public string Имя { get; set; }
+        public string Заголовок { get; set; }
+
+        public int Количество() { return Items.Count; }
+        public object Получить(int index) { return Items[index]; }
+        public object Добавить() { var row = new OneCValues(); Items.Add(row); return row; }
+        public object Добавить(string name) { var column = new OneCValues { Имя = name }; Items.Add(column); return column; }
+        public void Установить(int index, object value) { while (Items.Count <= index) Items.Add(null); Items[index] = value; }
+
+        public static OneCValues Of(params object[] items) { var values = new OneCValues(); values.Items.AddRange(items); return values; }
+    }
+
+    public class TerminalConnectorTests
+    {
+        static object Call(IReflect connector, string name, params object[] args)
+        {
+            return connector.InvokeMember(name, BindingFlags.InvokeMethod, null, connector, args, null, null, null);
+        }
+
+        static string LastError(IReflect connector)
+        {
+            object[] error = { "" };
+            Call(connector, "GetLastError", error);
+            return (string)error[0];
+        }
+
+        /// <summary>
+        /// The "1C Driver TSD" (AddIn.Cl.TerminalConnector) found by its ProgId and called late-bound as 1C calls it. With no
+        /// device docked Open fails and GetLastError tells why. Opened on an exchange folder (1C's settings array: not the
+        /// server, rewrite the book, the folder), it uploads 1C's products table (two rows of one code, two packings) into the
+        /// folder's products book; a document of four rows that an unlicensed terminal left there comes back into 1C's
+        /// table cut to three rows (the demo cut).
+        /// </summary>
+        [Fact]
+        public void OneCUploadsProductsToAnExchangeFolderAndDownloadsADocumentCutForDemo()
+        {
+            // The shlwapi.dll stand-in sits beside the test host's (shadow) copy of the connector, as beside it in out/
+            string shlwapi = Path.Combine(Path.GetDirectoryName(typeof(TerminalConnector).Assembly.Location), "libshlwapi.so");
+            if (!File.Exists(shlwapi))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libshlwapi.so"), shlwapi);
+            Type type = typeof(TerminalConnector).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == "AddIn.Cl.TerminalConnector");
+            var connector = (IReflect)Activator.CreateInstance(type);
+            string folder = Path.Combine(Path.GetTempPath(), "tsd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                object[] open = { null, "" };
+                Assert.False((bool)Call(connector, "Open", open));
+                Assert.StartsWith("Ошибка при подключении терминала.", LastError(connector));
+
+                open = new object[] { OneCValues.Of(false, true, folder), "" };
+                Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+
+                var columns = OneCValues.Of(new OneCValues { Имя = "GoodsCode" }, new OneCValues { Имя = "Name" }, new OneCValues { Имя = "BarCode" }, new OneCValues { Имя = "Unit" });
+                var products = new OneCValues { Колонки = columns };
+                products.Items.Add(OneCValues.Of("p-1", "Молоко", "4600000000011", "шт"));
+                products.Items.Add(OneCValues.Of("p-1", "Молоко", "4600000000028", "уп"));
+                Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                Assert.Contains("4600000000028", File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml")));
+
+                var document = new Document { Id = "doc-1", Name = "Инвентаризация 1", DeviceId = "unlicensed-terminal" };
+                for (int i = 1; i <= 4; i++)
+                {
+                    var item = new DocumentItem { CurrentQuantity = i };
+                    item.Fields["barcode"] = "460000000001" + i;
+                    document.CurrentItems.Add(item);
+                }
+                File.WriteAllText(Path.Combine(folder, "doc-1.xml"), TerminalConnector.SaveObjectToString(document));
+
+                var download = new OneCValues { Колонки = new OneCValues() };
+                Assert.True((bool)Call(connector, "DownloadTable", open[1], 0, 1, download), LastError(connector));
+                Assert.Equal(new object[] { "4600000000011", "4600000000012", "4600000000013" }, download.Items.Select(r => ((OneCValues)r).Items[0]));
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+    }
+}
