@@ -1,4 +1,5 @@
-// Written from its callers (066's entities, migrations and seed initializer): only the members they use.
+// Written from its callers (066's entities, migrations and seed initializer; 001's CydaLix exchange tasks, kept in XML,
+// whose members the database does not hold are [NotMapped]): only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,9 +21,28 @@ namespace MelleVia.KIZ.DB
 
         public DateTime CreatedDate { get; set; }
 
-        public int Type { get; set; }
+        public enum Types { Import }
+
+        public enum Statuses { None, Requested, Completed }
+
+        public Types Type { get; set; }
 
         public int State { get; set; }
+
+        [NotMapped]
+        public Statuses Status { get; set; }
+
+        [NotMapped]
+        public string FileName { get; set; }
+
+        [NotMapped]
+        public DateTime CreationTime { get; set; }
+
+        [NotMapped]
+        public bool Canceled { get; set; }
+
+        [NotMapped]
+        public int NumberOfAttempts { get; set; }
 
         public bool IsError { get; set; }
 

@@ -23,7 +23,7 @@ namespace AddIn
         /// </summary>
         static CydaLix()
         {
-            CydaLix.Log.FileName = "CydaLixAddIn_log.txt";
+            Log.FileName = "CydaLixAddIn_log.txt";
             AlnotorInteropStatics.Instance = new AlnotorApiInteropStatics();
         }	
 		#endregion

@@ -70,7 +70,7 @@ namespace CydaLix
     {
         string Kiz { get; set; }
         KIZTrackInfoCollection TrackInfo { get; }
-        void SetTrackInfo(IList<KIZTrackInfo> list);
+        void SetTrackInfo(IList<MelleVia.KIZ.IO.KIZTrackInfo> list);
     }
 
 

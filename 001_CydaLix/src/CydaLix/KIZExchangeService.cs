@@ -1,6 +1,6 @@
 namespace CydaLix
 {
-	using Alnotor.Containers;
+	using LogType = Alnotor.Log.LogType; // the common log's levels, which ILog takes (Alnotor.Containers is in no part)
 	using Alnotor.Core;
 	using Alnotor.DataCollection.Xml;
 	using Alnotor.Infrastructure;
@@ -1159,7 +1159,7 @@ namespace CydaLix
 			if (string.IsNullOrEmpty(kiz.Kiz))
 				return;
 
-			IList<KIZTrackInfo> trackInfo = null;
+			IList<MelleVia.KIZ.IO.KIZTrackInfo> trackInfo = null;
 			try
 			{
 				trackInfo = GetKIZTrackInfoInternal(kiz.Kiz);
@@ -1300,7 +1300,7 @@ namespace CydaLix
 			return new ProductionInfoFromGISM(data);
 		}
 
-		private List<KIZTrackInfo> GetKIZTrackInfoInternal(string kiz)
+		private List<MelleVia.KIZ.IO.KIZTrackInfo> GetKIZTrackInfoInternal(string kiz)
 		{
 			string tmpThumbPrint = GetGISMCertThumbPrint();
 			if (tmpThumbPrint == null)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Alnotor;
+using Alnotor.Connectivity;
 using Alnotor.Licensing;
 using Alnotor.Infrastructure;
 using System.Runtime.InteropServices;

@@ -1,12 +1,17 @@
 namespace Alnotor.Core
 {
     /// <summary>
-    /// The log an application hands its parts (ApplicationBase.Log, the KIZ database's migration steps).
+    /// The log an application hands its parts (ApplicationBase.Log, the KIZ database's migration steps, CydaLix's KIZ
+    /// exchange, which implements all of it): the common Alnotor.Log's writes.
     /// </summary>
     public interface ILog
     {
         void Write(string text);
         void Write(System.Exception exp);
+        void Write(string pattern, params object[] args);
         void Write(string additionText, System.Exception exp);
+        void Write(string additionText, Alnotor.Log.LogType logType);
+        void Write(string additionText, System.Exception exp, Alnotor.Log.LogType logType);
+        void WriteByteArray(string strName, byte[] bArray);
     }
 }

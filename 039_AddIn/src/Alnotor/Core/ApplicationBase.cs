@@ -31,6 +31,10 @@ namespace Alnotor.Core
             public void Write(string text) { Alnotor.Log.Write(text); }
             public void Write(Exception exp) { Alnotor.Log.Write(exp); }
             public void Write(string additionText, Exception exp) { Alnotor.Log.Write(additionText, exp); }
+            public void Write(string pattern, params object[] args) { Alnotor.Log.Write(string.Format(pattern, args)); }
+            public void Write(string additionText, Alnotor.Log.LogType logType) { Alnotor.Log.Write(additionText, logType); }
+            public void Write(string additionText, Exception exp, Alnotor.Log.LogType logType) { Alnotor.Log.Write(additionText, exp, logType); }
+            public void WriteByteArray(string strName, byte[] bArray) { Alnotor.Log.WriteByteArray(strName, bArray); }
         }
     }
 }

@@ -223,6 +223,17 @@ namespace MelleVia.KIZ.IO {
 			return result;
 		}
 
+		/// <summary>
+		/// A control mark's tracking history, read page by page as the other lists (written from CydaLix's caller; the
+		/// path follows the service's cises route).
+		/// </summary>
+		public List<KIZTrackInfo> GetKIZTrackInfo(ref string cerThumbprint, string kiz, ILog log, Action<double> progressInPercent) {
+			CertificateHelper.GetCerteficate(ref cerThumbprint);
+			var cert = cerThumbprint;
+			TryLogin(cert, log);
+			return GetList<KIZTrackInfo>(cert, "https://alpha.cibp-marcyronia.ru/v2/cises/" + Uri.EscapeDataString(kiz) + "/history/?page={0}&count={1}", log, progressInPercent);
+		}
+
 		private T GetObject<T>(string cerThumbprint, string url, ILog log) {
 			var result = default(T);
 			GetWebClient(delegate(WebClientEx client) {
