@@ -1,5 +1,5 @@
-// Written from its callers (066's entities, migrations and seed initializer; 001's CydaLix exchange tasks, kept in XML,
-// whose members the database does not hold are [NotMapped]): only the members they use.
+// Written from its callers (066's entities, migrations and seed initializer; 001's CydaLix exchange tasks, which
+// derive from it): only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,30 +13,27 @@ namespace MelleVia.KIZ.DB
     /// <summary>A task of the GS1 portal exchange for some models.</summary>
     public class GS1ExchangeTask
     {
+        public enum Types { Import }
+
+        public enum Statuses { None, Requested, Completed }
+
         [Key]
         public int ID { get; set; }
 
         [MaxLength(70)]
         public string CrownId { get; set; }
 
-        public DateTime CreatedDate { get; set; }
-
-        public enum Types { Import }
-
-        public enum Statuses { None, Requested, Completed }
+        [Column("CreatedDate")]
+        public DateTime CreationTime { get; set; }
 
         public Types Type { get; set; }
 
-        public int State { get; set; }
-
-        [NotMapped]
+        [Column("State")]
         public Statuses Status { get; set; }
 
+        /// <summary>The file the portal makes for the task; the add-in keeps it with its tasks, not in the database.</summary>
         [NotMapped]
         public string FileName { get; set; }
-
-        [NotMapped]
-        public DateTime CreationTime { get; set; }
 
         [NotMapped]
         public bool Canceled { get; set; }

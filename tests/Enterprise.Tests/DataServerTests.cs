@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Alnotor.Infrastructure;
@@ -17,10 +18,12 @@ namespace Enterprise.Tests
     {
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
 
-        [Fact]
-        public void DebugServesDataStorageWhichAnswersOnceInitialized()
+        // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
+        // one document type, its settings as configure leaves them, and the given files, named from the database folder),
+        // waits for its page and initializes the service with the database.
+        static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
         {
-            string root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
+            root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {
@@ -32,9 +35,16 @@ namespace Enterprise.Tests
                 "<?xml version=\"1.0\"?><configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\"/></appSettings></configuration>");
             string database = Path.Combine(root, "db");
             Directory.CreateDirectory(Path.Combine(database, "Server"));
+            for (int i = 0; i < files.Length; i += 2)
+            {
+                string file = Path.Combine(database, files[i]);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, files[i + 1]);
+            }
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
-            AppInstanceSettings settings = AppInstanceSettings.CreateNewForLocalDB();
+            settings = AppInstanceSettings.CreateNewForLocalDB();
+            configure?.Invoke(settings);
             AppInstanceSettings.SaveSettings(settings, database);
             var configuration = new Alnotor.Warehouse.Environment();
             configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
@@ -49,32 +59,49 @@ namespace Enterprise.Tests
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             var server = Process.Start(psi);
+            string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
+            url = baseUrl + "DataStorage.asmx";
+            string info = null;
+            for (int i = 0; i < 60 && info == null; i++)
+            {
+                try { info = CassiniTests.Send(baseUrl, null, null); }
+                catch (WebException) { Thread.Sleep(500); }
+            }
+            Assert.Contains("Сервер Драйвер 1С ПРОФ", info);
+
+            var client = new Alnotor.DataStorage { Url = url, Proxy = null };
+            var refused = Assert.ThrowsAny<Exception>(() => client.CheckConnection(null));
+            Assert.Contains("InitializeService", refused.Message);
+
+            var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
+            string answer = CassiniTests.Send(url, string.Format(Soap,
+                "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" +
+                System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance></InitializeService>"),
+                "\"http://alnotor.ru/EasyWarehouse/InitializeService\"");
+            Assert.Contains("InitializeServiceResponse", answer);
+            return server;
+        }
+
+        static void Stop(Process server, string root)
+        {
+            server.Kill();
+            server.WaitForExit(10000);
+            try { Directory.Delete(root, true); } catch { }
+        }
+
+        [Fact]
+        public void DebugServesDataStorageWhichAnswersOnceInitialized()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
             try
             {
-                string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
-                string info = null;
-                for (int i = 0; i < 60 && info == null; i++)
-                {
-                    try { info = CassiniTests.Send(baseUrl, null, null); }
-                    catch (WebException) { Thread.Sleep(500); }
-                }
-                Assert.Contains("Сервер Драйвер 1С ПРОФ", info);
-
-                var client = new Alnotor.DataStorage();
-                client.Url = baseUrl + "DataStorage.asmx";
-                client.Proxy = null;
-                var refused = Assert.ThrowsAny<Exception>(() => client.CheckConnection(null));
-                Assert.Contains("InitializeService", refused.Message);
-
-                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
-                string answer = CassiniTests.Send(client.Url, string.Format(Soap,
-                    "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" +
-                    System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance></InitializeService>"),
-                    "\"http://alnotor.ru/EasyWarehouse/InitializeService\"");
-                Assert.Contains("InitializeServiceResponse", answer);
-
+                var client = new Alnotor.DataStorage { Url = url, Proxy = null };
                 Assert.True(client.CheckConnection(null));
                 Assert.Contains("Приход", client.GetEnvironment(null));
+                Assert.Null(client.Authenticate("Кладовщик", "2718", null, null, false));
 
                 var documents = new Alnotor.Warehouse.DocumentCollection();
                 documents.Add(new Alnotor.Warehouse.Document { Id = "doc-1", Name = "Поступление 1", DocumentTypeName = "Приход", WarehouseId = "1" });
@@ -114,12 +141,201 @@ namespace Enterprise.Tests
                 storekeeper.ClientAuth.SetCredentials("Кладовщик", "2718");
                 Assert.Contains("Приход", storekeeper.GetEnvironment(null));
                 Assert.False(storekeeper.ClientAuth.UnauthorizedLastTime);
+                // Authenticate (the 1C connector's Login) answers the token the user signed in with; a client that
+                // carries only that token (the connector's LoginByToken) is let through.
+                string token = storekeeper.Authenticate("Кладовщик", "2718", null, null, false);
+                var byToken = new Alnotor.DataStorage { Url = client.Url, Proxy = null };
+                byToken.ClientAuth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                byToken.ClientAuth.SetToken("Кладовщик", token);
+                Assert.Contains("Приход", byToken.GetEnvironment(null));
+
+                // A terminal behind a proxy (X-Forwarded-For) that keeps giving a wrong password is banned after ten
+                // refusals: its address joins the black list and even the right password is refused from it.
+                Func<string, string, string> signIn = (address, password) =>
+                {
+                    var auth = Alnotor.Security.DefaultClientAuthenticate.CreateAuthIfNeed(null, client.Url, () => new Alnotor.Security.TokenSource(), null);
+                    auth.SetCredentials("Кладовщик", password);
+                    return CassiniTests.Send(client.Url, string.Format(Soap, "<GetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"/>"),
+                        "\"http://alnotor.ru/EasyWarehouse/GetEnvironment\"", r => { r.Headers["X-Forwarded-For"] = address; auth.Request(r); });
+                };
+                for (int i = 0; i < 11; i++)
+                    Assert.StartsWith("Unauthorized", signIn("10.9.9.9", "1234"));
+                Assert.StartsWith("Forbidden", signIn("10.9.9.9", "1234"));
+                Assert.StartsWith("Forbidden", signIn("10.9.9.9", "2718"));
+                Assert.Contains("Приход", signIn("10.9.9.8", "2718"));
             }
             finally
             {
-                server.Kill();
-                server.WaitForExit(10000);
-                try { Directory.Delete(root, true); } catch { }
+                Stop(server, root);
+            }
+        }
+
+        // The IP black list (Server/blacklist.dat of the database's data folder, db/Server): a request from a listed address, as the proxy in
+        // front of the server names it, is refused with 403 whatever it asks; other addresses are served.
+        [Fact]
+        public void BlackListedAddressIsRefused()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Server/Server/blacklist.dat", "10.20.30.40\n10.1.0.0/16");
+            try
+            {
+                string request = string.Format(Soap, "<GetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"/>");
+                string action = "\"http://alnotor.ru/EasyWarehouse/GetEnvironment\"";
+                Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.40"));
+                Assert.StartsWith("Forbidden", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.1.2.3"));
+                Assert.Contains("Приход", CassiniTests.Send(url, request, action, r => r.Headers["X-Forwarded-For"] = "10.20.30.41"));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
+        // A background job of the settings (ScheduledJobId_1, ScheduledJobMethod_1): the server's scheduler, started
+        // with the database, runs ZipBackupsJob on its first round (30 s after the start), which packs the document
+        // backups of days gone by into a zip and deletes them.
+        [Fact]
+        public void ZipBackupsJobRunsOnItsSchedule()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, s =>
+            {
+                s.SetValue("ScheduledJobId_1", "zip");
+                s.SetValue("ScheduledJobMethod_1", "ZipBackupsJob.ZipBackups");
+            }, "Backup/doc-1.xml", "<Document/>");
+            try
+            {
+                string backups = Path.Combine(root, "db", "Backup");
+                File.SetLastWriteTime(Path.Combine(backups, "doc-1.xml"), DateTime.Now.AddDays(-3));
+                for (int i = 0; i < 120 && File.Exists(Path.Combine(backups, "doc-1.xml")); i++)
+                    Thread.Sleep(500);
+                Assert.False(File.Exists(Path.Combine(backups, "doc-1.xml")));
+                Assert.Single(Directory.GetFiles(backups, "Backup_*.zip"));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
+        // A cabinet of one file, stored without compression (the form the installer's cabinets are read in).
+        static void WriteCabinet(string path, string name, byte[] content)
+        {
+            const int Block = 32768;
+            byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(name + "\0");
+            int blocks = (content.Length + Block - 1) / Block, coffFiles = 36 + 8, coffData = coffFiles + 16 + nameBytes.Length;
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(System.Text.Encoding.ASCII.GetBytes("MSCF")); w.Write(0); w.Write(coffData + blocks * 8 + content.Length); w.Write(0); w.Write(coffFiles); w.Write(0);
+                w.Write((byte)3); w.Write((byte)1); w.Write((ushort)1); w.Write((ushort)1); w.Write(0); w.Write((ushort)0);
+                w.Write(coffData); w.Write((ushort)blocks); w.Write((ushort)0);
+                w.Write(content.Length); w.Write(0); w.Write((ushort)0); w.Write(0); w.Write((ushort)0x20); w.Write(nameBytes);
+                for (int i = 0; i < content.Length; i += Block)
+                {
+                    int n = Math.Min(Block, content.Length - i);
+                    w.Write(0); w.Write((ushort)n); w.Write((ushort)n); w.Write(content, i, n);
+                }
+            }
+        }
+
+        // UpdateService: the database's "Client Installer" folder names its cabinet in install20.ini; the version of the
+        // Alnotor.Compact.Core.dll in it is the client version a terminal's update check (IsMainUpdate) compares with
+        // its own, and PrepareMainUpdate packs the cabinet's files into a zip under the database folder.
+        [Fact]
+        public void UpdateServiceFindsTheClientInItsCabinet()
+        {
+            string core = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Alnotor.Compact.Core.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(core));
+            var parameters = new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = core };
+            Assert.False(System.CodeDom.Compiler.CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyInformationalVersion(\"2.5.0.0\")] class C { }").Errors.HasErrors);
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Client Installer/install20.ini", "[App]\nCabFiles=client.cab\n");
+            try
+            {
+                WriteCabinet(Path.Combine(root, "db", "Client Installer", "client.cab"), "Alnotor.Compact.Core.dll", File.ReadAllBytes(core));
+                string update = url.Replace("DataStorage.asmx", "UpdateService.asmx");
+                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = Path.Combine(root, "db") };
+                Func<string, string, string> call = (method, arguments) => CassiniTests.Send(update, string.Format(Soap,
+                    "<" + method + " xmlns=\"http://alnotor.ru/EasyWarehouse\">" + arguments + "</" + method + ">"), "\"http://alnotor.ru/EasyWarehouse/" + method + "\"");
+                call("InitializeService", "<strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance>");
+                Assert.Contains("<IsMainUpdateResult>true<", call("IsMainUpdate", "<strVersionClient>2.4</strVersionClient>"));
+                Assert.Contains("<IsMainUpdateResult>false<", call("IsMainUpdate", "<strVersionClient>2.5.0.0</strVersionClient>"));
+                string answer = call("PrepareMainUpdate", "");
+                string zip = answer.Substring(answer.IndexOf("<PrepareMainUpdateResult>") + 25);
+                zip = Path.Combine(root, "db") + zip.Substring(0, zip.IndexOf('<'));
+                Assert.Contains("Alnotor.Compact.Core.dll", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(zip)));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
+        // 115's StorageConnector (the 1C add-in) on a database in data-server mode (settings Mode Server, the data
+        // service's port): selecting it by id, the connector talks to the running data server over SOAP (its
+        // ServerExchangeHelper through the Alnotor.Infrastructure client at GetDataServerAddress); a document 1C uploads
+        // is kept by the server and read back through it.
+        [Fact]
+        public void StorageConnectorInServerModeKeepsADocumentOnTheDataServer()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = "1C server test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                StorageConnectorTests.Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                var document = (Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "CreateDocument");
+                document.Id = "doc-s";
+                document.Name = "Приход с сервера";
+                document.DocumentTypeName = "Приход";
+                document.WarehouseId = "1";
+                StorageConnectorTests.Invoke(connector, "ВыгрузитьДокумент", document);
+
+                Assert.Contains("Приход с сервера", new Alnotor.DataStorage { Url = url, Proxy = null }.GetDocumentById("doc-s"));
+                Assert.Equal("Приход с сервера", ((Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "GetDocument", "doc-s")).Name);
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+            }
+        }
+
+        // A terminal hands in a finished document (SetDocumentFromTerminal): the licence of its device is checked, and
+        // with no licence the server keeps the demo cut of it, its first three lines.
+        [Fact]
+        public void UnlicensedTerminalsDocumentIsCutToThreeLines()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            try
+            {
+                var document = new Alnotor.Warehouse.Document { Id = "doc-t", Name = "С терминала", DocumentTypeName = "Приход", WarehouseId = "1", DeviceId = "terminal-1" };
+                for (int i = 1; i <= 5; i++)
+                    document.CurrentItems.Add(new Alnotor.Warehouse.DocumentItem { ProductId = "p-" + i });
+                Assert.Contains("<SetDocumentFromTerminalResult>true<", CassiniTests.Send(url, string.Format(Soap,
+                    "<SetDocumentFromTerminal xmlns=\"http://alnotor.ru/EasyWarehouse\"><strDocument>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(document)) + "</strDocument></SetDocumentFromTerminal>"),
+                    "\"http://alnotor.ru/EasyWarehouse/SetDocumentFromTerminal\""));
+                var kept = (Alnotor.Warehouse.Document)Alnotor.Warehouse.WarehouseModel.Serializer.Deserialize(
+                    new Alnotor.DataStorage { Url = url, Proxy = null }.GetDocumentById("doc-t"));
+                Assert.Equal(new[] { "p-1", "p-2", "p-3" }, kept.CurrentItems.Cast<Alnotor.Warehouse.DocumentItem>().Select(item => item.ProductId));
+            }
+            finally
+            {
+                Stop(server, root);
             }
         }
     }

@@ -1,6 +1,6 @@
 namespace CydaLix
 {
-	using LogType = Alnotor.Log.LogType; // the common log's levels, which ILog takes (Alnotor.Containers is in no part)
+	using LogType = Alnotor.Log.LogType;
 	using Alnotor.Core;
 	using Alnotor.DataCollection.Xml;
 	using Alnotor.Infrastructure;

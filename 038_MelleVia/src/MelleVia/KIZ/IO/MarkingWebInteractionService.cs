@@ -224,8 +224,8 @@ namespace MelleVia.KIZ.IO {
 		}
 
 		/// <summary>
-		/// A control mark's tracking history, read page by page as the other lists (written from CydaLix's caller; the
-		/// path follows the service's cises route).
+		/// Written from its caller (001's KIZExchangeService): the KIZ's track history, signed in and read page by page as
+		/// the other lists are.
 		/// </summary>
 		public List<KIZTrackInfo> GetKIZTrackInfo(ref string cerThumbprint, string kiz, ILog log, Action<double> progressInPercent) {
 			CertificateHelper.GetCerteficate(ref cerThumbprint);
