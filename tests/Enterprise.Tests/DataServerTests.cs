@@ -19,7 +19,8 @@ namespace Enterprise.Tests
         const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
 
         // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
-        // one document type, its settings as configure leaves them, and the given files, named from the database folder),
+        // one document type, its settings as configure leaves them, and the given files, named from the database folder: a
+        // text, or a file of that path copied),
         // waits for its page and initializes the service with the database.
         static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
         {
@@ -39,7 +40,7 @@ namespace Enterprise.Tests
             {
                 string file = Path.Combine(database, files[i]);
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
-                File.WriteAllText(file, files[i + 1]);
+                if (File.Exists(files[i + 1])) File.Copy(files[i + 1], file); else File.WriteAllText(file, files[i + 1]);
             }
             if (Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader == null)
                 Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(Path.GetTempPath());
@@ -217,6 +218,67 @@ namespace Enterprise.Tests
             finally
             {
                 Stop(server, root);
+            }
+        }
+
+        // A connector add-in: a "*.Connectivity.*.dll" (compiled here with mcs) in the database's DataService\bin is
+        // registered when the server starts, so the administrator can add its connector (AddConnector) and name its
+        // method as the DocumentAdded event (SetServerEvent); a document uploaded then passes the handler, which
+        // leaves a file named by the document's id in the server's folder.
+        [Fact]
+        public void ConnectorAddInHandlesTheDocumentAddedEventOfAnUpload()
+        {
+            string addin = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(addin);
+            File.WriteAllText(Path.Combine(addin, "Stamp.cs"), @"
+namespace StampAddIn
+{
+    public class StampConnector : Alnotor.Connectivity.ConnectorBase
+    {
+        bool initialized;
+        public override bool Initialized { get { return initialized; } }
+        public override void Initialize() { initialized = true; }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args)
+        {
+            System.IO.File.WriteAllText(methodName + ""."" + args[0], """");
+            return null;
+        }
+    }
+}");
+            string references = string.Join(" ", new[] { "Alnotor.Warehouse.Com", "Alnotor.DataCollection", "Alnotor.Common" }
+                .Select(a => "-r:\"" + Path.Combine(ProgramRunner.OutDir, a + ".dll") + "\""));
+            using (var mcs = Process.Start(new ProcessStartInfo("mcs", "-target:library -out:Stamp.Connectivity.AddIn.dll " + references + " Stamp.cs")
+                { WorkingDirectory = addin, UseShellExecute = false }))
+            {
+                mcs.WaitForExit();
+                Assert.Equal(0, mcs.ExitCode);
+            }
+            string dll = Path.Combine(addin, "Stamp.Connectivity.AddIn.dll");
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "DataService/bin/Stamp.Connectivity.AddIn.dll", dll);
+            try
+            {
+                dynamic stamp = Activator.CreateInstance(System.Reflection.Assembly.LoadFile(dll).GetType("StampAddIn.StampConnector"));
+                stamp.Id = "stamp";
+                var serializer = new Alnotor.DataCollection.Xml.XmlSerializer();
+                serializer.TypeProvider.Add(stamp.GetType());
+                var client = new Alnotor.DataStorage { Url = url, Proxy = null };
+                client.AddConnector(serializer.Serialize(stamp), false);
+                client.SetServerEvent("DocumentAdded", "stamp:Added");
+
+                var documents = new Alnotor.Warehouse.DocumentCollection();
+                documents.Add(new Alnotor.Warehouse.Document { Id = "doc-a", Name = "Поступление", DocumentTypeName = "Приход", WarehouseId = "1" });
+                client.SetDocuments(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(documents));
+                for (int i = 0; i < 60 && !File.Exists(Path.Combine(root, "Added.doc-a")); i++)
+                    Thread.Sleep(500);
+                Assert.True(File.Exists(Path.Combine(root, "Added.doc-a")));
+            }
+            finally
+            {
+                Stop(server, root);
+                Directory.Delete(addin, true);
             }
         }
 

@@ -502,9 +502,8 @@ namespace Alnotor.Warehouse
                         {
                             Document doc = DocumentStorage.Documents.FindById(id);
                             // The shared DeviceInfo gets the type of the document being notified,
-                            // so the licence check inside Invoke uses that type. Whenever a
-                            // document is found, di must not be null.
-                            if (doc != null) di.DocumentTypeName = doc.DocumentTypeName;
+                            // so the licence check inside Invoke uses that type.
+                            if (doc != null && di != null) di.DocumentTypeName = doc.DocumentTypeName;
                             if(!AddSessionToEventCalls)
                                 ServerEvents.Invoke(method, new object[] { id }, di,
                                     out isDemo);
