@@ -447,6 +447,7 @@ namespace DevExpress.XtraEditors
 		public new BorderStyles BorderStyle { get; set; }
 		public void BeginInit() { BeginUpdate(); }
 		public void EndInit() { EndUpdate(); }
+		public void MakeItemVisible(int index) { if (index < TopIndex || index >= TopIndex + ClientSize.Height / Math.Max(1, ItemHeight)) TopIndex = index; }
 	}
 
 
