@@ -395,6 +395,14 @@ namespace Alnotor.Warehouse
 			return GetTypeFromTypeCode((TypeCode)System.Enum.Parse(typeof(TypeCode), tc, true));
 		}
 
+		[NonSerialized]
+		private static Alnotor.DataCollection.DataAccess.TypeProvider typeProvider = new Alnotor.DataCollection.DataAccess.TypeProvider();
+
+		public static Type GetTypeFromTypeName(string typeName)
+		{
+			return typeProvider.GetType(typeName);
+		}
+
 		/// <summary>
 		/// Флаг, определяющий, допустимо ли редактировать поле
 		/// </summary>

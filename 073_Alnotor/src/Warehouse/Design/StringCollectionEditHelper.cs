@@ -45,12 +45,12 @@ namespace Alnotor.Warehouse.Design
 
         bool System.Collections.IList.IsReadOnly
         {
-            get { return owner.IsReadOnly; }
+            get { return ((System.Collections.IList)owner).IsReadOnly; }
         }
 
         bool System.Collections.IList.IsFixedSize
         {
-            get { return owner.IsReadOnly; }
+            get { return ((System.Collections.IList)owner).IsReadOnly; }
         }
 
         #endregion
@@ -74,12 +74,12 @@ namespace Alnotor.Warehouse.Design
 
         object System.Collections.ICollection.SyncRoot
         {
-            get { return owner.SyncRoot; }
+            get { return ((System.Collections.IList)owner).SyncRoot; }
         }
 
         bool System.Collections.ICollection.IsSynchronized
         {
-            get { return owner.IsSynchronized; }
+            get { return ((System.Collections.IList)owner).IsSynchronized; }
         }
 
         #endregion
