@@ -72,5 +72,37 @@ namespace Enterprise.Tests
             Assert.Contains("The barcode/password of the user 'Петров' is not unique", errors);
             Assert.DoesNotContain("No warehouse is set for the user 'Иванов'", errors);
         }
+
+        /// <summary>
+        /// Copy and paste in the configuration tree (the designer's Clipboard over the system clipboard, with the host
+        /// of the configuration the copy came from): the copied document type comes back as a new object with its name.
+        /// </summary>
+        [Fact]
+        public void CopiedDocumentTypePastesBackIntoItsConfiguration()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            object[] pasted;
+            var docType = new Alnotor.Warehouse.DocumentType { Name = "Приход" };
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(new Alnotor.Warehouse.Environment { Id = "products-A" });
+                var clipboard = new Alnotor.Warehouse.Design.Clipboard();
+                clipboard.Copy(host, docType);
+                Assert.True(clipboard.IsBufferFull);
+                pasted = clipboard.Paste(host, false);
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+
+            var copy = Assert.IsType<Alnotor.Warehouse.DocumentType>(Assert.Single(pasted));
+            Assert.NotSame(docType, copy);
+            Assert.Equal("Приход", copy.Name);
+        }
     }
 }

@@ -368,7 +368,7 @@ namespace Alnotor.Warehouse.Design
 				string s = this._listBox.Items[index].ToString();
 				text += s;
 			}
-			Clipboard.SetDataObject(text);
+			System.Windows.Forms.Clipboard.SetDataObject(text);
 		}
 
 		private void copyButton_Click(object sender, System.EventArgs e)
