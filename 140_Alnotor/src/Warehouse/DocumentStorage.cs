@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse
         static DocumentStorage()
         {
             descrSerializer = new Alnotor.DataCollection.Xml.XmlSerializer();
-            descrSerializer.Booster = new Warehouse.Compact.DeserializationBooster();
+            descrSerializer.Booster = new Compact.DeserializationBooster();
             descrSerializer.TypeProvider.Add(typeof(DocumentDescription), "Document", true);
         }
 
@@ -678,7 +678,7 @@ namespace Alnotor.Warehouse
                 }
 
                 if (Alnotor.Warehouse.Compact.MainApp.IsDebug)
-                    Warehouse.Compact.MainApp.Debugger.OnDocumentChanged(doc);
+                    Compact.MainApp.Debugger.OnDocumentChanged(doc);
 
                 // A null result from the serializer would throw here and be caught below, so the
                 // method returns null.
@@ -925,8 +925,8 @@ namespace Alnotor.Warehouse
 
                 if (Alnotor.Warehouse.Compact.MainApp.IsDebug)
                 {
-                    Warehouse.Compact.MainApp.Debugger.GetDocument( doc.Id);
-                    Warehouse.Compact.MainApp.Debugger.OnDocumentChanged(doc);
+                    Compact.MainApp.Debugger.GetDocument( doc.Id);
+                    Compact.MainApp.Debugger.OnDocumentChanged(doc);
                 }
             }
             catch (Exception e)

@@ -155,7 +155,7 @@ namespace Alnotor.Warehouse
 		public PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
 		{
 			// Real properties take precedence over declared fields of the same name.
-			PropertyInfo pi = Warehouse.Compact.ReflectionCache.GetProperty(this.GetType(), propertyName);
+			PropertyInfo pi = Compact.ReflectionCache.GetProperty(this.GetType(), propertyName);
 			if (pi != null)
 				return pi;
 
@@ -328,9 +328,9 @@ namespace Alnotor.Warehouse
 			internalProperty = false;
 			fieldInfo = null;
 
-			Warehouse.Compact.ReflectionCacheInfo info = null;
+			Compact.ReflectionCacheInfo info = null;
 			if (addToReflCache)
-				info = Warehouse.Compact.ReflectionCache.GetInfo(this._forFieldType, fieldName);
+				info = Compact.ReflectionCache.GetInfo(this._forFieldType, fieldName);
 
 			targetType = null;
 
@@ -340,13 +340,13 @@ namespace Alnotor.Warehouse
 
 				switch (info.CacheType)
 				{
-					case Warehouse.Compact.ReflectionCacheType.Property:
+					case Compact.ReflectionCacheType.Property:
 						{
 							internalProperty = true;
 							targetType = info.PropertyInfo.PropertyType;
 							return info.PropertyInfo.GetValue(this, null);
 						}
-					case Warehouse.Compact.ReflectionCacheType.Field:
+					case Compact.ReflectionCacheType.Field:
 						{
 							targetType = info.FieldType;
 							return _getFieldByFieldInfoOrFieldNameInt(fieldName, targetType, fieldInfo, convertToTargetType);
@@ -363,7 +363,7 @@ namespace Alnotor.Warehouse
 			PropertyInfo props;
 			if (dataFieldInfo == null)
 			{
-				props = Warehouse.Compact.ReflectionCache.GetProperty(this._forFieldType, fieldName);
+				props = Compact.ReflectionCache.GetProperty(this._forFieldType, fieldName);
 				if (props != null)
 				{
 					internalProperty = true;
@@ -379,8 +379,8 @@ namespace Alnotor.Warehouse
 				// Misses are cached as Field entries, so later reads of this name go straight to
 				// the store even if a field group with this name appears later.
 				if (addToReflCache)
-					Warehouse.Compact.ReflectionCache.Add(this._forFieldType, fieldName,
-						new Warehouse.Compact.ReflectionCacheInfo(Warehouse.Compact.ReflectionCacheType.Field, null, null));
+					Compact.ReflectionCache.Add(this._forFieldType, fieldName,
+						new Compact.ReflectionCacheInfo(Compact.ReflectionCacheType.Field, null, null));
 
 				return v;
 			}
@@ -396,7 +396,7 @@ namespace Alnotor.Warehouse
 				}
 				else
 				{
-					props = Warehouse.Compact.ReflectionCache.GetProperty(this._forFieldType, fieldName);
+					props = Compact.ReflectionCache.GetProperty(this._forFieldType, fieldName);
 					if (props != null)
 					{
 						internalProperty = true;
@@ -411,13 +411,13 @@ namespace Alnotor.Warehouse
 				// cached, so Uni names repeat the full lookup.
 				if (addToReflCache)
 				{
-					Warehouse.Compact.ReflectionCache.Add(this._forFieldType, dataFieldInfo.FieldName,
-						new Warehouse.Compact.ReflectionCacheInfo(Warehouse.Compact.ReflectionCacheType.Field, targetType, null) { FieldInfo = dataFieldInfo });
+					Compact.ReflectionCache.Add(this._forFieldType, dataFieldInfo.FieldName,
+						new Compact.ReflectionCacheInfo(Compact.ReflectionCacheType.Field, targetType, null) { FieldInfo = dataFieldInfo });
 
 					if (!string.IsNullOrEmpty(dataFieldInfo.Alias))
 					{
-						Warehouse.Compact.ReflectionCache.Add(this._forFieldType, dataFieldInfo.Alias,
-							new Warehouse.Compact.ReflectionCacheInfo(Warehouse.Compact.ReflectionCacheType.Field, targetType, null) { FieldInfo = dataFieldInfo });
+						Compact.ReflectionCache.Add(this._forFieldType, dataFieldInfo.Alias,
+							new Compact.ReflectionCacheInfo(Compact.ReflectionCacheType.Field, targetType, null) { FieldInfo = dataFieldInfo });
 					}
 				}
 
@@ -430,14 +430,14 @@ namespace Alnotor.Warehouse
 			// Cache key joins the current flow GUID and the field name, so one object keeps
 			// separate values per field, and a value computed in one flow is never reused in
 			// another.
-			string flowGuid = Warehouse.Compact.ActionsApplication.FlowGuid.ToString() + "_" + fInfo.FieldName;
+			string flowGuid = Compact.ActionsApplication.FlowGuid.ToString() + "_" + fInfo.FieldName;
 			if (precalcedValues == null)
 				precalcedValues = new Dictionary<string, object>();
 			else
 			{
 				// A new flow drops every cached value at once, not just this field's, because
 				// lastPrecalcGuid tracks a single flow for the whole object.
-				if (Warehouse.Compact.ActionsApplication.FlowGuid != lastPrecalcGuid)
+				if (Compact.ActionsApplication.FlowGuid != lastPrecalcGuid)
 				{
 					precalcedValues.Clear();
 				}
@@ -452,7 +452,7 @@ namespace Alnotor.Warehouse
 						var textblock = result as CompactForms.TextBlock;
 						if (textblock != null)
 						{
-							var stmp1 = new Warehouse.Compact.ActionSessionTemp(Warehouse.Compact.ActionSession.ActiveSession, "Item", "this");
+							var stmp1 = new Compact.ActionSessionTemp(Compact.ActionSession.ActiveSession, "Item", "this");
 							stmp1.SetVariableValue("Item", this);
 							stmp1.SetVariableValue("this", this);
 							textblock.Refresh(this, stmp1);
@@ -462,16 +462,16 @@ namespace Alnotor.Warehouse
 				}
 			}
 
-			lastPrecalcGuid = Warehouse.Compact.ActionsApplication.FlowGuid;
-			var stmp = new Warehouse.Compact.ActionSessionTemp(Warehouse.Compact.ActionSession.ActiveSession, "Item", "this");
+			lastPrecalcGuid = Compact.ActionsApplication.FlowGuid;
+			var stmp = new Compact.ActionSessionTemp(Compact.ActionSession.ActiveSession, "Item", "this");
 			stmp.SetVariableValue("Item", this);
 			stmp.SetVariableValue("this", this);
 
 			object val;
 			if (fInfo.FieldTypeCode == TypeCode.String)
-				val = Warehouse.Compact.SessionHelper.ProcessTemplate(fInfo.ValueTemplate, stmp);
+				val = Compact.SessionHelper.ProcessTemplate(fInfo.ValueTemplate, stmp);
 			else
-				val = Warehouse.Compact.SessionHelper.FindTemplateValue(fInfo.ValueTemplate, true, stmp);
+				val = Compact.SessionHelper.FindTemplateValue(fInfo.ValueTemplate, true, stmp);
 
 			// TextBlock results skip the native-type conversion below and are cached as they are.
 			if (val is CompactForms.TextBlock)
@@ -581,20 +581,20 @@ namespace Alnotor.Warehouse
 
 			// Read-only declared fields are ignored silently, but only while an action session is
 			// active. Without a session they can be written.
-			if (Warehouse.Compact.ActionSession.ActiveSession != null && fieldInfo != null && fieldInfo.ReadOnly)
+			if (Compact.ActionSession.ActiveSession != null && fieldInfo != null && fieldInfo.ReadOnly)
 			{
 				//Не разрешаем установку значения для readonly полей, игнорируем попытку 
 				return;
 			}
 
 			var t = this.GetType();
-			var info = Warehouse.Compact.ReflectionCache.GetInfo(t, fieldName);
+			var info = Compact.ReflectionCache.GetInfo(t, fieldName);
 
 			if (info != null)
 			{
 				switch (info.CacheType)
 				{
-					case Warehouse.Compact.ReflectionCacheType.Property:
+					case Compact.ReflectionCacheType.Property:
 						{
 							if (value == null || info.PropertyInfo.PropertyType.IsAssignableFrom(value.GetType()))
 							{
@@ -609,7 +609,7 @@ namespace Alnotor.Warehouse
 							}
 						}
 						break;
-					case Warehouse.Compact.ReflectionCacheType.Field:
+					case Compact.ReflectionCacheType.Field:
 						{
 							if (fieldInfo!=null)
 							{
@@ -656,8 +656,8 @@ namespace Alnotor.Warehouse
 
 			if (tProps != null)
 			{
-				Warehouse.Compact.ReflectionCache.Add(t, fieldName,
-					new Warehouse.Compact.ReflectionCacheInfo(Warehouse.Compact.ReflectionCacheType.Property, tProps));
+				Compact.ReflectionCache.Add(t, fieldName,
+					new Compact.ReflectionCacheInfo(Compact.ReflectionCacheType.Property, tProps));
 
 				if (value == null || tProps.PropertyType.IsAssignableFrom(value.GetType()))
 				{
@@ -675,8 +675,8 @@ namespace Alnotor.Warehouse
 
 			// Names that are not properties are cached as Field with the current fieldInfo, which
 			// may be null; later writes for this name then follow the Field branch above.
-			Warehouse.Compact.ReflectionCache.Add(t, fieldName,
-				new Warehouse.Compact.ReflectionCacheInfo(Warehouse.Compact.ReflectionCacheType.Field, null) { FieldInfo = fieldInfo });
+			Compact.ReflectionCache.Add(t, fieldName,
+				new Compact.ReflectionCacheInfo(Compact.ReflectionCacheType.Field, null) { FieldInfo = fieldInfo });
 
 
 			if (fieldInfo != null)
@@ -760,7 +760,7 @@ namespace Alnotor.Warehouse
 		/// <returns></returns>
 		public virtual bool ContainsField(string fieldName)
 		{
-			PropertyInfo pi = Warehouse.Compact.ReflectionCache.GetProperty(this.GetType(), fieldName);
+			PropertyInfo pi = Compact.ReflectionCache.GetProperty(this.GetType(), fieldName);
 
 			if (pi != null)
 				return true;

@@ -43,7 +43,7 @@ namespace Alnotor.Warehouse
 		{
 			// The flag is read once on entry. If an exchange starts after this check, the running
 			// call keeps going unlocked to completion.
-			if (Warehouse.Compact.MainApp.InDocumentExchange == false)
+			if (Compact.MainApp.InDocumentExchange == false)
 				return f();
 			else
 			{
