@@ -103,9 +103,15 @@ namespace Alnotor
             /// </summary>
             ERROR = 0,
 
-            // The handheld client's names: WARN for a warning, Ignore for a message that matters only when debugging.
+            // The handheld client's names: WARN for a warning, Message for a note, Ignore, DEBUG and its timings (Speed, Unit,
+            // TraceNG) for what matters only when debugging.
             WARN = 1,
+            Message = 2,
             Ignore = 3,
+            DEBUG = 3,
+            Speed = 3,
+            Unit = 3,
+            TraceNG = 3,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error

@@ -1491,6 +1491,12 @@ namespace Alnotor.Warehouse
 
         #endregion
 
-
+		// Typed, so that callers walking the lines with foreach var get DocumentItem items.
+		public new IEnumerator<DocumentItem> GetEnumerator()
+		{
+			IEnumerator e = base.GetEnumerator();
+			while (e.MoveNext())
+				yield return (DocumentItem)e.Current;
+		}
     }
 }
