@@ -4,7 +4,7 @@ using System;
 namespace Alnotor.Warehouse.Compact
 {
     /// <summary>Static support class based on low-level calls</summary>
-    internal class AdvancedOps
+    internal partial class AdvancedOps
     {
         public static double ConvertToDouble(string doubleStr, string format)
         {

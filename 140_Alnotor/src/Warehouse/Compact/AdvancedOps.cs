@@ -1,0 +1,102 @@
+using System;
+using System.Globalization;
+
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The rest of the client's AdvancedOps (115 holds its conversions), written from the client model's callers:
+	/// DocumentItem finds its storage places (a cell of the current warehouse, a pallet of the book) and shows its
+	/// quantities, Document compares lines' places, quantities are rounded.
+	/// </summary>
+	internal partial class AdvancedOps
+	{
+		/// <summary>
+		/// The cell of the current warehouse with this id or barcode (the cells' barcode templates included).
+		/// </summary>
+		public static Cell FindCell(string idOrBarcode)
+		{
+			Warehouse warehouse = MainApp.CurrentWarehouse;
+			if (warehouse == null || string.IsNullOrEmpty(idOrBarcode))
+				return null;
+			return warehouse.Cells.FindById(idOrBarcode) ?? warehouse.Cells.FindByBarcode(idOrBarcode);
+		}
+
+		/// <summary>
+		/// The pallet of the book with this barcode; a pallet barcode template gives a new pallet carrying the
+		/// scanned barcode and the parsed fields.
+		/// </summary>
+		public static Pallet FindPallet(string barcode)
+		{
+			if (string.IsNullOrEmpty(barcode))
+				return null;
+			foreach (Pallet pallet in PalletsBook.Pallets)
+			{
+				if (barcode == pallet.Barcode)
+					return pallet;
+				TemplateDescription tpl = TemplateParser.ProcessTemplate(pallet.Barcode);
+				ParsingResult res = tpl == null ? null : TemplateParser.Parse(barcode, tpl);
+				if (res != null)
+				{
+					Pallet cpal = new Pallet();
+					cpal.Barcode = barcode;
+					foreach (string name in res.Values.Keys)
+						cpal.Fields[name] = res.Values[name];
+					return cpal;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The quantity by the product's quantity policy: whole counts of each policy packing, the last one taking
+		/// the rest (e.g. 25 units with box 12, unit 1: "2 box 1 unit"); without a policy, the quantity and packing.
+		/// </summary>
+		public static string GetQuantityString(Product product, Packing packing, decimal quantity)
+		{
+			if (product.QuantityPolicy == null)
+				return GetQuantityString(packing, quantity);
+			string rez = "";
+			decimal newQuantity = packing != null ? quantity * packing.UnitsQuantity : quantity;
+			for (int i = 0; i < product.QuantityPolicy.PackingIds.Count; i++)
+			{
+				string packingId = (string)product.QuantityPolicy.PackingIds[i];
+				Packing qpacking = product.Packings.FindById(packingId);
+				if (qpacking == null)
+					throw new Exception("Packing for product.Id = " + product.Id + " not found.");
+				if (i == product.QuantityPolicy.PackingIds.Count - 1)
+				{
+					newQuantity = Math.Round(newQuantity / qpacking.UnitsQuantity, 3);
+					rez += newQuantity.ToString(CultureInfo.InvariantCulture) + " " + qpacking.Name;
+					break;
+				}
+				int toAdd = (int)(newQuantity / qpacking.UnitsQuantity);
+				newQuantity -= toAdd * qpacking.UnitsQuantity;
+				rez += toAdd.ToString(CultureInfo.InvariantCulture) + " " + qpacking.Name + " ";
+			}
+			return rez;
+		}
+
+		public static string GetQuantityString(Packing packing, decimal quantity)
+		{
+			string rez = quantity.ToString(CultureInfo.InvariantCulture);
+			if (packing != null)
+				rez += " " + packing.Name;
+			return rez;
+		}
+
+		/// <summary> Null and empty compare as equal. </summary>
+		public static bool CompareStrings(string one, string two)
+		{
+			return (one ?? "") == (two ?? "");
+		}
+
+		/// <summary>
+		/// A value that is whole at 7 places loses its tail (5.00000001 gives 5); others come back unchanged.
+		/// </summary>
+		public static decimal Round(decimal value)
+		{
+			decimal rounded = Math.Round(value, 7);
+			return rounded == Math.Round(value, 0) ? rounded : value;
+		}
+	}
+}
