@@ -191,5 +191,62 @@ namespace Alnotor
 
         [DllImport("iphlpapi.dll", SetLastError = true)]
         public static extern uint GetExtendedTcpTable(IntPtr pTcpTable, ref int dwOutBufLen, bool sort, int ipVersion, TCP_TABLE_CLASS tblClass, int reserved);
+
+        // The handheld client's CommonDevice: power notifications (resume), the last input's time, reset and the device id.
+        public const int IOCTL_HAL_GET_DEVICEID = 0x01010054;
+        public const int IOCTL_HAL_REBOOT = 0x0101003C;
+
+        public struct MSGQUEUEOPTIONS
+        {
+            public uint dwSize;
+            public uint dwFlags;
+            public uint dwMaxMessages;
+            public uint cbMaxMessage;
+            public bool bReadAccess;
+        }
+
+        struct LASTINPUTINFO
+        {
+            public uint cbSize;
+            public uint dwTime;
+        }
+
+        /// <summary>The error of the last call declared with SetLastError.</summary>
+        public static int GetLastError()
+        {
+            return Marshal.GetLastWin32Error();
+        }
+
+        /// <summary>The tick count of the last user input.</summary>
+        public static uint GetLastInputInfo()
+        {
+            LASTINPUTINFO info = new LASTINPUTINFO();
+            info.cbSize = (uint)Marshal.SizeOf(info);
+            return GetLastInputInfo(ref info) ? info.dwTime : 0;
+        }
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        static extern bool GetLastInputInfo(ref LASTINPUTINFO plii);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern uint WaitForMultipleObjects(int nCount, IntPtr[] lpHandles, bool fWaitAll, int dwMilliseconds);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr CreateMsgQueue(string szName, ref MSGQUEUEOPTIONS pOptions);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool ReadMsgQueue(IntPtr hMsgQ, byte[] lpBuffer, uint cbBufferSize, ref uint lpNumberOfBytesRead, int dwTimeout, ref uint pdwFlags);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool CloseMsgQueue(IntPtr hMsgQ);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr RequestPowerNotifications(IntPtr hMsgQ, uint flags);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool StopPowerNotifications(IntPtr h);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool KernelIoControl(int dwIoControlCode, byte[] lpInBuf, int nInBufSize, byte[] lpOutBuf, int nOutBufSize, ref int lpBytesReturned);
     }
 }

@@ -159,7 +159,7 @@ namespace Alnotor.Warehouse.Compact
                     // The subtraction is done in long, so a large tick gap becomes a large
                     // difference and not an overflowed int. A zero tick count means no input data
                     // and is ignored.
-                    long availTime = Environment.TickCount - (long)currTickCount;
+                    long availTime = System.Environment.TickCount - (long)currTickCount;
                     if ((currTickCount != 0) && (availTime <= 1000) && !disposed) // ms
                         OnUserActivity();
                 }
