@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse{
 		{
 			// Nothing is shown when popups are turned off, tb is null, or its formatted text is
 			// empty.
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
+			if (!Alnotor.Warehouse.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
 				return;
 			Alnotor.CompactForms.Baloon.ShowBaloon(tb);
 		}
@@ -78,7 +78,7 @@ namespace Alnotor.Warehouse{
 		}
 		public static void ShowBaloon(TextBlock tb, int showTime, Color backColor, Color foreColor)
 		{
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
+			if (!Alnotor.Warehouse.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
 				return;
 			Alnotor.CompactForms.Baloon.ShowBaloon(tb, showTime, backColor, foreColor);
 		}
@@ -88,7 +88,7 @@ namespace Alnotor.Warehouse{
 		/// <param name="text">Текст</param>
 		public static void ShowBaloon(string text)
 		{
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
+			if (!Alnotor.Warehouse.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
 
 			Alnotor.CompactForms.Baloon.ShowBaloon(text);
 		}
@@ -104,7 +104,7 @@ namespace Alnotor.Warehouse{
 		}
 		public static void ShowBaloon(string text, int showTime, Color backColor, Color foreColor)
 		{
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
+			if (!Alnotor.Warehouse.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
 
 			Alnotor.CompactForms.Baloon.ShowBaloon(text, showTime, backColor, foreColor);
 		}
@@ -141,14 +141,14 @@ namespace Alnotor.Warehouse{
 			// The error sound plays before the UseBaloons check, so it is heard even when nothing
 			// is shown.
 			AudioPlayer.PlayError();
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
+			if (!Alnotor.Warehouse.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
 				return;
 			Alnotor.CompactForms.Baloon.ShowError(tb);
 		}
 		public static void ShowError(TextBlock tb, int delay)
 		{
 			AudioPlayer.PlayError();
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
+			if (!Alnotor.Warehouse.Environment.UseBaloons || tb == null || string.IsNullOrEmpty(tb.ToFormattedString()))
 				return;
 			Alnotor.CompactForms.Baloon.ShowError(tb, delay);
 		}
@@ -183,14 +183,14 @@ namespace Alnotor.Warehouse{
 		public static void ShowError(string text)
 		{
 			AudioPlayer.PlayError();
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
+			if (!Alnotor.Warehouse.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
 
 			Alnotor.CompactForms.Baloon.ShowError(text);
 		}
 		public static void ShowError(string text, int delay)
 		{
 			AudioPlayer.PlayError();
-			if (!Alnotor.Warehouse.Compact.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
+			if (!Alnotor.Warehouse.Environment.UseBaloons || string.IsNullOrEmpty(text)) return;
 			Alnotor.CompactForms.Baloon.ShowError(text, delay);
 		}
 		public static void ShowError(string text, int showTime, Color backColor, Color foreColor, ActionSession session)
