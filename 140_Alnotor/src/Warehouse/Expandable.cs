@@ -718,16 +718,16 @@ namespace Alnotor.Warehouse
 		[Intellisense(false)]
 		public virtual FieldInfo GetAssociatedFieldInfo(string fieldName)
 		{
-			if (Warehouse.Environment.CommonFields == null)
+			if (Environment.CommonFields == null)
 				return null;
 
-			return Warehouse.Environment.CommonFields.FindByFieldName(fieldName);
+			return Environment.CommonFields.FindByFieldName(fieldName);
 		}
 
 		[Intellisense(false)]
 		public virtual FieldGroup GetAssociatedFieldGroup(string groupName)
 		{
-			return GetFieldGroup(groupName, Warehouse.Environment.CommonFields);
+			return GetFieldGroup(groupName, Environment.CommonFields);
 		}
 
 		protected FieldGroup GetFieldGroup(string groupName, FieldInfoCollection fields)

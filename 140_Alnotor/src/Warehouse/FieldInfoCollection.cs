@@ -266,5 +266,13 @@ namespace Alnotor.Warehouse
 		{
 			return FindByFieldName( fieldName ) != null;
 		}
+
+		// Typed, so that callers walking the fields with foreach var get FieldInfo items.
+		public new System.Collections.Generic.IEnumerator<FieldInfo> GetEnumerator()
+		{
+			IEnumerator e = base.GetEnumerator();
+			while (e.MoveNext())
+				yield return (FieldInfo)e.Current;
+		}
 	}
 }

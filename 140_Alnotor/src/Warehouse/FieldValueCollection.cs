@@ -283,5 +283,13 @@ namespace Alnotor.Warehouse
 				return true;
 			}
 		}
+
+		// Typed, so that callers walking the values with foreach var get FieldValue items.
+		public new System.Collections.Generic.IEnumerator<FieldValue> GetEnumerator()
+		{
+			System.Collections.IEnumerator e = base.GetEnumerator();
+			while (e.MoveNext())
+				yield return (FieldValue)e.Current;
+		}
 	}
 }

@@ -216,5 +216,13 @@ namespace Alnotor.Warehouse
 			}
 			return users;
 		}
+
+		// Typed, so that callers walking the users with foreach var get User items.
+		public new System.Collections.Generic.IEnumerator<User> GetEnumerator()
+		{
+			IEnumerator e = base.GetEnumerator();
+			while (e.MoveNext())
+				yield return (User)e.Current;
+		}
 	}
 }
