@@ -96,7 +96,7 @@ namespace Alnotor.Warehouse
 					{
 						// Parsing ignores case. A value that fails to parse leaves the default in
 						// place.
-						_fieldOwners = (FieldOwner)Enum.Parse(typeof(FieldOwner), value, true);
+						_fieldOwners = (FieldOwner)System.Enum.Parse(typeof(FieldOwner), value, true);
 					}
 					catch {}
 					break;
@@ -181,7 +181,7 @@ namespace Alnotor.Warehouse
 			{
 				// Otherwise the string is read as an Ean128AI member name, ignoring case, and
 				// converted to its AI code. An unknown name gives -1.
-				var result = Enum.Parse(typeof(Ean128AI), aiStr, true);
+				var result = System.Enum.Parse(typeof(Ean128AI), aiStr, true);
 				if (result != null) //парсим из имени перечисления в код Ean128AI
 					return Ean128.ConvertFromEnum((Ean128AI)result);
 			}
@@ -295,7 +295,7 @@ namespace Alnotor.Warehouse
 				if (string.IsNullOrEmpty(fieldType)) return TypeCode.String;
 				if (string.Compare(fieldType, "Picture", true) == 0)
 					return TypeCode.SByte;//Picture
-				return (TypeCode)Enum.Parse(typeof(TypeCode), fieldType, true);
+				return (TypeCode)System.Enum.Parse(typeof(TypeCode), fieldType, true);
 			}
 		}
 
@@ -410,7 +410,7 @@ namespace Alnotor.Warehouse
 			// "Picture" is checked before Enum.Parse, since it is not a TypeCode name.
 			if (string.Compare(tc, "Picture", true) == 0)
 				return typeof(Picture);
-			return GetTypeFromTypeCode((TypeCode)Enum.Parse(typeof(TypeCode), tc, true));
+			return GetTypeFromTypeCode((TypeCode)System.Enum.Parse(typeof(TypeCode), tc, true));
 		}
 
 		/// <summary>

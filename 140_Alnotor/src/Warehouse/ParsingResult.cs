@@ -100,10 +100,10 @@ namespace Alnotor.Warehouse
 				IEnumerator keysEnum = this.Values.Keys.GetEnumerator();
 				while( keysEnum.MoveNext() )
 				{
-					FieldValue field = new FieldValue();
-					field.FieldName = (string) keysEnum.Current;
-					field.Value = this.Values[field.FieldName];
-					result.Add( field );
+					FieldValue @field = new FieldValue();
+					@field.FieldName = (string) keysEnum.Current;
+					@field.Value = this.Values[@field.FieldName];
+					result.Add( @field );
 				}
 
 				return result;
