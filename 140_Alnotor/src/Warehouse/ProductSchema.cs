@@ -207,7 +207,7 @@ namespace Alnotor.Warehouse
                 else if (name == "serverSearchPriority")
                     serverSearchPriority = Convert.ToBoolean(value, CultureInfo.InvariantCulture);
                 else if (name == "barcodeExtendedSearchMode")
-                    this.BarcodeExtendedSearchMode = (Barcoding.ExtendedProductSearchMode)Enum.Parse(typeof(Barcoding.ExtendedProductSearchMode), value, true);
+                    this.BarcodeExtendedSearchMode = (Barcoding.ExtendedProductSearchMode)System.Enum.Parse(typeof(Barcoding.ExtendedProductSearchMode), value, true);
             string nodeName;
             while (formater.PeekNode(out nodeName))
             {
