@@ -9,8 +9,7 @@ using Alnotor.Core;
 using Alnotor.Core.Helpers;
 using MelleVia;
 using MelleVia.Etc;
-using MelleVia.GS1.Epc;
-using MelleVia.GS1.Epc.TagEncoding;
+using static MelleVia.GS1.Epc;
 using MelleVia.Helpers;
 using MelleVia.JalsaRia.Common;
 using MelleVia.JalsaRia.Devices;
@@ -414,7 +413,7 @@ namespace MelleVia.JalsaRia
       var result = new RfidReaderCapabilities();
 
       // Reports a single antenna, number 1, with its power taken from the reader info.
-      var antenna = new RfidAntennaInfo(1, true, true, 0, readerInfo.PowerInPercent);
+      var antenna = new RfidAntennaInfo(1, true, true, 0, (decimal)readerInfo.PowerInPercent);
 
       result.Antennas.Add(antenna);
 
@@ -605,7 +604,7 @@ namespace MelleVia.JalsaRia
       // Writing needs a local license bound to the reader ID. Reading Id queries the device the
       // first time.
       if (!License.CheckLocalLicense(this.Id, false))
-        throw new RfidException(String.Format(SR.WritingWithoutLicense, DisplayName, Id));
+        throw new RfidException(String.Format(MelleVia.SR.WritingWithoutLicense, DisplayName, Id));
 
 
       // Only filters on the EPC bank starting at bit 32 are accepted, which is the offset right
@@ -646,7 +645,7 @@ namespace MelleVia.JalsaRia
       // expires. Errors other than no-tag stop the loop right away by throwing.
       LoopHelper.Do(timeout, writeTimerPeriod, () =>
         {
-          var writeResult = reader.WriteCard_G2(tagIdFilter, bankType, dataHex, wordOffset, maskInHex: maskInHex);
+          var writeResult = reader.WriteCard_G2(tagIdFilter, bankType, dataHex, wordOffset, maskHex: maskInHex);
           TestResultAndThrowErrors(writeResult, string.Format(SR.ErrorWhileWriting, writeResult.ErrorSummary));
 
           return writeResult != null && writeResult.Ok;
@@ -654,7 +653,7 @@ namespace MelleVia.JalsaRia
         writeOk =>
         {
           if (!writeOk)
-            throw new RfidException(String.Format(SR.Write_wait, "[" + filter.BankType.ToString() + " = " + filter.DataInHex + "]"));
+            throw new RfidException(String.Format(MelleVia.SR.Write_wait, "[" + filter.BankType.ToString() + " = " + filter.DataInHex + "]"));
 
           // The lock runs only after a confirmed write, using the same retry and timeout rules.
           // The RESERVED bank has no select mode here and throws NotSupportedException.

@@ -25,7 +25,7 @@ namespace MelleVia.JalsaRia
             // Ports are probed in reverse name order, and the first port that answers the firmware
             // query with exactly two parameter bytes is taken. The probe connection is disposed
             // before a new Protocol is opened on the same port.
-            var comPortNames = System.IO.Ports.SerialPort.GetPortNames().Reverse().ToArray();
+            var comPortNames = Enumerable.Reverse(System.IO.Ports.SerialPort.GetPortNames()).ToArray();
             foreach (var comPortName in comPortNames)
             {
                 using (var protocol = new Protocol(comPortName))
@@ -237,7 +237,7 @@ namespace MelleVia.JalsaRia
                     respond = _protocol.Query(Request.Gen2Read(2, 0, 4));
                     if (respond.IsOK)
                     {
-                        shortTidHex = Core.Helpers.HEXHelper.ByteArrayToString(respond.Parameters.Skip(1).Take(8).ToArray());
+                        shortTidHex = Alnotor.Core.Helpers.HEXHelper.ByteArrayToString(respond.Parameters.Skip(1).Take(8).ToArray());
                         // The bit length is converted to words, for example 96 bits / 16 = 6
                         // words. Re-reading happens only for at least 4 words.
                         tidLenHex = (byte)(RfidTag.TID_BANK.GetTIDLengthInBit(shortTidHex) / 16);
@@ -293,7 +293,7 @@ namespace MelleVia.JalsaRia
             if (dataHex.Length % 4 != 0)
                 throw new RfidException(SR.HexWordsAlignError);
 
-            var buffer = Core.Helpers.HEXHelper.StringToByteArray(dataHex);
+            var buffer = Alnotor.Core.Helpers.HEXHelper.StringToByteArray(dataHex);
 
             IResult result = null;
             for (int wordNum = 0; wordNum < (buffer.Length) / 2; wordNum++)

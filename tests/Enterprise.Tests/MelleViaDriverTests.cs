@@ -105,5 +105,18 @@ namespace Enterprise.Tests
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
             Call(reader, "Disconnect");
         }
+
+        [Fact]
+        public void JalsaRiaDriverInventoriesItsStandInsTags()
+        {
+            // The RRU9809.dll stand-in reads its field when the port opens.
+            Environment.SetEnvironmentVariable("JALSARIA_FIELD", "30351930644B50C0000003E9:E2801105200074AB12340000;311519306400000001000000:E2801105200074AB12350000");
+            object reader = Call(Api(), "ConnectToReader", "JalsaRia:RRU9809USB-L:COM3");
+            Assert.Matches("^RRU9809USBL-[0-9A-F]{32}$", (string)Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+            Call(reader, "Disconnect");
+        }
     }
 }

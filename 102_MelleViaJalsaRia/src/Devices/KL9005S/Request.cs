@@ -63,9 +63,9 @@ namespace MelleVia.JalsaRia.Devices.KL9005S
             return Request.Create(68);
         }
 
-        public static Request Gen2Read(byte memBank, byte wordPtr, byte wordCnt)
+        public static Request Gen2Read(byte readBank, byte readWord, byte readWordNum)
         {
-            return Request.Create(133, memBank, wordPtr, wordCnt);
+            return Request.Create(133, readBank, readWord, readWordNum);
         }
 
         public static Request Gen2Write(byte memBank, byte wordPtr, byte byte1, byte byte2)
