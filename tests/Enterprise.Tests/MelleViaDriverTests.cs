@@ -15,6 +15,9 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaDriverTests
     {
+        [System.Runtime.InteropServices.DllImport("libdl.so.2")]
+        static extern IntPtr dlopen(string file, int mode);
+
         /// <summary>The tags that a reader's TagAppeared event reports.</summary>
         static List<object> CollectAppearedTags(object reader)
         {
@@ -109,6 +112,9 @@ namespace Enterprise.Tests
         [Fact]
         public void JalsaRiaDriverInventoriesItsStandInsTags()
         {
+            // The test runner's shadow copy of the driver has no native stand-ins beside it: they are loaded first, from out/.
+            foreach (string lib in new[] { "libRRU9809.so", "libCP210xManufacturing.so" })
+                Assert.NotEqual(IntPtr.Zero, dlopen(System.IO.Path.Combine(ProgramRunner.OutDir, lib), 0x102));
             // The RRU9809.dll stand-in reads its field when the port opens.
             Environment.SetEnvironmentVariable("JALSARIA_FIELD", "30351930644B50C0000003E9:E2801105200074AB12340000;311519306400000001000000:E2801105200074AB12350000");
             object reader = Call(Api(), "ConnectToReader", "JalsaRia:RRU9809USB-L:COM3");
