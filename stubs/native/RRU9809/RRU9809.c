@@ -101,7 +101,7 @@ intptr_t Inventory_G2(unsigned char *address, unsigned char *EPClenandEPC, int32
 	}
 	*totallen = at;
 	*cardNum = i;
-	return i ? 1 : 0xFB;
+	return i ? 0 : 0xFB;
 }
 
 int ReadCard_G2(unsigned char *address, unsigned char *EPC, unsigned char mem, unsigned char wordPtr, unsigned char num,
