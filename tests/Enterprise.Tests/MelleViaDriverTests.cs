@@ -15,6 +15,9 @@ namespace Enterprise.Tests
     /// </summary>
     public class MelleViaDriverTests
     {
+        [System.Runtime.InteropServices.DllImport("libdl.so.2")]
+        static extern IntPtr dlopen(string file, int mode);
+
         /// <summary>The tags that a reader's TagAppeared event reports.</summary>
         static List<object> CollectAppearedTags(object reader)
         {
@@ -100,6 +103,22 @@ namespace Enterprise.Tests
             }
             object reader = Call(Api(), "ConnectToReader", "DORVATOR:UR4:COM3");
             Assert.Equal("4711", Get(reader, "Id"));
+
+            Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
+                InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
+            Call(reader, "Disconnect");
+        }
+
+        [Fact]
+        public void JalsaRiaDriverInventoriesItsStandInsTags()
+        {
+            // The test runner's shadow copy of the driver has no native stand-ins beside it: they are loaded first, from out/.
+            foreach (string lib in new[] { "libRRU9809.so", "libCP210xManufacturing.so" })
+                Assert.NotEqual(IntPtr.Zero, dlopen(System.IO.Path.Combine(ProgramRunner.OutDir, lib), 0x102));
+            // The RRU9809.dll stand-in reads its field when the port opens.
+            Environment.SetEnvironmentVariable("JALSARIA_FIELD", "30351930644B50C0000003E9:E2801105200074AB12340000;311519306400000001000000:E2801105200074AB12350000");
+            object reader = Call(Api(), "ConnectToReader", "JalsaRia:RRU9809USB-L:COM3");
+            Assert.Matches("^RRU9809USBL-[0-9A-F]{32}$", (string)Get(reader, "Id"));
 
             Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
