@@ -158,6 +158,17 @@ namespace Alnotor
         [DllImport("coredll.dll")]
         public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
 
+        /// <summary>
+        /// A rectangle of GDI calls (the forms' fixed combo box draws its text and frame in one).
+        /// </summary>
+        public struct RECT
+        {
+            public int left;
+            public int top;
+            public int right;
+            public int bottom;
+        }
+
         public enum TCP_TABLE_CLASS
         {
             TCP_TABLE_BASIC_LISTENER,

@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using ListBox = Alnotor.CompactForms.ObjectModel.ListBox;
-using ColumnHeader = Alnotor.CompactForms.ObjectModel.ColumnHeader;
+using ListBox = Alnotor.CompactForms.ListBox;
+using ColumnHeader = Alnotor.CompactForms.ColumnHeader;
 
 namespace Alnotor.CompactForms
 {
@@ -305,7 +305,7 @@ namespace Alnotor.CompactForms
 			if(_listItems==null || _listItems.Count<=0 || _dropListBox==null)return 0;
 			int total=Math.Min(VisibleItemCount,_listItems.Count);
 			float sizeH=0;
-			ListBox.PaintItemData data=Alnotor.CompactForms.ObjectModel.ListBox.PaintItemData.Current(_dropListBox);
+			ListBox.PaintItemData data=ListBox.PaintItemData.Current(_dropListBox);
 			data.ItemWidth=width;
             for (int i = 0; i < total; i++)
             {

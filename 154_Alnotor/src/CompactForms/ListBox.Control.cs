@@ -26,6 +26,14 @@ namespace Alnotor.CompactForms
 			public Font MainFont;
 			public Color ForeColor;
 			public Color BackColor;
+
+			/// <summary>
+			/// What the list's items are drawn and measured with now.
+			/// </summary>
+			public static PaintItemData Current(ListBox listBox)
+			{
+				return listBox.CreatePaintItemData();
+			}
 		}
 
 		/// <summary>
@@ -172,6 +180,33 @@ namespace Alnotor.CompactForms
 			Invalidate();
 		}
 
+		/// <summary>
+		/// The list's columns (a combo box's drop list has one of the full width).
+		/// </summary>
+		public List<ColumnHeader> Headers
+		{
+			get { return headers; }
+		}
+
+		private readonly List<ColumnHeader> headers = new List<ColumnHeader>();
+
+		/// <summary>
+		/// Whether a click chooses an item only once the list has the focus.
+		/// </summary>
+		public bool ItemClickOnlyAfterFocus { get; set; }
+
+		/// <summary>
+		/// Raised once at the first drawing after StartFirstPaintWatching (a drop list takes the focus then).
+		/// </summary>
+		public event EventHandler FirstPaintEvent;
+
+		private bool firstPaintWatching;
+
+		public void StartFirstPaintWatching()
+		{
+			firstPaintWatching = true;
+		}
+
 		private PaintItemData CreatePaintItemData()
 		{
 			PaintItemData pd = new PaintItemData();
@@ -217,6 +252,12 @@ namespace Alnotor.CompactForms
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			if (firstPaintWatching)
+			{
+				firstPaintWatching = false;
+				if (FirstPaintEvent != null)
+					FirstPaintEvent(this, EventArgs.Empty);
+			}
 			Graphics g = e.Graphics;
 			g.Clear(BackColor);
 			PaintItemData pd = CreatePaintItemData();
@@ -260,7 +301,7 @@ namespace Alnotor.CompactForms
 			if (!pushed) return;
 			pushed = false;
 			Invalidate();
-			if (IndexAt(e.Location) == selectedIndex) OnItemClick();
+			if (IndexAt(e.Location) == selectedIndex && (!ItemClickOnlyAfterFocus || Focused)) OnItemClick();
 		}
 
 		protected override bool IsInputKey(Keys keyData)

@@ -207,7 +207,7 @@ namespace Alnotor.CompactForms.MaskedEditText {
         /// <param name="minSteps">Minimal skipped symbols to select from</param>
         /// <param name="allowAfterTail">Allows to select after-last value if reached end of mask</param>
         /// <returns>Position of valid character</returns>
-        public int GetValidSelection(int position, bool opposite, int minSteps, bool allowAfterTail) {
+        public int GetValidSelection(int position, bool opposite, int minSteps, bool allowAfterTail = false) {
             // Walks to the node at position, clamping position to the tail (or one past it when
             // allowAfterTail is set).
             var node = _head;
@@ -337,7 +337,7 @@ namespace Alnotor.CompactForms.MaskedEditText {
         /// <param name="start">Start position</param>
         /// <param name="shift">Set cursor where to move after operation</param>
         /// <param name="createNewNodes">Create new nodes if string length is bigger than mask length. Uses the Limitless option if null.</param>
-        public void Insert(string @string, int start, out int shift, bool? createNewNodes) {
+        public void Insert(string @string, int start, out int shift, bool? createNewNodes = null) {
             // Insert mode collects the raw characters before and after start, clears everything,
             // then re-inserts before + new + after. This shifts the following characters to the
             // right.
@@ -468,7 +468,7 @@ namespace Alnotor.CompactForms.MaskedEditText {
         /// Walks nodes from startingNode, or from the head if startingNode is null, until the tail
         /// or until the action calls Break.
         /// </summary>
-        public void ForEachNode(System.Action<MaskNode> action, MaskNode startingNode) {
+        public void ForEachNode(System.Action<MaskNode> action, MaskNode startingNode = null) {
             ForEachNode((n, _) => action(n), startingNode);
         }
 
