@@ -21,7 +21,7 @@ namespace Enterprise.Tests
         // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
         // one document type, its settings as configure leaves them, and the given files, named from the database folder),
         // waits for its page and initializes the service with the database.
-        static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
+        internal static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
         {
             root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
@@ -82,7 +82,7 @@ namespace Enterprise.Tests
             return server;
         }
 
-        static void Stop(Process server, string root)
+        internal static void Stop(Process server, string root)
         {
             server.Kill();
             server.WaitForExit(10000);

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using System.Security;
+using Alnotor.Connectivity.CloudLite;
+using Alnotor.Connectivity.MedusaCloud;
+using Alnotor.Connectivity.MedusaCloud.Cloud.Model;
+using Alnotor.Infrastructure;
+using MedusaCloudServer;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -29,6 +34,60 @@ namespace Enterprise.Tests
                 {
                     Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", before);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The cloud pages' calls as MSCloudLiteConnectorHelper makes them (InvokeMethod: the storage connector's
+        /// InvokeRemoteMethod of "InternetExchangeConnector:method" with the InvokeArgs' XML) on a database served by
+        /// the data server, whose book has the Internet exchange connector pointed at the relay stand-in: the
+        /// connection check registers the server and answers token@publicKey; a terminal asks for registration with
+        /// that token, the device list shows it waiting, and the exchange page's registration confirms it. The helper
+        /// itself cannot run under Mono: GetSettings, which every call passes, names WPF's MessageBox.
+        /// </summary>
+        [Fact]
+        public void CloudPageCallsReachTheRelayThroughTheDataServer()
+        {
+            var relay = new CloudRelayServer("http://127.0.0.1:" + CassiniTests.FreePort() + "/");
+            relay.Start();
+            string root, url;
+            AppInstanceSettings settings;
+            var server = DataServerTests.StartServer(out root, out url, out settings);
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, Path.Combine(root, "db"));
+            var instance = new AppInstance { Name = "cloud test", AppId = Apps.Driver1CWiFiProf.Id, Folder = Path.Combine(root, "db") };
+            new AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = new Alnotor.Warehouse.StorageConnector();
+                connector.SelectCurrentAppWithoutAuth(instance.Id);
+                var book = connector.GetServerEvents();
+                book.ConnectivityManager.Connectors.Add(new CloudLiteConnector { Enabled = true, ConnectionUrl = relay.Prefix });
+                connector.SetServerEvents(book);
+                Func<string, string, string, object> call = (method, name, value) =>
+                {
+                    var args = new Alnotor.Warehouse.InvokeArgs();
+                    args["URL"] = relay.Prefix;
+                    if (name != null)
+                        args[name] = value;
+                    return ((Alnotor.Warehouse.InvokeResult)connector.FromXml(connector.InvokeRemoteMethod(
+                        "InternetExchangeConnector:" + method, connector.ToXml(args)))).Result;
+                };
+
+                var check = ((string)call("ПроверитьСоединение", null, null)).Split('@');
+                Assert.Contains("PUBLIC KEY", check[1]);
+                var terminal = new CloudService { Url = relay.Prefix, Token = check[0] };
+                terminal.RegisterNewClient(new DeviceInfo { DeviceId = "tsd-1" });
+                Assert.Equal("tsd-1@1", call("СписокУстройство", "SessionKey", "s-1"));
+                Assert.Equal(true, call("ЗарегистрироватьУстройство", "DeviceId", "tsd-1"));
+                Assert.Equal(DeviceInfo.DeviceStatus.Ready, terminal.GetClientInfo("tsd-1").Status);
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                DataServerTests.Stop(server, root);
+                relay.Dispose();
             }
         }
 

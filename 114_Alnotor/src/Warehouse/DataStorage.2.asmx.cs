@@ -853,7 +853,7 @@ namespace Alnotor.Warehouse
 				ProcessMessage("InvokeRemoteMethod вход ", deviceInfoXml);
 
 				DeviceInfo dInfo = LoadObjectFromString(deviceInfoXml) as DeviceInfo;
-				session = ServerSession.Get();
+				session = AddServerSession(dInfo);
 
 				// By default the arguments go through as the raw string. They are replaced only
 				// when they parse as an InvokeArgs XML document. Any other XML, or a parse error,
@@ -896,8 +896,6 @@ namespace Alnotor.Warehouse
 				if (ProcessMessages) { ProcessMessage("InvokeRemoteMethod " + methodPath + "(\"" + invokeArgs + "\")"); }
 
 				bool isDemo = false;
-				// session.DeviceInfo is used here, not the dInfo parsed from the request. The
-				// session must therefore already exist for this thread.
 				object obj = ServerEvents.Invoke(methodPath,
 					methodArgs,
 					session.DeviceInfo,

@@ -110,6 +110,9 @@ namespace Alnotor.Warehouse
                     // Инициализируем механизм сериализации объектов в XML
                     serializer = WarehouseModel.Serializer;
                     AddTypesToSerializer(serializer);
+                    // The model (115) holds a ServerEvents of the same name, registered first: the book this server
+                    // reads and writes by type (SetServerEventsBook) is its own.
+                    serializer.TypeProvider.Add(typeof(ServerEvents), "ServerEvents", true);
                     serializer.TypeProvider.Add(typeof(Alnotor.Common.SettingsValueNode), "Alnotor.Common.SettingsValueNode");
 
                     connectivitySerializer = new XmlSerializer();

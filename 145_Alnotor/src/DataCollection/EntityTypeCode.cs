@@ -96,7 +96,8 @@ namespace Alnotor.DataCollection
 		VersatileEntity,
 		// Kinds the data server (114) marks its entities with
 		None,
-		ServerEvent,
+		// 114's ServerEvents, a book of static members read and written by type (ReadSingletonData(name, typeof(ServerEvents))): a Reference
+		ServerEvent = Reference,
 		// 055's ProductsBookAsync, a book of static members written by type (Serialize(typeof(ProductsBookAsync))): a Reference
 		ParsedDataCollection = Reference,
 		// 055's Authorization, CashRegistersBook, DeviceStorage, PalletsBook and 140's UnitsBook, ProductsVersionBook:

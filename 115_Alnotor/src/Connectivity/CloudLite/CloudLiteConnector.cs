@@ -1,6 +1,10 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.InteropServices;
+using Alnotor.Connectivity.MedusaCloud;
+using Alnotor.Connectivity.MedusaCloud.Cloud.Model;
+using Alnotor.Connectivity.MedusaCloud.Security;
 using MultiLang;
 
 namespace Alnotor.Connectivity.CloudLite
@@ -98,9 +102,53 @@ namespace Alnotor.Connectivity.CloudLite
             return null;
         }
 
-        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start.
         void IConnectivityBase.Initialize() { Initialized = true; }
         void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
-        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
+
+        /// <summary>
+        /// The cloud service at the URL of the last call (003's client); the connection check registers the server
+        /// with it, and its tokens and key serve the later calls.
+        /// </summary>
+        private CloudService cloud;
+
+        /// <summary>
+        /// The methods the setup wizard calls by "InternetExchangeConnector:method" (its MSCloudLiteConnectorHelper),
+        /// each with one InvokeArgs; another name answers nothing.
+        /// </summary>
+        object IConnector.InvokeMethod(string methodName, object[] args)
+        {
+            var invokeArgs = (Warehouse.InvokeArgs)args[0];
+            string url = invokeArgs.GetString("URL");
+            if (cloud == null || cloud.Url != url)
+                cloud = new CloudService { Url = url, PrivateKey = SecurityHelper.ECCGenKey(256) };
+            switch (methodName)
+            {
+                case "ПроверитьСоединение":
+                    // The reply is token@publicKey: the token and key the devices get in the registration barcode.
+                    ServerInfo server = cloud.RegisterServer(new ServerRegInfo { DeviceId = global::System.Environment.MachineName });
+                    cloud.Token = server.ClientToken;
+                    cloud.ServerToken = server.ServerToken;
+                    return cloud.Token + "@" + SecurityHelper.ExportPublic(cloud.PrivateKey);
+                case "ПолучитьШтрихкодРегистрации":
+                    return cloud.GetRegisterData(invokeArgs.GetString("DataId"));
+                case "УстановитьШтрихкодРегистрации":
+                    cloud.SetRegisterData(invokeArgs.GetString("DataId"), invokeArgs.GetString("BarcodeRegisterData"));
+                    return true;
+                case "ОчиститьШтрихкодРегистрации":
+                    cloud.ClearRegisterData(invokeArgs.GetString("DataId"));
+                    return true;
+                case "УдалитьУстройство":
+                    cloud.UnRegisterClient(invokeArgs.GetString("DeviceId"));
+                    return true;
+                case "ЗарегистрироватьУстройство":
+                    cloud.RegisterClient(invokeArgs.GetString("DeviceId"));
+                    return true;
+                case "СписокУстройство":
+                    // id@1 for a device waiting for registration, joined by '|'.
+                    return string.Join("|", cloud.GetNewDeviceList().Select(d => d.DeviceId + "@" + (d.IsNew ? "1" : "0")));
+            }
+            return null;
+        }
     }
 }
