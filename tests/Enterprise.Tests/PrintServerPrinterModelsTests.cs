@@ -1,15 +1,13 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Alnotor.Printing.Labels;
 using Xunit;
 
 namespace Enterprise.Tests
 {
-    // The print server's printer models (131's PrintHelper over the PrinterSetting in Alnotor.Common), in which its
-    // graphic label printing (PrintingRaw) looks the printer up: PrinterModels.xml in the documents folder, a model
-    // found by its name or by its template folder, an unknown one not at all. 114's data service holds another
-    // Alnotor.Printing.PrintHelper, so the class is taken from the print server's assembly.
+    // The servers' printer models (131's PrintHelper, built in the model, over Alnotor.Common's PrinterSetting), in
+    // which the print server's graphic label printing (PrintingRaw) looks the printer up: PrinterModels.xml in the
+    // documents folder, a model found by its name or by its template folder, an unknown one not at all.
     public class PrintServerPrinterModelsTests
     {
         [Fact]
@@ -25,18 +23,15 @@ namespace Enterprise.Tests
             Alnotor.Warehouse.PathConfiguration.DocumentsPath = dir;
             try
             {
-                MethodInfo find = typeof(Alnotor.ZalvaVik.Printing.RawPrinter).Assembly
-                    .GetType("Alnotor.Printing.PrintHelper").GetMethod("FindPrinterSetting");
-
-                var tsc = (PrinterSetting)find.Invoke(null, new object[] { "tsc alpha-3rb" });
+                PrinterSetting tsc = Alnotor.Printing.PrintHelper.FindPrinterSetting("tsc alpha-3rb");
                 Assert.Equal(PrinterLanguageType.TSPL, tsc.LanguageType);
                 Assert.Equal(300f, tsc.DpiX);
 
-                var zq620 = (PrinterSetting)find.Invoke(null, new object[] { "Zebra QLn320" });
+                PrinterSetting zq620 = Alnotor.Printing.PrintHelper.FindPrinterSetting("Zebra QLn320");
                 Assert.Equal("Zebra ZQ620", zq620.Name);
                 Assert.Equal(PrinterLanguageType.ZPL, zq620.LanguageType);
 
-                Assert.Null(find.Invoke(null, new object[] { "Unknown" }));
+                Assert.Null(Alnotor.Printing.PrintHelper.FindPrinterSetting("Unknown"));
             }
             finally
             {
