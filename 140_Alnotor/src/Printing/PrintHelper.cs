@@ -72,10 +72,10 @@ namespace Alnotor.Printing
                         // rather than throwing.
                         printerSettings[setting.Name] = setting;
                     }
-                    else if (objPrinter is List<Dictionary<string, object>>)
+                    else if (objPrinter is List<object>)
                     {
-                        var arrPrinters = objPrinter as List<Dictionary<string, object>>;
-                        foreach (var item in arrPrinters)
+                        var arrPrinters = objPrinter as List<object>;
+                        foreach (Dictionary<string, object> item in arrPrinters)
                         {
                             PrinterSetting setting = new PrinterSetting(item);
                             printerSettings[setting.Name] = setting;
