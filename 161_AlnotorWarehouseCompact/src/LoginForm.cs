@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse.Compact
 
 		public LoginForm()
 		{
-			userBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			userBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			userBox.Bounds = new Rectangle(4, 4, 228, 20);
 			foreach (User user in Alnotor.Warehouse.Environment.Users)
 				userBox.Items.Add(user.Name);

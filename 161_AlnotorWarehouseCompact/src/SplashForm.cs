@@ -6,6 +6,7 @@ using System.Threading;
 using Alnotor;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse;
+using MessageBox = Alnotor.CompactForms.MessageBox;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -48,6 +48,8 @@ namespace Alnotor.Security
 		ContentManager = 26,
 		System = 27,
 		Admin = 28,
+		// The role the handheld client's document list lets see every warehouse's documents (140's DocumentStorage).
+		Supervisor = 29,
 	};
 
 	public interface IUserAuthenticateClient

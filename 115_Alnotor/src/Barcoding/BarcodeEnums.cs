@@ -79,7 +79,10 @@ namespace Alnotor.Barcoding
     public enum ExtendedProductSearchMode
     {
         Auto = 0,
-        OriginalBarcodeOnly = 1
+        OriginalBarcodeOnly = 1,
+        // the handheld client's modes (140's barcode finders), in no part: written from their callers
+        RawBarcodesOnly = 2,
+        TryPerfectMatch = 3
     }
 
 }

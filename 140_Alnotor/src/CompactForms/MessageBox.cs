@@ -13,7 +13,7 @@ namespace Alnotor.CompactForms
     public partial class MessageBox : Form
     {
         private SizeF minSize = new SizeF();
-        private TextMarkup textMarkup;
+        private TextMarkupOwn textMarkup;
 
         public string Message
         {

@@ -123,7 +123,7 @@ namespace Alnotor.Warehouse
         {
             // For DocumentTypeName "Receipt", this builds "Receipt_" followed by the normalized Id
             // and ".xml". Two summaries with the same type and Id get the same file name.
-            return DocumentTypeName + "_" + Alnotor.DataCollection.FileNameNormalizer.NormalizeFileNameString(Id) + ".xml";
+            return DocumentTypeName + "_" + FileNameNormalizer.NormalizeFileNameString(Id) + ".xml";
         }
 
         [Intellisense(false)]
@@ -131,7 +131,7 @@ namespace Alnotor.Warehouse
         {
             // Same pattern as the common file name, with the prefix "tmp_" and the extension
             // ".tmp", so temporary files sit beside the saved ones.
-            return "tmp_" + DocumentTypeName + "_" + Alnotor.DataCollection.FileNameNormalizer.NormalizeFileNameString(Id) + ".tmp";
+            return "tmp_" + DocumentTypeName + "_" + FileNameNormalizer.NormalizeFileNameString(Id) + ".tmp";
         }
 
         [Intellisense(false)]

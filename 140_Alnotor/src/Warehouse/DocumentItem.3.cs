@@ -562,7 +562,7 @@ namespace Alnotor.Warehouse
 				}
 			}
 
-			localScope.SetVariableValue("Item", new Compact.ServerMathItem());
+			localScope.SetVariableValue("Item", new ServerMathItem());
 
 			Compact.DocumentQuery aggregateDQ = new Compact.DocumentQuery();
 			if (this.initializedOnServer == true)
@@ -626,23 +626,23 @@ namespace Alnotor.Warehouse
 			aggregateDQ.From = uid;
 			if (!string.IsNullOrEmpty(query.WhereExpression))
 			{
-				Compact.ServerHybridMath shmath = new Compact.ServerHybridMath();
+				ServerHybridMath shmath = new ServerHybridMath();
 				// An alias other than "Item" (compared ignoring case) is registered under its own
 				// name so the where expression can refer to it.
 				if (query.UseTableAliasForItem && String.Compare(query.TableAlias, "Item", true) != 0)
 				{
-					Compact.ServerMathItem item = new Compact.ServerMathItem(query.TableAlias, false);
+					ServerMathItem item = new ServerMathItem(query.TableAlias, false);
 					localScope.SetVariableValue(query.TableAlias, item);
 				}
 				else
 				{
-					localScope.SetVariableValue("Item", new Compact.ServerMathItem());
+					localScope.SetVariableValue("Item", new ServerMathItem());
 				}
 
 				object exp = CompiledExpression.Compile(query.WhereExpression).Evaluate(localScope, CompiledExpression.DefaultGlobalScope, shmath);
 				// When evaluation yields a ServerMathItem, its text is the server form of the
 				// filter; otherwise the expression is passed on as written.
-				if (exp is Compact.ServerMathItem)
+				if (exp is ServerMathItem)
 					aggregateDQ.WhereExpression = exp.ToString();
 				else
 					aggregateDQ.WhereExpression = query.WhereExpression;

@@ -377,6 +377,18 @@ namespace Alnotor.Warehouse
 		}
 		static WarehouseCollection warehouses = new WarehouseCollection();
 
+		/// <summary>
+		/// The files the client shares with the desktop model (User) read the environment through Instance; here the
+		/// environment is static, and Instance hands on to it.
+		/// </summary>
+		public static class Instance
+		{
+			public static WarehouseCollection Warehouses
+			{
+				get { return Environment.Warehouses; }
+			}
+		}
+
 		//а теперь хитрый сеттер для врехней стороны	
 		internal static void InternalSetWarehouseCollection(WarehouseCollection whCollection)
 		{

@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse
 			Array items = info.GetValue("_items", typeof(object)) as Array;
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
-			FieldInfo infoList = typeof(System.Collections.CollectionBase)
+			System.Reflection.FieldInfo infoList = typeof(System.Collections.CollectionBase)
 				.GetField("list", 
 				BindingFlags.NonPublic | BindingFlags.Instance);
 

@@ -263,7 +263,7 @@ namespace Alnotor.Warehouse
 							// lowering the first letter; for example, "Parameters" becomes
 							// "parameters". If no such field exists, the value is dropped.
 							fieldMemberName = xmlEntry.XmlMemberName[0].ToString().ToLower() + xmlEntry.XmlMemberName.Substring(1);
-							FieldInfo fieldInfo = GetType().GetField(fieldMemberName, BindingFlags.Instance | BindingFlags.NonPublic);
+							System.Reflection.FieldInfo fieldInfo = GetType().GetField(fieldMemberName, BindingFlags.Instance | BindingFlags.NonPublic);
 							if (fieldInfo != null)
 							{
 								fieldInfo.SetValue(this, value);
@@ -348,7 +348,7 @@ namespace Alnotor.Warehouse
 			Array items = info.GetValue("_items", typeof(object)) as Array;
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
-			FieldInfo infoList = typeof(CollectionBase)
+			System.Reflection.FieldInfo infoList = typeof(CollectionBase)
 				.GetField("list",
 				BindingFlags.NonPublic | BindingFlags.Instance);
 

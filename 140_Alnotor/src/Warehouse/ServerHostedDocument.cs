@@ -140,7 +140,7 @@ namespace Alnotor.Warehouse
                     return table;
                 else
                 {
-                    DocumentType dt = this.Environment.DocumentTypes.FindByName(this.DocumentTypeName);
+                    DocumentType dt = Environment.DocumentTypes.FindByName(this.DocumentTypeName);
                     if (dt != null)
                     {
                         if (dt.Tables.FindByName(fieldName) != null)

@@ -688,7 +688,7 @@ namespace Alnotor.Warehouse
     public System.Collections.ICollection SelectLines(Alnotor.Parsing.ILocalScope localScope, 
       Alnotor.Warehouse.Compact.DocumentQuery selquery )
     {
-      localScope.SetVariableValue("Item", new Alnotor.Warehouse.Compact.ServerMathItem());
+      localScope.SetVariableValue("Item", new Alnotor.Warehouse.ServerMathItem());
       Alnotor.Warehouse.Compact.DocumentQuery dq = new Alnotor.Warehouse.Compact.DocumentQuery();
       // Picks the source to query against. It is the table name for a plain, never-serialized
       // table, the selection uid once the selection exists on the server, and the query's own
@@ -737,27 +737,27 @@ namespace Alnotor.Warehouse
       if (!Initialize())
         return null;
 
-      localScope.SetVariableValue("Item", new Alnotor.Warehouse.Compact.ServerMathItem());
+      localScope.SetVariableValue("Item", new Alnotor.Warehouse.ServerMathItem());
       Alnotor.Warehouse.Compact.DocumentQuery dq = new Alnotor.Warehouse.Compact.DocumentQuery();
       dq.From = TableName;
 
       if (!String.IsNullOrEmpty(query.WhereExpression))
       {
-        Alnotor.Warehouse.Compact.ServerHybridMath hm = new Alnotor.Warehouse.Compact.ServerHybridMath();
+        Alnotor.Warehouse.ServerHybridMath hm = new Alnotor.Warehouse.ServerHybridMath();
         // With a custom alias, the expression refers to the row by that alias, so the alias
         // variable is bound. Otherwise it is bound as "Item".
         if (query.UseTableAliasForItem && String.Compare(query.TableAlias, "Item", true) != 0)
         {
-          Alnotor.Warehouse.Compact.ServerMathItem item = new Alnotor.Warehouse.Compact.ServerMathItem(query.TableAlias, false);
+          Alnotor.Warehouse.ServerMathItem item = new Alnotor.Warehouse.ServerMathItem(query.TableAlias, false);
           localScope.SetVariableValue(query.TableAlias, item);
         }
         else
-          localScope.SetVariableValue("Item", new Alnotor.Warehouse.Compact.ServerMathItem());
+          localScope.SetVariableValue("Item", new Alnotor.Warehouse.ServerMathItem());
         object resultObj = CompiledExpression.Compile(query.WhereExpression).Evaluate(localScope, CompiledExpression.DefaultGlobalScope, hm);
         
         // A ServerMathItem result means the expression was turned into server-side form, and its
         // text is sent. Any other result sends the original expression unchanged.
-        if (resultObj is Alnotor.Warehouse.Compact.ServerMathItem)
+        if (resultObj is Alnotor.Warehouse.ServerMathItem)
           dq.WhereExpression = resultObj.ToString();
         else
           dq.WhereExpression = query.WhereExpression;

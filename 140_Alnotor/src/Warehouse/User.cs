@@ -320,6 +320,11 @@ namespace Alnotor.Warehouse
 			}
 		}
 		
+		public WarehouseCollection Warehouses
+		{
+			get { return GetWarehouses(); }
+		}
+
 		public WarehouseCollection GetWarehouses()
 		{
 			WarehouseCollection result = new WarehouseCollection();

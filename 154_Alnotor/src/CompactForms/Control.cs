@@ -19,7 +19,22 @@ namespace Alnotor.CompactForms
             this.Font = new System.Drawing.Font("Tahoma", 10, FontStyle.Regular);
 
             this.Disposed += new EventHandler(Control_Disposed);
+            ancController.Control = this;
         }
+
+        private AnchorController ancController = new AnchorController();
+
+        public bool AnchorLeft
+        { get { return ancController.Left; } set { ancController.Left = value; } }
+
+        public bool AnchorRight
+        { get { return ancController.Right; } set { ancController.Right = value; } }
+
+        public bool AnchorTop
+        { get { return ancController.Top; } set { ancController.Top = value; } }
+
+        public bool AnchorBottom
+        { get { return ancController.Bottom; } set { ancController.Bottom = value; } }
 
         protected virtual bool NeedDoubleBuffering { get { return true; } }
 

@@ -19,7 +19,7 @@ namespace Alnotor.CompactForms
         private static readonly List<object> stack = new List<object>();
         private static readonly Hashtable session = new Hashtable();
         private static System.Windows.Forms.Form ownerForm;
-        private static System.Windows.Forms.Form suspendedForm;
+        private static System.Windows.Forms.Control suspendedForm;
 
         /// <summary>Values the screens hand each other; a missing key reads null.</summary>
         public static Hashtable Session
@@ -168,7 +168,7 @@ namespace Alnotor.CompactForms
         }
 
         /// <summary>Remembers the window an opening document is shown over, to bring it back afterwards.</summary>
-        public static void SetSuspendedForm(System.Windows.Forms.Form form)
+        public static void SetSuspendedForm(System.Windows.Forms.Control form)
         {
             suspendedForm = form;
         }

@@ -231,6 +231,13 @@ namespace Alnotor.CompactForms
         {
         }
 
+        public void Trim()
+        {
+            BeforeTrim();
+            TrimStart();
+            TrimEnd();
+        }
+
         public virtual void ToString(StringBuilder sb)
         {
             sb.Append(DisplayedText);

@@ -276,7 +276,7 @@ namespace Alnotor.Platform.Metadata
         {
             if(string.IsNullOrEmpty(tc))
                 return typeof(string);
-            return GetTypeFromTypeCode((FieldTypeCode)Enum.Parse(typeof(FieldTypeCode), tc, true));
+            return GetTypeFromTypeCode((FieldTypeCode)System.Enum.Parse(typeof(FieldTypeCode), tc, true));
         }
         
         bool _readOnly = false;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 using Alnotor.CompactForms;
+using Alnotor.Execution.Compact;
 using Control = System.Windows.Forms.Control;
 
 namespace Alnotor.Warehouse.Compact

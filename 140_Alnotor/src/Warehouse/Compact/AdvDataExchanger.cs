@@ -1123,7 +1123,7 @@ namespace Alnotor.Warehouse.Compact
 				//обмен по файлам, если не возможно подключение к ServerHTTP
 				try
 				{
-					Environment.Update();
+					Alnotor.Warehouse.Environment.Update();
 				}
 				catch (System.Exception x)
 				{
@@ -1154,11 +1154,11 @@ namespace Alnotor.Warehouse.Compact
 
 			// Проверяем выбранный склад, не удалён ли он.
 
-			var tmpWarehouse2 = Environment.Warehouses.FindById(MainApp.CurrentWarehouse.Id);
+			var tmpWarehouse2 = Alnotor.Warehouse.Environment.Warehouses.FindById(MainApp.CurrentWarehouse.Id);
 			if (tmpWarehouse2 == null)
 			{
 				// Склад разрешён не был или удалён
-				MainApp.CurrentWarehouse = Environment.Warehouses.FindById(MainApp.CurrentUser.WarehouseIds[0]);
+				MainApp.CurrentWarehouse = Alnotor.Warehouse.Environment.Warehouses.FindById(MainApp.CurrentUser.WarehouseIds[0]);
 			}
 			else
 			{
@@ -1406,14 +1406,14 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		private void AutoReleaseDocuments()
 		{
-			if (!Environment.AutoReleaseDocuments)
+			if (!Alnotor.Warehouse.Environment.AutoReleaseDocuments)
 			{
 				SetExchangeState(Alnotor.LR.Get("Returning third-party documents "), ExchangeMessageState.OK);
 				return;
 			}
 
 			DocumentDescriptionCollection collection = new DocumentDescriptionCollection();
-			foreach (DocumentType docType in Environment.DocumentTypes)
+			foreach (DocumentType docType in Alnotor.Warehouse.Environment.DocumentTypes)
 			{
 				DocumentDescriptionCollection _collection = DocumentStorage.GetDescriptions(docType.Name);
 				DocumentDescriptionCollection tmpCollection = _collection.FindByModified(false);

@@ -155,7 +155,7 @@ namespace Alnotor.Warehouse.Compact
         {
             var fieldType = typeof(object);
             FieldValueCollection fieldsCollection = null;
-            var docType = Environment.DocumentTypes.FindByName(document.DocumentTypeName);
+            var docType = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(document.DocumentTypeName);
             if (docType == null)
             {
                 throw new Exception(string.Format(LR.Get("Document type '{0}'not found"), document.DocumentTypeName));

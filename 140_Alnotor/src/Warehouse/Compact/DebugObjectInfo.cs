@@ -75,7 +75,7 @@ namespace Alnotor.Warehouse.Compact
             this.name = formater.ReadAttribute(schema, "name");
             this.typeName = formater.ReadAttribute(schema, "typeName");
             category = formater.ReadAttribute(schema, "category");
-            this.objectType = (DebugObjectType)Enum.Parse(typeof (DebugObjectType),
+            this.objectType = (DebugObjectType)System.Enum.Parse(typeof (DebugObjectType),
                                                           formater.ReadAttribute(schema, "objectType"));
             var c = formater.ReadAttribute(schema, "count");
             if (c != null)

@@ -584,7 +584,7 @@ namespace Alnotor.Warehouse.Compact
 						}));
 					}
 
-					foreach (Control control in session.Workspace.Controls)
+					foreach (System.Windows.Forms.Control control in session.Workspace.Controls)
 					{
 						control.Focus();
 						type = control.GetType();

@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse.Compact
         {
             get
             {
-                if (MessageState == ExchangeMessageState.Error && Environment.ShowDetailedMessages)
+                if (MessageState == ExchangeMessageState.Error && Alnotor.Warehouse.Environment.ShowDetailedMessages)
                     return Message + " - " + ErrorText;
                 return Message;
             }

@@ -843,7 +843,7 @@ namespace Alnotor.Warehouse.Compact
 			if (!IsLookupSearchAvailable()) return res1prefixed;
 
 			if (productsLookup == null)
-				productsLookup = new FileBasedLookup(lookupPath);
+				productsLookup = new Alnotor.FileBasedLookup(lookupPath);
 
 			// At most 1000 offsets are requested from the lookup.
 			var res1 = productsLookup.Lookup(query, 1000) as List<int>;

@@ -309,7 +309,7 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
         decimal _sum;
         int _type;
         string _typeName;
-        PaymentType _fiscalPaymentType = PaymentType.Unknown;
+        PaymentType _fiscalPaymentType = FiscalDataObjects.PaymentType.Unknown;
     }
 
     public class PaymentTypeList : List<PaymentByType>
@@ -845,16 +845,16 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
             // empty value.
             switch (receiptType)
             {
-                case ReceiptType.Sell:
+                case ReceiptType.Sale:
                     sb.Append("1");
                     break;
                 case ReceiptType.Buy:
                     sb.Append("2");
                     break;
-                case ReceiptType.ReturnSell:
+                case ReceiptType.RefundSale:
                     sb.Append("3");
                     break;
-                case ReceiptType.ReturnBuy:
+                case ReceiptType.RefundBuy:
                     sb.Append("4");
                     break;
             }
