@@ -114,6 +114,8 @@ namespace Alnotor
             TraceNG = 3,
             // The client's technical (debugging) detail, as ImageBlock logs a failed image measure
             Technical = 3,
+            // The client's fatal errors (MessageOutbox's send, the main menu's), logged as errors
+            Fatal = 0,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error

@@ -7,6 +7,12 @@ namespace Alnotor.Warehouse
 	/// </summary>
 	public static class BarcodeDataExtensions
 	{
+		// ProductsManagerInt calls Barcodes' conversion on the scanned string; in no part: written from its callers.
+		public static string GetBarcodeInOppositeType(this string barcode)
+		{
+			return Barcodes.GetBarcodeInOppositeType(barcode);
+		}
+
 		public static ProductCollection FindProductsByProductBarcode(this ProductCollection products, BarcodeData barcodeData)
 		{
 			using (var bdf = new BarcodeDataFinder(barcodeData))

@@ -21,6 +21,7 @@ namespace Alnotor.Warehouse.Compact
 		private static readonly object _sync = new object();
 		private static readonly List<ActionsApplication> _running = new List<ActionsApplication>();
 		private static Guid _flowGuid = Guid.NewGuid();
+		private static Guid _flowVisualGuid = Guid.NewGuid();
 
 		private readonly ActionCollection _actions;
 		private readonly Stack<Action> _history = new Stack<Action>();
@@ -71,6 +72,12 @@ namespace Alnotor.Warehouse.Compact
 		public static Guid FlowGuid
 		{
 			get { return _flowGuid; }
+		}
+
+		/// <summary> Changes at every step that shows a screen (a VisualAction), so values cached for one screen are known stale. </summary>
+		public static Guid FlowVisualGuid
+		{
+			get { return _flowVisualGuid; }
 		}
 
 		/// <summary> The operation that the activity belongs to, going up through the actions that hold it. </summary>
@@ -241,6 +248,8 @@ namespace Alnotor.Warehouse.Compact
 			if (!Working)
 				return;
 			_flowGuid = Guid.NewGuid();
+			if (next is VisualAction)
+				_flowVisualGuid = Guid.NewGuid();
 			CurrentAction = next;
 			Session["CurrentAction"] = next;
 			next.Finished += Action_Finished;
