@@ -41,6 +41,8 @@ namespace Alnotor.Warehouse.Compact
 		internal const int EVENTINDEX_STEPINTO = 1;
 		internal const int EVENTINDEX_STEPOVER = 2;
 		internal const int EVENTINDEX_STEPOUT = 3;
+		// The step commands the assign-action debugger reads, in the order of the step events (in no part).
+		internal enum StepCommand { Continue = EVENTINDEX_RUN, StepInto = EVENTINDEX_STEPINTO, StepOver = EVENTINDEX_STEPOVER, StepOut = EVENTINDEX_STEPOUT }
 		internal ManualResetEvent[] _arrStepEvents = new ManualResetEvent[] {
 			new ManualResetEvent(false),
 			new ManualResetEvent(false),
