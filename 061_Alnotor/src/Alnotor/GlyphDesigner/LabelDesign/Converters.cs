@@ -9,7 +9,7 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 	/// Shows an enum field's DescriptionAttribute text in place of its name and maps that text
 	/// back.
 	/// </summary>
-	internal class EnumDescriptionConverter : EnumConverter
+	internal class EnumDescriptionConverter : System.ComponentModel.EnumConverter
 	{
 		Type enumType;
 
