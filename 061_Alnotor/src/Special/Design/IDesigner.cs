@@ -46,7 +46,7 @@ namespace Special.Design
 		/// owner about property change. Automatically called
 		/// by PropertyService.
 		/// </remarks>
-		void AcceptPropertyChange(PropertyDescriptor property, object oldValue);
+		void AcceptPropertyChange(System.ComponentModel.PropertyDescriptor property, object oldValue);
 
 		/// <summary>
 		/// Create nested designer.
