@@ -221,12 +221,9 @@ namespace Enterprise.Tests
             }
         }
 
-        // A connector add-in: a "*.Connectivity.*.dll" (compiled here with mcs) in the database's DataService\bin is
-        // registered when the server starts, so the administrator can add its connector (AddConnector) and name its
-        // method as the DocumentAdded event (SetServerEvent); a document uploaded then passes the handler, which
-        // leaves a file named by the document's id in the server's folder.
-        [Fact]
-        public void ConnectorAddInHandlesTheDocumentAddedEventOfAnUpload()
+        // The connector add-in of the tests below (a "*.Connectivity.*.dll", compiled here with mcs): its connector leaves a
+        // file in the server's folder when it starts ("Started.<id>") and for each method call ("<method>.<first argument>").
+        static string CompileStampAddIn()
         {
             string addin = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(addin);
@@ -237,7 +234,7 @@ namespace StampAddIn
     {
         bool initialized;
         public override bool Initialized { get { return initialized; } }
-        public override void Initialize() { initialized = true; }
+        public override void Initialize() { initialized = true; System.IO.File.WriteAllText(""Started."" + Id, """"); }
         public override void Deinitialize() { }
         public override object InvokeMethod(string methodName, object[] args)
         {
@@ -254,7 +251,17 @@ namespace StampAddIn
                 mcs.WaitForExit();
                 Assert.Equal(0, mcs.ExitCode);
             }
-            string dll = Path.Combine(addin, "Stamp.Connectivity.AddIn.dll");
+            return Path.Combine(addin, "Stamp.Connectivity.AddIn.dll");
+        }
+
+        // A connector add-in: a "*.Connectivity.*.dll" (compiled here with mcs) in the database's DataService\bin is
+        // registered when the server starts, so the administrator can add its connector (AddConnector) and name its
+        // method as the DocumentAdded event (SetServerEvent); a document uploaded then passes the handler, which
+        // leaves a file named by the document's id in the server's folder.
+        [Fact]
+        public void ConnectorAddInHandlesTheDocumentAddedEventOfAnUpload()
+        {
+            string dll = CompileStampAddIn();
             string root, url;
             AppInstanceSettings settings;
             var server = StartServer(out root, out url, out settings, null, "DataService/bin/Stamp.Connectivity.AddIn.dll", dll);
@@ -278,7 +285,40 @@ namespace StampAddIn
             finally
             {
                 Stop(server, root);
-                Directory.Delete(addin, true);
+                Directory.Delete(Path.GetDirectoryName(dll), true);
+            }
+        }
+
+        // The model's server-events book (Alnotor.Warehouse.ServerEvents.xml of the documents folder, read by type): the
+        // server's start loads it (ConnectivityManagement.InitServerEvents) as the server events the model's exchanges
+        // read, and starts its connectors (initializeConnectorsAtStartup): an add-in's connector in it is initialized.
+        [Fact]
+        public void ServerEventsBookConnectorStartsWithTheServer()
+        {
+            string dll = CompileStampAddIn();
+            dynamic start = Activator.CreateInstance(System.Reflection.Assembly.LoadFile(dll).GetType("StampAddIn.StampConnector"));
+            start.Id = "start";
+            start.Enabled = true;
+            var book = new Alnotor.Warehouse.ServerEvents();
+            book.ConnectivityManager.Connectors.Add(start);
+            var serializer = new Alnotor.DataCollection.Xml.XmlSerializer();
+            serializer.TypeProvider.AddAssembly(typeof(Alnotor.Warehouse.WarehouseModel).Assembly);
+            serializer.TypeProvider.Add(typeof(Alnotor.Warehouse.ServerEvents), "ServerEvents", true);
+            serializer.TypeProvider.Add(start.GetType());
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "DataService/bin/Stamp.Connectivity.AddIn.dll", dll,
+                "Server/Documents/Alnotor.Warehouse.ServerEvents.xml", serializer.Serialize(book));
+            try
+            {
+                for (int i = 0; i < 60 && !File.Exists(Path.Combine(root, "Started.start")); i++)
+                    Thread.Sleep(500);
+                Assert.True(File.Exists(Path.Combine(root, "Started.start")));
+            }
+            finally
+            {
+                Stop(server, root);
+                Directory.Delete(Path.GetDirectoryName(dll), true);
             }
         }
 

@@ -110,9 +110,6 @@ namespace Alnotor.Warehouse
                     // Инициализируем механизм сериализации объектов в XML
                     serializer = WarehouseModel.Serializer;
                     AddTypesToSerializer(serializer);
-                    // The model (115) holds a ServerEvents of the same name, registered first: the book this server
-                    // reads and writes by type (SetServerEventsBook) is its own.
-                    serializer.TypeProvider.Add(typeof(ServerEvents), "ServerEvents", true);
                     serializer.TypeProvider.Add(typeof(Alnotor.Common.SettingsValueNode), "Alnotor.Common.SettingsValueNode");
 
                     connectivitySerializer = new XmlSerializer();
@@ -183,6 +180,13 @@ namespace Alnotor.Warehouse
                     ServerEvents.ConnectivityManager.ServerId = verGuid.ToString();
 
                     BaseRuntimeContext.Current.SetAppInstance(AppInstance);
+
+                    // The model's server-events book (BaseRuntimeContext.Current.ServerEvents), which the model's table
+                    // exchange and jobs and the licence checks read. The model (115) holds a ServerEvents of the same
+                    // name, registered by the book's loading: the book this server reads and writes by type
+                    // (SetServerEventsBook) is its own.
+                    ConnectivityManagement.InitServerEvents(verGuid, AppInstance);
+                    serializer.TypeProvider.Add(typeof(ServerEvents), "ServerEvents", true);
 
                     string initConnectors = ConfigurationManager.AppSettings["initializeConnectorsAtStartup"];
                     if (!string.IsNullOrEmpty(initConnectors))
