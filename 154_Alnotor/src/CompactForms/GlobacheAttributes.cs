@@ -23,7 +23,9 @@ namespace Alnotor.CompactForms
 		/// CustomFixed is the implicit 0 and therefore the default style.
 		/// </summary>
 		CustomFixed,
-		PEK
+		PEK,
+		// The name the inplace combo box compares with: the fixed list is CustomFixed
+		Fixed = CustomFixed
 	}
 
 	/// <summary>
@@ -64,18 +66,6 @@ namespace Alnotor.CompactForms
 	/// </summary>
 	public delegate void HardBlockEventHandler(IHardBlock block);
 
-	/// <summary>
-	/// Types of HTML to render in HTML-style text manarkup.
-	/// </summary>
-	public enum HtmlTextBlockType
-	{
-		Default,
-		Regular,
-		Bold,
-		Italic,
-		Underline
-	}
-
 	public interface IAnchorHost
 	{
 		Size ADesignSize { get; set; }
@@ -94,24 +84,6 @@ namespace Alnotor.CompactForms
 	{
 		void CleanNativeResources();
 	}
-	[ComVisible(false)]
-	public interface ICssBoxTreeCreator
-	{
-		/// <summary>
-		/// cssData is by ref, so the creator may replace the caller's CssData. The value passed to
-		/// Update should be the one returned through this parameter.
-		/// </summary>
-		CssBox CreateTree(HtmlContainerInt container, TextBlock rootBlock, Font fnt, ITextMarkup markuper, ref CssData cssData);
-		void Update(CssBox box, ActiveCssDisplayParams dp, ITextMarkup markuper, CssData cssData);
-	}
-	public interface IFormStackable
-	{
-		void InitUI();
-		void UpdateOnShow();
-		void UpdateOnRestore(FormControl childForm);
-		List<MenuItem> MenuItems { get; }
-	}
-
 	public interface IHardBlock : IInteractableBlock
 	{
 		ITextMarkup RootMarkuper { get; set; }
@@ -119,11 +91,11 @@ namespace Alnotor.CompactForms
 
 	public interface IInplaceControlContext
 	{
-		Control CreateControlWithContext();
-		void PerformInitializationFocus(Control control, int x, int y);
-		void UpdateControlWithContext(Control control);
-		void SaveControlContext(Control ctrl);
-		void DetachControlFromContext(Control ctrl);
+		System.Windows.Forms.Control CreateControlWithContext();
+		void PerformInitializationFocus(System.Windows.Forms.Control control, int x, int y);
+		void UpdateControlWithContext(System.Windows.Forms.Control control);
+		void SaveControlContext(System.Windows.Forms.Control ctrl);
+		void DetachControlFromContext(System.Windows.Forms.Control ctrl);
 		InplaceContextStorage Storage { get; }
 		HorizontalAlignment TextAlign { get; set; }
 		Color TextColor { get; set; }
@@ -211,7 +183,7 @@ namespace Alnotor.CompactForms
 	public interface ITextMarkup
 	{
 		bool Trimmed { get; }
-		bool Refresh(Control control, Font font);
+		bool Refresh(System.Windows.Forms.Control control, Font font);
 		/// <summary>
 		/// uint, so a negative line limit can't be expressed.
 		/// </summary>
@@ -230,11 +202,11 @@ namespace Alnotor.CompactForms
 		/// Indexed by character position within the marked-up text.
 		/// </summary>
 		MarkupCharStyle this[int charIndex] { get; }
-		Dictionary<char, float> MeasureTable(Font font, Control control);
+		Dictionary<char, float> MeasureTable(Font font, System.Windows.Forms.Control control);
 		ITextMarkupEvents EventsInterface { get; }
 		InplaceContextStorage ContextStorage { get; }
 
-		Control MarkuperControl { get; }
+		System.Windows.Forms.Control MarkuperControl { get; }
 		void UpdateContextClass(IInplaceControlContext ctx, string pseduClass);
 		void UpdateCssBoxPseudoClass(string normalClass, string pseduClass);
 
@@ -245,38 +217,6 @@ namespace Alnotor.CompactForms
 		string ParsedTemplate { get; }
 
 
-	}
-	public interface ITextMarkupCoreUtils
-	{
-		/// <summary>
-		/// pumpMaxRecordsCount caps how many records the filter returns.
-		/// </summary>
-		ICollection PerformFilter(object source, string where, string orderby, int pumpMaxRecordsCount);
-		ListBox.ListItemCollection CreateComboBoxListItemCollection(ListBox listBox, IList items, string itemFormat);
-		/// <summary>
-		/// The extra arguments add an entry for "nothing selected" with the given text.
-		/// </summary>
-		ListBox.ListItemCollection CreateComboBoxListItemCollection(ListBox listBox, IList items, string itemFormat, bool withNonSelectedItem, string notSelectedText);
-		void GoToDirection(string direction);
-		/// <summary>
-		/// fastFieldIndex is passed by ref so the callee can update it. Callers should keep the
-		/// same variable across repeated lookups of one field.
-		/// </summary>
-		object GetExpandableFieldValue(object expandableObject, string fieldName, ref int fastFieldIndex);
-		/// <summary>
-		/// nchars is by ref and may be replaced by the callee. The bool return reports the outcome
-		/// separately from the list.
-		/// </summary>
-		bool GetSQLNCharInCollection(object collection, string fieldName, int charIndex, ref IList<string> nchars);
-
-		Alnotor.Parsing.ILocalScope ActiveSessionLocalScope { get; }
-		Alnotor.Parsing.ILocalScope CreateTempSession(Alnotor.Parsing.ILocalScope parentSession, string[] tempVarNames);
-
-		void EvaluteCode(string code);
-		bool ExecutionInDocument { get; }
-		bool HasKeyboard { get; }
-		bool HasNumericKeyboard { get; }
-		bool IsCommonField(string fieldName);
 	}
 	public interface ITextMarkupEvents
 	{
@@ -305,15 +245,15 @@ namespace Alnotor.CompactForms
 		Graphics CreateMemoryGraphics(Rectangle r, bool paintBackgorund);
 		Image GetMemoryImage();
 		Graphics CreateControlGraphics(Rectangle r);
-		Control InplaceParentControl { get; }
+		System.Windows.Forms.Control InplaceParentControl { get; }
 
 	}
 	public interface ITextMarkupSessionUtils
 	{
 		object ExtractTemplate(string template, Alnotor.Parsing.ILocalScope localScope);
-		object ExtractTemplate(string template, KeyValuePair<string, object>[] sessionUpdates);
+		object ExtractTemplate(string template, params KeyValuePair<string, object>[] sessionUpdates);
 		void SetTemplateValue(string template, object value);
-		void SetTemplateValue(string template, object value, KeyValuePair<string, object>[] sessionUpdates);
+		void SetTemplateValue(string template, object value, params KeyValuePair<string, object>[] sessionUpdates);
 		object GetVariable(string name, Alnotor.Parsing.ILocalScope localScope);
 		void SetVariable(string name, object value);
 		/// <summary>
@@ -325,25 +265,25 @@ namespace Alnotor.CompactForms
 	}
 	public interface ITextMarkupStatic
 	{
-		SizeF MeasureText(string text, Font font, Control control, int width);
-		SizeF MeasureText(string text, Font font, Control control, int width, int height);
-		SizeF MeasureTextOnlyText(string text, Font font, Control control, Graphics g, int width);
-		SizeF MeasureText(string text, Font font, Control control, Graphics g, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, int width, int height);
+		SizeF MeasureTextOnlyText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width);
+		SizeF MeasureText(string text, Font font, System.Windows.Forms.Control control, Graphics g, int width);
 
-		void DrawText(string str, Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf);
-		Dictionary<char, float> GetMeasureTable(Font font, Control control);
+		void DrawText(string str, System.Windows.Forms.Control control, Graphics g, Font font, Color foreColor, RectangleF rect, ContentAlignment sf);
+		Dictionary<char, float> GetMeasureTable(Font font, System.Windows.Forms.Control control);
 
 		string GetControlClassName(string controlClass, string defaultClass, bool enabled, bool pushed, bool hover);
 
-		ITextMarkup Markup(string text, Font font, Control control);
-		ITextMarkup Markup(string text, Font font, Control control, bool trim);
-		ITextMarkup Markup(string text, Font font, Control control, Graphics g);
-		ITextMarkup Markup(string text, Font font, Control control, Graphics g, bool trim);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, bool trim);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g);
-		ITextMarkup Markup(TextBlock textBlock, Font font, Control control, Graphics g, bool trim);
-		ITextMarkup GetEmptyMarkup(Font font, Control control, Graphics g, bool trim);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g);
+		ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, bool trim);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g);
+		ITextMarkup Markup(TextBlock textBlock, Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
+		ITextMarkup GetEmptyMarkup(Font font, System.Windows.Forms.Control control, Graphics g, bool trim);
 		void DrawControlFace(MarkuperDrawSource src, Graphics g, Rectangle rect, string faceStyle);
 		void DrawControlFace(MarkuperDrawSource src, Graphics g, Rectangle rect, string faceStyle, Color backgroundColor);
 
@@ -532,7 +472,9 @@ namespace Alnotor.CompactForms.WindowsInput.Native
 	{
 		Mouse,
 		Keyboard,
-		Hardware
+		Hardware,
+		// The name InplaceKeyboardKeyGenerator sends a key under
+		INPUT_KEYBOARD = Keyboard
 	}
 
 	internal struct KEYBDINPUT
