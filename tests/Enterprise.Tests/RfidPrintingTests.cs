@@ -2,13 +2,16 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
+using static Enterprise.Tests.MelleViaApiTests;
 
 namespace Enterprise.Tests
 {
@@ -17,7 +20,8 @@ namespace Enterprise.Tests
     /// PPInterface.ProcessJob with the job's ZPL. The printer is a spooler printer of the winspool stand-in (its driver
     /// names the model) whose settings, saved as the management tool saves them, point at a loopback TCP listener.
     /// The print processor runs in its own application domain: the library's plug-in lookup (MEF over its folder, out/)
-    /// loads every assembly there, which must not reach the other tests.
+    /// loads every assembly there, which must not reach the other tests. The printed label lands in the label base
+    /// RFIDPrinterDB.db, which RFIDPrintingApi, the 1C add-in's reader, lists in the test's domain.
     /// </summary>
     public class RfidPrintingTests : IDisposable
     {
@@ -104,6 +108,14 @@ namespace Enterprise.Tests
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
+            // The label base's reader (the 1C add-in's RFIDPrintingApi) waits for the print side's announcement.
+            WarehouseModelTests.PlaceSQLiteEngineBesideProvider();
+            object api = Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "MelleVia.Printing.dll"))
+                .GetType("MelleVia.Printing.DataAccess.RFIDPrintingApi"));
+            var announced = new ManualResetEvent(false);
+            EventInfo ev = api.GetType().GetEvent("LabelsPrinted");
+            Action set = () => announced.Set();
+            ev.AddEventHandler(api, Expression.Lambda(ev.EventHandlerType, Expression.Invoke(Expression.Constant(set))).Compile());
             try
             {
                 Task<string> received = Task.Run(() =>
@@ -120,10 +132,19 @@ namespace Enterprise.Tests
                 Assert.True(received.Wait(10000));
                 Assert.Contains(zpl, received.Result);
                 Assert.Equal("NoError", error);
+                // The printed label's row is in the label base, its reader is told, lists it and marks it loaded.
+                Assert.True(announced.WaitOne(5000));
+                object[] notLoaded = { printerName, "label.prn", DateTime.MinValue, DateTime.MinValue, true };
+                Call(api, "GetLabelsEx", notLoaded);
+                Assert.Equal(1, Get(api, "LabelCount"));
+                Call(api, "SetLabelLoadedToERP", Call(api, "GetLabelUid", 0));
+                Call(api, "GetLabelsEx", notLoaded);
+                Assert.Equal(0, Get(api, "LabelCount"));
             }
             finally
             {
                 listener.Stop();
+                Call(api, "Dispose");
             }
         }
 

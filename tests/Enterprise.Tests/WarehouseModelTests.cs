@@ -18,7 +18,10 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// The test host may run a shadow copy of System.Data.SQLite.dll; its native engine has to sit
-        /// beside that copy, as it sits beside the programs in out/.
+        /// beside that copy, as it sits beside the programs in out/. It is a link to the test folder's engine, not
+        /// a copy: RfidPrintingTests' print processor domain loads the provider from the test folder, and two copies
+        /// of the engine in one process crash (Mono loads native libraries globally and the engine calls its own
+        /// exports through its PLT, so the second copy's calls reach the first copy's code and state).
         /// </summary>
         internal static void PlaceSQLiteEngineBesideProvider()
         {
@@ -26,8 +29,11 @@ namespace Enterprise.Tests
             string engine = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SQLite.Interop.dll");
             string target = Path.Combine(providerDir, "SQLite.Interop.dll");
             if (File.Exists(engine) && !File.Exists(target))
-                File.Copy(engine, target);
+                symlink(engine, target);
         }
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int symlink(string target, string linkPath);
 
         private static Product MakeProduct(string id, string name, string barcode)
         {

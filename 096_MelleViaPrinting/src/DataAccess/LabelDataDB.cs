@@ -33,6 +33,58 @@ namespace MelleVia.Printing.DataAccess
 		}
 
 		/// <summary>
+		/// Records a printed label, as the print side does: its print job (printer and document name), the label
+		/// row under a new uid, the barcodes encoded in its tag and all the barcodes on it. A new base gets its tables
+		/// from RFIDPrinterDB.sql beside this assembly. Returns the label's uid.
+		/// </summary>
+		public string AddLabel(RFIDLabel label, string[] encodedBarcodes, string[] allBarcodes)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(GetDBPath()));
+			string labelUid = Guid.NewGuid().ToString("N");
+			using (var conn = new SQLiteConnection(GetConnectionString()))
+			{
+				conn.Open();
+
+				using (var cmd = conn.CreateCommand())
+				{
+					cmd.CommandText = File.ReadAllText(Path.Combine(
+						Path.GetDirectoryName(new Uri(typeof(LabelDataDB).Assembly.CodeBase).LocalPath), "RFIDPrinterDB.sql"));
+					cmd.ExecuteNonQuery();
+
+					cmd.CommandText = @"INSERT INTO Job (PrinterName, JobName) VALUES (:pPrinterName, :pJobName);
+                                        INSERT INTO Labels (JobID, LabelUid, PrintingDate, TID, EPC)
+                                        VALUES (last_insert_rowid(), :pLabelUid, :pPrintingDate, :pTID, :pEPC)";
+					cmd.Parameters.AddWithValue("pPrinterName", label.PrinterName);
+					cmd.Parameters.AddWithValue("pJobName", label.DocumentName);
+					cmd.Parameters.AddWithValue("pLabelUid", labelUid);
+					cmd.Parameters.AddWithValue("pPrintingDate", label.PrintedAt.ToOADate());
+					cmd.Parameters.AddWithValue("pTID", label.TID);
+					cmd.Parameters.AddWithValue("pEPC", label.EPC);
+					cmd.ExecuteNonQuery();
+					long labelID = conn.LastInsertRowId;
+
+					AddBarcodes("LabelEncBarcodes", labelID, encodedBarcodes, conn);
+					AddBarcodes("LabelAllBarcodes", labelID, allBarcodes, conn);
+				}
+			}
+			return labelUid;
+		}
+
+		void AddBarcodes(string table, long labelID, string[] barcodes, SQLiteConnection conn)
+		{
+			foreach (var barcode in barcodes ?? new string[0])
+			{
+				using (var cmd = conn.CreateCommand())
+				{
+					cmd.CommandText = "INSERT INTO " + table + " (LabelID, Barcode) VALUES (:pLabelID, :pBarcode)";
+					cmd.Parameters.AddWithValue("pLabelID", labelID);
+					cmd.Parameters.AddWithValue("pBarcode", barcode);
+					cmd.ExecuteNonQuery();
+				}
+			}
+		}
+
+		/// <summary>
 		/// Appends to rows without clearing them. A filter is added only when given: an empty name
 		/// or an OADate of 0 skips it. The SQL text and the parameters are built by the same tests,
 		/// so every placeholder has a value.

@@ -40,6 +40,24 @@ namespace MelleVia.Printing.DataAccess
 
         public LabelsPrinted OnLabelsPrinted{ get; set; }
 
+        /// <summary>
+        /// The print side's half, after labels are recorded: the printed event wakes the waiters, which then wait for the
+        /// second event before they wait again; so the printed event stays set until they have woken, and is reset before
+        /// the second event is set (it stays set until the next notification).
+        /// </summary>
+        public static void NotifyLabelsPrinted()
+        {
+            using (var printed = new EventWaitHandle(false, EventResetMode.ManualReset, NotifyPrintedEventName))
+            using (var canWait = new EventWaitHandle(false, EventResetMode.ManualReset, NotifyPrintedEventNameCanWait))
+            {
+                canWait.Reset();
+                printed.Set();
+                Thread.Sleep(200);
+                printed.Reset();
+                canWait.Set();
+            }
+        }
+
         ~WaitLabelsPrinted()
         {
             Stop();

@@ -70,6 +70,7 @@ namespace MelleVia.Printing
                 };
 
                 EncodingScheme scheme = EncodingScheme.Find(labelType.EncodingSchemeId);
+                EncodingResult encoded = null;
                 if (scheme == null || scheme is NOEncodingScheme)
                 {
                     // Печать без RFID кодирования
@@ -90,7 +91,7 @@ namespace MelleVia.Printing
                         label.TID = printer.ReadTID(labelType);
                         tid = RfidTag.TID_BANK.Decode(label.TID, true);
                     }
-                    EncodingResult encoded = scheme.Encode(tid, GetLabelImage(zpl));
+                    encoded = scheme.Encode(tid, GetLabelImage(zpl));
                     if (encoded == null)
                     {
                         AppLog.Write("Ошибка кодирования данных этикетки.", null, AppLog.LogType.Error);
@@ -108,12 +109,30 @@ namespace MelleVia.Printing
                 }
 
                 label.PrintedAt = DateTime.Now;
+                SaveLabel(label, encoded);
                 NotifyPlugins(label);
             }
             catch (Exception ex)
             {
                 LastError = PrintingError.NotPrinted;
                 AppLog.Write(string.Format("Ошибка обработки задания {0} принтера '{1}'.", JobID, PrinterName), ex);
+            }
+        }
+
+        /// <summary>
+        /// Записывает напечатанную этикетку в базу этикеток (RFIDPrinterDB.db, ее читает RFIDPrintingApi) и сообщает о
+        /// ней (LabelsPrinted); ошибка базы не отменяет печать.
+        /// </summary>
+        private static void SaveLabel(RFIDLabel label, EncodingResult encoded)
+        {
+            try
+            {
+                new DataAccess.LabelDataDB().AddLabel(label, encoded == null ? null : encoded.SourceCodes, encoded == null ? null : encoded.Barcodes);
+                DataAccess.WaitLabelsPrinted.NotifyLabelsPrinted();
+            }
+            catch (Exception ex)
+            {
+                AppLog.Write("Ошибка записи этикетки в базу", ex);
             }
         }
 
