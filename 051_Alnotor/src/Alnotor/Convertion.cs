@@ -666,5 +666,13 @@ namespace Alnotor
         }
 
         #endregion
+
+        /// <summary>
+        /// The system type a type code names (System.Boolean for TypeCode.Boolean, ...); null for TypeCode.Empty.
+        /// </summary>
+        public static Type ToType(TypeCode typeCode)
+        {
+            return Type.GetType("System." + typeCode);
+        }
     }
 }

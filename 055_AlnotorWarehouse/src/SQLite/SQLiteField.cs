@@ -120,6 +120,23 @@ namespace Alnotor.Warehouse.SQLite
             return obj;
         }
 
+        public static bool IsEmptyValue(object value)
+        {
+            if (value == null)
+                return true;
+
+            DateTime? dateTime = value as DateTime?;
+            if (dateTime != null && 
+                (!dateTime.HasValue || dateTime.Equals(DateTime.MinValue))
+                )
+                return true;
+
+            if (value is string && string.IsNullOrEmpty((string)value))
+                return true;
+
+            return false;
+        }
+
         /// <summary>
         /// Throws for unsupported types instead of returning UNKNOWN, so the UNKNOWN check in _init
         /// is never what rejects a type.

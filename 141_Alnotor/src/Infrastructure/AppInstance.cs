@@ -878,7 +878,7 @@ namespace Alnotor.Infrastructure
                         {
                             // The last good remote info is kept in appInfo.xml so it can stand in
                             // when the server cannot be reached; a failure to write it is ignored.
-                            var fn = Path.Combine(Folder, "appInfo.xml");
+                            var fn = Path.Combine(Folder, AppInstanceInfo.appInfoName);
                             AppsManager.Serializer.Serialize(res, fn);
                         }
                         catch
@@ -887,7 +887,7 @@ namespace Alnotor.Infrastructure
                     }
                     catch
                     {
-                        var fn = Path.Combine(Folder, "appInfo.xml");
+                        var fn = Path.Combine(Folder, AppInstanceInfo.appInfoName);
                         if (File.Exists(fn))
                         {
                             // The saved file is reused but bound to the current instance, settings

@@ -286,6 +286,19 @@ namespace Alnotor.Infrastructure
         }
 
         /// <summary>
+        /// The file an instance's info is kept in, in its folder (AppInstance's last good remote info).
+        /// </summary>
+        public const string appInfoName = "appInfo.xml";
+
+        /// <summary>
+        /// Reads an instance's info from its file.
+        /// </summary>
+        public static AppInstanceInfo Load(string fileName)
+        {
+            return (AppInstanceInfo)AppsManager.Serializer.DeserializeFile(fileName);
+        }
+
+        /// <summary>
         /// Возвращает строку подключения к серверу MS или IIS в зависимости 
         /// от того, какой режим подключения используется.
         /// </summary>

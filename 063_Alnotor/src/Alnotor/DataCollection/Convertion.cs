@@ -496,6 +496,11 @@ namespace Alnotor.DataCollection
 			return double.Parse(value, CultureInfo.InvariantCulture);
 		}
 
+		public static decimal ToDecimal(object value)
+		{
+			return global::Alnotor.Convertion.ToDecimal(value);
+		}
+
 
 		public static bool CanConvert(System.Type sourceType, System.Type targetType)
 		{

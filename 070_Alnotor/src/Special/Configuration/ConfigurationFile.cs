@@ -62,6 +62,9 @@ namespace Special.Configuration
 				get
 				{
 					string result = base[(object)key] as string;
+					// A key the section lacks is asked of NotFoundValue's handler (the handheld client's
+					// global variables) where one is set.
+					if (result == null && NotFoundValue != null) result = Convert.ToString(NotFoundValue(this, key));
 					// A missing key and a non-string value both read as "", so callers cannot tell
 					// an absent key from an empty one; use Contains for that.
 					if (result == null) return "";
@@ -86,13 +89,73 @@ namespace Special.Configuration
 				}
 				return false;
 			}
+
+			public bool GetBoolean(string key, bool deflt = false)
+			{
+				// An empty value counts as absent and returns the default. Anything bool.Parse rejects
+				// returns it too.
+				if (!this.ContainsKey(key) || string.IsNullOrEmpty(this[key]))
+					return deflt;
+				try
+				{
+					return bool.Parse(this[key]);
+				}
+				catch
+				{
+					return deflt;
+				}
+			}
+
+			public int GetInt32(string key)
+			{
+				if (!this.ContainsKey(key) || string.IsNullOrEmpty(this[key]))
+					return 0;
+				// Unlike GetBoolean, a non-numeric value throws here rather than falling back to zero.
+				return int.Parse(this[key]);
+			}
+		}
+
+		/// <summary>
+		/// Asked for the value of a key that a section lacks.
+		/// </summary>
+		public static event Func<AppSettingsSection, string, object> NotFoundValue;
+
+		private Hashtable sections = new Hashtable(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>
+		/// Another section of the file (an element under configuration, holding add elements as appSettings does),
+		/// by its name in any case; a section the file lacks is empty, and is written on save once it holds keys.
+		/// </summary>
+		public AppSettingsSection this[string section]
+		{
+			get
+			{
+				AppSettingsSection result = sections[section] as AppSettingsSection;
+				if (result == null)
+				{
+					result = new AppSettingsSection();
+					XmlNode sectionNode = FindSection(section);
+					if (sectionNode != null) ParseAppSettingsSection(sectionNode, result);
+					sections[section] = result;
+				}
+				return result;
+			}
+		}
+
+		private XmlNode FindSection(string section)
+		{
+			foreach (XmlNode node in xmlDocument["configuration"].ChildNodes)
+			{
+				if (string.Compare(node.Name, section, StringComparison.OrdinalIgnoreCase) == 0) return node;
+			}
+			return null;
 		}
             
               /// <summary>
 		/// Парсинг нода appSettings.
 		/// </summary>
 		/// <param name="appSettingsNode">Нод appSettings.</param>
-		        private void ParseAppSettingsSection(XmlNode appSettingsNode)
+		        private void ParseAppSettingsSection(XmlNode appSettingsNode, AppSettingsSection appSettings)
 		{
 		
 			foreach(XmlNode node in appSettingsNode.ChildNodes)
@@ -117,7 +180,7 @@ namespace Special.Configuration
 		/// Синхронизировать ноду appSettings.
 		/// </summary>
 		/// <param name="appSettingsNode">Нод appSettings.</param>
-		private void SyncAppSettingsSection(XmlNode appSettingsNode)
+		private void SyncAppSettingsSection(XmlNode appSettingsNode, AppSettingsSection appSettings)
 		{
 			//Синхронизация состояния
 			appSettingsNode.RemoveAll();
@@ -174,7 +237,7 @@ namespace Special.Configuration
 				
 
                 XmlNode appSettingsNode = configNode["appSettings"];
-				if (appSettingsNode != null) ParseAppSettingsSection(appSettingsNode);
+				if (appSettingsNode != null) ParseAppSettingsSection(appSettingsNode, appSettings);
 			
 			}
 			
@@ -223,9 +286,18 @@ namespace Special.Configuration
 				appSettingsNode = xmlDocument.CreateElement("appSettings");
 				configNode.AppendChild(appSettingsNode);
 			}
-			SyncAppSettingsSection(appSettingsNode);
+			SyncAppSettingsSection(appSettingsNode, appSettings);
 			
 			#endregion
+
+			foreach (DictionaryEntry entry in sections)
+			{
+				AppSettingsSection section = (AppSettingsSection)entry.Value;
+				XmlNode sectionNode = FindSection((string)entry.Key);
+				if (sectionNode == null && section.Count == 0) continue;
+				if (sectionNode == null) sectionNode = configNode.AppendChild(xmlDocument.CreateElement((string)entry.Key));
+				SyncAppSettingsSection(sectionNode, section);
+			}
 
 
 			xmlDocument.Save(fileName);

@@ -1771,23 +1771,6 @@ namespace Alnotor.Warehouse.SQLite
 			return retVal;
 		}
 
-		private bool IsEmptyValue(object value)
-		{
-			if (value == null)
-				return true;
-
-			DateTime? dateTime = value as DateTime?;
-			if (dateTime != null && 
-				(!dateTime.HasValue || dateTime.Equals(DateTime.MinValue))
-				)
-				return true;
-
-			if (value is string && string.IsNullOrEmpty((string)value))
-				return true;
-
-			return false;
-		}
-
 		#endregion
 
 		private bool AddAbsentFields(List<SQLiteFieldValue> values)
