@@ -85,7 +85,11 @@ namespace Alnotor.Infrastructure
 			/// <summary>
 			/// Запись в общий лог платформы для всех баз (сервер данных, 114)
 			/// </summary>
-			ForAllInstances
+			ForAllInstances,
+			/// <summary>
+			/// The handheld client's log (140's PathConfiguration.LogPath): the platform's log folder
+			/// </summary>
+			Server
 		}
 
 		/// <summary>
@@ -159,7 +163,11 @@ namespace Alnotor.Infrastructure
 			/// Журнал сервера данных (114) и его ошибки
 			/// </summary>
 			Log,
-			Errors
+			Errors,
+			/// <summary>
+			/// The handheld client's log (140)
+			/// </summary>
+			WarehouseMobileLog
 		}
 
 		/// <summary>

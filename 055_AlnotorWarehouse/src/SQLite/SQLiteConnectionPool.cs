@@ -46,6 +46,18 @@ namespace Alnotor.Warehouse.SQLite
         }
 
         /// <summary>
+        /// Whether the pool holds a connection to the file.
+        /// </summary>
+        public bool CheckConnectionExist(string fileName)
+        {
+            SQLiteConnectionPoolFileNode node;
+            lock (_nodes)
+            {
+                return _nodes.TryGetValue(GetKey(fileName), out node) && node.ConnectionCount > 0;
+            }
+        }
+
+        /// <summary>
         /// Waits until no other caller holds the file's write lock, takes it and closes the
         /// file's connections.
         /// </summary>

@@ -79,7 +79,10 @@ namespace Alnotor.Barcoding
     public enum ExtendedProductSearchMode
     {
         Auto = 0,
-        OriginalBarcodeOnly = 1
+        OriginalBarcodeOnly = 1,
+        // The handheld client's search by the cleared barcode alone (140's SQLiteBaseProductsManager); no part gives its
+        // number.
+        TryPerfectMatch = 2
     }
 
 }

@@ -103,8 +103,9 @@ namespace Alnotor
             /// </summary>
             ERROR = 0,
 
-            // The handheld client's names: WARN for a warning, Message for a note, Ignore, DEBUG and its timings (Speed, Unit,
-            // TraceNG) for what matters only when debugging.
+            // The handheld client's names: Fatal for an error, WARN for a warning, Message for a note, Ignore, DEBUG and its
+            // timings (Speed, Unit, TraceNG) for what matters only when debugging.
+            Fatal = 0,
             WARN = 1,
             Message = 2,
             Ignore = 3,

@@ -125,7 +125,7 @@ namespace Alnotor.Warehouse
 			}
 
 			//пробуем найти подходящие
-			if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+			if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
 				FindByProductBarcodeInt1(products, selection,
 										 barcode => SearchBarcodeData(barcode, false));
@@ -246,7 +246,7 @@ namespace Alnotor.Warehouse
 			}
 
 			//пробуем найти подходящие
-			if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+			if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
 				FindByPackingBarcodeInt1(products, selection,
 					packBarcode => SearchBarcodeData(packBarcode, false), 
@@ -304,7 +304,7 @@ namespace Alnotor.Warehouse
 				}
 
 				//пробуем найти подходящие
-				if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+				if (selection.Count == 0 && Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 				{
 					FindPackingsByPackingBarcodeInt1(packings, selection, barBarcode => SearchBarcodeData(barBarcode, onlyByGtin));
 				}

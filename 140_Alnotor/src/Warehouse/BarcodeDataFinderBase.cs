@@ -21,7 +21,7 @@ namespace Alnotor.Warehouse
 
 			// In raw-only mode no derived forms are filled in, so every search below uses the raw
 			// scan alone.
-			if (Environment.ProductSchema.BarcodeExtendedSearchMode == ExtendedProductSearchMode.RawBarcodesOnly)
+			if (Environment.ProductSchema.BarcodeExtendedSearchMode == ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
 				source = barcodeData.BarcodeCleared;
 				return;

@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse
 		public object CheckBarcodeInTrieAllPrefixes(Func<string, object> searchFunction)
 		{
 			object res = null;
-			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
 				// Here derived forms are tried before the raw scan, unlike the packing and product
 				// checks.
@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse
 		public CheckResult CheckPackingBarcodeInTrie(Func<string, object> searchFunction)
 		{
 			object res = null;
-			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
                 // IsGtin is true only when a GTIN match alone produced the result.
                 if (gtin != null)
@@ -66,7 +66,7 @@ namespace Alnotor.Warehouse
 		public object CheckProductBarcodeInTrie(Func<string, object> searchFunction)
 		{
 			object res = null;
-			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.RawBarcodesOnly)
+			if (Environment.ProductSchema.BarcodeExtendedSearchMode != ExtendedProductSearchMode.OriginalBarcodeOnly)
 			{
 				// Product keys carry the "\pb" prefix in the trie, so each candidate is prefixed
 				// the same way, in raw-only mode too.

@@ -850,6 +850,18 @@ namespace Alnotor.DataCollection.Xml
         }
 
         /// <summary>
+        /// Reads past the next node, with its children, without using it (after PeekNode: the node it named).
+        /// </summary>
+        public void Skip()
+        {
+            if (!startReadAttributesCalled) this.StartReadAttributes();
+            if (!endReadAttributesCalled) this.EndReadAttributes();
+
+            serializer.SkipWhitespaces(bag);
+            bag.reader.Skip();
+        }
+
+        /// <summary>
         /// Reads past the named node without using it.
         /// </summary>
         public void Skip(object deserialisingObj, XmlSerializationSchema schema, string xmlName)
