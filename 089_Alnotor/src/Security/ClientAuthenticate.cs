@@ -24,6 +24,14 @@ namespace Alnotor.Security
         public IDeviceIdSource DeviceIdSource { get; set; }
         private string Login { get; set; }
 
+        /// <summary>
+        /// The login the credentials were last set for.
+        /// </summary>
+        public string GetLogin()
+        {
+            return Login;
+        }
+
         public void SetCredentials(string login, string password, bool savePermanently = false)
         {
             // Same login and password keep the current token. Any change clears the tokens before

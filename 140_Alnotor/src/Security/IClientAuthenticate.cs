@@ -23,6 +23,7 @@ namespace Alnotor.Security
 		void SetCredentials(string login, string password, bool savePermanently, bool resetToken);
 		void SetCredentials(string login, string password, bool savePermanently);
 		void SetLogin(string login);
+		string GetLogin();
 		ITokenSource TokenSource { get; }
 		void SetToken(string login, string token);
 		void SetToken(string login, string token, bool savePermanently);
