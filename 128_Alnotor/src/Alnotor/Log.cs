@@ -113,6 +113,8 @@ namespace Alnotor
             Speed = 3,
             Unit = 3,
             TraceNG = 3,
+            // The client's technical (debugging) detail, as ImageBlock logs a failed image measure
+            Technical = 3,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
