@@ -80,9 +80,9 @@ namespace Alnotor.Barcoding
     {
         Auto = 0,
         OriginalBarcodeOnly = 1,
-        // the handheld client's modes (140's barcode finders), in no part: written from their callers
-        RawBarcodesOnly = 2,
-        TryPerfectMatch = 3
+        // The handheld client's search by the cleared barcode alone (140's SQLiteBaseProductsManager); no part gives its
+        // number.
+        TryPerfectMatch = 2
     }
 
 }

@@ -103,8 +103,9 @@ namespace Alnotor
             /// </summary>
             ERROR = 0,
 
-            // The handheld client's names: WARN for a warning, Message for a note, Ignore, DEBUG and its timings (Speed, Unit,
-            // TraceNG) for what matters only when debugging.
+            // The handheld client's names: Fatal for an error, WARN for a warning, Message for a note, Ignore, DEBUG and its
+            // timings (Speed, Unit, TraceNG) for what matters only when debugging.
+            Fatal = 0,
             WARN = 1,
             Message = 2,
             Ignore = 3,
@@ -114,8 +115,6 @@ namespace Alnotor
             TraceNG = 3,
             // The client's technical (debugging) detail, as ImageBlock logs a failed image measure
             Technical = 3,
-            // The client's fatal errors (MessageOutbox's send, the main menu's), logged as errors
-            Fatal = 0,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
