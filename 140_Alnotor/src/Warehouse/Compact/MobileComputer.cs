@@ -145,6 +145,16 @@ namespace Alnotor.Warehouse.Compact
         {
         }
 
+        /// <summary>Keeps the device awake while a document is saved (TurnOnSuspending lets it sleep again); a plain
+        /// computer is not suspended by the client.</summary>
+        public static void TurnOffSuspending()
+        {
+        }
+
+        public static void TurnOnSuspending()
+        {
+        }
+
         /// <summary>Called before the client checks its connection to the server.</summary>
         public virtual void OnBeginCheckConnection()
         {
