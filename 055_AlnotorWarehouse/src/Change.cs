@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse
 			if (this.Count == 0) return new ChangeCollection();
 
 			var res = new ChangeCollection();
-			foreach (var ch in this)
+			foreach (Change ch in this)
 			{
 				// Exact string comparison, so a null userId matches only changes whose UserId was
 				// explicitly set to null.

@@ -1572,7 +1572,7 @@ namespace Alnotor.Warehouse.Compact
 					if (!MainApp.Online)
 						break;
 
-					StringCollection ids = MainApp.DataStorageService.GetDocumentIdsForProcessing(needLoadActive);
+					Alnotor.Warehouse.StringCollection ids = MainApp.DataStorageService.GetDocumentIdsForProcessing(needLoadActive);
 
 					if (ids == null || ids.Count == 0)
 						break;
