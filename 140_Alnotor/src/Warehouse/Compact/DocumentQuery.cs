@@ -712,7 +712,7 @@ namespace Alnotor.Warehouse.Compact
 			{
 				DocumentQuerySelectionInfo sinfo = new DocumentQuerySelectionInfo();
 				QueryItemWithInfo oiw = queryElement as QueryItemWithInfo;
-				if (oiw.Comparison == QueryItemComparisonType.Equal)
+				if (oiw.Comparison == ComparisonType.Equals)
 				{
 					// An equality at the top level is searched even on a field without an index.
 					if (topLevel || list.IsIndexedField(oiw.LeftValue))
@@ -806,7 +806,7 @@ namespace Alnotor.Warehouse.Compact
 			{
 				DocumentQuerySelectionInfo sinfo = new DocumentQuerySelectionInfo();
 				QueryItemWithInfo oiw = queryElement as QueryItemWithInfo;
-				if (oiw.Comparison == QueryItemComparisonType.Equal)
+				if (oiw.Comparison == ComparisonType.Equals)
 				{
 					if (topLevel || list.IsIndexedField(oiw.LeftValue))
 					{
