@@ -78,6 +78,10 @@ namespace Alnotor.Warehouse
     {
       return List.Add(m);
     }
+    public void Remove(WarehouseMessage m)
+    {
+      List.Remove(m);
+    }
     /// <summary>
     /// base.OnInsert runs before the duplicate check, so the message is checked against the items
     /// already in the list. A null Id with a match gives a NullReferenceException when the error
