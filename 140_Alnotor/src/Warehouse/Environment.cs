@@ -61,7 +61,7 @@ namespace Alnotor.Warehouse
                 {
                     dataReader = SerializationContext.GetReader("Alnotor.Warehouse.Environment") as XmlSerializationReader;
                     // Registers the serializers on each newly built reader before it is used.
-                    WarehouseModel.FillSerializer(dataReader.SerializationService);
+                    DataExchanging.FillSerializer(dataReader.SerializationService);
                 }
                 return dataReader;
             }

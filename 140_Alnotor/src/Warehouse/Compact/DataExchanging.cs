@@ -50,11 +50,19 @@ namespace Alnotor.Warehouse.Compact
 			if (!SerializationContext.RegisteredAssemblies.Contains(typeof(DataExchanging).Assembly))
 				SerializationContext.RegisteredAssemblies.Add(typeof(DataExchanging).Assembly);
 			XmlSerializer s = new XmlSerializer();
+			FillSerializer(s);
+			s.NotUseRefs = notUseRefs;
+			return s;
+		}
+
+		/// <summary>
+		/// Registers the client's model types with a serializer (the environment's reader registers them too).
+		/// </summary>
+		public static void FillSerializer(XmlSerializer s)
+		{
 			s.TypeProvider.AddAssembly(typeof(DataExchanging).Assembly);
 			s.TypeProvider.Add(typeof(StringCollection), "StringCollection", true);
 			s.TypeProvider.Add(typeof(FieldValue), "FieldValue", true);
-			s.NotUseRefs = notUseRefs;
-			return s;
 		}
 
 		public static string SaveObjectToString(object obj)
