@@ -193,6 +193,40 @@ namespace Enterprise.Tests
             }
         }
 
+        // The designer's SetEnvironment saves the configuration it sends in the database's data folder, and GetEnvironment
+        // reads it back; a terminal's exchange check (GetClientData) finds its user among the server's users and answers.
+        [Fact]
+        public void SetEnvironmentReadsBackAndTerminalExchangeCheckAnswers()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            try
+            {
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Расход" });
+                Assert.Contains("SetEnvironmentResponse", CassiniTests.Send(url, string.Format(Soap,
+                    "<SetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"><xml>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(configuration)) + "</xml></SetEnvironment>"),
+                    "\"http://alnotor.ru/EasyWarehouse/SetEnvironment\""));
+                Assert.Contains("Расход", new Alnotor.DataStorage { Url = url, Proxy = null }.GetEnvironment(null));
+                Assert.Contains("Расход", Alnotor.Warehouse.Environment.LoadFromDirectory(Path.Combine(root, "db", "Server"), null).DocumentTypes[0].Name);
+
+                var args = new Alnotor.Warehouse.InvokeArgs();
+                args["onlypersonal"] = false;
+                string answer = CassiniTests.Send(url, string.Format(Soap,
+                    "<GetClientData xmlns=\"http://alnotor.ru/EasyWarehouse\"><deviceInfo>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(new Alnotor.Warehouse.DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" })) +
+                    "</deviceInfo><invokeArgsXml>" + System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(args)) +
+                    "</invokeArgsXml></GetClientData>"), "\"http://alnotor.ru/EasyWarehouse/GetClientData\"");
+                Assert.Contains("InvokeResult", answer);
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
         // A background job of the settings (ScheduledJobId_1, ScheduledJobMethod_1): the server's scheduler, started
         // with the database, runs ZipBackupsJob on its first round (30 s after the start), which packs the document
         // backups of days gone by into a zip and deletes them.

@@ -149,8 +149,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public void Persist()
         {
-            // dataReader is obtained only in the public constructor.
-            dataReader.WriteSingletonData("Alnotor.Warehouse.Environment", typeof(Environment));
+            PersistToDirectory(this, PathConfiguration.MainPath);
         }
 
         [NonSerialized]
@@ -779,13 +778,13 @@ namespace Alnotor.Warehouse
             get
             {
 
-                // The result is cached once it is non-null. Null is returned without caching while
-                // no connector is set, so a later intSetStorageConnector still lets the users
-                // load. A connector set after caching does not reload them.
+                // The result is cached once it is non-null. Without a connector (the data server) the
+                // users are the authorization's, not cached, so a later intSetStorageConnector still
+                // lets the users load. A connector set after caching does not reload them.
                 if (users != null)
                     return users;
                 if (intConnector == null)
-                    return null;
+                    return Authorization.Users;
                 users = intConnector.GetUsers();
                 return users;
             }
