@@ -171,13 +171,15 @@ namespace Enterprise.Tests
                 milk.Name = "Молоко";
                 products.Add(milk);
 
+                // The day's counters add up over the process: another test's products upload may come first.
+                Alnotor.Infrastructure.Statistics.Statistic.Instance.Dispose();
                 Invoke(connector, "BeginUploadProducts", true, true, false);
                 Invoke(connector, "UploadProducts", products);
                 Invoke(connector, "EndUploadProducts");
 
                 using (var book = new TrieProductCollection(Path.Combine(instance.Folder, "Alnotor.Warehouse.ProductsBook.xml"), Path.Combine(instance.Folder, "products.trie")))
                     Assert.Equal("Молоко", book.FindById("p-1").Name);
-                Assert.Contains("STAT: CounterPerDay AllProductsCount " + DateTime.Now.ToString("yyyy-MM-dd") + " = 1", File.ReadAllText(Alnotor.Log.FilePath));
+                Assert.Contains("STAT: CounterPerDay AllProductsCount " + DateTime.Now.ToString("yyyy-MM-dd") + " = 1", Alnotor.Log.GetLogDataToSend());
             }
             finally { RemoveDatabase(instance); }
         }
