@@ -49,5 +49,17 @@ namespace Enterprise.Tests
 				Assert.True(red > 0);
 			}
 		}
+
+		/// <summary>
+		/// A value format's system-format block ("(0:...)") shows the value padded to its width when the format is refreshed.
+		/// </summary>
+		[Fact]
+		public void SystemFormat_ShowsTheValuePaddedToItsWidth()
+		{
+			var format = new HtmlTextBlock();
+			format.TextBlocks.Add(new client::Alnotor.CompactForms.SysFormatTextBlock(5, "0", null));
+			var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, 42, null, null, null);
+			Assert.Equal("00042", result.FormattedBlock.DisplayedText);
+		}
 	}
 }

@@ -187,7 +187,7 @@ namespace Alnotor.CompactForms
             get { return displayed; }
         }
 
-        public bool Refresh(object source, Alnotor.Parsing.ILocalScope localScope)
+        protected override bool RefreshImpl(object source, Alnotor.Parsing.ILocalScope localScope, Alnotor.Parsing.IGlobalScope globalScope, IMath math)
         {
             string format = str == null ? null : str.ToString();
             string text = Value == null ? string.Empty
