@@ -36,11 +36,6 @@ namespace Alnotor.CompactForms
             return Markuper.Markup(text, font, control);
         }
 
-        public static ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, bool trim)
-        {
-            return Markuper.Markup(text, font, control, trim);
-        }
-
         public static ITextMarkup Markup(string text, Font font, System.Windows.Forms.Control control, Graphics g, bool trim)
         {
             return Markuper.Markup(text, font, control, g, trim);
