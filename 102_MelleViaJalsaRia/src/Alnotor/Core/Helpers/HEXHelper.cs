@@ -1,21 +1,19 @@
-using System;
-using System.Linq;
-
 namespace Alnotor.Core.Helpers
 {
     /// <summary>
-    /// Hex text ("3000E2") to bytes and back, two digits a byte, as the readers' commands take them.
+    /// Hex text ("3000E2") to bytes and back, two digits a byte, as the readers' commands take them: MelleVia.Api's
+    /// HexString under the name the JalsaRia driver calls.
     /// </summary>
     public static class HEXHelper
     {
         public static byte[] StringToByteArray(string hex)
         {
-            return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+            return MelleVia.HexString.GetBytes(hex);
         }
 
         public static string ByteArrayToString(byte[] bytes)
         {
-            return BitConverter.ToString(bytes).Replace("-", "");
+            return MelleVia.HexString.GetString(bytes);
         }
     }
 }
