@@ -10,9 +10,6 @@ namespace Alnotor.Core.Helpers
     {
         public ReferencedDependentAssembliesAttribute(params string[] assemblyFiles)
         {
-            AssemblyFiles = assemblyFiles;
         }
-
-        public string[] AssemblyFiles { get; private set; }
     }
 }
