@@ -5,6 +5,5 @@ namespace OpenNETCF.Desktop.Communication
 {
     public class RAPIException : System.Exception
     {
-        public RAPIException(string message) : base(message) { }
     }
 }
