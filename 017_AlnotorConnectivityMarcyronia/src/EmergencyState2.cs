@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using EmergencyLevel2 = Alnotor.Marcyronia.EmergencyLevel;
 
 namespace Alnotor.Connectivity.Marcyronia
 {
@@ -10,7 +11,7 @@ namespace Alnotor.Connectivity.Marcyronia
     /// </summary>
     public class EmergencyState2
     {
-        private static EmergencyLevel2 level = EmergencyLevel2.None;
+        private static EmergencyLevel2 level = EmergencyLevel2.No;
         private static Exception lastException;
         private static string theDrive;
 
@@ -53,7 +54,7 @@ namespace Alnotor.Connectivity.Marcyronia
         {
             // Only this class can set level, and nothing here returns it to None, so after any
             // Enter every call throws.
-            if (level != EmergencyLevel2.None) throw new Exception(Alnotor.LR.Get("Серевер находится в аварийном состоянии. Дисковые операции затруднены или невозможны. Срочно обратитесь к администратору сервера."));
+            if (level != EmergencyLevel2.No) throw new Exception(Alnotor.LR.Get("Серевер находится в аварийном состоянии. Дисковые операции затруднены или невозможны. Срочно обратитесь к администратору сервера."));
         }
     }
 }
