@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Alnotor.Infrastructure;
 using Xunit;
@@ -90,6 +91,20 @@ namespace Enterprise.Tests
                 Assert.True(ShowsWindow("1CBaseSelector.exe", "/id " + instance.Id, "Подключение промежуточной конфигурации: Selector test"));
             }
             finally { RemoveDatabase(instance); }
+        }
+
+        [Fact]
+        public void RemovingADatabaseRemovesItsServersFirewallRules()
+        {
+            var instance = AddDatabase(Apps.Driver1CWiFiProf, "Firewall test");
+            AppInstanceSettings.SaveSettings(AppInstanceSettings.CreateNewForLocalDB(), instance.Folder);
+            var rules = new HNetCfg.FwPolicy2().Rules;
+            foreach (string name in new[] { "Firewall test_Data", "Firewall test_Print", "Firewall test2_Data" })
+                rules.Add(new HNetCfg.FWRule { Name = name, Grouping = "ZalvaVik", LocalPorts = "9501", Enabled = true });
+
+            RemoveDatabase(instance);
+
+            Assert.Equal(new[] { "Firewall test2_Data" }, rules.Cast<HNetCfg.FWRule>().Select(r => r.Name).Where(n => n.StartsWith("Firewall test")));
         }
     }
 }

@@ -1,12 +1,14 @@
 using System;
+using Alnotor.Runtime.InteropServices;
 
 namespace Alnotor.Common
 {
     /// <summary>
     /// The Windows Firewall rules of FirewallHelper, through the firewall's own COM objects (HNetCfg.FwPolicy2 and
     /// HNetCfg.FWRule): inbound TCP rules that allow the given local ports, named by the caller, in the group Group.
-    /// Where the firewall objects cannot be created (no Windows Firewall, or Mono) the calls throw, and FirewallHelper
-    /// logs it. Written from FirewallHelper's calls.
+    /// The objects' classes come through DispatchHelper (under Mono, a loaded class with that ProgID: stand-in
+    /// stubs/HNetCfg); where they cannot be created the calls throw, and FirewallHelper logs it. Written from
+    /// FirewallHelper's calls.
     /// </summary>
     public class FirewallManager
     {
@@ -31,7 +33,7 @@ namespace Alnotor.Common
 
         private static dynamic CreateCom(string progId)
         {
-            return Activator.CreateInstance(Type.GetTypeFromProgID(progId, true));
+            return Activator.CreateInstance(DispatchHelper.GetTypeFromProgID(progId));
         }
 
         private dynamic FindRule(dynamic policy, string name)
