@@ -38,7 +38,7 @@ namespace ClientRPC
             WorkWhithVariant.WriteObject(name, writer);
             WorkWhithVariant.WriteArray(args ?? new object[0], writer);
 
-            byte[] answer;
+            MemoryStream answer;
             try
             {
                 answer = connector.Call(call.ToArray());
@@ -50,7 +50,7 @@ namespace ClientRPC
                 return false;
             }
 
-            var reader = new BinaryReader(new MemoryStream(answer));
+            var reader = new BinaryReader(answer);
             bool success = reader.ReadBoolean();
             result = WorkWhithVariant.GetObject(reader);
             string error = (string)WorkWhithVariant.GetObject(reader);

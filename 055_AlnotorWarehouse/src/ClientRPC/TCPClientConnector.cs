@@ -7,7 +7,7 @@ namespace ClientRPC
 {
     /// <summary>
     /// The calling side of the debugger's RPC: a TCP connection to a TCPConnector host, made when the connector is
-    /// created, that sends one call at a time and reads its answer (TCPHeader and payload). With keepConnection the
+    /// created, that sends one call at a time and reads its answer (TCPData: TCPHeader and payload). With keepConnection the
     /// host keeps the connection for further calls; without it the connector closes after its first call. Written
     /// from its callers (055's and 073's SocketRPC, AsyncMessager, BaseClient).
     /// </summary>
@@ -29,7 +29,7 @@ namespace ClientRPC
 
         public bool IsClosed { get; private set; }
 
-        internal byte[] Call(byte[] call)
+        internal MemoryStream Call(byte[] call)
         {
             lock (callLock)
             {
@@ -37,14 +37,12 @@ namespace ClientRPC
                     throw new ObjectDisposedException("TCPClientConnector");
                 new TCPHeader(keepConnection, call.Length).Write(networkStream);
                 networkStream.Write(call, 0, call.Length);
-                var header = new TCPHeader();
-                header.Read(networkStream);
-                if (!header.Valid)
+                TCPData answer = TcpUtils.ReadData(networkStream);
+                if (!answer.Header.Valid)
                     throw new IOException("The RPC host sent no valid answer.");
-                byte[] answer = networkStream.ReadByteArray(header.PayloadLength);
                 if (!keepConnection)
                     Close();
-                return answer;
+                return answer.Payload;
             }
         }
 

@@ -10,7 +10,7 @@ namespace ServerRPC
     /// <summary>
     /// The host side of the debugger's RPC (the handheld's DebuggerService on its port, the panel's callbacks on
     /// its own): listens on a TCP port and answers each call of a connected client with its Target. A message is a
-    /// TCPHeader and its payload. A call's payload: the CallMethod byte, the method name and the argument array
+    /// TCPHeader and its payload (TCPData). A call's payload: the CallMethod byte, the method name and the argument array
     /// (WorkWhithVariant); the answer's: the target's success flag, result and error text, then the indexes and
     /// values of the out arguments. A connection stays open for further calls while the header asks to keep it.
     /// Written from its callers (055's and 073's SocketRPC).
@@ -75,16 +75,15 @@ namespace ServerRPC
                 NetworkStream stream = client.GetStream();
                 while (!closed)
                 {
-                    var header = new TCPHeader();
-                    header.Read(stream);
-                    if (!header.Valid)
+                    TCPData data = TcpUtils.ReadData(stream);
+                    if (!data.Header.Valid)
                         break;
-                    byte[] answer = Answer(stream.ReadByteArray(header.PayloadLength));
+                    byte[] answer = Answer(data.Payload);
                     if (answer == null)
                         break;
-                    new TCPHeader(header.KeepConnection, answer.Length).Write(stream);
+                    new TCPHeader(data.Header.KeepConnection, answer.Length).Write(stream);
                     stream.Write(answer, 0, answer.Length);
-                    if (!header.KeepConnection)
+                    if (!data.Header.KeepConnection)
                         break;
                 }
             }
@@ -102,9 +101,9 @@ namespace ServerRPC
         /// <summary>
         /// Null for a client that closes the connection (CloseServer).
         /// </summary>
-        private byte[] Answer(byte[] call)
+        private byte[] Answer(MemoryStream call)
         {
-            var reader = new BinaryReader(new MemoryStream(call));
+            var reader = new BinaryReader(call);
             if ((CallMethod)reader.ReadByte() != CallMethod.CallFunc)
                 return null;
             string name = (string)WorkWhithVariant.GetObject(reader);

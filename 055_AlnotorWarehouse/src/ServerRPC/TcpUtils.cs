@@ -47,6 +47,16 @@ namespace ServerRPC {
             return buffer;
         }
 
+        // A message: its TCPHeader, then PayloadLength bytes (none after an invalid header).
+        public static TCPData ReadData(NetworkStream networkStream)
+        {
+            var header = new TCPHeader();
+            header.Read(networkStream);
+            if (!header.Valid)
+                return new TCPData(header);
+            return new TCPData(header, new System.IO.MemoryStream(networkStream.ReadByteArray(header.PayloadLength)));
+        }
+
         // The TCPHeader fields: little-endian as BinaryWriter writes them.
         public static long ReadInt64(NetworkStream networkStream)
         {
