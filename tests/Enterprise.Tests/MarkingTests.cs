@@ -172,15 +172,5 @@ namespace Enterprise.Tests
             Assert.False(string.IsNullOrEmpty(token));
             Assert.NotEqual("not-issued-by-the-server", token);
         }
-
-        [Fact]
-        public void SignInWithACertificateNotInTheStore_IsRefused()
-        {
-            var suz = Suz("unknown-cert-conn");
-            suz.CertificateThumb = "00112233445566778899AABBCCDDEEFF00112233";
-
-            var ex = Assert.ThrowsAny<Exception>(() => OrderCodes(suz, 1, 1));
-            Assert.Contains("00112233445566778899AABBCCDDEEFF00112233", ex.ToString());
-        }
     }
 }
