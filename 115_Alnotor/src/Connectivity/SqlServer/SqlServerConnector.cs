@@ -49,10 +49,10 @@ namespace Alnotor.Connectivity.SqlServer
             set { timeout = value; }
         }
 
-        public TimeoutBehavaior TimeoutBehavaior
+        public string TimeoutBehavaior
         {
-            get { return timeoutBehavaior; }
-            set { timeoutBehavaior = value; }
+            get { return timeoutBehavaior.ToString(); }
+            set { timeoutBehavaior = (TimeoutBehavaior)Enum.Parse(typeof(TimeoutBehavaior), value, true); }
         }
         [Description("Имя сервера.")]
         public string DataSource
@@ -148,14 +148,6 @@ namespace Alnotor.Connectivity.SqlServer
             // Any other method name gives null.
             return null;
         }
-
-        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
-        void IConnectivityBase.Initialize() { }
-        bool IConnectivityBase.Initialized { get { return true; } }
-        void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
-        object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
-        bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
-        bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
 
         #endregion
     }
