@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.IO;
 using System.Management;
-using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -11,19 +10,15 @@ namespace Alnotor
     /// <summary>
     /// Id of this Windows machine, sent as the device id by ClientAuthenticate: 32 hex digits, the MD5 of the
     /// machine's hardware identifiers (processor ids, main board and BIOS serial numbers from WMI; where WMI does not
-    /// answer, as under Mono, the physical network adapters' addresses), so a renamed machine keeps its id.
+    /// answer, as under Mono, the machine id the system keeps in /etc/machine-id), so a renamed machine keeps its id.
     /// </summary>
     public static class WinMachineHardwareId
     {
         public static string Value()
         {
             string identifiers = WmiIdentifiers();
-            if (string.IsNullOrEmpty(identifiers))
-                identifiers = string.Join(";", NetworkInterface.GetAllNetworkInterfaces()
-                    .Where(n => n.NetworkInterfaceType == NetworkInterfaceType.Ethernet || n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
-                    .Select(n => n.GetPhysicalAddress().ToString())
-                    .Where(a => a.Length > 0 && a.Trim('0').Length > 0)
-                    .OrderBy(a => a, StringComparer.Ordinal));
+            if (string.IsNullOrEmpty(identifiers) && File.Exists("/etc/machine-id"))
+                identifiers = File.ReadAllText("/etc/machine-id").Trim();
             using (MD5 md5 = MD5.Create())
                 return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(identifiers))).Replace("-", "");
         }
@@ -42,7 +37,7 @@ namespace Alnotor
             }
             catch (Exception)
             {
-                return null;
+                return "";
             }
             return string.Join(";", values);
         }
