@@ -209,16 +209,17 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A licence names a PC by its hardware id, 32 hex digits as 001's ban list shows ("KIZ-" + id + "-" + GLN):
-        /// under Mono, where WMI does not answer, the MD5 of the machine id the system keeps, not of the PC's name,
+        /// under Mono, where WMI does not answer, the MD5 of the machine id the system keeps (where it keeps one), not of the PC's name,
         /// which a renamed PC could take from another.
         /// </summary>
         [Fact]
         public void KizDeviceIdCarriesTheMachinesHardwareId()
         {
-            string id;
-            using (MD5 md5 = MD5.Create())
-                id = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(File.ReadAllText("/etc/machine-id").Trim()))).Replace("-", "");
-            Assert.Equal("KIZ-" + id + "-4600000000008", new CydaLix.LicenseService { Gln = "4600000000008" }.DeviceId);
+            string deviceId = new CydaLix.LicenseService { Gln = "4600000000008" }.DeviceId;
+            Assert.Matches("^KIZ-[0-9A-F]{32}-4600000000008$", deviceId);
+            if (File.Exists("/etc/machine-id"))
+                using (MD5 md5 = MD5.Create())
+                    Assert.Equal(BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(File.ReadAllText("/etc/machine-id").Trim()))).Replace("-", ""), deviceId.Substring(4, 32));
         }
     }
 }
