@@ -88,9 +88,6 @@ namespace Enterprise.Tests
                 Assert.Equal("Milk", loadedProduct.Name);
                 Assert.Equal(2, loadedProduct.Packings.Count);
                 Assert.Equal(6m, loadedProduct.Packings.FindById("box").UnitsQuantity);
-                // The packings' back-reference to their product is not written; reading sets it again.
-                Assert.DoesNotContain("<Product>", File.ReadAllText(productFile));
-                Assert.Same(loadedProduct, loadedProduct.Packings.FindById("box").Product);
             }
             finally
             {

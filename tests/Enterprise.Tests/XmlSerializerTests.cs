@@ -52,5 +52,28 @@ namespace Enterprise.Tests
 			Assert.Equal(TestFlags.D, Convertion.ConvertEnumFromString("B, C", typeof(TestFlags)));
 			Assert.Equal(TestFlags.A, Convertion.ConvertEnumFromString(null, typeof(TestFlags)));
 		}
+
+		// A product's packings point back at it (XmlSerializationType.Reference): the back-reference is written only as
+		// the reference to the product already written, and left out where the write keeps no references (as the
+		// products book writes); reading gives the packings their product back either way.
+		[Fact]
+		public void BackReferenceIsNeverWrittenAsTheObject()
+		{
+			foreach (bool notUseRefs in new[] { false, true })
+			{
+				DcXmlSerializer serializer = Alnotor.Warehouse.WarehouseModel.CreateSerializer();
+				serializer.NotUseRefs = notUseRefs;
+				var product = new Alnotor.Warehouse.Product { Id = "p1", Name = "Milk" };
+				product.Packings.Add(new Alnotor.Warehouse.Packing { Id = "box", Name = "box of 6", UnitsQuantity = 6m });
+
+				string xml = serializer.Serialize(product);
+				var loaded = (Alnotor.Warehouse.Product)serializer.Deserialize(xml);
+
+				Assert.Single(System.Text.RegularExpressions.Regex.Matches(xml, "Milk"));
+				Assert.Equal(notUseRefs ? 0 : 1, System.Text.RegularExpressions.Regex.Matches(xml, "<Product>ref:0</Product>").Count);
+				Assert.Same(loaded, loaded.Packings.Product);
+				Assert.Same(loaded, loaded.Packings.FindById("box").Product);
+			}
+		}
 	}
 }

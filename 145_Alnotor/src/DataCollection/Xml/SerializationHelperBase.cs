@@ -136,6 +136,7 @@ namespace Alnotor.DataCollection.Xml
 							}
 
 							schema.AddEntry(memberName, property.PropertyType, serializationName, treatAsAttribute, serializeByContent, property);
+							schema[serializationName].referenceOnly = serializableAttribute != null && serializableAttribute.SerializationType == XmlSerializationType.Reference;
 						}
 					}
 				}

@@ -51,9 +51,10 @@ namespace Alnotor.DataCollection.Xml
 		Manual = Default,
 		Entity = Nested,
 		Ignore = None,
-		// A back-reference to the owner (140 PackingCollection.Product): not written, the owner
-		// sets it again when it reads its children (Product.ReadObjectData calls Packings.InternalSetProduct)
-		Reference = None,
+		// A back-reference to the owner (140 PackingCollection.Product): written only as the reference ("ref:N") to an
+		// object the same write has already written, never as the object; else left out, and the owner sets it again
+		// when it reads its children (Product.ReadObjectData calls Packings.InternalSetProduct)
+		Reference = 5,
 		// A view computed from the active session (055 Product.CurrentItems/DeclaredItems): not written
 		Unique = None,
 		// The book's run-time state (055 ProductsBook.Updating, Initialized, NewProducts...): not written

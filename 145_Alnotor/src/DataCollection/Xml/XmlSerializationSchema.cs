@@ -270,6 +270,8 @@ namespace Alnotor.DataCollection.Xml
 		internal bool treatAsAttribute;
 		internal bool serializeByContent;
 		internal PropertyInfo basedOn;
+		// The member is marked XmlSerializationType.Reference: the serializer writes it only as a reference
+		internal bool referenceOnly;
 
 		/// <summary>
 		/// Creates a new <see cref="XmlSerializationSchemaEntry"/> instance.

@@ -536,6 +536,10 @@ namespace Alnotor.DataCollection.Xml
                 {
                     if (!entry.schemaEntry.treatAsAttribute)
                     {
+                        // A Reference member is written only as the reference to an object this write has already
+                        // written (none are kept with NotUseRefs or an index), never as the object itself.
+                        if (entry.schemaEntry.referenceOnly && (entry.value == null || !(bag.referenceLookup[entry.value] is String)))
+                            continue;
                         bool writeType = entry.value != null && entry.schemaEntry.memberType != entry.value.GetType();
                         Serialize(entry.value, entry.schemaEntry.xmlMemberName, writeType, bag);
                     }
