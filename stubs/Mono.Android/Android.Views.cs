@@ -11,13 +11,18 @@ namespace Android.Views
             public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
             {
                 Handled = handled;
+                KeyCode = keyCode;
+                Event = e;
             }
 
-            public bool Handled { get; }
+            public bool Handled { get; set; }
+            public KeyEvent Event { get; }
+            public Keycode KeyCode { get; }
         }
 
         public class TouchEventArgs : EventArgs
         {
+            public bool Handled { get; set; }
         }
     }
 
