@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -13,7 +14,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The setup custom actions (056, 091, 098, 100). Mono's installutil takes no "/name=value" parameters (it prints
+    /// The setup custom actions (042, 056, 091, 098, 100). Mono's installutil takes no "/name=value" parameters (it prints
     /// its usage) and leaves Installer.Context null, so the actions that read parameters are run here in its order
     /// (OnBeforeInstall, Install, OnAfterInstall, Commit) with Context.Parameters filled as "/targ=..." fills them on
     /// Windows. The uninstall action needs no parameters and runs through installutil itself.
@@ -145,6 +146,37 @@ namespace Enterprise.Tests
                 // The install may go on without asking the site (its own catch): the request is awaited only so long.
                 Assert.True(await Task.WhenAny(served, Task.Delay(10000)) == served, "the installer did not request the versions list");
                 Assert.Equal("/ru/data/versions.xml", await served);
+            }
+        }
+
+        [Fact]
+        public void RfidPrintingInstallAddsItsPrintProcessorThroughTheSpooler()
+        {
+            // Mono has no RegAsm, so Install stops at the COM registration before this step: it is called as Install
+            // calls it, through the installer's own winspool.drv declaration and its dllmap to the stand-in beside it.
+            var installer = new RfidPrintingInstaller.MainInstaller();
+            string spooler = Path.Combine(Path.GetDirectoryName(installer.GetType().Assembly.Location), "libwinspool.so");
+            var built = new FileInfo(Path.Combine(ProgramRunner.OutDir, "libwinspool.so"));
+            if (!File.Exists(spooler) || File.GetLastWriteTimeUtc(spooler) < built.LastWriteTimeUtc)
+                built.CopyTo(spooler, true);
+            MethodInfo register = installer.GetType().GetMethod("RegisterPrintProcessor", BindingFlags.NonPublic | BindingFlags.Instance);
+            string store = TempDir();
+            Environment.SetEnvironmentVariable("WINSPOOL_STORE", store);
+            try
+            {
+                // As the spooler: the processor DLL must be in the print-processor folder first.
+                Assert.False((bool)register.Invoke(installer, new object[] { "Clspprf", "Clspprf.dll" }));
+                Assert.Equal(126, Marshal.GetLastWin32Error());
+
+                Directory.CreateDirectory(Path.Combine(store, "prtprocs"));
+                File.WriteAllText(Path.Combine(store, "prtprocs", "Clspprf.dll"), "");
+                Assert.True((bool)register.Invoke(installer, new object[] { "Clspprf", "Clspprf.dll" }));
+                Assert.Equal("Clspprf.dll", File.ReadAllText(Path.Combine(store, "Clspprf")).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINSPOOL_STORE", null);
+                Directory.Delete(store, true);
             }
         }
     }
