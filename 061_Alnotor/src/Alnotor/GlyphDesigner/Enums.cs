@@ -8,6 +8,10 @@ namespace Alnotor.GlyphDesigner
 	{
 		Selecting,
 		Rotating,
+		/// <summary>
+		/// The sizing grips' name for Selecting (ShapeSizingGrip's default mode).
+		/// </summary>
+		Sizing = Selecting,
 	}
 
 	public enum LengthUnits

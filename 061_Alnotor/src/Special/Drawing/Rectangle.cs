@@ -1,7 +1,8 @@
 namespace Special.Drawing
 {
 	/// <summary>
-	/// A rectangle of the design surface in whole units: its corner and size.
+	/// A rectangle of the design surface in whole units: its corner and size; it converts to and from
+	/// System.Drawing's rectangle.
 	/// </summary>
 	public struct Rectangle
 	{
@@ -20,5 +21,15 @@ namespace Special.Drawing
 		public int Width { get; set; }
 
 		public int Height { get; set; }
+
+		public static implicit operator System.Drawing.Rectangle(Rectangle r)
+		{
+			return new System.Drawing.Rectangle(r.X, r.Y, r.Width, r.Height);
+		}
+
+		public static implicit operator Rectangle(System.Drawing.Rectangle r)
+		{
+			return new Rectangle(r.X, r.Y, r.Width, r.Height);
+		}
 	}
 }
