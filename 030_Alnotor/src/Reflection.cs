@@ -18,6 +18,16 @@ namespace Alnotor
         /// </summary>
         public static readonly object Void = new VoidValue();
 
+        private static Alnotor.Parsing.IReflectionProvider provider;
+
+        /// <summary>
+        /// Sets the aliases (script names of types' members) that method and property lookup go through.
+        /// </summary>
+        public static void Initialize(Alnotor.Parsing.IReflectionProvider reflectionProvider)
+        {
+            provider = reflectionProvider;
+        }
+
         private static readonly Dictionary<Type, string> csharpNames = new Dictionary<Type, string>
         {
             { typeof(bool), "bool" }, { typeof(byte), "byte" }, { typeof(sbyte), "sbyte" },
@@ -75,6 +85,7 @@ namespace Alnotor
         /// <param name="args">the arguments of the call</param>
         public static MethodInfo GetMethod(Type type, string name, bool throwIfMissing, object[] args)
         {
+            if (provider != null) name = provider.GetMethodName(type, name, args);
             MethodInfo best = null;
             int bestScore = -1;
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy))
@@ -160,6 +171,7 @@ namespace Alnotor
         /// </summary>
         public static PropertyInfo GetProperty(Type type, string name)
         {
+            if (provider != null) name = provider.GetPropertyName(type, name);
             return type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy);
         }
 

@@ -472,12 +472,13 @@ namespace Alnotor.Warehouse
         /// <summary>
         /// Persists the table to the internal storage
         /// </summary>
-        public static void Persist(DocumentTable table)
+        public static bool Persist(DocumentTable table)
         {
             // The table name lower-cased with an .xml extension is the storage file name; Update
             // loads every .xml file in the folder back.
             string tabFile = Path.Combine(path, table.Name.ToLower() + ".xml");
             SerializeTable(table, path, tabFile, false);
+            return true;
         }
 
         /// <summary>

@@ -395,7 +395,7 @@ namespace Alnotor.Warehouse.Compact
 
 			try
 			{
-				count = ProductsManager.Products.Count;
+				count = ProductsManager.Count;
 			}
 			catch (Exception ex)
 			{

@@ -26,6 +26,18 @@ namespace Alnotor
             _lock.EnterWriteLock();
         }
 
+        /// <summary>
+        /// Takes the write lock, waiting for the readers inside to leave; with noWait it only takes it when it is
+        /// free at once, and says whether it did.
+        /// </summary>
+        public bool AcquireWriteEx(bool noWait)
+        {
+            if (noWait)
+                return _lock.TryEnterWriteLock(0);
+            _lock.EnterWriteLock();
+            return true;
+        }
+
         public void ReleaseWrite()
         {
             _lock.ExitWriteLock();

@@ -12,6 +12,8 @@ namespace Alnotor.Warehouse
     {
         private const int DEFAULT_ALCOCODE_LENGTH = 16;
 
+        public static readonly CheckMark Instance = new CheckMark();
+
         public CheckMark() { }
 
         public string GetAlcoCode(string pdf417Barcode)

@@ -98,6 +98,47 @@ namespace Alnotor.CompactForms
         }
 
         /// <summary>
+        /// The dialog with its buttons named by buttonTexts (in their order; the rest keep their names).
+        /// </summary>
+        static public DialogResult Show(string message, string caption, MessageBoxButtons buttons, string[] buttonTexts, MessageBoxDefaultButton defaultButton)
+        {
+            MessageBox dlg = new MessageBox(message);
+            dlg.buttons = buttons;
+            dlg.defaultButton = defaultButton;
+            dlg.buttonTexts = buttonTexts;
+            if (!string.IsNullOrEmpty(caption))
+                dlg.caption = caption;
+            return dlg.ShowDialog();
+        }
+
+        /// <summary>
+        /// A Yes/No question: true for Yes.
+        /// </summary>
+        static public bool ShowYesNo(string message, string caption)
+        {
+            return Show(message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
+        }
+
+        string[] buttonTexts;
+
+        /// <summary>
+        /// Lays the dialog out: the message's markup, the buttons under it, the dialog in the middle of the screen
+        /// (ReleaseView puts the window back where it was).
+        /// </summary>
+        private void InitView()
+        {
+            textMarkup = (TextMarkupOwn)TextMarkup.Markup(message, Font, this);
+            SetButtons((int)textMarkup.MeasureText(Width).Height + 12, Width);
+            AdvButton[] row = { button1, button2, button3 };
+            for (int i = 0; buttonTexts != null && i < buttonTexts.Length && i < row.Length; i++)
+                if (row[i] != null)
+                    row[i].Text = buttonTexts[i];
+            Height = button1.Bottom + 6;
+            oldRectangle = Bounds;
+            Location = new Point(Location.X, (Screen.PrimaryScreen.Bounds.Height - Height) / 2);
+        }
+
+        /// <summary>
         /// OnLoad
         /// </summary>
         /// <param name="e"></param>

@@ -1156,6 +1156,17 @@ namespace Alnotor.Warehouse
             return this[str] != null;
         }
 
+        /// <summary>At most limit of the entries FindAllStartsWith(prefix) gives, in its order.</summary>
+        public DictionaryEntry[] FindAllStartsWith(string prefix, int limit)
+        {
+            DictionaryEntry[] all = FindAllStartsWith(prefix);
+            if (all == null || all.Length <= limit)
+                return all;
+            DictionaryEntry[] result = new DictionaryEntry[limit];
+            Array.Copy(all, result, limit);
+            return result;
+        }
+
         public DictionaryEntry[] FindAllStartsWith(string prefix)
         {
             if(currentUof == null || currentUof.disposed)

@@ -486,7 +486,7 @@ namespace Alnotor.Warehouse
                     }
                     else
                     {
-                        _local = TableStorage.GetDocumentTable(_dti);
+                        _local = TableStorage.GetTable(_dti);
                     }
                 }
                 return _local;

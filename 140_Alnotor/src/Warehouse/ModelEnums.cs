@@ -17,6 +17,8 @@ namespace Alnotor.Warehouse
 	[Flags]
 	public enum CombinedDataSearchMode
 	{
+		// no search mode set (ProductsManager then searches no further); its number is in no part, chosen
+		None = -1,
 		Device = 0,
 		Server = 1,
 		Erp = 2,

@@ -102,7 +102,7 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		private ServerHostedDocumentTable GetGlobalTable(string tableName)
 		{
-			TableDescription td = Environment.Tables.FindByName(tableName);
+			DocumentTableInfo td = Environment.Tables.FindByName(tableName);
 			if(td != null)
 			{
 				ServerHostedDocumentTable table = new ServerHostedDocumentTable(this);

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace Alnotor.CompactForms
 {
     /// <summary>
-    /// A label that keeps its place when its parent resizes (the Anchor* flags, as AdvPictureBox) and draws a
-    /// border in BorderColor (none when Transparent). Written from the forms that use it.
+    /// A label that keeps its place when its parent resizes (the Anchor* flags, as AdvPictureBox). Written from the
+    /// forms that use it.
     /// </summary>
     public class AdvLabel : Label
     {
@@ -14,7 +14,6 @@ namespace Alnotor.CompactForms
         public AdvLabel()
         {
             ancController.Control = this;
-            BorderColor = Color.Transparent;
         }
 
         public bool AnchorLeft
@@ -28,15 +27,5 @@ namespace Alnotor.CompactForms
 
         public bool AnchorBottom
         { get { return ancController.Bottom; } set { ancController.Bottom = value; } }
-
-        public Color BorderColor { get; set; }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (BorderColor != Color.Transparent)
-                using (Pen pen = new Pen(BorderColor))
-                    e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
-        }
     }
 }

@@ -12,5 +12,38 @@ namespace Alnotor.CompactForms
 		{
 			Width = GetPreferredSize(System.Drawing.Size.Empty).Width;
 		}
+
+		private System.Windows.Forms.Keys quickKey;
+
+		/// <summary>
+		/// The key that presses the button in its form (Keys.None: none); the forms raise their keys through
+		/// Form.GlobalKeyDown.
+		/// </summary>
+		public System.Windows.Forms.Keys QuickKey
+		{
+			get { return quickKey; }
+			set
+			{
+				Form.GlobalKeyDown -= Form_GlobalKeyDown;
+				quickKey = value;
+				if (value != System.Windows.Forms.Keys.None)
+					Form.GlobalKeyDown += Form_GlobalKeyDown;
+			}
+		}
+
+		private void Form_GlobalKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			if (e.KeyCode == quickKey && Visible && Enabled && FindForm() == sender)
+			{
+				PerformClick();
+				e.Handled = true;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			Form.GlobalKeyDown -= Form_GlobalKeyDown;
+			base.Dispose(disposing);
+		}
 	}
 }

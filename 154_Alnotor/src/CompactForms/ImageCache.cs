@@ -10,6 +10,9 @@ namespace Alnotor.CompactForms
     public static class ImageCache
     {
         private static readonly Dictionary<string, Image> cache = new Dictionary<string, Image>();
+        // images registered for a while only (not permanently), and the pictures that handed out their bitmap
+        private static readonly List<Image> dynamicImages = new List<Image>();
+        private static readonly List<ICacheablePicture> pictures = new List<ICacheablePicture>();
 
         public static ImageLoader Loader { get; set; }
 
@@ -33,6 +36,41 @@ namespace Alnotor.CompactForms
                 if (image != null && (Loader == null || Loader.CanCache(path)))
                     cache[path] = image;
                 return image;
+            }
+        }
+    
+
+        public static bool ContainsCached(string key)
+        {
+            lock (cache) return cache.ContainsKey(key);
+        }
+
+        public static bool ContainsCached(Image image)
+        {
+            lock (cache) return cache.ContainsValue(image);
+        }
+
+        public static bool ContainsDynamic(Image image)
+        {
+            lock (cache) return dynamicImages.Contains(image);
+        }
+
+        public static void RegisterInCache(string key, Image image, bool permanently)
+        {
+            lock (cache)
+            {
+                cache[key] = image;
+                if (!permanently)
+                    dynamicImages.Add(image);
+            }
+        }
+
+        public static void RegisterPicture(ICacheablePicture picture)
+        {
+            lock (cache)
+            {
+                if (!pictures.Contains(picture))
+                    pictures.Add(picture);
             }
         }
     }

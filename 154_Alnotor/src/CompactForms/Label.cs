@@ -3,10 +3,48 @@ using System.Drawing;
 namespace Alnotor.CompactForms
 {
 	/// <summary>
-	/// The forms' label (AdvLabel's base): the WinForms label. Written from the forms that use it.
+	/// The forms' label (AdvLabel's base): the WinForms label that draws a border in BorderColor (none when
+	/// Transparent) and, AutoResizable, takes the height its text needs at its width. Written from the forms that
+	/// use it.
 	/// </summary>
 	public class Label : System.Windows.Forms.Label
 	{
+		private bool autoResizable;
+
+		public Color BorderColor { get; set; } = Color.Transparent;
+
+		public bool AutoResizable
+		{
+			get { return autoResizable; }
+			set { autoResizable = value; FitHeight(); }
+		}
+
+		private void FitHeight()
+		{
+			if (autoResizable && Height != RealHeight)
+				Height = RealHeight;
+		}
+
+		protected override void OnTextChanged(System.EventArgs e)
+		{
+			base.OnTextChanged(e);
+			FitHeight();
+		}
+
+		protected override void OnResize(System.EventArgs e)
+		{
+			base.OnResize(e);
+			FitHeight();
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (BorderColor != Color.Transparent)
+				using (Pen pen = new Pen(BorderColor))
+					e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+		}
+
 		/// <summary>
 		/// Sets the text only when it differs, so a caller sees from RealSize whether the label changed (ActionSession's
 		/// header and footer); the text is shown as given.

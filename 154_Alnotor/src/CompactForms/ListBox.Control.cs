@@ -76,6 +76,12 @@ namespace Alnotor.CompactForms
 				return items.Count - 1;
 			}
 
+			/// <summary>The index of the item that is value or carries it as its Tag, -1 when none does.</summary>
+			public int IndexOf(object value)
+			{
+				return items.FindIndex(item => item == value || item.Tag == value);
+			}
+
 			public void Clear()
 			{
 				items.Clear();

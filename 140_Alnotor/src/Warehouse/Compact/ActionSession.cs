@@ -1217,7 +1217,7 @@ namespace Alnotor.Warehouse.Compact
                 case "documentstorage":
                     return DocumentStorageAccessObject.GetObject();
                 case "go":
-                    return Alnotor.GO.GetGO();
+                    return GO.GetGO();
                 case "stringoperations":
                     return Alnotor.StringOperations.Get();
                 case "math":

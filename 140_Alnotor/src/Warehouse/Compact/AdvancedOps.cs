@@ -98,5 +98,29 @@ namespace Alnotor.Warehouse.Compact
 			decimal rounded = Math.Round(value, 7);
 			return rounded == Math.Round(value, 0) ? rounded : value;
 		}
+
+		/// <summary>
+		/// This terminal's state as the server keeps it (device, program version, user, warehouse, battery); with
+		/// withDocument the document of the active session too.
+		/// </summary>
+		public static DeviceInfo FillDeviceInfo(bool withDocument = false)
+		{
+			DeviceInfo info = new DeviceInfo();
+			info.DeviceId = CommonDevice.GetDeviceId();
+			info.DeviceName = CommonDevice.Current.GetDeviceName();
+			info.BatteryStatus = CommonDevice.Current.GetBatteryLifePercent().ToString(CultureInfo.InvariantCulture);
+			info.ClientVersion = MainApp.ProgramVersion;
+			info.AppInstanceId = MainApp.CurrentApp != null ? MainApp.CurrentApp.Id : null;
+			info.UserId = MainApp.CurrentUser != null ? MainApp.CurrentUser.Id : null;
+			info.WarehouseId = MainApp.CurrentWarehouseWithNull != null ? MainApp.CurrentWarehouseWithNull.Id : null;
+			info.LastInfoTime = DateTime.Now;
+			ActionSession session = ActionSession.ActiveSession;
+			if (withDocument && session != null && session.Document != null)
+			{
+				info.DocumentId = session.Document.Id;
+				info.DocumentTypeName = session.Document.DocumentTypeName;
+			}
+			return info;
+		}
 	}
 }

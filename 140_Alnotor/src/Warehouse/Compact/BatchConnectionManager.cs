@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse.Compact
         /// Keys ignore case, so the same folder written in different letter case is watched only
         /// once.
         /// </summary>
-        static Dictionary<string, Exchanging.BatchСonnectionFolderInfo> _folders = new Dictionary<string, BatchСonnectionFolderInfo>(StringComparer.CurrentCultureIgnoreCase);
+        static Dictionary<string, Exchanging.BatchConnectionFolderInfo> _folders = new Dictionary<string, BatchConnectionFolderInfo>(StringComparer.CurrentCultureIgnoreCase);
         static int _lastTimeout = -1;
 
         void IDisposable.Dispose()
@@ -182,7 +182,7 @@ namespace Alnotor.Warehouse.Compact
             // never ends up empty.
             if (!_folders.ContainsKey(PathConfiguration.BooksPath))
             {
-                var bcsi = new BatchСonnectionFolderInfo() { FolderPath = PathConfiguration.BooksPath };
+                var bcsi = new BatchConnectionFolderInfo() { FolderPath = PathConfiguration.BooksPath };
                 _folders[bcsi.FolderPath] = bcsi;
             }
         }

@@ -26,7 +26,11 @@ namespace Alnotor.Warehouse.Compact
 		InternalError = 7,
 		ReleaseDocument = 8,
 		DocumentFinish = 9,
-		BackFinish = 10
+		BackFinish = 10,
+		// the server's operation results (OperationResult.IsSuccess); their numbers are in no part, chosen
+		Continue = 11,
+		RestartFrame = 12,
+		Stop = 13
 	}
 
 	public enum CRCorrectionType

@@ -296,7 +296,7 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary> Works with another application instance from now on: its data and environment are loaded. </summary>
 		public static void ForceSwitchDataBase(string appInstanceId)
 		{
-			CurrentApp = AppInstanceInfo.Load(Path.Combine(Path.Combine(PathConfiguration.MainDatabaseDataPath, appInstanceId), AppInstanceInfo.appInfoName));
+			CurrentApp = AppInstanceInfo.Load(Path.Combine(Path.Combine(PathConfiguration.MainPath, appInstanceId), AppInstanceInfo.appInfoName));
 			ResetDataStorage();
 			Initialize();
 		}

@@ -32,6 +32,16 @@ namespace Alnotor.Warehouse.Compact
             });
         }
 
+        /// <summary>The message shown last by ShowMessage(Message).</summary>
+        public static Message LastMessage { get; private set; }
+
+        public static void ShowMessage(Message message)
+        {
+            LastMessage = message;
+            if (message != null)
+                ShowMessage(message.Text);
+        }
+
         public static void HideMessage()
         {
             FormStack.InvokeIfNeeded(() =>

@@ -155,6 +155,34 @@ namespace Alnotor.Warehouse.Compact
         {
         }
 
+        /// <summary>True on a device whose only cash register is its own built-in one (the drivers that have one
+        /// override the four members below); a plain computer has none.</summary>
+        public virtual bool IsBuiltInCashRegisterOnly
+        {
+            get { return false; }
+        }
+
+        public virtual ICashRegister GetBuiltInCashRegisterSettings()
+        {
+            return null;
+        }
+
+        public virtual CashRegisterDeviceView GetBuiltInCashRegisterDeviceView()
+        {
+            return null;
+        }
+
+        public virtual CashRegister CreateBuiltInCashRegister()
+        {
+            return null;
+        }
+
+        /// <summary>The register behind a device view (the built-in one without a view), connected and checked.</summary>
+        public CashRegister GetCashRegister(CashRegisterDeviceView deviceView = null)
+        {
+            return CashRegister.LoadCashRegisterDll(deviceView, null);
+        }
+
         /// <summary>Called before the client checks its connection to the server.</summary>
         public virtual void OnBeginCheckConnection()
         {

@@ -8,7 +8,7 @@ namespace Alnotor.Warehouse.Compact
     /// <summary>
     /// Форма обмена в онлайн-режиме
     /// </summary>
-    public class OnlineExchangeForm : Form
+    public class OnlineExchangeForm : Alnotor.CompactForms.Form
     {
         /// <summary>
         /// Признак онлайн обмена
@@ -49,7 +49,7 @@ namespace Alnotor.Warehouse.Compact
 
             // On the Mobile platform the form stays at its designed size. Elsewhere it fills the
             // screen.
-            if (FormOptions.OSVersion == OSVersion.Mobile)
+            if (FormOptions.OSVersion == Alnotor.CompactForms.OSVersion.Mobile)
                 this.WindowState = FormWindowState.Normal;
             else
                 this.WindowState = FormWindowState.Maximized;

@@ -261,7 +261,7 @@ namespace Alnotor.Warehouse.Compact
 				// character are the same.
 				if (name[0] == '{' && name[name.Length - 1] == '}')
 				{
-					ParserResult result = null;
+					Code result = null;
 					result = TemplatesParser.Parse(name);
 					// Only the first top-level "expr" token is evaluated. Any other parts of the
 					// template are ignored.

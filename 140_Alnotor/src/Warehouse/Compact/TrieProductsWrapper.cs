@@ -230,7 +230,7 @@ namespace Alnotor.Warehouse.Compact
         /// <returns></returns>
         public object LoadByOffset(int offset)
         {
-            object res = Serializer.DeserializeFilePartially(bookPath, offset);
+            object res = DataExchanging.Serializer.DeserializeFilePartially(bookPath, offset);
             if (res is Product) (res as Product).SourceTrie = this;
             return res;
         }

@@ -537,7 +537,7 @@ namespace Alnotor.Warehouse.EDO
                 result.Add("Message", LR.Get("The \"Counterparty of the NLP\" table was not found."));
                 return result;
             }
-            DocumentTable table = TableStorage.GetDocumentTable("КонтрагентыМДЛП");
+            DocumentTable table = TableStorage.GetTable("КонтрагентыМДЛП");
             if (table == null)
             {
                 result.Result = false;

@@ -1,0 +1,158 @@
+namespace Alnotor.Warehouse.Compact
+{
+	using System.Collections;
+	using System.Threading;
+	using Alnotor.Infrastructure;
+
+	/// <summary>
+	/// The exchange's server calls as the client's model and exchange make them (written from their callers): each
+	/// goes to the data service of the current connection, MainApp.DataStorageService; server-hosted objects are
+	/// named by one uid, which stands for the document and the object.
+	/// </summary>
+	public static partial class DataExchanging
+	{
+		private static IDataStorageService Service
+		{
+			get { return MainApp.DataStorageService; }
+		}
+
+		public static bool LoadEnvironment(bool autoUpdate, bool withTimeout)
+		{
+			return Service.LoadEnvironment(autoUpdate, withTimeout ? Alnotor.Web.InvokeTimeouts.GetTimeout("GetEnvironment") : -1, CancellationToken.None);
+		}
+
+		public static bool LoadAuthorization(bool autoUpdate, bool withTimeout)
+		{
+			return Service.LoadAuthorization(autoUpdate, withTimeout ? Alnotor.Web.InvokeTimeouts.GetTimeout("GetAuthorization") : -1, CancellationToken.None);
+		}
+
+		public static bool LoadPalletsBook()
+		{
+			return Service.LoadPalletsBook();
+		}
+
+		public static bool LoadCashRegistersBook()
+		{
+			return Service.LoadCashRegistersBook();
+		}
+
+		public static bool UploadDeviceInfo()
+		{
+			Service.SetDeviceInfo();
+			return true;
+		}
+
+		public static bool SaveErrorLog(string deviceId)
+		{
+			Service.SaveClientErrorLog(deviceId, System.IO.File.ReadAllText(Log.FilePath));
+			return true;
+		}
+
+		public static bool ReleaseDocuments(DocumentDescriptionCollection documents)
+		{
+			StringCollection ids = new StringCollection();
+			foreach (DocumentDescription description in documents)
+				ids.Add(description.Id);
+			Service.ReleaseDocuments(ids);
+			return true;
+		}
+
+		public static void ReleaseDocument(Document document)
+		{
+			StringCollection ids = new StringCollection();
+			ids.Add(document.Id);
+			Service.ReleaseDocuments(ids);
+		}
+
+		public static Cell GetCellByIdentity(string code, string warehouseId)
+		{
+			return Service.GetCellByIdentity(code, warehouseId);
+		}
+
+		public static Cell GetCellById(string code, string warehouseId)
+		{
+			return Service.GetCellById(code, warehouseId);
+		}
+
+		public static Product GetProductById(string id)
+		{
+			return Service.GetProductById(id);
+		}
+
+		public static Product GetProductByIds(string productId, string packingId)
+		{
+			return Service.GetProductByIds(productId, packingId);
+		}
+
+		public static ProductCollection GetProductsByIds(StringCollection productIds, StringCollection packingIds)
+		{
+			return Service.GetProductsByIds(productIds, packingIds);
+		}
+
+		public static Packing GetPackingById(string productId, string packingId)
+		{
+			return Service.GetPackingById(productId, packingId);
+		}
+
+		public static object GetProductsByIdentity(string identity, bool ignoreBaseBarcodes, bool quickSearch, StringCollection inclClassIds, StringCollection exclClassIds)
+		{
+			return Service.GetProductsByIdentity(identity, ignoreBaseBarcodes, quickSearch, inclClassIds, exclClassIds);
+		}
+
+		public static Alnotor.Execution.OperationResult SHExecuteOperation(string documentId, string operationName, InvokeArgs args, int timeout, CancellationToken cancelToken)
+		{
+			return Service.ServerHostedExecuteOperation(documentId, operationName, args, timeout, cancelToken);
+		}
+
+		public static void SHCloseServerHostedDocument(string documentId, bool finished)
+		{
+			Service.ServerHostedCloseServerHostedDocument(documentId, finished);
+		}
+
+		public static object SHGetFieldValue(ServerObjectType objectType, string uid, string fieldName)
+		{
+			FieldValue value = Service.ServerHostedGetFieldValue(objectType, uid, uid, fieldName);
+			return value == null ? null : value.Value;
+		}
+
+		public static void SHSetFieldValue(ServerObjectType objectType, string uid, string fieldName, object value)
+		{
+			Service.ServerHostedSetFieldValue(objectType, uid, uid, new FieldValue(fieldName, value));
+		}
+
+		/// <summary>The arguments go by their position ("0", "1", ...).</summary>
+		public static object SHInvokeMethod(ServerObjectType objectType, string uid, string methodName, object[] args)
+		{
+			InvokeArgs invokeArgs = new InvokeArgs();
+			for (int i = 0; args != null && i < args.Length; i++)
+				invokeArgs.AddArg(i.ToString(), args[i]);
+			FieldValue value = Service.ServerHostedInvokeMethod(objectType, uid, uid, methodName, invokeArgs);
+			return value == null ? null : value.Value;
+		}
+
+		public static int SHGetLineIndexFromSelection(string selectionUid, IServerHostedItem line)
+		{
+			return Service.ServerHostedGetLineIndexFromSelection(selectionUid, line.Uid);
+		}
+
+		public static IList SHGetLinesFromSelection(string selectionUid, int index, int count)
+		{
+			return Service.ServerHostedGetLinesFromSelection(selectionUid, index, count) as IList;
+		}
+
+		public static ServerHostedDocumentItemCollection SHSelectLines(Document document, DocumentQuery query)
+		{
+			return Service.ServerHostedSelectLines(document.Id, query) as ServerHostedDocumentItemCollection;
+		}
+
+		public static ServerHostedTableRowCollection SHSelectTableLines(Document document, DocumentQuery query)
+		{
+			return Service.ServerHostedSelectLines(document.Id, query) as ServerHostedTableRowCollection;
+		}
+
+		public static object SHSelectLine(Document document, DocumentQuery query)
+		{
+			return Service.ServerHostedSelectLine(document.Id, query);
+		}
+	}
+}
