@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse
 {
@@ -254,7 +255,7 @@ namespace Alnotor.Warehouse
         static TableStorage()
         {
             serializer = new Alnotor.DataCollection.Xml.XmlSerializer();
-            ((Alnotor.DataCollection.Xml.XmlSerializerBase)serializer).TypeProvider.AddAssembly(typeof(WarehouseModel).Assembly);
+            ((Alnotor.DataCollection.Xml.XmlSerializerBase)serializer).TypeProvider.AddAssembly(typeof(DocumentTable).Assembly);
             ((Alnotor.DataCollection.Xml.XmlSerializerBase)serializer).TypeProvider.Add(typeof(StringCollection), "StringCollection", true);
             ((Alnotor.DataCollection.Xml.XmlSerializerBase)serializer).TypeProvider.Add(typeof(object), "__ComObject", true);
         }

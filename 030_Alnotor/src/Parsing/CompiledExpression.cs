@@ -424,6 +424,15 @@ namespace Alnotor.Parsing
                 sequence.Add(operators.Pop());
         }
 
+        /// <summary>
+        /// A "select ... from ... where" query as a value, run against a scope (the handheld client's debugger runs one
+        /// it is given). In no part: this engine has no select grammar, so none of its expressions gives one.
+        /// </summary>
+        public abstract class SelectFrame
+        {
+            public abstract object Run(ILocalScope localScope);
+        }
+
         public static ILocalScope DefaultLocalScope
         {
             get { return defaultLocalScope; }

@@ -218,6 +218,26 @@ namespace Alnotor.Warehouse.SQLite
         }
 
 
+        /// <summary>
+        /// A database file left in write-ahead-log mode (by another program) is switched back to a rollback journal,
+        /// which the handheld client's connections open.
+        /// </summary>
+        public static void CheckAndSwitchJournalMode(string filename)
+        {
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + filename + ";Version=3;Pooling=False;"))
+            {
+                connection.Open();
+                using (SQLiteCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "PRAGMA journal_mode;";
+                    if (!string.Equals(Convert.ToString(command.ExecuteScalar()), "wal", StringComparison.OrdinalIgnoreCase))
+                        return;
+                    command.CommandText = "PRAGMA journal_mode=DELETE;";
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
         public static bool IsReadOnlyConnection(SQLiteConnection conn)
         {
             return conn.ConnectionString.IndexOf(READONLY_CONNECTION_PARAM_STR) >= 0;

@@ -21,6 +21,21 @@ namespace Alnotor.Licensing
             return result.ToString();
         }
 
+        /// <summary>
+        /// The handheld client's device id as it reports it: the cleaned id followed by a check digit (the sum of its
+        /// characters' codes, modulo 10), so a mistyped id is seen. The check's form is in no part (chosen).
+        /// </summary>
+        public static string AddControlSymbols(string deviceId)
+        {
+            string id = CleanDeviceId(deviceId);
+            if (id.Length == 0)
+                return id;
+            int sum = 0;
+            foreach (char c in id)
+                sum += c;
+            return id + (sum % 10).ToString();
+        }
+
         public static string CleanAndNormalizeDeviceId(string deviceId)
         {
             return CleanDeviceId(deviceId).ToUpperInvariant();

@@ -387,6 +387,11 @@ namespace Alnotor.Warehouse
 			{
 				get { return Environment.Warehouses; }
 			}
+
+			public static DocumentTableInfoCollection Tables
+			{
+				get { return Environment.Tables; }
+			}
 		}
 
 		//а теперь хитрый сеттер для врехней стороны	

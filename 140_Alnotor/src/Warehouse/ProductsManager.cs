@@ -411,6 +411,13 @@ namespace Alnotor.Warehouse
 			});
 		}
 
+		/// <summary> The model's form of the call (PackingCollection, shared with it): there deviceInfo names the device
+		/// that asks the server; on the device the packing is looked up for this device. </summary>
+		public static Packing FindPackingById(string productId, string packingId, DeviceInfo deviceInfo)
+		{
+			return FindPackingById(productId, packingId);
+		}
+
 		/// <summary> Ищет продукт по индексу </summary>
 		/// <param name="index"> Индекс искомого продукта </param>
 		/// <returns> Один из находящихся в коллекции продуктов </returns>

@@ -77,6 +77,25 @@ namespace Alnotor.CompactForms
         }
 
         /// <summary>Creates a screen of the given type, puts it on top and shows it; returns it.</summary>
+        private static System.Windows.Forms.Control formStackHeader;
+
+        /// <summary>The strip shown above the stacked screens of the owner window (the open documents' tabs).</summary>
+        public static System.Windows.Forms.Control FormStackHeader
+        {
+            get { return formStackHeader; }
+            set
+            {
+                if (formStackHeader != null && formStackHeader.Parent != null)
+                    formStackHeader.Parent.Controls.Remove(formStackHeader);
+                formStackHeader = value;
+                if (value != null && ownerForm != null)
+                {
+                    value.Dock = DockStyle.Top;
+                    ownerForm.Controls.Add(value);
+                }
+            }
+        }
+
         public static object Show(Type formType)
         {
             object screen = Activator.CreateInstance(formType);

@@ -4,14 +4,28 @@ namespace Alnotor.CompactForms
 {
 	/// <summary>
 	/// The forms' label (AdvLabel's base): the WinForms label that draws a border in BorderColor (none when
-	/// Transparent) and, AutoResizable, takes the height its text needs at its width. Written from the forms that
-	/// use it.
+	/// Transparent), keeps LeftRightPadding beside its text and, AutoResizable, takes the height its text needs at
+	/// its width. Written from the forms that use it.
 	/// </summary>
 	public class Label : System.Windows.Forms.Label
 	{
 		private bool autoResizable;
 
 		public Color BorderColor { get; set; } = Color.Transparent;
+
+		private Length leftRightPadding;
+
+		/// <summary>The space left and right of the text (a percentage of the label's width, or pixels).</summary>
+		public Length LeftRightPadding
+		{
+			get { return leftRightPadding; }
+			set
+			{
+				leftRightPadding = value;
+				int pixels = value == null ? 0 : value.ConvertToPixels(Width);
+				Padding = new System.Windows.Forms.Padding(pixels, Padding.Top, pixels, Padding.Bottom);
+			}
+		}
 
 		public bool AutoResizable
 		{

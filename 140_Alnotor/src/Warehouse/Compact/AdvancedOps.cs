@@ -1,5 +1,7 @@
 using System;
 using System.Globalization;
+using System.IO;
+using ICSharpCode.SharpZipLib.GZip;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -97,6 +99,17 @@ namespace Alnotor.Warehouse.Compact
 		{
 			decimal rounded = Math.Round(value, 7);
 			return rounded == Math.Round(value, 0) ? rounded : value;
+		}
+
+		/// <summary>
+		/// Writes the file gzipped beside it (path + ".gzip"), as the desktop's AdvancedOps.Pack does.
+		/// </summary>
+		public static void Pack(string path)
+		{
+			using (FileStream inStream = new FileStream(path, FileMode.Open))
+			using (FileStream outStream = new FileStream(path + ".gzip", FileMode.Create))
+			using (GZipOutputStream gzipOut = new GZipOutputStream(outStream))
+				inStream.CopyTo(gzipOut);
 		}
 
 		/// <summary>

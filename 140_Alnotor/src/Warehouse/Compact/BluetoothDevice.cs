@@ -59,6 +59,13 @@ namespace Alnotor.Warehouse.Compact
 
         public abstract Stream Connect();
 
+        /// <summary>Connects with the pairing PIN the device asks for (a cash register's); a device that asks none
+        /// connects as Connect() does.</summary>
+        public virtual Stream Connect(string pin)
+        {
+            return Connect();
+        }
+
         public virtual bool HardwareCheckConnection()
         {
             return true;

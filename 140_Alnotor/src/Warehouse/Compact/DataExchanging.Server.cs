@@ -48,6 +48,48 @@ namespace Alnotor.Warehouse.Compact
 			return true;
 		}
 
+		/// <summary>Asks for the licence files of this device (lic*.xml of the configuration) that it lacks.</summary>
+		public static bool LoadLicenses()
+		{
+			string[] files = System.IO.Directory.GetFiles(PathConfiguration.ConfigurationPath, "lic*.xml");
+			for (int i = 0; i < files.Length; i++)
+				files[i] = System.IO.Path.GetFileName(files[i]);
+			return Service.GetLicenseFilesForDevice(files);
+		}
+
+		/// <summary>The versions of the configuration's tables, by name, for the server to say which are newer.</summary>
+		public static void FillVersionsForCheckNeedTables(InvokeArgs args, bool onlyServerTables)
+		{
+			foreach (DocumentTableInfo info in Environment.Tables)
+				if (!onlyServerTables || info.ServerSideTable)
+					args.AddArg(info.Name, new HybridTable(info).Version);
+		}
+
+		/// <summary>The products made on the device go to the server; the ids it gives replace the device's.</summary>
+		public static bool UploadNewProducts()
+		{
+			IdReplacementCollection replacements = Service.SetUserProducts(ProductsManager.NewProducts);
+			if (replacements == null)
+				return false;
+			ProductsManager.NewProducts.Clear();
+			ProductsManager.PersistNewProducts();
+			return true;
+		}
+
+		/// <summary>The finished documents of the type go to the server; count is how many it took.</summary>
+		public static bool UploadDocuments(DocumentType documentType, out int count)
+		{
+			DocumentDescriptionCollection finished = DocumentStorage.GetDescriptions(documentType.Name).FindByFinished(true);
+			count = Service.SetDocumentFromTerminal(finished).Count;
+			return true;
+		}
+
+		/// <summary>The documents the server has for this device (deviceInfo) are loaded; count is how many.</summary>
+		public static bool DownloadDocuments(string deviceInfo, out int count)
+		{
+			return Service.DownloadDocuments(0, out count, new StringCollection());
+		}
+
 		public static bool ReleaseDocuments(DocumentDescriptionCollection documents)
 		{
 			StringCollection ids = new StringCollection();

@@ -166,6 +166,22 @@ namespace Alnotor.Warehouse.Compact
 			}
 		}
 		public bool IsPanelConnected { get; private set; }
+
+		/// <summary>Started only to test the connection with the debugger: the client ends after its start.</summary>
+		public bool ConnectionTest { get; set; }
+
+		/// <summary>The id of the document the client is debugged on (the start's "/debug:id"); none: no document.</summary>
+		public string DebugDocumentId { get; set; }
+
+		/// <summary>The document the client is debugged on; its appointment or user signs in (SplashForm).</summary>
+		public Document DebugDocument { get; private set; }
+
+		/// <summary>Reads the debugged document from the documents; false when an id is given and no document has it.</summary>
+		public bool LoadDebugDocument()
+		{
+			DebugDocument = string.IsNullOrEmpty(DebugDocumentId) ? null : DocumentStorage.GetDocument(DebugDocumentId);
+			return string.IsNullOrEmpty(DebugDocumentId) || DebugDocument != null;
+		}
 		/// <summary>
 		/// Runs on a thread-pool thread, because OnFlow may block in step mode. Re-sending the
 		/// current action as both previous and next lets the panel show the position again after
@@ -632,7 +648,7 @@ namespace Alnotor.Warehouse.Compact
 			// injected keys are not forwarded.
 			allowSendKey = false;
 			sendingBarcode += "~";
-			SendKeys.SimpleSend(sendingBarcode);
+			SendKeys.Send(sendingBarcode);
 		}
 		public void SendKey(KeyEventArgs key)
 		{

@@ -43,7 +43,8 @@ namespace Alnotor.Warehouse.Compact
 
 		#region Start
 
-		/// <summary> "/name" and "/name:value" arguments of the start; "/debug" starts under the debugger. </summary>
+		/// <summary> "/name" and "/name:value" arguments of the start; "/debug" starts under the debugger ("/debug:id" with
+		/// the document of that id, "/connectionTest" only to see that the debugger answers). </summary>
 		public static void ParseArgs(string[] args)
 		{
 			_args.Clear();
@@ -85,7 +86,11 @@ namespace Alnotor.Warehouse.Compact
 			AllowSwitchDocuments = Setting("allowSwitchDocuments", false);
 			CheckDocumentsAfterSaving = Setting("checkDocumentsAfterSaving", false);
 			if (IsDebug)
-				Debugger = new Debugger();
+			{
+				string debugDocumentId;
+				_args.TryGetValue("debug", out debugDocumentId);
+				Debugger = new Debugger { ConnectionTest = _args.ContainsKey("connectionTest"), DebugDocumentId = debugDocumentId };
+			}
 			return true;
 		}
 

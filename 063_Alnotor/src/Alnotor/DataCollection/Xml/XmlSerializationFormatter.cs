@@ -799,6 +799,25 @@ namespace Alnotor.DataCollection.Xml
         /// <param name="xmlName">Name of the node to be read.</param>
         /// <param name="throwException">Indicates whether to throw an exception if node is missing.</param>
         /// <returns>Returns deserialized object.</returns>
+        /// <summary>
+        /// Passes over the node without reading it, for a value read later from its place in the file (GlobalVars'
+        /// default values); valueTypes are the kinds of value it may hold, which need not be known here. False when
+        /// the node is not next.
+        /// </summary>
+        public bool ReadNode(object deserialisingObj, XmlSerializationSchema schema, string xmlName, string[] valueTypes, bool throwException)
+        {
+            if (!startReadAttributesCalled) this.StartReadAttributes();
+            if (!endReadAttributesCalled) this.EndReadAttributes();
+            serializer.SkipWhitespaces(bag);
+            if (bag.reader.NodeType == XmlNodeType.EndElement || bag.reader.Name != xmlName)
+            {
+                if (throwException) throw new SerializationException(string.Format("Xml does not conain '{0}' node.", xmlName));
+                return false;
+            }
+            bag.reader.Skip();
+            return true;
+        }
+
         public object ReadNode(object deserialisingObj, XmlSerializationSchema schema, string xmlName, bool throwException)
         {
             // Initialize reading of attributes if needed

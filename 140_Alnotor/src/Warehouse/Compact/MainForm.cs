@@ -1,0 +1,63 @@
+using System;
+using System.Windows.Forms;
+
+using Alnotor.CompactForms;
+
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The main menu SplashForm shows after the sign-in: the configuration's document types (operations), one a line;
+	/// choosing one starts a new document of the type on the menu's screen. A change of a document type rebuilds the
+	/// menu (CreateMainMenu, on the form's thread); closing it goes back to the sign-in. Written from its callers (in
+	/// no part).
+	/// </summary>
+	public class MainForm : Alnotor.CompactForms.Form
+	{
+		private readonly FormControl screen = new FormControl();
+		private readonly Alnotor.CompactForms.ListBox menu = new Alnotor.CompactForms.ListBox();
+
+		public MainForm()
+		{
+			MainApp.MainForm = this;
+			screen.Dock = DockStyle.Fill;
+			menu.Dock = DockStyle.Fill;
+			menu.ItemClick += delegate
+			{
+				if (menu.SelectedItem != null && menu.SelectedItem.Tag is DocumentType)
+					ProcessDocuments((DocumentType)menu.SelectedItem.Tag);
+			};
+			screen.Controls.Add(menu);
+			Controls.Add(screen);
+			CreateMainMenu();
+		}
+
+		public void CreateMainMenu()
+		{
+			menu.Items.Clear();
+			foreach (DocumentType documentType in Environment.DocumentTypes)
+				menu.Items.Add(new MainMenuListItem(documentType));
+		}
+
+		/// <summary>A new document of the type, run through the type's actions.</summary>
+		public void ProcessDocuments(DocumentType documentType)
+		{
+			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name };
+			new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
+		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			MainApp.MainForm = null;
+			base.OnClosed(e);
+		}
+	}
+
+	/// <summary>A line of the main menu: the document type under its alias.</summary>
+	public class MainMenuListItem : ListItem
+	{
+		public MainMenuListItem(DocumentType documentType)
+			: base(documentType.Alias, documentType)
+		{
+		}
+	}
+}
