@@ -416,7 +416,7 @@ namespace StampAddIn
         // ServerExchangeHelper through the Alnotor.Infrastructure client at GetDataServerAddress); a document 1C uploads
         // is kept by the server and read back through it.
         [Fact]
-        public void StorageConnectorInServerModeKeepsADocumentOnTheDataServer()
+        public void StorageConnectorInServerModeKeepsADocumentAndItsAttachmentOnTheDataServer()
         {
             string root, url;
             AppInstanceSettings settings;
@@ -436,10 +436,16 @@ namespace StampAddIn
                 document.Name = "Приход с сервера";
                 document.DocumentTypeName = "Приход";
                 document.WarehouseId = "1";
+                string scan = Path.Combine(root, "scan.txt");
+                File.WriteAllText(scan, "скан");
+                document.Attachments.Add("", scan);
                 StorageConnectorTests.Invoke(connector, "ВыгрузитьДокумент", document);
 
                 Assert.Contains("Приход с сервера", new Alnotor.DataStorage { Url = url, Proxy = null }.GetDocumentById("doc-s"));
-                Assert.Equal("Приход с сервера", ((Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "GetDocument", "doc-s")).Name);
+                var kept = (Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "GetDocument", "doc-s");
+                Assert.Equal("Приход с сервера", kept.Name);
+                Assert.Equal("скан", System.Text.Encoding.UTF8.GetString(kept.Attachments.GetAttachment("scan.txt").GetBytes()));
+                Assert.Null(kept.Attachments.GetAttachment("other.txt"));
             }
             finally
             {

@@ -118,6 +118,31 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// Keeps a file attached to a document (the client's SetDocuments sends each attachment before the documents)
+		/// in the document's own folder (DocumentStorage.GetPath).
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Mobile)]
+		[AuthorizationPermit(RoleUserGroup.Supervisors)]
+		public void SetDocumentAttachment(string documentId, string filename, byte[] data)
+		{
+			File.WriteAllBytes(Path.Combine(DocumentStorage.GetPath(documentId, true), Path.GetFileName(filename)), data);
+		}
+
+		/// <summary>
+		/// A file attached to a document, as SetDocumentAttachment kept it; null when the document has no such file.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Mobile)]
+		[AuthorizationPermit(RoleUserGroup.Supervisors)]
+		[AuthorizationPermit(RoleUserGroup.Admins)]
+		public byte[] GetDocumentAttachment(string documentId, string filename)
+		{
+			string path = Path.Combine(DocumentStorage.GetPath(documentId, false), Path.GetFileName(filename));
+			return File.Exists(path) ? File.ReadAllBytes(path) : null;
+		}
+
+		/// <summary>
 		/// Whether the "processMessages" setting asks for the entry and exit of each call in the log.
 		/// </summary>
 		static bool ProcessMessages
