@@ -3,8 +3,8 @@ namespace Alnotor.Infrastructure
 	using Microsoft.Win32;
 
 	/// <summary>
-	/// The security keys of a database's services (written from their callers ImpersonateServiceUser and
-	/// AppInstancePrintServiceConfig): under the DBSecurity key, one subkey per database and service, whose Usr and
+	/// The security keys of a database's services (written from their callers ImpersonateServiceUser,
+	/// AppInstancePrintServiceConfig and AppInstanceDataServiceConfig): under the DBSecurity key, one subkey per database and service, whose Usr and
 	/// Pwd values hold the account the service runs as, encrypted as ImpersonateServiceUser.EncryptCredit does.
 	/// </summary>
 	public partial class PlatformRegistry
@@ -19,9 +19,18 @@ namespace Alnotor.Infrastructure
 			return GetAppInstanceSecurityRegistryPath(appInstanceId, "PrintService");
 		}
 
+		public static void SetImpersonateDataService(ImpersonateServiceUser user, string appInstanceId)
+		{
+			SetImpersonate(user, GetAppInstanceDataServiceSecurityRegistryPath(appInstanceId));
+		}
+
 		public static void SetImpersonatePrintService(ImpersonateServiceUser user, string appInstanceId)
 		{
-			string path = GetAppInstancePrintServiceSecurityRegistryPath(appInstanceId);
+			SetImpersonate(user, GetAppInstancePrintServiceSecurityRegistryPath(appInstanceId));
+		}
+
+		private static void SetImpersonate(ImpersonateServiceUser user, string path)
+		{
 			Registry.SetValue(path, "Usr", ImpersonateServiceUser.EncryptCredit(user.User ?? ""), RegistryValueKind.Binary);
 			Registry.SetValue(path, "Pwd", ImpersonateServiceUser.EncryptCredit(user.Password ?? ""), RegistryValueKind.Binary);
 		}
