@@ -35,15 +35,31 @@ namespace Enterprise.Tests
                     Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", before);
                 }
             }
+
+            /// <summary>The device adding page's connector check and setup, through the helper on the wizard's App.</summary>
+            public string AddCloudConnector(string instanceId)
+            {
+                Alnotor.ZalvaVik.Desktop.App.Instance = new AppsManager().GetAppInstances(true).FindById(instanceId);
+                Alnotor.ZalvaVik.Desktop.App.Connector = new Alnotor.Warehouse.StorageConnector();
+                Alnotor.ZalvaVik.Desktop.App.Connector.SelectCurrentAppWithoutAuth(instanceId);
+                var helper = typeof(Alnotor.ZalvaVik.Desktop.App).Assembly.GetType("Alnotor.ZalvaVik.Desktop.Products.Cloud.MSCloudLiteConnectorHelper");
+                var has = helper.GetProperty("HasConnector").GetValue(null, null);
+                try { helper.GetMethod("AddConnector").Invoke(null, null); return has + "|added"; }
+                catch (System.Reflection.TargetInvocationException ex) { return has + "|" + ex.InnerException.Message; }
+            }
         }
 
         /// <summary>
-        /// The cloud pages' calls as MSCloudLiteConnectorHelper makes them (InvokeMethod: the storage connector's
-        /// InvokeRemoteMethod of "InternetExchangeConnector:method" with the InvokeArgs' XML) on a database served by
-        /// the data server, whose book has the Internet exchange connector pointed at the relay stand-in: the
-        /// connection check registers the server and answers token@publicKey; a terminal asks for registration with
-        /// that token, the device list shows it waiting, and the exchange page's registration confirms it. The helper
-        /// itself cannot run under Mono: GetSettings, which every call passes, names WPF's MessageBox.
+        /// The helper (MSCloudLiteConnectorHelper) on a database without its signed application description, which
+        /// it reads to tell the MDLP cloud's connector id from the others: HasConnector answers true (its catch), so
+        /// the page offers no connector, and AddConnector stops at the missing description; the book stays without
+        /// one. With the Internet exchange connector put in the book and pointed at the relay stand-in, the cloud
+        /// pages' calls as the helper's InvokeMethod makes them (the storage connector's InvokeRemoteMethod of
+        /// "InternetExchangeConnector:method" with the InvokeArgs' XML) on the data server: the connection check
+        /// registers the server and answers token@publicKey; a terminal asks for registration with that token, the
+        /// device list shows it waiting, and the exchange page's registration confirms it. InvokeMethod itself cannot
+        /// run under Mono: GetSettings, which every call passes, names WPF's MessageBox in its catch, and Mono
+        /// compiles the whole method.
         /// </summary>
         [Fact]
         public void CloudPageCallsReachTheRelayThroughTheDataServer()
@@ -60,9 +76,20 @@ namespace Enterprise.Tests
             new AppsManager().AddInstance(instance);
             try
             {
+                AppDomain domain = AppDomain.CreateDomain("zvdesktop", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+                    Assert.Equal("True|No application descrition file in folder '" + instance.Folder + "'.", runner.AddCloudConnector(instance.Id));
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
                 var connector = new Alnotor.Warehouse.StorageConnector();
                 connector.SelectCurrentAppWithoutAuth(instance.Id);
                 var book = connector.GetServerEvents();
+                Assert.Null(book.ConnectivityManager.Connectors.FindById("InternetExchangeConnector"));
                 book.ConnectivityManager.Connectors.Add(new CloudLiteConnector { Enabled = true, ConnectionUrl = relay.Prefix });
                 connector.SetServerEvents(book);
                 Func<string, string, string, object> call = (method, name, value) =>
