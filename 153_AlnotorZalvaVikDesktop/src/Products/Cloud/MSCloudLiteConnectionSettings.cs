@@ -8,23 +8,19 @@ using System.Windows;
 namespace Alnotor.ZalvaVik.Desktop.Products.Cloud
 {
     /// <summary>
-    /// A device of the Internet exchange service: its id and whether it waits for registration.
-    /// Written from its callers (MSCloudLiteConnectorHelper.GetDevices, the device pages).
+    /// A device of the Internet exchange service: its id and whether it waits for registration, as the MDLP
+    /// connection's DeviceInfo. Written from its callers (MSCloudLiteConnectorHelper.GetDevices, the device pages).
     /// </summary>
-    public class MSCloudLiteDeviceInfo
+    public class MSCloudLiteDeviceInfo : MDLP.DeviceInfo
     {
-        public string DeviceId { get; set; }
-        public bool IsNew { get; set; }
     }
 
     /// <summary>
-    /// What the connection check learns from the service: the token and public key
-    /// (MSCloudLiteConnectorHelper.CheckConnection).
+    /// What the connection check learns from the service (MSCloudLiteConnectorHelper.CheckConnection): the token and
+    /// public key of the MDLP connection's ServerSettings.
     /// </summary>
-    public class MSCloudLiteServerSettings
+    public class MSCloudLiteServerSettings : MDLP.ServerSettings
     {
-        public string Token { get; set; }
-        public string PublicKey { get; set; }
     }
 
     /// <summary>
