@@ -3,10 +3,62 @@ using System.Drawing;
 namespace Alnotor.CompactForms
 {
 	/// <summary>
-	/// The forms' label (AdvLabel's base): the WinForms label. Written from the forms that use it.
+	/// The forms' label (AdvLabel's base): the WinForms label that draws a border in BorderColor (none when
+	/// Transparent), keeps LeftRightPadding beside its text and, AutoResizable, takes the height its text needs at
+	/// its width. Written from the forms that use it.
 	/// </summary>
 	public class Label : System.Windows.Forms.Label
 	{
+		private bool autoResizable;
+
+		public Color BorderColor { get; set; } = Color.Transparent;
+
+		private Length leftRightPadding;
+
+		/// <summary>The space left and right of the text (a percentage of the label's width, or pixels).</summary>
+		public Length LeftRightPadding
+		{
+			get { return leftRightPadding; }
+			set
+			{
+				leftRightPadding = value;
+				int pixels = value == null ? 0 : value.ConvertToPixels(Width);
+				Padding = new System.Windows.Forms.Padding(pixels, Padding.Top, pixels, Padding.Bottom);
+			}
+		}
+
+		public bool AutoResizable
+		{
+			get { return autoResizable; }
+			set { autoResizable = value; FitHeight(); }
+		}
+
+		private void FitHeight()
+		{
+			if (autoResizable && Height != RealHeight)
+				Height = RealHeight;
+		}
+
+		protected override void OnTextChanged(System.EventArgs e)
+		{
+			base.OnTextChanged(e);
+			FitHeight();
+		}
+
+		protected override void OnResize(System.EventArgs e)
+		{
+			base.OnResize(e);
+			FitHeight();
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (BorderColor != Color.Transparent)
+				using (Pen pen = new Pen(BorderColor))
+					e.Graphics.DrawRectangle(pen, 0, 0, Width - 1, Height - 1);
+		}
+
 		/// <summary>
 		/// Sets the text only when it differs, so a caller sees from RealSize whether the label changed (ActionSession's
 		/// header and footer); the text is shown as given.
