@@ -1,4 +1,3 @@
-using Alnotor.GlyphDesigner.Components;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -43,6 +43,8 @@ namespace Alnotor.GlyphDesigner
 		Normal,
 		Resizing,
 		Moving,
+		Scaling,
+		Rotating
 	}
 
 	/// <summary>

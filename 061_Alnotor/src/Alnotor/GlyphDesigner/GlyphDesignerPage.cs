@@ -1,25 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using Special.Design;
 using Special.Gui;
 
 namespace Alnotor.GlyphDesigner
 {
 	/// <summary>
-	/// A label page of the label designer: a design page with its data bindings, its modified mark and the property
-	/// grid the designer window keeps in step with it. Written from its callers, so far those that build: its surface
-	/// is the glyph panel (GlyphPanel), which is not built yet, so the page has none.
+	/// A label page of the label designer: a design page whose surface is the design panel (rulers and the glyph
+	/// panel that shows the page), with its printing page, data bindings, verbs, modified mark and the property grid
+	/// the designer window keeps in step with it. Written from its callers.
 	/// </summary>
 	public class GlyphDesignerPage : DesignPage
 	{
 		private readonly DataBindingTable bindingTable = new DataBindingTable();
+		private readonly PrintingPage printingPage = new PrintingPage();
+		private readonly List<DesignVerb> verbs = new List<DesignVerb>();
+		private readonly DesignPanel designPanel;
 
 		public GlyphDesignerPage(GlyphDesignerApp designApp)
 			: base(designApp)
 		{
+			DesignTime = true;
+			GridSize = new Size(10, 10);
+			designPanel = new DesignPanel(this);
 		}
 
 		public override Glyph DesignSurface
 		{
-			get { return null; }
+			get { return designPanel; }
+		}
+
+		public DesignPanel DesignPanel
+		{
+			get { return designPanel; }
+		}
+
+		public PrintingPage PrintingPage
+		{
+			get { return printingPage; }
 		}
 
 		public DataBindingTable BindingTable
@@ -30,5 +50,102 @@ namespace Alnotor.GlyphDesigner
 		public PropertyGridSync PropertyGridSync { get; set; }
 
 		public bool Modified { get; set; }
+
+		/// <summary>
+		/// False while the page is printed: no grid, borders or selection marks.
+		/// </summary>
+		public bool DesignTime { get; set; }
+
+		/// <summary>
+		/// The grid's pitch in page units.
+		/// </summary>
+		public Size GridSize { get; set; }
+
+		/// <summary>
+		/// The actions the page's context menu offers.
+		/// </summary>
+		public List<DesignVerb> Verbs
+		{
+			get { return verbs; }
+		}
+
+		public event ShowContextMenuHandler ShowContextMenu;
+
+		internal void ShowContextMenuInternal(Point point)
+		{
+			if (ShowContextMenu != null)
+				ShowContextMenu(this, point, verbs.ToArray());
+		}
+
+		/// <summary>
+		/// Gives the page the size of a label.
+		/// </summary>
+		public void SetSize(Size size)
+		{
+			designPanel.GlyphPanel.TransformationPanel.PageWidth = size.Width;
+			designPanel.GlyphPanel.TransformationPanel.PageHeight = size.Height;
+			Modified = true;
+		}
+
+		/// <summary>
+		/// Gives the page the size of its printing page's paper.
+		/// </summary>
+		public void ResizeToPrinterPageSettings()
+		{
+			SetSize(printingPage.PageSize);
+		}
+
+		/// <summary>
+		/// Moves and sizes every element in the ratio of the new paper to the page's.
+		/// </summary>
+		public void ResizeProportionally(PaperSize paperSize)
+		{
+			Size pageSize = printingPage.PageSize;
+			if (pageSize.Width == 0 || pageSize.Height == 0)
+				return;
+			float kx = (float)paperSize.Width / pageSize.Width;
+			float ky = (float)paperSize.Height / pageSize.Height;
+			foreach (object component in ComponentService.Components)
+			{
+				IVisualDesigner visualDesigner = ComponentService.Visuals[component];
+				if (visualDesigner == null)
+					continue;
+				Rectangle bounds = visualDesigner.Visual.Bounds;
+				visualDesigner.Visual.Bounds = new Rectangle((int)(bounds.X * kx), (int)(bounds.Y * ky),
+					(int)(bounds.Width * kx), (int)(bounds.Height * ky));
+			}
+		}
+
+		public void FitPage()
+		{
+			Fit(true, true);
+		}
+
+		public void FitWidth()
+		{
+			Fit(true, false);
+		}
+
+		public void FitHeight()
+		{
+			Fit(false, true);
+		}
+
+		/// <summary>
+		/// Scales the view so that the page's width and/or height fills the glyph panel, and centres the page.
+		/// </summary>
+		private void Fit(bool byWidth, bool byHeight)
+		{
+			GlyphPanel panel = designPanel.GlyphPanel;
+			Size pageSize = printingPage.PageSize;
+			if (pageSize.Width == 0 || pageSize.Height == 0)
+				return;
+			float scaleX = (float)panel.Width / pageSize.Width;
+			float scaleY = (float)panel.Height / pageSize.Height;
+			float scale = byWidth && byHeight ? Math.Min(scaleX, scaleY) : byWidth ? scaleX : scaleY;
+			panel.PageScale = scale;
+			panel.PageOrigin = new Point((int)(panel.Width - pageSize.Width * scale) / 2,
+				(int)(panel.Height - pageSize.Height * scale) / 2);
+		}
 	}
 }

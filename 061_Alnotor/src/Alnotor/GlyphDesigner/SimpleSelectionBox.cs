@@ -350,12 +350,4 @@ namespace Alnotor.GlyphDesigner
 
 		#endregion
 	}
-
-	public enum SelectionBoxState
-	{
-		Normal,
-		Moving,
-		Scaling,
-		Rotating
-	}
 }

@@ -26,6 +26,12 @@ namespace Special.Design
 		/// Arguments adds to or subtract from selection.
 		/// </summary>
 		Optional,
+		/// <summary>
+		/// The designers' other names of the two modes (one member, several names).
+		/// </summary>
+		Exclusive = Substitutional,
+		Replace = Substitutional,
+		Multiple = Optional,
 	}
 
 	/// <summary>

@@ -5,6 +5,8 @@ namespace Special.Drawing
 	/// </summary>
 	public struct Point
 	{
+		public static readonly Point Zero = new Point(0, 0);
+
 		public Point(int x, int y) : this()
 		{
 			X = x;
@@ -23,6 +25,31 @@ namespace Special.Drawing
 		public static Point operator -(Point a, Point b)
 		{
 			return new Point(a.X - b.X, a.Y - b.Y);
+		}
+
+		public static bool operator ==(Point a, Point b)
+		{
+			return a.X == b.X && a.Y == b.Y;
+		}
+
+		public static bool operator !=(Point a, Point b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is Point && this == (Point)obj;
+		}
+
+		public override int GetHashCode()
+		{
+			return X ^ (Y << 16);
+		}
+
+		public static explicit operator System.Drawing.PointF(Point p)
+		{
+			return new System.Drawing.PointF(p.X, p.Y);
 		}
 
 		public static implicit operator System.Drawing.Point(Point p)

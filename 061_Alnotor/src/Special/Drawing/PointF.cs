@@ -16,5 +16,30 @@ namespace Special.Drawing
 		public float X { get; set; }
 
 		public float Y { get; set; }
+
+		public static bool operator ==(PointF a, PointF b)
+		{
+			return a.X == b.X && a.Y == b.Y;
+		}
+
+		public static bool operator !=(PointF a, PointF b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is PointF && this == (PointF)obj;
+		}
+
+		public override int GetHashCode()
+		{
+			return X.GetHashCode() ^ Y.GetHashCode();
+		}
+
+		public static explicit operator System.Drawing.PointF(PointF p)
+		{
+			return new System.Drawing.PointF(p.X, p.Y);
+		}
 	}
 }

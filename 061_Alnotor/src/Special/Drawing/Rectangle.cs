@@ -6,12 +6,22 @@ namespace Special.Drawing
 	/// </summary>
 	public struct Rectangle
 	{
+		/// <summary>
+		/// The rectangle that holds every point: a clip that cuts nothing.
+		/// </summary>
+		public static readonly Rectangle Infinite = new Rectangle(int.MinValue / 2, int.MinValue / 2, int.MaxValue, int.MaxValue);
+
 		public Rectangle(int x, int y, int width, int height) : this()
 		{
 			X = x;
 			Y = y;
 			Width = width;
 			Height = height;
+		}
+
+		public Rectangle(System.Drawing.Point location, System.Drawing.Size size)
+			: this(location.X, location.Y, size.Width, size.Height)
+		{
 		}
 
 		public int X { get; set; }
@@ -21,6 +31,16 @@ namespace Special.Drawing
 		public int Width { get; set; }
 
 		public int Height { get; set; }
+
+		public Point Location
+		{
+			get { return new Point(X, Y); }
+		}
+
+		public System.Drawing.Size Size
+		{
+			get { return new System.Drawing.Size(Width, Height); }
+		}
 
 		public static implicit operator System.Drawing.Rectangle(Rectangle r)
 		{

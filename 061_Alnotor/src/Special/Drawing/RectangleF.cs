@@ -20,5 +20,10 @@ namespace Special.Drawing
 		public float Width { get; set; }
 
 		public float Height { get; set; }
+
+		public PointF Location
+		{
+			get { return new PointF(X, Y); }
+		}
 	}
 }

@@ -30,6 +30,26 @@ namespace Special.Drawing
 				graphics.DrawRectangle(gdiPen, rect);
 		}
 
+		public void DrawRectangle(Pen pen, int x, int y, int width, int height)
+		{
+			DrawRectangle(pen, new Rectangle(x, y, width, height));
+		}
+
+		public void FillRectangle(Brush brush, int x, int y, int width, int height)
+		{
+			FillRectangle(brush, new Rectangle(x, y, width, height));
+		}
+
+		public void MultiplyTransform(System.Drawing.Drawing2D.Matrix matrix)
+		{
+			graphics.MultiplyTransform(matrix);
+		}
+
+		public void TranslateTransform(float dx, float dy)
+		{
+			graphics.TranslateTransform(dx, dy);
+		}
+
 		public void FillRectangle(Brush brush, Rectangle rect)
 		{
 			using (var gdiBrush = brush.ToGdi())

@@ -1,24 +1,155 @@
+using System;
 using System.Windows.Forms;
 
 namespace Special.Gui
 {
 	/// <summary>
-	/// A visual element of the design surface (the page's DesignSurface, each component's Visual, the shapes and
-	/// grips): a rectangle in its parent's coordinates that renders itself and hears the mouse. Written from its
-	/// callers, with only the members they call.
+	/// A visual element of the design surface (the page's DesignSurface, each component's Visual, the shapes, panels
+	/// and grips): a rectangle in its parent's coordinates that renders itself, then its children through its
+	/// dispatching strategy, lays out its docked children and hears the mouse. Written from its callers, with only
+	/// the members they call.
 	/// </summary>
 	public class Glyph
 	{
-		private Special.Drawing.Point location;
-		private System.Drawing.Size size;
+		private System.Drawing.Rectangle bounds;
+		private Glyph parent;
+		private DockingStyle dock;
+		private bool visible = true;
+		private DispatchingStrategy dispatchingStrategy;
+		private readonly GlyphCollection children = new GlyphCollection();
+		private readonly GlyphCollection privateChildren = new GlyphCollection();
 
 		public event MouseEventHandler MouseDown;
 		public event MouseEventHandler MouseMove;
 		public event MouseEventHandler MouseUp;
+		public event EventHandler ParentChanged;
+		public event EventHandler LocationChanged;
+		public event EventHandler SizeChanged;
+		public event BoundsChangingEventHandler BoundsChanging;
+		public event BoundsChangedEventHandler BoundsChanged;
 
-		public Glyph Parent { get; set; }
+		public Glyph()
+		{
+			children.Added += children_Added;
+			children.Removed += children_Removed;
+			privateChildren.Added += (sender, e) => e.Glyph.parent = this;
+		}
+
+		/// <summary>
+		/// The glyphs inside this one, laid out (docked) in it and drawn over it, first child first.
+		/// </summary>
+		public GlyphCollection Children
+		{
+			get { return children; }
+		}
+
+		/// <summary>
+		/// The glyph's own parts: drawn under its children, neither laid out nor reparented.
+		/// </summary>
+		public GlyphCollection PrivateChildren
+		{
+			get { return privateChildren; }
+		}
+
+		public Glyph Parent
+		{
+			get { return parent; }
+			set
+			{
+				if (parent == value)
+					return;
+				if (parent != null)
+					parent.Children.Remove(this);
+				if (value != null)
+					value.Children.Add(this);
+				else
+					SetParent(null);
+			}
+		}
+
+		private void SetParent(Glyph newParent)
+		{
+			Glyph oldParent = parent;
+			parent = newParent;
+			OnParentChanged(oldParent);
+		}
+
+		private void children_Added(object sender, GlyphEventArgs e)
+		{
+			e.Glyph.SetParent(this);
+			LayoutChild(e.Glyph);
+			OnGlyphAdded(e);
+			Invalidate();
+		}
+
+		private void children_Removed(object sender, GlyphEventArgs e)
+		{
+			if (e.Glyph.parent == this)
+				e.Glyph.SetParent(null);
+			Invalidate();
+		}
+
+		protected virtual void OnGlyphAdded(GlyphEventArgs e)
+		{
+		}
+
+		protected virtual void OnParentChanged(Glyph oldParent)
+		{
+			if (ParentChanged != null)
+				ParentChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Puts the glyph last among its parent's children, so it is drawn over them.
+		/// </summary>
+		public void BringToFront()
+		{
+			if (parent != null && parent.Children.Contains(this))
+			{
+				Glyph p = parent;
+				p.Children.Remove(this);
+				p.Children.Add(this);
+			}
+		}
+
+		public DockingStyle Dock
+		{
+			get { return dock; }
+			set
+			{
+				dock = value;
+				if (parent != null)
+					parent.LayoutChild(this);
+			}
+		}
+
+		private void LayoutChild(Glyph child)
+		{
+			if (child.Dock != DockingStyle.None)
+				SetChildVirtualBounds(child, ClientRectangle);
+		}
+
+		/// <summary>
+		/// Sets the bounds the layout gives a child.
+		/// </summary>
+		protected virtual void SetChildVirtualBounds(Glyph child, Special.Drawing.Rectangle virtualBounds)
+		{
+			child.Bounds = virtualBounds;
+		}
+
+		public bool Visible
+		{
+			get { return visible; }
+			set
+			{
+				visible = value;
+				Invalidate();
+			}
+		}
 
 		public bool MouseTransparent { get; set; }
+
+		public bool KeyTransparent { get; set; }
 
 		public Cursor Cursor { get; set; }
 
@@ -26,36 +157,108 @@ namespace Special.Gui
 
 		public System.Drawing.Color BackColor { get; set; }
 
+		/// <summary>
+		/// Whether the glyph draws its children through a transformation of its own.
+		/// </summary>
+		public virtual bool UseTransformations
+		{
+			get { return false; }
+		}
+
+		protected virtual DispatchingStrategy CreateDispatchingStrategy()
+		{
+			return new StandardDispatcher(this);
+		}
+
+		protected DispatchingStrategy DispatchingStrategy
+		{
+			get
+			{
+				if (dispatchingStrategy == null)
+					dispatchingStrategy = CreateDispatchingStrategy();
+				return dispatchingStrategy;
+			}
+		}
+
+		/// <summary>
+		/// The glyph's rectangle in its parent's coordinates.
+		/// </summary>
+		public System.Drawing.Rectangle Bounds
+		{
+			get { return bounds; }
+			set
+			{
+				if (bounds == value)
+					return;
+				if (BoundsChanging != null)
+					BoundsChanging(this, new BoundsChangingEventArgs(value));
+				System.Drawing.Rectangle oldBounds = bounds;
+				bounds = value;
+				OnBoundsChanged(oldBounds.Location != value.Location, oldBounds.Size != value.Size,
+					new BoundsChangedEventArgs(oldBounds, value));
+			}
+		}
+
+		/// <summary>
+		/// Tells of a change of bounds and lays the docked children out again.
+		/// </summary>
+		protected virtual void OnBoundsChanged(bool locationChanged, bool sizeChanged, BoundsChangedEventArgs e)
+		{
+			if (sizeChanged)
+				foreach (Glyph child in children)
+					LayoutChild(child);
+			if (locationChanged && LocationChanged != null)
+				LocationChanged(this, EventArgs.Empty);
+			if (sizeChanged && SizeChanged != null)
+				SizeChanged(this, EventArgs.Empty);
+			if (BoundsChanged != null)
+				BoundsChanged(this, e);
+			Invalidate();
+		}
+
+		/// <summary>
+		/// The bounds the layout gave the glyph.
+		/// </summary>
+		public System.Drawing.Rectangle VirtualBounds
+		{
+			get { return bounds; }
+		}
+
 		public Special.Drawing.Point Location
 		{
-			get { return location; }
+			get { return bounds.Location; }
 			set { SetLocation(value.X, value.Y); }
 		}
 
 		public virtual void SetLocation(int x, int y)
 		{
-			location = new Special.Drawing.Point(x, y);
-			Invalidate();
+			Bounds = new System.Drawing.Rectangle(x, y, bounds.Width, bounds.Height);
 		}
 
 		public System.Drawing.Size Size
 		{
-			get { return size; }
-			set
-			{
-				size = value;
-				Invalidate();
-			}
+			get { return bounds.Size; }
+			set { Bounds = new System.Drawing.Rectangle(bounds.Location, value); }
+		}
+
+		public int Left
+		{
+			get { return bounds.Left; }
+		}
+
+		public int Top
+		{
+			get { return bounds.Top; }
 		}
 
 		public int Width
 		{
-			get { return size.Width; }
+			get { return bounds.Width; }
 		}
 
 		public int Height
 		{
-			get { return size.Height; }
+			get { return bounds.Height; }
 		}
 
 		/// <summary>
@@ -63,7 +266,7 @@ namespace Special.Gui
 		/// </summary>
 		public System.Drawing.Rectangle ClientRectangle
 		{
-			get { return new System.Drawing.Rectangle(System.Drawing.Point.Empty, size); }
+			get { return new System.Drawing.Rectangle(System.Drawing.Point.Empty, bounds.Size); }
 		}
 
 		/// <summary>
@@ -71,7 +274,30 @@ namespace Special.Gui
 		/// </summary>
 		public Special.Drawing.Point CenterPoint
 		{
-			get { return new Special.Drawing.Point(location.X + size.Width / 2, location.Y + size.Height / 2); }
+			get { return new Special.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2); }
+		}
+
+		/// <summary>
+		/// A child's rectangle in this glyph's coordinates (the box around its corners as the glyph shows them).
+		/// </summary>
+		public Special.Drawing.Rectangle ToChildRectangle(Glyph child, Special.Drawing.Rectangle rect)
+		{
+			int left = int.MaxValue, top = int.MaxValue, right = int.MinValue, bottom = int.MinValue;
+			foreach (var corner in new[] { new Special.Drawing.Point(rect.X, rect.Y), new Special.Drawing.Point(rect.X + rect.Width, rect.Y),
+				new Special.Drawing.Point(rect.X, rect.Y + rect.Height), new Special.Drawing.Point(rect.X + rect.Width, rect.Y + rect.Height) })
+			{
+				Special.Drawing.Point p = DispatchingStrategy.TranslateFromChildPoint(child, corner);
+				left = Math.Min(left, p.X);
+				top = Math.Min(top, p.Y);
+				right = Math.Max(right, p.X);
+				bottom = Math.Max(bottom, p.Y);
+			}
+			return new Special.Drawing.Rectangle(left, top, right - left, bottom - top);
+		}
+
+		public bool IntersectsWith(System.Drawing.Rectangle rect)
+		{
+			return bounds.IntersectsWith(rect);
 		}
 
 		public virtual bool ContainsPoint(System.Drawing.Point point)
@@ -84,8 +310,19 @@ namespace Special.Gui
 		/// </summary>
 		public virtual void Invalidate()
 		{
-			if (Parent != null)
-				Parent.Invalidate();
+			if (parent != null)
+				parent.Invalidate();
+		}
+
+		/// <summary>
+		/// Paints the glyph, then its children, on a surface set to its own coordinates.
+		/// </summary>
+		public void ReceivePaint(RenderingPaintEventArgs e)
+		{
+			if (!visible)
+				return;
+			Render(e);
+			DispatchingStrategy.DispatchPaint(e);
 		}
 
 		protected virtual void Render(RenderingPaintEventArgs e)
@@ -108,6 +345,10 @@ namespace Special.Gui
 		{
 			if (MouseUp != null)
 				MouseUp(this, e);
+		}
+
+		protected virtual void OnMouseWheel(MouseEventArgs e)
+		{
 		}
 	}
 }

@@ -1,15 +1,19 @@
 namespace Special.Gui
 {
 	/// <summary>
-	/// What a glyph's Render gets: the surface to draw on. Written from its callers.
+	/// What a glyph's Render gets: the surface to draw on and the part of the glyph to draw (Rectangle.Infinite: all
+	/// of it). Written from its callers.
 	/// </summary>
 	public class RenderingPaintEventArgs : System.EventArgs
 	{
-		public RenderingPaintEventArgs(Special.Drawing.Surface surface)
+		public RenderingPaintEventArgs(Special.Drawing.Surface surface, Special.Drawing.Rectangle clipRectangle)
 		{
 			Surface = surface;
+			ClipRectangle = clipRectangle;
 		}
 
 		public Special.Drawing.Surface Surface { get; private set; }
+
+		public Special.Drawing.Rectangle ClipRectangle { get; private set; }
 	}
 }
