@@ -25,6 +25,32 @@ namespace Enterprise.Tests
             Assert.Equal(120, glyph.Size.Width);
         }
 
+        /// <summary>
+        /// A label page shows its elements through the glyph panel's zoom and pan: a red rectangle placed at 10,10 on
+        /// the page is drawn at half size from the page origin, on the panel's grey ground.
+        /// </summary>
+        [Fact]
+        public void PageShowsItsShapesZoomedAndPanned()
+        {
+            var page = new GlyphDesignerPage(new GlyphDesignerApp());
+            page.DesignSurface.Bounds = new System.Drawing.Rectangle(0, 0, 400, 300);
+            var shape = new RectangleGlyph { BrushColor = System.Drawing.Color.Red };
+            shape.Bounds = new System.Drawing.Rectangle(10, 10, 50, 30);
+            page.DesignPanel.GlyphPanel.TransformationPanel.Children.Add(shape);
+            page.DesignPanel.GlyphPanel.PageScale = 0.5f;
+            page.DesignPanel.GlyphPanel.PageOrigin = new System.Drawing.Point(20, 10);
+
+            using (var bitmap = new System.Drawing.Bitmap(400, 300))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                page.DesignSurface.ReceivePaint(new Special.Gui.RenderingPaintEventArgs(
+                    new Special.Drawing.Surface(graphics), Special.Drawing.Rectangle.Infinite));
+                Assert.Equal(System.Drawing.Color.LightGray.ToArgb(), bitmap.GetPixel(2, 2).ToArgb());
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(20 + 17, 10 + 12).ToArgb());
+                Assert.NotEqual(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(20 + 32, 10 + 12).ToArgb());
+            }
+        }
+
         public struct GlyphSize
         {
             public int Width { get; set; }
