@@ -4,7 +4,6 @@ using System.Drawing;
 using Special.CommonClasses.TransactionServices;
 using Special.Design;
 using Special.Gui;
-using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
 
 namespace Alnotor.GlyphDesigner
 {

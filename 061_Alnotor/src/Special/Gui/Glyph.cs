@@ -295,11 +295,6 @@ namespace Special.Gui
 			return new Special.Drawing.Rectangle(left, top, right - left, bottom - top);
 		}
 
-		public bool IntersectsWith(System.Drawing.Rectangle rect)
-		{
-			return bounds.IntersectsWith(rect);
-		}
-
 		public virtual bool ContainsPoint(System.Drawing.Point point)
 		{
 			return ClientRectangle.Contains(point);
