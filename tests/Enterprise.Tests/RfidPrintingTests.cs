@@ -148,6 +148,38 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>The printer model factory takes a Postek printer by its driver's name: a PPLE job goes to it.</summary>
+        [Fact]
+        public void PpleJobForPostekTx3rGoesToTheNetworkPrinter()
+        {
+            string postek = "TX3r-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            File.WriteAllText(Path.Combine(store, "printers", postek), "POSTEK TX3r\nIP_127.0.0.1\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                Task<string> received = Task.Run(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream(), Encoding.GetEncoding(1252)))
+                        return reader.ReadToEnd();
+                });
+                host.SaveSettings(postek, ((IPEndPoint)listener.LocalEndpoint).Port, "NOENCODING");
+
+                const string pple = "N\r\nq464\r\nA50,50,0,3,1,1,N,\"RFID 0001\"\r\nW1\r\n";
+                string error = host.ProcessJob(pple, postek);
+
+                Assert.True(received.Wait(10000));
+                Assert.Contains(pple, received.Result);
+                Assert.Equal("NoError", error);
+            }
+            finally
+            {
+                listener.Stop();
+                host.DeleteSettings(postek);
+            }
+        }
+
         /// <summary>RFID encoding needs the printer's licence with the scheme's keys: without one nothing reaches the printer.</summary>
         [Fact]
         public void RfidEncodingWithoutLicenceIsRefused()

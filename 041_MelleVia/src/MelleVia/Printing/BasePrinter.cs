@@ -142,6 +142,7 @@ namespace MelleVia.Printing
         Pause,
 
         Unknown,
+        LabelNotDetected,
     };
 
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual)]

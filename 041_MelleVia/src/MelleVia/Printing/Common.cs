@@ -27,6 +27,12 @@ namespace MelleVia.Printing
             }
         }
 
+        /// <summary>Каталог, куда драйверы сохраняют задания этикеток.</summary>
+        public static string LabelZplPath
+        {
+            get { return Directory.CreateDirectory(Path.Combine(CommonPath, "Labels")).FullName; }
+        }
+
         /// <summary>
         /// Сериализатор настроек; знает типы этой сборки.
         /// </summary>

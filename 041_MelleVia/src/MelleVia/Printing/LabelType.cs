@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace MelleVia.Printing
 {
@@ -16,6 +17,8 @@ namespace MelleVia.Printing
         public int LabelWidth { get; set; }
         public int LabelHeight { get; set; }
         public int LabelTop { get; set; }
+        /// <summary>Левый отступ этикетки, мм.</summary>
+        public float LabelLeft { get; set; }
         public int TearingMovement { get; set; }
         public int ContinuousModeLebelLength { get; set; }
 
@@ -35,10 +38,19 @@ namespace MelleVia.Printing
         /// <summary>Смещение позиции записи/чтения метки, мм.</summary>
         public int RWMovement_mm { get; set; }
 
+        /// <summary>Настройки типа этикетки по моделям принтеров.</summary>
+        public List<LabelTypePrinterSettings> AllSettings { get; set; } = new List<LabelTypePrinterSettings>();
+
         public int GetBankRWMovement(RfidBankId bank)
         {
             return bank == RfidBankId.EPC ? EPCBankRWMovement : TIDBankRWMovement;
         }
+    }
+
+    /// <summary>Настройки типа этикетки для модели принтера (PrinterBase.ModelId).</summary>
+    public class LabelTypePrinterSettings
+    {
+        public string PrinterModelId { get; set; }
     }
 
     /// <summary>

@@ -9,11 +9,28 @@ namespace MelleVia.Printing
     /// Базовый класс драйвера RFID-принтера: обмен с принтером (по сети или USB, по настройкам),
     /// общие ZPL-режимы протяжки и разбор ответов ^HV.
     /// </summary>
+    /// <summary>Конец калибровки принтера (успешно или нет).</summary>
+    public delegate void CalibratingFinished(bool success);
+
+    /// <summary>Возможности модели принтера.</summary>
+    public class PrinterCapabilities
+    {
+    }
+
     public abstract class PrinterBase
     {
         public const string KEY_AT_DRIVER_ZT410 = "ZT410";
 
         public string Name { get; set; }
+
+        protected PrinterBase()
+        {
+        }
+
+        protected PrinterBase(string printerName)
+        {
+            Name = printerName;
+        }
 
         /// <summary>Прошивка принтера (из ответа на статус-запрос).</summary>
         protected string firmware;
@@ -38,6 +55,11 @@ namespace MelleVia.Printing
         /// <summary>Разрешение принтера, точек на дюйм (определяется моделью при запросе информации).</summary>
         protected int printerDPI = 203;
         protected bool printerInfoDetermined;
+
+        /// <summary>Принтер подключен по сети (по настройкам), а не через USB.</summary>
+        public bool IsNetwork { get { return Settings != null && Settings.IsNetwork; } }
+
+        public virtual PrinterCapabilities PrinterCapabilities { get; set; }
 
         public string DirectPrinterUSBPath { get { return Settings == null ? null : Settings.DirectPrinterUSBPath; } }
 
@@ -251,6 +273,64 @@ namespace MelleVia.Printing
         public virtual void RestoreOnRFIDCommandError(LabelType labelType, bool doSleep = true, int feedCount = 2)
         {
             RestoreAfterError();
+        }
+
+        public virtual void Initialize()
+        {
+        }
+
+        public virtual int GetPrinterDPI()
+        {
+            return printerDPI;
+        }
+
+        public virtual bool ControlCommand(string cmd)
+        {
+            return false;
+        }
+
+        public virtual void CalibrateMedia(LabelType labelType)
+        {
+        }
+
+        public virtual void CalibrateRFID(LabelType labelType, CalibratingFinished onEndCalibrating)
+        {
+            onEndCalibrating(false);
+        }
+
+        /// <summary>Этикетки задания на языке модели, каждая отдельной строкой.</summary>
+        public virtual List<string> DetermineLabels(string labels)
+        {
+            return new List<string> { labels };
+        }
+
+        public virtual string RemoveUnnecessaryData(string data)
+        {
+            return data;
+        }
+
+        public virtual void ScaleCommonZPLHeaderParams(double scaleFactor)
+        {
+        }
+
+        public virtual string OffsetLabelTopByImage(string label, ref System.Drawing.Bitmap bmp, int offset)
+        {
+            return label;
+        }
+
+        public virtual string ScaleZPLLabelGFA(string label, System.Drawing.Bitmap bmp, double scaleFactor)
+        {
+            return label;
+        }
+
+        /// <summary>Задание печати в демо-виде (без лицензии); демо-вид ZPL и SBPL в частях нет.</summary>
+        public virtual string ConvertToDemo(string instructionToPrinter)
+        {
+            throw new NotSupportedException();
+        }
+
+        public virtual void WriteLabelToFile(string filename, string label, string instructionToPrinter)
+        {
         }
 
         public abstract bool MoveOneLabel();

@@ -149,6 +149,43 @@ namespace MelleVia.Printing
                     }
                 )
             );
+
+            // Postek, by driver name as Zebra; TX2r before TX2, whose name it contains.
+            _supportedPrinters.Add(
+                new SupportedPrinterInfo(
+                    "Postek TX2r",
+                    delegate(string printerName) { return new Postek.Printers.PostekTX2r(printerName); },
+                    delegate(string printerName, string driverName)
+                    {
+                        return !string.IsNullOrEmpty(driverName) &&
+                               driverName.Contains("TX2r", StringComparison.InvariantCultureIgnoreCase);
+                    }
+                )
+            );
+
+            _supportedPrinters.Add(
+                new SupportedPrinterInfo(
+                    "Postek TX3r",
+                    delegate(string printerName) { return new Postek.Printers.PostekTX3r(printerName); },
+                    delegate(string printerName, string driverName)
+                    {
+                        return !string.IsNullOrEmpty(driverName) &&
+                               driverName.Contains("TX3r", StringComparison.InvariantCultureIgnoreCase);
+                    }
+                )
+            );
+
+            _supportedPrinters.Add(
+                new SupportedPrinterInfo(
+                    "Postek TX2",
+                    delegate(string printerName) { return new Postek.Printers.PostekTX2(printerName); },
+                    delegate(string printerName, string driverName)
+                    {
+                        return !string.IsNullOrEmpty(driverName) &&
+                               driverName.Contains("TX2", StringComparison.InvariantCultureIgnoreCase);
+                    }
+                )
+            );
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace MelleVia.Printing.PPLE
             new B_Uppercase(),
             new b(),
             new C(),
-            new H(),
+            new H_SET_THE_PRINTING_BLACKNESS(),
             new U(),
         };
 
@@ -104,7 +104,7 @@ namespace MelleVia.Printing.PPLE
             {CommandsType.T, new T() },
             {CommandsType.B, new B_Uppercase() },
             {CommandsType.b, new b() },
-            {CommandsType.H, new H() },
+            {CommandsType.H, new H_SET_THE_PRINTING_BLACKNESS() },
             {CommandsType.I, new I() },
             {CommandsType.N, new N() },
             {CommandsType.O, new O() },

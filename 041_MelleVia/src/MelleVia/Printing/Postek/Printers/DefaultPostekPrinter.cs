@@ -2,7 +2,7 @@ using MelleVia.Printing.Postek.PPLE;
 using MelleVia.Printing.Postek.PPLE.PPLECommands;
 using MelleVia.Printing.PPLE;
 using MelleVia.Printing.PPLE.Commands;
-using MelleVia.Printing.PPLE.PPLECommandsContainer;
+using static MelleVia.Printing.PPLE.PPLECommandsContainer;
 using MultiLang;
 using PPX_Decoder;
 using System;

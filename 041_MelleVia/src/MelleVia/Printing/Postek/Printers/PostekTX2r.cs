@@ -1,5 +1,3 @@
-using MelleVia.Printing.Printers.Postek;
-
 namespace MelleVia.Printing.Postek.Printers
 {
     /// <summary>
