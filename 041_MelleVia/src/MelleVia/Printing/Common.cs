@@ -33,6 +33,17 @@ namespace MelleVia.Printing
             get { return Directory.CreateDirectory(Path.Combine(CommonPath, "Labels")).FullName; }
         }
 
+        /// <summary>Версия файла драйвера принтера (WMI Win32_PrinterDriver); null - драйвер не найден.</summary>
+        public static string GetPrinterDriverVersion(PrinterBase printer)
+        {
+            string driverName = printer.DriverNameInRegistry;
+            using (var searcher = new System.Management.ManagementObjectSearcher("SELECT Name, DriverPath FROM Win32_PrinterDriver"))
+                foreach (System.Management.ManagementObject driver in searcher.Get())
+                    if (((string)driver["Name"]).StartsWith(driverName + ","))
+                        return System.Diagnostics.FileVersionInfo.GetVersionInfo((string)driver["DriverPath"]).FileVersion;
+            return null;
+        }
+
         /// <summary>
         /// Сериализатор настроек; знает типы этой сборки.
         /// </summary>

@@ -22,6 +22,9 @@ namespace MelleVia.Printing
         public int TearingMovement { get; set; }
         public int ContinuousModeLebelLength { get; set; }
 
+        /// <summary>Модель чипа метки.</summary>
+        public RfidChipModel ChipModel { get; set; }
+
         public string RFIDAntenna { get; set; }
         public int ReadPower { get; set; }
         public int WritePower { get; set; }
