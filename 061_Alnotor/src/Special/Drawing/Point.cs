@@ -27,6 +27,11 @@ namespace Special.Drawing
 			return new Point(a.X - b.X, a.Y - b.Y);
 		}
 
+		public static Point operator +(Point a, System.Drawing.Size b)
+		{
+			return new Point(a.X + b.Width, a.Y + b.Height);
+		}
+
 		public static bool operator ==(Point a, Point b)
 		{
 			return a.X == b.X && a.Y == b.Y;

@@ -32,4 +32,22 @@ namespace Special.Gui
 
 		public System.Drawing.Rectangle NewBounds { get; private set; }
 	}
+
+	/// <summary>
+	/// The state of a drag that moves or sizes a glyph: whether one is on, where the mouse was last and the bounds
+	/// the glyph had when it began. Written from its callers.
+	/// </summary>
+	public class BoundsChangingInfo
+	{
+		public BoundsChangingInfo(bool enabled)
+		{
+			Enabled = enabled;
+		}
+
+		public bool Enabled { get; set; }
+
+		public System.Drawing.Point PickPoint { get; set; }
+
+		public System.Drawing.Rectangle RememberedBounds { get; set; }
+	}
 }

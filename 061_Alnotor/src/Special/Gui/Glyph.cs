@@ -22,6 +22,7 @@ namespace Special.Gui
 		public event MouseEventHandler MouseDown;
 		public event MouseEventHandler MouseMove;
 		public event MouseEventHandler MouseUp;
+		public event EventHandler Click;
 		public event EventHandler ParentChanged;
 		public event EventHandler LocationChanged;
 		public event EventHandler SizeChanged;
@@ -111,6 +112,36 @@ namespace Special.Gui
 				p.Children.Add(this);
 			}
 		}
+
+		/// <summary>
+		/// The glyph's place among its parent's children (0: drawn first).
+		/// </summary>
+		public int ChildIndex
+		{
+			get { return parent == null ? -1 : parent.Children.IndexOf(this); }
+		}
+
+		public void SetChildIndex(int index)
+		{
+			Glyph p = parent;
+			p.Children.Remove(this);
+			p.Children.Insert(index, this);
+		}
+
+		/// <summary>
+		/// The mouse as the glyphs see it.
+		/// </summary>
+		public Input Input
+		{
+			get { return Input.Current; }
+		}
+
+		/// <summary>
+		/// The point the glyph turns about, in its parent's coordinates, and the angle it is turned by, in degrees.
+		/// </summary>
+		public Special.Drawing.Point RotationCenter { get; set; }
+
+		public float RotationAngle { get; set; }
 
 		public DockingStyle Dock
 		{
@@ -340,6 +371,8 @@ namespace Special.Gui
 		{
 			if (MouseUp != null)
 				MouseUp(this, e);
+			if (Click != null)
+				Click(this, EventArgs.Empty);
 		}
 
 		protected virtual void OnMouseWheel(MouseEventArgs e)
