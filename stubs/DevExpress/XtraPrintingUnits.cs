@@ -15,5 +15,10 @@ namespace DevExpress.XtraPrinting
         {
             return new SizeF(size.Width * toDpi / fromDpi, size.Height * toDpi / fromDpi);
         }
+
+        public static Point Convert(Point point, float fromDpi, float toDpi)
+        {
+            return Point.Round(new PointF(point.X * toDpi / fromDpi, point.Y * toDpi / fromDpi));
+        }
     }
 }

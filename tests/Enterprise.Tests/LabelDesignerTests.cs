@@ -26,20 +26,24 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// A label page shows its elements through the glyph panel's zoom and pan: a red rectangle placed at 10,10 on
-        /// the page is drawn at half size from the page origin, on the panel's grey ground.
+        /// A shape placed on a label page (through its visual designer, as the designer registers the shapes) sits in
+        /// its transformation host panel on the page and is drawn through the glyph panel's zoom and pan: a red
+        /// rectangle at 10,10 is drawn at half size from the page origin, on the panel's grey ground.
         /// </summary>
         [Fact]
-        public void PageShowsItsShapesZoomedAndPanned()
+        public void PlacedShapeIsShownZoomedAndPanned()
         {
-            var page = new GlyphDesignerPage(new GlyphDesignerApp());
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(RectangleGlyph), typeof(ShapeGlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
             page.DesignSurface.Bounds = new System.Drawing.Rectangle(0, 0, 400, 300);
-            var shape = new RectangleGlyph { BrushColor = System.Drawing.Color.Red };
-            shape.Bounds = new System.Drawing.Rectangle(10, 10, 50, 30);
-            page.DesignPanel.GlyphPanel.TransformationPanel.Children.Add(shape);
+            var shape = new RectangleGlyph { BrushColor = System.Drawing.Color.Red, Size = new System.Drawing.Size(50, 30) };
+            page.Place(shape, 10, 10);
+            page.SelectionService.Select(shape);
             page.DesignPanel.GlyphPanel.PageScale = 0.5f;
             page.DesignPanel.GlyphPanel.PageOrigin = new System.Drawing.Point(20, 10);
 
+            Assert.IsType<TransformationHostPanel>(page.ComponentService.Visuals[shape].Visual);
             using (var bitmap = new System.Drawing.Bitmap(400, 300))
             using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
             {

@@ -4,6 +4,7 @@ using System.Drawing;
 using Special.CommonClasses.TransactionServices;
 using Special.Design;
 using Special.Gui;
+using PropertyDescriptor = System.ComponentModel.PropertyDescriptor;
 
 namespace Alnotor.GlyphDesigner
 {

@@ -69,6 +69,32 @@ namespace Alnotor.GlyphDesigner
 			get { return verbs; }
 		}
 
+		public void EnebaleVerbs(params string[] names)
+		{
+			SetVerbsActive(names, true);
+		}
+
+		public void DisableVerbs(params string[] names)
+		{
+			SetVerbsActive(names, false);
+		}
+
+		private void SetVerbsActive(string[] names, bool active)
+		{
+			foreach (DesignVerb verb in verbs)
+				if (System.Array.IndexOf(names, verb.Name) >= 0)
+					verb.SetActive(active);
+		}
+
+		/// <summary>
+		/// Shows the selection's changed values in the property grid.
+		/// </summary>
+		public void RefreshProperties()
+		{
+			if (PropertyGridSync != null)
+				PropertyGridSync.RefreshProperties();
+		}
+
 		public event ShowContextMenuHandler ShowContextMenu;
 
 		internal void ShowContextMenuInternal(Point point)

@@ -6,7 +6,6 @@ using Alnotor;
 using Special.CommonClasses;
 using Special.Design;
 using Special.Gui;
-using Special.GuiConverters;
 using PropertyDescriptor = Special.Design.PropertyDescriptor;
 using PropertyDescriptorCollection = Special.Design.PropertyDescriptorCollection;
 

@@ -49,6 +49,20 @@ namespace Special.Design
 				SelectionChanged(this, EventArgs.Empty);
 		}
 
+		/// <summary>
+		/// Drops one component from the selection.
+		/// </summary>
+		public void DropSelection(object component)
+		{
+			if (!selectedComponents.Contains(component))
+				return;
+			selectedComponents.Remove(component);
+			if (ComponentsSelectionDropped != null)
+				ComponentsSelectionDropped(this, this, new SelectionServiceEventArgs(new object[] { component }));
+			if (SelectionChanged != null)
+				SelectionChanged(this, EventArgs.Empty);
+		}
+
 		public event SelectionServiceEventHandler ComponentsSelecting;
 		public event SelectionServiceEventHandler ComponentsSelected;
 		public event SelectionServiceEventHandler ComponentsSelectionDropped;

@@ -42,6 +42,22 @@ namespace Special.Drawing
 			get { return new System.Drawing.Size(Width, Height); }
 		}
 
+		/// <summary>
+		/// Grows the rectangle by x on the left and right and by y on the top and bottom.
+		/// </summary>
+		public void Inflate(int x, int y)
+		{
+			X -= x;
+			Y -= y;
+			Width += 2 * x;
+			Height += 2 * y;
+		}
+
+		public bool Contains(System.Drawing.Point point)
+		{
+			return ((System.Drawing.Rectangle)this).Contains(point);
+		}
+
 		public static implicit operator System.Drawing.Rectangle(Rectangle r)
 		{
 			return new System.Drawing.Rectangle(r.X, r.Y, r.Width, r.Height);

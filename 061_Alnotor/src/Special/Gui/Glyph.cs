@@ -23,6 +23,7 @@ namespace Special.Gui
 		public event MouseEventHandler MouseMove;
 		public event MouseEventHandler MouseUp;
 		public event EventHandler Click;
+		public event RenderingPaintEventHandler Paint;
 		public event EventHandler ParentChanged;
 		public event EventHandler LocationChanged;
 		public event EventHandler SizeChanged;
@@ -349,6 +350,8 @@ namespace Special.Gui
 				return;
 			Render(e);
 			DispatchingStrategy.DispatchPaint(e);
+			if (Paint != null)
+				Paint(this, e);
 		}
 
 		protected virtual void Render(RenderingPaintEventArgs e)

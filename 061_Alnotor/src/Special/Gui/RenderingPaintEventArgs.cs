@@ -1,5 +1,7 @@
 namespace Special.Gui
 {
+	public delegate void RenderingPaintEventHandler(object sender, RenderingPaintEventArgs e);
+
 	/// <summary>
 	/// What a glyph's Render gets: the surface to draw on and the part of the glyph to draw (Rectangle.Infinite: all
 	/// of it). Written from its callers.

@@ -20,6 +20,31 @@ namespace Special.Gui
 			get { return matrix; }
 		}
 
+		/// <summary>
+		/// A page rectangle as the panel shows it, and back.
+		/// </summary>
+		public System.Drawing.Rectangle ToVisibleRect(System.Drawing.Rectangle rect)
+		{
+			return TransformRect(matrix, rect);
+		}
+
+		public System.Drawing.Rectangle FromVisibleRect(System.Drawing.Rectangle rect)
+		{
+			using (Matrix inverted = matrix.Clone())
+			{
+				inverted.Invert();
+				return TransformRect(inverted, rect);
+			}
+		}
+
+		internal static System.Drawing.Rectangle TransformRect(Matrix matrix, System.Drawing.Rectangle rect)
+		{
+			System.Drawing.Point[] points = { rect.Location, new System.Drawing.Point(rect.Right, rect.Bottom) };
+			matrix.TransformPoints(points);
+			return System.Drawing.Rectangle.FromLTRB(System.Math.Min(points[0].X, points[1].X), System.Math.Min(points[0].Y, points[1].Y),
+				System.Math.Max(points[0].X, points[1].X), System.Math.Max(points[0].Y, points[1].Y));
+		}
+
 		public override bool UseTransformations
 		{
 			get { return true; }
@@ -77,10 +102,7 @@ namespace Special.Gui
 		/// </summary>
 		public System.Drawing.Rectangle ToVisibleRect(System.Drawing.Rectangle rect)
 		{
-			System.Drawing.Point p0 = ToVisiblePoint(rect.Location);
-			System.Drawing.Point p1 = ToVisiblePoint(new System.Drawing.Point(rect.Right, rect.Bottom));
-			return System.Drawing.Rectangle.FromLTRB(System.Math.Min(p0.X, p1.X), System.Math.Min(p0.Y, p1.Y),
-				System.Math.Max(p0.X, p1.X), System.Math.Max(p0.Y, p1.Y));
+			return TransformationPanel.TransformRect(Matrix, rect);
 		}
 
 		protected override void DispatchPaint(Glyph glyph, System.Drawing.Region clipRegion, RenderingPaintEventArgs e)

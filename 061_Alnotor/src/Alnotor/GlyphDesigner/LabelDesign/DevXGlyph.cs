@@ -4,10 +4,12 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 {
 	/// <summary>
 	/// The base of the label glyphs over a report control (DevXLabelGlyph, TableGlyph). Written from its callers:
-	/// so far the lock that every glyph's drawing takes.
+	/// the report control it shows and the lock that every glyph's drawing takes.
 	/// </summary>
 	public class DevXGlyph : Glyph
 	{
 		public static readonly object LockForRender = new object();
+
+		public DevExpress.XtraReports.UI.XRControl XrControl { get; set; }
 	}
 }
