@@ -18,6 +18,7 @@ namespace Alnotor.GlyphDesigner
 		private readonly PrintingPage printingPage = new PrintingPage();
 		private readonly List<DesignVerb> verbs = new List<DesignVerb>();
 		private readonly DesignPanel designPanel;
+		private readonly List<LabelDesign.RepetitivePartGlyph> repetitivePartGlyphs = new List<LabelDesign.RepetitivePartGlyph>();
 
 		public GlyphDesignerPage(GlyphDesignerApp designApp)
 			: base(designApp)
@@ -93,6 +94,34 @@ namespace Alnotor.GlyphDesigner
 		{
 			if (PropertyGridSync != null)
 				PropertyGridSync.RefreshProperties();
+		}
+
+		/// <summary>
+		/// The label's fixed and repetitive sections, top to bottom.
+		/// </summary>
+		public List<LabelDesign.RepetitivePartGlyph> RepetitivePartGlyphs
+		{
+			get { return repetitivePartGlyphs; }
+		}
+
+		/// <summary>
+		/// Moves a section from one place among the sections to another; the sections between it and its new place
+		/// are stacked again from the upper one's top, each with its elements.
+		/// </summary>
+		public void MoveRepetitivePart(LabelDesign.RepetitivePartGlyph glyph, int newIndex, int oldIndex)
+		{
+			int first = Math.Min(newIndex, oldIndex);
+			int last = Math.Max(newIndex, oldIndex);
+			int top = repetitivePartGlyphs[first].Parent.Top;
+			repetitivePartGlyphs.RemoveAt(oldIndex);
+			repetitivePartGlyphs.Insert(newIndex, glyph);
+			for (int i = first; i <= last; i++)
+			{
+				LabelDesign.RepetitivePartGlyph section = repetitivePartGlyphs[i];
+				section.SetNewLocationHeigh(top - section.Parent.Top);
+				top += section.Height;
+			}
+			Modified = true;
 		}
 
 		public event ShowContextMenuHandler ShowContextMenu;
