@@ -124,6 +124,39 @@ namespace Alnotor.GlyphDesigner
 			Modified = true;
 		}
 
+		/// <summary>
+		/// Where the page's corner is shown in the glyph panel, and at what scale.
+		/// </summary>
+		public Point PageOrigin
+		{
+			get { return designPanel.GlyphPanel.PageOrigin; }
+			set { designPanel.GlyphPanel.PageOrigin = value; }
+		}
+
+		public float PageScale
+		{
+			get { return designPanel.GlyphPanel.PageScale; }
+			set { designPanel.GlyphPanel.PageScale = value; }
+		}
+
+		/// <summary>
+		/// A point or rectangle of the selection layer (as the glyph panel shows the page) on the page, and back.
+		/// </summary>
+		public Point PointSelectionPanelToShapePanel(Point point)
+		{
+			return designPanel.GlyphPanel.TransformationPanel.FromVisibleRect(new Rectangle(point, Size.Empty)).Location;
+		}
+
+		public Point PointShapePanelToSelectionPanel(Point point)
+		{
+			return designPanel.GlyphPanel.TransformationPanel.ToVisibleRect(new Rectangle(point, Size.Empty)).Location;
+		}
+
+		public Rectangle RectSelectionPanelToShapePanel(Rectangle rect)
+		{
+			return designPanel.GlyphPanel.TransformationPanel.FromVisibleRect(rect);
+		}
+
 		public event ShowContextMenuHandler ShowContextMenu;
 
 		internal void ShowContextMenuInternal(Point point)

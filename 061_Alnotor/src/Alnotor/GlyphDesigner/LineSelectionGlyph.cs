@@ -120,7 +120,7 @@ namespace Alnotor.GlyphDesigner
             designPage.DesignPanel.GlyphPanel.TransformationPanel.Matrix.TransformPoints(points);
             // The host panel offset is in page units, so it is multiplied by PageScale and
             // truncated to whole pixels before shifting.
-            points = Special.CommonClasses.Geom.ShiftPoints(points, (int)(transformPanel.Left * designPage.PageScale), (int)(transformPanel.Top * designPage.PageScale));
+            points = Geom.ShiftPoints(points, (int)(transformPanel.Left * designPage.PageScale), (int)(transformPanel.Top * designPage.PageScale));
             return points;
         }
 
@@ -157,7 +157,7 @@ namespace Alnotor.GlyphDesigner
             // p0 and p1 are in grip-panel coordinates; adding the scaled page origin (rounded, not
             // truncated) brings them into the selection panel's space before converting to
             // shape-panel points.
-            points = Special.CommonClasses.Geom.ShiftPoints(points, (int)Math.Round(designPage.PageOrigin.X * designPage.PageScale, 0), (int)Math.Round(designPage.PageOrigin.Y * designPage.PageScale, 0));
+            points = Geom.ShiftPoints(points, (int)Math.Round(designPage.PageOrigin.X * designPage.PageScale, 0), (int)Math.Round(designPage.PageOrigin.Y * designPage.PageScale, 0));
             p0 = designPage.PointSelectionPanelToShapePanel(points[0]);
             p1 = designPage.PointSelectionPanelToShapePanel(points[1]);
 

@@ -307,6 +307,15 @@ namespace Special.Gui
 		public Special.Drawing.Point CenterPoint
 		{
 			get { return new Special.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2); }
+			set { SetLocation(value.X - bounds.Width / 2, value.Y - bounds.Height / 2); }
+		}
+
+		/// <summary>
+		/// Whether a point in the parent's coordinates hits the glyph.
+		/// </summary>
+		public bool ContainsParentPoint(System.Drawing.Point point)
+		{
+			return ContainsPoint(new System.Drawing.Point(point.X - bounds.X, point.Y - bounds.Y));
 		}
 
 		/// <summary>
