@@ -24,6 +24,8 @@ namespace Special.Gui
 		public event MouseEventHandler MouseUp;
 		public event EventHandler Click;
 		public event RenderingPaintEventHandler Paint;
+		public event DragDropEventHandler DragEnter;
+		public event DragDropEventHandler DragDrop;
 		public event EventHandler ParentChanged;
 		public event EventHandler LocationChanged;
 		public event EventHandler SizeChanged;
@@ -181,6 +183,13 @@ namespace Special.Gui
 
 		public bool MouseTransparent { get; set; }
 
+		/// <summary>
+		/// Whether things may be dropped on the glyph, and whether it has the keyboard.
+		/// </summary>
+		public bool AllowDragDrop { get; set; }
+
+		public bool Focused { get; set; }
+
 		public bool KeyTransparent { get; set; }
 
 		public Cursor Cursor { get; set; }
@@ -334,6 +343,11 @@ namespace Special.Gui
 				bottom = Math.Max(bottom, p.Y);
 			}
 			return new Special.Drawing.Rectangle(left, top, right - left, bottom - top);
+		}
+
+		public bool IntersectsWith(System.Drawing.Rectangle rect)
+		{
+			return bounds.IntersectsWith(rect);
 		}
 
 		public virtual bool ContainsPoint(System.Drawing.Point point)

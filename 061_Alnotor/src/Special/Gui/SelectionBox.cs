@@ -39,7 +39,11 @@ namespace Special.Gui
 	public enum SelectionVertical
 	{
 		UpDown = 0,
-		DownUp = 1
+		DownUp = 1,
+		/// <summary>
+		/// A drag upwards (DownUp), as the framework's page designer names it.
+		/// </summary>
+		Up = DownUp
 	}
 
 	#endregion
