@@ -81,6 +81,8 @@ namespace Alnotor.DataCollection.Xml
 		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
 		// existing object, as Content
 		Readonly = Content,
+		// 073's code generator asks for it: a container the parent has created, filled in place, as Content
+		EmbedContainer = Content,
 		// 034's RFID server objects mark computed getters with them (a server tag's Tag, the modes offered for
 		// selection): derived from the stored members, so not stored themselves
 		TypeOnly = None,
