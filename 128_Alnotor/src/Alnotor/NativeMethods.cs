@@ -6,7 +6,8 @@ namespace Alnotor
     /// <summary>
     /// Windows CE (coredll.dll) declarations used by ChangeNotification, FileVersionInfo,
     /// MemoryAllocator and Threading; the TCP table of iphlpapi.dll that 141's
-    /// AppInstanceSettingsServer.GetTcpConnections reads.
+    /// AppInstanceSettingsServer.GetTcpConnections reads; the toolhelp, device I/O and iphlpapi entries of 140's
+    /// ToolHelp (the numbers are the platform's).
     /// </summary>
     public static class NativeMethods
     {
@@ -272,5 +273,97 @@ namespace Alnotor
 
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool KernelIoControl(int dwIoControlCode, byte[] lpInBuf, int nInBufSize, byte[] lpOutBuf, int nOutBufSize, ref int lpBytesReturned);
+    
+
+        // ToolHelp's (140): the toolhelp snapshots of processes and modules, device I/O (the NDIS adapters' names, a
+        // WLAN adapter's RSSI through NDISUIO) and iphlpapi's interface and adapter tables.
+        public const uint TH32CS_SNAPPROCESS = 0x00000002;
+        public const uint TH32CS_SNAPMODULE = 0x00000008;
+        public const uint TH32CS_SNAPNOHEAPS = 0x40000000;
+        public const uint FILE_SHARE_READ = 0x00000001;
+        public const uint FILE_SHARE_WRITE = 0x00000002;
+        public const uint OPEN_EXISTING = 3;
+        public const uint IOCTL_NDIS_GET_ADAPTER_NAMES = 0x00170026;
+        public const uint IOCTL_NDISUIO_QUERY_OID_VALUE = 0x0012C804;
+        public const uint OID_802_11_RSSI = 0x0D010206;
+        public const int ERROR_SUCCESS = 0;
+        public const int ERROR_BUFFER_OVERFLOW = 111;
+        public const int ERROR_INSUFFICIENT_BUFFER = 122;
+
+        /// <summary>NDISUIO_QUERY_OID with the 4-byte value that OID_802_11_RSSI answers.</summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct NDISUIO_QUERY_OID
+        {
+            public uint oid;
+            [MarshalAs(UnmanagedType.LPWStr)]
+            public string strDeviceName;
+            public int nData;
+        }
+
+        [DllImport("toolhelp.dll", SetLastError = true)]
+        public static extern IntPtr CreateToolhelp32Snapshot(uint flags, uint processId);
+
+        [DllImport("toolhelp.dll")]
+        public static extern bool CloseToolhelp32Snapshot(IntPtr snapshot);
+
+        [DllImport("toolhelp.dll")]
+        public static extern bool Process32First(IntPtr snapshot, byte[] processEntry);
+
+        [DllImport("toolhelp.dll")]
+        public static extern bool Process32Next(IntPtr snapshot, byte[] processEntry);
+
+        [DllImport("toolhelp.dll", SetLastError = true)]
+        public static extern bool Module32First(IntPtr snapshot, byte[] moduleEntry);
+
+        [DllImport("toolhelp.dll")]
+        public static extern bool Module32Next(IntPtr snapshot, byte[] moduleEntry);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr CreateFile(string fileName, uint desiredAccess, uint shareMode, IntPtr securityAttributes, uint creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
+
+        [DllImport("coredll.dll")]
+        public static extern bool DeviceIoControl(IntPtr device, uint ioControlCode, IntPtr inBuffer, uint inBufferSize, byte[] outBuffer, uint outBufferSize, ref uint bytesReturned, IntPtr overlapped);
+
+        [DllImport("coredll.dll")]
+        public static extern bool DeviceIoControl(IntPtr device, uint ioControlCode, IntPtr inBuffer, uint inBufferSize, IntPtr outBuffer, uint outBufferSize, ref uint bytesReturned, IntPtr overlapped);
+
+        [DllImport("iphlpapi.dll")]
+        public static extern int GetIfTable(IntPtr ifTable, ref int size, bool order);
+
+        [DllImport("iphlpapi.dll")]
+        public static extern int GetAdaptersInfo(IntPtr adapterInfo, ref int size);
+    }
+
+    /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct MIB_IFROW
+    {
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+        public string wszName;
+        public uint dwIndex;
+        public uint dwType;
+        public uint dwMtu;
+        public uint dwSpeed;
+        public uint dwPhysAddrLen;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+        public byte[] bPhysAddr;
+        public uint dwAdminStatus;
+        public uint dwOperStatus;
+        public uint dwLastChange;
+        public uint dwInOctets;
+        public uint dwInUcastPkts;
+        public uint dwInNUcastPkts;
+        public uint dwInDiscards;
+        public uint dwInErrors;
+        public uint dwInUnknownProtos;
+        public uint dwOutOctets;
+        public uint dwOutUcastPkts;
+        public uint dwOutNUcastPkts;
+        public uint dwOutDiscards;
+        public uint dwOutErrors;
+        public uint dwOutQLen;
+        public uint dwDescrLen;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
+        public byte[] bDescr;
     }
 }
