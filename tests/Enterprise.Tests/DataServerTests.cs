@@ -414,7 +414,8 @@ namespace StampAddIn
         // 115's StorageConnector (the 1C add-in) on a database in data-server mode (settings Mode Server, the data
         // service's port): selecting it by id, the connector talks to the running data server over SOAP (its
         // ServerExchangeHelper through the Alnotor.Infrastructure client at GetDataServerAddress); a document 1C uploads
-        // is kept by the server and read back through it.
+        // is kept by the server and read back through it, and its attached file (SetDocumentAttachment) is fetched back
+        // by the read document's Attachments (GetDocumentAttachment); a name the server lacks gives null.
         [Fact]
         public void StorageConnectorInServerModeKeepsADocumentAndItsAttachmentOnTheDataServer()
         {

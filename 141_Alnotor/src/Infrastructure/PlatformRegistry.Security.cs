@@ -4,8 +4,9 @@ namespace Alnotor.Infrastructure
 
 	/// <summary>
 	/// The security keys of a database's services (written from their callers ImpersonateServiceUser,
-	/// AppInstancePrintServiceConfig and AppInstanceDataServiceConfig): under the DBSecurity key, one subkey per database and service, whose Usr and
-	/// Pwd values hold the account the service runs as, encrypted as ImpersonateServiceUser.EncryptCredit does.
+	/// AppInstancePrintServiceConfig and AppInstanceDataServiceConfig): under the DBSecurity key, one subkey per
+	/// database and service, whose Usr and Pwd values hold the account the service runs as, encrypted as
+	/// ImpersonateServiceUser.EncryptCredit does.
 	/// </summary>
 	public partial class PlatformRegistry
 	{
