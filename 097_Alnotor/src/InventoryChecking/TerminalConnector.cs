@@ -51,7 +51,7 @@ namespace Alnotor.InventoryChecking
 			}
 			catch (Exception e)
 			{
-				Warehouse.Log.Write("AddIn.Inv.TerminalConnector::UploadDocumentTable failed: Имя таблицы = " + docTable.Name, e);
+				Log.Write("AddIn.Inv.TerminalConnector::UploadDocumentTable failed: Имя таблицы = " + docTable.Name, e);
 				return false;
 			}
 			finally
