@@ -5,6 +5,7 @@ using Alnotor.DataCollection;
 using System.IO;
 using System.Reflection;
 using System.ComponentModel;
+using Alnotor.Intellisense;
 
 namespace Alnotor.Warehouse.Design
 {

@@ -6,7 +6,7 @@ namespace Alnotor.Warehouse.Design
 	/// The designer's property grid (EditorMainForm.MainPropertyGrid). Written from its callers; so far what
 	/// they call.
 	/// </summary>
-	internal class EnvPropertyGrid : PropertyGrid
+	public class EnvPropertyGrid : PropertyGrid
 	{
 	}
 }

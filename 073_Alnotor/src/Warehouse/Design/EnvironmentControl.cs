@@ -17,6 +17,7 @@ using DevExpress.XtraTreeList.ViewInfo;
 
 using Alnotor;
 using Alnotor.Warehouse;
+using Alnotor.Connectivity;
 using Alnotor.Warehouse.Com.Design;
 using Alnotor.Warehouse.Com.Design.Forms;
 using Alnotor.Warehouse.Com.Design.EnvironmentTree;

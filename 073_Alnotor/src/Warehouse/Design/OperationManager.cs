@@ -1,0 +1,32 @@
+namespace Alnotor.Warehouse.Design
+{
+	/// <summary>
+	/// The manager of an operation's node in the configuration tree. Written from its callers; so far the
+	/// members they call.
+	/// </summary>
+	public class OperationManager : ActivityManager
+	{
+		private readonly string loadedName;
+
+		public OperationManager(Operation operation, DocumentTypesHost host)
+			: base(operation, host)
+		{
+			loadedName = operation.Name;
+		}
+
+		public Operation Operation
+		{
+			get { return (Operation)Object; }
+		}
+
+		public override string GetDisplayText()
+		{
+			return Operation.Name;
+		}
+
+		public override bool IsNameChanged
+		{
+			get { return Operation.Name != loadedName; }
+		}
+	}
+}
