@@ -1,4 +1,6 @@
+using System;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace Alnotor.Warehouse.Design
 {
@@ -19,6 +21,36 @@ namespace Alnotor.Warehouse.Design
 		public TreeList TreeList
 		{
 			get { return treeList; }
+		}
+
+		private IObjectManager[] selectedManagers = new IObjectManager[0];
+
+		public event EventHandler SelectedManagersChanged;
+
+		/// <summary>The managers of the selected nodes; setting them tells the host's listeners.</summary>
+		public IObjectManager[] SelectedManagers
+		{
+			get { return selectedManagers; }
+			set
+			{
+				selectedManagers = value;
+				OnSelectedManagersChanged();
+			}
+		}
+
+		protected virtual void OnSelectedManagersChanged()
+		{
+			if (SelectedManagersChanged != null)
+				SelectedManagersChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>A node just added becomes the focused and only selected one.</summary>
+		public virtual void SelectNewNode(TreeListNode newNode)
+		{
+			treeList.Selection.Clear();
+			treeList.Selection.Add(newNode);
+			treeList.FocusedNode = newNode;
+			SelectedManagers = new IObjectManager[] { newNode.Tag as IObjectManager };
 		}
 	}
 }
