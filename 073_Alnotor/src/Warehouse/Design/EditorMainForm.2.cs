@@ -446,9 +446,9 @@ namespace Alnotor.Warehouse.Design
             return new DiagnosticsForm(fileName);
         }
 
-        internal CompactForms.Forms.StringEditorForm GetLabelForm(LabelManager labelManager)
+        internal StringEditorForm GetLabelForm(LabelManager labelManager)
         {
-            foreach (CompactForms.Forms.StringEditorForm f in this.MdiChildren.OfType<CompactForms.Forms.StringEditorForm>())
+            foreach (StringEditorForm f in this.MdiChildren.OfType<StringEditorForm>())
             {
                 if (f.LabelManager == labelManager)
                 {
