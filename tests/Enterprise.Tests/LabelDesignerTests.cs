@@ -55,6 +55,41 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// A text label (DevXLabelGlyph over its report label) draws its background, its text in black and its
+        /// border inside its box, and keeps its font through the fitting; a bound object not found blanks its text.
+        /// </summary>
+        [Fact]
+        public void TextLabelDrawsItsTextAndBlanksWhenNotFound()
+        {
+            var label = new Alnotor.GlyphDesigner.LabelDesign.DevXLabelGlyph { Version = 1, Size = new System.Drawing.Size(120, 40) };
+            label.FitText = Alnotor.GlyphDesigner.LabelDesign.FitText.OnlyDecrease;
+            label.Label.Text = "WWWW WWWW WWWW WWWW";
+            label.Label.BackColor = System.Drawing.Color.White;
+            label.Label.Borders = DevExpress.XtraPrinting.BorderSide.All;
+            var font = label.Label.Font;
+            using (var bitmap = new System.Drawing.Bitmap(200, 100))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                label.ReceivePaint(new Special.Gui.RenderingPaintEventArgs(
+                    new Special.Drawing.Surface(graphics), Special.Drawing.Rectangle.Infinite));
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), bitmap.GetPixel(100, 38).ToArgb());
+                Assert.Equal(System.Drawing.Color.Black.ToArgb(), bitmap.GetPixel(60, 0).ToArgb());
+                Assert.Equal(0, bitmap.GetPixel(150, 50).ToArgb());
+                bool dark = false;
+                for (int x = 2; x < 118; x++)
+                    for (int y = 2; y < 38; y++)
+                        dark |= bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+                Assert.True(dark);
+            }
+            Assert.Equal(font, label.Label.Font);
+
+            DataBinder.BindData(label, "Label.Text", "7");
+            Assert.Equal("7", label.Label.Text);
+            label.NotFoundObject = new NotFoundObject("Code");
+            Assert.Equal("", label.Label.Text);
+        }
+
         public struct GlyphSize
         {
             public int Width { get; set; }

@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
 using Alnotor.GlyphDesigner;
 using System.Linq;
+using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Special.Design;
 using Special.Gui;
