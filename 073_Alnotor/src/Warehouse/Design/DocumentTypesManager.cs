@@ -1,4 +1,5 @@
 using System;
+using MultiLang;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;

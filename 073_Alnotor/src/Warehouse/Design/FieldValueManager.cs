@@ -1,4 +1,5 @@
 using System;
+using MultiLang;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Alnotor.Warehouse;

@@ -74,15 +74,15 @@ namespace Alnotor.Warehouse.Design
         private UserCollection changedUsers = new UserCollection();
 
         private bool autoLoad = true;
-        string captionMessage = Alnotor.MultiLang.TR.Translate("BLIWTQ-1779", "ZalvaVik - Control Panel");
+        string captionMessage = MultiLang.TR.Translate("BLIWTQ-1779", "ZalvaVik - Control Panel");
 
         private UsersForm()
 		{
             // The aliases are filled before InitializeComponent so they exist before any grid
             // display text is requested.
-            roleToAlias[RoleUserGroup.Mobile] = Alnotor.MultiLang.TR.Translate("BLIyzg-1884", "Mobile user");
-            roleToAlias[RoleUserGroup.TransmitControl] = Alnotor.MultiLang.TR.Translate("BLIyzQ-1883", "External connection");
-            roleToAlias[RoleUserGroup.Administration] = Alnotor.MultiLang.TR.Translate("BLIyyw-1882", "Administrator");
+            roleToAlias[RoleUserGroup.Mobile] = MultiLang.TR.Translate("BLIyzg-1884", "Mobile user");
+            roleToAlias[RoleUserGroup.TransmitControl] = MultiLang.TR.Translate("BLIyzQ-1883", "External connection");
+            roleToAlias[RoleUserGroup.Administration] = MultiLang.TR.Translate("BLIyyw-1882", "Administrator");
             InitializeComponent();
 
 			// @@ form icon
@@ -124,7 +124,7 @@ namespace Alnotor.Warehouse.Design
 
         private void SetWindowText()
         {
-            string text = Alnotor.MultiLang.TR.Translate("BLJSgQ-2165", "List of users");
+            string text = MultiLang.TR.Translate("BLJSgQ-2165", "List of users");
             if (changed)
             {
                 text += " *";
@@ -276,15 +276,15 @@ namespace Alnotor.Warehouse.Design
             this.fieldValueColumn});
             this.fieldsGridView.GridControl = this.gridControl;
             this.fieldsGridView.Name = "fieldsGridView";
-            this.fieldsGridView.NewItemRowText = Alnotor.MultiLang.TR.Translate("BLIKeQ-1558", "field");
+            this.fieldsGridView.NewItemRowText = MultiLang.TR.Translate("BLIKeQ-1558", "field");
             this.fieldsGridView.OptionsMenu.EnableColumnMenu = false;
             this.fieldsGridView.OptionsMenu.EnableFooterMenu = false;
             this.fieldsGridView.OptionsView.ShowGroupPanel = false;
-            this.fieldsGridView.ViewCaption = Alnotor.MultiLang.TR.Translate("BLIKeQ-1559", "Fields");
+            this.fieldsGridView.ViewCaption = MultiLang.TR.Translate("BLIKeQ-1559", "Fields");
             // 
             // fieldNameColumn
             // 
-            this.fieldNameColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKeQ-1560", "Field");
+            this.fieldNameColumn.Caption = MultiLang.TR.Translate("BLIKeQ-1560", "Field");
             this.fieldNameColumn.FieldName = "FieldName";
             this.fieldNameColumn.Name = "fieldNameColumn";
             this.fieldNameColumn.OptionsFilter.AllowAutoFilter = false;
@@ -294,7 +294,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // fieldValueColumn
             // 
-            this.fieldValueColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKbQ-1420", "Value");
+            this.fieldValueColumn.Caption = MultiLang.TR.Translate("BLIKbQ-1420", "Value");
             this.fieldValueColumn.FieldName = "Value";
             this.fieldValueColumn.Name = "fieldValueColumn";
             this.fieldValueColumn.OptionsFilter.AllowAutoFilter = false;
@@ -305,8 +305,8 @@ namespace Alnotor.Warehouse.Design
             // warehousesGridView
             // 
             this.warehousesGridView.Name = "warehousesGridView";
-            this.warehousesGridView.ViewCaption = Alnotor.MultiLang.TR.Translate("BLIKew-1576", "Warehouses");
-            this.warehousesGridView.NewItemRowText = Alnotor.MultiLang.TR.Translate("BLIKfg-1698", "warehouse");
+            this.warehousesGridView.ViewCaption = MultiLang.TR.Translate("BLIKew-1576", "Warehouses");
+            this.warehousesGridView.NewItemRowText = MultiLang.TR.Translate("BLIKfg-1698", "warehouse");
             this.warehousesGridView.GridControl = this.gridControl;
             this.warehousesGridView.OptionsMenu.EnableColumnMenu = false;
             this.warehousesGridView.OptionsMenu.EnableFooterMenu = false;
@@ -316,7 +316,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // warehauseName
             // 
-            this.warehauseName.Caption = Alnotor.MultiLang.TR.Translate("BLIKeA-1550", "Warehouse");
+            this.warehauseName.Caption = MultiLang.TR.Translate("BLIKeA-1550", "Warehouse");
             this.warehauseName.FieldName = "Name";
             this.warehauseName.Name = "colColumn";
             this.warehauseName.OptionsFilter.AllowAutoFilter = false;
@@ -336,7 +336,7 @@ namespace Alnotor.Warehouse.Design
 			this.usersView.Name = "usersView";
             this.usersView.OptionsNavigation.AutoFocusNewRow = true;
             this.usersView.OptionsView.ShowGroupPanel = false;
-            this.usersView.ViewCaption = Alnotor.MultiLang.TR.Translate("BLIKfw-1712", "user");
+            this.usersView.ViewCaption = MultiLang.TR.Translate("BLIKfw-1712", "user");
             this.usersView.CustomColumnDisplayText += new DevExpress.XtraGrid.Views.Base.CustomColumnDisplayTextEventHandler(this.usersView_CustomColumnDisplayText);
             this.usersView.OptionsDetail.AllowExpandEmptyDetails = true;
             this.usersView.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.UsersView_KeyPress);
@@ -346,7 +346,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // idColumn
             // 
-            this.idColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKfg-1700", "Id");
+            this.idColumn.Caption = MultiLang.TR.Translate("BLIKfg-1700", "Id");
             this.idColumn.FieldName = "Id";
             this.idColumn.Name = "idColumn";
             this.idColumn.OptionsFilter.AllowAutoFilter = false;
@@ -357,7 +357,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // nameColumn
             // 
-            this.nameColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKXw-672", "Name");
+            this.nameColumn.Caption = MultiLang.TR.Translate("BLIKXw-672", "Name");
             this.nameColumn.FieldName = "Name";
             this.nameColumn.Name = "nameColumn";
             this.nameColumn.OptionsFilter.AllowAutoFilter = false;
@@ -367,7 +367,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // descriptionColumn
             // 
-            this.descriptionColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKXw-907", "Description");
+            this.descriptionColumn.Caption = MultiLang.TR.Translate("BLIKXw-907", "Description");
             this.descriptionColumn.FieldName = "Description";
             this.descriptionColumn.Name = "descriptionColumn";
             this.descriptionColumn.OptionsFilter.AllowAutoFilter = false;
@@ -378,7 +378,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // barcodeColumn
             // 
-            this.barcodeColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKfw-1715", "Group");
+            this.barcodeColumn.Caption = MultiLang.TR.Translate("BLIKfw-1715", "Group");
             this.barcodeColumn.FieldName = "GroupName";
             this.barcodeColumn.Name = "barcodeColumn";
             this.barcodeColumn.OptionsFilter.AllowAutoFilter = false;
@@ -388,7 +388,7 @@ namespace Alnotor.Warehouse.Design
             // 
             // groupRoleColumn
             // 
-            this.groupRoleColumn.Caption = Alnotor.MultiLang.TR.Translate("BLIKfg-1701", "Role");
+            this.groupRoleColumn.Caption = MultiLang.TR.Translate("BLIKfg-1701", "Role");
             this.groupRoleColumn.Name = "groupRoleColumn";
             this.groupRoleColumn.OptionsFilter.AllowAutoFilter = false;
             this.groupRoleColumn.OptionsFilter.AllowFilter = false;
@@ -403,7 +403,7 @@ namespace Alnotor.Warehouse.Design
             this.cancelButton.Name = "cancelButton";
             this.cancelButton.Size = new System.Drawing.Size(80, 24);
             this.cancelButton.TabIndex = 1;
-            this.cancelButton.Text = Alnotor.MultiLang.TR.Translate("BLIKZA-1349", "Cancel");
+            this.cancelButton.Text = MultiLang.TR.Translate("BLIKZA-1349", "Cancel");
             // 
             // okButton
             // 
@@ -452,9 +452,9 @@ namespace Alnotor.Warehouse.Design
             // 
             // saveButtonItem
             // 
-            this.saveButtonItem.Caption = Alnotor.MultiLang.TR.Translate("BLIKaw-1399", "Save");
+            this.saveButtonItem.Caption = MultiLang.TR.Translate("BLIKaw-1399", "Save");
             this.saveButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("saveButtonItem.Glyph")));
-            this.saveButtonItem.Hint = Alnotor.MultiLang.TR.Translate("BLIKaw-1399", "Save");
+            this.saveButtonItem.Hint = MultiLang.TR.Translate("BLIKaw-1399", "Save");
             this.saveButtonItem.Id = 2;
             this.saveButtonItem.Name = "saveButtonItem";
             this.saveButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.saveButtonItem_ItemClick);
@@ -462,9 +462,9 @@ namespace Alnotor.Warehouse.Design
             // 
             // refreshButtonItem
             // 
-            this.refreshButtonItem.Caption = Alnotor.MultiLang.TR.Translate("BLIKaA-1384", "Update");
+            this.refreshButtonItem.Caption = MultiLang.TR.Translate("BLIKaA-1384", "Update");
             this.refreshButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("refreshButtonItem.Glyph")));
-            this.refreshButtonItem.Hint = Alnotor.MultiLang.TR.Translate("BLIKaA-1384", "Update");
+            this.refreshButtonItem.Hint = MultiLang.TR.Translate("BLIKaA-1384", "Update");
             this.refreshButtonItem.Id = 3;
             this.refreshButtonItem.Name = "refreshButtonItem";
             this.refreshButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.refreshButtonItem_ItemClick);
@@ -472,10 +472,10 @@ namespace Alnotor.Warehouse.Design
             // addButtonItem
             // 
             this.addButtonItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Default;
-            this.addButtonItem.Caption = Alnotor.MultiLang.TR.Translate("BLIKZg-1367", "Add");
+            this.addButtonItem.Caption = MultiLang.TR.Translate("BLIKZg-1367", "Add");
             this.addButtonItem.DropDownControl = this.addPopupMenu;
             this.addButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("addButtonItem.Glyph")));
-            this.addButtonItem.Hint = Alnotor.MultiLang.TR.Translate("BLIKZg-1367", "Add");
+            this.addButtonItem.Hint = MultiLang.TR.Translate("BLIKZg-1367", "Add");
             this.addButtonItem.Id = 0;
             this.addButtonItem.Name = "addButtonItem";
             this.addButtonItem.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
@@ -485,9 +485,9 @@ namespace Alnotor.Warehouse.Design
             // 
             // removeButtonItem
             // 
-            this.removeButtonItem.Caption = Alnotor.MultiLang.TR.Translate("BLIKZg-1368", "Remove");
+            this.removeButtonItem.Caption = MultiLang.TR.Translate("BLIKZg-1368", "Remove");
             this.removeButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("removeButtonItem.Glyph")));
-            this.removeButtonItem.Hint = Alnotor.MultiLang.TR.Translate("BLIKZg-1368", "Remove");
+            this.removeButtonItem.Hint = MultiLang.TR.Translate("BLIKZg-1368", "Remove");
             this.removeButtonItem.Id = 1;
             this.removeButtonItem.Name = "removeButtonItem";
             this.removeButtonItem.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
@@ -495,9 +495,9 @@ namespace Alnotor.Warehouse.Design
             // 
             // removeAllButtonItem
             // 
-            this.removeAllButtonItem.Caption = Alnotor.MultiLang.TR.Translate("BLIKfw-1717", "Clear the list of users");
+            this.removeAllButtonItem.Caption = MultiLang.TR.Translate("BLIKfw-1717", "Clear the list of users");
             this.removeAllButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("removeButtonItem.Glyph")));
-            this.removeAllButtonItem.Hint = Alnotor.MultiLang.TR.Translate("BLIKfw-1716", "Clear the current list of users");
+            this.removeAllButtonItem.Hint = MultiLang.TR.Translate("BLIKfw-1716", "Clear the current list of users");
             this.removeAllButtonItem.Id = 2;
             this.removeAllButtonItem.Name = "removeAllButtonItem";
             this.removeAllButtonItem.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
@@ -553,7 +553,7 @@ namespace Alnotor.Warehouse.Design
             this.Controls.Add(this.barDockControl1);
             this.Name = "UsersForm";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
-            this.Text = Alnotor.MultiLang.TR.Translate("BLIKXw-943", "User");
+            this.Text = MultiLang.TR.Translate("BLIKXw-943", "User");
             ((System.ComponentModel.ISupportInitialize)(this.gridControl)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.fieldsGridView)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.warehousesGridView)).EndInit();
@@ -1396,8 +1396,8 @@ namespace Alnotor.Warehouse.Design
                 // The offending users are bound and the search text is set so the list reads as
                 // filtered. The message tells the user how to return to the full list.
                 SetUsers(wslUsers);
-                searchPanel.SetSearchText(Alnotor.MultiLang.TR.Translate("BLJSTw-2158", "empty warehouses"));
-                string st = Alnotor.MultiLang.TR.Translate("BLJSVg-2159", "Lock up warehouses for users\r\nTo get a complete list of users\r\n, clear the search bar and press ENTER!");
+                searchPanel.SetSearchText(MultiLang.TR.Translate("BLJSTw-2158", "empty warehouses"));
+                string st = MultiLang.TR.Translate("BLJSVg-2159", "Lock up warehouses for users\r\nTo get a complete list of users\r\n, clear the search bar and press ENTER!");
                 MessageBox.Show(st);
                 return false;
             }

@@ -232,7 +232,7 @@ namespace Alnotor.Warehouse.Design
         {
             this.buttonBlock = buttonBlock; 
             Direction = buttonBlock.Direction; 
-            Alias = Alnotor.MultiLang.TR.Translate("BLI3UQ-1975", "button");
+            Alias = MultiLang.TR.Translate("BLI3UQ-1975", "button");
         }
 
         public override void SetNewTarget(string targetName)
