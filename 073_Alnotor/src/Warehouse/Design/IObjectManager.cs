@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using DevExpress.XtraTreeList;
 
 namespace Alnotor.Warehouse.Design
