@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
@@ -21,6 +23,98 @@ namespace Alnotor.Warehouse.Design
 		public TreeList TreeList
 		{
 			get { return treeList; }
+		}
+
+		private readonly Dictionary<object, IObjectManager> objectManagers = new Dictionary<object, IObjectManager>(new ReferenceComparer());
+		private readonly Dictionary<object, TreeListNode> views = new Dictionary<object, TreeListNode>(new ReferenceComparer());
+
+		/// <summary>The node shows the manager, which stands for its object (the node's Tag is the manager).</summary>
+		public void Associate(IObjectManager manager, TreeListNode node)
+		{
+			node.Tag = manager;
+			views[manager] = node;
+			if (manager.Object != null)
+				objectManagers[manager.Object] = manager;
+		}
+
+		public void Deassociate(IObjectManager manager)
+		{
+			views.Remove(manager);
+			if (manager.Object != null && GetManager(manager.Object) == manager)
+				objectManagers.Remove(manager.Object);
+		}
+
+		public IObjectManager GetManager(TreeListNode node)
+		{
+			return node == null ? null : node.Tag as IObjectManager;
+		}
+
+		/// <summary>The manager of an object the tree shows (or of a node, or the manager itself).</summary>
+		public IObjectManager GetManager(object obj)
+		{
+			if (obj is TreeListNode)
+				return GetManager((TreeListNode)obj);
+			IObjectManager manager;
+			if (obj != null && objectManagers.TryGetValue(obj, out manager))
+				return manager;
+			return obj as IObjectManager;
+		}
+
+		/// <summary>The node that shows a manager, or the manager of an object; null when the tree does not show it.</summary>
+		public TreeListNode GetView(object managerOrObject)
+		{
+			TreeListNode node;
+			if (managerOrObject == null)
+				return null;
+			if (views.TryGetValue(managerOrObject, out node))
+				return node;
+			IObjectManager manager = GetManager(managerOrObject);
+			return manager != null && views.TryGetValue(manager, out node) ? node : null;
+		}
+
+		/// <summary>A node for the manager under the parent node (null: at the root), showing its display text.</summary>
+		public TreeListNode AddNode(IObjectManager manager, TreeListNode parentNode)
+		{
+			TreeListNode node = treeList.AppendNode(new object[] { manager.GetDisplayText() }, parentNode);
+			Associate(manager, node);
+			return node;
+		}
+
+		/// <summary>The node leaves the tree with its children; their managers are no longer associated.</summary>
+		public void RemoveNode(TreeListNode node)
+		{
+			if (node == null)
+				return;
+			foreach (TreeListNode child in new List<TreeListNode>(EnumerateNodes(node.Nodes)))
+				RemoveNode(child);
+			IObjectManager manager = GetManager(node);
+			if (manager != null)
+				Deassociate(manager);
+			treeList.DeleteNode(node);
+		}
+
+		public void RemoveNode(IObjectManager manager)
+		{
+			RemoveNode(GetView(manager));
+		}
+
+		private static IEnumerable<TreeListNode> EnumerateNodes(TreeListNodes nodes)
+		{
+			foreach (TreeListNode node in nodes)
+				yield return node;
+		}
+
+		private class ReferenceComparer : IEqualityComparer<object>
+		{
+			bool IEqualityComparer<object>.Equals(object x, object y)
+			{
+				return ReferenceEquals(x, y);
+			}
+
+			public int GetHashCode(object obj)
+			{
+				return RuntimeHelpers.GetHashCode(obj);
+			}
 		}
 
 		private IObjectManager[] selectedManagers = new IObjectManager[0];
