@@ -117,6 +117,39 @@ namespace Alnotor.Warehouse.Design
 			}
 		}
 
+		private int suppressNotifyChanged;
+
+		/// <summary>Something in the tree changed (the main window marks the configuration modified).</summary>
+		public event EventHandler Changed;
+
+		/// <summary>The manager (or the manager of the object) is marked changed and the host's listeners are told.</summary>
+		public void NotifyChanged(object managerOrObject)
+		{
+			if (suppressNotifyChanged > 0)
+				return;
+			IObjectManager manager = GetManager(managerOrObject);
+			if (manager != null)
+				manager.OnChanged();
+			OnChanged();
+		}
+
+		protected virtual void OnChanged()
+		{
+			if (Changed != null)
+				Changed(this, EventArgs.Empty);
+		}
+
+		/// <summary>While suppressed (a removal in progress), NotifyChanged does nothing.</summary>
+		public void SuppressNotifyChanged()
+		{
+			suppressNotifyChanged++;
+		}
+
+		public void ResumeNotifyChanged()
+		{
+			suppressNotifyChanged--;
+		}
+
 		private IObjectManager[] selectedManagers = new IObjectManager[0];
 
 		public event EventHandler SelectedManagersChanged;

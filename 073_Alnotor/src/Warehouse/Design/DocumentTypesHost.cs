@@ -18,5 +18,12 @@ namespace Alnotor.Warehouse.Design
 		{
 			get { return environmentHost; }
 		}
+
+		/// <summary>A change to a document type or an operation is a change to the configuration.</summary>
+		protected override void OnChanged()
+		{
+			base.OnChanged();
+			environmentHost.NotifyChanged(null);
+		}
 	}
 }

@@ -11,10 +11,30 @@ namespace Alnotor.Warehouse.Design
 	{
 		private Alnotor.Warehouse.Environment environment;
 
+		private readonly DocumentTypesHost documentTypesHost;
+
 		public EnvironmentHost(TreeList treeList)
 			: base(treeList)
 		{
+			documentTypesHost = new DocumentTypesHost(this);
 		}
+
+		/// <summary>The host of the document types, operations and their algorithms in this tree.</summary>
+		public DocumentTypesHost DocumentTypesHost
+		{
+			get { return documentTypesHost; }
+		}
+
+		/// <summary>The database the configuration comes from (SetStorageConnector).</summary>
+		public StorageConnector Connector { get; private set; }
+
+		public void SetStorageConnector(StorageConnector connector)
+		{
+			Connector = connector;
+		}
+
+		/// <summary>The designer works on a server's database (EnvironmentControl sets it).</summary>
+		public bool ConnectedToServer { get; set; }
 
 		public Alnotor.Warehouse.Environment Environment
 		{

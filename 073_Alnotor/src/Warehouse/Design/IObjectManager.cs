@@ -22,6 +22,8 @@ namespace Alnotor.Warehouse.Design
         Type[] SupportedChildTypes { get; }
         string GetDisplayText();
         void UpdateView();
+        /// <summary>Marks the manager changed and tells its listeners.</summary>
+        bool OnChanged();
         bool Save(bool upload);
         void OnChildManagerAdded(IObjectManager om);
         void OnChildManagerRemoved(IObjectManager om);
