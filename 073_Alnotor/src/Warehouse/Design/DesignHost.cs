@@ -117,6 +117,42 @@ namespace Alnotor.Warehouse.Design
 			}
 		}
 
+		/// <summary>
+		/// No other object shown by the nodes has the name in that property (compared ignoring case); obj itself
+		/// does not count.
+		/// </summary>
+		public bool IsUniqueName(object obj, string name, string propertyName, TreeListNodes nodes)
+		{
+			foreach (TreeListNode node in nodes)
+			{
+				IObjectManager manager = GetManager(node);
+				object other = manager == null ? null : manager.Object;
+				if (other == null || ReferenceEquals(other, obj))
+					continue;
+				System.Reflection.PropertyInfo property = other.GetType().GetProperty(propertyName);
+				if (property != null && string.Equals(Convert.ToString(property.GetValue(other, null)), name, StringComparison.CurrentCultureIgnoreCase))
+					return false;
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The prefix and a number, unique among the nodes' objects in that property; counting starts after the
+		/// number of nodes (three nodes: "Cell4" first).
+		/// </summary>
+		public string FindNewName(string prefix, string propertyName, TreeListNodes nodes)
+		{
+			int i = nodes.Count;
+			string name;
+			do
+			{
+				i++;
+				name = prefix + i;
+			}
+			while (!IsUniqueName(null, name, propertyName, nodes));
+			return name;
+		}
+
 		private int suppressNotifyChanged;
 
 		/// <summary>Something in the tree changed (the main window marks the configuration modified).</summary>
