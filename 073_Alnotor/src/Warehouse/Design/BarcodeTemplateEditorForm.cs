@@ -22,6 +22,8 @@ using DorriZa.SyntaxHighlightingTextBox;
 
 namespace Alnotor.Warehouse.Design
 {
+	using Label = System.Windows.Forms.Label;
+
 	internal class BarcodeTemplateEditorForm : Form
 	{
 		private Label label1;

@@ -10,6 +10,8 @@ using Alnotor.Warehouse;
 
 namespace Alnotor.Warehouse.Design
 {
+	using Label = System.Windows.Forms.Label;
+
     /// <summary>
     /// Method call verification form for the SQL Server connector
     /// </summary>

@@ -11,6 +11,8 @@ using MultiLang;
 
 namespace Alnotor.Warehouse.Design
 {
+	using Label = System.Windows.Forms.Label;
+
 	/// <summary>
 	/// Summary description for TerminalForm.
 	/// </summary>

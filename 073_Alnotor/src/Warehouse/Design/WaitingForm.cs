@@ -8,7 +8,7 @@ namespace Alnotor.Warehouse.Design
 	/// </summary>
 	internal class WaitingForm : Form
 	{
-		private readonly Label label = new Label();
+		private readonly System.Windows.Forms.Label label = new System.Windows.Forms.Label();
 
 		public WaitingForm()
 		{
