@@ -93,6 +93,15 @@ namespace Alnotor.Warehouse.Design
 			treeList.DeleteNode(node);
 		}
 
+		/// <summary>The node of a manager (or of an object's manager) shows its display text again.</summary>
+		public void UpdateView(object managerOrObject)
+		{
+			TreeListNode node = GetView(managerOrObject);
+			IObjectManager manager = GetManager(node);
+			if (manager != null)
+				node.SetValue(0, manager.GetDisplayText());
+		}
+
 		public void RemoveNode(IObjectManager manager)
 		{
 			RemoveNode(GetView(manager));
