@@ -5,12 +5,12 @@ namespace Alnotor.Warehouse.Design
 {
     using Alnotor.Warehouse;
 
-    internal class ActionReferenceNames
+    internal static class ActionReferenceNames
     {
         /// <summary>
         /// Case-insensitive match of the two undo aliases.
         /// </summary>
-        public static bool IsUndoName(string name)
+        public static bool IsUndoName(this string name)
         {
             if (String.Compare(name, "cancel", true) == 0 || String.Compare(name, "undo", true) == 0)
                 return true;
@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse.Design
         /// <summary>
         /// Case-insensitive match of the three back aliases; endsub is not among PredefActionNames.
         /// </summary>
-        public static bool IsBackName(string name)
+        public static bool IsBackName(this string name)
         {
             if (String.Compare(name, "finishproc", true) == 0 || String.Compare(name, "back", true) == 0 || String.Compare(name, "endsub", true) == 0)
                 return true;
