@@ -162,6 +162,14 @@ namespace Alnotor.Warehouse.Design
 			return name;
 		}
 
+		private static readonly Clipboard copyBuffer = new Clipboard();
+
+		/// <summary>The designer's copy buffer, one for every host (it goes over the system clipboard).</summary>
+		public Clipboard CopyBuffer
+		{
+			get { return copyBuffer; }
+		}
+
 		private int suppressNotifyChanged;
 
 		/// <summary>Something in the tree changed (the main window marks the configuration modified).</summary>
