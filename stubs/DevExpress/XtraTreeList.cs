@@ -360,7 +360,7 @@ namespace DevExpress.XtraTreeList
 			if (FocusedNodeChanged != null) FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(old, node));
 		}
 
-		internal void OnSelectionChanged() { if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty); }
+		protected internal virtual void OnSelectionChanged() { if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty); }
 
 		internal int NextId() { return lastId++; }
 
