@@ -4,7 +4,7 @@ namespace Alnotor.Warehouse.Design
 	/// The host of the document types, operations and their algorithms in the configuration tree of an
 	/// EnvironmentHost (DcmtObjectManager's host). Written from its callers; so far the members they call.
 	/// </summary>
-	public class DocumentTypesHost : DesignHost
+	public partial class DocumentTypesHost : DesignHost
 	{
 		private EnvironmentHost environmentHost;
 

@@ -7,7 +7,7 @@ namespace Alnotor.Warehouse.Design
 	/// (Environment) it edits. Written from its callers; so far the members the built files call (Clipboard
 	/// checks the configuration a copy came from against Environment.Id unless AdvancedEditMode is on).
 	/// </summary>
-	public class EnvironmentHost : DesignHost
+	public partial class EnvironmentHost : DesignHost
 	{
 		private Alnotor.Warehouse.Environment environment;
 
