@@ -13,6 +13,9 @@ namespace Alnotor.Warehouse.Design
 			get { return instance; }
 		}
 
+		/// <summary>A handheld is being debugged (Connect sets it, Disconnect clears it).</summary>
+		public bool Connected { get; private set; }
+
 		/// <summary>What Evaluate computes; the values are the handheld debugger's.</summary>
 		public enum EvaluateType
 		{

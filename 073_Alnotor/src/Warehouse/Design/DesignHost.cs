@@ -218,6 +218,24 @@ namespace Alnotor.Warehouse.Design
 			}
 		}
 
+		/// <summary>The object of the first selected node (null when nothing is selected).</summary>
+		public object SelectedObject
+		{
+			get { return selectedManagers.Length > 0 && selectedManagers[0] != null ? selectedManagers[0].Object : null; }
+		}
+
+		/// <summary>The objects of the selected nodes.</summary>
+		public object[] SelectedObjects
+		{
+			get
+			{
+				object[] objects = new object[selectedManagers.Length];
+				for (int i = 0; i < objects.Length; i++)
+					objects[i] = selectedManagers[i] == null ? null : selectedManagers[i].Object;
+				return objects;
+			}
+		}
+
 		protected virtual void OnSelectedManagersChanged()
 		{
 			if (SelectedManagersChanged != null)

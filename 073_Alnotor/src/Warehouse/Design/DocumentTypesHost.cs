@@ -19,6 +19,22 @@ namespace Alnotor.Warehouse.Design
 			get { return environmentHost; }
 		}
 
+		/// <summary>The configuration's document types, operations and test operations (null without a configuration).</summary>
+		public DocumentTypeCollection DocumentTypes
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.DocumentTypes; }
+		}
+
+		public OperationCollection Operations
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.Operations; }
+		}
+
+		public OperationCollection TestOperations
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.TestOperations; }
+		}
+
 		/// <summary>A change to a document type or an operation is a change to the configuration.</summary>
 		protected override void OnChanged()
 		{
