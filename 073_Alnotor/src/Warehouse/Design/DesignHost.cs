@@ -102,6 +102,12 @@ namespace Alnotor.Warehouse.Design
 				node.SetValue(0, manager.GetDisplayText());
 		}
 
+		/// <summary>A warning balloon at the node (a name refused, ...).</summary>
+		public void ShowBallon(TreeListNode node, string text)
+		{
+			TreeListUtil.ShowBallon(node, text);
+		}
+
 		public void RemoveNode(IObjectManager manager)
 		{
 			RemoveNode(GetView(manager));
