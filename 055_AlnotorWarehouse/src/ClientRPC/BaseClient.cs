@@ -64,6 +64,16 @@ namespace ClientRPC
             return success;
         }
 
+        /// <summary>
+        /// The arguments packed as a call writes them (WorkWhithVariant's array), for the panel's SendMessage.
+        /// </summary>
+        public static byte[] GetArgsData(object[] args)
+        {
+            var writer = new BinaryWriter(new MemoryStream());
+            WorkWhithVariant.WriteArray(args ?? new object[0], writer);
+            return ((MemoryStream)writer.BaseStream).ToArray();
+        }
+
         public static Task<bool> TryInvokeMemberAsync(int typeCall, string name, object[] args, TCPClientConnector connector)
         {
             return Task.Run(() =>

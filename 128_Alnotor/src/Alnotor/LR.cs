@@ -2,13 +2,36 @@ namespace Alnotor
 {
     /// <summary>
     /// Localizer of interface text. No translation tables ship with this assembly, so a phrase is
-    /// returned as given.
+    /// returned as given, unless a language table was loaded (LoadLanguageIfNeeded).
     /// </summary>
     public class LR
     {
+        static System.Collections.Generic.Dictionary<string, string> table;
+
         public static string Get(string template)
         {
-            return template;
+            string text;
+            return table != null && template != null && table.TryGetValue(template, out text) ? text : template;
+        }
+
+        /// <summary>
+        /// Loads the table of the current UI language from the folder, if one is there: lang.&lt;two letters&gt;.txt,
+        /// a line a phrase, the phrase and its translation parted by a tab (the format is in no part: chosen).
+        /// Else the built-in texts stay.
+        /// </summary>
+        public static void LoadLanguageIfNeeded(string folder)
+        {
+            string file = System.IO.Path.Combine(folder, "lang." + System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName + ".txt");
+            if (!System.IO.File.Exists(file))
+                return;
+            var loaded = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (string line in System.IO.File.ReadAllLines(file, System.Text.Encoding.UTF8))
+            {
+                int tab = line.IndexOf('\t');
+                if (tab > 0)
+                    loaded[line.Substring(0, tab)] = line.Substring(tab + 1);
+            }
+            table = loaded;
         }
 
         /// <summary>

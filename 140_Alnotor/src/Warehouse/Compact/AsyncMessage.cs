@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Alnotor.Warehouse.Compact.ClientRPC;
-using Alnotor.Warehouse.Compact.ServerRPC;
+using ClientRPC;
+using ServerRPC;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -65,6 +65,61 @@ namespace Alnotor.Warehouse.Compact
 					args.AddArg(info.Name, new HybridTable(info).Version);
 		}
 
+		/// <summary>
+		/// The versions of the device's books under the names the data server's CheckUpdateStatus compares
+		/// (the configuration's time as UTC dd.MM.yyyy HH-mm-ss, as the debugger sends it); it answers which are newer.
+		/// </summary>
+		public static void FillVersionsForCheckNeedExchangeBooks(InvokeArgs args)
+		{
+			args.AddArg("Environment", Environment.LastUpdate.ToUniversalTime().ToString("dd.MM.yyyy HH-mm-ss"));
+			args.AddArg("EnvironmentCells", Environment.GetEnvironmentCellsVersion());
+			args.AddArg("FormTemplates", Environment.GetFormTemplatesVersion());
+			args.AddArg("Logo", Environment.GetLogoVersion());
+			args.AddArg("Authorization", Authorization.Version);
+			args.AddArg("Pallets", PalletsBook.Version);
+			args.AddArg("CashRegisters", CashRegistersBook.Version);
+			if (MainApp.DeviceSideInventory)
+				args.AddArg("Products", ProductsManager.Version);
+		}
+
+		/// <summary>
+		/// Asks the server's time. No part sets the device clock or keeps the server's time for a reader, so the
+		/// answer only tells that the server was reached.
+		/// </summary>
+		public static bool SyncTime()
+		{
+			Service.GetCurrentDateTime();
+			return true;
+		}
+
+		/// <summary>
+		/// No data server call or client store of a classifiers book is in any part (the products carry their
+		/// classifier ids), so there is nothing to load, as with the units book.
+		/// </summary>
+		public static bool LoadClassifiersBook()
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// The counts of the documents the server holds for this device, by document type (the service knows the
+		/// device, deviceInfo is not sent again); true when one of them changed.
+		/// </summary>
+		public static bool UpdateServerDocumentsInfo(string deviceInfo)
+		{
+			string[] names = new string[Environment.DocumentTypes.Count];
+			for (int i = 0; i < names.Length; i++)
+				names[i] = Environment.DocumentTypes[i].Name;
+			int[] counts = Service.GetDistributedDocumentsCountForTypes(names);
+			bool changed = false;
+			for (int i = 0; i < names.Length; i++)
+			{
+				changed |= DocumentStorage.GetDistibutedDocumentsCount(names[i]) != counts[i];
+				DocumentStorage.SetDistibutedDocumentsCount(names[i], counts[i]);
+			}
+			return changed;
+		}
+
 		/// <summary>The products made on the device go to the server; the ids it gives replace the device's.</summary>
 		public static bool UploadNewProducts()
 		{

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Alnotor.ClientRPC;
+using ClientRPC;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -157,6 +157,15 @@ namespace Alnotor.Warehouse.Compact
 			object result = null;
 			TryInvokeMember(0, pName, args, out result, Connector);
 			return (bool)result;
+		}
+
+		/// <summary>
+		/// A call of the panel's member by name with its packed arguments (the panel's SendMessage unpacks and invokes
+		/// them), as 055's invoker sends it.
+		/// </summary>
+		public System.Threading.Tasks.Task<bool> SendMessageAsync(String MethodName, Byte[] data)
+		{
+			return TryInvokeMemberAsync(0, "SendMessage", new object[] { MethodName, data }, Connector);
 		}
 	}
 }

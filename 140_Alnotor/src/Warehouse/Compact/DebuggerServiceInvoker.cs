@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Alnotor.ServerRPC;
-using Alnotor.ClientRPC.TCPCommands.TargetApplication;
+using ServerRPC;
 
 namespace Alnotor.Warehouse.Compact
 {
     /// <summary>
     /// Server invoker class
     /// </summary>
-    public class DebuggerServiceInvoker : Alnotor.ServerRPC.ITargetServer
+    public class DebuggerServiceInvoker : ServerRPC.ITargetServer
     {
         private readonly IDebuggerService target;
         

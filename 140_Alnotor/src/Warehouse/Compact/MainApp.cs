@@ -163,6 +163,12 @@ namespace Alnotor.Warehouse.Compact
 
 		public static Debugger Debugger { get; private set; }
 
+		/// <summary> Opens the debugger's connection to the panel; false when not debugging or the panel is not reached. </summary>
+		public static bool OpenClient()
+		{
+			return Debugger != null && Debugger.IsClientOpened();
+		}
+
 		public static ConfigurationFile Configuration { get; private set; }
 
 		public static IDataStorageService DataStorageService { get; set; }

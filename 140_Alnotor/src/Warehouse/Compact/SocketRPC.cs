@@ -3,9 +3,7 @@ using System.Windows.Forms;
 
 using Alnotor.Compact;
 using Alnotor.Barcoding;
-using Alnotor.Infrastructure.SkinTechnology.Resources;
 using Alnotor.DataCollection;
-using Alnotor.CompactForms.SkinTechnology;
 using Alnotor.Infrastructure;
 using ClientRPC;
 
@@ -30,8 +28,8 @@ namespace Alnotor.Warehouse.Compact
             var ipAddress = IPAdress;
             // Once the local host has seen a client, the client connects back to that client's
             // address instead of the static IPAdress.
-            if (this.serverRPC != null && !String.IsNullOrEmpty(this.serverRPC.CurrentClientIpAddress))
-                ipAddress = this.serverRPC.CurrentClientIpAddress;
+            if (this.serverRPC != null && !String.IsNullOrEmpty(this.serverRPC.CurrentClientIpAdress))
+                ipAddress = this.serverRPC.CurrentClientIpAdress;
             _client = new DebuggerServiceClientClientInvoker(new TCPClientConnector(ipAddress, PanelPort, true));
             return _client;
         }
