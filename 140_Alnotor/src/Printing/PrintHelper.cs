@@ -5,6 +5,7 @@ using System.Linq;
 using Alnotor.Printing.Labels;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
+using Alnotor.XmlExtension;
 
 namespace Alnotor.Printing
 {

@@ -38,5 +38,22 @@ namespace Alnotor.Warehouse.Compact
             return ns;
         }
 
+        /// <summary>
+        /// Writes the string to the stream in the state's code page (written from LabelTemplate's label writes).
+        /// </summary>
+        public static Stream Write(this Stream ns, string str, StreamingState state)
+        {
+            byte[] sByte = Encoding.GetEncoding(state.Codepage).GetBytes(str);
+            ns.Write(sByte, 0, sByte.Length);
+            return ns;
+        }
+
+        public static Stream WriteLine(this Stream ns, string str, StreamingState state)
+        {
+            ns.Write(str, state);
+            ns.Write(cr, 0, cr.Length);
+            return ns;
+        }
+
     }
 }
