@@ -104,17 +104,22 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>
 		/// Loads the configuration's environment (document types, users, warehouses) and its
 		/// localization; false with FormStack.Session["ErrorMessage"] when it cannot be loaded.
+		/// In folder mode the environment is read from the configuration's files, as the exchange reads it.
 		/// </summary>
 		public static bool Initialize()
 		{
 			try
 			{
-				FreshEnvironment = !DataExchanging.LoadEnvironment(true, false);
+				FreshEnvironment = FolderBasedExchange
+					? !File.Exists(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.Environment.xml"))
+					: !DataExchanging.LoadEnvironment(true, false);
 				if (FreshEnvironment)
 				{
 					Alnotor.CompactForms.FormStack.Session["ErrorMessage"] = LR.Get("The configuration is not loaded");
 					return false;
 				}
+				if (FolderBasedExchange)
+					Environment.Update();
 				UpdateLocalization("", false);
 				return true;
 			}
