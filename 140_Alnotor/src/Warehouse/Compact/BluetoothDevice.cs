@@ -11,7 +11,7 @@ namespace Alnotor.Warehouse.Compact
     /// Its URL is "bt://name@address@model" (the printer model is optional, read by the printers); the driver's subclass opens the
     /// serial stream. Written from its callers: the printers, cash registers and the printer selection.
     /// </summary>
-    public abstract class BluetoothDevice : IDisposable
+    public abstract class BluetoothDevice : IDisposable, IStreamDevice
     {
         public enum PrinterModel
         {
@@ -38,6 +38,27 @@ namespace Alnotor.Warehouse.Compact
         protected BluetoothDevice(string url)
             : this(GetNameFromUrl(url), ParseAddress(GetAddressStringFromUrl(url)))
         {
+            printerModel = GetPrinterModelFromUrl(url);
+        }
+
+        private string printerModel;
+
+        /// <summary>The device's URL, with the printer model where one is known.</summary>
+        public string Url
+        {
+            get { return "bt://" + Name + "@" + AddressString + (printerModel == null ? "" : "@" + printerModel); }
+        }
+
+        /// <summary>The printer model the printer selection found for this device.</summary>
+        public virtual void SetPrinterModel(string model)
+        {
+            printerModel = model;
+        }
+
+        /// <summary>The device as the printer selection shows and keeps it.</summary>
+        public WirelessDeviceView GetDeviceView()
+        {
+            return new WirelessDeviceView { Name = Name, Url = Url, Address = AddressString, MajorClass = (uint)GetDeviceMajorClass(), MinorClass = (uint)GetDeviceMinorClass() };
         }
 
         public string Name { get; protected set; }

@@ -26,6 +26,14 @@ namespace Alnotor.Warehouse.Compact
 			return Service.LoadAuthorization(autoUpdate, withTimeout ? Alnotor.Web.InvokeTimeouts.GetTimeout("GetAuthorization") : -1, CancellationToken.None);
 		}
 
+		/// <summary>
+		/// A label printed on a printer of the server (the server printer's print).
+		/// </summary>
+		public static bool PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count)
+		{
+			return Service.PrintLabel(printerId, templateName, keys, values, count);
+		}
+
 		public static bool LoadPalletsBook()
 		{
 			return Service.LoadPalletsBook();

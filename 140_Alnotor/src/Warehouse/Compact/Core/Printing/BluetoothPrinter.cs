@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Alnotor.Printing;
 using System.Threading;
 
 namespace Alnotor.Warehouse.Compact.Core.Printing

@@ -1,4 +1,5 @@
 using System.IO;
+using Alnotor.Printing;
 using System.Text;
 
 namespace Alnotor.Warehouse.Compact.Core.Printing
