@@ -12,10 +12,8 @@ namespace Alnotor.Printing
 	/// A printer the client prints labels on: the raw label text goes to it, the label is made from the template
 	/// that its model finds and the print action's keys and values.
 	/// </summary>
-	public interface IPrinterDevice : IDisposable
+	public interface IPrinterDevice : IStreamDevice, IDisposable
 	{
-		string Name { get; }
-
 		string PrinterModel { get; }
 
 		void PrepareBeforePrinting();
@@ -28,7 +26,7 @@ namespace Alnotor.Printing
 	/// <summary>
 	/// The client's printers, which the printer cache keeps one of per address (Url).
 	/// </summary>
-	public abstract class PrinterBase : IPrinterDevice, IStreamDevice
+	public abstract class PrinterBase : IPrinterDevice
 	{
 		public abstract string Name { get; }
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Alnotor.Printing;
 using System.Threading;
 
 namespace Alnotor.Warehouse.Compact.Core.Printing
