@@ -12,19 +12,25 @@ namespace Enterprise.Tests
 	public class ClientDataExchangingTests
 	{
 		[Fact]
-		public void CompressedValue_IsReadByTheClientAndByTheDebuggerPanel()
+		public void CompressedValue_IsReadByTheClientAndByTheDebuggerPanel() { ClientDomain.Get<Runner>().CompressedValue_IsReadByTheClientAndByTheDebuggerPanel(); }
+
+		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		public class Runner : System.MarshalByRefObject
 		{
-			var values = new ClientStrings();
-			values.Add("4600000000003");
-			values.Add("Приход");
+			public void CompressedValue_IsReadByTheClientAndByTheDebuggerPanel()
+			{
+				var values = new ClientStrings();
+				values.Add("4600000000003");
+				values.Add("Приход");
 
-			string text = DataExchanging.SaveObjectToString(values, true);
+				string text = DataExchanging.SaveObjectToString(values, true);
 
-			Assert.StartsWith("H4s", text);
-			var back = (ClientStrings)DataExchanging.LoadObjectFromString(text);
-			Assert.Equal(new[] { "4600000000003", "Приход" }, new[] { (string)back[0], (string)back[1] });
-			var panel = (Alnotor.Warehouse.StringCollection)Alnotor.Warehouse.Compact.DataExchangingForDebugger.LoadObjectFromString(text);
-			Assert.Equal(new[] { "4600000000003", "Приход" }, panel);
+				Assert.StartsWith("H4s", text);
+				var back = (ClientStrings)DataExchanging.LoadObjectFromString(text);
+				Assert.Equal(new[] { "4600000000003", "Приход" }, new[] { (string)back[0], (string)back[1] });
+				var panel = (Alnotor.Warehouse.StringCollection)Alnotor.Warehouse.Compact.DataExchangingForDebugger.LoadObjectFromString(text);
+				Assert.Equal(new[] { "4600000000003", "Приход" }, panel);
+			}
 		}
 	}
 }

@@ -16,50 +16,58 @@ namespace Enterprise.Tests
 	public class ClientMarkupTests
 	{
 		[Fact]
-		public void MessageMarkup_ParsesToItsTags_WrapsToTheWidth_AndDrawsItsColours()
-		{
-			TextBlock tb = TextBlock.Parse("The current version of the application <b>1.0</b> is too low to work correctly with the server version <b>2.0</b>.<br/><red>Update</red> the client.");
+		public void MessageMarkup_ParsesToItsTags_WrapsToTheWidth_AndDrawsItsColours() { ClientDomain.Get<Runner>().MessageMarkup_ParsesToItsTags_WrapsToTheWidth_AndDrawsItsColours(); }
 
-			var root = Assert.IsType<HtmlTextBlock>(tb);
-			Assert.Equal(HtmlTextBlockType.Bold, ((HtmlTextBlock)root.GetChildAt(1)).HtmlType);
-			Assert.Equal("1.0", root.GetChildAt(1).DisplayedText);
-			Assert.IsType<BrTextBlock>(root.GetChildAt(5));
-			Assert.Equal(Color.Red.ToArgb(), ((HtmlTextBlock)root.GetChildAt(6)).Color.Value.ToArgb());
-
-			using (var font = new Font(FontFamily.GenericSansSerif, 10))
-			using (var bmp = new Bitmap(200, 200))
-			using (var g = Graphics.FromImage(bmp))
-			{
-				var markup = TextMarkup.Markup(tb, font, null, null, true);
-				SizeF wide = markup.MeasureText(5000);
-				SizeF narrow = markup.MeasureText(200);
-				Assert.True(wide.Width > 200);
-				Assert.True(narrow.Width <= 200);
-				Assert.True(narrow.Height > wide.Height);
-
-				g.Clear(Color.White);
-				markup.DrawText(g, Color.Black, new RectangleF(0, 0, 200, 200), ContentAlignment.TopLeft);
-				int red = 0;
-				for (int x = 0; x < 200; x++)
-					for (int y = 0; y < 200; y++)
-					{
-						Color c = bmp.GetPixel(x, y);
-						if (c.R > 150 && c.G < 80 && c.B < 80) red++;
-					}
-				Assert.True(red > 0);
-			}
-		}
-
-		/// <summary>
-		/// A value format's system-format block ("(0:...)") shows the value padded to its width when the format is refreshed.
-		/// </summary>
 		[Fact]
-		public void SystemFormat_ShowsTheValuePaddedToItsWidth()
+		public void SystemFormat_ShowsTheValuePaddedToItsWidth() { ClientDomain.Get<Runner>().SystemFormat_ShowsTheValuePaddedToItsWidth(); }
+
+		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		public class Runner : System.MarshalByRefObject
 		{
-			var format = new HtmlTextBlock();
-			format.TextBlocks.Add(new client::Alnotor.CompactForms.SysFormatTextBlock(5, "0", null));
-			var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, 42, null, null, null);
-			Assert.Equal("00042", result.FormattedBlock.DisplayedText);
+			public void MessageMarkup_ParsesToItsTags_WrapsToTheWidth_AndDrawsItsColours()
+			{
+				TextBlock tb = TextBlock.Parse("The current version of the application <b>1.0</b> is too low to work correctly with the server version <b>2.0</b>.<br/><red>Update</red> the client.");
+
+				var root = Assert.IsType<HtmlTextBlock>(tb);
+				Assert.Equal(HtmlTextBlockType.Bold, ((HtmlTextBlock)root.GetChildAt(1)).HtmlType);
+				Assert.Equal("1.0", root.GetChildAt(1).DisplayedText);
+				Assert.IsType<BrTextBlock>(root.GetChildAt(5));
+				Assert.Equal(Color.Red.ToArgb(), ((HtmlTextBlock)root.GetChildAt(6)).Color.Value.ToArgb());
+
+				using (var font = new Font(FontFamily.GenericSansSerif, 10))
+				using (var bmp = new Bitmap(200, 200))
+				using (var g = Graphics.FromImage(bmp))
+				{
+					var markup = TextMarkup.Markup(tb, font, null, null, true);
+					SizeF wide = markup.MeasureText(5000);
+					SizeF narrow = markup.MeasureText(200);
+					Assert.True(wide.Width > 200);
+					Assert.True(narrow.Width <= 200);
+					Assert.True(narrow.Height > wide.Height);
+
+					g.Clear(Color.White);
+					markup.DrawText(g, Color.Black, new RectangleF(0, 0, 200, 200), ContentAlignment.TopLeft);
+					int red = 0;
+					for (int x = 0; x < 200; x++)
+						for (int y = 0; y < 200; y++)
+						{
+							Color c = bmp.GetPixel(x, y);
+							if (c.R > 150 && c.G < 80 && c.B < 80) red++;
+						}
+					Assert.True(red > 0);
+				}
+			}
+
+			/// <summary>
+			/// A value format's system-format block ("(0:...)") shows the value padded to its width when the format is refreshed.
+			/// </summary>
+			public void SystemFormat_ShowsTheValuePaddedToItsWidth()
+			{
+				var format = new HtmlTextBlock();
+				format.TextBlocks.Add(new client::Alnotor.CompactForms.SysFormatTextBlock(5, "0", null));
+				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, 42, null, null, null);
+				Assert.Equal("00042", result.FormattedBlock.DisplayedText);
+			}
 		}
 	}
 }

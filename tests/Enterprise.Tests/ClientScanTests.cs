@@ -11,13 +11,19 @@ namespace Enterprise.Tests
 	public class ClientScanTests
 	{
 		[Fact]
-		public void HardwareScan_CarriesTheCodeInItsBarcodeData()
-		{
-			var scan = new ScanEventArgs("4600000000003", true);
+		public void HardwareScan_CarriesTheCodeInItsBarcodeData() { ClientDomain.Get<Runner>().HardwareScan_CarriesTheCodeInItsBarcodeData(); }
 
-			Assert.Equal("4600000000003", scan.Barcode);
-			Assert.True(scan.BarcodeData.Hardware);
-			Assert.False(scan.Handled);
+		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		public class Runner : System.MarshalByRefObject
+		{
+			public void HardwareScan_CarriesTheCodeInItsBarcodeData()
+			{
+				var scan = new ScanEventArgs("4600000000003", true);
+
+				Assert.Equal("4600000000003", scan.Barcode);
+				Assert.True(scan.BarcodeData.Hardware);
+				Assert.False(scan.Handled);
+			}
 		}
 	}
 }

@@ -37,3 +37,22 @@ namespace Enterprise.Tests
         }
     }
 }
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The handheld client's tests run in a domain of their own: the client carries its own Alnotor.Warehouse model,
+    /// of the desktop model's names, which the desktop code's type lookups over the loaded assemblies would find.
+    /// </summary>
+    static class ClientDomain
+    {
+        static AppDomain domain;
+
+        public static T Get<T>() where T : MarshalByRefObject
+        {
+            if (domain == null)
+                domain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
+            return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+        }
+    }
+}
