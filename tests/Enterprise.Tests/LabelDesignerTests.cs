@@ -25,6 +25,71 @@ namespace Enterprise.Tests
             Assert.Equal(120, glyph.Size.Width);
         }
 
+        /// <summary>
+        /// A shape placed on a label page (through its visual designer, as the designer registers the shapes) sits in
+        /// its transformation host panel on the page and is drawn through the glyph panel's zoom and pan: a red
+        /// rectangle at 10,10 is drawn at half size from the page origin, on the panel's grey ground.
+        /// </summary>
+        [Fact]
+        public void PlacedShapeIsShownZoomedAndPanned()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(RectangleGlyph), typeof(ShapeGlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            page.DesignSurface.Bounds = new System.Drawing.Rectangle(0, 0, 400, 300);
+            var shape = new RectangleGlyph { BrushColor = System.Drawing.Color.Red, Size = new System.Drawing.Size(50, 30) };
+            page.Place(shape, 10, 10);
+            page.SelectionService.Select(shape);
+            page.DesignPanel.GlyphPanel.PageScale = 0.5f;
+            page.DesignPanel.GlyphPanel.PageOrigin = new System.Drawing.Point(20, 10);
+
+            Assert.IsType<TransformationHostPanel>(page.ComponentService.Visuals[shape].Visual);
+            using (var bitmap = new System.Drawing.Bitmap(400, 300))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                page.DesignSurface.ReceivePaint(new Special.Gui.RenderingPaintEventArgs(
+                    new Special.Drawing.Surface(graphics), Special.Drawing.Rectangle.Infinite));
+                Assert.Equal(System.Drawing.Color.LightGray.ToArgb(), bitmap.GetPixel(2, 2).ToArgb());
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(20 + 17, 10 + 12).ToArgb());
+                Assert.NotEqual(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(20 + 32, 10 + 12).ToArgb());
+            }
+        }
+
+        /// <summary>
+        /// A text label (DevXLabelGlyph over its report label) draws its background, its text in black and its
+        /// border inside its box, and keeps its font through the fitting; a bound object not found blanks its text.
+        /// </summary>
+        [Fact]
+        public void TextLabelDrawsItsTextAndBlanksWhenNotFound()
+        {
+            var label = new Alnotor.GlyphDesigner.LabelDesign.DevXLabelGlyph { Version = 1, Size = new System.Drawing.Size(120, 40) };
+            label.FitText = Alnotor.GlyphDesigner.LabelDesign.FitText.OnlyDecrease;
+            label.Label.Text = "WWWW WWWW WWWW WWWW";
+            label.Label.BackColor = System.Drawing.Color.White;
+            label.Label.Borders = DevExpress.XtraPrinting.BorderSide.All;
+            var font = label.Label.Font;
+            using (var bitmap = new System.Drawing.Bitmap(200, 100))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                label.ReceivePaint(new Special.Gui.RenderingPaintEventArgs(
+                    new Special.Drawing.Surface(graphics), Special.Drawing.Rectangle.Infinite));
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), bitmap.GetPixel(100, 38).ToArgb());
+                Assert.Equal(System.Drawing.Color.Black.ToArgb(), bitmap.GetPixel(60, 0).ToArgb());
+                Assert.Equal(0, bitmap.GetPixel(150, 50).ToArgb());
+                bool dark = false;
+                for (int x = 2; x < 118; x++)
+                    for (int y = 2; y < 38; y++)
+                        dark |= bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+                Assert.True(dark);
+            }
+            Assert.Equal(font, label.Label.Font);
+
+            DataBinder.BindData(label, "Label.Text", "7");
+            Assert.Equal("7", label.Label.Text);
+            label.NotFoundObject = new NotFoundObject("Code");
+            Assert.Equal("", label.Label.Text);
+        }
+
         public struct GlyphSize
         {
             public int Width { get; set; }
