@@ -90,6 +90,42 @@ namespace Enterprise.Tests
             Assert.Equal("", label.Label.Text);
         }
 
+        /// <summary>
+        /// A barcode (ZintBarcodeGlyph) placed on a label page is saved with its panel (TransformationPanelInfo, the
+        /// page template's part; the whole DesignPageInfo reads the page's printer settings, which Mono refuses with no
+        /// printer installed): the symbology and text that the template's XML leaves out come back from its saved
+        /// data, and the barcode draws its DataMatrix bars, Module pixels a module, at its box's left.
+        /// </summary>
+        [Fact]
+        public void BarcodeComesBackWithItsPanelAndDrawsItsBars()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            var barcode = new Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph(ZintNet.Symbology.DataMatrix)
+            {
+                TextToEncode = "4601234567893", Module = 4, Size = new System.Drawing.Size(100, 100)
+            };
+            page.Place(barcode, 10, 10);
+
+            var info = new TransformationPanelInfo((TransformationHostPanel)barcode.Parent, page);
+            // as the template's XML gives the glyph back: without the settings it leaves out
+            info.GlyphInfo.Glyph = new Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph();
+            var read = (Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph)info.Restore();
+
+            Assert.Equal(ZintNet.Symbology.DataMatrix, read.SymbolID);
+            Assert.Equal("4601234567893", read.TextToEncode);
+            Assert.Equal(barcode.Size, read.Size);
+            using (var bitmap = new System.Drawing.Bitmap(100, 100))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                read.ReceivePaint(new Special.Gui.RenderingPaintEventArgs(
+                    new Special.Drawing.Surface(graphics), Special.Drawing.Rectangle.Infinite));
+                Assert.Equal(System.Drawing.Color.Black.ToArgb(), bitmap.GetPixel(1, 20).ToArgb());
+                Assert.Equal(0, bitmap.GetPixel(90, 20).ToArgb());
+            }
+        }
+
         public struct GlyphSize
         {
             public int Width { get; set; }

@@ -53,6 +53,11 @@ namespace Alnotor.GlyphDesigner
 		public bool Modified { get; set; }
 
 		/// <summary>
+		/// The page template's version, saved with it (as the text label's: 0, sizes in the label's dpi units).
+		/// </summary>
+		public int Version { get; set; }
+
+		/// <summary>
 		/// False while the page is printed: no grid, borders or selection marks.
 		/// </summary>
 		public bool DesignTime { get; set; }

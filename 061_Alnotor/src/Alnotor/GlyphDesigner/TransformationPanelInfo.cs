@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
+using Alnotor.GlyphDesigner.LabelDesign;
 using DevExpress.XtraReports.UI;
 using Special.Design;
 using Special.Gui;

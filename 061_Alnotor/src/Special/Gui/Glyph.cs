@@ -295,11 +295,13 @@ namespace Special.Gui
 		public int Width
 		{
 			get { return bounds.Width; }
+			set { Size = new System.Drawing.Size(value, bounds.Height); }
 		}
 
 		public int Height
 		{
 			get { return bounds.Height; }
+			set { Size = new System.Drawing.Size(bounds.Width, value); }
 		}
 
 		/// <summary>

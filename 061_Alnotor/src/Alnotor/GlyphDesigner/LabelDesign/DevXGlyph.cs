@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Special.Gui;
@@ -7,7 +9,7 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 {
 	/// <summary>
 	/// The base of the label glyphs over a report control (DevXLabelGlyph, TableGlyph). Written from its callers:
-	/// the report control it shows (made by the glyph kind, sized with the glyph), the lock that every glyph's
+	/// the report control it shows (made by the glyph kind, sized with the glyph, saved to and loaded from a stream), the lock that every glyph's
 	/// drawing takes, the marker of a bound object not found and the border drawing.
 	/// </summary>
 	public class DevXGlyph : Glyph, INotFoundObjectProvider
@@ -36,6 +38,16 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 				notFoundObject = value;
 				OnSetNotFoundObject(value);
 			}
+		}
+
+		public void Save(Stream stream)
+		{
+			new BinaryFormatter().Serialize(stream, XrControl);
+		}
+
+		public void Load(Stream stream)
+		{
+			XrControl = (XRControl)new BinaryFormatter().Deserialize(stream);
 		}
 
 		protected virtual void OnSetNotFoundObject(NotFoundObject notFoundObject)

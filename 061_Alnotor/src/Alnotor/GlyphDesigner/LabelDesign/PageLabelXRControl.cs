@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
@@ -9,6 +10,7 @@ namespace Alnotor.GlyphDesigner.LabelDesign
     /// its text is fitted in (CalcSize) and its drawing (the text in its font, colour and alignment; a label that is
     /// not multiline drops its line breaks, as the glyph's fitting does).
     /// </summary>
+    [Serializable]
     public class PageLabelXRControl : XRLabel, IPageControl
     {
         /// <summary>
