@@ -7,14 +7,34 @@ namespace Alnotor.Warehouse.Design
 	/// (Environment) it edits. Written from its callers; so far the members the built files call (Clipboard
 	/// checks the configuration a copy came from against Environment.Id unless AdvancedEditMode is on).
 	/// </summary>
-	public class EnvironmentHost : DesignHost
+	public partial class EnvironmentHost : DesignHost
 	{
 		private Alnotor.Warehouse.Environment environment;
+
+		private readonly DocumentTypesHost documentTypesHost;
 
 		public EnvironmentHost(TreeList treeList)
 			: base(treeList)
 		{
+			documentTypesHost = new DocumentTypesHost(this);
 		}
+
+		/// <summary>The host of the document types, operations and their algorithms in this tree.</summary>
+		public DocumentTypesHost DocumentTypesHost
+		{
+			get { return documentTypesHost; }
+		}
+
+		/// <summary>The database the configuration comes from (SetStorageConnector).</summary>
+		public StorageConnector Connector { get; private set; }
+
+		public void SetStorageConnector(StorageConnector connector)
+		{
+			Connector = connector;
+		}
+
+		/// <summary>The designer works on a server's database (EnvironmentControl sets it).</summary>
+		public bool ConnectedToServer { get; set; }
 
 		public Alnotor.Warehouse.Environment Environment
 		{
