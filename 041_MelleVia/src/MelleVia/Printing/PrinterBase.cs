@@ -5,10 +5,6 @@ using System.Text.RegularExpressions;
 
 namespace MelleVia.Printing
 {
-    /// <summary>
-    /// Базовый класс драйвера RFID-принтера: обмен с принтером (по сети или USB, по настройкам),
-    /// общие ZPL-режимы протяжки и разбор ответов ^HV.
-    /// </summary>
     /// <summary>Конец калибровки принтера (успешно или нет).</summary>
     public delegate void CalibratingFinished(bool success);
 
@@ -17,6 +13,10 @@ namespace MelleVia.Printing
     {
     }
 
+    /// <summary>
+    /// Базовый класс драйвера RFID-принтера: обмен с принтером (по сети или USB, по настройкам),
+    /// общие ZPL-режимы протяжки и разбор ответов ^HV.
+    /// </summary>
     public abstract class PrinterBase
     {
         public const string KEY_AT_DRIVER_ZT410 = "ZT410";
