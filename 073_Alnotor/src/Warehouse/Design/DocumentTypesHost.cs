@@ -4,7 +4,7 @@ namespace Alnotor.Warehouse.Design
 	/// The host of the document types, operations and their algorithms in the configuration tree of an
 	/// EnvironmentHost (DcmtObjectManager's host). Written from its callers; so far the members they call.
 	/// </summary>
-	public class DocumentTypesHost : DesignHost
+	public partial class DocumentTypesHost : DesignHost
 	{
 		private EnvironmentHost environmentHost;
 
@@ -17,6 +17,29 @@ namespace Alnotor.Warehouse.Design
 		public EnvironmentHost EnvironmentHost
 		{
 			get { return environmentHost; }
+		}
+
+		/// <summary>The configuration's document types, operations and test operations (null without a configuration).</summary>
+		public DocumentTypeCollection DocumentTypes
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.DocumentTypes; }
+		}
+
+		public OperationCollection Operations
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.Operations; }
+		}
+
+		public OperationCollection TestOperations
+		{
+			get { return environmentHost.Environment == null ? null : environmentHost.Environment.TestOperations; }
+		}
+
+		/// <summary>A change to a document type or an operation is a change to the configuration.</summary>
+		protected override void OnChanged()
+		{
+			base.OnChanged();
+			environmentHost.NotifyChanged(null);
 		}
 	}
 }
