@@ -38,14 +38,6 @@ namespace Special.Gui
 
 		protected abstract void DispatchPaint(Glyph glyph, System.Drawing.Region clipRegion, RenderingPaintEventArgs e);
 
-		/// <summary>
-		/// Gives the wheel to the owner; true when it was taken.
-		/// </summary>
-		public bool DispatchWheel(MouseEventArgs e)
-		{
-			return DispatchMouseWheel(e);
-		}
-
 		protected abstract bool DispatchMouseWheel(MouseEventArgs e);
 	}
 

@@ -232,11 +232,11 @@ namespace Special.Gui
 				if (bounds == value)
 					return;
 				if (BoundsChanging != null)
-					BoundsChanging(this, new BoundsChangingEventArgs(value));
+					BoundsChanging(this, new BoundsChangingEventArgs());
 				System.Drawing.Rectangle oldBounds = bounds;
 				bounds = value;
 				OnBoundsChanged(oldBounds.Location != value.Location, oldBounds.Size != value.Size,
-					new BoundsChangedEventArgs(oldBounds, value));
+					new BoundsChangedEventArgs());
 			}
 		}
 

@@ -45,11 +45,6 @@ namespace Special.Gui
 				System.Math.Max(points[0].X, points[1].X), System.Math.Max(points[0].Y, points[1].Y));
 		}
 
-		public override bool UseTransformations
-		{
-			get { return true; }
-		}
-
 		protected override DispatchingStrategy CreateDispatchingStrategy()
 		{
 			return new TransformationPanelDispatcher(this);
