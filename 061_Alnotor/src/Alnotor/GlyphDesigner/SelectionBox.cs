@@ -11,7 +11,6 @@ namespace Alnotor.GlyphDesigner
     /// </summary>
     public class SelectionBox : Special.Gui.SelectionBox
     {
-        private readonly Glyph component;
         private readonly RotationGrip rotationGrip = new RotationGrip();
         private readonly BoundsChangingInfo boundsChangingInfo = new BoundsChangingInfo(false);
         private bool enableRotating = true;
@@ -24,8 +23,6 @@ namespace Alnotor.GlyphDesigner
 
         public SelectionBox(Glyph component, TransformationHostPanel pad, GlyphDesignerPage designPage)
         {
-            this.component = component;
-            Pad = pad;
             DesignPage = designPage;
             base.Moving += (sender, delta) =>
             {
@@ -56,11 +53,6 @@ namespace Alnotor.GlyphDesigner
         }
 
         public GlyphDesignerPage DesignPage { get; private set; }
-
-        /// <summary>
-        /// The transformation host panel of the element the box frames.
-        /// </summary>
-        public TransformationHostPanel Pad { get; private set; }
 
         /// <summary>
         /// Whether the box's rotation grip shows.
