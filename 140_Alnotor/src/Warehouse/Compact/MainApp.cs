@@ -80,6 +80,11 @@ namespace Alnotor.Warehouse.Compact
 				Alnotor.CompactForms.FormStack.Session["ErrorMessage"] = ex.Message;
 				return false;
 			}
+			// The data lives beside the program: its Configuration folder, else its Documents folder, read by the
+			// serialization reader the environment and the authorization take.
+			PathConfiguration.MainPath = LaunchDirectory;
+			PathConfiguration.DocumentsPath = PathConfiguration.ConfigurationPath = PathConfiguration.MainConfigurationPath;
+			Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(PathConfiguration.DocumentsPath);
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);
