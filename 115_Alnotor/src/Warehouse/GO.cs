@@ -25,6 +25,12 @@ namespace Alnotor.Warehouse
             return new BarcodeData(barcode);
         }
 
+        /// <summary>Hides the wait message the script's go showed.</summary>
+        public void HideWaitMessage()
+        {
+            Alnotor.CompactForms.FormStack.Current.HideWaitMessage(this);
+        }
+
     }
 
 }

@@ -90,40 +90,11 @@ namespace Alnotor.Printing
 
 		/// <summary>
 		/// The label from the printer model's template, its variables the keys' values, sent to the printer
-		/// (as PrintLabelAction prints on a printer of the device).
+		/// (PrintLabelAction's print on a printer of the device).
 		/// </summary>
 		static bool Print(IPrinterDevice printer, string labelName, string[] keys, object[] values, int copiesCount, IPrintAction printAction)
 		{
-			printer.PrepareBeforePrinting();
-			LabelTemplate labelTemplate = LabelTemplate.GetTemplate(labelName, printer.Name, printer.PrinterModel);
-			if (labelTemplate == null)
-			{
-				string errorMsg = string.Format(LR.Get("Label '{1}' not found for printer '{0}'."), printer.Name, labelName);
-				Log.Write(errorMsg);
-				printAction.SetSessionValue("ErrorMessage", errorMsg);
-				Baloon.ShowErrorAnyway(errorMsg);
-				return false;
-			}
-
-			printAction.SetSessionValue("bthlblqty", copiesCount);
-			printAction.CheckPrint();
-			try
-			{
-				Alnotor.Parsing.ILocalScope globalScope = null;
-				if (keys != null && values != null && keys.Length == values.Length)
-				{
-					ActionSessionTemp production = new ActionSessionTemp(ActionSession.ActiveSession, keys);
-					for (int i = 0; i < keys.Length; i++)
-						production.SetVariableValue(keys[i], values[i]);
-					globalScope = production;
-				}
-				printer.Print(labelTemplate.GetLabel(globalScope));
-			}
-			finally
-			{
-				Alnotor.CompactForms.Formatter.IsDemoAnyway = false;
-			}
-			return true;
+			return ((PrintLabelAction)printAction).Print(printer, labelName, keys, values, copiesCount);
 		}
 	}
 }

@@ -34,6 +34,15 @@ namespace Alnotor.Warehouse.Compact
 			return Service.PrintLabel(printerId, templateName, keys, values, count);
 		}
 
+		/// <summary>
+		/// A label printed on the printer the server maps to the document's warehouse, type and user.
+		/// </summary>
+		public static bool PrintLabelWithMapping(string documentTypeName, string templateName, string[] keys, object[] values, int count)
+		{
+			Document document = ActionSession.ActiveSession == null ? null : ActionSession.ActiveSession.Document;
+			return Service.PrintLabelWithMapping(document == null ? "" : document.WarehouseId, documentTypeName, document == null ? "" : document.UserName, templateName, keys, values, count);
+		}
+
 		public static bool LoadPalletsBook()
 		{
 			return Service.LoadPalletsBook();

@@ -299,7 +299,7 @@ namespace Alnotor.Warehouse.Compact
                         // stays false and the failure path runs.
                         if (String.IsNullOrEmpty(printer))
                         {
-                            flag = DataExchanging.PrintLabelMithMapping(Session.DocumentType.Name, labelNameString, keyArr, valObjs, copiesCount);
+                            flag = DataExchanging.PrintLabelWithMapping(Session.DocumentType.Name, labelNameString, keyArr, valObjs, copiesCount);
                         }
                         else if (printerObj != null)
                         {
@@ -349,7 +349,7 @@ namespace Alnotor.Warehouse.Compact
                     }
 
                     AudioPlayer.PlayError();
-                    Alnotor.Warehouse.Compact.Baloon.CloseBaloon();
+                    Baloon.CloseBaloon();
                     GO.GetGO().HideWaitMessage();
 
                     // The default button is No. Yes loops back for a full retry. No finishes
@@ -396,7 +396,7 @@ namespace Alnotor.Warehouse.Compact
             return printer;
         }
 
-        private bool Print(Alnotor.Printing.IPrinterDevice printer, string labelName, string[] keys, object[] values, int copiesCount)
+        internal bool Print(Alnotor.Printing.IPrinterDevice printer, string labelName, string[] keys, object[] values, int copiesCount)
         {
             try
             {
@@ -507,8 +507,8 @@ namespace Alnotor.Warehouse.Compact
             {
                 // An exception here is logged and treated as unlicensed, which means demo mode and
                 // no abort.
-                var device = Licensing.LicenseManager.FindLicensedDevice(null, "printEnabled", docType);
-                if (device != null)
+                // The client's own licence answer (MainApp.CheckLicense): "" when the type is licensed here.
+                if (MainApp.CheckLicense(docTypeName, false) == "")
                 {
                     printLicenseOK.Add(docTypeName);
                     return true;
