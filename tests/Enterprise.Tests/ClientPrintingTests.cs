@@ -4,6 +4,8 @@ using FormStack = client::Alnotor.CompactForms.FormStack;
 using ImagePrinter = client::Alnotor.Printing.ImagePrinter;
 using SelectWiFiPrinterForm = client::Alnotor.Warehouse.Compact.SelectWiFiPrinterForm;
 using TcpIpDevice = client::Alnotor.Compact.TcpIpDevice;
+using PrintLabelAction = client::Alnotor.Warehouse.Compact.PrintLabelAction;
+using PathConfiguration = client::Alnotor.Warehouse.PathConfiguration;
 
 namespace Enterprise.Tests
 {
@@ -18,6 +20,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void SelectWiFiPrinterForm_HandsBackThePrinterOfTheAddress() { ClientDomain.Get<Runner>().SelectWiFiPrinterForm_HandsBackThePrinterOfTheAddress(); }
+
+		[Fact]
+		public void PrintLabelAction_SendsTheLabelToTheNetworkPrinter() { ClientDomain.Get<Runner>().PrintLabelAction_SendsTheLabelToTheNetworkPrinter(); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -49,6 +54,39 @@ namespace Enterprise.Tests
 				Assert.True(closed.IsResultOK);
 				Assert.Equal("tcp://127.0.0.1:9100", closed.Url);
 				Assert.Equal(9100, ((TcpIpDevice)closed.Result).Port);
+			}
+
+			/// <summary>
+			/// The label template printed on a printer of the device at tcp://127.0.0.1:port; with no print licence the
+			/// client says so (the message closed here) and prints the label in demo mode.
+			/// </summary>
+			public void PrintLabelAction_SendsTheLabelToTheNetworkPrinter()
+			{
+				System.IO.Directory.CreateDirectory(PathConfiguration.LabelTemplatesPath);
+				System.IO.File.WriteAllText(System.IO.Path.Combine(PathConfiguration.LabelTemplatesPath, "TestLabel.raw"), "^XA^FDLabel^FS^XZ");
+				var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+				listener.Start();
+				var received = System.Threading.Tasks.Task.Run(() =>
+				{
+					using (var client = listener.AcceptTcpClient())
+					using (var reader = new System.IO.StreamReader(client.GetStream()))
+						return reader.ReadLine();
+				});
+				var closeMessages = new System.Windows.Forms.Timer { Interval = 200 };
+				closeMessages.Tick += (s, e) =>
+				{
+					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+						if (f.Modal) { f.Close(); break; }
+				};
+				closeMessages.Start();
+
+				var action = new PrintLabelAction { LabelName = "TestLabel", Printer = "tcp://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port };
+				action.Begin();
+				closeMessages.Stop();
+
+				Assert.True(received.Wait(10000));
+				Assert.Contains("Label", received.Result);
+				listener.Stop();
 			}
 		}
 	}
