@@ -55,4 +55,44 @@ namespace Enterprise.Tests
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
         }
     }
+
+    /// <summary>
+    /// The client with one device driver beside it, as CommonDevice finds its driver: a folder of the tests' assemblies
+    /// (hard links) without the other Alnotor.Compact.Core.*.dll, and a domain of its own over that folder.
+    /// </summary>
+    static class ClientDriverDomain
+    {
+        static readonly Dictionary<string, AppDomain> domains = new Dictionary<string, AppDomain>();
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int link(string oldPath, string newPath);
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int symlink(string target, string linkPath);
+
+        public static T Get<T>(params string[] drivers) where T : MarshalByRefObject
+        {
+            string key = string.Join(",", drivers);
+            if (!domains.TryGetValue(key, out AppDomain domain))
+            {
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                string dir = Path.Combine(Path.GetTempPath(), "client-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                foreach (string file in Directory.GetFiles(bin))
+                {
+                    string name = Path.GetFileName(file);
+                    if (name.StartsWith("Alnotor.Compact.Core.") && !name.StartsWith("Alnotor.Compact.Core.dll")
+                        && Array.IndexOf(drivers, Path.GetFileNameWithoutExtension(name)) < 0)
+                        continue;
+                    if (link(file, Path.Combine(dir, name)) != 0) File.Copy(file, Path.Combine(dir, name));
+                }
+                foreach (string sub in Directory.GetDirectories(bin))
+                    symlink(sub, Path.Combine(dir, Path.GetFileName(sub)));
+                var setup = AppDomain.CurrentDomain.SetupInformation;
+                setup.ApplicationBase = dir;
+                domains[key] = domain = AppDomain.CreateDomain("client " + key, null, setup);
+            }
+            return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+        }
+    }
 }
