@@ -280,7 +280,7 @@ namespace Alnotor.UpdateClient
             FastZipEvents events = new FastZipEvents();
 
             events.ProcessFile = new ProcessFileHandler(ZipProcessFile);
-            events.ProcessDirectory = new ProcessDirectoryHandler(ZipProcessDir);
+            events.ProcessDirectory += ZipProcessDir;
             events.FileFailure = new FileFailureHandler(ZipFileFailure);
             events.DirectoryFailure = new DirectoryFailureHandler(ZipFileFailure);
 

@@ -73,7 +73,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			try
 			{
-				Configuration = new ConfigurationFile(Path.Combine(LaunchDirectory, ConfigurationFileName));
+				LoadConfig();
 			}
 			catch (Exception ex)
 			{
@@ -97,6 +97,12 @@ namespace Alnotor.Warehouse.Compact
 				Debugger = new Debugger { ConnectionTest = _args.ContainsKey("connectionTest"), DebugDocumentId = debugDocumentId };
 			}
 			return true;
+		}
+
+		/// <summary> Reads the configuration beside the program (again after an update has written it). </summary>
+		public static void LoadConfig()
+		{
+			Configuration = new ConfigurationFile(Path.Combine(LaunchDirectory, ConfigurationFileName));
 		}
 
 		/// <summary> The configuration's "true"/"false" setting; a missing or other value gives the default. </summary>
@@ -138,10 +144,27 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary> True when the program's folder holds no environment yet (a first start): the debugger loads one. </summary>
 		public static bool FreshEnvironment { get; private set; }
 
-		/// <summary> Asks the data server whether a newer client is published; any failure leaves NeedUpdate false and the start goes on. </summary>
+		/// <summary>
+		/// Asks whether a newer client is published: the update list of the configuration's "updateServiceUrl" (048's
+		/// UpdateManager, with the date of the client's last update, "lastUpdate"), else the data server; any failure
+		/// leaves NeedUpdate false and the start goes on.
+		/// </summary>
 		public static void CheckUpdate()
 		{
 			NeedUpdate = false;
+			string updateServiceUrl = Configuration.AppSettings["updateServiceUrl"];
+			if (!string.IsNullOrEmpty(updateServiceUrl))
+			{
+				_updateManager = new Alnotor.UpdateClient.UpdateManager();
+				_updateManager.Initialize(new Alnotor.UpdateClient.UpdateService.UpdateService { Url = updateServiceUrl });
+				DateTime lastUpdate;
+				DateTime.TryParseExact(Configuration.AppSettings["lastUpdate"], new string[] { "dd.MM.yyyy", "dd.MM.yyyy HH:mm" },
+					System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out lastUpdate);
+				_updateEntry = new Alnotor.UpdateClient.UpdateEntry { AppName = typeof(MainApp).Assembly.GetName().Name, LastUpdateDate = lastUpdate,
+					AppFolder = LaunchDirectory };
+				NeedUpdate = _updateManager.NeedUpdate(_updateEntry);
+				return;
+			}
 			if (FolderBasedExchange || DataStorageService == null)
 				return;
 			try
@@ -154,12 +177,24 @@ namespace Alnotor.Warehouse.Compact
 			}
 		}
 
+		private static Alnotor.UpdateClient.UpdateManager _updateManager;
+		private static Alnotor.UpdateClient.UpdateEntry _updateEntry;
+
 		/// <summary> A newer client is published (CheckUpdate); the splash then closes and BeginUpdate runs. </summary>
 		public static bool NeedUpdate { get; set; }
 
-		/// <summary> Starts the updater in the update folder the data server gives, and ends the client. </summary>
+		/// <summary>
+		/// The update list's package is loaded and unpacked over the program (UpdateManager); else the
+		/// updater in the update folder the data server gives is started, and the client ends.
+		/// </summary>
 		public static void BeginUpdate()
 		{
+			if (_updateManager != null)
+			{
+				_updateManager.DownloadComplete += delegate { _updateManager.ApplyUpdate(); };
+				_updateManager.LoadUpdate(_updateEntry);
+				return;
+			}
 			string updater = Path.Combine(DataStorageService.GetUpdateAppBasePath(), "Alnotor.Update.exe");
 			System.Diagnostics.Process.Start(updater, DataStorageService.UpdateServiceUrl);
 			System.Windows.Forms.Application.Exit();
