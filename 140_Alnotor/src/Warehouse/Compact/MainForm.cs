@@ -38,10 +38,13 @@ namespace Alnotor.Warehouse.Compact
 				menu.Items.Add(new MainMenuListItem(documentType));
 		}
 
-		/// <summary>A new document of the type, run through the type's actions.</summary>
+		/// <summary>
+		/// A new document of the type, run through the type's actions. It is dated now: an undated one is written
+		/// with an empty createDate, which neither model reads back.
+		/// </summary>
 		public void ProcessDocuments(DocumentType documentType)
 		{
-			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name };
+			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name, CreateDate = DateTime.Now };
 			new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
 		}
 
