@@ -202,5 +202,33 @@ namespace Alnotor.CompactForms
 					break;
 			}
 		}
+
+		/// <summary>
+		/// The background of the form the page lies on (a formatted page draws over it), as the forms' controls give it.
+		/// </summary>
+		public Image ParentBackground
+		{
+			get
+			{
+				System.Windows.Forms.Control curr = Parent;
+				while (curr != null && !(curr is FormControl))
+					curr = curr.Parent;
+				return curr == null ? null : ((FormControl)curr).Background;
+			}
+		}
+
+		/// <summary>
+		/// Where the page lies on that form: its place offset by each container up to the form.
+		/// </summary>
+		public Point BackgroundPoint
+		{
+			get
+			{
+				Point p = Location;
+				for (System.Windows.Forms.Control curr = Parent; curr != null && !(curr is FormControl); curr = curr.Parent)
+					p.Offset(curr.Left, curr.Top);
+				return p;
+			}
+		}
 	}
 }

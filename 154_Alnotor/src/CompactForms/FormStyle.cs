@@ -68,5 +68,26 @@ namespace Alnotor.CompactForms
 		/// The least height of a dialog's button.
 		/// </summary>
 		public int AppropriateDialogButtonHeightPx { get; set; }
+
+		/// <summary>
+		/// The faces of a button (a page's button block) as it is, under the focus, pushed and unavailable: the plain
+		/// Windows look, a frame round a face of one colour.
+		/// </summary>
+		public ControlFace ButtonNormal { get; set; } = Face(SystemColors.ControlDark, SystemColors.Control);
+
+		public ControlFace ButtonHovered { get; set; } = Face(SystemColors.Highlight, SystemColors.Control);
+
+		public ControlFace ButtonPushed { get; set; } = Face(SystemColors.ControlDarkDark, SystemColors.ControlDark);
+
+		public ControlFace ButtonDisabled { get; set; } = Face(SystemColors.ControlDark, SystemColors.ControlLight);
+
+		private static ControlFace Face(Color frame, Color face)
+		{
+			Bitmap image = new Bitmap(3, 3);
+			using (Graphics g = Graphics.FromImage(image))
+				g.Clear(frame);
+			image.SetPixel(1, 1, face);
+			return new ControlFace(image, new Rectangle(1, 1, 1, 1));
+		}
 	}
 }

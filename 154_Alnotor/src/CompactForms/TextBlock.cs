@@ -290,5 +290,10 @@ namespace Alnotor.CompactForms
         {
             return block == null ? null : block.ToString();
         }
+
+        /// <summary>
+        /// The block of no text (the parser's answer to no string, a label page's text before its first refresh).
+        /// </summary>
+        public static readonly TextBlock Empty = new TextBlock();
     }
 }

@@ -76,7 +76,7 @@ namespace Alnotor.Warehouse.Compact
             int i = 0;
             foreach (ItemsColumn column in columns)
             {
-                if (column.Width.Units == LengthUnits.Pixels)
+                if (column.Width.Units == Alnotor.CompactForms.LengthUnits.Pixels)
                     columnWidths[i] = column.Width.Value;
                 else
                     columnWidths[i] = ((realWidth - total) * column.Width.Value) / percents;

@@ -227,7 +227,7 @@ namespace Alnotor.Warehouse.Compact
         /// Adds up only the widths given in the requested units, so pixel and percent values are
         /// never mixed in one total. Every column must have Width set.
         /// </summary>
-        public int GetTotalWidth(LengthUnits units)
+        public int GetTotalWidth(Alnotor.CompactForms.LengthUnits units)
         {
             int ret = 0;
 
@@ -254,7 +254,7 @@ namespace Alnotor.Warehouse.Compact
 
             foreach (ItemsColumn col in this)
             {
-                if (col.Width.Units == LengthUnits.Pixels)
+                if (col.Width.Units == Alnotor.CompactForms.LengthUnits.Pixels)
                 {
                     ret[cnt] = col.Width.Value;
                 }
