@@ -7,8 +7,6 @@ using System.Resources;
 using System.Xml;
 using Alnotor.Barcoding;
 using Alnotor.DataCollection;
-using Alnotor.Diagnostics.Win;
-using Alnotor.IO;
 using Alnotor.Licensing;
 
 namespace Alnotor.Warehouse.Compact

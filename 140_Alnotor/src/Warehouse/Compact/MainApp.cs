@@ -85,6 +85,11 @@ namespace Alnotor.Warehouse.Compact
 			PathConfiguration.MainPath = LaunchDirectory;
 			PathConfiguration.DocumentsPath = PathConfiguration.ConfigurationPath = PathConfiguration.MainConfigurationPath;
 			Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(PathConfiguration.DocumentsPath);
+			// The configuration's extensions (its extensions folder) add their document types and operations to each
+			// environment loaded (EnvironmentExtManager.AfterUpdate, after a whole load).
+			EnvironmentExtManager.LoadExtentions();
+			Environment.OnEnvironmentUpdated -= ExtendEnvironment;
+			Environment.OnEnvironmentUpdated += ExtendEnvironment;
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);
@@ -103,6 +108,11 @@ namespace Alnotor.Warehouse.Compact
 		public static void LoadConfig()
 		{
 			Configuration = new ConfigurationFile(Path.Combine(LaunchDirectory, ConfigurationFileName));
+		}
+
+		private static void ExtendEnvironment(object sender, EventArgs e)
+		{
+			EnvironmentExtManager.AfterUpdate();
 		}
 
 		/// <summary> The configuration's "true"/"false" setting; a missing or other value gives the default. </summary>

@@ -1,0 +1,70 @@
+extern alias client;
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+using Environment = client::Alnotor.Warehouse.Environment;
+using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using PathConfiguration = client::Alnotor.Warehouse.PathConfiguration;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The handheld client's configuration extensions: an IEnvironmentExtension in a *.Win.dll of the configuration's
+	/// extensions folder (here one compiled with mcs) is loaded at the start (EnvironmentExtManager), and its document
+	/// type joins the loaded environment and the user groups.
+	/// </summary>
+	public class ClientExtensionTests
+	{
+		[Fact]
+		public void ExtensionInTheExtensionsFolder_AddsItsDocumentType() { ClientDomain.Get<Runner>().ExtensionInTheExtensionsFolder_AddsItsDocumentType(); }
+
+		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		public class Runner : MarshalByRefObject
+		{
+			public void ExtensionInTheExtensionsFolder_AddsItsDocumentType()
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				string folder = PathConfiguration.ConfigurationPath;
+				string extensions = Path.Combine(folder, "extensions");
+				Directory.CreateDirectory(extensions);
+				File.WriteAllText(Path.Combine(extensions, "Labels.cs"), @"
+public class LabelsExtension : Alnotor.Warehouse.Compact.IEnvironmentExtension
+{
+	Alnotor.Warehouse.DocumentTypeCollection types;
+	public void Initialize() { types = new Alnotor.Warehouse.DocumentTypeCollection(); types.Add(new Alnotor.Warehouse.DocumentType { Name = ""Labels"" }); }
+	public string ExtensionUid { get { return ""labels""; } }
+	public string ExtensionName { get { return ""Labels""; } }
+	public System.Version Version { get { return new System.Version(1, 0); } }
+	public bool Protected { get { return false; } }
+	public Alnotor.Warehouse.DocumentTypeCollection DocumentTypes { get { return types; } }
+	public Alnotor.Warehouse.OperationCollection Operations { get { return new Alnotor.Warehouse.OperationCollection(); } }
+	public void OnInitBase() { }
+	public void OnBeforeInitBase() { }
+}");
+				string bin = AppDomain.CurrentDomain.BaseDirectory;
+				using (var mcs = Process.Start(new ProcessStartInfo("mcs", "-target:library -out:Labels.Win.dll -r:\"" + Path.Combine(bin, "Alnotor.Compact.Core.dll")
+					+ "\" -r:\"" + Path.Combine(bin, "Alnotor.DataCollection.dll") + "\" Labels.cs")
+					{ WorkingDirectory = extensions, UseShellExecute = false }))
+				{
+					mcs.WaitForExit();
+					Assert.Equal(0, mcs.ExitCode);
+				}
+				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment />");
+				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
+					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
+				try
+				{
+					Assert.True(MainApp.StartupInitialize());
+					Assert.True(MainApp.Initialize());
+					Assert.NotNull(Environment.DocumentTypes.FindByName("Labels"));
+				}
+				finally
+				{
+					Directory.Delete(folder, true);
+				}
+			}
+		}
+	}
+}
