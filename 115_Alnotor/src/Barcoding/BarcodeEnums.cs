@@ -17,7 +17,23 @@ namespace Alnotor.Barcoding
         UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
         US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
         // the names the callers give the unknown type
-        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE
+        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE,
+        // the names the CE drivers give the types (117's Honeywell 5100 settings, 069's Datalogic Memor); those with no
+        // type above get numbers of their own
+        ALL_BARCODES = 100, ALL_MAGSTRIPE_AND_SMARTCARDS = 101, BOOKLAND_EAN = BooklandEAN, CANADIANPOST = CanadaPost, CHINESEPOST = ChinaPost,
+        CHINESE_2_OF_5 = 102, CODABAR = Codabar, CODABLOCK = Codablock, CODE_11 = Code11, CODE_128 = Code128, CODE_16k = Code16k, CODE_32 = Code32,
+        CODE_32_PHARMA = Code32_PARAF, CODE_39 = Code39, CODE_49 = Code49, CODE_93 = Code93, COMPOSITE = CompositeCode, COUPON = CouponCode,
+        COUPON_CODE = 103, DISCRETE_2_OF_5 = Discrete2of5, DUTCHPOST = DutchPost, EAN_128 = EAN128, EAN_13 = EAN13, EAN_8 = EAN8, Ean128 = EAN128,
+        GS1_DATABAR_EXPANDED = GS1_DATABAR_Expanded, GS1_DATABAR_LIMITED = GS1_DATABAR_Limited, IDTAG = IDTag, INTERLEAVED_2_OF_5 = Interleaved2of5,
+        ISBT_128 = ISBT128, JAPANESEPOST_KIX = JapanPost, KOREANPOST = KoreanPost, MATRIX_2_OF_5 = Matrix2of5, MAXICODE = MaxiCode,
+        MICROPDF417 = MicroPDF, MSI_PLESSEY = 104, NEC_2_OF_5 = NEC2OF5, NONE = UNKNOWN_TYPE, PHARMACODE = 105, PLANET = Planet, PLESSEY = Plessey,
+        POSTNET = Postnet, QR_CODE = QR, RSS_14 = RSS14, STANDARD_2_OF_5 = Straight2of5, TELEPEN = Telepen, TLCODE_39 = TLC39,
+        TRIOPTIC_CODE_39 = TriopticCode39, UPC_A = UPCA, UPC_E = UPCE0, UPC_E1 = UPCE1, USPOSTNET = US_Postnet,
+        AustraliaPostal = AustraliaPost, AztecCode = Aztec, Bookland = BooklandEAN, Code128Isbt = ISBT128, Code128_E2E2C = 106, Code2of5 = Straight2of5,
+        Code2of5Interleaved = Interleaved2of5, CompCode = CompositeCode, CompLinear = 107, DutchPC = DutchPost, Ean13 = EAN13, Ean8 = EAN8,
+        Gs1 = GS1_DATABAR, Gs1Lim = GS1_DATABAR_Limited, Gs1Omni = GS1_DATABAR_OMNIDIRECTIONAL, Han_Sin = HANXIN, I2of5 = Interleaved2of5,
+        Interleaved25 = Interleaved2of5, Jap = JapanPost, Msi = MSI, Pdf417 = PDF417, Pdf417Micro = MicroPDF, Plnet = Planet, PostNet = Postnet,
+        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB
     }
 
     /// <summary>

@@ -1,0 +1,125 @@
+// Stand-in for BCD.net, the .NET wrapper over the Honeywell Dolphin 5100 scan engine (BCDCore.dll): CBScanner with
+// only the members 117's Honeywell drivers call. No engine is attached to these machines, so the stand-in plays one:
+// a test reads the last scanner made (CBScanner.Last) and fires a decode with Decode, which raises OnScanned while
+// the scanner is enabled; a disabled engine decodes nothing. The image stream yields a plain grey frame.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace BCD.net
+{
+    public delegate void ScannerEventHandler(string strScanData, uint nLen, int barType, int errCode);
+
+    public class CBScanner : IDisposable
+    {
+        /// <summary>The scanner the driver made last.</summary>
+        public static CBScanner Last;
+
+        private bool enabled;
+        private readonly Dictionary<int, bool> barcodes = new Dictionary<int, bool>();
+        private Bitmap image;
+
+        public event ScannerEventHandler OnScanned;
+
+        public CBScanner()
+        {
+            Last = this;
+        }
+
+        public bool Enabled
+        {
+            get { return enabled; }
+        }
+
+        public bool IsBarcodeEnabled(int barType)
+        {
+            bool enable;
+            return barcodes.TryGetValue(barType, out enable) && enable;
+        }
+
+        /// <summary>Plays a decode of the engine: raised only while the scanner is enabled.</summary>
+        public bool Decode(string data, int barType)
+        {
+            ScannerEventHandler handler = OnScanned;
+            if (!enabled || handler == null)
+                return false;
+            handler(data, (uint)data.Length, barType, 0);
+            return true;
+        }
+
+        public void Enable(bool enable)
+        {
+            enabled = enable;
+        }
+
+        public void EnableBeep(bool enable)
+        {
+        }
+
+        public void EnableAutoScan(bool enable)
+        {
+        }
+
+        public void EnableBarcode(int barType, bool enable)
+        {
+            barcodes[barType] = enable;
+        }
+
+        public void EnableALLBarcode(bool enable)
+        {
+            foreach (int barType in new List<int>(barcodes.Keys))
+                barcodes[barType] = enable;
+        }
+
+        public void SetScanImageMode(int mode)
+        {
+        }
+
+        public void SetScanLightsMode(int mode)
+        {
+        }
+
+        public void SetImageBitmap(bool enable)
+        {
+        }
+
+        public void ImageStreamInit()
+        {
+        }
+
+        public void ImageStreamStart()
+        {
+            image = new Bitmap(640, 480);
+            using (Graphics g = Graphics.FromImage(image))
+                g.Clear(Color.Gray);
+        }
+
+        public bool ImageStreamRead()
+        {
+            return image != null;
+        }
+
+        public void ImageStreamStop()
+        {
+        }
+
+        public void CaptureImage()
+        {
+        }
+
+        public Bitmap GetImageBitmap(bool preview)
+        {
+            return image == null ? null : new Bitmap(image);
+        }
+
+        public void Close()
+        {
+            enabled = false;
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+    }
+}
