@@ -26,7 +26,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 if (_bluetooth == null)
                 {
-                    _bluetooth = new BluetoothInterface();
+                    _bluetooth = new Microsoft.WindowsMobile.SharedSource.Bluetooth.BluetoothInterface();
                 }
                 return _bluetooth;
             }

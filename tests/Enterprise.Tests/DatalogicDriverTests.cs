@@ -1,0 +1,41 @@
+extern alias client;
+using Xunit;
+using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
+using CommonDevice = client::Alnotor.Warehouse.Compact.CommonDevice;
+using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The Datalogic driver (133, Alnotor.Compact.Core.Datalogic.dll) beside the client, over the datalogic SDK
+	/// stand-ins: the client takes it as its device, whose id is the terminal's name and serial number, and a good read
+	/// of the laser engine reaches the client's scan event with its symbology mapped.
+	/// </summary>
+	public class DatalogicDriverTests
+	{
+		[Fact]
+		public void Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic").Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped(); }
+
+		/// <summary>Runs in the client's domain with the Datalogic driver beside it (ClientDriverDomain).</summary>
+		public class Runner : System.MarshalByRefObject
+		{
+			public void Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped()
+			{
+				datalogic.device.Device.Name = "Skorpio X3";
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Warehouse.Compact.DatalogicMobileComputer", device.GetType().FullName);
+				Assert.Equal("SkorpioX3-S13D01234", device.GetDeviceId());
+
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				var engine = datalogic.datacapture.ScannerEngine.Last;
+				Assert.False(engine.Read("12345670", (datalogic.pdc.BARCODE_Identifier)2050));
+				device.TurnOnScanner();
+				// 2050: the engine's identifier of Interleaved 2 of 5
+				Assert.True(engine.Read("12345670", (datalogic.pdc.BARCODE_Identifier)2050));
+				Assert.Equal("12345670", scan.Barcode);
+				Assert.Equal(BarcodeType.Interleaved2of5, scan.BarcodeData.BarcodeType);
+			}
+		}
+	}
+}
