@@ -3,6 +3,8 @@ using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Compact.Core.PsionTeklogix {
     public partial class PsionTeklogixBarcodeScanner : BarcodeScanner {
+        global::PsionTeklogix.Barcode.ScannerServices.ScannerServicesDriver driver;
+        global::PsionTeklogix.Barcode.Scanner scanner;
 
         /// <summary>
         /// Creates the scanner, enables the listed symbologies and commits them with

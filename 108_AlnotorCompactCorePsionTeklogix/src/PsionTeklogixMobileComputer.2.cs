@@ -22,6 +22,7 @@ namespace Alnotor.Compact.Core.PsionTeklogix {
 		// A flag - are we disposing an object now or not
 		// used to prevent new instances creation while disposing
 		bool disposing;
+		BarcodeScanner scanner;
 
 		public override void Dispose() {
 			// Set before base.Dispose so a Scanner read during disposal creates no new reader.
