@@ -147,7 +147,7 @@ namespace Alnotor.Warehouse.Compact
 				base.Dispose();
 			}
 
-			private class ScannerAccepterWindow : MessageWindow
+			private class ScannerAccepterWindow : Microsoft.WindowsCE.Forms.MessageWindow
 			{
 				private InternalScanner _scanner;
 
@@ -156,7 +156,7 @@ namespace Alnotor.Warehouse.Compact
 					_scanner = scanner;
 				}
 
-				protected override void WndProc(ref Message msg)
+				protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
 				{
 					int msgType = msg.Msg;
 					switch (msgType)

@@ -16,6 +16,14 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic").Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped(); }
 
+		/// <summary>
+		/// The Falcon driver (116, Alnotor.Compact.Core.Datalogic.Falcon.dll), over the Terminal.API stand-in: its id is
+		/// PSC- and the serial number, and a trigger read, posted to the driver's message window, reaches the client's
+		/// scan event once the scanner set the trigger to read barcodes.
+		/// </summary>
+		[Fact]
+		public void Falcon_IsTheDevice_AndItsWindowTakesTheRead() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic.Falcon").Falcon_IsTheDevice_AndItsWindowTakesTheRead(); }
+
 		/// <summary>Runs in the client's domain with the Datalogic driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -35,6 +43,20 @@ namespace Enterprise.Tests
 				Assert.True(engine.Read("12345670", (datalogic.pdc.BARCODE_Identifier)2050));
 				Assert.Equal("12345670", scan.Barcode);
 				Assert.Equal(BarcodeType.Interleaved2of5, scan.BarcodeData.BarcodeType);
+			}
+
+			public void Falcon_IsTheDevice_AndItsWindowTakesTheRead()
+			{
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Warehouse.Compact.FalconMobileComputer", device.GetType().FullName);
+				Assert.Equal("PSC-F3A01234", device.GetDeviceId());
+
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				Assert.False(Terminal.API.DcdHandle.Last.Read("4600000000003", Terminal.API.CodeId.EAN_13));
+				device.TurnOnScanner();
+				Assert.True(Terminal.API.DcdHandle.Last.Read("4600000000003", Terminal.API.CodeId.EAN_13));
+				Assert.Equal("4600000000003", scan.Barcode);
 			}
 		}
 	}
