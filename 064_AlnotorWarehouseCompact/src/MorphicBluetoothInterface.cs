@@ -6,7 +6,7 @@ namespace Alnotor.Warehouse.Compact
     /// <summary>
     /// Switches Bluetooth radio power through the device utility driver.
     /// </summary>
-    public class MorphicBluetoothInterface : BluetoothInterface 
+    public class MorphicBluetoothInterface : Microsoft.WindowsMobile.SharedSource.Bluetooth.BluetoothInterface 
     {
         private MHLDriver _mhlUtility;
 
