@@ -182,7 +182,7 @@ namespace Alnotor.Warehouse.Compact
 			/// Обработчик входящих сообщений
 			/// </summary>
 			/// <param name="msg">Полученное сообщение</param>
-			protected override void WndProc(ref Message msg)
+			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
 			{
 				const int WM_HOTKEY			= 0x0312;
 

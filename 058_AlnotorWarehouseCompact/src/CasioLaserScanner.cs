@@ -426,7 +426,7 @@ namespace Alnotor.Warehouse.Compact
 				this._scanner = scanner;
 			}
 
-			protected override void WndProc(ref Message msg)
+			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
 			{
 				if (WM_OBR_SCANNING == msg.Msg)
 				{

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 
 using Microsoft.Win32;
+using Alnotor.Barcoding;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -17,7 +18,8 @@ namespace Alnotor.Warehouse.Compact
 		[DllImport("SystemLib.dll")]
 		private static extern SYSResult SysGetModelName(ref int dwModel, ref int dwVersion, ref int dwPlatform);
 
-		[DllImport("SystemLib.dll")]
+		// The id code comes back in the caller's buffer as CE's UTF-16 characters (Unicode makes the char[] the one buffer)
+		[DllImport("SystemLib.dll", CharSet = CharSet.Unicode)]
 		private static extern SYSResult SysGetDeviceIDCode(char[] pdwDevID);
 
 		[DllImport("SystemLib.dll")]

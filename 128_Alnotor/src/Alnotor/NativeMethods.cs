@@ -332,6 +332,23 @@ namespace Alnotor
 
         [DllImport("iphlpapi.dll")]
         public static extern int GetAdaptersInfo(IntPtr adapterInfo, ref int size);
+
+        // The Windows CE device drivers' (058 Casio): the hardware keys routed to the program, the scan
+        // triggers' hot keys, the keys' state and the running program's file (HKLM\init autorun).
+        [DllImport("coredll.dll")]
+        public static extern bool AllKeys(bool bAllKeys);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool RegisterHotKey(IntPtr hWnd, int id, uint fsModifiers, uint vk);
+
+        [DllImport("coredll.dll")]
+        public static extern short GetAsyncKeyState(int vKey);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr GetModuleHandle(IntPtr lpModuleName);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern int GetModuleFileName(IntPtr hModule, System.Text.StringBuilder lpFilename, int nSize);
     }
 
     /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>

@@ -2,6 +2,7 @@
  * Stand-in for Windows CE coredll.dll (libcoredll.so, mapped by <dllmap dll="coredll.dll"> in a
  * program's .config). It holds only the entry points that jobs here call:
  *   SHGetSpecialFolderPath - 075_CopyLink.
+ *   AllKeys - 058's Casio laser scanner (Alnotor.NativeMethods): the keys' routing is CE's own, so it is taken as done.
  *
  * Folders: CSIDL_PROGRAMS (0x2) is $COREDLL_PROGRAMS, else $HOME/Windows/Start Menu/Programs;
  * CSIDL_DESKTOPDIRECTORY (0x10) is $COREDLL_DESKTOP, else $HOME/Windows/Desktop (the CE layout
@@ -53,4 +54,10 @@ int SHGetSpecialFolderPath(void *hwndOwner, char *lpszPath, int nFolder, int fCr
     default:
         return 0;
     }
+}
+
+int AllKeys(int bAllKeys)
+{
+    (void)bAllKeys;
+    return 1;
 }

@@ -224,5 +224,10 @@ namespace Alnotor.Warehouse.Compact
                 turnedOn = false;
             }
         }
+
+        /// <summary>Gives the device's signal of the number (the drivers' vibration or sound); a plain computer has none.</summary>
+        public virtual void Signal(int signalNumber)
+        {
+        }
     }
 }
