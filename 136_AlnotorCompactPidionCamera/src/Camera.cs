@@ -161,7 +161,7 @@ namespace Alnotor.Compact.Pidion.Camera
         /// Start camera
         /// </summary>
         /// <param name="previewBox">Display area</param>
-        public override void TurnOn(Control previewBox)
+        public override void TurnOn(System.Windows.Forms.Control previewBox)
         {
             // TurnOn is idempotent. A second call must not add the key and click handlers a second
             // time.

@@ -43,7 +43,7 @@ namespace Alnotor.Warehouse
             if (pathOrbase64.Length <= MAX_PATH_LEN)
             {
                 Uri uriResult;
-                bool isPath = Uri.TryCreate(path, UriKind.RelativeOrAbsolute, out uriResult);
+                bool isPath = Uri.TryCreate(pathOrbase64, UriKind.RelativeOrAbsolute, out uriResult);
                 if (isPath)
                 {
                     this.path = pathOrbase64;

@@ -201,5 +201,21 @@ namespace Alnotor.Warehouse.Compact
 			label.Width = width;
 			label.Height = !shown || string.IsNullOrEmpty(label.Text) ? 0 : label.GetPreferredSize(new Size(width, 0)).Height;
 		}
+
+		/// <summary>
+		/// Shows a device's state picture (a camera's flash, the RFID reader's state) in the form's top right corner, over
+		/// the action's controls, until RemoveControlPic takes it away.
+		/// </summary>
+		public void AddControlPic(System.Windows.Forms.Control pic)
+		{
+			pic.Location = new Point(ClientSize.Width - pic.Width, 0);
+			Controls.Add(pic);
+			pic.BringToFront();
+		}
+
+		public void RemoveControlPic(System.Windows.Forms.Control pic)
+		{
+			Controls.Remove(pic);
+		}
 	}
 }
