@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Compact
 					return _strDeviceId;
 
 				var sDevice = "AutoID-";
-				var registryKey = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Apps\SEUIC A6EN");
+				var registryKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apps\SEUIC A6EN");
 				// The three keys are checked in order and the last one found wins, so a device
 				// with both A6EN and A8EN keys gets the prefix "AutoID8-".
 				if (registryKey != null)
@@ -63,13 +63,13 @@ namespace Alnotor.Warehouse.Compact
 					sDevice = "AutoID6-";
 					registryKey.Close();
 				} 
-				registryKey = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Apps\SEUIC A7P");
+				registryKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apps\SEUIC A7P");
 				if (registryKey != null)
 				{
 					sDevice = "AutoID7-";
 					registryKey.Close();
 				}
-				registryKey = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Apps\SEUIC A8EN");
+				registryKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apps\SEUIC A8EN");
 				if (registryKey != null)
 				{
 					sDevice = "AutoID8-";
@@ -148,7 +148,7 @@ namespace Alnotor.Warehouse.Compact
 
 	    private bool Is1DScaner()
 	    {
-	        var regKey = Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\seuic\2dscan");
+	        var regKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\seuic\2dscan");
             if (regKey != null)
             {
                 var moduleName = regKey.GetValue("ModuleName") as string;
@@ -160,7 +160,7 @@ namespace Alnotor.Warehouse.Compact
                         return false;
             }
 
-	        regKey = Registry.LocalMachine.OpenSubKey(@"\Drivers\BuiltIn\SCANNER");
+	        regKey = Registry.LocalMachine.OpenSubKey(@"Drivers\BuiltIn\SCANNER");
 	        if (regKey != null)
 	        {
 	            var dll = regKey.GetValue("Dll") as string;
