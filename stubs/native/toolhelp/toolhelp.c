@@ -1,63 +1,60 @@
 /*
- * Stand-in for Windows CE toolhelp.dll (libtoolhelp.so; Mono finds lib<name>.so beside the assembly for
- * "toolhelp.dll"), the process snapshot of 128's Alnotor.NativeMethods that 140's ToolHelp walks (GetProcess,
- * GetProcesses; drivers look for a stray vendor process). Only those calls: CreateToolhelp32Snapshot,
- * Process32First, Process32Next, CloseToolhelp32Snapshot. The processes are this machine's, from /proc: the id and
- * the name (comm) in the CE PROCESSENTRY32 layout (th32ProcessID at 8, szExeFile UTF-16 at 36, 260 characters).
+ * Stand-in for Windows CE toolhelp.dll (libtoolhelp.so; Mono finds it beside the caller by the library's name):
+ * the process snapshot that 140's ToolHelp.GetProcess reads (058's Casio scanners end the vendor's demo programs by
+ * name). The snapshot lists this machine's processes from /proc: the entry is CE's PROCESSENTRY32 (564 bytes,
+ * th32ProcessID at 8, the exe name in UTF-16 at 36), the name being the process's /proc/<pid>/comm.
  */
-#include <ctype.h>
 #include <dirent.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
-static int next_process(void *snapshot, unsigned char *entry)
+typedef struct { int count, next; unsigned pid[4096]; char name[4096][16]; } snapshot;
+
+void *CreateToolhelp32Snapshot(unsigned flags, unsigned processId)
 {
-	struct dirent *d;
-	while ((d = readdir((DIR *)snapshot)) != NULL) {
-		char path[64], name[260] = "";
-		unsigned int pid;
-		FILE *f;
-		int i;
-		if (!isdigit((unsigned char)d->d_name[0]))
-			continue;
-		pid = (unsigned int)strtoul(d->d_name, NULL, 10);
-		snprintf(path, sizeof path, "/proc/%u/comm", pid);
-		if ((f = fopen(path, "r")) == NULL)
-			continue;
-		if (fgets(name, sizeof name, f) == NULL)
-			name[0] = '\0';
-		fclose(f);
-		name[strcspn(name, "\n")] = '\0';
-		memset(entry + 4, 0, 564 - 4);
-		memcpy(entry + 8, &pid, 4);
-		for (i = 0; name[i] != '\0' && i < 259; i++)
-			entry[36 + 2 * i] = (unsigned char)name[i];
-		return 1;
-	}
-	return 0;
+    snapshot *s = calloc(1, sizeof(snapshot));
+    DIR *d = opendir("/proc");
+    struct dirent *e;
+    (void)flags; (void)processId;
+    if (s == NULL || d == NULL) { free(s); if (d) closedir(d); return (void *)-1; }
+    while ((e = readdir(d)) != NULL && s->count < 4096)
+    {
+        char path[300];
+        FILE *f;
+        if (e->d_name[0] < '0' || e->d_name[0] > '9') continue;
+        snprintf(path, sizeof path, "/proc/%s/comm", e->d_name);
+        if ((f = fopen(path, "r")) == NULL) continue;
+        if (fgets(s->name[s->count], 16, f) != NULL)
+        {
+            s->name[s->count][strcspn(s->name[s->count], "\n")] = '\0';
+            s->pid[s->count++] = (unsigned)atoi(e->d_name);
+        }
+        fclose(f);
+    }
+    closedir(d);
+    return s;
 }
 
-void *CreateToolhelp32Snapshot(unsigned int flags, unsigned int processId)
+int Process32Next(snapshot *s, unsigned char *entry)
 {
-	(void)flags;
-	(void)processId;
-	DIR *dir = opendir("/proc");
-	return dir != NULL ? (void *)dir : (void *)-1;
+    int i;
+    if (s->next >= s->count) return 0;
+    memset(entry + 4, 0, 560);
+    memcpy(entry + 8, &s->pid[s->next], 4);
+    for (i = 0; s->name[s->next][i]; i++) entry[36 + 2 * i] = (unsigned char)s->name[s->next][i];
+    s->next++;
+    return 1;
 }
 
-int Process32First(void *snapshot, unsigned char *entry)
+int Process32First(snapshot *s, unsigned char *entry)
 {
-	rewinddir((DIR *)snapshot);
-	return next_process(snapshot, entry);
+    s->next = 0;
+    return Process32Next(s, entry);
 }
 
-int Process32Next(void *snapshot, unsigned char *entry)
+int CloseToolhelp32Snapshot(snapshot *s)
 {
-	return next_process(snapshot, entry);
-}
-
-int CloseToolhelp32Snapshot(void *snapshot)
-{
-	return closedir((DIR *)snapshot) == 0;
+    free(s);
+    return 1;
 }
