@@ -83,7 +83,6 @@ namespace Alnotor.DataCollection
 		XmlCollection,
 		XmlObject,
 		Regular,
-		Environment,
 		ApplicationCommonEntity,
 		User,
 		Element,
@@ -103,6 +102,8 @@ namespace Alnotor.DataCollection
 		// 055's Authorization, CashRegistersBook, DeviceStorage, PalletsBook and 140's UnitsBook, ProductsVersionBook:
 		// books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
 		Singleton = Reference,
-		SingletonObject = Reference
+		SingletonObject = Reference,
+		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
+		Environment = Reference
 	}
 }
