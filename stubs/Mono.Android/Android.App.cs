@@ -26,6 +26,8 @@ namespace Android.App
 
     public class Application : Context
     {
+        /// <summary>The application's context; one for the process here.</summary>
+        public static Context Context { get; } = new Application();
     }
 
     public class Activity : Context
@@ -58,6 +60,40 @@ namespace Android.App
         public virtual bool OnUnbind(Intent intent) => false;
         public void StartForeground(int id, Notification notification) { }
         public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }
+        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
+        public void StopSelf() { }
+    }
+
+    public enum StartCommandResult
+    {
+        NotSticky = 2,
+        Sticky = 1,
+    }
+
+    [Flags]
+    public enum StartCommandFlags
+    {
+    }
+
+    public enum Result
+    {
+        Ok = -1,
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public string Name { get; set; }
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
+        public string Permission { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
     }
 
     public sealed class Notification : Java.Lang.Object

@@ -13,6 +13,8 @@ namespace Android.Content
         bool Contains(string key);
         bool GetBoolean(string key, bool defValue);
         ISharedPreferencesEditor Edit();
+        int GetInt(string key, int defValue);
+        string GetString(string key, string defValue);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject, IDisposable
@@ -22,6 +24,8 @@ namespace Android.Content
         ISharedPreferencesEditor Clear();
         bool Commit();
         void Apply();
+        ISharedPreferencesEditor PutInt(string key, int value);
+        ISharedPreferencesEditor PutString(string key, string value);
     }
 
     public enum FileCreationMode
@@ -51,6 +55,8 @@ namespace Android.Content
         public bool Contains(string key) => values.ContainsKey(key);
         public bool GetBoolean(string key, bool defValue) => values.TryGetValue(key, out var v) ? (bool)v : defValue;
         public ISharedPreferencesEditor Edit() => new Editor(this);
+        public int GetInt(string key, int defValue) => values.TryGetValue(key, out var v) ? (int)v : defValue;
+        public string GetString(string key, string defValue) => values.TryGetValue(key, out var v) ? (string)v : defValue;
 
         sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
         {
@@ -65,6 +71,8 @@ namespace Android.Content
             public ISharedPreferencesEditor Remove(string key) { removes.Add(key); return this; }
             public ISharedPreferencesEditor Clear() { clear = true; return this; }
             public void Apply() => Commit();
+            public ISharedPreferencesEditor PutInt(string key, int value) { puts[key] = value; return this; }
+            public ISharedPreferencesEditor PutString(string key, string value) { puts[key] = value; return this; }
 
             public bool Commit()
             {
@@ -98,6 +106,7 @@ namespace Android.Content.PM
     public class PackageManager : Java.Lang.Object
     {
         public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
+        public virtual Android.Content.Intent GetLaunchIntentForPackage(string packageName) => null;
     }
 
     public class PackageInfo : Java.Lang.Object
@@ -152,9 +161,11 @@ namespace Java.Lang
 
     public sealed class Class : Object
     {
-        public static Class ForName(string className) => throw new ClassNotFoundException(className);
+        /// <summary>Of the device's classes only android.os.SystemProperties is here, with no property set.</summary>
+        public static Class ForName(string className) => className == "android.os.SystemProperties" ? new Class() : throw new ClassNotFoundException(className);
         public static Class FromType(Type type) => new Class();
         public Java.Lang.Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => throw new NoSuchMethodException(name);
+        public Java.Lang.Reflect.Method GetMethod(string name, params Class[] parameterTypes) => new Java.Lang.Reflect.Method(name);
     }
 
     public class ClassNotFoundException : Exception
@@ -172,8 +183,14 @@ namespace Java.Lang.Reflect
 {
     public sealed class Method : Java.Lang.Object
     {
+        readonly string name;
+
+        internal Method(string name) { this.name = name; }
+
         public bool Accessible { get; set; }
-        public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => null;
+
+        /// <summary>SystemProperties' get(key, def), getInt(key, def), ...: no property is set, so the default.</summary>
+        public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => name != null && name.StartsWith("get") && args.Length > 1 ? args[1] : null;
     }
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for Android.Content and Android.Content.PM of Mono.Android (Xamarin/.NET for Android).
-// Intent extras store and return values; the Context calls that reach the system (start an activity,
-// send a broadcast, register a receiver) do nothing here, and every permission counts as granted.
+// Intent extras store and return values; a broadcast reaches, at once and in this process, the receivers registered
+// for its action; the other Context calls that reach the system (start an activity) do nothing here, and every
+// permission counts as granted.
 using System;
 using System.Collections.Generic;
 using Android.Content.PM;
@@ -23,19 +24,42 @@ namespace Android.Content
 
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
         public virtual void StartActivity(Intent intent) { }
-        public virtual Java.Lang.Object GetSystemService(string name) => null;
-        public virtual void SendBroadcast(Intent intent, string receiverPermission) { }
-        public virtual void SendBroadcast(Intent intent) { }
+        /// <summary>Of the system services only the notification manager is here.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : null;
+        public virtual void SendBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
+        public virtual void SendBroadcast(Intent intent)
+        {
+            foreach (var r in registered.ToArray())
+                if (r.Item2.Actions.Contains(intent.Action))
+                    r.Item1.OnReceive(r.Item3, intent);
+        }
         public virtual Android.Content.Res.Resources Resources => null;
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) => null;
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        {
+            registered.Add(Tuple.Create(receiver, filter, this));
+            return null;
+        }
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) => registered.RemoveAll(r => r.Item1 == receiver);
         public virtual Java.IO.File GetExternalFilesDir(string type) => null;
         public virtual Java.IO.File FilesDir => null;
         public virtual string PackageName => null;
         public virtual PackageManager PackageManager => null;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Named(name);
+
+        /// <summary>The receivers registered in this process (Android's activity manager keeps them).</summary>
+        static readonly List<Tuple<BroadcastReceiver, IntentFilter, Context>> registered = new List<Tuple<BroadcastReceiver, IntentFilter, Context>>();
+
+        /// <summary>The receivers of the action first, then the result receiver, as Android orders them.</summary>
+        public virtual void SendOrderedBroadcast(Intent intent, string receiverPermission, BroadcastReceiver resultReceiver, Handler scheduler, Android.App.Result initialCode, string initialData, Bundle initialExtras)
+        {
+            SendBroadcast(intent);
+            resultReceiver?.OnReceive(this, intent);
+        }
+
+        public virtual ComponentName StartService(Intent service) => null;
+        public virtual Android.Content.ContentResolver ContentResolver => null;
     }
 
     public class Intent : Java.Lang.Object
@@ -44,7 +68,7 @@ namespace Android.Content
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
-        public Intent(string action) { }
+        public Intent(string action) { Action = action; }
 
         public Intent(string action, Android.Net.Uri uri) { }
 
@@ -75,6 +99,26 @@ namespace Android.Content
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;
 
         public string[] GetStringArrayExtra(string name) => extras.TryGetValue(name, out var v) ? v as string[] : null;
+
+        public Intent() { }
+
+        public string Action { get; set; }
+
+        public Intent SetAction(string action)
+        {
+            Action = action;
+            return this;
+        }
+
+        public Intent SetPackage(string packageName) => this;
+
+        public Intent PutExtra(string name, bool value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) ? (int)v : defaultValue;
     }
 
     [Flags]
@@ -93,6 +137,21 @@ namespace Android.Content
     }
 
     public class IntentFilter : Java.Lang.Object
+    {
+        public IntentFilter() { }
+
+        public IntentFilter(string action) { AddAction(action); }
+
+        internal List<string> Actions { get; } = new List<string>();
+
+        public void AddAction(string action) => Actions.Add(action);
+    }
+
+    public sealed class ComponentName : Java.Lang.Object
+    {
+    }
+
+    public class ContentResolver : Java.Lang.Object
     {
     }
 

@@ -37,6 +37,12 @@ namespace Java.Lang
     public sealed class Integer : Number
     {
         public Integer(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        internal Integer(int value) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Value = value; }
+
+        internal int Value { get; }
+
+        public static Class Type => new Class();
     }
 
     public sealed class Long : Number

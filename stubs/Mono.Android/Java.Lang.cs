@@ -41,6 +41,10 @@ namespace Java.Lang
 
         public static implicit operator Object(string value) => value == null ? null : new String(value);
 
+        public static implicit operator Object(int value) => new Integer(value);
+
+        public static explicit operator int(Object value) => ((Integer)value).Value;
+
         public void Dispose()
         {
             Dispose(true);

@@ -17,7 +17,11 @@ namespace Alnotor.Barcoding
         UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
         US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
         // the names the callers give the unknown type
-        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE
+        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE,
+        // the names the Android plug-ins give the same types (164's UnitechScanner)
+        GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128, GS1128 = EAN128, Interleaved25 = Interleaved2of5,
+        MicroPdf = MicroPDF, MSICheckCharacter = MSI, QRCode = QR, Straight25 = Straight2of5, UPCE = UPCE0, IATA25 = Straight2of5_IATA,
+        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Bookland = BooklandEAN, Discrete25 = Discrete2of5
     }
 
     /// <summary>
