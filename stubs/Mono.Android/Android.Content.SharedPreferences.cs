@@ -107,6 +107,11 @@ namespace Android.Content.PM
     {
         public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
         public virtual Android.Content.Intent GetLaunchIntentForPackage(string packageName) => null;
+
+        public class NameNotFoundException : Java.Lang.Exception
+        {
+            public NameNotFoundException(string message) : base(message) { }
+        }
     }
 
     public class PackageInfo : Java.Lang.Object

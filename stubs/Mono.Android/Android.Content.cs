@@ -118,6 +118,10 @@ namespace Android.Content
             return this;
         }
 
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+
+        public Intent AddCategory(string category) => this;
+
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) ? (int)v : defaultValue;
     }
 

@@ -148,6 +148,7 @@ namespace Android.OS
         public static string Model => string.Empty;
         public static string Device => string.Empty;
         public static string Serial => "unknown";
+        public static string GetSerial() => Serial;
 
         public static class VERSION
         {

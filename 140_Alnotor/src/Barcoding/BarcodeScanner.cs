@@ -90,5 +90,12 @@ namespace Alnotor.Barcoding
             if (IsTurnedOn)
                 TurnOffInternal();
         }
+
+        /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
+        /// lets the client pick how to process the code, where it offers a choice.</summary>
+        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
+        {
+            return OnScan(barcode, barcodeType);
+        }
     }
 }

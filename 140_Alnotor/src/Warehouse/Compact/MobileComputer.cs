@@ -120,12 +120,12 @@ namespace Alnotor.Warehouse.Compact
             return deviceId.Replace(" ", "").Replace(";", "").Replace("|", "");
         }
 
-        public virtual string GetManufacturer()
+        protected virtual string GetManufacturer()
         {
             return "";
         }
 
-        public virtual string GetModelAndCode()
+        protected virtual string GetModelAndCode()
         {
             return GetManufacturer();
         }
