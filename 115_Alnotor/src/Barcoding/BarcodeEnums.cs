@@ -33,7 +33,11 @@ namespace Alnotor.Barcoding
         Code2of5Interleaved = Interleaved2of5, CompCode = CompositeCode, CompLinear = 107, DutchPC = DutchPost, Ean13 = EAN13, Ean8 = EAN8,
         Gs1 = GS1_DATABAR, Gs1Lim = GS1_DATABAR_Limited, Gs1Omni = GS1_DATABAR_OMNIDIRECTIONAL, Han_Sin = HANXIN, I2of5 = Interleaved2of5,
         Interleaved25 = Interleaved2of5, Jap = JapanPost, Msi = MSI, Pdf417 = PDF417, Pdf417Micro = MicroPDF, Plnet = Planet, PostNet = Postnet,
-        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB
+        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB,
+        // the names the Android plug-ins give the same types (164's UnitechScanner)
+        GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128, GS1128 = EAN128,
+        MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, UPCE = UPCE0, IATA25 = Straight2of5_IATA,
+        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5
     }
 
     /// <summary>
