@@ -46,6 +46,8 @@ namespace Android.App
         public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
     }
 
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
     public abstract class Service : Context
     {
         protected Service() { }

@@ -91,6 +91,8 @@ namespace Android.Content.Res
     {
         public Android.OS.LocaleList Locales => null;
     }
+
+    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
 }
 
 namespace Android.Content.PM

@@ -133,6 +133,13 @@ namespace Android.OS
     {
     }
 
+    // One looper, the main one: the calling thread is taken for the main thread.
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => MainLooper;
+    }
+
     public enum BuildVersionCodes
     {
         M = 23,

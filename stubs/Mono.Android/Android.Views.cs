@@ -24,15 +24,34 @@ namespace Android.Views
         {
             public bool Handled { get; set; }
         }
+
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public void Invalidate() { }
+        public void ClearAnimation() { }
+        // No message loop runs here (no view is attached to a window): posted actions are not run.
+        public bool Post(Action action) => false;
+        public bool PostDelayed(Action action, long delayMillis) => false;
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
+        int GroupId { get; }
     }
 
     public class ViewGroup : View
     {
+        public class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+
+            public LayoutParams(int width, int height) { Width = width; Height = height; }
+
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
     }
 
     public abstract class LayoutInflater : Java.Lang.Object

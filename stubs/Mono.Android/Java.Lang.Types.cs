@@ -54,4 +54,9 @@ namespace Java.Lang
 
         public virtual void Run() { }
     }
+
+    public static class JavaSystem
+    {
+        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    }
 }

@@ -39,6 +39,8 @@ namespace Java.Lang
 
         public static explicit operator string(Object value) => value?.ToString();
 
+        public static explicit operator float(Object value) => float.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+
         public static implicit operator Object(string value) => value == null ? null : new String(value);
 
         public void Dispose()

@@ -110,8 +110,6 @@ namespace Alnotor.CompactForms
 
     public delegate void MotionEventHandler(object sender, MotionEvent e);
 
-    public delegate void OrientationChangedEventHandler(object sender, OrientationChangedEventArgs e);
-
     public delegate void TouchEventHandler(object sender, View.TouchEventArgs e);
 
     public interface OnCrollerChangeListener

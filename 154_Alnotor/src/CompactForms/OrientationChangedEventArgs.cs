@@ -16,4 +16,6 @@ namespace Alnotor.CompactForms
         }
         public Orientation Orientation;
     };
+
+    public delegate void OrientationChangedEventHandler(object sender, OrientationChangedEventArgs e);
 }

@@ -147,7 +147,7 @@ namespace Alnotor.CompactForms.ActionBar
 			// The animator only drives redraws; its 0..1 value is never read.
 			this.progressAnimator = ValueAnimator.OfFloat(0, 1);
 			this.progressAnimator.SetDuration(UPDATE_ANIM_MS);
-			this.progressAnimator.RepeatCount = Animation.Infinite;
+			this.progressAnimator.RepeatCount = ValueAnimator.Infinite;
 			this.progressAnimator.RepeatMode = ValueAnimatorRepeatMode.Restart;
 			this.progressAnimator.SetInterpolator(new LinearInterpolator());
 		}

@@ -1,0 +1,139 @@
+// Stand-in for Android.Graphics, Android.Graphics.Drawables and Android.Animation of Mono.Android (Xamarin/.NET for
+// Android): colours are parsed and kept; no canvas draws and no animator runs here (nothing is shown).
+using System;
+
+namespace Android.Graphics
+{
+    public struct Color
+    {
+        int argb;
+
+        public Color(int argb) { this.argb = argb; }
+
+        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
+        public static Color Transparent => new Color(0);
+
+        public static implicit operator int(Color color) => color.argb;
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        public enum Style { Fill, Stroke, FillAndStroke }
+
+        public bool AntiAlias { get; set; }
+        public Color Color { get; set; }
+        public int Alpha { get; set; }
+        public void SetStyle(Style style) { }
+    }
+
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        public sealed class Config : Java.Lang.Object
+        {
+            public static Config Argb8888 { get; } = new Config();
+        }
+
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+        public bool IsRecycled { get; private set; }
+
+        public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height };
+        public void Recycle() { IsRecycled = true; }
+    }
+
+    public class Canvas : Java.Lang.Object
+    {
+        public Canvas(Bitmap bitmap) { }
+        public void DrawColor(Color color, PorterDuff.Mode mode) { }
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
+        public void DrawPath(Path path, Paint paint) { }
+    }
+
+    public class Path : Java.Lang.Object
+    {
+        public Path() { }
+        public Path(Path src) { }
+        public void MoveTo(float x, float y) { }
+        public void LineTo(float x, float y) { }
+        public void Close() { }
+        public void Reset() { }
+        public void Transform(Matrix matrix) { }
+    }
+
+    public class Matrix : Java.Lang.Object
+    {
+        public void SetTranslate(float dx, float dy) { }
+    }
+
+    public class PorterDuff : Java.Lang.Object
+    {
+        public sealed class Mode : Java.Lang.Object
+        {
+            public static Mode Clear { get; } = new Mode();
+        }
+    }
+
+    public class ColorFilter : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+        public virtual void Draw(Android.Graphics.Canvas canvas) { }
+        public virtual void SetAlpha(int alpha) { }
+        public int Alpha { get; set; }
+        public virtual void SetColorFilter(Android.Graphics.ColorFilter colorFilter) { }
+        public virtual int Opacity => 0;
+    }
+}
+
+namespace Android.Animation
+{
+    public interface ITimeInterpolator : Android.Runtime.IJavaObject
+    {
+    }
+
+    public abstract class Animator : Java.Lang.Object
+    {
+        public event EventHandler AnimationEnd;
+        public event EventHandler AnimationCancel;
+        public void RemoveAllListeners() { }
+        public virtual void Start() { }
+        public virtual void Cancel() { }
+        public virtual void End() { }
+    }
+
+    public class ValueAnimator : Animator
+    {
+        public const int Infinite = -1;
+
+        public interface IAnimatorUpdateListener : Android.Runtime.IJavaObject
+        {
+            void OnAnimationUpdate(ValueAnimator animation);
+        }
+
+        public class AnimatorUpdateEventArgs : EventArgs
+        {
+            public AnimatorUpdateEventArgs(ValueAnimator animation) { Animation = animation; }
+            public ValueAnimator Animation { get; }
+        }
+
+        public static long FrameDelay { get; set; } = 10;
+        public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator();
+        public Java.Lang.Object AnimatedValue => null;
+        public bool IsRunning { get; private set; }
+        public int RepeatCount { get; set; }
+        public ValueAnimatorRepeatMode RepeatMode { get; set; }
+        public ValueAnimator SetDuration(long duration) => this;
+        public void SetInterpolator(ITimeInterpolator value) { }
+        public void AddUpdateListener(IAnimatorUpdateListener listener) { }
+        public void RemoveAllUpdateListeners() { }
+        public event EventHandler<AnimatorUpdateEventArgs> Update;
+    }
+
+    public enum ValueAnimatorRepeatMode { Restart = 1, Reverse = 2 }
+}

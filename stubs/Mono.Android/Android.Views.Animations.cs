@@ -1,0 +1,32 @@
+// Stand-in for the Android.Views.Animations types of Mono.Android (Xamarin/.NET for Android) that the handheld
+// client's Android forms call, and the namespaces they import. No interpolator animates here.
+
+namespace Android.Views.Animations
+{
+    public class LinearInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+    }
+
+    public class AccelerateDecelerateInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+    }
+
+    public class PathInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+        public PathInterpolator(float controlX1, float controlY1, float controlX2, float controlY2) { }
+    }
+}
+
+namespace Java.Net
+{
+    public class InetAddress : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Database
+{
+    public interface ICursor : Android.Runtime.IJavaObject
+    {
+    }
+}
