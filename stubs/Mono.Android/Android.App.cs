@@ -22,10 +22,13 @@ namespace Android.App
     public sealed class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions) { }
+        public int Priority { get; set; }
     }
 
     public class Application : Context
     {
+        // The application's context: one for the process, as the system gives it.
+        public static Context Context { get; } = new Application();
     }
 
     public class Activity : Context
@@ -79,6 +82,17 @@ namespace Android.App
         }
     }
 
+    [Flags]
+    public enum PendingIntentFlags { UpdateCurrent = 134217728 }
+
+    // The system is not asked: the intent is only wrapped.
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent() { }
+
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+    }
+
     public class NotificationManager : Java.Lang.Object
     {
         public void CreateNotificationChannel(NotificationChannel channel) { }
@@ -93,6 +107,7 @@ namespace Android.App
     public enum NotificationImportance
     {
         None = 0,
+        Max = 5,
     }
 
     public enum NotificationVisibility

@@ -13,6 +13,7 @@ namespace Android.Content
         bool Contains(string key);
         bool GetBoolean(string key, bool defValue);
         ISharedPreferencesEditor Edit();
+        string GetString(string key, string defValue);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject, IDisposable
@@ -22,6 +23,7 @@ namespace Android.Content
         ISharedPreferencesEditor Clear();
         bool Commit();
         void Apply();
+        ISharedPreferencesEditor PutString(string key, string value);
     }
 
     public enum FileCreationMode
@@ -51,6 +53,7 @@ namespace Android.Content
         public bool Contains(string key) => values.ContainsKey(key);
         public bool GetBoolean(string key, bool defValue) => values.TryGetValue(key, out var v) ? (bool)v : defValue;
         public ISharedPreferencesEditor Edit() => new Editor(this);
+        public string GetString(string key, string defValue) => values.TryGetValue(key, out var v) ? (string)v : defValue;
 
         sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
         {
@@ -65,6 +68,7 @@ namespace Android.Content
             public ISharedPreferencesEditor Remove(string key) { removes.Add(key); return this; }
             public ISharedPreferencesEditor Clear() { clear = true; return this; }
             public void Apply() => Commit();
+            public ISharedPreferencesEditor PutString(string key, string value) { puts[key] = value; return this; }
 
             public bool Commit()
             {
@@ -100,6 +104,11 @@ namespace Android.Content.PM
     public class PackageManager : Java.Lang.Object
     {
         public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
+    }
+
+    public class ApplicationInfo : Java.Lang.Object
+    {
+        public int Icon { get; set; }
     }
 
     public class PackageInfo : Java.Lang.Object

@@ -36,6 +36,10 @@ namespace Android.Content
         public virtual string PackageName => null;
         public virtual PackageManager PackageManager => null;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Named(name);
+        public virtual ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
+        // The app's databases: `databases` in the program's folder.
+        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "databases", name));
+        public virtual Android.Database.Sqlite.SQLiteDatabase OpenOrCreateDatabase(string name, FileCreationMode mode, Android.Database.Sqlite.ISQLiteDatabaseCursorFactory factory) => new Android.Database.Sqlite.SQLiteDatabase(GetDatabasePath(name).Path);
     }
 
     public class Intent : Java.Lang.Object
@@ -45,6 +49,10 @@ namespace Android.Content
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
         public Intent(string action) { }
+
+        public Intent(Intent o) { extras = new Dictionary<string, object>(o.extras); }
+
+        public Intent SetComponent(ComponentName component) => this;
 
         public Intent(string action, Android.Net.Uri uri) { }
 
@@ -81,6 +89,18 @@ namespace Android.Content
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class BroadcastReceiverAttribute : Attribute
+    {
+        public string Name { get; set; }
+        public bool Exported { get; set; }
+    }
+
+    public sealed class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(Context context, Java.Lang.Class cls) { }
     }
 
     public abstract class BroadcastReceiver : Java.Lang.Object

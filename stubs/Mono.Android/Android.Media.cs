@@ -49,7 +49,14 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object
     {
-        public virtual string Path => null;
+        readonly string path;
+
+        public File() { }
+
+        public File(string pathname) { path = pathname; }
+
+        public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
+        public virtual string Path => path;
         public virtual string Name => null;
         public virtual bool IsHidden => false;
         public virtual bool IsDirectory => false;

@@ -38,6 +38,9 @@ namespace Android.OS
     public interface IParcelable : IJavaObject
     {
     }
+
+    [System.Flags]
+    public enum ParcelableWriteFlags { None = 0, ReturnValue = 1 }
 }
 
 namespace Org.Json

@@ -28,5 +28,9 @@ namespace Android.Database
 {
     public interface ICursor : Android.Runtime.IJavaObject
     {
+        bool MoveToFirst();
+        int GetColumnIndex(string columnName);
+        string GetString(int columnIndex);
+        int GetInt(int columnIndex);
     }
 }

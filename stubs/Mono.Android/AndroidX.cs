@@ -32,6 +32,30 @@ namespace AndroidX.AppCompat.App
 
 namespace AndroidX.Core.App
 {
+    public class NotificationCompat : Java.Lang.Object
+    {
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context, string channelId) { }
+            public Builder SetContentTitle(string title) => this;
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetContentText(string text) => this;
+            public Builder SetPriority(int pri) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetContentIntent(PendingIntent intent) => this;
+            public Notification Build() => new Notification();
+        }
+    }
+
+    // Posts nothing: no notification shade here.
+    public sealed class NotificationManagerCompat : Java.Lang.Object
+    {
+        NotificationManagerCompat() { }
+
+        public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
+        public void Notify(int id, Notification notification) { }
+    }
+
     public class ActivityCompat : Java.Lang.Object
     {
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) { }

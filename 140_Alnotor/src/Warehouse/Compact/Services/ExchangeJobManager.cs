@@ -1,3 +1,4 @@
+using Android.Content;
 using Android.Preferences;
 using Alnotor.Warehouse.Compact.Services.Jobs;
 using Alnotor.DataCollection.Xml;

@@ -1,5 +1,4 @@
 using Android.Content;
-using Alnotor.DataCollection.Compact.Printers;
 
 namespace Alnotor.Warehouse.Compact.Services
 {

@@ -13,7 +13,7 @@ namespace Alnotor.Warehouse.Compact.Services
         /// <summary>
         /// Событие. Вызывается при пробуждении монитора (получения интента)
         /// </summary>
-        public event Action PingReceived;
+        public event System.Action PingReceived;
 
         /// <summary>
         /// Пробуждение монитора
