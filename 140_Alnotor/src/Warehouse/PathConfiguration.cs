@@ -365,6 +365,12 @@ namespace Alnotor.Warehouse
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The Configuration folder of the selected database (its AppInfo's), where the test macros, EDO and MDLP
+		/// files are kept.
+		/// </summary>
+		public static string DatabaseConfigurationPath { get; set; }
 	}
 
 }
