@@ -22,6 +22,7 @@ namespace Android.App
     public sealed class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions) { }
+        public int Priority { get; set; }
     }
 
     public class Application : Context
@@ -47,6 +48,8 @@ namespace Android.App
         public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e) => false;
         public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
     }
+
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
     public abstract class Service : Context
     {
@@ -113,6 +116,17 @@ namespace Android.App
         }
     }
 
+    [Flags]
+    public enum PendingIntentFlags { UpdateCurrent = 134217728 }
+
+    // The system is not asked: the intent is only wrapped.
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent() { }
+
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+    }
+
     public class NotificationManager : Java.Lang.Object
     {
         public void CreateNotificationChannel(NotificationChannel channel) { }
@@ -127,6 +141,7 @@ namespace Android.App
     public enum NotificationImportance
     {
         None = 0,
+        Max = 5,
     }
 
     public enum NotificationVisibility
