@@ -78,11 +78,6 @@ namespace Android.App
     {
     }
 
-    public enum Result
-    {
-        Ok = -1,
-    }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
     public sealed class ServiceAttribute : Attribute
     {
@@ -90,13 +85,6 @@ namespace Android.App
         public bool Enabled { get; set; }
         public bool Exported { get; set; }
         public string Permission { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
-    public sealed class BroadcastReceiverAttribute : Attribute
-    {
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
     }
 
     public sealed class Notification : Java.Lang.Object

@@ -143,6 +143,7 @@ namespace Android.Content
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public string Name { get; set; }
+        public bool Enabled { get; set; }
         public bool Exported { get; set; }
     }
 
@@ -169,10 +170,6 @@ namespace Android.Content
         internal List<string> Actions { get; } = new List<string>();
 
         public void AddAction(string action) => Actions.Add(action);
-    }
-
-    public sealed class ComponentName : Java.Lang.Object
-    {
     }
 
     public class ContentResolver : Java.Lang.Object
