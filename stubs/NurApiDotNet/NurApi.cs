@@ -1,5 +1,5 @@
 // Stand-in for Nordic ID's NurApiDotNet SDK (NurApi, its tag storage, inventory stream and singulated tag access):
-// only the members 040's NordicRfidReader calls. No reader is attached to these machines, so the stand-in plays one
+// only the members 040's NordicRfidReader and 138's NordicIDRfidReader call. No reader is attached to these machines, so the stand-in plays one
 // that is present on USB (and answers any socket address) and works on the tags a test places in NurApi.Field: the
 // inventory stream reports them every round, ReadSingulatedTag and WriteSingulatedTag read and change their banks.
 // Banks are numbered as in EPC Gen2 (0 reserved, 1 EPC, 2 TID, 3 user); select addresses are in bits, read and
@@ -65,6 +65,12 @@ namespace NurApiDotNet
             {
                 return BitConverter.ToString(epc).Replace("-", "");
             }
+
+            /// <summary>The data the inventory read (InventoryRead) as hex, empty without.</summary>
+            public string GetDataString()
+            {
+                return irData == null ? "" : BitConverter.ToString(irData).Replace("-", "");
+            }
         }
 
         public class ReaderInfo
@@ -104,6 +110,22 @@ namespace NurApiDotNet
             public string message;
         }
 
+        public class NurEventArgs : EventArgs
+        {
+        }
+
+        public class PrgEventArgs : EventArgs
+        {
+        }
+
+        /// <summary>The reader's tag storage (138's NordicIDRfidReader names its type).</summary>
+        public class TagStorage : List<Tag>
+        {
+            public TagStorage(IEnumerable<Tag> tags) : base(tags)
+            {
+            }
+        }
+
         /// <summary>The tags the reader sees; a test places them here.</summary>
         public static readonly List<FieldTag> Field = new List<FieldTag>();
 
@@ -119,6 +141,9 @@ namespace NurApiDotNet
 
         public event EventHandler<InventoryStreamEventArgs> InventoryStreamEvent;
         public event EventHandler<LogEventArgs> LogEvent;
+        public event EventHandler<NurEventArgs> ConnectedEvent;
+        public event EventHandler<NurEventArgs> DisconnectedEvent;
+        public event EventHandler<PrgEventArgs> PrgEvent;
 
         public uint CommTimeout { get; set; } = 3000;
         public int AntennaMask { get; set; } = 1;
@@ -153,6 +178,14 @@ namespace NurApiDotNet
             _connected = on;
             if (on && LogEvent != null)
                 LogEvent(this, new LogEventArgs { message = "USB connected" });
+        }
+
+        /// <summary>Connects the terminal's built-in reader (138) and raises ConnectedEvent.</summary>
+        public void ConnectIntegratedReader()
+        {
+            _connected = true;
+            if (ConnectedEvent != null)
+                ConnectedEvent(this, new NurEventArgs());
         }
 
         public void ConnectSocket(string address, int port)
@@ -225,6 +258,13 @@ namespace NurApiDotNet
             tag.Banks[wBank] = bank;
         }
 
+        /// <summary>The form with the select mask's bit length and a part (offset, byte count) of the data to write.</summary>
+        public void WriteSingulatedTag(uint password, bool secured, byte sBank, uint sAddress, int sMaskBitLength, byte[] sMask,
+                                       byte wBank, uint wAddress, byte[] data, int dataOffset, int byteCount)
+        {
+            WriteSingulatedTag(password, secured, sBank, sAddress, sMask, wBank, wAddress, data.Skip(dataOffset).Take(byteCount).ToArray());
+        }
+
         public void SetLock(uint password, byte sBank, uint sAddress, byte[] sMask, uint memoryMask, uint action)
         {
             Singulate(sBank, sAddress, sMask);
@@ -264,10 +304,10 @@ namespace NurApiDotNet
             return GetTagStorage();
         }
 
-        public List<Tag> GetTagStorage()
+        public TagStorage GetTagStorage()
         {
             lock (_storage)
-                return _storage.ToList();
+                return new TagStorage(_storage);
         }
 
         public void ClearTags()
@@ -295,6 +335,13 @@ namespace NurApiDotNet
                     if (handler != null)
                         handler(this, new InventoryStreamEventArgs { data = new InventoryStreamData { tagsAdded = added } });
                 }, null, 100, 100);
+        }
+
+        /// <summary>The form with the rounds, Q and session of each inventory.</summary>
+        public void StartInventoryStream(int rounds, int q, int session)
+        {
+            InventorySession = session;
+            StartInventoryStream();
         }
 
         public void StopInventoryStream()

@@ -13,7 +13,7 @@ namespace MelleVia
     [ClassInterface(ClassInterfaceType.None)]
     [ComVisible(true)]
     [ProgId("MelleVia.Api")]
-    public class Api : MarshalByRefObject, IApi, IDisposable
+    public partial class Api : MarshalByRefObject, IApi, IDisposable
     {
         public Api()
         {
@@ -310,8 +310,6 @@ namespace MelleVia
         /// Промежуточная глобальная переменная для хранения префикса
         /// </summary>
          public int EanCompanyPrefix { get { return (int)GS1.Epc.Sgtin.CompanyPrefix; } set { GS1.Epc.Sgtin.CompanyPrefix = (uint)value; } }
-
-        public static bool Static_DetailedLog { get; set; }
 
         public bool DetailedLog { get { return Static_DetailedLog; } set { Static_DetailedLog = value; } }
 

@@ -38,8 +38,6 @@ namespace MelleVia
     public delegate void RfidFieldCustomEncodeHandler(BitStream bits, object value);
 
 
-    public delegate void ProcessReadersStatusCheck(RfidReaderStateMonitor monitor);
-
     /// <summary>
     /// Hidden from COM, so only .NET callers can subscribe with this delegate.
     /// </summary>

@@ -12,6 +12,9 @@ namespace MelleVia
     RfidCommandParamCollection<RfidCommandReadParam> readParams = new RfidCommandParamCollection<RfidCommandReadParam>();
     public RfidCommandParamCollection<RfidCommandReadParam> ReadParams { get { return this.readParams; } }
 
+    /// <summary>The inventory session the readers read with (the handheld readers' Session; in no part, written from them).</summary>
+    public InventorySession Session { get; set; }
+
     /// <summary>
     /// Checks where conditions against each other first, then against the implicit where conditions
     /// of every known field being read.

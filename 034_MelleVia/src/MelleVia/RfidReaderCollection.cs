@@ -88,43 +88,6 @@ namespace MelleVia
         }
     }
 
-    /// <summary>
-    /// Аппаратные возможности считывателя.
-    /// </summary>
-    [ComVisible(true)]
-    [Guid("B3B214C7-EBE0-4bd2-8650-B883C1DBF73A")]
-    [ClassInterface(ClassInterfaceType.None)]
-    public class RfidReaderCapabilities : MarshalByRefObject, IRfidReaderCapabilities
-    {
-        /// <summary>
-        /// Возвращает информацию об антеннах считывателя.
-        /// </summary>
-        public RfidAntennaInfoCollection Antennas
-        {
-            get { return antennas; }
-        }
-        
-        /// <summary>
-        /// Возвращает информацию об GPO портах считывателя.
-        /// </summary>
-        public virtual RfidGPOInfoCollection GPO
-        {
-            get { return _gpo; }
-        }
-
-        /// <summary>
-        /// Возвращает информацию об GPI портах считывателя.
-        /// </summary>
-        public virtual RfidGPIInfoCollection GPI
-        {
-            get { return _gpi; }
-        }
-
-        private RfidAntennaInfoCollection antennas = new RfidAntennaInfoCollection();
-        private RfidGPOInfoCollection _gpo = new RfidGPOInfoCollection();
-        private RfidGPIInfoCollection _gpi = new RfidGPIInfoCollection();
-    }
-
     [ComVisible(false)]
     public class RfidReaderListStorage
     {
@@ -701,60 +664,6 @@ namespace MelleVia
         public Ping PingObject { get; set; }
         public RfidReaderStatus ReaderStatus { get; set; }
     }
-    
-    public class RfidRemoteGPOInfo: RfidGPOInfo
-    {
-        private RfidRemoteReader _reader;
-        private bool _enabled = false;
 
-        public RfidRemoteGPOInfo(RfidRemoteReader reader, int id)
-        {
-            Id = id;
-            _reader = reader;
-        }
-
-        public override int Id { get; protected set; }
-
-        public override bool Enable {
-            get
-            {
-                return _enabled;
-            }
-            set
-            {
-                // The reader is called before the cached flag changes, so a failing call leaves
-                // Enable at its old value.
-                _reader.SetGPIOStatus(Id, value);
-                _enabled = value;
-            }
-        }
-    }
-
-    public class RfidRemoteReaderCapabilities: RfidReaderCapabilities
-    {
-        private RfidRemoteReader _reader;
-        /// <summary>
-        /// This list hides the base class's GPO collection. The GPO override returns it, while the
-        /// base GPI and Antennas stay empty.
-        /// </summary>
-        private RfidGPOInfoCollection _gpo = new RfidGPOInfoCollection();
-
-        public RfidRemoteReaderCapabilities(RfidRemoteReader reader, int count)
-        {            
-            _reader = reader;
-            for (int i = 0; i < count; i++ )
-            {
-                // GPO ids start at 1, so count 4 gives ids 1 to 4.
-                _gpo.Add(new RfidRemoteGPOInfo(this._reader, i + 1));
-            }
-        }
-
-        public override RfidGPOInfoCollection GPO
-        {
-            get
-            {
-                return _gpo;
-            }
-        }
-    }
+    public delegate void ProcessReadersStatusCheck(RfidReaderStateMonitor monitor);
 }

@@ -1078,4 +1078,60 @@ namespace MelleVia
         }
         #endregion
     }
+
+    public class RfidRemoteGPOInfo: RfidGPOInfo
+    {
+        private RfidRemoteReader _reader;
+        private bool _enabled = false;
+
+        public RfidRemoteGPOInfo(RfidRemoteReader reader, int id)
+        {
+            Id = id;
+            _reader = reader;
+        }
+
+        public override int Id { get; protected set; }
+
+        public override bool Enable {
+            get
+            {
+                return _enabled;
+            }
+            set
+            {
+                // The reader is called before the cached flag changes, so a failing call leaves
+                // Enable at its old value.
+                _reader.SetGPIOStatus(Id, value);
+                _enabled = value;
+            }
+        }
+    }
+
+    public class RfidRemoteReaderCapabilities: RfidReaderCapabilities
+    {
+        private RfidRemoteReader _reader;
+        /// <summary>
+        /// This list hides the base class's GPO collection. The GPO override returns it, while the
+        /// base GPI and Antennas stay empty.
+        /// </summary>
+        private RfidGPOInfoCollection _gpo = new RfidGPOInfoCollection();
+
+        public RfidRemoteReaderCapabilities(RfidRemoteReader reader, int count)
+        {            
+            _reader = reader;
+            for (int i = 0; i < count; i++ )
+            {
+                // GPO ids start at 1, so count 4 gives ids 1 to 4.
+                _gpo.Add(new RfidRemoteGPOInfo(this._reader, i + 1));
+            }
+        }
+
+        public override RfidGPOInfoCollection GPO
+        {
+            get
+            {
+                return _gpo;
+            }
+        }
+    }
 }

@@ -26,7 +26,9 @@ namespace MelleVia
         None = 0,
         Lock = 1,
         Unlock = 2,
-        Permalock = 3
+        Permalock = 3,
+        // The handheld readers' name of a write that changes no lock (138).
+        Writeable = None
     }
 
     /// <summary>
@@ -70,7 +72,10 @@ namespace MelleVia
         User = USER,
         VIRTUAL = 4,
         // The TID and USER banks as one RFID command target (ZPL ^RF memory "0").
-        TIDUSER = TID
+        TIDUSER = TID,
+        // The handheld client's reader names (135): the EPC/UII bank, and the values decoded from the tag id (no tag memory).
+        EPCUII = EPC,
+        Generic = VIRTUAL
     }
 
 }

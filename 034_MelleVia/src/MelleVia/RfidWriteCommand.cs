@@ -33,5 +33,14 @@ namespace MelleVia
     {
       throw new NotSupportedException();
     }
+
+    /// <summary>
+    /// The command that prepares the tags for this one before it runs, or null when they need none (in no part; written
+    /// from the handheld client's reader, which runs it first): no command of the library asks for a preparation.
+    /// </summary>
+    public RfidWriteCommand GetPrepareWriteCommand()
+    {
+      return null;
+    }
   }
 }

@@ -55,11 +55,11 @@ namespace MelleVia
         /// active session, and assigns the result to the property at binding.Path on the given
         /// object.
         /// </summary>
-        static void DataBind(object obj, Alnotor.Binding binding)
+        static void DataBind(object obj, Alnotor.Execution.Bindings.IBinding binding)
         {
-            string expr = "{" + binding.Expression + "}";
-            object value = Warehouse.Compact.ActionSession.ActiveSession.FindTemplateValue(expr, true);
-            Reflection.SetPropertyValue(obj, binding.Path, value);
+            string expr = "{" + ((Alnotor.Execution.Bindings.Binding)binding).Expression + "}";
+            object value = Alnotor.Warehouse.Compact.ActionSession.ActiveSession.FindTemplateValue(expr, true);
+            Alnotor.Reflection.SetPropertyValue(obj, ((Alnotor.Execution.Bindings.Binding)binding).Path, value);
         }
     }
 }

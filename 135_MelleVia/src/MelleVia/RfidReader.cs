@@ -13,6 +13,8 @@ using Alnotor.Common;
 using Alnotor.Licensing;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
+using Control = System.Windows.Forms.Control;
+using LicenseManager = Alnotor.Licensing.LicenseManager;
 
 namespace MelleVia
 {
@@ -153,7 +155,12 @@ namespace MelleVia
             ReadTags(command);
         }
 
-        public abstract RfidReaderCapabilities GetCapabilities();
+        // Virtual: the Windows CE readers (008, 074, 107, 138, 144) do not describe their capabilities.
+        public virtual RfidReaderCapabilities GetCapabilities()
+        {
+            return null;
+        }
+
         public abstract void ReadTags(RfidReadCommand command);
 
         /// <summary>
@@ -891,6 +898,15 @@ namespace MelleVia
         public virtual void SetGPO(int gpoNumber, bool status)
         {
             Log.Write(LR.Get("GPIO block management is not implemented for this reader."));
+        }
+
+        /// <summary>
+        /// Writes hex data at a byte offset of a bank of the tag with this TID (NxpChip sets a chip's EPC bank size so;
+        /// in no part, written from that caller): readers that can do it override it.
+        /// </summary>
+        public virtual void WriteHexDataForTID(string tagId, RfidTag.TID_BANK tid, RfidBankId bankId, uint accessPassword, string hexData, int byteOffset, bool _lock)
+        {
+            throw new NotSupportedException();
         }
 
         private Dictionary<int, bool> gpoStates;

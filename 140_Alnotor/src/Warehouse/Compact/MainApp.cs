@@ -280,6 +280,9 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary> The cash register's parameters are to be written to it again. </summary>
 		public static bool UpdateCRParams { get; set; }
 
+		/// <summary> The EPC bank size the NXP G2IM+ chips are written with, -1 when not set (the RFID readers read it). </summary>
+		public static int G2IMPlus_WritingVariableEPCBankSize { get; set; } = -1;
+
 		/// <summary> The stored (encrypted) automatic sign-in, the configuration's "autologin". </summary>
 		public static string intRPhCr
 		{

@@ -54,10 +54,7 @@ namespace Alnotor.Warehouse.Compact
         }
 
         /// <summary>The RFID reader the device carries, null when it has none.</summary>
-        public virtual object Rfid
-        {
-            get { return null; }
-        }
+        public virtual object Rfid { get; set; }
 
         public virtual Rectangle Screen
         {

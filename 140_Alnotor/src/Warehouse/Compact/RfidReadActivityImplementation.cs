@@ -36,6 +36,9 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>
 		/// Первое нажатие кнопки запускает считывание, повторное нажатие его останавливает
 		/// </summary>
-		OnOffStartOnOffStop = 1
+		OnOffStartOnOffStop = 1,
+		// The Windows CE readers' names of the two modes (138).
+		Pressing = OnStartOffStop,
+		OneClick = OnOffStartOnOffStop
 	}
 }

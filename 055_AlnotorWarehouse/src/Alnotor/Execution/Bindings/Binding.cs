@@ -24,6 +24,14 @@ namespace Alnotor.Execution.Bindings
 		public string Source { get; set; }
 
 		/// <summary>
+		/// The property of the bound object that the target names (the RFID commands' DataBind sets it).
+		/// </summary>
+		public string Path
+		{
+			get { return Target; }
+		}
+
+		/// <summary>
 		/// The expression the value comes from: the source part (the RFID command parameters print it in braces).
 		/// </summary>
 		public string Expression

@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 		}
 
-		public RfidTagExpandable(object reader, int antennaId, int rssi, string tagId, ObjectIdentity epcuii) : base(reader, antennaId, rssi, tagId, epcuii)
+		public RfidTagExpandable(object reader, int antennaId, int rssi, string tagId, ObjectIdentity epcuii) : base((RfidReader)reader, antennaId, rssi, tagId, epcuii)
 		{
 		}
 

@@ -1,0 +1,22 @@
+namespace MelleVia
+{
+	/// <summary>
+	/// The handheld client's reader state (in no part; written from its users: the reader base, its state control and
+	/// the Windows CE reader drivers, each of which names the states of its own device).
+	/// </summary>
+	public enum RfidReaderState
+	{
+		None,
+		Initialization,
+		Connected,
+		Reading,
+		Writing,
+		Stage1,
+		Stage2,
+		Stage3,
+		Disabled,
+		Disconnected,
+		Off,
+		Running
+	}
+}

@@ -1,0 +1,61 @@
+extern alias client;
+extern alias cerfid;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using CommonDevice = client::Alnotor.Warehouse.Compact.CommonDevice;
+using DocumentType = client::Alnotor.Warehouse.DocumentType;
+using FormControl = client::Alnotor.CompactForms.FormControl;
+using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using MainForm = client::Alnotor.Warehouse.Compact.MainForm;
+using RfidReader = cerfid::MelleVia.RfidReader;
+using RfidReaderState = cerfid::MelleVia.RfidReaderState;
+using RfidReadCommand = cerfid::MelleVia.RfidReadCommand;
+using NurApi = NurApiDotNet.NurApi;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The handheld client's Windows CE RFID plug-ins: with a plug-in beside the client (ClientDriverDomain), the
+	/// client's RfidReader (135, MelleVia.Compact) finds its reader among the Alnotor.Compact.Core.*.dll, a read the
+	/// terminal's trigger starts reports the tags in the reader's field (the SDK stand-in), and without an RFID licence
+	/// the licence check answers no (the readers' demo behaviour).
+	/// </summary>
+	public class ClientRfidDriverTests
+	{
+		[Fact]
+		public void NordicID_TriggerReadsTheFieldsTags_WithoutLicence() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicIDRfid").NordicID_TriggerReadsTheFieldsTags_WithoutLicence(); }
+
+		/// <summary>Runs in the client's domain with one plug-in beside it (ClientDriverDomain).</summary>
+		public class Runner : System.MarshalByRefObject
+		{
+			public void NordicID_TriggerReadsTheFieldsTags_WithoutLicence()
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				new MainForm();
+				lock (NurApi.Field)
+					NurApi.Field.Add(new NurApi.FieldTag("3034257BF7194E4000001A85", "E2801105200074B1"));
+
+				RfidReader.InitReader();
+				var reader = (RfidReader)CommonDevice.Current.Rfid;
+				Assert.Equal("MelleVia.NordicIDRfidReader", reader.GetType().FullName);
+				Assert.Equal(RfidReaderState.Off, reader.State);
+				Assert.False(reader.CheckRfidLicense(new DocumentType()));
+
+				var read = new List<string>();
+				var done = new ManualResetEvent(false);
+				reader.SuccessfulRead += (s, e) => { foreach (var tag in e.Tags) read.Add(tag.TagId); done.Set(); };
+				reader.TurnOn(null);
+				reader.ReadTags(new RfidReadCommand());
+				FormControl.RaiseGlobalKeyDown(null, new KeyEventArgs(Keys.F12));
+				Assert.True(done.WaitOne(5000));
+				FormControl.RaiseGlobalKeyUp(null, new KeyEventArgs(Keys.F12));
+
+				Assert.Equal(new[] { "3034257BF7194E4000001A85" }, read);
+				Assert.Equal(RfidReaderState.Off, reader.State);
+			}
+		}
+	}
+}
