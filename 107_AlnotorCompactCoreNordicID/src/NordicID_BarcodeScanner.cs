@@ -4,6 +4,7 @@ using System.Threading;
 using MHL = NordicId.MHL;
 using Alnotor.Warehouse.Compact;
 using Alnotor.CompactForms;
+using BarcodeScanner = Alnotor.Barcoding.BarcodeScanner;
 
 namespace Alnotor.Compact.Core.NordicID
 {

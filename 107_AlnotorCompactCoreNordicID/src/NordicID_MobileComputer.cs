@@ -1,4 +1,5 @@
 using Alnotor.Warehouse.Compact;
+using BarcodeScanner = Alnotor.Barcoding.BarcodeScanner;
 
 namespace Alnotor.Compact.Core.NordicID
 {

@@ -7,6 +7,8 @@ using MelleVia;
 using Alnotor.Warehouse.Compact;
 using Alnotor.CompactForms;
 using NordicId;
+using Control = System.Windows.Forms.Control;
+using RfidReaderState = MelleVia.RfidReaderState;
 
 namespace Alnotor.Compact.Core.NordicID
 {

@@ -13,6 +13,8 @@ using RfidReader = cerfid::MelleVia.RfidReader;
 using RfidReaderState = cerfid::MelleVia.RfidReaderState;
 using RfidReadCommand = cerfid::MelleVia.RfidReadCommand;
 using NurApi = NurApiDotNet.NurApi;
+using MHL = NordicId.MHL;
+using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 
 namespace Enterprise.Tests
 {
@@ -25,11 +27,51 @@ namespace Enterprise.Tests
 	public class ClientRfidDriverTests
 	{
 		[Fact]
+		public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicID").NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger(); }
+
+		[Fact]
 		public void NordicID_TriggerReadsTheFieldsTags_WithoutLicence() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicIDRfid").NordicID_TriggerReadsTheFieldsTags_WithoutLicence(); }
 
 		/// <summary>Runs in the client's domain with one plug-in beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger()
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				new MainForm();
+				Assert.Equal("Alnotor.Compact.Core.NordicID.NordicID_MobileComputer", CommonDevice.Current.GetType().FullName);
+				var trigger = new KeyEventArgs((Keys)233);
+
+				// The trigger starts the scanner's beam; the code in front of it arrives as the client's scan event.
+				MHL.Barcode = "4600000000003";
+				string scanned = null;
+				var done = new ManualResetEvent(false);
+				var scanner = CommonDevice.Current.Scanner;
+				scanner.Scan += (s, e) => { scanned = e.Barcode; done.Set(); };
+				scanner.TurnOn();
+				FormControl.RaiseGlobalKeyDown(null, trigger);
+				Assert.True(done.WaitOne(5000));
+				FormControl.RaiseGlobalKeyUp(null, trigger);
+				Assert.Equal("4600000000003", scanned);
+
+				// With the reader on, the trigger reads the tags of its field instead.
+				lock (MHL.Field)
+					MHL.Field.Add("3034257BF7194E4000001A85");
+				RfidReader.InitReader();
+				var reader = (RfidReader)CommonDevice.Current.Rfid;
+				var read = new List<string>();
+				done.Reset();
+				reader.SuccessfulRead += (s, e) => { lock (read) if (read.Count == 0) { foreach (var tag in e.Tags) read.Add(tag.TagId); done.Set(); } };
+				reader.TurnOn(null);
+				reader.ReadTags(new RfidReadCommand());
+				FormControl.RaiseGlobalKeyDown(null, trigger);
+				Assert.True(done.WaitOne(5000));
+				FormControl.RaiseGlobalKeyUp(null, trigger);
+				reader.TurnOff();
+				Assert.Equal(new[] { "3034257BF7194E4000001A85" }, read);
+			}
+
 			public void NordicID_TriggerReadsTheFieldsTags_WithoutLicence()
 			{
 				MainApp.ParseArgs(new string[0]);

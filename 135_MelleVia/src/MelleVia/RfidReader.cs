@@ -785,7 +785,11 @@ namespace MelleVia
             return true;
         }
 
-        protected abstract void WriteTagsInt(RfidWriteCommand command, bool immediately);
+        // Virtual: a Windows CE reader that cannot write (107: AllowTagWriting false) does not override it.
+        protected virtual void WriteTagsInt(RfidWriteCommand command, bool immediately)
+        {
+            throw new NotSupportedException();
+        }
 
         /// <summary>
         /// Событие, сигнализирующее об успешной записи/чтении тегов

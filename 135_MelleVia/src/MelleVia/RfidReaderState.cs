@@ -17,6 +17,9 @@ namespace MelleVia
 		Disabled,
 		Disconnected,
 		Off,
-		Running
+		Running,
+		NotInitialized,
+		Active,
+		Waiting
 	}
 }
