@@ -14,6 +14,7 @@ using RfidReaderState = cerfid::MelleVia.RfidReaderState;
 using RfidReadCommand = cerfid::MelleVia.RfidReadCommand;
 using NurApi = NurApiDotNet.NurApi;
 using MHL = NordicId.MHL;
+using BarcodeReader = Intermec.DataCollection.BarcodeReader;
 using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 
 namespace Enterprise.Tests
@@ -30,11 +31,33 @@ namespace Enterprise.Tests
 		public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicID").NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger(); }
 
 		[Fact]
+		public void IntermecTerminal_IsTheDevice_WithTheSdksId_AndItsScanArrives()
+		{
+			Assert.Equal("Intermec-CN500000000001", ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Intermec").IntermecTerminal_IsTheDevice_WithTheSdksId_AndItsScanArrives());
+		}
+
+		[Fact]
 		public void NordicID_TriggerReadsTheFieldsTags_WithoutLicence() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicIDRfid").NordicID_TriggerReadsTheFieldsTags_WithoutLicence(); }
 
 		/// <summary>Runs in the client's domain with one plug-in beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			public string IntermecTerminal_IsTheDevice_WithTheSdksId_AndItsScanArrives()
+			{
+				Assert.Equal("Alnotor.Compact.Core.Intermec.IntermecMobileComputer", CommonDevice.Current.GetType().FullName);
+
+				string scanned = null;
+				var scanner = CommonDevice.Current.Scanner;
+				scanner.Scan += (s, e) => scanned = e.Barcode;
+				BarcodeReader.Fire("4600000000003");
+				Assert.Null(scanned);
+				scanner.TurnOn();
+				BarcodeReader.Fire("4600000000003");
+				Assert.Equal("4600000000003", scanned);
+				Assert.False(scanner.IsTurnedOn);
+				return CommonDevice.Current.GetDeviceId();
+			}
+
 			public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger()
 			{
 				MainApp.ParseArgs(new string[0]);

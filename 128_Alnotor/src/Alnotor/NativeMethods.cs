@@ -156,6 +156,19 @@ namespace Alnotor
         [DllImport("coredll.dll")]
         public static extern int IsWindow(IntPtr hWnd);
 
+        // 122's WLAN radio: it looks for the wireless switch library (ossvcs.dll) and switches the radio through it.
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr LoadLibrary(string lpLibFileName);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FreeLibrary(IntPtr hLibModule);
+
+        [DllImport("ossvcs.dll")]
+        public static extern int EnableWifiRadio();
+
+        [DllImport("ossvcs.dll")]
+        public static extern int DisableWifiRadio();
+
         [DllImport("coredll.dll")]
         public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
 

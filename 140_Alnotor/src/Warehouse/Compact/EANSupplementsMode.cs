@@ -6,6 +6,9 @@ namespace Alnotor.Warehouse.Compact
   public enum EANSupplementsMode
   {
     Normal = 0,
-    Demand = 1
+    Demand = 1,
+    // The Intermec scanner's names (122): the add-on digits may follow, or must.
+    Optional = Normal,
+    Required = Demand
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Alnotor.Warehouse.Compact;
 using Intermec.DataCollection;
+using BarcodeScanner = Alnotor.Barcoding.BarcodeScanner;
 
 namespace Alnotor.Compact.Core.Intermec
 {

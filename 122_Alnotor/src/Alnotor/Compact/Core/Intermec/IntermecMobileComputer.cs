@@ -16,6 +16,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using Alnotor.CompactForms;
 using Alnotor.Compact.Plugin.WMGSM;
+using BarcodeScanner = Alnotor.Barcoding.BarcodeScanner;
 
 namespace Alnotor.Compact.Core.Intermec
 {
