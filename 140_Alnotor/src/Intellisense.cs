@@ -729,6 +729,8 @@ namespace Alnotor
             LOOPBACK = 24,
             SLIP = 28,
             IEEE80211 = 71, // /* any variant of IEEE 802.11 */
+            // the name the Proton drivers (080, 127) give it
+            MIB_IF_TYPE_ETHERNET = ETHERNET,
         } 
 
         private const string EMPTY_IP_ADDRESS_STRING = "0.0.0.0";

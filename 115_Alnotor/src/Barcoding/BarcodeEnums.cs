@@ -18,7 +18,7 @@ namespace Alnotor.Barcoding
         US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
         // the names the callers give the unknown type
         None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE,
-        // the names the CE drivers give the types (117's Honeywell 5100 settings, 069's Datalogic Memor); those with no
+        // the names the CE drivers give the types (117's Honeywell 5100 settings, 069's Datalogic Memor, ...); those with no
         // type above get numbers of their own
         ALL_BARCODES = 100, ALL_MAGSTRIPE_AND_SMARTCARDS = 101, BOOKLAND_EAN = BooklandEAN, CANADIANPOST = CanadaPost, CHINESEPOST = ChinaPost,
         CHINESE_2_OF_5 = 102, CODABAR = Codabar, CODABLOCK = Codablock, CODE_11 = Code11, CODE_128 = Code128, CODE_16k = Code16k, CODE_32 = Code32,
@@ -33,7 +33,7 @@ namespace Alnotor.Barcoding
         Code2of5Interleaved = Interleaved2of5, CompCode = CompositeCode, CompLinear = 107, DutchPC = DutchPost, Ean13 = EAN13, Ean8 = EAN8,
         Gs1 = GS1_DATABAR, Gs1Lim = GS1_DATABAR_Limited, Gs1Omni = GS1_DATABAR_OMNIDIRECTIONAL, Han_Sin = HANXIN, I2of5 = Interleaved2of5,
         Interleaved25 = Interleaved2of5, Jap = JapanPost, Msi = MSI, Pdf417 = PDF417, Pdf417Micro = MicroPDF, Plnet = Planet, PostNet = Postnet,
-        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB
+        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB, GS1128 = EAN128
     }
 
     /// <summary>
