@@ -33,7 +33,18 @@ namespace Alnotor.Barcoding
         Code2of5Interleaved = Interleaved2of5, CompCode = CompositeCode, CompLinear = 107, DutchPC = DutchPost, Ean13 = EAN13, Ean8 = EAN8,
         Gs1 = GS1_DATABAR, Gs1Lim = GS1_DATABAR_Limited, Gs1Omni = GS1_DATABAR_OMNIDIRECTIONAL, Han_Sin = HANXIN, I2of5 = Interleaved2of5,
         Interleaved25 = Interleaved2of5, Jap = JapanPost, Msi = MSI, Pdf417 = PDF417, Pdf417Micro = MicroPDF, Plnet = Planet, PostNet = Postnet,
-        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB, GS1128 = EAN128
+        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB, GS1128 = EAN128,
+        // 105's Point Mobile names
+        EAN13Plus2 = EAN13_2Supps, EAN13Plus5 = EAN13_5Supps, UPCAPlus2 = UPCA_2Supps, UPCAPlus5 = UPCA_5Supps, UpcE0 = UPCE0,
+        UpcE0Plus2 = UPCE0_2Supps, UpcE1 = UPCE1, GS1DataBar14 = GS1_Databar14, GS1DataBarExpanded = GS1_DATABAR_Expanded,
+        GS1DataBarLimited = GS1_DATABAR_Limited, HanXin = HANXIN, IATA2of5 = Straight2of5_IATA, Industrial2of5 = Straight2of5_Industrial,
+        KoreanPostal = KoreanPost, MicroPdf417 = MicroPDF, MicroQrCode = MicroQR, MsiPlessey = MSI_PLESSEY, QrCode = QR, Tlc39 = TLC39,
+        UkPostal = UKPostal, UsPlanet = USPlanet, UspsIntelligentMail = USPSS4CB, CodeTrioptic = TriopticCode39, CodeDotCode = DOTCODE,
+        Dutch4State = DutchPost, CodablockA = Codablock, UPCE = 110, UPCEPlus2 = 111, UPCEPlus5 = 112, CIP = 113, COOP2of5 = 114, CodablockF = 115,
+        Code128SubsetA = 116, Code128SubsetB = 117, Code128_Mod43 = 118, Code32_FullAscii = 119, Code39Pharmacode = 120, Code39Tcif = 121,
+        Code39_FullASCII = 122, Code39_Mod43 = 123, Code39e = 124, Code39e43 = 125, Code93_Mod47 = 126, EAN128Cc = 127, EAN128Ccb = 128,
+        EAN128Ccc = 129, EAN8Plus2 = 130, EAN8Plus5 = 131, FullAsciiUpcA = 132, FullAsciiUpcE = 133, GS1128Cca = 134, ITF14 = 135, Multipacket = 136,
+        RssCc = 137, RssCca = 138, RssExpandedStacked = 139
     }
 
     /// <summary>

@@ -90,7 +90,7 @@ namespace Alnotor.Warehouse.Compact
 			{
 				if (_bluetooth == null && !disposing)
 				{
-					_bluetooth = new BluetoothInterface();
+					_bluetooth = new Microsoft.WindowsMobile.SharedSource.Bluetooth.BluetoothInterface();
 				}
 				return _bluetooth;
 			}

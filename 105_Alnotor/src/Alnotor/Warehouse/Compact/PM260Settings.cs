@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DecodeApi.net;
+using Alnotor.Compact.Core.PointMobile.PM260;
 
 namespace Alnotor.Warehouse.Compact
 {
