@@ -4,13 +4,14 @@
 // the scanner is enabled; a disabled engine decodes nothing. The image stream yields a plain grey frame.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace BCD.net
 {
     public delegate void ScannerEventHandler(string strScanData, uint nLen, int barType, int errCode);
 
-    public class CBScanner : IDisposable
+    public class CBScanner : Component
     {
         /// <summary>The scanner the driver made last.</summary>
         public static CBScanner Last;
@@ -117,9 +118,10 @@ namespace BCD.net
             enabled = false;
         }
 
-        public void Dispose()
+        protected override void Dispose(bool disposing)
         {
             Close();
+            base.Dispose(disposing);
         }
     }
 }

@@ -16,6 +16,14 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Honeywell5100_IsTheDevice_WithTheSerialAsId_AndItsScanArrivesMapped() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Honeywell").Honeywell5100_IsTheDevice_WithTheSerialAsId_AndItsScanArrivesMapped(); }
 
+		/// <summary>
+		/// 117's second driver of the terminal (Alnotor.Compact.Core.Honeywell.H5100.dll): it takes only the O5100 model,
+		/// its id is the serial number, and a read reaches the scan event as read (a plain EAN-13 has no GS1 form) and
+		/// turns the scanner off.
+		/// </summary>
+		[Fact]
+		public void HoneywellH5100_TakesTheO5100_AndItsReadArrives() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Honeywell.H5100").HoneywellH5100_TakesTheO5100_AndItsReadArrives(); }
+
 		/// <summary>Runs in the client's domain with the Honeywell driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -35,6 +43,22 @@ namespace Enterprise.Tests
 				Assert.Equal(BarcodeType.EAN128, scan.BarcodeData.BarcodeType);
 				Assert.False(device.Scanner.IsTurnedOn);
 				Assert.False(BCD.net.CBScanner.Last.Decode("4600000000003", 5));
+			}
+
+			public void HoneywellH5100_TakesTheO5100_AndItsReadArrives()
+			{
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Compact.Honeywell.H5100.HoneywellMobileComputer", device.GetType().FullName);
+				Assert.NotEqual("H5100-13053B1234", device.GetDeviceId());
+				UnitApi.Functions.ModelName = "O5100";
+				Assert.Equal("H5100-13053B1234", device.GetDeviceId());
+
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				device.TurnOnScanner();
+				Assert.True(BCD.net.CBScanner.Last.Decode("4600000000003\r\n", 40));
+				Assert.Equal("4600000000003\r\n", scan.Barcode);
+				Assert.False(device.Scanner.IsTurnedOn);
 			}
 		}
 	}
