@@ -349,6 +349,95 @@ namespace Alnotor
 
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern int GetModuleFileName(IntPtr hModule, System.Text.StringBuilder lpFilename, int nSize);
+
+        // 123's DS5 camera (DirectShow): COM, the camera device found by its class, the graph's event message and the
+        // notification LED of the flash.
+        public const int NO_ERROR = 0;
+
+        public enum CoInit
+        {
+            MultiThreaded = 0x0,
+            ApartmentThreaded = 0x2
+        }
+
+        public enum DeviceSearchType
+        {
+            DeviceSearchByLegacyName = 0,
+            DeviceSearchByDeviceName = 1,
+            DeviceSearchByBusName = 2,
+            DeviceSearchByGuid = 3,
+            DeviceSearchByParent = 4,
+            // 132's name of the search by the device class's GUID
+            CLASS = 3
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct DEVMGR_DEVICE_INFORMATION
+        {
+            public uint dwSize;
+            public IntPtr hDevice;
+            public IntPtr hParentDevice;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
+            public string szLegacyName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szDeviceKey;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szDeviceName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szBusName;
+        }
+
+        public struct NLED_SETTINGS_INFO
+        {
+            public uint LedNum;
+            public int OffOnBlink;
+            public int TotalCycleTime;
+            public int OnTime;
+            public int OffTime;
+            public int MetaCycleOn;
+            public int MetaCycleOff;
+        }
+
+        [DllImport("ole32.dll")]
+        public static extern int CoInitializeEx(IntPtr pvReserved, CoInit dwCoInit);
+
+        [DllImport("ole32.dll")]
+        public static extern void CoUninitialize();
+
+        [DllImport("ole32.dll")]
+        public static extern int CoCreateInstance(ref Guid rclsid, IntPtr pUnkOuter, uint dwClsContext, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppv);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr FindFirstDevice(DeviceSearchType searchType, IntPtr searchParam, ref DEVMGR_DEVICE_INFORMATION pdi);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FindClose(IntPtr hFindFile);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
+        public static extern uint RegisterWindowMessage(string lpString);
+
+        [DllImport("coredll.dll")]
+        public static extern bool NLedSetDevice(short nDeviceId, ref NLED_SETTINGS_INFO pInput);
+
+        // 132's Ixvenor V5 camera opens its log and the camera device with CreateFile's access, sharing and creation
+        // given by name.
+        [Flags]
+        public enum FileShare : uint
+        {
+            FILE_SHARE_READ = 0x00000001,
+            FILE_SHARE_WRITE = 0x00000002,
+            GENERIC_WRITE = 0x40000000,
+            GENERIC_READ = 0x80000000
+        }
+
+        public enum CreationDisposition : uint
+        {
+            CREATE_ALWAYS = 2,
+            OPEN_EXISTING = 3
+        }
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr CreateFile(string fileName, FileShare desiredAccess, FileShare shareMode, IntPtr securityAttributes, CreationDisposition creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
     }
 
     /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>

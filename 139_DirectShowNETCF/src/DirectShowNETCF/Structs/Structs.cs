@@ -146,3 +146,85 @@ namespace DirectShowNETCF.Structs
       public int cy;
    }
 }
+
+namespace DirectShowNETCF.Structs
+{
+   // Written from their callers (123, 132): a GUID passed by reference or null (the capture builder's category and
+   // type), and the video format blocks of a media type.
+
+   /// <summary>
+   /// A GUID handed to a method that takes it by pointer (LPStruct).
+   /// </summary>
+   [StructLayout(LayoutKind.Sequential)]
+   public class CGuid
+   {
+      private Guid guid;
+
+      public CGuid(Guid g)
+      {
+         guid = g;
+      }
+   }
+
+   /// <summary>
+   /// BITMAPINFOHEADER of a video format.
+   /// </summary>
+   [StructLayout(LayoutKind.Sequential, Pack = 2)]
+   public struct PBITMAPINFOHEADER
+   {
+      public int Size;
+      public int Width;
+      public int Height;
+      public short Planes;
+      public short BitCount;
+      public int Compression;
+      public int ImageSize;
+      public int XPelsPerMeter;
+      public int YPelsPerMeter;
+      public int ClrUsed;
+      public int ClrImportant;
+   }
+
+   [StructLayout(LayoutKind.Sequential)]
+   public struct RECT
+   {
+      public int left;
+      public int top;
+      public int right;
+      public int bottom;
+   }
+
+   /// <summary>
+   /// VIDEOINFOHEADER (FORMAT_VideoInfo).
+   /// </summary>
+   [StructLayout(LayoutKind.Sequential)]
+   public class VideoInfoHeader
+   {
+      public RECT SrcRect;
+      public RECT TargetRect;
+      public int BitRate;
+      public int BitErrorRate;
+      public long AvgTimePerFrame;
+      public PBITMAPINFOHEADER BmiHeader;
+   }
+
+   /// <summary>
+   /// VIDEOINFOHEADER2 (FORMAT_VideoInfo2).
+   /// </summary>
+   [StructLayout(LayoutKind.Sequential)]
+   public class VideoInfoHeader2
+   {
+      public RECT SrcRect;
+      public RECT TargetRect;
+      public int BitRate;
+      public int BitErrorRate;
+      public long AvgTimePerFrame;
+      public int InterlaceFlags;
+      public int CopyProtectFlags;
+      public int PictAspectRatioX;
+      public int PictAspectRatioY;
+      public int ControlFlags;
+      public int Reserved2;
+      public PBITMAPINFOHEADER BmiHeader;
+   }
+}

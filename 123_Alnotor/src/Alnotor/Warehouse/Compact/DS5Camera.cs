@@ -14,6 +14,11 @@ namespace Alnotor.Warehouse.Compact
     using System.Runtime.InteropServices;
     using System.Threading;
     using System.Windows.Forms;
+    using DirectShowNETCF;
+    using DirectShowNETCF.Enums;
+    using DirectShowNETCF.Imports;
+    using DirectShowNETCF.Structs;
+    using Size = System.Drawing.Size;
 
     /// <summary>
     /// Camera device of the DS5 terminal built on DirectShow.
@@ -724,7 +729,7 @@ namespace Alnotor.Warehouse.Compact
         /// <param name="previewBox">
         /// The preview box.
         /// </param>
-        public override void TurnOn(Control previewBox)
+        public override void TurnOn(System.Windows.Forms.Control previewBox)
         {
             // Calling this again while on does nothing, so key handlers and the flash icon are not
             // attached twice.

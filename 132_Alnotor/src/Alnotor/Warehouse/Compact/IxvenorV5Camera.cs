@@ -9,9 +9,12 @@ using Microsoft.Win32;
 using Microsoft.WindowsCE.Forms;
 
 using Alnotor.DataCollection;
-using Alnotor.Onscreen.UI;
-using Alnotor.WarehouseModel;
 using Alnotor.CompactForms;
+using DirectShowNETCF;
+using DirectShowNETCF.Enums;
+using DirectShowNETCF.Imports;
+using DirectShowNETCF.Structs;
+using Size = System.Drawing.Size;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -744,7 +747,7 @@ namespace Alnotor.Warehouse.Compact
         /// Calling this again while on does nothing. The global key handlers are hooked here and
         /// unhooked in TurnOff so that the shoot and flash keys act only while the camera is on.
         /// </summary>
-        public override void TurnOn(Control previewBox)
+        public override void TurnOn(System.Windows.Forms.Control previewBox)
         {
             if(_fTurnedOn)
                 return;
