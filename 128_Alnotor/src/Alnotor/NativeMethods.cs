@@ -438,6 +438,42 @@ namespace Alnotor
 
         [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr CreateFile(string fileName, FileShare desiredAccess, FileShare shareMode, IntPtr securityAttributes, CreationDisposition creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
+
+        // The other CE drivers' (101 Pidion's hot keys, 109 HX2's beep, 090's SDL scanner and CipherLab services, 123's
+        // DS5 scanner thread): the platform's entries and values.
+        public const int WM_HOTKEY = 0x0312;
+
+        public enum BeepCause : uint
+        {
+            ExclamationMessageBox = 0x30
+        }
+
+        /// <summary>A device I/O control code (the CTL_CODE macro of the platform's headers).</summary>
+        public static uint CTL_CODE(uint deviceType, uint function, uint method, uint access)
+        {
+            return (deviceType << 16) | (access << 14) | (function << 2) | method;
+        }
+
+        // ResetEvent is a macro over EventModify in the Windows CE headers.
+        public static bool ResetEvent(IntPtr hEvent)
+        {
+            return EventModify(hEvent, EventFlags.RESET);
+        }
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool UnregisterFunc1(uint fsModifiers, uint vk);
+
+        [DllImport("coredll.dll")]
+        public static extern bool MessageBeep(uint uType);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool TerminateThread(IntPtr hThread, int dwExitCode);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr GetServiceHandle(string szPrefix, string szDllName, int pdwDllBuf);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool DeregisterService(IntPtr hDevice);
     }
 
     /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>
