@@ -65,6 +65,7 @@ namespace Enterprise.Tests
 				finally
 				{
 					File.Delete(scene);
+					File.Delete("/temp.bmp");
 				}
 			}
 		}
