@@ -2,8 +2,8 @@
 // plug-in drives (a CE library no registry serves; these machines have no camera). It plays a camera with one still
 // mode, 640x480: run starts the preview (no picture is drawn into the window), stillImage writes the frame as a
 // bitmap file. The frame is what the lens sees: the picture file named in DIRECTSHOW_SCENE, fitted to the mode, else
-// a grey frame. flashOn lights the flash for the next still only. The file is written through the framework's file
-// streams, so that a CE path (\temp.bmp) lands where the program's own file calls find it (MONO_IOMAP).
+// a grey frame; flashOn succeeds while the camera runs (the frame is the same). The file is written through the
+// framework's file streams, so that a CE path (\temp.bmp) lands where the program's own file calls find it (MONO_IOMAP).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -21,7 +21,7 @@ namespace DirectShowNETCF.Camera
 		static readonly Size[] modes = { new Size(640, 480) };
 
 		Size mode = modes[0];
-		bool initialized, running, flash;
+		bool initialized, running;
 
 		public CaptureType CapType { get; set; }
 
@@ -52,8 +52,7 @@ namespace DirectShowNETCF.Camera
 
 		public bool flashOn()
 		{
-			flash = running;
-			return flash;
+			return running;
 		}
 
 		public bool stillImage(string path)
@@ -74,7 +73,6 @@ namespace DirectShowNETCF.Camera
 				using (var file = System.IO.File.Create(path))
 					frame.Save(file, ImageFormat.Bmp);
 			}
-			flash = false;
 			return true;
 		}
 
