@@ -22,6 +22,7 @@ namespace Microsoft.WindowsCE.Forms
 		{
 			window = new Window(this);
 			window.CreateControl();
+			windows.Add(this);
 		}
 
 		public IntPtr Hwnd { get { return window.Handle; } }
@@ -35,7 +36,23 @@ namespace Microsoft.WindowsCE.Forms
 
 		public void Dispose()
 		{
+			windows.Remove(this);
 			window.Dispose();
+		}
+
+		static readonly System.Collections.Generic.List<MessageWindow> windows = new System.Collections.Generic.List<MessageWindow>();
+
+		/// <summary>
+		/// What a device program's PostMessage to HWND_BROADCAST does to the message windows (a CipherLab reader announces
+		/// each decode so): each open window gets the message. Called by the test that plays the device.
+		/// </summary>
+		public static void Broadcast(int msg, IntPtr wParam, IntPtr lParam)
+		{
+			foreach (MessageWindow target in windows.ToArray())
+			{
+				var message = new Message { HWnd = target.Hwnd, Msg = msg, WParam = wParam, LParam = lParam };
+				target.WndProc(ref message);
+			}
 		}
 
 		class Window : System.Windows.Forms.Control

@@ -17,7 +17,9 @@ namespace Alnotor.Barcoding
         UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
         US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
         // the names the callers give the unknown type
-        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE
+        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE,
+        // 110's CipherLab 9500: a tag read by the reader's RFID head (no part gives its number)
+        CipherLab_RFID = 89
     }
 
     /// <summary>

@@ -259,6 +259,10 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern IntPtr CreateMsgQueue(string szName, ref MSGQUEUEOPTIONS pOptions);
 
+        // The CipherLab drivers (072, 090, 110, 152): the reader's decode messages, registered by name.
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern uint RegisterWindowMessage(string lpString);
+
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool ReadMsgQueue(IntPtr hMsgQ, byte[] lpBuffer, uint cbBufferSize, ref uint lpNumberOfBytesRead, int dwTimeout, ref uint pdwFlags);
 

@@ -90,5 +90,11 @@ namespace Alnotor.Barcoding
             if (IsTurnedOn)
                 TurnOffInternal();
         }
+
+        /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>
+        protected bool RaiseScan(string barcode, BarcodeType barcodeType)
+        {
+            return OnScan(barcode, barcodeType);
+        }
     }
 }

@@ -12,6 +12,7 @@
  */
 #include <stdio.h>
 #include <stdlib.h>
+#include <string.h>
 
 #define MAX_PATH 260
 #define CSIDL_PROGRAMS 0x0002
@@ -35,6 +36,72 @@ static int folder_path(const char *env, const char *below_home, char *out)
         out[0] = '\0';
         return 0;
     }
+    return 1;
+}
+
+/*
+ * Registered window messages and point-to-point message queues (the CipherLab drivers): RegisterWindowMessage gives
+ * each name its own id from 0xC000, the same on every call; CreateMsgQueue opens the queue of a name (the reader's
+ * side and the driver's share it), WriteMsgQueue keeps a copy of each message (up to 16), ReadMsgQueue hands back the
+ * oldest one at once (no wait: the played reader writes before it announces the message).
+ */
+typedef struct { unsigned dwSize, dwFlags, dwMaxMessages, cbMaxMessage; int bReadAccess; } MSGQUEUEOPTIONS;
+typedef struct { char name[64]; unsigned max; int count; unsigned size[16]; unsigned char *data[16]; } msgqueue;
+
+static char message_names[64][64];
+static int message_count;
+static msgqueue queues[16];
+static int queue_count;
+
+unsigned RegisterWindowMessage(const char *name)
+{
+    int i;
+    for (i = 0; i < message_count; i++)
+        if (strcmp(message_names[i], name) == 0)
+            return 0xC000 + i;
+    if (message_count == 64)
+        return 0;
+    snprintf(message_names[message_count], 64, "%s", name);
+    return 0xC000 + message_count++;
+}
+
+void *CreateMsgQueue(const char *name, MSGQUEUEOPTIONS *options)
+{
+    int i;
+    for (i = 0; i < queue_count; i++)
+        if (strcmp(queues[i].name, name) == 0)
+            return &queues[i];
+    if (queue_count == 16)
+        return NULL;
+    snprintf(queues[queue_count].name, 64, "%s", name);
+    queues[queue_count].max = options->cbMaxMessage;
+    return &queues[queue_count++];
+}
+
+int WriteMsgQueue(msgqueue *queue, const void *buffer, unsigned size, unsigned timeout, unsigned flags)
+{
+    (void)timeout;
+    (void)flags;
+    if (queue->count == 16 || size > queue->max)
+        return 0;
+    queue->data[queue->count] = malloc(size);
+    memcpy(queue->data[queue->count], buffer, size);
+    queue->size[queue->count++] = size;
+    return 1;
+}
+
+int ReadMsgQueue(msgqueue *queue, void *buffer, unsigned size, unsigned *read, unsigned timeout, unsigned *flags)
+{
+    (void)timeout;
+    if (queue->count == 0 || queue->size[0] > size)
+        return 0;
+    memcpy(buffer, queue->data[0], queue->size[0]);
+    *read = queue->size[0];
+    *flags = 0;
+    free(queue->data[0]);
+    memmove(queue->data, queue->data + 1, (size_t)(queue->count - 1) * sizeof queue->data[0]);
+    memmove(queue->size, queue->size + 1, (size_t)(queue->count - 1) * sizeof queue->size[0]);
+    queue->count--;
     return 1;
 }
 

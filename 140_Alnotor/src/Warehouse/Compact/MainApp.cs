@@ -342,5 +342,8 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		#endregion
+
+		/// <summary>Whether the CipherLab drivers (090, 110) log each reader message; no setting of the client turns it on.</summary>
+		public static bool IsLogLevelFull { get; private set; }
 	}
 }

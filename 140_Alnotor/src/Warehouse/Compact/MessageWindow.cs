@@ -6,7 +6,8 @@ using Alnotor.CompactForms;
 
 namespace Alnotor.Warehouse.Compact
 {
-    public static class MessageWindow
+    // Internal: the device drivers, in this namespace too, derive from Microsoft.WindowsCE.Forms.MessageWindow.
+    internal static class MessageWindow
     {
         static System.Windows.Forms.Form window;
         static System.Windows.Forms.Label label;
