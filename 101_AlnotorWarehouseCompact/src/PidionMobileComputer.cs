@@ -30,7 +30,7 @@ namespace Alnotor.Warehouse.Compact
 				// Created on first access and kept for the life of this object.
 				if (null == bluetooth)
 				{
-					bluetooth = new BluetoothInterface();
+					bluetooth = new Microsoft.WindowsMobile.SharedSource.Bluetooth.BluetoothInterface();
 				}
 				return bluetooth;
 			}

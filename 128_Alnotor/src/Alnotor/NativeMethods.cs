@@ -263,6 +263,12 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern uint RegisterWindowMessage(string lpString);
 
+        // 101's Pidion: a hardware key taken back from the shell (UnregisterFunc1) before it is registered as the window's hot key.
+        public const int WM_HOTKEY = 0x0312;
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool UnregisterFunc1(uint fsModifiers, uint id);
+
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool ReadMsgQueue(IntPtr hMsgQ, byte[] lpBuffer, uint cbBufferSize, ref uint lpNumberOfBytesRead, int dwTimeout, ref uint pdwFlags);
 
