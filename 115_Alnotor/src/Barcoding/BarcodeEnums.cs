@@ -48,7 +48,9 @@ namespace Alnotor.Barcoding
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
-        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5
+        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5,
+        // 110's CipherLab 9500: a tag read by the reader's RFID head (no part gives its number)
+        CipherLab_RFID = 89
     }
 
     /// <summary>
