@@ -86,7 +86,7 @@ namespace Alnotor.Warehouse.EDO
             }
             catch (Exception e)
             {
-                Log.Debug("EDOTAAXCOM", $"{e.GetType()}: {e.Message}");
+                Android.Util.Log.Debug("EDOTAAXCOM", $"{e.GetType()}: {e.Message}");
             }
             // Without a separator the serial stays null, and Label then has no device serial to
             // derive from.
@@ -100,15 +100,15 @@ namespace Alnotor.Warehouse.EDO
         {
             try
             {
-                Log.Debug("CERTIFICATE", "constructiing from " + cert);
+                Android.Util.Log.Debug("CERTIFICATE", "constructiing from " + cert);
                 // On a decoding failure the object is still built with a null certificate; the
                 // device serial is set regardless.
                 _certificate = Convert.FromBase64String(cert);
-                Log.Debug("CERTIFICATE", "GOT ONE!");
+                Android.Util.Log.Debug("CERTIFICATE", "GOT ONE!");
             }
             catch (Exception e)
             {
-                Log.Debug("EDOTAAXCOM", $"{e.GetType()}: {e.Message}");
+                Android.Util.Log.Debug("EDOTAAXCOM", $"{e.GetType()}: {e.Message}");
             }
 
             _deviceSerial = deviceSerial;

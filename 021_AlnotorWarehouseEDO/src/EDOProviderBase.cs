@@ -65,7 +65,7 @@ namespace Alnotor.Warehouse.EDO
                     }
                     catch (Exception e)
                     {
-                        Log.Debug("EDO", $"error deleting file {zipDocumentFile}: {e.GetType()} {e.Message}");
+                        Android.Util.Log.Debug("EDO", $"error deleting file {zipDocumentFile}: {e.GetType()} {e.Message}");
                     }
                 }
             }
@@ -251,7 +251,7 @@ namespace Alnotor.Warehouse.EDO
             }
             catch (Exception e)
             {
-                Log.Debug("EDO", $"error sending file {zipDocumentFile}: {e.GetType()} {e.Message}");
+                Android.Util.Log.Debug("EDO", $"error sending file {zipDocumentFile}: {e.GetType()} {e.Message}");
                 // A bare throw keeps the original stack trace; the finally block below still
                 // deletes the archive.
                 throw;
@@ -266,7 +266,7 @@ namespace Alnotor.Warehouse.EDO
                     }
                     catch (Exception e)
                     {
-                        Log.Debug("EDO", $"error deleting file {zipDocumentFile}: {e.GetType()} {e.Message}");
+                        Android.Util.Log.Debug("EDO", $"error deleting file {zipDocumentFile}: {e.GetType()} {e.Message}");
                     }
                 }
             }
