@@ -99,6 +99,8 @@ namespace Android.Content.Res
     {
         public Android.OS.LocaleList Locales => null;
     }
+
+    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
 }
 
 namespace Android.Content.PM
@@ -112,6 +114,11 @@ namespace Android.Content.PM
         {
             public NameNotFoundException(string message) : base(message) { }
         }
+    }
+
+    public class ApplicationInfo : Java.Lang.Object
+    {
+        public int Icon { get; set; }
     }
 
     public class PackageInfo : Java.Lang.Object
