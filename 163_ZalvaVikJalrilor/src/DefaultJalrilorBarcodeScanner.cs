@@ -9,7 +9,6 @@ using Alnotor.Barcoding.Remote;
 using Com.Hyatta.Hdms;
 using Com.Hyatta.Hdms.Configuration;
 using Com.Hyatta.Hdms.Scanner;
-using Com.Hyatta.Hdms.Scanner.Events;
 using Java.Util;
 using System;
 using System.Text;

@@ -1,7 +1,6 @@
 using Android;
 using Android.Content.PM;
 using Android.Hardware;
-using Android.Hardware.Camera2;
 using Android.OS;
 using Alnotor.Barcoding.Remote;
 using Com.Hyatta.Hdms;

@@ -150,6 +150,7 @@ namespace Android.Content
     public sealed class ComponentName : Java.Lang.Object
     {
         public ComponentName(Context context, Java.Lang.Class cls) { }
+        public ComponentName(string pkg, string cls) { }
     }
 
     public abstract class BroadcastReceiver : Java.Lang.Object

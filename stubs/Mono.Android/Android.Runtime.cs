@@ -95,3 +95,12 @@ namespace Android.Runtime
         public static void CopyArray<T>(T[] src, IntPtr dest) { }
     }
 }
+
+namespace Android.Runtime
+{
+    /// <summary>The resource ids are the generated ones here: nothing to update.</summary>
+    public static class ResourceIdManager
+    {
+        public static void UpdateIdValues() { }
+    }
+}

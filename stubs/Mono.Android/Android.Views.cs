@@ -111,6 +111,9 @@ namespace Android.Views
     {
         Back = 4,
         Escape = 111,
+        F10 = 140,
+        F11 = 141,
+        F12 = 142,
     }
 
     [Flags]

@@ -37,7 +37,13 @@ namespace Alnotor.Barcoding
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128, GS1128 = EAN128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, UPCE = UPCE0, IATA25 = Straight2of5_IATA,
-        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5
+        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5,
+        // 163's Jalrilor scanner; the stacked DataBar has no type above: a number of its own
+        UpcE1 = UPCE1, Industrial2of5 = Straight2of5_Industrial, ChinaPostal = ChinaPost, GS1_Databar_Stacked = 108, HanXin = HANXIN,
+        GridMatrix = GRIDMATRIX, CodablockF = Codablock, DotCode = DOTCODE, BooklandEan = BooklandEAN, Chinese2of5 = CHINESE_2_OF_5,
+        GS1_Databar_ExpOmni = GS1_DATABAR_Expanded, GS1_Databar_Limited = GS1_DATABAR_Limited, GS1_Databar_Omni = GS1_DATABAR_OMNIDIRECTIONAL,
+        JapanesePostal = JapanPost, NetherlandsKixPostal = NetherlandKIX, OcrTemplate = OCR, Trioptic_Code39 = TriopticCode39,
+        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet
     }
 
     /// <summary>
