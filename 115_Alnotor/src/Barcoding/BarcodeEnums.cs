@@ -50,7 +50,13 @@ namespace Alnotor.Barcoding
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
         Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5,
         // 110's CipherLab 9500: a tag read by the reader's RFID head (no part gives its number)
-        CipherLab_RFID = 89
+        CipherLab_RFID = 89,
+        // 163's Jalrilor scanner; the stacked DataBar has no type above: a number of its own
+        ChinaPostal = ChinaPost, GS1_Databar_Stacked = 108,
+        GridMatrix = GRIDMATRIX, DotCode = DOTCODE, BooklandEan = BooklandEAN, Chinese2of5 = CHINESE_2_OF_5,
+        GS1_Databar_ExpOmni = GS1_DATABAR_Expanded, GS1_Databar_Limited = GS1_DATABAR_Limited, GS1_Databar_Omni = GS1_DATABAR_OMNIDIRECTIONAL,
+        JapanesePostal = JapanPost, NetherlandsKixPostal = NetherlandKIX, OcrTemplate = OCR, Trioptic_Code39 = TriopticCode39,
+        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet
     }
 
     /// <summary>

@@ -272,16 +272,6 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern IntPtr CreateMsgQueue(string szName, ref MSGQUEUEOPTIONS pOptions);
 
-        // The CipherLab drivers (072, 090, 110, 152): the reader's decode messages, registered by name.
-        [DllImport("coredll.dll", SetLastError = true)]
-        public static extern uint RegisterWindowMessage(string lpString);
-
-        // 101's Pidion: a hardware key taken back from the shell (UnregisterFunc1) before it is registered as the window's hot key.
-        public const int WM_HOTKEY = 0x0312;
-
-        [DllImport("coredll.dll", SetLastError = true)]
-        public static extern bool UnregisterFunc1(uint fsModifiers, uint id);
-
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool ReadMsgQueue(IntPtr hMsgQ, byte[] lpBuffer, uint cbBufferSize, ref uint lpNumberOfBytesRead, int dwTimeout, ref uint pdwFlags);
 
@@ -462,7 +452,8 @@ namespace Alnotor
         [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
         public static extern IntPtr CreateFile(string fileName, FileShare desiredAccess, FileShare shareMode, IntPtr securityAttributes, CreationDisposition creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
 
-        // The other CE drivers' (101 Pidion's hot keys, 109 HX2's beep, 090's SDL scanner and CipherLab services, 123's
+        // The other CE drivers' (101 Pidion's hot keys, taken back from the shell by UnregisterFunc1 first; the CipherLab
+        // drivers' (072, 090, 110, 152) decode messages, registered by name; 109 HX2's beep, 090's SDL scanner and CipherLab services, 123's
         // DS5 scanner thread): the platform's entries and values.
         public const int WM_HOTKEY = 0x0312;
 
