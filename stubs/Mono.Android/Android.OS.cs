@@ -121,7 +121,12 @@ namespace Android.OS
 
     public sealed class Bundle : Java.Lang.Object
     {
-        public string GetString(string key) => null;
+        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+
+        public Bundle() { }
+        public Bundle(int capacity) { }
+        public string GetString(string key) => strings.TryGetValue(key, out var value) ? value : null;
+        public void PutString(string key, string value) { strings[key] = value; }
     }
 
     public sealed class LocaleList : Java.Lang.Object

@@ -32,6 +32,9 @@ namespace Android.Views
         // No message loop runs here (no view is attached to a window): posted actions are not run.
         public bool Post(Action action) => false;
         public bool PostDelayed(Action action, long delayMillis) => false;
+        // No layout is inflated here: there is no view tree to find a view in.
+        public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
+        public View FindViewById(int id) => null;
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -42,6 +45,10 @@ namespace Android.Views
 
     public class ViewGroup : View
     {
+        readonly System.Collections.Generic.List<View> children = new System.Collections.Generic.List<View>();
+
+        public int ChildCount => children.Count;
+        public View GetChildAt(int index) => children[index];
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
@@ -135,6 +142,11 @@ namespace Android.Widget
     {
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
     }
+
+    public class EditText : TextView
+    {
+        public Android.Text.InputTypes InputType { get; set; }
+    }
 }
 
 namespace Android.Text
@@ -142,6 +154,9 @@ namespace Android.Text
     public interface ISpanned : Java.Lang.ICharSequence
     {
     }
+
+    [Flags]
+    public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2 }
 
     public enum FromHtmlOptions
     {
@@ -205,6 +220,7 @@ namespace Android
         public sealed class Id
         {
             public const int Content = 16908290;
+            public const int Edit = 16908291;
             public const int Home = 16908332;
             public const int Message = 16908299;
         }

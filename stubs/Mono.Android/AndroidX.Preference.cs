@@ -120,3 +120,16 @@ namespace Android.Preferences
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) => Android.Content.SharedPreferences.Default;
     }
 }
+
+namespace AndroidX.Preference
+{
+    public abstract class PreferenceDialogFragmentCompat : AndroidX.Fragment.App.Fragment
+    {
+        protected virtual View OnCreateDialogView(Context context) => null;
+        protected virtual void OnBindDialogView(View view) { }
+    }
+
+    public class EditTextPreferenceDialogFragmentCompat : PreferenceDialogFragmentCompat
+    {
+    }
+}
