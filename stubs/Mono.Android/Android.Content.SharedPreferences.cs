@@ -14,6 +14,7 @@ namespace Android.Content
         bool GetBoolean(string key, bool defValue);
         ISharedPreferencesEditor Edit();
         string GetString(string key, string defValue);
+        int GetInt(string key, int defValue);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject, IDisposable
@@ -24,6 +25,12 @@ namespace Android.Content
         bool Commit();
         void Apply();
         ISharedPreferencesEditor PutString(string key, string value);
+        ISharedPreferencesEditor PutInt(string key, int value);
+    }
+
+    public interface ISharedPreferencesOnSharedPreferenceChangeListener : IJavaObject
+    {
+        void OnSharedPreferenceChanged(ISharedPreferences sharedPreferences, string key);
     }
 
     public enum FileCreationMode
@@ -54,6 +61,7 @@ namespace Android.Content
         public bool GetBoolean(string key, bool defValue) => values.TryGetValue(key, out var v) ? (bool)v : defValue;
         public ISharedPreferencesEditor Edit() => new Editor(this);
         public string GetString(string key, string defValue) => values.TryGetValue(key, out var v) ? (string)v : defValue;
+        public int GetInt(string key, int defValue) => values.TryGetValue(key, out var v) ? (int)v : defValue;
 
         sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
         {
@@ -69,6 +77,7 @@ namespace Android.Content
             public ISharedPreferencesEditor Clear() { clear = true; return this; }
             public void Apply() => Commit();
             public ISharedPreferencesEditor PutString(string key, string value) { puts[key] = value; return this; }
+            public ISharedPreferencesEditor PutInt(string key, int value) { puts[key] = value; return this; }
 
             public bool Commit()
             {

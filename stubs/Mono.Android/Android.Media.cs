@@ -35,6 +35,7 @@ namespace Android.Net
     public abstract class Uri : Java.Lang.Object
     {
         public static Uri Parse(string uriString) => null;
+        public static Uri FromParts(string scheme, string ssp, string fragment) => null;
     }
 }
 

@@ -191,6 +191,10 @@ namespace Java.Lang
 
 namespace Android.Util
 {
+    public interface IAttributeSet : Android.Runtime.IJavaObject
+    {
+    }
+
     public static class Log
     {
         static int Println(string priority, string tag, string msg)

@@ -32,10 +32,27 @@ namespace AndroidX.Preference
     public class Preference : Java.Lang.Object
     {
         public Preference(Context context) { }
+        public Preference(Context context, Android.Util.IAttributeSet attrs) { }
+        public Preference(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) { }
 
         public string Key { get; set; }
         public string Title { get; set; }
         public bool Visible { get; set; }
+        public string Summary { get; set; }
+        public IOnPreferenceChangeListener OnPreferenceChangeListener { get; set; }
+
+        protected virtual void OnSetInitialValue(bool restorePersistedValue, Java.Lang.Object defaultValue) { }
+        public virtual void SetDefaultValue(Java.Lang.Object defaultValue) { }
+        public virtual void OnBindViewHolder(PreferenceViewHolder holder) { }
+
+        // Values persist under the preference's key in the default shared preferences.
+        ISharedPreferences Store => PreferenceManager.GetDefaultSharedPreferences(null);
+        protected virtual string GetPersistedString(string defaultReturnValue) => Key == null ? defaultReturnValue : Store.GetString(Key, defaultReturnValue);
+        protected virtual bool PersistString(string value) => Key != null && Store.Edit().PutString(Key, value).Commit();
+        protected int GetPersistedInt(int defaultReturnValue) => Key == null ? defaultReturnValue : Store.GetInt(Key, defaultReturnValue);
+        protected bool PersistInt(int value) => Key != null && Store.Edit().PutInt(Key, value).Commit();
+        protected bool GetPersistedBoolean(bool defaultReturnValue) => Key == null ? defaultReturnValue : Store.GetBoolean(Key, defaultReturnValue);
+        protected bool PersistBoolean(bool value) => Key != null && Store.Edit().PutBoolean(Key, value).Commit();
 
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
 
@@ -79,16 +96,41 @@ namespace AndroidX.Preference
     public class SwitchPreferenceCompat : TwoStatePreference
     {
         public SwitchPreferenceCompat(Context context) : base(context) { }
+        public SwitchPreferenceCompat(Context context, Android.Util.IAttributeSet attrs) : base(context) { }
     }
 
-    public class ListPreference : Preference
+    public abstract class DialogPreference : Preference
     {
+        protected DialogPreference(Context context) : base(context) { }
+        protected DialogPreference(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        protected DialogPreference(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+    }
+
+    public class ListPreference : DialogPreference
+    {
+        string[] entryValues;
+
         public ListPreference(Context context) : base(context) { }
+        public ListPreference(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        public ListPreference(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 
         public string DialogTitle { get; set; }
         public string Value { get; set; }
         public void SetEntries(string[] entries) { }
-        public void SetEntryValues(string[] entryValues) { }
+        public void SetEntryValues(string[] entryValues) { this.entryValues = entryValues; }
+        public string[] GetEntryValues() => entryValues;
+    }
+
+    public class EditTextPreference : DialogPreference
+    {
+        public EditTextPreference(Context context) : base(context) { }
+        public EditTextPreference(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        public EditTextPreference(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+    }
+
+    public class PreferenceViewHolder : Java.Lang.Object
+    {
+        public View ItemView { get; set; }
     }
 
     public class PreferenceManager : Java.Lang.Object

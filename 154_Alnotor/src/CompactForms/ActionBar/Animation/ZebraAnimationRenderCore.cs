@@ -1,3 +1,4 @@
+using System;
 using Android.Animation;
 using Android.Content;
 using Android.Graphics;
