@@ -34,3 +34,36 @@ namespace Android.Database
         int GetInt(int columnIndex);
     }
 }
+
+namespace Android.Views.Animations
+{
+    public interface IInterpolator : Android.Animation.ITimeInterpolator
+    {
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public class InputMethodManager : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Views
+{
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = int.MinValue }
+
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+}
+
+namespace Android.Widget
+{
+    public class LinearLayout : Android.Views.ViewGroup
+    {
+        public LinearLayout(Android.Content.Context context) { }
+    }
+
+    public class PopupWindow : Java.Lang.Object
+    {
+    }
+}

@@ -27,6 +27,9 @@ namespace Android.Views
 
         public int Width { get; set; }
         public int Height { get; set; }
+        public virtual ViewStates Visibility { get; set; }
+        public bool Focusable { get; set; }
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public void Invalidate() { }
         public void ClearAnimation() { }
         // No message loop runs here (no view is attached to a window): posted actions are not run.
@@ -140,7 +143,12 @@ namespace Android.Widget
 {
     public class TextView : Android.Views.View
     {
+        public TextView() { }
+        public TextView(Android.Content.Context context) { }
+
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+        public string Text { get; set; }
+        public void SetTextColor(Android.Graphics.Color color) { }
     }
 
     public class EditText : TextView
