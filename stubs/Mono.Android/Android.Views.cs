@@ -48,10 +48,9 @@ namespace Android.Views
 
     public class ViewGroup : View
     {
-        readonly System.Collections.Generic.List<View> children = new System.Collections.Generic.List<View>();
-
-        public int ChildCount => children.Count;
-        public View GetChildAt(int index) => children[index];
+        // No view is added to a group here.
+        public int ChildCount => 0;
+        public View GetChildAt(int index) => null;
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
