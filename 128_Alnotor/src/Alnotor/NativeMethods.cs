@@ -426,7 +426,7 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool FindClose(IntPtr hFindFile);
 
-        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
+        [DllImport("coredll.dll", SetLastError = true)]
         public static extern uint RegisterWindowMessage(string lpString);
 
         [DllImport("coredll.dll")]
