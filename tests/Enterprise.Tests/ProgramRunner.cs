@@ -70,13 +70,23 @@ namespace Enterprise.Tests
         [System.Runtime.InteropServices.DllImport("libc")]
         static extern int symlink(string target, string linkPath);
 
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int unlink(string path);
+
         public static T Get<T>(params string[] drivers) where T : MarshalByRefObject
         {
             string key = string.Join(",", drivers);
             if (!domains.TryGetValue(key, out AppDomain domain))
             {
                 string bin = AppDomain.CurrentDomain.BaseDirectory;
-                string dir = Path.Combine(Path.GetTempPath(), "client-" + Guid.NewGuid().ToString("N"));
+                // One folder a driver and test folder, made anew each run (the links of the subfolders go first, so that
+                // the folder's removal leaves their targets).
+                string dir = Path.Combine(Path.GetTempPath(), "client-" + key + bin.Replace('/', '_'));
+                if (Directory.Exists(dir))
+                {
+                    foreach (string sub in Directory.GetDirectories(dir)) unlink(sub);
+                    Directory.Delete(dir, true);
+                }
                 Directory.CreateDirectory(dir);
                 foreach (string file in Directory.GetFiles(bin))
                 {
