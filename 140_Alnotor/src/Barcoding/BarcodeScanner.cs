@@ -97,5 +97,11 @@ namespace Alnotor.Barcoding
         {
             return OnScan(barcode, barcodeType);
         }
+
+        /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>
+        protected bool RaiseScan(string barcode, BarcodeType barcodeType)
+        {
+            return OnScan(barcode, barcodeType);
+        }
     }
 }
