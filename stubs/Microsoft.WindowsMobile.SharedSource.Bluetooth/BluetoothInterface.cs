@@ -46,3 +46,11 @@ namespace Microsoft.WindowsMobile.SharedSource.Bluetooth
         }
     }
 }
+
+// The same library as 122's Intermec driver names it, under the client's namespace (its `using Alnotor.Compact.Core.Microsoft`).
+namespace Alnotor.Compact.Core.Microsoft.WindowsMobile.SharedSource.Bluetooth
+{
+    public class BluetoothInterface : global::Microsoft.WindowsMobile.SharedSource.Bluetooth.BluetoothInterface
+    {
+    }
+}

@@ -87,7 +87,6 @@ namespace Android.App
         public string Permission { get; set; }
     }
 
-
     public sealed class Notification : Java.Lang.Object
     {
         public const string CategoryService = "service";

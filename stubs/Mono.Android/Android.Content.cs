@@ -143,8 +143,8 @@ namespace Android.Content
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
         public bool Enabled { get; set; }
+        public bool Exported { get; set; }
     }
 
     public sealed class ComponentName : Java.Lang.Object
