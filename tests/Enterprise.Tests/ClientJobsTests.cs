@@ -10,6 +10,13 @@ using ListBox = client::Alnotor.CompactForms.ListBox;
 using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
 using MD5 = client::Alnotor.Warehouse.MD5;
 using SplashForm = client::Alnotor.Warehouse.Compact.SplashForm;
+using ActionWorkflow = client::Alnotor.Warehouse.Compact.ActionWorkflow;
+using DataExchanging = client::Alnotor.Warehouse.Compact.DataExchanging;
+using Document = client::Alnotor.Warehouse.Document;
+using DocumentStorage = client::Alnotor.Warehouse.DocumentStorage;
+using ProductCollection = client::Alnotor.Warehouse.ProductCollection;
+using ProductLocalSaver = client::Alnotor.Warehouse.Compact.Utils.ProductLocalSaver;
+using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 
 namespace Enterprise.Tests
 {
@@ -21,6 +28,12 @@ namespace Enterprise.Tests
 	{
 		[Fact]
 		public void SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations() { ClientDomain.Get<Runner>().SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations(); }
+
+		[Fact]
+		public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument() { ClientDomain.Get<Runner>().Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument(); }
+
+		[Fact]
+		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -35,7 +48,9 @@ namespace Enterprise.Tests
 				Directory.CreateDirectory(folder);
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"),
 					"<Alnotor.Warehouse.Environment><DocumentTypes>" +
-					"<DocumentType name=\"Receipt\" alias=\"Receipt of goods\"><Actions /></DocumentType>" +
+					"<DocumentType name=\"Receipt\" alias=\"Receipt of goods\" cyclic=\"True\"><Actions>" +
+					"<ScanAction id=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
+					"<SimpleQuantityAction id=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" /></Actions><Columns /></DocumentType>" +
 					"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType>" +
 					"</DocumentTypes></Alnotor.Warehouse.Environment>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Warehouses.xml"),
@@ -43,8 +58,116 @@ namespace Enterprise.Tests
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\" password=\"" + MD5.ComputeMD5HashFromString("1234") +
 					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\" /></Users></Alnotor.Warehouse.Authorization>");
+				// The products book, saved as the client saves the products it receives (the book, its trie and lookup).
+				ProductLocalSaver.PersistProducts((ProductCollection)DataExchanging.Serializer.Deserialize("<ProductCollection>" +
+					"<Product id=\"1\" name=\"Milk\" barcode=\"4600000000011\" basePackingId=\"pcs\"><Packings><Packing id=\"pcs\" name=\"pcs\" unitsQuantity=\"1\" /></Packings></Product>" +
+					"<Product id=\"2\" name=\"Bread\" barcode=\"4600000000028\" basePackingId=\"pcs\"><Packings><Packing id=\"pcs\" name=\"pcs\" unitsQuantity=\"1\" /></Packings></Product>" +
+					"</ProductCollection>"));
 				Assert.True(MainApp.Initialize(), FormStack.Session["ErrorMessage"] as string);
 				return (LoginForm)FormStack.Show(typeof(LoginForm));
+			}
+
+			/// <summary> Signed in, the main menu starts the operation "Receipt": a new document on the operation's screen. </summary>
+			static ActionWorkflow StartReceipt(out System.Windows.Forms.Form splash)
+			{
+				LoginForm login = SignInForm(out splash);
+				login.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "1234";
+				Assert.True(login.SignIn());
+				return MainApp.MainForm.ProcessDocuments(Environment.DocumentTypes.FindByName("Receipt"));
+			}
+
+			/// <summary> A scan of the code on the operation's screen, then the quantity typed into its box and Enter. </summary>
+			static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
+			{
+				workflow.Form.SendBarcodeEvent(new ScanEventArgs(barcode, true));
+				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
+				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
+				WaitFor(() => workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Visible));
+				var box = workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().First(b => b.Visible);
+				box.Text = quantity;
+				typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter) });
+				WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+			}
+
+			static void WaitFor(System.Func<bool> condition)
+			{
+				var started = System.DateTime.Now;
+				while (!condition() && (System.DateTime.Now - started).TotalSeconds < 20)
+					System.Windows.Forms.Application.DoEvents();
+			}
+
+			/// <summary> Until the step is shown (or the operation ended), then a moment for its screen. </summary>
+			static void WaitForStep<T>(ActionWorkflow workflow)
+			{
+				WaitFor(() => !workflow.Working || client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction is T
+					&& client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction.Working);
+				var shown = System.DateTime.Now;
+				WaitFor(() => (System.DateTime.Now - shown).TotalMilliseconds > 500);
+			}
+
+			/// <summary> The document's file in the documents folder (folder mode): its finished mark and its lines (product:quantity). </summary>
+			static string[] SavedDocument(Document document, out bool finished)
+			{
+				var saved = System.Xml.Linq.XElement.Load(Path.Combine(PathConfiguration.DocumentsPath, document.GetDocumentFileNameByDocumentType()));
+				finished = (string)saved.Attribute("finished") == "True";
+				return saved.Element("CurrentItems").Elements("DocumentItem").Select(i => (string)i.Attribute("productId") + ":" + (string)i.Attribute("currentQuantity")).ToArray();
+			}
+
+			static void Cleanup(System.Windows.Forms.Form splash)
+			{
+				if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
+				if (splash != null) splash.Dispose();
+				Directory.Delete(PathConfiguration.DocumentsPath, true);
+			}
+
+			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = StartReceipt(out splash);
+					Document document = workflow.GetDocument();
+					ScanWithQuantity(workflow, "4600000000011", "3");
+					ScanWithQuantity(workflow, "4600000000028", "2");
+					Assert.Equal(2, document.CurrentItems.Count);
+
+					workflow.AcceptKeyDown(new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					Assert.False(workflow.Working);
+					bool finished;
+					Assert.Equal(new[] { "1:3", "2:2" }, SavedDocument(document, out finished));
+					Assert.True(finished);
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
+			}
+
+			public void Operation_OnAnUnlicensedType_RefusesTheFourthLine()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = StartReceipt(out splash);
+					Document document = workflow.GetDocument();
+					Assert.True(Environment.DocumentTypes.FindByName("Receipt").IsDemoByLicense);
+					foreach (string barcode in new[] { "4600000000011", "4600000000028", "4600000000011" })
+						ScanWithQuantity(workflow, barcode, "1");
+					Assert.Equal(3, document.CurrentItems.Count);
+
+					// The fourth line is refused by the licence; the operation stops and keeps the three lines, unfinished.
+					ScanWithQuantity(workflow, "4600000000028", "1");
+					WaitFor(() => workflow.Form.IsDisposed);
+					Assert.False(workflow.Working);
+					bool finished;
+					Assert.Equal(new[] { "1:1", "2:1", "1:1" }, SavedDocument(document, out finished));
+					Assert.False(finished);
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
 			}
 
 			public void SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations()
@@ -59,7 +182,7 @@ namespace Enterprise.Tests
 
 					password.Text = "123";
 					Assert.False(login.SignIn());
-					Assert.Null(MainApp.MainForm);
+					Assert.False(login.IsDisposed);
 
 					// Closing the sign-in brings the splash back: PostLogin, SelectWarehouse (the user's one warehouse),
 					// StartMainForm (PreloadData), then the main menu.

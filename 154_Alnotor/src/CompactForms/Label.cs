@@ -81,5 +81,23 @@ namespace Alnotor.CompactForms
 		{
 			get { return RealSize.Height; }
 		}
+
+		/// <summary> Where the label's text ends below (SimpleQuantityAction lays its boxes out under it). </summary>
+		public int RealBottom
+		{
+			get { return Top + RealHeight; }
+		}
+
+		/// <summary> The nearest screen (FormControl) the label is on, or null. </summary>
+		public FormControl ParentForm
+		{
+			get
+			{
+				System.Windows.Forms.Control current = Parent;
+				while (current != null && !(current is FormControl))
+					current = current.Parent;
+				return (FormControl)current;
+			}
+		}
 	}
 }

@@ -270,9 +270,9 @@ namespace Alnotor.Warehouse.Compact
 			var action = sender as Action;
 			if (action == null || !Working || action != CurrentAction)
 				return;
-			// A temporary finish lets the action go on working while the next one runs.
+			// A temporary finish lets the action go on working while the next one runs; else the action is left.
 			if (!e.TemporaryFinish)
-				action.Finished -= Action_Finished;
+				LeaveCurrent();
 
 			Action next;
 			ApplicationState state = e.RequestingState;

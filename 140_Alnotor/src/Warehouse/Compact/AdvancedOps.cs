@@ -135,5 +135,33 @@ namespace Alnotor.Warehouse.Compact
 			}
 			return info;
 		}
+
+		/// <summary>
+		/// The declared lines a product is accepted into (AcceptInDocumentAction): with no comparing fields, the lines of
+		/// both storages and of the product's SSCC, dates and fields; else only the storages and fields listed ("{Name}"
+		/// or "Name"). As the desktop model's AdvancedOps.FilterLines does.
+		/// </summary>
+		public static DocumentItemCollection FilterLines(PackedProduct product, DocumentItemCollection baseItems, DocumentType docType,
+			string firstStId, string secondStId, StringCollection comparingFields)
+		{
+			StringCollection fields = new StringCollection();
+			if (comparingFields != null)
+				foreach (string s in comparingFields)
+					fields.Add(s.Replace("{", "").Replace("}", "").Trim());
+			DocumentItemCollection items = baseItems;
+			if (fields.Count == 0)
+			{
+				items = items.FindByFirstCellIdWithCommon(firstStId).FindBySecondCellIdWithCommon(secondStId);
+				if (docType != null && product != null)
+					items = items.FindBySSCC(product.SSCC).FindByRegisteredDate(product.RegistrationDate)
+						.FindByExpiredDate(product.ExpiredDate).FindByFields(product.Fields, docType);
+				return items;
+			}
+			if (fields.Contains("FirstCellId") || fields.Contains("FirstStorage") || fields.Contains("FirstStorageBarcode"))
+				items = items.FindByFirstCellIdWithCommon(firstStId);
+			if (fields.Contains("SecondCellId") || fields.Contains("SecondStorage") || fields.Contains("SecondStorageBarcode"))
+				items = items.FindBySecondCellIdWithCommon(secondStId);
+			return product == null ? items : items.FindByFields(fields, product, docType);
+		}
 	}
 }

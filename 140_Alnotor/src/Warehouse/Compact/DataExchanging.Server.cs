@@ -268,5 +268,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			return Service.ServerHostedSelectLine(document.Id, query);
 		}
+
+		/// <summary>A product accepted into a server-hosted document (AcceptInDocumentAction); null when no answer came.</summary>
+		public static InvokeResult SHAcceptInDocument(InvokeArgs args)
+		{
+			return Service.ServerHostedAcceptInDocument(args);
+		}
 	}
 }

@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.Forms;
 
 namespace Alnotor.Warehouse.Compact
 {

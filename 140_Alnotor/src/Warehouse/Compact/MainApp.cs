@@ -85,11 +85,18 @@ namespace Alnotor.Warehouse.Compact
 			PathConfiguration.MainPath = LaunchDirectory;
 			PathConfiguration.DocumentsPath = PathConfiguration.ConfigurationPath = PathConfiguration.MainConfigurationPath;
 			Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(PathConfiguration.DocumentsPath);
+			// Short type names the model writes (a saved document's "Document", ...) are looked up in the model's namespace
+			// first, as the desktop model and the data server register it; else any loaded assembly's type of that name wins.
+			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse");
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);
 			AllowSwitchDocuments = Setting("allowSwitchDocuments", false);
 			CheckDocumentsAfterSaving = Setting("checkDocumentsAfterSaving", false);
+			// The CE client works with the one data folder beside it (no application is chosen): a plain instance, not a
+			// demo one, so the documents' licence checks apply.
+			if (CurrentApp == null)
+				CurrentApp = new AppInstanceInfo();
 			if (IsDebug)
 			{
 				string debugDocumentId;
@@ -339,6 +346,23 @@ namespace Alnotor.Warehouse.Compact
 		public static string CheckLicense(string documentTypeName, bool isVirtual)
 		{
 			return LR.Get("The device is in DEMO mode!");
+		}
+
+
+		/// <summary>
+		/// Checks a document against the licence's limit of lines before a line is added. This client holds no
+		/// licence (CheckLicense), so there is no licensed limit; the demo's limit is the document lines' own check.
+		/// </summary>
+		public static void VerifyMaxDocumentLineCount(Document document)
+		{
+		}
+
+		/// <summary> A line refused by the licence: the operator hears and sees why (the exception's message). </summary>
+		public static void ProcessDocumentLicenseException(Exception ex)
+		{
+			Log.Write("MainApp.ProcessDocumentLicenseException", ex);
+			AudioPlayer.PlayError();
+			Baloon.ShowError(ex.Message);
 		}
 
 		#endregion

@@ -38,11 +38,22 @@ namespace Alnotor.Warehouse.Compact
 				menu.Items.Add(new MainMenuListItem(documentType));
 		}
 
-		/// <summary>A new document of the type, run through the type's actions.</summary>
-		public void ProcessDocuments(DocumentType documentType)
+		/// <summary>
+		/// A new document of the type, run through the type's actions; when its workflow ends the document is saved
+		/// (DocumentStorage), finished when the workflow finished.
+		/// </summary>
+		public ActionWorkflow ProcessDocuments(DocumentType documentType)
 		{
-			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name };
-			new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
+			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name, CreateDate = DateTime.Now };
+			ActionWorkflow workflow = new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
+			if (workflow != null)
+				workflow.Ended += delegate(object sender, WorkflowEventArgs e)
+				{
+					if (e.State == ApplicationState.Finish || e.State == ApplicationState.DocumentFinish)
+						document.Finished = true;
+					DocumentStorage.Persist(document);
+				};
+			return workflow;
 		}
 
 		protected override void OnClosed(EventArgs e)

@@ -6,7 +6,6 @@ using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse;
 using Alnotor.DataCollection.Xml;
 using System.Windows.Forms;
-using Alnotor.ErrorHandling;
 using System.Collections;
 using System.Globalization;
 using Alnotor.Barcoding;

@@ -395,20 +395,31 @@ namespace Alnotor.Warehouse.Compact
 			return !bool.TryParse(Session.ProcessTemplateToString(jump.Enabled), out enabled) || enabled;
 		}
 
+		/// <summary> A scan is being handed to the action (AcceptScannerScan): its keys are not the operator's. </summary>
+		protected bool BarcodeProcessed { get; private set; }
+
 		public void AcceptScannerScan(ScanEventArgs e)
 		{
 			if (Busy)
 				return;
-			if (OnScanBarcode != null)
-				OnScanBarcode(this, new ScanInActionEventArgs(e.Barcode, this));
-			foreach (KeyToAction jump in keyJumps)
+			BarcodeProcessed = true;
+			try
 			{
-				if (!string.IsNullOrEmpty(jump.Barcode) && jump.Barcode == e.Barcode && IsEnabled(jump))
+				if (OnScanBarcode != null)
+					OnScanBarcode(this, new ScanInActionEventArgs(e.Barcode, this));
+				foreach (KeyToAction jump in keyJumps)
 				{
-					e.Handled = true;
-					ProcessDirection(jump.Action);
-					return;
+					if (!string.IsNullOrEmpty(jump.Barcode) && jump.Barcode == e.Barcode && IsEnabled(jump))
+					{
+						e.Handled = true;
+						ProcessDirection(jump.Action);
+						return;
+					}
 				}
+			}
+			finally
+			{
+				BarcodeProcessed = false;
 			}
 		}
 

@@ -346,14 +346,14 @@ namespace Alnotor.Warehouse.Compact.Utils
                                     }
                                 }
 
-                                foreach (var info in attachedInfo)
+                                foreach (string info in attachedInfo)
                                 {
                                     AddToHashWithCheck(hash, info, value);
                                 }
                                 continue; //к следующему товару
                             }
 
-                            foreach (var info in attachedInfo)
+                            foreach (string info in attachedInfo)
                             {
                                 AddToHashWithCheck(hash, info, value);
                             }
@@ -387,7 +387,7 @@ namespace Alnotor.Warehouse.Compact.Utils
                                 }
 
                                 var packDualOffs = new DualOffset(value, packIndex);
-                                foreach (var info in packInfo)
+                                foreach (string info in packInfo)
                                 {
                                     AddToHashWithCheck(hash, info, packDualOffs);
                                 }
@@ -397,7 +397,7 @@ namespace Alnotor.Warehouse.Compact.Utils
                             continue; //к следующему товару
                         }
 
-                        foreach (var info in attachedInfo)
+                        foreach (string info in attachedInfo)
                         {
                             AddToHashWithCheck(hash, info, value);
                         }
@@ -449,7 +449,7 @@ namespace Alnotor.Warehouse.Compact.Utils
                                 }
 
                                 var dualOffs = new DualOffset(value, packingOffset);
-                                foreach (var info in packAttachedInfo)
+                                foreach (string info in packAttachedInfo)
                                 {
                                     AddToHashWithCheck(hash, info, dualOffs);
                                 }

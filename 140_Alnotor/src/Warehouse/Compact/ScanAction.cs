@@ -1,0 +1,95 @@
+using System;
+using Alnotor.Barcoding;
+using Label = Alnotor.CompactForms.Label;
+
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The client's scan step (in no part; written from the configuration's ScanAction and the session keys the next
+	/// steps read): the screen asks for a product's barcode; the form's scan (the device scanner or the keyboard
+	/// wedge) is looked up in the products (ProductsManager) and the product found becomes the session's
+	/// SelectedProduct, and the step finishes; an unknown code is refused and the step waits for the next one.
+	/// </summary>
+	public class ScanAction : VisualAction
+	{
+		private string welcomeText = LR.Get("Scan the product barcode:");
+		private string notFoundErrorText = LR.Get("the item is not found");
+		private bool ignoreBaseBarcodes;
+		private bool ignoreQuantityPolicy;
+		private Label welcomeLabel;
+
+		public string WelcomeText
+		{
+			get { return welcomeText; }
+			set { welcomeText = value; }
+		}
+
+		public string NotFoundErrorText
+		{
+			get { return notFoundErrorText; }
+			set { notFoundErrorText = value; }
+		}
+
+		/// <summary> The products' own barcodes are not searched, only their packings'. </summary>
+		public bool IgnoreBaseBarcodes
+		{
+			get { return ignoreBaseBarcodes; }
+			set { ignoreBaseBarcodes = value; }
+		}
+
+		public bool IgnoreQuantityPolicy
+		{
+			get { return ignoreQuantityPolicy; }
+			set { ignoreQuantityPolicy = value; }
+		}
+
+		public override bool NeedScanner
+		{
+			get { return true; }
+		}
+
+		protected override void BeginImpl(bool repeatedly)
+		{
+			if (welcomeLabel == null)
+			{
+				welcomeLabel = new Label();
+				Flow.Controls.Add(welcomeLabel);
+			}
+			welcomeLabel.Text = Session.ProcessTemplateToString(welcomeText);
+			Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
+			Session.WorkspaceForm.BarcodeCaptured += Form_BarcodeCaptured;
+			base.BeginImpl(repeatedly);
+		}
+
+		private void Form_BarcodeCaptured(object sender, ScanEventArgs e)
+		{
+			if (!Working || e.Handled)
+				return;
+			e.Handled = true;
+			PackedProduct product = ProductsManager.FindOneEverywhere(e.Barcode, ignoreBaseBarcodes, ignoreQuantityPolicy, true);
+			if (product == null)
+			{
+				AudioPlayer.PlayError();
+				Baloon.ShowError(Session.ProcessTemplateToString(notFoundErrorText));
+				return;
+			}
+			Session[SessionKeys.SelectedProduct] = product;
+			OnFinished();
+		}
+
+		protected override void OnFinished(ActionEventArgs ea)
+		{
+			if (Session != null && Session.WorkspaceForm != null)
+				Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
+			base.OnFinished(ea);
+		}
+
+		protected override void DisposeInternalResources()
+		{
+			base.DisposeInternalResources();
+			if (welcomeLabel != null)
+				welcomeLabel.Dispose();
+			welcomeLabel = null;
+		}
+	}
+}
