@@ -13,6 +13,8 @@ namespace System
 		FlowDocument,   // the handheld client's: a FlowDocumentReportTemplate
 		DesignPageInfo, // the handheld client's: a label designer's page (.lbl)
 		lbl = DesignPageInfo, // the names the client's PrintHelper reads the template kinds by
-		raw = Text
+		raw = Text,
+		RAW = Text,   // and the names the printer choice reads them by
+		LBL = DesignPageInfo
 	}
 }

@@ -49,6 +49,17 @@ namespace Alnotor.Printing
 		public abstract void SetPrinterModel(string model);
 
 		/// <summary>
+		/// Asks the printer itself for its model and command language (ModelSelector over its connection) and takes
+		/// the model found; a printer that gives none keeps its model.
+		/// </summary>
+		public void CheckModelAndLanguage()
+		{
+			PrinterModelAndLanguage found = ModelSelector.GetModel(Connect());
+			if (found != null && !string.IsNullOrEmpty(found.Model))
+				SetPrinterModel(found.Model);
+		}
+
+		/// <summary>
 		/// The same printer in the cache: the same object or the same address.
 		/// </summary>
 		public virtual bool ComparePrinter(PrinterBase printer)

@@ -51,6 +51,16 @@ namespace Alnotor.Printing
 			return null;
 		}
 
+		/// <summary>
+		/// What the session keeps for the printer chosen (PrinterSelectAction): its address, of which GetPrinter makes
+		/// the printer again (the device itself is closed once chosen); the address chosen when the device has none.
+		/// </summary>
+		public static object GetPrinterView(IPrinterDevice device, string url)
+		{
+			PrinterBase printer = device as PrinterBase;
+			return printer != null && !string.IsNullOrEmpty(printer.Url) ? printer.Url : url;
+		}
+
 		public void CloseAll()
 		{
 			cashe.CloseAll();

@@ -31,6 +31,13 @@ namespace Alnotor.CompactForms
 			}
 		}
 
+		/// <summary>The number key (0-9) that presses the button: QuickKey's digit.</summary>
+		public int QuickNumber
+		{
+			get { return QuickKey - System.Windows.Forms.Keys.D0; }
+			set { QuickKey = System.Windows.Forms.Keys.D0 + value; }
+		}
+
 		private void Form_GlobalKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (e.KeyCode == quickKey && Visible && Enabled && FindForm() == sender)

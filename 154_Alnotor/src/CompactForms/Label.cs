@@ -81,5 +81,23 @@ namespace Alnotor.CompactForms
 		{
 			get { return RealSize.Height; }
 		}
+
+		/// <summary>Where the text the label needs ends: its top and RealHeight (the controls below it start there).</summary>
+		public int RealBottom
+		{
+			get { return Top + RealHeight; }
+		}
+
+		/// <summary>The form the label lies on (the nearest FormControl above it), null when none.</summary>
+		public FormControl ParentForm
+		{
+			get
+			{
+				System.Windows.Forms.Control current = Parent;
+				while (current != null && !(current is FormControl))
+					current = current.Parent;
+				return (FormControl)current;
+			}
+		}
 	}
 }

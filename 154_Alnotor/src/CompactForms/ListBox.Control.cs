@@ -76,6 +76,17 @@ namespace Alnotor.CompactForms
 				return items.Count - 1;
 			}
 
+			/// <summary>Puts an item (as Add makes it) at index; the items after it move down one.</summary>
+			public void Insert(int index, object value)
+			{
+				ListItem item = value as ListItem ?? new ListItem(Convert.ToString(value), value);
+				item.SetHostListBox(Owner);
+				items.Insert(index, item);
+				for (int i = index; i < items.Count; i++)
+					items[i].InternalSetItemIndex(i);
+				if (Owner != null) Owner.OnItemsChanged();
+			}
+
 			/// <summary>The index of the item that is value or carries it as its Tag, -1 when none does.</summary>
 			public int IndexOf(object value)
 			{
@@ -112,6 +123,9 @@ namespace Alnotor.CompactForms
 
 		public event EventHandler ItemClick;
 
+		/// <summary>Raised when another item (or none) is selected.</summary>
+		public event EventHandler SelectedIndexChanged;
+
 		public ListItemCollection Items
 		{
 			get { return items; }
@@ -136,9 +150,12 @@ namespace Alnotor.CompactForms
 			get { return selectedIndex; }
 			set
 			{
+				int old = selectedIndex;
 				selectedIndex = value < -1 || value >= items.Count ? -1 : value;
 				EnsureVisible();
 				Invalidate();
+				if (old != selectedIndex && SelectedIndexChanged != null)
+					SelectedIndexChanged(this, EventArgs.Empty);
 			}
 		}
 

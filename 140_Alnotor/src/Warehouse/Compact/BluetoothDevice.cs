@@ -75,8 +75,27 @@ namespace Alnotor.Warehouse.Compact
             get { return FormatAddress(address, false); }
         }
 
-        /// <summary>The stream of the connection opened by Connect, kept for the printer.</summary>
-        public Stream ActiveConnection { get; set; }
+        private Stream activeConnection;
+
+        /// <summary>
+        /// The stream of the connection opened by Connect, kept for the printer; while it is open the device is among
+        /// BluetoothInterface.connectedDevices.
+        /// </summary>
+        public Stream ActiveConnection
+        {
+            get { return activeConnection; }
+            set
+            {
+                activeConnection = value;
+                lock (BluetoothInterface.connectedDevices)
+                {
+                    if (value == null)
+                        BluetoothInterface.connectedDevices.Remove(AddressString);
+                    else
+                        BluetoothInterface.connectedDevices[AddressString] = this;
+                }
+            }
+        }
 
         public abstract Stream Connect();
 

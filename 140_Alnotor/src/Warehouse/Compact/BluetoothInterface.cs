@@ -14,6 +14,9 @@ namespace Alnotor.Warehouse.Compact
     {
         private ManualResetEvent stopDiscovery;
 
+        /// <summary>The devices with an open connection, by address (the printer choice closes them all when it leaves).</summary>
+        public static readonly Dictionary<string, BluetoothDevice> connectedDevices = new Dictionary<string, BluetoothDevice>();
+
         public abstract bool Enabled { get; }
 
         public abstract bool Enable();

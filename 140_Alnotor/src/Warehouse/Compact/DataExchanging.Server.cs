@@ -43,6 +43,16 @@ namespace Alnotor.Warehouse.Compact
 			return Service.PrintLabelWithMapping(document == null ? "" : document.WarehouseId, documentTypeName, document == null ? "" : document.UserName, templateName, keys, values, count);
 		}
 
+		/// <summary>The printers of the data server (the printer choice lists them).</summary>
+		public static Printer[] GetPrintersInfo()
+		{
+			PrinterCollection printers = Service.GetPrintersInfo();
+			Printer[] result = new Printer[printers.Count];
+			for (int i = 0; i < result.Length; i++)
+				result[i] = printers[i];
+			return result;
+		}
+
 		public static bool LoadPalletsBook()
 		{
 			return Service.LoadPalletsBook();

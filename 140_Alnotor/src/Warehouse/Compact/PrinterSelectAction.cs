@@ -6,11 +6,8 @@ using System.Threading;
 using System.Windows.Forms;
 using Alnotor.Compact;
 using Alnotor.CompactForms;
-using Alnotor.Data;
 using Alnotor.Infrastructure;
 using Alnotor.Printing;
-using Alnotor.Tools;
-using mstt.Interop;
 using Label = Alnotor.CompactForms.Label;
 using ListBox = Alnotor.CompactForms.ListBox;
 using Button = Alnotor.CompactForms.Button;
@@ -19,7 +16,7 @@ using MessageBox = Alnotor.CompactForms.MessageBox;
 
 namespace Alnotor.Warehouse.Compact
 {	
-	public class PrinterSelectAction : VisualActions.VisualAction
+	public class PrinterSelectAction : VisualAction
 	{	
 		private Label infoLabel;
 		private ListBox listBox;
@@ -578,7 +575,7 @@ namespace Alnotor.Warehouse.Compact
 				var item = listBox.Items[i];
 				if (item != null)
 				{
-					if (item.Tag is Alnotor.Infrastructure.Printer)
+					if (item.Tag is Alnotor.Warehouse.Printer)
 					{
 						SetSeparatorListItem(null, i);
 						return;
@@ -595,9 +592,9 @@ namespace Alnotor.Warehouse.Compact
 		{
 			try
 			{
-				Alnotor.Infrastructure.Printer[] printersAll =
+				Alnotor.Warehouse.Printer[] printersAll =
 					   DataExchanging.GetPrintersInfo();
-				foreach (Alnotor.Infrastructure.Printer printer in printersAll)
+				foreach (Alnotor.Warehouse.Printer printer in printersAll)
 				{
 					string textS = string.Format(
 						"<b size=\"+1\">{0}</b>\r\n<r size=\"-2\">{1}\r\n{2}</r>",
