@@ -27,11 +27,17 @@ namespace Android.Views
 
         public int Width { get; set; }
         public int Height { get; set; }
+        public virtual ViewStates Visibility { get; set; }
+        public bool Focusable { get; set; }
+        public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public void Invalidate() { }
         public void ClearAnimation() { }
         // No message loop runs here (no view is attached to a window): posted actions are not run.
         public bool Post(Action action) => false;
         public bool PostDelayed(Action action, long delayMillis) => false;
+        // No layout is inflated here: there is no view tree to find a view in.
+        public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
+        public View FindViewById(int id) => null;
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -42,6 +48,9 @@ namespace Android.Views
 
     public class ViewGroup : View
     {
+        // No view is added to a group here.
+        public int ChildCount => 0;
+        public View GetChildAt(int index) => null;
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
@@ -111,6 +120,9 @@ namespace Android.Views
     {
         Back = 4,
         Escape = 111,
+        F10 = 140,
+        F11 = 141,
+        F12 = 142,
     }
 
     [Flags]
@@ -133,7 +145,17 @@ namespace Android.Widget
 {
     public class TextView : Android.Views.View
     {
+        public TextView() { }
+        public TextView(Android.Content.Context context) { }
+
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+        public string Text { get; set; }
+        public void SetTextColor(Android.Graphics.Color color) { }
+    }
+
+    public class EditText : TextView
+    {
+        public Android.Text.InputTypes InputType { get; set; }
     }
 }
 
@@ -142,6 +164,9 @@ namespace Android.Text
     public interface ISpanned : Java.Lang.ICharSequence
     {
     }
+
+    [Flags]
+    public enum InputTypes { Null = 0, ClassText = 1, ClassNumber = 2 }
 
     public enum FromHtmlOptions
     {
@@ -176,6 +201,10 @@ namespace Java.Lang
 
 namespace Android.Util
 {
+    public interface IAttributeSet : Android.Runtime.IJavaObject
+    {
+    }
+
     public static class Log
     {
         static int Println(string priority, string tag, string msg)
@@ -205,6 +234,7 @@ namespace Android
         public sealed class Id
         {
             public const int Content = 16908290;
+            public const int Edit = 16908291;
             public const int Home = 16908332;
             public const int Message = 16908299;
         }

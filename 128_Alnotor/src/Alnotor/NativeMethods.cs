@@ -156,6 +156,19 @@ namespace Alnotor
         [DllImport("coredll.dll")]
         public static extern int IsWindow(IntPtr hWnd);
 
+        // 122's WLAN radio: it looks for the wireless switch library (ossvcs.dll) and switches the radio through it.
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr LoadLibrary(string lpLibFileName);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FreeLibrary(IntPtr hLibModule);
+
+        [DllImport("ossvcs.dll")]
+        public static extern int EnableWifiRadio();
+
+        [DllImport("ossvcs.dll")]
+        public static extern int DisableWifiRadio();
+
         [DllImport("coredll.dll")]
         public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
 
@@ -349,6 +362,132 @@ namespace Alnotor
 
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern int GetModuleFileName(IntPtr hModule, System.Text.StringBuilder lpFilename, int nSize);
+
+        // 123's DS5 camera (DirectShow): COM, the camera device found by its class, the graph's event message and the
+        // notification LED of the flash.
+        public const int NO_ERROR = 0;
+
+        public enum CoInit
+        {
+            MultiThreaded = 0x0,
+            ApartmentThreaded = 0x2
+        }
+
+        public enum DeviceSearchType
+        {
+            DeviceSearchByLegacyName = 0,
+            DeviceSearchByDeviceName = 1,
+            DeviceSearchByBusName = 2,
+            DeviceSearchByGuid = 3,
+            DeviceSearchByParent = 4,
+            // 132's name of the search by the device class's GUID
+            CLASS = 3
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct DEVMGR_DEVICE_INFORMATION
+        {
+            public uint dwSize;
+            public IntPtr hDevice;
+            public IntPtr hParentDevice;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)]
+            public string szLegacyName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szDeviceKey;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szDeviceName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            public string szBusName;
+        }
+
+        public struct NLED_SETTINGS_INFO
+        {
+            public uint LedNum;
+            public int OffOnBlink;
+            public int TotalCycleTime;
+            public int OnTime;
+            public int OffTime;
+            public int MetaCycleOn;
+            public int MetaCycleOff;
+        }
+
+        [DllImport("ole32.dll")]
+        public static extern int CoInitializeEx(IntPtr pvReserved, CoInit dwCoInit);
+
+        [DllImport("ole32.dll")]
+        public static extern void CoUninitialize();
+
+        [DllImport("ole32.dll")]
+        public static extern int CoCreateInstance(ref Guid rclsid, IntPtr pUnkOuter, uint dwClsContext, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppv);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern IntPtr FindFirstDevice(DeviceSearchType searchType, IntPtr searchParam, ref DEVMGR_DEVICE_INFORMATION pdi);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool FindClose(IntPtr hFindFile);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
+        public static extern uint RegisterWindowMessage(string lpString);
+
+        [DllImport("coredll.dll")]
+        public static extern bool NLedSetDevice(short nDeviceId, ref NLED_SETTINGS_INFO pInput);
+
+        // 132's Ixvenor V5 camera opens its log and the camera device with CreateFile's access, sharing and creation
+        // given by name.
+        [Flags]
+        public enum FileShare : uint
+        {
+            FILE_SHARE_READ = 0x00000001,
+            FILE_SHARE_WRITE = 0x00000002,
+            GENERIC_WRITE = 0x40000000,
+            GENERIC_READ = 0x80000000
+        }
+
+        public enum CreationDisposition : uint
+        {
+            CREATE_ALWAYS = 2,
+            OPEN_EXISTING = 3
+        }
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr CreateFile(string fileName, FileShare desiredAccess, FileShare shareMode, IntPtr securityAttributes, CreationDisposition creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
+
+        // The other CE drivers' (101 Pidion's hot keys, taken back from the shell by UnregisterFunc1 first; the CipherLab
+        // drivers' (072, 090, 110, 152) decode messages, registered by name; 109 HX2's beep, 090's SDL scanner and CipherLab services, 123's
+        // DS5 scanner thread): the platform's entries and values.
+        public const int WM_HOTKEY = 0x0312;
+
+        public enum BeepCause : uint
+        {
+            ExclamationMessageBox = 0x30
+        }
+
+        /// <summary>A device I/O control code (the CTL_CODE macro of the platform's headers).</summary>
+        public static uint CTL_CODE(uint deviceType, uint function, uint method, uint access)
+        {
+            return (deviceType << 16) | (access << 14) | (function << 2) | method;
+        }
+
+        // ResetEvent is a macro over EventModify in the Windows CE headers.
+        public static bool ResetEvent(IntPtr hEvent)
+        {
+            return EventModify(hEvent, EventFlags.RESET);
+        }
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool UnregisterFunc1(uint fsModifiers, uint vk);
+
+        [DllImport("coredll.dll")]
+        public static extern bool MessageBeep(uint uType);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool TerminateThread(IntPtr hThread, int dwExitCode);
+
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+        public static extern IntPtr GetServiceHandle(string szPrefix, string szDllName, int pdwDllBuf);
+
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern bool DeregisterService(IntPtr hDevice);
     }
 
     /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>
