@@ -22,10 +22,13 @@ namespace Android.App
     public sealed class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions) { }
+        public int Priority { get; set; }
     }
 
     public class Application : Context
     {
+        /// <summary>The application's context; one for the process here.</summary>
+        public static Context Context { get; } = new Application();
     }
 
     public class Activity : Context
@@ -46,6 +49,8 @@ namespace Android.App
         public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
     }
 
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
     public abstract class Service : Context
     {
         protected Service() { }
@@ -58,6 +63,28 @@ namespace Android.App
         public virtual bool OnUnbind(Intent intent) => false;
         public void StartForeground(int id, Notification notification) { }
         public void StartForeground(int id, Notification notification, ForegroundService foregroundServiceType) { }
+        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
+        public void StopSelf() { }
+    }
+
+    public enum StartCommandResult
+    {
+        NotSticky = 2,
+        Sticky = 1,
+    }
+
+    [Flags]
+    public enum StartCommandFlags
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public string Name { get; set; }
+        public bool Enabled { get; set; }
+        public bool Exported { get; set; }
+        public string Permission { get; set; }
     }
 
     public sealed class Notification : Java.Lang.Object
@@ -77,6 +104,17 @@ namespace Android.App
         }
     }
 
+    [Flags]
+    public enum PendingIntentFlags { UpdateCurrent = 134217728 }
+
+    // The system is not asked: the intent is only wrapped.
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent() { }
+
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+    }
+
     public class NotificationManager : Java.Lang.Object
     {
         public void CreateNotificationChannel(NotificationChannel channel) { }
@@ -91,6 +129,7 @@ namespace Android.App
     public enum NotificationImportance
     {
         None = 0,
+        Max = 5,
     }
 
     public enum NotificationVisibility

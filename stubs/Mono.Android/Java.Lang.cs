@@ -39,7 +39,13 @@ namespace Java.Lang
 
         public static explicit operator string(Object value) => value?.ToString();
 
+        public static explicit operator float(Object value) => float.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+
         public static implicit operator Object(string value) => value == null ? null : new String(value);
+
+        public static implicit operator Object(int value) => new Integer(value);
+
+        public static explicit operator int(Object value) => ((Integer)value).Value;
 
         public void Dispose()
         {

@@ -120,12 +120,12 @@ namespace Alnotor.Warehouse.Compact
             return deviceId.Replace(" ", "").Replace(";", "").Replace("|", "");
         }
 
-        public virtual string GetManufacturer()
+        protected virtual string GetManufacturer()
         {
             return "";
         }
 
-        public virtual string GetModelAndCode()
+        protected virtual string GetModelAndCode()
         {
             return GetManufacturer();
         }
@@ -223,6 +223,11 @@ namespace Alnotor.Warehouse.Compact
             {
                 turnedOn = false;
             }
+        }
+
+        /// <summary>Gives the device's signal of the number (the drivers' vibration or sound); a plain computer has none.</summary>
+        public virtual void Signal(int signalNumber)
+        {
         }
     }
 }
