@@ -10,7 +10,7 @@ using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 namespace Enterprise.Tests
 {
 	/// <summary>
-	/// The Nordic ID Morphic driver (064, Alnotor.Compact.Core.NordicId.dll) beside the client, over the MHL driver
+	/// The Nordic ID Morphic driver (064, Alnotor.Compact.Core.NordicIdMorphic.dll) beside the client, over the MHL driver
 	/// stand-in: the client takes it as its device, whose id carries the terminal's serial number, and the scan key
 	/// (the forms' global key event) makes the scanner read, on its own thread, the label that reaches the client's scan
 	/// event with its AIM symbology mapped; with the scanner off the key reads nothing.
@@ -18,7 +18,7 @@ namespace Enterprise.Tests
 	public class NordicIdDriverTests
 	{
 		[Fact]
-		public void Morphic_IsTheDevice_AndItsScanKeyReadsTheLabel() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicId").Morphic_IsTheDevice_AndItsScanKeyReadsTheLabel(); }
+		public void Morphic_IsTheDevice_AndItsScanKeyReadsTheLabel() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicIdMorphic").Morphic_IsTheDevice_AndItsScanKeyReadsTheLabel(); }
 
 		/// <summary>Runs in the client's domain with the Morphic driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
