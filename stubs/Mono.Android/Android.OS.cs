@@ -133,6 +133,13 @@ namespace Android.OS
     {
     }
 
+    // One looper, the main one: the calling thread is taken for the main thread.
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => MainLooper;
+    }
+
     public enum BuildVersionCodes
     {
         M = 23,
@@ -148,6 +155,7 @@ namespace Android.OS
         public static string Model => string.Empty;
         public static string Device => string.Empty;
         public static string Serial => "unknown";
+        public static string GetSerial() => Serial;
 
         public static class VERSION
         {

@@ -91,6 +91,13 @@ namespace Alnotor.Barcoding
                 TurnOffInternal();
         }
 
+        /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
+        /// lets the client pick how to process the code, where it offers a choice.</summary>
+        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
+        {
+            return OnScan(barcode, barcodeType);
+        }
+
         /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>
         protected bool RaiseScan(string barcode, BarcodeType barcodeType)
         {
