@@ -27,7 +27,7 @@ namespace Enterprise.Tests
 			[StructLayout(LayoutKind.Sequential)]
 			struct MSGQUEUEOPTIONS { public uint dwSize, dwFlags, dwMaxMessages, cbMaxMessage; public bool bReadAccess; }
 
-			[DllImport("coredll.dll")]
+			[DllImport("coredll.dll", CharSet = CharSet.Unicode)]
 			static extern uint RegisterWindowMessage(string name);
 
 			[DllImport("coredll.dll")]

@@ -42,9 +42,10 @@ static int folder_path(const char *env, const char *below_home, char *out)
 
 /*
  * Registered window messages and point-to-point message queues (the CipherLab drivers): RegisterWindowMessage gives
- * each name its own id from 0xC000, the same on every call; CreateMsgQueue opens the queue of a name (the reader's
- * side and the driver's share it), WriteMsgQueue keeps a copy of each message (up to 16), ReadMsgQueue hands back the
- * oldest one at once (no wait: the played reader writes before it announces the message).
+ * each name (UTF-16, as CE's; the names are ASCII) its own id from 0xC000, the same on every call; CreateMsgQueue
+ * opens the queue of a name (the reader's side and the driver's share it), WriteMsgQueue keeps a copy of each message
+ * (up to 16), ReadMsgQueue hands back the oldest one at once (no wait: the played reader writes before it announces
+ * the message).
  */
 typedef struct { unsigned dwSize, dwFlags, dwMaxMessages, cbMaxMessage; int bReadAccess; } MSGQUEUEOPTIONS;
 typedef struct { char name[64]; unsigned max; int count; unsigned size[16]; unsigned char *data[16]; } msgqueue;
@@ -54,9 +55,13 @@ static int message_count;
 static msgqueue queues[16];
 static int queue_count;
 
-unsigned RegisterWindowMessage(const char *name)
+unsigned RegisterWindowMessage(const unsigned short *wide)
 {
+    char name[64];
     int i;
+    for (i = 0; i < 63 && wide[i] != 0; i++)
+        name[i] = (char)wide[i];
+    name[i] = '\0';
     for (i = 0; i < message_count; i++)
         if (strcmp(message_names[i], name) == 0)
             return 0xC000 + i;
