@@ -1,27 +1,32 @@
-// Stand-in for the Windows Mobile shared-source Bluetooth library as the client's drivers carry it (namespace
-// Alnotor.Compact.Core.Microsoft.WindowsMobile.SharedSource.Bluetooth; 122's IntermecMobileComputer creates it as its
-// Bluetooth): the Microsoft Bluetooth stack of the terminal, which these machines lack. It plays a terminal whose radio
-// is off and cannot be switched on: no device is found.
+// Stand-in for the Windows Mobile shared-source Bluetooth library (Microsoft.WindowsMobile.SharedSource.Bluetooth,
+// over the Microsoft Bluetooth stack), as the CE drivers use it: the client's BluetoothInterface for the device's
+// radio. No radio is attached to these machines: Enable and Disable switch the radio's mode; no device is in range,
+// so a discovery finds none.
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using Alnotor.Warehouse.Compact;
 
-namespace Alnotor.Compact.Core.Microsoft.WindowsMobile.SharedSource.Bluetooth
+namespace Microsoft.WindowsMobile.SharedSource.Bluetooth
 {
     public class BluetoothInterface : Alnotor.Warehouse.Compact.BluetoothInterface
     {
+        private static bool radioOn;
+
         public override bool Enabled
         {
-            get { return false; }
+            get { return radioOn; }
         }
 
         public override bool Enable()
         {
-            return false;
+            radioOn = true;
+            return true;
         }
 
         public override bool Disable()
         {
+            radioOn = false;
             return true;
         }
 
@@ -33,6 +38,11 @@ namespace Alnotor.Compact.Core.Microsoft.WindowsMobile.SharedSource.Bluetooth
         public override List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent)
         {
             return new List<BluetoothDevice>();
+        }
+
+        public new virtual void Dispose()
+        {
+            base.Dispose();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Enterprise.Tests
 	public class ClientRfidDriverTests
 	{
 		[Fact]
-		public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicID").NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger(); }
+		public void NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.NordicIDTerminal").NordicIDTerminal_IsTheDevice_ItsScannerAndReaderAnswerTheTrigger(); }
 
 		[Fact]
 		public void IntermecTerminal_IsTheDevice_WithTheSdksId_AndItsScanArrives()
