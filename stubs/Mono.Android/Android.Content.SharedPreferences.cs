@@ -28,6 +28,11 @@ namespace Android.Content
         ISharedPreferencesEditor PutString(string key, string value);
     }
 
+    public interface ISharedPreferencesOnSharedPreferenceChangeListener : IJavaObject
+    {
+        void OnSharedPreferenceChanged(ISharedPreferences sharedPreferences, string key);
+    }
+
     public enum FileCreationMode
     {
         Private = 0,

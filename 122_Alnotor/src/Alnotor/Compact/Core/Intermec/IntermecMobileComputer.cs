@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Diagnostics;
 using Alnotor.Compact.Common;
+using Alnotor.Compact.Core.Microsoft;
 using Alnotor.Warehouse.Compact;
 using Microsoft.WindowsMobile.Configuration;
 using Microsoft.WindowsMobile.Status;
