@@ -426,7 +426,7 @@ namespace Alnotor
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool FindClose(IntPtr hFindFile);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
         public static extern uint RegisterWindowMessage(string lpString);
 
         [DllImport("coredll.dll")]
