@@ -1,9 +1,9 @@
 // Stand-in for BCD.net, the .NET wrapper over the Honeywell Dolphin 5100 scan engine (BCDCore.dll): CBScanner with
 // only the members 117's Honeywell drivers call. No engine is attached to these machines, so the stand-in plays one:
 // a test reads the last scanner made (CBScanner.Last) and fires a decode with Decode, which raises OnScanned while
-// the scanner is enabled; a disabled engine decodes nothing. The image stream yields a plain grey frame.
+// the scanner is enabled; a disabled engine decodes nothing; the symbology switches are not kept. The image stream
+// yields a plain grey frame.
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -17,7 +17,6 @@ namespace BCD.net
         public static CBScanner Last;
 
         private bool enabled;
-        private readonly Dictionary<int, bool> barcodes = new Dictionary<int, bool>();
         private Bitmap image;
 
         public event ScannerEventHandler OnScanned;
@@ -25,17 +24,6 @@ namespace BCD.net
         public CBScanner()
         {
             Last = this;
-        }
-
-        public bool Enabled
-        {
-            get { return enabled; }
-        }
-
-        public bool IsBarcodeEnabled(int barType)
-        {
-            bool enable;
-            return barcodes.TryGetValue(barType, out enable) && enable;
         }
 
         /// <summary>Plays a decode of the engine: raised only while the scanner is enabled.</summary>
@@ -63,13 +51,10 @@ namespace BCD.net
 
         public void EnableBarcode(int barType, bool enable)
         {
-            barcodes[barType] = enable;
         }
 
         public void EnableALLBarcode(bool enable)
         {
-            foreach (int barType in new List<int>(barcodes.Keys))
-                barcodes[barType] = enable;
         }
 
         public void SetScanImageMode(int mode)

@@ -39,7 +39,7 @@ namespace ManagedLXEAPI
 
         private readonly Dictionary<string, SCAN_SYMBOLOGY> symbologies = new Dictionary<string, SCAN_SYMBOLOGY>();
         private CODE_ID codeId;
-        private bool enabled, input;
+        private bool enabled;
         private string data;
 
         public event ScannerEventHandler BarcodeScan;
@@ -74,13 +74,11 @@ namespace ManagedLXEAPI
 
         public int InputEnable()
         {
-            input = true;
             return 1;
         }
 
         public int InputDisable()
         {
-            input = false;
             return 1;
         }
 
