@@ -128,3 +128,53 @@ int AllKeys(int bAllKeys)
     (void)bAllKeys;
     return 1;
 }
+
+/*
+ * The device manager and files (123's DS5 camera, 132's Ixvenor V5 camera). FindFirstDevice by the camera class's GUID
+ * finds the one camera, CAM1:; FindClose ends the search. CreateFile opens a file by its UTF-16 name with open(2) (the
+ * handle is the descriptor): GENERIC_READ/GENERIC_WRITE give the access, CREATE_NEW (1), CREATE_ALWAYS (2),
+ * OPEN_EXISTING (3), OPEN_ALWAYS (4) and TRUNCATE_EXISTING (5) the creation; the sharing is not acted on.
+ */
+#include <fcntl.h>
+#include <stdint.h>
+
+typedef struct {
+    unsigned dwSize;
+    void *hDevice, *hParentDevice;
+    uint16_t szLegacyName[6], szDeviceKey[260], szDeviceName[260], szBusName[260];
+} DEVMGR_DEVICE_INFORMATION;
+
+static const unsigned char camera_class[16] = {0x05, 0x8A, 0x99, 0xCB, 0x2C, 0x12, 0x66, 0x41, 0x84, 0x6A, 0x93, 0x3E, 0x4D, 0x7E, 0x3C, 0x86};
+
+static void wide(uint16_t *to, const char *from)
+{
+    while ((*to++ = (unsigned char)*from++) != 0)
+        ;
+}
+
+void *FindFirstDevice(int searchType, const void *searchParam, DEVMGR_DEVICE_INFORMATION *pdi)
+{
+    if (searchType != 3 || memcmp(searchParam, camera_class, 16) != 0)
+        return (void *)-1;
+    wide(pdi->szLegacyName, "CAM1:");
+    wide(pdi->szDeviceName, "$device\\CAM1");
+    pdi->hDevice = (void *)1;
+    return (void *)1;
+}
+
+int FindClose(void *hFindFile)
+{
+    return hFindFile == (void *)1;
+}
+
+void *CreateFile(const uint16_t *fileName, unsigned desiredAccess, unsigned shareMode, void *securityAttributes, unsigned creationDisposition, unsigned flagsAndAttributes, void *templateFile)
+{
+    static const int creation[6] = {0, O_CREAT | O_EXCL, O_CREAT | O_TRUNC, 0, O_CREAT, O_TRUNC};
+    char name[MAX_PATH];
+    int i, access = (desiredAccess & 0x80000000u) ? ((desiredAccess & 0x40000000u) ? O_RDWR : O_RDONLY) : O_WRONLY;
+    (void)shareMode; (void)securityAttributes; (void)flagsAndAttributes; (void)templateFile;
+    for (i = 0; i < MAX_PATH - 1 && fileName[i] != 0; i++)
+        name[i] = (char)fileName[i];
+    name[i] = '\0';
+    return (void *)(intptr_t)open(name, access | (creationDisposition < 6 ? creation[creationDisposition] : 0), 0644);
+}

@@ -2,7 +2,8 @@
  * Stand-in for Windows ole32.dll (libole32.so): CoCreateInstance for the one COM class that the 1C add-ins create,
  * the standard Global Interface Table (CLSID_StdGlobalInterfaceTable), through which _1C.IAsyncEventSTAWrapper keeps
  * the 1C host's event sink. Mono's System.__ComObject calls CoCreateInstance from ole32.dll when such a class is
- * created; other CLSIDs get REGDB_E_CLASSNOTREG.
+ * created; the DirectShow classes of the CE cameras come from dshow.c (built into the same library), other CLSIDs get
+ * REGDB_E_CLASSNOTREG. CoInitializeEx and CoUninitialize (123's DS5 camera) have nothing to set up here.
  *
  * The table keeps each registered interface pointer (with a reference) under a cookie, 1, 2, ...; every process has
  * one apartment here, so GetInterfaceFromGlobal hands back the pointer itself with a new reference.
@@ -22,7 +23,6 @@ typedef struct { IUnknownVtbl *vtbl; } IUnknown;
 #define S_OK 0
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define E_NOINTERFACE ((HRESULT)0x80004002)
-#define REGDB_E_CLASSNOTREG ((HRESULT)0x80040154)
 #define MAX_ENTRIES 256
 
 static const GUID CLSID_StdGlobalInterfaceTable = {0x00000323, 0, 0, {0xC0, 0, 0, 0, 0, 0, 0, 0x46}};
@@ -30,6 +30,7 @@ static const GUID IID_IUnknown = {0x00000000, 0, 0, {0xC0, 0, 0, 0, 0, 0, 0, 0x4
 static const GUID IID_IGlobalInterfaceTable = {0x00000146, 0, 0, {0xC0, 0, 0, 0, 0, 0, 0, 0x46}};
 
 static IUnknown *entries[MAX_ENTRIES];
+HRESULT dshow_create(const GUID *clsid, const GUID *riid, void **ppv);
 
 typedef struct {
     HRESULT (*QueryInterface)(void *self, const GUID *riid, void **ppv);
@@ -90,9 +91,11 @@ static struct { GitVtbl *vtbl; } git = { &git_vtbl };
 HRESULT CoCreateInstance(const GUID *rclsid, void *outer, uint32_t context, const GUID *riid, void **ppv)
 {
     (void)outer; (void)context;
-    if (memcmp(rclsid, &CLSID_StdGlobalInterfaceTable, sizeof(GUID)) != 0) {
-        *ppv = 0;
-        return REGDB_E_CLASSNOTREG;
-    }
+    if (memcmp(rclsid, &CLSID_StdGlobalInterfaceTable, sizeof(GUID)) != 0)
+        return dshow_create(rclsid, riid, ppv);
     return git_query(&git, riid, ppv);
 }
+
+HRESULT CoInitializeEx(void *reserved, uint32_t coinit) { (void)reserved; (void)coinit; return S_OK; }
+
+void CoUninitialize(void) { }

@@ -115,16 +115,16 @@ namespace DirectShowNETCF.Imports
       int GetFiltergraph(out IGraphBuilder ppfg);
 
       [PreserveSig]
-      int SetOutputFileName([In] CGuid pType, [In, MarshalAs(UnmanagedType.LPWStr)] string lpstrFile, out IBaseFilter ppbf, [MarshalAs(UnmanagedType.IUnknown)] out object ppSink);
+      int SetOutputFileName([In, MarshalAs(UnmanagedType.LPStruct)] CGuid pType, [In, MarshalAs(UnmanagedType.LPWStr)] string lpstrFile, out IBaseFilter ppbf, [MarshalAs(UnmanagedType.IUnknown)] out object ppSink);
 
       [PreserveSig]
-      int FindInterface([In] CGuid pCategory, [In] CGuid pType, [In] IBaseFilter pbf, [In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppint);
+      int FindInterface([In, MarshalAs(UnmanagedType.LPStruct)] CGuid pCategory, [In, MarshalAs(UnmanagedType.LPStruct)] CGuid pType, [In] IBaseFilter pbf, [In] ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] out object ppint);
 
       [PreserveSig]
-      int RenderStream([In] CGuid pCategory, [In] CGuid pType, [In, MarshalAs(UnmanagedType.IUnknown)] object pSource, [In] IBaseFilter pfCompressor, [In] IBaseFilter pfRenderer);
+      int RenderStream([In, MarshalAs(UnmanagedType.LPStruct)] CGuid pCategory, [In, MarshalAs(UnmanagedType.LPStruct)] CGuid pType, [In, MarshalAs(UnmanagedType.IUnknown)] object pSource, [In] IBaseFilter pfCompressor, [In] IBaseFilter pfRenderer);
 
       [PreserveSig]
-      int ControlStream([In] CGuid pCategory, [In] CGuid pType, [In] IBaseFilter pFilter, [In] IntPtr pstart, [In] IntPtr pstop, [In] short wStartCookie, [In] short wStopCookie);
+      int ControlStream([In, MarshalAs(UnmanagedType.LPStruct)] CGuid pCategory, [In, MarshalAs(UnmanagedType.LPStruct)] CGuid pType, [In] IBaseFilter pFilter, [In] IntPtr pstart, [In] IntPtr pstop, [In] short wStartCookie, [In] short wStopCookie);
 
       [PreserveSig]
       int AllocCapFile([In, MarshalAs(UnmanagedType.LPWStr)] string lpstr, [In] long dwlSize);
@@ -133,7 +133,7 @@ namespace DirectShowNETCF.Imports
       int CopyCaptureFile([In, MarshalAs(UnmanagedType.LPWStr)] string lpwstrOld, [In, MarshalAs(UnmanagedType.LPWStr)] string lpwstrNew, [In] int fAllowEscAbort, [In] IntPtr pFilter);
 
       [PreserveSig]
-      int FindPin([In, MarshalAs(UnmanagedType.IUnknown)] object pSource, [In] PinDirection pindir, [In] CGuid pCategory, [In] CGuid pType, [In, MarshalAs(UnmanagedType.Bool)] bool fUnconnected, [In] int num, out IPin ppPin);
+      int FindPin([In, MarshalAs(UnmanagedType.IUnknown)] object pSource, [In] PinDirection pindir, [In, MarshalAs(UnmanagedType.LPStruct)] CGuid pCategory, [In, MarshalAs(UnmanagedType.LPStruct)] CGuid pType, [In, MarshalAs(UnmanagedType.Bool)] bool fUnconnected, [In] int num, out IPin ppPin);
    }
 
    [Guid("56a868b1-0ad4-11ce-b03a-0020af0ba770")]

@@ -93,7 +93,7 @@ namespace DirectShowNETCF.Imports
       /// <returns></returns>
       [MethodImpl(MethodImplOptions.PreserveSig)]
       int SetFormat(
-         [In] AMMediaType pmt);
+         [In, MarshalAs(UnmanagedType.LPStruct)] AMMediaType pmt);
 
       /// <summary>
       /// Retrieves the current media type for this stream.

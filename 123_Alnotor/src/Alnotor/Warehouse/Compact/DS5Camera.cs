@@ -105,6 +105,8 @@ namespace Alnotor.Warehouse.Compact
 
         private AutoResetEvent _eventPicture = new AutoResetEvent(false);
 
+        private GrabberCallback _grabberCallback;
+
         #endregion Fields
 
         #region Properties
@@ -278,9 +280,10 @@ namespace Alnotor.Warehouse.Compact
                         throw new COMException("_capture.RenderStream(_guidPinCategoryStill, _guidMediaTypeVideo, _videoFilter, null, _grabberFilter)", hr);
                     }
 
-                    // The delegate is created inline and only its native pointer is kept, so
-                    // nothing in managed code holds the delegate that the grabber calls back into.
-                    IntPtr cb = Marshal.GetFunctionPointerForDelegate(new GrabberCallback(this.OnFrame));
+                    // The camera holds the delegate that the grabber calls back into, so that the
+                    // collector keeps it (and its native pointer) alive while the graph runs.
+                    this._grabberCallback = new GrabberCallback(this.OnFrame);
+                    IntPtr cb = Marshal.GetFunctionPointerForDelegate(this._grabberCallback);
                     if (cb == IntPtr.Zero)
                     {
                         throw new Exception("GetFunctionPointerForDelegate");

@@ -1,0 +1,75 @@
+extern alias client;
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using CameraDevice = client::Alnotor.Warehouse.Compact.CameraDevice;
+using FormControl = client::Alnotor.CompactForms.FormControl;
+using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using PhotoArgs = client::Alnotor.Warehouse.Compact.PhotoArgs;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// 123's DS5 camera beside the client (Alnotor.Compact.Core.Camera.DS5.dll): CameraDevice takes it, it builds its
+	/// DirectShow graph through ole32's CoCreateInstance (the stand-in graph, stubs/native/ole32/dshow.c), and the shoot
+	/// key triggers its still pin: the RGB565 frame of the scene reaches the sample grabber's callback, and the client's
+	/// Photo handler gets the picture, in the still format the camera chose (800x600), the right way up.
+	/// </summary>
+	public class DS5CameraTests
+	{
+		[Fact]
+		public void DS5Camera_ShootKey_TakesThePhotoThroughTheGraph() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5").DS5Camera_ShootKey_TakesThePhotoThroughTheGraph(); }
+
+		/// <summary>Runs in the client's domain with the DS5 camera beside it (ClientDriverDomain).</summary>
+		public class Runner : MarshalByRefObject
+		{
+			public void DS5Camera_ShootKey_TakesThePhotoThroughTheGraph()
+			{
+				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");
+				using (var image = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
+				{
+					using (Graphics g = Graphics.FromImage(image))
+					{
+						g.Clear(Color.Red);
+						g.FillRectangle(Brushes.Blue, 32, 0, 32, 48);
+						g.FillRectangle(Brushes.Lime, 0, 24, 32, 24);
+					}
+					image.Save(scene, ImageFormat.Bmp);
+				}
+				System.Environment.SetEnvironmentVariable("DIRECTSHOW_SCENE", scene);
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				MainApp.Configuration["camera"]["shootKey"] = "F1";
+				try
+				{
+					CameraDevice camera = CameraDevice.Current;
+					Assert.Equal("Alnotor.Warehouse.Compact.DS5Camera", camera.GetType().FullName);
+
+					PhotoArgs photo = null;
+					camera.Photo += e => photo = e;
+					camera.ToMemory = true;
+					using (var preview = new Control())
+					{
+						camera.TurnOn(preview);
+						FormControl.RaiseGlobalKeyUp(this, new KeyEventArgs(Keys.F1));
+						camera.TurnOff();
+					}
+
+					Assert.True(photo.Success);
+					var frame = (Bitmap)photo.Picture.GetImage();
+					Assert.Equal(new Size(800, 600), frame.Size);
+					Assert.Equal(Color.Red.ToArgb(), frame.GetPixel(100, 100).ToArgb());
+					Assert.Equal(Color.Lime.ToArgb(), frame.GetPixel(100, 500).ToArgb());
+					Assert.Equal(Color.Blue.ToArgb(), frame.GetPixel(700, 300).ToArgb());
+				}
+				finally
+				{
+					File.Delete(scene);
+				}
+			}
+		}
+	}
+}
