@@ -39,13 +39,22 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// A new document of the type, run through the type's actions. It is dated now: an undated one is written
-		/// with an empty createDate, which neither model reads back.
+		/// A new document of the type, run through the type's actions; when its workflow ends the document is saved
+		/// (DocumentStorage), finished when the workflow finished. It is dated now: an undated one is written with an
+		/// empty createDate, which neither model reads back.
 		/// </summary>
-		public void ProcessDocuments(DocumentType documentType)
+		public ActionWorkflow ProcessDocuments(DocumentType documentType)
 		{
 			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name, CreateDate = DateTime.Now };
-			new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
+			ActionWorkflow workflow = new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
+			if (workflow != null)
+				workflow.Ended += delegate(object sender, WorkflowEventArgs e)
+				{
+					if (e.State == ApplicationState.Finish || e.State == ApplicationState.DocumentFinish)
+						document.Finished = true;
+					DocumentStorage.Persist(document);
+				};
+			return workflow;
 		}
 
 		protected override void OnClosed(EventArgs e)
