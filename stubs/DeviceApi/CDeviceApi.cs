@@ -8,7 +8,7 @@ namespace DeviceApi
 {
     public class CDeviceApi
     {
-        public static string SerialNumber = "PM26012345";
+        public static string SerialNumber = "";
 
         /// <summary>Writes the serial number as a zero-terminated ASCII string into buffer.</summary>
         public bool aDeviceGetSerialNumber(IntPtr buffer, uint size)

@@ -8,7 +8,7 @@ namespace ManagedLXEAPI
 {
     public class VersionInfo
     {
-        public static string SerialNumber = "MX7A012345";
+        public static string SerialNumber = "";
 
         public string GetSerialNumber()
         {

@@ -10,7 +10,7 @@ namespace NordicId
 
     public class MHLDriver
     {
-        public static string Serial = "NID0061234", Label, Aim;
+        public static string Serial = "", Label, Aim;
 
         private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 

@@ -5,7 +5,7 @@ namespace Opticon.Sysctl
 {
     public class SystemInfo
     {
-        public static string Serial = "20141105007", Model = "H21";
+        public static string Serial = "", Model = "";
 
         public string SerialNumber
         {

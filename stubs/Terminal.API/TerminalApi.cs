@@ -21,7 +21,7 @@ namespace Terminal.API
 
     public static class UnitAPI
     {
-        public static string SerialNumber = "F3A01234";
+        public static string SerialNumber = "";
 
         public static string UnitGetSerialNumber()
         {

@@ -1,7 +1,7 @@
 // Stand-in for the Honeywell Dolphin UnitApi SDK (the terminal's unit functions: model name, manufacturing serial
 // number, scanner engine type, buzzer): only the members 117's Honeywell 5100 driver calls. No terminal is attached
 // to these machines, so the stand-in plays one: a test sets ModelName, SerialNumber and ScannerType; PlayBuzzer
-// counts the tones.
+// sounds nothing.
 using System;
 using System.Runtime.InteropServices;
 
@@ -9,12 +9,10 @@ namespace UnitApi
 {
     public static class Functions
     {
-        public static string ModelName = "Dolphin 5100", SerialNumber = "13053B1234";
+        public static string ModelName = "", SerialNumber = "";
 
         /// <summary>The engine type number the driver reads (8: IT5100 imager, 20: SE955 laser).</summary>
         public static int ScannerType = 8;
-
-        public static int BuzzerCount;
 
         public static bool GetModelName(IntPtr buffer, int size)
         {
@@ -34,7 +32,6 @@ namespace UnitApi
 
         public static bool PlayBuzzer(UnitClasses._BUZZER_VOLUME volume, UnitClasses._BUZZER_SCALE scale, int duration)
         {
-            BuzzerCount++;
             return true;
         }
 

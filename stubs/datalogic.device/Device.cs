@@ -5,7 +5,7 @@ namespace datalogic.device
 {
     public class Device
     {
-        public static string Name = "Skorpio X3", SerialNumber = "S13D01234", WinImageVersion = "1.02.05";
+        public static string Name = "", SerialNumber = "", WinImageVersion = "";
 
         public bool GetName(out string name)
         {

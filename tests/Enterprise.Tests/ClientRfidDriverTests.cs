@@ -44,6 +44,8 @@ namespace Enterprise.Tests
 		{
 			public string IntermecTerminal_IsTheDevice_WithTheSdksId_AndItsScanArrives()
 			{
+				System.Environment.SetEnvironmentVariable("ITC_DEVICETYPE", "17");
+				System.Environment.SetEnvironmentVariable("ITC_SERIAL", "0000000001");
 				Assert.Equal("Alnotor.Compact.Core.Intermec.IntermecMobileComputer", CommonDevice.Current.GetType().FullName);
 
 				string scanned = null;

@@ -30,6 +30,7 @@ namespace Enterprise.Tests
 			public void Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped()
 			{
 				datalogic.device.Device.Name = "Skorpio X3";
+				datalogic.device.Device.SerialNumber = "S13D01234";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.DatalogicMobileComputer", device.GetType().FullName);
 				Assert.Equal("SkorpioX3-S13D01234", device.GetDeviceId());
@@ -47,6 +48,7 @@ namespace Enterprise.Tests
 
 			public void Falcon_IsTheDevice_AndItsWindowTakesTheRead()
 			{
+				Terminal.API.UnitAPI.SerialNumber = "F3A01234";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.FalconMobileComputer", device.GetType().FullName);
 				Assert.Equal("PSC-F3A01234", device.GetDeviceId());

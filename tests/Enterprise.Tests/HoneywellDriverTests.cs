@@ -47,6 +47,7 @@ namespace Enterprise.Tests
 
 			public void HoneywellH5100_TakesTheO5100_AndItsReadArrives()
 			{
+				UnitApi.Functions.SerialNumber = "13053B1234";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Compact.Honeywell.H5100.HoneywellMobileComputer", device.GetType().FullName);
 				Assert.NotEqual("H5100-13053B1234", device.GetDeviceId());

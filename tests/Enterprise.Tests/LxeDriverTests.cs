@@ -21,6 +21,7 @@ namespace Enterprise.Tests
 		{
 			public void LxeMX7_IsTheDevice_WithTheSerialAsId_AndItsScanArrivesMapped()
 			{
+				ManagedLXEAPI.VersionInfo.SerialNumber = "MX7A012345";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.MX7TectonMobileComputer", device.GetType().FullName);
 				Assert.Equal("LXE-MX7A012345", device.GetDeviceId());

@@ -22,6 +22,8 @@ namespace Enterprise.Tests
 		{
 			public void Opticon_IsTheDevice_WithModelAndSerialAsId_AndItsScanArrivesMapped()
 			{
+				Opticon.Sysctl.SystemInfo.Model = "H21";
+				Opticon.Sysctl.SystemInfo.Serial = "20141105007";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.OpticonMobileComputer", device.GetType().FullName);
 				Assert.Equal("H21-20141105007", device.GetDeviceId());
