@@ -1,7 +1,7 @@
 // Stand-in for the Jalrilor devices' HDMS SDK (Com.Hyatta.Hdms, the vendor's Java library as bound for Xamarin; not
-// in the repo): the manager hands out the scanner and device-control modules; the scanner keeps its parameters, its
-// open/decoding state and its broadcast setting; no scan engine or device stands behind them (the device serial is
-// empty).
+// in the repo): the manager hands out the scanner and device-control modules; the scanner keeps its parameters (the
+// driver reads them back); no scan engine or device stands behind them, so its other settings go nowhere (the device
+// serial is empty).
 using System.Collections.Generic;
 
 namespace Com.Hyatta.Hdms
@@ -51,29 +51,15 @@ namespace Com.Hyatta.Hdms.Scanner
 
         readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
 
-        public bool IsOpen { get; private set; }
-        public bool IsDecoding { get; private set; }
-        public DecodeMode Mode { get; private set; }
-        public string Prefix { get; private set; }
-        public string BroadcastAction { get; private set; }
-        public string BroadcastExtra { get; private set; }
-        public bool Vibration { get; private set; }
-        public int Sound { get; private set; }
-
-        public bool Open() => IsOpen = true;
-        public bool Close() => IsOpen = false;
-        public void StartDecode() => IsDecoding = IsOpen;
-        public void StopDecode() => IsDecoding = false;
-        public void SetDecodeMode(DecodeMode mode) => Mode = mode;
-        public void BarcodePrefix(string prefix) => Prefix = prefix;
-        public void DecodeVibration(bool on) => Vibration = on;
-        public void DecodeSound(int sound) => Sound = sound;
-
-        public void BroadcastSetting(string action, string extra)
-        {
-            BroadcastAction = action;
-            BroadcastExtra = extra;
-        }
+        public bool Open() => true;
+        public bool Close() => true;
+        public void StartDecode() { }
+        public void StopDecode() { }
+        public void SetDecodeMode(DecodeMode mode) { }
+        public void BarcodePrefix(string prefix) { }
+        public void DecodeVibration(bool on) { }
+        public void DecodeSound(int sound) { }
+        public void BroadcastSetting(string action, string extra) { }
 
         public void SetParameterInt(string key, int value) => parameters[key] = value.ToString();
         public void SetParameterString(string key, string value) => parameters[key] = value;

@@ -1,6 +1,7 @@
-// Stand-in for the SEUIC (AutoID) D300 SDK's system calls (D300.System.D300SysUI), a device these machines lack: the
-// played terminal's UUID is $SEUIC_UUID and its model $SEUIC_MODEL, both UTF-16 as the device gives them: the UUID into
-// the caller's buffer, the model as bytes of its own length.
+// Stand-in for the SEUIC (AutoID) D300 SDK's system calls (D300.System.D300SysUI; the AutoID7 D300CS SDK names the same
+// call SEUIC.D300CS.D300SysUI), a device these machines lack: the played terminal's UUID is $SEUIC_UUID and its model
+// $SEUIC_MODEL, both UTF-16 as the device gives them: the UUID into the caller's buffer as far as it holds, the model as
+// bytes of its own length.
 using System.Text;
 
 namespace D300.System
@@ -31,6 +32,17 @@ namespace D300.System
 			byte[] bytes = Encoding.Unicode.GetBytes(value);
 			global::System.Array.Copy(bytes, buffer, global::System.Math.Min(bytes.Length, length));
 			return true;
+		}
+	}
+}
+
+namespace SEUIC.D300CS
+{
+	public static class D300SysUI
+	{
+		public static bool GetUUID(byte[] buffer, int length)
+		{
+			return global::D300.System.D300SysUI.GetUUID(buffer, length);
 		}
 	}
 }
