@@ -3,7 +3,6 @@
 // a test reads the last scanner made (CBScanner.Last) and fires a decode with Decode, which raises OnScanned while
 // the scanner is enabled; a disabled engine decodes nothing. The image stream yields a plain grey frame.
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 
@@ -17,7 +16,6 @@ namespace BCD.net
         public static CBScanner Last;
 
         private bool enabled;
-        private readonly Dictionary<int, bool> barcodes = new Dictionary<int, bool>();
         private Bitmap image;
 
         public event ScannerEventHandler OnScanned;
@@ -30,12 +28,6 @@ namespace BCD.net
         public bool Enabled
         {
             get { return enabled; }
-        }
-
-        public bool IsBarcodeEnabled(int barType)
-        {
-            bool enable;
-            return barcodes.TryGetValue(barType, out enable) && enable;
         }
 
         /// <summary>Plays a decode of the engine: raised only while the scanner is enabled.</summary>
@@ -63,13 +55,10 @@ namespace BCD.net
 
         public void EnableBarcode(int barType, bool enable)
         {
-            barcodes[barType] = enable;
         }
 
         public void EnableALLBarcode(bool enable)
         {
-            foreach (int barType in new List<int>(barcodes.Keys))
-                barcodes[barType] = enable;
         }
 
         public void SetScanImageMode(int mode)
