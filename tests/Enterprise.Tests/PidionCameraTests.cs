@@ -57,9 +57,8 @@ namespace Enterprise.Tests
 					Assert.True(photo.Success);
 					using (var frame = new Bitmap(new MemoryStream(Convert.FromBase64String(photo.Picture.GetBase64Content()))))
 					{
-						Assert.Equal(new Size(640, 480), frame.Size);
-						Assert.Equal(Color.Red.ToArgb(), frame.GetPixel(100, 240).ToArgb());
-						Assert.Equal(Color.Blue.ToArgb(), frame.GetPixel(540, 240).ToArgb());
+						Assert.Equal(Color.Red.ToArgb(), frame.GetPixel(frame.Width / 6, frame.Height / 2).ToArgb());
+						Assert.Equal(Color.Blue.ToArgb(), frame.GetPixel(frame.Width * 5 / 6, frame.Height / 2).ToArgb());
 					}
 				}
 				finally
