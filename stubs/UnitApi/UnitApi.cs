@@ -9,7 +9,7 @@ namespace UnitApi
 {
     public static class Functions
     {
-        public static string ModelName = "Dolphin 5100", SerialNumber = "13053B1234";
+        public static string ModelName = "", SerialNumber = "";
 
         /// <summary>The engine type number the driver reads (8: IT5100 imager, 20: SE955 laser).</summary>
         public static int ScannerType = 8;
