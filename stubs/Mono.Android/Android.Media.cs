@@ -35,6 +35,7 @@ namespace Android.Net
     public abstract class Uri : Java.Lang.Object
     {
         public static Uri Parse(string uriString) => null;
+        public static Uri FromParts(string scheme, string ssp, string fragment) => null;
     }
 }
 
@@ -49,7 +50,14 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object
     {
-        public virtual string Path => null;
+        readonly string path;
+
+        public File() { }
+
+        public File(string pathname) { path = pathname; }
+
+        public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
+        public virtual string Path => path;
         public virtual string Name => null;
         public virtual bool IsHidden => false;
         public virtual bool IsDirectory => false;

@@ -121,7 +121,12 @@ namespace Android.OS
 
     public sealed class Bundle : Java.Lang.Object
     {
-        public string GetString(string key) => null;
+        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+
+        public Bundle() { }
+        public Bundle(int capacity) { }
+        public string GetString(string key) => strings.TryGetValue(key, out var value) ? value : null;
+        public void PutString(string key, string value) { strings[key] = value; }
     }
 
     public sealed class LocaleList : Java.Lang.Object
@@ -131,6 +136,13 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
+    }
+
+    // One looper, the main one: the calling thread is taken for the main thread.
+    public sealed class Looper : Java.Lang.Object
+    {
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => MainLooper;
     }
 
     public enum BuildVersionCodes
@@ -148,6 +160,7 @@ namespace Android.OS
         public static string Model => string.Empty;
         public static string Device => string.Empty;
         public static string Serial => "unknown";
+        public static string GetSerial() => Serial;
 
         public static class VERSION
         {

@@ -58,11 +58,13 @@ namespace Enterprise.Tests
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\" password=\"" + MD5.ComputeMD5HashFromString("1234") +
 					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\" /></Users></Alnotor.Warehouse.Authorization>");
-				// The products book, saved as the client saves the products it receives (the book, its trie and lookup).
+				// The products book, saved as the client saves the products it receives (the book, its trie and lookup) and
+				// loaded again as the exchange does after it.
 				ProductLocalSaver.PersistProducts((ProductCollection)DataExchanging.Serializer.Deserialize("<ProductCollection>" +
 					"<Product id=\"1\" name=\"Milk\" barcode=\"4600000000011\" basePackingId=\"pcs\"><Packings><Packing id=\"pcs\" name=\"pcs\" unitsQuantity=\"1\" /></Packings></Product>" +
 					"<Product id=\"2\" name=\"Bread\" barcode=\"4600000000028\" basePackingId=\"pcs\"><Packings><Packing id=\"pcs\" name=\"pcs\" unitsQuantity=\"1\" /></Packings></Product>" +
 					"</ProductCollection>"));
+				client::Alnotor.Warehouse.ProductsManager.Update();
 				Assert.True(MainApp.Initialize(), FormStack.Session["ErrorMessage"] as string);
 				return (LoginForm)FormStack.Show(typeof(LoginForm));
 			}
@@ -70,6 +72,8 @@ namespace Enterprise.Tests
 			/// <summary> Signed in, the main menu starts the operation "Receipt": a new document on the operation's screen. </summary>
 			static ActionWorkflow StartReceipt(out System.Windows.Forms.Form splash)
 			{
+				// The operation's steps run on pool threads; the other client tests' waiting threads may hold the pool.
+				System.Threading.ThreadPool.SetMinThreads(32, 32);
 				LoginForm login = SignInForm(out splash);
 				login.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "1234";
 				Assert.True(login.SignIn());
@@ -82,8 +86,9 @@ namespace Enterprise.Tests
 				workflow.Form.SendBarcodeEvent(new ScanEventArgs(barcode, true));
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
 				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
-				WaitFor(() => workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Visible));
-				var box = workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().First(b => b.Visible);
+				// Its one quantity box (reused at each step) shows the new product's default quantity, 1.
+				WaitFor(() => workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Text == "1"));
+				var box = workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Single();
 				box.Text = quantity;
 				typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter) });

@@ -17,7 +17,46 @@ namespace Alnotor.Barcoding
         UPCA_2Supps = 70, UPCA_5Supps = 71, UPCE0 = 72, UPCE0_2Supps = 73, UPCE0_5Supps = 74, UPCE1 = 75, UPCE1_2Supps = 76, UPCE1_5Supps = 77, UPUFICS = 78,
         US_Postal1 = 79, US_Postnet = 80, USPlanet = 81, USPSS4CB = 82, GS1_DATAMATRIX = 83, DOTCODE = 84, HK25 = 85, GRIDMATRIX = 86, GS1_QR = 87, GS1_DATABAR = 88,
         // the names the callers give the unknown type
-        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE
+        None = UNKNOWN_TYPE, Unknown = UNKNOWN_TYPE,
+        // the names the CE drivers give the types (117's Honeywell 5100 settings, 069's Datalogic Memor, ...); those with no
+        // type above get numbers of their own
+        ALL_BARCODES = 100, ALL_MAGSTRIPE_AND_SMARTCARDS = 101, BOOKLAND_EAN = BooklandEAN, CANADIANPOST = CanadaPost, CHINESEPOST = ChinaPost,
+        CHINESE_2_OF_5 = 102, CODABAR = Codabar, CODABLOCK = Codablock, CODE_11 = Code11, CODE_128 = Code128, CODE_16k = Code16k, CODE_32 = Code32,
+        CODE_32_PHARMA = Code32_PARAF, CODE_39 = Code39, CODE_49 = Code49, CODE_93 = Code93, COMPOSITE = CompositeCode, COUPON = CouponCode,
+        COUPON_CODE = 103, DISCRETE_2_OF_5 = Discrete2of5, DUTCHPOST = DutchPost, EAN_128 = EAN128, EAN_13 = EAN13, EAN_8 = EAN8, Ean128 = EAN128,
+        GS1_DATABAR_EXPANDED = GS1_DATABAR_Expanded, GS1_DATABAR_LIMITED = GS1_DATABAR_Limited, IDTAG = IDTag, INTERLEAVED_2_OF_5 = Interleaved2of5,
+        ISBT_128 = ISBT128, JAPANESEPOST_KIX = JapanPost, KOREANPOST = KoreanPost, MATRIX_2_OF_5 = Matrix2of5, MAXICODE = MaxiCode,
+        MICROPDF417 = MicroPDF, MSI_PLESSEY = 104, NEC_2_OF_5 = NEC2OF5, NONE = UNKNOWN_TYPE, PHARMACODE = 105, PLANET = Planet, PLESSEY = Plessey,
+        POSTNET = Postnet, QR_CODE = QR, RSS_14 = RSS14, STANDARD_2_OF_5 = Straight2of5, TELEPEN = Telepen, TLCODE_39 = TLC39,
+        TRIOPTIC_CODE_39 = TriopticCode39, UPC_A = UPCA, UPC_E = UPCE0, UPC_E1 = UPCE1, USPOSTNET = US_Postnet,
+        AustraliaPostal = AustraliaPost, AztecCode = Aztec, Bookland = BooklandEAN, Code128Isbt = ISBT128, Code128_E2E2C = 106, Code2of5 = Straight2of5,
+        Code2of5Interleaved = Interleaved2of5, CompCode = CompositeCode, CompLinear = 107, DutchPC = DutchPost, Ean13 = EAN13, Ean8 = EAN8,
+        Gs1 = GS1_DATABAR, Gs1Lim = GS1_DATABAR_Limited, Gs1Omni = GS1_DATABAR_OMNIDIRECTIONAL, Han_Sin = HANXIN, I2of5 = Interleaved2of5,
+        Interleaved25 = Interleaved2of5, Jap = JapanPost, Msi = MSI, Pdf417 = PDF417, Pdf417Micro = MicroPDF, Plnet = Planet, PostNet = Postnet,
+        QRCode = QR, QrCodeMicro = MicroQR, Uk = UKPostal, UpcA = UPCA, UpcE = UPCE0, UsPostNet = US_Postnet, Uspc = USPSS4CB, GS1128 = EAN128,
+        // 105's Point Mobile names
+        EAN13Plus2 = EAN13_2Supps, EAN13Plus5 = EAN13_5Supps, UPCAPlus2 = UPCA_2Supps, UPCAPlus5 = UPCA_5Supps, UpcE0 = UPCE0,
+        UpcE0Plus2 = UPCE0_2Supps, UpcE1 = UPCE1, GS1DataBar14 = GS1_Databar14, GS1DataBarExpanded = GS1_DATABAR_Expanded,
+        GS1DataBarLimited = GS1_DATABAR_Limited, HanXin = HANXIN, IATA2of5 = Straight2of5_IATA, Industrial2of5 = Straight2of5_Industrial,
+        KoreanPostal = KoreanPost, MicroPdf417 = MicroPDF, MicroQrCode = MicroQR, MsiPlessey = MSI_PLESSEY, QrCode = QR, Tlc39 = TLC39,
+        UkPostal = UKPostal, UsPlanet = USPlanet, UspsIntelligentMail = USPSS4CB, CodeTrioptic = TriopticCode39, CodeDotCode = DOTCODE,
+        Dutch4State = DutchPost, CodablockA = Codablock, UPCE = 110, UPCEPlus2 = 111, UPCEPlus5 = 112, CIP = 113, COOP2of5 = 114, CodablockF = 115,
+        Code128SubsetA = 116, Code128SubsetB = 117, Code128_Mod43 = 118, Code32_FullAscii = 119, Code39Pharmacode = 120, Code39Tcif = 121,
+        Code39_FullASCII = 122, Code39_Mod43 = 123, Code39e = 124, Code39e43 = 125, Code93_Mod47 = 126, EAN128Cc = 127, EAN128Ccb = 128,
+        EAN128Ccc = 129, EAN8Plus2 = 130, EAN8Plus5 = 131, FullAsciiUpcA = 132, FullAsciiUpcE = 133, GS1128Cca = 134, ITF14 = 135, Multipacket = 136,
+        RssCc = 137, RssCca = 138, RssExpandedStacked = 139,
+        // the names the Android plug-ins give the same types (164's UnitechScanner)
+        GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
+        MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
+        Matrix25 = Matrix2of5, Trioptic = TriopticCode39, Discrete25 = Discrete2of5,
+        // 110's CipherLab 9500: a tag read by the reader's RFID head (no part gives its number)
+        CipherLab_RFID = 89,
+        // 163's Jalrilor scanner; the stacked DataBar has no type above: a number of its own
+        ChinaPostal = ChinaPost, GS1_Databar_Stacked = 108,
+        GridMatrix = GRIDMATRIX, DotCode = DOTCODE, BooklandEan = BooklandEAN, Chinese2of5 = CHINESE_2_OF_5,
+        GS1_Databar_ExpOmni = GS1_DATABAR_Expanded, GS1_Databar_Limited = GS1_DATABAR_Limited, GS1_Databar_Omni = GS1_DATABAR_OMNIDIRECTIONAL,
+        JapanesePostal = JapanPost, NetherlandsKixPostal = NetherlandKIX, OcrTemplate = OCR, Trioptic_Code39 = TriopticCode39,
+        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet
     }
 
     /// <summary>

@@ -2,6 +2,7 @@
  * Stand-in for Windows CE coredll.dll (libcoredll.so, mapped by <dllmap dll="coredll.dll"> in a
  * program's .config). It holds only the entry points that jobs here call:
  *   SHGetSpecialFolderPath - 075_CopyLink.
+ *   AllKeys - 058's Casio laser scanner (Alnotor.NativeMethods): the keys' routing is CE's own, so it is taken as done.
  *
  * Folders: CSIDL_PROGRAMS (0x2) is $COREDLL_PROGRAMS, else $HOME/Windows/Start Menu/Programs;
  * CSIDL_DESKTOPDIRECTORY (0x10) is $COREDLL_DESKTOP, else $HOME/Windows/Desktop (the CE layout
@@ -12,6 +13,7 @@
  */
 #include <stdio.h>
 #include <stdlib.h>
+#include <string.h>
 
 #define MAX_PATH 260
 #define CSIDL_PROGRAMS 0x0002
@@ -38,6 +40,72 @@ static int folder_path(const char *env, const char *below_home, char *out)
     return 1;
 }
 
+/*
+ * Registered window messages and point-to-point message queues (the CipherLab drivers): RegisterWindowMessage gives
+ * each name its own id from 0xC000, the same on every call; CreateMsgQueue opens the queue of a name (the reader's
+ * side and the driver's share it), WriteMsgQueue keeps a copy of each message (up to 16), ReadMsgQueue hands back the
+ * oldest one at once (no wait: the played reader writes before it announces the message).
+ */
+typedef struct { unsigned dwSize, dwFlags, dwMaxMessages, cbMaxMessage; int bReadAccess; } MSGQUEUEOPTIONS;
+typedef struct { char name[64]; unsigned max; int count; unsigned size[16]; unsigned char *data[16]; } msgqueue;
+
+static char message_names[64][64];
+static int message_count;
+static msgqueue queues[16];
+static int queue_count;
+
+unsigned RegisterWindowMessage(const char *name)
+{
+    int i;
+    for (i = 0; i < message_count; i++)
+        if (strcmp(message_names[i], name) == 0)
+            return 0xC000 + i;
+    if (message_count == 64)
+        return 0;
+    snprintf(message_names[message_count], 64, "%s", name);
+    return 0xC000 + message_count++;
+}
+
+void *CreateMsgQueue(const char *name, MSGQUEUEOPTIONS *options)
+{
+    int i;
+    for (i = 0; i < queue_count; i++)
+        if (strcmp(queues[i].name, name) == 0)
+            return &queues[i];
+    if (queue_count == 16)
+        return NULL;
+    snprintf(queues[queue_count].name, 64, "%s", name);
+    queues[queue_count].max = options->cbMaxMessage;
+    return &queues[queue_count++];
+}
+
+int WriteMsgQueue(msgqueue *queue, const void *buffer, unsigned size, unsigned timeout, unsigned flags)
+{
+    (void)timeout;
+    (void)flags;
+    if (queue->count == 16 || size > queue->max)
+        return 0;
+    queue->data[queue->count] = malloc(size);
+    memcpy(queue->data[queue->count], buffer, size);
+    queue->size[queue->count++] = size;
+    return 1;
+}
+
+int ReadMsgQueue(msgqueue *queue, void *buffer, unsigned size, unsigned *read, unsigned timeout, unsigned *flags)
+{
+    (void)timeout;
+    if (queue->count == 0 || queue->size[0] > size)
+        return 0;
+    memcpy(buffer, queue->data[0], queue->size[0]);
+    *read = queue->size[0];
+    *flags = 0;
+    free(queue->data[0]);
+    memmove(queue->data, queue->data + 1, (size_t)(queue->count - 1) * sizeof queue->data[0]);
+    memmove(queue->size, queue->size + 1, (size_t)(queue->count - 1) * sizeof queue->size[0]);
+    queue->count--;
+    return 1;
+}
+
 int SHGetSpecialFolderPath(void *hwndOwner, char *lpszPath, int nFolder, int fCreate)
 {
     (void)hwndOwner;
@@ -53,4 +121,10 @@ int SHGetSpecialFolderPath(void *hwndOwner, char *lpszPath, int nFolder, int fCr
     default:
         return 0;
     }
+}
+
+int AllKeys(int bAllKeys)
+{
+    (void)bAllKeys;
+    return 1;
 }

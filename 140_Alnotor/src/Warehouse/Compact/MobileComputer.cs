@@ -54,10 +54,7 @@ namespace Alnotor.Warehouse.Compact
         }
 
         /// <summary>The RFID reader the device carries, null when it has none.</summary>
-        public virtual object Rfid
-        {
-            get { return null; }
-        }
+        public virtual object Rfid { get; set; }
 
         public virtual Rectangle Screen
         {
@@ -120,12 +117,12 @@ namespace Alnotor.Warehouse.Compact
             return deviceId.Replace(" ", "").Replace(";", "").Replace("|", "");
         }
 
-        public virtual string GetManufacturer()
+        protected virtual string GetManufacturer()
         {
             return "";
         }
 
-        public virtual string GetModelAndCode()
+        protected virtual string GetModelAndCode()
         {
             return GetManufacturer();
         }
@@ -223,6 +220,11 @@ namespace Alnotor.Warehouse.Compact
             {
                 turnedOn = false;
             }
+        }
+
+        /// <summary>Gives the device's signal of the number (the drivers' vibration or sound); a plain computer has none.</summary>
+        public virtual void Signal(int signalNumber)
+        {
         }
     }
 }

@@ -1,0 +1,69 @@
+// Stand-in for the Android.Views.Animations types of Mono.Android (Xamarin/.NET for Android) that the handheld
+// client's Android forms call, and the namespaces they import. No interpolator animates here.
+
+namespace Android.Views.Animations
+{
+    public class LinearInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+    }
+
+    public class AccelerateDecelerateInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+    }
+
+    public class PathInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
+    {
+        public PathInterpolator(float controlX1, float controlY1, float controlX2, float controlY2) { }
+    }
+}
+
+namespace Java.Net
+{
+    public class InetAddress : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Database
+{
+    public interface ICursor : Android.Runtime.IJavaObject
+    {
+        bool MoveToFirst();
+        int GetColumnIndex(string columnName);
+        string GetString(int columnIndex);
+        int GetInt(int columnIndex);
+    }
+}
+
+namespace Android.Views.Animations
+{
+    public interface IInterpolator : Android.Animation.ITimeInterpolator
+    {
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public class InputMethodManager : Java.Lang.Object
+    {
+    }
+}
+
+namespace Android.Views
+{
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 1073741824, AtMost = int.MinValue }
+
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+}
+
+namespace Android.Widget
+{
+    public class LinearLayout : Android.Views.ViewGroup
+    {
+        public LinearLayout(Android.Content.Context context) { }
+    }
+
+    public class PopupWindow : Java.Lang.Object
+    {
+    }
+}
