@@ -85,14 +85,14 @@ namespace Alnotor.Warehouse.Compact
 			PathConfiguration.MainPath = LaunchDirectory;
 			PathConfiguration.DocumentsPath = PathConfiguration.ConfigurationPath = PathConfiguration.MainConfigurationPath;
 			Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(PathConfiguration.DocumentsPath);
-			// Short type names the model writes (a saved document's "Document", ...) are looked up in the model's namespace
-			// first, as the desktop model and the data server register it; else any loaded assembly's type of that name wins.
-			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse");
 			// The configuration's extensions (its extensions folder) add their document types and operations to each
 			// environment loaded (EnvironmentExtManager.AfterUpdate, after a whole load).
 			EnvironmentExtManager.LoadExtentions();
 			Environment.OnEnvironmentUpdated -= ExtendEnvironment;
 			Environment.OnEnvironmentUpdated += ExtendEnvironment;
+			// Short type names the model writes (a saved document's "Document", ...) are looked up in the model's namespace
+			// first, as the desktop model and the data server register it; else any loaded assembly's type of that name wins.
+			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse");
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);

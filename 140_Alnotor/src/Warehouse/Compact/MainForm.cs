@@ -39,9 +39,9 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// A new document of the type, run through the type's actions. It is dated now: an undated one is written
-		/// with an empty createDate, which neither model reads back. When its workflow ends the document is saved
-		/// (DocumentStorage), finished when the workflow finished.
+		/// A new document of the type, run through the type's actions; when its workflow ends the document is saved
+		/// (DocumentStorage), finished when the workflow finished. It is dated now: an undated one is written with an
+		/// empty createDate, which neither model reads back.
 		/// </summary>
 		public ActionWorkflow ProcessDocuments(DocumentType documentType)
 		{
