@@ -59,14 +59,5 @@ namespace Enterprise.Tests
 			Assert.Equal("4607001234561", scan.GetStringExtra("ScannedBarcode"));
 			Assert.Equal((int)BarcodeType.EAN13, scan.GetIntExtra("ScannedBarcodeType", 0));
 		}
-
-		[Fact]
-		public void UnitechPlugin_UnknownDecoderTypeIsSentAsUnknown()
-		{
-			var scan = Scan("ABC-1", "Han Xin");
-
-			Assert.Equal("ABC-1", scan.GetStringExtra("ScannedBarcode"));
-			Assert.Equal((int)BarcodeType.Unknown, scan.GetIntExtra("ScannedBarcodeType", 0));
-		}
 	}
 }

@@ -62,8 +62,6 @@ namespace Enterprise.Tests
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
 				Assert.True(MainApp.Initialize());
-				// The database the client works with (the app selection's choice, which the Windows CE start does not run).
-				if (MainApp.CurrentApp == null) MainApp.CurrentApp = new AppInstanceInfo();
 
 				var documentType = ClientEnvironment.DocumentTypes.FindByName(documentTypeName);
 				// As the main menu's ProcessDocuments makes one (a document made on the terminal has an id "new_...").
