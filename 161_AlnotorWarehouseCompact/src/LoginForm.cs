@@ -49,7 +49,7 @@ namespace Alnotor.Warehouse.Compact
 			if (user == null || !(user.IsEmptyPassword ? password == "" : MD5.IsRightHash(password, user.Password)))
 			{
 				AudioPlayer.PlayError();
-				Baloon.ShowError("Неверный пароль");
+				Baloon.ShowError(LR.Get("Wrong password."));
 				passwordBox.Text = "";
 				return false;
 			}
