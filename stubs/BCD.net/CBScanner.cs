@@ -1,7 +1,8 @@
 // Stand-in for BCD.net, the .NET wrapper over the Honeywell Dolphin 5100 scan engine (BCDCore.dll): CBScanner with
 // only the members 117's Honeywell drivers call. No engine is attached to these machines, so the stand-in plays one:
 // a test reads the last scanner made (CBScanner.Last) and fires a decode with Decode, which raises OnScanned while
-// the scanner is enabled; a disabled engine decodes nothing. The image stream yields a plain grey frame.
+// the scanner is enabled; a disabled engine decodes nothing; the symbology switches are not kept. The image stream
+// yields a plain grey frame.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -23,11 +24,6 @@ namespace BCD.net
         public CBScanner()
         {
             Last = this;
-        }
-
-        public bool Enabled
-        {
-            get { return enabled; }
         }
 
         /// <summary>Plays a decode of the engine: raised only while the scanner is enabled.</summary>

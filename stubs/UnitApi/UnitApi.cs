@@ -1,7 +1,7 @@
 // Stand-in for the Honeywell Dolphin UnitApi SDK (the terminal's unit functions: model name, manufacturing serial
 // number, scanner engine type, buzzer): only the members 117's Honeywell 5100 driver calls. No terminal is attached
-// to these machines, so the stand-in plays one: a test sets ModelName, SerialNumber and ScannerType; PlayBuzzer
-// sounds nothing.
+// to these machines, so the stand-in plays one: a test sets ModelName, SerialNumber and ScannerType; the buzzer is
+// silent.
 using System;
 using System.Runtime.InteropServices;
 

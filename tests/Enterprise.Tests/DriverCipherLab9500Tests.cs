@@ -2,6 +2,7 @@ extern alias client;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
+using Alnotor;
 using Microsoft.WindowsCE.Forms;
 using Xunit;
 using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
@@ -24,15 +25,9 @@ namespace Enterprise.Tests
 		/// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
-			[StructLayout(LayoutKind.Sequential)]
-			struct MSGQUEUEOPTIONS { public uint dwSize, dwFlags, dwMaxMessages, cbMaxMessage; public bool bReadAccess; }
-
-			[DllImport("coredll.dll", CharSet = CharSet.Unicode)]
-			static extern uint RegisterWindowMessage(string name);
-
-			[DllImport("coredll.dll")]
-			static extern IntPtr CreateMsgQueue(string name, ref MSGQUEUEOPTIONS options);
-
+			// The writer's side of the reader's queue; the queue and the message's id come from the client's own imports,
+			// as the driver has them (the tests' assembly is shared by the domains, and its imports may be bound to another
+			// domain's copy of the stand-in).
 			[DllImport("coredll.dll")]
 			static extern bool WriteMsgQueue(IntPtr queue, byte[] buffer, uint size, uint timeout, uint flags);
 
@@ -52,9 +47,9 @@ namespace Enterprise.Tests
 				read[1] = (byte)'U';
 				BitConverter.GetBytes(16).CopyTo(read, 8);
 				Encoding.ASCII.GetBytes("E200001D8914015A").CopyTo(read, 133);
-				var options = new MSGQUEUEOPTIONS { dwMaxMessages = 1, cbMaxMessage = (uint)read.Length };
-				Assert.True(WriteMsgQueue(CreateMsgQueue("CipherLabDataQueue", ref options), read, (uint)read.Length, 0, 0));
-				MessageWindow.Broadcast((int)RegisterWindowMessage("WM_DECODE"), IntPtr.Zero, IntPtr.Zero);
+				var options = new NativeMethods.MSGQUEUEOPTIONS { dwMaxMessages = 1, cbMaxMessage = (uint)read.Length };
+				Assert.True(WriteMsgQueue(NativeMethods.CreateMsgQueue("CipherLabDataQueue", ref options), read, (uint)read.Length, 0, 0));
+				MessageWindow.Broadcast((int)NativeMethods.RegisterWindowMessage("WM_DECODE"), IntPtr.Zero, IntPtr.Zero);
 
 				Assert.Equal("E200001D8914015A", scan.Barcode);
 				Assert.Equal(BarcodeType.CipherLab_RFID, scan.BarcodeData.BarcodeType);
