@@ -44,6 +44,7 @@ namespace Enterprise.Tests
 
 			public void LxeHX2_IsTheDevice_AndMapsTheSymbologyLetter()
 			{
+				ManagedLXEAPI.VersionInfo.SerialNumber = "MX7A012345";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.HX2MobileComputer", device.GetType().FullName);
 				Assert.Equal("LXE-HX2-MX7A012345", device.GetDeviceId());

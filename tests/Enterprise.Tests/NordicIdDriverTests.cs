@@ -25,6 +25,7 @@ namespace Enterprise.Tests
 		{
 			public void Morphic_IsTheDevice_AndItsScanKeyReadsTheLabel()
 			{
+				NordicId.MHLDriver.Serial = "NID0061234";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.MorphicMobileComputer", device.GetType().FullName);
 				Assert.Equal("NordicID-UNKNOWN-NID0061234", device.GetDeviceId());

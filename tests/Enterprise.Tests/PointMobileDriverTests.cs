@@ -20,6 +20,7 @@ namespace Enterprise.Tests
 		{
 			public void PM260_IsTheDevice_WithTheSerialAsId()
 			{
+				DeviceApi.CDeviceApi.SerialNumber = "PM26012345";
 				var device = CommonDevice.Current;
 				Assert.Equal("Alnotor.Warehouse.Compact.PM260MobileComputer", device.GetType().FullName);
 				Assert.Equal("PM260-PM26012345", device.GetDeviceId());
