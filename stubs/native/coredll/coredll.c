@@ -136,8 +136,8 @@ int AllKeys(int bAllKeys)
 
 /*
  * The device manager and files (123's DS5 camera, 132's Ixvenor V5 camera). FindFirstDevice by the camera class's GUID
- * finds the one camera, CAM1:; FindClose ends the search. CreateFile opens a file by its UTF-16 name with open(2) (the
- * handle is the descriptor): GENERIC_READ/GENERIC_WRITE give the access, CREATE_NEW (1), CREATE_ALWAYS (2),
+ * finds the one camera, CAM1:; FindClose ends the search. CreateFile opens a file by its UTF-16 name (CE's backslashes as
+ * slashes) with open(2) (the handle is the descriptor): GENERIC_READ/GENERIC_WRITE give the access, CREATE_NEW (1), CREATE_ALWAYS (2),
  * OPEN_EXISTING (3), OPEN_ALWAYS (4) and TRUNCATE_EXISTING (5) the creation; the sharing is not acted on.
  */
 #include <fcntl.h>
@@ -179,7 +179,7 @@ void *CreateFile(const uint16_t *fileName, unsigned desiredAccess, unsigned shar
     int i, access = (desiredAccess & 0x80000000u) ? ((desiredAccess & 0x40000000u) ? O_RDWR : O_RDONLY) : O_WRONLY;
     (void)shareMode; (void)securityAttributes; (void)flagsAndAttributes; (void)templateFile;
     for (i = 0; i < MAX_PATH - 1 && fileName[i] != 0; i++)
-        name[i] = (char)fileName[i];
+        name[i] = fileName[i] == '\\' ? '/' : (char)fileName[i];
     name[i] = '\0';
     return (void *)(intptr_t)open(name, access | (creationDisposition < 6 ? creation[creationDisposition] : 0), 0644);
 }

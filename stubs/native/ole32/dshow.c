@@ -3,8 +3,8 @@
  * creates the same classes), built into the ole32.dll stand-in (libole32.so), whose CoCreateInstance hands its classes
  * out: the filter graph (IGraphBuilder, IMediaControl, IMediaEventEx), the capture graph builder
  * (ICaptureGraphBuilder2), the camera's capture filter (IBaseFilter, IAMVideoControl, IPersistPropertyBag) with its
- * "Capture" and "Still" output pins (IPin, IAMStreamConfig; RGB565 in a VIDEOINFOHEADER, 320x240 and 640x480 on the
- * capture pin, 640x480 and 800x600 on the still pin), the video renderer (IBaseFilter, IVideoWindow) and the sample
+ * "Capture", "Still" and "Preview" output pins (IPin, IAMStreamConfig; RGB565 in a VIDEOINFOHEADER, 320x240 and 640x480
+ * on the capture and preview pins, 640x480 and 800x600 on the still pin), the video renderer (IBaseFilter, IVideoWindow) and the sample
  * grabber of SampleGrabberFilter.dll (IBaseFilter, ISampleGrabber). RenderStream connects the source's pin of the
  * category to the renderer; IAMVideoControl.SetMode(still pin, trigger) hands the connected grabber's callback one still
  * frame in the pin's format, bottom-up RGB565: what the lens sees is the 24- or 32-bit BMP file named by
@@ -68,6 +68,7 @@ static const GUID IID_IAMStreamConfig = {0xC6E13340, 0x30AC, 0x11D0, {0xA1, 0x8C
 static const GUID IID_IAMVideoControl = {0x6A2E0670, 0x28E4, 0x11D0, {0xA1, 0x8C, 0x00, 0xA0, 0xC9, 0x11, 0x89, 0x56}};
 static const GUID IID_IPersistPropertyBag = {0x37D84F60, 0x42CB, 0x11CE, {0x81, 0x35, 0x00, 0xAA, 0x00, 0x4B, 0xB8, 0x51}};
 static const GUID PIN_CATEGORY_CAPTURE = {0xfb6c4281, 0x0353, 0x11d1, {0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba}};
+static const GUID PIN_CATEGORY_PREVIEW = {0xfb6c4282, 0x0353, 0x11d1, {0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba}};
 static const GUID PIN_CATEGORY_STILL = {0xfb6c428a, 0x0353, 0x11d1, {0x90, 0x5f, 0x00, 0x00, 0xc0, 0xcc, 0x16, 0xba}};
 static const GUID MEDIATYPE_Video = {0x73646976, 0x0000, 0x0010, {0x80, 0x00, 0x00, 0xAA, 0x00, 0x38, 0x9B, 0x71}};
 static const GUID MEDIASUBTYPE_RGB565 = {0xe436eb7b, 0x524f, 0x11ce, {0x9f, 0x53, 0x00, 0x20, 0xaf, 0x0b, 0xa7, 0x70}};
@@ -396,6 +397,7 @@ HRESULT dshow_create(const GUID *clsid, const GUID *riid, void **ppv)
         o = make(filter_vt, &IID_IBaseFilter, 0, capture_vt, &IID_IAMVideoControl, bag_vt, &IID_IPersistPropertyBag);
         new_pin(o, &PIN_CATEGORY_CAPTURE, "Capture", 320, 240, 640, 480);
         new_pin(o, &PIN_CATEGORY_STILL, "Still", 640, 480, 800, 600);
+        new_pin(o, &PIN_CATEGORY_PREVIEW, "Preview", 320, 240, 640, 480);
     }
     else if (same(clsid, &CLSID_VideoRenderer))
         o = make(filter_vt, &IID_IBaseFilter, 0, window_vt, &IID_IVideoWindow, 0, 0);

@@ -78,6 +78,7 @@ namespace Alnotor.Warehouse.Compact
         private IMediaControl            _mediaControl;
         private IAMCameraControl         _cameraControl;
         private ISampleGrabber           _grabber;
+        private GrabberCallback          _grabberCallback;
         private IMediaEventEx            _mediaEvent;
 
         #endregion
@@ -236,8 +237,10 @@ namespace Alnotor.Warehouse.Compact
             if(nResult != 0)
                 throw new COMException("_capture.RenderStream(_guidPinCategoryStill, _guidMediaTypeVideo, _videoFilter, null, _grabberFilter)", nResult);
             
-            // The grabber calls OnFrame through this native pointer for each still frame.
-            IntPtr callbackFunction = Marshal.GetFunctionPointerForDelegate(new GrabberCallback(OnFrame));
+            // The grabber calls OnFrame through this native pointer for each still frame; the camera
+            // holds the delegate so that the collector keeps it alive while the graph runs.
+            _grabberCallback = new GrabberCallback(OnFrame);
+            IntPtr callbackFunction = Marshal.GetFunctionPointerForDelegate(_grabberCallback);
 
             if(callbackFunction == IntPtr.Zero)
                 throw new Exception("GetFunctionPointerForDelegate");
