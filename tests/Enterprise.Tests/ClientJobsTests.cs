@@ -39,7 +39,7 @@ namespace Enterprise.Tests
 		public class Runner : System.MarshalByRefObject
 		{
 			/// <summary> The splash started over the configuration; the login form shown as the splash shows it. </summary>
-			static LoginForm SignInForm(out System.Windows.Forms.Form splash)
+			internal static LoginForm SignInForm(out System.Windows.Forms.Form splash, string otherTypes = "")
 			{
 				splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
 				MainApp.ParseArgs(new string[0]);
@@ -51,7 +51,7 @@ namespace Enterprise.Tests
 					"<DocumentType name=\"Receipt\" alias=\"Receipt of goods\" cyclic=\"True\"><Actions>" +
 					"<ScanAction id=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
 					"<SimpleQuantityAction id=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" /></Actions><Columns /></DocumentType>" +
-					"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType>" +
+					"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType>" + otherTypes +
 					"</DocumentTypes></Alnotor.Warehouse.Environment>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Warehouses.xml"),
 					"<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /><Warehouse id=\"W2\" name=\"Store\" /></WarehouseCollection>");
@@ -70,18 +70,18 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> Signed in, the main menu starts the operation "Receipt": a new document on the operation's screen. </summary>
-			static ActionWorkflow StartReceipt(out System.Windows.Forms.Form splash)
+			internal static ActionWorkflow StartReceipt(out System.Windows.Forms.Form splash, string otherTypes = "", string type = "Receipt")
 			{
 				// The operation's steps run on pool threads; the other client tests' waiting threads may hold the pool.
 				System.Threading.ThreadPool.SetMinThreads(32, 32);
-				LoginForm login = SignInForm(out splash);
+				LoginForm login = SignInForm(out splash, otherTypes);
 				login.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "1234";
 				Assert.True(login.SignIn());
-				return MainApp.MainForm.ProcessDocuments(Environment.DocumentTypes.FindByName("Receipt"));
+				return MainApp.MainForm.ProcessDocuments(Environment.DocumentTypes.FindByName(type));
 			}
 
 			/// <summary> A scan of the code on the operation's screen, then the quantity typed into its box and Enter. </summary>
-			static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
+			internal static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
 			{
 				workflow.Form.SendBarcodeEvent(new ScanEventArgs(barcode, true));
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
@@ -95,7 +95,7 @@ namespace Enterprise.Tests
 				WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
 			}
 
-			static void WaitFor(System.Func<bool> condition)
+			internal static void WaitFor(System.Func<bool> condition)
 			{
 				var started = System.DateTime.Now;
 				while (!condition() && (System.DateTime.Now - started).TotalSeconds < 20)
@@ -103,7 +103,7 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> Until the step is shown (or the operation ended), then a moment for its screen. </summary>
-			static void WaitForStep<T>(ActionWorkflow workflow)
+			internal static void WaitForStep<T>(ActionWorkflow workflow)
 			{
 				WaitFor(() => !workflow.Working || client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction is T
 					&& client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction.Working);
@@ -112,14 +112,14 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> The document's file in the documents folder (folder mode): its finished mark and its lines (product:quantity). </summary>
-			static string[] SavedDocument(Document document, out bool finished)
+			internal static string[] SavedDocument(Document document, out bool finished)
 			{
 				var saved = System.Xml.Linq.XElement.Load(Path.Combine(PathConfiguration.DocumentsPath, document.GetDocumentFileNameByDocumentType()));
 				finished = (string)saved.Attribute("finished") == "True";
 				return saved.Element("CurrentItems").Elements("DocumentItem").Select(i => (string)i.Attribute("productId") + ":" + (string)i.Attribute("currentQuantity")).ToArray();
 			}
 
-			static void Cleanup(System.Windows.Forms.Form splash)
+			internal static void Cleanup(System.Windows.Forms.Form splash)
 			{
 				if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
 				if (splash != null) splash.Dispose();

@@ -493,7 +493,7 @@ namespace Alnotor.Warehouse.Compact
         /// True if notch is transaction action. 
         /// </summary>
         /// <returns></returns>
-        public bool IsTransactionNotch()
+        public virtual bool IsTransactionNotch()
         {
             // Only GroupAction and VisualAction carry a TransactionNotch flag. Every other type
             // reports false.

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Alnotor.DataCollection.Data;
 using System.Collections.Specialized;
 
 namespace Alnotor.Warehouse.Compact

@@ -17,11 +17,11 @@ namespace Alnotor.Warehouse.Compact
         /// <summary>
         /// Сообщение, выводимое пользователю
         /// </summary>
-        private string welcomeText = Alnotor.Warehouse.Compact.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:43");
+        private string welcomeText = Alnotor.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:43");
         /// <summary>
         /// Ответ при неправильном вводе
         /// </summary>
-        private string notFoundErrorText = Alnotor.Warehouse.Compact.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:57");
+        private string notFoundErrorText = Alnotor.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:57");
         /// <summary>
         /// Автоматически завершается без ввода пользователя
         /// </summary>
@@ -328,7 +328,7 @@ namespace Alnotor.Warehouse.Compact
             }
             else
             {
-                listBox.Items.Add(Alnotor.Warehouse.Compact.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:276"));
+                listBox.Items.Add(Alnotor.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:276"));
                 listBox.Enabled = false;
                 barcodeScaner.Focus();
             }
@@ -465,7 +465,7 @@ namespace Alnotor.Warehouse.Compact
             else
             {
                 AudioPlayer.PlayCell();
-                Baloon.ShowBaloon(string.Format(Alnotor.Warehouse.Compact.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:374"),  err.Name), Session);
+                Baloon.ShowBaloon(string.Format(Alnotor.LocalizationResources.GetString("Core\\Actions\\ErrorAddAction.cs:374"),  err.Name), Session);
             }
 
 

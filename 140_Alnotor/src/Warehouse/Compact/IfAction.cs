@@ -41,6 +41,10 @@ namespace Alnotor.Warehouse.Compact
             {
                 return this.thenBlock;
             }
+            set
+            {
+                this.thenBlock = value;
+            }
         }
 
         /// <summary>
@@ -53,12 +57,16 @@ namespace Alnotor.Warehouse.Compact
             {
                 return this.elseBlock;
             }
+            set
+            {
+                this.elseBlock = value;
+            }
         }
 
         public override void Begin()
         {
             base.Begin();
-            bool result = Convert.ToBoolean(this.Session.CalcValue(this.condition));
+            bool result = Convert.ToBoolean(this.Session.EvaluateExpression(this.condition));
             if (result)
             {
                 this.OnFinished(this.thenBlock.Name);
@@ -67,6 +75,10 @@ namespace Alnotor.Warehouse.Compact
             {
                 this.OnFinished(this.elseBlock.Name);
             }
+        }
+
+        protected override void DisposeInternalResources()
+        {
         }
     }
 }

@@ -91,8 +91,10 @@ namespace Alnotor.Warehouse.Compact
 			Environment.OnEnvironmentUpdated -= ExtendEnvironment;
 			Environment.OnEnvironmentUpdated += ExtendEnvironment;
 			// Short type names the model writes (a saved document's "Document", ...) are looked up in the model's namespace
-			// first, as the desktop model and the data server register it; else any loaded assembly's type of that name wins.
+			// first, as the desktop model and the data server register it, then the engine's (the actions and conditions); else
+			// any loaded assembly's type of that name wins (IfAction would be System.Xml's XSLT one).
 			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse");
+			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse.Compact");
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);

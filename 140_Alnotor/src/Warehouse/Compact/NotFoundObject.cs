@@ -16,7 +16,7 @@ namespace Alnotor.Warehouse.Compact
 
         public override string ToString()
         {
-            return string.Format(Alnotor.Warehouse.Compact.LocalizationResources.GetString("Core\\Actions\\Conditions\\NotFoundObject.cs:23"), this.name);
+            return string.Format(Alnotor.LocalizationResources.GetString("Core\\Actions\\Conditions\\NotFoundObject.cs:23"), this.name);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Alnotor.Warehouse;
-using Alnotor.DataCollection.Data;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -35,6 +35,7 @@ namespace Alnotor.DataCollection.Xml
 		Never = None,
 		NotSerialize = None,
 		Skip = None,
+		SkipSerialization = None,
 		Disabled = None,
 		All = Default,
 		Child = Nested,

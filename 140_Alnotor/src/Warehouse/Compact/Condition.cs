@@ -1,0 +1,12 @@
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The client's condition (in no part; written from its callers ValueCondition, ClassificatorCondition and
+	/// TerminalDocumentCondition): checked against the action session, true when it holds. 115's Condition is the
+	/// designer's (no Execute).
+	/// </summary>
+	public abstract class Condition
+	{
+		public abstract bool Execute(ActionSession session);
+	}
+}

@@ -1,0 +1,77 @@
+extern alias client;
+using Xunit;
+using Jobs = Enterprise.Tests.ClientJobsTests.Runner;
+using ActionWorkflow = client::Alnotor.Warehouse.Compact.ActionWorkflow;
+using Document = client::Alnotor.Warehouse.Document;
+using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The client's branch by a condition (140's IfAction): an operation whose workflow goes on from the scan by the
+	/// scanned product, run from the main menu as ClientJobsTests runs one.
+	/// </summary>
+	public class ClientBranchTests
+	{
+		[Fact]
+		public void IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts() { ClientDomain.Get<Runner>().IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts(); }
+
+		[Fact]
+		public void IfAction_WhoseConditionCanNotBeEvaluated_StopsTheOperation() { ClientDomain.Get<Runner>().IfAction_WhoseConditionCanNotBeEvaluated_StopsTheOperation(); }
+
+		public class Runner : System.MarshalByRefObject
+		{
+			/// <summary> A scan, then the IfAction's branch, then the quantity and the line (milk) or the scan again. </summary>
+			static string Sorting(string condition)
+			{
+				return "<DocumentType name=\"Sorting\" alias=\"Sorting\" cyclic=\"True\"><Actions>" +
+					"<ScanAction id=\"scan\" name=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
+					"<IfAction id=\"if\" condition=\"" + System.Security.SecurityElement.Escape(condition) + "\"><ThenBlock name=\"quantity\" /><ElseBlock name=\"scan\" /></IfAction>" +
+					"<SimpleQuantityAction id=\"quantity\" name=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" />" +
+					"</Actions><Columns /></DocumentType>";
+			}
+
+			public void IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = Jobs.StartReceipt(out splash, Sorting("SelectedProduct.ProductId == \"1\""), "Sorting");
+					Document document = workflow.GetDocument();
+					Jobs.ScanWithQuantity(workflow, "4600000000011", "3");
+					// Bread takes the else branch: back to the scan, no quantity, no line.
+					workflow.Form.SendBarcodeEvent(new ScanEventArgs("4600000000028", true));
+					Jobs.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					Jobs.ScanWithQuantity(workflow, "4600000000011", "2");
+
+					workflow.AcceptKeyDown(new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					bool finished;
+					Assert.Equal(new[] { "1:3", "1:2" }, Jobs.SavedDocument(document, out finished));
+					Assert.True(finished);
+				}
+				finally
+				{
+					Jobs.Cleanup(splash);
+				}
+			}
+
+			public void IfAction_WhoseConditionCanNotBeEvaluated_StopsTheOperation()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = Jobs.StartReceipt(out splash, Sorting("SelectedProduct.ProductId =="), "Sorting");
+					Document document = workflow.GetDocument();
+					workflow.Form.SendBarcodeEvent(new ScanEventArgs("4600000000011", true));
+					Jobs.WaitFor(() => !workflow.Working);
+					Assert.False(workflow.Working);
+					Assert.Equal(0, document.CurrentItems.Count);
+				}
+				finally
+				{
+					Jobs.Cleanup(splash);
+				}
+			}
+		}
+	}
+}
