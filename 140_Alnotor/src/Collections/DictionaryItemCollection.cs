@@ -6,7 +6,7 @@ using Alnotor.Warehouse;
 
 namespace Alnotor.Collections
 {
-    public class DictionaryItemCollection : CollectionBase
+    public class DictionaryItemCollection : Alnotor.Warehouse.CollectionBase
     {
         public DictionaryItemCollection() { }
 

@@ -146,7 +146,7 @@ namespace Alnotor.Warehouse
             Array items = info.GetValue("_items", typeof(object)) as Array;
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
-            FieldInfo listField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
+            System.Reflection.FieldInfo listField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
 
             listField.SetValue(this, new ArrayList(items));
         }

@@ -1,4 +1,5 @@
 using System;
+using Alnotor.Barcoding;
 
 namespace Alnotor.Warehouse
 {

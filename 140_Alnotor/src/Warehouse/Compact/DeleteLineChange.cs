@@ -174,7 +174,7 @@ namespace Alnotor.Warehouse.Compact
                 if (newFoundItem != null && newFoundItem.CurrentQuantity != info.OldCurrentQuanity)
                 {
                     if (modifiedLineInfo != null)
-                        Alnotor.Log.Write(LR.GetLog("DeleteLineChange. Detect more then two not deleted lines with modified qunatity. Rollback can produce errors"), Log.LogType.All);
+                        Alnotor.Log.Write(LR.GetLog("DeleteLineChange. Detect more then two not deleted lines with modified qunatity. Rollback can produce errors"), Log.LogType.Warning);
                     else
                         modifiedLineInfo = info;
                 }

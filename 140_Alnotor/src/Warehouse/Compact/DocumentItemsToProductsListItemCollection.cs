@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Alnotor.CompactForms;
-using Alnotor.CompactForms.ListBox;
+using static Alnotor.CompactForms.ListBox;
 using System.Collections;
 using System.Linq;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Alnotor.CompactForms;
-using Alnotor.CompactForms.ListBox;
+using static Alnotor.CompactForms.ListBox;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -25,7 +25,7 @@ namespace Alnotor.Warehouse.Compact
         {
             // The form stays Normal on WM and is maximized elsewhere; this runs before
             // base.OnLoad.
-            if (CompactForms.FormOptions.OSVersion == CompactForms.OSVersion.WM)
+            if (CompactForms.FormOptions.OSVersion == CompactForms.OSVersion.Mobile)
             {
                 this.WindowState = FormWindowState.Normal;
             }

@@ -145,7 +145,7 @@ namespace Alnotor.Warehouse.Compact
 					this.toMemory = true;
 				}
 
-				if (this.CameraType == CameraType.CommonCamera) {
+				if (this.CameraType == CameraType.Camera) {
 					//'простая' камера
 
 					if (CommonDevice.Current.PhotoImager == null) {
@@ -410,7 +410,7 @@ namespace Alnotor.Warehouse.Compact
 			
 			// The camera is turned off even when the preview was never created, so leaving after a
 			// failed start still releases the device.
-			if (this.CameraType == CameraType.CommonCamera) {
+			if (this.CameraType == CameraType.Camera) {
 				if ((CommonDevice.Current != null)
 					&& (CommonDevice.Current.PhotoImager != null)) {
 					CommonDevice.Current.PhotoImager.TurnOff ();
