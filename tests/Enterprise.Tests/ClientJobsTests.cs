@@ -33,6 +33,9 @@ namespace Enterprise.Tests
 		public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument() { ClientDomain.Get<Runner>().Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument(); }
 
 		[Fact]
+		public void Operation_TakesTheDriversScan_AsTheProductsLine() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Unitech").Operation_TakesTheDriversScan_AsTheProductsLine(); }
+
+		[Fact]
 		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
@@ -84,6 +87,12 @@ namespace Enterprise.Tests
 			static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
 			{
 				workflow.Form.SendBarcodeEvent(new ScanEventArgs(barcode, true));
+				EnterQuantity(workflow, quantity);
+			}
+
+			/// <summary> After a scan: the quantity typed into the quantity step's box and Enter. </summary>
+			static void EnterQuantity(ActionWorkflow workflow, string quantity)
+			{
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
 				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
 				// Its one quantity box (reused at each step) shows the new product's default quantity, 1.
@@ -142,6 +151,35 @@ namespace Enterprise.Tests
 					bool finished;
 					Assert.Equal(new[] { "1:3", "2:2" }, SavedDocument(document, out finished));
 					Assert.True(finished);
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
+			}
+
+			/// <summary> With the Unitech driver (155) as the device: a read of its scanner (USICF stand-in) is the operation's scan. </summary>
+			public void Operation_TakesTheDriversScan_AsTheProductsLine()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = StartReceipt(out splash);
+					Document document = workflow.GetDocument();
+					var device = client::Alnotor.Warehouse.Compact.CommonDevice.Current;
+					Assert.Equal("HT660MobileComputer", device.GetType().Name);
+					ScanEventArgs scan = null;
+					device.Scan += (sender, e) => scan = e;
+					// Engine type 15 is the driver's QR code; the scan step has turned the scanner on.
+					WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					Assert.True(USICF.USIClass.Last.Read("4600000000028", 15));
+					Assert.Equal(client::Alnotor.Barcoding.BarcodeType.QRCode, scan.BarcodeData.BarcodeType);
+					EnterQuantity(workflow, "4");
+
+					workflow.AcceptKeyDown(new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					Assert.False(workflow.Working);
+					bool finished;
+					Assert.Equal(new[] { "2:4" }, SavedDocument(document, out finished));
 				}
 				finally
 				{

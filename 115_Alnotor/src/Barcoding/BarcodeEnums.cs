@@ -45,6 +45,8 @@ namespace Alnotor.Barcoding
         Code39_FullASCII = 122, Code39_Mod43 = 123, Code39e = 124, Code39e43 = 125, Code93_Mod47 = 126, EAN128Cc = 127, EAN128Ccb = 128,
         EAN128Ccc = 129, EAN8Plus2 = 130, EAN8Plus5 = 131, FullAsciiUpcA = 132, FullAsciiUpcE = 133, GS1128Cca = 134, ITF14 = 135, Multipacket = 136,
         RssCc = 137, RssCca = 138, RssExpandedStacked = 139,
+        // 155's Unitech driver: a read whose type it does not map
+        NotSure = UNKNOWN_TYPE,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,

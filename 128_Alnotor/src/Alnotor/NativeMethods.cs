@@ -286,6 +286,10 @@ namespace Alnotor
 
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool KernelIoControl(int dwIoControlCode, byte[] lpInBuf, int nInBufSize, byte[] lpOutBuf, int nOutBufSize, ref int lpBytesReturned);
+
+        // The form 155's Unitech driver calls (no input buffer; nonzero on success).
+        [DllImport("coredll.dll", SetLastError = true)]
+        public static extern int KernelIoControl(int dwIoControlCode, IntPtr lpInBuf, int nInBufSize, byte[] lpOutBuf, int nOutBufSize, ref int lpBytesReturned);
     
 
         // ToolHelp's (140): the toolhelp snapshots of processes and modules, device I/O (the NDIS adapters' names, a

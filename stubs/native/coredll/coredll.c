@@ -3,6 +3,7 @@
  * program's .config). It holds only the entry points that jobs here call:
  *   SHGetSpecialFolderPath - 075_CopyLink.
  *   AllKeys - 058's Casio laser scanner (Alnotor.NativeMethods): the keys' routing is CE's own, so it is taken as done.
+ *   KernelIoControl - 155's Unitech driver's device id (below).
  *
  * Folders: CSIDL_PROGRAMS (0x2) is $COREDLL_PROGRAMS, else $HOME/Windows/Start Menu/Programs;
  * CSIDL_DESKTOPDIRECTORY (0x10) is $COREDLL_DESKTOP, else $HOME/Windows/Desktop (the CE layout
@@ -182,4 +183,32 @@ void *CreateFile(const uint16_t *fileName, unsigned desiredAccess, unsigned shar
         name[i] = fileName[i] == '\\' ? '/' : (char)fileName[i];
     name[i] = '\0';
     return (void *)(intptr_t)open(name, access | (creationDisposition < 6 ? creation[creationDisposition] : 0), 0644);
+}
+
+/*
+ * KernelIoControl (155's Unitech driver): IOCTL_HAL_GET_DEVICEID (0x01010054) fills the DEVICE_ID block (size, then
+ * offset and length of the preset id and of the platform id) with $COREDLL_PRESETID and $COREDLL_PLATFORMID as UTF-16,
+ * as the driver reads them; any other code, or an output buffer too small, fails.
+ */
+int KernelIoControl(int code, void *inBuf, int inSize, unsigned char *outBuf, int outSize, int *returned)
+{
+    const char *preset = getenv("COREDLL_PRESETID"), *platform = getenv("COREDLL_PLATFORMID");
+    unsigned header[5], presetBytes, platformBytes;
+    (void)inBuf; (void)inSize;
+    if (code != 0x01010054 || preset == NULL || platform == NULL)
+        return 0;
+    presetBytes = 2 * (strlen(preset) + 1);
+    platformBytes = 2 * (strlen(platform) + 1);
+    header[0] = sizeof header + presetBytes + platformBytes;
+    header[1] = sizeof header;
+    header[2] = presetBytes;
+    header[3] = sizeof header + presetBytes;
+    header[4] = platformBytes;
+    if (outBuf == NULL || (unsigned)outSize < header[0])
+        return 0;
+    memcpy(outBuf, header, sizeof header);
+    wide((uint16_t *)(outBuf + header[1]), preset);
+    wide((uint16_t *)(outBuf + header[3]), platform);
+    *returned = (int)header[0];
+    return 1;
 }

@@ -36,11 +36,19 @@ namespace Alnotor.Warehouse.Compact
 			}
 			lock (_opened)
 				_opened.Add(this);
+			// The device's scans reach the screen while it is on top (SendBarcodeEvent), as the client's other forms take them.
+			CommonDevice.Current.Scan += Device_Scan;
 			Closing += delegate
 			{
+				CommonDevice.Current.Scan -= Device_Scan;
 				lock (_opened)
 					_opened.Remove(this);
 			};
+		}
+
+		private void Device_Scan(object sender, Alnotor.Barcoding.ScanEventArgs e)
+		{
+			SendBarcodeEvent(e);
 		}
 
 		/// <summary> The form of the opened document with this id, or null. </summary>

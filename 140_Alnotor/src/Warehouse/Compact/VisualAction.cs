@@ -242,9 +242,14 @@ namespace Alnotor.Warehouse.Compact
 			BeginImpl(repeatedlyBegun);
 		}
 
-		/// <summary> Shows the screen: raises OnShowVisualAction and starts the auto-close time. </summary>
+		/// <summary>
+		/// Shows the screen: raises OnShowVisualAction and starts the auto-close time; the scanner is on while an action that
+		/// needs it shows (VisualUserAction turns it off when left).
+		/// </summary>
 		protected virtual void BeginImpl(bool repeatedly)
 		{
+			if (NeedScanner)
+				CommonDevice.Current.TurnOnScanner();
 			RaiseOnShowVisualAction();
 			RestartTimer();
 		}
