@@ -9,29 +9,31 @@ namespace Enterprise.Tests
 {
 	/// <summary>
 	/// The client's branch by a condition (140's IfAction): an operation whose workflow goes on from the scan by the
-	/// scanned product, run from the main menu as ClientJobsTests runs one.
+	/// scanned product (to the quantity, or to ErrorAddAction's error line of the document), run from the main menu as
+	/// ClientJobsTests runs one.
 	/// </summary>
 	public class ClientBranchTests
 	{
 		[Fact]
-		public void IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts() { ClientDomain.Get<Runner>().IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts(); }
+		public void IfAction_TakesTheQuantityBranchForMilk_AndTheErrorBranchForOtherProducts() { ClientDomain.Get<Runner>().IfAction_TakesTheQuantityBranchForMilk_AndTheErrorBranchForOtherProducts(); }
 
 		[Fact]
 		public void IfAction_WhoseConditionCanNotBeEvaluated_StopsTheOperation() { ClientDomain.Get<Runner>().IfAction_WhoseConditionCanNotBeEvaluated_StopsTheOperation(); }
 
 		public class Runner : System.MarshalByRefObject
 		{
-			/// <summary> A scan, then the IfAction's branch, then the quantity and the line (milk) or the scan again. </summary>
+			/// <summary> A scan, then the IfAction's branch: the quantity and the line (milk), or the error E1 and the scan again. </summary>
 			static string Sorting(string condition)
 			{
 				return "<DocumentType name=\"Sorting\" alias=\"Sorting\" cyclic=\"True\"><Actions>" +
 					"<ScanAction id=\"scan\" name=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
-					"<IfAction id=\"if\" condition=\"" + System.Security.SecurityElement.Escape(condition) + "\"><ThenBlock name=\"quantity\" /><ElseBlock name=\"scan\" /></IfAction>" +
+					"<IfAction id=\"if\" condition=\"" + System.Security.SecurityElement.Escape(condition) + "\"><ThenBlock name=\"quantity\" /><ElseBlock name=\"error\" /></IfAction>" +
+					"<ErrorAddAction id=\"error\" name=\"error\" automatic=\"True\" autoErrorId=\"E1\" nextDirection=\"scan\" />" +
 					"<SimpleQuantityAction id=\"quantity\" name=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" />" +
-					"</Actions><Columns /></DocumentType>";
+					"</Actions><Columns /><Errors><Error id=\"E1\" name=\"Not for sorting\" /></Errors></DocumentType>";
 			}
 
-			public void IfAction_TakesTheQuantityBranchForMilk_AndGoesBackToTheScanForOtherProducts()
+			public void IfAction_TakesTheQuantityBranchForMilk_AndTheErrorBranchForOtherProducts()
 			{
 				System.Windows.Forms.Form splash = null;
 				try
@@ -39,7 +41,7 @@ namespace Enterprise.Tests
 					ActionWorkflow workflow = Jobs.StartReceipt(out splash, Sorting("SelectedProduct.ProductId == \"1\""), "Sorting");
 					Document document = workflow.GetDocument();
 					Jobs.ScanWithQuantity(workflow, "4600000000011", "3");
-					// Bread takes the else branch: back to the scan, no quantity, no line.
+					// Bread takes the else branch: the document's error E1, back to the scan, no quantity, no line.
 					workflow.Form.SendBarcodeEvent(new ScanEventArgs("4600000000028", true));
 					Jobs.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
 					Jobs.ScanWithQuantity(workflow, "4600000000011", "2");
@@ -48,6 +50,8 @@ namespace Enterprise.Tests
 					bool finished;
 					Assert.Equal(new[] { "1:3", "1:2" }, Jobs.SavedDocument(document, out finished));
 					Assert.True(finished);
+					Assert.Equal(new[] { "E1" }, System.Linq.Enumerable.Select(System.Xml.Linq.XElement.Load(System.IO.Path.Combine(client::Alnotor.Warehouse.PathConfiguration.DocumentsPath,
+						document.GetDocumentFileNameByDocumentType())).Element("Errors").Elements(), e => (string)e.Attribute("id")));
 				}
 				finally
 				{

@@ -211,7 +211,15 @@ namespace Alnotor.Warehouse
 
 		private DocumentStateCollection states = new DocumentStateCollection();
 
+		private ErrorCollection errors = new ErrorCollection();
+
 		#endregion
+
+		/// <summary> The errors of the document's processing (ErrorAddAction adds them), written after its lines when there are any. </summary>
+		public ErrorCollection Errors
+		{
+			get { return errors; }
+		}
 
 		/// <summary>
 		/// Both collections need their owner before any line is added; BeginViewTables does nothing
@@ -2569,6 +2577,19 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 					// sorry, it's compatibility
 				}
 
+				try
+				{
+					errors = formater.ReadNode(this, schema, "Errors") as ErrorCollection;
+				}
+				catch (FormatException)
+				{
+					throw;
+				}
+				catch
+				{
+				}
+				if (errors == null) errors = new ErrorCollection();
+
 				if (MessageWindow.Visible)
 				{
 					MessageWindow.HideMessage();
@@ -2639,6 +2660,8 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 				formater.WriteNode(schema, "Tables", tables);
 				formater.WriteNode(schema, "DeclaredItems", declaredItems);
 				formater.WriteNode(schema, "CurrentItems", currentItems);
+				if (errors.Count > 0)
+					formater.WriteNode(schema, "Errors", errors);
 			}
 			finally
 			{

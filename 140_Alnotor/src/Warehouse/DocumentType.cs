@@ -641,6 +641,14 @@ namespace Alnotor.Warehouse
             get { return columns; }
         }
 
+        ErrorCollection errors = new ErrorCollection();
+
+        /// <summary> The errors an operation of this type can add to its document (ErrorAddAction), as the configuration lists them. </summary>
+        public ErrorCollection Errors
+        {
+            get { return errors; }
+        }
+
         #endregion // Columns property
 
         #region RemovingDelay Property

@@ -6,13 +6,6 @@ using System.Data;
 using System.Runtime.Serialization;
 using Alnotor.DataCollection;
 using Alnotor.Platform.Data;
-using Helpers = Alnotor.Device.Helpers;
-using SaveReason = Alnotor.Device.SaveReason;
-using CloseReason = Alnotor.Device.CloseReason;
-using Device = Alnotor.Device;
-using Message = Alnotor.Device.Message;
-using OptionsPublicInformation = Alnotor.Device.ApplicationSettings.OptionsPublicInformation;
-using PageUrl = Alnotor.Device.PageUrl;
 
 /// <summary>
 /// Typed list of Error objects. Only Error instances are accepted, and items cannot be replaced by

@@ -1,8 +1,6 @@
 using System.Collections;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Platform.Metadata;
-using Alnotor.Platform.Model;
-using Alnotor.Warehouse.Model;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using Alnotor.CompactForms;
-using Alnotor.Device;
 using Size = System.Drawing.Size;
 namespace Alnotor.Warehouse.Compact
 {
@@ -127,7 +126,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 // The error id is resolved through the session template first. When no error
                 // matches, nothing is recorded, but the action still finishes.
-                ErrorCollection errs = Session.DocumentType.Errors.FindById(Session.ProcessTemplate(autoErrorId));
+                ErrorCollection errs = Session.DocumentType.Errors.FindById(Session.ProcessTemplateToString(autoErrorId));
                 if (errs.Count > 0)
                     SetError(errs[0]);
 
@@ -172,7 +171,7 @@ namespace Alnotor.Warehouse.Compact
                 barcodeScaner.Barcode = "";
             }
             else
-                Cancel();
+                OnFinished("cancel");
         }
 
         /// <summary>
@@ -208,7 +207,7 @@ namespace Alnotor.Warehouse.Compact
                 Flow.Controls.Add(barcodeScaner);
                 Flow.Controls.Add(listBox);
             }
-            infoLabel.Text = Session.ProcessTemplate(welcomeText);
+            infoLabel.Text = Session.ProcessTemplateToString(welcomeText);
             barcodeScaner.Barcode = "";
 
             infoLabel.Visible = true;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Alnotor.Parsing;
 
-using Alnotor.Warehouse.Data;
 
 namespace Alnotor.Warehouse.Compact
 {
