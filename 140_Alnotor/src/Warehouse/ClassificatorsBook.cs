@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using Alnotor.DataCollection;
 using Alnotor.DataCollection.DataAccess;
-using Alnotor.DataCollection.Data;
 
 namespace Alnotor.Warehouse {
 	/// <summary>

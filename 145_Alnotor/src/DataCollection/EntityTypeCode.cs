@@ -92,7 +92,7 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity, Specific, Directory, Aggregate,
+		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
 		// Kinds the data server (114) marks its entities with
 		None,
 		// 114's ServerEvents, a book of static members read and written by type (ReadSingletonData(name, typeof(ServerEvents))): a Reference
