@@ -215,7 +215,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// Пользователи принадлежащие пользовательской группе.
 		/// </summary>
-		[XmlSerializable(XmlSerializationType.NodeWithCollection)]
+		[XmlSerializable(XmlSerializationType.Never)]
 		[ApiNonSerializable(ApiNonSerializableAttribute.ApiNonSerializableType.Xml)]
 		public UserCollection Users
 		{

@@ -10,6 +10,7 @@ using ClientDocumentItem = client::Alnotor.Warehouse.DocumentItem;
 using ClientEnvironment = client::Alnotor.Warehouse.Environment;
 using DocumentStorage = client::Alnotor.Warehouse.DocumentStorage;
 using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using AdvDataExchanger = client::Alnotor.Warehouse.Compact.AdvDataExchanger;
 using PathConfiguration = client::Alnotor.Warehouse.PathConfiguration;
 
 namespace Enterprise.Tests
@@ -17,7 +18,8 @@ namespace Enterprise.Tests
 	/// <summary>
 	/// The handheld client's exchange. Folder mode: a document the client makes (its Document of a document type of
 	/// its configuration) and saves lands in its documents folder, which the 1C side's StorageConnector reads as
-	/// its exchange folder.
+	/// its exchange folder. Against the data server: the client loads the server's configuration and users over SOAP, and
+	/// its exchange hands the finished document to the server (SetDocumentFromTerminal), which keeps it.
 	/// </summary>
 	public class ClientExchangeTests
 	{
@@ -44,6 +46,44 @@ namespace Enterprise.Tests
 			{
 				StorageConnectorTests.RemoveDatabase(instance);
 				if (folder != null) Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void ServerMode_TheExchangeUploadsTheFinishedDocumentToTheDataServer()
+		{
+			string root, url;
+			AppInstanceSettings settings;
+			var server = DataServerTests.StartServer(out root, out url, out settings);
+			try
+			{
+				// The administrator gives the server a group with the document type and a user of it.
+				var group = new UserGroup { Id = "operators", Name = "operators" };
+				group.DocumentTypeNames.Add("Приход");
+				Authorization.Groups.Add(group);
+				string authorization;
+				try { authorization = WarehouseModel.Serializer.Serialize(typeof(Authorization)); }
+				finally { Authorization.Groups.Remove(group); }
+				var users = new UserCollection();
+				users.Add(new User { Id = "u1", Name = "Ivanov", Password = "1234", GroupId = "operators" });
+				var admin = new Alnotor.DataStorage { Url = url, Proxy = null };
+				admin.SetAuthorization(authorization);
+				Assert.Contains("SetUsersResponse", CassiniTests.Send(url, string.Format(DataServerTests.Soap,
+					"<SetUsers xmlns=\"http://alnotor.ru/EasyWarehouse\"><usersXml>" + System.Security.SecurityElement.Escape(WarehouseModel.Serializer.Serialize(users)) +
+					"</usersXml></SetUsers>"), "\"http://alnotor.ru/EasyWarehouse/SetUsers\""));
+
+				string messages;
+				// A client domain of its own (its own folder, configuration and statics), with no device driver beside it.
+				int left = ClientDriverDomain.Get<Runner>().UploadFinishedDocument(url, "new_term-2", "Приход", "Ivanov", out messages);
+				Assert.True(left == 0, messages);
+
+				var kept = (Document)WarehouseModel.Serializer.Deserialize(admin.GetDocumentById("new_term-2"));
+				Assert.True(kept.Finished, messages);
+				Assert.Equal("p-1", ((DocumentItem)kept.CurrentItems[0]).ProductId);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
 			}
 		}
 
@@ -74,6 +114,45 @@ namespace Enterprise.Tests
 				Assert.True(DocumentStorage.Persist(document, true, false));
 				Assert.True(File.Exists(Path.Combine(folder, document.GetDocumentFileNameByDocumentType())));
 				return folder;
+			}
+
+			/// <summary>
+			/// The client's start against the data server at url (settings folderBasedExchange false, dataServerUrl): the
+			/// configuration comes from the server; the user signs in, finishes a document, and the documents' exchange
+			/// runs. Returns how many documents of the type are left on the device, and the exchange's messages.
+			/// </summary>
+			public int UploadFinishedDocument(string url, string id, string documentTypeName, string userName, out string exchangeMessages)
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				MainApp.Configuration.AppSettings["folderBasedExchange"] = "false";
+				MainApp.Configuration.AppSettings["dataServerUrl"] = url;
+				MainApp.Configuration.SaveDocument();
+				Assert.True(MainApp.StartupInitialize());
+				Directory.CreateDirectory(PathConfiguration.DocumentsPath);
+				Assert.True(MainApp.Initialize(), client::Alnotor.CompactForms.FormStack.Session["ErrorMessage"] as string);
+				MainApp.CurrentUser = ClientEnvironment.Users.FindByName(userName);
+				MainApp.CurrentWarehouse = new client::Alnotor.Warehouse.Warehouse { Id = "W1" };
+
+				var document = new ClientDocument { Id = id, Name = documentTypeName + " 1", DocumentTypeName = documentTypeName, WarehouseId = MainApp.CurrentWarehouse.Id, CreateDate = DateTime.Now, UserId = MainApp.CurrentUser.Id };
+				ClientDocumentItem line = ClientDocumentItem.Create();
+				line.ProductId = "p-1";
+				line.CurrentQuantity = 2m;
+				document.CurrentItems.Add(line);
+				document.Finished = true;
+				// As the document list of the type does, its descriptions are read before a document is added to them.
+				DocumentStorage.UpdateDescriptions(documentTypeName);
+				DocumentStorage.AddDocument(document);
+
+				var messages = new System.Text.StringBuilder();
+				var finished = new System.Threading.ManualResetEvent(false);
+				AdvDataExchanger exchanger = AdvDataExchanger.CurrentExchanger;
+				exchanger.ExchangeStateChanged += (sender, e) => messages.AppendLine(e.MessageState + " " + e.Message);
+				exchanger.Finished += (sender, e) => finished.Set();
+				Assert.True(exchanger.Exchange(true));
+				Assert.True(finished.WaitOne(60000), messages.ToString());
+				exchangeMessages = messages.ToString();
+				return DocumentStorage.GetDescriptions(documentTypeName).Count;
 			}
 		}
 	}

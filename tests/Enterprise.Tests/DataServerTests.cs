@@ -16,7 +16,7 @@ namespace Enterprise.Tests
     // and a user of a group the administrator set signs in and is let through by the group's role.
     public class DataServerTests
     {
-        const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
+        internal const string Soap = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
 
         // Starts a copy of out/DataServer with `/debug` on a free port over a database (Server/ with a configuration of
         // one document type, its settings as configure leaves them, and the given files, named from the database folder: a

@@ -102,6 +102,14 @@ namespace Alnotor.Warehouse.Compact
 			// demo one, so the documents' licence checks apply.
 			if (CurrentApp == null)
 				CurrentApp = new AppInstanceInfo();
+			// Against the data server, its data service (the SOAP proxy) at the configuration's "dataServerUrl".
+			DataStorageService = null;
+			if (!FolderBasedExchange)
+			{
+				CurrentApp.DataServerUrl = Configuration.AppSettings["dataServerUrl"];
+				DataStorageService = new DataStorage();
+				DataStorageService.CreateWebService(CurrentApp, false);
+			}
 			if (IsDebug)
 			{
 				string debugDocumentId;

@@ -1,0 +1,283 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Alnotor.Infrastructure;
+
+namespace Alnotor.Warehouse.Compact
+{
+	/// <summary>
+	/// The rest of the client's SOAP proxy to the data server (in no part; written from its callers): the data server's
+	/// web methods the exchange calls, as 114's DataStorage declares them, and the client's data service over them
+	/// (IDataStorageService, MainApp.DataStorageService). Each call names this terminal (its DeviceInfo).
+	/// </summary>
+	[System.Web.Services.WebServiceBinding(Name = "DataStorageSoap", Namespace = Ns)]
+	public partial class DataStorage : IDataStorageService
+	{
+		const string Ns = "http://alnotor.ru/EasyWarehouse";
+
+		public string GetDeviceId()
+		{
+			return CommonDevice.GetDeviceId();
+		}
+
+		static string DeviceInfoXml
+		{
+			get { return DataExchanging.SaveObjectToString(AdvancedOps.FillDeviceInfo()); }
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/CheckConnection", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public bool CheckConnection(string deviceInfoXml)
+		{
+			return (bool)Invoke("CheckConnection", new object[] { deviceInfoXml })[0];
+		}
+
+		/// <summary>CheckConnection within the timeout (ms); throwOnError false: a failure answers false.</summary>
+		public bool CheckConnection(string deviceInfoXml, int timeout, bool throwOnError)
+		{
+			try
+			{
+				if (timeout > 0)
+					Timeout = timeout;
+				return CheckConnection(deviceInfoXml);
+			}
+			catch (Exception ex)
+			{
+				if (throwOnError)
+					throw;
+				Log.Write(ex);
+				return false;
+			}
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCurrentDateTime", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetCurrentDateTime()
+		{
+			return (string)Invoke("GetCurrentDateTime", new object[0])[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetEnvironment", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetEnvironment(string deviceInfoXml)
+		{
+			return (string)Invoke("GetEnvironment", new object[] { deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetAuthorization", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetAuthorization(string deviceInfoXml)
+		{
+			return (string)Invoke("GetAuthorization", new object[] { deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SetUserProducts", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string SetUserProducts(string userProductsStr)
+		{
+			return (string)Invoke("SetUserProducts", new object[] { userProductsStr })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SetDocumentFromTerminal", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public bool SetDocumentFromTerminal(string strDocument, string deviceInfoXml)
+		{
+			return (bool)Invoke("SetDocumentFromTerminal", new object[] { strDocument, deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/ReleaseDocuments", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public void ReleaseDocuments(string stringCollXml, string deviceInfoXml)
+		{
+			Invoke("ReleaseDocuments", new object[] { stringCollXml, deviceInfoXml });
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/IsMainUpdate", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public bool IsMainUpdate(string strVersionClient)
+		{
+			return (bool)Invoke("IsMainUpdate", new object[] { strVersionClient })[0];
+		}
+
+		#region IDataStorageService
+
+		public string UpdateServiceUrl { get; set; }
+
+		public bool Busy { get; set; }
+
+		/// <summary>The data server of the application instance (its DataServerUrl).</summary>
+		public void CreateWebService(AppInstanceInfo info, bool relogin)
+		{
+			Url = info.DataServerUrl;
+		}
+
+		public string GetServerUrl()
+		{
+			return Url;
+		}
+
+		/// <summary>The proxy keeps no local data between exchanges: nothing to drop.</summary>
+		public void ResetDataService()
+		{
+		}
+
+		public bool CheckConnection()
+		{
+			return CheckConnection(DeviceInfoXml);
+		}
+
+		public bool CheckConnection(int timeout)
+		{
+			return CheckConnection(DeviceInfoXml, timeout, false);
+		}
+
+		/// <summary>The server's time (it answers UTC).</summary>
+		DateTime IDataStorageService.GetCurrentDateTime()
+		{
+			return DateTime.Parse(GetCurrentDateTime(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal);
+		}
+
+		/// <summary>
+		/// The configuration of the server is written where the client reads it (its documents folder) and, with autoUpdate,
+		/// loaded.
+		/// </summary>
+		public bool LoadEnvironment(bool autoUpdate, int timeout, CancellationToken cancelToken)
+		{
+			if (timeout > 0)
+				Timeout = timeout;
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.Environment.xml"), GetEnvironment(DeviceInfoXml));
+			LoadAuthorization(false, timeout, cancelToken);
+			if (autoUpdate)
+				Environment.Update();
+			return true;
+		}
+
+		/// <summary>The users of the server, written where the client reads them and, with fAutoUpdate, loaded.</summary>
+		public bool LoadAuthorization(bool fAutoUpdate, int timeout, CancellationToken cancelToken)
+		{
+			if (timeout > 0)
+				Timeout = timeout;
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.Authorization.xml"), GetAuthorization(DeviceInfoXml));
+			if (fAutoUpdate)
+				Authorization.Update();
+			return true;
+		}
+
+		/// <summary>The products made on the device; the server answers the ids it gave them.</summary>
+		public IdReplacementCollection SetUserProducts(ProductCollection userProducts)
+		{
+			return (IdReplacementCollection)DataExchanging.LoadObjectFromString(SetUserProducts(DataExchanging.SaveObjectToString(userProducts)))
+				?? new IdReplacementCollection();
+		}
+
+		/// <summary>
+		/// Each finished document goes to the server; one it took is handed over and leaves the device. The ids it took.
+		/// </summary>
+		public List<string> SetDocumentFromTerminal(DocumentDescriptionCollection finishedDocs)
+		{
+			List<string> taken = new List<string>();
+			foreach (DocumentDescription description in finishedDocs)
+			{
+				if (!SetDocumentFromTerminal(DataExchanging.SaveObjectToString(DocumentStorage.GetDocument(description)), DeviceInfoXml))
+					continue;
+				DocumentStorage.RemoveDocument(description);
+				taken.Add(description.Id);
+			}
+			return taken;
+		}
+
+		public void ReleaseDocuments(StringCollection stringColl)
+		{
+			ReleaseDocuments(DataExchanging.SaveObjectToString(stringColl), DeviceInfoXml);
+		}
+
+		#endregion
+
+		#region IDataStorageService members the exchange with the data server does not reach (not written)
+
+		string IDataStorageService.GetUpdateAppBasePath() => throw new NotSupportedException();
+		InvokeResult IDataStorageService.CheckUpdateStatus(InvokeArgs invokeArgs, int timeout, CancellationToken cancelToken) => throw new NotSupportedException();
+		string IDataStorageService.IsUserUpdate(string strPreset, DateTime dtClient) => throw new NotSupportedException();
+		void IDataStorageService.NeedUpdateStr(string str1, DateTime lastUpdDate, Action<bool> result) => throw new NotSupportedException();
+		object IDataStorageService.GetCollectionSum(string guidCollection, string fieldName) => throw new NotSupportedException();
+		Row IDataStorageService.GetCollectionFind(string guid, string fieldName, object value) => throw new NotSupportedException();
+		object IDataStorageService.CollectionInvokeRemote(string guidCollection, string methodName, InvokeArgs args) => throw new NotSupportedException();
+		System.Collections.ArrayList IDataStorageService.GetCollectionItems(string guidCollection, int nIndex, int nCount) => throw new NotSupportedException();
+		int IDataStorageService.GetCollectionCount(string guidCollection) => throw new NotSupportedException();
+		int IDataStorageService.GetCollectionIndexOf(string guidCollection, object obj) => throw new NotSupportedException();
+		System.Collections.ICollection IDataStorageService.GetCollectionQuery(string guidCollection, DocumentQuery dq) => throw new NotSupportedException();
+		System.Collections.IList IDataStorageService.CreateServerHostedCollection() => throw new NotSupportedException();
+		CollectionBase IDataStorageService.GetCollection(string guidCollection) => throw new NotSupportedException();
+		int IDataStorageService.GetProductsCount() => throw new NotSupportedException();
+		CollectionBase IDataStorageService.FindProductsPacked(string strQuery) => throw new NotSupportedException();
+		void IDataStorageService.RefreshProductsFile() => throw new NotSupportedException();
+		string IDataStorageService.GetProductsVersion() => throw new NotSupportedException();
+		PackedProductCollection IDataStorageService.GetProductFindByMarkingAndId(string code, bool onlyBase) => throw new NotSupportedException();
+		PackedProductCollection IDataStorageService.GetProductsByPackingBarcode(string barcode) => throw new NotSupportedException();
+		ProductCollection IDataStorageService.GetProductsByBarcode(string barcode) => throw new NotSupportedException();
+		object IDataStorageService.GetProductsByIdentity(string identity, bool ignoreBaseBarcodes, bool quickSearch, StringCollection inclClassIds, StringCollection exclClassIds) => throw new NotSupportedException();
+		Packing IDataStorageService.GetPackingById(string productId, string packingId) => throw new NotSupportedException();
+		ProductCollection IDataStorageService.GetProductsByIds(StringCollection productIds, StringCollection packingIds) => throw new NotSupportedException();
+		Product IDataStorageService.GetProductByIds(string productId, string packingId) => throw new NotSupportedException();
+		Product IDataStorageService.GetProductById(string id) => throw new NotSupportedException();
+		Cell IDataStorageService.GetCellByIdentity(string code, string warehouseId) => throw new NotSupportedException();
+		Cell IDataStorageService.GetCellById(string code, string warehouseId) => throw new NotSupportedException();
+		object IDataStorageService.InvokeRemoteMethod(string remoteMethodName, InvokeArgs args, int timeoutMs, bool needBackObject, CancellationToken cancelToken) => throw new NotSupportedException();
+		bool IDataStorageService.IsRemoteEventSubscribed(string eventName) => throw new NotSupportedException();
+		object IDataStorageService.InvokeServerMethod(string name) => throw new NotSupportedException();
+		bool IDataStorageService.CheckNewConnection(string url, int timeout) => throw new NotSupportedException();
+		bool IDataStorageService.CheckServiceConnectionLowLevel(int timeout) => throw new NotSupportedException();
+		void IDataStorageService.GetDataServerConnectionStatus() => throw new NotSupportedException();
+		void IDataStorageService.AddLicense(string licenseFileName, string licContent) => throw new NotSupportedException();
+		string IDataStorageService.CheckLicenseForDevice(string deviceId, string documentTypeName) => throw new NotSupportedException();
+		bool IDataStorageService.GetLicenseFilesForDevice(string[] currentFiles) => throw new NotSupportedException();
+		void IDataStorageService.MessagesDelivered(List<string> devIds) => throw new NotSupportedException();
+		void IDataStorageService.MessageReaded(Message m) => throw new NotSupportedException();
+		string IDataStorageService.SendMessage(Message m) => throw new NotSupportedException();
+		string IDataStorageService.GetLabelTemplate(string labelName) => throw new NotSupportedException();
+		PrinterCollection IDataStorageService.GetPrintersInfo() => throw new NotSupportedException();
+		bool IDataStorageService.PrintLabelWithMapping(string warehouseId, string documentTypeName, string userName, string templateName, string[] keys, object[] values, int labelsCount) => throw new NotSupportedException();
+		bool IDataStorageService.PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count) => throw new NotSupportedException();
+		void IDataStorageService.SetInProcessDocument(Document document) => throw new NotSupportedException();
+		StringCollection IDataStorageService.GetDocumentByBarcode(string barcode, string docTypeName, bool zip) => throw new NotSupportedException();
+		string[] IDataStorageService.CheckRemovingDocumentsFromTerminal(string[] documentIds) => throw new NotSupportedException();
+		StringCollection IDataStorageService.GetDocumentsForProcessing(bool onlyPersonal) => throw new NotSupportedException();
+		StringCollection IDataStorageService.GetDocumentForProcessingById(string documentId, string documentTypeName, bool zip) => throw new NotSupportedException();
+		string[] IDataStorageService.SubmitDocuments(string[] ids) => throw new NotSupportedException();
+		List<string> IDataStorageService.DownloadDocumentByDocLink(string url, DocumentDescription newDescr, Action<int> onProgress) => throw new NotSupportedException();
+		object IDataStorageService.GetDocumentFromServerByBarcode(string barcode, DocumentType docType, out bool notFound) => throw new NotSupportedException();
+		StringCollection IDataStorageService.GetDocumentIdsForProcessing(bool onlyPersonal) => throw new NotSupportedException();
+		bool IDataStorageService.DownloadDocuments(int stateNum, out int count, StringCollection loadedStrs) => throw new NotSupportedException();
+		void IDataStorageService.DownloadTwoDocumentsInZip(string devInfo, int stateNum, out int count, StringCollection loadedStrs, List<string> submittedDocs, List<string> notSubmittedDocFiles, int allCount, int prevCount) => throw new NotSupportedException();
+		bool IDataStorageService.CanDocumentBeReleased() => throw new NotSupportedException();
+		DocumentDescriptionCollection IDataStorageService.GetServerHostedDescriptions(string docTypeName) => throw new NotSupportedException();
+		InvokeResult IDataStorageService.ServerHostedAcceptInDocument(InvokeArgs args) => throw new NotSupportedException();
+		InvokeResult IDataStorageService.ServerHostedDeleteFromDocument(InvokeArgs args) => throw new NotSupportedException();
+		OpenSHDocumentResult IDataStorageService.ServerHostedOpenServerHostedDocument(string documentId) => throw new NotSupportedException();
+		void IDataStorageService.ServerHostedCloseServerHostedDocument(string documentId, bool finished) => throw new NotSupportedException();
+		FieldValue IDataStorageService.ServerHostedGetFieldValue(ServerObjectType objType, string documentUid, string objUid, string fieldName) => throw new NotSupportedException();
+		void IDataStorageService.ServerHostedSetFieldValue(ServerObjectType objectType, string documentUid, string objUid, FieldValue fv) => throw new NotSupportedException();
+		void IDataStorageService.ServerHostedLock(string[] uids) => throw new NotSupportedException();
+		void IDataStorageService.ServerHostedUnlock(string[] uids) => throw new NotSupportedException();
+		Alnotor.Execution.OperationResult IDataStorageService.ServerHostedExecuteOperation(string documentId, string operationName, InvokeArgs args, int timeout, CancellationToken cancelToken) => throw new NotSupportedException();
+		FieldValue IDataStorageService.ServerHostedInvokeMethod(ServerObjectType objectType, string documentUid, string objUid, string methodName, InvokeArgs args) => throw new NotSupportedException();
+		int IDataStorageService.ServerHostedGetLineIndexFromSelection(string uid, string lineuid) => throw new NotSupportedException();
+		object IDataStorageService.ServerHostedSelectLine(string docUid, DocumentQuery q) => throw new NotSupportedException();
+		object IDataStorageService.ServerHostedSelectLines(string docUid, DocumentQuery q) => throw new NotSupportedException();
+		object IDataStorageService.ServerHostedGetLinesFromSelection(string uid, int index, int count) => throw new NotSupportedException();
+		int IDataStorageService.GetTimeZone() => throw new NotSupportedException();
+		bool IDataStorageService.LoadLabelTemplates() => throw new NotSupportedException();
+		bool IDataStorageService.LoadProducts(bool fullUpdate, int stateNum) => throw new NotSupportedException();
+		bool IDataStorageService.LoadTables(int stateNum, InvokeArgs verInfo) => throw new NotSupportedException();
+		void IDataStorageService.LoadDocumentProducts(string documentId) => throw new NotSupportedException();
+		void IDataStorageService.GetClientDataMini(int waitResponseTimeout) => throw new NotSupportedException();
+		void IDataStorageService.GetClientData(InvokeArgs args, int waitResponseTimeout) => throw new NotSupportedException();
+		bool IDataStorageService.LoadPalletsBook() => throw new NotSupportedException();
+		bool IDataStorageService.LoadCashRegistersBook() => throw new NotSupportedException();
+		bool IDataStorageService.LoadCellsBook() => throw new NotSupportedException();
+		void IDataStorageService.SetDeviceInfo() => throw new NotSupportedException();
+		bool IDataStorageService.IsDeviceRegistered(string deviceId) => throw new NotSupportedException();
+		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
+		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
+		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
+		int[] IDataStorageService.GetDistributedDocumentsCountForTypes(string[] docTypeNames) => throw new NotSupportedException();
+		System.Collections.ICollection IDataStorageService.SelectTableLines(string tableName, DocumentQuery query) => throw new NotSupportedException();
+		object IDataStorageService.SelectTableLine(string tableName, DocumentQuery query) => throw new NotSupportedException();
+		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName) => throw new NotSupportedException();
+
+		#endregion
+	}
+}
