@@ -491,7 +491,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			base.UpdateOnRestore(childForm);
 
-			if (FormStack.Session["EndApp"]!=null && (string)FormStack.Session["EndApp"]=="true")
+			if (FormStack.Session["EndApp"]!=null && FormStack.Session["EndApp"].ToString().ToLower()=="true")
 			{
 				Close();
 			}

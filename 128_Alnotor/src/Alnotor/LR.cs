@@ -54,5 +54,13 @@ namespace Alnotor
         {
             return Get(template);
         }
+
+        /// <summary>
+        /// An image of the interface (the logo...): the client's embedded images, as LocalizationResources gives them.
+        /// </summary>
+        public static System.Drawing.Image GetImage(string name)
+        {
+            return LocalizationResources.GetImage(name);
+        }
     }
 }

@@ -481,6 +481,12 @@ namespace Alnotor
             Write(additionText, exp, Log.LogType.Error);
         }
 
+        /// <summary> 140's form (its older Log's): the error; this log sends nothing to a debugger. </summary>
+        public static void Write(string additionText, Exception exp, bool sendToDebugger)
+        {
+            Write(additionText, exp);
+        }
+
         public static bool WriteNullReference(string additionText, object obj, string objName)
         {
             if (obj == null)

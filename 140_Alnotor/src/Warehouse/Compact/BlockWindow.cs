@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Alnotor.CompactForms;
 using System.Data.Common;
 using Alnotor.Warehouse;
-using Alnotor.Warehouse.Extensions;
 namespace Alnotor.Warehouse.Compact
 {
     public class BlockWindow : FormControl
@@ -19,7 +18,7 @@ namespace Alnotor.Warehouse.Compact
         {
             this.InitializeComponent();
 
-            if (Warehouse.Environment.BarcodeLogin)
+            if (Alnotor.Warehouse.Environment.BarcodeLogin)
                 this.advLabel2.Text = LR.Get("Enter the barcode");
 
 
@@ -155,11 +154,11 @@ namespace Alnotor.Warehouse.Compact
             }
 
             string message = LR.Get("Wrong password.");
-            if (Warehouse.Environment.BarcodeLogin)
+            if (Alnotor.Warehouse.Environment.BarcodeLogin)
                 message = LR.Get("Wrong barcode.");
 
             this.passwordLabel.Text = "";
-            if (Warehouse.Environment.UseBaloons == false)
+            if (Alnotor.Warehouse.Environment.UseBaloons == false)
             {
                 AudioPlayer.PlayError();
                 this.passwordLabel.Text = message;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Alnotor.DataCollection.Data;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -123,7 +123,7 @@ namespace Alnotor.Warehouse.Compact
                 FormStack.Session["EndApp"] = true;
                 Close();
             }
-            else if (!Environment.UseBaloons)
+            else if (!Alnotor.Warehouse.Environment.UseBaloons)
             {
                 AudioPlayer.PlayError();
                 passwordLabel.Text = LR.Get("Wrong administrator password.");
@@ -139,7 +139,7 @@ namespace Alnotor.Warehouse.Compact
             passwordText = "";
             // With balloons the form closes after any attempt, even a wrong one; without them it
             // stays open for another try.
-            if (Environment.UseBaloons)
+            if (Alnotor.Warehouse.Environment.UseBaloons)
             {
                 this.Close();
             }
@@ -154,7 +154,7 @@ namespace Alnotor.Warehouse.Compact
 
             // With no exit password set, the form marks the session for exit and closes before
             // pausing connections or starting the scanner.
-            if (String.IsNullOrEmpty(Environment.ExitPassword))
+            if (String.IsNullOrEmpty(Alnotor.Warehouse.Environment.ExitPassword))
             {
                 EndState = true;
                 FormStack.Session["EndApp"] = true;

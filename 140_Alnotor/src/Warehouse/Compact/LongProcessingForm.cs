@@ -7,7 +7,7 @@ namespace Alnotor.Warehouse.Compact
 	/// <summary>
 	/// A form with one centered label. It is shown while a long operation runs.
 	/// </summary>
-	public class LongProcessingForm : Form
+	public class LongProcessingForm : Alnotor.CompactForms.Form
 	{
 		#region Constructors
 		public LongProcessingForm()

@@ -279,6 +279,12 @@ namespace Alnotor.Warehouse.Compact
 				CurrentUser = user;
 		}
 
+		/// <summary> The exit form's check: the password typed (or scanned) against the configuration's administrator password (ExitPassword, kept as its hash). </summary>
+		public static bool CheckAdminPassword(string password)
+		{
+			return MD5.IsRightHash(password, Environment.ExitPassword);
+		}
+
 		/// <summary> The warehouse chosen; the user's first one while none is chosen. </summary>
 		public static Warehouse CurrentWarehouse
 		{

@@ -8,8 +8,8 @@ namespace Alnotor.Warehouse.Compact
 	/// <summary>
 	/// The main menu SplashForm shows after the sign-in: the configuration's document types (operations), one a line;
 	/// choosing one starts a new document of the type on the menu's screen. A change of a document type rebuilds the
-	/// menu (CreateMainMenu, on the form's thread); closing it goes back to the sign-in. Written from its callers (in
-	/// no part).
+	/// menu (CreateMainMenu, on the form's thread); closing it goes back to the sign-in, or ends the program after
+	/// the exit form (Escape). Written from its callers (in no part).
 	/// </summary>
 	public class MainForm : Alnotor.CompactForms.Form
 	{
@@ -55,6 +55,28 @@ namespace Alnotor.Warehouse.Compact
 					DocumentStorage.Persist(document);
 				};
 			return workflow;
+		}
+
+		/// <summary>
+		/// Escape (Android's Back, which BaseMenu's ExitAction sends the main form) asks for leaving the program: the
+		/// exit form, with the administrator password when the configuration sets one.
+		/// </summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (!e.Handled && e.KeyCode == Keys.Escape)
+			{
+				e.Handled = true;
+				FormStack.Show(typeof(ExitAppForm));
+			}
+		}
+
+		/// <summary> The exit form let the user out (Session["EndApp"]): the menu closes and the splash ends the program. </summary>
+		public override void UpdateOnRestore(FormControl childForm)
+		{
+			base.UpdateOnRestore(childForm);
+			if (childForm is ExitAppForm && ((ExitAppForm)childForm).EndState)
+				Close();
 		}
 
 		protected override void OnClosed(EventArgs e)

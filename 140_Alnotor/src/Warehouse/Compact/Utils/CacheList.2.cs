@@ -128,7 +128,7 @@ namespace Alnotor.Warehouse.Compact.Utils
             SafeAction(() => { AddLast(value); });
         }
 
-        private void SafeAction(Action act)
+        private void SafeAction(System.Action act)
         {
             lock (lockobj)
             {

@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse.Compact.Utils
         public Action<Exception, RepeatingAsyncFunction> ExceptionHandler;
         public Action<CancellationToken> Function;
 
-        public RepeatingAsyncFunction(Action func, int repeatDelay) : this(ct => func(), repeatDelay)
+        public RepeatingAsyncFunction(System.Action func, int repeatDelay) : this(ct => func(), repeatDelay)
         {}
 
         public RepeatingAsyncFunction(Action<CancellationToken> func, int repeatDelay)
