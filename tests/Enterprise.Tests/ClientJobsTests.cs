@@ -39,7 +39,7 @@ namespace Enterprise.Tests
 		public class Runner : System.MarshalByRefObject
 		{
 			/// <summary> The splash started over the configuration; the login form shown as the splash shows it. </summary>
-			static LoginForm SignInForm(out System.Windows.Forms.Form splash)
+			internal static LoginForm SignInForm(out System.Windows.Forms.Form splash)
 			{
 				splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
 				MainApp.ParseArgs(new string[0]);
@@ -81,7 +81,7 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> A scan of the code on the operation's screen, then the quantity typed into its box and Enter. </summary>
-			static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
+			internal static void ScanWithQuantity(ActionWorkflow workflow, string barcode, string quantity)
 			{
 				workflow.Form.SendBarcodeEvent(new ScanEventArgs(barcode, true));
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
@@ -95,7 +95,7 @@ namespace Enterprise.Tests
 				WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
 			}
 
-			static void WaitFor(System.Func<bool> condition)
+			internal static void WaitFor(System.Func<bool> condition)
 			{
 				var started = System.DateTime.Now;
 				while (!condition() && (System.DateTime.Now - started).TotalSeconds < 20)
@@ -103,7 +103,7 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> Until the step is shown (or the operation ended), then a moment for its screen. </summary>
-			static void WaitForStep<T>(ActionWorkflow workflow)
+			internal static void WaitForStep<T>(ActionWorkflow workflow)
 			{
 				WaitFor(() => !workflow.Working || client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction is T
 					&& client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction.Working);
@@ -119,7 +119,7 @@ namespace Enterprise.Tests
 				return saved.Element("CurrentItems").Elements("DocumentItem").Select(i => (string)i.Attribute("productId") + ":" + (string)i.Attribute("currentQuantity")).ToArray();
 			}
 
-			static void Cleanup(System.Windows.Forms.Form splash)
+			internal static void Cleanup(System.Windows.Forms.Form splash)
 			{
 				if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
 				if (splash != null) splash.Dispose();
