@@ -119,6 +119,14 @@ namespace Alnotor.CompactForms
             return Show(message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1) == DialogResult.Yes;
         }
 
+        /// <summary>
+        /// A message the user confirms with OK (ZebraCashRegister: a printer fault fixed).
+        /// </summary>
+        static public void ShowOK(string message, string caption)
+        {
+            Show(message, caption);
+        }
+
         string[] buttonTexts;
 
         /// <summary>

@@ -180,6 +180,12 @@ namespace Alnotor.Warehouse.Compact
             return CashRegister.LoadCashRegisterDll(deviceView, null);
         }
 
+        /// <summary>The register of the device view a template names (CREnvironmentUtils), with the configured settings.</summary>
+        public CashRegister GetCashRegister(string cashRegister)
+        {
+            return CashRegister.LoadCashRegisterDll(cashRegister, (string)null);
+        }
+
         /// <summary>Called before the client checks its connection to the server.</summary>
         public virtual void OnBeginCheckConnection()
         {

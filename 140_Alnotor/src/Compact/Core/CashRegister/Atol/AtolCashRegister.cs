@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Alnotor.Pinpad.Ingenico;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse;
 using Alnotor.CompactForms;
@@ -161,7 +160,7 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
             return Send(bAnswer);
         }
 
-        protected override bool OpenCheck(DocType docType, bool doNotPrintOnPaper, string buyerAddress)
+        protected override bool OpenCheck(OpenCheckParameters openCheckParameters)
         {
             // --- сейчас если нет документа - то он будет сам открыт при первом действии
             return true;

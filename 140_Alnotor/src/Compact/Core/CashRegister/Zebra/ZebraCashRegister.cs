@@ -1224,9 +1224,9 @@ namespace Alnotor.Compact.Core.CashRegister.Zebra
 					return (byte)1;
 				case DocType.Deposit:
 					return (byte)4;
-				case DocType.Purchase:
+				case DocType.Buy:
 					return (byte)2;
-				case DocType.Refund:
+				case DocType.RefundSale:
 					return (byte)5;
 				case DocType.Sale:
 					return (byte)6;
