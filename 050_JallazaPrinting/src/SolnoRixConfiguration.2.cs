@@ -55,12 +55,12 @@ namespace Jallaza.Printing {
             SetFieldInfoFieldName(fieldInfo, StringTable.LookupTable.W49clf3UP(6330));
             SetFieldInfoFieldType(fieldInfo, TypeCode.String);
             SetFieldInfoValueTemplate(fieldInfo, "");
-            fieldInfo.EanAI = default(Ean128AI);
+            fieldInfo.EanAI = (int)default(Ean128AI);
             AddFieldInfoToCollection(GetDocumentTypeColumns(documentType), fieldInfo);
 
             fieldInfo2 = new FieldInfo();
             SetFieldInfoFieldName(fieldInfo2, StringTable.LookupTable.W49clf3UP(10022));
-            fieldInfo2.FieldType = TypeCode.String;
+            fieldInfo2.FieldType = TypeCode.String.ToString();
             SetFieldInfoValueTemplate(fieldInfo2, "");
             SetFieldInfoEanAI(fieldInfo2, default(Ean128AI));
             documentType.Columns.Add(fieldInfo2);
@@ -69,7 +69,7 @@ namespace Jallaza.Printing {
             fieldInfo3.FieldName = StringTable.LookupTable.W49clf3UP(10030);
             SetFieldInfoFieldType(fieldInfo3, TypeCode.String);
             SetFieldInfoValueTemplate(fieldInfo3, "");
-            fieldInfo3.EanAI = default(Ean128AI);
+            fieldInfo3.EanAI = (int)default(Ean128AI);
             ((FieldInfoCollection)GetDocumentTypeColumns(documentType)).Add(fieldInfo3);
 
             fieldInfo4 = new FieldInfo();
@@ -88,7 +88,7 @@ namespace Jallaza.Printing {
 
             fieldInfo6 = new FieldInfo();
             SetFieldInfoFieldName(fieldInfo6, StringTable.LookupTable.W49clf3UP(10054));
-            fieldInfo6.FieldType = TypeCode.String;
+            fieldInfo6.FieldType = TypeCode.String.ToString();
             // This is the only field given a non-empty value template; the others start from an
             // empty template.
             SetFieldInfoValueTemplate(fieldInfo6, StringTable.LookupTable.W49clf3UP(10080));

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
+using ButtonBlock = Alnotor.Warehouse.Compact.ButtonBlock;
+using LengthUnits = Alnotor.CompactForms.LengthUnits;
 
 namespace Jallaza.Printing
 {
@@ -61,7 +63,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockAllBorder(labelPageBlock, 0);
             // Blocks are added through the accessor and also directly through Blocks. The two
             // routes are mixed only in style; both append to the same page.
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction), labelPageBlock);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction), labelPageBlock);
 
             EmptyPageBlock emptyPageBlock = new EmptyPageBlock();
             SetEmptyPageBlockHeight(emptyPageBlock, 5);
@@ -71,7 +73,7 @@ namespace Jallaza.Printing
             emptyPageBlock.TopBorder = 0;
             SetFormattedPageBlockBottomBorder(emptyPageBlock, 0);
             SetFormattedPageBlockAllBorder(emptyPageBlock, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction), emptyPageBlock);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction), emptyPageBlock);
 
             LabelPageBlock labelPageBlock2 = new LabelPageBlock();
             SetLabelPageBlockText(labelPageBlock2, StringTable.LookupTable.W49clf3UP(11018));
@@ -118,7 +120,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockTopBorder(buttonBlock2, 0);
             SetFormattedPageBlockBottomBorder(buttonBlock2, 0);
             SetFormattedPageBlockAllBorder(buttonBlock2, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction), buttonBlock2);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction), buttonBlock2);
 
             // The page is left only through its buttons or its next direction, because auto-close
             // is 0. A value of 0 here disables the timer rather than closing at once.
@@ -177,11 +179,11 @@ namespace Jallaza.Printing
             SetItemsColumnWidth(itemsColumn, new Length(90, LengthUnits.Percents));
             SetItemsColumnAlign(itemsColumn, ContentAlignment.TopLeft);
             SetItemsColumnLeftBorder(itemsColumn, 0);
-            FOPKt9RTIfcrTYGCKnF(itemsColumn, 0);
+            SetItemsColumnRightBorder(itemsColumn, 0);
             SetItemsColumnTopBorder(itemsColumn, 0);
             SetItemsColumnBottomBorder(itemsColumn, 0);
             itemsColumn.AllBorder = 0;
-            kw5pWhrnDKsmoATBni(itemsColumn, GetWhiteColor());
+            SetItemsColumnBackColor(itemsColumn, GetWhiteColor());
             AddItemsColumn(rfidReadAction.Columns, itemsColumn);
 
             ItemsColumn itemsColumn2 = new ItemsColumn();
@@ -315,7 +317,7 @@ namespace Jallaza.Printing
             labelPageBlock3.TopBorder = 0;
             SetFormattedPageBlockBottomBorder(labelPageBlock3, 0);
             SetFormattedPageBlockAllBorder(labelPageBlock3, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction2), labelPageBlock3);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction2), labelPageBlock3);
 
             EmptyPageBlock emptyPageBlock3 = new EmptyPageBlock();
             SetEmptyPageBlockHeight(emptyPageBlock3, 5);
@@ -325,7 +327,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockTopBorder(emptyPageBlock3, 0);
             SetFormattedPageBlockBottomBorder(emptyPageBlock3, 0);
             SetFormattedPageBlockAllBorder(emptyPageBlock3, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction2), emptyPageBlock3);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction2), emptyPageBlock3);
 
             LabelPageBlock labelPageBlock4 = new LabelPageBlock();
             SetLabelPageBlockText(labelPageBlock4, StringTable.LookupTable.W49clf3UP(14004));
@@ -336,7 +338,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockTopBorder(labelPageBlock4, 0);
             SetFormattedPageBlockBottomBorder(labelPageBlock4, 0);
             SetFormattedPageBlockAllBorder(labelPageBlock4, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction2), labelPageBlock4);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction2), labelPageBlock4);
 
             EmptyPageBlock emptyPageBlock4 = new EmptyPageBlock();
             SetEmptyPageBlockHeight(emptyPageBlock4, 10);
@@ -346,7 +348,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockTopBorder(emptyPageBlock4, 0);
             SetFormattedPageBlockBottomBorder(emptyPageBlock4, 0);
             SetFormattedPageBlockAllBorder(emptyPageBlock4, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction2), emptyPageBlock4);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction2), emptyPageBlock4);
 
             ButtonBlock buttonBlock3 = new ButtonBlock();
             SetButtonBlockText(buttonBlock3, StringTable.LookupTable.W49clf3UP(9230));
@@ -357,7 +359,7 @@ namespace Jallaza.Printing
             SetFormattedPageBlockTopBorder(buttonBlock3, 0);
             SetFormattedPageBlockBottomBorder(buttonBlock3, 0);
             SetFormattedPageBlockAllBorder(buttonBlock3, 0);
-            AddFormattedPageBlock(OuerqxK83crosUjaVS(formattedPageAction2), buttonBlock3);
+            AddFormattedPageBlock(GetFormattedPageActionBlocks(formattedPageAction2), buttonBlock3);
 
             SetFormattedPageActionSinglePage(formattedPageAction2, false);
             // Unlike the first page, this page does not set the transaction notch.

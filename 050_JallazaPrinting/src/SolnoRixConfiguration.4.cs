@@ -11,7 +11,7 @@ namespace Jallaza.Printing
 	public partial class SolnoRixConfiguration : IEnvironmentExtension
 	{
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
-		private DocumentType CreateDocumentType()
+		private DocumentType CreatePrintDocumentType()
 		{
 			// The settings below keep this type from opening or creating documents on its own. A
 			// document is picked manually or by a barcode checked against the server, and the
@@ -52,7 +52,7 @@ namespace Jallaza.Printing
 			SetFieldInfoFieldName(fieldInfo1, StringTable.LookupTable.GetString(10022));
 			SetFieldInfoFieldType(fieldInfo1, TypeCode.String);
 			SetFieldInfoValueTemplate(fieldInfo1, "");
-			fieldInfo1.EanAI = default(Ean128AI);
+			fieldInfo1.EanAI = (int)default(Ean128AI);
 			((FieldInfoCollection)GetDocumentTypeColumns(documentType)).Add(fieldInfo1);
 
 			FieldInfo fieldInfo2 = new FieldInfo();
@@ -64,9 +64,9 @@ namespace Jallaza.Printing
 
 			FieldInfo fieldInfo3 = new FieldInfo();
 			SetFieldInfoFieldName(fieldInfo3, StringTable.LookupTable.GetString(10044));
-			fieldInfo3.FieldType = TypeCode.String;
+			fieldInfo3.FieldType = TypeCode.String.ToString();
 			SetFieldInfoValueTemplate(fieldInfo3, "");
-			fieldInfo3.EanAI = default(Ean128AI);
+			fieldInfo3.EanAI = (int)default(Ean128AI);
 			AddFieldInfoToCollection(GetDocumentTypeColumns(documentType), fieldInfo3);
 
 			FieldInfo fieldInfo4 = new FieldInfo();
@@ -79,10 +79,10 @@ namespace Jallaza.Printing
 
 			FieldInfo fieldInfo5 = new FieldInfo();
 			SetFieldInfoFieldName(fieldInfo5, StringTable.LookupTable.GetString(10054));
-			fieldInfo5.FieldType = TypeCode.String;
+			fieldInfo5.FieldType = TypeCode.String.ToString();
 			// This is the only column with a non-empty value template, read from the table.
 			SetFieldInfoValueTemplate(fieldInfo5, StringTable.LookupTable.GetString(15084));
-			fieldInfo5.EanAI = default(Ean128AI);
+			fieldInfo5.EanAI = (int)default(Ean128AI);
 			AddFieldInfoToCollection(documentType.Columns, fieldInfo5);
 
 			// A delay of 0 together with RemoveAfterFinish false keeps finished documents in the

@@ -28,7 +28,7 @@ SetFieldInfoFieldName(parameter, StringTable.LookupTable.W49clf3UP(9890));
 // TypeCode.Object leaves the field untyped as far as the host's primitive types go. The empty
 // value template and the default Ean128AI mean no template and no GS1 application identifier are
 // applied.
-parameter.FieldType = System.TypeCode.Object;
+parameter.FieldType = System.TypeCode.Object.ToString();
 SetFieldInfoValueTemplate(parameter, "");
 SetFieldInfoEanAI(parameter, default(Ean128AI));
 // The parameter is fully configured before it is added, so the collection never holds a half-set
@@ -40,7 +40,7 @@ ReturnFieldInfo returnField = new ReturnFieldInfo();
 // back through it rather than null.
 returnField.ReturnNull = false;
 SetFieldInfoFieldName(returnField, StringTable.LookupTable.W49clf3UP(18230));
-((FieldInfo)returnField).FieldType = System.TypeCode.Object;
+((FieldInfo)returnField).FieldType = System.TypeCode.Object.ToString();
 SetFieldInfoValueTemplate(returnField, "");
 SetFieldInfoEanAI(returnField, default(Ean128AI));
 ((FieldInfoCollection)GetOperationReturns(operation)).Add((FieldInfo)returnField);

@@ -132,7 +132,7 @@ namespace Jallaza.Printing
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFieldInfoFieldType(object target, TypeCode value)
         {
-            ((FieldInfo)target).FieldType = value;
+            ((FieldInfo)target).FieldType = value.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -169,7 +169,7 @@ namespace Jallaza.Printing
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetFieldInfoEanAI(object target, Ean128AI value)
         {
-            ((FieldInfo)target).EanAI = value;
+            ((FieldInfo)target).EanAI = (int)value;
         }
 
         /// <summary>

@@ -16,6 +16,12 @@ namespace Alnotor.CompactForms
 			Units = units;
 		}
 
+		/// <summary> A plain number is pixels (050's configurations set DefaultMainButtonHeight so). </summary>
+		public static implicit operator Length(int value)
+		{
+			return new Length(value, LengthUnits.Pixels);
+		}
+
 		public int Value { get; set; }
 
 		public LengthUnits Units { get; set; }

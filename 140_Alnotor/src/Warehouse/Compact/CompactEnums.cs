@@ -114,7 +114,9 @@ namespace Alnotor.Warehouse.Compact
 		Declared = 0,
 		Current = 1,
 		Buffer = 2,
-		CurrentAndDeclared = 3
+		CurrentAndDeclared = 3,
+		// 050's name of the current lines
+		CurrentItems = Current
 	}
 
 	public enum ExchangeMessageState

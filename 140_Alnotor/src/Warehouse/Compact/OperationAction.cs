@@ -29,6 +29,9 @@ namespace Alnotor.Warehouse.Compact {
 
 		private Operation _operation = null;
 
+		/// <summary> Set by 050's configurations; Action.IsTransactionNotch reads only groups' and visual actions' flag. </summary>
+		public bool TransactionNotch { get; set; }
+
 		#endregion
 
 		#region logic

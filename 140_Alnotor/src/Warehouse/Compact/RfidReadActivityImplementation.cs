@@ -21,7 +21,10 @@ namespace Alnotor.Warehouse.Compact
 		/// -> update UI in the active ACT. Use this option to save power, make single-shot reads but to still be able to use START/STOP rfid messages to send additional inventory commands
 		/// to read additional tags.
 		/// </summary>
-		StartStopProcUpd = 2
+		StartStopProcUpd = 2,
+		// 050's names of the reading of all tags in range, read after read, and of the single-shot read.
+		Multiple = StartProcUpdStop,
+		Single = StartStopProcUpd
 	}
 
 	/// <summary>
@@ -39,6 +42,9 @@ namespace Alnotor.Warehouse.Compact
 		OnOffStartOnOffStop = 1,
 		// The Windows CE readers' names of the two modes (138).
 		Pressing = OnStartOffStop,
-		OneClick = OnOffStartOnOffStop
+		OneClick = OnOffStartOnOffStop,
+		// 050's names: the read while the button is held, as a scanner reads, and the read from one press to the next.
+		Scanner = OnStartOffStop,
+		Continuous = OnOffStartOnOffStop
 	}
 }
