@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.Compact.Rfid;
 
 
 namespace Alnotor.Warehouse.Compact
