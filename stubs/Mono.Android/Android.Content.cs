@@ -131,6 +131,20 @@ namespace Android.Content
         public Intent AddCategory(string category) => this;
 
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) ? (int)v : defaultValue;
+
+        public Intent PutExtra(string name, byte[] value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public byte[] GetByteArrayExtra(string name) => extras.TryGetValue(name, out var v) ? v as byte[] : null;
+
+        public bool HasExtra(string name) => extras.ContainsKey(name);
+
+        public Intent SetClassName(string packageName, string className) => this;
+
+        public Intent SetFlags(ActivityFlags flags) => this;
     }
 
     [Flags]

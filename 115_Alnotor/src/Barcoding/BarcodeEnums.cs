@@ -56,7 +56,13 @@ namespace Alnotor.Barcoding
         GridMatrix = GRIDMATRIX, DotCode = DOTCODE, BooklandEan = BooklandEAN, Chinese2of5 = CHINESE_2_OF_5,
         GS1_Databar_ExpOmni = GS1_DATABAR_Expanded, GS1_Databar_Limited = GS1_DATABAR_Limited, GS1_Databar_Omni = GS1_DATABAR_OMNIDIRECTIONAL,
         JapanesePostal = JapanPost, NetherlandsKixPostal = NetherlandKIX, OcrTemplate = OCR, Trioptic_Code39 = TriopticCode39,
-        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet
+        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet,
+        // 014's Android drivers (Kozen L200, Atol OS)
+        UNKNOWN = UNKNOWN_TYPE, EAN13_2 = EAN13_2Supps, EAN13_5 = EAN13_5Supps, CODE11 = Code11, CODE39 = Code39, CODE93 = Code93,
+        CODE128 = Code128, DATAMATRIX = DataMatrix, UPCA_2 = UPCA_2Supps, UPCA_5 = UPCA_5Supps, UPCE_2 = UPCEPlus2, UPCE_5 = UPCEPlus5,
+        AZTEC = Aztec, HONGKONG_2OF5 = HK25, I2OF5 = Interleaved2of5, MATRIX_2OF5 = Matrix2of5, POSTAL = Postals,
+        INDUSTRIAL_2OF5 = Straight2of5_Industrial, TRIOPTIC = TriopticCode39, GRID_MATRIX = GRIDMATRIX,
+        MICROPDF = MicroPDF
     }
 
     /// <summary>

@@ -87,6 +87,11 @@ namespace Alnotor.Barcoding
 
         public virtual void Dispose()
         {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
             if (IsTurnedOn)
                 TurnOffInternal();
         }
@@ -96,6 +101,16 @@ namespace Alnotor.Barcoding
         public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
         {
             return OnScan(barcode, barcodeType);
+        }
+
+        /// <summary>The client's activity is paused or resumed (the Android drivers release and take their scanner
+        /// service there); a scanner without a service does nothing.</summary>
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
         }
 
         /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>

@@ -1,0 +1,86 @@
+extern alias client;
+using System;
+using Alnotor.Compact.Hardware.Atol.AtolOS;
+using Alnotor.Compact.Hardware.Kozen.L200;
+using Alnotor.Compact.Hardware.Space_ONE;
+using Android.App;
+using Android.Content;
+using Xunit;
+using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 014's intent-based scanners over the client (Alnotor.Compact.Hardware): the vendor scanner service's broadcast
+    /// reaches the client's scan event with the code and the type the driver maps its symbology to.
+    /// </summary>
+    public class HardwareScannerTests
+    {
+        [Fact]
+        public void KozenL200Scanner_TakesOneTrimmedScanAsUnknownType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").KozenL200Scanner_TakesOneTrimmedScanAsUnknownType(); }
+
+        [Fact]
+        public void SpaceOneScanner_StaysOnAfterAScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SpaceOneScanner_StaysOnAfterAScan(); }
+
+        [Fact]
+        public void AtolOsReceiver_MapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOsReceiver_MapsTheSymbologyName(); }
+
+        /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
+        public class Runner : MarshalByRefObject
+        {
+            public void KozenL200Scanner_TakesOneTrimmedScanAsUnknownType()
+            {
+                var scanner = new KozenL200BarcodeScanner(Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                scanner.TurnOn();
+                var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+                broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", "4607001234561\r\n");
+                broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", "EAN-13");
+                Application.Context.SendBroadcast(broadcast);
+
+                Assert.Equal("4607001234561", scanned);
+                Assert.Equal(BarcodeType.UNKNOWN, type);
+                Assert.False(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void SpaceOneScanner_StaysOnAfterAScan()
+            {
+                var scanner = new SpaceOneScanner(Application.Context);
+                string scanned = null;
+                scanner.Scan += (sender, e) => scanned = e.BarcodeData.BarcodeRaw;
+                scanner.TurnOn();
+                var broadcast = new Intent("com.barcode.sendBroadcast");
+                broadcast.PutExtra("BARCODE", "4607001234561");
+                Application.Context.SendBroadcast(broadcast);
+
+                Assert.Equal("4607001234561", scanned);
+                Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void AtolOsReceiver_MapsTheSymbologyName()
+            {
+                var receiver = new AtolOS_BroadcastReceiver(Application.Context);
+                BarcodeType type = BarcodeType.Unknown;
+                receiver.BarcodeCallback += (code, codeType) => type = codeType;
+                receiver.RegisterReceiver();
+                Func<string, BarcodeType> scan = symbology =>
+                {
+                    var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+                    broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", "4607001234561");
+                    broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", symbology);
+                    Application.Context.SendBroadcast(broadcast);
+                    return type;
+                };
+
+                Assert.Equal(BarcodeType.EAN13, scan("EAN-13"));
+                Assert.Equal(BarcodeType.Code93, scan("Code 93"));
+                Assert.Equal((BarcodeType)(-1), scan("Dot Code X"));
+                receiver.UnregisterReceiver();
+            }
+        }
+    }
+}
