@@ -31,3 +31,23 @@ namespace Android.Bluetooth
     {
     }
 }
+
+namespace Android.Bluetooth
+{
+    /// <summary>An RFCOMM socket: its streams (no Bluetooth stack here: nothing connects one).</summary>
+    public sealed class BluetoothSocket : Java.Lang.Object
+    {
+        public System.IO.Stream InputStream { get; }
+        public System.IO.Stream OutputStream { get; }
+        public bool IsConnected => false;
+        public void Close() { }
+    }
+}
+
+namespace Android.Bluetooth.LE
+{
+    /// <summary>A Bluetooth LE scan's callback (no scan runs here).</summary>
+    public abstract class ScanCallback : Java.Lang.Object
+    {
+    }
+}

@@ -134,6 +134,7 @@ namespace Android.Content.PM
     [Flags]
     public enum PackageInfoFlags : long
     {
+        MetaData = 128,
     }
 }
 
@@ -208,6 +209,12 @@ namespace Java.Lang.Reflect
 
         /// <summary>SystemProperties' get(key, def), getInt(key, def), ...: no property is set, so the default.</summary>
         public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => name != null && name.StartsWith("get") && args.Length > 1 ? args[1] : null;
+    }
+
+    /// <summary>The handler of a dynamic proxy's calls.</summary>
+    public interface IInvocationHandler : Android.Runtime.IJavaObject
+    {
+        Java.Lang.Object Invoke(Java.Lang.Object proxy, Method method, Java.Lang.Object[] args);
     }
 }
 

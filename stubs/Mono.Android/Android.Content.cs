@@ -39,8 +39,8 @@ namespace Android.Content
             registered.Add(Tuple.Create(receiver, filter, this));
             return null;
         }
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => RegisterReceiver(receiver, filter);
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => RegisterReceiver(receiver, filter);
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => registered.RemoveAll(r => r.Item1 == receiver);
         public virtual Java.IO.File GetExternalFilesDir(string type) => null;
         public virtual Java.IO.File FilesDir => null;
@@ -131,12 +131,38 @@ namespace Android.Content
         public Intent AddCategory(string category) => this;
 
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) ? (int)v : defaultValue;
+
+        public bool HasExtra(string name) => extras.ContainsKey(name);
+
+        public Intent PutExtra(string name, byte[] value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public byte[] GetByteArrayExtra(string name) => extras.TryGetValue(name, out var v) ? v as byte[] : null;
+
+        public Intent PutExtra(string name, Android.OS.Bundle value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public Android.OS.Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Android.OS.Bundle : null;
+
+        public Intent PutExtras(Android.OS.Bundle extras) => this;
+
+        public Intent SetFlags(ActivityFlags flags) => this;
+
+        public Intent SetClassName(string packageName, string className) => this;
     }
 
     [Flags]
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
+        IncludeStoppedPackages = 0x20,
+        ClearTop = 0x4000000,
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
@@ -171,6 +197,8 @@ namespace Android.Content
         internal List<string> Actions { get; } = new List<string>();
 
         public void AddAction(string action) => Actions.Add(action);
+
+        public void AddCategory(string category) { }
     }
 
     public class ContentResolver : Java.Lang.Object
@@ -208,5 +236,15 @@ namespace Android.Content.PM
     public enum ForegroundService
     {
         TypeSpecialUse = 1073741824,
+    }
+}
+
+namespace Android.Content
+{
+    /// <summary>A bound service's connection (nothing binds a service here: the stand-in has no other process).</summary>
+    public interface IServiceConnection : Android.Runtime.IJavaObject
+    {
+        void OnServiceConnected(ComponentName name, Android.OS.IBinder service);
+        void OnServiceDisconnected(ComponentName name);
     }
 }

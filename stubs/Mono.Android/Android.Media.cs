@@ -65,4 +65,10 @@ namespace Java.IO
         public virtual File[] ListFiles() => new File[0];
         public virtual bool Delete() => false;
     }
+
+    /// <summary>A Java input stream (InputStreamInvoker's): no bytes wait in it.</summary>
+    public class InputStream : Java.Lang.Object
+    {
+        public virtual int Available() => 0;
+    }
 }

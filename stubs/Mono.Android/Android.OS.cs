@@ -127,6 +127,8 @@ namespace Android.OS
         public Bundle(int capacity) { }
         public string GetString(string key) => strings.TryGetValue(key, out var value) ? value : null;
         public void PutString(string key, string value) { strings[key] = value; }
+        public void PutInt(string key, int value) { strings[key] = value.ToString(); }
+        public void PutBoolean(string key, bool value) { strings[key] = value.ToString(); }
     }
 
     public sealed class LocaleList : Java.Lang.Object

@@ -11,6 +11,8 @@ namespace Android.Runtime
     {
         public static IList FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
         public static IntPtr ToLocalJniHandle(IList items) => IntPtr.Zero;
+        public int Size() => 0;
+        public Java.Lang.Object Get(int location) => null;
     }
 
     public class JavaList<T> : JavaList
@@ -62,5 +64,6 @@ namespace Android.Runtime
         public override long Seek(long offset, System.IO.SeekOrigin origin) => 0;
         public override void SetLength(long value) { }
         public override void Write(byte[] buffer, int offset, int count) { }
+        public Java.IO.InputStream BaseInputStream { get; } = new Java.IO.InputStream();
     }
 }

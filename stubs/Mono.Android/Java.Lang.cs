@@ -56,6 +56,9 @@ namespace Java.Lang
         {
             handle = IntPtr.Zero;
         }
+
+        /// <summary>The object's Java class (getClass()).</summary>
+        public Class Class => Class.FromType(GetType());
     }
 
     public class Throwable : System.Exception, IJavaObject, IJavaPeerable

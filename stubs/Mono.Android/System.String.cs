@@ -1,9 +1,21 @@
 // Stand-in for the base library members that .NET for Android has and net48 lacks, which the Android parts call:
-// string.Split with one string separator.
+// string.Split with one string separator, string.Replace with a comparison.
 namespace System
 {
     public static class StringSplitExtensions
     {
         public static string[] Split(this string value, string separator, StringSplitOptions options) => value.Split(new[] { separator }, options);
+
+        public static string Replace(this string value, string oldValue, string newValue, StringComparison comparisonType)
+        {
+            var result = new Text.StringBuilder();
+            int start = 0, i;
+            while ((i = value.IndexOf(oldValue, start, comparisonType)) >= 0)
+            {
+                result.Append(value, start, i - start).Append(newValue);
+                start = i + oldValue.Length;
+            }
+            return result.Append(value, start, value.Length - start).ToString();
+        }
     }
 }

@@ -472,7 +472,7 @@ namespace Alnotor
         /// <summary>
         /// A line for logcat under a tag (called by the Android parts), written as an entry of the given kind.
         /// </summary>
-        public static void LogCat(string text, string tag, LogType logType)
+        public static void LogCat(string text, string tag, LogType logType = LogType.Debug)
         {
             Write(tag + ": " + text, logType);
         }

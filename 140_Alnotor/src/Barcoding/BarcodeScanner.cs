@@ -89,11 +89,12 @@ namespace Alnotor.Barcoding
         {
             if (IsTurnedOn)
                 TurnOffInternal();
+            Dispose(true);
         }
 
         /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
         /// lets the client pick how to process the code, where it offers a choice.</summary>
-        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
+        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing = true)
         {
             return OnScan(barcode, barcodeType);
         }
@@ -102,6 +103,20 @@ namespace Alnotor.Barcoding
         protected bool RaiseScan(string barcode, BarcodeType barcodeType)
         {
             return OnScan(barcode, barcodeType);
+        }
+
+        /// <summary>The Android drivers release their receivers and decoder here (Dispose calls it).</summary>
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        /// <summary>The Android drivers' hooks for the activity's pause and resume.</summary>
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
         }
     }
 }

@@ -10,22 +10,24 @@ namespace Alnotor.Warehouse.Compact
     /// runs DiscoverDevices on a background thread until it ends or DiscoverStop is called. Written from its
     /// callers.
     /// </summary>
-    public abstract class BluetoothInterface : IDisposable
+    public class BluetoothInterface : IDisposable
     {
         private ManualResetEvent stopDiscovery;
 
         /// <summary>The devices with an open connection, by address (the printer choice closes them all when it leaves).</summary>
         public static readonly Dictionary<string, BluetoothDevice> connectedDevices = new Dictionary<string, BluetoothDevice>();
 
-        public abstract bool Enabled { get; }
+        // The Android drivers create this class itself (the device's own radio): with no Bluetooth stack to reach
+        // here it stays off and finds no device.
+        public virtual bool Enabled { get { return false; } }
 
-        public abstract bool Enable();
+        public virtual bool Enable() { return false; }
 
-        public abstract bool Disable();
+        public virtual bool Disable() { return false; }
 
-        public abstract BluetoothDevice GetDevice(string url);
+        public virtual BluetoothDevice GetDevice(string url) { return null; }
 
-        public abstract List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent);
+        public virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
 
         public void DiscoverDevicesAsync(BluetoothDiscoveryCallback onDeviceFound, BluetoothDiscoveryCompleteCallback onCompleted)
         {

@@ -127,6 +127,12 @@ namespace Alnotor.Warehouse.Compact
             return GetManufacturer();
         }
 
+        /// <summary>The device's own code (the Android drivers' serial; the plain computer's is its id).</summary>
+        public virtual string GetDeviceCode()
+        {
+            return GetDeviceId();
+        }
+
         public virtual string GetDeviceName()
         {
             return System.Environment.MachineName;

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.InputMethodServices;
 
 
-using Alnotor.Utils;
 using Alnotor.Warehouse.Compact;
 using System;
 using Android.Text;

@@ -1,4 +1,3 @@
-using Alnotor.Utils;
 using Android.OS;
 using Android.Content;
 using Alnotor.Warehouse.Compact;

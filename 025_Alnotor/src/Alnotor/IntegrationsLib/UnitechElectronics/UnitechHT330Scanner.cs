@@ -7,7 +7,6 @@ using Android.Views;
 using Alnotor.Barcoding;
 using Alnotor.CompactForms;
 using Android.Preferences;
-using Alnotor.Utils;
 using Alnotor.Compact.Core;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Alnotor.Warehouse.Compact.ControlView;
 
 namespace Alnotor.IntegrationsLib.Kozen.L200
 {
