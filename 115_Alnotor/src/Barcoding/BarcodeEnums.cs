@@ -47,6 +47,17 @@ namespace Alnotor.Barcoding
         RssCc = 137, RssCca = 138, RssExpandedStacked = 139,
         // 155's Unitech driver: a read whose type it does not map
         NotSure = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 names
+        TYPE_EAN_8 = EAN8, TYPE_EAN_13 = EAN13, TYPE_DATAMATRIX = DataMatrix, TYPE_PDF417 = PDF417, TYPE_QR_CODE = QR, TYPE_EAN_128 = EAN128,
+        TYPE_UNKNOWN = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 and 132's Ixvenor SDL scanners' names
+        Australia_Post = AustraliaPost, Composite_CC_AB = Composite_CCAB, Composite_CC_C = Composite_CCC, Discrete_2of5 = Discrete2of5,
+        Dutch_Post = DutchPost, GS1_DataBar14 = GS1_Databar14, GS1_DataBar_Expanded = GS1_DATABAR_Expanded, GS1_DataBar_Limited = GS1_DATABAR_Limited,
+        Int_2of5 = Interleaved2of5, Japan_Post = JapanPost, AustralianPost = AustraliaPost, CompositeAB = Composite_CCAB, CompositeC = Composite_CCC,
+        Coupon = CouponCode, Isbt128 = ISBT128, MicroPDF417 = MicroPDF, Trioptic39 = TriopticCode39, UsPostnet = US_Postnet, Undefined = UNKNOWN_TYPE,
+        // 123's DS5 scanner's names
+        IATATwoOfFive = Straight2of5_IATA, InterleavedTwoOfFive = Interleaved2of5, IndustrialTwoOfFive = Straight2of5_Industrial,
+        BorderlessMatrix = Aztec, INVALID = UNKNOWN_TYPE,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,

@@ -70,6 +70,15 @@ namespace Alnotor.Barcoding
         {
         }
 
+        /// <summary>Starts the scan engine's module (the CE drivers that hold one: 090's CipherLab 9200 imager).</summary>
+        public virtual void StartScannerModule()
+        {
+        }
+
+        public virtual void StopScannerModule()
+        {
+        }
+
         /// <summary>Raises Scan; returns true when a handler consumed the code.</summary>
         protected bool OnScan(string barcode, BarcodeType barcodeType)
         {

@@ -242,11 +242,17 @@ namespace Alnotor.CompactForms
         /// <summary>Queues the delegate on the owner window's thread without waiting.</summary>
         public static void BeginInvoke(Delegate method)
         {
+            BeginInvoke(method, null);
+        }
+
+        /// <summary>Queues the delegate with its arguments on the owner window's thread without waiting.</summary>
+        public static void BeginInvoke(Delegate method, object[] args)
+        {
             System.Windows.Forms.Control target = InvokeTarget;
             if (target != null)
-                target.BeginInvoke(method);
+                target.BeginInvoke(method, args);
             else
-                ThreadPool.QueueUserWorkItem(delegate { method.DynamicInvoke(); });
+                ThreadPool.QueueUserWorkItem(delegate { method.DynamicInvoke(args); });
         }
     }
 }

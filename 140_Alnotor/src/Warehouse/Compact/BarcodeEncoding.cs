@@ -12,7 +12,7 @@ namespace Alnotor.Warehouse.Compact {
     /// An encoding with a name, an enabled flag and any number of extra named fields; it reads and
     /// writes itself as XML attributes.
     /// </summary>
-    public class BarcodeEncoding : Alnotor.Expandable, IXmlSelfSerializable {
+    public class BarcodeEncoding : Alnotor.Warehouse.Expandable, IXmlSelfSerializable {
 
         private string name = "";
         private bool enabled = true;

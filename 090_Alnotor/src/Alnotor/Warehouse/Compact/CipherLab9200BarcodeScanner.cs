@@ -11,7 +11,7 @@ namespace Alnotor.Warehouse.Compact
 	/// <summary>
 	/// Реализация ридера штрихкодов для терминала CipherLab 9200.
 	/// </summary>
-	class CipherLab9200BarcodeScanner : Alnotor.Warehouse.Compact.BarcodeScanner
+	class CipherLab9200BarcodeScanner : Alnotor.Barcoding.BarcodeScanner
 	{
 		// внутренний класс используем для приёма сообщений
 		private class ScannerAccepterWindow : MessageWindow
@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse.Compact
 				if (MainApp.IsLogLevelFull) Log.Write("RegisteWindowMessage(WM_DECODEDATA): " + msgId.ToString());
 			}
 
-			protected override void WndProc(ref Message msg)
+			protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message msg)
 			{
 				if (MainApp.IsLogLevelFull) Log.Write("Message: " + msg.Msg + ", wParam: " + msg.WParam + ", lParam: " + msg.LParam);
 

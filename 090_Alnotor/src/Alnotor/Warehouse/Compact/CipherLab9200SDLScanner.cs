@@ -7,7 +7,7 @@ using Alnotor.Common;
 using System.IO;
 using Alnotor.CompactForms;
 using System.Windows.Forms;
-using DataExchanging;
+using static Alnotor.Warehouse.Compact.DataExchanging;
 
 namespace Alnotor.Warehouse.Compact
 {

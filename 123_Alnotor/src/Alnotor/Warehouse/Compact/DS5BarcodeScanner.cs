@@ -17,6 +17,8 @@ namespace Alnotor.Warehouse.Compact
 	using DSIC.Barcode;
 	using Log = Alnotor.Log;
 	using NativeMethods = Alnotor.NativeMethods;
+	using BarcodeScanner = Alnotor.Barcoding.BarcodeScanner;
+	using Message = Microsoft.WindowsCE.Forms.Message;
 
 	#endregion
 
