@@ -103,7 +103,6 @@ namespace Alnotor.Barcoding
         {
             if (IsTurnedOn)
                 TurnOffInternal();
-            Dispose(true);
         }
 
         /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
@@ -127,20 +126,6 @@ namespace Alnotor.Barcoding
         protected bool RaiseScan(string barcode, BarcodeType barcodeType)
         {
             return OnScan(barcode, barcodeType);
-        }
-
-        /// <summary>The Android drivers release their receivers and decoder here (Dispose calls it).</summary>
-        protected virtual void Dispose(bool disposing)
-        {
-        }
-
-        /// <summary>The Android drivers' hooks for the activity's pause and resume.</summary>
-        protected virtual void OnPause()
-        {
-        }
-
-        protected virtual void OnResume()
-        {
         }
     }
 }
