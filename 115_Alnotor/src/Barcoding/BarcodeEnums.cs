@@ -47,6 +47,17 @@ namespace Alnotor.Barcoding
         RssCc = 137, RssCca = 138, RssExpandedStacked = 139,
         // 155's Unitech driver: a read whose type it does not map
         NotSure = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 names
+        TYPE_EAN_8 = EAN8, TYPE_EAN_13 = EAN13, TYPE_DATAMATRIX = DataMatrix, TYPE_PDF417 = PDF417, TYPE_QR_CODE = QR, TYPE_EAN_128 = EAN128,
+        TYPE_UNKNOWN = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 and 132's Ixvenor SDL scanners' names
+        Australia_Post = AustraliaPost, Composite_CC_AB = Composite_CCAB, Composite_CC_C = Composite_CCC, Discrete_2of5 = Discrete2of5,
+        Dutch_Post = DutchPost, GS1_DataBar14 = GS1_Databar14, GS1_DataBar_Expanded = GS1_DATABAR_Expanded, GS1_DataBar_Limited = GS1_DATABAR_Limited,
+        Int_2of5 = Interleaved2of5, Japan_Post = JapanPost, AustralianPost = AustraliaPost, CompositeAB = Composite_CCAB, CompositeC = Composite_CCC,
+        Coupon = CouponCode, Isbt128 = ISBT128, MicroPDF417 = MicroPDF, Trioptic39 = TriopticCode39, UsPostnet = US_Postnet, Undefined = UNKNOWN_TYPE,
+        // 123's DS5 scanner's names
+        IATATwoOfFive = Straight2of5_IATA, InterleavedTwoOfFive = Interleaved2of5, IndustrialTwoOfFive = Straight2of5_Industrial,
+        BorderlessMatrix = Aztec, INVALID = UNKNOWN_TYPE,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
@@ -58,7 +69,13 @@ namespace Alnotor.Barcoding
         GridMatrix = GRIDMATRIX, DotCode = DOTCODE, BooklandEan = BooklandEAN, Chinese2of5 = CHINESE_2_OF_5,
         GS1_Databar_ExpOmni = GS1_DATABAR_Expanded, GS1_Databar_Limited = GS1_DATABAR_Limited, GS1_Databar_Omni = GS1_DATABAR_OMNIDIRECTIONAL,
         JapanesePostal = JapanPost, NetherlandsKixPostal = NetherlandKIX, OcrTemplate = OCR, Trioptic_Code39 = TriopticCode39,
-        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet
+        UPU_FICS_Postal = UPUFICS, USPostnet = US_Postnet,
+        // 014's Android drivers (Kozen L200, Atol OS)
+        UNKNOWN = UNKNOWN_TYPE, EAN13_2 = EAN13_2Supps, EAN13_5 = EAN13_5Supps, CODE11 = Code11, CODE39 = Code39, CODE93 = Code93,
+        CODE128 = Code128, DATAMATRIX = DataMatrix, UPCA_2 = UPCA_2Supps, UPCA_5 = UPCA_5Supps, UPCE_2 = UPCEPlus2, UPCE_5 = UPCEPlus5,
+        AZTEC = Aztec, HONGKONG_2OF5 = HK25, I2OF5 = Interleaved2of5, MATRIX_2OF5 = Matrix2of5, POSTAL = Postals,
+        INDUSTRIAL_2OF5 = Straight2of5_Industrial, TRIOPTIC = TriopticCode39, GRID_MATRIX = GRIDMATRIX,
+        MICROPDF = MicroPDF
     }
 
     /// <summary>

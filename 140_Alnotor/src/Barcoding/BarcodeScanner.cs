@@ -70,6 +70,15 @@ namespace Alnotor.Barcoding
         {
         }
 
+        /// <summary>Starts the scan engine's module (the CE drivers that hold one: 090's CipherLab 9200 imager).</summary>
+        public virtual void StartScannerModule()
+        {
+        }
+
+        public virtual void StopScannerModule()
+        {
+        }
+
         /// <summary>Raises Scan; returns true when a handler consumed the code.</summary>
         protected bool OnScan(string barcode, BarcodeType barcodeType)
         {
@@ -87,15 +96,30 @@ namespace Alnotor.Barcoding
 
         public virtual void Dispose()
         {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
             if (IsTurnedOn)
                 TurnOffInternal();
         }
 
         /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
         /// lets the client pick how to process the code, where it offers a choice.</summary>
-        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
+        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing = true)
         {
             return OnScan(barcode, barcodeType);
+        }
+
+        /// <summary>The client's activity is paused or resumed (the Android drivers release and take their scanner
+        /// service there); a scanner without a service does nothing.</summary>
+        protected virtual void OnPause()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
         }
 
         /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>

@@ -104,6 +104,14 @@ namespace Alnotor.Warehouse.Compact
 			// demo one, so the documents' licence checks apply.
 			if (CurrentApp == null)
 				CurrentApp = new AppInstanceInfo();
+			// Against the data server, its data service (the SOAP proxy) at the configuration's "dataServerUrl".
+			DataStorageService = null;
+			if (!FolderBasedExchange)
+			{
+				CurrentApp.DataServerUrl = Configuration.AppSettings["dataServerUrl"];
+				DataStorageService = new DataStorage();
+				DataStorageService.CreateWebService(CurrentApp, false);
+			}
 			if (IsDebug)
 			{
 				string debugDocumentId;
@@ -279,6 +287,12 @@ namespace Alnotor.Warehouse.Compact
 			User user = Environment.Users.FindById(_currentUser.Id);
 			if (user != null)
 				CurrentUser = user;
+		}
+
+		/// <summary> The exit form's check: the password typed (or scanned) against the configuration's administrator password (ExitPassword, kept as its hash). </summary>
+		public static bool CheckAdminPassword(string password)
+		{
+			return MD5.IsRightHash(password, Environment.ExitPassword);
 		}
 
 		/// <summary> The warehouse chosen; the user's first one while none is chosen. </summary>
