@@ -9,7 +9,7 @@ namespace Alnotor.Warehouse.SQLite
     public class SQLiteFile : IDisposable
     {
         // Read and Write: the flag names 104's connection statistics open a file with (Read | Write is ReadWrite).
-        public enum OpenType { ReadOnly,  ReadWrite, Overwrite, Read = ReadOnly, Write = ReadWrite, OpenReadOnly = ReadOnly, Select = ReadOnly, OpenExists = ReadWrite };
+        public enum OpenType { ReadOnly,  ReadWrite, Overwrite, Read = ReadOnly, Write = ReadWrite, OpenReadOnly = ReadOnly, Open_Readonly = ReadOnly, Select = ReadOnly, OpenExists = ReadWrite };
         private const string READONLY_CONNECTION_PARAM_STR = "Read Only=True;";
 
         public const string SQLITE_WAREHOUSE_CELLS_FILENAME = "Alnotor.Warehouse.Cells.sqlite";
