@@ -127,6 +127,12 @@ namespace Alnotor.Warehouse.Compact
             return GetManufacturer();
         }
 
+        /// <summary>The device's own code (the Android drivers' serial; the plain computer's is its id).</summary>
+        public virtual string GetDeviceCode()
+        {
+            return GetDeviceId();
+        }
+
         public virtual string GetDeviceName()
         {
             return System.Environment.MachineName;
@@ -178,6 +184,12 @@ namespace Alnotor.Warehouse.Compact
         public CashRegister GetCashRegister(CashRegisterDeviceView deviceView = null)
         {
             return CashRegister.LoadCashRegisterDll(deviceView, null);
+        }
+
+        /// <summary>The register of the device view a template names (CREnvironmentUtils), with the configured settings.</summary>
+        public CashRegister GetCashRegister(string cashRegister)
+        {
+            return CashRegister.LoadCashRegisterDll(cashRegister, (string)null);
         }
 
         /// <summary>Called before the client checks its connection to the server.</summary>
