@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Alnotor.DataCollection.Compact;
 
 namespace Alnotor.CompactForms
 {
@@ -14,7 +13,7 @@ namespace Alnotor.CompactForms
 		FormControl editingObject;
 		string editingObjectTypeName;
 		string id;
-		Control focusedControl;
+		System.Windows.Forms.Control focusedControl;
 
 		public FormControl FormControlObject
 		{
@@ -34,7 +33,7 @@ namespace Alnotor.CompactForms
 			set { this.id = value; }
 		}
 	
-		public Control FocusedControl
+		public System.Windows.Forms.Control FocusedControl
 		{
 			get { return this.focusedControl; }
 			set { this.focusedControl = value; }
@@ -57,11 +56,11 @@ namespace Alnotor.CompactForms
 		/// The search goes depth-first through children before the parent, so the innermost focused
 		/// control is returned; null if nothing under the form has focus.
 		/// </summary>
-		static Control FindFocusedControl(Control parentControl)
+		static System.Windows.Forms.Control FindFocusedControl(System.Windows.Forms.Control parentControl)
 		{
-			foreach (Control c in parentControl.Controls)
+			foreach (System.Windows.Forms.Control c in parentControl.Controls)
 			{
-				Control control2 = FindFocusedControl(c);
+				System.Windows.Forms.Control control2 = FindFocusedControl(c);
 				if (control2 != null) return control2;
 			}
 

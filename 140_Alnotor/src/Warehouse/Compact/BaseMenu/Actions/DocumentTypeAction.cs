@@ -15,11 +15,11 @@ namespace Alnotor.Warehouse.Compact.BaseMenu.Actions {
             if (_form == null || string.IsNullOrEmpty(DocumentTypeName)) {
                 return false;
             }
-            var dt = Warehouse.Environment.DocumentTypes.FindByName(DocumentTypeName);
+            var dt = Alnotor.Warehouse.Environment.DocumentTypes.FindByName(DocumentTypeName);
             if (dt != null) {
                 // Only document types whose names start with "#clinternal" clear the demo flag
                 // before processing.
-                if (dt.Name.StartsWith("#clinternal")) Formatter.IsDemo = false;
+                if (dt.Name.StartsWith("#clinternal")) CompactForms.Formatter.IsDemo = false;
                 _form.ProcessDocuments(dt);
             }
             // Returns true even when the type is not found.

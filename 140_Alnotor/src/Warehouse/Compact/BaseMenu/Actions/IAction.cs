@@ -1,5 +1,4 @@
 using Alnotor.Security;
-using Alnotor.Warehouse.Compact.BaseMenu.Model;
 
 namespace Alnotor.Warehouse.Compact.BaseMenu.Actions
 {

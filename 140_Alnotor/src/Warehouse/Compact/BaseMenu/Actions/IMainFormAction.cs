@@ -1,5 +1,3 @@
-using Alnotor.Warehouse.Compact.BaseMenu.Model;
-using Alnotor.Warehouse.Compact.MainMenu;
 
 namespace Alnotor.Warehouse.Compact.BaseMenu.Actions
 {
