@@ -1034,7 +1034,7 @@ namespace Alnotor
         {
           while (_eventStop != null && !_eventStop.WaitOne(1000, false))
           {
-            GCHandle[] handles = Enumerable_ExtensionMethods.ToArray<GCHandle>(_dictObjects.Keys);
+            GCHandle[] handles = System.Linq.Enumerable.ToArray<GCHandle>(_dictObjects.Keys);
             for (int i = 0; i < handles.Length; i++)
             {
               if (handles[i].Target == null)

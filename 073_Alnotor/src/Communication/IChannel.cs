@@ -11,7 +11,7 @@ namespace Alnotor.Communication
     
     bool IsConnected { get; }
 		bool Send(object obj);
-		bool Activate();
+		bool Activate(bool fAsync);
 		bool Deactivate();
 
 		bool RegisterMessage(MessageCommand msgCmd, MessageCallback msgCallback);

@@ -8,7 +8,7 @@ namespace Alnotor.Communication
     event Alnotor.Communication.OnDisconnectCallback OnDisconnect;
 
 		bool IsConnected { get; }
-		bool Activate();
+		bool Activate(bool fAsync);
 		bool Send(byte[] arr, int index, int count);
 		bool Deactivate();
 	}

@@ -67,7 +67,7 @@ namespace Alnotor.Warehouse.Compact
 			//
 			// Get all the public and private fields of the type
 			//
-			FieldInfo[] fi = type.GetFields(
+			System.Reflection.FieldInfo[] fi = type.GetFields(
 				BindingFlags.NonPublic |
 				BindingFlags.Public |
 				BindingFlags.Static |
@@ -76,7 +76,7 @@ namespace Alnotor.Warehouse.Compact
 			//
 			// Examine fields
 			//
-			foreach (FieldInfo fieldInfo in fi)
+			foreach (System.Reflection.FieldInfo fieldInfo in fi)
 			{
 				//
 				// Skip fields marked with SkipTrackingChanges attribute
@@ -248,7 +248,7 @@ namespace Alnotor.Warehouse.Compact
 			//
 			// Get all the public and private fields of the type
 			//
-			FieldInfo[] fi = objObject.GetType().GetFields(
+			System.Reflection.FieldInfo[] fi = objObject.GetType().GetFields(
 				BindingFlags.NonPublic |
 				BindingFlags.Public |
 				BindingFlags.Static |
@@ -257,7 +257,7 @@ namespace Alnotor.Warehouse.Compact
 			//
 			// Examine fields
 			//
-			foreach (FieldInfo fieldInfo in fi)
+			foreach (System.Reflection.FieldInfo fieldInfo in fi)
 			{
 				//
 				// Skip fields marked with SkipTrackingChanges attribute
