@@ -15,4 +15,23 @@ namespace Alnotor.CompactForms
 
         public Length Width { get; set; }
     }
+
+    /// <summary>
+    /// The ListBox's columns; TotalWidths gives their widths in pixels over the list's width (a multicolumn row lays
+    /// its cells out by them). Written from its callers.
+    /// </summary>
+    public class ColumnHeaderCollection : System.Collections.Generic.List<ColumnHeader>
+    {
+        private readonly System.Windows.Forms.Control owner;
+
+        public ColumnHeaderCollection(System.Windows.Forms.Control owner)
+        {
+            this.owner = owner;
+        }
+
+        public int[] TotalWidths
+        {
+            get { return ConvertAll(h => h.Width.ConvertToPixels(owner.ClientSize.Width)).ToArray(); }
+        }
+    }
 }

@@ -197,6 +197,24 @@ namespace Alnotor.CompactForms
 			Invalidate();
 		}
 
+		/// <summary>
+		/// The item changed (a multicolumn row's new session); the list is drawn again.
+		/// </summary>
+		public void Invalidate(ListItem item)
+		{
+			Invalidate();
+		}
+
+		/// <summary>
+		/// The markup graphics of the list, which the items' markup blocks take their mouse events with.
+		/// </summary>
+		public ITextMarkupGraphics MarkupGraphics
+		{
+			get { return markupGraphics ?? (markupGraphics = new TextMarkupGraphicsCommon(this)); }
+		}
+
+		private ITextMarkupGraphics markupGraphics;
+
 		internal void OnItemsChanged()
 		{
 			if (selectedIndex >= items.Count) selectedIndex = items.Count - 1;
@@ -206,12 +224,12 @@ namespace Alnotor.CompactForms
 		/// <summary>
 		/// The list's columns (a combo box's drop list has one of the full width).
 		/// </summary>
-		public List<ColumnHeader> Headers
+		public ColumnHeaderCollection Headers
 		{
-			get { return headers; }
+			get { return headers ?? (headers = new ColumnHeaderCollection(this)); }
 		}
 
-		private readonly List<ColumnHeader> headers = new List<ColumnHeader>();
+		private ColumnHeaderCollection headers;
 
 		/// <summary>
 		/// Whether a click chooses an item only once the list has the focus.

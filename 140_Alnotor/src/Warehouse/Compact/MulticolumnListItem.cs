@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Alnotor.CompactForms;
-using Alnotor.CompactForms.ListBox;
+using static Alnotor.CompactForms.ListBox;
 using Alnotor.Warehouse.Compact.Forms.ListItems;
 
 #endregion
@@ -311,7 +311,7 @@ namespace Alnotor.Warehouse.Compact
         /// <param name="c"></param>
         /// <param name="pd"></param>
         /// <returns></returns>
-        internal SizeF InternalGetItemSize(Control c, PaintItemData pd)
+        internal SizeF InternalGetItemSize(Alnotor.CompactForms.ListBox c, PaintItemData pd)
         {
             // Recalc sizes
 
