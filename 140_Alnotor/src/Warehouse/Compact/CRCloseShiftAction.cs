@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Alnotor.CompactForms;
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Compact.Parsing;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -97,10 +96,10 @@ namespace Alnotor.Warehouse.Compact
                 var regMode = cashRegister.GetState();
                 switch (regMode)
                 {
-                    case CashRegister.ShiftMode.Error:
+                    case CashRegister.ShiftMode.Unknown:
                         throw new CRException();
-                    case CashRegister.ShiftMode.Open: //The cash shift is open: it may be necessary to carry out Z report
-                    case CashRegister.ShiftMode.Expired: //cash register state "shift expired", carry out Z report
+                    case CashRegister.ShiftMode.OpenedShift: //The cash shift is open: it may be necessary to carry out Z report
+                    case CashRegister.ShiftMode.OpenedShift24: //cash register state "shift expired", carry out Z report
                         // With AutoCloseShift the operator is not asked. Declining the prompt
                         // finishes with "return" and skips the final OnFinished.
                         if (!autoCloseShift)
@@ -137,7 +136,7 @@ namespace Alnotor.Warehouse.Compact
                         Baloon.ShowBaloon(LR.Get("The shift is closed!"), 3000, Color.LemonChiffon, Color.Black);
                         break;
                     // An already closed shift counts as success with no register call.
-                    case CashRegister.ShiftMode.Close: //Shift is already closed - nothing to do
+                    case CashRegister.ShiftMode.ClosedShift: //Shift is already closed - nothing to do
                         break;
                     default:
                         break;

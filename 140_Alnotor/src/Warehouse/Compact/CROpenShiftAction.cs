@@ -87,7 +87,7 @@ namespace Alnotor.Warehouse.Compact
                 {
                     // An expired shift needs two confirmations, one to close it and one to open a
                     // new shift. AutoOpenShift does not skip either.
-                    case CashRegister.ShiftMode.Expired: //The cash shift has expired: it must be closed before a new one is opened
+                    case CashRegister.ShiftMode.OpenedShift24: //The cash shift has expired: it must be closed before a new one is opened
                         if (MessageBox.ShowYesNo(Convertion.ToString(Session.FindTemplateValue(cr.MessageOpenShift24)), LR.Get("Change")))
                         {
                             if (!cashRegister.CloseShift())
@@ -114,7 +114,7 @@ namespace Alnotor.Warehouse.Compact
                             return;
                         }
                         break;
-                    case CashRegister.ShiftMode.Close: //Shift is closed
+                    case CashRegister.ShiftMode.ClosedShift: //Shift is closed
                         // Only the closed-shift case honours AutoOpenShift to skip the prompt.
                         if (!autoOpenShift)
                         {
@@ -130,10 +130,10 @@ namespace Alnotor.Warehouse.Compact
                         }
                         Baloon.ShowAnyway(LR.Get("The cash shift is open"));
                         break;
-                    case CashRegister.ShiftMode.Open: //The cash shift is open: there is nothing to do
+                    case CashRegister.ShiftMode.OpenedShift: //The cash shift is open: there is nothing to do
                         break;
                     // Any other state value is not listed and finishes as success without action.
-                    case CashRegister.ShiftMode.Error: //Errors at getting the status of a shift
+                    case CashRegister.ShiftMode.Unknown: //Errors at getting the status of a shift
                         Log.Write(LR.Get("Unknown CMC status"));
                         throw new CRException();
                 }

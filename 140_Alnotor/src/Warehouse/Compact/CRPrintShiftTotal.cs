@@ -1,5 +1,4 @@
 using Alnotor.DataCollection;
-using Alnotor.Warehouse.Compact.Parsing;
 using System;
 
 namespace Alnotor.Warehouse.Compact

@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Alnotor.Input;
-using Alnotor.UI;
 using Alnotor.DataCollection;
-using Alnotor.DataCollection.Compact;
-using Alnotor.Pipelines.Compact;
 
 namespace Alnotor.Warehouse.Compact
 {

@@ -3,7 +3,6 @@ using System;
 using Alnotor.Common;
 
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.Compact.CashRegisters;
 using Alnotor.Warehouse.Compact.FiscalDataObjects;
 using Alnotor.Parsing;
 
@@ -80,7 +79,7 @@ namespace Alnotor.Warehouse.Compact
 
             try
             {
-                Alnotor.Warehouse.Compact.Rules.ICashRegister cashRegisterSettings = null;
+                ICashRegister cashRegisterSettings = null;
                 // On a false result the method returns before OnFinished. The finally block still
                 // hides the wait message.
                 if (!GetCashRegisterInt(

@@ -1053,7 +1053,7 @@ namespace Alnotor.Warehouse.Compact
             return btDevice;
         }
 
-        private static ICashRegister GetRegisterSettings(string strCashRegisterSettings)
+        internal static ICashRegister GetRegisterSettings(string strCashRegisterSettings)
         {
             ICashRegister registerSettings2;
             if (CommonDevice.Current.IsBuiltInCashRegisterOnly)
