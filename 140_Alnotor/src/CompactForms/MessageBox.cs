@@ -126,6 +126,13 @@ namespace Alnotor.CompactForms
         {
             Show(message, caption);
         }
+        /// <summary>
+        /// An OK/Cancel question (ShtrihCashRegister: paper put in): true for OK.
+        /// </summary>
+        static public bool ShowOkCancel(string message, string caption)
+        {
+            return Show(message, caption, MessageBoxButtons.OKCancel, MessageBoxIcon.None, MessageBoxDefaultButton.Button1) == DialogResult.OK;
+        }
 
         string[] buttonTexts;
 

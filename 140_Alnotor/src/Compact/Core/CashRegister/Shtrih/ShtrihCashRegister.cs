@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using Alnotor.Warehouse;
@@ -94,8 +95,11 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
         /// name into the device user table, and only then opens the new document. Correction
         /// documents take their own command and skip the buyer address.
         /// </summary>
-        protected override bool OpenCheck(DocType docType, bool doNotPrintOnPaper, string buyerAddress)
+        protected override bool OpenCheck(OpenCheckParameters openCheckParameters)
         {
+            DocType docType = openCheckParameters.DocType;
+            bool doNotPrintOnPaper = openCheckParameters.DontPrintOnPaper;
+            string buyerAddress = openCheckParameters.BuyerAddress;
             _lastDocType = docType;
             _hasPaymentFee = false;
             CancelCheckSafe();
@@ -1340,11 +1344,11 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
             {
             case DocType.Sale:
                 return 0x00;
-            case DocType.Purchase:
+            case DocType.Buy:
                 return 0x01;
             case DocType.RefundSale:
                 return 0x02;
-            case DocType.RefundPurchase:
+            case DocType.RefundBuy:
                 return 0x03;
             }
             throw new NotImplementedException(docType.ToString());
@@ -1790,5 +1794,36 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
         }
         #endregion
 
+        #region Written (in no part): the register base's members this older driver lacks, left as ZebraCashRegister leaves those it does not do
+        public override bool GetDateTime(out DateTime dateTime)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool GetLastReceiptInfo(Alnotor.Warehouse.Compact.FiscalDataObjects.Receipt result)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool GetXReportData(Alnotor.Warehouse.Compact.FiscalDataObjects.ZXReport result)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool PrintDocumentByNumber(long number)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool PrintOFDStatus()
+        {
+            throw new NotImplementedException();
+        }
+
+        public override bool WriteCorrectionReceiptParams(CRCorrectionReceiptParams p)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
     }
 }
