@@ -2,8 +2,6 @@ using Alnotor.Warehouse.Compact.FiscalDataObjects;
 using Alnotor.Diagnostics;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Parsing;
-using Line = Alnotor.Warehouse.Compact.FiscalDataObjects.Receipt.Line;
-using Payment = Alnotor.Warehouse.Compact.FiscalDataObjects.Receipt.Payment;
 
 namespace Alnotor.Warehouse
 {

@@ -1,4 +1,5 @@
 using Alnotor.Printing;
+using Alnotor.Warehouse.Compact.Core.Printing;
 namespace Alnotor.Warehouse.Compact
 {
     /// <summary>
