@@ -25,6 +25,8 @@ namespace Enterprise.Tests
 		{
 			public void ExtensionInTheExtensionsFolder_AddsItsDocumentType_UnlessProtectedAndNotSigned()
 			{
+				// A start has no main menu yet (an earlier test's may be left in this domain; a document type's change redraws it)
+				MainApp.MainForm = null;
 				MainApp.ParseArgs(new string[0]);
 				Assert.True(MainApp.StartupInitialize());
 				string folder = PathConfiguration.ConfigurationPath;

@@ -191,7 +191,7 @@ namespace Alnotor.Warehouse
 			{
 				if (!String.IsNullOrEmpty(Pdf))
 				{
-					return Compact.CheckMark.GetAlcoCodeFromPDF417(Pdf);
+					return CheckMark.Instance.GetAlcoCode(Pdf);
 				}
 				return "";
 			}

@@ -93,6 +93,8 @@ namespace Alnotor.DataCollection
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
 		VersatileEntity,
+		// 140's CheckMarkResultCollection, a list of the marking check's rows
+		CheckMarkResultCollection = Collection,
 		// Kinds the data server (114) marks its entities with
 		None,
 		// 114's ServerEvents, a book of static members read and written by type (ReadSingletonData(name, typeof(ServerEvents))): a Reference

@@ -78,6 +78,8 @@ namespace Alnotor.DataCollection.Xml
 		AttributeOrElement = Default,
 		ExpressProviderType = Default,
 		Properties = Default,
+		// 140's CheckMarkResult marks its parsed lookup answer with it: a nested element
+		XmlElement = Nested,
 		// The data server's (114) static ServerEvents marks its get-only ConnectivityManager with it: read into the
 		// existing object, as Content
 		Readonly = Content,
