@@ -118,7 +118,7 @@ namespace Alnotor.WindowsCE.Messaging
 			{
 				// An error from deserializing or from a handler ends this drain. Any messages left
 				// wait for the next queue change.
-				Alnotor.Warehouse.Compact.Log.Write("_msgQueue_DataOnQueueChanged", exc);
+				Alnotor.Log.Write("_msgQueue_DataOnQueueChanged", exc);
 			}
 
 		}
@@ -146,7 +146,7 @@ namespace Alnotor.WindowsCE.Messaging
 			}
 			catch(Exception exc)
 			{
-				Alnotor.Warehouse.Compact.Log.Write("BiDirCommandQueue.Dispose", exc);
+				Alnotor.Log.Write("BiDirCommandQueue.Dispose", exc);
 			}
 		}
 
