@@ -92,7 +92,9 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity,
+		VersatileEntity, Specific, Directory,
+		// 140's BarcodeEncodingCollection (the CE scanners' settings)
+		BarcodeEncoding,
 		// 140's CheckMarkResultCollection, a list of the marking check's rows
 		CheckMarkResultCollection = Collection,
 		// Kinds the data server (114) marks its entities with
