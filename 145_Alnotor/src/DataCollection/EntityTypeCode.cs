@@ -95,6 +95,8 @@ namespace Alnotor.DataCollection
 		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
+		// 140's CheckMarkResultCollection, a list of the marking check's rows
+		CheckMarkResultCollection = Collection,
 		// Kinds the data server (114) marks its entities with
 		None,
 		// 114's ServerEvents, a book of static members read and written by type (ReadSingletonData(name, typeof(ServerEvents))): a Reference
