@@ -124,6 +124,9 @@ namespace Android.Content.PM
     public class ApplicationInfo : Java.Lang.Object
     {
         public int Icon { get; set; }
+
+        // The app's data folder: the program's folder.
+        public string DataDir { get; set; } = System.AppDomain.CurrentDomain.BaseDirectory;
     }
 
     public class PackageInfo : Java.Lang.Object

@@ -145,12 +145,38 @@ namespace Android.Content
         public Intent SetClassName(string packageName, string className) => this;
 
         public Intent SetFlags(ActivityFlags flags) => this;
+
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+
+        public Bundle Extras => extras.Count == 0 ? null : new Bundle(extras);
+
+        public Intent PutExtra(string name, Bundle value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtras(Bundle extras)
+        {
+            foreach (string key in extras.KeySet())
+                this.extras[key] = extras.Get(key);
+            return this;
+        }
+
+        public Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Bundle : null;
+
+        public Intent PutExtra(string name, long value)
+        {
+            extras[name] = value;
+            return this;
+        }
     }
 
     [Flags]
     public enum ActivityFlags
     {
         NewTask = 0x10000000,
+        IncludeStoppedPackages = 0x20,
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
@@ -185,6 +211,8 @@ namespace Android.Content
         internal List<string> Actions { get; } = new List<string>();
 
         public void AddAction(string action) => Actions.Add(action);
+
+        public void AddCategory(string category) { }
     }
 
     public class ContentResolver : Java.Lang.Object

@@ -65,4 +65,9 @@ namespace Java.IO
         public virtual File[] ListFiles() => new File[0];
         public virtual bool Delete() => false;
     }
+
+    public class UnsupportedEncodingException : Java.Lang.Exception
+    {
+        public UnsupportedEncodingException(string message) : base(message) { }
+    }
 }

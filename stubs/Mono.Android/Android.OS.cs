@@ -119,14 +119,25 @@ namespace Android.OS
         public IBinder ReadStrongBinder() => (IBinder)Read();
     }
 
-    public sealed class Bundle : Java.Lang.Object
+    public sealed class Bundle : Java.Lang.Object, IParcelable
     {
-        readonly Dictionary<string, string> strings = new Dictionary<string, string>();
+        readonly Dictionary<string, object> strings = new Dictionary<string, object>();
 
         public Bundle() { }
         public Bundle(int capacity) { }
-        public string GetString(string key) => strings.TryGetValue(key, out var value) ? value : null;
+        public string GetString(string key) => strings.TryGetValue(key, out var value) ? value as string : null;
         public void PutString(string key, string value) { strings[key] = value; }
+        internal Bundle(IDictionary<string, object> values) { strings = new Dictionary<string, object>(values); }
+        public void PutInt(string key, int value) { strings[key] = value; }
+        public void PutBoolean(string key, bool value) { strings[key] = value; }
+        public void PutBundle(string key, Bundle value) { strings[key] = value; }
+        public void PutStringArray(string key, string[] value) { strings[key] = value; }
+        public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
+        public void PutAll(Bundle bundle) { foreach (var pair in bundle.strings) strings[pair.Key] = pair.Value; }
+        public int GetInt(string key) => strings.TryGetValue(key, out var value) && value is int i ? i : 0;
+        public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
+        public object Get(string key) => strings.TryGetValue(key, out var value) ? value : null;
+        public ICollection<string> KeySet() => strings.Keys;
     }
 
     public sealed class LocaleList : Java.Lang.Object

@@ -3,6 +3,7 @@ using System;
 using Alnotor.Compact.Hardware.Atol.AtolOS;
 using Alnotor.Compact.Hardware.Kozen.L200;
 using Alnotor.Compact.Hardware.Space_ONE;
+using Alnotor.Warehouse.Compact.Newland;
 using Android.App;
 using Android.Content;
 using Xunit;
@@ -24,6 +25,9 @@ namespace Enterprise.Tests
 
         [Fact]
         public void AtolOsReceiver_MapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOsReceiver_MapsTheSymbologyName(); }
+
+        [Fact]
+        public void NewlandScanner_MapsTheTypeCodeAndTurnsOff() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").NewlandScanner_MapsTheTypeCodeAndTurnsOff(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -58,6 +62,29 @@ namespace Enterprise.Tests
 
                 Assert.Equal("4607001234561", scanned);
                 Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void NewlandScanner_MapsTheTypeCodeAndTurnsOff()
+            {
+                var scanner = new NFT10IntentScanner(Application.Context);
+                BarcodeType type = BarcodeType.Unknown;
+                scanner.Scan += (sender, e) => type = e.BarcodeData.BarcodeType;
+                Func<int, BarcodeType> scan = typeCode =>
+                {
+                    scanner.TurnOn();
+                    var broadcast = new Intent("nlscan.action.SCANNER_RESULT");
+                    broadcast.PutExtra("SCAN_STATE", "ok");
+                    broadcast.PutExtra("SCAN_BARCODE1", "4607001234561");
+                    broadcast.PutExtra("SCAN_BARCODE_TYPE", typeCode);
+                    Application.Context.SendBroadcast(broadcast);
+                    Assert.False(scanner.IsTurnedOn);
+                    return type;
+                };
+
+                Assert.Equal(BarcodeType.EAN13, scan(12));
+                Assert.Equal(BarcodeType.EAN128, scan(5));
+                Assert.Equal((BarcodeType)(-1), scan(99));
                 scanner.Dispose();
             }
 

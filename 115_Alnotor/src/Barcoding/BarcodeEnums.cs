@@ -62,7 +62,31 @@ namespace Alnotor.Barcoding
         CODE128 = Code128, DATAMATRIX = DataMatrix, UPCA_2 = UPCA_2Supps, UPCA_5 = UPCA_5Supps, UPCE_2 = UPCEPlus2, UPCE_5 = UPCEPlus5,
         AZTEC = Aztec, HONGKONG_2OF5 = HK25, I2OF5 = Interleaved2of5, MATRIX_2OF5 = Matrix2of5, POSTAL = Postals,
         INDUSTRIAL_2OF5 = Straight2of5_Industrial, TRIOPTIC = TriopticCode39, GRID_MATRIX = GRIDMATRIX,
-        MICROPDF = MicroPDF
+        MICROPDF = MicroPDF,
+        // 014's Newland intent scanners; the signature, UPC-A with GS1-128 and UPC/EAN types have no type above
+        UccEan128 = EAN128, Isbn = BooklandEAN, Upc_E = UPCE0, Upc_A = UPCA, Itf = Interleaved2of5, IndustrialM25 = Straight2of5_Industrial,
+        RsExpanded = RSSExpanded, RsLimited = RSSLimited, RsOmni = GS1_DATABAR_OMNIDIRECTIONAL, RsStacked = GS1_Databar_Stacked,
+        MicroQr = MicroQR, Composite = CompositeCode, Maxicode = MaxiCode, Gm = GRIDMATRIX, KpCode = KoreanPost, JapanPostal = JapanPost,
+        Imp = USPSS4CB, Bpo = BPO, Signature = 140, UpcAGs1128 = 141, UpcEan = 142,
+        // 014's Seuic scanner parameters (the IMEI type has no type above)
+        AustralianPostal = AustraliaPost, CanadianPostal = CanadaPost, CodaBar = Codabar, Code39FullAscii = Code39_FullASCII,
+        CompositeAB = Composite_CCAB, CompositeC = Composite_CCC, Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
+        Ean13AddOn2 = EAN13_2Supps, Ean13AddOn5 = EAN13_5Supps, GS1DataBar = GS1_DATABAR, Interleaved2Of5 = Interleaved2of5,
+        Isbt128 = ISBT128, Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE, Trioptic39 = TriopticCode39,
+        UpcAAddOn2 = UPCA_2Supps, UpcAAddOn5 = UPCA_5Supps, UpcE0AddOn2 = UPCE0_2Supps, UpcE0AddOn5 = UPCE0_5Supps, Imei = 143,
+        // 014's Cubot T100 and Atol Smart Lite symbology tables
+        GS1DataBarOmnidirectional = GS1_DATABAR_OMNIDIRECTIONAL, HanXinCode = HANXIN, M2o5 = Matrix2of5, MSIPlessey = MSI_PLESSEY,
+        MicroPDF417 = MicroPDF, NEC2of5 = NEC2OF5, NotRecognized = UNKNOWN_TYPE, S2o5 = Straight2of5, S2o5IATA = Straight2of5_IATA,
+        CHINA_POST = ChinaPost, CODABLOCKA = Codablock, ITF = Interleaved2of5, KOREAPOST = KoreanPost, MATRIX25 = Matrix2of5,
+        ME2D = MaxiCode, NEC25 = NEC2OF5, QRCODE = QR, RSS14STACKED = GS1_Databar_Stacked, RSSLIMITED = RSSLimited,
+        STANDARD25 = Straight2of5, DiscreteOf2of5 = Discrete2of5, Ean128Aka = EAN128, MatrixOf2of5 = Matrix2of5, Rss14 = RSS14,
+        RssExpanded = RSSExpanded, RssLimited = RSSLimited,
+        // 014's DataWedge label types
+        AUSTRALIAN_POSTAL = AustraliaPost, CANADIAN_POSTAL = CanadaPost, CODE128_GS1 = EAN128, COMPOSITE_AB = Composite_CCAB,
+        COMPOSITE_C = Composite_CCC, Code25Chinese = CHINESE_2_OF_5, Code25Interleaved = Interleaved2of5, Code25Matrix = Matrix2of5,
+        Code25Vertical = Matrix2of5, DUTCH_POSTAL = DutchPost, GS1_DATABAR_EXP = GS1_DATABAR_Expanded, GS1_DATABAR_LIM = GS1_DATABAR_Limited,
+        GS1_NOSTACK = GS1_Databar14, JAPANESE_POSTAL = JapanPost, KOREAN_3OF5 = KoreanPost, MICROQR = MicroQR, TRIOPTIC39 = TriopticCode39,
+        UK_POSTAL = UKPostal
     }
 
     /// <summary>

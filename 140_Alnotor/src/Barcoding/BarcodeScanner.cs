@@ -113,6 +113,13 @@ namespace Alnotor.Barcoding
         {
         }
 
+        /// <summary>Stops scanning until the client takes the code just read (it turns the scanner on again for the
+        /// next one).</summary>
+        protected void TurnOffAfterSuccessScan()
+        {
+            TurnOff();
+        }
+
         /// <summary>OnScan as the CipherLab drivers (072, 110) name it.</summary>
         protected bool RaiseScan(string barcode, BarcodeType barcodeType)
         {

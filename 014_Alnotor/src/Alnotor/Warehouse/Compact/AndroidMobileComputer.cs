@@ -25,9 +25,14 @@ namespace Alnotor.Warehouse.Compact
             return Build.Model;
         }
 
+        public override string GetDeviceCode()
+        {
+            return (int)Build.VERSION.SdkInt < 29 ? Build.GetSerial() : "#DEFAULTSERIALNEEDED#";
+        }
+
         protected override string GetModelAndCode()
         {
-            return GetHardwareModel() + "-" + ((int)Build.VERSION.SdkInt < 29 ? Build.GetSerial() : "#DEFAULTSERIALNEEDED#");
+            return GetHardwareModel() + "-" + GetDeviceCode();
         }
     }
 }

@@ -76,7 +76,7 @@ namespace Alnotor.Compact.Core.M3
 			return prefix + "-" + sn;
 		}
 
-		public override Alnotor.Warehouse.Compact.BarcodeScanner Scanner
+		public override BarcodeScanner Scanner
 		{
 			get
 			{

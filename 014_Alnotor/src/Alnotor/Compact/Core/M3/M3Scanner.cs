@@ -14,7 +14,7 @@ namespace Alnotor.Compact.Core.M3
     /// is also switched on and off together with the scanner. On other models only the on/off
     /// broadcast is used.
     /// </summary>
-    public class M3Scanner : Alnotor.Warehouse.Compact.BarcodeScanner
+    public class M3Scanner : BarcodeScanner
     {
         BroadcastReceiver _receiver = null;
         Context _context = null;

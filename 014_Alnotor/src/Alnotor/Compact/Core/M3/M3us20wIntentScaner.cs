@@ -10,7 +10,7 @@ namespace Alnotor.Compact.Core.M3
 	/// Scanner for the M3US20W family. It keeps the scan service on and switches only the hardware
 	/// key, so turning the scanner off disables just the trigger.
 	/// </summary>
-	public class M3us20wIntentScaner : Alnotor.Warehouse.Compact.BarcodeScanner
+	public class M3us20wIntentScaner : BarcodeScanner
 	{
 		private Context _context = null;
 		private M3us20wIntentReceiver _receiver = null;

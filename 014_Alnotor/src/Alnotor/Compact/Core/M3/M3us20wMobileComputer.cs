@@ -20,7 +20,7 @@ namespace Alnotor.Compact.Core.M3
         /// <summary>
         /// Returns the scanner created in the constructor instead of creating one on first access.
         /// </summary>
-        public override Alnotor.Warehouse.Compact.BarcodeScanner Scanner
+        public override BarcodeScanner Scanner
         {
             get
             {

@@ -20,7 +20,7 @@ using Exception = System.Exception;
 
 namespace Alnotor.Compact.Core.Zebra
 {
-  public class EmdkXScannerBase : Alnotor.Warehouse.Compact.BarcodeScanner, EMDKManager.IEMDKListener
+  public class EmdkXScannerBase : BarcodeScanner, EMDKManager.IEMDKListener
   {
     private const int SYMB_TIMEOUT = 500;
 

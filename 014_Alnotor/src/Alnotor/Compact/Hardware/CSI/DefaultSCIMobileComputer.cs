@@ -20,7 +20,7 @@ namespace Alnotor.Compact.Hardware.CSI
         private bool _hasKeyboard;
         private bool _hasNumericKeyboard;
 
-        protected Warehouse.Compact.BarcodeScanner _scanner;
+        protected BarcodeScanner _scanner;
 
         protected const string MOBY_ONE_BASE_MODEL = "moby_one_base";
         protected const string PDA_MODEL = "pda";
@@ -37,7 +37,7 @@ namespace Alnotor.Compact.Hardware.CSI
         private const string DEVICE_ID_MOBILE_MINI_MODEL = "mobilemini";
         private const string DEVICE_ID_MOBY_TOUCH_PRO_MODEL = "mobytouchpro";
 
-        private Warehouse.Compact.BarcodeScanner _barcodeScanner;
+        private BarcodeScanner _barcodeScanner;
         private BluetoothInterface _bluetoothInterface;
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Alnotor.Compact.Hardware.CSI
             }
         }
 
-        public override Warehouse.Compact.BarcodeScanner Scanner
+        public override BarcodeScanner Scanner
         {
             get
             {

@@ -21,7 +21,7 @@ namespace Alnotor.Compact.Hardware.Meferi
     /// Settings are applied through the ScanManager, and scan results arrive as broadcasts while
     /// the app is active.
     /// </summary>
-    public class MeferiBarcodeScanner : Warehouse.Compact.BarcodeScanner, ISymbologyStateSetting, IQuickScanBeamStrategy
+    public class MeferiBarcodeScanner : BarcodeScanner, ISymbologyStateSetting, IQuickScanBeamStrategy
     {
         private readonly Context _context;
 

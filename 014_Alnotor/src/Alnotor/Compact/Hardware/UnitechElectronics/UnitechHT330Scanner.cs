@@ -15,7 +15,7 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
     /// Driver for the Unitech HT330 scanner. It talks to the vendor scan service only through
     /// broadcasts, and receives scan results through one registered receiver.
     /// </summary>
-    class UnitechHT330Scanner : Warehouse.Compact.BarcodeScanner
+    class UnitechHT330Scanner : BarcodeScanner
     {
         /// <summary>
         /// Тригер, который отвечает за запуск и остановку сканирования

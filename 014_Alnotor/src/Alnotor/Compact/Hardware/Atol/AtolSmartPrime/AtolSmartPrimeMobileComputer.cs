@@ -28,7 +28,7 @@ public class AtolSmartPrimeMobileComputer : Alnotor.Warehouse.Compact.MobileComp
         }
     }
 
-    public override Alnotor.Warehouse.Compact.BarcodeScanner Scanner
+    public override BarcodeScanner Scanner
     {
         get
         {

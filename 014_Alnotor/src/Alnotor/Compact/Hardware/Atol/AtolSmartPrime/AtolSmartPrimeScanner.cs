@@ -11,7 +11,7 @@ namespace Alnotor.Compact.Hardware.Atol.AtolSmartPrime
     /// Drives the built-in scanner by sending broadcasts to the vendor scanner service, and
     /// receives decoded barcodes back as broadcasts.
     /// </summary>
-    internal class AtolSmartPrimeScanner : Alnotor.Warehouse.Compact.BarcodeScanner
+    internal class AtolSmartPrimeScanner : BarcodeScanner
     {
         private bool _isTurnedOn;
         private bool _savedStateTurnedOn;

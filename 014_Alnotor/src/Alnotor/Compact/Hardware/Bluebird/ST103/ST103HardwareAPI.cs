@@ -13,7 +13,7 @@ namespace Alnotor.Compact.Hardware.Bluebird.ST103
     /// Scanner for the ST103 price checker. It drives the scan engine with broadcast intents and
     /// listens for decoded data through a DefaultBluebirdBroadcastReceiver.
     /// </summary>
-    class ST103BarcodeScanner : Alnotor.Warehouse.Compact.BarcodeScanner
+    class ST103BarcodeScanner : BarcodeScanner
     {
         const string ACTION_BARCODE_CALLBACK_DECODING_DATA = "kr.co.bluebird.android.bbapi.action.BARCODE_CALLBACK_DECODING_DATA";
         const string ACTION_BARCODE_OPEN = "kr.co.bluebird.android.bbapi.action.BARCODE_OPEN";
