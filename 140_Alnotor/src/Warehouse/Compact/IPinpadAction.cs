@@ -1,11 +1,6 @@
-using Android.Util;
-
 using Alnotor.Security;
 using Alnotor.Warehouse.Compact.Pinpad;
 
-using Java.Lang;
-
-using DialogInterface = Android.Content.DialogInterface;
 
 
 namespace Alnotor.Warehouse.Compact
