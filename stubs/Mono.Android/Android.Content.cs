@@ -132,8 +132,6 @@ namespace Android.Content
 
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) ? (int)v : defaultValue;
 
-        public bool HasExtra(string name) => extras.ContainsKey(name);
-
         public Intent PutExtra(string name, byte[] value)
         {
             extras[name] = value;
@@ -141,6 +139,12 @@ namespace Android.Content
         }
 
         public byte[] GetByteArrayExtra(string name) => extras.TryGetValue(name, out var v) ? v as byte[] : null;
+
+        public bool HasExtra(string name) => extras.ContainsKey(name);
+
+        public Intent SetClassName(string packageName, string className) => this;
+
+        public Intent SetFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, Android.OS.Bundle value)
         {
@@ -151,10 +155,6 @@ namespace Android.Content
         public Android.OS.Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Android.OS.Bundle : null;
 
         public Intent PutExtras(Android.OS.Bundle extras) => this;
-
-        public Intent SetFlags(ActivityFlags flags) => this;
-
-        public Intent SetClassName(string packageName, string className) => this;
     }
 
     [Flags]
