@@ -119,11 +119,20 @@ namespace Android.Content.PM
         {
             public NameNotFoundException(string message) : base(message) { }
         }
+
+        /// <summary>No application is installed here, and no activity answers an intent.</summary>
+        public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
+        public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
+    }
+
+    public class ResolveInfo : Java.Lang.Object
+    {
     }
 
     public class ApplicationInfo : Java.Lang.Object
     {
         public int Icon { get; set; }
+        public string PackageName { get; set; }
     }
 
     public class PackageInfo : Java.Lang.Object

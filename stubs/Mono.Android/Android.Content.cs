@@ -64,6 +64,7 @@ namespace Android.Content
         // The app's databases: `databases` in the program's folder.
         public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "databases", name));
         public virtual Android.Database.Sqlite.SQLiteDatabase OpenOrCreateDatabase(string name, FileCreationMode mode, Android.Database.Sqlite.ISQLiteDatabaseCursorFactory factory) => new Android.Database.Sqlite.SQLiteDatabase(GetDatabasePath(name).Path);
+        public virtual Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) => null;
     }
 
     public class Intent : Java.Lang.Object
@@ -246,5 +247,13 @@ namespace Android.Content
     {
         void OnServiceConnected(ComponentName name, Android.OS.IBinder service);
         void OnServiceDisconnected(ComponentName name);
+    }
+}
+
+namespace Android.Content
+{
+    public class ActivityNotFoundException : Java.Lang.Exception
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
     }
 }

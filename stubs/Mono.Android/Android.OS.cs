@@ -129,6 +129,8 @@ namespace Android.OS
         public void PutString(string key, string value) { strings[key] = value; }
         public void PutInt(string key, int value) { strings[key] = value.ToString(); }
         public void PutBoolean(string key, bool value) { strings[key] = value.ToString(); }
+        public ICollection<string> KeySet() => strings.Keys;
+        public Java.Lang.Object Get(string key) => GetString(key);
     }
 
     public sealed class LocaleList : Java.Lang.Object

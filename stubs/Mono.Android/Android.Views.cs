@@ -123,6 +123,7 @@ namespace Android.Views
         F10 = 140,
         F11 = 141,
         F12 = 142,
+        Space = 62,
     }
 
     [Flags]
