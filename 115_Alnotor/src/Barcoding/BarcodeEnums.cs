@@ -83,13 +83,13 @@ namespace Alnotor.Barcoding
         Imp = USPSS4CB, Bpo = BPO, Signature = 140, UpcAGs1128 = 141, UpcEan = 142,
         // 014's Seuic scanner parameters (the IMEI type has no type above)
         AustralianPostal = AustraliaPost, CanadianPostal = CanadaPost, CodaBar = Codabar, Code39FullAscii = Code39_FullASCII,
-        CompositeAB = Composite_CCAB, CompositeC = Composite_CCC, Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
+        Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
         Ean13AddOn2 = EAN13_2Supps, Ean13AddOn5 = EAN13_5Supps, GS1DataBar = GS1_DATABAR, Interleaved2Of5 = Interleaved2of5,
-        Isbt128 = ISBT128, Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE, Trioptic39 = TriopticCode39,
+        Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE,
         UpcAAddOn2 = UPCA_2Supps, UpcAAddOn5 = UPCA_5Supps, UpcE0AddOn2 = UPCE0_2Supps, UpcE0AddOn5 = UPCE0_5Supps, Imei = 143,
         // 014's Cubot T100 and Atol Smart Lite symbology tables
         GS1DataBarOmnidirectional = GS1_DATABAR_OMNIDIRECTIONAL, HanXinCode = HANXIN, M2o5 = Matrix2of5, MSIPlessey = MSI_PLESSEY,
-        MicroPDF417 = MicroPDF, NEC2of5 = NEC2OF5, NotRecognized = UNKNOWN_TYPE, S2o5 = Straight2of5, S2o5IATA = Straight2of5_IATA,
+        NEC2of5 = NEC2OF5, NotRecognized = UNKNOWN_TYPE, S2o5 = Straight2of5, S2o5IATA = Straight2of5_IATA,
         CHINA_POST = ChinaPost, CODABLOCKA = Codablock, ITF = Interleaved2of5, KOREAPOST = KoreanPost, MATRIX25 = Matrix2of5,
         ME2D = MaxiCode, NEC25 = NEC2OF5, QRCODE = QR, RSS14STACKED = GS1_Databar_Stacked, RSSLIMITED = RSSLimited,
         STANDARD25 = Straight2of5, DiscreteOf2of5 = Discrete2of5, Ean128Aka = EAN128, MatrixOf2of5 = Matrix2of5, Rss14 = RSS14,

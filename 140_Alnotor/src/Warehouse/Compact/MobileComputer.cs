@@ -122,13 +122,6 @@ namespace Alnotor.Warehouse.Compact
             return "";
         }
 
-        /// <summary>The code of this device in its model and code (the Android drivers' serial); a plain computer's is
-        /// its name.</summary>
-        public virtual string GetDeviceCode()
-        {
-            return System.Environment.MachineName;
-        }
-
         protected virtual string GetModelAndCode()
         {
             return GetManufacturer();
