@@ -35,7 +35,7 @@ namespace Microsoft.WindowsMobile.SharedSource.Bluetooth
             return null;
         }
 
-        public override List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent)
+        protected override List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent)
         {
             return new List<BluetoothDevice>();
         }

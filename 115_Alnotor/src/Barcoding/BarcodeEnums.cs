@@ -58,6 +58,8 @@ namespace Alnotor.Barcoding
         // 123's DS5 scanner's names
         IATATwoOfFive = Straight2of5_IATA, InterleavedTwoOfFive = Interleaved2of5, IndustrialTwoOfFive = Straight2of5_Industrial,
         BorderlessMatrix = Aztec, INVALID = UNKNOWN_TYPE,
+        // 072's CipherLab name
+        INDUSTRIAL_25 = Straight2of5_Industrial,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,

@@ -49,6 +49,15 @@ namespace Alnotor.Warehouse.Compact
             get { return "bt://" + Name + "@" + AddressString + (printerModel == null ? "" : "@" + printerModel); }
         }
 
+        /// <summary>
+        /// The PIN kept for this device, to pair with when pairing without one failed (072's CipherLab driver). Only 152's CP30
+        /// driver (not built: another BluetoothInterface generation) keeps one, with SetPin; so none is kept.
+        /// </summary>
+        protected string GetPin()
+        {
+            return null;
+        }
+
         /// <summary>The printer model the printer selection found for this device.</summary>
         public virtual void SetPrinterModel(string model)
         {

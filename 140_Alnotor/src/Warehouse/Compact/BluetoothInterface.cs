@@ -25,7 +25,7 @@ namespace Alnotor.Warehouse.Compact
 
         public abstract BluetoothDevice GetDevice(string url);
 
-        public abstract List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent);
+        protected abstract List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent);
 
         public void DiscoverDevicesAsync(BluetoothDiscoveryCallback onDeviceFound, BluetoothDiscoveryCompleteCallback onCompleted)
         {
