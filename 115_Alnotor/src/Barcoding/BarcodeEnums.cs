@@ -60,6 +60,10 @@ namespace Alnotor.Barcoding
         BorderlessMatrix = Aztec, INVALID = UNKNOWN_TYPE,
         // 072's CipherLab name
         INDUSTRIAL_25 = Straight2of5_Industrial,
+        // 149's CP30 settings' names; the stacked omnidirectional DataBar has no type above: a number of its own
+        AustralianPostal = AustraliaPost, BookLandEAN = BooklandEAN, Chinese25 = CHINESE_2_OF_5, CodaBar = Codabar, CompositeTLC39 = Composite_TLC39,
+        Datamatrix = DataMatrix, DutchPostal = DutchPost, GS1DatabarLimited = GS1_DATABAR_Limited, GS1DatabarStacked = GS1_Databar_Stacked,
+        GS1DatabarStackedOmnidirectional = 140, MicroQRCode = MicroQR, NotSupported = UNKNOWN_TYPE, PlanetCode = Planet,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
