@@ -26,6 +26,8 @@ namespace Enterprise.Tests
 				Assert.Equal("HT682-A1234", device.GetDeviceId());
 				System.Environment.SetEnvironmentVariable("COREDLL_PLATFORMID", "HT660");
 				Assert.Equal(System.Environment.MachineName, device.GetDeviceId());
+				System.Environment.SetEnvironmentVariable("COREDLL_PRESETID", null);
+				System.Environment.SetEnvironmentVariable("COREDLL_PLATFORMID", null);
 			}
 		}
 	}

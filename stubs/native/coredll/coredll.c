@@ -188,13 +188,17 @@ void *CreateFile(const uint16_t *fileName, unsigned desiredAccess, unsigned shar
 /*
  * KernelIoControl (155's Unitech driver): IOCTL_HAL_GET_DEVICEID (0x01010054) fills the DEVICE_ID block (size, then
  * offset and length of the preset id and of the platform id) with $COREDLL_PRESETID and $COREDLL_PLATFORMID as UTF-16,
- * as the driver reads them; any other code, or an output buffer too small, fails.
+ * as the driver reads them; any other code, or an output buffer too small, fails with ERROR_NOT_SUPPORTED (50) as the last
+ * error (errno, which Mono's GetLastWin32Error reads).
  */
+#include <errno.h>
+
 int KernelIoControl(int code, void *inBuf, int inSize, unsigned char *outBuf, int outSize, int *returned)
 {
     const char *preset = getenv("COREDLL_PRESETID"), *platform = getenv("COREDLL_PLATFORMID");
     unsigned header[5], presetBytes, platformBytes;
     (void)inBuf; (void)inSize;
+    errno = 50;
     if (code != 0x01010054 || preset == NULL || platform == NULL)
         return 0;
     presetBytes = 2 * (strlen(preset) + 1);
@@ -206,6 +210,7 @@ int KernelIoControl(int code, void *inBuf, int inSize, unsigned char *outBuf, in
     header[4] = platformBytes;
     if (outBuf == NULL || (unsigned)outSize < header[0])
         return 0;
+    errno = 0;
     memcpy(outBuf, header, sizeof header);
     wide((uint16_t *)(outBuf + header[1]), preset);
     wide((uint16_t *)(outBuf + header[3]), platform);
