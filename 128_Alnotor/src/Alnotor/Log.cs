@@ -472,13 +472,19 @@ namespace Alnotor
         /// <summary>
         /// A line for logcat under a tag (called by the Android parts), written as an entry of the given kind.
         /// </summary>
-        public static void LogCat(string text, string tag, LogType logType)
+        public static void LogCat(string text, string tag, LogType logType = LogType.Debug)
         {
             Write(tag + ": " + text, logType);
         }
         public static void Write(string additionText, Exception exp)
         {
             Write(additionText, exp, Log.LogType.Error);
+        }
+
+        /// <summary> 140's form (its older Log's): the error; this log sends nothing to a debugger. </summary>
+        public static void Write(string additionText, Exception exp, bool sendToDebugger)
+        {
+            Write(additionText, exp);
         }
 
         public static bool WriteNullReference(string additionText, object obj, string objName)

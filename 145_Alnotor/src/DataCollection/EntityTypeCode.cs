@@ -92,7 +92,7 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity,
+		VersatileEntity, Specific, Directory,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
 		// Kinds the data server (114) marks its entities with

@@ -91,8 +91,10 @@ namespace Alnotor.Warehouse.Compact
 			Environment.OnEnvironmentUpdated -= ExtendEnvironment;
 			Environment.OnEnvironmentUpdated += ExtendEnvironment;
 			// Short type names the model writes (a saved document's "Document", ...) are looked up in the model's namespace
-			// first, as the desktop model and the data server register it; else any loaded assembly's type of that name wins.
+			// first, as the desktop model and the data server register it, then the engine's (the actions and conditions); else
+			// any loaded assembly's type of that name wins (IfAction would be System.Xml's XSLT one).
 			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse");
+			Alnotor.DataCollection.DataAccess.SerializationContext.TryOutNamespaces.Add("Alnotor.Warehouse.Compact");
 			FolderBasedExchange = Setting("folderBasedExchange", true);
 			DeviceSideInventory = Setting("deviceSideInventory", true);
 			ServerSideInventory = Setting("serverSideInventory", false);
@@ -102,6 +104,14 @@ namespace Alnotor.Warehouse.Compact
 			// demo one, so the documents' licence checks apply.
 			if (CurrentApp == null)
 				CurrentApp = new AppInstanceInfo();
+			// Against the data server, its data service (the SOAP proxy) at the configuration's "dataServerUrl".
+			DataStorageService = null;
+			if (!FolderBasedExchange)
+			{
+				CurrentApp.DataServerUrl = Configuration.AppSettings["dataServerUrl"];
+				DataStorageService = new DataStorage();
+				DataStorageService.CreateWebService(CurrentApp, false);
+			}
 			if (IsDebug)
 			{
 				string debugDocumentId;
@@ -277,6 +287,12 @@ namespace Alnotor.Warehouse.Compact
 			User user = Environment.Users.FindById(_currentUser.Id);
 			if (user != null)
 				CurrentUser = user;
+		}
+
+		/// <summary> The exit form's check: the password typed (or scanned) against the configuration's administrator password (ExitPassword, kept as its hash). </summary>
+		public static bool CheckAdminPassword(string password)
+		{
+			return MD5.IsRightHash(password, Environment.ExitPassword);
 		}
 
 		/// <summary> The warehouse chosen; the user's first one while none is chosen. </summary>
