@@ -92,9 +92,11 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity, Specific, Directory,
+		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
+		// 140's CheckMarkResultCollection, a list of the marking check's rows
+		CheckMarkResultCollection = Collection,
 		// Kinds the data server (114) marks its entities with
 		None,
 		// 114's ServerEvents, a book of static members read and written by type (ReadSingletonData(name, typeof(ServerEvents))): a Reference

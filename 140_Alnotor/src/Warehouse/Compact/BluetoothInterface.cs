@@ -27,7 +27,6 @@ namespace Alnotor.Warehouse.Compact
 
         public virtual BluetoothDevice GetDevice(string url) { return null; }
 
-        // Protected, as every CE driver (072, 081, 146) overrides it.
         protected virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
 
         public void DiscoverDevicesAsync(BluetoothDiscoveryCallback onDeviceFound, BluetoothDiscoveryCompleteCallback onCompleted)
