@@ -19,7 +19,8 @@ namespace Enterprise.Tests
 	/// The handheld client's exchange. Folder mode: a document the client makes (its Document of a document type of
 	/// its configuration) and saves lands in its documents folder, which the 1C side's StorageConnector reads as
 	/// its exchange folder. Against the data server: the client loads the server's configuration and users over SOAP, and
-	/// its exchange hands the finished document to the server (SetDocumentFromTerminal), which keeps it.
+	/// its exchange (the full one: books' versions, licences, documents) hands the finished document to the server
+	/// (SetDocumentFromTerminal), which keeps it.
 	/// </summary>
 	public class ClientExchangeTests
 	{
@@ -118,8 +119,7 @@ namespace Enterprise.Tests
 
 			/// <summary>
 			/// The client's start against the data server at url (settings folderBasedExchange false, dataServerUrl): the
-			/// configuration comes from the server; the user signs in, finishes a document, and the documents' exchange
-			/// runs. Returns how many documents of the type are left on the device, and the exchange's messages.
+			/// configuration comes from the server; the user signs in, finishes a document, and the exchange runs. Returns how many documents of the type are left on the device, and the exchange's messages.
 			/// </summary>
 			public int UploadFinishedDocument(string url, string id, string documentTypeName, string userName, out string exchangeMessages)
 			{
@@ -149,7 +149,9 @@ namespace Enterprise.Tests
 				AdvDataExchanger exchanger = AdvDataExchanger.CurrentExchanger;
 				exchanger.ExchangeStateChanged += (sender, e) => messages.AppendLine(e.MessageState + " " + e.Message);
 				exchanger.Finished += (sender, e) => finished.Set();
-				Assert.True(exchanger.Exchange(true));
+				// Online as the connection check finds the server (NetworkConnectionManager), the full exchange starts.
+				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
+				Assert.True(exchanger.Exchange());
 				Assert.True(finished.WaitOne(60000), messages.ToString());
 				exchangeMessages = messages.ToString();
 				return DocumentStorage.GetDescriptions(documentTypeName).Count;

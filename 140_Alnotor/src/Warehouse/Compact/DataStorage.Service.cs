@@ -86,6 +86,18 @@ namespace Alnotor.Warehouse.Compact
 			Invoke("ReleaseDocuments", new object[] { stringCollXml, deviceInfoXml });
 		}
 
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/CheckUpdateStatus", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string CheckUpdateStatus(string invokeArgsXml, string deviceInfoXml)
+		{
+			return (string)Invoke("CheckUpdateStatus", new object[] { invokeArgsXml, deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetLicenseFilesForDevice", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetLicenseFilesForDevice(string deviceInfoXml, string[] alreadyAvaibleNames)
+		{
+			return (string)Invoke("GetLicenseFilesForDevice", new object[] { deviceInfoXml, alreadyAvaibleNames })[0];
+		}
+
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/IsMainUpdate", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public bool IsMainUpdate(string strVersionClient)
 		{
@@ -179,6 +191,28 @@ namespace Alnotor.Warehouse.Compact
 			return taken;
 		}
 
+		/// <summary>Which of the device's books (by their versions in invokeArgs) the server has newer.</summary>
+		public InvokeResult CheckUpdateStatus(InvokeArgs invokeArgs, int timeout, CancellationToken cancelToken)
+		{
+			if (timeout > 0)
+				Timeout = timeout;
+			return (InvokeResult)DataExchanging.LoadObjectFromString(CheckUpdateStatus(DataExchanging.SaveObjectToString(invokeArgs), DeviceInfoXml));
+		}
+
+		/// <summary>
+		/// The licence files of this device that it lacks (the server answers them zipped, in Base64, or nothing) are
+		/// unpacked into the configuration folder; false when there were none.
+		/// </summary>
+		public bool GetLicenseFilesForDevice(string[] currentFiles)
+		{
+			string zip = GetLicenseFilesForDevice(DeviceInfoXml, currentFiles);
+			if (string.IsNullOrEmpty(zip))
+				return false;
+			using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(zip)))
+				new ICSharpCode.SharpZipLib.Zip.FastZip().ExtractZip(stream, PathConfiguration.ConfigurationPath, ICSharpCode.SharpZipLib.Zip.FastZip.Overwrite.Always, null, null, null, false, true);
+			return true;
+		}
+
 		public void ReleaseDocuments(StringCollection stringColl)
 		{
 			ReleaseDocuments(DataExchanging.SaveObjectToString(stringColl), DeviceInfoXml);
@@ -189,7 +223,6 @@ namespace Alnotor.Warehouse.Compact
 		#region IDataStorageService members the exchange with the data server does not reach (not written)
 
 		string IDataStorageService.GetUpdateAppBasePath() => throw new NotSupportedException();
-		InvokeResult IDataStorageService.CheckUpdateStatus(InvokeArgs invokeArgs, int timeout, CancellationToken cancelToken) => throw new NotSupportedException();
 		string IDataStorageService.IsUserUpdate(string strPreset, DateTime dtClient) => throw new NotSupportedException();
 		void IDataStorageService.NeedUpdateStr(string str1, DateTime lastUpdDate, Action<bool> result) => throw new NotSupportedException();
 		object IDataStorageService.GetCollectionSum(string guidCollection, string fieldName) => throw new NotSupportedException();
@@ -223,7 +256,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.GetDataServerConnectionStatus() => throw new NotSupportedException();
 		void IDataStorageService.AddLicense(string licenseFileName, string licContent) => throw new NotSupportedException();
 		string IDataStorageService.CheckLicenseForDevice(string deviceId, string documentTypeName) => throw new NotSupportedException();
-		bool IDataStorageService.GetLicenseFilesForDevice(string[] currentFiles) => throw new NotSupportedException();
 		void IDataStorageService.MessagesDelivered(List<string> devIds) => throw new NotSupportedException();
 		void IDataStorageService.MessageReaded(Message m) => throw new NotSupportedException();
 		string IDataStorageService.SendMessage(Message m) => throw new NotSupportedException();
