@@ -98,6 +98,12 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("GetLicenseFilesForDevice", new object[] { deviceInfoXml, alreadyAvaibleNames })[0];
 		}
 
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetDistributedDocumentsCountForTypes", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public int[] GetDistributedDocumentsCountForTypes(string[] docTypeNames, string deviceInfoString)
+		{
+			return (int[])Invoke("GetDistributedDocumentsCountForTypes", new object[] { docTypeNames, deviceInfoString })[0];
+		}
+
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/IsMainUpdate", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public bool IsMainUpdate(string strVersionClient)
 		{
@@ -213,6 +219,12 @@ namespace Alnotor.Warehouse.Compact
 			return true;
 		}
 
+		/// <summary>How many documents of each type the server holds for this device.</summary>
+		public int[] GetDistributedDocumentsCountForTypes(string[] docTypeNames)
+		{
+			return GetDistributedDocumentsCountForTypes(docTypeNames, DeviceInfoXml);
+		}
+
 		public void ReleaseDocuments(StringCollection stringColl)
 		{
 			ReleaseDocuments(DataExchanging.SaveObjectToString(stringColl), DeviceInfoXml);
@@ -305,7 +317,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
-		int[] IDataStorageService.GetDistributedDocumentsCountForTypes(string[] docTypeNames) => throw new NotSupportedException();
 		System.Collections.ICollection IDataStorageService.SelectTableLines(string tableName, DocumentQuery query) => throw new NotSupportedException();
 		object IDataStorageService.SelectTableLine(string tableName, DocumentQuery query) => throw new NotSupportedException();
 		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName) => throw new NotSupportedException();
