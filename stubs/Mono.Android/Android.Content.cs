@@ -64,6 +64,7 @@ namespace Android.Content
         // The app's databases: `databases` in the program's folder.
         public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "databases", name));
         public virtual Android.Database.Sqlite.SQLiteDatabase OpenOrCreateDatabase(string name, FileCreationMode mode, Android.Database.Sqlite.ISQLiteDatabaseCursorFactory factory) => new Android.Database.Sqlite.SQLiteDatabase(GetDatabasePath(name).Path);
+        public virtual Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) => null;
     }
 
     public class Intent : Java.Lang.Object
@@ -146,15 +147,30 @@ namespace Android.Content
 
         public Intent SetFlags(ActivityFlags flags) => this;
 
-        public Intent PutExtra(string name, Android.OS.Bundle value)
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+
+        public Bundle Extras => extras.Count == 0 ? null : new Bundle(extras);
+
+        public Intent PutExtra(string name, Bundle value)
         {
             extras[name] = value;
             return this;
         }
 
-        public Android.OS.Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Android.OS.Bundle : null;
+        public Intent PutExtras(Bundle extras)
+        {
+            foreach (string key in extras.KeySet())
+                this.extras[key] = extras.Get(key);
+            return this;
+        }
 
-        public Intent PutExtras(Android.OS.Bundle extras) => this;
+        public Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Bundle : null;
+
+        public Intent PutExtra(string name, long value)
+        {
+            extras[name] = value;
+            return this;
+        }
     }
 
     [Flags]
@@ -246,5 +262,13 @@ namespace Android.Content
     {
         void OnServiceConnected(ComponentName name, Android.OS.IBinder service);
         void OnServiceDisconnected(ComponentName name);
+    }
+}
+
+namespace Android.Content
+{
+    public class ActivityNotFoundException : Java.Lang.Exception
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
     }
 }
