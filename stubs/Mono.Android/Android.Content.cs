@@ -39,8 +39,8 @@ namespace Android.Content
             registered.Add(Tuple.Create(receiver, filter, this));
             return null;
         }
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => null;
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => null;
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler) => RegisterReceiver(receiver, filter);
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, string broadcastPermission, Handler scheduler, ActivityFlags flags) => RegisterReceiver(receiver, filter);
         public virtual void UnregisterReceiver(BroadcastReceiver receiver) => registered.RemoveAll(r => r.Item1 == receiver);
         public virtual Java.IO.File GetExternalFilesDir(string type) => null;
         public virtual Java.IO.File FilesDir => null;
@@ -177,6 +177,7 @@ namespace Android.Content
     {
         NewTask = 0x10000000,
         IncludeStoppedPackages = 0x20,
+        ClearTop = 0x4000000,
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false, Inherited = false)]
@@ -250,5 +251,15 @@ namespace Android.Content.PM
     public enum ForegroundService
     {
         TypeSpecialUse = 1073741824,
+    }
+}
+
+namespace Android.Content
+{
+    /// <summary>A bound service's connection (nothing binds a service here: the stand-in has no other process).</summary>
+    public interface IServiceConnection : Android.Runtime.IJavaObject
+    {
+        void OnServiceConnected(ComponentName name, Android.OS.IBinder service);
+        void OnServiceDisconnected(ComponentName name);
     }
 }

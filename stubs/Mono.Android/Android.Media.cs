@@ -70,4 +70,10 @@ namespace Java.IO
     {
         public UnsupportedEncodingException(string message) : base(message) { }
     }
+
+    /// <summary>A Java input stream (InputStreamInvoker's): no bytes wait in it.</summary>
+    public class InputStream : Java.Lang.Object
+    {
+        public virtual int Available() => 0;
+    }
 }

@@ -45,6 +45,19 @@ namespace Alnotor.Barcoding
         Code39_FullASCII = 122, Code39_Mod43 = 123, Code39e = 124, Code39e43 = 125, Code93_Mod47 = 126, EAN128Cc = 127, EAN128Ccb = 128,
         EAN128Ccc = 129, EAN8Plus2 = 130, EAN8Plus5 = 131, FullAsciiUpcA = 132, FullAsciiUpcE = 133, GS1128Cca = 134, ITF14 = 135, Multipacket = 136,
         RssCc = 137, RssCca = 138, RssExpandedStacked = 139,
+        // 155's Unitech driver: a read whose type it does not map
+        NotSure = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 names
+        TYPE_EAN_8 = EAN8, TYPE_EAN_13 = EAN13, TYPE_DATAMATRIX = DataMatrix, TYPE_PDF417 = PDF417, TYPE_QR_CODE = QR, TYPE_EAN_128 = EAN128,
+        TYPE_UNKNOWN = UNKNOWN_TYPE,
+        // 090's CipherLab 9200 and 132's Ixvenor SDL scanners' names
+        Australia_Post = AustraliaPost, Composite_CC_AB = Composite_CCAB, Composite_CC_C = Composite_CCC, Discrete_2of5 = Discrete2of5,
+        Dutch_Post = DutchPost, GS1_DataBar14 = GS1_Databar14, GS1_DataBar_Expanded = GS1_DATABAR_Expanded, GS1_DataBar_Limited = GS1_DATABAR_Limited,
+        Int_2of5 = Interleaved2of5, Japan_Post = JapanPost, AustralianPost = AustraliaPost, CompositeAB = Composite_CCAB, CompositeC = Composite_CCC,
+        Coupon = CouponCode, Isbt128 = ISBT128, MicroPDF417 = MicroPDF, Trioptic39 = TriopticCode39, UsPostnet = US_Postnet, Undefined = UNKNOWN_TYPE,
+        // 123's DS5 scanner's names
+        IATATwoOfFive = Straight2of5_IATA, InterleavedTwoOfFive = Interleaved2of5, IndustrialTwoOfFive = Straight2of5_Industrial,
+        BorderlessMatrix = Aztec, INVALID = UNKNOWN_TYPE,
         // the names the Android plug-ins give the same types (164's UnitechScanner)
         GS1Composite = CompositeCode, CodabarNW7 = Codabar, Code128GS1128 = Code128,
         MicroPdf = MicroPDF, MSICheckCharacter = MSI, Straight25 = Straight2of5, IATA25 = Straight2of5_IATA,
@@ -70,13 +83,13 @@ namespace Alnotor.Barcoding
         Imp = USPSS4CB, Bpo = BPO, Signature = 140, UpcAGs1128 = 141, UpcEan = 142,
         // 014's Seuic scanner parameters (the IMEI type has no type above)
         AustralianPostal = AustraliaPost, CanadianPostal = CanadaPost, CodaBar = Codabar, Code39FullAscii = Code39_FullASCII,
-        CompositeAB = Composite_CCAB, CompositeC = Composite_CCC, Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
+        Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
         Ean13AddOn2 = EAN13_2Supps, Ean13AddOn5 = EAN13_5Supps, GS1DataBar = GS1_DATABAR, Interleaved2Of5 = Interleaved2of5,
-        Isbt128 = ISBT128, Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE, Trioptic39 = TriopticCode39,
+        Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE,
         UpcAAddOn2 = UPCA_2Supps, UpcAAddOn5 = UPCA_5Supps, UpcE0AddOn2 = UPCE0_2Supps, UpcE0AddOn5 = UPCE0_5Supps, Imei = 143,
         // 014's Cubot T100 and Atol Smart Lite symbology tables
         GS1DataBarOmnidirectional = GS1_DATABAR_OMNIDIRECTIONAL, HanXinCode = HANXIN, M2o5 = Matrix2of5, MSIPlessey = MSI_PLESSEY,
-        MicroPDF417 = MicroPDF, NEC2of5 = NEC2OF5, NotRecognized = UNKNOWN_TYPE, S2o5 = Straight2of5, S2o5IATA = Straight2of5_IATA,
+        NEC2of5 = NEC2OF5, NotRecognized = UNKNOWN_TYPE, S2o5 = Straight2of5, S2o5IATA = Straight2of5_IATA,
         CHINA_POST = ChinaPost, CODABLOCKA = Codablock, ITF = Interleaved2of5, KOREAPOST = KoreanPost, MATRIX25 = Matrix2of5,
         ME2D = MaxiCode, NEC25 = NEC2OF5, QRCODE = QR, RSS14STACKED = GS1_Databar_Stacked, RSSLIMITED = RSSLimited,
         STANDARD25 = Straight2of5, DiscreteOf2of5 = Discrete2of5, Ean128Aka = EAN128, MatrixOf2of5 = Matrix2of5, Rss14 = RSS14,

@@ -70,6 +70,15 @@ namespace Alnotor.Barcoding
         {
         }
 
+        /// <summary>Starts the scan engine's module (the CE drivers that hold one: 090's CipherLab 9200 imager).</summary>
+        public virtual void StartScannerModule()
+        {
+        }
+
+        public virtual void StopScannerModule()
+        {
+        }
+
         /// <summary>Raises Scan; returns true when a handler consumed the code.</summary>
         protected bool OnScan(string barcode, BarcodeType barcodeType)
         {
@@ -98,7 +107,7 @@ namespace Alnotor.Barcoding
 
         /// <summary>Raises Scan from a driver's broadcast receiver (the Android drivers' form); canChooseProcessing
         /// lets the client pick how to process the code, where it offers a choice.</summary>
-        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing)
+        public bool OnScan(string barcode, BarcodeType barcodeType, bool canChooseProcessing = true)
         {
             return OnScan(barcode, barcodeType);
         }
