@@ -66,14 +66,14 @@ namespace Java.IO
         public virtual bool Delete() => false;
     }
 
-    public class UnsupportedEncodingException : Java.Lang.Exception
-    {
-        public UnsupportedEncodingException(string message) : base(message) { }
-    }
-
     /// <summary>A Java input stream (InputStreamInvoker's): no bytes wait in it.</summary>
     public class InputStream : Java.Lang.Object
     {
         public virtual int Available() => 0;
+    }
+
+    public class UnsupportedEncodingException : Java.Lang.Exception
+    {
+        public UnsupportedEncodingException(string message) : base(message) { }
     }
 }
