@@ -71,4 +71,9 @@ namespace Java.IO
     {
         public virtual int Available() => 0;
     }
+
+    public class UnsupportedEncodingException : Java.Lang.Exception
+    {
+        public UnsupportedEncodingException(string message) : base(message) { }
+    }
 }
