@@ -133,6 +133,9 @@ namespace Android.Content.PM
     {
         public int Icon { get; set; }
         public string PackageName { get; set; }
+
+        // The app's data folder: the program's folder.
+        public string DataDir { get; set; } = System.AppDomain.CurrentDomain.BaseDirectory;
     }
 
     public class PackageInfo : Java.Lang.Object

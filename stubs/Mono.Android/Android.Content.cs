@@ -147,15 +147,30 @@ namespace Android.Content
 
         public Intent SetFlags(ActivityFlags flags) => this;
 
-        public Intent PutExtra(string name, Android.OS.Bundle value)
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+
+        public Bundle Extras => extras.Count == 0 ? null : new Bundle(extras);
+
+        public Intent PutExtra(string name, Bundle value)
         {
             extras[name] = value;
             return this;
         }
 
-        public Android.OS.Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Android.OS.Bundle : null;
+        public Intent PutExtras(Bundle extras)
+        {
+            foreach (string key in extras.KeySet())
+                this.extras[key] = extras.Get(key);
+            return this;
+        }
 
-        public Intent PutExtras(Android.OS.Bundle extras) => this;
+        public Bundle GetBundleExtra(string name) => extras.TryGetValue(name, out var v) ? v as Bundle : null;
+
+        public Intent PutExtra(string name, long value)
+        {
+            extras[name] = value;
+            return this;
+        }
     }
 
     [Flags]
