@@ -132,10 +132,10 @@ namespace Android.Content.PM
     public class ApplicationInfo : Java.Lang.Object
     {
         public int Icon { get; set; }
-        public string PackageName { get; set; }
 
         // The app's data folder: the program's folder.
         public string DataDir { get; set; } = System.AppDomain.CurrentDomain.BaseDirectory;
+        public string PackageName { get; set; }
     }
 
     public class PackageInfo : Java.Lang.Object
