@@ -88,8 +88,8 @@ namespace Alnotor.Barcoding
         MicroQr = MicroQR, Composite = CompositeCode, Maxicode = MaxiCode, Gm = GRIDMATRIX, KpCode = KoreanPost, JapanPostal = JapanPost,
         Imp = USPSS4CB, Bpo = BPO, Signature = 140, UpcAGs1128 = 141, UpcEan = 142,
         // 014's Seuic scanner parameters (the IMEI type has no type above)
-        AustralianPostal = AustraliaPost, CanadianPostal = CanadaPost, CodaBar = Codabar, Code39FullAscii = Code39_FullASCII,
-        Discrete2Of5 = Discrete2of5, DutchPostal = DutchPost,
+        CanadianPostal = CanadaPost, Code39FullAscii = Code39_FullASCII,
+        Discrete2Of5 = Discrete2of5,
         Ean13AddOn2 = EAN13_2Supps, Ean13AddOn5 = EAN13_5Supps, GS1DataBar = GS1_DATABAR, Interleaved2Of5 = Interleaved2of5,
         Itf14 = ITF14, Matrix2Of5 = Matrix2of5, PharmacodeOneTrack = PHARMACODE,
         UpcAAddOn2 = UPCA_2Supps, UpcAAddOn5 = UPCA_5Supps, UpcE0AddOn2 = UPCE0_2Supps, UpcE0AddOn5 = UPCE0_5Supps, Imei = 143,
