@@ -106,7 +106,7 @@ namespace Alnotor.Barcoding
         Code25Vertical = Matrix2of5, DUTCH_POSTAL = DutchPost, GS1_DATABAR_EXP = GS1_DATABAR_Expanded, GS1_DATABAR_LIM = GS1_DATABAR_Limited,
         GS1_NOSTACK = GS1_Databar14, JAPANESE_POSTAL = JapanPost, KOREAN_3OF5 = KoreanPost, MICROQR = MicroQR, TRIOPTIC39 = TriopticCode39,
         UK_POSTAL = UKPostal
-    }
+}
 
     /// <summary>
     /// Numbers are fixed bit patterns, not the AI digits read as a number: AI10 is 80 and AI00 is
