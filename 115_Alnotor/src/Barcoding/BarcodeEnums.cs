@@ -105,7 +105,16 @@ namespace Alnotor.Barcoding
         COMPOSITE_C = Composite_CCC, Code25Chinese = CHINESE_2_OF_5, Code25Interleaved = Interleaved2of5, Code25Matrix = Matrix2of5,
         Code25Vertical = Matrix2of5, DUTCH_POSTAL = DutchPost, GS1_DATABAR_EXP = GS1_DATABAR_Expanded, GS1_DATABAR_LIM = GS1_DATABAR_Limited,
         GS1_NOSTACK = GS1_Databar14, JAPANESE_POSTAL = JapanPost, KOREAN_3OF5 = KoreanPost, MICROQR = MicroQR, TRIOPTIC39 = TriopticCode39,
-        UK_POSTAL = UKPostal
+        UK_POSTAL = UKPostal,
+        // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
+        // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
+        UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,
+        Gs1DataMatrix = GS1_DATAMATRIX, Gs1_128 = EAN128, IataTwoOfFive = Straight2of5_IATA, MatrixTwoOfFive = Matrix2of5,
+        Nec25 = NEC2OF5, Pharmacode = PHARMACODE, Rss_14 = RSS14, Rss_14Stacked = GS1_Databar_Stacked, Rss_Expanded = RSSExpanded,
+        Rss_ExpandedStacked = RssExpandedStacked, StandardTwoOfFive = Straight2of5, Pharmacode2TrackLeftToRight = 190,
+        Pharmacode3TrackLeftToRight = 191, Rss_36 = 192, GS1DataBarStacked = GS1_Databar_Stacked,
+        GS1DataBarStackedOmni = GS1DatabarStackedOmnidirectional, IntelligentMail = USPSS4CB, MSICode = MSI, SSCC18 = EAN128,
+        RMQR = 193, BCGPdf417 = 194, GS1DBExpandedComposite = 195, GS1DBLimitedComposite = 196, HIBCCodablockF = 197
 }
 
     /// <summary>
