@@ -42,6 +42,8 @@ namespace Enterprise.Tests
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
 				try
 				{
+					// An earlier test's document types are not this configuration's (its environment file names none).
+					Environment.DocumentTypes.Clear();
 					Assert.True(MainApp.StartupInitialize());
 					Assert.True(MainApp.Initialize());
 					Assert.NotNull(Environment.DocumentTypes.FindByName("Labels"));

@@ -4,8 +4,6 @@ using System.Linq;
 using Xunit;
 using Jobs = Enterprise.Tests.ClientJobsTests.Runner;
 using ActionWorkflow = client::Alnotor.Warehouse.Compact.ActionWorkflow;
-using DataExchanging = client::Alnotor.Warehouse.Compact.DataExchanging;
-using DocumentType = client::Alnotor.Warehouse.DocumentType;
 using ListBox = client::Alnotor.CompactForms.ListBox;
 using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
 using PathConfiguration = client::Alnotor.Warehouse.PathConfiguration;
@@ -83,21 +81,20 @@ namespace Enterprise.Tests
 				try
 				{
 					System.Threading.ThreadPool.SetMinThreads(32, 32);
-					client::Alnotor.Warehouse.Compact.LoginForm login = Jobs.SignInForm(out splash);
-					login.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "1234";
-					Assert.True(login.SignIn());
-					Directory.CreateDirectory(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL"));
-					File.WriteAllText(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL", "LineLabel.raw"), "^XA^FD{Name} {Quantity}^FS^XZ");
-					var labels = (DocumentType)DataExchanging.Serializer.Deserialize(
-						"<DocumentType name=\"Labels\" alias=\"Labels\" cyclic=\"True\"><Actions>" +
+					// The operation of the configuration: the printer asked first, then lines scanned, each line's label printed.
+					client::Alnotor.Warehouse.Compact.LoginForm login = Jobs.SignInForm(out splash,
+						"<DocumentType name=\"LineLabels\" alias=\"Line labels\" cyclic=\"True\"><Actions>" +
 						"<PrinterSelectAction id=\"printer\" printersSource=\"WiFi\" selectedPrinter=\"{LinePrinter}\" />" +
 						"<ScanAction id=\"scan\" name=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
 						"<SimpleQuantityAction id=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" />" +
 						"<PrintLabelAction id=\"print\" labelName=\"LineLabel\" printer=\"{LinePrinter}\" itemsForPrint=\"{Document.CurrentItems}\" nextDirection=\"scan\">" +
 						"<Keys><String>Name</String><String>Quantity</String></Keys><Values><String>{Item.ProductName}</String><String>{Item.CurrentQuantity}</String></Values>" +
 						"</PrintLabelAction></Actions><Columns /></DocumentType>");
-					client::Alnotor.Warehouse.Environment.DocumentTypes.Add(labels);
-					ActionWorkflow workflow = MainApp.MainForm.ProcessDocuments(labels);
+					login.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "1234";
+					Assert.True(login.SignIn());
+					Directory.CreateDirectory(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL"));
+					File.WriteAllText(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL", "LineLabel.raw"), "^XA^FD{Name} {Quantity}^FS^XZ");
+					ActionWorkflow workflow = MainApp.MainForm.ProcessDocuments(client::Alnotor.Warehouse.Environment.DocumentTypes.FindByName("LineLabels"));
 
 					Jobs.WaitForStep<PrinterSelectAction>(workflow);
 					Choose(workflow, t => t is string && ((string)t).StartsWith("Printer selection by URL"));
@@ -123,6 +120,8 @@ namespace Enterprise.Tests
 				{
 					closeMessages.Stop();
 					listener.Stop();
+					if (Directory.Exists(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL")))
+						Directory.Delete(Path.Combine(PathConfiguration.LabelTemplatesPath, "ZPL"), true);
 					Jobs.Cleanup(splash);
 				}
 			}
