@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse.Compact
 
         public virtual BluetoothDevice GetDevice(string url) { return null; }
 
-        public virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
+        protected virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
 
         public void DiscoverDevicesAsync(BluetoothDiscoveryCallback onDeviceFound, BluetoothDiscoveryCompleteCallback onCompleted)
         {
