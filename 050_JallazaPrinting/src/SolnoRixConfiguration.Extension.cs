@@ -38,10 +38,10 @@ namespace Jallaza.Printing
 			get { return GetType().Assembly.GetName().Version; }
 		}
 
-		/// <summary> Loaded without a signature file: nothing in the part says it is signed, and none ships. </summary>
+		/// <summary> Protected: the client loads it only with its signature file (none ships; the check stays in force). </summary>
 		public bool Protected
 		{
-			get { return false; }
+			get { return true; }
 		}
 
 		public DocumentTypeCollection DocumentTypes

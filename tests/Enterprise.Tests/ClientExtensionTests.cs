@@ -35,8 +35,7 @@ namespace Enterprise.Tests
 				// Labels loads; Sealed is protected and its information file's signature is not the licence key's: it stays out.
 				Compile(extensions, "Labels", false);
 				Compile(extensions, "Sealed", true);
-				// 050's SolnoRix configuration, as built: its types' names are in its hidden string table (empty here), so its
-				// print type is refused as a second type of its main type's name.
+				// 050's SolnoRix configuration, as built: a protected extension with no signature file, so it stays out too.
 				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Jallaza.Printing.Win.dll"), Path.Combine(extensions, "Jallaza.Printing.Win.dll"));
 				File.WriteAllText(Path.Combine(extensions, "Sealed.xml"), "<EnvironmentExtension><Sign>" + Convert.ToBase64String(new byte[128]) + "</Sign></EnvironmentExtension>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment />");
@@ -50,7 +49,7 @@ namespace Enterprise.Tests
 					Assert.True(MainApp.Initialize());
 					Assert.NotNull(Environment.DocumentTypes.FindByName("Labels"));
 					Assert.Null(Environment.DocumentTypes.FindByName("Sealed"));
-					Assert.Equal("SolnoRixConfiguration", Environment.DocumentTypes.FindByName("").ActionsCreateCall.Method.DeclaringType.Name);
+					Assert.Null(Environment.DocumentTypes.FindByName(""));
 				}
 				finally
 				{
