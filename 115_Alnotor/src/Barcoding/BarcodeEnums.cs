@@ -86,7 +86,7 @@ namespace Alnotor.Barcoding
         UccEan128 = EAN128, Isbn = BooklandEAN, Upc_E = UPCE0, Upc_A = UPCA, Itf = Interleaved2of5, IndustrialM25 = Straight2of5_Industrial,
         RsExpanded = RSSExpanded, RsLimited = RSSLimited, RsOmni = GS1_DATABAR_OMNIDIRECTIONAL, RsStacked = GS1_Databar_Stacked,
         MicroQr = MicroQR, Composite = CompositeCode, Maxicode = MaxiCode, Gm = GRIDMATRIX, KpCode = KoreanPost, JapanPostal = JapanPost,
-        Imp = USPSS4CB, Bpo = BPO, Signature = 140, UpcAGs1128 = 141, UpcEan = 142,
+        Imp = USPSS4CB, Bpo = BPO, Signature = 144, UpcAGs1128 = 141, UpcEan = 142,
         // 014's Seuic scanner parameters (the IMEI type has no type above)
         CanadianPostal = CanadaPost, Code39FullAscii = Code39_FullASCII,
         Discrete2Of5 = Discrete2of5,
