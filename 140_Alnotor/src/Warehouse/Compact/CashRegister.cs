@@ -447,6 +447,13 @@ namespace Alnotor.Warehouse.Compact
             return true;
         }
 
+        // Printing a receipt through a label template, which the web registers call (ATOL Online's PrintDocumentByNumber),
+        // is in no part: written from that caller as a register leaves what it does not do.
+        protected bool PrintReceiptTemplate(string templateFileName, Receipt receipt)
+        {
+            throw new NotImplementedException();
+        }
+
         public virtual void Dispose()
         {
             // Disposing closes the stream; ReleaseConnectionStream only drops the reference and

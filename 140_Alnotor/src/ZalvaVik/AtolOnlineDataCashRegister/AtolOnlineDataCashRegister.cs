@@ -20,6 +20,8 @@ using System.Threading.Tasks;
 using Receipt = Alnotor.Warehouse.Compact.FiscalDataObjects.Receipt;
 using Payment = Alnotor.Warehouse.Compact.FiscalDataObjects.Payment;
 using Position = Alnotor.Warehouse.Compact.FiscalDataObjects.Position;
+using CashRegister = Alnotor.Warehouse.Compact.CashRegister;
+using PaymentType = ZalvaVik.AtolOnlineDataCashRegister.Enums.PaymentType;
 
 public class AtolOnlineDataCashRegister : CashRegister
 {

@@ -10,6 +10,8 @@ using Newtonsoft.Json;
 using Alnotor;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
+using Alnotor.Security;
+using Authorization = ZalvaVik.AtolOnlineDataCashRegister.Models.Authorization;
 
 namespace ZalvaVik.AtolOnlineDataCashRegister.DataService
 {

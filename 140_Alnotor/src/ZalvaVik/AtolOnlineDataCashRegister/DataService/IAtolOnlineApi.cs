@@ -5,7 +5,7 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.DataService
 {
     public interface IAtolOnlineApi
     {
-        FfdVersion FFDVersion { get; }
+        Alnotor.Warehouse.AtolOnline.FfdVersion FFDVersion { get; }
         /// <summary>
         /// Looks up the processing result of a document sent earlier, by its ID.
         /// </summary>

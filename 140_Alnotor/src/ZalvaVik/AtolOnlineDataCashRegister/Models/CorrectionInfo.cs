@@ -27,8 +27,8 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
             
             // Every type other than Direction, including any added later, maps to SelfMade.
             this.CorrectionType = param.CorrectionReceiptType == CRCorrectionType.Direction
-                                      ? CorrectionType.CorrectionInstruction
-                                      : CorrectionType.SelfMade;
+                                      ? CorrectionType.OnPrescription
+                                      : CorrectionType.Independently;
 
             // The date is converted to UTC before formatting, so it can move back a day. For
             // example, 01:00 on 02.03 local time at UTC+3 is sent as "01.03.yyyy".

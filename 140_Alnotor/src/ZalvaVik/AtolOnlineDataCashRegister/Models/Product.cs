@@ -167,29 +167,29 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
 
 			switch (positionType)
 			{
-				case PositionType.Commodity:
+				case PositionType.Goods:
 					return PaymentSubjectType.Сommodity;
-				case PositionType.ExciseCommodity:
+				case PositionType.ExciseGoods:
 					return PaymentSubjectType.Excisable;
-				case PositionType.Work:
+				case PositionType.Job:
 					return PaymentSubjectType.Job;
 				case PositionType.Service:
 					return PaymentSubjectType.Service;
-				case PositionType.GamblingBet:
+				case PositionType.GamblingRate:
 					return PaymentSubjectType.GamblingBet;
-				case PositionType.GamblingGain:
+				case PositionType.GamblingWinnings:
 					return PaymentSubjectType.GamblingGain;
-				case PositionType.LotteryTicket:
+				case PositionType.LotteryRate:
 					return PaymentSubjectType.LotteryTicket;
-				case PositionType.LotteryGain:
+				case PositionType.LotteryWinnigs:
 					return PaymentSubjectType.LotteryWinnings;
-				case PositionType.IntellectualProperty:
+				case PositionType.ResultIntelligence:
 					return PaymentSubjectType.RID;
 				case PositionType.Payment:
 					return PaymentSubjectType.Payment;
-				case PositionType.AgentReward:
+				case PositionType.AgencyFee:
 					return PaymentSubjectType.AgentComission;
-				case PositionType.Other:
+				case PositionType.AnotherType:
 					return PaymentSubjectType.Another;
 				default:
 					throw new ArgumentOutOfRangeException(nameof(positionType), positionType, null);
