@@ -23,7 +23,7 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
                 case CRTaxRate.TwentyHundreedTwenty: Type = VATRate.VAT120; break;
                 default: Type = VATRate.NONE; break;
             }
-            decimal percent = rate > CRTaxRate.Zero ? (long)rate % 100 : 0;
+            decimal percent = Type == VATRate.NONE ? 0 : (long)rate % 100;
             AmountOfTax = Math.Round(Convert.ToDecimal(sum) * percent / (100 + percent), 2, MidpointRounding.AwayFromZero);
         }
 
