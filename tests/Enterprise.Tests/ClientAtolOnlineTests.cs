@@ -19,7 +19,8 @@ namespace Enterprise.Tests
 	/// <summary>
 	/// The client's ATOL Online register (140's AtolOnlineDataCashRegister over its AtolOnlineApi) against a loopback
 	/// service, the address its settings' BaseURL: it signs in for a token, sends a sale receipt of one position paid
-	/// in cash to the group's "sell" and polls the report until the document is done; a refused login fails the check.
+	/// in cash to the group's "sell" and polls the report until the document is done; a receipt that fails its models'
+	/// validation is not sent; a refused login fails the check.
 	/// </summary>
 	public class ClientAtolOnlineTests
 	{
@@ -92,6 +93,15 @@ namespace Enterprise.Tests
 					Assert.Contains("\"items\":[{\"measure\":0,\"name\":\"Milk\",\"price\":10.0,\"quantity\":2.0,\"sum\":20.0,\"payment_method\":\"full_payment\",\"payment_object\":1,\"vat\":{\"type\":\"vat20\",\"sum\":3.33}}]", asked[1]);
 					Assert.Contains("\"payments\":[{\"type\":0,\"sum\":20.0}],\"total\":20.0", asked[1]);
 					Assert.StartsWith("GET /possystem/v4/group1/report/u1 t1", asked[2]);
+
+					// A company INN of two digits fails the request's validation: the receipt is not sent.
+					settings.INN = "77";
+					CashRegister invalid = settings.CreateCashRegister();
+					Assert.True(invalid.SetParams(settings));
+					Assert.True(invalid.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					Assert.True(invalid.SalePosition(new CashRegPositionArgs { Name = "Milk", Price = 10, Quantity = 1, Sum = 10 }));
+					Assert.False(invalid.CloseCheckBase("", 10, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0));
+					Assert.Equal(4, asked.Count);
 
 					refuse = true;
 					CashRegister refused = settings.CreateCashRegister();
