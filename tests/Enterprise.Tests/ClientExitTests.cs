@@ -1,15 +1,12 @@
 extern alias client;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using Jobs = Enterprise.Tests.ClientJobsTests.Runner;
 using ExitAppForm = client::Alnotor.Warehouse.Compact.ExitAppForm;
 using FormStack = client::Alnotor.CompactForms.FormStack;
-using LoginForm = client::Alnotor.Warehouse.Compact.LoginForm;
 using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
 using MD5 = client::Alnotor.Warehouse.MD5;
-using PathConfiguration = client::Alnotor.Warehouse.PathConfiguration;
-using SplashForm = client::Alnotor.Warehouse.Compact.SplashForm;
 
 namespace Enterprise.Tests
 {
@@ -35,22 +32,10 @@ namespace Enterprise.Tests
 
 			public void ExitForm_FromTheMainMenu_RefusesAWrongAdminPassword_ThenTheRightOneEndsTheProgram()
 			{
-				var splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
+				System.Windows.Forms.Form splash = null;
 				try
 				{
-					MainApp.ParseArgs(new string[0]);
-					Assert.True(MainApp.StartupInitialize());
-					string folder = PathConfiguration.DocumentsPath;
-					Directory.CreateDirectory(folder);
-					File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"),
-						"<Alnotor.Warehouse.Environment exitPassword=\"" + MD5.CreatePassword("4321") + "\"><DocumentTypes>" +
-						"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType></DocumentTypes></Alnotor.Warehouse.Environment>");
-					File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Warehouses.xml"), "<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /></WarehouseCollection>");
-					File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
-						"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\" password=\"" + MD5.ComputeMD5HashFromString("1234") +
-						"\"><WarehouseIds><String>W1</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\" /></Users></Alnotor.Warehouse.Authorization>");
-					Assert.True(MainApp.Initialize(), FormStack.Session["ErrorMessage"] as string);
-					var login = (LoginForm)FormStack.Show(typeof(LoginForm));
+					var login = Jobs.SignInForm(out splash, "", " exitPassword=\"" + MD5.CreatePassword("4321") + "\"");
 					login.Controls.OfType<TextBox>().Single().Text = "1234";
 					Assert.True(login.SignIn());
 					var menu = MainApp.MainForm;
@@ -76,10 +61,8 @@ namespace Enterprise.Tests
 				}
 				finally
 				{
-					if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
-					if (!splash.IsDisposed) splash.Dispose();
 					FormStack.Session.Remove("EndApp");
-					Directory.Delete(PathConfiguration.DocumentsPath, true);
+					Jobs.Cleanup(splash);
 				}
 			}
 		}

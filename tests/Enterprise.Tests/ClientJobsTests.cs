@@ -42,7 +42,7 @@ namespace Enterprise.Tests
 		public class Runner : System.MarshalByRefObject
 		{
 			/// <summary> The splash started over the configuration; the login form shown as the splash shows it. </summary>
-			internal static LoginForm SignInForm(out System.Windows.Forms.Form splash, string otherTypes = "")
+			internal static LoginForm SignInForm(out System.Windows.Forms.Form splash, string otherTypes = "", string environmentAttributes = "")
 			{
 				splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
 				MainApp.ParseArgs(new string[0]);
@@ -50,7 +50,7 @@ namespace Enterprise.Tests
 				string folder = PathConfiguration.DocumentsPath;
 				Directory.CreateDirectory(folder);
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"),
-					"<Alnotor.Warehouse.Environment><DocumentTypes>" +
+					"<Alnotor.Warehouse.Environment" + environmentAttributes + "><DocumentTypes>" +
 					"<DocumentType name=\"Receipt\" alias=\"Receipt of goods\" cyclic=\"True\"><Actions>" +
 					"<ScanAction id=\"scan\"><KeyJumps><KeyToAction key=\"Escape\" action=\"return\" /></KeyJumps></ScanAction>" +
 					"<SimpleQuantityAction id=\"quantity\" /><AcceptInDocumentAction id=\"accept\" checkDocumentInfill=\"False\" checkQuantity=\"False\" onlyInCurrentItems=\"True\" /></Actions><Columns /></DocumentType>" +
