@@ -66,14 +66,29 @@ namespace Alnotor.CompactForms
 			/// <summary>
 			/// A ListItem is added as it is; any other object becomes an item showing its text, with the object as Tag.
 			/// </summary>
-			public int Add(object value)
+			public virtual void Add(object value)
 			{
 				ListItem item = value as ListItem ?? new ListItem(Convert.ToString(value), value);
 				item.SetHostListBox(Owner);
 				item.InternalSetItemIndex(items.Count);
 				items.Add(item);
 				if (Owner != null) Owner.OnItemsChanged();
-				return items.Count - 1;
+			}
+
+			public virtual void Add(ListItem item)
+			{
+				Add((object)item);
+			}
+
+			public virtual void AddRange(object[] items)
+			{
+				foreach (object item in items)
+					Add(item);
+			}
+
+			public virtual void AddRange(ListItem[] listItems)
+			{
+				AddRange((object[])listItems);
 			}
 
 			/// <summary>Puts an item (as Add makes it) at index; the items after it move down one.</summary>
@@ -88,9 +103,19 @@ namespace Alnotor.CompactForms
 			}
 
 			/// <summary>The index of the item that is value or carries it as its Tag, -1 when none does.</summary>
-			public int IndexOf(object value)
+			public virtual int IndexOf(object value)
 			{
 				return items.FindIndex(item => item == value || item.Tag == value);
+			}
+
+			public virtual int IndexOf(ListItem item)
+			{
+				return IndexOf((object)item);
+			}
+
+			public virtual bool Contains(object item)
+			{
+				return IndexOf(item) >= 0;
 			}
 
 			public void Clear()

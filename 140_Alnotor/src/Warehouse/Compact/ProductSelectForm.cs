@@ -12,7 +12,7 @@ using Alnotor.Barcoding;
 
 namespace Alnotor.Warehouse.Compact
 {
-    public partial class ProductSelectForm : Form
+    public partial class ProductSelectForm : Alnotor.CompactForms.Form
     {
         public ProductSelectForm()
         {
