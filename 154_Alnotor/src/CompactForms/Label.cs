@@ -69,6 +69,12 @@ namespace Alnotor.CompactForms
 				Text = text;
 		}
 
+		/// <summary>The text SetOrUpdateTemplatedText gave (shown as given).</summary>
+		public string TextTemplate
+		{
+			get { return Text; }
+		}
+
 		/// <summary>
 		/// The size the text needs at the label's width.
 		/// </summary>

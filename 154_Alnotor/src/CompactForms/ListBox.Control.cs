@@ -160,6 +160,9 @@ namespace Alnotor.CompactForms
 
 		public bool DrawBorder { get; set; }
 
+		/// <summary>Whether the keypad's 2 and 8 move the selection up and down, as the arrows do.</summary>
+		public bool ProcessNumericArrows { get; set; }
+
 		/// <summary>
 		/// Whether the items are measured again on every drawing (for items whose size follows their data).
 		/// </summary>
@@ -379,8 +382,9 @@ namespace Alnotor.CompactForms
 		{
 			base.OnKeyDown(e);
 			if (e.Handled) return;
-			if (e.KeyCode == Keys.Down && selectedIndex < items.Count - 1) { SelectedIndex = selectedIndex + 1; e.Handled = true; }
-			else if (e.KeyCode == Keys.Up && selectedIndex > 0) { SelectedIndex = selectedIndex - 1; e.Handled = true; }
+			Keys key = !ProcessNumericArrows ? e.KeyCode : e.KeyCode == Keys.D8 ? Keys.Down : e.KeyCode == Keys.D2 ? Keys.Up : e.KeyCode;
+			if (key == Keys.Down && selectedIndex < items.Count - 1) { SelectedIndex = selectedIndex + 1; e.Handled = true; }
+			else if (key == Keys.Up && selectedIndex > 0) { SelectedIndex = selectedIndex - 1; e.Handled = true; }
 			else if (e.KeyCode == Keys.Enter && SelectedItem != null) { OnItemClick(); e.Handled = true; }
 		}
 

@@ -24,6 +24,14 @@ namespace Alnotor.Warehouse.Compact.EnvironmentTest
 		{
 			Log.Write("Test operation ends: " + app.Name);
 		}
+
+		/// <summary>The product choice shown last (ProductSelectForm.ShowAsDialog registers itself), which a test answers.</summary>
+		public ProductSelectForm LastProductSelectForm { get; private set; }
+
+		public void RegisterLastProductSelectForm(ProductSelectForm form)
+		{
+			LastProductSelectForm = form;
+		}
 	}
 
 	/// <summary>
