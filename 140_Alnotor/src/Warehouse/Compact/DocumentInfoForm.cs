@@ -21,7 +21,7 @@ namespace Alnotor.Warehouse.Compact
         private Alnotor.CompactForms.AdvLabel dateLabel;
         private Alnotor.CompactForms.AdvLabel modifiedLabel;
         private Alnotor.CompactForms.Control control1;
-        private Alnotor.CompactForms.AdvListBox itemsListBox;
+        private Alnotor.CompactForms.ListBox itemsListBox;
         private Alnotor.CompactForms.AdvLabel warehouseLabel;
         private Alnotor.CompactForms.AdvButton exitButton;
         private System.Windows.Forms.MainMenu mainMenu1;
@@ -48,7 +48,7 @@ namespace Alnotor.Warehouse.Compact
             InitializeComponent();
             finishing = false;
 
-            if (MainApp.OSVersion == OSVersion.CE)
+            if (FormOptions.OSVersion == CompactForms.OSVersion.CE)
                 this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             else
                 this.Menu = mainMenu1;
@@ -66,7 +66,7 @@ namespace Alnotor.Warehouse.Compact
 			InitializeComponent();
             finishing = false;
 
-            if (MainApp.OSVersion == OSVersion.CE) this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            if (FormOptions.OSVersion == CompactForms.OSVersion.CE) this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 		}
 
         public override void UpdateOnShow()
@@ -270,8 +270,8 @@ namespace Alnotor.Warehouse.Compact
                     }
                     else
                     {
-                        double current = item.CurrentQuantity;
-                        double declared = item.DeclaredQuantity;
+                        decimal current = item.CurrentQuantity;
+                        decimal declared = item.DeclaredQuantity;
 
                         Packing basePacking = product.Packings.FindById(item.PackingId);
                         current *= basePacking.UnitsQuantity;
@@ -396,7 +396,7 @@ namespace Alnotor.Warehouse.Compact
             this.dateLabel = new Alnotor.CompactForms.AdvLabel();
             this.modifiedLabel = new Alnotor.CompactForms.AdvLabel();
             this.control1 = new Alnotor.CompactForms.Control();
-            this.itemsListBox = new Alnotor.CompactForms.AdvListBox();
+            this.itemsListBox = new Alnotor.CompactForms.ListBox();
             this.warehouseLabel = new Alnotor.CompactForms.AdvLabel();
             this.exitButton = new Alnotor.CompactForms.AdvButton();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
