@@ -133,7 +133,6 @@ namespace Android.OS
         public void PutBundle(string key, Bundle value) { strings[key] = value; }
         public void PutStringArray(string key, string[] value) { strings[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
-        public void PutAll(Bundle bundle) { foreach (var pair in bundle.strings) strings[pair.Key] = pair.Value; }
         public int GetInt(string key) => strings.TryGetValue(key, out var value) && value is int i ? i : 0;
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
         public object Get(string key) => strings.TryGetValue(key, out var value) ? value : null;
