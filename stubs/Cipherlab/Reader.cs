@@ -1,5 +1,6 @@
 // Stand-in for CipherLab's Windows CE SDK (Reader: the scan engine API, its settings per engine and the reader's other
-// settings; Cipherlab.SystemAPI: the terminal's camera and vibrator): only the members 090's CipherLab 9200 classes call.
+// settings; Cipherlab.SystemAPI: the terminal's camera, vibrator and Bluetooth): only the members the CipherLab classes of
+// 090 (9200), 072 (9300/9500/9600), 149 and 152 (CP30/CP50 settings) call.
 // No reader is attached to these machines, so the stand-in plays one: the engine a test sets in ReaderEngineAPI.ReaderType,
 // the active device, and the decoded data a test puts in DecodeData/DecodeType. Every call succeeds (the engine API and the
 // reader's other settings answer 1; the per-engine settings 0, as the 9200 classes read them) and the settings calls leave
