@@ -2,7 +2,8 @@ namespace Alnotor.Barcoding
 {
     /// <summary>
     /// Numbers are explicit and do not follow declaration order; 30 has no name and UNKNOWN_TYPE is
-    /// -1. GS1_128 shares 25 with EAN128, so ToString may return either name for that value.
+    /// -1. Most values have several names (GS1_128 shares 25 with EAN128; the callers' names below), so ToString may
+    /// return any of a value's names.
     /// </summary>
     public enum BarcodeType
     {
