@@ -66,14 +66,29 @@ namespace Alnotor.CompactForms
 			/// <summary>
 			/// A ListItem is added as it is; any other object becomes an item showing its text, with the object as Tag.
 			/// </summary>
-			public int Add(object value)
+			public virtual void Add(object value)
 			{
 				ListItem item = value as ListItem ?? new ListItem(Convert.ToString(value), value);
 				item.SetHostListBox(Owner);
 				item.InternalSetItemIndex(items.Count);
 				items.Add(item);
 				if (Owner != null) Owner.OnItemsChanged();
-				return items.Count - 1;
+			}
+
+			public virtual void Add(ListItem item)
+			{
+				Add((object)item);
+			}
+
+			public virtual void AddRange(object[] items)
+			{
+				foreach (object item in items)
+					Add(item);
+			}
+
+			public virtual void AddRange(ListItem[] listItems)
+			{
+				AddRange((object[])listItems);
 			}
 
 			/// <summary>Puts an item (as Add makes it) at index; the items after it move down one.</summary>
@@ -88,9 +103,19 @@ namespace Alnotor.CompactForms
 			}
 
 			/// <summary>The index of the item that is value or carries it as its Tag, -1 when none does.</summary>
-			public int IndexOf(object value)
+			public virtual int IndexOf(object value)
 			{
 				return items.FindIndex(item => item == value || item.Tag == value);
+			}
+
+			public virtual int IndexOf(ListItem item)
+			{
+				return IndexOf((object)item);
+			}
+
+			public virtual bool Contains(object item)
+			{
+				return IndexOf(item) >= 0;
 			}
 
 			public void Clear()
@@ -134,6 +159,9 @@ namespace Alnotor.CompactForms
 		public Color TextColor { get; set; }
 
 		public bool DrawBorder { get; set; }
+
+		/// <summary>Whether the keypad's 2 and 8 move the selection up and down, as the arrows do.</summary>
+		public bool ProcessNumericArrows { get; set; }
 
 		/// <summary>
 		/// Whether the items are measured again on every drawing (for items whose size follows their data).
@@ -354,8 +382,9 @@ namespace Alnotor.CompactForms
 		{
 			base.OnKeyDown(e);
 			if (e.Handled) return;
-			if (e.KeyCode == Keys.Down && selectedIndex < items.Count - 1) { SelectedIndex = selectedIndex + 1; e.Handled = true; }
-			else if (e.KeyCode == Keys.Up && selectedIndex > 0) { SelectedIndex = selectedIndex - 1; e.Handled = true; }
+			Keys key = !ProcessNumericArrows ? e.KeyCode : e.KeyCode == Keys.D8 ? Keys.Down : e.KeyCode == Keys.D2 ? Keys.Up : e.KeyCode;
+			if (key == Keys.Down && selectedIndex < items.Count - 1) { SelectedIndex = selectedIndex + 1; e.Handled = true; }
+			else if (key == Keys.Up && selectedIndex > 0) { SelectedIndex = selectedIndex - 1; e.Handled = true; }
 			else if (e.KeyCode == Keys.Enter && SelectedItem != null) { OnItemClick(); e.Handled = true; }
 		}
 
