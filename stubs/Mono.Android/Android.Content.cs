@@ -171,6 +171,16 @@ namespace Android.Content
             extras[name] = value;
             return this;
         }
+
+        public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var v) ? (bool)v : defaultValue;
+
+        public Intent PutExtra(string name, sbyte value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public sbyte GetByteExtra(string name, sbyte defaultValue) => extras.TryGetValue(name, out var v) ? (sbyte)v : defaultValue;
     }
 
     [Flags]

@@ -115,7 +115,20 @@ namespace Alnotor.Barcoding
         Rss_ExpandedStacked = RssExpandedStacked, StandardTwoOfFive = Straight2of5, Pharmacode2TrackLeftToRight = 190,
         Pharmacode3TrackLeftToRight = 191, Rss_36 = 192, GS1DataBarStacked = GS1_Databar_Stacked,
         GS1DataBarStackedOmni = GS1DatabarStackedOmnidirectional, IntelligentMail = USPSS4CB, MSICode = MSI, SSCC18 = EAN128,
-        RMQR = 193, BCGPdf417 = 194, GS1DBExpandedComposite = 195, GS1DBLimitedComposite = 196, HIBCCodablockF = 197
+        RMQR = 193, BCGPdf417 = 194, GS1DBExpandedComposite = 195, GS1DBLimitedComposite = 196, HIBCCodablockF = 197,
+        // 014's Zebra DataWedge decoders (Compact/Core/Zebra/EmdkX); BarcodeTypeGs1 is the GS1 DataBar they report for each
+        // DataBar decoder
+        BarcodeTypeUpcA = UPCA, BarcodeTypeUpcE0 = UPCE0, BarcodeTypeUpcE1 = UPCE1, BarcodeTypeEan13 = EAN13, BarcodeTypeEan8 = EAN8,
+        BarcodeTypeCode128 = Code128, BarcodeTypeCode39 = Code39, BarcodeTypeInterleaved2of5 = Interleaved2of5,
+        BarcodeTypeGS1Databar = GS1_Databar14, BarcodeTypeGS1DatabarLim = GS1_DATABAR_Limited,
+        BarcodeTypeGS1DatabarExpanded = GS1_DATABAR_Expanded, BarcodeTypeGs1 = GS1_DATABAR, BarcodeTypeDataMatrix = DataMatrix,
+        BarcodeTypeQrCode = QR, BarcodeTypePdf417 = PDF417, BarcodeTypeCompositeAB = Composite_CCAB, BarcodeTypeCompositeC = Composite_CCC,
+        BarcodeTypeMicroQr = MicroQR, BarcodeTypeAztec = Aztec, BarcodeTypeMaxiCode = MaxiCode, BarcodeTypeMicroPdf = MicroPDF,
+        BarcodeTypePostnet = US_Postnet, BarcodeTypePlanet = USPlanet, BarcodeTypeUkPostal = UKPostal, BarcodeTypeJapanesePostal = JapanPost,
+        BarcodeTypeAustralianPostal = AustraliaPost, BarcodeTypeCanadianPostal = CanadaPost, BarcodeTypeDutchPostal = DutchPost,
+        BarcodeTypeCodabar = Codabar, BarcodeTypeMsi = MSI, BarcodeTypeCode93 = Code93, BarcodeTypeTriOptic39 = TriopticCode39,
+        BarcodeTypeD2of5 = Discrete2of5, BarcodeTypeChinese2of5 = CHINESE_2_OF_5, BarcodeTypeKorean3of5 = KoreanPost,
+        BarcodeTypeCode11 = Code11, BarcodeTypeTlc39 = TLC39, BarcodeTypeHanXin = HANXIN, BarcodeTypeMatrix2of5 = Matrix2of5
 }
 
     /// <summary>

@@ -134,5 +134,26 @@ namespace Alnotor.Barcoding
         {
             return OnScan(barcode, barcodeType);
         }
+
+        /// <summary>The Android forms' global key events (a scan trigger pressed and released), which the Android
+        /// drivers override; the WinForms client raises none.</summary>
+        protected virtual void OnGlobalKeyDown(object sender, Android.Views.View.KeyEventArgs e)
+        {
+        }
+
+        protected virtual void OnGlobalKeyUp(object sender, Android.Views.View.KeyEventArgs e)
+        {
+        }
+
+        /// <summary>Takes (and releases) the device's decoder service; a scanner without one has nothing to take.</summary>
+        public virtual bool ConnectToDecoder()
+        {
+            return true;
+        }
+
+        public virtual bool DisconnectFromDecoder()
+        {
+            return true;
+        }
     }
 }

@@ -106,7 +106,7 @@ namespace Alnotor.Warehouse.Compact
 
         public virtual string GetDeviceId()
         {
-            return CleanupDeviceId(System.Environment.MachineName);
+            return CleanupDeviceId(GetDeviceIdInternal());
         }
 
         /// <summary>Drops the characters a device id may not carry (separators of the licence files).</summary>
@@ -237,6 +237,36 @@ namespace Alnotor.Warehouse.Compact
         /// <summary>Gives the device's signal of the number (the drivers' vibration or sound); a plain computer has none.</summary>
         public virtual void Signal(int signalNumber)
         {
+        }
+
+        /// <summary>The screen orientation, left menu and action bar the device prefers (null leaves them to the
+        /// user): the Android forms read them, the WinForms client does not.</summary>
+        public virtual Android.Content.PM.ScreenOrientation? PreferredScreenOrientation
+        {
+            get { return null; }
+        }
+
+        public virtual bool? PreferredLeftMenuLandscapeHidden
+        {
+            get { return null; }
+        }
+
+        /// <summary>Whether the device has scan trigger keys, and which key codes they send (the Android forms start a
+        /// scan on them).</summary>
+        public virtual bool IsSupportHardwareTriggerKey
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsTriggerKey(int keycode)
+        {
+            return false;
+        }
+
+        /// <summary>The device's own id (GetDeviceId cleans it up): the drivers read it from their SDK.</summary>
+        protected virtual string GetDeviceIdInternal()
+        {
+            return System.Environment.MachineName;
         }
     }
 }

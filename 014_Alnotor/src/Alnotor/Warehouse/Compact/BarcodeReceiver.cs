@@ -4,7 +4,6 @@ using Android.OS;
 
 using Java.Lang;
 using Java.Lang.Reflect;
-using Java.Text;
 using Java.Util;
 
 using System;

@@ -4,6 +4,7 @@ using Alnotor.Barcoding;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Preferences;
+using Alnotor.Compact.Core.SmartLite;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Util;
 using Alnotor.Barcoding;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.Compact.Common;
 
 namespace Alnotor.Compact.Core.Zebra.EmdkX
 {
@@ -225,11 +224,11 @@ namespace Alnotor.Compact.Core.Zebra.EmdkX
             _disconnected = true;
             return true;
         }
-        public override void OnResume()
+        protected override void OnResume()
         {
             ConnectToDecoder();
         }
-        public override void OnPause()
+        protected override void OnPause()
         {
             DisconnectFromDecoder();
         }
