@@ -47,6 +47,9 @@ namespace Android.App
         protected virtual void OnSaveInstanceState(Bundle outState) { }
         public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e) => false;
         public virtual bool OnOptionsItemSelected(Android.Views.IMenuItem item) => false;
+        /// <summary>No activity is started here, so none reports a result.</summary>
+        public virtual void StartActivityForResult(Intent intent, int requestCode) { }
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }

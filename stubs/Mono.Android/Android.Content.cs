@@ -181,6 +181,12 @@ namespace Android.Content
         }
 
         public sbyte GetByteExtra(string name, sbyte defaultValue) => extras.TryGetValue(name, out var v) ? (sbyte)v : defaultValue;
+
+        public Intent PutExtra(string name, Android.OS.IParcelable value)
+        {
+            extras[name] = value;
+            return this;
+        }
     }
 
     [Flags]

@@ -4,6 +4,12 @@ using System;
 
 namespace Android.Views
 {
+    /// <summary>A context with a theme of its own (the preferences built in code take the fragment's preference theme).</summary>
+    public class ContextThemeWrapper : Android.Content.Context
+    {
+        public ContextThemeWrapper(Android.Content.Context context, int themeResId) { }
+    }
+
     public class View : Java.Lang.Object
     {
         public class KeyEventArgs : EventArgs

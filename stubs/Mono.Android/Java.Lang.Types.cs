@@ -17,6 +17,13 @@ namespace Java.Lang
 
     public sealed class Boolean : Object
     {
+        public Boolean() { }
+
+        public Boolean(bool value) { Value = value; }
+
+        internal bool Value { get; }
+
+        public override string ToString() => Value ? "true" : "false";
     }
 
     public sealed class Byte : Number

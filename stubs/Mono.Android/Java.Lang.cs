@@ -45,6 +45,8 @@ namespace Java.Lang
 
         public static implicit operator Object(int value) => new Integer(value);
 
+        public static implicit operator Object(bool value) => new Boolean(value);
+
         public static explicit operator int(Object value) => ((Integer)value).Value;
 
         public void Dispose()

@@ -128,7 +128,11 @@ namespace Alnotor.Barcoding
         BarcodeTypeAustralianPostal = AustraliaPost, BarcodeTypeCanadianPostal = CanadaPost, BarcodeTypeDutchPostal = DutchPost,
         BarcodeTypeCodabar = Codabar, BarcodeTypeMsi = MSI, BarcodeTypeCode93 = Code93, BarcodeTypeTriOptic39 = TriopticCode39,
         BarcodeTypeD2of5 = Discrete2of5, BarcodeTypeChinese2of5 = CHINESE_2_OF_5, BarcodeTypeKorean3of5 = KoreanPost,
-        BarcodeTypeCode11 = Code11, BarcodeTypeTlc39 = TLC39, BarcodeTypeHanXin = HANXIN, BarcodeTypeMatrix2of5 = Matrix2of5
+        BarcodeTypeCode11 = Code11, BarcodeTypeTlc39 = TLC39, BarcodeTypeHanXin = HANXIN, BarcodeTypeMatrix2of5 = Matrix2of5,
+        // 148's Honeywell EDA50 reader switches (DEC_*_ENABLED): UPCA2 is UPC-E0's, UPCA2CheckDigitPreamble UPC-E1's;
+        // EAN13CheckDigitTransmit (the EAN-13 check digit sent) is a switch of no type: a number of its own
+        EAN13CheckDigitTransmit = 198, UPCA2 = UPCE0, UPCA2CheckDigitPreamble = UPCE1, Gs1_128Indentification = EAN128, Hk25 = HK25,
+        GS1Databar = GS1_Databar14, Hanxin = HANXIN, GS1DatabarExpanded = GS1_DATABAR_Expanded, CodaBlockA = Codablock
 }
 
     /// <summary>

@@ -155,5 +155,54 @@ namespace Alnotor.Barcoding
         {
             return true;
         }
+
+        /// <summary>The continuous scan mode of the Android drivers that have one (the scanner stays on between codes,
+        /// with a delay between two reads); the WinForms client offers none.</summary>
+        public virtual bool ContinuousModeSupported
+        {
+            get { return false; }
+        }
+
+        public virtual bool ContinuousModeEnabled
+        {
+            get { return false; }
+        }
+
+        public virtual void SetContinuousScanDelay(int value)
+        {
+        }
+
+        protected virtual bool EnableContinuousModeInternal()
+        {
+            return false;
+        }
+
+        protected virtual bool DisableContinuousModeInternal()
+        {
+            return false;
+        }
+
+        protected void InitializeContinuousSettings(Android.Content.Context context)
+        {
+        }
+
+        protected void ShowContinuousProcessingIfNeed()
+        {
+        }
+
+        /// <summary>The scanner's page of the Android settings screen (IsSettingsAvailable): built, bound to its view, and
+        /// applied when the screen closes.</summary>
+        public virtual bool SettingsOnCreatePreferences(AndroidX.Preference.PreferenceFragmentCompat parentFragment, Android.OS.Bundle bundle, string s)
+        {
+            return false;
+        }
+
+        public virtual void SettingsOnViewCreated(AndroidX.Preference.PreferenceFragmentCompat parentFragment, Android.Views.View view, Android.OS.Bundle savedInstanceState)
+        {
+        }
+
+        public virtual void SettingsUpdateOnPreferenceActivityExit()
+        {
+        }
     }
 }

@@ -433,5 +433,11 @@ namespace Alnotor.Warehouse.Compact
 
 		/// <summary>Whether the CipherLab drivers (090, 110) log each reader message; no setting of the client turns it on.</summary>
 		public static bool IsLogLevelFull { get; private set; }
+
+		/// <summary>The Android activity is paused or resumed (the Android drivers release and take their scanner there);
+		/// the WinForms client raises neither.</summary>
+		public static event EventHandler OnPause;
+
+		public static event EventHandler OnResume;
 	}
 }
