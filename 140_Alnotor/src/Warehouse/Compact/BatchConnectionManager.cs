@@ -253,7 +253,7 @@ namespace Alnotor.Warehouse.Compact
         }
 
 
-        private static bool SwitchDataBase(Infrastructure.AppInstanceInfo newAppInstance)
+        private static bool SwitchDataBase(Alnotor.Infrastructure.AppInstanceInfo newAppInstance)
         {
             if (MainApp.CurrentApp != null && MainApp.CurrentApp.Id == newAppInstance.Id)
             {
