@@ -150,7 +150,12 @@ namespace Alnotor
             V = 3,
             Everything = 3,
             Log = 3,
-            Performance = 3
+            Performance = 3,
+
+            /// <summary>
+            /// The handheld client's trace of the connection diagnostic's steps and the privacy policy's fallback: Debug's value.
+            /// </summary>
+            All = 3
         }
 
         #region Public methods
