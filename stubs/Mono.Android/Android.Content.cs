@@ -219,6 +219,9 @@ namespace Android.Content
 
     public class ContentResolver : Java.Lang.Object
     {
+        // No content provider is installed: nothing is inserted (no row's uri) and nothing deleted.
+        public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values) => null;
+        public int Delete(Android.Net.Uri url, string where, string[] selectionArgs) => 0;
     }
 
     public class DialogClickEventArgs : EventArgs

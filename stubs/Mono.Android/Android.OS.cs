@@ -137,6 +137,7 @@ namespace Android.OS
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
         public object Get(string key) => strings.TryGetValue(key, out var value) ? value : null;
         public ICollection<string> KeySet() => strings.Keys;
+        public IList<IParcelable> GetParcelableArrayList(string key) => Get(key) as IList<IParcelable>;
     }
 
     public sealed class LocaleList : Java.Lang.Object

@@ -150,7 +150,13 @@ namespace Alnotor
             V = 3,
             Everything = 3,
             Log = 3,
-            Performance = 3
+            Performance = 3,
+
+            /// <summary>
+            /// The Android drivers' (014) kinds: Text is a note (Information's value), Verbose Debug's.
+            /// </summary>
+            Text = 2,
+            Verbose = 3
         }
 
         #region Public methods
@@ -794,5 +800,21 @@ namespace Alnotor
             }
         }
         #endregion Size
+
+        /// <summary>
+        /// A trace line for logcat (the Android drivers, 014): the calling member, or the text given, under a tag.
+        /// </summary>
+        public static void LogCatTrace(string tag = "TRACE", string text = null, [System.Runtime.CompilerServices.CallerMemberName] string member = null)
+        {
+            LogCat(text ?? member, tag);
+        }
+
+        /// <summary>
+        /// A diagnostic line for logcat under a tag, headed by the member it comes from (the Android drivers, 014).
+        /// </summary>
+        public static void LogCatDiag(string text, string tag = "DIAG", [System.Runtime.CompilerServices.CallerMemberName] string member = null)
+        {
+            LogCat(member + ": " + text, tag);
+        }
     }
 }
