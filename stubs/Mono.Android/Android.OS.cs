@@ -22,6 +22,7 @@ namespace Android.OS
     [Flags]
     public enum TransactionFlags
     {
+        None = 0,
     }
 
     public class Binder : Java.Lang.Object, IBinder
@@ -117,6 +118,9 @@ namespace Android.OS
         public void WriteStrongBinder(IBinder val) => Write(val);
 
         public IBinder ReadStrongBinder() => (IBinder)Read();
+        public void WriteByte(sbyte val) => Write(val);
+        public void WriteFloat(float val) => Write(val);
+        public float ReadFloat() => (float)(Read() ?? 0f);
     }
 
     public sealed class Bundle : Java.Lang.Object, IParcelable

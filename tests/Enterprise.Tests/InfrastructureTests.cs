@@ -8,6 +8,9 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    // 014's scanner service AIDL (Alnotor.Compact.Hardware) has a root namespace App: the alias keeps this App the type.
+    using App = Alnotor.Infrastructure.App;
+
     /// <summary>
     /// Alnotor.Infrastructure's database list as Welcome.exe and 1CBaseSelector.exe read it. The list is
     /// apps.xml in the platform's common data folder (%ProgramData%\Alnotor\Common; /usr/share/Alnotor/Common

@@ -1,12 +1,6 @@
 namespace App.Torrador.Barcodetray {
 	public abstract partial class IBarcodeInterfaceStub : global::Android.OS.Binder, global::Android.OS.IInterface, global::Android.Runtime.IJavaObject, global::System.IDisposable, global::Java.Interop.IJavaPeerable, App.Torrador.Barcodetray.IBarcodeInterface {
 		public partial class Proxy : global::Java.Lang.Object, App.Torrador.Barcodetray.IBarcodeInterface {
-			/// <summary>
-			/// Binder to the scanner service; every call below goes through it, so each method
-			/// fails at Transact if the link is gone or was never set.
-			/// </summary>
-			global::Android.OS.IBinder remote;
-
 			public bool SE965_SetUPCEANTransmitUPCACheckDigit (bool bTranslate)
 			{
 				var _data = global::Android.OS.Parcel.Obtain ();

@@ -13,7 +13,7 @@ namespace App.Torrador.Barcodetray
         /// recycles both parcels in a finally block. The parcels are recycled even when the
         /// transaction or a read throws.
         /// </summary>
-        public class Proxy : Java.Lang.Object, IBarcodeInterface
+        public partial class Proxy : Java.Lang.Object, IBarcodeInterface
         {
             /// <summary>
             /// This is the binder for the service's process. Every call goes through it, so it has

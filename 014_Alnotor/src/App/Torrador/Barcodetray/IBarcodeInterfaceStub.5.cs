@@ -7,12 +7,6 @@ namespace App.Torrador.Barcodetray
         public partial class Proxy : Java.Lang.Object, IBarcodeInterface, Android.OS.IInterface, Android.Runtime.IJavaObject, System.IDisposable, Java.Interop.IJavaPeerable
         {
 
-            /// <summary>
-            /// Binder handle to the scanner service, and every method below transacts through it
-            /// synchronously. If the service process has died, Transact throws instead of
-            /// returning, so callers see an exception rather than a false or 0 result.
-            /// </summary>
-            private Android.OS.IBinder remote;
 
             /// <summary>
             /// Sends the UPC-E1 check digit transmit flag and returns the service's status. Every

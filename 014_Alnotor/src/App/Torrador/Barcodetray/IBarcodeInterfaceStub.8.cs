@@ -6,8 +6,6 @@ namespace App.Torrador.Barcodetray
 	{
 		public partial class Proxy : Java.Lang.Object, IBarcodeInterface
 		{
-			private Android.OS.IBinder remote;
-
 			/// <summary>
 			/// Binder proxy: each call follows the same order, write the interface token, write any
 			/// arguments, transact, read the exception header, then read the reply. The service

@@ -8,13 +8,6 @@ namespace App.Torrador.Barcodetray
     public abstract partial class IBarcodeInterfaceStub : Binder, IInterface, IJavaObject, IDisposable, Java.Interop.IJavaPeerable, IBarcodeInterface
     {
         /// <summary>
-        /// Interface token the binder checks. Calls are routed by this exact string and a
-        /// transaction code, so it must match the service's interface name character for character,
-        /// including case. Changing it makes every incoming call fail the interface check.
-        /// </summary>
-        const string descriptor = "app.dsic.barcodetray.IBarcodeInterface";
-
-        /// <summary>
         /// Transaction codes start at 1, the platform's first user call code
         /// (Binder.FirstCallTransaction). Codes below that are reserved for system transactions.
         /// Each code is the wire identity of one remote method. Client and service must agree on
