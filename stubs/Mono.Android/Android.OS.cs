@@ -17,6 +17,10 @@ namespace Android.OS
     {
         IInterface QueryLocalInterface(string descriptor);
         bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags);
+        // The first transaction code of a user's interface (AIDL stubs number theirs from it) and the descriptor's:
+        // interface constants, as the binding declares them (the stand-in's project takes them: LangVersion preview).
+        const int FirstCallTransaction = 1;
+        const int InterfaceTransaction = 1598968902;
     }
 
     [Flags]
