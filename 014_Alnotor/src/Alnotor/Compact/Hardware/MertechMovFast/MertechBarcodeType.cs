@@ -1,4 +1,3 @@
-using Alnotor.BasicUtils;
 using Alnotor.Barcoding;
 
 namespace Alnotor.Compact.Hardware.MertechMovfast
