@@ -104,5 +104,50 @@ namespace Enterprise.Tests
             Assert.NotSame(docType, copy);
             Assert.Equal("Приход", copy.Name);
         }
+
+        /// <summary>
+        /// The property grid's list of operations for an operation call (OperationReferenceEditor over the algorithm
+        /// object's wrapper, as the drop-down helper drives it): a call inside a group of a test operation is offered
+        /// the test operations, a call in an ordinary operation the operations (a new configuration's predefined ones among them).
+        /// </summary>
+        [Fact]
+        public void OperationReferenceListOffersTestOperationsInsideATestOperation()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            object[] inTest, inOrdinary;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var env = new Alnotor.Warehouse.Environment();
+                var ordinary = new Alnotor.Warehouse.Operation { Name = "Приход" };
+                var test = new Alnotor.Warehouse.Operation { Name = "Проверка прихода" };
+                var group = new Alnotor.Warehouse.GroupAction();
+                var callInTest = new Alnotor.Warehouse.OperationAction();
+                var callInOrdinary = new Alnotor.Warehouse.OperationAction();
+                group.Actions.Add(callInTest);
+                test.Actions.Add(group);
+                ordinary.Actions.Add(callInOrdinary);
+                env.Operations.Add(ordinary);
+                env.TestOperations.Add(test);
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(env);
+                var editor = (Alnotor.Warehouse.IDropDownListEditorBehaivor)Activator.CreateInstance(
+                    typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly.GetType("Alnotor.Warehouse.Design.OperationReferenceEditor"), true);
+                editor.SetEditingObject(new Alnotor.Warehouse.Design.EditorPropertiesWrapper(callInTest, new Special.Design.PropertyDescriptorCollection(), host.DocumentTypesHost));
+                inTest = editor.GetListValues(null);
+                editor.SetEditingObject(new Alnotor.Warehouse.Design.EditorPropertiesWrapper(callInOrdinary, new Special.Design.PropertyDescriptorCollection(), host.DocumentTypesHost));
+                inOrdinary = editor.GetListValues(null);
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+
+            Assert.Equal(new object[] { "Проверка прихода" }, inTest);
+            Assert.Contains("Приход", inOrdinary);
+            Assert.DoesNotContain("Проверка прихода", inOrdinary);
+        }
     }
 }

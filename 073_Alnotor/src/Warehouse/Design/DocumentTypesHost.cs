@@ -41,5 +41,30 @@ namespace Alnotor.Warehouse.Design
 			base.OnChanged();
 			environmentHost.NotifyChanged(null);
 		}
+
+		/// <summary>The document type or operation whose algorithm holds the action, at any depth of its groups.</summary>
+		public IActivity GetActivityByAction(Action action)
+		{
+			foreach (System.Collections.IEnumerable activities in new System.Collections.IEnumerable[] { DocumentTypes, Operations, TestOperations })
+				if (activities != null)
+					foreach (IActivity activity in activities)
+						if (Holds(activity.Actions, action))
+							return activity;
+			return null;
+		}
+
+		private static bool Holds(ActionCollection actions, Action action)
+		{
+			foreach (Action item in actions)
+				if (item == action || item is GroupAction && Holds(((GroupAction)item).Actions, action))
+					return true;
+			return false;
+		}
+
+		/// <summary>The connectors of the server's events the designer edits.</summary>
+		public Alnotor.Connectivity.ConnectorCollection GetConnectors()
+		{
+			return environmentHost.ServerEvents.ConnectivityManager.Connectors;
+		}
 	}
 }

@@ -50,5 +50,31 @@ namespace Alnotor.Warehouse.Design
 		{
 			this.environment = environment;
 		}
+
+		/// <summary>The configuration's users and warehouses, for the property grid's lists of them.</summary>
+		public UserCollection LinkUsers()
+		{
+			return environment == null ? null : environment.Users;
+		}
+
+		public WarehouseCollection LinkWarehouses()
+		{
+			return environment == null ? null : environment.Warehouses;
+		}
+
+		/// <summary>The algorithm object lies in one of the configuration's test operations.</summary>
+		public bool IsTestOperation(object action)
+		{
+			Operation operation = documentTypesHost.GetActivityByAction(action as Action) as Operation;
+			return operation != null && documentTypesHost.TestOperations.Contains(operation);
+		}
+
+		/// <summary>The server's events and connectors that the designer edits (SetServerEvents).</summary>
+		public ServerEvents ServerEvents { get; private set; }
+
+		public void SetServerEvents(ServerEvents serverEvents)
+		{
+			ServerEvents = serverEvents;
+		}
 	}
 }

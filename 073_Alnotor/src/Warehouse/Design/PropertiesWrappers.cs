@@ -10,7 +10,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private DocumentTypesHost editorHost;
 
-		public EditorPropertiesWrapper(object component, System.ComponentModel.PropertyDescriptorCollection properties, DocumentTypesHost editorHost)
+		public EditorPropertiesWrapper(object component, PropertyDescriptorCollection properties, DocumentTypesHost editorHost)
 			: base(component, properties)
 		{
 			this.editorHost = editorHost;
@@ -30,7 +30,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private EnvironmentHost envHost;
 
-		public EnvPropertiesWrapper(object component, System.ComponentModel.PropertyDescriptorCollection properties, EnvironmentHost envHost)
+		public EnvPropertiesWrapper(object component, PropertyDescriptorCollection properties, EnvironmentHost envHost)
 			: base(component, properties)
 		{
 			this.envHost = envHost;
