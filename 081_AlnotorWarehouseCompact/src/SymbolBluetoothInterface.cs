@@ -7,7 +7,6 @@ using Symbol.WPAN.Bluetooth;
 using System.IO;
 using System.Windows.Forms;
 
-using Application = Alnotor.CompactForms.Application;
 using MessageBox = Alnotor.CompactForms.MessageBox;
 
 namespace Alnotor.Warehouse.Compact

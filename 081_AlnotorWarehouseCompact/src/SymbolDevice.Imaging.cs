@@ -457,7 +457,7 @@ namespace Alnotor.Warehouse.Compact
                     if (string.Compare(mode, "Binary", true) == 0)
                     {
                         readerData = new Symbol.Barcode.ReaderData(Symbol.Barcode.ReaderDataTypes.Binary, Symbol.Barcode.ReaderDataLengths.MaximumLabel);
-                        string encodingName = Alnotor.Warehouse.MainApp.Configuration["symbol"]["encoding"];
+                        string encodingName = Alnotor.Warehouse.Compact.MainApp.Configuration["symbol"]["encoding"];
                         try
                         {
                             if (encodingName != "")

@@ -75,7 +75,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 p.Kill();
             }
-            if (!Alnotor.Warehouse.MainApp.ForbidBacklightControl)
+            if (!Alnotor.Warehouse.Compact.MainApp.ForbidBacklightControl)
             {
                 // When backlight control is forbidden, display stays null and no display
                 // controller is created.

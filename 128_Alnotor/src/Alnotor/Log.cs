@@ -150,7 +150,12 @@ namespace Alnotor
             V = 3,
             Everything = 3,
             Log = 3,
-            Performance = 3
+            Performance = 3,
+
+            /// <summary>
+            /// The Symbol driver's (081) note for developers: Debug's value.
+            /// </summary>
+            DeveloperInfo = 3
         }
 
         #region Public methods

@@ -134,5 +134,15 @@ namespace Alnotor.Barcoding
         {
             return OnScan(barcode, barcodeType);
         }
+
+        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
+        /// software trigger does nothing.</summary>
+        public virtual void DownSoftwareTrigger()
+        {
+        }
+
+        public virtual void UpSoftwareTrigger()
+        {
+        }
     }
 }

@@ -4,6 +4,7 @@
  *   SHGetSpecialFolderPath - 075_CopyLink.
  *   AllKeys - 058's Casio laser scanner (Alnotor.NativeMethods): the keys' routing is CE's own, so it is taken as done.
  *   KernelIoControl - 155's Unitech driver's device id (below).
+ *   SystemParametersInfo - the Symbol drivers' OEM string (081's Alnotor.Environment.OemInfo; at the end).
  *
  * Folders: CSIDL_PROGRAMS (0x2) is $COREDLL_PROGRAMS, else $HOME/Windows/Start Menu/Programs;
  * CSIDL_DESKTOPDIRECTORY (0x10) is $COREDLL_DESKTOP, else $HOME/Windows/Desktop (the CE layout
@@ -215,5 +216,20 @@ int KernelIoControl(int code, void *inBuf, int inSize, unsigned char *outBuf, in
     wide((uint16_t *)(outBuf + header[1]), preset);
     wide((uint16_t *)(outBuf + header[3]), platform);
     *returned = (int)header[0];
+    return 1;
+}
+
+/*
+ * SystemParametersInfo: only SPI_GETOEMINFO (258), the terminal's OEM string, which is $COREDLL_OEMINFO as UTF-16 (the
+ * caller marshals its buffer as Unicode, as CE's is), at most uiParam bytes with the NUL; none set, or another action,
+ * fails.
+ */
+int SystemParametersInfo(unsigned action, unsigned param, uint16_t *buffer, unsigned winIni)
+{
+    const char *oem = getenv("COREDLL_OEMINFO");
+    (void)winIni;
+    if (action != 258 || oem == NULL || buffer == NULL || 2 * (strlen(oem) + 1) > param)
+        return 0;
+    wide(buffer, oem);
     return 1;
 }

@@ -9,6 +9,11 @@ namespace Alnotor.Warehouse.Compact
     Demand = 1,
     // The Intermec scanner's names (122): the add-on digits may follow, or must.
     Optional = Normal,
-    Required = Demand
+    Required = Demand,
+    // The Symbol scanners' names (081, 094): add-on digits told apart by the scanner, or always there.
+    AutoDiscriminate = Normal,
+    Always = Demand,
+    AutoRecognize = Normal,
+    AllwaysPresented = Demand
   }
 }

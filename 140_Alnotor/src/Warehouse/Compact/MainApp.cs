@@ -433,5 +433,9 @@ namespace Alnotor.Warehouse.Compact
 
 		/// <summary>Whether the CipherLab drivers (090, 110) log each reader message; no setting of the client turns it on.</summary>
 		public static bool IsLogLevelFull { get; private set; }
+
+		/// <summary>Whether the device drivers must leave the display's backlight alone (the Symbol drivers, 081, 134 and
+		/// 140's SymbolDevice); no setting of the client sets it.</summary>
+		public static bool ForbidBacklightControl { get; private set; }
 	}
 }
