@@ -161,7 +161,12 @@ namespace Alnotor
             /// The Android drivers' (014) kinds: Text is a note (Information's value), Verbose Debug's.
             /// </summary>
             Text = 2,
-            Verbose = 3
+            Verbose = 3,
+
+            /// <summary>
+            /// The Symbol driver's (081) note for developers: Debug's value.
+            /// </summary>
+            DeveloperInfo = 3
         }
 
         #region Public methods

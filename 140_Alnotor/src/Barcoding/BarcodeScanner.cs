@@ -155,5 +155,15 @@ namespace Alnotor.Barcoding
         {
             return true;
         }
+
+        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
+        /// software trigger does nothing.</summary>
+        public virtual void DownSoftwareTrigger()
+        {
+        }
+
+        public virtual void UpSoftwareTrigger()
+        {
+        }
     }
 }
