@@ -204,5 +204,15 @@ namespace Alnotor.Barcoding
         public virtual void SettingsUpdateOnPreferenceActivityExit()
         {
         }
+
+        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
+        /// software trigger does nothing.</summary>
+        public virtual void DownSoftwareTrigger()
+        {
+        }
+
+        public virtual void UpSoftwareTrigger()
+        {
+        }
     }
 }

@@ -439,5 +439,9 @@ namespace Alnotor.Warehouse.Compact
 		public static event EventHandler OnPause;
 
 		public static event EventHandler OnResume;
+
+		/// <summary>Whether the device drivers must leave the display's backlight alone (the Symbol drivers, 081, 134 and
+		/// 140's SymbolDevice); no setting of the client sets it.</summary>
+		public static bool ForbidBacklightControl { get; private set; }
 	}
 }
