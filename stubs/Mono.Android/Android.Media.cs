@@ -27,6 +27,24 @@ namespace Android.Media
         public virtual void Start() { }
 
         public virtual void Release() { }
+
+        public virtual void SeekTo(int msec) { }
+
+        public interface IOnCompletionListener : IJavaObject
+        {
+            void OnCompletion(MediaPlayer mp);
+        }
+
+        public interface IOnErrorListener : IJavaObject
+        {
+            bool OnError(MediaPlayer mp, [GeneratedEnum] MediaError what, int extra);
+        }
+    }
+
+    public enum MediaError
+    {
+        Unknown = 1,
+        ServerDied = 100,
     }
 }
 
@@ -43,11 +61,22 @@ namespace Android.OS
 {
     public class Environment : Java.Lang.Object
     {
+        public const string MediaMounted = "mounted";
+
+        /// <summary>No external storage is mounted here.</summary>
+        public static string ExternalStorageState => "unmounted";
+
+        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File("/storage/emulated/0");
     }
 }
 
 namespace Java.IO
 {
+    public interface ICloseable : IJavaObject
+    {
+        void Close();
+    }
+
     public class File : Java.Lang.Object
     {
         readonly string path;
@@ -58,6 +87,7 @@ namespace Java.IO
 
         public bool Exists() => System.IO.File.Exists(path) || System.IO.Directory.Exists(path);
         public virtual string Path => path;
+        public virtual string AbsolutePath => path;
         public virtual string Name => null;
         public virtual bool IsHidden => false;
         public virtual bool IsDirectory => false;

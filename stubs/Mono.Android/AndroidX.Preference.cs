@@ -163,6 +163,15 @@ namespace Android.Preferences
     }
 }
 
+namespace Android.Support.V7.Preferences
+{
+    /// <summary>The support library's preference manager (the drivers written before AndroidX): the same store.</summary>
+    public class PreferenceManager : Java.Lang.Object
+    {
+        public static ISharedPreferences GetDefaultSharedPreferences(Context context) => Android.Content.SharedPreferences.Default;
+    }
+}
+
 namespace AndroidX.Preference
 {
     public abstract class PreferenceDialogFragmentCompat : AndroidX.Fragment.App.Fragment

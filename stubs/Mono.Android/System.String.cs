@@ -1,10 +1,12 @@
 // Stand-in for the base library members that .NET for Android has and net48 lacks, which the Android parts call:
-// string.Split with one string separator, string.Replace with a comparison.
+// string.Split with one string separator, string.Replace with a comparison, string.StartsWith(char).
 namespace System
 {
     public static class StringSplitExtensions
     {
         public static string[] Split(this string value, string separator, StringSplitOptions options) => value.Split(new[] { separator }, options);
+
+        public static bool StartsWith(this string value, char c) => value.Length > 0 && value[0] == c;
 
         public static string Replace(this string value, string oldValue, string newValue, StringComparison comparisonType)
         {

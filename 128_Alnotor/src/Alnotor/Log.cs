@@ -166,7 +166,12 @@ namespace Alnotor
             /// <summary>
             /// The Symbol driver's (081) note for developers: Debug's value.
             /// </summary>
-            DeveloperInfo = 3
+            DeveloperInfo = 3,
+
+            /// <summary>
+            /// The Atol Smart Lite and Cubot T100 scanners' (014) note of the engine found: Information's value.
+            /// </summary>
+            Important = 2
         }
 
         #region Public methods
