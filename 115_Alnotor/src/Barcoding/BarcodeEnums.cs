@@ -132,7 +132,13 @@ namespace Alnotor.Barcoding
         // 148's Honeywell EDA50 reader switches (DEC_*_ENABLED): UPCA2 is UPC-E0's, UPCA2CheckDigitPreamble UPC-E1's;
         // EAN13CheckDigitTransmit (the EAN-13 check digit sent) is a switch of no type: a number of its own
         EAN13CheckDigitTransmit = 198, UPCA2 = UPCE0, UPCA2CheckDigitPreamble = UPCE1, Gs1_128Indentification = EAN128, Hk25 = HK25,
-        GS1Databar = GS1_Databar14, Hanxin = HANXIN, GS1DatabarExpanded = GS1_DATABAR_Expanded, CodaBlockA = Codablock
+        GS1Databar = GS1_Databar14, Hanxin = HANXIN, GS1DatabarExpanded = GS1_DATABAR_Expanded, CodaBlockA = Codablock,
+        // 014's Newland NQ700 symbology ids; ITF-6 and Telepen's numeric mode are their base types; Newland's MSE has no type above: a
+        // number of its own
+        Mse = 199, Industrial25 = Straight2of5_Industrial, Standard25 = Straight2of5, Itf6 = Interleaved2of5, Upc_E0 = UPCE0,
+        UpcA_2Addon = UPCA_2Supps, Gs1_OmnidirectionalRss = GS1_DATABAR_OMNIDIRECTIONAL, Gs1_Datamatrix = GS1_DATAMATRIX,
+        DataBar_Limited = GS1_DATABAR_Limited, Gs1_Stacked = GS1_Databar_Stacked, Gs1_StackedOmnidirectional = GS1DatabarStackedOmnidirectional,
+        Gs1_Expanded = GS1_DATABAR_Expanded, TelepenNumeric = Telepen
 }
 
     /// <summary>
