@@ -199,6 +199,14 @@ namespace Alnotor.Warehouse
 		private String description = null;
 
 		#endregion
+
+		private StringCollection classificatorIds = new StringCollection();
+
+		/// <summary> The ids of the cell's classificators (ClassificatorCondition). </summary>
+		public StringCollection ClassificatorIds
+		{
+			get { return classificatorIds; }
+		}
 		[Intellisense(false)]
 		public override string ToString()
 		{

@@ -221,6 +221,30 @@ namespace Alnotor.Warehouse
 			get { return errors; }
 		}
 
+		private ClassificatorUsingCollection classificatorUsings = new ClassificatorUsingCollection();
+
+		/// <summary> The classificators given to the document's objects by their ids (SetClassificatorAction adds them, ClassificatorCondition reads them), written after the errors when there are any. </summary>
+		public ClassificatorUsingCollection ClassificatorUsings
+		{
+			get { return classificatorUsings; }
+		}
+
+		private ClassificatorCollection classificators = new ClassificatorCollection();
+
+		/// <summary> The document's own classificators, looked up after the classificators book's. </summary>
+		public ClassificatorCollection Classificators
+		{
+			get { return classificators; }
+		}
+
+		private StringCollection classificatorIds = new StringCollection();
+
+		/// <summary> The ids of the document's classificators (ClassificatorCondition). </summary>
+		public StringCollection ClassificatorIds
+		{
+			get { return classificatorIds; }
+		}
+
 		/// <summary>
 		/// Both collections need their owner before any line is added; BeginViewTables does nothing
 		/// on the server.
@@ -2590,6 +2614,19 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 				}
 				if (errors == null) errors = new ErrorCollection();
 
+				try
+				{
+					classificatorUsings = formater.ReadNode(this, schema, "ClassificatorUsings") as ClassificatorUsingCollection;
+				}
+				catch (FormatException)
+				{
+					throw;
+				}
+				catch
+				{
+				}
+				if (classificatorUsings == null) classificatorUsings = new ClassificatorUsingCollection();
+
 				if (MessageWindow.Visible)
 				{
 					MessageWindow.HideMessage();
@@ -2662,6 +2699,8 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 				formater.WriteNode(schema, "CurrentItems", currentItems);
 				if (errors.Count > 0)
 					formater.WriteNode(schema, "Errors", errors);
+				if (classificatorUsings.Count > 0)
+					formater.WriteNode(schema, "ClassificatorUsings", classificatorUsings);
 			}
 			finally
 			{

@@ -64,6 +64,13 @@ namespace Alnotor.Warehouse
 		private string barcode = null;
 		private Ean128 _ean128 = null;
 
+		private StringCollection classificatorIds = new StringCollection ();
+
+		/// <summary> The ids of the pallet's classificators (ClassificatorCondition). </summary>
+		public StringCollection ClassificatorIds {
+			get { return classificatorIds; }
+		}
+
 		[LocalizedName ("Barcode", "")]
 		[Primary]
 		public string Barcode {

@@ -92,7 +92,7 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
-		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
+		VersatileEntity, Specific, Directory, Aggregate,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
 		// 140's CheckMarkResultCollection, a list of the marking check's rows
@@ -108,6 +108,8 @@ namespace Alnotor.DataCollection
 		Singleton = Reference,
 		SingletonObject = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
-		Environment = Reference
+		Environment = Reference,
+		// 140's client ClassificatorsBook, a book of static members read and written by type (ReadSingletonData(name, typeof(ClassificatorsBook))): a Reference too
+		ClassificatorsBook = Reference
 	}
 }

@@ -105,5 +105,28 @@ namespace Alnotor.CompactForms
 				return (FormControl)current;
 			}
 		}
+
+		/// <summary> Takes the height given (VisualUserAction's main label fills its step's flow). </summary>
+		public void SetHeight(int height)
+		{
+			Height = height;
+		}
+
+		/// <summary> The text is shown as given, so there is nothing to work out again. </summary>
+		public void UpdateTemplatedText(bool force = false)
+		{
+		}
+
+		/// <summary> The label holds no inplace controls (its text is shown as given), so none takes the focus. </summary>
+		public bool FocusInplaceControl(string controlId)
+		{
+			return false;
+		}
+
+		/// <summary> As FocusInplaceControl: no inplace control to go on to. </summary>
+		public bool FocusNextInplaceCotrol()
+		{
+			return false;
+		}
 	}
 }

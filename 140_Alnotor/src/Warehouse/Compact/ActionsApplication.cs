@@ -414,5 +414,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			return Name;
 		}
+
+		/// <summary> Renews FlowGuid, so the values cached for this step are read again (VisualUserAction, before it lays its screen out anew). </summary>
+		public static void RefreshFlowGuid()
+		{
+			_flowGuid = Guid.NewGuid();
+		}
 	}
 }

@@ -197,7 +197,7 @@ namespace Alnotor.Warehouse.Compact
 			if (barcodeScaner.Barcode != "")
 				barcodeScaner.Barcode = "";
 			else
-				Cancel();
+				OnFinished("cancel");
 		}
 
 		/// <summary>
@@ -242,7 +242,7 @@ namespace Alnotor.Warehouse.Compact
 				Flow.Controls.Add(listBox);
 			}
 			// Задаем настройки свойств контролов
-			infoLabel.Text = Session.ProcessTemplate(welcomeText);
+			infoLabel.Text = Session.ProcessTemplateToString(welcomeText);
 			barcodeScaner.Barcode = "";
 
 			// Подписываемся на события

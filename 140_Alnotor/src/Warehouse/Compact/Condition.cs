@@ -8,5 +8,8 @@ namespace Alnotor.Warehouse.Compact
 	public abstract class Condition
 	{
 		public abstract bool Execute(ActionSession session);
+
+		/// <summary> The check is turned round (as the designer's Condition has it; ClassificatorCondition reads it). </summary>
+		public bool Not { get; set; }
 	}
 }

@@ -7,7 +7,7 @@ namespace Alnotor.Warehouse.Compact
 	/// Добавляет к объектам указанные классификаторы.
 	/// Если указан SourceAttribute, то классификаторы берутся из атрибутов документа.
 	/// </summary>
-	public class SetClassificatorAction : Alnotor.DataCollection.Action
+	public class SetClassificatorAction : Action
 	{
 		private string target;
 
@@ -252,6 +252,10 @@ namespace Alnotor.Warehouse.Compact
 			use.ClassificatorId = addedClassificator.Id;
 			Session.Document.ClassificatorUsings.Add(use);
 			Session.Document.Modified = true;
+		}
+
+		protected override void DisposeInternalResources()
+		{
 		}
 	}
 }

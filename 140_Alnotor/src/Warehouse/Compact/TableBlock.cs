@@ -62,7 +62,7 @@ namespace Alnotor.Warehouse.Compact
 			int pos = 0;
 			foreach (TableBlockColumn column in columns)
 			{
-				if (column.Width.Units == LengthUnits.Pixels) {
+				if (column.Width.Units == Alnotor.CompactForms.LengthUnits.Pixels) {
 					columnWidths[pos] = column.Width.Value;
 				}
 				else
@@ -563,7 +563,7 @@ namespace Alnotor.Warehouse.Compact
 		/// <returns>Ширина в пикселях.</returns>
 		public int GetTotalPixels()
 		{
-			return GetTotalWidth(LengthUnits.Pixels);
+			return GetTotalWidth(Alnotor.CompactForms.LengthUnits.Pixels);
 		}
 
 		/// <summary>
@@ -572,7 +572,7 @@ namespace Alnotor.Warehouse.Compact
 		/// <returns>Ширина в процентах.</returns>
 		public int GetTotalPercents()
 		{
-			return GetTotalWidth(LengthUnits.Percent);
+			return GetTotalWidth(Alnotor.CompactForms.LengthUnits.Percent);
 		}
 
 		/// <summary>
@@ -580,7 +580,7 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		/// <param name="units">Единица измерения (в пикселях или процентах).</param>
 		/// <returns>Ширина.</returns>
-		public int GetTotalWidth(LengthUnits units)
+		public int GetTotalWidth(Alnotor.CompactForms.LengthUnits units)
 		{
 			int result = 0;
 			foreach (TableBlockColumn column in this)

@@ -4,8 +4,6 @@ using Alnotor.DataCollection.Xml;
 using Alnotor.Warehouse;
 using Alnotor.CompactForms;
 using Alnotor.Diagnostics;
-using Alnotor.Diagnostics.Win;
-using Alnotor.Input;
 using Alnotor.Barcoding;
 using System.Runtime.InteropServices;
 using System.Threading;
