@@ -8,7 +8,6 @@ using System.Web.Services;
 using System.Web.Services.Description;
 using System.Web.Services.Protocols;
 using Alnotor.Compact.Common;
-using Alnotor.Tools;
 
 
 #pragma warning disable 1591

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using Alnotor.Printing;
 
 namespace Alnotor.Warehouse.Compact.Core.Printing
 {
