@@ -134,5 +134,36 @@ namespace Alnotor.Barcoding
         {
             return OnScan(barcode, barcodeType);
         }
+
+        /// <summary>The Android forms' global key events (a scan trigger pressed and released), which the Android
+        /// drivers override; the WinForms client raises none.</summary>
+        protected virtual void OnGlobalKeyDown(object sender, Android.Views.View.KeyEventArgs e)
+        {
+        }
+
+        protected virtual void OnGlobalKeyUp(object sender, Android.Views.View.KeyEventArgs e)
+        {
+        }
+
+        /// <summary>Takes (and releases) the device's decoder service; a scanner without one has nothing to take.</summary>
+        public virtual bool ConnectToDecoder()
+        {
+            return true;
+        }
+
+        public virtual bool DisconnectFromDecoder()
+        {
+            return true;
+        }
+
+        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
+        /// software trigger does nothing.</summary>
+        public virtual void DownSoftwareTrigger()
+        {
+        }
+
+        public virtual void UpSoftwareTrigger()
+        {
+        }
     }
 }
