@@ -91,7 +91,7 @@ namespace Alnotor.DataCollection
 		Array, Barcodes, BaseEntity, CellCollection, Container, ContainerCollection, Containers, DataRow,
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
-		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
+		PrimitiveTypesCollection, SimpleObject, Static, StaticObject, Table, TableCollection,
 		VersatileEntity, Specific, Directory, Aggregate,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
@@ -109,7 +109,8 @@ namespace Alnotor.DataCollection
 		SingletonObject = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
 		Environment = Reference,
-		// 140's client ClassificatorsBook, a book of static members read and written by type (ReadSingletonData(name, typeof(ClassificatorsBook))): a Reference too
-		ClassificatorsBook = Reference
+		// 140's client ClassificatorsBook and PalletsBook, books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
+		ClassificatorsBook = Reference,
+		SingletonData = Reference
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Alnotor.Common;
-using Alnotor.Common.Security;
 using Alnotor.DataCollection.Xml;
 
 namespace Alnotor.Warehouse.Compact
