@@ -74,7 +74,15 @@ namespace Enterprise.Tests
 					workflow.Form.SendBarcodeEvent(new ScanEventArgs("4600000000028", true));
 					Jobs.WaitFor(() => !workflow.Working);
 					Assert.False(workflow.Working);
-					Assert.Equal(0, document.ClassificatorUsings.Count);
+					// The stopped operation's document is saved as it stands (the workflow's end), with no classificator.
+					string saved = Path.Combine(PathConfiguration.DocumentsPath, document.GetDocumentFileNameByDocumentType());
+					Jobs.WaitFor(() => File.Exists(saved));
+					var written = System.DateTime.Now;
+					Jobs.WaitFor(() => (System.DateTime.Now - written).TotalMilliseconds > 500);
+					bool finished;
+					Jobs.SavedDocument(document, out finished);
+					Assert.False(finished);
+					Assert.Null(System.Xml.Linq.XElement.Load(saved).Element("ClassificatorUsings"));
 				}
 				finally
 				{
