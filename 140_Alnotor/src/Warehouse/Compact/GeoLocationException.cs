@@ -1,7 +1,6 @@
 using System;
 using Android.Runtime;
 using Android.Content;
-using Android.Locations;
 using Android.OS;
 using Alnotor.CompactForms;
 

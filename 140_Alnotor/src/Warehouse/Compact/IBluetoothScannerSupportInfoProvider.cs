@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Bluetooth;
 
 using Alnotor.Diagnostics;
-using Alnotor.Warehouse.Compact.Dorvator;
 using Alnotor.Warehouse.Compact.Core.DeviceDependency.BluetoothScannerStrategies;
 
 

@@ -1,6 +1,5 @@
 using Android.Content;
 
-using Alnotor.Log;
 
 
 namespace Alnotor.Warehouse.Compact

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.App;
-using Android.Nfc;
 using Java.Interop;
 
 namespace Alnotor.Warehouse.Compact

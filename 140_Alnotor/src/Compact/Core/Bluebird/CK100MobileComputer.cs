@@ -44,14 +44,14 @@ namespace Alnotor.Compact.Core.Bluebird
 			}
 		}
 
-		private Bluetooth.BluetoothInterface bluetooth;
-		public override Bluetooth.BluetoothInterface Bluetooth
+		private Alnotor.Warehouse.Compact.BluetoothInterface bluetooth;
+		public override Alnotor.Warehouse.Compact.BluetoothInterface Bluetooth
 		{
 			get
 			{
 				// Built only on first request and reused afterwards.
 				if (bluetooth == null)
-					bluetooth = new Bluetooth.BluetoothInterface();
+					bluetooth = new Alnotor.Warehouse.Compact.BluetoothInterface();
 				return bluetooth;
 			}
 		}

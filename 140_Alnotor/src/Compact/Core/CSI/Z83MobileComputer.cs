@@ -46,14 +46,14 @@ namespace Alnotor.Compact.Core.CSI
 			}
 		}
 
-		private Bluetooth.BluetoothInterface bluetooth;
-		public override Bluetooth.BluetoothInterface Bluetooth
+		private Alnotor.Warehouse.Compact.BluetoothInterface bluetooth;
+		public override Alnotor.Warehouse.Compact.BluetoothInterface Bluetooth
 		{
 			get
 			{
 				// Created only when first asked for; Dispose releases it and resets the field.
 				if (bluetooth == null)
-					bluetooth = new Bluetooth.BluetoothInterface();
+					bluetooth = new Alnotor.Warehouse.Compact.BluetoothInterface();
 				return bluetooth;
 			}
 		}

@@ -44,15 +44,15 @@ namespace Alnotor.Compact.Core.Newland
 			}
 		}
 
-		private Bluetooth.BluetoothInterface bluetooth;
-		public override Bluetooth.BluetoothInterface Bluetooth
+		private Alnotor.Warehouse.Compact.BluetoothInterface bluetooth;
+		public override Alnotor.Warehouse.Compact.BluetoothInterface Bluetooth
 		{
 			get
 			{
 				// Created lazily, so a terminal that never uses Bluetooth never builds the
 				// interface.
 				if (bluetooth == null)
-					bluetooth = new Bluetooth.BluetoothInterface();
+					bluetooth = new Alnotor.Warehouse.Compact.BluetoothInterface();
 				return bluetooth;
 			}
 		}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Alnotor.Diagnostics;
 
-using Java.Util.Concurrent;
 
 
 namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB

@@ -1,4 +1,3 @@
-using Android.Hardware.Usb;
 
 
 namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
