@@ -31,6 +31,12 @@ namespace Alnotor.Warehouse
             Alnotor.CompactForms.FormStack.Current.HideWaitMessage(this);
         }
 
+        /// <summary>Opens the address with the system's handler (the browser); BaseMenu's ExternalLinkAction calls it.</summary>
+        public void OpenUrl(string url)
+        {
+            System.Diagnostics.Process.Start(url);
+        }
+
     }
 
 }
