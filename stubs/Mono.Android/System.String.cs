@@ -1,5 +1,5 @@
 // Stand-in for the base library members that .NET for Android has and net48 lacks, which the Android parts call:
-// string.Split with one string separator, string.Replace with a comparison.
+// string.Split with one string separator, string.Replace with a comparison, string.StartsWith and Contains with a character.
 namespace System
 {
     public static class StringSplitExtensions
@@ -17,5 +17,9 @@ namespace System
             }
             return result.Append(value, start, value.Length - start).ToString();
         }
+
+        public static bool StartsWith(this string value, char c) => value.Length > 0 && value[0] == c;
+
+        public static bool Contains(this string value, char c) => value.IndexOf(c) >= 0;
     }
 }

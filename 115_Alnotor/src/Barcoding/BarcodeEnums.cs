@@ -107,6 +107,18 @@ namespace Alnotor.Barcoding
         Code25Vertical = Matrix2of5, DUTCH_POSTAL = DutchPost, GS1_DATABAR_EXP = GS1_DATABAR_Expanded, GS1_DATABAR_LIM = GS1_DATABAR_Limited,
         GS1_NOSTACK = GS1_Databar14, JAPANESE_POSTAL = JapanPost, KOREAN_3OF5 = KoreanPost, MICROQR = MicroQR, TRIOPTIC39 = TriopticCode39,
         UK_POSTAL = UKPostal,
+        // 025's Newland intent scanners and API, Atol Smart Prime; China's CSC, the truncated GS1 DataBar, the DataBar
+        // patterns, NEC's Code 93, Standard 3 of 5, Datalogic 2 of 5 and Code One have no type above: numbers of their own
+        Gs128 = EAN128, Isbn10 = BooklandEAN, Isbn13 = BooklandEAN, Industrial25 = Straight2of5_Industrial,
+        GSDBarUnlimited = GS1_Databar14, GSDBarOmni = GS1_DATABAR_OMNIDIRECTIONAL, GSDBarLimited = GS1_DATABAR_Limited,
+        GSDBarExpanded = GS1_DATABAR_Expanded, GsDBarStackedOmni = GS1DatabarStackedOmnidirectional, Dotcode = DOTCODE,
+        UnknownBarcode = UNKNOWN_TYPE, NA = UNKNOWN_TYPE, GS1_DataBarLimited = GS1_DATABAR_Limited,
+        GS1_DataBarOmniDirectional = GS1_DATABAR_OMNIDIRECTIONAL, GS1_DataBarStacked = GS1_Databar_Stacked,
+        GS1_DataMatrix = GS1_DATAMATRIX, GS1DataMatrix = GS1_DATAMATRIX, EAN13_DopCode2 = EAN13_2Supps, EAN13_DopCode5 = EAN13_5Supps,
+        UPCA_DopCode2 = UPCA_2Supps, UPCA_DopCode5 = UPCA_5Supps, UPCE_DopCode2 = UPCEPlus2, UPCE_DopCode5 = UPCEPlus5,
+        UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
+        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
+        GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
         // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
         // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
         UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,

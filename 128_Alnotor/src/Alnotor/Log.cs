@@ -115,6 +115,8 @@ namespace Alnotor
             TraceNG = 3,
             // The client's technical (debugging) detail, as ImageBlock logs a failed image measure
             Technical = 3,
+            // the Android client's exchange with the device's services (006's IntentHelper logs each intent it sends)
+            Network = 3,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error
@@ -475,6 +477,14 @@ namespace Alnotor
         public static void LogCat(string text, string tag, LogType logType = LogType.Debug)
         {
             Write(tag + ": " + text, logType);
+        }
+
+        /// <summary>
+        /// A line for logcat with no tag, written as an entry of the given kind (025's Newland API).
+        /// </summary>
+        public static void LogCat(string text, LogType logType)
+        {
+            Write(text, logType);
         }
         public static void Write(string additionText, Exception exp)
         {

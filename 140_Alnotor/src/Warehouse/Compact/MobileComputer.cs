@@ -238,5 +238,12 @@ namespace Alnotor.Warehouse.Compact
         public virtual void Signal(int signalNumber)
         {
         }
+
+        /// <summary>True where the device's scanner is an object of its own (a driver's SDK or service), which the
+        /// Android drivers that have one say; the plain computer's keyboard wedge is not.</summary>
+        public virtual bool HasScannerObject
+        {
+            get { return false; }
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace Alnotor.IntegrationsLib.M3
     /// Scanner for the ScanEmul service. The UL20F model is handled differently: the scan action
     /// stays enabled and on/off is done through the hardware key setting.
     /// </summary>
-    public class M3Scanner : BarcodeScanner, IIntentReceiverCallback
+    public class M3Scanner : Alnotor.Barcoding.BarcodeScanner, IIntentReceiverCallback
     {
         public static class InternalConst
         {

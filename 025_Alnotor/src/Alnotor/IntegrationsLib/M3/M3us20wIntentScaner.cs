@@ -12,7 +12,7 @@ namespace Alnotor.IntegrationsLib.M3
     /// fire-and-forget broadcast with no acknowledgement, and failures are logged rather than
     /// thrown.
     /// </summary>
-    public class M3us20wIntentScaner : Alnotor.Warehouse.Compact.BarcodeScanner, Alnotor.Warehouse.Compact.IIntentReceiverCallback
+    public class M3us20wIntentScaner : BarcodeScanner, Alnotor.Warehouse.Compact.IIntentReceiverCallback
     {
         private bool _isDisposed;
         private bool _isReceiverRegistered;

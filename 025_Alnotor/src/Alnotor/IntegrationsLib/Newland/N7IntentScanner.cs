@@ -16,7 +16,7 @@ using Alnotor.Warehouse.Compact.Preferences;
 /// Intent-based scanner for N7 devices on SDK 33 and up. Settings are sent as broadcasts, and every
 /// send is fire-and-forget, so nothing here confirms that the device applied them.
 /// </summary>
-public class N7IntentScanner : BarcodeScanner
+public class N7IntentScanner : Alnotor.Barcoding.BarcodeScanner
 {
     #region Fields
     private const string BarcodeConfigExtraPower = "EXTRA_SCAN_POWER";

@@ -385,7 +385,7 @@ namespace Alnotor.IntegrationsLib.SmartLite
         /// calling onIteration after each sleep, and returns false once more than timeout
         /// milliseconds have passed.
         /// </summary>
-        private bool WaitForFile(string filename, int timeout, Action onIteration)
+        private bool WaitForFile(string filename, int timeout, System.Action onIteration)
         {
             var timeHasGone = DateTime.Now;
             while (!File.Exists(filename))

@@ -12,7 +12,7 @@ namespace Alnotor.IntegrationsLib.Cilico.AuroraC80
 	/// Scanner for the Cilico Aurora C80 that receives barcodes by broadcast. No symbology is read,
 	/// so every scan is reported as Unknown.
 	/// </summary>
-	public class CilicoAuroraC80Scanner : Warehouse.Compact.BarcodeScanner, Warehouse.Compact.IIntentReceiverCallback
+	public class CilicoAuroraC80Scanner : BarcodeScanner, Warehouse.Compact.IIntentReceiverCallback
     {
         private Context _context;
 		private BroadcastReceiver _broadcastReceiver;

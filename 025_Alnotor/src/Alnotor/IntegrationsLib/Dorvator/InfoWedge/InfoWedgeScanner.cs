@@ -15,7 +15,7 @@ namespace Alnotor.IntegrationsLib.Dorvator.InfoWedge
     /// _isReceiverRegistered so pause, resume, connect, disconnect and dispose can each be called
     /// in any order.
     /// </summary>
-    public class InfoWedgeScanner : Warehouse.Compact.BarcodeScanner, Warehouse.Compact.IIntentReceiverCallback
+    public class InfoWedgeScanner : BarcodeScanner, Warehouse.Compact.IIntentReceiverCallback
     {
         private readonly Context _context;
         private readonly IntentFilter _intentFilter;
