@@ -1,6 +1,9 @@
+extern alias client;
+
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
 using Alnotor.IntegrationsLib.Kozen.L200;
 using Alnotor.IntegrationsLib.Newland;
+using Alnotor.IntegrationsLib.Seuic;
 using Android.App;
 using Android.Content;
 using Xunit;
@@ -10,7 +13,8 @@ namespace Enterprise.Tests
 	/// <summary>
 	/// 025's integration drivers (Alnotor.IntegrationsLib) over the handheld client: the Kozen L200's scanner service
 	/// broadcast reaches the device's scan event (the client's MobileComputer.Scan) through 140's IntentReceiver; so do the
-	/// Emdoor (Saotron) RD40TE's serial-port broadcast and the Newland N7 scanner's result broadcast.
+	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
+	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -22,6 +26,12 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void NewlandN7_ResultMapsItsSymbologyAndTurnsTheScannerOff() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").NewlandN7_ResultMapsItsSymbologyAndTurnsTheScannerOff(); }
+
+		[Fact]
+		public void Seuic_ServiceBroadcastReachesTheDevicesScanWithItsTypeNamed() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Seuic_ServiceBroadcastReachesTheDevicesScanWithItsTypeNamed(); }
+
+		[Fact]
+		public void Seuic_EnablingOneTypeTurnsTheOthersOffByTheirParameters() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Seuic_EnablingOneTypeTurnsTheOthersOffByTheirParameters(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -76,9 +86,52 @@ namespace Enterprise.Tests
 				Application.Context.SendBroadcast(result);
 
 				Assert.Equal("4607001234561", scanned);
-				Assert.Equal((int)Alnotor.Barcoding.BarcodeType.EAN13, type);
+				Assert.Equal((int)client::Alnotor.Barcoding.BarcodeType.EAN13, type);
 				Assert.False(scanner.IsTurnedOn);
 				scanner.Dispose();
+			}
+
+			public void Seuic_ServiceBroadcastReachesTheDevicesScanWithItsTypeNamed()
+			{
+				var device = new SeuicD310cMobileComputer(Application.Context);
+				string scanned = null;
+				int type = 0;
+				device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = (int)e.BarcodeData.BarcodeType; };
+				device.TurnOnScanner();
+				var broadcast = new Intent("com.android.server.scannerservice.broadcast");
+				broadcast.PutExtra("scannerdata", "046000123456");
+				broadcast.PutExtra("codetype", "UPC-A");
+				Application.Context.SendBroadcast(broadcast);
+
+				Assert.Equal("046000123456", scanned);
+				Assert.Equal((int)client::Alnotor.Barcoding.BarcodeType.UPCA, type);
+				device.Scanner.Dispose();
+			}
+
+			public void Seuic_EnablingOneTypeTurnsTheOthersOffByTheirParameters()
+			{
+				var parameters = new ParameterReceiver();
+				Application.Context.RegisterReceiver(parameters, new IntentFilter("com.seuic.scanner.action.PARAM_SETTINGS"));
+				var scanner = new SeuicCruiseGE2Scanner(Application.Context);
+				parameters.Sent.Clear();
+				scanner.EnableBarcodeType(client::Alnotor.Barcoding.BarcodeType.EAN13, true);
+
+				Assert.Equal(24, parameters.Sent.Count);
+				Assert.Contains("261=0", parameters.Sent);
+				Assert.Equal("277=1", parameters.Sent[parameters.Sent.Count - 1]);
+				Application.Context.UnregisterReceiver(parameters);
+				scanner.Dispose();
+			}
+
+			/// <summary>Takes the parameters a Seuic scanner sends its service, as "number=value".</summary>
+			class ParameterReceiver : BroadcastReceiver
+			{
+				public readonly System.Collections.Generic.List<string> Sent = new System.Collections.Generic.List<string>();
+
+				public override void OnReceive(Context context, Intent intent)
+				{
+					Sent.Add(intent.GetIntExtra("number", -1) + "=" + intent.GetIntExtra("value", -1));
+				}
 			}
 		}
 	}

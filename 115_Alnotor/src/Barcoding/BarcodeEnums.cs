@@ -119,6 +119,17 @@ namespace Alnotor.Barcoding
         UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
         UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
         GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
+        // 025's Seuic scanner parameters and Cruise GE2 scanner: the scanner's map keys each of its settings by type, so
+        // the settings the types above already key (UPC-E0 beside UPC-E, UCC-128 beside EAN-128) and those no type above
+        // names (the check-digit, add-on ("extanded"), converted-tail, hex composite and embedded-liner variants) have
+        // numbers of their own
+        INDUSTRIAL25 = Straight2of5_Industrial, I25 = Interleaved2of5, TLC_39 = TLC39, TRIOPTIC_39 = TriopticCode39,
+        RSS_14_EXPANDED = RSSExpanded, RSS_14_LIMITED = RSSLimited, RSS_14_OMNIDIRECTIONAL = GS1_DATABAR_OMNIDIRECTIONAL,
+        RSS_14_TRUNCATED = GSDBarTruncated, RSS_14_STACKED = GS1_Databar_Stacked,
+        RSS_14_STACKED_OMNIDIRECTIONAL = GS1DatabarStackedOmnidirectional, UPCa = UPCA, UPC_E0 = 207, UCC_128 = 208,
+        IATA25_CHECK = 209, COMPOSITE_HEXA = 210, UPC_E0_EXTANDED = 211, RSS_14_EXPANDED_CONVERT_TAIL = 212,
+        RSS_14_STACKED_CONVERT_TAIL = 213, UPC_A_EXTANDED = 214, EAN_8_EXTANDED = 215, CHINESE_2_OF_5_CHECK = 216,
+        INDUSTRIAL25_CHECK = 217, MATRIX25_CHECK = 218, MATRIX25_CHECK_CONVERT = 219, GS1_128_COMPOSITE_EMBEDDED_LINER = 220,
         // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
         // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
         UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,
