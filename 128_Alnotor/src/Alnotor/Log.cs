@@ -153,10 +153,20 @@ namespace Alnotor
             Performance = 3,
 
             /// <summary>
+            /// The handheld client's trace of the connection diagnostic's steps and the privacy policy's fallback: Debug's value.
+            /// </summary>
+            All = 3,
+
+            /// <summary>
             /// The Android drivers' (014) kinds: Text is a note (Information's value), Verbose Debug's.
             /// </summary>
             Text = 2,
-            Verbose = 3
+            Verbose = 3,
+
+            /// <summary>
+            /// The Symbol driver's (081) note for developers: Debug's value.
+            /// </summary>
+            DeveloperInfo = 3
         }
 
         #region Public methods
