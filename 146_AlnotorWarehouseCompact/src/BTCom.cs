@@ -19,7 +19,20 @@ namespace Alnotor.Warehouse.Compact
         /// </summary>
         BTE_ERROR_CONNECTION_NOT_FOUND = -4,			// Can't found connection with name GET_CONNECTION
         BTE_ERROR_NOT_CONNECTED = -5,					// Connection not established
-        BTE_ERROR_DISCONNECT = -6						// Not a correct disconnect for connection
+        BTE_ERROR_DISCONNECT = -6,						// Not a correct disconnect for connection
+
+        /// <summary>
+        /// Values are positional from zero and map one-to-one to the native ConnectBTE return codes; do
+        /// not reorder or insert members. (Joined here from BTExplorer.cs, which declared them under the same
+        /// enum name: ConnectBTE's codes for launching BTExplorer; Success is BTE_ERROR_OK.)
+        /// </summary>
+        Success = 0,
+        ErrorNameRegister,
+        ErrorLaunchBTExplorer,
+        ErrorOpenProcess,
+        ErrorGetSystemDirectory,
+        ErrorCreateProcess,
+        ErrorFindWindowClientService
     };
 
 

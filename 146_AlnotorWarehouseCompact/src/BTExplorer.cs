@@ -118,19 +118,4 @@ namespace Alnotor.Warehouse.Compact
 
 		#endregion
 	}
-
-	/// <summary>
-	/// Values are positional from zero and map one-to-one to the native ConnectBTE return codes; do
-	/// not reorder or insert members.
-	/// </summary>
-	public enum ConnectBTEResult
-	{
-		Success,
-		ErrorNameRegister,
-		ErrorLaunchBTExplorer,
-		ErrorOpenProcess,
-		ErrorGetSystemDirectory,
-		ErrorCreateProcess,
-		ErrorFindWindowClientService
-	}
 }

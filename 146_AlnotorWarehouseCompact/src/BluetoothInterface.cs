@@ -302,7 +302,7 @@ namespace Alnotor.Warehouse.Compact
             return new SymbolBluetoothDevice(url);
         }
 
-        protected override List<BluetoothDevice> DiscoverDevices(int maxDevices, Alnotor.BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent)
+        protected override List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent)
         {
             if (bluetooth == null)
                 throw new InvalidOperationException("Bluetooth initialization error.  See error log.");

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using DataExchanging;
+using static Alnotor.Warehouse.Compact.DataExchanging;
 using Symbol.Barcode;
 using Symbol.ResourceCoordination;
 using Alnotor.Warehouse;

@@ -11,9 +11,11 @@ namespace Symbol.Barcode
     {
         NONE, AUSPOSTAL, AZTEC, BOOKLAND, CODABAR, CODE11, CODE128, CODE39, CODE93, DATAMATRIX, EAN128, EAN13, EAN8,
         I2OF5, MICROPDF, MICROQR, PDF417, QRCODE, RSSEXP, UPCA, UPCE0, UPCE1,
+        // The MT2000 SDK's name (146).
+        Code_128_GS1 = EAN128,
     }
 
-    public enum DisabledEnabled { DISABLED, ENABLED }
+    public enum DisabledEnabled { DISABLED, ENABLED, Disabled = DISABLED, Enabled = ENABLED }
 
     public enum CodeIdTypes { NONE, None = NONE, SYMBOL, AIM }
 
@@ -77,7 +79,7 @@ namespace Symbol.Barcode
 
     public class UPCEAN
     {
-        public enum SupplementalModes { Auto, AUTO_DISCRIMINATE = Auto, Always, ALWAYS = Always }
+        public enum SupplementalModes { Auto, AUTO_DISCRIMINATE = Auto, AutoDiscriminate = Auto, Always, ALWAYS = Always }
 
         public DisabledEnabled Supplemental2 { get; set; }
         public DisabledEnabled Supplemental5 { get; set; }

@@ -11,6 +11,9 @@ namespace Symbol
         SUCCESS = 0,
         CANCELED = unchecked((int)0xA0000008),
         E_SCN_READTIMEOUT = unchecked((int)0xA0000024),
+        // The MT2000 SDK's names (146).
+        SCAN_CANCELED = CANCELED,
+        SCAN_NODATA = E_SCN_READTIMEOUT,
     }
 }
 

@@ -44,6 +44,8 @@ namespace Symbol.WPAN.Bluetooth
 
         public event RefreshNotifyEventHandler RefreshNotify;
 
+        public int Length { get { return Count; } }
+
         /// <summary>A discovery: nothing is in range, so it ends at once.</summary>
         public void Refresh()
         {
@@ -72,6 +74,9 @@ namespace Symbol.WPAN.Bluetooth
         public bool IsPaired { get; private set; }
         public bool IsComPortOpened { get; private set; }
         public ClassOfDevice ClassOfDevice { get; private set; }
+        public int LocalComPort { get; private set; }
+        public uint RFCOMMPort { get; private set; }
+        public string ServiceName { get; private set; }
 
         public void Pair()
         {

@@ -25,6 +25,13 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Symbol_IsTheDevice_WithModelAndEsnAsId_AndItsReadArrivesMapped() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol").Symbol_IsTheDevice_WithModelAndEsnAsId_AndItsReadArrivesMapped(); }
 
+		/// <summary>
+		/// The Symbol MT2000 driver (146, Alnotor.Compact.Core.Symbol.MT2000.dll): its id takes the model and the ESN, and a
+		/// GS1-128 decode without parentheses arrives as Code 128.
+		/// </summary>
+		[Fact]
+		public void MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol.MT2000").MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128(); }
+
 		/// <summary>Runs in the client's domain with the Symbol driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -65,6 +72,25 @@ namespace Enterprise.Tests
 				Assert.True(Symbol.Barcode.Reader.Last.Fire("]d2010460000000000321", Symbol.Barcode.DecoderTypes.DATAMATRIX));
 				Assert.Equal("]d2010460000000000321", scan.Barcode);
 				Assert.Equal(BarcodeType.DataMatrix, scan.BarcodeData.BarcodeType);
+			}
+
+			public void MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128()
+			{
+				Symbol.ResourceCoordination.TerminalInfo.Terminal = 2305;
+				Symbol.ResourceCoordination.TerminalInfo.UnitId = new byte[] { 1, 2, 3 };
+				Symbol.ResourceCoordination.TerminalInfo.SerialNumber = "M2K0042";
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Warehouse.Compact.SymbolMT2000MobileComputer", device.GetType().FullName);
+				Assert.Equal("2305-M2K0042", device.GetDeviceId());
+
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				device.TurnOnScanner();
+				Assert.True(Symbol.Barcode.Reader.Last.Fire("0104600000000003", Symbol.Barcode.DecoderTypes.Code_128_GS1));
+				Assert.Equal("0104600000000003", scan.Barcode);
+				Assert.Equal(BarcodeType.Code128, scan.BarcodeData.BarcodeType);
 			}
 		}
 	}

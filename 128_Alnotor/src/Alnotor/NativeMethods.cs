@@ -492,6 +492,13 @@ namespace Alnotor
 
         [DllImport("coredll.dll", SetLastError = true)]
         public static extern bool DeregisterService(IntPtr hDevice);
+
+        // The Symbol MT2000 driver's BTExplorer closes the Bluetooth stack's error dialogs (146).
+        [DllImport("coredll.dll", CharSet = CharSet.Unicode)]
+        public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+
+        [DllImport("coredll.dll")]
+        public static extern int SendMessage(IntPtr hWnd, int Msg, int wParam, int lParam);
     }
 
     /// <summary>A row of iphlpapi's interface table, as the platform lays it out (ToolHelp.GetIfTable).</summary>

@@ -14,6 +14,8 @@ namespace Alnotor.Warehouse.Compact
     AutoDiscriminate = Normal,
     Always = Demand,
     AutoRecognize = Normal,
-    AllwaysPresented = Demand
+    AllwaysPresented = Demand,
+    // The Symbol MT2000's (146): the code is decoded at once, without waiting for add-on digits.
+    ImmediatelyDecode = 2
   }
 }

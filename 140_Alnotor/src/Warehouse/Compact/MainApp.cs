@@ -437,5 +437,18 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>Whether the device drivers must leave the display's backlight alone (the Symbol drivers, 081, 134 and
 		/// 140's SymbolDevice); no setting of the client sets it.</summary>
 		public static bool ForbidBacklightControl { get; private set; }
+
+		/// <summary>How the terminal reaches the server ("Bluetooth" for the Symbol MT2000's cradle link, 146): the
+		/// configuration's connectionType, which the configuration designer (073) writes.</summary>
+		public static string ConnectionType
+		{
+			get { return Configuration.AppSettings["connectionType"] ?? ""; }
+		}
+
+		/// <summary>Releases the devices before the program ends (MultiUserProcess, the Symbol MT2000 driver).</summary>
+		public static void ClearAppResources()
+		{
+			CommonDevice.DisposeAll();
+		}
 	}
 }
