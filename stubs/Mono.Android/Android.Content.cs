@@ -171,6 +171,16 @@ namespace Android.Content
             extras[name] = value;
             return this;
         }
+
+        public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var v) ? (bool)v : defaultValue;
+
+        public Intent PutExtra(string name, sbyte value)
+        {
+            extras[name] = value;
+            return this;
+        }
+
+        public sbyte GetByteExtra(string name, sbyte defaultValue) => extras.TryGetValue(name, out var v) ? (sbyte)v : defaultValue;
     }
 
     [Flags]
@@ -219,6 +229,9 @@ namespace Android.Content
 
     public class ContentResolver : Java.Lang.Object
     {
+        // No content provider is installed: nothing is inserted (no row's uri) and nothing deleted.
+        public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values) => null;
+        public int Delete(Android.Net.Uri url, string where, string[] selectionArgs) => 0;
     }
 
     public class DialogClickEventArgs : EventArgs

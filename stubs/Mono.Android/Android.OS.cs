@@ -17,11 +17,16 @@ namespace Android.OS
     {
         IInterface QueryLocalInterface(string descriptor);
         bool Transact(int code, Parcel data, Parcel reply, [GeneratedEnum] TransactionFlags flags);
+        // The first transaction code of a user's interface (AIDL stubs number theirs from it) and the descriptor's:
+        // interface constants, as the binding declares them (the stand-in's project takes them: LangVersion preview).
+        const int FirstCallTransaction = 1;
+        const int InterfaceTransaction = 1598968902;
     }
 
     [Flags]
     public enum TransactionFlags
     {
+        None = 0,
     }
 
     public class Binder : Java.Lang.Object, IBinder
@@ -117,6 +122,9 @@ namespace Android.OS
         public void WriteStrongBinder(IBinder val) => Write(val);
 
         public IBinder ReadStrongBinder() => (IBinder)Read();
+        public void WriteByte(sbyte val) => Write(val);
+        public void WriteFloat(float val) => Write(val);
+        public float ReadFloat() => (float)(Read() ?? 0f);
     }
 
     public sealed class Bundle : Java.Lang.Object, IParcelable
@@ -137,6 +145,8 @@ namespace Android.OS
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
         public object Get(string key) => strings.TryGetValue(key, out var value) ? value : null;
         public ICollection<string> KeySet() => strings.Keys;
+        public void Remove(string key) { strings.Remove(key); }
+        public IList<IParcelable> GetParcelableArrayList(string key) => Get(key) as IList<IParcelable>;
     }
 
     public sealed class LocaleList : Java.Lang.Object
