@@ -450,5 +450,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			CommonDevice.DisposeAll();
 		}
+
+		/// <summary>The Android activity is paused or resumed (the Android drivers release and take their scanner there);
+		/// the WinForms client raises neither.</summary>
+		public static event EventHandler OnPause;
+
+		public static event EventHandler OnResume;
 	}
 }
