@@ -161,7 +161,7 @@ namespace DevExpress.XtraGrid.Columns
 		public bool AllowEdit { get; set; } = true;
 		public bool AllowFocus { get; set; } = true;
 		public bool AllowMove { get; set; } = true;
-		public bool AllowSort { get; set; } = true;
+		public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
 		public bool AllowSize { get; set; } = true;
 		public bool AllowGroup { get; set; } = true;
 		public bool ReadOnly { get; set; }
@@ -508,6 +508,7 @@ namespace DevExpress.XtraGrid.Views.Base
 		public bool UpdateCurrentRow() { if (grid != null) grid.EndEdit(); if (binding != null) binding.EndEdit(); return true; }
 		public void CloseEditor() { if (grid != null) grid.EndEdit(); }
 		public bool PostEditor() { if (grid != null) grid.EndEdit(); return true; }
+		public bool ValidateEditor() { return grid == null || grid.EndEdit(); }
 		public void HideEditor() { if (grid != null) grid.CancelEdit(); }
 		public void CancelUpdateCurrentRow() { if (binding != null) binding.CancelEdit(); }
 		public void ShowEditor() { if (grid != null) grid.BeginEdit(true); }

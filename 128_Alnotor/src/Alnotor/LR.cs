@@ -62,5 +62,14 @@ namespace Alnotor
         {
             return LocalizationResources.GetImage(name);
         }
+
+        /// <summary>
+        /// An embedded resource of the assembly in the interface language (the designer's templates and type lists);
+        /// no localized copies ship, as no language tables do, so the resource itself, or null if it is not there.
+        /// </summary>
+        public static System.IO.Stream GetManifestResourceStreamLocalized(string name, System.Reflection.Assembly assembly)
+        {
+            return assembly.GetManifestResourceStream(name);
+        }
     }
 }

@@ -12,7 +12,7 @@ using Alnotor.DataCollection.DataAccess;
 
 namespace Alnotor.Warehouse.Design
 {
-    class DataUtil
+    partial class DataUtil
     {
         /// <summary>
         /// Sets a process-wide default reader that uses the temp folder before any serialization
@@ -114,19 +114,6 @@ namespace Alnotor.Warehouse.Design
 
 
 
-        public static TreeListNode PasteObject(IObjectManager manager, object copy)
-        {
-            if (manager is EnvObjectManager)
-            {
-                return (manager as EnvObjectManager).PasteItem(copy);
-            }
-            else if (manager is DcmtObjectManager)
-            {
-                DcmtObjectManager dcmtManager = manager as DcmtObjectManager;
-                return dcmtManager.Paste(copy);
-            }
-            return null;
-        }
 
         public static void OpenPage(string url, string args = "")
         {

@@ -106,7 +106,7 @@ namespace Alnotor.Warehouse.Design
 			if (!res || resultBox == null || !(resultBox is bool))
 			{
 				string log = string.Format("Error Break res='{0}', result='{1}'", res, resultBox);
-				Log.Write(log, Log.LogType.debug);
+				Log.Write(log, Log.LogType.Debug);
 				return false;
 			}
 			return (System.Boolean)resultBox;

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Alnotor.Warehouse.Design
 {
 	/// <summary>A form that the main window shows as a tab of its own (users, groups, units, tables, ...).</summary>
@@ -26,21 +24,6 @@ namespace Alnotor.Warehouse.Design
 	public interface IManager<T>
 	{
 		bool IsChanged { get; }
-	}
-
-	/// <summary>The folder that holds the files of the document types or of the operations.</summary>
-	internal interface IProjectFolderService
-	{
-		string BaseDirectory { get; }
-		List<DirDocTypesOrOperationsNode> GetNodes();
-	}
-
-	/// <summary>Which files a folder service holds.</summary>
-	internal enum TypeActivities
-	{
-		DocumentTypes,
-		Operations,
-		TestOperations
 	}
 
 	/// <summary>A table added to or removed from the configuration's tables (EnvTablesManager).</summary>
