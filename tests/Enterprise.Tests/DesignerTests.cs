@@ -149,5 +149,37 @@ namespace Enterprise.Tests
             Assert.Contains("Приход", inOrdinary);
             Assert.DoesNotContain("Проверка прихода", inOrdinary);
         }
+
+        /// <summary>
+        /// The designer's own settings (Program.cs's Settings, written to its file and read at the next start): a data
+        /// source and a section turned off come back; a settings file that is not there gives none.
+        /// </summary>
+        [Fact]
+        public void DesignerSettingsAreReadBackAtTheNextStart()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "designer-settings-" + Guid.NewGuid().ToString("N") + ".xml");
+            Alnotor.Warehouse.Design.Settings read, missing;
+            try
+            {
+                var settings = new Alnotor.Warehouse.Design.Settings(file);
+                settings.DataSources.Add(new Alnotor.Warehouse.Design.DataSource { Name = "Склад", Path = "/data/apps.xml" });
+                settings.ShowUsers = false;
+                Alnotor.Warehouse.Design.Settings.SaveSettingsToFile(file, settings);
+                read = Alnotor.Warehouse.Design.Settings.LoadSettingsFromFile(file);
+                missing = Alnotor.Warehouse.Design.Settings.LoadSettingsFromFile(file + ".missing");
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                System.IO.File.Delete(file);
+            }
+
+            Assert.Equal("/data/apps.xml", read.DataSources.FindByName("Склад").Path);
+            Assert.False(read.ShowUsers);
+            Assert.True(read.ShowLabels);
+            Assert.Equal(file, read.SettingsFilePath);
+            Assert.Null(missing);
+        }
     }
 }
