@@ -20,7 +20,8 @@ namespace Enterprise.Tests
 	/// its configuration) and saves lands in its documents folder, which the 1C side's StorageConnector reads as
 	/// its exchange folder. Against the data server: the client loads the server's configuration and users over SOAP, and
 	/// its exchange (the full one: books' versions, licences, documents) hands the finished document to the server
-	/// (SetDocumentFromTerminal), which keeps it.
+	/// (SetDocumentFromTerminal), which keeps it, and takes the server's newer books (pallets, label templates) and the
+	/// documents the server gives the device.
 	/// </summary>
 	public class ClientExchangeTests
 	{
@@ -54,25 +55,10 @@ namespace Enterprise.Tests
 		public void ServerMode_TheExchangeUploadsTheFinishedDocumentToTheDataServer()
 		{
 			string root, url;
-			AppInstanceSettings settings;
-			var server = DataServerTests.StartServer(out root, out url, out settings);
+			Alnotor.DataStorage admin;
+			var server = StartServerWithOperator(out root, out url, out admin);
 			try
 			{
-				// The administrator gives the server a group with the document type and a user of it.
-				var group = new UserGroup { Id = "operators", Name = "operators" };
-				group.DocumentTypeNames.Add("Приход");
-				Authorization.Groups.Add(group);
-				string authorization;
-				try { authorization = WarehouseModel.Serializer.Serialize(typeof(Authorization)); }
-				finally { Authorization.Groups.Remove(group); }
-				var users = new UserCollection();
-				users.Add(new User { Id = "u1", Name = "Ivanov", Password = "1234", GroupId = "operators" });
-				var admin = new Alnotor.DataStorage { Url = url, Proxy = null };
-				admin.SetAuthorization(authorization);
-				Assert.Contains("SetUsersResponse", CassiniTests.Send(url, string.Format(DataServerTests.Soap,
-					"<SetUsers xmlns=\"http://alnotor.ru/EasyWarehouse\"><usersXml>" + System.Security.SecurityElement.Escape(WarehouseModel.Serializer.Serialize(users)) +
-					"</usersXml></SetUsers>"), "\"http://alnotor.ru/EasyWarehouse/SetUsers\""));
-
 				string messages;
 				// A client domain of its own (its own folder, configuration and statics), with no device driver beside it.
 				int left = ClientDriverDomain.Get<Runner>().UploadFinishedDocument(url, "new_term-2", "Приход", "Ivanov", out messages);
@@ -81,6 +67,58 @@ namespace Enterprise.Tests
 				var kept = (Document)WarehouseModel.Serializer.Deserialize(admin.GetDocumentById("new_term-2"));
 				Assert.True(kept.Finished, messages);
 				Assert.Equal("p-1", ((DocumentItem)kept.CurrentItems[0]).ProductId);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
+		/// <summary>
+		/// A data server (DataServerTests.StartServer, with the given files) to which the administrator gave a group with
+		/// the document type and a user of it, Ivanov; admin is the administrator's proxy.
+		/// </summary>
+		static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, params string[] files)
+		{
+			AppInstanceSettings settings;
+			var server = DataServerTests.StartServer(out root, out url, out settings, null, files);
+			var group = new UserGroup { Id = "operators", Name = "operators" };
+			group.DocumentTypeNames.Add("Приход");
+			Authorization.Groups.Add(group);
+			string authorization;
+			try { authorization = WarehouseModel.Serializer.Serialize(typeof(Authorization)); }
+			finally { Authorization.Groups.Remove(group); }
+			var users = new UserCollection();
+			users.Add(new User { Id = "u1", Name = "Ivanov", Password = "1234", GroupId = "operators" });
+			admin = new Alnotor.DataStorage { Url = url, Proxy = null };
+			admin.SetAuthorization(authorization);
+			Assert.Contains("SetUsersResponse", CassiniTests.Send(url, string.Format(DataServerTests.Soap,
+				"<SetUsers xmlns=\"http://alnotor.ru/EasyWarehouse\"><usersXml>" + System.Security.SecurityElement.Escape(WarehouseModel.Serializer.Serialize(users)) +
+				"</usersXml></SetUsers>"), "\"http://alnotor.ru/EasyWarehouse/SetUsers\""));
+			return server;
+		}
+
+		[Fact]
+		public void ServerMode_TheExchangeDownloadsThePalletsLabelTemplatesAndTheDevicesDocuments()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			// The instance's label templates folder holds a template.
+			var server = StartServerWithOperator(out root, out url, out admin, "LabelTemplates/Box.lbl", "^XA^FDbox^FS^XZ");
+			try
+			{
+				// The administrator gives the server a pallet and a document for the device's warehouse.
+				var pallet = new Pallet { Barcode = "PL0001" };
+				PalletsBook.Pallets.Add(pallet);
+				try { admin.SetPalletsBook(WarehouseModel.Serializer.Serialize(typeof(PalletsBook))); }
+				finally { PalletsBook.Pallets.Remove(pallet); }
+				var documents = new DocumentCollection();
+				documents.Add(new Document { Id = "srv-1", Name = "Приход 7", DocumentTypeName = "Приход", WarehouseId = "W1" });
+				admin.SetDocuments(WarehouseModel.Serializer.Serialize(documents));
+
+				string messages;
+				string got = ClientDriverDomain.Get<Runner>().DownloadBooksAndDocuments(url, "Ivanov", "srv-1", out messages);
+				Assert.True(got == "PL0001;^XA^FDbox^FS^XZ;Приход 7", got + "\n" + messages);
 			}
 			finally
 			{
@@ -123,16 +161,7 @@ namespace Enterprise.Tests
 			/// </summary>
 			public int UploadFinishedDocument(string url, string id, string documentTypeName, string userName, out string exchangeMessages)
 			{
-				MainApp.ParseArgs(new string[0]);
-				Assert.True(MainApp.StartupInitialize());
-				MainApp.Configuration.AppSettings["folderBasedExchange"] = "false";
-				MainApp.Configuration.AppSettings["dataServerUrl"] = url;
-				MainApp.Configuration.SaveDocument();
-				Assert.True(MainApp.StartupInitialize());
-				Directory.CreateDirectory(PathConfiguration.DocumentsPath);
-				Assert.True(MainApp.Initialize(), client::Alnotor.CompactForms.FormStack.Session["ErrorMessage"] as string);
-				MainApp.CurrentUser = ClientEnvironment.Users.FindByName(userName);
-				MainApp.CurrentWarehouse = new client::Alnotor.Warehouse.Warehouse { Id = "W1" };
+				SignIn(url, userName);
 
 				var document = new ClientDocument { Id = id, Name = documentTypeName + " 1", DocumentTypeName = documentTypeName, WarehouseId = MainApp.CurrentWarehouse.Id, CreateDate = DateTime.Now, UserId = MainApp.CurrentUser.Id };
 				ClientDocumentItem line = ClientDocumentItem.Create();
@@ -144,6 +173,31 @@ namespace Enterprise.Tests
 				DocumentStorage.UpdateDescriptions(documentTypeName);
 				DocumentStorage.AddDocument(document);
 
+				exchangeMessages = Exchange();
+				return DocumentStorage.GetDescriptions(documentTypeName).Count;
+			}
+
+			/// <summary>
+			/// The client's start against the data server at url (settings folderBasedExchange false, dataServerUrl): the
+			/// configuration comes from the server; the user signs in at warehouse W1.
+			/// </summary>
+			static void SignIn(string url, string userName)
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				MainApp.Configuration.AppSettings["folderBasedExchange"] = "false";
+				MainApp.Configuration.AppSettings["dataServerUrl"] = url;
+				MainApp.Configuration.SaveDocument();
+				Assert.True(MainApp.StartupInitialize());
+				Directory.CreateDirectory(PathConfiguration.DocumentsPath);
+				Assert.True(MainApp.Initialize(), client::Alnotor.CompactForms.FormStack.Session["ErrorMessage"] as string);
+				MainApp.CurrentUser = ClientEnvironment.Users.FindByName(userName);
+				MainApp.CurrentWarehouse = new client::Alnotor.Warehouse.Warehouse { Id = "W1" };
+			}
+
+			/// <summary>The full exchange, online as the connection check finds the server; its messages.</summary>
+			static string Exchange()
+			{
 				var messages = new System.Text.StringBuilder();
 				var finished = new System.Threading.ManualResetEvent(false);
 				AdvDataExchanger exchanger = AdvDataExchanger.CurrentExchanger;
@@ -153,8 +207,26 @@ namespace Enterprise.Tests
 				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
 				Assert.True(exchanger.Exchange());
 				Assert.True(finished.WaitOne(60000), messages.ToString());
-				exchangeMessages = messages.ToString();
-				return DocumentStorage.GetDescriptions(documentTypeName).Count;
+				return messages.ToString();
+			}
+
+			/// <summary>
+			/// The client's start against the data server and its full exchange, the documents not over HTTP
+			/// (get_documents_over_http false); returns the first pallet's barcode, the Box label template's text and
+			/// the name of the downloaded document id (which then leaves the device again).
+			/// </summary>
+			public string DownloadBooksAndDocuments(string url, string userName, string id, out string exchangeMessages)
+			{
+				SignIn(url, userName);
+				MainApp.Configuration.AppSettings["get_documents_over_http"] = "false";
+				exchangeMessages = Exchange();
+				var pallets = client::Alnotor.Warehouse.PalletsBook.Pallets;
+				string template = Path.Combine(PathConfiguration.LabelTemplatesPath, "Box.lbl");
+				var description = DocumentStorage.GetDescriptions("Приход").FindById(id);
+				var document = description == null ? null : DocumentStorage.GetDocument(description);
+				if (description != null)
+					DocumentStorage.RemoveDocument(description);
+				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name);
 			}
 		}
 	}

@@ -91,7 +91,7 @@ namespace Alnotor.DataCollection
 		Array, Barcodes, BaseEntity, CellCollection, Container, ContainerCollection, Containers, DataRow,
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
-		PrimitiveTypesCollection, SimpleObject, SingletonData, Static, StaticObject, Table, TableCollection,
+		PrimitiveTypesCollection, SimpleObject, Static, StaticObject, Table, TableCollection,
 		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
@@ -107,6 +107,8 @@ namespace Alnotor.DataCollection
 		// books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
 		Singleton = Reference,
 		SingletonObject = Reference,
+		// 140's client PalletsBook, a book of static members read by type (ReadSingletonData(name, typeof(PalletsBook))): a Reference too
+		SingletonData = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
 		Environment = Reference
 	}

@@ -105,6 +105,7 @@ namespace Alnotor.Warehouse.Compact
 			args.AddArg("Authorization", Authorization.Version);
 			args.AddArg("Pallets", PalletsBook.Version);
 			args.AddArg("CashRegisters", CashRegistersBook.Version);
+			args.AddArg("LabelTemplates", LabelTemplate.Version);
 			if (MainApp.DeviceSideInventory)
 				args.AddArg("Products", ProductsManager.Version);
 		}

@@ -110,6 +110,30 @@ namespace Alnotor.Warehouse.Compact
 			return (bool)Invoke("IsMainUpdate", new object[] { strVersionClient })[0];
 		}
 
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetPalletsBook", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetPalletsBook(string deviceInfoXml)
+		{
+			return (string)Invoke("GetPalletsBook", new object[] { deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCashRegistersBook", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetCashRegistersBook()
+		{
+			return (string)Invoke("GetCashRegistersBook", new object[0])[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetLabelTemplatesAsZip", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetLabelTemplatesAsZip(string deviceInfoXml)
+		{
+			return (string)Invoke("GetLabelTemplatesAsZip", new object[] { deviceInfoXml })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetDocumentsForProcessing", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetDocumentsForProcessing(string deviceInfoString, bool onlyPersonal)
+		{
+			return (string)Invoke("GetDocumentsForProcessing", new object[] { deviceInfoString, onlyPersonal })[0];
+		}
+
 		#region IDataStorageService
 
 		public string UpdateServiceUrl { get; set; }
@@ -230,6 +254,53 @@ namespace Alnotor.Warehouse.Compact
 			ReleaseDocuments(DataExchanging.SaveObjectToString(stringColl), DeviceInfoXml);
 		}
 
+		/// <summary>The server's pallets book, written where the client reads it (its documents folder) and loaded.</summary>
+		public bool LoadPalletsBook()
+		{
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.PalletsBook.xml"), GetPalletsBook(DeviceInfoXml));
+			PalletsBook.Update();
+			return true;
+		}
+
+		/// <summary>The server's cash registers book, written where the client reads it and loaded.</summary>
+		public bool LoadCashRegistersBook()
+		{
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.CashRegistersBook.xml"), GetCashRegistersBook());
+			CashRegistersBook.Update();
+			return true;
+		}
+
+		/// <summary>
+		/// The server's label templates (zipped, in Base64, with their version.txt, which LabelTemplate.Version reads)
+		/// are unpacked into the client's label templates folder.
+		/// </summary>
+		public bool LoadLabelTemplates()
+		{
+			using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(GetLabelTemplatesAsZip(DeviceInfoXml))))
+				new ICSharpCode.SharpZipLib.Zip.FastZip().ExtractZip(stream, PathConfiguration.LabelTemplatesPath, ICSharpCode.SharpZipLib.Zip.FastZip.Overwrite.Always, null, null, null, false, true);
+			return true;
+		}
+
+		/// <summary>
+		/// The documents the server gives this device (its own only while it has active ones): the server answers each
+		/// document's XML and, last, their descriptions; each is written to the documents folder under its description.
+		/// </summary>
+		public bool DownloadDocuments(int stateNum, out int count, StringCollection loadedStrs)
+		{
+			count = 0;
+			StringCollection answer = (StringCollection)DataExchanging.LoadObjectFromString(GetDocumentsForProcessing(DeviceInfoXml, DocumentStorage.ActiveDocumentsAvaible));
+			if (answer == null)
+				return true;
+			DocumentDescriptionCollection descriptions = (DocumentDescriptionCollection)DataExchanging.LoadObjectFromString(answer[answer.Count - 1]);
+			foreach (DocumentDescription description in descriptions)
+			{
+				DocumentStorage.Persist(answer[count++], description);
+				DocumentStorage.AddDescription(description);
+				loadedStrs.Add(description.Id);
+			}
+			return true;
+		}
+
 		#endregion
 
 		#region IDataStorageService members the exchange with the data server does not reach (not written)
@@ -284,7 +355,6 @@ namespace Alnotor.Warehouse.Compact
 		List<string> IDataStorageService.DownloadDocumentByDocLink(string url, DocumentDescription newDescr, Action<int> onProgress) => throw new NotSupportedException();
 		object IDataStorageService.GetDocumentFromServerByBarcode(string barcode, DocumentType docType, out bool notFound) => throw new NotSupportedException();
 		StringCollection IDataStorageService.GetDocumentIdsForProcessing(bool onlyPersonal) => throw new NotSupportedException();
-		bool IDataStorageService.DownloadDocuments(int stateNum, out int count, StringCollection loadedStrs) => throw new NotSupportedException();
 		void IDataStorageService.DownloadTwoDocumentsInZip(string devInfo, int stateNum, out int count, StringCollection loadedStrs, List<string> submittedDocs, List<string> notSubmittedDocFiles, int allCount, int prevCount) => throw new NotSupportedException();
 		bool IDataStorageService.CanDocumentBeReleased() => throw new NotSupportedException();
 		DocumentDescriptionCollection IDataStorageService.GetServerHostedDescriptions(string docTypeName) => throw new NotSupportedException();
@@ -303,14 +373,11 @@ namespace Alnotor.Warehouse.Compact
 		object IDataStorageService.ServerHostedSelectLines(string docUid, DocumentQuery q) => throw new NotSupportedException();
 		object IDataStorageService.ServerHostedGetLinesFromSelection(string uid, int index, int count) => throw new NotSupportedException();
 		int IDataStorageService.GetTimeZone() => throw new NotSupportedException();
-		bool IDataStorageService.LoadLabelTemplates() => throw new NotSupportedException();
 		bool IDataStorageService.LoadProducts(bool fullUpdate, int stateNum) => throw new NotSupportedException();
 		bool IDataStorageService.LoadTables(int stateNum, InvokeArgs verInfo) => throw new NotSupportedException();
 		void IDataStorageService.LoadDocumentProducts(string documentId) => throw new NotSupportedException();
 		void IDataStorageService.GetClientDataMini(int waitResponseTimeout) => throw new NotSupportedException();
 		void IDataStorageService.GetClientData(InvokeArgs args, int waitResponseTimeout) => throw new NotSupportedException();
-		bool IDataStorageService.LoadPalletsBook() => throw new NotSupportedException();
-		bool IDataStorageService.LoadCashRegistersBook() => throw new NotSupportedException();
 		bool IDataStorageService.LoadCellsBook() => throw new NotSupportedException();
 		void IDataStorageService.SetDeviceInfo() => throw new NotSupportedException();
 		bool IDataStorageService.IsDeviceRegistered(string deviceId) => throw new NotSupportedException();
