@@ -189,11 +189,6 @@ namespace Alnotor.Barcoding
             get { return false; }
         }
 
-        public virtual bool ContinuousModeEnabled
-        {
-            get { return false; }
-        }
-
         public virtual void SetContinuousScanDelay(int value)
         {
         }
