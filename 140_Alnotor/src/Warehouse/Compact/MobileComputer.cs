@@ -239,6 +239,13 @@ namespace Alnotor.Warehouse.Compact
         {
         }
 
+        /// <summary>True where the device's scanner is an object of its own (a driver's SDK or service), which the
+        /// Android drivers that have one say; the plain computer's keyboard wedge is not.</summary>
+        public virtual bool HasScannerObject
+        {
+            get { return false; }
+        }
+
         /// <summary>The screen orientation, left menu and action bar the device prefers (null leaves them to the
         /// user): the Android forms read them, the WinForms client does not.</summary>
         public virtual Android.Content.PM.ScreenOrientation? PreferredScreenOrientation
