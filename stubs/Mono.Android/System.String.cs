@@ -6,6 +6,8 @@ namespace System
     {
         public static string[] Split(this string value, string separator, StringSplitOptions options) => value.Split(new[] { separator }, options);
 
+        public static bool StartsWith(this string value, char c) => value.Length > 0 && value[0] == c;
+
         public static string Replace(this string value, string oldValue, string newValue, StringComparison comparisonType)
         {
             var result = new Text.StringBuilder();
@@ -17,8 +19,6 @@ namespace System
             }
             return result.Append(value, start, value.Length - start).ToString();
         }
-
-        public static bool StartsWith(this string value, char c) => value.Length > 0 && value[0] == c;
 
         public static bool Contains(this string value, char c) => value.IndexOf(c) >= 0;
     }
