@@ -1,6 +1,7 @@
 extern alias client;
 
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
+using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
 using Alnotor.IntegrationsLib.Newland;
 using Alnotor.IntegrationsLib.Seuic;
@@ -14,7 +15,8 @@ namespace Enterprise.Tests
 	/// 025's integration drivers (Alnotor.IntegrationsLib) over the handheld client: the Kozen L200's scanner service
 	/// broadcast reaches the device's scan event (the client's MobileComputer.Scan) through 140's IntentReceiver; so do the
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
-	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers.
+	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
+	/// whose scanner types its codes, gives the GS separator for its scanner's key.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -32,6 +34,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void Seuic_EnablingOneTypeTurnsTheOthersOffByTheirParameters() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Seuic_EnablingOneTypeTurnsTheOthersOffByTheirParameters(); }
+
+		[Fact]
+		public void JalrilorF10_ScannersKeyGivesTheGroupSeparator() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").JalrilorF10_ScannersKeyGivesTheGroupSeparator(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -121,6 +126,14 @@ namespace Enterprise.Tests
 				Assert.Equal("277=1", parameters.Sent[parameters.Sent.Count - 1]);
 				Application.Context.UnregisterReceiver(parameters);
 				scanner.Dispose();
+			}
+
+			public void JalrilorF10_ScannersKeyGivesTheGroupSeparator()
+			{
+				var device = new JalrilorF10MobileComputer();
+				Assert.True(device.ScannerEmulateKeyboard);
+				Assert.Equal("\u001d", device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 88, 0, 0)));
+				Assert.Null(device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 30, 0, 0)));
 			}
 
 			/// <summary>Takes the parameters a Seuic scanner sends its service, as "number=value".</summary>

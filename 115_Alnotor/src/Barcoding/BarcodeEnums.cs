@@ -130,6 +130,8 @@ namespace Alnotor.Barcoding
         IATA25_CHECK = 209, COMPOSITE_HEXA = 210, UPC_E0_EXTANDED = 211, RSS_14_EXPANDED_CONVERT_TAIL = 212,
         RSS_14_STACKED_CONVERT_TAIL = 213, UPC_A_EXTANDED = 214, EAN_8_EXTANDED = 215, CHINESE_2_OF_5_CHECK = 216,
         INDUSTRIAL25_CHECK = 217, MATRIX25_CHECK = 218, MATRIX25_CHECK_CONVERT = 219, GS1_128_COMPOSITE_EMBEDDED_LINER = 220,
+        // 025's Poscenter scanner
+        unknown = UNKNOWN_TYPE,
         // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
         // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
         UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,

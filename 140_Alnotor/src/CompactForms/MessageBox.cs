@@ -525,5 +525,19 @@ namespace Alnotor.CompactForms
                     break;
             }
         }
+
+        /// <summary>
+        /// The Android forms' Show, over the context of the activity that shows it (the Android drivers call it); the
+        /// WinForms client shows its own box.
+        /// </summary>
+        static public DialogResult Show(Android.Content.Context context, string message)
+        {
+            return Show(message);
+        }
+
+        static public DialogResult Show(Android.Content.Context context, string message, string caption)
+        {
+            return Show(message, caption);
+        }
     }
 }

@@ -275,5 +275,61 @@ namespace Alnotor.Warehouse.Compact
         {
             return System.Environment.MachineName;
         }
+
+        /// <summary>The Android forms' other device preferences (null leaves them to the default): the action bar hidden
+        /// and the font sizes; whether the scanner types its codes as keys, and the text a key event stands for (null:
+        /// the forms' own); the kiosk lock the device enters and leaves. The Android drivers override them, the
+        /// WinForms client reads none.</summary>
+        public virtual bool? PreferredActionBarHidden
+        {
+            get { return null; }
+        }
+
+        public virtual float[] PreferredFontSizes
+        {
+            get { return null; }
+        }
+
+        public virtual bool ScannerEmulateKeyboard
+        {
+            get { return false; }
+        }
+
+        public virtual string KeyEventToString(Android.Views.KeyEvent keyEvent)
+        {
+            return null;
+        }
+
+        public virtual void EnterLockMode()
+        {
+        }
+
+        public virtual void ExitLockMode()
+        {
+        }
+
+        /// <summary>The hardware model the driver reports (AndroidMobileComputer's is Android's); a plain computer has
+        /// none.</summary>
+        protected virtual string GetHardwareModel()
+        {
+            return "";
+        }
+
+        /// <summary>The device's serial, Android's system property ro.serialno read through the hidden SystemProperties
+        /// class (as 004's plug-in device base reads it), "ERRORID" where it cannot be read.</summary>
+        protected string GetSerialAsSystemProperty()
+        {
+            try
+            {
+                Java.Lang.Reflect.Method get = Java.Lang.Class.ForName("android.os.SystemProperties").GetDeclaredMethod("get", Java.Lang.Class.FromType(typeof(Java.Lang.String)));
+                get.Accessible = true;
+                return (string)get.Invoke(null, "ro.serialno");
+            }
+            catch (System.Exception ex)
+            {
+                Android.Util.Log.Error("AlnotorPlatform", "Error " + ex.Message);
+            }
+            return "ERRORID";
+        }
     }
 }

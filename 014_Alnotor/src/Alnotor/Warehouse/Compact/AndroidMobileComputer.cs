@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse.Compact
             return Build.Manufacturer;
         }
 
-        protected virtual string GetHardwareModel()
+        protected override string GetHardwareModel()
         {
             return Build.Model;
         }

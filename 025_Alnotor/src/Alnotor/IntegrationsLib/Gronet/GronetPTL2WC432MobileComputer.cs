@@ -23,7 +23,7 @@ namespace Alnotor.IntegrationsLib.Gronet
 		private readonly Context _context;
 
 		private BluetoothInterface _bluetooth;
-		private Warehouse.Compact.BarcodeScanner _scanner;
+		private BarcodeScanner _scanner;
 
 		private const string MESSAGE_ABOUT_BEGIN_SETUP = "To set up this kiosk, please scan three barcodes in the setup document of this kiosk, and then restart the Alnotor Platform client.";
 
@@ -74,7 +74,7 @@ namespace Alnotor.IntegrationsLib.Gronet
 			}
 		}
 
-		public override Warehouse.Compact.BarcodeScanner Scanner
+		public override BarcodeScanner Scanner
 		{
 			get
 			{

@@ -55,7 +55,7 @@ public class N7MobileComputer : MobileComputer
 
     public override ScreenOrientation? PreferredScreenOrientation => ScreenOrientation.Portrait;
 
-    public override BarcodeScanner Scanner
+    public override Alnotor.Barcoding.BarcodeScanner Scanner
     {
         get
         {
