@@ -135,6 +135,12 @@ namespace Alnotor.Barcoding
             return OnScan(barcode, barcodeType);
         }
 
+        /// <summary>Whether the scanner keeps reading without the trigger (the drivers with a continuous mode say).</summary>
+        public virtual bool ContinuousModeEnabled
+        {
+            get { return false; }
+        }
+
         /// <summary>Whether the scanner is turned on again when the client's activity resumes; the drivers that take
         /// their scanner back themselves clear it (nothing in the WinForms client pauses a scanner).</summary>
         protected bool isNeedTurnOnAfterResume = true;
