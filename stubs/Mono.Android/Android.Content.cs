@@ -65,6 +65,14 @@ namespace Android.Content
         public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "databases", name));
         public virtual Android.Database.Sqlite.SQLiteDatabase OpenOrCreateDatabase(string name, FileCreationMode mode, Android.Database.Sqlite.ISQLiteDatabaseCursorFactory factory) => new Android.Database.Sqlite.SQLiteDatabase(GetDatabasePath(name).Path);
         public virtual Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) => null;
+        // No other application's service is here to bind (as for a service not installed: false, nothing connects).
+        public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
+    }
+
+    [Flags]
+    public enum Bind
+    {
+        AutoCreate = 1,
     }
 
     public class Intent : Java.Lang.Object

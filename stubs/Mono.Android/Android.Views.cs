@@ -93,6 +93,11 @@ namespace Android.Views
         public int ScanCode { get; }
         public KeyEventFlags Flags { get; }
         public InputSourceType Source { get; }
+
+        public KeyEvent(KeyEventActions action, Keycode code) : this(0, 0, action, code, 0, 0, 0, 0, 0, 0) { }
+        public bool IsCtrlPressed => (MetaState & MetaKeyStates.CtrlOn) != 0;
+        // No key character map here: a key stands for no character (0) unless a subclass says which.
+        public virtual int UnicodeChar => 0;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -124,11 +129,13 @@ namespace Android.Views
         F11 = 141,
         F12 = 142,
         Space = 62,
+        RightBracket = 72,
     }
 
     [Flags]
     public enum MetaKeyStates
     {
+        CtrlOn = 4096,
     }
 
     [Flags]

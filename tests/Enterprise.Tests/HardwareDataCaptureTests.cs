@@ -1,5 +1,6 @@
 extern alias client;
 using System;
+using Alnotor.Compact.Hardware.Sunmi.Scanners;
 using Alnotor.Compact.Hardware.Zebra.WT6000;
 using Android.App;
 using Android.Content;
@@ -16,6 +17,9 @@ namespace Enterprise.Tests
     {
         [Fact]
         public void ZebraDataWedgeScanner_MapsTheLabelType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ZebraDataWedgeScanner_MapsTheLabelType(); }
+
+        [Fact]
+        public void SunmiScanner_TakesOneScanATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SunmiScanner_TakesOneScanATurnOn(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -40,6 +44,31 @@ namespace Enterprise.Tests
                 Assert.Equal("0104607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), scan("LABEL-TYPE-NEW"));
                 Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void SunmiScanner_TakesOneScanATurnOn()
+            {
+                var scanner = new Sunmi_Default_Intent_Based(Application.Context);
+                var scanned = new System.Collections.Generic.List<string>();
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned.Add(e.BarcodeData.BarcodeRaw); type = e.BarcodeData.BarcodeType; };
+                Action<string> scan = code =>
+                {
+                    var broadcast = new Intent("com.sunmi.scanner.ACTION_DATA_CODE_RECEIVED");
+                    broadcast.PutExtra("data", code);
+                    Application.Context.SendBroadcast(broadcast);
+                };
+
+                scanner.TurnOn();
+                scan("4607001234561");
+                scan("4607001234578");
+                Assert.Equal(new[] { "4607001234561" }, scanned);
+                Assert.Equal(BarcodeType.Unknown, type);
+                Assert.False(scanner.IsTurnedOn);
+                scanner.TurnOn();
+                scan("4607001234578");
+                Assert.Equal("4607001234578", scanned[1]);
                 scanner.Dispose();
             }
         }

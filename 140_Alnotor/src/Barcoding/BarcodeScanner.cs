@@ -165,5 +165,25 @@ namespace Alnotor.Barcoding
         public virtual void UpSoftwareTrigger()
         {
         }
+
+        /// <summary>The Android settings screen of the scanner was shown or is left (a driver adds or saves its own
+        /// settings there); a scanner without settings of its own does nothing.</summary>
+        public virtual void SettingsOnViewCreated(AndroidX.Preference.PreferenceFragmentCompat parentFragment, Android.Views.View view, Android.OS.Bundle savedInstanceState)
+        {
+        }
+
+        public virtual void SettingsUpdateOnPreferenceActivityExit()
+        {
+        }
+
+        /// <summary>Connects (and disconnects) an external Bluetooth scanner by its url; a scanner that takes none does
+        /// nothing.</summary>
+        public virtual void ConnectExternalScanner(string url, bool loggingError = true)
+        {
+        }
+
+        public virtual void DisconnectExternalScanner()
+        {
+        }
     }
 }

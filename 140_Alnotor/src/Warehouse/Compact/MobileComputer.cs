@@ -268,5 +268,23 @@ namespace Alnotor.Warehouse.Compact
         {
             return System.Environment.MachineName;
         }
+
+        /// <summary>Whether the Android forms hide the action bar on this device (null leaves it to the user).</summary>
+        public virtual bool? PreferredActionBarHidden
+        {
+            get { return null; }
+        }
+
+        /// <summary>Whether the device's scanner types its codes as keys (the Android forms' keyboard interceptor then
+        /// collects them), and the text a key event stands for (null: the key's own character).</summary>
+        public virtual bool ScannerEmulateKeyboard
+        {
+            get { return false; }
+        }
+
+        public virtual string KeyEventToString(Android.Views.KeyEvent keyEvent)
+        {
+            return null;
+        }
     }
 }

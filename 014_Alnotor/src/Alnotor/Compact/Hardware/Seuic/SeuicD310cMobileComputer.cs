@@ -4,9 +4,7 @@ using Android.Content;
 using Android.OS;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Alnotor.Warehouse.Compact.I18n;
 using Build = Android.OS.Build;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.Compact.Hardware.Seuic
 {

@@ -6,7 +6,6 @@ using Alnotor.Warehouse.Compact.Bluetooth;
 using Com.Xcheng.Pandora.Pdaosservice;
 using Java.Lang;
 using Android.Views;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.Compact.Hardware.MertechMovfast.S40
 {

@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Alnotor.Compact.Hardware.MertechMovfast.S40;
 using Alnotor.Warehouse.Compact;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.Compact.Hardware.MertechMovfast.S40C
 {

@@ -1,7 +1,6 @@
 using Android.Content;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.Compact.Hardware.MertechMovfast.S45
 {

@@ -1,6 +1,5 @@
 using Android.Content;
 using Alnotor.Warehouse.Compact;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.Compact.Hardware.MertechMovfast.S55
 {
