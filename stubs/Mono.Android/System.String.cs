@@ -1,5 +1,6 @@
 // Stand-in for the base library members that .NET for Android has and net48 lacks, which the Android parts call:
-// string.Split with one string separator, string.Replace with a comparison, string.StartsWith and Contains with a character.
+// string.Split with one string separator, string.Replace with a comparison, string.StartsWith and Contains with a character,
+// and a key-value pair's Deconstruct.
 namespace System
 {
     public static class StringSplitExtensions
@@ -21,5 +22,14 @@ namespace System
         public static bool StartsWith(this string value, char c) => value.Length > 0 && value[0] == c;
 
         public static bool Contains(this string value, char c) => value.IndexOf(c) >= 0;
+    }
+
+    public static class KeyValuePairExtensions
+    {
+        public static void Deconstruct<TKey, TValue>(this Collections.Generic.KeyValuePair<TKey, TValue> pair, out TKey key, out TValue value)
+        {
+            key = pair.Key;
+            value = pair.Value;
+        }
     }
 }

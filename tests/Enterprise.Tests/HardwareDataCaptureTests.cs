@@ -1,5 +1,6 @@
 extern alias client;
 using System;
+using Alnotor.Compact.Hardware.Seuic;
 using Alnotor.Compact.Hardware.Sunmi.Scanners;
 using Alnotor.Compact.Hardware.Zebra.WT6000;
 using Android.App;
@@ -20,6 +21,9 @@ namespace Enterprise.Tests
 
         [Fact]
         public void SunmiScanner_TakesOneScanATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SunmiScanner_TakesOneScanATurnOn(); }
+
+        [Fact]
+        public void SeuicCruiseScanner_MapsTheCodeType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SeuicCruiseScanner_MapsTheCodeType(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -44,6 +48,27 @@ namespace Enterprise.Tests
                 Assert.Equal("0104607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), scan("LABEL-TYPE-NEW"));
                 Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void SeuicCruiseScanner_MapsTheCodeType()
+            {
+                var scanner = new SeuicCruiseGE2Scanner(Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                Func<string, BarcodeType> scan = codeType =>
+                {
+                    var broadcast = new Intent("com.android.server.scannerservice.broadcast");
+                    broadcast.PutExtra("scannerdata", "0104607001234561");
+                    broadcast.PutExtra("codetype", codeType);
+                    Application.Context.SendBroadcast(broadcast);
+                    return type;
+                };
+
+                Assert.Equal(BarcodeType.Code128, scan("Code128/ISBT128"));
+                Assert.Equal("0104607001234561", scanned);
+                Assert.Equal((BarcodeType)(-1), scan("Dot Code X"));
                 scanner.Dispose();
             }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Content;
 using Android.OS;
-using Alnotor.Compact.Hardware.Honeywell;
 
 namespace Alnotor.Compact.Hardware.DataWedge
 {

@@ -77,7 +77,7 @@ namespace Alnotor.Compact.Hardware.Seuic
 
             // The receiver exists before first-run defaults are sent, but it is only registered
             // afterwards.
-            _receiver = new BarcodeReceiver(OnReceiveCallback);
+            _receiver = new Alnotor.Compact.Hardware.BarcodeReceiver(OnReceiveCallback);
             EnableFirstRunDefaults();
 
             RegisterBroadcastReceiver();

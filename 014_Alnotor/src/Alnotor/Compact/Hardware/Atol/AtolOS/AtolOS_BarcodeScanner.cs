@@ -51,7 +51,7 @@ namespace Alnotor.Compact.Hardware.Atol.AtolOS
             _context = context;
 
             _receiver = new AtolOS_BroadcastReceiver(_context);
-            _receiver.BarcodeCallback += OnScan;
+            _receiver.BarcodeCallback += (barcode, type) => OnScan(barcode, type);
 
             if(PreferenceUtils.Instance.IsFirstRun)
             {
