@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using Alnotor.Network;
 using Alnotor.Warehouse.Com.Design.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList.Nodes;
