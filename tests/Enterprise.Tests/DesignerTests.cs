@@ -181,5 +181,56 @@ namespace Enterprise.Tests
             Assert.Equal(file, read.SettingsFilePath);
             Assert.Null(missing);
         }
+
+        /// <summary>
+        /// The property grid's list editor (ListEditor, named by the model's list properties) as the grid drives it:
+        /// its dialog shows the items a line each; OK gives a new list of the same type with the edited lines, Cancel
+        /// keeps the list as it was.
+        /// </summary>
+        [Fact]
+        public void ListEditorGivesTheEditedLinesAndCancelKeepsTheList()
+        {
+            var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+            var wrapper = new Alnotor.Warehouse.Design.EnvPropertiesWrapper(new object(), new Special.Design.PropertyDescriptorCollection(), host);
+            var editor = (System.Drawing.Design.UITypeEditor)Activator.CreateInstance(
+                typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly.GetType("Alnotor.Warehouse.Design.ListEditor"), true);
+            var list = new Alnotor.Warehouse.StringCollection { "4600000000008" };
+            string[] shown = null;
+            var grid = new PropertyGridContext(wrapper, form =>
+            {
+                var box = form.Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                shown = box.Lines;
+                box.Lines = new[] { "4600000000008", "2000000000015" };
+                return System.Windows.Forms.DialogResult.OK;
+            });
+
+            var edited = Assert.IsType<Alnotor.Warehouse.StringCollection>(editor.EditValue(grid, grid, list));
+            Assert.Equal(new[] { "4600000000008" }, shown);
+            Assert.Equal(new[] { "4600000000008", "2000000000015" }, edited);
+            var cancelling = new PropertyGridContext(wrapper, form => System.Windows.Forms.DialogResult.Cancel);
+            Assert.Same(list, editor.EditValue(cancelling, cancelling, list));
+        }
+
+        /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
+        private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            private readonly Func<System.Windows.Forms.Form, System.Windows.Forms.DialogResult> dialog;
+
+            public PropertyGridContext(object instance, Func<System.Windows.Forms.Form, System.Windows.Forms.DialogResult> dialog)
+            {
+                Instance = instance;
+                this.dialog = dialog;
+            }
+
+            public object Instance { get; }
+            public System.ComponentModel.IContainer Container { get { return null; } }
+            public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+            public object GetService(Type serviceType) { return serviceType == typeof(System.Windows.Forms.Design.IWindowsFormsEditorService) ? this : null; }
+            public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.Form form) { return dialog(form); }
+            public void DropDownControl(System.Windows.Forms.Control control) { }
+            public void CloseDropDown() { }
+        }
     }
 }
