@@ -204,7 +204,7 @@ namespace MelleVia
         private bool CheckRfidCfgFile()
         {
             // The config file is looked for next to this assembly.
-            string path = Path.GetDirectoryName(GetType().Assembly.GetName().CodeBase);
+            string path = Path.GetDirectoryName(GetType().Assembly.Location);
             string cfgFilePath = Path.Combine(path, RFID_CONFIG_FILE);
                 
             return File.Exists(cfgFilePath);
@@ -294,7 +294,7 @@ namespace MelleVia
                     RfidTag.TID_BANK readedBank;
                     try
                     {
-                        readedBank = RfidTag.TID_BANK.Decode(tid, false, false);
+                        readedBank = RfidTag.TID_BANK.Decode(tid, false);
                         // Only short TIDs whose decoded chip model has a 64-bit TID bank are kept.
                         // Decode failures are silently ignored.
                         if (readedBank.ChipModel.TidBankSize == 64) // valid tag
@@ -987,7 +987,7 @@ namespace MelleVia
             {
                 // Bit-reverse polarity on filter.data only, not on any associated ints, since the library apparently
                 // uses those as well, and they are in a "correct" (machine) order already.
-                byte[] enteredMaskCorrected = Alnotor.BitStream.RotateBytes(f.Data);
+                byte[] enteredMaskCorrected = BitStream.RotateBytes(f.Data);
                 // Criterion offsets below 16 are not used. That covers the first 16 bits of a Gen2
                 // EPC bank, the CRC word. The overlap is cut from the mask and count. E.g. offset
                 // 0, count 48 → offset 16, count 32, and the mask loses its first 16 bits.
@@ -1081,7 +1081,7 @@ namespace MelleVia
                         {
                             var ms = BankIdToMemoryType(aw.BankId);
                             // чтобы данные ровно поместились, надо перевернуть каждый байт, остальное через битстрим
-                            byte[] wd = Alnotor.BitStream.RotateBytes(aw.Data);
+                            byte[] wd = BitStream.RotateBytes(aw.Data);
 
                             string hexString = HexString.GetString(wd);
                             int offs = aw.OffsetInWords;                            

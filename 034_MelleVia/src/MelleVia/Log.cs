@@ -17,7 +17,7 @@ namespace MelleVia
         private const string FileName = @"JallazaLink";
         private const string FileNameExtension = @".log";
         public enum LevelLog : int {Fatal, Error, ErrorWarning, All, Debug}; 
-        public enum LogType : int {Error, Warning, Information, Debug, Err=Error, Warn=Warning, Info=Information}
+        public enum LogType : int {Error, Warning, Information, Debug, Err=Error, Warn=Warning, Info=Information, File=Error /* 074's: an entry for the log file */}
         /// <summary>
         /// Only messages that Ignore lets through at this level are written; the default keeps
         /// errors and warnings.

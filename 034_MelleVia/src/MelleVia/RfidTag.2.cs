@@ -28,7 +28,9 @@ namespace MelleVia
         Unlock = 2,
         Permalock = 3,
         // The handheld readers' name of a write that changes no lock (138).
-        Writeable = None
+        Writeable = None,
+        // 074's reader's name of the same.
+        NoChange = None
     }
 
     /// <summary>

@@ -20,6 +20,9 @@ namespace MelleVia
 		Running,
 		NotInitialized,
 		Active,
-		Waiting
+		Waiting,
+		// 074's reader: connected and not reading or writing, and while it starts.
+		Idle = Connected,
+		Initializing = Initialization
 	}
 }

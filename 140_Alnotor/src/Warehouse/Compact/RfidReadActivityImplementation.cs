@@ -45,6 +45,9 @@ namespace Alnotor.Warehouse.Compact
 		OneClick = OnOffStartOnOffStop,
 		// 050's names: the read while the button is held, as a scanner reads, and the read from one press to the next.
 		Scanner = OnStartOffStop,
-		Continuous = OnOffStartOnOffStop
+		Continuous = OnOffStartOnOffStop,
+		// 074's reader's names: the press starts and the release stops, or one press starts and the next stops.
+		AutomaticStart = OnStartOffStop,
+		PushToStart = OnOffStartOnOffStop
 	}
 }
