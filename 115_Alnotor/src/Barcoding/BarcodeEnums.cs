@@ -107,6 +107,29 @@ namespace Alnotor.Barcoding
         Code25Vertical = Matrix2of5, DUTCH_POSTAL = DutchPost, GS1_DATABAR_EXP = GS1_DATABAR_Expanded, GS1_DATABAR_LIM = GS1_DATABAR_Limited,
         GS1_NOSTACK = GS1_Databar14, JAPANESE_POSTAL = JapanPost, KOREAN_3OF5 = KoreanPost, MICROQR = MicroQR, TRIOPTIC39 = TriopticCode39,
         UK_POSTAL = UKPostal,
+        // 025's Newland intent scanners and API, Atol Smart Prime; China's CSC, the truncated GS1 DataBar, the DataBar
+        // patterns, NEC's Code 93, Standard 3 of 5, Datalogic 2 of 5 and Code One have no type above: numbers of their own
+        Gs128 = EAN128, Isbn10 = BooklandEAN, Isbn13 = BooklandEAN, Industrial25 = Straight2of5_Industrial,
+        GSDBarUnlimited = GS1_Databar14, GSDBarOmni = GS1_DATABAR_OMNIDIRECTIONAL, GSDBarLimited = GS1_DATABAR_Limited,
+        GSDBarExpanded = GS1_DATABAR_Expanded, GsDBarStackedOmni = GS1DatabarStackedOmnidirectional, Dotcode = DOTCODE,
+        UnknownBarcode = UNKNOWN_TYPE, NA = UNKNOWN_TYPE, GS1_DataBarLimited = GS1_DATABAR_Limited,
+        GS1_DataBarOmniDirectional = GS1_DATABAR_OMNIDIRECTIONAL, GS1_DataBarStacked = GS1_Databar_Stacked,
+        GS1_DataMatrix = GS1_DATAMATRIX, GS1DataMatrix = GS1_DATAMATRIX, EAN13_DopCode2 = EAN13_2Supps, EAN13_DopCode5 = EAN13_5Supps,
+        UPCA_DopCode2 = UPCA_2Supps, UPCA_DopCode5 = UPCA_5Supps, UPCE_DopCode2 = UPCEPlus2, UPCE_DopCode5 = UPCEPlus5,
+        UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
+        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
+        GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
+        // 025's Seuic scanner parameters and Cruise GE2 scanner: the scanner's map keys each of its settings by type, so
+        // the settings the types above already key (UPC-E0 beside UPC-E, UCC-128 beside EAN-128) and those no type above
+        // names (the check-digit, add-on ("extanded"), converted-tail, hex composite and embedded-liner variants) have
+        // numbers of their own
+        INDUSTRIAL25 = Straight2of5_Industrial, I25 = Interleaved2of5, TLC_39 = TLC39, TRIOPTIC_39 = TriopticCode39,
+        RSS_14_EXPANDED = RSSExpanded, RSS_14_LIMITED = RSSLimited, RSS_14_OMNIDIRECTIONAL = GS1_DATABAR_OMNIDIRECTIONAL,
+        RSS_14_TRUNCATED = GSDBarTruncated, RSS_14_STACKED = GS1_Databar_Stacked,
+        RSS_14_STACKED_OMNIDIRECTIONAL = GS1DatabarStackedOmnidirectional, UPCa = UPCA, UPC_E0 = 207, UCC_128 = 208,
+        IATA25_CHECK = 209, COMPOSITE_HEXA = 210, UPC_E0_EXTANDED = 211, RSS_14_EXPANDED_CONVERT_TAIL = 212,
+        RSS_14_STACKED_CONVERT_TAIL = 213, UPC_A_EXTANDED = 214, EAN_8_EXTANDED = 215, CHINESE_2_OF_5_CHECK = 216,
+        INDUSTRIAL25_CHECK = 217, MATRIX25_CHECK = 218, MATRIX25_CHECK_CONVERT = 219, GS1_128_COMPOSITE_EMBEDDED_LINER = 220,
         // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
         // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
         UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,
@@ -128,7 +151,11 @@ namespace Alnotor.Barcoding
         BarcodeTypeAustralianPostal = AustraliaPost, BarcodeTypeCanadianPostal = CanadaPost, BarcodeTypeDutchPostal = DutchPost,
         BarcodeTypeCodabar = Codabar, BarcodeTypeMsi = MSI, BarcodeTypeCode93 = Code93, BarcodeTypeTriOptic39 = TriopticCode39,
         BarcodeTypeD2of5 = Discrete2of5, BarcodeTypeChinese2of5 = CHINESE_2_OF_5, BarcodeTypeKorean3of5 = KoreanPost,
-        BarcodeTypeCode11 = Code11, BarcodeTypeTlc39 = TLC39, BarcodeTypeHanXin = HANXIN, BarcodeTypeMatrix2of5 = Matrix2of5
+        BarcodeTypeCode11 = Code11, BarcodeTypeTlc39 = TLC39, BarcodeTypeHanXin = HANXIN, BarcodeTypeMatrix2of5 = Matrix2of5,
+        // 148's Honeywell EDA50 reader switches (DEC_*_ENABLED): UPCA2 is UPC-E0's, UPCA2CheckDigitPreamble UPC-E1's;
+        // EAN13CheckDigitTransmit (the EAN-13 check digit sent) is a switch of no type: a number of its own
+        EAN13CheckDigitTransmit = 198, UPCA2 = UPCE0, UPCA2CheckDigitPreamble = UPCE1, Gs1_128Indentification = EAN128, Hk25 = HK25,
+        GS1Databar = GS1_Databar14, Hanxin = HANXIN, GS1DatabarExpanded = GS1_DATABAR_Expanded, CodaBlockA = Codablock
 }
 
     /// <summary>
