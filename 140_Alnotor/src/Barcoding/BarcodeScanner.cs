@@ -135,6 +135,22 @@ namespace Alnotor.Barcoding
             return OnScan(barcode, barcodeType);
         }
 
+        /// <summary>Whether the scanner keeps reading without the trigger (the drivers with a continuous mode say).</summary>
+        public virtual bool ContinuousModeEnabled
+        {
+            get { return false; }
+        }
+
+        /// <summary>Whether the scanner is turned on again when the client's activity resumes; the drivers that take
+        /// their scanner back themselves clear it (nothing in the WinForms client pauses a scanner).</summary>
+        protected bool isNeedTurnOnAfterResume = true;
+
+        /// <summary>The scanner module's serial number, null where the driver cannot read it.</summary>
+        public virtual string Serial
+        {
+            get { return null; }
+        }
+
         /// <summary>The Android forms' global key events (a scan trigger pressed and released), which the Android
         /// drivers override; the WinForms client raises none.</summary>
         protected virtual void OnGlobalKeyDown(object sender, Android.Views.View.KeyEventArgs e)
@@ -156,14 +172,19 @@ namespace Alnotor.Barcoding
             return true;
         }
 
+        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
+        /// software trigger does nothing.</summary>
+        public virtual void DownSoftwareTrigger()
+        {
+        }
+
+        public virtual void UpSoftwareTrigger()
+        {
+        }
+
         /// <summary>The continuous scan mode of the Android drivers that have one (the scanner stays on between codes,
         /// with a delay between two reads); the WinForms client offers none.</summary>
         public virtual bool ContinuousModeSupported
-        {
-            get { return false; }
-        }
-
-        public virtual bool ContinuousModeEnabled
         {
             get { return false; }
         }
@@ -205,13 +226,13 @@ namespace Alnotor.Barcoding
         {
         }
 
-        /// <summary>Presses and releases the scan trigger from the program (the Symbol drivers, 081); a scanner with no
-        /// software trigger does nothing.</summary>
-        public virtual void DownSoftwareTrigger()
+        /// <summary>Connects (and disconnects) an external Bluetooth scanner by its url; a scanner that takes none does
+        /// nothing.</summary>
+        public virtual void ConnectExternalScanner(string url, bool loggingError = true)
         {
         }
 
-        public virtual void UpSoftwareTrigger()
+        public virtual void DisconnectExternalScanner()
         {
         }
     }

@@ -434,14 +434,27 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>Whether the CipherLab drivers (090, 110) log each reader message; no setting of the client turns it on.</summary>
 		public static bool IsLogLevelFull { get; private set; }
 
+		/// <summary>Whether the device drivers must leave the display's backlight alone (the Symbol drivers, 081, 134 and
+		/// 140's SymbolDevice); no setting of the client sets it.</summary>
+		public static bool ForbidBacklightControl { get; private set; }
+
+		/// <summary>How the terminal reaches the server ("Bluetooth" for the Symbol MT2000's cradle link, 146): the
+		/// configuration's connectionType, which the configuration designer (073) writes.</summary>
+		public static string ConnectionType
+		{
+			get { return Configuration.AppSettings["connectionType"] ?? ""; }
+		}
+
+		/// <summary>Releases the devices before the program ends (MultiUserProcess, the Symbol MT2000 driver).</summary>
+		public static void ClearAppResources()
+		{
+			CommonDevice.DisposeAll();
+		}
+
 		/// <summary>The Android activity is paused or resumed (the Android drivers release and take their scanner there);
 		/// the WinForms client raises neither.</summary>
 		public static event EventHandler OnPause;
 
 		public static event EventHandler OnResume;
-
-		/// <summary>Whether the device drivers must leave the display's backlight alone (the Symbol drivers, 081, 134 and
-		/// 140's SymbolDevice); no setting of the client sets it.</summary>
-		public static bool ForbidBacklightControl { get; private set; }
 	}
 }
