@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse.Compact.Newland
             {
                 if (bluetooth == null)
                 {
-                    bluetooth = new Warehouse.Compact.Bluetooth.BluetoothInterface();
+                    bluetooth = new BluetoothInterface();
                 }
 
                 return bluetooth;
