@@ -163,7 +163,10 @@ namespace Alnotor.Barcoding
         Mse = 222, Standard25 = Straight2of5, Itf6 = Interleaved2of5, Upc_E0 = UPCE0,
         UpcA_2Addon = UPCA_2Supps, Gs1_OmnidirectionalRss = GS1_DATABAR_OMNIDIRECTIONAL, Gs1_Datamatrix = GS1_DATAMATRIX,
         DataBar_Limited = GS1_DATABAR_Limited, Gs1_Stacked = GS1_Databar_Stacked, Gs1_StackedOmnidirectional = GS1DatabarStackedOmnidirectional,
-        Gs1_Expanded = GS1_DATABAR_Expanded, TelepenNumeric = Telepen
+        Gs1_Expanded = GS1_DATABAR_Expanded, TelepenNumeric = Telepen,
+        // 014's Ixvenor SDK scanner: the EAN composites with two- and five-digit add-ons have no type above: numbers of their own
+        DATABAR_EXP = GS1_DATABAR_Expanded, MISPOST = UPUFICS, GSCompositeTLC39 = Composite_TLC39, EanComposite_2 = 223,
+        EanComposite_5 = 224
 }
 
     /// <summary>
