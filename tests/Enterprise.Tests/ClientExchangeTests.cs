@@ -21,7 +21,8 @@ namespace Enterprise.Tests
 	/// its exchange folder. Against the data server: the client loads the server's configuration and users over SOAP, and
 	/// its exchange (the full one: books' versions, licences, documents) hands the finished document to the server
 	/// (SetDocumentFromTerminal), which keeps it, and takes the server's newer books (pallets, label templates) and the
-	/// documents the server gives the device.
+	/// documents the server gives the device; a label printed on the server's printer reaches its network printer through the
+	/// print server.
 	/// </summary>
 	public class ClientExchangeTests
 	{
@@ -81,6 +82,11 @@ namespace Enterprise.Tests
 		static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, params string[] files)
 		{
 			AppInstanceSettings settings;
+			return StartServerWithOperator(out root, out url, out admin, out settings, files);
+		}
+
+		static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, out AppInstanceSettings settings, params string[] files)
+		{
 			var server = DataServerTests.StartServer(out root, out url, out settings, null, files);
 			var group = new UserGroup { Id = "operators", Name = "operators" };
 			group.DocumentTypeNames.Add("Приход");
@@ -123,6 +129,58 @@ namespace Enterprise.Tests
 			finally
 			{
 				DataServerTests.Stop(server, root);
+			}
+		}
+
+		[Fact]
+		public void ServerMode_ALabelPrintedOnTheServersPrinter_ReachesItsNetworkPrinter()
+		{
+			var printer = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			printer.Start();
+			var received = System.Threading.Tasks.Task.Run(() =>
+			{
+				using (var connection = printer.AcceptTcpClient())
+				using (var reader = new StreamReader(connection.GetStream(), System.Text.Encoding.ASCII))
+					return reader.ReadToEnd();
+			});
+			// The print server with its network printer Zebra, and the data server that prints on it (directPrint: raw
+			// templates go to the printer as they are) with the label template Box.
+			int printPort;
+			string printRoot = CassiniTests.CopyPrintServer(out printPort);
+			File.WriteAllText(Path.Combine(printRoot, "Web.config"),
+				"<?xml version=\"1.0\"?><configuration><configSections>" +
+				"<section name=\"printers\" type=\"System.Configuration.DictionarySectionHandler\" /></configSections>" +
+				"<printers><add key=\"Zebra\" value=\"tcp:127.0.0.1:" + ((System.Net.IPEndPoint)printer.LocalEndpoint).Port + "\" /></printers></configuration>");
+			string webConfig = File.ReadAllText(Path.Combine(ProgramRunner.OutDir, "DataServer", "Web.config"))
+				.Replace("<appSettings>", "<appSettings><add key=\"directPrint\" value=\"true\" />");
+			using (var printServer = CassiniTests.StartPrintServer(printRoot, printPort))
+			{
+				string root = null, url;
+				Alnotor.DataStorage admin;
+				AppInstanceSettings settings;
+				var server = StartServerWithOperator(out root, out url, out admin, out settings, "Server/LabelTemplates/Box.lbl", "^XA^FDbox^FS^XZ", "../Web.config", webConfig);
+				try
+				{
+					// The database's server settings: a local server whose print service is the print server's port.
+					settings.Mode = AppInstanceMode.Server;
+					settings.ServerSettings.DataService.Enabled = true;
+					settings.ServerSettings.PrintService.Port = (ushort)printPort;
+					AppInstanceSettings.SaveSettings(settings, Path.Combine(root, "db"));
+					var zebra = new Printer { Id = "p1", PrinterName = "Zebra", ConnectionString = "Zebra" };
+					PrintersBook.Printers.Add(zebra);
+					try { admin.SetPrintersBook(WarehouseModel.Serializer.Serialize(typeof(PrintersBook))); }
+					finally { PrintersBook.Printers.Remove(zebra); }
+
+					ClientDriverDomain.Get<Runner>().PrintOnServerPrinter(url, "Ivanov", "p1", "Box");
+					Assert.True(received.Wait(30000));
+					Assert.Equal("^XA^FDbox^FS^XZ", received.Result);
+				}
+				finally
+				{
+					printer.Stop();
+					DataServerTests.Stop(server, root);
+					CassiniTests.Stop(printServer, printRoot);
+				}
 			}
 		}
 
@@ -227,6 +285,24 @@ namespace Enterprise.Tests
 				if (description != null)
 					DocumentStorage.RemoveDocument(description);
 				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name);
+			}
+
+			/// <summary>
+			/// The client's start against the data server; a label action prints the label on the server's printer
+			/// (sp://printerId), the demo print licence's message closed as the user would.
+			/// </summary>
+			public void PrintOnServerPrinter(string url, string userName, string printerId, string labelName)
+			{
+				SignIn(url, userName);
+				var closeMessages = new System.Windows.Forms.Timer { Interval = 200 };
+				closeMessages.Tick += (s, e) =>
+				{
+					foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+						if (f.Modal) { f.Close(); break; }
+				};
+				closeMessages.Start();
+				new client::Alnotor.Warehouse.Compact.PrintLabelAction { LabelName = labelName, Printer = "sp://" + printerId }.Begin();
+				closeMessages.Stop();
 			}
 		}
 	}

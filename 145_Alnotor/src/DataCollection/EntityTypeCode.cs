@@ -63,7 +63,6 @@ namespace Alnotor.DataCollection
 		DocumentTableInfo,
 		DocumentTables,
 		Documents,
-		DocumentsInformation,
 		Entity,
 		EntityArrayList,
 		EntityCollection,
@@ -109,6 +108,8 @@ namespace Alnotor.DataCollection
 		SingletonObject = Reference,
 		// 140's client PalletsBook, a book of static members read by type (ReadSingletonData(name, typeof(PalletsBook))): a Reference too
 		SingletonData = Reference,
+		// 055's PrintersBook, a book of static members read and written by type (ReadSingletonData(name, typeof(PrintersBook))): a Reference too
+		DocumentsInformation = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
 		Environment = Reference
 	}

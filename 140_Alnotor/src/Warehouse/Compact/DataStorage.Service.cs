@@ -134,6 +134,26 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("GetDocumentsForProcessing", new object[] { deviceInfoString, onlyPersonal })[0];
 		}
 
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetPrintersInfo", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetPrintersInfo()
+		{
+			return (string)Invoke("GetPrintersInfo", new object[0])[0];
+		}
+
+		/// <summary>A label printed on a printer of the server's printers book (by its id).</summary>
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/PrintLabel", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public bool PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count)
+		{
+			return (bool)Invoke("PrintLabel", new object[] { printerId, templateName, keys, values, count })[0];
+		}
+
+		/// <summary>A label printed on the printer the server maps to the warehouse, document type and user.</summary>
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/PrintLabelWithMapping", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public bool PrintLabelWithMapping(string warehouseId, string documentTypeName, string userName, string templateName, string[] keys, object[] values, int labelsCount)
+		{
+			return (bool)Invoke("PrintLabelWithMapping", new object[] { warehouseId, documentTypeName, userName, templateName, keys, values, labelsCount })[0];
+		}
+
 		#region IDataStorageService
 
 		public string UpdateServiceUrl { get; set; }
@@ -254,6 +274,12 @@ namespace Alnotor.Warehouse.Compact
 			ReleaseDocuments(DataExchanging.SaveObjectToString(stringColl), DeviceInfoXml);
 		}
 
+		/// <summary>The printers of the server's printers book.</summary>
+		PrinterCollection IDataStorageService.GetPrintersInfo()
+		{
+			return (PrinterCollection)DataExchanging.LoadObjectFromString(GetPrintersInfo()) ?? new PrinterCollection();
+		}
+
 		/// <summary>The server's pallets book, written where the client reads it (its documents folder) and loaded.</summary>
 		public bool LoadPalletsBook()
 		{
@@ -343,9 +369,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.MessageReaded(Message m) => throw new NotSupportedException();
 		string IDataStorageService.SendMessage(Message m) => throw new NotSupportedException();
 		string IDataStorageService.GetLabelTemplate(string labelName) => throw new NotSupportedException();
-		PrinterCollection IDataStorageService.GetPrintersInfo() => throw new NotSupportedException();
-		bool IDataStorageService.PrintLabelWithMapping(string warehouseId, string documentTypeName, string userName, string templateName, string[] keys, object[] values, int labelsCount) => throw new NotSupportedException();
-		bool IDataStorageService.PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count) => throw new NotSupportedException();
 		void IDataStorageService.SetInProcessDocument(Document document) => throw new NotSupportedException();
 		StringCollection IDataStorageService.GetDocumentByBarcode(string barcode, string docTypeName, bool zip) => throw new NotSupportedException();
 		string[] IDataStorageService.CheckRemovingDocumentsFromTerminal(string[] documentIds) => throw new NotSupportedException();
