@@ -1,5 +1,7 @@
 extern alias client;
 using System;
+using Alnotor.Compact.Hardware.Seuic;
+using Alnotor.Compact.Hardware.Sunmi.Scanners;
 using Alnotor.Compact.Hardware.Zebra.WT6000;
 using Android.App;
 using Android.Content;
@@ -16,6 +18,12 @@ namespace Enterprise.Tests
     {
         [Fact]
         public void ZebraDataWedgeScanner_MapsTheLabelType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ZebraDataWedgeScanner_MapsTheLabelType(); }
+
+        [Fact]
+        public void SunmiScanner_TakesOneScanATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SunmiScanner_TakesOneScanATurnOn(); }
+
+        [Fact]
+        public void SeuicCruiseScanner_MapsTheCodeType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SeuicCruiseScanner_MapsTheCodeType(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -40,6 +48,52 @@ namespace Enterprise.Tests
                 Assert.Equal("0104607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), scan("LABEL-TYPE-NEW"));
                 Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void SeuicCruiseScanner_MapsTheCodeType()
+            {
+                var scanner = new SeuicCruiseGE2Scanner(Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                Func<string, BarcodeType> scan = codeType =>
+                {
+                    var broadcast = new Intent("com.android.server.scannerservice.broadcast");
+                    broadcast.PutExtra("scannerdata", "0104607001234561");
+                    broadcast.PutExtra("codetype", codeType);
+                    Application.Context.SendBroadcast(broadcast);
+                    return type;
+                };
+
+                Assert.Equal(BarcodeType.Code128, scan("Code128/ISBT128"));
+                Assert.Equal("0104607001234561", scanned);
+                Assert.Equal((BarcodeType)(-1), scan("Dot Code X"));
+                scanner.Dispose();
+            }
+
+            public void SunmiScanner_TakesOneScanATurnOn()
+            {
+                var scanner = new Sunmi_Default_Intent_Based(Application.Context);
+                var scanned = new System.Collections.Generic.List<string>();
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned.Add(e.BarcodeData.BarcodeRaw); type = e.BarcodeData.BarcodeType; };
+                Action<string> scan = code =>
+                {
+                    var broadcast = new Intent("com.sunmi.scanner.ACTION_DATA_CODE_RECEIVED");
+                    broadcast.PutExtra("data", code);
+                    Application.Context.SendBroadcast(broadcast);
+                };
+
+                scanner.TurnOn();
+                scan("4607001234561");
+                scan("4607001234578");
+                Assert.Equal(new[] { "4607001234561" }, scanned);
+                Assert.Equal(BarcodeType.Unknown, type);
+                Assert.False(scanner.IsTurnedOn);
+                scanner.TurnOn();
+                scan("4607001234578");
+                Assert.Equal("4607001234578", scanned[1]);
                 scanner.Dispose();
             }
         }

@@ -135,6 +135,22 @@ namespace Alnotor.Barcoding
             return OnScan(barcode, barcodeType);
         }
 
+        /// <summary>Whether the scanner keeps reading without the trigger (the drivers with a continuous mode say).</summary>
+        public virtual bool ContinuousModeEnabled
+        {
+            get { return false; }
+        }
+
+        /// <summary>Whether the scanner is turned on again when the client's activity resumes; the drivers that take
+        /// their scanner back themselves clear it (nothing in the WinForms client pauses a scanner).</summary>
+        protected bool isNeedTurnOnAfterResume = true;
+
+        /// <summary>The scanner module's serial number, null where the driver cannot read it.</summary>
+        public virtual string Serial
+        {
+            get { return null; }
+        }
+
         /// <summary>The Android forms' global key events (a scan trigger pressed and released), which the Android
         /// drivers override; the WinForms client raises none.</summary>
         protected virtual void OnGlobalKeyDown(object sender, Android.Views.View.KeyEventArgs e)
@@ -163,6 +179,60 @@ namespace Alnotor.Barcoding
         }
 
         public virtual void UpSoftwareTrigger()
+        {
+        }
+
+        /// <summary>The continuous scan mode of the Android drivers that have one (the scanner stays on between codes,
+        /// with a delay between two reads); the WinForms client offers none.</summary>
+        public virtual bool ContinuousModeSupported
+        {
+            get { return false; }
+        }
+
+        public virtual void SetContinuousScanDelay(int value)
+        {
+        }
+
+        protected virtual bool EnableContinuousModeInternal()
+        {
+            return false;
+        }
+
+        protected virtual bool DisableContinuousModeInternal()
+        {
+            return false;
+        }
+
+        protected void InitializeContinuousSettings(Android.Content.Context context)
+        {
+        }
+
+        protected void ShowContinuousProcessingIfNeed()
+        {
+        }
+
+        /// <summary>The scanner's page of the Android settings screen (IsSettingsAvailable): built, bound to its view, and
+        /// applied when the screen closes.</summary>
+        public virtual bool SettingsOnCreatePreferences(AndroidX.Preference.PreferenceFragmentCompat parentFragment, Android.OS.Bundle bundle, string s)
+        {
+            return false;
+        }
+
+        public virtual void SettingsOnViewCreated(AndroidX.Preference.PreferenceFragmentCompat parentFragment, Android.Views.View view, Android.OS.Bundle savedInstanceState)
+        {
+        }
+
+        public virtual void SettingsUpdateOnPreferenceActivityExit()
+        {
+        }
+
+        /// <summary>Connects (and disconnects) an external Bluetooth scanner by its url; a scanner that takes none does
+        /// nothing.</summary>
+        public virtual void ConnectExternalScanner(string url, bool loggingError = true)
+        {
+        }
+
+        public virtual void DisconnectExternalScanner()
         {
         }
     }

@@ -91,7 +91,7 @@ namespace Alnotor.DataCollection
 		DocumentItem, DocumentItem_GUID, DocumentTableInfoCollection, DocumentType, DocumentTypeCollection,
 		EnumMember, Enumerable, Expandable, ExtendedObject, FieldInfo, Filer, Interface, Item, Lines,
 		PrimitiveTypesCollection, SimpleObject, Static, StaticObject, Table, TableCollection,
-		VersatileEntity, Specific, Directory, Aggregate, ClassificatorsBook,
+		VersatileEntity, Specific, Directory, Aggregate,
 		// 140's BarcodeEncodingCollection (the CE scanners' settings)
 		BarcodeEncoding,
 		// 140's CheckMarkResultCollection, a list of the marking check's rows
@@ -106,11 +106,12 @@ namespace Alnotor.DataCollection
 		// books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
 		Singleton = Reference,
 		SingletonObject = Reference,
-		// 140's client PalletsBook, a book of static members read by type (ReadSingletonData(name, typeof(PalletsBook))): a Reference too
-		SingletonData = Reference,
 		// 055's PrintersBook, a book of static members read and written by type (ReadSingletonData(name, typeof(PrintersBook))): a Reference too
 		DocumentsInformation = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
-		Environment = Reference
+		Environment = Reference,
+		// 140's client ClassificatorsBook and PalletsBook, books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
+		ClassificatorsBook = Reference,
+		SingletonData = Reference
 	}
 }

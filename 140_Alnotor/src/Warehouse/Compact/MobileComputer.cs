@@ -239,6 +239,13 @@ namespace Alnotor.Warehouse.Compact
         {
         }
 
+        /// <summary>True where the device's scanner is an object of its own (a driver's SDK or service), which the
+        /// Android drivers that have one say; the plain computer's keyboard wedge is not.</summary>
+        public virtual bool HasScannerObject
+        {
+            get { return false; }
+        }
+
         /// <summary>The screen orientation, left menu and action bar the device prefers (null leaves them to the
         /// user): the Android forms read them, the WinForms client does not.</summary>
         public virtual Android.Content.PM.ScreenOrientation? PreferredScreenOrientation
@@ -267,6 +274,62 @@ namespace Alnotor.Warehouse.Compact
         protected virtual string GetDeviceIdInternal()
         {
             return System.Environment.MachineName;
+        }
+
+        /// <summary>The Android forms' other device preferences (null leaves them to the default): the action bar hidden
+        /// and the font sizes; whether the scanner types its codes as keys, and the text a key event stands for (null:
+        /// the forms' own); the kiosk lock the device enters and leaves. The Android drivers override them, the
+        /// WinForms client reads none.</summary>
+        public virtual bool? PreferredActionBarHidden
+        {
+            get { return null; }
+        }
+
+        public virtual float[] PreferredFontSizes
+        {
+            get { return null; }
+        }
+
+        public virtual bool ScannerEmulateKeyboard
+        {
+            get { return false; }
+        }
+
+        public virtual string KeyEventToString(Android.Views.KeyEvent keyEvent)
+        {
+            return null;
+        }
+
+        public virtual void EnterLockMode()
+        {
+        }
+
+        public virtual void ExitLockMode()
+        {
+        }
+
+        /// <summary>The hardware model the driver reports (AndroidMobileComputer's is Android's); a plain computer has
+        /// none.</summary>
+        protected virtual string GetHardwareModel()
+        {
+            return "";
+        }
+
+        /// <summary>The device's serial, Android's system property ro.serialno read through the hidden SystemProperties
+        /// class (as 004's plug-in device base reads it), "ERRORID" where it cannot be read.</summary>
+        protected string GetSerialAsSystemProperty()
+        {
+            try
+            {
+                Java.Lang.Reflect.Method get = Java.Lang.Class.ForName("android.os.SystemProperties").GetDeclaredMethod("get", Java.Lang.Class.FromType(typeof(Java.Lang.String)));
+                get.Accessible = true;
+                return (string)get.Invoke(null, "ro.serialno");
+            }
+            catch (System.Exception ex)
+            {
+                Android.Util.Log.Error("AlnotorPlatform", "Error " + ex.Message);
+            }
+            return "ERRORID";
         }
     }
 }
