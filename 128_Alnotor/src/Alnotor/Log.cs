@@ -160,10 +160,9 @@ namespace Alnotor
             All = 3,
 
             /// <summary>
-            /// The Android drivers' (014) kinds: Text is a note (Information's value), Verbose Debug's.
+            /// The Android drivers' (014) note: Information's value.
             /// </summary>
             Text = 2,
-            Verbose = 3,
 
             /// <summary>
             /// The Symbol driver's (081) note for developers: Debug's value.

@@ -225,15 +225,5 @@ namespace Alnotor.Barcoding
         public virtual void SettingsUpdateOnPreferenceActivityExit()
         {
         }
-
-        /// <summary>Connects (and disconnects) an external Bluetooth scanner by its url; a scanner that takes none does
-        /// nothing.</summary>
-        public virtual void ConnectExternalScanner(string url, bool loggingError = true)
-        {
-        }
-
-        public virtual void DisconnectExternalScanner()
-        {
-        }
     }
 }
