@@ -8,6 +8,8 @@ namespace Alnotor.Parsing
     public class Literal : Lexeme
     {
         private string literal;
+        private string name;
+        private StringComparison comparison = StringComparison.Ordinal;
 
         public Literal(string literal)
         {
@@ -17,6 +19,16 @@ namespace Alnotor.Parsing
         /// <summary>
         /// Gets the text of the literal.
         /// </summary>
+        /// <summary>A literal under a name of its own, as a grammar's rules name it (122's BRI reply parser), matched with
+        /// or without case.</summary>
+        public Literal(string name, string literal, bool ignoreCase)
+            : this(literal)
+        {
+            this.name = name;
+            if (ignoreCase)
+                this.comparison = StringComparison.OrdinalIgnoreCase;
+        }
+
         public string Text
         {
             get { return this.literal; }
@@ -24,7 +36,7 @@ namespace Alnotor.Parsing
 
         public override string Name
         {
-            get { return this.literal; }
+            get { return this.name ?? this.literal; }
         }
 
         public override string DisplayName
@@ -38,7 +50,7 @@ namespace Alnotor.Parsing
             if (this.literal.Length == 0 || position + this.literal.Length > reader.CodeLength)
                 return null;
 
-            if (reader.CompareCodeChunk(position, this.literal, StringComparison.Ordinal) != 0)
+            if (reader.CompareCodeChunk(position, this.literal, this.comparison) != 0)
                 return null;
 
             // Read symbol by symbol, so the reader counts the lines it passes.

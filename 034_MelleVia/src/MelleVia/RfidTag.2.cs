@@ -77,7 +77,9 @@ namespace MelleVia
         TIDUSER = TID,
         // The handheld client's reader names (135): the EPC/UII bank, and the values decoded from the tag id (no tag memory).
         EPCUII = EPC,
-        Generic = VIRTUAL
+        Generic = VIRTUAL,
+        // 122's BRI reader's name of the same.
+        TagId = VIRTUAL
     }
 
 }

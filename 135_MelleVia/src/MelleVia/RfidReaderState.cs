@@ -23,6 +23,9 @@ namespace MelleVia
 		Waiting,
 		// 074's reader: connected and not reading or writing, and while it starts.
 		Idle = Connected,
-		Initializing = Initialization
+		Initializing = Initialization,
+		// 122's BRI reader: connected and idle, and a state it cannot tell.
+		Ready = Connected,
+		Unknown = None
 	}
 }

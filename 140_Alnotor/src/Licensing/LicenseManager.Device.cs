@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Alnotor.Infrastructure;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
@@ -18,6 +19,15 @@ namespace Alnotor.Licensing
             string deviceId = DeviceIdHelper.CleanDeviceId(CommonDevice.GetDeviceId());
             return GetLicensedDevices(folders, null, DeviceType.Terminal)
                 .Find(d => DeviceIdHelper.CleanDeviceId(d.DeviceId) == deviceId && d.GetBoolField(fieldName));
+        }
+
+        /// <summary>This terminal's licence in the program's folder (or the application's licence folder), or null; 122's
+        /// BRI RFID reader asks it for its RFID option.</summary>
+        public static LicensingInfo GetLicense(AppInstance appInstance)
+        {
+            var folders = new[] { appInstance == null ? PathConfiguration.MainPath : appInstance.Folders.LicenseFolder };
+            List<LicensingInfo> licenses = CheckLicense(folders, CommonDevice.GetDeviceId(), appInstance);
+            return licenses != null && licenses.Count > 0 ? licenses[0] : null;
         }
     }
 }

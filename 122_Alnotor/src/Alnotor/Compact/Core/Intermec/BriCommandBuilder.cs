@@ -19,7 +19,7 @@ namespace Alnotor.Compact.Core.Intermec
                 int bankNum = GetBankNum(param.Field.BankId);
                 uint length = param.Field.ReadFullBank ? 0 : (uint)param.Field.LengthInBits;
                 uint offset = param.Field.ReadFullBank ? 0 : (uint)param.Field.OffsetInBits;
-                int offsetInBytes = (int)param.Field.OffsetInBits.InBytes;
+                int offsetInBytes = (int)param.Field.OffsetInBits / 8;
                 // Byte span that covers the bit range. Example: offset 12 bits, length 10 bits
                 // gives start byte 1 and (22+7)/8-1 = 2 bytes.
                 int lenInBytes = (int)(param.Field.OffsetInBits + param.Field.LengthInBits + 7) / 8 - offsetInBytes;

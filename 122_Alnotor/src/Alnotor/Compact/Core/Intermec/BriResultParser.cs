@@ -89,8 +89,8 @@ namespace Alnotor.Compact.Core.Intermec
                 // line up with the remaining params.
                 while (true)
                 {
-                    if (field >= command.Fields.Count) break;
-                    readParam = command.Fields[field];
+                    if (field >= command.ReadParams.Count) break;
+                    readParam = command.ReadParams[field];
                     if (readParam.Field.BankId != RfidBankId.Epc
                         && readParam.Field.BankId != RfidBankId.TagId)
                         break;
@@ -98,7 +98,7 @@ namespace Alnotor.Compact.Core.Intermec
                 }
 
                 // Extra reply fields beyond the params are ignored.
-                if (field >= command.Fields.Count)
+                if (field >= command.ReadParams.Count)
                     break;
 
                 if (data.FindFirstShallow("hex") != null)
@@ -112,7 +112,7 @@ namespace Alnotor.Compact.Core.Intermec
             }
 
             // TagId fields are decoded from the tag ID itself once the reply has been read.
-            foreach (RfidCommandReadParam readParam in command.Fields)
+            foreach (RfidCommandReadParam readParam in command.ReadParams)
             {
                 if (readParam.Field.BankId == RfidBankId.TagId)
                 {

@@ -138,6 +138,17 @@ namespace Alnotor.Compact.Core.Intermec
 			centralTriggerMutex.Reset();
 		}
 
+		// Written from the reader base (135): reading and writing are permitted while the reader is connected.
+		public override bool AllowTagReading
+		{
+			get { return reader != null && reader.IsConnected; }
+		}
+
+		public override bool AllowTagWriting
+		{
+			get { return reader != null && reader.IsConnected; }
+		}
+
 		public override RfidReaderState State
 		{
 			get
@@ -605,7 +616,7 @@ namespace Alnotor.Compact.Core.Intermec
 		/// <summary>
 		/// Pauses the read loop and marks writing so State reports Writing.
 		/// </summary>
-		public override void WriteTags(RfidWriteCommand command)
+		protected override void WriteTagsInt(RfidWriteCommand command, bool immediately)
 		{
 			readerIsWritingTheTag = true;
 			if (readTagsMutex != null)
