@@ -1,5 +1,6 @@
 extern alias client;
 
+using Alnotor.IntegrationsLib.Atol.AtolOS;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
@@ -16,7 +17,8 @@ namespace Enterprise.Tests
 	/// broadcast reaches the device's scan event (the client's MobileComputer.Scan) through 140's IntentReceiver; so do the
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
-	/// whose scanner types its codes, gives the GS separator for its scanner's key.
+	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
+	/// the device's Scan with the SDK's symbology name mapped.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -37,6 +39,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void JalrilorF10_ScannersKeyGivesTheGroupSeparator() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").JalrilorF10_ScannersKeyGivesTheGroupSeparator(); }
+
+		[Fact]
+		public void AtolOS_DecoderBroadcastMapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOS_DecoderBroadcastMapsTheSymbologyName(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -134,6 +139,25 @@ namespace Enterprise.Tests
 				Assert.True(device.ScannerEmulateKeyboard);
 				Assert.Equal("\u001d", device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 88, 0, 0)));
 				Assert.Null(device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 30, 0, 0)));
+			}
+
+			public void AtolOS_DecoderBroadcastMapsTheSymbologyName()
+			{
+				var device = new AtolOS_MobileComputer(Application.Context);
+				var types = new System.Collections.Generic.List<int>();
+				string scanned = null;
+				device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; types.Add((int)e.BarcodeData.BarcodeType); };
+				foreach (string symbology in new[] { "UPC-A +5", "Code-93", "Unknown code" })
+				{
+					var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", "04600012345612345");
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", symbology);
+					Application.Context.SendBroadcast(broadcast);
+				}
+
+				Assert.Equal("04600012345612345", scanned);
+				Assert.Equal(new[] { (int)client::Alnotor.Barcoding.BarcodeType.UPCA_5Supps, (int)client::Alnotor.Barcoding.BarcodeType.Code93, -1 }, types);
+				device.Scanner.Dispose();
 			}
 
 			/// <summary>Takes the parameters a Seuic scanner sends its service, as "number=value".</summary>

@@ -117,7 +117,7 @@ namespace Alnotor.Barcoding
         GS1_DataMatrix = GS1_DATAMATRIX, GS1DataMatrix = GS1_DATAMATRIX, EAN13_DopCode2 = EAN13_2Supps, EAN13_DopCode5 = EAN13_5Supps,
         UPCA_DopCode2 = UPCA_2Supps, UPCA_DopCode5 = UPCA_5Supps, UPCE_DopCode2 = UPCEPlus2, UPCE_DopCode5 = UPCEPlus5,
         UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
-        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
+        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 221, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
         GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
         // 025's Seuic scanner parameters and Cruise GE2 scanner: the scanner's map keys each of its settings by type, so
         // the settings the types above already key (UPC-E0 beside UPC-E, UCC-128 beside EAN-128) and those no type above
@@ -132,6 +132,12 @@ namespace Alnotor.Barcoding
         INDUSTRIAL25_CHECK = 217, MATRIX25_CHECK = 218, MATRIX25_CHECK_CONVERT = 219, GS1_128_COMPOSITE_EMBEDDED_LINER = 220,
         // 025's Poscenter scanner
         unknown = UNKNOWN_TYPE,
+        // 025's Atol OS scanner and its type mapper (a map keyed by type: each name its own type; its UPCA2, UPC-A with
+        // two add-on digits, is the name 148's EDA50 gives UPC-E0, below)
+        UPCEAN2 = EAN13_2Supps, UPCEAN5 = EAN13_5Supps, UPCA5 = UPCA_5Supps, UPCE2 = UPCEPlus2,
+        UPCE5 = UPCEPlus5, GS1_DatabarLimited = GS1_DATABAR_Limited, GS1_DatabarExpanded = GS1_DATABAR_Expanded,
+        GS1_Databar_Expanded = GS1_DATABAR_Expanded, GS1_Databar = GS1_DATABAR, Codabar19 = Codabar, Haxin = HANXIN,
+        Postal = Postals, IATA = Straight2of5_IATA,
         // 025's Newland, Bluebird and Smart Lite drivers; the two- and three-track Pharmacode, RSS 36, rMQR, Bluebird's
         // BCG PDF417, the GS1 DataBar composites and HIBC Codablock F have no type above: numbers of their own
         UnknownCode = UNKNOWN_TYPE, GS1_Expanded = GS1_DATABAR_Expanded, GS1_Limited = GS1_DATABAR_Limited, PlesseyCode = Plessey,

@@ -17,7 +17,7 @@ namespace Alnotor.IntegrationsLib.Atol.AtolOS
     /// </summary>
     public class AtolOS_BroadcastReceiver : IIntentReceiverCallback
     {
-        public event Action<string, BarcodeType> BarcodeCallback;
+        public event Func<string, BarcodeType, bool> BarcodeCallback;
 
         private readonly Context _context;
 
