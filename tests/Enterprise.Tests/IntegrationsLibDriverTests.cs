@@ -1,6 +1,7 @@
 extern alias client;
 
 using Alnotor.IntegrationsLib.Atol.AtolOS;
+using Alnotor.IntegrationsLib.Dorvator.MC62;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
@@ -18,7 +19,7 @@ namespace Enterprise.Tests
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
-	/// the device's Scan with the SDK's symbology name mapped.
+	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -42,6 +43,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void AtolOS_DecoderBroadcastMapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOS_DecoderBroadcastMapsTheSymbologyName(); }
+
+		[Fact]
+		public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DorvatorMc62_InfoWedgeDataReachesTheDevicesScan(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -157,6 +161,23 @@ namespace Enterprise.Tests
 
 				Assert.Equal("04600012345612345", scanned);
 				Assert.Equal(new[] { (int)client::Alnotor.Barcoding.BarcodeType.UPCA_5Supps, (int)client::Alnotor.Barcoding.BarcodeType.Code93, -1 }, types);
+				device.Scanner.Dispose();
+			}
+
+			public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan()
+			{
+				var device = new DorvatorMc62MobileComputer(Application.Context);
+				string scanned = null;
+				int type = 0;
+				device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = (int)e.BarcodeData.BarcodeType; };
+				device.TurnOnScanner();
+				var broadcast = new Intent("com.infowedge.data");
+				broadcast.PutExtra("data_string", "4607001234561");
+				broadcast.PutExtra("symbology", 13);
+				Application.Context.SendBroadcast(broadcast);
+
+				Assert.Equal("4607001234561", scanned);
+				Assert.Equal(-1, type);
 				device.Scanner.Dispose();
 			}
 

@@ -172,7 +172,7 @@ namespace Alnotor.IntegrationsLib.Dorvator.InfoWedge
             if (!IsTurnedOn)
             {
                 Log.LogCat("OnIntentReceive TURNED OFF", "MS_INFOWEDGE");
-                Baloon.ShowErrorAnyway("This window does not support scanning!");
+                Warehouse.Baloon.ShowErrorAnyway("This window does not support scanning!");
                 return;
             }
 
@@ -202,7 +202,7 @@ namespace Alnotor.IntegrationsLib.Dorvator.InfoWedge
                 Log.Write($"Barcode = '{barcode}', type = '{type}'");
                 Log.LogCat($"Barcode = '{barcode}', type = '{type}'", "MS_INFOWEDGE");
 
-                OnScan(barcode, BarcodeType.Unknown, useArrows: true);
+                OnScan(barcode, BarcodeType.Unknown, true);
             }
             catch (Exception ex)
             {
