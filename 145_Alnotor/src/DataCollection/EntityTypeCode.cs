@@ -63,7 +63,6 @@ namespace Alnotor.DataCollection
 		DocumentTableInfo,
 		DocumentTables,
 		Documents,
-		DocumentsInformation,
 		Entity,
 		EntityArrayList,
 		EntityCollection,
@@ -107,6 +106,8 @@ namespace Alnotor.DataCollection
 		// books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
 		Singleton = Reference,
 		SingletonObject = Reference,
+		// 055's PrintersBook, a book of static members read and written by type (ReadSingletonData(name, typeof(PrintersBook))): a Reference too
+		DocumentsInformation = Reference,
 		// 140's client Environment, a book of static members read and written by type (Environment.Update): a Reference too
 		Environment = Reference,
 		// 140's client ClassificatorsBook and PalletsBook, books of static members read and written by type (ReadSingletonData(name, typeof(...))): References too
