@@ -3,7 +3,6 @@ using Android.Content.PM;
 using Android.Preferences;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Alnotor.Warehouse.Compact.WarehouseCore;
 
 namespace Alnotor.Compact.Hardware.rockchip.CSI_Check_Lite_2
 {
