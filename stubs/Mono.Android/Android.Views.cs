@@ -136,6 +136,8 @@ namespace Android.Views
         F12 = 142,
         Space = 62,
         RightBracket = 72,
+        F9 = 139,
+        SystemNavigationUp = 280,
     }
 
     [Flags]

@@ -172,7 +172,12 @@ namespace Alnotor.Barcoding
         Gs1_Expanded = GS1_DATABAR_Expanded, TelepenNumeric = Telepen,
         // 014's Ixvenor SDK scanner: the EAN composites with two- and five-digit add-ons have no type above: numbers of their own
         DATABAR_EXP = GS1_DATABAR_Expanded, MISPOST = UPUFICS, GSCompositeTLC39 = Composite_TLC39, EanComposite_2 = 223,
-        EanComposite_5 = 224
+        EanComposite_5 = 224,
+        // 014's Dorvator decoder: AUTO, the type it reports every read as (the SDK gives none), is the unknown type; the UPC/EAN
+        // add-ons (UPC_EXT) have no type above: a number of its own
+        AUTO = UNKNOWN_TYPE, UPC_EXT = 225, Code_128 = Code128, Code_39 = Code39, Code_39_Full_ASCII = Code39_FullASCII, Code_32 = Code32,
+        Matrix_2of5 = Matrix2of5, Interleaved_2of5 = Interleaved2of5, Code_93 = Code93, CodaBlock = Codablock,
+        GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC
 }
 
     /// <summary>
