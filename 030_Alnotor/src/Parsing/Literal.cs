@@ -16,9 +16,6 @@ namespace Alnotor.Parsing
             this.literal = literal;
         }
 
-        /// <summary>
-        /// Gets the text of the literal.
-        /// </summary>
         /// <summary>A literal under a name of its own, as a grammar's rules name it (122's BRI reply parser), matched with
         /// or without case.</summary>
         public Literal(string name, string literal, bool ignoreCase)
@@ -29,6 +26,9 @@ namespace Alnotor.Parsing
                 this.comparison = StringComparison.OrdinalIgnoreCase;
         }
 
+        /// <summary>
+        /// Gets the text of the literal.
+        /// </summary>
         public string Text
         {
             get { return this.literal; }
