@@ -117,7 +117,7 @@ namespace Alnotor.Barcoding
         GS1_DataMatrix = GS1_DATAMATRIX, GS1DataMatrix = GS1_DATAMATRIX, EAN13_DopCode2 = EAN13_2Supps, EAN13_DopCode5 = EAN13_5Supps,
         UPCA_DopCode2 = UPCA_2Supps, UPCA_DopCode5 = UPCA_5Supps, UPCE_DopCode2 = UPCEPlus2, UPCE_DopCode5 = UPCEPlus5,
         UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
-        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 221, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
+        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
         GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
         // 025's Seuic scanner parameters and Cruise GE2 scanner: the scanner's map keys each of its settings by type, so
         // the settings the types above already key (UPC-E0 beside UPC-E, UCC-128 beside EAN-128) and those no type above
