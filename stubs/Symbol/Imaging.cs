@@ -1,6 +1,6 @@
 // Stand-in for the Symbol EMDK's Symbol.Imaging (the terminal's imager as a camera) and ResourceCoordination's
-// triggers: an imager whose acquired image is a grey frame of its resolution in the format asked, and a trigger a test
-// presses and releases (Trigger.Last.Fire). Only the members SymbolPhotoImager (081) calls.
+// triggers: an imager whose acquired image is a grey frame of its resolution in the format asked, and a trigger that
+// is never pressed here (no photo job is driven yet). Only the members SymbolPhotoImager (081) calls.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -126,26 +126,13 @@ namespace Symbol.ResourceCoordination
     {
         public delegate void TriggerEventHandler(object sender, TriggerEventArgs e);
 
-        /// <summary>The trigger the driver made last.</summary>
-        public static Trigger Last;
-
         public Trigger(TriggerDevice device)
         {
-            Last = this;
         }
 
         public event TriggerEventHandler Stage2Notify;
 
-        public TriggerState State { get; private set; }
-
-        /// <summary>Plays the trigger: its new state goes to Stage2Notify.</summary>
-        public void Fire(TriggerState state)
-        {
-            State = state;
-            TriggerEventHandler handler = Stage2Notify;
-            if (handler != null)
-                handler(this, new TriggerEventArgs { NewState = state });
-        }
+        public TriggerState State { get { return TriggerState.OFF; } }
 
         public void Dispose()
         {
