@@ -1,6 +1,6 @@
 // Stand-in for the Ixvenor (Urovo) platform SDK as bound for Xamarin (Android.Device, not in the repo): the scan
 // manager and the symbologies that 014's Ixvenor SDK scanner calls. It keeps the scanner's open state, trigger lock,
-// output mode and each symbology's switch as set; no engine decodes here (the system's decode broadcast,
+// each symbology's switch and the parameters as set; no engine decodes here (the system's decode broadcast,
 // android.intent.ACTION_DECODE_DATA, is what a read would send).
 using System.Collections.Generic;
 using Android.Device.Scanner.Configuration;
@@ -12,27 +12,24 @@ namespace Android.Device
         readonly Dictionary<Symbology, bool> symbologies = new Dictionary<Symbology, bool>();
         readonly Dictionary<int, int> parameters = new Dictionary<int, int>();
 
+        bool triggerLocked;
+
         public bool ScannerState { get; private set; }
-        public bool TriggerLockState { get; private set; }
-        public int OutputMode { get; private set; } = 1;
 
         public bool OpenScanner() => ScannerState = true;
 
-        public bool SwitchOutputMode(int mode)
-        {
-            OutputMode = mode;
-            return true;
-        }
+        /// <summary>The output mode (0: the decode broadcast) is the system's: nothing to switch here.</summary>
+        public bool SwitchOutputMode(int mode) => true;
 
-        public bool LockTrigger() => TriggerLockState = true;
+        public bool LockTrigger() => triggerLocked = true;
 
         public bool UnlockTrigger()
         {
-            TriggerLockState = false;
+            triggerLocked = false;
             return true;
         }
 
-        public bool StartDecode() => ScannerState && !TriggerLockState;
+        public bool StartDecode() => ScannerState && !triggerLocked;
 
         public bool StopDecode() => true;
 

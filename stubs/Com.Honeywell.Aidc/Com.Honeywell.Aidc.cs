@@ -25,10 +25,6 @@ namespace Com.Honeywell.Aidc
         public IList<BarcodeReaderInfo> ListBarcodeDevices() => new List<BarcodeReaderInfo> { new BarcodeReaderInfo("dcs.scanner.imager") };
 
         public BarcodeReader CreateBarcodeReader(string name) => BarcodeReader.Last = new BarcodeReader();
-
-        public BarcodeReader CreateBarcodeReader() => CreateBarcodeReader("dcs.scanner.imager");
-
-        public void Close() { }
     }
 
     public sealed class BarcodeReaderInfo : Java.Lang.Object
@@ -59,7 +55,6 @@ namespace Com.Honeywell.Aidc
 
     public sealed class TriggerStateChangeEvent : Java.Lang.Object
     {
-        public bool State { get; set; }
     }
 
     public sealed class BarcodeReader : Java.Lang.Object, Android.OS.IParcelable
@@ -104,13 +99,12 @@ namespace Com.Honeywell.Aidc
         }
 
         public void Claim() => claimed = true;
-        public void Release() => claimed = false;
         public void Close() => claimed = false;
 
         public void SoftwareTrigger(bool state)
         {
             foreach (var listener in triggerListeners.ToArray())
-                listener.OnTriggerEvent(new TriggerStateChangeEvent { State = state });
+                listener.OnTriggerEvent(new TriggerStateChangeEvent());
         }
 
         /// <summary>A label under the beam: decoded when the reader is claimed and its trigger under automatic
