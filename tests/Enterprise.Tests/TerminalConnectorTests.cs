@@ -44,20 +44,23 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The "1C Driver TSD" (AddIn.Cl.TerminalConnector) found by its ProgId and called late-bound as 1C calls it. With no
+        /// The "1C Driver TSD" (AddIn.Cl.TerminalConnector) and the inventory-checking driver (026's AddIn.Inv.TerminalConnector),
+        /// each found by its ProgId in its assembly and called late-bound as 1C calls it. With no
         /// device docked Open fails and GetLastError tells why. Opened on an exchange folder (1C's settings array: not the
         /// server, rewrite the book, the folder), it uploads 1C's products table (two rows of one code, two packings) into the
         /// folder's products book; a document of four rows that an unlicensed terminal left there comes back into 1C's
         /// table cut to three rows (the demo cut).
         /// </summary>
-        [Fact]
-        public void OneCUploadsProductsToAnExchangeFolderAndDownloadsADocumentCutForDemo()
+        [Theory]
+        [InlineData(typeof(TerminalConnector), "AddIn.Cl.TerminalConnector")]
+        [InlineData(typeof(Alnotor.InventoryChecking.TerminalConnector), "AddIn.Inv.TerminalConnector")]
+        public void OneCUploadsProductsToAnExchangeFolderAndDownloadsADocumentCutForDemo(Type inAssemblyOf, string progId)
         {
             // The shlwapi.dll stand-in sits beside the test host's (shadow) copy of the connector, as beside it in out/
-            string shlwapi = Path.Combine(Path.GetDirectoryName(typeof(TerminalConnector).Assembly.Location), "libshlwapi.so");
+            string shlwapi = Path.Combine(Path.GetDirectoryName(inAssemblyOf.Assembly.Location), "libshlwapi.so");
             if (!File.Exists(shlwapi))
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libshlwapi.so"), shlwapi);
-            Type type = typeof(TerminalConnector).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == "AddIn.Cl.TerminalConnector");
+            Type type = inAssemblyOf.Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId);
             var connector = (IReflect)Activator.CreateInstance(type);
             string folder = Path.Combine(Path.GetTempPath(), "tsd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

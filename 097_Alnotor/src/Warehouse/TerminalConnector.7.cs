@@ -356,7 +356,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         /// <param name="docTable">The doc table.</param>
         /// <returns><see langword="true"/> if operation successfully completed</returns>
-        public virtual bool UploadDocumentTable(DocumentTable docTable)
+        public bool UploadDocumentTable(DocumentTable docTable)
         {
             ResetLastError();
             try
@@ -396,7 +396,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         /// <param name="docTables">The doc tables.</param>
         /// <returns><see langword="true"/> if operation successfully completed</returns>
-        public virtual bool UploadDocumentTables(DocumentTableCollection docTables)
+        public bool UploadDocumentTables(DocumentTableCollection docTables)
         {
             ResetLastError();
             try
@@ -524,7 +524,7 @@ namespace Alnotor.Warehouse
         /// Gets the terminal global vars.
         /// </summary>
         /// <returns></returns>
-        public virtual GlobalVars GetTerminalGlobalVars()
+        public GlobalVars GetTerminalGlobalVars()
         {
             ResetLastError();
             GlobalVars retval = null;
@@ -601,7 +601,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         /// <param name="gvars">The global vars.</param>
         /// <returns></returns>
-        public virtual bool SetTerminalGlobalVars(GlobalVars gvars)
+        public bool SetTerminalGlobalVars(GlobalVars gvars)
         {
             ResetLastError();
             try

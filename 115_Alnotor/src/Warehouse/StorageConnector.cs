@@ -5613,6 +5613,15 @@ namespace Alnotor.Warehouse
 
         #endregion
         #endregion
+
+        /// <summary>
+        /// Written from its callers (026's TerminalConnector uploading to the server, 073's units form): the data server's
+        /// exchange carries no units book (no web method or exchanger member takes one), so this refuses.
+        /// </summary>
+        public void SetUnits(UnitsBook units)
+        {
+            throw new NotSupportedException("The data server's exchange carries no units book.");
+        }
     }
     #endregion
 }

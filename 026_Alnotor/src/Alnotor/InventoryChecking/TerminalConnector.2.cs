@@ -11,6 +11,7 @@ using Alnotor.Warehouse;
 using Alnotor.Licensing;
 using Alnotor.DataCollection.Xml;
 using System.Threading;
+using Environment = System.Environment;
 
 namespace Alnotor.InventoryChecking
 {
@@ -561,7 +562,7 @@ namespace Alnotor.InventoryChecking
         {
             foreach (Packing pack in product.Packings)
             {
-                Packing prevPack = prevProd.Packings.FindById(pack.Id);
+                Packing prevPack = prevProd.Packings.FindById(pack.Id, true);
                 if (prevPack == null)
                     prevProd.Packings.Add(pack);
                 else
@@ -616,15 +617,15 @@ namespace Alnotor.InventoryChecking
         /// useGoodsCode is set, otherwise by name. With name matching only the first match is used.
         /// Without mergePacks a matching product is replaced whole.
         /// </summary>
-        private ProductsBook MergeProductBooks(ProductsBook prevProducts, ProductsBook newProducts, bool useGoodsCode, bool mergePacks)
+        private ProductCollection MergeProductBooks(ProductCollection prevProducts, ProductCollection newProducts, bool useGoodsCode, bool mergePacks)
         {
-            foreach (Product product in newProducts.Products)
+            foreach (Product product in newProducts)
             {
                 if (useGoodsCode)
                 {
-                    Product prevProd = prevProducts.Products.FindById(product.Id);
+                    Product prevProd = prevProducts.FindById(product.Id);
                     if (prevProd == null)
-                        prevProducts.Products.Add(product);
+                        prevProducts.Add(product);
                     else
                     {
                         if (mergePacks)
@@ -633,16 +634,16 @@ namespace Alnotor.InventoryChecking
                         {
                             // Replacement removes the old entry and appends the new one, so the
                             // product moves to the end of the list.
-                            prevProducts.Products.Remove(prevProd);
-                            prevProducts.Products.Add(product);
+                            prevProducts.Remove(prevProd);
+                            prevProducts.Add(product);
                         }
                     }
                 }
                 else
                 {
-                    ProductCollection prevProds = prevProducts.Products.FindByName(product.Name);
+                    ProductCollection prevProds = prevProducts.FindByName(product.Name);
                     if (prevProds.Count == 0)
-                        prevProducts.Products.Add(product);
+                        prevProducts.Add(product);
                     else
                     {
                         Product prevProd = prevProds[0];
@@ -650,8 +651,8 @@ namespace Alnotor.InventoryChecking
                             MergePacks(prevProd, product);
                         else
                         {
-                            prevProducts.Products.Remove(prevProd);
-                            prevProducts.Products.Add(product);
+                            prevProducts.Remove(prevProd);
+                            prevProducts.Add(product);
                         }
                     }
                 }

@@ -66,7 +66,7 @@ namespace Alnotor.InventoryChecking
                     LoadProducts(true);
                 }
 
-                ProductsBook newProducts = new ProductsBook();
+                ProductCollection newProducts = new ProductCollection();
 
                 // Unit "0" is always present in the units book, even when the table has no Unit
                 // column.
@@ -76,7 +76,7 @@ namespace Alnotor.InventoryChecking
                 unit.Name = "ед.";
                 unit.IsWeight = false;
                 unit.Quantity = 1;
-                units.Units.Add(unit);
+                UnitsBook.Units.Add(unit);
 
                 int rows = 0;
                 if (oneCVersion == "v8")
@@ -127,7 +127,7 @@ namespace Alnotor.InventoryChecking
                     {
                         newProduct = new Product();
                         newProduct.Id = (row + 1).ToString();
-                        newProducts.Products.Add(newProduct);
+                        newProducts.Add(newProduct);
                     }
                     else
                     {
@@ -147,12 +147,12 @@ namespace Alnotor.InventoryChecking
                         if (newProductId == String.Empty)
                             throw new KnownException("Код товара не должен быть пустым!");
 
-                        newProduct = newProducts.Products.FindById(newProductId);
+                        newProduct = newProducts.FindById(newProductId);
                         if (newProduct == null)
                         {
                             newProduct = new Product();
                             newProduct.Id = newProductId;
-                            newProducts.Products.Add(newProduct);
+                            newProducts.Add(newProduct);
                         }
                     }
 
@@ -218,7 +218,7 @@ namespace Alnotor.InventoryChecking
                             unitValue = val.ToString();
                             if (unitValue == string.Empty)
                                 unitValue = "0";
-                            Unit localUnit = units.Units.FindById(unitValue);
+                            Unit localUnit = UnitsBook.Units.FindById(unitValue);
                             if (localUnit == null)
                             {
                                 localUnit = new Unit();
@@ -228,7 +228,7 @@ namespace Alnotor.InventoryChecking
                                 else
                                     localUnit.Name = unitValue;
                                 localUnit.Quantity = 1.0;
-                                units.Units.Add(localUnit);
+                                UnitsBook.Units.Add(localUnit);
                             }
                         }
                         //Characteristic
@@ -441,14 +441,14 @@ namespace Alnotor.InventoryChecking
                             // falls back to the count plus one. Example: a product with two
                             // packings, one already with id "шт", gets id "3" for a second "шт"
                             // packing.
-                            if (newProduct.Packings.FindById(unitValue) == null)
+                            if (newProduct.Packings.FindById(unitValue, true) == null)
                                 newPacking.Id = unitValue;
                             else
                                 newPacking.Id = (newProduct.Packings.Count + 1).ToString();
                         }
                         newPacking.Name = unitValue;
                         // A zero multiplier is stored as 1, so a packing never has zero units.
-                        newPacking.UnitsQuantity = unitQuantity == 0 ? 1d : unitQuantity;
+                        newPacking.UnitsQuantity = (decimal)(unitQuantity == 0 ? 1d : unitQuantity);
                         newProduct.Packings.Add(newPacking);
                         // The first packing holding exactly one unit becomes the base packing, and
                         // later ones never replace it.
@@ -488,7 +488,7 @@ namespace Alnotor.InventoryChecking
                 }
 
                 // устанавливаем основное единицу измерения, если она не была установленна
-                foreach (Product product in curProducts.Products)
+                foreach (Product product in newProducts)
                 {
                     if (String.IsNullOrEmpty(product.BasePackingId))
                     {
@@ -524,7 +524,7 @@ namespace Alnotor.InventoryChecking
             return true;
         }
 
-        public bool UploadProductsAndUnits(ProductsBook products, UnitsBook units)
+        public bool UploadProductsAndUnits(ProductCollection products, UnitsBook units)
         {
             try
             {
@@ -572,7 +572,7 @@ namespace Alnotor.InventoryChecking
 
         #region Upload Private methods
 
-        void WriteProductsAndUnits(ProductsBook products, UnitsBook units)
+        void WriteProductsAndUnits(ProductCollection products, UnitsBook units)
         {
             if (workWithServer)
                 WriteProductsAndUnitsToServer(products, units);
@@ -580,17 +580,17 @@ namespace Alnotor.InventoryChecking
                 WriteProductsAndUnitsToTerminal(products, units);
         }
 
-        void WriteProductsAndUnitsToServer(ProductsBook products, UnitsBook units)
+        void WriteProductsAndUnitsToServer(ProductCollection products, UnitsBook units)
         {
             storageConnector.SetUnits(units);
             // In rewrite mode the server products are cleared before the new set is stored. Units
             // are always replaced.
             if (rewriteProductsBook)
                 storageConnector.ClearProducts();
-            storageConnector.SetProducts(products.Products);
+            storageConnector.SetProducts(products);
         }
 
-        void WriteProductsAndUnitsToTerminal(ProductsBook newProducts, UnitsBook units)
+        void WriteProductsAndUnitsToTerminal(ProductCollection newProducts, UnitsBook units)
         {
             string configFolder = GetConfigFolder();
             // If the config folder is missing, the files are built in the temp folder instead.

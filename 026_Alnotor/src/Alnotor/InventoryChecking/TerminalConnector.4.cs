@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Collections;
 
 using Alnotor.Warehouse;
-using Alnotor.CpClasses;
 
 namespace Alnotor.InventoryChecking
 {

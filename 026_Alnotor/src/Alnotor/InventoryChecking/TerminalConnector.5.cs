@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using System.IO;
 using System.Xml;
 using Alnotor.Warehouse;
-using Alnotor.ZalvaVik.ComConnector;
 using OpenNETCF.Desktop.Communication;
 
 namespace Alnotor.InventoryChecking
@@ -114,7 +113,7 @@ namespace Alnotor.InventoryChecking
 							//не нашли карточки в базе.сообщаем об этом, далее достаем карточки по штриху
 							replacement.NewId = packing.Name;
 							//если нужно – меняем ключ	
-							if (productOnServer.Packings.FindById(packing.Name) == null)
+							if (productOnServer.Packings.FindById(packing.Name, true) == null)
 								packing.Id = packing.Name;
 							//добавляем новую карточку
 							productOnServer.Packings.Add(packing);
@@ -180,7 +179,7 @@ namespace Alnotor.InventoryChecking
 			return dict;
 		}
 
-		private void WriteNewProductsToTerminal(ProductsBook book, ProductCollection newProducts)
+		private void WriteNewProductsToTerminal(ProductCollection book, ProductCollection newProducts)
 		{
 			string exchangeDir;
 			string tempDir;
@@ -267,11 +266,11 @@ namespace Alnotor.InventoryChecking
 			for (int i = 0; i < newProducts.Count; i++)
 			{
 				Product prod = newProducts[i];
-				Product loadedProduct = curProducts.Products.FindById(prod.Id);
+				Product loadedProduct = curProducts.FindById(prod.Id);
 				if (loadedProduct == null)
 				{
 					loadedProduct = prod;
-					curProducts.Products.Add(prod);
+					curProducts.Add(prod);
 					// The new product is moved into the terminal catalogue whole and taken out of
 					// the pending list; stepping i back keeps the next item from being skipped
 					// after RemoveAt.
@@ -306,7 +305,7 @@ namespace Alnotor.InventoryChecking
 						}
 						
 						//нужно присвоить если такой упаковки пакинга и штрихкода нет в базе терминала
-						if (loadedProduct.Packings.FindById(packing.Id) == null)
+						if (loadedProduct.Packings.FindById(packing.Id, true) == null)
 						{
 							//присваиваем штрихкоды одной карточки в разных продуктах: 
 							PackingCollection ppp = loadedProduct.Packings.FindByName(packing.Name);
@@ -323,7 +322,7 @@ namespace Alnotor.InventoryChecking
 							{
 								//не нашли
 								//ключом карточки делаем её имя, если такого ключа ещё нет, иначе подбираем свободный
-								if (loadedProduct.Packings.FindById(packing.Name) == null)
+								if (loadedProduct.Packings.FindById(packing.Name, true) == null)
 									packing.Id = packing.Name;
 								else
 								{
@@ -336,7 +335,7 @@ namespace Alnotor.InventoryChecking
 										// "6", then settles on "7".
 										sid = (loadedProduct.Packings.Count + suffix).ToString();
 										suffix++;
-									} while (loadedProduct.Packings.FindById(sid) != null);
+									} while (loadedProduct.Packings.FindById(sid, true) != null);
 
 									packing.Id = sid;
 								}
@@ -549,7 +548,7 @@ namespace Alnotor.InventoryChecking
 
 			try
 			{
-				uploadProducts = new ProductsBook();
+				uploadProducts = new ProductCollection();
 				uploadUnits = new UnitsBook();
 
 				product_schema = null;
@@ -619,9 +618,9 @@ namespace Alnotor.InventoryChecking
 
 			Hashtable table = null;
 			if (isProduct)
-				table = ReflectionAliases.GetPropertiesTable(typeof(Product));
+				table = new Hashtable(ReflectionAliases.GetPropertiesTable(typeof(Product)));
 			else
-				table = ReflectionAliases.GetPropertiesTable(typeof(Packing));
+				table = new Hashtable(ReflectionAliases.GetPropertiesTable(typeof(Packing)));
 
 			String alias = table[fieldName] as String;
 			if (!String.IsNullOrEmpty(alias))
@@ -662,7 +661,7 @@ namespace Alnotor.InventoryChecking
 					throw new System.Exception("Код упаковки объекта в строке пустой или неопределенный.");
 
 				//Получаем объект товара, при необходимости создаем
-				Product prod = uploadProducts.Products.FindById(productId);
+				Product prod = uploadProducts.FindById(productId);
 				bool oldProduct = true;
 				if (prod == null)
 				{
@@ -675,7 +674,7 @@ namespace Alnotor.InventoryChecking
 				bool oldPacking = false;
 				if (oldProduct)
 				{
-					pack = prod.Packings.FindById(packId);
+					pack = prod.Packings.FindById(packId, true);
 					if (pack != null) oldPacking = true;
 				}
 				if (pack == null)
@@ -742,7 +741,7 @@ namespace Alnotor.InventoryChecking
 				{
 					// The packing of a product's first row becomes its base packing.
 					prod.BasePackingId = packId;
-					uploadProducts.Products.Add(prod);
+					uploadProducts.Add(prod);
 				}
 			}
 			catch (System.Exception e)
@@ -770,7 +769,7 @@ namespace Alnotor.InventoryChecking
 					CheckLicense();
 
 				//заполняем BasePackingId у тех товаров, у которых он еще не заполнен
-				foreach (Product prod in uploadProducts.Products)
+				foreach (Product prod in uploadProducts)
 				{
 					// Products without a base packing fall back to their first packing; products
 					// with no packings keep it empty.

@@ -124,7 +124,7 @@ namespace Alnotor.InventoryChecking
                 if (loadInMemory && curProducts != null)
                 {
                     remoteIndex = GetRemoteProductsVersion();
-                    if (remoteIndex != "" && remoteIndex == curProducts.Version)
+                    if (remoteIndex != "" && remoteIndex == ProductsBook.Version)
                         return;
                     else
                     {
@@ -183,9 +183,9 @@ namespace Alnotor.InventoryChecking
                     {
                         // This overload takes the product list only. The call after it is made in
                         // every case and registers the file paths of the book and the trie.
-                        curProducts = LoadObjectFromFile(Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml")) as Alnotor.Warehouse.ProductsBook;
+                        curProducts = LoadObjectFromFile(Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml")) is Alnotor.Warehouse.ProductsBook ? Alnotor.Warehouse.ProductsBook.Products : null;
                         if (curProducts != null)
-                            Alnotor.Warehouse.ProductsBook.SetLocalProducts(curProducts.Products);
+                            Alnotor.Warehouse.ProductsBook.SetLocalProducts(curProducts);
                     }
                     Alnotor.Warehouse.ProductsBook.SetLocalProducts(Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml"), Path.Combine(configFolder, "products.trie"));
                     productsLoaded = true;
@@ -289,10 +289,10 @@ namespace Alnotor.InventoryChecking
 
                     if (loadInMemory)
                     {
-                        curProducts = LoadObjectFromFile(localProductsBookFile) as Alnotor.Warehouse.ProductsBook;
+                        curProducts = LoadObjectFromFile(localProductsBookFile) is Alnotor.Warehouse.ProductsBook ? Alnotor.Warehouse.ProductsBook.Products : null;
                         // Записываем этот список товаров в статический список справочника товаров.
                         if (curProducts != null)
-                            Alnotor.Warehouse.ProductsBook.SetLocalProducts(curProducts.Products);
+                            Alnotor.Warehouse.ProductsBook.SetLocalProducts(curProducts);
                     }
                     // Registers the book and trie paths even when nothing was loaded into memory.
                     // This is what lets GetDataRow resolve products by file.
@@ -418,7 +418,7 @@ namespace Alnotor.InventoryChecking
 
                     // A document marked Demo is cut to its first three rows. For example, 10 rows
                     // gives maxItemIndex 3, and 2 rows gives 2.
-                    if (downloadDocument.LicenseStatus == LicState.Demo)
+                    if (downloadDocument.LicenseStatus == (int)Document.LicenseStatusEnum.Demo)
                         maxItemIndex = downloadDocument.CurrentItems.Count < 3 ? downloadDocument.CurrentItems.Count : 3;
                     else
                         maxItemIndex = downloadDocument.CurrentItems.Count;
@@ -446,7 +446,7 @@ namespace Alnotor.InventoryChecking
                     if (!workWithServer && demo && currentItemIndex >= 3)
                         throw new KnownException("Демо версия допускает загрузку не более 3-х строк документа.");
 
-                    if (doc.LicenseStatus == LicState.Demo)
+                    if (doc.LicenseStatus == (int)Document.LicenseStatusEnum.Demo)
                         maxItemIndex = doc.CurrentItems.Count < 3 ? doc.CurrentItems.Count : 3;
                     else
                         maxItemIndex = doc.CurrentItems.Count;

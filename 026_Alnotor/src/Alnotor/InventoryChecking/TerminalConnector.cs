@@ -17,6 +17,7 @@ using Alnotor.DataCollection.Xml;
 using Alnotor.DataCollection.DataAccess;
 using System.Linq;
 using Alnotor.Common;
+using Environment = System.Environment;
 
 namespace Alnotor.InventoryChecking
 {
@@ -94,7 +95,7 @@ namespace Alnotor.InventoryChecking
 
 		}
 
-		protected override void RegisterExtensionInternal(ref string bstrExtensionName)
+		protected virtual void RegisterExtensionInternal(ref string bstrExtensionName)
 		{
 			bstrExtensionName = "Inv.TerminalConnector";
 		}
@@ -131,20 +132,22 @@ namespace Alnotor.InventoryChecking
 			return Serializer.Serialize(obj);
 		}
 
-		private static void SaveProducts(ProductsBook products, string configFolder)
+		private static void SaveProducts(ProductCollection products, string configFolder)
 		{
-			products.Version = Guid.NewGuid().ToString();
+			ProductsBook.Version = Guid.NewGuid().ToString();
 
 			string productsPath = Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml");
-			var idx = Serializer.SerializeWithIndex(products, productsPath);
-
-			string indexPath = Path.Combine(configFolder, "productsIndex.txt");
-			products.SaveProductsIndex(idx, indexPath);
-
-            products.SaveTrie(idx, configFolder);
+			// The model's book is one static book: the saved products become its products, and its trie persist writes
+			// the book, its index and trie into the folder.
+			if (products != ProductsBook.Products)
+			{
+				ProductsBook.Products.Clear();
+				foreach (Product product in products) ProductsBook.Products.Add(product);
+			}
+			ProductsBook.PersistWithTrie(configFolder, false);
 
 			ProductsBook.SetLocalProducts(productsPath, Path.Combine(configFolder, "products.trie"));
-			ProductsBook.SetLocalProducts(products.Products);
+			ProductsBook.SetLocalProducts(products);
 		}
 
 		private static object LoadObjectFromString(string objectXml)
@@ -492,7 +495,7 @@ namespace Alnotor.InventoryChecking
 
 		private ProductCollection newProducts = null;
 
-		private ProductsBook uploadProducts = null;
+		private ProductCollection uploadProducts = null;
 
 		private UnitsBook uploadUnits = null;
 
@@ -513,7 +516,7 @@ namespace Alnotor.InventoryChecking
 		int prodIdIndex = -1;
 		int packIdIndex = -1;
 
-		private ProductsBook curProducts = null;
+		private ProductCollection curProducts = null;
 		private bool productsLoaded = false;
 
 		private object ean13Barcode = null;
@@ -653,7 +656,7 @@ namespace Alnotor.InventoryChecking
 						}
 					}
 				}
-				else if (AndroidDevice.DeviceWithZalvaVikConnected(true))
+				else if (new AndroidDevice().DeviceWithZalvaVikConnected())
 				{
 					terminal = new AndroidDevice();
 					terminal.Connect();
