@@ -80,6 +80,20 @@ namespace Enterprise.Tests
                 Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
                 Assert.Contains("4600000000028", File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml")));
 
+                // Opened without rewriting the book, 026's driver merges a second table into the one the folder holds (097's
+                // merge persists through the model's ProductsBookAsync, which needs a loaded Environment: not run, README).
+                if (progId == "AddIn.Inv.TerminalConnector")
+                {
+                    open = new object[] { OneCValues.Of(false, false, folder), "" };
+                    Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+                    products.Items.Clear();
+                    products.Items.Add(OneCValues.Of("p-2", "Хлеб", "4600000000035", "шт"));
+                    Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                    string book = File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml"));
+                    Assert.Contains("4600000000028", book);
+                    Assert.Contains("4600000000035", book);
+                }
+
                 var document = new Document { Id = "doc-1", Name = "Инвентаризация 1", DeviceId = "unlicensed-terminal" };
                 for (int i = 1; i <= 4; i++)
                 {
