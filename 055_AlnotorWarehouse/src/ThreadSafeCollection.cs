@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Alnotor.Warehouse
 {
-	public class ThreadSafeCollection<T> : List<T>, IList
+	public class ThreadSafeCollection<T> : List<T>, IList, Alnotor.Collections.IGuidCollection, Alnotor.Collections.IThreadSafeCollection
 	{
 		public System.Threading.ReaderWriterLock Locker { get { return _rwLock; } }
 
@@ -14,6 +14,8 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public string GuidCollection { get; set; }
 		public int RemoteProxyCountValue { get; set; }
+		bool Alnotor.Collections.IThreadSafeCollection.IsProxyCollection { get { return IsRemoteProxyCollection; } }
+		object Alnotor.Collections.IThreadSafeCollection.RemoteProxyCountValue { get { return RemoteProxyCountValue; } set { RemoteProxyCountValue = Convert.ToInt32(value); } }
 
 		/// <summary>
 		/// Remote page cache. It stays null until Init is called.

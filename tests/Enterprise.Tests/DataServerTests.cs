@@ -455,6 +455,48 @@ namespace StampAddIn
             }
         }
 
+        // More than ten documents of a type are sent as a proxy the server keeps (ServerCollectionCollector): the 1C
+        // connector in data-server mode reads their count and items through its page retriever (GetCollectionCount,
+        // GetCollectionItems).
+        [Fact]
+        public void StorageConnectorPagesThroughTheServersKeptDocumentCollection()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = "1C collection test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                StorageConnectorTests.Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                for (int i = 1; i <= 12; i++)
+                {
+                    var document = (Alnotor.Warehouse.Document)StorageConnectorTests.Invoke(connector, "CreateDocument");
+                    document.Id = "doc-" + i;
+                    document.Name = "Приход " + i;
+                    document.DocumentTypeName = "Приход";
+                    document.WarehouseId = "1";
+                    StorageConnectorTests.Invoke(connector, "ВыгрузитьДокумент", document);
+                }
+
+                var documents = (Alnotor.Warehouse.DocumentCollection)StorageConnectorTests.Invoke(connector, "GetDocuments", "Приход", false, false);
+                Assert.True(documents.IsRemoteProxyCollection);
+                Assert.Equal(12, documents.Count);
+                Assert.Equal(Enumerable.Range(1, 12).Select(i => "Приход " + i).OrderBy(n => n),
+                    Enumerable.Range(0, documents.Count).Select(i => documents[i].Name).OrderBy(n => n));
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+            }
+        }
+
         // A terminal hands in a finished document (SetDocumentFromTerminal): the licence of its device is checked, and
         // with no licence the server keeps the demo cut of it, its first three lines.
         [Fact]

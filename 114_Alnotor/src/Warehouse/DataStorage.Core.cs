@@ -118,6 +118,42 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// A page of a collection the server keeps (ServerCollectionCollector: a proxy sent in place of a long list holds
+		/// only its id and count): the items from index, at most count, in a collection of the kept one's type, written
+		/// with its context (null when the id holds none). The clients' page retrievers read the proxy's items by it.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Mobile)]
+		[AuthorizationPermit(RoleUserGroup.Supervisors)]
+		[AuthorizationPermit(RoleUserGroup.Admins)]
+		[AuthorizationPermit(RoleUserGroup.DataExchange)]
+		public string GetCollectionItems(string guidCollection, int index, int count)
+		{
+			object context;
+			IList list = ServerCollectionCollector.GetCollection(guidCollection, out context);
+			if (list == null)
+				return null;
+			IList page = (IList)Activator.CreateInstance(list.GetType());
+			for (int i = index; i < list.Count && i < index + count; i++)
+				page.Add(list[i]);
+			return SaveObjectToString(page, context);
+		}
+
+		/// <summary>
+		/// The number of items of a collection the server keeps (0 when the id holds none).
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Mobile)]
+		[AuthorizationPermit(RoleUserGroup.Supervisors)]
+		[AuthorizationPermit(RoleUserGroup.Admins)]
+		[AuthorizationPermit(RoleUserGroup.DataExchange)]
+		public int GetCollectionCount(string guidCollection)
+		{
+			IList list = ServerCollectionCollector.GetCollection(guidCollection);
+			return list == null ? 0 : list.Count;
+		}
+
+		/// <summary>
 		/// Keeps a file attached to a document (the client's SetDocuments sends each attachment before the documents)
 		/// in the document's own folder (DocumentStorage.GetPath).
 		/// </summary>
