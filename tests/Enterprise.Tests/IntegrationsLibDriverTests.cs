@@ -1,5 +1,7 @@
 extern alias client;
 
+using Alnotor.IntegrationsLib.Atol.AtolOS;
+using Alnotor.IntegrationsLib.Dorvator.MC62;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
@@ -16,7 +18,8 @@ namespace Enterprise.Tests
 	/// broadcast reaches the device's scan event (the client's MobileComputer.Scan) through 140's IntentReceiver; so do the
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
-	/// whose scanner types its codes, gives the GS separator for its scanner's key.
+	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
+	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -37,6 +40,12 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void JalrilorF10_ScannersKeyGivesTheGroupSeparator() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").JalrilorF10_ScannersKeyGivesTheGroupSeparator(); }
+
+		[Fact]
+		public void AtolOS_DecoderBroadcastMapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOS_DecoderBroadcastMapsTheSymbologyName(); }
+
+		[Fact]
+		public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DorvatorMc62_InfoWedgeDataReachesTheDevicesScan(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -134,6 +143,42 @@ namespace Enterprise.Tests
 				Assert.True(device.ScannerEmulateKeyboard);
 				Assert.Equal("\u001d", device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 88, 0, 0)));
 				Assert.Null(device.KeyEventToString(new Android.Views.KeyEvent(0, 0, Android.Views.KeyEventActions.Down, 0, 0, 0, 0, 30, 0, 0)));
+			}
+
+			public void AtolOS_DecoderBroadcastMapsTheSymbologyName()
+			{
+				var device = new AtolOS_MobileComputer(Application.Context);
+				var types = new System.Collections.Generic.List<int>();
+				string scanned = null;
+				device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; types.Add((int)e.BarcodeData.BarcodeType); };
+				foreach (string symbology in new[] { "UPC-A +5", "Code-93", "Unknown code" })
+				{
+					var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", "04600012345612345");
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", symbology);
+					Application.Context.SendBroadcast(broadcast);
+				}
+
+				Assert.Equal("04600012345612345", scanned);
+				Assert.Equal(new[] { (int)client::Alnotor.Barcoding.BarcodeType.UPCA_5Supps, (int)client::Alnotor.Barcoding.BarcodeType.Code93, -1 }, types);
+				device.Scanner.Dispose();
+			}
+
+			public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan()
+			{
+				var device = new DorvatorMc62MobileComputer(Application.Context);
+				string scanned = null;
+				int type = 0;
+				device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = (int)e.BarcodeData.BarcodeType; };
+				device.TurnOnScanner();
+				var broadcast = new Intent("com.infowedge.data");
+				broadcast.PutExtra("data_string", "4607001234561");
+				broadcast.PutExtra("symbology", 13);
+				Application.Context.SendBroadcast(broadcast);
+
+				Assert.Equal("4607001234561", scanned);
+				Assert.Equal(-1, type);
+				device.Scanner.Dispose();
 			}
 
 			/// <summary>Takes the parameters a Seuic scanner sends its service, as "number=value".</summary>
