@@ -44,20 +44,23 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The "1C Driver TSD" (AddIn.Cl.TerminalConnector) found by its ProgId and called late-bound as 1C calls it. With no
+        /// The "1C Driver TSD" (AddIn.Cl.TerminalConnector) and the inventory-checking driver (026's AddIn.Inv.TerminalConnector),
+        /// each found by its ProgId in its assembly and called late-bound as 1C calls it. With no
         /// device docked Open fails and GetLastError tells why. Opened on an exchange folder (1C's settings array: not the
         /// server, rewrite the book, the folder), it uploads 1C's products table (two rows of one code, two packings) into the
         /// folder's products book; a document of four rows that an unlicensed terminal left there comes back into 1C's
         /// table cut to three rows (the demo cut).
         /// </summary>
-        [Fact]
-        public void OneCUploadsProductsToAnExchangeFolderAndDownloadsADocumentCutForDemo()
+        [Theory]
+        [InlineData(typeof(TerminalConnector), "AddIn.Cl.TerminalConnector")]
+        [InlineData(typeof(Alnotor.InventoryChecking.TerminalConnector), "AddIn.Inv.TerminalConnector")]
+        public void OneCUploadsProductsToAnExchangeFolderAndDownloadsADocumentCutForDemo(Type inAssemblyOf, string progId)
         {
             // The shlwapi.dll stand-in sits beside the test host's (shadow) copy of the connector, as beside it in out/
-            string shlwapi = Path.Combine(Path.GetDirectoryName(typeof(TerminalConnector).Assembly.Location), "libshlwapi.so");
+            string shlwapi = Path.Combine(Path.GetDirectoryName(inAssemblyOf.Assembly.Location), "libshlwapi.so");
             if (!File.Exists(shlwapi))
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libshlwapi.so"), shlwapi);
-            Type type = typeof(TerminalConnector).Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == "AddIn.Cl.TerminalConnector");
+            Type type = inAssemblyOf.Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId);
             var connector = (IReflect)Activator.CreateInstance(type);
             string folder = Path.Combine(Path.GetTempPath(), "tsd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -76,6 +79,20 @@ namespace Enterprise.Tests
                 products.Items.Add(OneCValues.Of("p-1", "Молоко", "4600000000028", "уп"));
                 Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
                 Assert.Contains("4600000000028", File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml")));
+
+                // Opened without rewriting the book, 026's driver merges a second table into the one the folder holds (097's
+                // merge persists through the model's ProductsBookAsync, which needs a loaded Environment: not run, README).
+                if (progId == "AddIn.Inv.TerminalConnector")
+                {
+                    open = new object[] { OneCValues.Of(false, false, folder), "" };
+                    Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+                    products.Items.Clear();
+                    products.Items.Add(OneCValues.Of("p-2", "Хлеб", "4600000000035", "шт"));
+                    Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                    string book = File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml"));
+                    Assert.Contains("4600000000028", book);
+                    Assert.Contains("4600000000035", book);
+                }
 
                 var document = new Document { Id = "doc-1", Name = "Инвентаризация 1", DeviceId = "unlicensed-terminal" };
                 for (int i = 1; i <= 4; i++)
