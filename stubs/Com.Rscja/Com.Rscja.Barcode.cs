@@ -1,8 +1,8 @@
 // Stand-in for the Dorvator (Chainway) device SDK's barcode API as bound for Xamarin (Com.Rscja.Barcode and
 // Com.Rscja.Deviceapi, the vendor's Java library; not in the repo): the members 014's Dorvator decoder calls. The scanner
-// service's settings (output mode, release scan, Zebra engine parameters) are kept as set. The device's engine is played
-// by BarcodeDecoder.Decode(data): a label under the beam, which reaches the decode callback while the decoder is open.
-using System.Collections.Generic;
+// service's settings (output mode, keyboard helper, release scan, Zebra engine parameters) change nothing here. The
+// device's engine is played by BarcodeDecoder.Decode(data): a label under the beam, which reaches the decode callback
+// while the decoder is open.
 using Android.Content;
 
 namespace Com.Rscja.Deviceapi.Entity
@@ -59,20 +59,15 @@ namespace Com.Rscja.Barcode
 
     public class BarcodeUtility : Java.Lang.Object
     {
-        public enum ModuleType { Barcode1d, Barcode2d }
+        public enum ModuleType { Barcode2d }
 
         public static BarcodeUtility Instance { get; } = new BarcodeUtility();
 
-        readonly Dictionary<int, int> zebraParams = new Dictionary<int, int>();
-
-        public int OutputMode { get; private set; }
-        public bool ReleaseScan { get; private set; }
-
         public void Open(Context context, ModuleType type) { }
         public void Close(Context context, ModuleType type) { }
-        public void SetOutputMode(Context context, int mode) => OutputMode = mode;
+        public void SetOutputMode(Context context, int mode) { }
         public void OpenKeyboardHelper(Context context) { }
-        public void SetReleaseScan(Context context, bool release) => ReleaseScan = release;
-        public void SetParam_zebra(Context context, int paramId, int value) => zebraParams[paramId] = value;
+        public void SetReleaseScan(Context context, bool release) { }
+        public void SetParam_zebra(Context context, int paramId, int value) { }
     }
 }
