@@ -185,6 +185,27 @@ namespace Alnotor.Parsing
             get { return this.childItems; }
 		}
 
+        /// <summary>
+        /// The grammar's literal that the first terminal of this item matched ('tagid' for "TAGID" in a grammar that
+        /// ignores case), null when it holds none (the RFID command parser's bank names; written from it).
+        /// </summary>
+        public string MatchingLiteral
+        {
+            get
+            {
+                GrammarRuleTerminalItem terminal = this.grammarItem as GrammarRuleTerminalItem;
+                if (terminal != null)
+                    return terminal.Literal;
+                foreach (CodeItem item in this.childItems)
+                {
+                    string literal = item.MatchingLiteral;
+                    if (literal != null)
+                        return literal;
+                }
+                return null;
+            }
+        }
+
 		/// <summary>
 		/// Возвращает токены, составляющие данный фрагмент кода.
 		/// </summary>

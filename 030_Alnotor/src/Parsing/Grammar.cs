@@ -24,6 +24,19 @@ namespace Alnotor.Parsing
         }
 
         /// <summary>
+        /// Creates an empty grammar whose literals match the code in any case when ignoreCase is set (the RFID command
+        /// parser's "READ"/"read"; written from it).
+        /// </summary>
+        public Grammar(string grammarRoot, bool ignoreCase)
+            : this(grammarRoot)
+        {
+            IgnoreCase = ignoreCase;
+        }
+
+        /// <summary>Whether the literals of a parse with this grammar as the parser's match in any case.</summary>
+        public bool IgnoreCase { get; private set; }
+
+        /// <summary>
         /// Gets the nonterminal of the root rule.
         /// </summary>
         public string GrammarRoot

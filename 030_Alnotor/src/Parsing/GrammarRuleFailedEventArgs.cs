@@ -49,5 +49,13 @@ namespace Alnotor.Parsing
 		{
 			get { return this.pc; }
 		}
+
+		/// <summary>
+		/// Where in the code the rule failed: the reader's position (the RFID command parser's problem report; written from it).
+		/// </summary>
+		public CodePosition CodePosition
+		{
+			get { return this.pc.CodeReader.CurrentCodePosition; }
+		}
 	}
 }

@@ -64,7 +64,7 @@ namespace Alnotor.Parsing
 
 				// A terminal matches exactly one token. So a multi-character literal such as '=='
 				// or '::' matches only if the lexer produces it as one token.
-				if ( token.EqualsTo(this.literal) )
+				if ( token.EqualsTo(this.literal) || pc.Parser.Grammar.IgnoreCase && string.Equals(token.ToString(), this.literal, System.StringComparison.OrdinalIgnoreCase) )
 				{
 					rp . DisableRollback ();
 					// The item spans one token, starting where the rollback point was taken.

@@ -120,8 +120,10 @@ namespace Alnotor.Parsing
                     
                     new ParserTableLine
                     {
+                        // A bracket closed after a quantifier ("(a b?)?") may take its own quantifier, as one closed
+                        // after a name or a quoted string does.
                         check = isClosedBr,
-                        actions = new ParserAction[] { aCloseBr, aPopState},
+                        actions = new ParserAction[] { aCloseBr, aPopState, aPushState(ParserState.PossibleQuantifier)},
                     },
                     
                     new ParserTableLine

@@ -79,6 +79,21 @@ namespace Alnotor.Parsing
 		/// The second predicate rejects every character. By the pattern Name follows, each symbol,
 		/// digit or letter token therefore covers a single character.
 		/// </summary>
+		/// <summary>
+		/// A run of characters that are neither whitespace, letters nor digits (the RFID command parser's last lexeme;
+		/// written from it).
+		/// </summary>
+		public static Lexeme Symbols
+		{
+			get { return Lexemes.symbols; }
+		}
+
+		private static GenericLexeme1 symbols =
+			new GenericLexeme1(
+			"symbols",
+			"symbols",
+			delegate(char c) { return !Char.IsWhiteSpace(c) && !Char.IsLetterOrDigit(c); });
+
 		private static GenericLexeme2 symbol =
 			new GenericLexeme2(
             "symbol", 

@@ -22,6 +22,14 @@ namespace Alnotor.Parsing
         }
 
         /// <summary>
+        /// Creates a lexer of the lexemes given one by one (the RFID command parser's form; written from it).
+        /// </summary>
+        public Lexer(params Lexeme[] lexemes)
+            : this((IEnumerable<Lexeme>)lexemes)
+        {
+        }
+
+        /// <summary>
         /// Gets the collection of lexemes being used.
         /// </summary>
         public LexemeCollection Lexemes

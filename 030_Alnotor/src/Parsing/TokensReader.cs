@@ -38,6 +38,15 @@ namespace Alnotor.Parsing
 		}
 
 		/// <summary>
+		/// The token at the current position, not read yet; null at the end (the RFID command parser's problem report;
+		/// written from it).
+		/// </summary>
+		public Token CurrentToken
+		{
+			get { return currentPosition < tokensRead.Count ? tokensRead[currentPosition] : null; }
+		}
+
+		/// <summary>
 		/// Establishes new position of a stream.
 		/// </summary>
 		/// <param name="position"></param>

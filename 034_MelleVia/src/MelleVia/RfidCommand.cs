@@ -154,5 +154,14 @@ namespace MelleVia
         /// </summary>
         /// <exception cref="ArgumentException">Thrown when this command is ill-formed.</exception>
         public abstract void Validate();
+
+        /// <summary>
+        /// The command a command text gives ("READ tagid", "WRITE epc(32,8) = ..."), as the actions' RfidCommand
+        /// settings hold it (written from the actions' calls: 135's RfidCommandParserV2 parses it).
+        /// </summary>
+        public static RfidCommand Parse(string command)
+        {
+            return RfidCommandParserV2.Parse(command);
+        }
     }
 }

@@ -28,6 +28,12 @@ namespace MelleVia
         /// </summary>
         public CustomRfidFieldConvertion Convertion { get; set; }
 
+        /// <summary>
+        /// Whether the written bank is locked for good after the write (the command's "lock" part; written from
+        /// RfidCommandParserV2).
+        /// </summary>
+        public bool Permalocked { get; set; }
+
         public override string ToString()
         {
             StringBuilder result = new StringBuilder();

@@ -603,5 +603,23 @@ namespace MelleVia {
                 return ResourceManager.GetString("WritingWithoutLicense", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Unknown RFID field '{0}'. (RfidCommandParserV2's text; written from it)
+        /// </summary>
+        public static string Unknown_rfid_field {
+            get {
+                return ResourceManager.GetString("Unknown_rfid_field", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Unknown value '{0}'. (RfidCommandParserV2's text; written from it)
+        /// </summary>
+        public static string Unknown_value {
+            get {
+                return ResourceManager.GetString("Unknown_value", resourceCulture);
+            }
+        }
     }
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using Alnotor.DataCollection;
 using Alnotor.Parsing;
 using Alnotor.Parsing.Parsers;
+using Alnotor.Execution.Bindings;
+using Enum = System.Enum;
+using Rule = Alnotor.Parsing.GrammarRule;
 
 namespace MelleVia
 {
@@ -204,7 +207,7 @@ namespace MelleVia
             {
                 // Known fields are added before custom fields, so read parameters do not keep
                 // their written order when the two kinds are mixed.
-                IList<CodeItem> knownFields = readParamsCI.FindAllShallow("known_field");
+                IList<CodeItem> knownFields = new List<CodeItem>(readParamsCI.FindAllShallow("known_field"));
                 foreach (CodeItem kfCI in knownFields)
                 {
                     KnownRfidField field = Parse_KnownField(kfCI);
@@ -216,7 +219,7 @@ namespace MelleVia
                     command.ReadParams.Add(new RfidCommandReadParam(field));
                 }
 
-                IList<CodeItem> custom = readParamsCI.FindAllShallow("named_custom_field");
+                IList<CodeItem> custom = new List<CodeItem>(readParamsCI.FindAllShallow("named_custom_field"));
                 foreach (CodeItem cfCI in custom)
                 {
                     CustomRfidField field = Parse_CustomField(cfCI);

@@ -16,10 +16,14 @@ namespace MelleVia
 		Stage3,
 		Disabled,
 		Disconnected,
-		Off,
-		Running,
 		NotInitialized,
 		Active,
-		Waiting
+		Waiting,
+		// Other names of the reader base's reading and turned-on, not reading, states: the client's read action's (135)
+		// and the Nordic ID reader's (138).
+		ReadingTags = Reading,
+		Standby = Connected,
+		Running = Reading,
+		Off = Connected
 	}
 }

@@ -52,5 +52,23 @@ namespace Alnotor.CompactForms
 			Form.GlobalKeyDown -= Form_GlobalKeyDown;
 			base.Dispose(disposing);
 		}
+
+		/// <summary>
+		/// The faces the button is drawn with, normal, disabled, pushed and under the pointer (the RFID read action's
+		/// power buttons; written from them): the button is drawn as its face.
+		/// </summary>
+		public ControlFace ButtonFace { get; set; }
+		public ControlFace ButtonFaceDisabled { get; set; }
+		public ControlFace ButtonFacePushed { get; set; }
+		public ControlFace ButtonFaceHovered { get; set; }
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			ControlFace face = Enabled ? (Capture && ButtonFacePushed != null ? ButtonFacePushed : ButtonFace) : ButtonFaceDisabled;
+			if (face == null)
+				base.OnPaint(e);
+			else
+				face.Render(e.Graphics, ClientRectangle);
+		}
 	}
 }

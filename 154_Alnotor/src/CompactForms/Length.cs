@@ -16,6 +16,12 @@ namespace Alnotor.CompactForms
 			Units = units;
 		}
 
+		/// <summary> A share of the reference size in percents (the RFID read action's full-width column: new Length(100)). </summary>
+		public Length(int value)
+			: this(value, LengthUnits.Percents)
+		{
+		}
+
 		/// <summary> A plain number is pixels (050's configurations set DefaultMainButtonHeight so). </summary>
 		public static implicit operator Length(int value)
 		{

@@ -124,6 +124,15 @@ namespace Alnotor.CompactForms
 				if (Owner != null) Owner.OnItemsChanged();
 			}
 
+			/// <summary>Takes the item at index out; the items after it move up one (the RFID read action's refill).</summary>
+			public void RemoveAt(int index)
+			{
+				items.RemoveAt(index);
+				for (int i = index; i < items.Count; i++)
+					items[i].InternalSetItemIndex(i);
+				if (Owner != null) Owner.OnItemsChanged();
+			}
+
 			public IEnumerator GetEnumerator()
 			{
 				for (int i = 0; i < Count; i++)
@@ -232,6 +241,15 @@ namespace Alnotor.CompactForms
 		{
 			Invalidate();
 		}
+
+		/// <summary>The item at index changed (the RFID read action's repeated tag); the list is drawn again.</summary>
+		public void Invalidate(int index)
+		{
+			Invalidate(index, index);
+		}
+
+		/// <summary>Whether the items are drawn off the form's thread (the RFID read action turns it off); this list draws on it.</summary>
+		public bool AsyncDraw { get; set; }
 
 		/// <summary>
 		/// The markup graphics of the list, which the items' markup blocks take their mouse events with.

@@ -92,6 +92,12 @@ namespace Alnotor.CompactForms
 			this.value = value;
 		}
 
+		/// <summary>Sets the value and draws it at once (the read action's calls; written from them).</summary>
+		public void SetValue(int value)
+		{
+			SetValue(value, true);
+		}
+
 		public void InvalidateImmediately()
 		{
 			try

@@ -579,5 +579,13 @@ namespace Alnotor.Warehouse.Compact
         protected virtual void WriteXmlNodes(XmlSerializationSchema schema, XmlSerializationFormatter formater)
         {}
         #endregion
+
+        /// <summary>
+        /// Whether the action goes on working after it leaves (written from the RFID actions of 135, which override it).
+        /// </summary>
+        public virtual bool RunAsync
+        {
+            get { return false; }
+        }
     }
 }

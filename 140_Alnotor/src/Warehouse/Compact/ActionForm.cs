@@ -161,7 +161,8 @@ namespace Alnotor.Warehouse.Compact
 		{
 			var lines = new List<string>();
 			DocumentType documentType = session.DocumentType;
-			if (documentType != null)
+			// A type whose configuration names no info strings has none.
+			if (documentType != null && documentType.InfoStrings != null)
 			{
 				foreach (InfoString info in documentType.InfoStrings)
 				{

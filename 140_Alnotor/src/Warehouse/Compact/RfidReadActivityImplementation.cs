@@ -24,7 +24,12 @@ namespace Alnotor.Warehouse.Compact
 		StartStopProcUpd = 2,
 		// 050's names of the reading of all tags in range, read after read, and of the single-shot read.
 		Multiple = StartProcUpdStop,
-		Single = StartStopProcUpd
+		Single = StartStopProcUpd,
+		// The Windows CE read action's (135) names: tags handled as each read reports them, handled on the form's thread
+		// while the reader stops by itself at the limit, and buffered until STOP, then handled.
+		Simple = StartProcUpdStop,
+		Async = StartProcStopUpd,
+		StartStopProcessing = StartStopProcUpd
 	}
 
 	/// <summary>

@@ -29,6 +29,7 @@ namespace Alnotor.Execution.Bindings
 		public string Path
 		{
 			get { return Target; }
+			set { Target = value; }
 		}
 
 		/// <summary>
@@ -37,6 +38,7 @@ namespace Alnotor.Execution.Bindings
 		public string Expression
 		{
 			get { return Source; }
+			set { Source = value; }
 		}
 
 		/// <summary>

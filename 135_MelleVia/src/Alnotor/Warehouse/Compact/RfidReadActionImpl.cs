@@ -19,7 +19,6 @@ using DrawingSize = System.Drawing.Size;
 using DrawingSystemFonts = System.Drawing.SystemFonts;
 using Label = Alnotor.CompactForms.Label;
 using ListBox = Alnotor.CompactForms.ListBox;
-using MenuItem = Alnotor.CompactForms.MenuItem;
 using MessageBox = Alnotor.CompactForms.MessageBox;
 using ProgressBar = System.Windows.Forms.ProgressBar;
 
@@ -521,7 +520,7 @@ namespace Alnotor.Warehouse.Compact
 			if(repeatedly)
 			{
 				// если устройство ни разу не включалось - нужно определить начальную точку считывания
-				if(this.scannedTags == null || this.RfidReader.State != RfidReaderState.ReadingTags)
+				if(this.scannedTags == null || this.RfidReader.State != MelleVia.RfidReaderState.ReadingTags)
 				{
 					FindScanTags();
 					SetAdditionalRfidOptions();
@@ -532,7 +531,7 @@ namespace Alnotor.Warehouse.Compact
 				// for later resumes.
 				if(!this.actionInReadingStateBeforeLeave)
 				{
-					this.actionInReadingStateBeforeLeave = this.RfidReader != null && this.RfidReader.State == RfidReaderState.ReadingTags;
+					this.actionInReadingStateBeforeLeave = this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags;
 
 					FormStack.Invoke(delegate
 						{
@@ -553,7 +552,7 @@ namespace Alnotor.Warehouse.Compact
 					case RfidReadMode.Async:
 						// && binds tighter than ||, so this is true whenever the reader is still
 						// reading, or when the limit was reached and the buffer is not empty.
-						if(this.RfidReader.State == RfidReaderState.ReadingTags || this.currentCycleReadedTagsCount >= this.MaxTagsPerReading
+						if(this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags || this.currentCycleReadedTagsCount >= this.MaxTagsPerReading
 							&& this.scannedTagsBuffer.Count > 0)
 						{
 							while(this.scannedTagsBuffer.Count > 0 && this.Working)
@@ -585,7 +584,7 @@ namespace Alnotor.Warehouse.Compact
 						return;
 
 					case RfidReadMode.Simple:
-						if(this.RfidReader.State == RfidReaderState.ReadingTags)
+						if(this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 						{
 							while(this.scannedTagsBuffer.Count > 0 && this.Working)
 								if(this.OnSuccessfulRead(this.scannedTagsBuffer.Dequeue()))
@@ -685,7 +684,7 @@ namespace Alnotor.Warehouse.Compact
 			// mode off.
 			if(!temporarily)
 			{
-				if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.ReadingTags)
+				if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 					this.RfidReader.StopReading();
 				this.viewCollection = null;
 				this.actionInReadingStateBeforeLeave = false;
@@ -797,7 +796,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			// While reading, clicks and Enter are ignored, so a selection cannot finish the action
 			// in the middle of a cycle.
-			if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.ReadingTags)
+			if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 				return;
 			OnFinished();
 		}
@@ -850,7 +849,7 @@ namespace Alnotor.Warehouse.Compact
 			// list.
 			if(this.Mode != RfidReadMode.Simple)
 				return;
-			if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.ReadingTags)
+			if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 				FormControl.FocusBorder.Render(e.Graphics, new DrawingRectangle(this.listBox.Left - 3, this.listBox.Top - 3, this.listBox.Width + 6, this.listBox.Height + 6));
 		}
 
@@ -1182,7 +1181,7 @@ namespace Alnotor.Warehouse.Compact
 
 		void listBox_KeyDown(object sender, KeyEventArgs e)
 		{
-			if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.ReadingTags)
+			if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 				return;
 
 			if(e.KeyCode == Keys.Enter)
@@ -1321,7 +1320,7 @@ namespace Alnotor.Warehouse.Compact
 			if(this.RfidReader == null)
 				return;
 
-			if(this.RfidReader.State != RfidReaderState.ReadingTags)
+			if(this.RfidReader.State != MelleVia.RfidReaderState.ReadingTags)
 				AudioPlayer.StopAsyncPlaying();
 
 			if(this.listBox == null || this.listBox.IsDisposed)
@@ -1331,7 +1330,7 @@ namespace Alnotor.Warehouse.Compact
 			// Standby after at least one tag without a licence triggers the demo warning.
 			// Start/stop mode is excluded because it shows this warning after processing the
 			// buffer.
-			if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.Standby
+			if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.Standby
 				&& Mode != RfidReadMode.StartStopProcessing && RfidReader.ReadedTags > 0 && !RfidReader.CheckRfidLicense(Session.DocumentType))
 			{
 				AudioPlayer.PlayError();
@@ -1342,7 +1341,7 @@ namespace Alnotor.Warehouse.Compact
 
 			// Each new reading cycle resets the cycle count and, if requested, the stored tags,
 			// before the mode-specific display below.
-			if(this.RfidReader.State == RfidReaderState.ReadingTags)
+			if(this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 			{
 				if(this.Working)
 					this.actionInReadingStateBeforeLeave = true;
@@ -1360,7 +1359,7 @@ namespace Alnotor.Warehouse.Compact
 					break;
 
 				case RfidReadMode.Async:
-					if(this.RfidReader.State == RfidReaderState.ReadingTags)
+					if(this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 					{
 						this.Flow.Enabled = false;
 						this.rfidProgressBar.ProcessingMode = false;
@@ -1390,7 +1389,7 @@ namespace Alnotor.Warehouse.Compact
 					break;
 
 				case RfidReadMode.StartStopProcessing:
-					if(this.RfidReader.State == RfidReaderState.ReadingTags)
+					if(this.RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 					{
 						this.Flow.Enabled = false;
 						this.rfidProgressBar.ProcessingMode = false;
@@ -1438,7 +1437,7 @@ namespace Alnotor.Warehouse.Compact
 					return true;
 				}
 
-				if(this.RfidReader != null && this.RfidReader.State == RfidReaderState.Standby
+				if(this.RfidReader != null && this.RfidReader.State == MelleVia.RfidReaderState.Standby
 					&& this.rfidProgressBar.ProcessingValue > 0 && !this.RfidReader.CheckRfidLicense(Session.DocumentType))
 				{
 					AudioPlayer.PlayError();
@@ -1528,7 +1527,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			// While reading, every key is consumed. Escape, or the configured escape key, only
 			// stops the reader and never leaves the action.
-			if(this.RfidReader != null && RfidReader.State == RfidReaderState.ReadingTags)
+			if(this.RfidReader != null && RfidReader.State == MelleVia.RfidReaderState.ReadingTags)
 			{
 				e.Handled = true;
 				if(this.RfidReader != null)
