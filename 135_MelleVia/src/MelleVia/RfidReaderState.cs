@@ -19,6 +19,12 @@ namespace MelleVia
 		NotInitialized,
 		Active,
 		Waiting,
+		// 074's reader: connected and not reading or writing, and while it starts.
+		Idle = Connected,
+		Initializing = Initialization,
+		// 122's BRI reader: connected and idle, and a state it cannot tell.
+		Ready = Connected,
+		Unknown = None,
 		// Other names of the reader base's reading and turned-on, not reading, states: the client's read action's (135)
 		// and the Nordic ID reader's (138).
 		ReadingTags = Reading,
