@@ -25,7 +25,8 @@ namespace Enterprise.Tests
 		[Fact]
 		public void RfidReadStep_InAnOperation_PutsTheFieldsTagsInTheSession_InDemoModeWithoutLicence()
 		{
-			ClientDriverDomain.Get<ReadRunner>("Alnotor.Compact.Core.NordicIDRfid").RfidReadStep_InAnOperation_PutsTheFieldsTagsInTheSession_InDemoModeWithoutLicence();
+			// A domain of its own (the second name matches no file): the driver tests' reader stays as they leave it.
+			ClientDriverDomain.Get<ReadRunner>("Alnotor.Compact.Core.NordicIDRfid", "ReadStep").RfidReadStep_InAnOperation_PutsTheFieldsTagsInTheSession_InDemoModeWithoutLicence();
 		}
 
 		public class ReadRunner : System.MarshalByRefObject
@@ -66,9 +67,13 @@ namespace Enterprise.Tests
 					Runner.WaitFor(() => refused);
 					closer.Stop();
 					Assert.True(refused);
+					// The operation ends: the step leaves the reader (its handlers off, the reader turned off).
+					workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Normal);
 				}
 				finally
 				{
+					lock (NurApi.Field)
+						NurApi.Field.Clear();
 					Runner.Cleanup(splash);
 				}
 			}
