@@ -16,8 +16,6 @@ namespace MelleVia
 		Stage3,
 		Disabled,
 		Disconnected,
-		Off,
-		Running,
 		NotInitialized,
 		Active,
 		Waiting,
@@ -26,6 +24,12 @@ namespace MelleVia
 		Initializing = Initialization,
 		// 122's BRI reader: connected and idle, and a state it cannot tell.
 		Ready = Connected,
-		Unknown = None
+		Unknown = None,
+		// Other names of the reader base's reading and turned-on, not reading, states: the client's read action's (135)
+		// and the Nordic ID reader's (138).
+		ReadingTags = Reading,
+		Standby = Connected,
+		Running = Reading,
+		Off = Connected
 	}
 }
