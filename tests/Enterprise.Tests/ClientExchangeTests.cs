@@ -79,7 +79,7 @@ namespace Enterprise.Tests
 		/// A data server (DataServerTests.StartServer, with the given files) to which the administrator gave a group with
 		/// the document type and a user of it, Ivanov; admin is the administrator's proxy.
 		/// </summary>
-		static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, params string[] files)
+		internal static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, params string[] files)
 		{
 			AppInstanceSettings settings;
 			return StartServerWithOperator(out root, out url, out admin, out settings, files);
@@ -239,7 +239,7 @@ namespace Enterprise.Tests
 			/// The client's start against the data server at url (settings folderBasedExchange false, dataServerUrl): the
 			/// configuration comes from the server; the user signs in at warehouse W1.
 			/// </summary>
-			static void SignIn(string url, string userName)
+			internal static void SignIn(string url, string userName)
 			{
 				MainApp.ParseArgs(new string[0]);
 				Assert.True(MainApp.StartupInitialize());

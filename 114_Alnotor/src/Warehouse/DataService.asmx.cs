@@ -662,7 +662,7 @@ namespace Alnotor.Warehouse
         private static Dictionary<string, List<string>> alreadyGettedProducts;
         #endregion
 
-        private static TableExchangeFileCoreStorage _tableExchStorage;
+        private static TableExchangeFileCoreStorage _tableExchStorage = new TableExchangeFileCoreStorage();
 
         #region проксирование изменений таблиц на сервере
         static object _objUploadServerEventsTableLock = new object();

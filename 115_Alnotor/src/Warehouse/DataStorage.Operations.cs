@@ -96,22 +96,22 @@ namespace Alnotor {
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/UploadTableRows", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void UploadTableRows(string tableName, string rowsXml) {
+        public void UploadTableRows(string strTableName, string rowsXml) {
             this.Invoke("UploadTableRows", new object[] {
-                        tableName,
+                        strTableName,
                         rowsXml});
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/EndUploadTable", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void EndUploadTable(string tableName) {
+        public void EndUploadTable(string strTableName) {
             this.Invoke("EndUploadTable", new object[] {
-                        tableName});
+                        strTableName});
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/ResetUploadTable", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public void ResetUploadTable(string tableName) {
+        public void ResetUploadTable(string strTableName) {
             this.Invoke("ResetUploadTable", new object[] {
-                        tableName});
+                        strTableName});
         }
 
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SetTables", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

@@ -216,7 +216,7 @@ namespace Alnotor.Warehouse
             {
                 string s;
 
-                s = formater.ReadAttribute(schema, "serverSide");
+                s = formater.ReadAttribute(schema, "serverSide", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -228,7 +228,7 @@ namespace Alnotor.Warehouse
                     {
                     }
                 }
-                s = formater.ReadAttribute(schema, "deviceSide");
+                s = formater.ReadAttribute(schema, "deviceSide", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -240,7 +240,7 @@ namespace Alnotor.Warehouse
                     {
                     }
                 }
-                s = formater.ReadAttribute(schema, "erpSide");
+                s = formater.ReadAttribute(schema, "erpSide", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -252,7 +252,7 @@ namespace Alnotor.Warehouse
                     {
                     }
                 }
-                s = formater.ReadAttribute(schema, "onlyLocal");
+                s = formater.ReadAttribute(schema, "onlyLocal", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -263,7 +263,7 @@ namespace Alnotor.Warehouse
                     {
                     }
                 }
-                s = formater.ReadAttribute(schema, "serverSearchPriority");
+                s = formater.ReadAttribute(schema, "serverSearchPriority", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -276,14 +276,14 @@ namespace Alnotor.Warehouse
                     {
                     }
                 }
-                searchOrder = formater.ReadAttribute(schema, "searchOrder");
+                searchOrder = formater.ReadAttribute(schema, "searchOrder", false);
                 // The serverTable attribute is read only when none of the side attributes were
                 // usable. Without it, the table defaults to server and ERP search with no device
                 // search.
                 if (!valuesSet)
                 {
                     ServerTable = true;
-                    s = formater.ReadAttribute(schema, "serverTable");
+                    s = formater.ReadAttribute(schema, "serverTable", false);
                     if (!string.IsNullOrEmpty(s))
                     {
                         try
@@ -298,7 +298,7 @@ namespace Alnotor.Warehouse
             }
 
             {
-                string s = formater.ReadAttribute(schema, "isSQLTable");
+                string s = formater.ReadAttribute(schema, "isSQLTable", false);
                 if (!string.IsNullOrEmpty(s))
                 {
                     try
@@ -318,7 +318,7 @@ namespace Alnotor.Warehouse
             }
 
             {
-				string s = formater.ReadAttribute(schema, "autoExchangeDeviceOnUpdate");
+				string s = formater.ReadAttribute(schema, "autoExchangeDeviceOnUpdate", false);
 				if (!string.IsNullOrEmpty(s))
 				{
 					try
@@ -330,8 +330,8 @@ namespace Alnotor.Warehouse
 				}
 			}
 
-			this._multiColumnSearchIndexList = formater.ReadAttribute(schema, "multiColumnSearchIndexList");
-			this._strMethod = formater.ReadAttribute(schema, "method");
+			this._multiColumnSearchIndexList = formater.ReadAttribute(schema, "multiColumnSearchIndexList", false);
+			this._strMethod = formater.ReadAttribute(schema, "method", false);
 			// An absent Fields node leaves an empty list, never null.
 			fields = formater.ReadNode(this, schema, "Fields") as FieldInfoCollection;
 			if (fields == null)

@@ -34,6 +34,11 @@ namespace Alnotor.Warehouse
 				object item = CompiledExpression.Compile(query.WhereExpression).Evaluate(localScope, CompiledExpression.DefaultGlobalScope, new ServerHybridMath());
 				serverQuery.WhereExpression = item is ServerMathItem ? item.ToString() : query.WhereExpression;
 			}
+#pragma warning disable 612
+			// The field values a search by field gives (HybridTable.FindByField) go as they are.
+			foreach (FieldValue value in query.Where)
+				serverQuery.Where.Add(value);
+#pragma warning restore 612
 			serverQuery.SortBy = query.SortBy;
 			serverQuery.GroupBy = query.GroupBy;
 			serverQuery.Fields = query.Fields;

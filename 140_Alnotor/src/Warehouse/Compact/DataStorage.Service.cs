@@ -327,6 +327,41 @@ namespace Alnotor.Warehouse.Compact
 			return true;
 		}
 
+		/// <summary>
+		/// The lines of a server's table the query selects (HybridTable's and ServerTable's search on the server): the
+		/// server answers them, or, past a hundred, a collection it keeps, which the client pages through by its id
+		/// (CollectionBase's remote proxy: GetCollectionCount, GetCollectionItems); none, null.
+		/// </summary>
+		System.Collections.ICollection IDataStorageService.SelectTableLines(string tableName, DocumentQuery query)
+		{
+			return (System.Collections.ICollection)DataExchanging.LoadObjectFromString(SelectTableLines(tableName, DataExchanging.SaveObjectToString(query), DeviceInfoXml));
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SelectTableLines", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string SelectTableLines(string tableName, string queryXml, string deviceInfoXml)
+		{
+			return (string)Invoke("SelectTableLines", new object[] { tableName, queryXml, deviceInfoXml })[0];
+		}
+
+		/// <summary>A page (count items from index) of a collection the server keeps; null when the server holds none of that id.</summary>
+		System.Collections.ArrayList IDataStorageService.GetCollectionItems(string guidCollection, int nIndex, int nCount)
+		{
+			var page = (System.Collections.ICollection)DataExchanging.LoadObjectFromString(GetCollectionItems(guidCollection, nIndex, nCount));
+			return page == null ? null : new System.Collections.ArrayList(page);
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCollectionItems", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetCollectionItems(string guidCollection, int index, int count)
+		{
+			return (string)Invoke("GetCollectionItems", new object[] { guidCollection, index, count })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCollectionCount", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public int GetCollectionCount(string guidCollection)
+		{
+			return (int)Invoke("GetCollectionCount", new object[] { guidCollection })[0];
+		}
+
 		#endregion
 
 		#region IDataStorageService members the exchange with the data server does not reach (not written)
@@ -337,8 +372,6 @@ namespace Alnotor.Warehouse.Compact
 		object IDataStorageService.GetCollectionSum(string guidCollection, string fieldName) => throw new NotSupportedException();
 		Row IDataStorageService.GetCollectionFind(string guid, string fieldName, object value) => throw new NotSupportedException();
 		object IDataStorageService.CollectionInvokeRemote(string guidCollection, string methodName, InvokeArgs args) => throw new NotSupportedException();
-		System.Collections.ArrayList IDataStorageService.GetCollectionItems(string guidCollection, int nIndex, int nCount) => throw new NotSupportedException();
-		int IDataStorageService.GetCollectionCount(string guidCollection) => throw new NotSupportedException();
 		int IDataStorageService.GetCollectionIndexOf(string guidCollection, object obj) => throw new NotSupportedException();
 		System.Collections.ICollection IDataStorageService.GetCollectionQuery(string guidCollection, DocumentQuery dq) => throw new NotSupportedException();
 		System.Collections.IList IDataStorageService.CreateServerHostedCollection() => throw new NotSupportedException();
@@ -407,7 +440,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
-		System.Collections.ICollection IDataStorageService.SelectTableLines(string tableName, DocumentQuery query) => throw new NotSupportedException();
 		object IDataStorageService.SelectTableLine(string tableName, DocumentQuery query) => throw new NotSupportedException();
 		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName) => throw new NotSupportedException();
 

@@ -112,6 +112,8 @@ namespace Alnotor.Warehouse.Compact
 				DataStorageService = new DataStorage();
 				DataStorageService.CreateWebService(CurrentApp, false);
 			}
+			// Against the data server its tables are searched there too (HybridTable, DataSearchModeCollection).
+			_one.ServerSearchAvailable = DataStorageService != null;
 			if (IsDebug)
 			{
 				string debugDocumentId;
