@@ -40,7 +40,8 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public void SetVisible(bool visible) { }
-        public void RunOnUiThread(Action action) { }
+        // Every call here is on the one (UI) thread, where Android runs the action at once.
+        public void RunOnUiThread(Action action) { action(); }
         public virtual void Finish() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }

@@ -98,6 +98,7 @@ namespace Android.Content.Res
     public class Resources : Java.Lang.Object
     {
         public Configuration Configuration => null;
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
     }
 
     public class Configuration : Java.Lang.Object

@@ -195,6 +195,8 @@ namespace Android.Content
             extras[name] = value;
             return this;
         }
+
+        public Android.Content.PM.ResolveInfo ResolveActivity(Android.Content.PM.PackageManager pm) => pm?.ResolveActivity(this, 0);
     }
 
     [Flags]

@@ -48,6 +48,8 @@ namespace Android.Graphics
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
+        public void DrawRect(Rect r, Paint paint) { }
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
     }
 
     public class Path : Java.Lang.Object
@@ -88,6 +90,10 @@ namespace Android.Graphics.Drawables
         public int Alpha { get; set; }
         public virtual void SetColorFilter(Android.Graphics.ColorFilter colorFilter) { }
         public virtual int Opacity => 0;
+        public virtual int IntrinsicWidth => -1;
+        public virtual int IntrinsicHeight => -1;
+        public virtual int MinimumHeight => 0;
+        public virtual int MinimumWidth => 0;
     }
 }
 

@@ -172,6 +172,7 @@ namespace Android.OS
         O = 26,
         R = 30,
         UpsideDownCake = 34,
+        JellyBean = 16,
     }
 
     public static class Build

@@ -44,6 +44,16 @@ namespace Android.Views
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => null;
+        public View() { }
+        public View(Android.Content.Context context) { }
+        public Android.Content.Context Context { get; }
+        // Not attached to a window here: the detach event is never raised.
+        public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
+        public class ViewDetachedFromWindowEventArgs : EventArgs { }
+        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+        public Android.Graphics.Drawables.Drawable Background { get; set; }
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -104,6 +114,9 @@ namespace Android.Views
         public bool IsCtrlPressed => (MetaState & MetaKeyStates.CtrlOn) != 0;
         // No key character map here: a key stands for no character (0) unless a subclass says which.
         public virtual int UnicodeChar => 0;
+        // A key event made here comes from no input device.
+        public InputDevice Device => null;
+        public MetaKeyStates Modifiers => MetaState;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
