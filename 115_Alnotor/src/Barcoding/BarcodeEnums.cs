@@ -177,7 +177,15 @@ namespace Alnotor.Barcoding
         // add-ons (UPC_EXT) have no type above: a number of its own
         AUTO = UNKNOWN_TYPE, UPC_EXT = 225, Code_128 = Code128, Code_39 = Code39, Code_39_Full_ASCII = Code39_FullASCII, Code_32 = Code32,
         Matrix_2of5 = Matrix2of5, Interleaved_2of5 = Interleaved2of5, Code_93 = Code93, CodaBlock = Codablock,
-        GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC
+        GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC,
+        // 014's Zebra EMDK scanners (their symbology switches, a map keyed by type: each name its own type) and DataWedge's
+        // Invalid (a label type its table lacks: the unknown type); the UPC/EAN add-on switches (Supplemental2/5) and the
+        // two Intelligent Mail names the driver keys its Postnet and Planet decoders by have no type above: numbers of their own
+        D2of5 = Discrete2of5, Gs1Databar = GS1_Databar14, Gs1DatabarEnhanced = GS1_DATABAR_Expanded, Gs1DatabarLim = GS1_DATABAR_Limited,
+        Korean3of5 = KoreanPost, TriOptic39 = TriopticCode39, Australian_Postal = AustraliaPost, Canadian_Postal = CanadaPost,
+        CODA_BAR = Codabar, Dutch_Postal = DutchPost, Han_Xin = HANXIN, Japanese_Postal = JapanPost, UK_Postal = UKPostal, PDF_417 = PDF417,
+        QR_Code = QR, US4State = USPSS4CB, US4StateFICS = UPUFICS, Invalid = UNKNOWN_TYPE, Supplemental2 = 260, Supplemental5 = 261,
+        USPS_Intelligent_Mail = 262, USPS_Intelligent_Mail_Zip = 263
 }
 
     /// <summary>
