@@ -177,7 +177,13 @@ namespace Alnotor.Barcoding
         // add-ons (UPC_EXT) have no type above: a number of its own
         AUTO = UNKNOWN_TYPE, UPC_EXT = 225, Code_128 = Code128, Code_39 = Code39, Code_39_Full_ASCII = Code39_FullASCII, Code_32 = Code32,
         Matrix_2of5 = Matrix2of5, Interleaved_2of5 = Interleaved2of5, Code_93 = Code93, CodaBlock = Codablock,
-        GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC
+        GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC,
+        // 025's Point Mobile scanner (its SDK's symbology ids, a map keyed by type: each name its own type); the D 2 of 5 is
+        // Discrete 2 of 5; Royal Mail's Infomail, UK Plessey beside Plessey, USPS IMB beside the 4-state code and the postal
+        // group (PostalPointMobile) have no type of their own above: numbers of their own
+        BritishPost = BPO, Code16K = Code16k, UccCoupon = CouponCode, DMatrix2of5 = Discrete2of5, RSSStackedOmni = GS1DatabarStackedOmnidirectional,
+        KoreaPost = KoreanPost, Mesa = MESA, Nec2of5 = NEC2OF5, Ocr = OCR, Plessy = Plessey, RSSStacked = GS1_Databar_Stacked,
+        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = 243, PostalPointMobile = 244
 }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using Android.Content;
 using Alnotor;
 using Alnotor.Warehouse.Compact.Preferences;
-using PointMobile.Android.API;
 using System;
 
 namespace ZalvaVik.PointMobile.Scanners
