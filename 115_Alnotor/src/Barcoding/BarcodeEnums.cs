@@ -183,7 +183,12 @@ namespace Alnotor.Barcoding
         // group (PostalPointMobile) have no type of their own above: numbers of their own
         BritishPost = BPO, Code16K = Code16k, UccCoupon = CouponCode, DMatrix2of5 = Discrete2of5, RSSStackedOmni = GS1DatabarStackedOmnidirectional,
         KoreaPost = KoreanPost, Mesa = MESA, Nec2of5 = NEC2OF5, Ocr = OCR, Plessy = Plessey, RSSStacked = GS1_Databar_Stacked,
-        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = 243, PostalPointMobile = 244
+        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = 243, PostalPointMobile = 244,
+        // 025's Bluebird scanner (a map keyed by type); its Industrial 2 of 5 is the one of that name above
+        AUSTRALIAN_POST = AustraliaPost, AZTEC_CODE = Aztec, EAN8_BOOKLANDS = BooklandEAN, CODE32 = Code32, COMPOSITE_CC_AB = Composite_CCAB,
+        COMPOSITE_CC_C = Composite_CCC, COMPOSITE_TLC39_OLD = Composite_TLC39, INDUSTRIAL2OF5 = Straight2of5_Industrial, GS1_QRCODE = GS1_QR,
+        INTERLEAVED2OF5 = Interleaved2of5, JAPANESE_POST = JapanPost, KOREAN_POST = KoreanPost, MATRIX2OF5 = Matrix2of5,
+        NETHERLANDS_KIX_POST = NetherlandKIX, USPLANET = USPlanet, UK_POSTBAR = UKPostal, USPS4CB = USPSS4CB
 }
 
     /// <summary>

@@ -7,7 +7,7 @@ using Android.OS;
 using Android.Runtime;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using SymID = global::SymID;
+using SymID = Alnotor.IntegrationsLib.Newland.NewlandApi.SymID;
 
 using Object = Java.Lang.Object;
 

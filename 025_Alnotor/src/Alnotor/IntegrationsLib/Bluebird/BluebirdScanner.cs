@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.Compact.Keyboard;
 using Alnotor.Barcoding;
 using Alnotor.Warehouse.Compact.Preferences;
-using SymID = global::SymID;
+using SymID = Alnotor.IntegrationsLib.Newland.NewlandApi.SymID;
 
 using Object = Java.Lang.Object;
 
