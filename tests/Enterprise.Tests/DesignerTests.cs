@@ -211,6 +211,95 @@ namespace Enterprise.Tests
             Assert.Same(list, editor.EditValue(cancelling, cancelling, list));
         }
 
+        /// <summary>
+        /// The debugger panel as the handheld reaches it (SocketRPC's host on the panel port, called over the model's
+        /// RPC client as the handheld's invoker calls it): the configuration it sends is read, a step into an action
+        /// inside a group makes that action the current one, session values are kept, the end of the work clears the
+        /// current action; a document that cannot be read comes back as a failed call.
+        /// </summary>
+        [Fact]
+        public void DebuggerPanelFollowsTheHandheldsSteps()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            var designer = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly;
+            int port = CassiniTests.FreePort();
+            int panelPort = Alnotor.Warehouse.Design.SocketRPC.PanelPort;
+            var rpc = new Alnotor.Warehouse.Design.SocketRPC();
+            ClientRPC.TCPClientConnector handheld = null;
+            var debugger = Alnotor.Warehouse.Design.Debugger.Instance;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var env = new Alnotor.Warehouse.Environment();
+                var operation = new Alnotor.Warehouse.Operation { Name = "Приход" };
+                var group = new Alnotor.Warehouse.GroupAction { Id = "g1" };
+                group.Actions.Add(new Alnotor.Warehouse.OperationAction { Id = "a2" });
+                operation.Actions.Add(group);
+                env.Operations.Add(operation);
+                string envXml = (string)designer.GetType("Alnotor.Warehouse.Design.DataUtil").GetMethod("SaveObjectToString").Invoke(null, new object[] { env });
+
+                Alnotor.Warehouse.Design.SocketRPC.PanelPort = port;
+                rpc.CreateHost();
+                handheld = new ClientRPC.TCPClientConnector("127.0.0.1", port, true);
+                object result;
+                Assert.True(ClientRPC.BaseClient.TryInvokeMember(0, "EnvironmentSet", new object[] { envXml }, out result, handheld));
+                Assert.True(ClientRPC.BaseClient.TryInvokeMember(0, "Flow", new object[] { "g1", "a2", null }, out result, handheld));
+                Assert.Equal(true, result);
+                Assert.IsType<Alnotor.Warehouse.OperationAction>(debugger.CurrentAction);
+                Assert.Equal("a2", debugger.CurrentAction.Id);
+                Assert.True(ClientRPC.BaseClient.TryInvokeMember(0, "ActionSessionSet", new object[] { "Count", "5" }, out result, handheld));
+                Assert.Equal("5", debugger.Session["Count"]);
+                Assert.True(ClientRPC.BaseClient.TryInvokeMember(0, "WorkflowFinished", new object[] { 0 }, out result, handheld));
+                Assert.Null(debugger.CurrentAction);
+
+                Assert.False(ClientRPC.BaseClient.TryInvokeMember(0, "DocumentSet", new object[] { "<Document" }, out result, handheld));
+                Assert.Null(debugger.DebugDocument);
+            }
+            finally
+            {
+                if (handheld != null)
+                    handheld.Close();
+                rpc.Close();
+                Alnotor.Warehouse.Design.SocketRPC.PanelPort = panelPort;
+                debugger.ActionSessionClear();
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
+        /// <summary>
+        /// The 1C 8 connector's designer, made from the connector's [Designer] attribute as the property grid makes it:
+        /// a web connector hides the COM connector's settings (database, path, pool), an application connector only
+        /// the pool's, a COM connector none.
+        /// </summary>
+        [Fact]
+        public void OneCConnectorDesignerHidesTheSettingsOfOtherConnectionTypes()
+        {
+            var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+            Func<Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName, List<string>> shown = type =>
+            {
+                var connector = new Alnotor.Connectivity.OneC.OneC_8_Connector { OneCTypeName = type };
+                var attribute = (Alnotor.Warehouse.Design.DesignerAttribute)Attribute.GetCustomAttribute(connector.GetType(), typeof(Alnotor.Warehouse.Design.DesignerAttribute));
+                var designer = (Alnotor.Warehouse.Design.IDesigner)Activator.CreateInstance(Type.GetType(attribute.DesignerTypeName, true), connector, host);
+                var properties = new Alnotor.PropertyDescriptorCollectionEx();
+                properties.AddRange(System.ComponentModel.TypeDescriptor.GetProperties(connector).Cast<System.ComponentModel.PropertyDescriptor>());
+                designer.FilterProperties(properties);
+                return properties.Select(p => p.Name).ToList();
+            };
+
+            var web = shown(Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName.WebConnector);
+            var application = shown(Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName.Application);
+            var com = shown(Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName.ComConnector);
+
+            Assert.DoesNotContain("Database", web);
+            Assert.DoesNotContain("ComConnectorPoolTimeout", web);
+            Assert.Contains("Database", application);
+            Assert.DoesNotContain("ComConnectorPoolTimeout", application);
+            Assert.Contains("Database", com);
+            Assert.Contains("ComConnectorPoolTimeout", com);
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {

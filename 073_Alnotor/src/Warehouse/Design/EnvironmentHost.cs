@@ -76,5 +76,18 @@ namespace Alnotor.Warehouse.Design
 		{
 			ServerEvents = serverEvents;
 		}
+
+		/// <summary>The label templates of the database (SetLabels), for the printers' models.</summary>
+		public LabelTemplateCollection Labels { get; private set; }
+
+		public void SetLabels(LabelTemplateCollection labels)
+		{
+			Labels = labels;
+		}
+
+		public LabelTemplateCollection LinkLabelTemplates()
+		{
+			return Labels;
+		}
 	}
 }

@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Design
 
 
             string[] removedProp = null;
-            if (oneC_8_Connector.OneCTypeName == OneC_8_Connector.ConnectorTypeName.WebConnection)
+            if (oneC_8_Connector.OneCTypeName == OneC_8_Connector.ConnectorTypeName.WebConnector)
             {
                 removedProp = removedPropWebConnection;
             }
