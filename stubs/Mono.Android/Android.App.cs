@@ -123,6 +123,11 @@ namespace Android.App
     {
     }
 
+    public class ProgressDialog : Dialog
+    {
+        public ProgressDialog(Context context) { }
+    }
+
     public class NotificationManager : Java.Lang.Object
     {
         public void CreateNotificationChannel(NotificationChannel channel) { }

@@ -50,6 +50,11 @@ namespace Android.Views
         // Not attached to a window here: the detach event is never raised.
         public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
         public class ViewDetachedFromWindowEventArgs : EventArgs { }
+        public class BaseSavedState : AbsSavedState
+        {
+            public BaseSavedState(Android.OS.Parcel source) : base(source) { }
+            public BaseSavedState(Android.OS.IParcelable superState) : base(superState) { }
+        }
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         public Android.Graphics.Drawables.Drawable Background { get; set; }

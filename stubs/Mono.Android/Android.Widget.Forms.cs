@@ -102,3 +102,43 @@ namespace Android.Graphics
         public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id, Options opts) => null;
     }
 }
+
+namespace Android.Hardware.Usb
+{
+    // No USB device is attached here: these only carry what the client's USB scanner types name.
+    public class UsbDevice : Java.Lang.Object { }
+    public class UsbInterface : Java.Lang.Object { }
+    public class UsbEndpoint : Java.Lang.Object { }
+}
+
+namespace Android.Graphics
+{
+    public enum ImageFormatType { Unknown = 0, Nv21 = 17, Yuy2 = 20, Jpeg = 256 }
+
+    public class ImageFormat : Java.Lang.Object
+    {
+        // Android's table for these formats; a compressed or unknown format has none (-1).
+        public static int GetBitsPerPixel(ImageFormatType format) => format == ImageFormatType.Nv21 ? 12 : format == ImageFormatType.Yuy2 ? 16 : -1;
+    }
+}
+
+namespace Android.OS
+{
+    public interface IParcelableCreator : Android.Runtime.IJavaObject
+    {
+        Java.Lang.Object CreateFromParcel(Parcel source);
+        Java.Lang.Object[] NewArray(int size);
+    }
+}
+
+namespace Android.Views
+{
+    /// <summary>A view's saved state (View.BaseSavedState): the super state it wraps, written to a parcel.</summary>
+    public class AbsSavedState : Java.Lang.Object, Android.OS.IParcelable
+    {
+        protected AbsSavedState(Android.OS.Parcel source) { }
+        protected AbsSavedState(Android.OS.IParcelable superState) { SuperState = superState; }
+        public Android.OS.IParcelable SuperState { get; }
+        public virtual void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) { }
+    }
+}
