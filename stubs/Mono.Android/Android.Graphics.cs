@@ -48,8 +48,6 @@ namespace Android.Graphics
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
-        public void DrawRect(Rect r, Paint paint) { }
-        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
     }
 
     public class Path : Java.Lang.Object

@@ -36,23 +36,6 @@ namespace Android.Hardware
             public int Width { get; set; }
             public int Height { get; set; }
         }
-
-        public interface IAutoFocusCallback : IJavaObject
-        {
-            void OnAutoFocus(bool success, Camera camera);
-        }
-
-        public class Parameters : Java.Lang.Object
-        {
-            public const string FocusModeAuto = "auto";
-            public const string FocusModeMacro = "macro";
-            public string FocusMode { get; set; }
-        }
-
-        // No camera is opened here: there are no parameters, and focusing reports nothing.
-        public Parameters GetParameters() => null;
-        public void AutoFocus(IAutoFocusCallback cb) { }
-        public void CancelAutoFocus() { }
     }
 }
 

@@ -47,16 +47,11 @@ namespace Android.Views
         public View() { }
         public View(Android.Content.Context context) { }
         public Android.Content.Context Context { get; }
-        // Not attached to a window here: the detach event is never raised.
-        public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
-        public class ViewDetachedFromWindowEventArgs : EventArgs { }
         public class BaseSavedState : AbsSavedState
         {
             public BaseSavedState(Android.OS.Parcel source) : base(source) { }
             public BaseSavedState(Android.OS.IParcelable superState) : base(superState) { }
         }
-        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
     }
@@ -119,8 +114,6 @@ namespace Android.Views
         public bool IsCtrlPressed => (MetaState & MetaKeyStates.CtrlOn) != 0;
         // No key character map here: a key stands for no character (0) unless a subclass says which.
         public virtual int UnicodeChar => 0;
-        // A key event made here comes from no input device.
-        public InputDevice Device => null;
         public MetaKeyStates Modifiers => MetaState;
     }
 
