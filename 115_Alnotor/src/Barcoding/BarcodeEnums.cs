@@ -185,7 +185,14 @@ namespace Alnotor.Barcoding
         Korean3of5 = KoreanPost, TriOptic39 = TriopticCode39, Australian_Postal = AustraliaPost, Canadian_Postal = CanadaPost,
         CODA_BAR = Codabar, Dutch_Postal = DutchPost, Han_Xin = HANXIN, Japanese_Postal = JapanPost, UK_Postal = UKPostal, PDF_417 = PDF417,
         QR_Code = QR, US4State = USPSS4CB, US4StateFICS = UPUFICS, Invalid = UNKNOWN_TYPE, Supplemental2 = 260, Supplemental5 = 261,
-        USPS_Intelligent_Mail = 262, USPS_Intelligent_Mail_Zip = 263
+        USPS_Intelligent_Mail = 262, USPS_Intelligent_Mail_Zip = 263,
+        // 014's Meferi scanner (the SDK's engine names mapped to these; lists of entries, several may share a type)
+        BarcodeEAN8 = EAN8, BarcodeEAN13 = EAN13, BarcodeCode11 = Code11, BarcodeCode39 = Code39, BarcodeCode128 = Code128, BarcodeQR = QR,
+        BarcodePDF417 = PDF417, BarcodeUPCA = UPCA, BarcodeDataMatrix = DataMatrix, BarcodeCode93 = Code93, BarcodeMicroPDF = MicroPDF,
+        BarcodeMicroQR = MicroQR, BarcodeGS1_128 = EAN128, BarcodeGS1Databar = GS1_DATABAR, BarcodeGS1Databar14 = GS1_Databar14,
+        BarcodeGS1DatabarLimited = GS1_DATABAR_Limited, BarcodeGS1DatabarExpandedStacked = RssExpandedStacked,
+        BarcodeEAN13WithTwoDigit = EAN13_2Supps, BarcodeEAN13WithFiveDigit = EAN13_5Supps, BarcodeUPCAWithTwoDigits = UPCA_2Supps,
+        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5
 }
 
     /// <summary>

@@ -1,0 +1,47 @@
+extern alias client;
+using System;
+using Alnotor.Compact.Hardware.Meferi;
+using Android.App;
+using Android.Content;
+using Xunit;
+using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// 014's scanner families over their vendor SDK stand-ins (Alnotor.Compact.Hardware): a read reaches the device's scan
+    /// event with the code and the type the driver maps the vendor's symbology to; a symbology it does not know maps as
+    /// the driver says.
+    /// </summary>
+    public class HardwareSdkScannerTests
+    {
+        [Fact]
+        public void MeferiScanner_MapsTheEngineSymbology() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").MeferiScanner_MapsTheEngineSymbology(); }
+
+        /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
+        public class Runner : MarshalByRefObject
+        {
+            public void MeferiScanner_MapsTheEngineSymbology()
+            {
+                var device = new DefaultMeferiMobileComputer(Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.Code128;
+                device.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                device.TurnOnScanner();
+                Func<string, BarcodeType> scan = symbology =>
+                {
+                    var broadcast = new Intent(MeferiScanBarcodeReceiver.INTENT_NAME);
+                    broadcast.PutExtra("data", "4607001234561");
+                    broadcast.PutExtra("type", symbology);
+                    Application.Context.SendBroadcast(broadcast);
+                    return type;
+                };
+
+                Assert.Equal(BarcodeType.EAN13, scan("EAN13"));
+                Assert.Equal("4607001234561", scanned);
+                Assert.Equal((BarcodeType)(-1), scan("HANXIN"));
+                device.Dispose();
+            }
+        }
+    }
+}
