@@ -18,6 +18,9 @@ namespace Enterprise.Tests
         [Fact]
         public void MeferiScanner_MapsTheEngineSymbology() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").MeferiScanner_MapsTheEngineSymbology(); }
 
+        [Fact]
+        public void CheckWayDT92Scanner_TakesTheServiceScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CheckWayDT92Scanner_TakesTheServiceScan(); }
+
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
         {
@@ -41,6 +44,24 @@ namespace Enterprise.Tests
                 Assert.Equal("4607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), scan("HANXIN"));
                 device.Dispose();
+            }
+
+            public void CheckWayDT92Scanner_TakesTheServiceScan()
+            {
+                // the scanner class is internal: its computer creates it (the computer is not built, see README)
+                var scanner = (client::Alnotor.Barcoding.BarcodeScanner)Activator.CreateInstance(typeof(MeferiBarcodeScanner).Assembly
+                    .GetType("Alnotor.Compact.Hardware.CheckWay.Scanners.CheckWayDT92_6603Scanner"), Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.Code128;
+                scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                scanner.TurnOn();
+                var broadcast = new Intent("com.jbservice.action.GET_SCANDATA");
+                broadcast.PutExtra("data", "4607001234561");
+                Application.Context.SendBroadcast(broadcast);
+
+                Assert.Equal("4607001234561", scanned);
+                Assert.Equal((BarcodeType)(-1), type);
+                scanner.Dispose();
             }
         }
     }

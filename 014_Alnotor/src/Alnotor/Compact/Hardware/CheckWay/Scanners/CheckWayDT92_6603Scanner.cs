@@ -82,14 +82,14 @@ namespace Alnotor.Compact.Hardware.CheckWay.Scanners
             this.ReceiverRegistred = false;
         }
 
-        public override void OnPause()
+        protected override void OnPause()
         {
             // Leaves turnedOn unchanged so that OnResume can restore the same state afterwards.
             UnregisterListeners();
             SendBroadcast(Intent_ACTION_CLOSE);
         }
 
-        public override void OnResume()
+        protected override void OnResume()
         {
             RegisterListeners();
             // ToggleState returns early when the state already matches, so after a pause this
