@@ -45,7 +45,9 @@ namespace Android.Content
         public virtual Java.IO.File GetExternalFilesDir(string type) => null;
         public virtual Java.IO.File FilesDir => null;
         public virtual string PackageName => null;
-        public virtual PackageManager PackageManager => null;
+        // the device's package manager, one for the process (no application is installed)
+        static readonly PackageManager packageManager = new PackageManager();
+        public virtual PackageManager PackageManager => packageManager;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Named(name);
 
         /// <summary>The receivers registered in this process (Android's activity manager keeps them).</summary>

@@ -156,6 +156,10 @@ namespace Android.OS
 
     public class Handler : Java.Lang.Object
     {
+        public Handler() { }
+        public Handler(Looper looper) { }
+        // no message loop runs: a posted action is not run
+        public bool Post(System.Action action) => true;
     }
 
     // One looper, the main one: the calling thread is taken for the main thread.

@@ -188,7 +188,11 @@ namespace Alnotor.Barcoding
         AUSTRALIAN_POST = AustraliaPost, AZTEC_CODE = Aztec, EAN8_BOOKLANDS = BooklandEAN, CODE32 = Code32, COMPOSITE_CC_AB = Composite_CCAB,
         COMPOSITE_CC_C = Composite_CCC, COMPOSITE_TLC39_OLD = Composite_TLC39, INDUSTRIAL2OF5 = Straight2of5_Industrial, GS1_QRCODE = GS1_QR,
         INTERLEAVED2OF5 = Interleaved2of5, JAPANESE_POST = JapanPost, KOREAN_POST = KoreanPost, MATRIX2OF5 = Matrix2of5,
-        NETHERLANDS_KIX_POST = NetherlandKIX, USPLANET = USPlanet, UK_POSTBAR = UKPostal, USPS4CB = USPSS4CB
+        NETHERLANDS_KIX_POST = NetherlandKIX, USPLANET = USPlanet, UK_POSTBAR = UKPostal, USPS4CB = USPSS4CB,
+        // 162's Datalogic Skorpio 4 plug-in (the SDK's ids mapped by type); MonitoremComplex is the type it gives the Trioptic id
+        Ean13Supp2 = EAN13_2Supps, Ean13Supp5 = EAN13_5Supps, Gs1_14 = GS1_Databar14, Gs1_128Exp = GS1_DATABAR_Expanded,
+        Gs1Limited = GS1_DATABAR_Limited, Maxi = MaxiCode, _MicroPDF417 = MicroPDF, KixCode = NetherlandKIX, MonitoremComplex = TriopticCode39,
+        UPC_ASupp2 = UPCA_2Supps, UPC_ASupp5 = UPCA_5Supps, UPC_ESupp2 = UPCE0_2Supps, UPC_ESupp5 = UPCE0_5Supps
 }
 
     /// <summary>

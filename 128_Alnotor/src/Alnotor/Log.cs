@@ -172,7 +172,12 @@ namespace Alnotor
             /// <summary>
             /// The Atol Smart Lite and Cubot T100 scanners' (014) note of the engine found: Information's value.
             /// </summary>
-            Important = 2
+            Important = 2,
+
+            /// <summary>
+            /// The Datalogic Skorpio 4 plug-in's (162) trace of its service: Debug's value.
+            /// </summary>
+            Verbose = 3
         }
 
         #region Public methods
@@ -204,7 +209,7 @@ namespace Alnotor
         /// Also sets the level by its name (LevelLog) and whether messages are written, and where (the form the storage
         /// connector and the servers call).
         /// </summary>
-        public static void Initialize(string filePath, bool outputCurrentCoreInfo, string levelLog, bool writeMessages, string messagesPath)
+        public static void Initialize(string filePath, bool outputCurrentCoreInfo, string levelLog, bool writeMessages, string messagesPath = null)
         {
             LevelLog = (LevelLog)Enum.Parse(typeof(LevelLog), levelLog, true);
             WriteMessages = writeMessages;
