@@ -178,12 +178,20 @@ namespace Alnotor.Barcoding
         AUTO = UNKNOWN_TYPE, UPC_EXT = 225, Code_128 = Code128, Code_39 = Code39, Code_39_Full_ASCII = Code39_FullASCII, Code_32 = Code32,
         Matrix_2of5 = Matrix2of5, Interleaved_2of5 = Interleaved2of5, Code_93 = Code93, CodaBlock = Codablock,
         GS1_Databar_Lim = GS1_DATABAR_Limited, Code_11 = Code11, Composite_AB = Composite_CCAB, Composite_C = Composite_CCC,
+        // 014's Zebra EMDK scanners (their symbology switches, a map keyed by type: each name its own type) and DataWedge's
+        // Invalid (a label type its table lacks: the unknown type); the UPC/EAN add-on switches (Supplemental2/5) and the
+        // two Intelligent Mail names the driver keys its Postnet and Planet decoders by have no type above: numbers of their own
+        D2of5 = Discrete2of5, Gs1Databar = GS1_Databar14, Gs1DatabarEnhanced = GS1_DATABAR_Expanded, Gs1DatabarLim = GS1_DATABAR_Limited,
+        Korean3of5 = KoreanPost, TriOptic39 = TriopticCode39, Australian_Postal = AustraliaPost, Canadian_Postal = CanadaPost,
+        CODA_BAR = Codabar, Dutch_Postal = DutchPost, Han_Xin = HANXIN, Japanese_Postal = JapanPost, UK_Postal = UKPostal, PDF_417 = PDF417,
+        QR_Code = QR, US4State = USPSS4CB, US4StateFICS = UPUFICS, Invalid = UNKNOWN_TYPE, Supplemental2 = 260, Supplemental5 = 261,
+        USPS_Intelligent_Mail = 262, USPS_Intelligent_Mail_Zip = 263,
         // 025's Point Mobile scanner (its SDK's symbology ids, a map keyed by type: each name its own type); the D 2 of 5 is
         // Discrete 2 of 5; Royal Mail's Infomail, UK Plessey beside Plessey, USPS IMB beside the 4-state code and the postal
         // group (PostalPointMobile) have no type of their own above: numbers of their own
         BritishPost = BPO, Code16K = Code16k, UccCoupon = CouponCode, DMatrix2of5 = Discrete2of5, RSSStackedOmni = GS1DatabarStackedOmnidirectional,
         KoreaPost = KoreanPost, Mesa = MESA, Nec2of5 = NEC2OF5, Ocr = OCR, Plessy = Plessey, RSSStacked = GS1_Databar_Stacked,
-        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = 243, PostalPointMobile = 244,
+        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = USPS_Intelligent_Mail, PostalPointMobile = 243,
         // 025's Bluebird scanner (a map keyed by type); its Industrial 2 of 5 is the one of that name above
         AUSTRALIAN_POST = AustraliaPost, AZTEC_CODE = Aztec, EAN8_BOOKLANDS = BooklandEAN, CODE32 = Code32, COMPOSITE_CC_AB = Composite_CCAB,
         COMPOSITE_CC_C = Composite_CCC, COMPOSITE_TLC39_OLD = Composite_TLC39, INDUSTRIAL2OF5 = Straight2of5_Industrial, GS1_QRCODE = GS1_QR,
