@@ -203,7 +203,11 @@ namespace Alnotor.Barcoding
         BarcodeMicroQR = MicroQR, BarcodeGS1_128 = EAN128, BarcodeGS1Databar = GS1_DATABAR, BarcodeGS1Databar14 = GS1_Databar14,
         BarcodeGS1DatabarLimited = GS1_DATABAR_Limited, BarcodeGS1DatabarExpandedStacked = RssExpandedStacked,
         BarcodeEAN13WithTwoDigit = EAN13_2Supps, BarcodeEAN13WithFiveDigit = EAN13_5Supps, BarcodeUPCAWithTwoDigits = UPCA_2Supps,
-        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5
+        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5,
+        // 162's Datalogic Skorpio 4 plug-in (the SDK's ids mapped by type); MonitoremComplex is the type it gives the Trioptic id
+        Ean13Supp2 = EAN13_2Supps, Ean13Supp5 = EAN13_5Supps, Gs1_14 = GS1_Databar14, Gs1_128Exp = GS1_DATABAR_Expanded,
+        Gs1Limited = GS1_DATABAR_Limited, Maxi = MaxiCode, _MicroPDF417 = MicroPDF, KixCode = NetherlandKIX, MonitoremComplex = TriopticCode39,
+        UPC_ASupp2 = UPCA_2Supps, UPC_ASupp5 = UPCA_5Supps, UPC_ESupp2 = UPCE0_2Supps, UPC_ESupp5 = UPCE0_5Supps
 }
 
     /// <summary>
