@@ -4,7 +4,7 @@ namespace Alnotor.Warehouse.Design
 	/// The designer's side of the handheld's debugger: one per designer (Instance), called back by the
 	/// handheld through DebuggerService. Written from its callers; so far what the declarations need.
 	/// </summary>
-	public class Debugger
+	public partial class Debugger
 	{
 		private static readonly Debugger instance = new Debugger();
 
@@ -52,6 +52,7 @@ namespace Alnotor.Warehouse.Design
 
 		public bool ActionBegin(string strActionId)
 		{
+			assignLength = 0;
 			CurrentAction = FindAction(strActionId);
 			return true;
 		}
@@ -75,6 +76,7 @@ namespace Alnotor.Warehouse.Design
 
 		public bool Flow(string strCurrentActionId, string strNextActionId, string strDocumentId)
 		{
+			assignLength = 0;
 			CurrentAction = FindAction(strNextActionId);
 			return true;
 		}
@@ -112,6 +114,7 @@ namespace Alnotor.Warehouse.Design
 
 		public bool WorkflowFinished(int nApplicationState)
 		{
+			assignLength = 0;
 			CurrentAction = null;
 			return true;
 		}
@@ -120,8 +123,14 @@ namespace Alnotor.Warehouse.Design
 		public bool DebuggingAssignAction(string assignActionId, int position, int length)
 		{
 			CurrentAction = FindAction(assignActionId);
+			assignPosition = position;
+			assignLength = length;
 			return true;
 		}
+
+		// The part of the assignment the handheld stops in (the tree marks it, RtfSelector); none between actions.
+		private int assignPosition;
+		private int assignLength;
 
 		/// <summary>The action of that id in the debugged configuration's document types and operations, at any depth of their groups.</summary>
 		private Action FindAction(string id)

@@ -11,7 +11,7 @@ namespace Alnotor.Warehouse.Design
 	/// document type's editor): the tree list the host shows its objects in. Written from its callers; so far the
 	/// members the built files call.
 	/// </summary>
-	public abstract class DesignHost
+	public abstract partial class DesignHost
 	{
 		private TreeList treeList;
 

@@ -107,6 +107,24 @@ namespace Alnotor.Warehouse.Design
 
 	public partial class DocumentTypesHost
 	{
+		/// <summary>
+		/// The tree's manager of an action: the designer's managers are named after the action classes they edit
+		/// (ScanAction, ScanActionManager), a subclass takes its base's; other visual actions get VisualActionManager,
+		/// the rest ActionManager.
+		/// </summary>
+		public IObjectManager CreateObjectManager(Action action)
+		{
+			for (System.Type type = action.GetType(); type != typeof(Action); type = type.BaseType)
+			{
+				System.Type managerType = typeof(ActionManager).Assembly.GetType(typeof(ActionManager).Namespace + "." + type.Name + "Manager");
+				if (managerType != null && typeof(ActionManager).IsAssignableFrom(managerType))
+					return (IObjectManager)System.Activator.CreateInstance(managerType, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new object[] { action, this }, null);
+			}
+			if (action is VisualAction)
+				return new VisualActionManager(action, this);
+			return new ActionManager(action, this);
+		}
+
 		internal new EnvironmentTree TreeList
 		{
 			get { return base.TreeList as EnvironmentTree; }

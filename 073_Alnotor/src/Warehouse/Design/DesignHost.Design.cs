@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using DevExpress.XtraTreeList.Nodes;
+
+namespace Alnotor.Warehouse.Design
+{
+	/// <summary>
+	/// The members of DesignHost that build the tree from the managers (ObjectManager.CreateChildManagers); they
+	/// are compiled with the designer core. Written from their callers.
+	/// </summary>
+	public abstract partial class DesignHost
+	{
+		/// <summary>A node for the manager at that place among the parent's nodes.</summary>
+		public TreeListNode AddNode(IObjectManager manager, TreeListNode parentNode, int index)
+		{
+			TreeListNode node = AddNode(manager, parentNode);
+			treeList.SetNodeIndex(node, index);
+			return node;
+		}
+
+		/// <summary>
+		/// The nodes below an object's (or a manager's) node are made again from its managers: the old child nodes
+		/// go, each child manager gets a node under its own host, and so on down. Expand opens the nodes made
+		/// (an algorithm's actions as they are pasted); document types and operations stay closed.
+		/// </summary>
+		public void RecursiveCreateObjectManagers(object managerOrObject, bool expand = false)
+		{
+			TreeListNode node = GetView(managerOrObject);
+			ObjectManager manager = GetManager(managerOrObject) as ObjectManager;
+			if (node == null || manager == null)
+				return;
+			foreach (TreeListNode child in new List<TreeListNode>(EnumerateNodes(node.Nodes)))
+				RemoveNode(child);
+			foreach (IObjectManager childManager in manager.CreateChildManagers())
+			{
+				DesignHost childHost = childManager is ObjectManager ? ((ObjectManager)childManager).Host : this;
+				childHost.AddNode(childManager, node);
+				childHost.RecursiveCreateObjectManagers(childManager, expand);
+			}
+			if (expand)
+				node.Expanded = true;
+		}
+	}
+}
