@@ -95,6 +95,21 @@ namespace Alnotor.Warehouse.Design
 		public bool ShowLabels { get; set; }
 		public bool ShowConnectors { get; set; }
 
+		/// <summary>The configuration with the tree's edits: the tree's managers edit its own objects.</summary>
+		public Alnotor.Warehouse.Environment LinkEnvironmentWhereChanged()
+		{
+			return Environment;
+		}
+
+		/// <summary>The errors the managers find in the objects as they are checked.</summary>
+		internal ConfigErrorCollection LinkErrors { get; } = new ConfigErrorCollection();
+
+		/// <summary>The designer's property grid, which shows the selected object.</summary>
+		public EnvPropertyGrid PropertyGrid
+		{
+			get { return EditorMainForm.MainPropertyGrid; }
+		}
+
 		/// <summary>A manager asks the designer's window to show one of its pages.</summary>
 		public event ShowFormEventHandler ShowFormPage;
 
