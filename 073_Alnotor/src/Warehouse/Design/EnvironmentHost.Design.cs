@@ -1,3 +1,5 @@
+using DevExpress.XtraTreeList.Nodes;
+
 namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
@@ -108,6 +110,76 @@ namespace Alnotor.Warehouse.Design
 		public EnvPropertyGrid PropertyGrid
 		{
 			get { return EditorMainForm.MainPropertyGrid; }
+		}
+
+		// The commands of the toolbars and context menus: a node's manager offers its own (contextItem is itself),
+		// its ancestors' managers those they carry out for it (ObjectManager.CollectCommands/ExecuteCommand).
+
+		public CommandCollection GetContextCommands(TreeListNode node)
+		{
+			CommandCollection commands = new CommandCollection();
+			IObjectManager contextItem = GetManager(node);
+			for (TreeListNode n = node; n != null; n = n.ParentNode)
+			{
+				ObjectManager manager = GetManager(n) as ObjectManager;
+				if (manager != null)
+					manager.CollectCommands(commands, contextItem);
+			}
+			commands.RemoveDublicatesAndSort();
+			return commands;
+		}
+
+		/// <summary>The commands of the selection: those every selected node has, for one node or for several.</summary>
+		public CommandCollection GetContextCommands()
+		{
+			CommandCollection commands = null;
+			foreach (IObjectManager manager in SelectedManagers)
+				commands = CommandCollection.Intersect(commands, GetContextCommands(GetView(manager)));
+			if (commands == null)
+				return new CommandCollection();
+			commands.RemoveCommands(SelectedManagers.Length > 1 ? CommandApplication.SingletargetOnly : CommandApplication.MultitargetOnly);
+			return commands;
+		}
+
+		/// <summary>The node's manager, else the nearest ancestor's, carries the command out.</summary>
+		public bool ExecuteCommand(Command command, TreeListNode node)
+		{
+			IObjectManager contextItem = GetManager(node);
+			for (TreeListNode n = node; n != null; n = n.ParentNode)
+			{
+				ObjectManager manager = GetManager(n) as ObjectManager;
+				if (manager != null && manager.ExecuteCommand(command, contextItem))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>The command on each selected node.</summary>
+		public bool ExecuteCommand(Command command)
+		{
+			bool executed = false;
+			foreach (IObjectManager manager in SelectedManagers)
+				executed |= ExecuteCommand(command, GetView(manager));
+			return executed;
+		}
+
+		/// <summary>A command by its name (the menus' items).</summary>
+		public bool ExecuteCommand(string name)
+		{
+			foreach (Command command in GetAllCommands())
+				if (command.Name == name)
+					return ExecuteCommand(command);
+			return false;
+		}
+
+		/// <summary>Every command of the designer (Commands).</summary>
+		public Command[] GetAllCommands()
+		{
+			var commands = new System.Collections.Generic.List<Command>();
+			foreach (System.Reflection.PropertyInfo property in typeof(Commands).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				if (property.PropertyType == typeof(Command))
+					commands.Add((Command)property.GetValue(null, null));
+			return commands.ToArray();
 		}
 
 		/// <summary>A manager asks the designer's window to show one of its pages.</summary>
