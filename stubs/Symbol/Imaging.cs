@@ -1,6 +1,7 @@
 // Stand-in for the Symbol EMDK's Symbol.Imaging (the terminal's imager as a camera) and ResourceCoordination's
-// triggers: an imager whose acquired image is a grey frame of its resolution in the format asked, and a trigger that
-// is never pressed here (no photo job is driven yet). Only the members SymbolPhotoImager (081) calls.
+// triggers: an imager whose acquired image is a grey frame of its resolution in the format asked, and a trigger that a
+// test presses (Trigger.Press; no photo job is driven yet). Only the members SymbolPhotoImager (081) and 144's RFID
+// reader call.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -128,6 +129,8 @@ namespace Symbol.ResourceCoordination
 
         public Trigger(TriggerDevice device)
         {
+            lock (live)
+                live.Add(this);
         }
 
         public event TriggerEventHandler Stage2Notify;
@@ -137,6 +140,25 @@ namespace Symbol.ResourceCoordination
         public void Dispose()
         {
             Stage2Notify = null;
+            lock (live)
+                live.Remove(this);
+        }
+
+        static readonly System.Collections.Generic.List<Trigger> live = new System.Collections.Generic.List<Trigger>();
+
+        /// <summary>The trigger pressed to the given state or released (a test plays the user): every trigger made and not
+        /// disposed hears it (144's RFID reader).</summary>
+        public static void Press(TriggerState state)
+        {
+            Trigger[] triggers;
+            lock (live)
+                triggers = live.ToArray();
+            foreach (Trigger trigger in triggers)
+            {
+                TriggerEventHandler handler = trigger.Stage2Notify;
+                if (handler != null)
+                    handler(trigger, new TriggerEventArgs { NewState = state });
+            }
         }
     }
 }

@@ -26,6 +26,11 @@ namespace MelleVia
 		/// <summary>
 		/// S3
 		/// </summary>
-		S3
+		S3,
+		// 144's RFID3 reader's names.
+		Session0 = S0,
+		Session1 = S1,
+		Session2 = S2,
+		Session3 = S3
 	}
 }

@@ -30,7 +30,12 @@ namespace MelleVia
         // The handheld readers' name of a write that changes no lock (138).
         Writeable = None,
         // 074's reader's name of the same.
-        NoChange = None
+        NoChange = None,
+        // 144's RFID3 reader's names: the write lock, the perma-lock, and its read-and-write lock, which no command of the
+        // client asks for.
+        WriteBlocked = Lock,
+        Permanent = Permalock,
+        Blocked = 4
     }
 
     /// <summary>
@@ -79,7 +84,11 @@ namespace MelleVia
         EPCUII = EPC,
         Generic = VIRTUAL,
         // 122's BRI reader's name of the same.
-        TagId = VIRTUAL
+        TagId = VIRTUAL,
+        // 144's RFID3 reader's names: the tag id (read from the EPC bank), the user and the password (reserved) banks.
+        Tag = VIRTUAL,
+        UserMemory = USER,
+        Password = RESERVED
     }
 
 }

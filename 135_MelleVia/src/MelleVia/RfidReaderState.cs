@@ -30,6 +30,11 @@ namespace MelleVia
 		ReadingTags = Reading,
 		Standby = Connected,
 		Running = Reading,
-		Off = Connected
+		Off = Connected,
+		// 144's RFID3 reader's names: connected and idle, reading, writing, and a state it cannot tell.
+		On = Connected,
+		ReadStarted = Reading,
+		WriteStarted = Writing,
+		Error = None
 	}
 }

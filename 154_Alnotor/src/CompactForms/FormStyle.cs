@@ -89,5 +89,15 @@ namespace Alnotor.CompactForms
 			image.SetPixel(1, 1, face);
 			return new ControlFace(image, new Rectangle(1, 1, 1, 1));
 		}
+
+		/// <summary>
+		/// The least height of a page's (menu's) button, as 152's CP30 driver sets it for wide screens: the one the button
+		/// block reads as AppropriateDialogButtonHeightPx.
+		/// </summary>
+		public int AppropriateMenuButtonHeight
+		{
+			get { return AppropriateDialogButtonHeightPx; }
+			set { AppropriateDialogButtonHeightPx = value; }
+		}
 	}
 }

@@ -51,11 +51,11 @@ namespace Alnotor.Warehouse.Compact
 
         /// <summary>
         /// The PIN kept for this device, to pair with when pairing without one failed (072's CipherLab driver). Only 152's CP30
-        /// driver (not built: another BluetoothInterface generation) keeps one, with SetPin; so none is kept.
+        /// driver keeps one, with SetPin, and that is the one AskPin gave: none, so it stays null.
         /// </summary>
         protected string GetPin()
         {
-            return null;
+            return pin;
         }
 
         /// <summary>The printer model the printer selection found for this device.</summary>
@@ -212,6 +212,21 @@ namespace Alnotor.Warehouse.Compact
         protected virtual void Dispose(bool disposing)
         {
             CloseActiveConnection();
+        }
+
+        private string pin;
+
+        /// <summary>Keeps the PIN the device paired with (152's CP30 driver).</summary>
+        protected void SetPin(string pin)
+        {
+            this.pin = pin;
+        }
+
+        /// <summary>The PIN the user gives for a device that has none kept (152's CP30 driver). No part holds a PIN form,
+        /// so none is asked and the device pairs without one.</summary>
+        protected string AskPin()
+        {
+            return null;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Alnotor.Warehouse.Compact
 
         // The Android drivers create this class itself (the device's own radio): with no Bluetooth stack to reach
         // here it stays off and finds no device.
-        public virtual bool Enabled { get { return false; } }
+        public virtual bool Enabled { get { return false; } set { if (value) Enable(); else Disable(); } }
 
         public virtual bool Enable() { return false; }
 
@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse.Compact
 
         public virtual BluetoothDevice GetDevice(string url) { return null; }
 
-        protected virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
+        protected virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return DiscoverDevices(maxDevices, true, true, true, onDeviceFound, stopEvent); }
 
         public void DiscoverDevicesAsync(BluetoothDiscoveryCallback onDeviceFound, BluetoothDiscoveryCompleteCallback onCompleted)
         {
@@ -71,5 +71,9 @@ namespace Alnotor.Warehouse.Compact
         {
             DiscoverStop();
         }
+
+        /// <summary>The discovery of 152's CP30 driver, which also says whether authenticated, remembered and unknown
+        /// devices are wanted (the plain discovery wants all three).</summary>
+        protected virtual List<BluetoothDevice> DiscoverDevices(int maxDevices, bool authenticated, bool remembered, bool unknown, BluetoothDiscoveryCallback onDeviceFound, WaitHandle stopEvent) { return new List<BluetoothDevice>(); }
     }
 }

@@ -53,6 +53,9 @@ namespace Alnotor.Warehouse.Compact
 		Continuous = OnOffStartOnOffStop,
 		// 074's reader's names: the press starts and the release stops, or one press starts and the next stops.
 		AutomaticStart = OnStartOffStop,
-		PushToStart = OnOffStartOnOffStop
+		PushToStart = OnOffStartOnOffStop,
+		// 144's RFID3 reader's names of the same.
+		Automatic = OnStartOffStop,
+		Manual = OnOffStartOnOffStop
 	}
 }
