@@ -3,8 +3,8 @@
 // stand-in answers the BRI text commands itself over the tags a test places in BRIReader.Field (EPC ids in hex):
 // "READ ..." lists each tag as its H-prefixed id with its count, antenna, time and RSSI (and H-prefixed bytes for each
 // HEX(1:offset,length) asked of the EPC bank), NOTAG when the field is empty; "READ STOP" and the DCE's adminstatus
-// are acknowledged; what it cannot do (writes, other commands) is refused with ERR. It raises no event of its own (no
-// trigger is pressed here).
+// are acknowledged; what it cannot do (writes, other commands) is refused with ERR. Its one event is the centre trigger,
+// which a test presses (BRIReader.PressCenterTrigger).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -83,6 +83,8 @@ namespace Intermec.DataCollection.RFID
         public BRIReader(System.Windows.Forms.Control owner, string url, LoggerOptionsAdv options)
         {
             IsConnected = true;
+            lock (live)
+                live.Add(this);
         }
 
         public event EventHandler<EVTADV_Tag_EventArgs> EventHandlerTag;
@@ -127,6 +129,25 @@ namespace Intermec.DataCollection.RFID
         public void Dispose()
         {
             IsConnected = false;
+            lock (live)
+                live.Remove(this);
+        }
+
+        static readonly List<BRIReader> live = new List<BRIReader>();
+
+        /// <summary>The terminal's centre trigger pressed or released (a test plays the user): every reader not disposed
+        /// reports it.</summary>
+        public static void PressCenterTrigger(EVTADV_CenterTrigger_EventArgs.STATE state)
+        {
+            BRIReader[] readers;
+            lock (live)
+                readers = live.ToArray();
+            foreach (BRIReader reader in readers)
+            {
+                EventHandler<EVTADV_CenterTrigger_EventArgs> handler = reader.EventHandlerCenterTrigger;
+                if (handler != null)
+                    handler(reader, new EVTADV_CenterTrigger_EventArgs { CenterTriggerState = state });
+            }
         }
     }
 }

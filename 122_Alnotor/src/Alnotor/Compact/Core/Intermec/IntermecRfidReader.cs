@@ -179,12 +179,13 @@ namespace Alnotor.Compact.Core.Intermec
 		}
 		/// <summary>
 		/// Subscribers are raised on the host control's thread, since BRI events and worker threads
-		/// are not the UI thread.
+		/// are not the UI thread. The base call is wrapped: Mono's Invoke calls a delegate made of
+		/// base.OnStateChanged virtually, which would land here again.
 		/// </summary>
 		protected override void OnStateChanged()
 		{
 			if (host != null)
-				host.Invoke(new ThreadStart(base.OnStateChanged));
+				host.Invoke(new ThreadStart(delegate { base.OnStateChanged(); }));
 			else
 				base.OnStateChanged();
 		}
