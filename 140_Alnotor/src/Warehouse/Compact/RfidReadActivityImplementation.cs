@@ -29,7 +29,9 @@ namespace Alnotor.Warehouse.Compact
 		// while the reader stops by itself at the limit, and buffered until STOP, then handled.
 		Simple = StartProcUpdStop,
 		Async = StartProcStopUpd,
-		StartStopProcessing = StartStopProcUpd
+		StartStopProcessing = StartStopProcUpd,
+		// The Windows CE search action's (135) name: tags handled as each read reports them.
+		Normal = StartProcUpdStop
 	}
 
 	/// <summary>

@@ -6,9 +6,7 @@ using System.Threading;
 using Alnotor.CompactForms;
 using Alnotor.Common;
 using Alnotor.DataCollection;
-using Alnotor.Device;
 using MelleVia;
-using Alnotor.Warehouse.RFID;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -292,7 +290,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 // A repeated Begin only reapplies options while the reader is not connected. It
                 // does not rebuild controls or restart reading.
-                if (RfidReader.State != RfidReaderState.Connected)
+                if (RfidReader.State != MelleVia.RfidReaderState.Connected)
                 {
                     SetAdditionalRfidOptions();
                 }
@@ -460,7 +458,7 @@ namespace Alnotor.Warehouse.Compact
                 if (RfidReader == null)
                     return;
 
-                if (RfidReader.State != RfidReaderState.Connected)
+                if (RfidReader.State != MelleVia.RfidReaderState.Connected)
                     return;
 
                 // The timer only clears the display when no tag has been read for
@@ -598,7 +596,7 @@ namespace Alnotor.Warehouse.Compact
         }
 
 
-        private void RemoveChildAlnotorControl(Alnotor.CompactForms.Control ctrl)
+        private void RemoveChildAlnotorControl(Alnotor.CompactForms.Label ctrl)
         {
             if (ctrl == null)
                 return;
@@ -706,7 +704,7 @@ namespace Alnotor.Warehouse.Compact
             if (RfidReader == null)
                 return;
 
-            if (RfidReader.State == RfidReaderState.Connected)
+            if (RfidReader.State == MelleVia.RfidReaderState.Connected)
             {
                 _searchInfo.Restart();
                 _setProgressValue(0);
@@ -783,7 +781,7 @@ namespace Alnotor.Warehouse.Compact
             // While the reader is connected, every key is swallowed. Only Escape (or the
             // configured escape key) does anything, and it stops reading. Power keys and
             // navigation work only when the reader is not connected.
-            if (RfidReader != null && RfidReader.State == RfidReaderState.Connected)
+            if (RfidReader != null && RfidReader.State == MelleVia.RfidReaderState.Connected)
             {
                 e.Handled = true;
 
@@ -830,7 +828,7 @@ namespace Alnotor.Warehouse.Compact
         public override void ProcessDirection(string direction)
         {
             // Navigation away is ignored while reading, so the user must stop the reader first.
-            if (RfidReader != null && RfidReader.State == RfidReaderState.Connected)
+            if (RfidReader != null && RfidReader.State == MelleVia.RfidReaderState.Connected)
                 return;
 
             if (!string.IsNullOrEmpty(direction))

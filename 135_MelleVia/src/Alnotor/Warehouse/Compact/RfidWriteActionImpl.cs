@@ -4,14 +4,12 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Alnotor.IO;
 using MelleVia;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse.Compact;
-using waconfiguration = Alnotor.Warehouse.Compact.Configuration;
-using Alnotor.Warehouse.Phrases;
 using Alnotor.DataCollection;
 using Alnotor.Warehouse;
+using ProgressBar = System.Windows.Forms.ProgressBar;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -342,7 +340,7 @@ namespace Alnotor.Warehouse.Compact
         {
             if (infoLabel != null && !infoLabel.IsDisposed && infoLabel.Visible)
             {
-                if (RfidReader.State == RfidReaderState.Writing)
+                if (RfidReader.State == MelleVia.RfidReaderState.Writing)
                 {
                     FormControl.ErrorBorder.Render(e.Graphics, new System.Drawing.Rectangle(3, infoLabel.RealBottom + 3, Flow.Width - 6, (Flow.Height - infoLabel.RealBottom - 6)));
                 }
@@ -408,7 +406,7 @@ namespace Alnotor.Warehouse.Compact
                 return;
             }
             LocateControls();
-            if (RfidReader != null && RfidReader.State == RfidReaderState.Writing)
+            if (RfidReader != null && RfidReader.State == MelleVia.RfidReaderState.Writing)
             {
                 if (!writeAniBox.Visible)
                 {
