@@ -70,5 +70,11 @@ namespace MelleVia
         {
             return new RfidTagCollection();
         }
+
+        /// <summary>Writes data at a word of a bank of the tag with this id (055's server reader), as WriteHexDataForTID.</summary>
+        public void WriteTag(string tagId, RfidBankId bankId, int wordStart, byte[] data)
+        {
+            WriteHexDataForTID(tagId, null, bankId, 0, HexString.GetString(data), wordStart * 2, false);
+        }
     }
 }

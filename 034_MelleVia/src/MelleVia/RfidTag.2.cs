@@ -79,7 +79,13 @@ namespace MelleVia
         EPCUII = EPC,
         Generic = VIRTUAL,
         // 122's BRI reader's name of the same.
-        TagId = VIRTUAL
+        TagId = VIRTUAL,
+        // 055's server reader's names: the banks by number, and the values from the tag id.
+        ReservedMemoryBank = RESERVED,
+        MemoryBank1 = EPC,
+        MemoryBank2 = TID,
+        UserMemory = USER,
+        OperationalDataBank = VIRTUAL
     }
 
 }

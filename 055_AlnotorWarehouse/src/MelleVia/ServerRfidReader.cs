@@ -5,7 +5,7 @@ using MelleVia.LLRP;
 
 namespace MelleVia
 {
-	public partial class ServerRfidReader : IRfidReader, IDisposable
+	public partial class ServerRfidReader : Alnotor.Warehouse.IRfidReader, IDisposable
 	{
 		// ReaderUri
 		public const string READER_URI = "ReaderUri";
