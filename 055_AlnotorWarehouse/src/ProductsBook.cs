@@ -2254,6 +2254,7 @@ namespace Alnotor.Warehouse
 			{
 
 				loadAllAnyway = false;
+				schema.AddEntry("Products", typeof(ProductCollection));
 				tmp_products = formater.ReadNode(this, schema, "Products",false) as ProductCollection;
 				if (tmp_products == null)
 				{

@@ -80,19 +80,17 @@ namespace Enterprise.Tests
                 Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
                 Assert.Contains("4600000000028", File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml")));
 
-                // Opened without rewriting the book, 026's driver merges a second table into the one the folder holds (097's
-                // merge persists through the model's ProductsBookAsync, which needs a loaded Environment: not run, README).
-                if (progId == "AddIn.Inv.TerminalConnector")
-                {
-                    open = new object[] { OneCValues.Of(false, false, folder), "" };
-                    Assert.True((bool)Call(connector, "Open", open), LastError(connector));
-                    products.Items.Clear();
-                    products.Items.Add(OneCValues.Of("p-2", "Хлеб", "4600000000035", "шт"));
-                    Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
-                    string book = File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml"));
-                    Assert.Contains("4600000000028", book);
-                    Assert.Contains("4600000000035", book);
-                }
+                // Opened without rewriting the book, each driver merges a second table into the one the folder holds (097's
+                // through the model's ProductsBookAsync, with the terminal's configuration that the folder holds)
+                File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Environment.xml"), TerminalConnector.SaveObjectToString(new Alnotor.Warehouse.Environment()));
+                open = new object[] { OneCValues.Of(false, false, folder), "" };
+                Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+                products.Items.Clear();
+                products.Items.Add(OneCValues.Of("p-2", "Хлеб", "4600000000035", "шт"));
+                Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                string book = File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml"));
+                Assert.Contains("4600000000028", book);
+                Assert.Contains("4600000000035", book);
 
                 var document = new Document { Id = "doc-1", Name = "Инвентаризация 1", DeviceId = "unlicensed-terminal" };
                 for (int i = 1; i <= 4; i++)
@@ -107,7 +105,7 @@ namespace Enterprise.Tests
                 Assert.True((bool)Call(connector, "DownloadTable", open[1], 0, 1, download), LastError(connector));
                 Assert.Equal(new object[] { "4600000000011", "4600000000012", "4600000000013" }, download.Items.Select(r => ((OneCValues)r).Items[0]));
             }
-            finally { Directory.Delete(folder, true); }
+            finally { Directory.Delete(folder, true); Alnotor.Warehouse.Environment.Instance = null; }
         }
     }
 }

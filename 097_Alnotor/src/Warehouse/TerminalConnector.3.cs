@@ -135,6 +135,8 @@ namespace Alnotor.Warehouse
                     // В папку с файлами конфигурации
                     var fulllocalconfigpath = GetConfigFolder();
 
+                    // The book's persist reads the product schema from Environment.Instance: the terminal's configuration
+                    Environment.Instance = GetEnvironmentFromDataFolder() ?? GetEnvironmentFromTerminal();
                     // Начать выгрузку на терминал
                     ProductsBookAsync.BeginPersist(fulllocalconfigpath, rewriteProductsBook, useFullTextSearch, false);
                 }
@@ -929,15 +931,9 @@ namespace Alnotor.Warehouse
             ProductsBookAsync.EndPersist(rewriteProductsBook, useFullTextSearch);
 
             // The field is rebuilt from the persisted result so later local lookups see the merged
-            // catalog with its version.
+            // catalog with its version (EndPersist has put the written products into ProductsBook.Products).
             products = new ProductsBook();
             ProductsBook.Version = ProductsBookAsync.Version;
-            ProductsBook.Products.Clear();
-            //Заполнение справочника товаров из асинхронной выгрузки
-            foreach (Product p in ProductsBookAsync.Products)
-            {
-                ProductsBook.Products.Add(p);
-            }
             string file = Path.Combine(fullLocalConfigPath, "Alnotor.Warehouse.ProductsBook.xml");
             ProductsBook.SetLocalProducts(file, Path.Combine(fullLocalConfigPath, "products.trie"));
 
