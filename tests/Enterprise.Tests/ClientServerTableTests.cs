@@ -46,7 +46,9 @@ namespace Enterprise.Tests
 				admin.UploadTableRows("Goods", WarehouseModel.Serializer.Serialize(rows));
 				admin.EndUploadTable("Goods");
 
-				string got = ClientDriverDomain.Get<Runner>().FindOnServer(url, "Ivanov", "Goods.FindByField(\"Group\", \"A\")"); Assert.True(got == "True;140;c120", got);
+				// 140 lines: kept on the server and paged; 10: answered at once.
+				string got = ClientDriverDomain.Get<Runner>().FindOnServer(url, "Ivanov", "Goods.FindByField(\"Group\", \"A\")", "Goods.FindByField(\"Group\", \"B\")");
+				Assert.True(got == "True;140;c120|False;10;c140", got);
 			}
 			finally
 			{
@@ -58,15 +60,19 @@ namespace Enterprise.Tests
 		public class Runner : System.MarshalByRefObject
 		{
 			/// <summary>
-			/// The client's start against the data server, online as the connection check finds it; the expression's
-			/// collection: whether the server keeps it, its count and its 121st line's Code.
+			/// The client's start against the data server, online as the connection check finds it; each expression's
+			/// collection: whether the server keeps it, its count and the Code of its 121st line (else its first).
 			/// </summary>
-			public string FindOnServer(string url, string userName, string expression)
+			public string FindOnServer(string url, string userName, params string[] expressions)
 			{
 				ClientExchangeTests.Runner.SignIn(url, userName);
 				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
-				var lines = (IList)new ActionSession((client::Alnotor.Warehouse.Document)null, null, null).EvaluateExpression(expression);
-				return ((ClientCollectionBase)lines).IsRemoteProxyCollection + ";" + lines.Count + ";" + ((ClientRow)lines[120]).GetField("Code");
+				var session = new ActionSession((client::Alnotor.Warehouse.Document)null, null, null);
+				return string.Join("|", System.Array.ConvertAll(expressions, expression =>
+				{
+					var lines = (IList)session.EvaluateExpression(expression);
+					return ((ClientCollectionBase)lines).IsRemoteProxyCollection + ";" + lines.Count + ";" + ((ClientRow)lines[lines.Count > 120 ? 120 : 0]).GetField("Code");
+				}));
 			}
 		}
 	}
