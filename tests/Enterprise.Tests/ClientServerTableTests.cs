@@ -49,6 +49,8 @@ namespace Enterprise.Tests
 				// 140 lines: kept on the server and paged; 10: answered at once.
 				string got = ClientDriverDomain.Get<Runner>().FindOnServer(url, "Ivanov", "Goods.FindByField(\"Group\", \"A\")", "Goods.FindByField(\"Group\", \"B\")");
 				Assert.True(got == "True;140;c120|False;10;c140", got);
+				// One line by a field's value; none for a value no line has.
+				Assert.Equal("A;null", ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Goods.Find(\"Code\", \"c5\").Group", "Goods.Find(\"Code\", \"x\")"));
 			}
 			finally
 			{
@@ -73,6 +75,15 @@ namespace Enterprise.Tests
 					var lines = (IList)session.EvaluateExpression(expression);
 					return ((ClientCollectionBase)lines).IsRemoteProxyCollection + ";" + lines.Count + ";" + ((ClientRow)lines[lines.Count > 120 ? 120 : 0]).GetField("Code");
 				}));
+			}
+
+			/// <summary>The client's start against the data server; each expression's value ("null" for none).</summary>
+			public string FindLineOnServer(string url, string userName, params string[] expressions)
+			{
+				ClientExchangeTests.Runner.SignIn(url, userName);
+				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
+				var session = new ActionSession((client::Alnotor.Warehouse.Document)null, null, null);
+				return string.Join(";", System.Array.ConvertAll(expressions, expression => session.EvaluateExpression(expression) ?? "null"));
 			}
 		}
 	}

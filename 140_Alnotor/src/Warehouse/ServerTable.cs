@@ -89,11 +89,12 @@ namespace Alnotor.Warehouse
 			return SelectLine(localScope, dq);
 		}
 
-		public ICollection Find(string fieldName, object value, string searchMode)
+		/// <summary>The first line whose field has the value (HybridTable.Find, as a local table's Find gives one line).</summary>
+		public object Find(string fieldName, object value, string searchMode)
 		{
 			DocumentQuery dq = new DocumentQuery();
 			dq.Where.Add(fieldName, value);
-			return SelectLines(ActionSession.ActiveSession, dq);
+			return SelectLine(ActionSession.ActiveSession, dq);
 		}
 
 		/// <summary>The client deletes no lines of a server's table.</summary>

@@ -343,6 +343,18 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("SelectTableLines", new object[] { tableName, queryXml, deviceInfoXml })[0];
 		}
 
+		/// <summary>The first line of a server's table the query selects (HybridTable.Find, SelectLine); none, null.</summary>
+		object IDataStorageService.SelectTableLine(string tableName, DocumentQuery query)
+		{
+			return DataExchanging.LoadObjectFromString(SelectTableLine(tableName, DataExchanging.SaveObjectToString(query), DeviceInfoXml));
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SelectTableLine", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string SelectTableLine(string tableName, string queryXml, string deviceInfoXml)
+		{
+			return (string)Invoke("SelectTableLine", new object[] { tableName, queryXml, deviceInfoXml })[0];
+		}
+
 		/// <summary>A page (count items from index) of a collection the server keeps; null when the server holds none of that id.</summary>
 		System.Collections.ArrayList IDataStorageService.GetCollectionItems(string guidCollection, int nIndex, int nCount)
 		{
@@ -440,7 +452,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
-		object IDataStorageService.SelectTableLine(string tableName, DocumentQuery query) => throw new NotSupportedException();
 		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName) => throw new NotSupportedException();
 
 		#endregion
