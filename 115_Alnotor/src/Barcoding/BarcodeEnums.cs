@@ -196,7 +196,18 @@ namespace Alnotor.Barcoding
         AUSTRALIAN_POST = AustraliaPost, AZTEC_CODE = Aztec, EAN8_BOOKLANDS = BooklandEAN, CODE32 = Code32, COMPOSITE_CC_AB = Composite_CCAB,
         COMPOSITE_CC_C = Composite_CCC, COMPOSITE_TLC39_OLD = Composite_TLC39, INDUSTRIAL2OF5 = Straight2of5_Industrial, GS1_QRCODE = GS1_QR,
         INTERLEAVED2OF5 = Interleaved2of5, JAPANESE_POST = JapanPost, KOREAN_POST = KoreanPost, MATRIX2OF5 = Matrix2of5,
-        NETHERLANDS_KIX_POST = NetherlandKIX, USPLANET = USPlanet, UK_POSTBAR = UKPostal, USPS4CB = USPSS4CB
+        NETHERLANDS_KIX_POST = NetherlandKIX, USPLANET = USPlanet, UK_POSTBAR = UKPostal, USPS4CB = USPSS4CB,
+        // 014's Meferi scanner (the SDK's engine names mapped to these; lists of entries, several may share a type)
+        BarcodeEAN8 = EAN8, BarcodeEAN13 = EAN13, BarcodeCode11 = Code11, BarcodeCode39 = Code39, BarcodeCode128 = Code128, BarcodeQR = QR,
+        BarcodePDF417 = PDF417, BarcodeUPCA = UPCA, BarcodeDataMatrix = DataMatrix, BarcodeCode93 = Code93, BarcodeMicroPDF = MicroPDF,
+        BarcodeMicroQR = MicroQR, BarcodeGS1_128 = EAN128, BarcodeGS1Databar = GS1_DATABAR, BarcodeGS1Databar14 = GS1_Databar14,
+        BarcodeGS1DatabarLimited = GS1_DATABAR_Limited, BarcodeGS1DatabarExpandedStacked = RssExpandedStacked,
+        BarcodeEAN13WithTwoDigit = EAN13_2Supps, BarcodeEAN13WithFiveDigit = EAN13_5Supps, BarcodeUPCAWithTwoDigits = UPCA_2Supps,
+        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5,
+        // 162's Datalogic Skorpio 4 plug-in (the SDK's ids mapped by type); MonitoremComplex is the type it gives the Trioptic id
+        Ean13Supp2 = EAN13_2Supps, Ean13Supp5 = EAN13_5Supps, Gs1_14 = GS1_Databar14, Gs1_128Exp = GS1_DATABAR_Expanded,
+        Gs1Limited = GS1_DATABAR_Limited, Maxi = MaxiCode, _MicroPDF417 = MicroPDF, KixCode = NetherlandKIX, MonitoremComplex = TriopticCode39,
+        UPC_ASupp2 = UPCA_2Supps, UPC_ASupp5 = UPCA_5Supps, UPC_ESupp2 = UPCE0_2Supps, UPC_ESupp5 = UPCE0_5Supps
 }
 
     /// <summary>
