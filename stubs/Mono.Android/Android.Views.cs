@@ -46,7 +46,6 @@ namespace Android.Views
         public View FindViewById(int id) => null;
         public View() { }
         public View(Android.Content.Context context) { }
-        public Android.Content.Context Context { get; }
         public class BaseSavedState : AbsSavedState
         {
             public BaseSavedState(Android.OS.Parcel source) : base(source) { }
