@@ -67,6 +67,8 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) => null;
         // No other application's service is here to bind (as for a service not installed: false, nothing connects).
         public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
+        /// <summary>No other application's service runs here, so none is stopped.</summary>
+        public virtual bool StopService(Intent service) => false;
     }
 
     [Flags]

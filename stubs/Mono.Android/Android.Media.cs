@@ -77,6 +77,11 @@ namespace Java.IO
         void Close();
     }
 
+    public class IOException : Java.Lang.Exception
+    {
+        public IOException(string message) : base(message) { }
+    }
+
     public class File : Java.Lang.Object
     {
         readonly string path;

@@ -66,6 +66,24 @@ namespace Java.Lang
         protected Thread(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual void Run() { }
+
+        // A Java thread subclass runs its Run on a background thread of its own; Interrupt sets the flag its loop reads.
+        volatile bool interrupted;
+
+        public Thread() { }
+
+        public void Start() => new System.Threading.Thread(Run) { IsBackground = true }.Start();
+
+        public void Interrupt() => interrupted = true;
+
+        public bool IsInterrupted => interrupted;
+
+        public static void Sleep(long millis) => System.Threading.Thread.Sleep((int)millis);
+    }
+
+    public class InterruptedException : Exception
+    {
+        public InterruptedException(string message) : base(message) { }
     }
 
     public static class JavaSystem

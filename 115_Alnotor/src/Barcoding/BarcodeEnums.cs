@@ -192,7 +192,9 @@ namespace Alnotor.Barcoding
         BarcodeMicroQR = MicroQR, BarcodeGS1_128 = EAN128, BarcodeGS1Databar = GS1_DATABAR, BarcodeGS1Databar14 = GS1_Databar14,
         BarcodeGS1DatabarLimited = GS1_DATABAR_Limited, BarcodeGS1DatabarExpandedStacked = RssExpandedStacked,
         BarcodeEAN13WithTwoDigit = EAN13_2Supps, BarcodeEAN13WithFiveDigit = EAN13_5Supps, BarcodeUPCAWithTwoDigits = UPCA_2Supps,
-        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5
+        BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5,
+        // 014's CheckWay ID1101 scanner (its serial engine gives no symbology): the unknown type
+        Unspecified = UNKNOWN_TYPE
 }
 
     /// <summary>

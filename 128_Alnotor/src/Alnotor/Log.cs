@@ -172,7 +172,12 @@ namespace Alnotor
             /// <summary>
             /// The Atol Smart Lite and Cubot T100 scanners' (014) note of the engine found: Information's value.
             /// </summary>
-            Important = 2
+            Important = 2,
+
+            /// <summary>
+            /// The CheckWay serial scan driver's (014) trace of its port: Debug's value.
+            /// </summary>
+            VERBOSE = 3
         }
 
         #region Public methods

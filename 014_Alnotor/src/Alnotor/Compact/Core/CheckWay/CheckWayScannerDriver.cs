@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.Serialport;
 using Java.IO;
 using Java.Lang;
-using Alnotor.Barcoding.Scanner;
 
 
 namespace Alnotor.Compact.Core.CheckWay

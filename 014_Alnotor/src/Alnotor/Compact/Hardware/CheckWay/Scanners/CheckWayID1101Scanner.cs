@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Alnotor.Barcoding;
+using Alnotor.Compact.Core.CheckWay;
 using Alnotor.Warehouse.Compact;
 using Android.Content;
 using System.Threading;
