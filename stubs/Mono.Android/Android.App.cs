@@ -40,7 +40,8 @@ namespace Android.App
         protected virtual void OnDestroy() { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public void SetVisible(bool visible) { }
-        public void RunOnUiThread(Action action) { }
+        // Every call here is on the one (UI) thread, where Android runs the action at once.
+        public void RunOnUiThread(Action action) { action(); }
         public virtual void Finish() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
@@ -120,6 +121,11 @@ namespace Android.App
 
     public class Dialog : Java.Lang.Object
     {
+    }
+
+    public class ProgressDialog : Dialog
+    {
+        public ProgressDialog(Context context) { }
     }
 
     public class NotificationManager : Java.Lang.Object

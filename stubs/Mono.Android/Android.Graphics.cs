@@ -88,6 +88,10 @@ namespace Android.Graphics.Drawables
         public int Alpha { get; set; }
         public virtual void SetColorFilter(Android.Graphics.ColorFilter colorFilter) { }
         public virtual int Opacity => 0;
+        public virtual int IntrinsicWidth => -1;
+        public virtual int IntrinsicHeight => -1;
+        public virtual int MinimumHeight => 0;
+        public virtual int MinimumWidth => 0;
     }
 }
 
