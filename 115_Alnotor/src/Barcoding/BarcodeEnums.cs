@@ -205,7 +205,16 @@ namespace Alnotor.Barcoding
         BarcodeEAN13WithTwoDigit = EAN13_2Supps, BarcodeEAN13WithFiveDigit = EAN13_5Supps, BarcodeUPCAWithTwoDigits = UPCA_2Supps,
         BarcodeUPCAWithFiveDigits = UPCA_5Supps, BarcodeInt25 = Interleaved2of5,
         // 014's CheckWay ID1101 scanner (its serial engine gives no symbology): the unknown type
-        Unspecified = UNKNOWN_TYPE
+        Unspecified = UNKNOWN_TYPE,
+        // 014's Nordic ID scanner commands (each command keyed to the type it switches); as the names read: R_SSCC (Reduced
+        // Space Symbology) is GS1 DataBar, KoreanKID the Korean postal code, the add-ons (Addendum2/5) those of each type
+        AUKIX_AUPost = AustraliaPost, Codablock_F = CodablockF, EAN13_Addendum2 = EAN13_2Supps, EAN13_Addendum5 = EAN13_5Supps,
+        GS1_128_CompositeAB = Composite_CCAB, GS1_128_CompositeC = Composite_CCC, JapPost = JapanPost, KoreanKID = KoreanPost,
+        NetherlandsKIXCode = NetherlandKIX, R_SSCC = GS1_DATABAR, TriOptic = TriopticCode39, UPCA_Addendum2 = UPCA_2Supps,
+        UPCA_Addendum5 = UPCA_5Supps, UPCE_Addendum2 = UPCE0_2Supps, UPCE_Addendum5 = UPCE0_5Supps, UPCE1_Addendum2 = UPCE1_2Supps,
+        UPCE1_Addendum5 = UPCE1_5Supps,
+        // 014's iData scanner (its device codes: ean is EAN-8's, upc UPC-A's)
+        ean = EAN8, ean13 = EAN13, ean128 = EAN128, aztec = Aztec, Micropdf = MicroPDF, upc = UPCA
 }
 
     /// <summary>

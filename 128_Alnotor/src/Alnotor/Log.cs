@@ -175,9 +175,10 @@ namespace Alnotor
             Important = 2,
 
             /// <summary>
-            /// The CheckWay serial scan driver's (014) trace of its port: Debug's value.
+            /// The CheckWay serial scan driver's (014) trace of its port, and the Nordic ID drivers' (014) Verbose: Debug's value.
             /// </summary>
-            VERBOSE = 3
+            VERBOSE = 3,
+            Verbose = 3
         }
 
         #region Public methods

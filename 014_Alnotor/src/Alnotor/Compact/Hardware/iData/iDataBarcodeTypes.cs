@@ -2,7 +2,6 @@ using System;
 
 using Alnotor.Barcoding;
 
-using Console = Alnotor.Warehouse.Compact.MyLogger;
 
 namespace Alnotor.Compact.Hardware.iData
 {
