@@ -9,9 +9,10 @@ using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The Honeywell EDA50 (148's scanner, 014's computer; Alnotor.Compact.Hardware) over the AIDC SDK stand-in: the
-    /// read of the reader the scanner claims on the SDK's OnCreated reaches the client's scan event (this scanner gives
-    /// no type) and turns the scanner off: the reader then reads nothing until the client turns it on again.
+    /// The Honeywell EDA50 (014's scanner and computer; Alnotor.Compact.Hardware) over the AIDC SDK stand-in: the read of
+    /// the reader the scanner claims on the SDK's OnCreated reaches the client's scan event with the type its code id maps
+    /// to (an id it does not list: the unknown type) and turns the scanner off: the reader then reads nothing until the
+    /// client turns it on again.
     /// </summary>
     public class HoneywellAidcTests
     {
@@ -29,12 +30,16 @@ namespace Enterprise.Tests
                 device.TurnOnScanner();
                 Assert.True(BarcodeReader.Last.Decode("4607001234561", "d"));
                 Assert.Equal("4607001234561", scan.BarcodeData.BarcodeRaw);
-                Assert.Equal(BarcodeType.UNKNOWN, scan.BarcodeData.BarcodeType);
+                Assert.Equal(BarcodeType.EAN13, scan.BarcodeData.BarcodeType);
                 Assert.False(device.Scanner.IsTurnedOn);
 
                 scan = null;
                 Assert.False(BarcodeReader.Last.Decode("4607001234561", "d"));
                 Assert.Null(scan);
+
+                device.TurnOnScanner();
+                Assert.True(BarcodeReader.Last.Decode("4607001234561", "~"));
+                Assert.Equal(BarcodeType.UNKNOWN, scan.BarcodeData.BarcodeType);
             }
         }
     }

@@ -214,7 +214,10 @@ namespace Alnotor.Barcoding
         UPCA_Addendum5 = UPCA_5Supps, UPCE_Addendum2 = UPCE0_2Supps, UPCE_Addendum5 = UPCE0_5Supps, UPCE1_Addendum2 = UPCE1_2Supps,
         UPCE1_Addendum5 = UPCE1_5Supps,
         // 014's iData scanner (its device codes: ean is EAN-8's, upc UPC-A's)
-        ean = EAN8, ean13 = EAN13, ean128 = EAN128, aztec = Aztec, Micropdf = MicroPDF, upc = UPCA
+        ean = EAN8, ean13 = EAN13, ean128 = EAN128, aztec = Aztec, Micropdf = MicroPDF, upc = UPCA,
+        // 014's Honeywell EDA50 scanner (its AIDC switch names: ChinesePost20FiveMatrix is the Hong Kong 2 of 5, DEC_HK25)
+        CanadianPost = CanadaPost, ChinesePost20FiveMatrix = HK25, JapanesePost = JapanPost, InterleavedOfDigits = Interleaved2of5,
+        IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5
 }
 
     /// <summary>

@@ -458,5 +458,9 @@ namespace Alnotor.Warehouse.Compact
 		public static event EventHandler OnPause;
 
 		public static event EventHandler OnResume;
+
+		/// <summary>The application's Android context (the Android drivers read their preferences through it, 014's Honeywell
+		/// EDA50 scanner); the WinForms client reads none.</summary>
+		public static Android.Content.Context Context => Android.App.Application.Context;
 	}
 }
