@@ -207,7 +207,21 @@ namespace Alnotor.Barcoding
         // 162's Datalogic Skorpio 4 plug-in (the SDK's ids mapped by type); MonitoremComplex is the type it gives the Trioptic id
         Ean13Supp2 = EAN13_2Supps, Ean13Supp5 = EAN13_5Supps, Gs1_14 = GS1_Databar14, Gs1_128Exp = GS1_DATABAR_Expanded,
         Gs1Limited = GS1_DATABAR_Limited, Maxi = MaxiCode, _MicroPDF417 = MicroPDF, KixCode = NetherlandKIX, MonitoremComplex = TriopticCode39,
-        UPC_ASupp2 = UPCA_2Supps, UPC_ASupp5 = UPCA_5Supps, UPC_ESupp2 = UPCE0_2Supps, UPC_ESupp5 = UPCE0_5Supps
+        UPC_ASupp2 = UPCA_2Supps, UPC_ASupp5 = UPCA_5Supps, UPC_ESupp2 = UPCE0_2Supps, UPC_ESupp5 = UPCE0_5Supps,
+        // 014's CheckWay ID1101 scanner (its serial engine gives no symbology): the unknown type
+        Unspecified = UNKNOWN_TYPE,
+        // 014's Nordic ID scanner commands (each command keyed to the type it switches); as the names read: R_SSCC (Reduced
+        // Space Symbology) is GS1 DataBar, KoreanKID the Korean postal code, the add-ons (Addendum2/5) those of each type
+        AUKIX_AUPost = AustraliaPost, Codablock_F = CodablockF, EAN13_Addendum2 = EAN13_2Supps, EAN13_Addendum5 = EAN13_5Supps,
+        GS1_128_CompositeAB = Composite_CCAB, GS1_128_CompositeC = Composite_CCC, JapPost = JapanPost, KoreanKID = KoreanPost,
+        NetherlandsKIXCode = NetherlandKIX, R_SSCC = GS1_DATABAR, TriOptic = TriopticCode39, UPCA_Addendum2 = UPCA_2Supps,
+        UPCA_Addendum5 = UPCA_5Supps, UPCE_Addendum2 = UPCE0_2Supps, UPCE_Addendum5 = UPCE0_5Supps, UPCE1_Addendum2 = UPCE1_2Supps,
+        UPCE1_Addendum5 = UPCE1_5Supps,
+        // 014's iData scanner (its device codes: ean is EAN-8's, upc UPC-A's)
+        ean = EAN8, ean13 = EAN13, ean128 = EAN128, aztec = Aztec, Micropdf = MicroPDF, upc = UPCA,
+        // 014's Honeywell EDA50 scanner (its AIDC switch names: ChinesePost20FiveMatrix is the Hong Kong 2 of 5, DEC_HK25)
+        CanadianPost = CanadaPost, ChinesePost20FiveMatrix = HK25, JapanesePost = JapanPost, InterleavedOfDigits = Interleaved2of5,
+        IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5
 }
 
     /// <summary>
