@@ -69,6 +69,8 @@ namespace Android.Content
         public virtual Java.Lang.Object GetSystemService(Java.Lang.Class serviceClass) => null;
         // No other application's service is here to bind (as for a service not installed: false, nothing connects).
         public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
+        // nothing is bound here, so there is nothing to unbind
+        public virtual void UnbindService(IServiceConnection conn) { }
     }
 
     [Flags]

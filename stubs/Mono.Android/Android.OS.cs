@@ -147,6 +147,16 @@ namespace Android.OS
         public ICollection<string> KeySet() => strings.Keys;
         public void Remove(string key) { strings.Remove(key); }
         public IList<IParcelable> GetParcelableArrayList(string key) => Get(key) as IList<IParcelable>;
+        // the entries' count, then each key and its value's text
+        public void WriteToParcel(Parcel dest, ParcelableWriteFlags flags)
+        {
+            dest.WriteInt(strings.Count);
+            foreach (var entry in strings)
+            {
+                dest.WriteString(entry.Key);
+                dest.WriteString(entry.Value?.ToString());
+            }
+        }
     }
 
     public sealed class LocaleList : Java.Lang.Object
