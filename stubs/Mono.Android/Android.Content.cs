@@ -71,6 +71,8 @@ namespace Android.Content
         public virtual bool BindService(Intent service, IServiceConnection conn, Bind flags) => false;
         /// <summary>No other application's service runs here, so none is stopped.</summary>
         public virtual bool StopService(Intent service) => false;
+        // nothing is bound here, so there is nothing to unbind
+        public virtual void UnbindService(IServiceConnection conn) { }
     }
 
     [Flags]
