@@ -88,7 +88,12 @@ namespace MelleVia
         // 144's RFID3 reader's names: the tag id (read from the EPC bank), the user and the password (reserved) banks.
         Tag = VIRTUAL,
         UserMemory = USER,
-        Password = RESERVED
+        Password = RESERVED,
+        // 055's server reader's names (its UserMemory is the one above): the banks by number, and the values from the tag id.
+        ReservedMemoryBank = RESERVED,
+        MemoryBank1 = EPC,
+        MemoryBank2 = TID,
+        OperationalDataBank = VIRTUAL
     }
 
 }
