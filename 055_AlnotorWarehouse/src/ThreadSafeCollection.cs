@@ -119,6 +119,13 @@ namespace Alnotor.Warehouse
 			this.Clear();
 		}
 
+		// Read through IList (the 1C connector's lists) as through this[]: a server-kept collection pages its items in
+		object IList.this[int index]
+		{
+			get { return this[index]; }
+			set { this[index] = (T)value; }
+		}
+
 		public new virtual int Add(T obj)
 		{
 			int index;

@@ -497,6 +497,45 @@ namespace StampAddIn
             }
         }
 
+        // The 1C connector's product search by a part of the name in data-server mode (FindProductsByName through
+        // 114's FindProductsPacked) finds the product in the server's book, read at its start; a name in no product finds none.
+        [Fact]
+        public void StorageConnectorFindsAProductByPartOfItsNameInTheServersBook()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Server/Alnotor.Warehouse.ProductsBook.xml",
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><ProductsBook version=\"v1\"><Products><Product basePackingId=\"шт\" id=\"p-1\" name=\"Молоко 3,2%\">" +
+                "<Packings count=\"1\"><Packing barcode=\"4600000000011\" id=\"шт\"></Packing></Packings></Product></Products></ProductsBook>",
+                "Server/Documents/update.txt", "");
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = "1C product search test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
+                StorageConnectorTests.Invoke(connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+                // The server's start reads the book and writes its search files in a thread of its own; until it is done the
+                // book refuses readers (its lock timeout is 0: nothing calls Lock.Init), so the search is asked again
+                object found;
+                for (int i = 0; ; i++)
+                {
+                    try { found = StorageConnectorTests.Invoke(connector, "GetProductByName", "молоко"); break; }
+                    catch (Exception e) when (i < 20 && e.ToString().Contains("Timeout expired")) { Thread.Sleep(1000); }
+                }
+                Assert.Equal("p-1", ((Alnotor.Warehouse.Product)found).Id);
+                Assert.Null(StorageConnectorTests.Invoke(connector, "GetProductByName", "Кефир"));
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+            }
+        }
+
         // A terminal hands in a finished document (SetDocumentFromTerminal): the licence of its device is checked, and
         // with no licence the server keeps the demo cut of it, its first three lines.
         [Fact]

@@ -107,5 +107,47 @@ namespace Enterprise.Tests
             }
             finally { Directory.Delete(folder, true); Alnotor.Warehouse.Environment.Instance = null; }
         }
+
+        /// <summary>
+        /// The inventory driver opened on the data server (1C's settings array: the server, the database's id, no proxy, no
+        /// port, rewrite the book) uploads 1C's products table to it: the units book, the book emptied, the products in
+        /// batches (BeginUploadProducts, UploadProducts, EndUploadProducts); the server's book then holds them. Opened on a
+        /// database id that the connector does not know, the upload fails and tells why.
+        /// </summary>
+        [Fact]
+        public void InventoryDriverUploadsProductsToTheDataServer()
+        {
+            string root, url;
+            Alnotor.Infrastructure.AppInstanceSettings settings;
+            var server = DataServerTests.StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
+            settings.Mode = Alnotor.Infrastructure.AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            Alnotor.Infrastructure.AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new Alnotor.Infrastructure.AppInstance { Name = "1C TSD server test", AppId = Alnotor.Infrastructure.Apps.Driver1CWiFiProf.Id, Folder = database };
+            new Alnotor.Infrastructure.AppsManager().AddInstance(instance);
+            try
+            {
+                var connector = (IReflect)new Alnotor.InventoryChecking.TerminalConnector();
+                var columns = OneCValues.Of(new OneCValues { Имя = "GoodsCode" }, new OneCValues { Имя = "Name" }, new OneCValues { Имя = "BarCode" }, new OneCValues { Имя = "Unit" });
+                var products = new OneCValues { Колонки = columns };
+                products.Items.Add(OneCValues.Of("p-7", "Сметана", "4600000000073", "шт"));
+                object[] open = { OneCValues.Of(true, Guid.NewGuid().ToString(), "", 0, true), "" };
+                Call(connector, "Open", open);
+                Assert.False((bool)Call(connector, "UploadTable", open[1], products, 0));
+                Assert.Contains("The current ZalvaVik database is not installed.", LastError(connector));
+
+                open = new object[] { OneCValues.Of(true, instance.Id, "", 0, true), "" };
+                Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+                Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                Assert.Contains("4600000000073", File.ReadAllText(Path.Combine(database, "Server", "Alnotor.Warehouse.ProductsBook.xml")));
+                Assert.Contains("шт", File.ReadAllText(Path.Combine(database, "Server", "Alnotor.Warehouse.UnitsBook.xml")));
+            }
+            finally
+            {
+                new Alnotor.Infrastructure.AppsManager().RemoveInstance(instance.Id);
+                DataServerTests.Stop(server, root);
+            }
+        }
     }
 }

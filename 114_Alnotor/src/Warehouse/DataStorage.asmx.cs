@@ -514,6 +514,99 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
+        /// The clients' search by a part of a product's name or code, as a server-kept collection: strQuery is the text
+        /// (115's FindProductsByName) or an InvokeArgs with "query" and "searchMode" (140's product list), whose Erp mode
+        /// asks the server events' FindProductsByPartOfName when the book finds nothing.
+        /// </summary>
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Logon)]
+        [AuthorizationPermit(RoleUserGroup.Read)]
+        [AuthorizationPermit(RoleUserGroup.Administration)]
+        public string FindProductsPacked(string strQuery, string strDeviceInfoXml)
+        {
+            try
+            {
+                ProcessMessage("FindProductsPacked вход ", strDeviceInfoXml);
+                InvokeArgs args = (strQuery ?? "").StartsWith("<") ? LoadObjectFromString(strQuery) as InvokeArgs : null;
+                string query = args != null ? Convert.ToString(args.GetArg("query")) : strQuery;
+                string mode = args != null ? Convert.ToString(args.GetArg("searchMode")) : "Server";
+                PackedProductCollection products = mode.Contains("Server") ? ProductsBook.Products.FindByQuery(query) : new PackedProductCollection();
+                if (products.Count == 0 && mode.Contains("Erp"))
+                {
+                    bool isDemo;
+                    products = (PackedProductCollection)ServerEvents.InvokeGetProductsList(ServerEvents.FindProductsByPartOfName, Environment.Instance.ProductSchema.AllFields,
+                        LoadObjectFromString(strDeviceInfoXml) as DeviceInfo, query, ContextSafe, out isDemo) ?? products;
+                }
+                return SaveObjectToString(ServerCollectionCollector.AddCollection<PackedProduct>(products));
+            }
+            catch (Exception exception)
+            {
+                ProcessException(exception);
+                throw;
+            }
+            finally
+            {
+                ProcessMessage("FindProductsPacked выход", strDeviceInfoXml);
+            }
+        }
+
+        // The 1C connector's products upload (115's ServerExchangeHelper and StorageConnector.SetUnits/ClearProducts), in batches
+        // through the model's ProductsExchangeManager, as the server's own writing of its book runs it.
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void BeginUploadProducts(bool anyway, bool overwrite, bool generateFullTextSearch)
+        {
+            BaseRuntimeContext.Current.ProductsExchange.BeginUpload("", overwrite, anyway, generateFullTextSearch);
+        }
+
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void UploadProducts(string productsXml)
+        {
+            BaseRuntimeContext.Current.ProductsExchange.Upload("", (ProductCollection)LoadObjectFromString(productsXml));
+        }
+
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void ResetUploadProducts()
+        {
+            BaseRuntimeContext.Current.ProductsExchange.ResetUpload("");
+        }
+
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void EndUploadProducts(bool overwriteExisting, bool generateFullTextSearch)
+        {
+            BaseRuntimeContext.Current.ProductsExchange.EndUpload("", overwriteExisting, generateFullTextSearch);
+        }
+
+        /// <summary>
+        /// Empties the book in memory: the next upload, which merges into it, writes only its own products.
+        /// </summary>
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void RemoveProducts()
+        {
+            ProductsBook.Products.Clear();
+        }
+
+        /// <summary>
+        /// Keeps the units book in the documents folder (PathConfiguration.UnitsBookPath).
+        /// </summary>
+        [WebMethod]
+        [AuthorizationPermit(RoleUserGroup.Administrator)]
+        [AuthorizationPermit(RoleUserGroup.Manager)]
+        public void SetUnitsBook(string unitsBookXml)
+        {
+            File.WriteAllText(PathConfiguration.UnitsBookPath, unitsBookXml);
+        }
+
+        /// <summary>
         /// Устанавливает список товаров, добавленных на сервере. Пакетно.
         /// </summary>
         /// <param name="userProductsStr">Строка (массив ProductCollection) в кодировке Base64 с пользовательскими товарами</param>

@@ -239,6 +239,12 @@ namespace Alnotor {
             this.Invoke("RemoveProducts", new object[0]);
         }
 
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/SetUnitsBook", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void SetUnitsBook(string unitsBookXml) {
+            this.Invoke("SetUnitsBook", new object[] {
+                        unitsBookXml});
+        }
+
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://alnotor.ru/EasyWarehouse/GetProductsBook", RequestNamespace="http://alnotor.ru/EasyWarehouse", ResponseNamespace="http://alnotor.ru/EasyWarehouse", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string GetProductsBook() {
             object[] results = this.Invoke("GetProductsBook", new object[0]);

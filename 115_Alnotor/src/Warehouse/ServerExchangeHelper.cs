@@ -303,7 +303,7 @@ namespace Alnotor.Warehouse
             // The search has already run on the server when name is empty; only its result is
             // dropped, and null is returned.
             if (string.IsNullOrEmpty(name)) return null;
-            var cb = storageConnector.LoadObjectFromString(sr) as CollectionBase;
+            var cb = storageConnector.LoadObjectFromString(sr) as PackedProductCollection;
             // A remote proxy collection holds only part of the data, so it gets a page retriever
             // to fetch further pages from DataStorage on demand.
             if (cb != null && cb.IsRemoteProxyCollection)

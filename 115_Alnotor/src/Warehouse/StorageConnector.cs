@@ -5615,12 +5615,21 @@ namespace Alnotor.Warehouse
         #endregion
 
         /// <summary>
-        /// Written from its callers (026's TerminalConnector uploading to the server, 073's units form): the data server's
-        /// exchange carries no units book (no web method or exchanger member takes one), so this refuses.
+        /// Written from its caller (026's TerminalConnector uploading to the server): the units book goes to the data server
+        /// (SetUnitsBook, whose completion event the SOAP client declares).
         /// </summary>
         public void SetUnits(UnitsBook units)
         {
-            throw new NotSupportedException("The data server's exchange carries no units book.");
+            try
+            {
+                CheckCommonInitialization();
+                DataStorage.SetUnitsBook(ToXml(units));
+            }
+            catch (Exception exp)
+            {
+                ProcessException(exp);
+                throw;
+            }
         }
     }
     #endregion
