@@ -30,6 +30,12 @@ namespace Android.Hardware
         {
             void OnPreviewFrame(byte[] data, Camera camera);
         }
+
+        public class Size : Java.Lang.Object
+        {
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
     }
 }
 

@@ -44,6 +44,16 @@ namespace Android.Views
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => null;
+        public View() { }
+        public View(Android.Content.Context context) { }
+        public Android.Content.Context Context { get; }
+        public class BaseSavedState : AbsSavedState
+        {
+            public BaseSavedState(Android.OS.Parcel source) : base(source) { }
+            public BaseSavedState(Android.OS.IParcelable superState) : base(superState) { }
+        }
+        public Android.Graphics.Drawables.Drawable Background { get; set; }
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -104,6 +114,7 @@ namespace Android.Views
         public bool IsCtrlPressed => (MetaState & MetaKeyStates.CtrlOn) != 0;
         // No key character map here: a key stands for no character (0) unless a subclass says which.
         public virtual int UnicodeChar => 0;
+        public MetaKeyStates Modifiers => MetaState;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject

@@ -29,7 +29,9 @@ namespace Alnotor.Warehouse.Compact
 		// while the reader stops by itself at the limit, and buffered until STOP, then handled.
 		Simple = StartProcUpdStop,
 		Async = StartProcStopUpd,
-		StartStopProcessing = StartStopProcUpd
+		StartStopProcessing = StartStopProcUpd,
+		// The Windows CE search action's (135) name: tags handled as each read reports them.
+		Normal = StartProcUpdStop
 	}
 
 	/// <summary>
@@ -53,6 +55,9 @@ namespace Alnotor.Warehouse.Compact
 		Continuous = OnOffStartOnOffStop,
 		// 074's reader's names: the press starts and the release stops, or one press starts and the next stops.
 		AutomaticStart = OnStartOffStop,
-		PushToStart = OnOffStartOnOffStop
+		PushToStart = OnOffStartOnOffStop,
+		// 144's RFID3 reader's names of the same.
+		Automatic = OnStartOffStop,
+		Manual = OnOffStartOnOffStop
 	}
 }
