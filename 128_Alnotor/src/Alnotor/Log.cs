@@ -175,7 +175,12 @@ namespace Alnotor
             Important = 2,
 
             /// <summary>
-            /// The Datalogic Skorpio 4 plug-in's (162) trace of its service: Debug's value.
+            /// The CheckWay serial scan driver's (014) trace of its port: Debug's value.
+            /// </summary>
+            VERBOSE = 3,
+
+            /// <summary>
+            /// The Nordic ID drivers' (014) and the Datalogic Skorpio 4 plug-in's (162) trace of their services: Debug's value.
             /// </summary>
             Verbose = 3
         }
