@@ -1,6 +1,5 @@
 using System;
 using Android.Graphics;
-using Alnotor.HtmlRenderer.Compact.Android.Utilities;
 using TheArtOfDev.HtmlRenderer.Adapters;
 using TheArtOfDev.HtmlRenderer.Adapters.Entities;
 

@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Alnotor.HtmlRenderer.Compact.Android.Utilities;
 using TheArtOfDev.HtmlRenderer.Adapters;
 
 namespace TheArtOfDev.HtmlRenderer.Compact.Adapters

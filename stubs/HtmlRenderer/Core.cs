@@ -10,6 +10,16 @@ namespace TheArtOfDev.HtmlRenderer.Adapters.Entities
 		{
 			return (int)Math.Ceiling(value);
 		}
+
+		public RPoint(double x, double y)
+		{
+			X = x;
+			Y = y;
+		}
+
+		public double X { get; set; }
+
+		public double Y { get; set; }
 	}
 }
 

@@ -59,6 +59,7 @@ namespace Android.Graphics
         public void Close() { }
         public void Reset() { }
         public void Transform(Matrix matrix) { }
+        public void ArcTo(RectF oval, float startAngle, float sweepAngle) { }
     }
 
     public class Matrix : Java.Lang.Object
