@@ -117,7 +117,7 @@ namespace Alnotor.Barcoding
         GS1_DataMatrix = GS1_DATAMATRIX, GS1DataMatrix = GS1_DATAMATRIX, EAN13_DopCode2 = EAN13_2Supps, EAN13_DopCode5 = EAN13_5Supps,
         UPCA_DopCode2 = UPCA_2Supps, UPCA_DopCode5 = UPCA_5Supps, UPCE_DopCode2 = UPCEPlus2, UPCE_DopCode5 = UPCEPlus5,
         UPCE1_DopCode2 = UPCE1_2Supps, UPCE1_DopCode5 = UPCE1_5Supps, MSI_Plessey = MSI_PLESSEY, Coop2of5 = COOP2of5,
-        UKPlessey = Plessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
+        UKPlessey = UkPlessey, KoreaPostCode = KoreanPost, Csc = 198, GSDBarTruncated = 199, GSDPatternUnlimited = 200,
         GSDPatternLimited = 201, GSDPatternOmni = 202, NecCode93 = 203, Standard3of5 = 204, DataLogic2of5 = 205, CodeOne = 206,
         // 025's Seuic scanner parameters and Cruise GE2 scanner: the scanner's map keys each of its settings by type, so
         // the settings the types above already key (UPC-E0 beside UPC-E, UCC-128 beside EAN-128) and those no type above
@@ -187,11 +187,11 @@ namespace Alnotor.Barcoding
         QR_Code = QR, US4State = USPSS4CB, US4StateFICS = UPUFICS, Invalid = UNKNOWN_TYPE, Supplemental2 = 260, Supplemental5 = 261,
         USPS_Intelligent_Mail = 262, USPS_Intelligent_Mail_Zip = 263,
         // 025's Point Mobile scanner (its SDK's symbology ids, a map keyed by type: each name its own type); the D 2 of 5 is
-        // Discrete 2 of 5; Royal Mail's Infomail, UK Plessey beside Plessey, USPS IMB beside the 4-state code and the postal
-        // group (PostalPointMobile) have no type of their own above: numbers of their own
+        // Discrete 2 of 5, its postal group (PostalPointMobile) the Postals type; Royal Mail's Infomail, UK Plessey beside
+        // Plessey (Newland's UKPlessey too) and USPS IMB beside the 4-state code have no type of their own above: numbers of their own
         BritishPost = BPO, Code16K = Code16k, UccCoupon = CouponCode, DMatrix2of5 = Discrete2of5, RSSStackedOmni = GS1DatabarStackedOmnidirectional,
         KoreaPost = KoreanPost, Mesa = MESA, Nec2of5 = NEC2OF5, Ocr = OCR, Plessy = Plessey, RSSStacked = GS1_Databar_Stacked,
-        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = USPS_Intelligent_Mail, PostalPointMobile = 243,
+        UPU_FICS = UPUFICS, USPS_4CB = USPSS4CB, Infomail = 241, UkPlessey = 242, USPS_IMB = USPS_Intelligent_Mail, PostalPointMobile = Postals,
         // 025's Bluebird scanner (a map keyed by type); its Industrial 2 of 5 is the one of that name above
         AUSTRALIAN_POST = AustraliaPost, AZTEC_CODE = Aztec, EAN8_BOOKLANDS = BooklandEAN, CODE32 = Code32, COMPOSITE_CC_AB = Composite_CCAB,
         COMPOSITE_CC_C = Composite_CCC, COMPOSITE_TLC39_OLD = Composite_TLC39, INDUSTRIAL2OF5 = Straight2of5_Industrial, GS1_QRCODE = GS1_QR,
