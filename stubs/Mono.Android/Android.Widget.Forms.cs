@@ -68,12 +68,11 @@ namespace Android.OS
 
 namespace Android.Views
 {
-    /// <summary>A view's saved state (View.BaseSavedState): the super state it wraps, written to a parcel.</summary>
+    /// <summary>A view's saved state (View.BaseSavedState), written to a parcel.</summary>
     public class AbsSavedState : Java.Lang.Object, Android.OS.IParcelable
     {
         protected AbsSavedState(Android.OS.Parcel source) { }
-        protected AbsSavedState(Android.OS.IParcelable superState) { SuperState = superState; }
-        public Android.OS.IParcelable SuperState { get; }
+        protected AbsSavedState(Android.OS.IParcelable superState) { }
         public virtual void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) { }
     }
 }
