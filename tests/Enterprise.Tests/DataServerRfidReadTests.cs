@@ -1,0 +1,54 @@
+using System;
+using Alnotor.Infrastructure;
+using Alnotor.Warehouse;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The server's RFID read step in the data server (055's RfidReadAction, built in MelleVia.Api, which the data web
+	/// application's bin/ holds beside it): the designer's SetEnvironment sends a configuration whose server operation
+	/// reads a tag, and the server reads the step (found by name among the web application's assemblies); a device's
+	/// call of the operation (InvokeRemoteMethod through the ServerOperationConnector, its ReaderUri a parameter) runs
+	/// it: for a reader URI no driver knows, the step takes its error path and the operation returns the error message.
+	/// </summary>
+	public class DataServerRfidReadTests
+	{
+		[Fact]
+		public void ServerOperationsRfidReadStepRunsInTheDataServer()
+		{
+			string root, url;
+			AppInstanceSettings settings;
+			var server = DataServerTests.StartServer(out root, out url, out settings);
+			try
+			{
+				var operation = new Operation { Name = "ReadTag", ServerHosted = true };
+				operation.Parameters.Add(new FieldInfo { FieldName = "ReaderUri", FieldType = "String" });
+				operation.Returns.Add(new FieldInfo { FieldName = "errormessage", FieldType = "String" });
+				operation.Actions.Add(new RfidReadAction { RfidCommand = "READ tagid" });
+				var configuration = new Alnotor.Warehouse.Environment();
+				configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+				configuration.Operations.Add(operation);
+				var client = new Alnotor.DataStorage { Url = url, Proxy = null };
+				Assert.Contains("SetEnvironmentResponse", CassiniTests.Send(url, string.Format(DataServerTests.Soap,
+					"<SetEnvironment xmlns=\"http://alnotor.ru/EasyWarehouse\"><xml>" +
+					System.Security.SecurityElement.Escape(WarehouseModel.Serializer.Serialize(configuration)) + "</xml></SetEnvironment>"),
+					"\"http://alnotor.ru/EasyWarehouse/SetEnvironment\""));
+				Assert.Contains("<RfidReadAction", client.GetEnvironment(null));
+
+				client.AddConnector(WarehouseModel.Serializer.Serialize(new Alnotor.Connectivity.ServerOperationConnector()), false);
+				var args = new InvokeArgs();
+				args["ReaderUri"] = "nosuch:xx:COM9";
+				string answer = client.InvokeRemoteMethod("ServerOperationConnector:ReadTag", WarehouseModel.Serializer.Serialize(args),
+					WarehouseModel.Serializer.Serialize(new DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" }));
+				// The operation's return: the step's error message (the reader factory refuses the URI, naming its parameter url).
+				Assert.Contains("errormessage", answer);
+				Assert.Contains("url", answer);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+	}
+}
