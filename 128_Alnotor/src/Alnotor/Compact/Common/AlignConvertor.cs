@@ -1,3 +1,5 @@
+using Alnotor.Drawing;
+
 namespace Alnotor.Compact.Common
 {
     /// <summary>
