@@ -51,6 +51,8 @@ namespace Enterprise.Tests
 				Assert.True(got == "True;140;c120|False;10;c140", got);
 				// One line by a field's value; none for a value no line has.
 				Assert.Equal("A;null", ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Goods.Find(\"Code\", \"c5\").Group", "Goods.Find(\"Code\", \"x\")"));
+				// The table's line count, as the server holds it; a property the server has none of: null.
+				Assert.Equal("150;null", ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Goods.Count") + ";" + ClientDriverDomain.Get<Runner>().TablePropertyOnServer("Goods", "Weight"));
 			}
 			finally
 			{
@@ -84,6 +86,12 @@ namespace Enterprise.Tests
 				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
 				var session = new ActionSession((client::Alnotor.Warehouse.Document)null, null, null);
 				return string.Join(";", System.Array.ConvertAll(expressions, expression => session.EvaluateExpression(expression) ?? "null"));
+			}
+
+			/// <summary>A property of a server's table as the signed-in client's data service gives it ("null" for none).</summary>
+			public string TablePropertyOnServer(string tableName, string propertyName)
+			{
+				return (string)MainApp.DataStorageService.GetTablePropertyValue(tableName, propertyName) ?? "null";
 			}
 		}
 	}

@@ -154,6 +154,29 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// A property of a server's table as text (the clients' ServerTable.GetTablePropertyValue): Count, its lines as
+		/// GetTableRowsCount counts them; Version and LastChangeDate (round-trip form), as its DocumentTable holds them;
+		/// null for a table the server holds none of or another property.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Users)]
+		[AuthorizationPermit(RoleUserGroup.AdministratorGroup)]
+		[AuthorizationPermit(RoleUserGroup.Login)]
+		public string GetTablePropertyValue(string tableName, string propertyName, string deviceInfoXml)
+		{
+			if (propertyName == "Count")
+				return GetTableRowsCount(tableName).ToString();
+			DocumentTable table = TableStorage.GetTable(tableName);
+			if (table == null)
+				return null;
+			if (propertyName == "Version")
+				return table.Version;
+			if (propertyName == "LastChangeDate")
+				return table.LastChangeDate.ToString("o");
+			return null;
+		}
+
+		/// <summary>
 		/// Keeps a file attached to a document (the client's SetDocuments sends each attachment before the documents)
 		/// in the document's own folder (DocumentStorage.GetPath).
 		/// </summary>

@@ -368,6 +368,18 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("GetCollectionItems", new object[] { guidCollection, index, count })[0];
 		}
 
+		/// <summary>A property of a server's table as the server writes it (ServerTable.Count, HybridTable's Version and LastChangeDate); none, null.</summary>
+		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName)
+		{
+			return GetTablePropertyValue(tableName, propertyName, DeviceInfoXml);
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetTablePropertyValue", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetTablePropertyValue(string tableName, string propertyName, string deviceInfoXml)
+		{
+			return (string)Invoke("GetTablePropertyValue", new object[] { tableName, propertyName, deviceInfoXml })[0];
+		}
+
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCollectionCount", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public int GetCollectionCount(string guidCollection)
 		{
@@ -452,7 +464,6 @@ namespace Alnotor.Warehouse.Compact
 		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
-		object IDataStorageService.GetTablePropertyValue(string tableName, string propertyName) => throw new NotSupportedException();
 
 		#endregion
 	}
