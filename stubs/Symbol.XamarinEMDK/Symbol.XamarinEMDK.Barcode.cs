@@ -72,7 +72,6 @@ namespace Symbol.XamarinEMDK.Barcode
             readonly string name;
             public override string ToString() => name;
             public static LabelType Ean128 { get; } = new LabelType("Ean128");
-            public static LabelType Ean13 { get; } = new LabelType("Ean13");
             public static LabelType Gs1Databar { get; } = new LabelType("Gs1Databar");
             public static LabelType Gs1DatabarExp { get; } = new LabelType("Gs1DatabarExp");
             public static LabelType Gs1DatabarLim { get; } = new LabelType("Gs1DatabarLim");

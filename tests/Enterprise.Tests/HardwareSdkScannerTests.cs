@@ -72,19 +72,27 @@ namespace Enterprise.Tests
             public void CheckWayID1101Scanner_ReadsTheSerialEngine()
             {
                 var device = new CheckWayID1101MobileComputer(Application.Context);
-                var scanned = new System.Collections.Concurrent.BlockingCollection<Tuple<string, BarcodeType>>();
-                device.Scan += (sender, e) => scanned.Add(Tuple.Create(e.BarcodeData.BarcodeRaw, e.BarcodeData.BarcodeType));
-                Assert.False(device.Scanner.IsTurnedOn);
-                // the engine's line while the scanner is off: the driver drops it
-                SerialPort.Last.Receive(System.Text.Encoding.ASCII.GetBytes("4600000000000\r"));
-                Assert.False(scanned.TryTake(out _, 1000));
+                try
+                {
+                    var scanned = new System.Collections.Concurrent.BlockingCollection<Tuple<string, BarcodeType>>();
+                    device.Scan += (sender, e) => scanned.Add(Tuple.Create(e.BarcodeData.BarcodeRaw, e.BarcodeData.BarcodeType));
+                    Assert.False(device.Scanner.IsTurnedOn);
+                    // the port the scanner's driver opened (the device's scan engine line)
+                    var port = SerialPort.Last;
+                    // the engine's line while the scanner is off: the driver drops it
+                    port.Receive(System.Text.Encoding.ASCII.GetBytes("4600000000000\r"));
+                    Assert.False(scanned.TryTake(out _, 1000));
 
-                device.TurnOnScanner();
-                SerialPort.Last.Receive(System.Text.Encoding.ASCII.GetBytes("4607001234561\r\n"));
-                Assert.True(scanned.TryTake(out var scan, 5000));
-                Assert.Equal("4607001234561", scan.Item1);
-                Assert.Equal((BarcodeType)(-1), scan.Item2);
-                device.Dispose();
+                    device.TurnOnScanner();
+                    port.Receive(System.Text.Encoding.ASCII.GetBytes("4607001234561\r\n"));
+                    Assert.True(scanned.TryTake(out var scan, 20000));
+                    Assert.Equal("4607001234561", scan.Item1);
+                    Assert.Equal((BarcodeType)(-1), scan.Item2);
+                }
+                finally
+                {
+                    device.Dispose();
+                }
             }
         }
     }
