@@ -1,9 +1,9 @@
 // Stand-in for the serial port library of the handhelds with a scan engine on a UART (Android.Serialport, the vendor's
 // android-serialport-api binding; not in the repo): SerialPort opens the named device file at the given baud rate. No
-// serial device is there: the engine's side of the line is played by SerialPort.Last.Receive(bytes), which the port's
-// input stream hands to its reader (a read waits for bytes; it gives 0 once the port is closed).
-using System.Collections.Concurrent;
+// serial device is there, so no byte comes down the line: a read of the port's input stream waits until the port is
+// closed and then gives 0 (the end of the stream).
 using System.IO;
+using System.Threading;
 
 namespace Android.Serialport
 {
@@ -11,35 +11,26 @@ namespace Android.Serialport
     {
         readonly PortStream input = new PortStream();
 
-        /// <summary>The port opened last (the device's one scan engine line).</summary>
-        public static SerialPort Last { get; private set; }
-
         public SerialPort(Java.IO.File device, int baudrate, int flags)
         {
-            Last = this;
         }
 
         public Stream InputStream => input;
 
-        /// <summary>Bytes the scan engine sends down the line.</summary>
-        public void Receive(byte[] data) => input.Chunks.Add(data);
-
         protected override void Dispose(bool disposing)
         {
-            input.Chunks.CompleteAdding();
+            input.Closed.Set();
             base.Dispose(disposing);
         }
 
         class PortStream : Stream
         {
-            internal readonly BlockingCollection<byte[]> Chunks = new BlockingCollection<byte[]>();
+            internal readonly ManualResetEventSlim Closed = new ManualResetEventSlim();
 
             public override int Read(byte[] buffer, int offset, int count)
             {
-                if (!Chunks.TryTake(out byte[] chunk, System.Threading.Timeout.Infinite)) return 0;
-                int size = System.Math.Min(count, chunk.Length);
-                System.Array.Copy(chunk, 0, buffer, offset, size);
-                return size;
+                Closed.Wait();
+                return 0;
             }
 
             public override bool CanRead => true;

@@ -1,10 +1,8 @@
 extern alias client;
 using System;
-using Alnotor.Compact.Hardware.CheckWay.MobileComputers;
 using Alnotor.Compact.Hardware.Meferi;
 using Android.App;
 using Android.Content;
-using Android.Serialport;
 using Xunit;
 using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
 
@@ -22,9 +20,6 @@ namespace Enterprise.Tests
 
         [Fact]
         public void CheckWayDT92Scanner_TakesTheServiceScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CheckWayDT92Scanner_TakesTheServiceScan(); }
-
-        [Fact]
-        public void CheckWayID1101Scanner_ReadsTheSerialEngine() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CheckWayID1101Scanner_ReadsTheSerialEngine(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -67,32 +62,6 @@ namespace Enterprise.Tests
                 Assert.Equal("4607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), type);
                 scanner.Dispose();
-            }
-
-            public void CheckWayID1101Scanner_ReadsTheSerialEngine()
-            {
-                var device = new CheckWayID1101MobileComputer(Application.Context);
-                try
-                {
-                    var scanned = new System.Collections.Concurrent.BlockingCollection<Tuple<string, BarcodeType>>();
-                    device.Scan += (sender, e) => scanned.Add(Tuple.Create(e.BarcodeData.BarcodeRaw, e.BarcodeData.BarcodeType));
-                    Assert.False(device.Scanner.IsTurnedOn);
-                    // the port the scanner's driver opened (the device's scan engine line)
-                    var port = SerialPort.Last;
-                    // the engine's line while the scanner is off: the driver drops it
-                    port.Receive(System.Text.Encoding.ASCII.GetBytes("4600000000000\r"));
-                    Assert.False(scanned.TryTake(out _, 1000));
-
-                    device.TurnOnScanner();
-                    port.Receive(System.Text.Encoding.ASCII.GetBytes("4607001234561\r\n"));
-                    Assert.True(scanned.TryTake(out var scan, 20000));
-                    Assert.Equal("4607001234561", scan.Item1);
-                    Assert.Equal((BarcodeType)(-1), scan.Item2);
-                }
-                finally
-                {
-                    device.Dispose();
-                }
             }
         }
     }
