@@ -1,5 +1,6 @@
 // Written from its callers (140's Alnotor.Warehouse.Baloon; in no part): the client's popup message, a borderless
-// window on top with the text in the given colours, closed after its show time or when the next one opens.
+// window on top with the text in the given colours, closed after its show time or when the next one opens. It is
+// built on the forms' thread (an operation's steps show it from their own threads).
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -19,7 +20,13 @@ namespace Alnotor.CompactForms
 
         public static void ShowBaloon(string text, int showTime, Color backColor, Color foreColor)
         {
-            CloseBaloon();
+            FormStack.Invoke(new System.Threading.ThreadStart(() => Show(text, showTime, backColor, foreColor)));
+        }
+
+        static void Show(string text, int showTime, Color backColor, Color foreColor)
+        {
+            if (current != null)
+                current.Close();
             var popup = new System.Windows.Forms.Form { FormBorderStyle = FormBorderStyle.None, TopMost = true, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, BackColor = backColor, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             popup.Controls.Add(new System.Windows.Forms.Label { Text = text, ForeColor = foreColor, AutoSize = true, MaximumSize = new Size(Screen.PrimaryScreen.WorkingArea.Width - 20, 0), Padding = new Padding(8) });
             var timer = new System.Windows.Forms.Timer { Interval = showTime };
@@ -32,8 +39,7 @@ namespace Alnotor.CompactForms
 
         public static void CloseBaloon()
         {
-            if (current != null)
-                current.Close();
+            FormStack.Invoke(new System.Threading.ThreadStart(() => { if (current != null) current.Close(); }));
         }
     }
 }
