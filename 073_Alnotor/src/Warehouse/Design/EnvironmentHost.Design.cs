@@ -182,6 +182,319 @@ namespace Alnotor.Warehouse.Design
 			return commands.ToArray();
 		}
 
+		/// <summary>The control that shows the selected objects: the designer's property grid.</summary>
+		public System.Windows.Forms.Control CurrentEditControl
+		{
+			get { return PropertyGrid; }
+		}
+
+		/// <summary>The tree holds edits not saved yet.</summary>
+		public bool IsChanged { get; set; }
+
+		public void UpdateSelectedView()
+		{
+			foreach (IObjectManager manager in SelectedManagers)
+				UpdateView(manager);
+		}
+
+		public void RefreshSelectedManagers()
+		{
+			OnSelectedManagersChanged();
+		}
+
+		/// <summary>The selected node's manager (the first of the selection).</summary>
+		public IObjectManager GetCurrentManager()
+		{
+			IObjectManager[] managers = SelectedManagers;
+			return managers.Length > 0 ? managers[0] : null;
+		}
+
+		/// <summary>A manager asks the main window to show its page.</summary>
+		public void ShowPage(System.Windows.Forms.Form form)
+		{
+			if (ShowFormPage != null)
+				ShowFormPage(this, form, true);
+		}
+
+		/// <summary>The tree's manager of the given class (the server's data sections: logs, products, tables).</summary>
+		public IObjectManager FindServerDataManager(System.Type managerType)
+		{
+			for (TreeListNode node = base.TreeList.Nodes.FirstNode; node != null; node = node.Next())
+			{
+				IObjectManager manager = GetManager(node);
+				if (manager != null && manager.GetType() == managerType)
+					return manager;
+			}
+			return null;
+		}
+
+		internal LogsManager GetLogsManager()
+		{
+			return FindServerDataManager(typeof(LogsManager)) as LogsManager;
+		}
+
+		internal DocumentTypesManager GetDocumentsMngr()
+		{
+			return FindServerDataManager(typeof(DocumentTypesManager)) as DocumentTypesManager;
+		}
+
+		/// <summary>The object in the property grid with the properties its designer keeps.</summary>
+		public object GetComponentWrapper(object component)
+		{
+			if (component == null)
+				return null;
+			Special.Design.PropertyDescriptorCollection properties = new Special.Design.PropertyDescriptorCollection();
+			PropertyDescriptorCollectionEx filtered = new PropertyDescriptorCollectionEx();
+			foreach (System.ComponentModel.PropertyDescriptor property in System.ComponentModel.TypeDescriptor.GetProperties(component))
+				filtered.Add(property);
+			IDesigner designer = GetDesigner(component);
+			if (designer != null)
+				designer.FilterProperties(filtered);
+			foreach (System.ComponentModel.PropertyDescriptor property in filtered)
+				properties.Add(property);
+			return new EnvPropertiesWrapper(component, properties, this);
+		}
+
+		/// <summary>The designer a configuration class names in its [Designer] attribute, made for the object and this host.</summary>
+		public IDesigner GetDesigner(object component)
+		{
+			System.ComponentModel.DesignerAttribute attribute = System.ComponentModel.TypeDescriptor.GetAttributes(component)[typeof(System.ComponentModel.DesignerAttribute)] as System.ComponentModel.DesignerAttribute;
+			System.Type type = attribute == null ? null : System.Type.GetType(attribute.DesignerTypeName, false);
+			if (type == null || !typeof(IDesigner).IsAssignableFrom(type))
+				return null;
+			foreach (System.Reflection.ConstructorInfo constructor in type.GetConstructors())
+			{
+				System.Reflection.ParameterInfo[] parameters = constructor.GetParameters();
+				if (parameters.Length == 2 && parameters[0].ParameterType.IsInstanceOfType(component) && parameters[1].ParameterType.IsInstanceOfType(this))
+					return (IDesigner)constructor.Invoke(new object[] { component, this });
+				if (parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(component))
+					return (IDesigner)constructor.Invoke(new object[] { component });
+			}
+			return null;
+		}
+
+		/// <summary>The text of a manager's Save command: its node's text.</summary>
+		public string GetSaveItemText(IObjectManager manager)
+		{
+			return manager.GetDisplayText();
+		}
+
+		/// <summary>The objects saved on their own: the configuration's books and the document types and operations.</summary>
+		public bool IsRootSavingObj(object managerOrObject)
+		{
+			object obj = managerOrObject is IObjectManager ? ((IObjectManager)managerOrObject).Object : managerOrObject;
+			return obj is DocumentType || obj is Operation || obj is Alnotor.Warehouse.Environment;
+		}
+
+		public bool IsSelectedNode(TreeListNode node)
+		{
+			return System.Array.IndexOf(SelectedManagers, GetManager(node)) >= 0;
+		}
+
+		/// <summary>Selects the node's manager (null: none).</summary>
+		public void SelectNode(TreeListNode node)
+		{
+			SelectNewNode(node);
+		}
+
+		/// <summary>The node of a configuration object shown and, if asked, selected.</summary>
+		public void ShowObjectNode(object configObject, bool selectNode = true)
+		{
+			TreeListNode node = GetView(configObject);
+			if (node == null)
+				return;
+			for (TreeListNode parent = node.ParentNode; parent != null; parent = parent.ParentNode)
+				parent.Expanded = true;
+			if (selectNode)
+				SelectNewNode(node);
+		}
+
+		/// <summary>The node's object has no error of the last check.</summary>
+		public bool IsCorrect(TreeListNode node)
+		{
+			IObjectManager manager = GetManager(node);
+			if (manager == null)
+				return true;
+			foreach (ConfigError error in LinkErrors)
+				if (error.TargetObj == manager.Object)
+					return false;
+			return true;
+		}
+
+		/// <summary>The edit controls leave the grid of the closed tab.</summary>
+		public void DisconnectFromGrid()
+		{
+			if (PropertyGrid != null && IsSelectedNode(base.TreeList.FocusedNode))
+				PropertyGrid.SelectedObject = null;
+		}
+
+		/// <summary>The toolbars of the designer's window, which show the selection's commands.</summary>
+		internal CommandsManager CommandsManager { get; set; }
+
+		// Connectors' states on the server, as the connectors' managers set them.
+		private readonly System.Collections.Generic.Dictionary<string, Alnotor.Connectivity.ConnectorState> connectorStates = new System.Collections.Generic.Dictionary<string, Alnotor.Connectivity.ConnectorState>();
+
+		public event System.EventHandler ConnectorStateChanged;
+
+		public Alnotor.Connectivity.ConnectorState GetConnectorState(string connectorId)
+		{
+			Alnotor.Connectivity.ConnectorState state;
+			return connectorStates.TryGetValue(connectorId, out state) ? state : Alnotor.Connectivity.ConnectorState.Disabled;
+		}
+
+		public void SetConnectorState(string connectorId, Alnotor.Connectivity.ConnectorState state)
+		{
+			connectorStates[connectorId] = state;
+			if (ConnectorStateChanged != null)
+				ConnectorStateChanged(this, System.EventArgs.Empty);
+		}
+
+		/// <summary>A saved object: the tree's edits of it are no longer pending.</summary>
+		public void OnItemSaved(object obj)
+		{
+			IObjectManager manager = GetManager(obj);
+			if (manager != null)
+				UpdateView(manager);
+		}
+
+		/// <summary>The actions' palette is hidden (a tab of an algorithm shows its own).</summary>
+		public void HideActionsPanel()
+		{
+			if (MainForm != null)
+				MainForm.HideActionsPanel();
+		}
+
+		// Saving: a manager's Save hands its object to the database's connector (upload: the server takes it now).
+
+		public bool SaveTablesInfo(bool upload, DocumentTableInfoCollection tables, TreeListNode node)
+		{
+			Connector.SetTablesInfo(tables);
+			return true;
+		}
+
+		public bool SaveLabel(LabelTemplate label, bool upload)
+		{
+			Connector.SetLabelTemplate(label);
+			return true;
+		}
+
+		public bool SaveProductSchema(ProductSchema schema, bool upload)
+		{
+			Connector.SetProductSchema(schema);
+			return true;
+		}
+
+		public bool SaveServerTasks(bool upload)
+		{
+			Connector.SetServerTasks(ServerTasks);
+			return true;
+		}
+
+		public bool SaveServerEvents(bool upload)
+		{
+			Connector.SetServerEvents(ServerEvents);
+			return true;
+		}
+
+		/// <summary>A connector is kept in the server's events book.</summary>
+		public bool SaveConnector(object connector, bool upload)
+		{
+			return SaveServerEvents(upload);
+		}
+
+		public bool SaveUsersAndGroups(bool upload = false)
+		{
+			Connector.SetUsersAndGroups(Users, Alnotor.Warehouse.Authorization.Groups);
+			return true;
+		}
+
+		/// <summary>The users of the database's authorization book.</summary>
+		public UserCollection Users
+		{
+			get { return Alnotor.Warehouse.Authorization.Users; }
+		}
+
+		/// <summary>The users' window saved its changes: the users' nodes are built again.</summary>
+		public void SetUpdateUserGroups(System.Collections.IEnumerable changedUsers, System.Collections.IEnumerable removedUsers)
+		{
+			SaveUsersAndGroups();
+			RefreshUsers();
+		}
+
+		public void RefreshUsers()
+		{
+			IObjectManager manager = FindServerDataManager(typeof(UserGroupsManager));
+			if (manager != null)
+				RecursiveCreateObjectManagers(manager);
+		}
+
+		/// <summary>A user is added to a group: there must be one.</summary>
+		public void CheckAddUser()
+		{
+			if (Alnotor.Warehouse.Authorization.Groups.Count == 0)
+				throw new System.InvalidOperationException(MultiLang.TR.Translate("LC_NoUserGroupSpecified", "No user group is specified"));
+		}
+
+		/// <summary>Renaming a node's object keeps its name unique among its siblings.</summary>
+		public void UserNameChanging(TreeListNode node, string name, string oldName)
+		{
+			NameChanging(node, name, oldName);
+		}
+
+		public void LabelNameChanging(TreeListNode node, string name, string oldName)
+		{
+			NameChanging(node, name, oldName);
+		}
+
+		public void ConnectorIdChanging(TreeListNode node, string id, string oldId)
+		{
+			Alnotor.Connectivity.ConnectorState state = GetConnectorState(oldId);
+			connectorStates.Remove(oldId);
+			connectorStates[id] = state;
+		}
+
+		private void NameChanging(TreeListNode node, string name, string oldName)
+		{
+			IObjectManager manager = GetManager(node);
+			if (node.ParentNode != null && name != oldName && !IsUniqueName(manager.Object, name, "Name", node.ParentNode.Nodes))
+				throw new System.ArgumentException(name);
+		}
+
+		/// <summary>The object's manager has edits not saved yet.</summary>
+		public bool IsObjectChanged(object obj)
+		{
+			IObjectManager manager = GetManager(obj);
+			return manager != null && manager.IsChanged;
+		}
+
+		/// <summary>The manager of the document type or operation whose algorithm holds the action.</summary>
+		public ObjectManager GetActionOwnerManager(Action action)
+		{
+			return GetManager(DocumentTypesHost.GetActivityByAction(action)) as ObjectManager;
+		}
+
+		public bool IsActionInDocument(Action action)
+		{
+			return DocumentTypesHost.GetActivityByAction(action) is DocumentType;
+		}
+
+		/// <summary>Errors found outside the configuration's check go to the errors panel.</summary>
+		internal void ShowErrors(ConfigErrorCollection errors)
+		{
+			LinkErrors.Clear();
+			LinkErrors.AddRange(errors);
+			if (MainForm != null)
+				MainForm.ShowConfigErrors(errors);
+		}
+
+		/// <summary>The configuration's check: the users and their groups.</summary>
+		internal ConfigErrorCollection CheckConfiguration()
+		{
+			LinkErrors.Clear();
+			LinkErrors.AddRange(new UsersValidator(Alnotor.Warehouse.Authorization.Groups, Users, Environment).GetErrors());
+			return LinkErrors;
+		}
+
 		/// <summary>A manager asks the designer's window to show one of its pages.</summary>
 		public event ShowFormEventHandler ShowFormPage;
 
