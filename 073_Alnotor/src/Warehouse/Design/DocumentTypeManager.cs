@@ -29,5 +29,18 @@ namespace Alnotor.Warehouse.Design
 		{
 			get { return DocumentType.Name != loadedName; }
 		}
+
+		/// <summary>The algorithms' command that numbers their actions again.</summary>
+		public static readonly Command Renumerate = new Command("Renumerate", MultiLang.TR.Translate("BLJf6A-2384", "Renumber"), "Перенумеровать", "edit", 300);
+
+		/// <summary>The handheld being debugged runs a document of this type: its algorithm is not edited meanwhile.</summary>
+		internal bool IsDebugCurrentDoc
+		{
+			get
+			{
+				Debugger debugger = Debugger.Instance;
+				return debugger.Connected && debugger.DebugDocument != null && debugger.DebugDocument.DocumentTypeName == DocumentType.Name;
+			}
+		}
 	}
 }

@@ -28,5 +28,16 @@ namespace Alnotor.Warehouse.Design
 		{
 			get { return Operation.Name != loadedName; }
 		}
+
+		/// <summary>The operations the handheld starts by their names (FinderUnusedOperation's list).</summary>
+		public static bool IsPredefinedOperation(string name)
+		{
+			return FinderUnusedOperation.IsPredefinedOperation(new Operation { Name = name });
+		}
+
+		public bool IsPredefined
+		{
+			get { return FinderUnusedOperation.IsPredefinedOperation(Operation); }
+		}
 	}
 }
