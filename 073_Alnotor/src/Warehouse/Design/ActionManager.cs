@@ -721,13 +721,13 @@ namespace Alnotor.Warehouse.Design
 
 		private bool SetBreakPoint()
 		{
-			if (Alnotor.Warehouse.Debugger.Instance.IsBreakpoint(this.Action))
+			if (Debugger.Instance.IsBreakpoint(this.Action))
 			{
-				Alnotor.Warehouse.Debugger.Instance.RemoveBreakpoint(this.Action);
+				Debugger.Instance.RemoveBreakpoint(this.Action);
 			}
 			else
 			{
-				Alnotor.Warehouse.Debugger.Instance.AddBreakpoint(this.Action);
+				Debugger.Instance.AddBreakpoint(this.Action);
 			}
 
 			Host.TreeList.InvalidateNode(ObjectNode);
