@@ -445,7 +445,7 @@ namespace Alnotor.Intellisense
 		public FullNamePart NamePart { get; set; }
 		public string Comment { get; set; }
 		public MemberInfo MemberInfo { get; set; }
-		public FullNameIfo(string Name, FullNamePart NamePart, string Comment)
+		public FullNameIfo(string Name, FullNamePart NamePart, string Comment = null)
 		{
 			this.Name = Name;
 			this.NamePart = NamePart;

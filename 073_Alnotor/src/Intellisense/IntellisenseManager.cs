@@ -9,6 +9,7 @@ using System.Xml;
 using Alnotor.Parsing;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Design;
+using CodeTextBox = DorriZa.SyntaxHighlightingTextBox.SyntaxHighlightingTextBox;
 
 
 namespace Alnotor.Intellisense
@@ -619,12 +620,12 @@ namespace Alnotor.Intellisense
                     if (mPs==null)
                         return null;
                     
-                    mPs = forLoadDocumentData.CheckItems(mPs);
+                    mPs = forLoadDocumentData.CheckItems(mPs).ToList();
                     // Only the first path segment gets the extra per-variable check by word. The
                     // null test here runs after CheckItems has already been called.
                     if (index == 0 && forLoadDocumentData!=null)
                     {
-                        mPs = forLoadDocumentData.CheckItem(word, mPs);
+                        mPs = forLoadDocumentData.CheckItem(word, mPs).ToList();
                     }
                     return FindMemberInfos(words, mPs, index + 1, forLoadDocumentData);
                 }
@@ -1167,7 +1168,7 @@ namespace Alnotor.Intellisense
             if (timeChecker == null)
             {
                 timeChecker = new ThreadTimeChecker(() =>
-                                                    control.Invoke((Action)TypeBackspace), 50);
+                                                    control.Invoke((System.Action)TypeBackspace), 50);
             }
             else
             {

@@ -4,6 +4,7 @@ namespace Alnotor.Intellisense
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
+    using CodeTextBox = DorriZa.SyntaxHighlightingTextBox.SyntaxHighlightingTextBox;
 
     /// <summary>
     /// Bridges a CodeTextBox to the shared autocompletion logic, reading the caret word and editing

@@ -88,7 +88,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private int callsCount = 0;
 		private Timer timer;
-		private Action action;
+		private System.Action action;
 		private int interval;
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		/// <param name="action">Action for timer</param>
 		/// <param name="interval">Timer interval</param>
-		internal TimeChecker(Action action, int interval)
+		internal TimeChecker(System.Action action, int interval)
 		{
 			this.action = action;
 			this.interval = interval;
@@ -158,7 +158,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private int callsCount = 0;
 		private System.Threading.Timer timer;
-		private Action action;
+		private System.Action action;
 		private int interval;
 		private object lockObject = new object();
 
@@ -167,7 +167,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		/// <param name="action">Action for timer</param>
 		/// <param name="interval">Timer interval</param>
-		internal ThreadTimeChecker(Action action, int interval)
+		internal ThreadTimeChecker(System.Action action, int interval)
 		{
 			this.action = action;
 			this.interval = interval;
