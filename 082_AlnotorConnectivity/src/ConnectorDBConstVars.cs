@@ -171,7 +171,14 @@ namespace Alnotor.Connectivity
         /// <summary>
         /// Включен
         /// </summary>
-        Enabled = 0x00000008
+        Enabled = 0x00000008,
+
+        /// <summary>
+        /// The designer's flags of a connector on the server (073's ConnectorManager): it is there, it runs.
+        /// </summary>
+        Exists = 0x00000010,
+
+        Running = 0x00000020
     }
 
     /// <summary>
