@@ -63,13 +63,13 @@ namespace Alnotor.Warehouse.Design
         }
 
         public string Name { get; private set; }
-        public string MenuText { get; private set; }
+        public string MenuText { get; set; }
         public string IconName { get; private set; }
         public string Group { get; private set; }
         public Shortcut Shortcut { get; private set; }
         public int Priority { get; private set; }
         public CommandApplication Application { get; private set; }
         public CommandPlace Place { get; private set; }
-        public string Hint { get; private set; }
+        public string Hint { get; set; }
     }
 }
