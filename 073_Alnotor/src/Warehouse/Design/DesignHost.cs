@@ -228,6 +228,7 @@ namespace Alnotor.Warehouse.Design
 		public object SelectedObject
 		{
 			get { return selectedManagers.Length > 0 && selectedManagers[0] != null ? selectedManagers[0].Object : null; }
+			set { SelectedManagers = new IObjectManager[] { GetManager(value) }; }
 		}
 
 		/// <summary>The objects of the selected nodes.</summary>

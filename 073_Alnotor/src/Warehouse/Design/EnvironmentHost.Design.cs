@@ -495,6 +495,87 @@ namespace Alnotor.Warehouse.Design
 			return LinkErrors;
 		}
 
+		/// <summary>The tree's events reach the host (its selection) and its icons the managers.</summary>
+		public void Initialize(DevExpress.XtraTreeList.TreeList treeList, ImageStorage imageStorage)
+		{
+			DocumentTypesHost.ImageStorage = imageStorage;
+			treeList.SelectionChanged += delegate
+			{
+				IObjectManager[] managers = new IObjectManager[treeList.Selection.Count];
+				for (int i = 0; i < managers.Length; i++)
+					managers[i] = GetManager(treeList.Selection[i]);
+				SelectedManagers = managers;
+			};
+		}
+
+		/// <summary>The host of an algorithm's page: the same configuration and books over the page's tree.</summary>
+		internal EnvironmentHost Clone(EnvironmentTree treeList, OwnerEnvironment ownerEnvironment)
+		{
+			EnvironmentHost clone = new EnvironmentHost(treeList);
+			clone.MainForm = MainForm;
+			clone.environment = environment;
+			clone.Connector = Connector;
+			clone.ConnectedToServer = ConnectedToServer;
+			clone.Authorization = Authorization;
+			clone.Printers = Printers;
+			clone.cashRegisters = cashRegisters;
+			clone.pallets = pallets;
+			clone.Cells = Cells;
+			clone.Labels = Labels;
+			clone.ServerEvents = ServerEvents;
+			clone.ServerTasks = ServerTasks;
+			clone.InvokeInfo = InvokeInfo;
+			clone.CommandsManager = CommandsManager;
+			return clone;
+		}
+
+		/// <summary>The configuration's tree is made again from its root.</summary>
+		public void BuildTree()
+		{
+			base.TreeList.Nodes.Clear();
+			if (Environment == null)
+				return;
+			EnvironmentManager root = new EnvironmentManager(Environment, this);
+			TreeListNode node = AddNode(root, null);
+			RecursiveCreateObjectManagers(root);
+			node.Expanded = true;
+		}
+
+		/// <summary>An algorithm's page: its actions under a root of their own in the page's tree.</summary>
+		internal ActionMainManager BuildAlgoritmBranch(ActionMainManager actionMainManager, TreeListNode node)
+		{
+			ActionMainManager algorithm = new ActionMainManager((ActionCollection)actionMainManager.Object, DocumentTypesHost);
+			DocumentTypesHost.AddNode(algorithm, null);
+			DocumentTypesHost.RecursiveCreateObjectManagers(algorithm, true);
+			algorithm.AlgorithmTreeBuilded = true;
+			return algorithm;
+		}
+
+		/// <summary>A pasted group's node with its users below it.</summary>
+		public TreeListNode BuildUserGroupBranch(UserGroup group, DevExpress.XtraTreeList.TreeList treeList, TreeListNode parentNode)
+		{
+			UserGroupManager manager = new UserGroupManager(group, this);
+			TreeListNode node = AddNode(manager, parentNode);
+			RecursiveCreateObjectManagers(manager);
+			return node;
+		}
+
+		// A node moved in the tree (DesignEdit's undo): its object leaves its parent's collection and joins the new one's.
+
+		public void RemoveFromCollection(TreeListNode node)
+		{
+			ObjectManager parent = GetManager(node.ParentNode) as ObjectManager;
+			if (parent != null && parent.ContentObject != null)
+				parent.ContentObject.Remove(GetManager(node).Object);
+		}
+
+		public void AddToCollection(TreeListNode node)
+		{
+			ObjectManager parent = GetManager(node.ParentNode) as ObjectManager;
+			if (parent != null && parent.ContentObject != null)
+				parent.ContentObject.Insert(node.ParentNode.Nodes.IndexOf(node), GetManager(node).Object);
+		}
+
 		/// <summary>A manager asks the designer's window to show one of its pages.</summary>
 		public event ShowFormEventHandler ShowFormPage;
 

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace Alnotor.Warehouse.Design
+{
+	/// <summary>
+	/// The root of the configuration tree (EnvironmentHost.BuildTree): the configuration, with the sections the
+	/// designer shows below it (its Show... switches). In no part; written from its callers (EnvironmentControl,
+	/// Finder, FinderUnusedActions, which stop their paths at it).
+	/// </summary>
+	public class EnvironmentManager : EnvObjectManager
+	{
+		public EnvironmentManager(Alnotor.Warehouse.Environment environment, EnvironmentHost host)
+			: base(environment, host)
+		{
+		}
+
+		public Alnotor.Warehouse.Environment Environment
+		{
+			get { return (Alnotor.Warehouse.Environment)Object; }
+		}
+
+		public override string GetDisplayText()
+		{
+			return Environment.Name;
+		}
+
+		public override IObjectManager[] CreateChildManagers()
+		{
+			List<IObjectManager> sections = new List<IObjectManager>();
+			if (Host.ShowDocuments)
+			{
+				sections.Add(new DocumentTypesManager(Environment.DocumentTypes, Host));
+				sections.Add(new OperationsManager(Environment.Operations, Host));
+			}
+			if (Host.ShowUsers)
+				sections.Add(new UserGroupsManager(Alnotor.Warehouse.Authorization.Groups, Host));
+			return sections.ToArray();
+		}
+	}
+}
