@@ -106,6 +106,51 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// The "save to archive" job (EditorMainForm.ArchiveAll through CreateArchiveEnvironment, on the host of the
+        /// tree): the archive of a database's folder holds its settings and the configuration in its Documents folder,
+        /// and not the folder's other files; a host with no database makes no archive.
+        /// </summary>
+        [Fact]
+        public void ConfigurationArchiveHoldsTheDatabasesConfigurationFiles()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            string archive = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+            try
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(instance.Folder, "LabelTemplates"));
+                string documents = System.IO.Path.Combine(instance.Folder, "Documents");
+                System.IO.Directory.CreateDirectory(documents);
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
+                Alnotor.Warehouse.Environment.PersistToDirectory(configuration, documents);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(instance.Folder, "notes.xml"), "<notes/>");
+                var connector = new Alnotor.Warehouse.StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetStorageConnector(connector);
+
+                Assert.True(Alnotor.Warehouse.Design.CreateArchiveEnvironment.CreateFile(host, archive));
+
+                using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(archive))
+                {
+                    var names = zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>().Select(e => e.Name).ToList();
+                    Assert.Contains("settings.xml", names);
+                    Assert.Contains("Documents/Alnotor.Warehouse.Environment.xml", names);
+                    Assert.DoesNotContain("notes.xml", names);
+                }
+
+                string none = archive + ".none.zip";
+                Assert.False(Alnotor.Warehouse.Design.CreateArchiveEnvironment.CreateFile(new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList()), none));
+                Assert.False(System.IO.File.Exists(none));
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+                System.IO.File.Delete(archive);
+            }
+        }
+
+        /// <summary>
         /// The property grid's list of operations for an operation call (OperationReferenceEditor over the algorithm
         /// object's wrapper, as the drop-down helper drives it): a call inside a group of a test operation is offered
         /// the test operations, a call in an ordinary operation the operations (a new configuration's predefined ones among them).

@@ -10,6 +10,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Forms;
 using Special.Design;
+using DorriZa.SyntaxHighlightingTextBox;
 
 namespace Alnotor.Warehouse.Design
 {

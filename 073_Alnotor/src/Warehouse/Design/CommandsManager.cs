@@ -525,7 +525,7 @@ namespace Alnotor.Warehouse.Design
 		    try
 		    {
 			    bool connectToMSServer = Host.Connector.GetCurrentAppSettings().Mode ==
-			                        Alnotor.Infrastructure.AppInstanceMode.ZalvaVikServer;
+			                        Alnotor.Infrastructure.AppInstanceMode.Server;
 				if (connectToMSServer)
 				{
 					contextMenu.MenuItems.Add(MultiLang.TR.Translate("BLJVaA-2194", "ZalvaVik Server"), 

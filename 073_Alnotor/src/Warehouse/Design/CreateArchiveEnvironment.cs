@@ -276,7 +276,7 @@ namespace Alnotor.Warehouse.Design
             Infrastructure.AppInstanceSettings settings = app.GetSettings();
 
             // && binds tighter than ||, so null settings alone are enough to return false.
-            if (settings == null || settings.Mode == Infrastructure.AppInstanceMode.Remote && settings.RemoteServerMode)
+            if (settings == null || settings.Mode == Infrastructure.AppInstanceMode.Server && settings.RemoteServerMode)
             {
                 return false;
             }
@@ -295,7 +295,7 @@ namespace Alnotor.Warehouse.Design
             }
             Infrastructure.AppInstanceSettings settings = app.GetSettings();
 
-            if (settings == null || settings.Mode == Infrastructure.AppInstanceMode.Remote && settings.RemoteServerMode)
+            if (settings == null || settings.Mode == Infrastructure.AppInstanceMode.Server && settings.RemoteServerMode)
             {
                 return null;
             }

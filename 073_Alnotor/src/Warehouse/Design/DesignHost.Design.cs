@@ -39,5 +39,25 @@ namespace Alnotor.Warehouse.Design
 			if (expand)
 				node.Expanded = true;
 		}
+
+		/// <summary>
+		/// The name kept when no other node's object has it (the node's own object, already added, aside), else the
+		/// prefix and a number (a pasted action's name).
+		/// </summary>
+		public string FindNewName(string name, string propertyName, TreeListNodes nodes, TreeListNode node)
+		{
+			object obj = node == null || GetManager(node) == null ? null : GetManager(node).Object;
+			if (IsUniqueName(obj, name, propertyName, nodes))
+				return name;
+			int i = nodes.Count;
+			string newName;
+			do
+			{
+				i++;
+				newName = name + i;
+			}
+			while (!IsUniqueName(obj, newName, propertyName, nodes));
+			return newName;
+		}
 	}
 }

@@ -95,7 +95,7 @@ namespace Alnotor.Warehouse.Design
 			if (appisinstance == null)
 				return true;
 			var settings = appisinstance.GetSettings();
-			if (settings == null || (settings.Mode == AppInstanceMode.Standalone && settings.RemoteServerMode))
+			if (settings == null || (settings.Mode == AppInstanceMode.Folder && settings.RemoteServerMode))
 				return true;
 			return false;
 		}
@@ -106,7 +106,7 @@ namespace Alnotor.Warehouse.Design
 			if (appisinstance == null)
 				return false;
 			var settings = appisinstance.GetSettings();
-			if (settings == null || (settings.Mode == AppInstanceMode.Standalone && settings.RemoteServerMode))
+			if (settings == null || (settings.Mode == AppInstanceMode.Folder && settings.RemoteServerMode))
 				return false;
 			return true;
 		}
@@ -123,7 +123,7 @@ namespace Alnotor.Warehouse.Design
 			if (host is EnviropmentHostForCompareConfig)
 				return null;
 			var settings = appisinstance.GetSettings();
-			if (settings == null || (settings.Mode == AppInstanceMode.Standalone && settings.RemoteServerMode))
+			if (settings == null || (settings.Mode == AppInstanceMode.Folder && settings.RemoteServerMode))
 				return null;
 
 			var baseDir = appisinstance.Folders.MainDataFolder;
@@ -210,7 +210,7 @@ namespace Alnotor.Warehouse.Design
 						if (!File.Exists(fullFileName))
 							Log.Write(string.Format(TR.Translate("BLI39w-1987", "\"Creating '{0}'"), fullFileName));
 						changed = true;
-						Serializer.Serialize(doc, fullFileName);
+						DataUtil.Serializer.Serialize(doc, fullFileName);
 					}
 				}
 			}
@@ -312,7 +312,7 @@ namespace Alnotor.Warehouse.Design
 																			  //будут автоматически сопоставленны файлы тоже разных имен, и старое имя
 																			  //нужно удалить
 			}
-			Serializer.Serialize(activity, newFilePath);
+			DataUtil.Serializer.Serialize(activity, newFilePath);
 			activity.FilePath = newFilePath;
 		}
 

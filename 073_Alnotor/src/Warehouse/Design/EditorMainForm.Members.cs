@@ -308,5 +308,52 @@ namespace Alnotor.Warehouse.Design
 		{
 			Alnotor.Warehouse.Com.Design.Forms.FormForFind.Show(environmentControl1);
 		}
+
+		/// <summary>The settings window at a page; the settings are saved when it closes with OK.</summary>
+		private void EditSettings(bool showDebug, int page)
+		{
+			SettingsForm form = new SettingsForm(Settings.CurrentSettings);
+			form.ShowPage(page);
+			if (form.ShowDialog(this) == DialogResult.OK)
+				Settings.SaveCurrentSettings();
+		}
+
+		private void barButtonItem9_ItemClick(object sender, ItemClickEventArgs e)
+		{
+			EditSettings(false, 0);
+		}
+
+		/// <summary>Exit.</summary>
+		private void barButtonItem14_ItemClick(object sender, ItemClickEventArgs e)
+		{
+			Close();
+		}
+
+		/// <summary>The database's products page (the tree's products manager).</summary>
+		private void EditProducts()
+		{
+			IObjectManager manager = EnvironmentHost.FindServerDataManager(typeof(ProductEditManager));
+			if (manager != null)
+				manager.ExecuteCommand(Commands.Edit, manager);
+		}
+
+		/// <summary>The database's documents page (the tree's documents manager).</summary>
+		private void EditDocuments()
+		{
+			IObjectManager manager = EnvironmentHost.FindServerDataManager(typeof(DocumentsManager));
+			if (manager != null)
+				manager.ExecuteCommand(Commands.Edit, manager);
+		}
+
+		/// <summary>The configuration compared with a server's or with a folder's.</summary>
+		private void barButtonCompareConfigServer_ItemClick(object sender, ItemClickEventArgs e)
+		{
+			new CompareConfigForm(this, true).Show();
+		}
+
+		private void barButtonCompareConfigFile_ItemClick(object sender, ItemClickEventArgs e)
+		{
+			new CompareConfigForm(this, false).Show();
+		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Alnotor.Warehouse.Design
 				AppInstanceSettings settings = app.GetSettings();
 				// Skipped for a client in remote-server mode, where the local templates folder is
 				// not where labels are used.
-				if (settings == null || (settings.Mode == AppInstanceMode.Client && settings.RemoteServerMode))
+				if (settings == null || (settings.Mode == AppInstanceMode.Server && settings.RemoteServerMode))
 					return;
 				// Fonts go into the label templates folder so they sit beside the label files.
 				string fontFolder = app.Folders.LabelTemplatesFolder;
@@ -105,7 +105,7 @@ namespace Alnotor.Warehouse.Design
 			// the visual editor.
 			if (!Label.TemplateCode.IsMinimallyValidXml())
 			{
-				Label.LabelType = LabelTypes.Raw;
+				Label.LabelType = LabelTypes.Text;
 				OpenTxtDocument();
 				return true;
 			}
@@ -155,9 +155,9 @@ namespace Alnotor.Warehouse.Design
 			// Unrecognised template kinds fall back to the raw label icon.
 			switch (Label.TemplateCode.GetTypeLabel())
 			{
-				case LabelTypes.XPF:
+				case LabelTypes.DesignPageInfo:
 					return "Этикетка";
-				case LabelTypes.Raw:
+				case LabelTypes.Text:
 					return "Этикетка raw";
 				case LabelTypes.Xaml:
 					return "Этикетка.xaml";

@@ -123,7 +123,7 @@ namespace Alnotor.Warehouse.Design
 			if (string.IsNullOrEmpty(str))
 				return str;
 
-			string[] splittetStr = str.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+			string[] splittetStr = str.Split(new string[] { System.Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 			if(splittetStr.Length <= 3)
 			{
 				if (str.Length > 240)

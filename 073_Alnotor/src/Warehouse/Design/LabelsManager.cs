@@ -78,9 +78,9 @@ namespace Alnotor.Warehouse.Design
             if (ReferenceEquals(command, Commands.AddLabelText))
                 return AddLabel(LabelTypes.Text);
             else if (ReferenceEquals(command, Commands.AddLabelXml))
-                return AddLabel(LabelTypes.XML);
+                return AddLabel(LabelTypes.Xml);
             else if (ReferenceEquals(command, Commands.AddLabelXaml))
-                return AddLabel(LabelTypes.XAML);
+                return AddLabel(LabelTypes.Xaml);
             else if (ReferenceEquals(command, Commands.AddDir))
                 return AddDir();
             else if (ReferenceEquals(command, Commands.Remove))
@@ -137,18 +137,18 @@ namespace Alnotor.Warehouse.Design
                 label.TemplateCode = MultiLang.TR.Translate(this, "Введите текст этикетки");
                 label.LabelType = LabelTypes.Text;
             }
-            else if (labelType == LabelTypes.XAML)
+            else if (labelType == LabelTypes.Xaml)
             {
                 if (!loadXamlDefaultTemplate(label))
                 {
                     return false;
                 }
-                label.LabelType = LabelTypes.XAML;
+                label.LabelType = LabelTypes.Xaml;
             }
-            else if (labelType == LabelTypes.XML)
+            else if (labelType == LabelTypes.Xml)
             {
                 // XML labels start with no template code.
-                label.LabelType = LabelTypes.XML;
+                label.LabelType = LabelTypes.Xml;
             }
 
             LabelManager manager = new LabelManager(label, Host);
@@ -305,9 +305,9 @@ namespace Alnotor.Warehouse.Design
             if (ReferenceEquals(command, Commands.AddLabelText))
                 return AddLabel(LabelTypes.Text, DirName);
             else if (ReferenceEquals(command, Commands.AddLabelXml))
-                return AddLabel(LabelTypes.XML, DirName);
+                return AddLabel(LabelTypes.Xml, DirName);
             else if (ReferenceEquals(command, Commands.AddLabelXaml))
-                return AddLabel(LabelTypes.XAML, DirName);
+                return AddLabel(LabelTypes.Xaml, DirName);
             else if (ReferenceEquals(command, Commands.AddDir))
                 return AddDir();
             // Remove is not handled above, so it falls to the base class, which calls the

@@ -54,7 +54,7 @@ namespace Alnotor.Warehouse.Design
             {
                 FolderBrowserDialog folder = new FolderBrowserDialog();
                 folder.Description = MultiLang.TR.Translate("BLIzaw-1886", "Select a folder to save logs to:");
-                folder.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                folder.SelectedPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
                 if (folder.ShowDialog() == DialogResult.OK)
                 {
                     logsFolder = folder.SelectedPath;

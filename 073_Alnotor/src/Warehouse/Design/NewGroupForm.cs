@@ -53,8 +53,8 @@ namespace Alnotor.Warehouse.Design
 
 		static NewGroupForm()
 		{
-			roleToAlias[RoleUserGroup.MobileUser] = TR.Translate("BLIyzg-1884", "Mobile user");
-			roleToAlias[RoleUserGroup.ExternalConnection] = TR.Translate("BLIyzQ-1883", "External connection");
+			roleToAlias[RoleUserGroup.Mobile] = TR.Translate("BLIyzg-1884", "Mobile user");
+			roleToAlias[RoleUserGroup.DataExchange] = TR.Translate("BLIyzQ-1883", "External connection");
 			roleToAlias[RoleUserGroup.Administrator] = TR.Translate("BLIyyw-1882", "Administrator");
 		}
 
@@ -178,8 +178,8 @@ namespace Alnotor.Warehouse.Design
 				onFinishComboBox.Items.Add(operation.Name);
 			}
 			this.roleBox.Items.Clear();
-			roleBox.Items.Add(RoleUserGroup.MobileUser);
-			roleBox.Items.Add(RoleUserGroup.ExternalConnection);
+			roleBox.Items.Add(RoleUserGroup.Mobile);
+			roleBox.Items.Add(RoleUserGroup.DataExchange);
 			roleBox.Items.Add(RoleUserGroup.Administrator);
 			this.autorunBox.Items.Clear();
 			// The empty first entry means no autorun document. Only virtual document types are
@@ -187,7 +187,7 @@ namespace Alnotor.Warehouse.Design
 			this.autorunBox.Items.Add("");
 			if (AddedGroup == null)
 			{
-				roleBox.SelectedItem = RoleUserGroup.MobileUser;
+				roleBox.SelectedItem = RoleUserGroup.Mobile;
 				foreach (Alnotor.Warehouse.DocumentType docType in Environment.DocumentTypes)
 				{
                     this.docTypesListBox.Items.Add(new DocTypeItem(docType), true);

@@ -1615,7 +1615,7 @@ namespace Alnotor.Warehouse.Design
 			try
 			{
 				System.Devices.RemoteDevice dev = terminal.RemoveDevice;
-				String nl = Environment.NewLine;
+				String nl = System.Environment.NewLine;
 
 				sb.AppendFormat(MultiLang.TR.Translate("BLLoaQ-2472", "Name: {0}") + nl, dev.Name);
 				sb.AppendFormat(MultiLang.TR.Translate("BLLoaQ-2473", "Platform: {0}") + nl, dev.Platform);

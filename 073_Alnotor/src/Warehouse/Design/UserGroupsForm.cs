@@ -102,8 +102,8 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private UserGroupsForm()
 		{
-			roleToAlias[Security.RoleUserGroup.MobileUser] = TR.Translate("BLIyzg-1884", "Mobile user");
-			roleToAlias[Security.RoleUserGroup.ExternalConnection] = TR.Translate("BLIyzQ-1883", "External connection");
+			roleToAlias[Security.RoleUserGroup.Mobile] = TR.Translate("BLIyzg-1884", "Mobile user");
+			roleToAlias[Security.RoleUserGroup.DataExchange] = TR.Translate("BLIyzQ-1883", "External connection");
 			roleToAlias[Security.RoleUserGroup.Administrator] = TR.Translate("BLIyyw-1882", "Administrator");
 
 			InitializeComponent();

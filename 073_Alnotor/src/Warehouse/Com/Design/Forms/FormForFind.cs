@@ -467,7 +467,7 @@ namespace Alnotor.Warehouse.Com.Design.Forms
 				MessageBox.Show(String.Format(MultiLang.TR.Translate("BLI1hQ-1926", "Nothing was found on the line '{0}'."), template));
 				return false;
 			}
-			var resultCtrl = new Alnotor.Warehouse.Com.Design.OperationReferencesControl(foundNodes, SelectNode);
+			var resultCtrl = new Alnotor.Warehouse.Com.Design.Forms.OperationReferencesControl(foundNodes, SelectNode);
 			environmentControl.EnvironmentHost.MainForm.AddOperationReferences(resultCtrl, String.Format(MultiLang.TR.Translate("BLJX6A-2233", "Objects containing '{0}'"), template));
 			return true;
 		}
