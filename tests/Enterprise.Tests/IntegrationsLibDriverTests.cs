@@ -3,6 +3,7 @@ extern alias client;
 using Alnotor.IntegrationsLib.Atol.AtolOS;
 using Alnotor.IntegrationsLib.Dorvator.MC62;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
+using Alnotor.IntegrationsLib.iData;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
 using Alnotor.IntegrationsLib.Newland;
@@ -19,7 +20,8 @@ namespace Enterprise.Tests
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
-	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62.
+	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62;
+	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -46,6 +48,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DorvatorMc62_InfoWedgeDataReachesTheDevicesScan(); }
+
+		[Fact]
+		public void iData25_ResultMapsItsCodeIdAndStopsWhenDisposed() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").iData25_ResultMapsItsCodeIdAndStopsWhenDisposed(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -84,6 +89,25 @@ namespace Enterprise.Tests
 				Assert.Equal(-1, type);
 				Assert.True(device.Scanner.IsTurnedOn);
 				device.Scanner.Dispose();
+			}
+
+			public void iData25_ResultMapsItsCodeIdAndStopsWhenDisposed()
+			{
+				var device = new iData25MobileComputer(Application.Context);
+				var scanned = new System.Collections.Generic.List<string>();
+				device.Scan += (sender, e) => scanned.Add(e.BarcodeData.BarcodeRaw + " " + (int)e.BarcodeData.BarcodeType);
+				device.TurnOnScanner();
+				Assert.True(device.Scanner.IsTurnedOn);
+				var result = new Intent("android.intent.action.SCANRESULT");
+				result.PutExtra("value", "4607001234561");
+				result.PutExtra("type", "d");
+				Application.Context.SendBroadcast(result);
+				result.PutExtra("type", "?");
+				Application.Context.SendBroadcast(result);
+				device.Dispose();
+				Application.Context.SendBroadcast(result);
+
+				Assert.Equal(new[] { "4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.ean13, "4607001234561 -1" }, scanned);
 			}
 
 			public void NewlandN7_ResultMapsItsSymbologyAndTurnsTheScannerOff()

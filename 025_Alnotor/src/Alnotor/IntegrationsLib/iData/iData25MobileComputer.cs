@@ -1,6 +1,7 @@
 using System;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
+using Alnotor.Compact.Hardware.iData;
 using Android.Content;
 using System.Text.RegularExpressions;
 

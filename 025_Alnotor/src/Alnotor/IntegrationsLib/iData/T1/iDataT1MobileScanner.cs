@@ -5,6 +5,7 @@ using Android.Util;
 using Android.Views;
 using Alnotor.Warehouse.Compact.DeviceDependency;
 using Alnotor.Warehouse.Compact.Preferences;
+using Alnotor.Compact.Hardware.iData;
 
 namespace Alnotor.IntegrationsLib.iData.T1
 {
