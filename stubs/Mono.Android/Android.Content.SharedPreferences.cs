@@ -197,6 +197,9 @@ namespace Java.Lang
         public static Class FromType(Type type) => new Class();
         public Java.Lang.Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => throw new NoSuchMethodException(name);
         public Java.Lang.Reflect.Method GetMethod(string name, params Class[] parameterTypes) => new Java.Lang.Reflect.Method(name);
+        public string Name => null;
+        public Object NewInstance() => new Object();
+        public Java.Lang.Reflect.Method[] GetMethods() => new Java.Lang.Reflect.Method[0];
     }
 
     public class ClassNotFoundException : Exception
@@ -222,6 +225,8 @@ namespace Java.Lang.Reflect
 
         /// <summary>SystemProperties' get(key, def), getInt(key, def), ...: no property is set, so the default.</summary>
         public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => name != null && name.StartsWith("get") && args.Length > 1 ? args[1] : null;
+        public string Name => name;
+        public Java.Lang.Class[] GetParameterTypes() => new Java.Lang.Class[0];
     }
 
     /// <summary>The handler of a dynamic proxy's calls.</summary>

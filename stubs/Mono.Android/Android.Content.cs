@@ -73,6 +73,18 @@ namespace Android.Content
         public virtual bool StopService(Intent service) => false;
         // nothing is bound here, so there is nothing to unbind
         public virtual void UnbindService(IServiceConnection conn) { }
+        /// <summary>The app's private folder app_&lt;name&gt; (created), beside the program.</summary>
+        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app_" + name)).FullName);
+        public virtual Java.Lang.ClassLoader ClassLoader { get; } = new Java.Lang.ClassLoader();
+        /// <summary>No other application is installed here.</summary>
+        public virtual Context CreatePackageContext(string packageName, PackageContextFlags flags) => throw new Android.Content.PM.PackageManager.NameNotFoundException(packageName);
+    }
+
+    [Flags]
+    public enum PackageContextFlags
+    {
+        IncludeCode = 1,
+        IgnoreSecurity = 2,
     }
 
     [Flags]

@@ -157,6 +157,7 @@ namespace Android.OS
                 dest.WriteString(entry.Value?.ToString());
             }
         }
+        public bool ContainsKey(string key) => strings.ContainsKey(key);
     }
 
     public sealed class LocaleList : Java.Lang.Object

@@ -221,7 +221,9 @@ namespace Alnotor.Barcoding
         ean = EAN8, ean13 = EAN13, ean128 = EAN128, aztec = Aztec, Micropdf = MicroPDF, upc = UPCA,
         // 014's Honeywell EDA50 scanner (its AIDC switch names: ChinesePost20FiveMatrix is the Hong Kong 2 of 5, DEC_HK25)
         CanadianPost = CanadaPost, ChinesePost20FiveMatrix = HK25, JapanesePost = JapanPost, InterleavedOfDigits = Interleaved2of5,
-        IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5
+        IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5,
+        // 025's Cilico IoT symbology table (its GS1 DataBar-14 is the "OnLimited" one)
+        GS1_DataBarOnLimited = GS1_Databar14, GS1_DataBarExpanded = GS1_DATABAR_Expanded
 }
 
     /// <summary>
