@@ -1,3 +1,4 @@
+extern alias android;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -9,6 +10,8 @@ using Java.Lang;
 
 namespace Alnotor.IntegrationsLib
 {
+    using Common = android::Alnotor.Common;
+
     internal static class ScannerLoader
     {
         /// <summary>
