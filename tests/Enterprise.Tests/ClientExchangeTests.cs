@@ -132,6 +132,40 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// The products the administrator uploads to the data server reach the device with one exchange: the server's book
+		/// is newer, its zip (BeginGetProductsBookZip) is unpacked into the client's books folder and loaded. The device's
+		/// log goes to the server (SaveClientErrorLog), kept as &lt;device id&gt;.log in the devices' log folder. A server
+		/// with no products book has no zip to give: the download step fails, and the client has no product.
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheExchangeDownloadsTheProductsBookAndUploadsTheDevicesLog()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				string messages, deviceId;
+				var products = new ProductCollection();
+				var product = new Product { Id = "p-9", Name = "Кефир" };
+				product.Packings.Add(new Packing { Id = "шт", Barcode = "4600000000099" });
+				products.Add(product);
+				admin.BeginUploadProducts(true, true, false);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, false);
+
+				string got = ClientDriverDomain.Get<Runner>().DownloadProducts(url, "Ivanov", "p-9", out deviceId, out messages);
+				Assert.True(got == "Кефир", got + "\n" + messages);
+				string[] logs = Directory.GetFiles(Path.Combine(root, "db"), deviceId.ToLower() + ".log", SearchOption.AllDirectories);
+				Assert.True(logs.Length == 1 && logs[0].Contains("DeviceLogs"), string.Join(";", logs) + "\n" + messages);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		[Fact]
 		public void ServerMode_ALabelPrintedOnTheServersPrinter_ReachesItsNetworkPrinter()
 		{
@@ -285,6 +319,19 @@ namespace Enterprise.Tests
 				if (description != null)
 					DocumentStorage.RemoveDocument(description);
 				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name);
+			}
+
+			/// <summary>
+			/// The client's start against the data server and its full exchange; returns the name of the product of the id in
+			/// the client's products book ("" when it has none) and the device's id.
+			/// </summary>
+			public string DownloadProducts(string url, string userName, string productId, out string deviceId, out string exchangeMessages)
+			{
+				SignIn(url, userName);
+				exchangeMessages = Exchange();
+				deviceId = client::Alnotor.Warehouse.Compact.CommonDevice.GetDeviceId();
+				var product = client::Alnotor.Warehouse.ProductsManager.FindById(productId);
+				return product == null ? "" : product.Name;
 			}
 
 			/// <summary>

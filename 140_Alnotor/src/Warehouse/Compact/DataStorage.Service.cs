@@ -386,6 +386,38 @@ namespace Alnotor.Warehouse.Compact
 			return (int)Invoke("GetCollectionCount", new object[] { guidCollection })[0];
 		}
 
+		/// <summary>The server's products book files for the devices are made current (before its version is asked).</summary>
+		void IDataStorageService.RefreshProductsFile()
+		{
+			RefreshProductsFile(DeviceInfoXml);
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetProductsVersion", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetProductsVersion()
+		{
+			return (string)Invoke("GetProductsVersion", new object[0])[0];
+		}
+
+		/// <summary>
+		/// The server's zip of the whole products book (fullUpdate) or of its update (in Base64) is written to the books
+		/// folder under the name the products manager unpacks, and the book is loaded from it; false when the server has none.
+		/// </summary>
+		public bool LoadProducts(bool fullUpdate, int stateNum)
+		{
+			string zip = BeginGetProductsBookZip(DeviceInfoXml, fullUpdate);
+			if (string.IsNullOrEmpty(zip))
+				return false;
+			File.WriteAllBytes(Path.Combine(PathConfiguration.BooksPath, fullUpdate ? "ProductsBook.zip" : "ProductsUpdate.zip"), Convert.FromBase64String(zip));
+			return ProductsManager.UpdateFromArc(false);
+		}
+
+		/// <summary>The device's log goes to the server.</summary>
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SaveClientErrorLog", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public void SaveClientErrorLog(string deviceId, string logText)
+		{
+			Invoke("SaveClientErrorLog", new object[] { deviceId, logText });
+		}
+
 		#endregion
 
 		#region IDataStorageService members the exchange with the data server does not reach (not written)
@@ -400,10 +432,7 @@ namespace Alnotor.Warehouse.Compact
 		System.Collections.ICollection IDataStorageService.GetCollectionQuery(string guidCollection, DocumentQuery dq) => throw new NotSupportedException();
 		System.Collections.IList IDataStorageService.CreateServerHostedCollection() => throw new NotSupportedException();
 		CollectionBase IDataStorageService.GetCollection(string guidCollection) => throw new NotSupportedException();
-		int IDataStorageService.GetProductsCount() => throw new NotSupportedException();
 		CollectionBase IDataStorageService.FindProductsPacked(string strQuery) => throw new NotSupportedException();
-		void IDataStorageService.RefreshProductsFile() => throw new NotSupportedException();
-		string IDataStorageService.GetProductsVersion() => throw new NotSupportedException();
 		PackedProductCollection IDataStorageService.GetProductFindByMarkingAndId(string code, bool onlyBase) => throw new NotSupportedException();
 		PackedProductCollection IDataStorageService.GetProductsByPackingBarcode(string barcode) => throw new NotSupportedException();
 		ProductCollection IDataStorageService.GetProductsByBarcode(string barcode) => throw new NotSupportedException();
@@ -453,7 +482,6 @@ namespace Alnotor.Warehouse.Compact
 		object IDataStorageService.ServerHostedSelectLines(string docUid, DocumentQuery q) => throw new NotSupportedException();
 		object IDataStorageService.ServerHostedGetLinesFromSelection(string uid, int index, int count) => throw new NotSupportedException();
 		int IDataStorageService.GetTimeZone() => throw new NotSupportedException();
-		bool IDataStorageService.LoadProducts(bool fullUpdate, int stateNum) => throw new NotSupportedException();
 		bool IDataStorageService.LoadTables(int stateNum, InvokeArgs verInfo) => throw new NotSupportedException();
 		void IDataStorageService.LoadDocumentProducts(string documentId) => throw new NotSupportedException();
 		void IDataStorageService.GetClientDataMini(int waitResponseTimeout) => throw new NotSupportedException();
@@ -461,7 +489,6 @@ namespace Alnotor.Warehouse.Compact
 		bool IDataStorageService.LoadCellsBook() => throw new NotSupportedException();
 		void IDataStorageService.SetDeviceInfo() => throw new NotSupportedException();
 		bool IDataStorageService.IsDeviceRegistered(string deviceId) => throw new NotSupportedException();
-		void IDataStorageService.SaveClientErrorLog(string deviceId, string logText) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url) => throw new NotSupportedException();
 		System.Drawing.Image IDataStorageService.LoadImageByUrl(string url, int timeout) => throw new NotSupportedException();
 

@@ -83,6 +83,8 @@ namespace Alnotor.Warehouse.Compact
 			// The data lives beside the program: its Configuration folder, else its Documents folder, read by the
 			// serialization reader the environment and the authorization take.
 			PathConfiguration.MainPath = LaunchDirectory;
+			// The client's log (the exchange sends it to the data server) is its log file of the platform's log folder.
+			Log.Initialize(PathConfiguration.LogPath);
 			PathConfiguration.DocumentsPath = PathConfiguration.ConfigurationPath = PathConfiguration.MainConfigurationPath;
 			Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(PathConfiguration.DocumentsPath);
 			// The configuration's extensions (its extensions folder) add their document types and operations to each
