@@ -118,13 +118,19 @@ namespace Enterprise.Tests
 				PalletsBook.Pallets.Add(pallet);
 				try { admin.SetPalletsBook(WarehouseModel.Serializer.Serialize(typeof(PalletsBook))); }
 				finally { PalletsBook.Pallets.Remove(pallet); }
+				// And a cash register, as the 1C connector gives the book (StorageConnector.SetCashRegistersBook: a new version first).
+				var register = new CashRegister { Id = "kkm-1", CashRegisterName = "ККМ 1" };
+				CashRegistersBook.CashRegisters.Add(register);
+				CashRegistersBook.UpdateVersion();
+				try { admin.SetCashRegistersBook(WarehouseModel.Serializer.Serialize(typeof(CashRegistersBook))); }
+				finally { CashRegistersBook.CashRegisters.Remove(register); }
 				var documents = new DocumentCollection();
 				documents.Add(new Document { Id = "srv-1", Name = "Приход 7", DocumentTypeName = "Приход", WarehouseId = "W1" });
 				admin.SetDocuments(WarehouseModel.Serializer.Serialize(documents));
 
 				string messages;
 				string got = ClientDriverDomain.Get<Runner>().DownloadBooksAndDocuments(url, "Ivanov", "srv-1", out messages);
-				Assert.True(got == "PL0001;^XA^FDbox^FS^XZ;Приход 7", got + "\n" + messages);
+				Assert.True(got == "PL0001;^XA^FDbox^FS^XZ;Приход 7;ККМ 1", got + "\n" + messages);
 			}
 			finally
 			{
@@ -304,8 +310,8 @@ namespace Enterprise.Tests
 
 			/// <summary>
 			/// The client's start against the data server and its full exchange, the documents not over HTTP
-			/// (get_documents_over_http false); returns the first pallet's barcode, the Box label template's text and
-			/// the name of the downloaded document id (which then leaves the device again).
+			/// (get_documents_over_http false); returns the first pallet's barcode, the Box label template's text, the name
+			/// of the downloaded document id (which then leaves the device again) and the first cash register's name.
 			/// </summary>
 			public string DownloadBooksAndDocuments(string url, string userName, string id, out string exchangeMessages)
 			{
@@ -318,7 +324,9 @@ namespace Enterprise.Tests
 				var document = description == null ? null : DocumentStorage.GetDocument(description);
 				if (description != null)
 					DocumentStorage.RemoveDocument(description);
-				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name);
+				var registers = client::Alnotor.Warehouse.CashRegistersBook.CashRegisters;
+				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name)
+					+ ";" + (registers.Count == 0 ? "" : registers[0].CashRegisterName);
 			}
 
 			/// <summary>

@@ -280,18 +280,27 @@ namespace Alnotor.Warehouse.Compact
 			return (PrinterCollection)DataExchanging.LoadObjectFromString(GetPrintersInfo()) ?? new PrinterCollection();
 		}
 
-		/// <summary>The server's pallets book, written where the client reads it (its documents folder) and loaded.</summary>
+		/// <summary>
+		/// The server's pallets book, written where the client reads it (its documents folder) and loaded; false when the
+		/// server has none (it answers an empty text).
+		/// </summary>
 		public bool LoadPalletsBook()
 		{
-			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.PalletsBook.xml"), GetPalletsBook(DeviceInfoXml));
+			string book = GetPalletsBook(DeviceInfoXml);
+			if (book.Length == 0)
+				return false;
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.PalletsBook.xml"), book);
 			PalletsBook.Update();
 			return true;
 		}
 
-		/// <summary>The server's cash registers book, written where the client reads it and loaded.</summary>
+		/// <summary>The server's cash registers book, written where the client reads it and loaded; false when the server has none.</summary>
 		public bool LoadCashRegistersBook()
 		{
-			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.CashRegistersBook.xml"), GetCashRegistersBook());
+			string book = GetCashRegistersBook();
+			if (book.Length == 0)
+				return false;
+			File.WriteAllText(Path.Combine(PathConfiguration.DocumentsPath, "Alnotor.Warehouse.CashRegistersBook.xml"), book);
 			CashRegistersBook.Update();
 			return true;
 		}
