@@ -1,0 +1,131 @@
+extern alias client;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Alnotor.Security;
+using Xunit;
+using AtolOnline = client::Alnotor.Warehouse.AtolOnline;
+using CashRegister = client::Alnotor.Warehouse.Compact.CashRegister;
+using CashRegPositionArgs = client::Alnotor.Warehouse.Compact.CashRegPositionArgs;
+using CRTaxRate = client::Alnotor.Warehouse.Compact.CRTaxRate;
+using OpenCheckParameters = client::Alnotor.Warehouse.Compact.OpenCheckParameters;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The client's ATOL Online register (140's AtolOnlineDataCashRegister over its AtolOnlineApi) against a loopback
+	/// service, the address its settings' BaseURL: it signs in for a token, sends a sale receipt of one position paid
+	/// in cash to the group's "sell" and polls the report until the document is done; a receipt that fails its models'
+	/// validation is not sent; a refused login fails the check. The register is driven on a thread of its own, as a
+	/// cash register action's step thread drives it: the thread the tests run on holds the forms' synchronization
+	/// context once a form was made on it (ClientStartTests' splash), and the API's constructor waits for its token
+	/// request, whose await goes back to that context, on that thread (the test hung there).
+	/// </summary>
+	public class ClientAtolOnlineTests
+	{
+		[Fact]
+		public void SaleReceipt_IsSentAndItsReportRead() { ClientDomain.Get<Runner>().SaleReceipt_IsSentAndItsReportRead(); }
+
+		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		public class Runner : MarshalByRefObject
+		{
+			public void SaleReceipt_IsSentAndItsReportRead()
+			{
+				Exception error = null;
+				var step = new Thread(() => { try { SaleReceipt(); } catch (Exception e) { error = e; } });
+				step.Start();
+				step.Join();
+				if (error != null)
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+			}
+
+			void SaleReceipt()
+			{
+				var asked = new List<string>();
+				bool refuse = false;
+				var l = new TcpListener(IPAddress.Loopback, 0);
+				l.Start();
+				int port = ((IPEndPoint)l.LocalEndpoint).Port;
+				l.Stop();
+				var listener = new HttpListener();
+				listener.Prefixes.Add("http://127.0.0.1:" + port + "/possystem/v4/");
+				listener.Start();
+				new Thread(() =>
+				{
+					try
+					{
+						while (true)
+						{
+							HttpListenerContext context = listener.GetContext();
+							string body;
+							using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+								body = reader.ReadToEnd();
+							string path = context.Request.Url.AbsolutePath;
+							asked.Add(context.Request.HttpMethod + " " + path + " " + context.Request.Headers["Token"] + " " + body);
+							string answer = path.EndsWith("/getToken")
+								? (refuse ? "{\"error\":{\"code\":12,\"text\":\"wrong\",\"type\":\"system\"}}" : "{\"token\":\"t1\"}")
+								: path.EndsWith("/sell")
+									? "{\"uuid\":\"u1\",\"status\":\"wait\",\"timestamp\":\"14.12.2026 02:00:00\"}"
+									: "{\"uuid\":\"u1\",\"status\":\"done\",\"device_code\":\"KKT1\",\"timestamp\":\"14.12.2026 02:00:01\",\"payload\":{\"fiscal_receipt_number\":7,\"shift_number\":3,\"total\":20.0,\"ecr_registration_number\":\"RN1\",\"fiscal_document_number\":11,\"fiscal_document_attribute\":12345}}";
+							byte[] data = Encoding.UTF8.GetBytes(answer);
+							context.Response.ContentType = "application/json";
+							context.Response.OutputStream.Write(data, 0, data.Length);
+							context.Response.Close();
+						}
+					}
+					catch (HttpListenerException) { }
+					catch (ObjectDisposedException) { }
+					catch (InvalidOperationException) { }
+				}) { IsBackground = true }.Start();
+				try
+				{
+					var settings = new AtolOnline
+					{
+						BaseURL = "http://127.0.0.1:" + port + "/possystem/v4/",
+						Group = "group1",
+						Login = "user",
+						Password = Encryptor.EncryptString("secret", "ENCRYPTION_KEY_PLACEHOLDER"),
+						INN = "7700000001",
+						Email = "shop@example.org",
+						PaymentAddress = "shop.example.org",
+					};
+					CashRegister register = settings.CreateCashRegister();
+					Assert.True(register.SetParams(settings));
+					Assert.True(register.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					Assert.True(register.SalePosition(new CashRegPositionArgs { Name = "Milk", Price = 10, Quantity = 2, Sum = 20, TaxRate = CRTaxRate.Twenty }));
+					Assert.True(register.CloseCheckBase("", 20, 20, 0, 0, 0, 0, 0, 0, 0, 0, 0));
+					Assert.True(register.GetLastDocumentNumber(out long number));
+					Assert.Equal(7, number);
+
+					Assert.StartsWith("POST /possystem/v4/getToken  {\"login\":\"user\",\"pass\":\"secret\"}", asked[0]);
+					Assert.StartsWith("POST /possystem/v4/group1/sell t1 ", asked[1]);
+					Assert.Contains("\"items\":[{\"measure\":0,\"name\":\"Milk\",\"price\":10.0,\"quantity\":2.0,\"sum\":20.0,\"payment_method\":\"full_payment\",\"payment_object\":1,\"vat\":{\"type\":\"vat20\",\"sum\":3.33}}]", asked[1]);
+					Assert.Contains("\"payments\":[{\"type\":0,\"sum\":20.0}],\"total\":20.0", asked[1]);
+					Assert.StartsWith("GET /possystem/v4/group1/report/u1 t1", asked[2]);
+
+					// A company INN of two digits fails the request's validation: the receipt is not sent.
+					settings.INN = "77";
+					CashRegister invalid = settings.CreateCashRegister();
+					Assert.True(invalid.SetParams(settings));
+					Assert.True(invalid.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					Assert.True(invalid.SalePosition(new CashRegPositionArgs { Name = "Milk", Price = 10, Quantity = 1, Sum = 10 }));
+					Assert.False(invalid.CloseCheckBase("", 10, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0));
+					Assert.Equal(4, asked.Count);
+
+					refuse = true;
+					CashRegister refused = settings.CreateCashRegister();
+					Assert.True(refused.SetParams(settings));
+					Assert.False(refused.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+				}
+				finally
+				{
+					listener.Close();
+				}
+			}
+		}
+	}
+}
