@@ -36,6 +36,7 @@ namespace Android.Content
     public enum FileCreationMode
     {
         Private = 0,
+        Append = 32768,
     }
 
     internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
@@ -99,6 +100,12 @@ namespace Android.Content.Res
     {
         public Configuration Configuration => null;
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
+        /// <summary>A context's theme: no theme attribute is set here, so none resolves.</summary>
+        public class Theme : Java.Lang.Object
+        {
+            public bool ResolveAttribute(int resid, Android.Util.TypedValue outValue, bool resolveRefs) => false;
+        }
     }
 
     public class Configuration : Java.Lang.Object
@@ -124,6 +131,7 @@ namespace Android.Content.PM
         /// <summary>No application is installed here, and no activity answers an intent.</summary>
         public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
         public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
+        public virtual IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo>();
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -142,12 +150,16 @@ namespace Android.Content.PM
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName => null;
+        public int VersionCode => 0;
     }
 
     [Flags]
     public enum PackageInfoFlags : long
     {
         MetaData = 128,
+        Activities = 1,
+        Services = 4,
+        MatchAll = 131072,
     }
 }
 

@@ -73,6 +73,8 @@ namespace Android.Content
         public virtual bool StopService(Intent service) => false;
         // nothing is bound here, so there is nothing to unbind
         public virtual void UnbindService(IServiceConnection conn) { }
+        public virtual void SendOrderedBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
+        public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
     }
 
     [Flags]

@@ -99,6 +99,7 @@ namespace Java.IO
         public virtual bool IsFile => false;
         public virtual File[] ListFiles() => new File[0];
         public virtual bool Delete() => false;
+        public virtual string CanonicalPath => System.IO.Path.GetFullPath(path);
     }
 
     /// <summary>A Java input stream (InputStreamInvoker's): no bytes wait in it.</summary>

@@ -141,7 +141,9 @@ namespace Android.OS
         public void PutBundle(string key, Bundle value) { strings[key] = value; }
         public void PutStringArray(string key, string[] value) { strings[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
-        public int GetInt(string key) => strings.TryGetValue(key, out var value) && value is int i ? i : 0;
+        public int GetInt(string key) => GetInt(key, 0);
+        public int GetInt(string key, int defaultValue) => strings.TryGetValue(key, out var value) && value is int i ? i : defaultValue;
+        public void PutByte(string key, sbyte value) { strings[key] = value; }
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
         public object Get(string key) => strings.TryGetValue(key, out var value) ? value : null;
         public ICollection<string> KeySet() => strings.Keys;
@@ -196,10 +198,14 @@ namespace Android.OS
         public static string Device => string.Empty;
         public static string Serial => "unknown";
         public static string GetSerial() => Serial;
+        public static string Id => string.Empty;
+        public static string Display => string.Empty;
 
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.UpsideDownCake;
+            // the release of SdkInt's level (34)
+            public static string Release => "14";
         }
     }
 }

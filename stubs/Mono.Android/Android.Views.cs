@@ -148,6 +148,9 @@ namespace Android.Views
         RightBracket = 72,
         F9 = 139,
         SystemNavigationUp = 280,
+        Del = 67,
+        ButtonR1 = 103,
+        ThumbsUp = 286,
     }
 
     [Flags]
@@ -199,6 +202,11 @@ namespace Android.Text
         ModeLegacy = 0,
     }
 
+    public static class TextUtils
+    {
+        public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
+    }
+
     public class Html : Java.Lang.Object
     {
         public static ISpanned FromHtml(string source) => null;
@@ -229,6 +237,12 @@ namespace Android.Util
 {
     public interface IAttributeSet : Android.Runtime.IJavaObject
     {
+    }
+
+    /// <summary>A resolved theme attribute's value (its resource id).</summary>
+    public class TypedValue : Java.Lang.Object
+    {
+        public int ResourceId { get; set; }
     }
 
     public static class Log

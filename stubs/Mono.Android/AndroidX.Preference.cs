@@ -17,6 +17,8 @@ namespace AndroidX.Fragment.App
         public virtual void OnResume() { }
         public virtual void OnPause() { }
         public virtual void OnStop() { }
+        /// <summary>The context of the activity that shows the fragment (none is shown here).</summary>
+        public Context Context => Activity;
     }
 }
 
@@ -56,6 +58,15 @@ namespace AndroidX.Preference
 
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
 
+        /// <summary>Whether the value is kept under the key (a screen keeps none), the place among its siblings and a
+        /// title wrapped or cut at one line: kept as set, nothing is drawn.</summary>
+        public bool Persistent { get; set; } = true;
+        public bool Enabled { get; set; } = true;
+        public int Order { get; set; }
+        public bool SingleLineTitle { get; set; }
+        /// <summary>The manager that made the preference's screen (one for the process).</summary>
+        public PreferenceManager PreferenceManager => PreferenceManager.Instance;
+
         public interface IOnPreferenceChangeListener : Android.Runtime.IJavaObject
         {
             bool OnPreferenceChange(Preference preference, Java.Lang.Object newValue);
@@ -79,6 +90,20 @@ namespace AndroidX.Preference
             preferences.Add(preference);
             return true;
         }
+
+        /// <summary>The preference of the key in this group or a group inside it, null where none has it.</summary>
+        public Preference FindPreference(string key)
+        {
+            foreach (Preference preference in preferences)
+            {
+                if (preference.Key == key)
+                    return preference;
+                Preference found = (preference as PreferenceGroup)?.FindPreference(key);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
     }
 
     public sealed class PreferenceScreen : PreferenceGroup
@@ -91,6 +116,11 @@ namespace AndroidX.Preference
         public TwoStatePreference(Context context) : base(context) { }
 
         public bool Checked { get; set; }
+    }
+
+    public class CheckBoxPreference : TwoStatePreference
+    {
+        public CheckBoxPreference(Context context) : base(context) { }
     }
 
     public class SwitchPreferenceCompat : TwoStatePreference
@@ -137,12 +167,14 @@ namespace AndroidX.Preference
     {
         public PreferenceScreen CreatePreferenceScreen(Context context) => new PreferenceScreen(context);
 
+        internal static readonly PreferenceManager Instance = new PreferenceManager();
+
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) => Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(context);
     }
 
     public abstract class PreferenceFragmentCompat : AndroidX.Fragment.App.Fragment
     {
-        public PreferenceManager PreferenceManager { get; } = new PreferenceManager();
+        public PreferenceManager PreferenceManager { get; } = PreferenceManager.Instance;
         public PreferenceScreen PreferenceScreen { get; set; }
 
         public abstract void OnCreatePreferences(Bundle savedInstanceState, string rootKey);

@@ -24,6 +24,8 @@ namespace Java.Lang
         internal bool Value { get; }
 
         public override string ToString() => Value ? "true" : "false";
+
+        public bool BooleanValue() => Value;
     }
 
     public sealed class Byte : Number

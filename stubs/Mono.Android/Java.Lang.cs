@@ -110,4 +110,15 @@ namespace Java.Lang
     {
         public SecurityException(string message) : base(message) { }
     }
+
+    /// <summary>A Java method the device's library lacks (an older SDK on the device); nothing here throws it.</summary>
+    public class IllegalArgumentException : Exception
+    {
+        public IllegalArgumentException(string message) : base(message) { }
+    }
+
+    public class NoSuchMethodError : Throwable
+    {
+        public NoSuchMethodError(string message) : base(message) { }
+    }
 }

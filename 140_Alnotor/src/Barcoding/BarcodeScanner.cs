@@ -225,5 +225,13 @@ namespace Alnotor.Barcoding
         public virtual void SettingsUpdateOnPreferenceActivityExit()
         {
         }
+
+        /// <summary>The codes read in continuous mode that wait for the client, and the clearing of a read not yet
+        /// taken when the trigger is released: the WinForms client takes each code as it is read, so none wait.</summary>
+        protected readonly System.Collections.Generic.Queue<ScanEventArgs> scanQueue = new System.Collections.Generic.Queue<ScanEventArgs>();
+
+        protected void CleanTemporaryBuffer()
+        {
+        }
     }
 }

@@ -539,5 +539,20 @@ namespace Alnotor.CompactForms
         {
             return Show(message, caption);
         }
+
+        /// <summary>
+        /// The Android forms' Show with buttons (their own MessageBoxButtons, whose values are the framework's:
+        /// OK, OKCancel, ..., YesNo), and its callback, told whether OK or Yes was chosen.
+        /// </summary>
+        static public DialogResult Show(Android.Content.Context context, string message, string caption, Enum buttons)
+        {
+            return Show(message, caption, (MessageBoxButtons)Convert.ToInt32(buttons), MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
+        }
+
+        static public void Show(Android.Content.Context context, string message, string caption, Enum buttons, Action<bool> onClosed)
+        {
+            DialogResult result = Show(context, message, caption, buttons);
+            onClosed(result == DialogResult.OK || result == DialogResult.Yes);
+        }
     }
 }

@@ -254,5 +254,24 @@ namespace Alnotor.CompactForms
             else
                 ThreadPool.QueueUserWorkItem(delegate { method.DynamicInvoke(args); });
         }
+
+        /// <summary>Runs the delegate on the owner window's thread: waits for it, or (wait false, as the Android
+        /// drivers call it) only queues it.</summary>
+        public static void InvokeIfNeeded(ThreadStart method, bool wait)
+        {
+            if (wait)
+                Invoke(method);
+            else
+                BeginInvoke(method);
+        }
+    }
+
+    /// <summary>The Android activity's application control, which the code calls on FormStack.OwnerForm (the activity
+    /// there, the main window here): as the activity's base, the WinForms client does nothing of its own.</summary>
+    public static class OwnerFormExtensions
+    {
+        public static void FinishApplication(this System.Windows.Forms.Form form, int errorCode = 0)
+        {
+        }
     }
 }

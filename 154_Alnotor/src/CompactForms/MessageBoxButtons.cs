@@ -11,7 +11,10 @@ namespace Alnotor.CompactForms
         YesNoCancel,
         YesNo,
         RetryCancel,
-        YesNoNever
+        YesNoNever,
+        // the names the Android drivers (014, 025) give OK and OKCancel
+        Ok = OK,
+        OkCancel = OKCancel
     }
 
     /// <summary>

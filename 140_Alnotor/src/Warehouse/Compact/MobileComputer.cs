@@ -331,5 +331,11 @@ namespace Alnotor.Warehouse.Compact
             }
             return "ERRORID";
         }
+
+        /// <summary>The device's model, as the Android drivers compare it ("TC55").</summary>
+        public string DeviceName
+        {
+            get { return GetHardwareModel(); }
+        }
     }
 }
