@@ -24,6 +24,10 @@ namespace Android.Graphics
         public Color Color { get; set; }
         public int Alpha { get; set; }
         public void SetStyle(Style style) { }
+        public Paint() { }
+        public Paint(PaintFlags flags) { AntiAlias = (flags & PaintFlags.AntiAlias) != 0; }
+        public ColorFilter ColorFilter { get; private set; }
+        public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
     }
 
     public sealed class Bitmap : Java.Lang.Object
@@ -48,6 +52,7 @@ namespace Android.Graphics
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
+        public void DrawRect(Rect rect, Paint paint) { }
     }
 
     public class Path : Java.Lang.Object
@@ -93,6 +98,11 @@ namespace Android.Graphics.Drawables
         public virtual int IntrinsicHeight => -1;
         public virtual int MinimumHeight => 0;
         public virtual int MinimumWidth => 0;
+        protected Drawable() { }
+        protected Drawable(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public Android.Graphics.Rect Bounds { get; set; } = new Android.Graphics.Rect();
+        // Nothing is drawn here: no view redraws its drawable.
+        public void InvalidateSelf() { }
     }
 }
 

@@ -79,6 +79,8 @@ namespace AndroidX.Preference
             preferences.Add(preference);
             return true;
         }
+        public int PreferenceCount => preferences.Count;
+        public Preference GetPreference(int index) => preferences[index];
     }
 
     public sealed class PreferenceScreen : PreferenceGroup
@@ -91,6 +93,8 @@ namespace AndroidX.Preference
         public TwoStatePreference(Context context) : base(context) { }
 
         public bool Checked { get; set; }
+        public string SummaryOff { get; set; }
+        public string SummaryOn { get; set; }
     }
 
     public class SwitchPreferenceCompat : TwoStatePreference
@@ -116,9 +120,11 @@ namespace AndroidX.Preference
 
         public string DialogTitle { get; set; }
         public string Value { get; set; }
-        public void SetEntries(string[] entries) { }
+        public void SetEntries(string[] entries) { this.entries = entries; }
         public void SetEntryValues(string[] entryValues) { this.entryValues = entryValues; }
         public string[] GetEntryValues() => entryValues;
+        string[] entries;
+        public string[] GetEntries() => entries;
     }
 
     public class EditTextPreference : DialogPreference

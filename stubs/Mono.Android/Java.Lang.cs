@@ -110,4 +110,9 @@ namespace Java.Lang
     {
         public SecurityException(string message) : base(message) { }
     }
+
+    public class IndexOutOfBoundsException : Exception
+    {
+        public IndexOutOfBoundsException(string message) : base(message) { }
+    }
 }

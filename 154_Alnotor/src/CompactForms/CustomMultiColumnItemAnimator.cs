@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Views;
 using Android.Views.Animations;
 using AndroidX.RecyclerView.Widget;
-using Alnotor.DataCollection.Compact;
 using Java.Util;
 using Math = System.Math;
 

@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Android.Text.Style;
 
 namespace System.Drawing
 {

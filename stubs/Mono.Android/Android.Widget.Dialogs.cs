@@ -1,0 +1,140 @@
+// Stand-in for the Mono.Android (Xamarin/.NET for Android) and AndroidX dialog, picker, drawable and RecyclerView
+// types that 154's Android CompactForms use: called members only. No dialog is shown and no list is laid out here:
+// a dialog's buttons are what a test's own call to its listener stands for.
+using System;
+
+namespace Android.Content
+{
+    public interface IDialogInterface : Android.Runtime.IJavaObject
+    {
+        void Cancel();
+        void Dismiss();
+    }
+
+    public interface IDialogInterfaceOnClickListener : Android.Runtime.IJavaObject
+    {
+        void OnClick(IDialogInterface dialog, int which);
+    }
+
+    public interface IDialogInterfaceOnCancelListener : Android.Runtime.IJavaObject
+    {
+        void OnCancel(IDialogInterface dialog);
+    }
+}
+
+namespace Android.App
+{
+    public class AlertDialog : Dialog
+    {
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Android.Content.Context context) { }
+            // Nothing is shown here: the dialog is only made.
+            public AlertDialog Show() => new AlertDialog();
+        }
+    }
+
+    public class TimePickerDialog : AlertDialog
+    {
+        public TimePickerDialog(Android.Content.Context context, IOnTimeSetListener listener, int hourOfDay, int minute, bool is24HourView) { }
+
+        public interface IOnTimeSetListener : Android.Runtime.IJavaObject
+        {
+            void OnTimeSet(Android.Widget.TimePicker view, int hourOfDay, int minute);
+        }
+    }
+}
+
+namespace Android.Widget
+{
+    public class TimePicker : FrameLayout
+    {
+        public TimePicker(Android.Content.Context context) : base(context) { }
+    }
+
+    public class FrameLayout : Android.Views.ViewGroup
+    {
+        public FrameLayout(Android.Content.Context context) { }
+    }
+}
+
+namespace AndroidX.Fragment.App
+{
+    public class DialogFragment : Fragment, Android.Content.IDialogInterfaceOnCancelListener
+    {
+        public virtual Android.App.Dialog OnCreateDialog(Android.OS.Bundle savedInstanceState) => null;
+        public virtual void OnCancel(Android.Content.IDialogInterface dialog) { }
+    }
+}
+
+namespace Android.Graphics
+{
+    [Flags]
+    public enum PaintFlags { AntiAlias = 1 }
+
+    public enum Format { Translucent = -3 }
+
+    /// <summary>A rectangle of integer edges (empty when it has no width or height).</summary>
+    public class Rect : Java.Lang.Object
+    {
+        public int Left, Top, Right, Bottom;
+        public bool IsEmpty => Left >= Right || Top >= Bottom;
+    }
+
+    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+}
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public class RecyclerView : Android.Views.ViewGroup
+    {
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+        }
+
+        public class Recycler : Java.Lang.Object
+        {
+        }
+
+        public class State : Java.Lang.Object
+        {
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            public virtual void OnLayoutChildren(Recycler recycler, State state) { }
+            public virtual void OnLayoutCompleted(State state) { }
+            public virtual bool CanScrollVertically() => false;
+        }
+
+        public abstract class ItemAnimator : Java.Lang.Object
+        {
+            // No animation runs here: an animation is finished as soon as it is asked for.
+            public void DispatchAnimationFinished(ViewHolder viewHolder) { }
+        }
+    }
+
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Vertical = 1;
+        public LinearLayoutManager(Android.Content.Context context, int orientation, bool reverseLayout) { Orientation = orientation; }
+        public int Orientation { get; set; }
+        public override bool CanScrollVertically() => Orientation == Vertical;
+    }
+
+    public class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Android.Content.Context context, int spanCount) : this(context, spanCount, Vertical, false) { }
+        public GridLayoutManager(Android.Content.Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout) { }
+        public GridLayoutManager(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, Vertical, false) { }
+    }
+
+    public class SimpleItemAnimator : RecyclerView.ItemAnimator
+    {
+    }
+
+    public class DefaultItemAnimator : SimpleItemAnimator
+    {
+        public virtual bool AnimateChange(RecyclerView.ViewHolder oldHolder, RecyclerView.ViewHolder newHolder, int fromX, int fromY, int toX, int toY) => false;
+    }
+}
