@@ -240,6 +240,23 @@ namespace DevExpress.XtraBars.Docking
 		}
 
 		public int Count { get { return tabs == null ? 0 : tabs.TabCount; } }
+
+		/// <summary>The index of the active tab (-1 when the panel holds no tabs).</summary>
+		public int ActiveChildIndex
+		{
+			get { return tabs == null ? -1 : tabs.SelectedIndex; }
+			set { if (tabs != null && value >= 0 && value < tabs.TabCount) tabs.SelectedIndex = value; }
+		}
+
+		/// <summary>Floating panels stack vertically (the stand-in's panels never float).</summary>
+		public bool FloatVertical { get; set; }
+
+		/// <summary>Docked to the side at that place among the form's docked controls.</summary>
+		public void DockTo(DockingStyle style, int index)
+		{
+			DockTo(style);
+			if (index >= 0 && Parent != null) Parent.Controls.SetChildIndex(this, index);
+		}
 	}
 
 	public class DockPanelCollection : List<DockPanel>
@@ -312,6 +329,15 @@ namespace DevExpress.XtraBars.Docking
 				form.Controls.Add(panel);
 				panel.BringToFront();
 			}
+		}
+
+		/// <summary>The panels' layout (name, side, visibility, size) written to a file.</summary>
+		public void SaveToXml(string path)
+		{
+			var root = new System.Xml.Linq.XElement("Layout");
+			foreach (DockPanel p in panels)
+				root.Add(new System.Xml.Linq.XElement("Panel", new System.Xml.Linq.XAttribute("Name", p.Name ?? ""), new System.Xml.Linq.XAttribute("Dock", p.Dock), new System.Xml.Linq.XAttribute("Visibility", p.Visibility), new System.Xml.Linq.XAttribute("Width", p.Width), new System.Xml.Linq.XAttribute("Height", p.Height)));
+			root.Save(path);
 		}
 	}
 }

@@ -100,6 +100,18 @@ namespace DevExpress.Utils
 		public void FillRectangle(Brush brush, Rectangle r) { Graphics.FillRectangle(brush, r); }
 		public void DrawString(string text, Font font, Brush brush, Rectangle r, StringFormat format) { Graphics.DrawString(text, font, brush, r, format); }
 		public void Dispose() { foreach (SolidBrush b in brushes.Values) b.Dispose(); brushes.Clear(); }
+
+		readonly Dictionary<KeyValuePair<Font, FontStyle>, Font> fonts = new Dictionary<KeyValuePair<Font, FontStyle>, Font>();
+
+		/// <summary>The font in another style, made once per cache.</summary>
+		public Font GetFont(Font font, FontStyle style)
+		{
+			if (font.Style == style) return font;
+			Font f;
+			var key = new KeyValuePair<Font, FontStyle>(font, style);
+			if (!fonts.TryGetValue(key, out f)) fonts[key] = f = new Font(font, style);
+			return f;
+		}
 	}
 
 	public class FormatInfo
@@ -252,6 +264,9 @@ namespace DevExpress.Utils
 		public void ShowHint(string text, string title, Control control, Point point) { if (control != null) tip.Show(text, control, point); }
 		public void HideHint() { Form form = Form.ActiveForm; if (form != null) tip.Hide(form); }
 		protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
+
+		/// <summary>The tips' look (older name of Appearance).</summary>
+		public AppearanceObject Style { get { return Appearance; } }
 	}
 }
 

@@ -149,6 +149,9 @@ namespace DevExpress.XtraBars
 			if (disposing) foreach (Bar bar in bars) bar.DisposeStrip();
 			base.Dispose(disposing);
 		}
+
+		/// <summary>The in-place editors of the bars' edit items.</summary>
+		public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
 	}
 
 	public class BarsCollection : List<Bar>
@@ -442,6 +445,7 @@ namespace DevExpress.XtraBars
 			if (item is ToolStripButton) ((ToolStripButton)item).Checked = down;
 			if (item is ToolStripMenuItem) ((ToolStripMenuItem)item).Checked = down;
 		}
+		public Guid CategoryGuid { get; set; }
 	}
 
 	public class BarLargeButtonItem : BarButtonItem

@@ -49,6 +49,14 @@ namespace DevExpress.XtraEditors
 		public Image Glyph { get { return Image; } set { Image = value; } }
 		public int ImageIndex2 { get; set; }
 		public ContentAlignment ImageLocation { get { return ImageAlign; } set { ImageAlign = value; } }
+
+		ToolTip toolTip;
+		/// <summary>The button's tip.</summary>
+		public string ToolTip
+		{
+			get { return toolTip == null ? null : toolTip.GetToolTip(this); }
+			set { (toolTip ?? (toolTip = new ToolTip())).SetToolTip(this, value); }
+		}
 	}
 
 	/// <summary>The base of the editors: an edit value shown by an inner WinForms control.</summary>
@@ -454,11 +462,11 @@ namespace DevExpress.XtraEditors
 	/// <summary>A list of check boxes; its items are CheckedListBoxItem values.</summary>
 	public class CheckedListBoxControl : CheckedListBox
 	{
-		readonly CheckedItems items;
+		readonly CheckedListBoxItemCollection items;
 
 		public CheckedListBoxControl()
 		{
-			items = new CheckedItems(this);
+			items = new CheckedListBoxItemCollection(this);
 			CheckOnClick = true;
 			base.ItemCheck += (s, e) =>
 			{
@@ -467,7 +475,7 @@ namespace DevExpress.XtraEditors
 			};
 		}
 
-		public new CheckedItems Items { get { return items; } }
+		public new CheckedListBoxItemCollection Items { get { return items; } }
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 		public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
 
@@ -475,11 +483,11 @@ namespace DevExpress.XtraEditors
 		public void CheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, true); }
 		public void UnCheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, false); }
 
-		public class CheckedItems : IEnumerable
+		public class CheckedListBoxItemCollection : IEnumerable
 		{
 			readonly CheckedListBoxControl owner;
 			readonly List<CheckedListBoxItem> list = new List<CheckedListBoxItem>();
-			internal CheckedItems(CheckedListBoxControl owner) { this.owner = owner; }
+			internal CheckedListBoxItemCollection(CheckedListBoxControl owner) { this.owner = owner; }
 			public int Count { get { return list.Count; } }
 			public CheckedListBoxItem this[int index] { get { return list[index]; } }
 			public void Add(CheckedListBoxItem item) { list.Add(item); owner.BaseItems.Add(item, item.CheckState); }
@@ -492,9 +500,17 @@ namespace DevExpress.XtraEditors
 			public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
 			public void BeginUpdate() { owner.BeginUpdate(); }
 			public void EndUpdate() { owner.EndUpdate(); }
+			public void RemoveAt(int index) { list.RemoveAt(index); owner.BaseItems.RemoveAt(index); }
+			public void Insert(int index, CheckedListBoxItem item) { list.Insert(index, item); owner.BaseItems.Insert(index, item); owner.SetItemCheckState(index, item.CheckState); }
 		}
 
 		internal ObjectCollection BaseItems { get { return base.Items; } }
+
+		/// <summary>The items checked, in their order.</summary>
+		public new List<CheckedListBoxItem> CheckedItems
+		{
+			get { var result = new List<CheckedListBoxItem>(); for (int i = 0; i < items.Count; i++) if (GetItemChecked(i)) result.Add(items[i]); return result; }
+		}
 	}
 }
 

@@ -132,6 +132,7 @@ namespace DevExpress.XtraEditors.Repository
 		public object ValueChecked { get; set; } = true;
 		public object ValueUnchecked { get; set; } = false;
 		public override string EditorTypeName { get { return "CheckEdit"; } }
+		public DevExpress.Utils.HorzAlignment GlyphAlignment { get; set; }
 	}
 
 	public class RepositoryItemPictureEdit : RepositoryItem

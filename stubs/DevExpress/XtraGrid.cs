@@ -291,6 +291,8 @@ namespace DevExpress.XtraGrid.Views.Base
 		public GridColumn Column { get; private set; }
 		public object Value { get; private set; }
 		public string DisplayText { get; set; }
+		/// <summary>The row's handle (the stand-in's rows are the data source's, in its order).</summary>
+		public int RowHandle { get { return ListSourceRowIndex; } }
 	}
 
 	public class RowObjectEventArgs : EventArgs

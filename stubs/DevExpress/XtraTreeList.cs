@@ -232,6 +232,17 @@ namespace DevExpress.XtraTreeList
 		public TreeListColumn Column { get; internal set; }
 		public HitInfoType HitInfoType { get; internal set; }
 		public Point MousePoint { get; internal set; }
+		/// <summary>The bounds of the node's row in the tree.</summary>
+		public Rectangle Bounds
+		{
+			get
+			{
+				if (Node == null || Node.TreeNode.TreeView == null) return Rectangle.Empty;
+				Rectangle b = Node.TreeNode.Bounds;
+				TreeView view = Node.TreeNode.TreeView;
+				return new Rectangle(view.Left + b.Left, view.Top + b.Top, b.Width, b.Height);
+			}
+		}
 	}
 
 	public class TreeList : Control, ISupportInitialize
@@ -331,7 +342,7 @@ namespace DevExpress.XtraTreeList
 		public event KeyEventHandler EditorKeyDown;
 		public event DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventHandler ValidatingEditor;
 
-		public object StateImageList { get { return stateImages; } set { stateImages = value; view.StateImageList = value as ImageList; } }
+		public ImageList StateImageList { get { return stateImages as ImageList; } set { stateImages = value; view.StateImageList = value; } }
 		public object SelectImageList { get { return selectImages; } set { selectImages = value; view.ImageList = value as ImageList; } }
 
 		public ToolTipController ToolTipController
@@ -534,7 +545,7 @@ namespace DevExpress.XtraTreeList
 			{
 				var rows = new ArrayList();
 				for (TreeNode n = view.Nodes.Count > 0 ? view.Nodes[0] : null; n != null && n.Bounds.Top < view.ClientSize.Height; n = n.NextVisibleNode)
-					rows.Add(new global::DevExpress.XtraTreeList.ViewInfo.RowInfo(new Rectangle(view.Left + n.Bounds.Left, view.Top + n.Bounds.Top, n.Bounds.Width, n.Bounds.Height)));
+					rows.Add(new global::DevExpress.XtraTreeList.ViewInfo.RowInfo(new Rectangle(view.Left + n.Bounds.Left, view.Top + n.Bounds.Top, n.Bounds.Width, n.Bounds.Height)) { Node = NodeOf(n) });
 				return new global::DevExpress.XtraTreeList.ViewInfo.TreeListViewInfo(rows);
 			}
 		}
@@ -878,17 +889,58 @@ namespace DevExpress.XtraTreeList.ViewInfo
 	{
 		internal TreeListViewInfo(ArrayList rows) { RowsInfo = new TreeListRowsInfo(rows); }
 		public TreeListRowsInfo RowsInfo { get; private set; }
+		/// <summary>The shown row under a point of the tree (null between rows).</summary>
+		public RowInfo GetRowInfoByPoint(Point pt)
+		{
+			foreach (RowInfo r in RowsInfo.Rows) if (r.DataBounds.Contains(pt)) return r;
+			return null;
+		}
 	}
 
 	public class TreeListRowsInfo
 	{
 		internal TreeListRowsInfo(ArrayList rows) { Rows = rows; }
 		public ArrayList Rows { get; private set; }
+		/// <summary>The node's shown row (null when it is not shown).</summary>
+		public RowInfo this[DevExpress.XtraTreeList.Nodes.TreeListNode node]
+		{
+			get { foreach (RowInfo r in Rows) if (r.Node == node) return r; return null; }
+		}
 	}
 
 	public class RowInfo
 	{
 		internal RowInfo(Rectangle dataBounds) { DataBounds = dataBounds; }
 		public Rectangle DataBounds { get; private set; }
+		public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; internal set; }
+	}
+}
+
+namespace DevExpress.XtraTreeList.ViewInfo
+{
+	/// <summary>The tree cell a tip belongs to (the tip's object: the same cell keeps its tip shown).</summary>
+	public class TreeListCellToolTipInfo
+	{
+		public TreeListCellToolTipInfo(DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Columns.TreeListColumn column, object data)
+		{
+			Node = node;
+			Column = column;
+			Data = data;
+		}
+
+		public DevExpress.XtraTreeList.Nodes.TreeListNode Node { get; private set; }
+		public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; private set; }
+		public object Data { get; private set; }
+
+		public override bool Equals(object obj)
+		{
+			var other = obj as TreeListCellToolTipInfo;
+			return other != null && other.Node == Node && other.Column == Column;
+		}
+
+		public override int GetHashCode()
+		{
+			return (Node == null ? 0 : Node.GetHashCode()) ^ (Column == null ? 0 : Column.GetHashCode());
+		}
 	}
 }

@@ -576,6 +576,30 @@ namespace Alnotor.Warehouse.Design
 				parent.ContentObject.Insert(node.ParentNode.Nodes.IndexOf(node), GetManager(node).Object);
 		}
 
+		// A table moved between a document type's tables and the configuration's (the undo of such a move): its node
+		// goes, the table leaves the one collection for the other, and a node of the other kind is made at the index.
+
+		internal void MoveTableFromDocTablesToEnvTables(DocumentTableInfo table, TableManager tableManager, EnvTablesManager envTablesManager, int index)
+		{
+			TreeListNode parent = tableManager.ObjectNode.ParentNode;
+			((TablesManager)DocumentTypesHost.GetManager(parent)).DocumentTables.Remove(table);
+			DocumentTypesHost.RemoveNode(tableManager.ObjectNode);
+			envTablesManager.DocumentTables.Add(table);
+			EnvTableManager manager = new EnvTableManager(table, this);
+			AddNode(manager, envTablesManager.ObjectNode, index < 0 ? envTablesManager.ObjectNode.Nodes.Count : index);
+			RecursiveCreateObjectManagers(manager);
+		}
+
+		internal void MoveTableFromEnvTablesToDocTables(DocumentTableInfo table, EnvTableManager envTableManager, TablesManager tablesManager, int index)
+		{
+			((EnvTablesManager)GetManager(envTableManager.ObjectNode.ParentNode)).DocumentTables.Remove(table);
+			RemoveNode(envTableManager.ObjectNode);
+			tablesManager.DocumentTables.Add(table);
+			TableManager manager = new TableManager(table, DocumentTypesHost);
+			DocumentTypesHost.AddNode(manager, tablesManager.ObjectNode, index < 0 ? tablesManager.ObjectNode.Nodes.Count : index);
+			DocumentTypesHost.RecursiveCreateObjectManagers(manager);
+		}
+
 		/// <summary>A manager asks the designer's window to show one of its pages.</summary>
 		public event ShowFormEventHandler ShowFormPage;
 

@@ -45,6 +45,14 @@ namespace Alnotor.Warehouse.Design
 		{
 			return DirFieldsManager.PasteDirFieldOrField(this, pasteObj);
 		}
+
+		/// <summary>The field leaves the collection, then its node the tree (as a table's fields).</summary>
+		public bool RemoveField(FieldManager manager)
+		{
+			Fields.Remove(manager.FieldInfo);
+			Host.RemoveNode(manager.ObjectNode);
+			return true;
+		}
 	}
 
 	/// <summary>The parameters' and the return values' managers: each makes its own field nodes.</summary>

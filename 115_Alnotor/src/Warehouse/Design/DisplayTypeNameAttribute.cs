@@ -14,5 +14,8 @@ namespace Alnotor.Warehouse.Design
 		}
 
 		public string DisplayName { get; private set; }
+
+		/// <summary>The page of the help about the class (the designer's connector help).</summary>
+		public string HelpLink { get; set; }
 	}
 }

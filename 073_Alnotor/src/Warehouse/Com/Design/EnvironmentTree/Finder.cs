@@ -315,10 +315,10 @@ namespace Alnotor.Warehouse.Com.Design.EnvironmentTree
 				if (serverOperationProps == null)
 				{
 					serverOperationProps = new List<PropertyInfo>();
-					var properties = typeof(Connectivity.ConnectorTypical).GetProperties();
+					var properties = typeof(Alnotor.Connectivity.ConnectorTypical).GetProperties();
 					foreach (var item in properties)
 					{
-						var listAttributes = item.GetCustomAttributes(typeof(Connectivity.EventHandlerPropertyAttribute), true).OfType<Connectivity.EventHandlerPropertyAttribute>();
+						var listAttributes = item.GetCustomAttributes(typeof(Alnotor.Connectivity.EventHandlerPropertyAttribute), true).OfType<Alnotor.Connectivity.EventHandlerPropertyAttribute>();
 						if (listAttributes != null && listAttributes.Any())
 						{
 							var attr = listAttributes.First();
