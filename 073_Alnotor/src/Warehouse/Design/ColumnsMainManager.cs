@@ -4,7 +4,7 @@ namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
 	/// The columns of a document type's lines in the tree (DirFieldsManager tells them from the header's fields by
-	/// it). In no part; written from its callers.
+	/// it), and the header's fields. In no part; written from their callers.
 	/// </summary>
 	internal class ColumnsMainManager : FieldsManager
 	{
@@ -16,6 +16,20 @@ namespace Alnotor.Warehouse.Design
 		public override string GetDisplayText()
 		{
 			return MultiLang.TR.Translate("BYS-iw-2592", "Columns");
+		}
+	}
+
+	/// <summary>The fields of a document type's header in the tree (the base fields' names beside BaseFieldsMainManager's).</summary>
+	internal class FieldsMainManager : FieldsManager
+	{
+		public FieldsMainManager(FieldInfoCollection fields, DocumentTypesHost host)
+			: base(fields, host, null)
+		{
+		}
+
+		public override string GetDisplayText()
+		{
+			return MultiLang.TR.Translate("BYS-iw-2593", "Header fields");
 		}
 	}
 

@@ -30,6 +30,18 @@ namespace Alnotor.Warehouse.Design
 			get { return DocumentType.Name != loadedName; }
 		}
 
+		/// <summary>A document type's branches: its header's fields, its lines' columns, its tables and its algorithm.</summary>
+		public override IObjectManager[] CreateChildManagers()
+		{
+			return new IObjectManager[]
+			{
+				new FieldsMainManager(DocumentType.Fields, Host),
+				new ColumnsMainManager(DocumentType.Columns, Host),
+				new TablesManager(DocumentType.Tables, Host),
+				new ActionMainManager(DocumentType.Actions, Host)
+			};
+		}
+
 		/// <summary>The algorithms' command that numbers their actions again.</summary>
 		public static readonly Command Renumerate = new Command("Renumerate", MultiLang.TR.Translate("BLJf6A-2384", "Renumber"), "Перенумеровать", "edit", 300);
 

@@ -29,6 +29,17 @@ namespace Alnotor.Warehouse.Design
 			get { return Operation.Name != loadedName; }
 		}
 
+		/// <summary>An operation's branches: its parameters, its return values and its algorithm.</summary>
+		public override IObjectManager[] CreateChildManagers()
+		{
+			return new IObjectManager[]
+			{
+				new ParametersManager(Operation.Parameters, Host),
+				new ReturnsManager(Operation.Returns, Host),
+				new ActionMainManager(Operation.Actions, Host)
+			};
+		}
+
 		/// <summary>The operations the handheld starts by their names (FinderUnusedOperation's list).</summary>
 		public static bool IsPredefinedOperation(string name)
 		{

@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private bool AddParameter() {
 			FieldInfo fi = new FieldInfo();
-			fi.FieldName = base.FieldManager.FindNewName(this.ObjectNode.Nodes);
+			fi.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			fi.FieldType = "String";
             ParameterManager fm = ParameterManager.Create(fi, (DesignHost)this.Host);
 			TreeListNode tln = base.Host.AddNode(fm, this.ObjectNode);
@@ -70,7 +70,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private TreeListNode PasteField(FieldInfo newField) {
             if (!base.Host.IsUniqueName(this.Object, newField.FieldName, "FieldName", this.ObjectNode.Nodes)) {
-                newField.FieldName = base.FieldManager.FindNewName(this.ObjectNode.Nodes);
+                newField.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
             }
             ParameterManager wm = ParameterManager.Create(newField, (DesignHost)this.Host);
 			TreeListNode tln = base.Host.AddNode(wm, this.ObjectNode);

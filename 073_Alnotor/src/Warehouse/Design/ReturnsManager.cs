@@ -56,7 +56,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private bool AddParameter() {
 			ReturnFieldInfo fi = new ReturnFieldInfo();
-			fi.FieldName = base.FieldManager.FindNewName(this.ObjectNode.Nodes);
+			fi.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			fi.FieldType = "String";
 			ParameterManager fm = ParameterManager.Create(fi, (DesignHost)this.Host);
 			TreeListNode tln = base.Host.AddNode(fm, this.ObjectNode);
@@ -71,7 +71,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private TreeListNode PasteField(ReturnFieldInfo newField) {
 			if (!base.Host.IsUniqueName(this.Object, newField.FieldName, "FieldName", this.ObjectNode.Nodes)) {
-				newField.FieldName = base.FieldManager.FindNewName(this.ObjectNode.Nodes);
+				newField.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			}
             ParameterManager wm = ParameterManager.Create(newField, (DesignHost)this.Host);
 			TreeListNode tln = base.Host.AddNode(wm, this.ObjectNode);
