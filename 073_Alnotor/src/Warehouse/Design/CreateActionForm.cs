@@ -17,6 +17,22 @@ namespace Alnotor.Warehouse.Design
 		{
 			Text = MultiLang.TR.Translate("BLI5rw-2030", "action...");
 			list.SmallImageList = imageStorage.ImageList;
+			foreach (Type type in LoadedTypes())
+				if (!type.IsAbstract && type.IsSubclassOf(typeof(Action)) && type.GetCustomAttributes(typeof(DisplayTypeNameAttribute), false).Length > 0)
+				{
+					TypeItem item = new TypeItem(type);
+					list.Items.Add(new ListViewItem(item.ToString(), imageStorage.GetImageIndex(item.GetIconName())) { Tag = item });
+				}
+			list.Sorting = SortOrder.Ascending;
+			list.DoubleClick += delegate { DialogResult = DialogResult.OK; };
+			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+			Controls.Add(list);
+			Controls.Add(ok);
+		}
+
+		/// <summary>The types of the assemblies loaded (those of a type that fails to load left out).</summary>
+		internal static System.Collections.Generic.IEnumerable<Type> LoadedTypes()
+		{
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type[] types;
@@ -29,17 +45,9 @@ namespace Alnotor.Warehouse.Design
 					types = e.Types;
 				}
 				foreach (Type type in types)
-					if (type != null && !type.IsAbstract && type.IsSubclassOf(typeof(Action)) && type.GetCustomAttributes(typeof(DisplayTypeNameAttribute), false).Length > 0)
-					{
-						TypeItem item = new TypeItem(type);
-						list.Items.Add(new ListViewItem(item.ToString(), imageStorage.GetImageIndex(item.GetIconName())) { Tag = item });
-					}
+					if (type != null)
+						yield return type;
 			}
-			list.Sorting = SortOrder.Ascending;
-			list.DoubleClick += delegate { DialogResult = DialogResult.OK; };
-			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-			Controls.Add(list);
-			Controls.Add(ok);
 		}
 
 		/// <summary>A new action of the type chosen; null when the choice is given up.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Windows.Forms;
 using Alnotor.Connectivity;
 
@@ -17,21 +16,9 @@ namespace Alnotor.Warehouse.Design
 		private NewConnectorForm(Type baseType, Type excluded)
 		{
 			Text = MultiLang.TR.Translate("BLJVaA-2196", "New external module");
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type[] types;
-				try
-				{
-					types = assembly.GetTypes();
-				}
-				catch (ReflectionTypeLoadException e)
-				{
-					types = e.Types;
-				}
-				foreach (Type type in types)
-					if (type != null && type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && (excluded == null || !excluded.IsAssignableFrom(type)) && type.GetConstructor(Type.EmptyTypes) != null)
-						list.Items.Add(new TypeItem(type));
-			}
+			foreach (Type type in CreateActionForm.LoadedTypes())
+				if (type.IsClass && !type.IsAbstract && baseType.IsAssignableFrom(type) && (excluded == null || !excluded.IsAssignableFrom(type)) && type.GetConstructor(Type.EmptyTypes) != null)
+					list.Items.Add(new TypeItem(type));
 			list.Sorted = true;
 			list.DoubleClick += delegate { DialogResult = DialogResult.OK; };
 			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
