@@ -172,6 +172,51 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// The configuration's tables kept on the device: the lines the administrator uploads to the data server reach the
+		/// device with one exchange (BeginGetTablesZip: the tables the server has newer than the device's versions, zipped),
+		/// and its table storage reads them. A table searched on the server (ServerSide) stays there.
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheExchangeDownloadsTheConfigurationsTables()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var environment = new Alnotor.Warehouse.Environment();
+				foreach (var table in new[] { new DocumentTableInfo { Name = "Zones", IsSQLTable = false }, new DocumentTableInfo { Name = "Goods", IsSQLTable = false, ServerSide = true } })
+				{
+					table.Fields.Add(new Alnotor.Warehouse.FieldInfo { FieldName = "Code", FieldType = "String" });
+					environment.Tables.Add(table);
+				}
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				Directory.CreateDirectory(Path.Combine(root, "db", "Server", "Tables"));
+				foreach (string name in new[] { "Zones", "Goods" })
+				{
+					var rows = new RowCollection();
+					for (int i = 0; i < 3; i++)
+					{
+						var row = new Row();
+						row.SetField("Code", name + i);
+						rows.Add(row);
+					}
+					admin.BeginUploadTable(name, true);
+					admin.UploadTableRows(name, WarehouseModel.Serializer.Serialize(rows));
+					admin.EndUploadTable(name);
+				}
+
+				string messages;
+				string got = ClientDriverDomain.Get<Runner>().DownloadTables(url, "Ivanov", out messages);
+				Assert.True(got == "Zones: 3, Zones0; Goods: none", got + "\n" + messages);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		[Fact]
 		public void ServerMode_ALabelPrintedOnTheServersPrinter_ReachesItsNetworkPrinter()
 		{
@@ -340,6 +385,21 @@ namespace Enterprise.Tests
 				deviceId = client::Alnotor.Warehouse.Compact.CommonDevice.GetDeviceId();
 				var product = client::Alnotor.Warehouse.ProductsManager.FindById(productId);
 				return product == null ? "" : product.Name;
+			}
+
+			/// <summary>
+			/// The client's start against the data server and its full exchange; the lines of the tables Zones and Goods
+			/// in the client's table storage (their count and the first line's Code, or none).
+			/// </summary>
+			public string DownloadTables(string url, string userName, out string exchangeMessages)
+			{
+				SignIn(url, userName);
+				exchangeMessages = Exchange();
+				return string.Join("; ", System.Array.ConvertAll(new[] { "Zones", "Goods" }, name =>
+				{
+					var table = client::Alnotor.Warehouse.TableStorage.GetTable(name);
+					return name + ": " + (table == null ? "none" : table.Rows.Count + ", " + ((client::Alnotor.Warehouse.Row)table.Rows[0]).GetField("Code"));
+				}));
 			}
 
 			/// <summary>

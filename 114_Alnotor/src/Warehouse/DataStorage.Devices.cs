@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Web.Services;
 
@@ -9,7 +10,7 @@ namespace Alnotor.Warehouse
 {
 	/// <summary>
 	/// The device's exchange calls that no part declares on the server (in no part; written from the handheld client's
-	/// calls, 140's proxy and data service): the products book the device downloads, and the device's log.
+	/// calls, 140's proxy and data service): the products book and the tables the device downloads, and the device's log.
 	/// </summary>
 	public partial class DataStorage
 	{
@@ -42,6 +43,25 @@ namespace Alnotor.Warehouse
 		{
 			string path = fullBook ? ProductsBookAsync.LastProductsBookFilePath : ProductsBookAsync.LastProductsUpdateFilePath;
 			return path == null ? "" : Convert.ToBase64String(File.ReadAllBytes(path));
+		}
+
+		/// <summary>
+		/// The tables of the device's configuration that the server has newer than the device (invokeArgsXml: the device's
+		/// versions, "#Table:&lt;name&gt;"), zipped as the tables manager zips them for devices, in Base64; "" when none is newer.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Administrator)]
+		[AuthorizationPermit(RoleUserGroup.User)]
+		public string BeginGetTablesZip(string invokeArgsXml, string deviceInfoXml)
+		{
+			InvokeArgs args = (InvokeArgs)LoadObjectFromString(invokeArgsXml);
+			List<string> forExchange = new List<string>(), forExchangeSQL = new List<string>();
+			if (!_intNeedExchangeTables((DeviceInfo)LoadObjectFromString(deviceInfoXml), args, ref forExchange, ref forExchangeSQL, false))
+				return "";
+			string zip = Path.Combine(AppInstance.Folder, "Tables_" + Guid.NewGuid().ToString("N") + ".zip");
+			BaseRuntimeContext.Current.TablesManager.ZipTablesToFile(zip, ref forExchange, ref forExchangeSQL, args);
+			try { return Convert.ToBase64String(File.ReadAllBytes(zip)); }
+			finally { File.Delete(zip); }
 		}
 
 		/// <summary>The device's log, kept as &lt;device id&gt;.log in the devices' log folder (the designer's client logs).</summary>

@@ -84,12 +84,16 @@ namespace Alnotor.Warehouse.Compact
 			return Service.GetLicenseFilesForDevice(files);
 		}
 
-		/// <summary>The versions of the configuration's tables, by name, for the server to say which are newer.</summary>
+		/// <summary>
+		/// The versions of the configuration's tables for the server to say which are newer, each under "#Table:" and its
+		/// name (the key the server's tables manager reads, as the client's CorruptionRecovery names it); a table the
+		/// device's table storage does not hold has none ("").
+		/// </summary>
 		public static void FillVersionsForCheckNeedTables(InvokeArgs args, bool onlyServerTables)
 		{
 			foreach (DocumentTableInfo info in Environment.Tables)
 				if (!onlyServerTables || info.ServerSideTable)
-					args.AddArg(info.Name, new HybridTable(info).Version);
+					args.AddArg("#Table:" + info.Name, TableStorage.GetTable(info) == null ? "" : new HybridTable(info).Version);
 		}
 
 		/// <summary>

@@ -420,6 +420,26 @@ namespace Alnotor.Warehouse.Compact
 			return ProductsManager.UpdateFromArc(false);
 		}
 
+		/// <summary>
+		/// The tables the server has newer than the device's (verInfo: their versions) come zipped (in Base64) and are
+		/// unpacked into the client's tables folder, from which its table storage is read again.
+		/// </summary>
+		public bool LoadTables(int stateNum, InvokeArgs verInfo)
+		{
+			string zip = BeginGetTablesZip(DataExchanging.SaveObjectToString(verInfo), DeviceInfoXml);
+			if (zip.Length > 0)
+				using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(zip)))
+					new ICSharpCode.SharpZipLib.Zip.FastZip().ExtractZip(stream, PathConfiguration.TablesPath, ICSharpCode.SharpZipLib.Zip.FastZip.Overwrite.Always, null, null, null, false, true);
+			TableStorage.Initialize(PathConfiguration.TablesPath);
+			return true;
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/BeginGetTablesZip", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string BeginGetTablesZip(string invokeArgsXml, string deviceInfoXml)
+		{
+			return (string)Invoke("BeginGetTablesZip", new object[] { invokeArgsXml, deviceInfoXml })[0];
+		}
+
 		/// <summary>The device's log goes to the server.</summary>
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SaveClientErrorLog", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public void SaveClientErrorLog(string deviceId, string logText)
@@ -491,7 +511,6 @@ namespace Alnotor.Warehouse.Compact
 		object IDataStorageService.ServerHostedSelectLines(string docUid, DocumentQuery q) => throw new NotSupportedException();
 		object IDataStorageService.ServerHostedGetLinesFromSelection(string uid, int index, int count) => throw new NotSupportedException();
 		int IDataStorageService.GetTimeZone() => throw new NotSupportedException();
-		bool IDataStorageService.LoadTables(int stateNum, InvokeArgs verInfo) => throw new NotSupportedException();
 		void IDataStorageService.LoadDocumentProducts(string documentId) => throw new NotSupportedException();
 		void IDataStorageService.GetClientDataMini(int waitResponseTimeout) => throw new NotSupportedException();
 		void IDataStorageService.GetClientData(InvokeArgs args, int waitResponseTimeout) => throw new NotSupportedException();
