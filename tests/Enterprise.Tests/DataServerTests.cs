@@ -528,6 +528,12 @@ namespace StampAddIn
                 }
                 Assert.Equal("p-1", ((Alnotor.Warehouse.Product)found).Id);
                 Assert.Null(StorageConnectorTests.Invoke(connector, "GetProductByName", "Кефир"));
+                // The book as the connector reads it: its count and a page of it; the whole book as its proxy's GetProductsBook
+                // gives it (the connector's GetProducts reads it into the model's static book, which this process's other tests share).
+                Assert.Equal(1, StorageConnectorTests.Invoke(connector, "GetProductsCount"));
+                Assert.Equal("p-1", ((Alnotor.Warehouse.ProductCollection)StorageConnectorTests.Invoke(connector, "GetProducts", 0, 5))[0].Id);
+                Assert.Empty((Alnotor.Warehouse.ProductCollection)StorageConnectorTests.Invoke(connector, "GetProducts", 1, 5));
+                Assert.Contains("id=\"p-1\"", new Alnotor.DataStorage { Url = url, Proxy = null }.GetProductsBook());
             }
             finally
             {

@@ -9,11 +9,42 @@ using Alnotor.Warehouse.DataService.Authorization;
 namespace Alnotor.Warehouse
 {
 	/// <summary>
-	/// The device's exchange calls that no part declares on the server (in no part; written from the handheld client's
-	/// calls, 140's proxy and data service): the products book and the tables the device downloads, and the device's log.
+	/// The exchange calls that no part declares on the server (in no part; written from the clients' calls: the handheld
+	/// client's proxy and data service, 115's ServerExchangeHelper): the products book and the tables the device
+	/// downloads, the device's log, and the products book as the 1C connector reads it.
 	/// </summary>
 	public partial class DataStorage
 	{
+		/// <summary>The whole products book, its file as the server keeps it (the 1C connector's GetProducts).</summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Administrator)]
+		[AuthorizationPermit(RoleUserGroup.Manager)]
+		public string GetProductsBook()
+		{
+			return LoadXmlContent(PathConfiguration.ProductsBookPath);
+		}
+
+		/// <summary>count products of the book from startIndex.</summary>
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Administrator)]
+		[AuthorizationPermit(RoleUserGroup.Manager)]
+		public string GetProducts(int startIndex, int count)
+		{
+			ProductCollection page = new ProductCollection();
+			for (int i = startIndex; i < startIndex + count && i < ProductsBook.Products.Count; i++)
+				page.Add(ProductsBook.Products[i]);
+			return SaveObjectToString(page);
+		}
+
+		[WebMethod]
+		[AuthorizationPermit(RoleUserGroup.Administrator)]
+		[AuthorizationPermit(RoleUserGroup.Manager)]
+		[AuthorizationPermit(RoleUserGroup.User)]
+		public int GetProductsCount()
+		{
+			return ProductsBook.Products.Count;
+		}
+
 		/// <summary>The products book's version, with its update's (the device compares it with its own).</summary>
 		[WebMethod]
 		[AuthorizationPermit(RoleUserGroup.Administrator)]
