@@ -146,8 +146,10 @@ namespace Alnotor.Warehouse
             }
 
             // A table name found here always yields a fresh HybridTable wrapper; a session value
-            // with the same name is then never returned.
-            DocumentTableInfo tableInfo = Environment.Instance.Tables.FindByName(name);
+            // with the same name is then never returned. A process with no configuration (the print
+            // server's label sessions) has no tables.
+            Environment environment = Environment.Instance;
+            DocumentTableInfo tableInfo = environment == null ? null : environment.Tables.FindByName(name);
             if (tableInfo != null)
                 return new HybridTable(Document, tableInfo);
 

@@ -80,6 +80,7 @@ namespace Enterprise.Tests
                 WorkingDirectory = root,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["WINSPOOL_STORE"] = Path.Combine(root, "winspool"); // the raw printers' spooler
             var server = Process.Start(psi);
             string info = null;
             for (int i = 0; i < 60 && info == null; i++)

@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using System.Web.Services.Protocols;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -16,21 +17,9 @@ namespace Enterprise.Tests
         public void PrintLabelReachesNetworkPrinterAndUnknownPrinterIsRefused()
         {
             var printer = new TcpListener(IPAddress.Loopback, 0);
-            printer.Start();
-            int printerPort = ((IPEndPoint)printer.LocalEndpoint).Port;
-            Task<string> received = Task.Run(() =>
-            {
-                using (TcpClient client = printer.AcceptTcpClient())
-                using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
-                    return reader.ReadToEnd();
-            });
-
             int port;
             string root = CassiniTests.CopyPrintServer(out port);
-            File.WriteAllText(Path.Combine(root, "Web.config"),
-                "<?xml version=\"1.0\"?><configuration><configSections>" +
-                "<section name=\"printers\" type=\"System.Configuration.DictionarySectionHandler\" /></configSections>" +
-                "<printers><add key=\"Zebra\" value=\"tcp:127.0.0.1:" + printerPort + "\" /></printers></configuration>");
+            Task<string> received = ListenAsNetworkPrinter(printer, root, "Zebra");
             using (var server = CassiniTests.StartPrintServer(root, port))
             {
                 try
@@ -49,6 +38,92 @@ namespace Enterprise.Tests
                 finally
                 {
                     printer.Stop();
+                    CassiniTests.Stop(server, root);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The network printer name in root's Web.config, a listener on loopback: the task gives what one job sent.
+        /// </summary>
+        static Task<string> ListenAsNetworkPrinter(TcpListener printer, string root, string name)
+        {
+            printer.Start();
+            File.WriteAllText(Path.Combine(root, "Web.config"),
+                "<?xml version=\"1.0\"?><configuration><configSections>" +
+                "<section name=\"printers\" type=\"System.Configuration.DictionarySectionHandler\" /></configSections>" +
+                "<printers><add key=\"" + name + "\" value=\"tcp:127.0.0.1:" + ((IPEndPoint)printer.LocalEndpoint).Port +
+                "\" /></printers></configuration>");
+            return Task.Run(() =>
+            {
+                using (TcpClient client = printer.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream(), Encoding.ASCII))
+                    return reader.ReadToEnd();
+            });
+        }
+
+        // The service's trial print (TestDirectPrint): the pallet label template, read by its name from the web
+        // root's LabelTemplates folder (PrintLabelDirect), goes to the printer PM4i-A with its barcode and count; with
+        // no such template it answers false.
+        [Fact]
+        public void TestDirectPrintReadsTheNamedTemplate()
+        {
+            var printer = new TcpListener(IPAddress.Loopback, 0);
+            int port;
+            string root = CassiniTests.CopyPrintServer(out port);
+            Task<string> received = ListenAsNetworkPrinter(printer, root, "PM4i-A");
+            using (var server = CassiniTests.StartPrintServer(root, port))
+            {
+                try
+                {
+                    string url = "http://127.0.0.1:" + port + "/Zalvavik/PrintingService.asmx";
+                    string call = "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" +
+                        "<soap:Body><TestDirectPrint xmlns=\"http://alnotor.ru/EasyWarehousePrinting\" /></soap:Body></soap:Envelope>";
+                    string action = "\"http://alnotor.ru/EasyWarehousePrinting/TestDirectPrint\"";
+                    Assert.Contains("<TestDirectPrintResult>false</TestDirectPrintResult>", CassiniTests.Send(url, call, action));
+
+                    Directory.CreateDirectory(Path.Combine(root, "LabelTemplates"));
+                    File.WriteAllText(Path.Combine(root, "LabelTemplates", "ЭтикеткаПаллеты.raw"), "^XA^FD<Barcode>^FS^PQ<LabelsCount>^XZ");
+                    Assert.Contains("<TestDirectPrintResult>true</TestDirectPrintResult>", CassiniTests.Send(url, call, action));
+                    Assert.True(received.Wait(30000));
+                    Assert.Equal("^XA^FD12345678^FS^PQ17^XZ", received.Result);
+                }
+                finally
+                {
+                    printer.Stop();
+                    CassiniTests.Stop(server, root);
+                }
+            }
+        }
+
+        // A text label (a template that is no XML) printed as the data server's PrintingManager prints it: the
+        // session's values fill the template, and the text is one raw job on the spooler's printer (the winspool
+        // stand-in's store); a printer the spooler doesn't know fails the call.
+        [Fact]
+        public void TextLabelIsARawJobAndUnknownPrinterFails()
+        {
+            int port;
+            string root = CassiniTests.CopyPrintServer(out port);
+            string printers = Directory.CreateDirectory(Path.Combine(root, "winspool", "printers")).FullName;
+            File.WriteAllText(Path.Combine(printers, "Label printer"), "Generic / Text Only\nUSB001\n");
+            using (var server = CassiniTests.StartPrintServer(root, port))
+            {
+                try
+                {
+                    var service = new Alnotor.Infrastructure.PrintingService.PrintingService();
+                    service.Url = "http://127.0.0.1:" + port + "/Zalvavik/PrintingService.asmx";
+                    service.Proxy = null;
+
+                    Assert.True(service.PrintLabelFromXml("Label printer", "^XA^FO50,50^FD{Barcode}^FS^PQ{bthlblqty}^XZ",
+                        new[] { "Barcode" }, new object[] { "4601234567890" }, 2, null));
+                    Assert.Equal("^XA^FO50,50^FD4601234567890^FS^PQ2^XZ",
+                        File.ReadAllText(Path.Combine(root, "winspool", "jobs", "Label printer-1.prn")));
+
+                    Assert.Throws<SoapException>(() => service.PrintLabelFromXml("Unknown", "^XA^FD{Barcode}^FS^XZ",
+                        new[] { "Barcode" }, new object[] { "1" }, 1, null));
+                }
+                finally
+                {
                     CassiniTests.Stop(server, root);
                 }
             }

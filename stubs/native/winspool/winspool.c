@@ -7,6 +7,8 @@
  * AddPrintProcessor, DeletePrintProcessor, EnumPrintProcessors (level 1);
  * and for 041's printer lookup OpenPrinterW, GetPrinter (level 2: name, port, driver), ClosePrinter.
  * A printer is a file <store>/printers/<name> whose first line is its driver name and second its port.
+ * For 131's RawPrinter (the print server's raw label jobs): StartDocPrinterW, StartPagePrinter, WritePrinter,
+ * EndPagePrinter, EndDocPrinter; a job's bytes land in <store>/jobs/<printer>-<job id>.prn.
  * The registered processors are kept as files in one folder, one file a processor,
  * named by the processor and holding its DLL name:
  *   $WINSPOOL_STORE, else $HOME/.winspool, else /tmp/winspool.
@@ -149,13 +151,20 @@ intptr_t EnumPrintProcessors(const char *pName, const char *pEnvironment, uint32
     return 1;
 }
 
-/* The handle is the printer's name. */
+/* The handle: the printer's name (GetPrinter reads it as the handle), then its open job's file. */
+struct printer {
+    char name[1024];
+    FILE *job;
+};
+
 int OpenPrinterW(const char *pPrinterName, void **phPrinter, void *pDefault)
 {
     char dir[4096], path[8448];
+    struct printer *printer;
     (void)pDefault;
     store_dir(dir, sizeof dir);
-    if (!pPrinterName || !*pPrinterName || strchr(pPrinterName, '/') || pPrinterName[0] == '.') {
+    if (!pPrinterName || !*pPrinterName || strchr(pPrinterName, '/') || pPrinterName[0] == '.'
+        || strlen(pPrinterName) >= sizeof printer->name) {
         errno = ERROR_INVALID_PRINTER_NAME;
         return 0;
     }
@@ -164,13 +173,73 @@ int OpenPrinterW(const char *pPrinterName, void **phPrinter, void *pDefault)
         errno = ERROR_INVALID_PRINTER_NAME;
         return 0;
     }
-    *phPrinter = strdup(pPrinterName);
+    printer = calloc(1, sizeof *printer);
+    strcpy(printer->name, pPrinterName);
+    *phPrinter = printer;
     return 1;
 }
 
 int ClosePrinter(void *hPrinter)
 {
-    free(hPrinter);
+    struct printer *printer = hPrinter;
+    if (printer && printer->job)
+        fclose(printer->job);
+    free(printer);
+    return 1;
+}
+
+/* Returns the job id: the first number n for which <store>/jobs/<printer>-<n>.prn does not exist yet. */
+int StartDocPrinterW(void *hPrinter, uint32_t Level, void *pDocInfo)
+{
+    struct printer *printer = hPrinter;
+    char dir[4096], path[9472];
+    int id;
+    (void)Level; (void)pDocInfo;
+    store_dir(dir, sizeof dir);
+    mkdir(dir, 0755);
+    strcat(dir, "/jobs");
+    mkdir(dir, 0755);
+    for (id = 1; ; id++) {
+        snprintf(path, sizeof path, "%s/%s-%d.prn", dir, printer->name, id);
+        if (access(path, F_OK) != 0)
+            break;
+    }
+    printer->job = fopen(path, "wb");
+    if (!printer->job) {
+        errno = ERROR_ACCESS_DENIED;
+        return 0;
+    }
+    return id;
+}
+
+int StartPagePrinter(void *hPrinter)
+{
+    return ((struct printer *)hPrinter)->job != NULL;
+}
+
+int WritePrinter(void *hPrinter, const void *pBuf, uint32_t cbBuf, uint32_t *pcWritten)
+{
+    struct printer *printer = hPrinter;
+    if (!printer->job) {
+        errno = ERROR_INVALID_PARAMETER;
+        return 0;
+    }
+    *pcWritten = (uint32_t)fwrite(pBuf, 1, cbBuf, printer->job);
+    return *pcWritten == cbBuf;
+}
+
+int EndPagePrinter(void *hPrinter)
+{
+    return ((struct printer *)hPrinter)->job != NULL;
+}
+
+int EndDocPrinter(void *hPrinter)
+{
+    struct printer *printer = hPrinter;
+    if (!printer->job)
+        return 0;
+    fclose(printer->job);
+    printer->job = NULL;
     return 1;
 }
 

@@ -10,11 +10,12 @@ namespace Alnotor.ZalvaVik.Printing
     /// <summary>
     /// A print job of raw bytes on a spooler printer (written from its caller PrintingService): Open starts a
     /// RAW document on the printer, Write sends bytes, Dispose ends the document; WriteLabel prints one label's text
-    /// as one job. An unknown printer fails at Open (Win32Exception).
+    /// as one job. An unknown printer fails at Open (Win32Exception). Strings go as the system's wide strings
+    /// (CharSet.Auto: UTF-16 on Windows, UTF-8 to the winspool stand-in under Mono).
     /// </summary>
     public class RawPrinter : IDisposable
     {
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
         private class DOC_INFO_1
         {
             public string pDocName;
@@ -22,10 +23,10 @@ namespace Alnotor.ZalvaVik.Printing
             public string pDatatype;
         }
 
-        [DllImport("winspool.drv", EntryPoint = "OpenPrinterW", SetLastError = true, CharSet = CharSet.Unicode)]
+        [DllImport("winspool.drv", EntryPoint = "OpenPrinterW", SetLastError = true, CharSet = CharSet.Auto)]
         private static extern bool OpenPrinter(string pPrinterName, out IntPtr phPrinter, IntPtr pDefault);
 
-        [DllImport("winspool.drv", EntryPoint = "StartDocPrinterW", SetLastError = true, CharSet = CharSet.Unicode)]
+        [DllImport("winspool.drv", EntryPoint = "StartDocPrinterW", SetLastError = true, CharSet = CharSet.Auto)]
         private static extern int StartDocPrinter(IntPtr hPrinter, int level, [In] DOC_INFO_1 pDocInfo);
 
         [DllImport("winspool.drv", SetLastError = true)]
@@ -98,13 +99,29 @@ namespace Alnotor.ZalvaVik.Printing
         }
 
         /// <summary>
-        /// The text of a text label template with the session's values: its markup is parsed into text blocks by the
-        /// handheld client's TextBlock parser (154's CompactForms, as 140's LabelTemplate.GetLabelTextBlock does),
-        /// which is not built yet.
+        /// The text of a text label template with the session's values: the model's session fills the template's
+        /// {expressions} (ActionSession.ProcessTemplate, whose error text the callers compare with; the client parses
+        /// it into 154's blocks, which the server does not build). The callers read the block as its text.
         /// </summary>
         public static TextBlock GetLabelTextBlock(string template, ActionSession scope)
         {
-            throw new NotSupportedException("Text label templates need the CompactForms TextBlock parser (154), which is not built.");
+            return new LabelTextBlock(scope.ProcessTemplate(template));
+        }
+
+        private class LabelTextBlock : TextBlock
+        {
+            private readonly string text;
+
+            public LabelTextBlock(string text)
+                : base(TextBlockType.Text)
+            {
+                this.text = text;
+            }
+
+            public override string DisplayedText
+            {
+                get { return text; }
+            }
         }
     }
 }
