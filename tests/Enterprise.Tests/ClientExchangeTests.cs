@@ -85,7 +85,7 @@ namespace Enterprise.Tests
 			return StartServerWithOperator(out root, out url, out admin, out settings, files);
 		}
 
-		static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, out AppInstanceSettings settings, params string[] files)
+		internal static System.Diagnostics.Process StartServerWithOperator(out string root, out string url, out Alnotor.DataStorage admin, out AppInstanceSettings settings, params string[] files)
 		{
 			var server = DataServerTests.StartServer(out root, out url, out settings, null, files);
 			var group = new UserGroup { Id = "operators", Name = "operators" };

@@ -4,6 +4,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web.Services.Protocols;
+using Alnotor.Infrastructure;
+using Alnotor.Warehouse;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -92,6 +94,45 @@ namespace Enterprise.Tests
                 {
                     printer.Stop();
                     CassiniTests.Stop(server, root);
+                }
+            }
+        }
+
+        // The text label job from the handheld client's start: a label action prints on the server's printer (sp://p1);
+        // the data server (no directPrint) hands the printer's name and the template to the print server
+        // (PrintLabelFromXml), which prints it as a raw job on the spooler's printer of that name.
+        [Fact]
+        public void ClientsLabelOnTheServersPrinterIsARawJobOfThePrintServer()
+        {
+            int printPort;
+            string printRoot = CassiniTests.CopyPrintServer(out printPort);
+            string printers = Directory.CreateDirectory(Path.Combine(printRoot, "winspool", "printers")).FullName;
+            File.WriteAllText(Path.Combine(printers, "Zebra"), "ZDesigner\nUSB001\n");
+            using (var printServer = CassiniTests.StartPrintServer(printRoot, printPort))
+            {
+                string root = null, url;
+                Alnotor.DataStorage admin;
+                AppInstanceSettings settings;
+                var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin, out settings,
+                    "Server/LabelTemplates/Box.lbl", "^XA^FDbox^FS^PQ{bthlblqty}^XZ");
+                try
+                {
+                    settings.Mode = AppInstanceMode.Server;
+                    settings.ServerSettings.DataService.Enabled = true;
+                    settings.ServerSettings.PrintService.Port = (ushort)printPort;
+                    AppInstanceSettings.SaveSettings(settings, Path.Combine(root, "db"));
+                    var zebra = new Printer { Id = "p1", PrinterName = "Zebra", ConnectionString = "Zebra" };
+                    PrintersBook.Printers.Add(zebra);
+                    try { admin.SetPrintersBook(WarehouseModel.Serializer.Serialize(typeof(PrintersBook))); }
+                    finally { PrintersBook.Printers.Remove(zebra); }
+
+                    ClientDriverDomain.Get<ClientExchangeTests.Runner>().PrintOnServerPrinter(url, "Ivanov", "p1", "Box");
+                    Assert.Equal("^XA^FDbox^FS^PQ1^XZ", File.ReadAllText(Path.Combine(printRoot, "winspool", "jobs", "Zebra-1.prn")));
+                }
+                finally
+                {
+                    DataServerTests.Stop(server, root);
+                    CassiniTests.Stop(printServer, printRoot);
                 }
             }
         }
