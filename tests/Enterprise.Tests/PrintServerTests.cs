@@ -1,3 +1,5 @@
+extern alias client;
+using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -114,7 +116,7 @@ namespace Enterprise.Tests
                 Alnotor.DataStorage admin;
                 AppInstanceSettings settings;
                 var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin, out settings,
-                    "Server/LabelTemplates/Box.lbl", "^XA^FDbox^FS^PQ{bthlblqty}^XZ");
+                    "Server/LabelTemplates/Box.lbl", "^XA^FDbox^FS^PQ{bthlblqty}^XZ", "Server/LabelTemplates/Line.lbl", "^XA^FD{Barcode}^FS^XZ");
                 try
                 {
                     settings.Mode = AppInstanceMode.Server;
@@ -128,6 +130,12 @@ namespace Enterprise.Tests
 
                     ClientDriverDomain.Get<ClientExchangeTests.Runner>().PrintOnServerPrinter(url, "Ivanov", "p1", "Box");
                     Assert.Equal("^XA^FDbox^FS^PQ1^XZ", File.ReadAllText(Path.Combine(printRoot, "winspool", "jobs", "Zebra-1.prn")));
+
+                    // A label a line (the action's items): the client sends the rows' values as one multi-print, the
+                    // print server prints them as one job.
+                    ClientDriverDomain.Get<Runner>().PrintLinesOnServerPrinter(url, "p1", "Line", "4601234567890", "4601234567891");
+                    Assert.Equal("^XA^FD4601234567890^FS^XZ^XA^FD4601234567891^FS^XZ",
+                        File.ReadAllText(Path.Combine(printRoot, "winspool", "jobs", "Zebra-2.prn")));
                 }
                 finally
                 {
@@ -167,6 +175,33 @@ namespace Enterprise.Tests
                 {
                     CassiniTests.Stop(server, root);
                 }
+            }
+        }
+
+        /// <summary>Runs in the client's domain (ClientDomain).</summary>
+        public class Runner : MarshalByRefObject
+        {
+            /// <summary>
+            /// The client's start against the data server; a label action prints a label for each of the lines (its
+            /// items, the session's Lines; the key Barcode is the line) on the server's printer, the demo print
+            /// licence's message closed as the user would.
+            /// </summary>
+            public void PrintLinesOnServerPrinter(string url, string printerId, string labelName, params string[] lines)
+            {
+                ClientExchangeTests.Runner.SignIn(url, "Ivanov");
+                client::Alnotor.Warehouse.Compact.ActionSession.ActiveSession["Lines"] = lines;
+                var action = new client::Alnotor.Warehouse.Compact.PrintLabelAction { LabelName = labelName, Printer = "sp://" + printerId, ItemsForPrint = "{Lines}" };
+                action.Keys.Add("Barcode");
+                action.Values.Add("{Item}");
+                var closeMessages = new System.Windows.Forms.Timer { Interval = 200 };
+                closeMessages.Tick += (s, e) =>
+                {
+                    foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                        if (f.Modal) { f.Close(); break; }
+                };
+                closeMessages.Start();
+                action.Begin();
+                closeMessages.Stop();
             }
         }
     }
