@@ -51,6 +51,7 @@ namespace Android.App
         /// <summary>No activity is started here, so none reports a result.</summary>
         public virtual void StartActivityForResult(Intent intent, int requestCode) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
@@ -119,8 +120,33 @@ namespace Android.App
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
     }
 
-    public class Dialog : Java.Lang.Object
+    public class Dialog : Java.Lang.Object, Android.Content.IDialogInterface
     {
+        // Nothing is shown here: Show only marks the dialog showing, and dismissing a showing dialog stops it (OnStop),
+        // as Android does.
+        public Dialog() { }
+        public Dialog(Context context) { }
+        public Dialog(Context context, int themeResId) { }
+        protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
+        protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
+        public bool IsShowing { get; private set; }
+        public virtual void Show() { IsShowing = true; }
+        public virtual void Dismiss()
+        {
+            if (!IsShowing)
+                return;
+            IsShowing = false;
+            OnStop();
+        }
+        public void Cancel() { Dismiss(); }
+        protected virtual void OnStop() { }
+        public virtual void OnAttachedToWindow() { }
+        public virtual void OnDetachedFromWindow() { }
+        public void SetCancelable(bool flag) { }
+        public void SetCanceledOnTouchOutside(bool cancel) { }
+        public virtual void SetTitle(string title) { }
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+        public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params) { }
     }
 
     public class ProgressDialog : Dialog

@@ -142,12 +142,14 @@ namespace Android.Content.PM
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName => null;
+        public System.Collections.Generic.IList<string> RequestedPermissions => null;
     }
 
     [Flags]
     public enum PackageInfoFlags : long
     {
         MetaData = 128,
+        Permissions = 4096,
     }
 }
 

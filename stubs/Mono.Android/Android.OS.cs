@@ -170,6 +170,7 @@ namespace Android.OS
         public Handler(Looper looper) { }
         // no message loop runs: a posted action is not run
         public bool Post(System.Action action) => true;
+        public bool PostDelayed(System.Action action, long delayMillis) => true;
     }
 
     // One looper, the main one: the calling thread is taken for the main thread.
@@ -177,6 +178,7 @@ namespace Android.OS
     {
         public static Looper MainLooper { get; } = new Looper();
         public static Looper MyLooper() => MainLooper;
+        public Java.Lang.Thread Thread => Java.Lang.Thread.CurrentThread();
     }
 
     public enum BuildVersionCodes

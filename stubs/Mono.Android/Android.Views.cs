@@ -53,6 +53,12 @@ namespace Android.Views
         }
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
+        public StatusBarVisibility SystemUiVisibility { get; set; }
+        public event EventHandler<SystemUiVisibilityChangeEventArgs> SystemUiVisibilityChange;
+        public class SystemUiVisibilityChangeEventArgs : EventArgs
+        {
+            public StatusBarVisibility Visibility { get; set; }
+        }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -66,6 +72,7 @@ namespace Android.Views
         // No view is added to a group here.
         public int ChildCount => 0;
         public View GetChildAt(int index) => null;
+        public void AddView(View child) { }
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;

@@ -138,3 +138,33 @@ namespace AndroidX.RecyclerView.Widget
         public virtual bool AnimateChange(RecyclerView.ViewHolder oldHolder, RecyclerView.ViewHolder newHolder, int fromX, int fromY, int toX, int toY) => false;
     }
 }
+
+namespace Android.Views
+{
+    /// <summary>A dialog's or activity's window: its flags and its decor view's system UI visibility are kept.</summary>
+    public class Window : Java.Lang.Object
+    {
+        public WindowManagerFlags Flags { get; private set; }
+        public View DecorView { get; } = new View();
+        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Flags = (Flags & ~mask) | (flags & mask); }
+        public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
+        public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
+    }
+
+    [Flags]
+    public enum WindowManagerFlags { NotFocusable = 8, TranslucentStatus = 67108864, TranslucentNavigation = 134217728 }
+
+    [Flags]
+    public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
+
+    [Flags]
+    public enum SystemUiFlags { HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, Immersive = 2048, ImmersiveSticky = 4096 }
+}
+
+namespace Android.Widget
+{
+    public class ScrollView : FrameLayout
+    {
+        public ScrollView(Android.Content.Context context) : base(context) { }
+    }
+}

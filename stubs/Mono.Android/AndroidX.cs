@@ -11,9 +11,16 @@ namespace AndroidX.AppCompat.App
     {
     }
 
-    public class AlertDialog : Java.Lang.Object
+    public class AlertDialog : Android.App.Dialog
     {
-        public void Show() { }
+        public AlertDialog() { }
+        protected AlertDialog(Context context) : base(context) { }
+        protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
+        protected AlertDialog(Context context, bool cancelable, EventHandler cancelHandler) : base(context, cancelable, cancelHandler) { }
+        protected AlertDialog(Context context, bool cancelable, IDialogInterfaceOnCancelListener cancelListener) : base(context, cancelable, cancelListener) { }
+        // The buttons are not shown: a click is the listener's own OnClick.
+        public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener) { }
+        public void SetView(Android.Views.View view) { }
 
         public T FindViewById<T>(int id) where T : Android.Views.View => null;
 
@@ -26,6 +33,8 @@ namespace AndroidX.AppCompat.App
             public Builder SetIcon(int iconId) => this;
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => this;
             public AlertDialog Create() => new AlertDialog();
+            public Builder SetCancelable(bool cancelable) => this;
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
         }
     }
 }
@@ -66,5 +75,6 @@ namespace AndroidX.Core.Content
 {
     public class ContextCompat : Java.Lang.Object
     {
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
     }
 }

@@ -79,6 +79,9 @@ namespace Java.Lang
         public bool IsInterrupted => interrupted;
 
         public static void Sleep(long millis) => System.Threading.Thread.Sleep((int)millis);
+
+        [ThreadStatic] static Thread current;
+        public static Thread CurrentThread() => current ?? (current = new Thread());
     }
 
     public class InterruptedException : Exception

@@ -1,3 +1,4 @@
+extern alias client;
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -5,7 +6,9 @@ using Alnotor.CompactForms;
 using Alnotor.CompactForms.DatePicker;
 using Alnotor.Warehouse.Compact.Localization;
 using AndroidX.Preference;
+using Android.Views;
 using Xunit;
+using FormOptions = client::Alnotor.CompactForms.FormOptions;
 
 namespace Enterprise.Tests
 {
@@ -51,6 +54,62 @@ namespace Enterprise.Tests
 			fragment.OnCancel(null);
 			Assert.Equal(opened, picked);
 			Assert.False(ok);
+		}
+
+		/// <summary>
+		/// The message box dialog runs its positive button's action while it shows; dismissed, it is no longer showing,
+		/// runs its close callback once and no longer acts on a click.
+		/// </summary>
+		[Fact]
+		public void MessageBoxDialog_PositiveRunsItsAction_CloseRunsOnceAndDropsTheAction()
+		{
+			int positive = 0, closed = 0;
+			var dialog = MyMessageBoxDialog.Create(null, "Title", null, "OK", () => positive++, null, null, () => closed++);
+			dialog.Show();
+			Assert.True(MyMessageBoxDialog.IsShowingAnyDialog);
+			dialog.OnClick(dialog, -1);
+			Assert.Equal(1, positive);
+
+			dialog.Dismiss();
+			dialog.Dismiss();
+			dialog.OnClick(dialog, -1);
+			Assert.False(MyMessageBoxDialog.IsShowingAnyDialog);
+			Assert.Equal(1, closed);
+			Assert.Equal(1, positive);
+		}
+
+		/// <summary>
+		/// In kiosk mode the system bars are hidden (sticky immersive, laid out full screen, translucent bars) and
+		/// restored to the window's own flags after; out of kiosk mode nothing is hidden.
+		/// </summary>
+		[Fact]
+		public void SystemUI_HiddenInKioskMode_RestoredAfter_LeftOutsideKiosk()
+		{
+			var activity = new Android.App.Activity();
+			activity.Window.DecorView.SystemUiVisibility = StatusBarVisibility.Hidden;
+			bool kiosk = FormOptions.Kiosk;
+			try
+			{
+				FormOptions.Kiosk = false;
+				SystemUIHelper.HideSystemUI(activity);
+				Assert.False(SystemUIHelper.IsHidden);
+
+				FormOptions.Kiosk = true;
+				SystemUIHelper.HideSystemUI(activity);
+				Assert.True(SystemUIHelper.IsHidden);
+				Assert.Equal(SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.Fullscreen | SystemUiFlags.LayoutStable
+					| SystemUiFlags.LayoutHideNavigation | SystemUiFlags.LayoutFullscreen, (SystemUiFlags)activity.Window.DecorView.SystemUiVisibility);
+				Assert.Equal(WindowManagerFlags.TranslucentStatus | WindowManagerFlags.TranslucentNavigation, activity.Window.Flags);
+
+				SystemUIHelper.RestoreSystemUI();
+				Assert.False(SystemUIHelper.IsHidden);
+				Assert.Equal(StatusBarVisibility.Hidden, activity.Window.DecorView.SystemUiVisibility);
+				Assert.Equal((WindowManagerFlags)0, activity.Window.Flags);
+			}
+			finally
+			{
+				FormOptions.Kiosk = kiosk;
+			}
 		}
 
 		[SelfLocalized]

@@ -254,5 +254,20 @@ namespace Alnotor.CompactForms
             else
                 ThreadPool.QueueUserWorkItem(delegate { method.DynamicInvoke(args); });
         }
+
+        /// <summary>The Android forms' form: runs the delegate on the owner window's thread, waiting for it when wait is
+        /// set, else queued.</summary>
+        public static void Invoke(ThreadStart method, bool wait)
+        {
+            if (wait)
+                Invoke(method);
+            else
+                BeginInvoke(method);
+        }
+
+        public static void InvokeIfNeeded(ThreadStart method, bool wait)
+        {
+            Invoke(method, wait);
+        }
     }
 }
