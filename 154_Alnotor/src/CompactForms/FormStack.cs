@@ -255,9 +255,9 @@ namespace Alnotor.CompactForms
                 ThreadPool.QueueUserWorkItem(delegate { method.DynamicInvoke(args); });
         }
 
-        /// <summary>The Android forms' form: runs the delegate on the owner window's thread, waiting for it when wait is
-        /// set, else queued.</summary>
-        public static void Invoke(ThreadStart method, bool wait)
+        /// <summary>Runs the delegate on the owner window's thread: waits for it, or (wait false, as the Android
+        /// drivers call it) only queues it.</summary>
+        public static void InvokeIfNeeded(ThreadStart method, bool wait)
         {
             if (wait)
                 Invoke(method);
@@ -265,9 +265,19 @@ namespace Alnotor.CompactForms
                 BeginInvoke(method);
         }
 
-        public static void InvokeIfNeeded(ThreadStart method, bool wait)
+        /// <summary>The Android forms' form of Invoke (SystemUIHelper's): the same as InvokeIfNeeded(method, wait).</summary>
+        public static void Invoke(ThreadStart method, bool wait)
         {
-            Invoke(method, wait);
+            InvokeIfNeeded(method, wait);
+        }
+    }
+
+    /// <summary>The Android activity's application control, which the code calls on FormStack.OwnerForm (the activity
+    /// there, the main window here): as the activity's base, the WinForms client does nothing of its own.</summary>
+    public static class OwnerFormExtensions
+    {
+        public static void FinishApplication(this System.Windows.Forms.Form form, int errorCode = 0)
+        {
         }
     }
 }
