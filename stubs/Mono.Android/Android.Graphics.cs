@@ -26,8 +26,8 @@ namespace Android.Graphics
         public void SetStyle(Style style) { }
         public Paint() { }
         public Paint(PaintFlags flags) { AntiAlias = (flags & PaintFlags.AntiAlias) != 0; }
-        public ColorFilter ColorFilter { get; private set; }
-        public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
+        // Nothing is drawn here: the filter is not applied.
+        public ColorFilter SetColorFilter(ColorFilter filter) => filter;
     }
 
     public sealed class Bitmap : Java.Lang.Object

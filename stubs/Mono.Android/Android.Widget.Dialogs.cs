@@ -81,7 +81,7 @@ namespace Android.Graphics
         public bool IsEmpty => Left >= Right || Top >= Bottom;
     }
 
-    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3 }
+    public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2 }
 }
 
 namespace AndroidX.RecyclerView.Widget
