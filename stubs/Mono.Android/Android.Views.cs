@@ -54,6 +54,7 @@ namespace Android.Views
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
         public StatusBarVisibility SystemUiVisibility { get; set; }
+        // No system bar shows or hides by itself here: the change is not raised.
         public event EventHandler<SystemUiVisibilityChangeEventArgs> SystemUiVisibilityChange;
         public class SystemUiVisibilityChangeEventArgs : EventArgs
         {
