@@ -264,6 +264,12 @@ namespace Alnotor.CompactForms
             else
                 BeginInvoke(method);
         }
+
+        /// <summary>The Android forms' form of Invoke (SystemUIHelper's): the same as InvokeIfNeeded(method, wait).</summary>
+        public static void Invoke(ThreadStart method, bool wait)
+        {
+            InvokeIfNeeded(method, wait);
+        }
     }
 
     /// <summary>The Android activity's application control, which the code calls on FormStack.OwnerForm (the activity
