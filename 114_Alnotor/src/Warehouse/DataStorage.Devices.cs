@@ -24,7 +24,7 @@ namespace Alnotor.Warehouse
 			return LoadXmlContent(PathConfiguration.ProductsBookPath);
 		}
 
-		/// <summary>count products of the book from startIndex.</summary>
+		/// <summary>A page of the book: count products from startIndex.</summary>
 		[WebMethod]
 		[AuthorizationPermit(RoleUserGroup.Administrator)]
 		[AuthorizationPermit(RoleUserGroup.Manager)]
