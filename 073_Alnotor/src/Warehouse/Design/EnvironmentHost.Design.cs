@@ -532,7 +532,8 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>The configuration's tree is made again from its root.</summary>
 		public void BuildTree()
 		{
-			base.TreeList.Nodes.Clear();
+			while (base.TreeList.Nodes.Count > 0)
+				RemoveNode(base.TreeList.Nodes[0]);
 			if (Environment == null)
 				return;
 			EnvironmentManager root = new EnvironmentManager(Environment, this);
