@@ -141,6 +141,15 @@ namespace DevExpress.XtraEditors
 			if (ParseEditValue != null) ParseEditValue(this, e);
 			return e.Value;
 		}
+
+		/// <summary>The value the editor had when the editing began (it got the focus).</summary>
+		public object OldEditValue { get; private set; }
+
+		protected override void OnEnter(EventArgs e)
+		{
+			OldEditValue = EditValue;
+			base.OnEnter(e);
+		}
 	}
 
 	/// <summary>A text box editor.</summary>
@@ -674,5 +683,14 @@ namespace DevExpress.XtraEditors.Controls
 		protected override void OnSetComplete(int index, object oldValue, object newValue) { OnChanged(); }
 		protected override void OnClearComplete() { OnChanged(); }
 		void OnChanged() { if (updateCount == 0 && Changed != null) Changed(this, EventArgs.Empty); }
+	}
+}
+
+namespace DevExpress.XtraEditors.Container
+{
+	/// <summary>The base of the controls that show in-place editors (the tree list): their tips' controller.</summary>
+	public abstract class EditorContainer : System.Windows.Forms.Control
+	{
+		public abstract DevExpress.Utils.ToolTipController ToolTipController { get; set; }
 	}
 }

@@ -206,7 +206,7 @@ namespace DevExpress.XtraTreeList
 	}
 
 	/// <summary>The selected nodes.</summary>
-	public class TreeListMultiSelection : IEnumerable
+	public class TreeListMultiSelection : ICollection
 	{
 		readonly TreeList tree;
 		readonly List<TreeListNode> nodes = new List<TreeListNode>();
@@ -223,6 +223,9 @@ namespace DevExpress.XtraTreeList
 		public void Set(IEnumerable list) { nodes.Clear(); Add(list); }
 		public IEnumerator GetEnumerator() { return nodes.ToArray().GetEnumerator(); }
 		internal void Drop(TreeListNode node) { nodes.Remove(node); }
+		public void CopyTo(Array array, int index) { ((ICollection)nodes).CopyTo(array, index); }
+		public bool IsSynchronized { get { return false; } }
+		public object SyncRoot { get { return nodes; } }
 	}
 
 	/// <summary>What lies under a point of the tree.</summary>
@@ -245,7 +248,7 @@ namespace DevExpress.XtraTreeList
 		}
 	}
 
-	public class TreeList : Control, ISupportInitialize
+	public class TreeList : DevExpress.XtraEditors.Container.EditorContainer, ISupportInitialize
 	{
 		readonly TreeView view = new TreeView();
 		readonly TreeListNodes nodes;
@@ -345,7 +348,7 @@ namespace DevExpress.XtraTreeList
 		public ImageList StateImageList { get { return stateImages as ImageList; } set { stateImages = value; view.StateImageList = value; } }
 		public object SelectImageList { get { return selectImages; } set { selectImages = value; view.ImageList = value as ImageList; } }
 
-		public ToolTipController ToolTipController
+		public override ToolTipController ToolTipController
 		{
 			get { return toolTip ?? (toolTip = new ToolTipController()); }
 			set { toolTip = value; }

@@ -31,6 +31,11 @@ namespace Alnotor
             cacheKeys.AddLast(key);
         }
 
+        /// <summary>
+        /// An entry the cache dropped to keep within its capacity (its owner may dispose the value).
+        /// </summary>
+        public event EventHandler<RemoveFromCacheEventArgs<K, V>> Removed;
+
         private void Clean()
         {
             // Eviction starts only once Count exceeds maxCapacity, then drops cacheRemove entries
@@ -44,8 +49,11 @@ namespace Alnotor
                     // Count just empties the cache.
                     if (node != null)
                     {
+                        V value = cache[node.Value];
                         cache.Remove(node.Value);
                         cacheKeys.RemoveFirst();
+                        if (Removed != null)
+                            Removed(this, new RemoveFromCacheEventArgs<K, V> { Key = node.Value, Value = value });
                     }
                 }
             }
