@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Alnotor.Parsing;
+using Alnotor.Intellisense;
 using Alnotor.Warehouse;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
