@@ -151,6 +151,9 @@ namespace Android.Views
         Del = 67,
         ButtonR1 = 103,
         ThumbsUp = 286,
+        ThumbsDown = 287,
+        VolumeUp = 24,
+        VolumeDown = 25,
     }
 
     [Flags]

@@ -223,7 +223,29 @@ namespace Alnotor.Barcoding
         CanadianPost = CanadaPost, ChinesePost20FiveMatrix = HK25, JapanesePost = JapanPost, InterleavedOfDigits = Interleaved2of5,
         IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5,
         // 025's Cilico IoT symbology table (its GS1 DataBar-14 is the "OnLimited" one)
-        GS1_DataBarOnLimited = GS1_Databar14, GS1_DataBarExpanded = GS1_DATABAR_Expanded
+        GS1_DataBarOnLimited = GS1_Databar14, GS1_DataBarExpanded = GS1_DATABAR_Expanded,
+        // 014's Bluebird BB settings and ST103 symbology ids (Micro QR's types 2 and 3 and QR's model 1 are those codes; the
+        // 4-state code with ZIP is the Intelligent Mail with ZIP above) and Unitech scanner (dictionaries and switches keyed
+        // by type: each name its own type); the 9-digit 4-state code, the Chinese Sensible, European and French lottery
+        // codes, ISMN, ISSN, compressed PDF417, LOGMARS, AIM, AIM-128 and DPD have no type above: numbers of their own
+        HANXIN_CODE = HANXIN, US_4STATE_FICS = UPUFICS, MICRO_QR_CODE = MicroQR, MICRO_QR_CODE_TYPE_2 = MicroQR,
+        MICRO_QR_CODE_TYPE_3 = MicroQR, TELEPEN_NUMERIC = Telepen, MAXI_CODE = MaxiCode, US_4STATE = USPSS4CB,
+        US_4STATE_4ZIP = USPS_Intelligent_Mail_Zip, KIX_CODE = NetherlandKIX, ISBN = BooklandEAN, DATA_MATRIX = DataMatrix,
+        KOREA_POST = KoreanPost, JAPAN_POST = JapanPost, PHARMA_CODE = PHARMACODE, QR_CODE_MODEL_1 = QR, US_PLANET = USPlanet,
+        US_POSTNET = US_Postnet, CODE39_FULL_ASCII = Code39_FullASCII, AUSTRALIA_POST = AustraliaPost, BOOKLAND = BooklandEAN,
+        INTERLEAVED_2_5 = Interleaved2of5, DISCRETE_2_5 = Discrete2of5, MATRIX_2_5 = Matrix2of5, UK_POST = UKPostal,
+        AUSPOST = AustraliaPost, KIX = NetherlandKIX, CHINAPOST = ChinaPost, MICRO_PDF417 = MicroPDF, MICRO_QR = MicroQR,
+        UPC_A_2 = UPCA_2Supps, UPC_A_5 = UPCA_5Supps, UPC_E_2 = UPCEPlus2, UPC_E_5 = UPCEPlus5, UPC_E1_2 = UPCE1_2Supps,
+        EAN_13_2 = EAN13_2Supps, EAN_13_5 = EAN13_5Supps, COUPON_CODE1 = CouponCode, GS1_DATABAR_OMNI = GS1_DATABAR_OMNIDIRECTIONAL,
+        RSS_LIMITED = RSSLimited, RSS_EXPANDED = RSSExpanded, US_4STATE_9DIGIT = 270, CHINESE_SENSIBLE_POST = 271,
+        EUROPEAN_POST = 272, FRENCH_LOTTERY = 273, FRENCH_LOTTERY_2 = 274, ISMN = 275, ISSN = 276, PDF417_COMPRESSED = 277,
+        LOGMARS = 278, AIM = 279, AIM_128 = 280, DPD = 281,
+        // 014's Atol Smart Touch receiver: Any, the type of every read (its intent gives none), is the unknown type
+        Any = UNKNOWN_TYPE,
+        // 014's Unitech EA630 scanner (dictionaries and a switch keyed by type; its UPC-E is the UPCE above, so are its add-ons)
+        NetherlandsKIX = NetherlandKIX, CompositeCCC = Composite_CCC, CompositeCCAB = Composite_CCAB, UPCAAdd2 = UPCA_2Supps,
+        UPCAAdd5 = UPCA_5Supps, UPCEAdd2 = UPCEPlus2, UPCEAdd5 = UPCEPlus5, EAN13Add2 = EAN13_2Supps, EAN13Add5 = EAN13_5Supps,
+        UPCE1Add2 = UPCE1_2Supps, UCCComposite = CompositeCode, Standard2of5 = Straight2of5
 }
 
     /// <summary>

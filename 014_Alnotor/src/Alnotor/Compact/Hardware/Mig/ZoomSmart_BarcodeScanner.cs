@@ -61,7 +61,7 @@ namespace Alnotor.Compact.Hardware.Mig
             else
             {
                 AudioPlayer.PlayError();
-                Baloon.ShowError("This window does not support scanning!", null);
+                Alnotor.Warehouse.Baloon.ShowError("This window does not support scanning!", null);
             }
         }
     }

@@ -20,12 +20,12 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
     {
         private readonly Context _context;
         private BarcodeScanner _scanner;
-        private Warehouse.Compact.Bluetooth.BluetoothInterface _bluetoothInterface;
+        private BluetoothInterface _bluetoothInterface;
 
-        public override Warehouse.Compact.Bluetooth.BluetoothInterface Bluetooth
+        public override BluetoothInterface Bluetooth
         {
             // Created on first access and reused afterwards.
-            get { return _bluetoothInterface ?? (_bluetoothInterface = new Warehouse.Compact.Bluetooth.BluetoothInterface()); }
+            get { return _bluetoothInterface ?? (_bluetoothInterface = new BluetoothInterface()); }
         }
 
         public EA630MobileComputer(Context context)

@@ -303,14 +303,14 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
         /// Refreshes the default-settings snapshot on every resume, so defaults track changes made
         /// outside the application while paused.
         /// </summary>
-        public override void OnResume()
+        protected override void OnResume()
         {
             SetStateCanScan(true);
             SaveScanServiceSettings();
             ReadDefaultScanServiceSettings();
         }
 
-        public override void OnPause()
+        protected override void OnPause()
         {
             SetStateCanScan(false);
         }

@@ -7,7 +7,6 @@ using Android.OS;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
 
-using Console = Alnotor.Warehouse.Compact.MyLogger;
 
 namespace Alnotor.Compact.Hardware.iData
 {

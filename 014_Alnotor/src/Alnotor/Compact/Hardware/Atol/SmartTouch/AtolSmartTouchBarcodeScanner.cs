@@ -1,3 +1,4 @@
+extern alias android;
 using Android.Content;
 using Alnotor.Barcoding;
 using Alnotor.Compact.Hardware.Atol.SmartTouch.Receivers;
@@ -9,6 +10,7 @@ using System.Threading;
 
 namespace Alnotor.Compact.Hardware.Atol.SmartTouch
 {
+    using Common = android::Alnotor.Common;
     /// <summary>
     /// Gets scans as "DATA_SCAN" broadcasts from the ScanWedge app. IsTurnedOn only tracks a flag
     /// here and is not sent to the device.
@@ -132,7 +134,7 @@ namespace Alnotor.Compact.Hardware.Atol.SmartTouch
             // Shown from a thread-pool thread so the constructor does not wait on the dialog.
             ThreadPool.QueueUserWorkItem(o =>
             {
-                MessageBox.Show(Alnotor.Common.Context, LR.Get(MESSAGE_ABOUT_SCAN_WEDGE), LR.Get("Initial setup"), MessageBoxButtons.OK);
+                MessageBox.Show(Common.Context, LR.Get(MESSAGE_ABOUT_SCAN_WEDGE), LR.Get("Initial setup"), MessageBoxButtons.OK);
             });
         }
     }
