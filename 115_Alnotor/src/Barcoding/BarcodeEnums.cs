@@ -245,7 +245,11 @@ namespace Alnotor.Barcoding
         // 014's Unitech EA630 scanner (dictionaries and a switch keyed by type; its UPC-E is the UPCE above, so are its add-ons)
         NetherlandsKIX = NetherlandKIX, CompositeCCC = Composite_CCC, CompositeCCAB = Composite_CCAB, UPCAAdd2 = UPCA_2Supps,
         UPCAAdd5 = UPCA_5Supps, UPCEAdd2 = UPCEPlus2, UPCEAdd5 = UPCEPlus5, EAN13Add2 = EAN13_2Supps, EAN13Add5 = EAN13_5Supps,
-        UPCE1Add2 = UPCE1_2Supps, UCCComposite = CompositeCode, Standard2of5 = Straight2of5
+        UPCE1Add2 = UPCE1_2Supps, UCCComposite = CompositeCode, Standard2of5 = Straight2of5,
+        // 014's CipherLab scanner (its decoder switches, a switch keyed by type: BritishPostal is the UK postal code, its
+        // decoder EnableUKPostal); NoEncoding, the type of a read of any other code type than GS1-128, is the unknown type
+        AustrailianPostal = AustraliaPost, BritishPostal = UKPostal, EAN_JAN13 = EAN13, EAN_JAN8 = EAN8, UPUFICSPostal = UPUFICS,
+        USPS4StateCustomerBarcode = USPSS4CB, USPostNet = US_Postnet, NoEncoding = UNKNOWN_TYPE
 }
 
     /// <summary>

@@ -10,13 +10,10 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Preference;
 using Alnotor.Barcoding;
-using Alnotor.Barcoding.Decoding;
-using Alnotor.Barcoding.Encoding;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Preferences;
 using Com.Talvavel.Barcode;
-using Com.Talvavel.Barcode.Decoded;
 using Com.Talvavel.Barcode.Decoder;
 using Com.Talvavel.Barcode.Decoderparams;
 
