@@ -131,7 +131,6 @@ namespace Android.Content.PM
         /// <summary>No application is installed here, and no activity answers an intent.</summary>
         public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
         public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
-        public virtual IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo>();
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -150,16 +149,12 @@ namespace Android.Content.PM
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName => null;
-        public int VersionCode => 0;
     }
 
     [Flags]
     public enum PackageInfoFlags : long
     {
         MetaData = 128,
-        Activities = 1,
-        Services = 4,
-        MatchAll = 131072,
     }
 }
 

@@ -78,7 +78,6 @@ namespace Android.Content
         public virtual Java.Lang.ClassLoader ClassLoader { get; } = new Java.Lang.ClassLoader();
         /// <summary>No other application is installed here.</summary>
         public virtual Context CreatePackageContext(string packageName, PackageContextFlags flags) => throw new Android.Content.PM.PackageManager.NameNotFoundException(packageName);
-        public virtual void SendOrderedBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
     }
 

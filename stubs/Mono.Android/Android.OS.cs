@@ -199,8 +199,6 @@ namespace Android.OS
         public static string Device => string.Empty;
         public static string Serial => "unknown";
         public static string GetSerial() => Serial;
-        public static string Id => string.Empty;
-        public static string Display => string.Empty;
 
         public static class VERSION
         {

@@ -148,7 +148,6 @@ namespace Android.Views
         RightBracket = 72,
         F9 = 139,
         SystemNavigationUp = 280,
-        Del = 67,
         ButtonR1 = 103,
         ThumbsUp = 286,
         ThumbsDown = 287,
