@@ -104,6 +104,8 @@ namespace AndroidX.Preference
             }
             return null;
         }
+        public int PreferenceCount => preferences.Count;
+        public Preference GetPreference(int index) => preferences[index];
     }
 
     public sealed class PreferenceScreen : PreferenceGroup
@@ -116,6 +118,8 @@ namespace AndroidX.Preference
         public TwoStatePreference(Context context) : base(context) { }
 
         public bool Checked { get; set; }
+        public string SummaryOff { get; set; }
+        public string SummaryOn { get; set; }
     }
 
     public class CheckBoxPreference : TwoStatePreference
@@ -146,9 +150,11 @@ namespace AndroidX.Preference
 
         public string DialogTitle { get; set; }
         public string Value { get; set; }
-        public void SetEntries(string[] entries) { }
+        public void SetEntries(string[] entries) { this.entries = entries; }
         public void SetEntryValues(string[] entryValues) { this.entryValues = entryValues; }
         public string[] GetEntryValues() => entryValues;
+        string[] entries;
+        public string[] GetEntries() => entries;
     }
 
     public class EditTextPreference : DialogPreference

@@ -121,4 +121,9 @@ namespace Java.Lang
     {
         public NoSuchMethodError(string message) : base(message) { }
     }
+
+    public class IndexOutOfBoundsException : Exception
+    {
+        public IndexOutOfBoundsException(string message) : base(message) { }
+    }
 }
