@@ -155,7 +155,7 @@ namespace Alnotor.Compact.Hardware.Meferi.MS300R
             {
                 if (!isReceiverRegistered)
                 {
-                    _context.SafeRegisterReceiver(_receiver, new IntentFilter(BROADCAST_ACTION), receiverFlagsManual: true);
+                    _context.SafeRegisterReceiver(_receiver, new IntentFilter(BROADCAST_ACTION), exported: true);
                     isReceiverRegistered = true;
                 }
             }
