@@ -131,6 +131,7 @@ namespace Android.Content.PM
         /// <summary>No application is installed here, and no activity answers an intent.</summary>
         public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
         public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
+        public virtual IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo>();
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -151,6 +152,7 @@ namespace Android.Content.PM
         public string VersionName => null;
         public System.Collections.Generic.IList<string> RequestedPermissions => null;
         public int VersionCode => 0;
+        public string PackageName { get; set; }
     }
 
     [Flags]

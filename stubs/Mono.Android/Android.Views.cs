@@ -157,6 +157,7 @@ namespace Android.Views
         F9 = 139,
         SystemNavigationUp = 280,
         ButtonR1 = 103,
+        Unknown = 0,
         ThumbsUp = 286,
         ThumbsDown = 287,
         VolumeUp = 24,

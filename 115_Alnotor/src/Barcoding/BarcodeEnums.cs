@@ -249,7 +249,9 @@ namespace Alnotor.Barcoding
         // 014's CipherLab scanner (its decoder switches, a switch keyed by type: BritishPostal is the UK postal code, its
         // decoder EnableUKPostal); NoEncoding, the type of a read of any other code type than GS1-128, is the unknown type
         AustrailianPostal = AustraliaPost, BritishPostal = UKPostal, EAN_JAN13 = EAN13, EAN_JAN8 = EAN8, UPUFICSPostal = UPUFICS,
-        USPS4StateCustomerBarcode = USPSS4CB, USPostNet = US_Postnet, NoEncoding = UNKNOWN_TYPE
+        USPS4StateCustomerBarcode = USPSS4CB, USPostNet = US_Postnet, NoEncoding = UNKNOWN_TYPE,
+        // 014's Unitech HT330 scanner
+        Usps4Cb = USPSS4CB
 }
 
     /// <summary>

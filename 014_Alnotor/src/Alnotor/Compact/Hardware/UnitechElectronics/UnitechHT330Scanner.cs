@@ -2,12 +2,10 @@ using Android.Content;
 using Android.OS;
 using Android.Preferences;
 using Alnotor.Barcoding;
-using Alnotor.Common;
 using Alnotor.CompactForms;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static Alnotor.Compact.PocketConsoleHostedApplication;
 
 namespace Alnotor.Compact.Hardware.UnitechElectronics
 {
