@@ -152,6 +152,7 @@ namespace Android.Content.PM
         public string VersionName => null;
         public System.Collections.Generic.IList<string> RequestedPermissions => null;
         public int VersionCode => 0;
+        public string PackageName { get; set; }
     }
 
     [Flags]

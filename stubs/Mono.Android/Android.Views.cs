@@ -156,9 +156,12 @@ namespace Android.Views
         RightBracket = 72,
         F9 = 139,
         SystemNavigationUp = 280,
-        Del = 67,
         ButtonR1 = 103,
+        Unknown = 0,
         ThumbsUp = 286,
+        ThumbsDown = 287,
+        VolumeUp = 24,
+        VolumeDown = 25,
     }
 
     [Flags]
