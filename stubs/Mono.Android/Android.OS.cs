@@ -160,6 +160,7 @@ namespace Android.OS
             }
         }
         public bool ContainsKey(string key) => strings.ContainsKey(key);
+        public sbyte GetByte(string key) => strings.TryGetValue(key, out var value) && value is sbyte b ? b : (sbyte)0;
     }
 
     public sealed class LocaleList : Java.Lang.Object

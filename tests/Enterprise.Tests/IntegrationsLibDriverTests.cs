@@ -3,6 +3,7 @@ extern alias client;
 using Alnotor.IntegrationsLib.Atol.AtolOS;
 using Alnotor.IntegrationsLib.Dorvator.MC62;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
+using Alnotor.IntegrationsLib.Emdoor.RT36L;
 using Alnotor.IntegrationsLib.iData;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
@@ -21,7 +22,8 @@ namespace Enterprise.Tests
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
 	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62;
-	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed.
+	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed;
+	/// the Emdoor RT36L's bundled result maps its code id, EAN-13 by the code's length.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -51,6 +53,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void iData25_ResultMapsItsCodeIdAndStopsWhenDisposed() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").iData25_ResultMapsItsCodeIdAndStopsWhenDisposed(); }
+
+		[Fact]
+		public void EmdoorRT36L_BundledResultMapsItsCodeIdByLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdoorRT36L_BundledResultMapsItsCodeIdByLength(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -108,6 +113,28 @@ namespace Enterprise.Tests
 				Application.Context.SendBroadcast(result);
 
 				Assert.Equal(new[] { "4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.ean13, "4607001234561 -1" }, scanned);
+			}
+
+			public void EmdoorRT36L_BundledResultMapsItsCodeIdByLength()
+			{
+				// the scanner's settings notice was shown at an earlier start (a first start shows it and waits)
+				Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutString("isFirstRun", "false").Commit();
+				var device = new RT36L_MobileComputer(Application.Context);
+				var scanned = new System.Collections.Generic.List<string>();
+				device.Scan += (sender, e) => scanned.Add(e.BarcodeData.BarcodeRaw + " " + (int)e.BarcodeData.BarcodeType);
+				device.TurnOnScanner();
+				foreach (var read in new[] { ("4607001234561", 100), ("4607001234561 12", 100), ("ABC-1", 1) })
+				{
+					var data = new Android.OS.Bundle();
+					data.PutString("barcodeData", read.Item1);
+					data.PutByte("codeId", (sbyte)read.Item2);
+					var broadcast = new Intent("com.kte.service.scan.broadcast.action");
+					broadcast.PutExtra("com.kte.service.scan.broadcast.key", data);
+					Application.Context.SendBroadcast(broadcast);
+				}
+
+				Assert.Equal(new[] { "4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13, "4607001234561 12 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13_2, "ABC-1 -1" }, scanned);
+				device.Scanner.Dispose();
 			}
 
 			public void NewlandN7_ResultMapsItsSymbologyAndTurnsTheScannerOff()

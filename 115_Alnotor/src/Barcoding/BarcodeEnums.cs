@@ -223,7 +223,9 @@ namespace Alnotor.Barcoding
         CanadianPost = CanadaPost, ChinesePost20FiveMatrix = HK25, JapanesePost = JapanPost, InterleavedOfDigits = Interleaved2of5,
         IATAOfDigits = Straight2of5_IATA, MatrixOfDigits = Matrix2of5, KorealPost = KoreanPost, S25 = Straight2of5,
         // 025's Cilico IoT symbology table (its GS1 DataBar-14 is the "OnLimited" one)
-        GS1_DataBarOnLimited = GS1_Databar14, GS1_DataBarExpanded = GS1_DATABAR_Expanded
+        GS1_DataBarOnLimited = GS1_Databar14, GS1_DataBarExpanded = GS1_DATABAR_Expanded,
+        // 025's Emdoor RT42G and Space M85 scanners
+        GS1_QRCode = GS1_QR, UNKNOWN_BARCODE = UNKNOWN_TYPE
 }
 
     /// <summary>

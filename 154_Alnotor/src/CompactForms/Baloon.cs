@@ -41,5 +41,8 @@ namespace Alnotor.CompactForms
         {
             FormStack.Invoke(new System.Threading.ThreadStart(() => { if (current != null) current.Close(); }));
         }
+
+        /// <summary>The Android forms' ShowError, shown over the given context (the Android drivers give none): the popup.</summary>
+        public static void ShowError(string text, Android.Content.Context context) { ShowError(text); }
     }
 }

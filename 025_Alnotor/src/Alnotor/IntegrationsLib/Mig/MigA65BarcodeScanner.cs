@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using Android.Content;
 using Alnotor.Barcoding;
@@ -8,6 +9,8 @@ using Alnotor.Warehouse.Compact.Preferences;
 
 namespace Alnotor.IntegrationsLib.Mig
 {
+    using Common = android::Alnotor.Common;
+
     /// <summary>
     /// Barcode source for the A65 that receives scans as a broadcast intent and forwards them to
     /// OnScan only while the scanner is turned on.
