@@ -182,7 +182,12 @@ namespace Alnotor
             /// <summary>
             /// The Nordic ID drivers' (014) and the Datalogic Skorpio 4 plug-in's (162) trace of their services: Debug's value.
             /// </summary>
-            Verbose = 3
+            Verbose = 3,
+
+            /// <summary>
+            /// The failed read 025's Cilico M85 computer logs (an exception caught): Error's value.
+            /// </summary>
+            Minimal = 0
         }
 
         #region Public methods

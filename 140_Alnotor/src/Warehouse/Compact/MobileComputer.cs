@@ -337,8 +337,5 @@ namespace Alnotor.Warehouse.Compact
         {
             get { return GetHardwareModel(); }
         }
-
-        /// <summary>Whether the computer runs Android (the M3 PC10 says so); the plain computer does not.</summary>
-        public virtual bool IsAndroid => false;
     }
 }
