@@ -93,6 +93,15 @@ namespace Android.Runtime
         public static Array GetArray(IntPtr array_ptr, JniHandleOwnership transfer, Type element_type) => null;
         public static void CopyArray<T>(IntPtr src, T[] dest) { }
         public static void CopyArray<T>(T[] src, IntPtr dest) { }
+        public static IntPtr GetFieldID(IntPtr jclass, string name, string sig) => IntPtr.Zero;
+        public static IntPtr GetObjectField(IntPtr jobject, IntPtr jfieldID) => IntPtr.Zero;
+        public static bool GetBooleanField(IntPtr jobject, IntPtr jfieldID) => false;
+    }
+
+    public static class Extensions
+    {
+        /// <summary>No Java VM here: the object is the instance of the wanted type or none.</summary>
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => instance as TResult;
     }
 }
 

@@ -66,5 +66,6 @@ namespace AndroidX.Core.Content
 {
     public class ContextCompat : Java.Lang.Object
     {
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
     }
 }

@@ -8,6 +8,8 @@ namespace Java.Lang
     public abstract class Enum : Object
     {
         protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        // holds no Java value: no constant's name
+        public string Name() => null;
     }
 
     public abstract class Number : Object
