@@ -53,6 +53,13 @@ namespace Android.Views
         }
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) { Background = background; }
+        public StatusBarVisibility SystemUiVisibility { get; set; }
+        // No system bar shows or hides by itself here: the change is not raised.
+        public event EventHandler<SystemUiVisibilityChangeEventArgs> SystemUiVisibilityChange;
+        public class SystemUiVisibilityChangeEventArgs : EventArgs
+        {
+            public StatusBarVisibility Visibility { get; set; }
+        }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -66,6 +73,7 @@ namespace Android.Views
         // No view is added to a group here.
         public int ChildCount => 0;
         public View GetChildAt(int index) => null;
+        public void AddView(View child) { }
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
@@ -148,9 +156,12 @@ namespace Android.Views
         RightBracket = 72,
         F9 = 139,
         SystemNavigationUp = 280,
-        Del = 67,
         ButtonR1 = 103,
+        Unknown = 0,
         ThumbsUp = 286,
+        ThumbsDown = 287,
+        VolumeUp = 24,
+        VolumeDown = 25,
     }
 
     [Flags]
