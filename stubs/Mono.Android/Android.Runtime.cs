@@ -45,6 +45,7 @@ namespace Android.Runtime
         public JValue(int value) { this.value = (IntPtr)value; }
         public JValue(long value) { this.value = (IntPtr)value; }
         public JValue(IJavaObject value) { this.value = value == null ? IntPtr.Zero : value.Handle; }
+        public JValue(bool value) { this.value = (IntPtr)(value ? 1 : 0); }
     }
 
     public class XAPeerMembers : JniPeerMembers
@@ -96,6 +97,7 @@ namespace Android.Runtime
         public static IntPtr GetFieldID(IntPtr jclass, string name, string sig) => IntPtr.Zero;
         public static IntPtr GetObjectField(IntPtr jobject, IntPtr jfieldID) => IntPtr.Zero;
         public static bool GetBooleanField(IntPtr jobject, IntPtr jfieldID) => false;
+        public static IntPtr NewObject(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
     }
 
     public static class Extensions

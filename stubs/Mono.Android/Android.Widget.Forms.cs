@@ -9,6 +9,16 @@ namespace Android.Widget
     {
         public ImageView(Android.Content.Context context) : base(context) { }
     }
+
+    public class SeekBar : Android.Views.View
+    {
+        public interface IOnSeekBarChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnProgressChanged(SeekBar seekBar, int progress, bool fromUser);
+            void OnStartTrackingTouch(SeekBar seekBar);
+            void OnStopTrackingTouch(SeekBar seekBar);
+        }
+    }
 }
 
 namespace Android.Graphics.Drawables

@@ -194,6 +194,12 @@ namespace AndroidX.Preference
 
 namespace Android.Preferences
 {
+    /// <summary>The framework's dialog preference, as a bound peer (the EMDK's seek bar preference is one).</summary>
+    public class DialogPreference : Java.Lang.Object
+    {
+        protected DialogPreference(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
     public class PreferenceManager : Java.Lang.Object
     {
         /// <summary>The default preferences of the process: one store, kept in memory.</summary>
