@@ -1,6 +1,7 @@
 extern alias client;
 
 using Alnotor.IntegrationsLib.Atol.AtolOS;
+using Alnotor.IntegrationsLib.Cilico.M85;
 using Alnotor.IntegrationsLib.Dorvator.MC62;
 using Alnotor.IntegrationsLib.Emdoor.RD40TE;
 using Alnotor.IntegrationsLib.Emdoor.RT36L;
@@ -23,7 +24,8 @@ namespace Enterprise.Tests
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
 	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62;
 	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed;
-	/// the Emdoor RT36L's bundled result maps its code id, EAN-13 by the code's length.
+	/// the Emdoor RT36L's bundled result maps its code id, EAN-13 by the code's length; the Cilico M85 takes the type from
+	/// the first extra that maps (UPC-A refined by the length), else from the code's length, and drops reads while off.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -56,6 +58,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void EmdoorRT36L_BundledResultMapsItsCodeIdByLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdoorRT36L_BundledResultMapsItsCodeIdByLength(); }
+
+		[Fact]
+		public void CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -135,6 +140,29 @@ namespace Enterprise.Tests
 
 				Assert.Equal(new[] { "4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13, "4607001234561 12 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13_2, "ABC-1 -1" }, scanned);
 				device.Scanner.Dispose();
+			}
+
+			public void CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength()
+			{
+				// the first start's setup notice was shown at an earlier start
+				Alnotor.Warehouse.Compact.Preferences.PreferenceUtils.Instance.IsFirstRun = false;
+				var scanner = new CilicoM85Scanner(Application.Context);
+				var scanned = new System.Collections.Generic.List<string>();
+				scanner.Scan += (sender, e) => scanned.Add(e.BarcodeData.BarcodeRaw + " " + (int)e.BarcodeData.BarcodeType);
+				scanner.TurnOn();
+				foreach (var read in new[] { ("046000123456", "BARTYPE", "1"), ("04600012345612", "BARTYPE", "1"), ("4607001234561", "type", "xyz"), ("ABC", "type", "xyz") })
+				{
+					var broadcast = new Intent("com.barcode.sendBroadcast");
+					broadcast.PutExtra("BARCODE", read.Item1);
+					broadcast.PutExtra(read.Item2, read.Item3);
+					Application.Context.SendBroadcast(broadcast);
+				}
+
+				Assert.Equal(new[] { "046000123456 " + (int)client::Alnotor.Barcoding.BarcodeType.UPCA, "04600012345612 " + (int)client::Alnotor.Barcoding.BarcodeType.UPCA2,
+					"4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13, "ABC -1" }, scanned);
+				scanner.TurnOff();
+				Application.Context.SendBroadcast(new Intent("com.barcode.sendBroadcast").PutExtra("BARCODE", "4607001234561"));
+				Assert.Equal(4, scanned.Count);
 			}
 
 			public void NewlandN7_ResultMapsItsSymbologyAndTurnsTheScannerOff()
