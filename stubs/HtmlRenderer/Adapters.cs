@@ -7,7 +7,9 @@ namespace TheArtOfDev.HtmlRenderer.Adapters.Entities
 {
 	public enum RDashStyle
 	{
-		Solid
+		Solid,
+		Dash,
+		Dot
 	}
 }
 

@@ -14,6 +14,7 @@ namespace Android.Graphics
         public static Color Transparent => new Color(0);
 
         public static implicit operator int(Color color) => color.argb;
+        public Color(int r, int g, int b, int a) { argb = (a << 24) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF); }
     }
 
     public class Paint : Java.Lang.Object
@@ -28,6 +29,46 @@ namespace Android.Graphics
         public Paint(PaintFlags flags) { AntiAlias = (flags & PaintFlags.AntiAlias) != 0; }
         // Nothing is drawn here: the filter is not applied.
         public ColorFilter SetColorFilter(ColorFilter filter) => filter;
+        public bool FilterBitmap { get; set; }
+        public bool Dither { get; set; }
+        public PaintFlags Flags { get; set; }
+        public float StrokeWidth { get; set; }
+        public float TextSize { get; set; } = 12;
+        public PathEffect PathEffect { get; private set; }
+        public PathEffect SetPathEffect(PathEffect effect) => PathEffect = effect;
+        public Typeface Typeface { get; private set; }
+        public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;
+        // No font is loaded here: a glyph is half the text size wide, the ascent 0.8 and the descent 0.2 of it.
+        public float MeasureText(string text) => text == null ? 0 : text.Length * TextSize / 2;
+        public FontMetrics GetFontMetrics() => new FontMetrics { Top = -0.8f * TextSize, Ascent = -0.8f * TextSize, Descent = 0.2f * TextSize, Bottom = 0.2f * TextSize };
+
+        public class FontMetrics : Java.Lang.Object
+        {
+            public float Top, Ascent, Descent, Bottom;
+        }
+    }
+
+    public class Typeface : Java.Lang.Object
+    {
+    }
+
+    public class PathEffect : Java.Lang.Object
+    {
+    }
+
+    public class DashPathEffect : PathEffect
+    {
+        public DashPathEffect(float[] intervals, float phase) { }
+    }
+
+    public class PathDashPathEffect : PathEffect
+    {
+        public PathDashPathEffect(Path shape, float advance, float phase, Style style) { }
+
+        public sealed class Style : Java.Lang.Object
+        {
+            public static Style Translate { get; } = new Style();
+        }
     }
 
     public sealed class Bitmap : Java.Lang.Object
@@ -53,6 +94,32 @@ namespace Android.Graphics
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
         public void DrawRect(Rect rect, Paint paint) { }
+        // the save and clip stack (nothing is drawn): the bitmap's bounds, narrowed by each clip
+        readonly System.Collections.Generic.Stack<Rect> clips = new System.Collections.Generic.Stack<Rect>();
+        public Canvas() { clips.Push(new Rect()); }
+        public Rect ClipBounds => new Rect(clips.Peek().Left, clips.Peek().Top, clips.Peek().Right, clips.Peek().Bottom);
+        public int SaveCount => clips.Count;
+        public bool GetClipBounds(Rect bounds)
+        {
+            var clip = clips.Peek();
+            bounds.Left = clip.Left; bounds.Top = clip.Top; bounds.Right = clip.Right; bounds.Bottom = clip.Bottom;
+            return !bounds.IsEmpty;
+        }
+        public int Save() { clips.Push(ClipBounds); return clips.Count - 1; }
+        public void Restore() { if (clips.Count > 1) clips.Pop(); }
+        public bool ClipRect(Rect rect) => ClipRect(rect.Left, rect.Top, rect.Right, rect.Bottom);
+        public bool ClipRect(float left, float top, float right, float bottom)
+        {
+            var clip = clips.Peek();
+            clip.Left = Math.Max(clip.Left, (int)left); clip.Top = Math.Max(clip.Top, (int)top);
+            clip.Right = Math.Min(clip.Right, (int)right); clip.Bottom = Math.Min(clip.Bottom, (int)bottom);
+            return !clip.IsEmpty;
+        }
+        public void DrawText(string text, float x, float y, Paint paint) { }
+        public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) { }
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
+        public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) { }
+        public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
     }
 
     public class Path : Java.Lang.Object
@@ -65,6 +132,12 @@ namespace Android.Graphics
         public void Reset() { }
         public void Transform(Matrix matrix) { }
         public void ArcTo(RectF oval, float startAngle, float sweepAngle) { }
+        public void AddCircle(float x, float y, float radius, Direction dir) { }
+
+        public sealed class Direction : Java.Lang.Object
+        {
+            public static Direction Cw { get; } = new Direction();
+        }
     }
 
     public class Matrix : Java.Lang.Object

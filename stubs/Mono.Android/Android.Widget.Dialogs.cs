@@ -70,7 +70,7 @@ namespace AndroidX.Fragment.App
 namespace Android.Graphics
 {
     [Flags]
-    public enum PaintFlags { AntiAlias = 1 }
+    public enum PaintFlags { AntiAlias = 1, FilterBitmap = 2, Dither = 4 }
 
     public enum Format { Translucent = -3 }
 
@@ -79,6 +79,8 @@ namespace Android.Graphics
     {
         public int Left, Top, Right, Bottom;
         public bool IsEmpty => Left >= Right || Top >= Bottom;
+        public Rect() { }
+        public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2 }
