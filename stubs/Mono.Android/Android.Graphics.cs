@@ -88,15 +88,15 @@ namespace Android.Graphics
 
     public class Canvas : Java.Lang.Object
     {
-        public Canvas(Bitmap bitmap) { }
+        public Canvas(Bitmap bitmap) { clips.Peek().Right = bitmap.Width; clips.Peek().Bottom = bitmap.Height; }
         public void DrawColor(Color color, PorterDuff.Mode mode) { }
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
         public void DrawPath(Path path, Paint paint) { }
         public void DrawRect(Rect rect, Paint paint) { }
         // the save and clip stack (nothing is drawn): the bitmap's bounds, narrowed by each clip
-        readonly System.Collections.Generic.Stack<Rect> clips = new System.Collections.Generic.Stack<Rect>();
-        public Canvas() { clips.Push(new Rect()); }
+        readonly System.Collections.Generic.Stack<Rect> clips = new System.Collections.Generic.Stack<Rect>(new[] { new Rect() });
+        public Canvas() { }
         public Rect ClipBounds => new Rect(clips.Peek().Left, clips.Peek().Top, clips.Peek().Right, clips.Peek().Bottom);
         public int SaveCount => clips.Count;
         public bool GetClipBounds(Rect bounds)
