@@ -251,7 +251,9 @@ namespace Alnotor.Barcoding
         AustrailianPostal = AustraliaPost, BritishPostal = UKPostal, EAN_JAN13 = EAN13, EAN_JAN8 = EAN8, UPUFICSPostal = UPUFICS,
         USPS4StateCustomerBarcode = USPSS4CB, USPostNet = US_Postnet, NoEncoding = UNKNOWN_TYPE,
         // 014's Unitech HT330 scanner
-        Usps4Cb = USPSS4CB
+        Usps4Cb = USPSS4CB,
+        // 025's Emdoor RT42G and Space M85 scanners
+        GS1_QRCode = GS1_QR, UNKNOWN_BARCODE = UNKNOWN_TYPE
 }
 
     /// <summary>
