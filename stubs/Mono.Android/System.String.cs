@@ -1,6 +1,6 @@
 // Stand-in for the base library members that .NET for Android has and net48 lacks, which the Android parts call:
 // string.Split with one string separator, string.Replace with a comparison, string.StartsWith and Contains with a character,
-// and a key-value pair's Deconstruct.
+// string.Join with a character (the client's statistics senders), and a key-value pair's Deconstruct.
 namespace System
 {
     public static class StringSplitExtensions
@@ -22,6 +22,11 @@ namespace System
         }
 
         public static bool Contains(this string value, char c) => value.IndexOf(c) >= 0;
+
+        extension(string)
+        {
+            public static string Join(char separator, Collections.Generic.IEnumerable<string> values) => string.Join(separator.ToString(), values);
+        }
     }
 
     public static class KeyValuePairExtensions

@@ -334,5 +334,13 @@ namespace Alnotor.Infrastructure
 
             return string.Format("{0}/{1}", urlPart, Id);
         }
+
+        /// <summary>
+        /// The instance exchanges through the cloud (the Android client's CloudLite connection; the handheld client's
+        /// statistics, crash report and exchange animation read it). In no part: written from its callers; nothing in the
+        /// WinForms client sets it.
+        /// </summary>
+        [Intellisense(false)]
+        public bool IsCloudExchangeMode { get; set; }
     }
 }

@@ -587,5 +587,11 @@ namespace Alnotor.Warehouse.Compact
         {
             get { return false; }
         }
+
+        /// <summary>The session's document (the scan statistics read it). Written from its caller.</summary>
+        public Document Document
+        {
+            get { return Session != null ? Session.Document : null; }
+        }
     }
 }

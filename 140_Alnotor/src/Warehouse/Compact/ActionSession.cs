@@ -1459,5 +1459,11 @@ namespace Alnotor.Warehouse.Compact
             }
             return res;
         }
+
+        /// <summary>The session's error message (its value "ErrorMessage"; the scan statistics watch it). Written from its caller.</summary>
+        public string ErrorMessage
+        {
+            get { return this["ErrorMessage"] as string; }
+        }
     }
 }

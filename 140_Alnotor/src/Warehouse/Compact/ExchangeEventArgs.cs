@@ -66,5 +66,8 @@ namespace Alnotor.Warehouse.Compact
         
         public string Speed { get; set; }
         public string TimeRemaining { get; set; }
+
+        /// <summary>The server method a call to the server began (DataStorage.Started; the scan statistics list them).</summary>
+        public string MethodName { get; set; }
     }
 }

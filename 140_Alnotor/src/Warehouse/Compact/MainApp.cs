@@ -462,5 +462,11 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>The application's Android context (the Android drivers read their preferences through it, 014's Honeywell
 		/// EDA50 scanner); the WinForms client reads none.</summary>
 		public static Android.Content.Context Context => Android.App.Application.Context;
+
+		/// <summary>The device's IP addresses (the statistics senders name the device by them).</summary>
+		public static IEnumerable<string> GetLocalIPAddressList()
+		{
+			return System.Linq.Enumerable.Cast<string>(CommonDevice.Current.NetworkInfo.IPs);
+		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Alnotor.Warehouse.Compact.Statistics
         private string _endActionId = string.Empty;
 
         private string _documentTypeName = string.Empty;
-        private Warehouse.Document _document = null;
+        private Alnotor.Warehouse.Document _document = null;
         private string _barcode = string.Empty;
         private bool _barcodeProcessSuccessfully = true;
         private bool? _canScanCollecting = null;

@@ -142,5 +142,16 @@ namespace Alnotor.Warehouse.Compact.Statistics
             MessageTemplate = messageTemplate;
             Arguments = arguments;
         }
+
+        /// <summary>
+        /// The senders the package is meant for (the newer collectors name them); in no part: written from its callers.
+        /// </summary>
+        public string[] SendersIds { get; set; }
+
+        public StatisticsPackage(string message, string levelType, string messageTemplate, Dictionary<string, object> arguments, string[] sendersIds)
+            : this(message, levelType, messageTemplate, arguments)
+        {
+            SendersIds = sendersIds;
+        }
     }
 }
