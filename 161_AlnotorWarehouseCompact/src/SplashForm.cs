@@ -182,10 +182,13 @@ namespace Alnotor.Warehouse.Compact
 			if (first)
 			{
 				first = false;
-				// A one-shot threadpool timer (due 0, period -1) moves startup work off the UI
-				// thread so the splash paints first; the first flag keeps later activations, such
-				// as returning from child forms, from restarting it.
-				timer = new System.Threading.Timer(BeginWorking, null, 0, -1);
+				// A one-shot threadpool timer (period -1) moves startup work off the UI thread so
+				// the splash paints first; the first flag keeps later activations, such as
+				// returning from child forms, from restarting it. It is started once it is stored:
+				// BeginWorking disposes it first thing, and with a due time of 0 given at once it
+				// could run before the field was set.
+				timer = new System.Threading.Timer(BeginWorking, null, System.Threading.Timeout.Infinite, -1);
+				timer.Change(0, -1);
 			}
 		}
 

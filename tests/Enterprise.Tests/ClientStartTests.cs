@@ -1,5 +1,9 @@
 extern alias client;
+using System;
+using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
 using Xunit;
 using Environment = client::Alnotor.Warehouse.Environment;
 using LoginForm = client::Alnotor.Warehouse.Compact.LoginForm;
@@ -20,6 +24,80 @@ namespace Enterprise.Tests
 	/// </summary>
 	public class ClientStartTests
 	{
+		/// <summary>
+		/// The program itself, `mono out/ZalvaVik.exe` under Xvfb: the splash opens; once activated (the window manager's
+		/// part, played here by naming it the root window's _NET_ACTIVE_WINDOW, as a window manager does), it runs its
+		/// steps: without a configuration the program ends by itself; with one beside it the sign-in opens with the
+		/// configuration's first user.
+		/// </summary>
+		[Fact]
+		public void Program_OpensTheSplash_ThenTheSignIn_AndEndsWithoutAConfiguration()
+		{
+			string documents = Path.Combine(ProgramRunner.OutDir, "Documents");
+			using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
+			{
+				Activate(program, "\"control2\"");
+				Assert.True(program.WaitForExit(30000), "the client did not end without a configuration");
+				Assert.Equal(0, program.ExitCode);
+			}
+			Directory.CreateDirectory(documents);
+			File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment />");
+			File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Authorization.xml"),
+				"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
+			try
+			{
+				using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
+				{
+					Activate(program, "\"control2\"");
+					Assert.True(MessageBoxProgram.ShowsBox(program, "Ivanov", 30000), "the sign-in did not open");
+				}
+			}
+			finally
+			{
+				Directory.Delete(documents, true);
+			}
+		}
+
+		/// <summary>The top-level window whose tree holds the named child is made the active one, once it is shown.</summary>
+		static void Activate(Process program, string child)
+		{
+			var clock = Stopwatch.StartNew();
+			while (!program.HasExited && clock.ElapsedMilliseconds < 30000)
+			{
+				string top = null;
+				foreach (string line in MessageBoxProgram.WindowTitles().Split('\n'))
+				{
+					if (line.StartsWith("     0x"))
+						top = line.Trim().Split(' ')[0];
+					else if (top != null && line.Contains(child))
+					{
+						IntPtr display = XOpenDisplay(null);
+						IntPtr[] window = { (IntPtr)Convert.ToInt64(top, 16) };
+						XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, window, 1);
+						XCloseDisplay(display);
+						return;
+					}
+				}
+				Thread.Sleep(200);
+			}
+			Assert.True(false, "the splash did not open");
+		}
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XOpenDisplay(string name);
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+		[DllImport("libX11.so.6")]
+		static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+
+		[DllImport("libX11.so.6")]
+		static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, IntPtr[] data, int count);
+
+		[DllImport("libX11.so.6")]
+		static extern int XCloseDisplay(IntPtr display);
+
 		[Fact]
 		public void Start_ShowsTheSplash_StopsWithoutAConfiguration_AndSignsInWithOne() { ClientDomain.Get<Runner>().Start_ShowsTheSplash_StopsWithoutAConfiguration_AndSignsInWithOne(); }
 
