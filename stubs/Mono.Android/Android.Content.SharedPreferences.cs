@@ -36,6 +36,7 @@ namespace Android.Content
     public enum FileCreationMode
     {
         Private = 0,
+        Append = 32768,
     }
 
     internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
@@ -99,6 +100,12 @@ namespace Android.Content.Res
     {
         public Configuration Configuration => null;
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
+        /// <summary>A context's theme: no theme attribute is set here, so none resolves.</summary>
+        public class Theme : Java.Lang.Object
+        {
+            public bool ResolveAttribute(int resid, Android.Util.TypedValue outValue, bool resolveRefs) => false;
+        }
     }
 
     public class Configuration : Java.Lang.Object
@@ -124,6 +131,7 @@ namespace Android.Content.PM
         /// <summary>No application is installed here, and no activity answers an intent.</summary>
         public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
         public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
+        public virtual IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo>();
     }
 
     public class ResolveInfo : Java.Lang.Object
@@ -142,12 +150,16 @@ namespace Android.Content.PM
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName => null;
+        public int VersionCode => 0;
     }
 
     [Flags]
     public enum PackageInfoFlags : long
     {
         MetaData = 128,
+        Activities = 1,
+        Services = 4,
+        MatchAll = 131072,
     }
 }
 
@@ -197,6 +209,9 @@ namespace Java.Lang
         public static Class FromType(Type type) => new Class();
         public Java.Lang.Reflect.Method GetDeclaredMethod(string name, params Class[] parameterTypes) => throw new NoSuchMethodException(name);
         public Java.Lang.Reflect.Method GetMethod(string name, params Class[] parameterTypes) => new Java.Lang.Reflect.Method(name);
+        public string Name => null;
+        public Object NewInstance() => new Object();
+        public Java.Lang.Reflect.Method[] GetMethods() => new Java.Lang.Reflect.Method[0];
     }
 
     public class ClassNotFoundException : Exception
@@ -222,6 +237,8 @@ namespace Java.Lang.Reflect
 
         /// <summary>SystemProperties' get(key, def), getInt(key, def), ...: no property is set, so the default.</summary>
         public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args) => name != null && name.StartsWith("get") && args.Length > 1 ? args[1] : null;
+        public string Name => name;
+        public Java.Lang.Class[] GetParameterTypes() => new Java.Lang.Class[0];
     }
 
     /// <summary>The handler of a dynamic proxy's calls.</summary>

@@ -118,13 +118,53 @@ namespace Enterprise.Tests
 				PalletsBook.Pallets.Add(pallet);
 				try { admin.SetPalletsBook(WarehouseModel.Serializer.Serialize(typeof(PalletsBook))); }
 				finally { PalletsBook.Pallets.Remove(pallet); }
+				// And a cash register, as the 1C connector gives the book (StorageConnector.SetCashRegistersBook: a new version first).
+				var register = new CashRegister { Id = "kkm-1", CashRegisterName = "ККМ 1" };
+				CashRegistersBook.CashRegisters.Add(register);
+				CashRegistersBook.UpdateVersion();
+				try { admin.SetCashRegistersBook(WarehouseModel.Serializer.Serialize(typeof(CashRegistersBook))); }
+				finally { CashRegistersBook.CashRegisters.Remove(register); }
 				var documents = new DocumentCollection();
 				documents.Add(new Document { Id = "srv-1", Name = "Приход 7", DocumentTypeName = "Приход", WarehouseId = "W1" });
 				admin.SetDocuments(WarehouseModel.Serializer.Serialize(documents));
 
 				string messages;
 				string got = ClientDriverDomain.Get<Runner>().DownloadBooksAndDocuments(url, "Ivanov", "srv-1", out messages);
-				Assert.True(got == "PL0001;^XA^FDbox^FS^XZ;Приход 7", got + "\n" + messages);
+				Assert.True(got == "PL0001;^XA^FDbox^FS^XZ;Приход 7;ККМ 1", got + "\n" + messages);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
+		/// <summary>
+		/// The products the administrator uploads to the data server reach the device with one exchange: the server's book
+		/// is newer, its zip (BeginGetProductsBookZip) is unpacked into the client's books folder and loaded. The device's
+		/// log goes to the server (SaveClientErrorLog), kept as &lt;device id&gt;.log in the devices' log folder. A server
+		/// with no products book has no zip to give: the download step fails, and the client has no product.
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheExchangeDownloadsTheProductsBookAndUploadsTheDevicesLog()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				string messages, deviceId;
+				var products = new ProductCollection();
+				var product = new Product { Id = "p-9", Name = "Кефир" };
+				product.Packings.Add(new Packing { Id = "шт", Barcode = "4600000000099" });
+				products.Add(product);
+				admin.BeginUploadProducts(true, true, false);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, false);
+
+				string got = ClientDriverDomain.Get<Runner>().DownloadProducts(url, "Ivanov", "p-9", out deviceId, out messages);
+				Assert.True(got == "Кефир", got + "\n" + messages);
+				string[] logs = Directory.GetFiles(Path.Combine(root, "db"), deviceId.ToLower() + ".log", SearchOption.AllDirectories);
+				Assert.True(logs.Length == 1 && logs[0].Contains("DeviceLogs"), string.Join(";", logs) + "\n" + messages);
 			}
 			finally
 			{
@@ -270,8 +310,8 @@ namespace Enterprise.Tests
 
 			/// <summary>
 			/// The client's start against the data server and its full exchange, the documents not over HTTP
-			/// (get_documents_over_http false); returns the first pallet's barcode, the Box label template's text and
-			/// the name of the downloaded document id (which then leaves the device again).
+			/// (get_documents_over_http false); returns the first pallet's barcode, the Box label template's text, the name
+			/// of the downloaded document id (which then leaves the device again) and the first cash register's name.
 			/// </summary>
 			public string DownloadBooksAndDocuments(string url, string userName, string id, out string exchangeMessages)
 			{
@@ -284,7 +324,22 @@ namespace Enterprise.Tests
 				var document = description == null ? null : DocumentStorage.GetDocument(description);
 				if (description != null)
 					DocumentStorage.RemoveDocument(description);
-				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name);
+				var registers = client::Alnotor.Warehouse.CashRegistersBook.CashRegisters;
+				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name)
+					+ ";" + (registers.Count == 0 ? "" : registers[0].CashRegisterName);
+			}
+
+			/// <summary>
+			/// The client's start against the data server and its full exchange; returns the name of the product of the id in
+			/// the client's products book ("" when it has none) and the device's id.
+			/// </summary>
+			public string DownloadProducts(string url, string userName, string productId, out string deviceId, out string exchangeMessages)
+			{
+				SignIn(url, userName);
+				exchangeMessages = Exchange();
+				deviceId = client::Alnotor.Warehouse.Compact.CommonDevice.GetDeviceId();
+				var product = client::Alnotor.Warehouse.ProductsManager.FindById(productId);
+				return product == null ? "" : product.Name;
 			}
 
 			/// <summary>
