@@ -17,6 +17,8 @@ namespace Android.Content
         public const string WifiService = "wifi";
         public const string SensorService = "sensor";
         public const string WindowService = "window";
+        public const string UsbService = "usb";
+        public const string ConnectivityService = "connectivity";
 
         protected Context() { }
 
@@ -24,8 +26,8 @@ namespace Android.Content
 
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
         public virtual void StartActivity(Intent intent) { }
-        /// <summary>Of the system services only the notification manager is here.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : null;
+        /// <summary>Of the system services only the notification manager, the USB service (no device) and the connectivity service (no network) are here.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : name == UsbService ? new Android.Hardware.Usb.UsbManager() : name == ConnectivityService ? new Android.Net.ConnectivityManager() : null;
         public virtual void SendBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual void SendBroadcast(Intent intent)
         {

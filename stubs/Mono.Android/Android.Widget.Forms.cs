@@ -40,10 +40,69 @@ namespace Android.Graphics
 
 namespace Android.Hardware.Usb
 {
-    // No USB device is attached here: these only carry what the client's USB scanner types name.
-    public class UsbDevice : Java.Lang.Object { }
-    public class UsbInterface : Java.Lang.Object { }
-    public class UsbEndpoint : Java.Lang.Object { }
+    // No USB device is attached here unless the device's side attaches one (UsbManager.Attach); an attached device
+    // sends the reports its side gives an endpoint (UsbEndpoint.Send), one a bulk read.
+    public class UsbDevice : Java.Lang.Object
+    {
+        readonly UsbInterface[] interfaces;
+        public UsbDevice() { }
+        public UsbDevice(string productName, string serialNumber, params UsbInterface[] interfaces)
+        {
+            ProductName = productName;
+            SerialNumber = serialNumber;
+            this.interfaces = interfaces;
+        }
+        public string ProductName { get; }
+        public string SerialNumber { get; }
+        public int InterfaceCount => interfaces?.Length ?? 0;
+        public UsbInterface GetInterface(int index) => interfaces[index];
+    }
+    public class UsbInterface : Java.Lang.Object
+    {
+        readonly UsbEndpoint[] endpoints;
+        public UsbInterface() { }
+        public UsbInterface(params UsbEndpoint[] endpoints) { this.endpoints = endpoints; }
+        public UsbEndpoint GetEndpoint(int index) => endpoints[index];
+    }
+    public class UsbEndpoint : Java.Lang.Object
+    {
+        internal readonly System.Collections.Concurrent.BlockingCollection<byte[]> Reports = new System.Collections.Concurrent.BlockingCollection<byte[]>();
+        public UsbEndpoint() { }
+        public UsbEndpoint(int maxPacketSize) { MaxPacketSize = maxPacketSize; }
+        public int MaxPacketSize { get; }
+        /// <summary>The device's side: the device sends a report on this endpoint.</summary>
+        public void Send(byte[] report) => Reports.Add(report);
+    }
+
+    /// <summary>The USB service (Context.UsbService): the attached devices, each with permission granted.</summary>
+    public class UsbManager : Java.Lang.Object
+    {
+        static readonly System.Collections.Generic.Dictionary<string, UsbDevice> devices = new System.Collections.Generic.Dictionary<string, UsbDevice>();
+        /// <summary>The device's side: a device is plugged in.</summary>
+        public static void Attach(UsbDevice device) => devices["/dev/bus/usb/001/" + (devices.Count + 2).ToString("000")] = device;
+        public System.Collections.Generic.IDictionary<string, UsbDevice> DeviceList => devices;
+        public bool HasPermission(UsbDevice device) => true;
+        public void RequestPermission(UsbDevice device, Android.App.PendingIntent pi) { }
+        public UsbDeviceConnection OpenDevice(UsbDevice device) => new UsbDeviceConnection();
+    }
+
+    public class UsbDeviceConnection : Java.Lang.Object
+    {
+        public bool ClaimInterface(UsbInterface intf, bool force) => true;
+        /// <summary>The control request is taken: all its bytes are transferred.</summary>
+        public int ControlTransfer(UsbAddressing requestType, int request, int value, int index, byte[] buffer, int length, int timeout) => length;
+        /// <summary>Reads the endpoint's next report within the timeout; none: -1.</summary>
+        public int BulkTransfer(UsbEndpoint endpoint, byte[] buffer, int length, int timeout)
+        {
+            if (!endpoint.Reports.TryTake(out byte[] report, timeout)) return -1;
+            int count = System.Math.Min(length, report.Length);
+            System.Array.Copy(report, buffer, count);
+            return count;
+        }
+    }
+
+    [System.Flags]
+    public enum UsbAddressing { Out = 0, In = 128 }
 }
 
 namespace Android.Graphics

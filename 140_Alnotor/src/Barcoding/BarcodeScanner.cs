@@ -225,5 +225,8 @@ namespace Alnotor.Barcoding
         public virtual void SettingsUpdateOnPreferenceActivityExit()
         {
         }
+
+        /// <summary>What a scanner that reads while it is off (not in a scanning window) shows: Android's USB scanner.</summary>
+        protected const string BALOON_MESSAGE_DONT_SCAN_WINDOW = "Scanning is not available in this window";
     }
 }

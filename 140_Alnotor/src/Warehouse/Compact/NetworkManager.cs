@@ -16,7 +16,7 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>
 		/// Bind event calling
 		/// </summary>
-		protected void OnAdapterBindCallback()
+		public void OnAdapterBindCallback()
 		{
 			// Every raise method checks for null because invoking an event with no subscribers
 			// would throw.
@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>
 		/// Unbind event calling
 		/// </summary>
-		protected void OnAdapterUnbindCallback()
+		public void OnAdapterUnbindCallback()
 		{
 			if (OnAdapterUnbind != null) OnAdapterUnbind(this, EventArgs.Empty);
 		}

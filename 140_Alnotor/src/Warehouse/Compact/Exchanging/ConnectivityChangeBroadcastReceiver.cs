@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content;
 using Android.Net;
-using Alnotor.Compact.Abstract;
 using System.Threading.Tasks;
 
 namespace Alnotor.Warehouse.Compact.Exchanging
