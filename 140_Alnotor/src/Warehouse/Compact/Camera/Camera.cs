@@ -6,8 +6,6 @@ using Android.Views;
 
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Warehouse.Compact.Log;
-using Alnotor.Warehouse.Compact.Sql;
 
 
 namespace Alnotor.Warehouse.Compact.Camera
