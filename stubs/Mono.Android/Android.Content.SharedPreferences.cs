@@ -212,6 +212,15 @@ namespace Java.Lang
         public string Name => null;
         public Object NewInstance() => new Object();
         public Java.Lang.Reflect.Method[] GetMethods() => new Java.Lang.Reflect.Method[0];
+        // for 140's PiTECH wrappers: SystemProperties declares none of the fields and constructors they look up
+        public Java.Lang.Reflect.Field GetDeclaredField(string name) => throw new NoSuchFieldException(name);
+        public Java.Lang.Reflect.Constructor GetDeclaredConstructor(params Class[] parameterTypes) => throw new NoSuchMethodException(Name);
+        public Java.Lang.Reflect.Method[] GetDeclaredMethods() => GetMethods();
+    }
+
+    public class NoSuchFieldException : Exception
+    {
+        public NoSuchFieldException(string message) : base(message) { }
     }
 
     public class ClassNotFoundException : Exception
@@ -245,6 +254,27 @@ namespace Java.Lang.Reflect
     public interface IInvocationHandler : Android.Runtime.IJavaObject
     {
         Java.Lang.Object Invoke(Java.Lang.Object proxy, Method method, Java.Lang.Object[] args);
+    }
+
+    // A class's field and constructor (Class.GetDeclaredField/GetDeclaredConstructor find none here) and a dynamic proxy
+    // of interfaces: no Java VM runs here, so nothing calls the proxy's handler.
+    public sealed class Field : Java.Lang.Object
+    {
+        Field() { }
+        public bool Accessible { get; set; }
+        public Java.Lang.Object Get(Java.Lang.Object obj) => null;
+        public void Set(Java.Lang.Object obj, Java.Lang.Object value) { }
+    }
+
+    public sealed class Constructor : Java.Lang.Object
+    {
+        Constructor() { }
+        public Java.Lang.Object NewInstance(params Java.Lang.Object[] initargs) => null;
+    }
+
+    public class Proxy : Java.Lang.Object
+    {
+        public static Java.Lang.Object NewProxyInstance(Java.Lang.ClassLoader loader, Java.Lang.Class[] interfaces, IInvocationHandler h) => new Proxy();
     }
 }
 

@@ -190,6 +190,8 @@ namespace Android.OS
         R = 30,
         UpsideDownCake = 34,
         JellyBean = 16,
+        JellyBeanMr2 = 18,
+        Kitkat = 19,
     }
 
     public static class Build

@@ -19,6 +19,8 @@ namespace Android.Runtime
     {
         public static new IList<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
         public static IntPtr ToLocalJniHandle(IList<T> items) => IntPtr.Zero;
+        // its items as an array: it wraps no Java list, so none
+        public TItem[] ToArray<TItem>() => new TItem[0];
     }
 
     public class JavaSet<T> : Java.Lang.Object

@@ -25,6 +25,8 @@ namespace Java.Lang
 
         public override string ToString() => Value ? "true" : "false";
 
+        public static Class Type => new Class();
+
         public bool BooleanValue() => Value;
     }
 
@@ -47,11 +49,13 @@ namespace Java.Lang
     {
         public Integer(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        internal Integer(int value) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Value = value; }
+        public Integer(int value) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Value = value; }
 
         internal int Value { get; }
 
         public static Class Type => new Class();
+
+        public int IntValue() => Value;
     }
 
     public sealed class Long : Number
@@ -91,5 +95,10 @@ namespace Java.Lang
     public static class JavaSystem
     {
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        // no Java VM is here to load a native library into (140's PiTECH reader)
+        public static void LoadLibrary(string libname) { }
+
+        public static void Load(string filename) { }
     }
 }
