@@ -31,6 +31,10 @@ namespace Java.Nio
 {
     public abstract class ByteBuffer : Java.Lang.Object
     {
+        // a codec's buffers (140's MediaEncoder): no codec is created here, so no buffer
+        public abstract ByteBuffer Put(byte[] src);
+        public abstract int Remaining();
+        public abstract ByteBuffer Get(byte[] dst);
     }
 }
 
