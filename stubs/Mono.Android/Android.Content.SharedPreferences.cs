@@ -150,13 +150,16 @@ namespace Android.Content.PM
     public class PackageInfo : Java.Lang.Object
     {
         public string VersionName => null;
+        public System.Collections.Generic.IList<string> RequestedPermissions => null;
         public int VersionCode => 0;
+        public string PackageName { get; set; }
     }
 
     [Flags]
     public enum PackageInfoFlags : long
     {
         MetaData = 128,
+        Permissions = 4096,
         Activities = 1,
         Services = 4,
         MatchAll = 131072,
