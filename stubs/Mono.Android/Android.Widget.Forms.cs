@@ -40,7 +40,7 @@ namespace Android.Graphics
 
 namespace Android.Hardware.Usb
 {
-    // No USB device is attached here unless the device's side attaches one (UsbManager.Attach); an attached device
+    // No USB device is attached here unless the device's side attaches one (UsbManager.Attach, Detach); an attached device
     // sends the reports its side gives an endpoint (UsbEndpoint.Send), one a bulk read.
     public class UsbDevice : Java.Lang.Object
     {
@@ -70,8 +70,11 @@ namespace Android.Hardware.Usb
         public UsbEndpoint() { }
         public UsbEndpoint(int maxPacketSize) { MaxPacketSize = maxPacketSize; }
         public int MaxPacketSize { get; }
-        /// <summary>The device's side: the device sends a report on this endpoint.</summary>
-        public void Send(byte[] report) => Reports.Add(report);
+        /// <summary>The device's side: the device sends reports on this endpoint, one after the other.</summary>
+        public void Send(params byte[][] reports)
+        {
+            foreach (var report in reports) Reports.Add(report);
+        }
     }
 
     /// <summary>The USB service (Context.UsbService): the attached devices, each with permission granted.</summary>
@@ -80,6 +83,12 @@ namespace Android.Hardware.Usb
         static readonly System.Collections.Generic.Dictionary<string, UsbDevice> devices = new System.Collections.Generic.Dictionary<string, UsbDevice>();
         /// <summary>The device's side: a device is plugged in.</summary>
         public static void Attach(UsbDevice device) => devices["/dev/bus/usb/001/" + (devices.Count + 2).ToString("000")] = device;
+        /// <summary>The device's side: a device is unplugged.</summary>
+        public static void Detach(UsbDevice device)
+        {
+            foreach (var name in new System.Collections.Generic.List<string>(devices.Keys))
+                if (devices[name] == device) devices.Remove(name);
+        }
         public System.Collections.Generic.IDictionary<string, UsbDevice> DeviceList => devices;
         public bool HasPermission(UsbDevice device) => true;
         public void RequestPermission(UsbDevice device, Android.App.PendingIntent pi) { }

@@ -53,15 +53,16 @@ namespace Enterprise.Tests
             public void UsbScanner_ReportsOfItsDevice_ReachScan()
             {
                 var endpoint = new UsbEndpoint(64);
-                UsbManager.Attach(new UsbDevice("HID POS", "SN-0042", new UsbInterface(endpoint)));
+                var device = new UsbDevice("HID POS", "SN-0042", new UsbInterface(endpoint));
+                UsbManager.Attach(device);
                 var scanner = new DefaultUsbScanner(Application.Context, new ProductConfiguration("HID POS"));
                 string scanned = null;
                 var done = new ManualResetEvent(false);
                 scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; done.Set(); };
                 scanner.TurnOn();
-                endpoint.Send(new byte[] { 0x02, 3, (byte)'A', (byte)'B', (byte)'C' });
-                endpoint.Send(new byte[] { 0x02, 2, (byte)'1', (byte)'2' });
+                endpoint.Send(new byte[] { 0x02, 3, (byte)'A', (byte)'B', (byte)'C' }, new byte[] { 0x02, 2, (byte)'1', (byte)'2' });
 
+                UsbManager.Detach(device);
                 Assert.True(done.WaitOne(5000));
                 Assert.Equal("ABC12", scanned);
                 Assert.Equal("SN-0042", scanner.Serial);

@@ -12,8 +12,8 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
     /// In no part; written from its callers (DefaultUsbScanner, UsbDataListener, the Atol kiosk computers): opens the
     /// device and interface that the configuration names, in the steps UsbError lists (asking the user's permission
     /// first; granted, it opens again and reads), switches the interface's protocol where the configuration gives a
-    /// control transfer, and reads the device's reports on a thread of its own. The reports that come back to back,
-    /// until a read times out, are one barcode, handed on as a queue.
+    /// control transfer, and reads the device's reports on a thread of its own until the device is detached. The
+    /// reports that come back to back, until a read times out, are one barcode, handed on as a queue.
     /// </summary>
     public class UsbCommutator
     {
@@ -94,6 +94,10 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
                 {
                     OnRecieved?.Invoke(reports);
                     reports = new Queue<byte[]>();
+                }
+                else if (!GetDeviceList(_context).Contains(_device))
+                {
+                    _connection = null;
                 }
             }
         }
