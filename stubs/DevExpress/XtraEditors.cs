@@ -49,6 +49,14 @@ namespace DevExpress.XtraEditors
 		public Image Glyph { get { return Image; } set { Image = value; } }
 		public int ImageIndex2 { get; set; }
 		public ContentAlignment ImageLocation { get { return ImageAlign; } set { ImageAlign = value; } }
+
+		ToolTip toolTip;
+		/// <summary>The button's tip.</summary>
+		public string ToolTip
+		{
+			get { return toolTip == null ? null : toolTip.GetToolTip(this); }
+			set { (toolTip ?? (toolTip = new ToolTip())).SetToolTip(this, value); }
+		}
 	}
 
 	/// <summary>The base of the editors: an edit value shown by an inner WinForms control.</summary>
@@ -132,6 +140,15 @@ namespace DevExpress.XtraEditors
 			var e = new ConvertEditValueEventArgs(text);
 			if (ParseEditValue != null) ParseEditValue(this, e);
 			return e.Value;
+		}
+
+		/// <summary>The value the editor had when the editing began (it got the focus).</summary>
+		public object OldEditValue { get; private set; }
+
+		protected override void OnEnter(EventArgs e)
+		{
+			OldEditValue = EditValue;
+			base.OnEnter(e);
 		}
 	}
 
@@ -454,11 +471,11 @@ namespace DevExpress.XtraEditors
 	/// <summary>A list of check boxes; its items are CheckedListBoxItem values.</summary>
 	public class CheckedListBoxControl : CheckedListBox
 	{
-		readonly CheckedItems items;
+		readonly CheckedListBoxItemCollection items;
 
 		public CheckedListBoxControl()
 		{
-			items = new CheckedItems(this);
+			items = new CheckedListBoxItemCollection(this);
 			CheckOnClick = true;
 			base.ItemCheck += (s, e) =>
 			{
@@ -467,7 +484,7 @@ namespace DevExpress.XtraEditors
 			};
 		}
 
-		public new CheckedItems Items { get { return items; } }
+		public new CheckedListBoxItemCollection Items { get { return items; } }
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 		public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
 
@@ -475,11 +492,11 @@ namespace DevExpress.XtraEditors
 		public void CheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, true); }
 		public void UnCheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, false); }
 
-		public class CheckedItems : IEnumerable
+		public class CheckedListBoxItemCollection : IEnumerable
 		{
 			readonly CheckedListBoxControl owner;
 			readonly List<CheckedListBoxItem> list = new List<CheckedListBoxItem>();
-			internal CheckedItems(CheckedListBoxControl owner) { this.owner = owner; }
+			internal CheckedListBoxItemCollection(CheckedListBoxControl owner) { this.owner = owner; }
 			public int Count { get { return list.Count; } }
 			public CheckedListBoxItem this[int index] { get { return list[index]; } }
 			public void Add(CheckedListBoxItem item) { list.Add(item); owner.BaseItems.Add(item, item.CheckState); }
@@ -492,9 +509,17 @@ namespace DevExpress.XtraEditors
 			public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
 			public void BeginUpdate() { owner.BeginUpdate(); }
 			public void EndUpdate() { owner.EndUpdate(); }
+			public void RemoveAt(int index) { list.RemoveAt(index); owner.BaseItems.RemoveAt(index); }
+			public void Insert(int index, CheckedListBoxItem item) { list.Insert(index, item); owner.BaseItems.Insert(index, item); owner.SetItemCheckState(index, item.CheckState); }
 		}
 
 		internal ObjectCollection BaseItems { get { return base.Items; } }
+
+		/// <summary>The items checked, in their order.</summary>
+		public new List<CheckedListBoxItem> CheckedItems
+		{
+			get { var result = new List<CheckedListBoxItem>(); for (int i = 0; i < items.Count; i++) if (GetItemChecked(i)) result.Add(items[i]); return result; }
+		}
 	}
 }
 
@@ -658,5 +683,14 @@ namespace DevExpress.XtraEditors.Controls
 		protected override void OnSetComplete(int index, object oldValue, object newValue) { OnChanged(); }
 		protected override void OnClearComplete() { OnChanged(); }
 		void OnChanged() { if (updateCount == 0 && Changed != null) Changed(this, EventArgs.Empty); }
+	}
+}
+
+namespace DevExpress.XtraEditors.Container
+{
+	/// <summary>The base of the controls that show in-place editors (the tree list): their tips' controller.</summary>
+	public abstract class EditorContainer : System.Windows.Forms.Control
+	{
+		public abstract DevExpress.Utils.ToolTipController ToolTipController { get; set; }
 	}
 }

@@ -10,6 +10,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Windows.Forms;
 using Special.Design;
+using DorriZa.SyntaxHighlightingTextBox;
 
 namespace Alnotor.Warehouse.Design
 {
@@ -721,13 +722,13 @@ namespace Alnotor.Warehouse.Design
 
 		private bool SetBreakPoint()
 		{
-			if (Alnotor.Warehouse.Debugger.Instance.IsBreakpoint(this.Action))
+			if (Debugger.Instance.IsBreakpoint(this.Action))
 			{
-				Alnotor.Warehouse.Debugger.Instance.RemoveBreakpoint(this.Action);
+				Debugger.Instance.RemoveBreakpoint(this.Action);
 			}
 			else
 			{
-				Alnotor.Warehouse.Debugger.Instance.AddBreakpoint(this.Action);
+				Debugger.Instance.AddBreakpoint(this.Action);
 			}
 
 			Host.TreeList.InvalidateNode(ObjectNode);
