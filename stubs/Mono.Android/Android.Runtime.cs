@@ -102,8 +102,8 @@ namespace Android.Runtime
 
     public static class Extensions
     {
-        /// <summary>No Java VM here: the object is the instance of the wanted type or none.</summary>
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => instance as TResult;
+        /// <summary>A Java object's cast to another bound type: no Java VM here, so the object is that type, or the cast fails.</summary>
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => instance == null ? null : (TResult)instance;
     }
 }
 
@@ -113,17 +113,5 @@ namespace Android.Runtime
     public static class ResourceIdManager
     {
         public static void UpdateIdValues() { }
-    }
-}
-
-namespace Android.Runtime
-{
-    /// <summary>A Java object's cast to another bound type: the object is that type here, or the cast fails.</summary>
-    public static class Extensions
-    {
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
-        {
-            return instance == null ? null : (TResult)instance;
-        }
     }
 }
