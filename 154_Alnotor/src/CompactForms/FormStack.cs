@@ -272,12 +272,19 @@ namespace Alnotor.CompactForms
         }
     }
 
-    /// <summary>The Android activity's application control, which the code calls on FormStack.OwnerForm (the activity
-    /// there, the main window here): as the activity's base, the WinForms client does nothing of its own.</summary>
+    /// <summary>The Android activity's members, which the code calls on FormStack.OwnerForm (the activity there, the main
+    /// window here): its application control, where as the activity's base the WinForms client does nothing of its own,
+    /// and its application id (the statistics senders read it), where the WinForms client's windows all belong to the
+    /// one application it runs, MainApp.CurrentApp.</summary>
     public static class OwnerFormExtensions
     {
         public static void FinishApplication(this System.Windows.Forms.Form form, int errorCode = 0)
         {
+        }
+
+        extension(System.Windows.Forms.Form form)
+        {
+            public string CurrentAppId => Alnotor.Warehouse.Compact.MainApp.CurrentApp?.Id;
         }
     }
 }
