@@ -226,8 +226,9 @@ namespace Alnotor.Barcoding
         {
         }
 
-        /// <summary>What a scanner that reads while it is off (not in a scanning window) shows: Android's USB scanner.</summary>
-        protected const string BALOON_MESSAGE_DONT_SCAN_WINDOW = "Scanning is not available in this window";
+        /// <summary>What a scanner that reads while it is off (not in a scanning window) shows: Android's USB scanner; the
+        /// text the other drivers show for it, by which LR finds its translation.</summary>
+        protected const string BALOON_MESSAGE_DONT_SCAN_WINDOW = "This window does not support scanning!";
 
         /// <summary>The codes read in continuous mode that wait for the client, and the clearing of a read not yet
         /// taken when the trigger is released: the WinForms client takes each code as it is read, so none wait.</summary>
