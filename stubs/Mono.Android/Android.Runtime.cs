@@ -115,15 +115,3 @@ namespace Android.Runtime
         public static void UpdateIdValues() { }
     }
 }
-
-namespace Android.Runtime
-{
-    /// <summary>A Java object's cast to another bound type: the object is that type here, or the cast fails.</summary>
-    public static class Extensions
-    {
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
-        {
-            return instance == null ? null : (TResult)instance;
-        }
-    }
-}
