@@ -99,12 +99,6 @@ namespace Android.Runtime
         public static bool GetBooleanField(IntPtr jobject, IntPtr jfieldID) => false;
         public static IntPtr NewObject(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
     }
-
-    public static class Extensions
-    {
-        /// <summary>No Java VM here: the object is the instance of the wanted type or none.</summary>
-        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => instance as TResult;
-    }
 }
 
 namespace Android.Runtime
