@@ -36,9 +36,9 @@ namespace Enterprise.Tests
 			public void SaleReceipt_IsSentAndItsReportRead()
 			{
 				Exception error = null;
-				var step = new Thread(() => { try { SaleReceipt(); } catch (Exception e) { error = e; } });
+				var step = new Thread(() => { try { SaleReceipt(); } catch (Exception e) { error = e; } }) { IsBackground = true };
 				step.Start();
-				step.Join();
+				Assert.True(step.Join(60000), "the register did not finish");
 				if (error != null)
 					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
 			}
