@@ -160,6 +160,7 @@ namespace Android.OS
             }
         }
         public bool ContainsKey(string key) => strings.ContainsKey(key);
+        public sbyte GetByte(string key) => strings.TryGetValue(key, out var value) && value is sbyte b ? b : (sbyte)0;
     }
 
     public sealed class LocaleList : Java.Lang.Object
@@ -173,6 +174,7 @@ namespace Android.OS
         public Handler(Looper looper) { }
         // no message loop runs: a posted action is not run
         public bool Post(System.Action action) => true;
+        public bool PostDelayed(System.Action action, long delayMillis) => true;
     }
 
     // One looper, the main one: the calling thread is taken for the main thread.
@@ -180,6 +182,7 @@ namespace Android.OS
     {
         public static Looper MainLooper { get; } = new Looper();
         public static Looper MyLooper() => MainLooper;
+        public Java.Lang.Thread Thread => Java.Lang.Thread.CurrentThread();
     }
 
     public enum BuildVersionCodes
@@ -190,6 +193,8 @@ namespace Android.OS
         R = 30,
         UpsideDownCake = 34,
         JellyBean = 16,
+        JellyBeanMr2 = 18,
+        Kitkat = 19,
     }
 
     public static class Build
@@ -199,8 +204,6 @@ namespace Android.OS
         public static string Device => string.Empty;
         public static string Serial => "unknown";
         public static string GetSerial() => Serial;
-        public static string Id => string.Empty;
-        public static string Display => string.Empty;
 
         public static class VERSION
         {

@@ -8,6 +8,8 @@ namespace Java.Lang
     public abstract class Enum : Object
     {
         protected Enum(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        // holds no Java value: no constant's name
+        public string Name() => null;
     }
 
     public abstract class Number : Object
@@ -24,6 +26,8 @@ namespace Java.Lang
         internal bool Value { get; }
 
         public override string ToString() => Value ? "true" : "false";
+
+        public static Class Type => new Class();
 
         public bool BooleanValue() => Value;
     }
@@ -47,11 +51,13 @@ namespace Java.Lang
     {
         public Integer(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        internal Integer(int value) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Value = value; }
+        public Integer(int value) : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { Value = value; }
 
         internal int Value { get; }
 
         public static Class Type => new Class();
+
+        public int IntValue() => Value;
     }
 
     public sealed class Long : Number
@@ -81,6 +87,9 @@ namespace Java.Lang
         public bool IsInterrupted => interrupted;
 
         public static void Sleep(long millis) => System.Threading.Thread.Sleep((int)millis);
+
+        [ThreadStatic] static Thread current;
+        public static Thread CurrentThread() => current ?? (current = new Thread());
     }
 
     public class InterruptedException : Exception
@@ -91,5 +100,10 @@ namespace Java.Lang
     public static class JavaSystem
     {
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        // no Java VM is here to load a native library into (140's PiTECH reader)
+        public static void LoadLibrary(string libname) { }
+
+        public static void Load(string filename) { }
     }
 }
