@@ -36,8 +36,12 @@ namespace Enterprise.Tests
 			string documents = Path.Combine(ProgramRunner.OutDir, "Documents");
 			using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
 			{
-				Activate(program, "\"control2\"");
-				Assert.True(program.WaitForExit(30000), "the client did not end without a configuration");
+				// Activated again until it ends: an activation made before the splash handles it is lost (the splash
+				// starts its steps on the first activation only).
+				var clock = Stopwatch.StartNew();
+				do Activate(program, "\"control2\"");
+				while (!program.WaitForExit(5000) && clock.ElapsedMilliseconds < 60000);
+				Assert.True(program.HasExited, "the client did not end without a configuration");
 				Assert.Equal(0, program.ExitCode);
 			}
 			Directory.CreateDirectory(documents);
@@ -48,8 +52,11 @@ namespace Enterprise.Tests
 			{
 				using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
 				{
-					Activate(program, "\"control2\"");
-					Assert.True(MessageBoxProgram.ShowsBox(program, "Ivanov", 30000), "the sign-in did not open");
+					var clock = Stopwatch.StartNew();
+					bool shown;
+					do Activate(program, "\"control2\"");
+					while (!(shown = MessageBoxProgram.ShowsBox(program, "Ivanov", 5000)) && clock.ElapsedMilliseconds < 60000);
+					Assert.True(shown, "the sign-in did not open");
 				}
 			}
 			finally
