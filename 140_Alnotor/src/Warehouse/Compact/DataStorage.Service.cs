@@ -32,9 +32,11 @@ namespace Alnotor.Warehouse.Compact
 			return (bool)Invoke("CheckConnection", new object[] { deviceInfoXml })[0];
 		}
 
-		/// <summary>CheckConnection within the timeout (ms); throwOnError false: a failure answers false.</summary>
+		/// <summary>CheckConnection within the timeout (ms); throwOnError false: a failure answers false. The check's
+		/// timeout is its own: the calls after it keep the service's.</summary>
 		public bool CheckConnection(string deviceInfoXml, int timeout, bool throwOnError)
 		{
+			int serviceTimeout = Timeout;
 			try
 			{
 				if (timeout > 0)
@@ -47,6 +49,10 @@ namespace Alnotor.Warehouse.Compact
 					throw;
 				Log.Write(ex);
 				return false;
+			}
+			finally
+			{
+				Timeout = serviceTimeout;
 			}
 		}
 
