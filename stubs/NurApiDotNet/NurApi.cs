@@ -3,7 +3,8 @@
 // that is present on USB (and answers any socket address) and works on the tags a test places in NurApi.Field: the
 // inventory stream reports them every round, ReadSingulatedTag and WriteSingulatedTag read and change their banks.
 // Banks are numbered as in EPC Gen2 (0 reserved, 1 EPC, 2 TID, 3 user); select addresses are in bits, read and
-// write addresses in words.
+// write addresses in words. A reader in another process (the data server's) starts with the tags listed in
+// NurApi.Field.txt in its program's folder, when there is one: one tag a line, its EPC and TID in hex.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,7 +128,13 @@ namespace NurApiDotNet
         }
 
         /// <summary>The tags the reader sees; a test places them here.</summary>
-        public static readonly List<FieldTag> Field = new List<FieldTag>();
+        public static readonly List<FieldTag> Field = FieldOfFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NurApi.Field.txt"));
+
+        private static List<FieldTag> FieldOfFile(string file)
+        {
+            return !System.IO.File.Exists(file) ? new List<FieldTag>() : System.IO.File.ReadAllLines(file)
+                .Select(line => line.Split(' ')).Where(tag => tag.Length == 2).Select(tag => new FieldTag(tag[0], tag[1])).ToList();
+        }
 
         /// <summary>The module's name and serial number.</summary>
         public static string ModuleName = "NUR-05WL2", ModuleSerial = "NUR0500001";

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Alnotor.Infrastructure;
 using Alnotor.Warehouse;
 using Xunit;
@@ -10,7 +11,9 @@ namespace Enterprise.Tests
 	/// application's bin/ holds beside it): the designer's SetEnvironment sends a configuration whose server operation
 	/// reads a tag, and the server reads the step (found by name among the web application's assemblies); a device's
 	/// call of the operation (InvokeRemoteMethod through the ServerOperationConnector, its ReaderUri a parameter) runs
-	/// it: for a reader URI no driver knows, the step takes its error path and the operation returns the error message.
+	/// it: for a reader URI no driver knows, the step takes its error path and the operation returns the error message;
+	/// with the Nordic ID driver, which the server's bin/ holds beside MelleVia.Api (its stand-in's field given in
+	/// NurApi.Field.txt in the server's folder), the operation returns the id of the tag it read (a step after it assigns it).
 	/// </summary>
 	public class DataServerRfidReadTests
 	{
@@ -25,7 +28,9 @@ namespace Enterprise.Tests
 				var operation = new Operation { Name = "ReadTag", ServerHosted = true };
 				operation.Parameters.Add(new FieldInfo { FieldName = "ReaderUri", FieldType = "String" });
 				operation.Returns.Add(new FieldInfo { FieldName = "errormessage", FieldType = "String" });
+				operation.Returns.Add(new FieldInfo { FieldName = "TagId", FieldType = "String" });
 				operation.Actions.Add(new RfidReadAction { RfidCommand = "READ tagid" });
+				operation.Actions.Add(new AssignAction { Expression = "TagId = ScannedTag.TagId" });
 				var configuration = new Alnotor.Warehouse.Environment();
 				configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
 				configuration.Operations.Add(operation);
@@ -44,6 +49,14 @@ namespace Enterprise.Tests
 				// The operation's return: the step's error message (the reader factory refuses the URI, naming its parameter url).
 				Assert.Contains("errormessage", answer);
 				Assert.Contains("url", answer);
+
+				const string epc = "30351930644B50C0000003E9";
+				File.WriteAllText(Path.Combine(root, "NurApi.Field.txt"), epc + " E2801105200074AB12340000\n");
+				args["ReaderUri"] = "NORDICID:usb";
+				answer = client.InvokeRemoteMethod("ServerOperationConnector:ReadTag", WarehouseModel.Serializer.Serialize(args),
+					WarehouseModel.Serializer.Serialize(new DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" }));
+				Assert.Contains("TagId", answer);
+				Assert.Contains(epc, answer);
 			}
 			finally
 			{
