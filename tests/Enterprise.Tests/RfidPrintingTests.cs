@@ -180,6 +180,41 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// The model factory takes a SATO printer by its printer name (the Zebra and Postek models go by their driver's):
+        /// its SBPL job goes to the printer as the bytes it is, with no line end added.
+        /// </summary>
+        [Fact]
+        public void SbplJobForSatoCl4nxGoesToTheNetworkPrinterAsItIs()
+        {
+            string sato = "SATO CL4NX " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            File.WriteAllText(Path.Combine(store, "printers", sato), "SATO CL4NX 305dpi\nIP_127.0.0.1\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                Task<string> received = Task.Run(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream(), Encoding.GetEncoding(1252)))
+                        return reader.ReadToEnd();
+                });
+                host.SaveSettings(sato, ((IPEndPoint)listener.LocalEndpoint).Port, "NOENCODING");
+
+                const string sbpl = "\u001bA\u001bH0100\u001bV0100\u001bL0202\u001bSRFID 0001\u001bQ1\u001bZ";
+                string error = host.ProcessJob(sbpl, sato);
+
+                Assert.True(received.Wait(10000));
+                Assert.Equal(sbpl, received.Result);
+                Assert.Equal("NoError", error);
+            }
+            finally
+            {
+                listener.Stop();
+                host.DeleteSettings(sato);
+            }
+        }
+
         /// <summary>RFID encoding needs the printer's licence with the scheme's keys: without one nothing reaches the printer.</summary>
         [Fact]
         public void RfidEncodingWithoutLicenceIsRefused()
