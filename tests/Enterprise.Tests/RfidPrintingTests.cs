@@ -27,23 +27,23 @@ namespace Enterprise.Tests
     {
         readonly string store = Path.Combine(Path.GetTempPath(), "winspool-" + Guid.NewGuid().ToString("N"));
         readonly string printerName = "ZT411-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        readonly AppDomain domain = AppDomain.CreateDomain("print processor", null,
-            new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
-        readonly PrintProcessorHost host;
+        // One print processor domain for the run, not unloaded: Mono's unload of it crashed the test host now and then
+        // (free(): invalid pointer in mono_domain_free).
+        static readonly Lazy<PrintProcessorHost> PrintProcessor = new Lazy<PrintProcessorHost>(() => (PrintProcessorHost)AppDomain
+            .CreateDomain("print processor", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory })
+            .CreateInstanceAndUnwrap(typeof(PrintProcessorHost).Assembly.FullName, typeof(PrintProcessorHost).FullName));
+        readonly PrintProcessorHost host = PrintProcessor.Value;
 
         public RfidPrintingTests()
         {
             Environment.SetEnvironmentVariable("WINSPOOL_STORE", store);
             Directory.CreateDirectory(Path.Combine(store, "printers"));
             File.WriteAllText(Path.Combine(store, "printers", printerName), "ZDesigner ZT411R-203dpi ZPL\nIP_127.0.0.1\n");
-            host = (PrintProcessorHost)domain.CreateInstanceAndUnwrap(typeof(PrintProcessorHost).Assembly.FullName,
-                typeof(PrintProcessorHost).FullName);
         }
 
         public void Dispose()
         {
             host.DeleteSettings(printerName);
-            AppDomain.Unload(domain);
             Directory.Delete(store, true);
         }
 
@@ -64,6 +64,8 @@ namespace Enterprise.Tests
                     built.CopyTo(spooler);
                 }
             }
+
+            public override object InitializeLifetimeService() => null;
 
             object New(string type) => Activator.CreateInstance(asm.GetType("MelleVia.Printing." + type));
 
