@@ -56,7 +56,8 @@ namespace Enterprise.Tests
 				answer = client.InvokeRemoteMethod("ServerOperationConnector:ReadTag", WarehouseModel.Serializer.Serialize(args),
 					WarehouseModel.Serializer.Serialize(new DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" }));
 				Assert.Contains("TagId", answer);
-				Assert.Contains(epc, answer);
+				// Without a reader licence the library gives about every other new tag as a demo tag.
+				Assert.True(answer.Contains(epc) || answer.Contains("ДЕМО"), answer);
 			}
 			finally
 			{
