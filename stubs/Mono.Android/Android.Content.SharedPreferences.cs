@@ -132,6 +132,7 @@ namespace Android.Content.PM
         public virtual IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) => new List<ApplicationInfo>();
         public virtual ResolveInfo ResolveActivity(Android.Content.Intent intent, PackageInfoFlags flags) => null;
         public virtual IList<PackageInfo> GetInstalledPackages(PackageInfoFlags flags) => new List<PackageInfo>();
+        public virtual IList<ResolveInfo> QueryIntentServices(Android.Content.Intent intent, PackageInfoFlags flags) => new List<ResolveInfo>();
     }
 
     public class ResolveInfo : Java.Lang.Object

@@ -100,6 +100,8 @@ namespace Java.IO
         public virtual File[] ListFiles() => new File[0];
         public virtual bool Delete() => false;
         public virtual string CanonicalPath => System.IO.Path.GetFullPath(path);
+        /// <summary>Makes the folder (and the ones above it).</summary>
+        public virtual bool Mkdirs() => System.IO.Directory.CreateDirectory(path).Exists;
     }
 
     /// <summary>A Java input stream (InputStreamInvoker's): no bytes wait in it.</summary>

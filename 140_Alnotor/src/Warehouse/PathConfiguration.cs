@@ -371,6 +371,11 @@ namespace Alnotor.Warehouse
 		/// files are kept.
 		/// </summary>
 		public static string DatabaseConfigurationPath { get; set; }
+
+		/// <summary>
+		/// The data folder of the selected database, where the MDLP documents are written (MDLPConvert).
+		/// </summary>
+		public static string DatabaseDataPath { get; set; }
 	}
 
 }

@@ -8,7 +8,7 @@ namespace Alnotor.Warehouse.EDO
         /// </summary>
         public static bool isUnLicensed(this Document doc)
         {
-            if (doc.ExpectedLines.Count >= 3)
+            if (doc.DeclaredItems.Count >= 3)
                 return false;
 
             // A missing table or missing Rows yields null, and null > 0 is false, so absence

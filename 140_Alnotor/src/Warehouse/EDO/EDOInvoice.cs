@@ -18,7 +18,7 @@ namespace Alnotor.Warehouse.EDO
         public XmlDocument BodyXML;
 		public string DealDate { get; private set; }
 
-		public UsersInfo Users 
+		public TaxComEDOInvoice.UsersInfo Users 
 		{
 			get { return parent.Users; }
 		}
@@ -285,7 +285,7 @@ namespace Alnotor.Warehouse.EDO
             // The signer's organisation is always the sender.
             signerPerson.URFaceINN = Users.SenderINN;
             signerPerson.URName = Users.SenderName;
-            var xsignperson = signerPerson.getXElement();
+            var xsignperson = signerPerson.GetXElement();
 
             xdocument.Add(xinvoice, xtablenvis, xsellerpereditions, xsignperson);
             xfile.Add(xsendinginfo, xdocument);

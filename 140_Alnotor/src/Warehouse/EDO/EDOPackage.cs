@@ -1,4 +1,3 @@
-using Alnotor.Warehouse.EDO.Documents;
 
 namespace Alnotor.Warehouse.EDO {
 	/// <summary>

@@ -403,6 +403,12 @@ namespace Alnotor.Warehouse.EDO
             }
         }
 
+        // the invoice's date, as OperationDate gives it
+        public string DealDate
+        {
+            get { return OperationDate; }
+        }
+
         public string OperationDate
         {
             get

@@ -291,11 +291,11 @@ namespace Alnotor.Warehouse.EDO
             decimal suma_b_nalogov = 0;
             decimal suma_nalog = 0;
 
-            foreach (var item in doc.ExpectedLines)
+            foreach (var item in doc.DeclaredItems)
             {
                 // Only lines with a positive actual quantity and not flagged as removed reach the
                 // table and the totals.
-                if(item.ActualQuantity > 0)
+                if(item.CurrentQuantity > 0)
                 {
                     // Comparing true.Equals(...) avoids a cast failure when the flag is null or
                     // not a bool.
@@ -309,9 +309,9 @@ namespace Alnotor.Warehouse.EDO
                     // Line numbers count only emitted lines, so skipped lines leave no gaps.
                     XElement obj20 = new XElement("СведТов",
                         new XAttribute("НомСтр", num++),
-                        new XAttribute("НаимТов", item.InventoryItemName),
-                        new XAttribute("ОКЕИ_Тов", GetOKEI(item.UnitOfMeasureName)),
-                        new XAttribute("КолТов", ToDecimalString(item.ActualQuantity)),
+                        new XAttribute("НаимТов", item.ProductName),
+                        new XAttribute("ОКЕИ_Тов", GetOKEI(item.PackingName)),
+                        new XAttribute("КолТов", ToDecimalString(item.CurrentQuantity)),
                         new XAttribute("ЦенаТов", ToDecimalString(item.GetField("Цена"))),
                         new XAttribute("НалСт", GetTaxRate(ToDecimalString(item.GetField("НДС")))),
                         new XAttribute("СтТовБезНДС", ToDecimalString(item.GetField("СуммаБезНалога"))),

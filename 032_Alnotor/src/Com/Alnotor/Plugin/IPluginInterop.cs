@@ -10,6 +10,6 @@ namespace Com.Alnotor.Plugin
 	/// </summary>
 	public interface IPluginInterop : Android.OS.IInterface, Android.Runtime.IJavaObject, System.IDisposable, Java.Interop.IJavaPeerable
 	{
-		string Invoke(string methodName, string[] @params);
+		string Invoke(string methodName, params string[] @params);
 	}
 }

@@ -1,6 +1,8 @@
 namespace Alnotor.Compact.Core.DataModels
 {
     using System.Xml.Serialization;
+    // the receive order is the MDLP V2 schema's (Alnotor.Edo.V2), which MDLPConvert fills
+    using receive_order = Alnotor.Edo.V2.receive_order;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.7.3081.0")]
     [System.SerializableAttribute()]

@@ -44,7 +44,6 @@ namespace Alnotor.Compact.Core.DataModels
 	public partial class query_kiz_info { }
 	public partial class recall { }
 	public partial class receive_importer { }
-	public partial class receive_order { }
 	public partial class receive_order_errors_notification { }
 	public partial class receive_order_notification { }
 	public partial class receive_unregistered_notification { }
@@ -58,7 +57,6 @@ namespace Alnotor.Compact.Core.DataModels
 	public partial class register_end_packing { }
 	public partial class register_product_emission { }
 	public partial class relabeling { }
-	public partial class result { }
 	public partial class result_service { }
 	public partial class retail_sale { }
 	public partial class return_to_circulation { }

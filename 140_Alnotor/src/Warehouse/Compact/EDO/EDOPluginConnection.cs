@@ -101,7 +101,7 @@ namespace Alnotor.Warehouse.Compact.EDO
             serviceConnectMre.WaitOne();
             // Any source other than a Warehouse.Document gives null rather than an exception, so
             // callers must check the result.
-            if (!(sourceDocument is Warehouse.Document))
+            if (!(sourceDocument is Alnotor.Warehouse.Document))
                 return null;
 
             // Only the exact provider name "edo.mdlp" picks the MDLP container; a null or any

@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Alnotor.Warehouse;
+using Alnotor.Compact.Core.DataModels;
+using Alnotor.Edo.V2;
 
 namespace Alnotor.Warehouse.Compact.EDO.MDLP
 {
@@ -144,9 +146,9 @@ namespace Alnotor.Warehouse.Compact.EDO.MDLP
                 var docDetails = new acceptOrder_details();
 
                 // The query is deferred, so each Count() and the foreach below re-run the filter
-                // over ActualLines; the lines must not change in between or ind and coll disagree.
+                // over CurrentItems; the lines must not change in between or ind and coll disagree.
                 var sgtinLines = from Alnotor.Warehouse.DocumentItem docItem
-                             in doc.ActualLines
+                             in doc.CurrentItems
                                  where string.IsNullOrEmpty(docItem.GetField("SGTIN") as string) == false
                                  select docItem;
 
@@ -297,7 +299,7 @@ namespace Alnotor.Warehouse.Compact.EDO.MDLP
                 // Lines that carry an SSCC are left out here; packed goods are sent only as box
                 // rows from the transport-package table.
                 var grouplines = from Alnotor.Warehouse.DocumentItem docItem
-                                 in doc.ActualLines
+                                 in doc.CurrentItems
                                  where string.IsNullOrEmpty(docItem.SSCC)
                                  select docItem;
 

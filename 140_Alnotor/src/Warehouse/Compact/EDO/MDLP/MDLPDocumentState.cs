@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Alnotor.Compact.Core.DataModels;
 
 namespace Alnotor.Warehouse.Compact.EDO.MDLP
 {

@@ -3,6 +3,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using Alnotor.Warehouse;
+using Alnotor.Compact.Core.DataModels;
 
 namespace Alnotor.Warehouse.Compact.EDO.MDLP
 {
