@@ -27,23 +27,23 @@ namespace Enterprise.Tests
     {
         readonly string store = Path.Combine(Path.GetTempPath(), "winspool-" + Guid.NewGuid().ToString("N"));
         readonly string printerName = "ZT411-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        readonly AppDomain domain = AppDomain.CreateDomain("print processor", null,
-            new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
-        readonly PrintProcessorHost host;
+        // One print processor domain for the run, not unloaded: Mono's unload of it crashed the test host now and then
+        // (free(): invalid pointer in mono_domain_free).
+        static readonly Lazy<PrintProcessorHost> PrintProcessor = new Lazy<PrintProcessorHost>(() => (PrintProcessorHost)AppDomain
+            .CreateDomain("print processor", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory })
+            .CreateInstanceAndUnwrap(typeof(PrintProcessorHost).Assembly.FullName, typeof(PrintProcessorHost).FullName));
+        readonly PrintProcessorHost host = PrintProcessor.Value;
 
         public RfidPrintingTests()
         {
             Environment.SetEnvironmentVariable("WINSPOOL_STORE", store);
             Directory.CreateDirectory(Path.Combine(store, "printers"));
             File.WriteAllText(Path.Combine(store, "printers", printerName), "ZDesigner ZT411R-203dpi ZPL\nIP_127.0.0.1\n");
-            host = (PrintProcessorHost)domain.CreateInstanceAndUnwrap(typeof(PrintProcessorHost).Assembly.FullName,
-                typeof(PrintProcessorHost).FullName);
         }
 
         public void Dispose()
         {
             host.DeleteSettings(printerName);
-            AppDomain.Unload(domain);
             Directory.Delete(store, true);
         }
 
@@ -64,6 +64,8 @@ namespace Enterprise.Tests
                     built.CopyTo(spooler);
                 }
             }
+
+            public override object InitializeLifetimeService() => null;
 
             object New(string type) => Activator.CreateInstance(asm.GetType("MelleVia.Printing." + type));
 
@@ -177,6 +179,41 @@ namespace Enterprise.Tests
             {
                 listener.Stop();
                 host.DeleteSettings(postek);
+            }
+        }
+
+        /// <summary>
+        /// The model factory takes a SATO printer by its printer name (the Zebra and Postek models go by their driver's):
+        /// its SBPL job goes to the printer as the bytes it is, with no line end added.
+        /// </summary>
+        [Fact]
+        public void SbplJobForSatoCl4nxGoesToTheNetworkPrinterAsItIs()
+        {
+            string sato = "SATO CL4NX " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            File.WriteAllText(Path.Combine(store, "printers", sato), "SATO CL4NX 305dpi\nIP_127.0.0.1\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                Task<string> received = Task.Run(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream(), Encoding.GetEncoding(1252)))
+                        return reader.ReadToEnd();
+                });
+                host.SaveSettings(sato, ((IPEndPoint)listener.LocalEndpoint).Port, "NOENCODING");
+
+                const string sbpl = "\u001bA\u001bH0100\u001bV0100\u001bL0202\u001bSRFID 0001\u001bQ1\u001bZ";
+                string error = host.ProcessJob(sbpl, sato);
+
+                Assert.True(received.Wait(10000));
+                Assert.Equal(sbpl, received.Result);
+                Assert.Equal("NoError", error);
+            }
+            finally
+            {
+                listener.Stop();
+                host.DeleteSettings(sato);
             }
         }
 
