@@ -2,6 +2,7 @@
 // (ISMP: certificate sign-in, code info, documents) and the SUZ/OMS code-ordering service (API v2), on one
 // loopback HTTP port, with their state kept in memory. Start: mono out/MarkingServer.exe --port N
 // It prints "listening http://127.0.0.1:N/" once it serves and stops when its standard input closes.
+// With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs).
 using System;
 using System.Net;
 using System.Threading;
@@ -13,9 +14,12 @@ namespace MarkingServer
         public static int Main(string[] args)
         {
             int port = 0;
+            Gs1Portal gs1 = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--port")
                     int.TryParse(args[i + 1], out port);
+                else if (args[i] == "--gs1")
+                    gs1 = new Gs1Portal(args[i + 1]);
             if (port <= 0)
             {
                 Console.Error.WriteLine("usage: MarkingServer.exe --port N");
@@ -34,7 +38,11 @@ namespace MarkingServer
                     HttpListenerContext ctx;
                     try { ctx = listener.GetContext(); }
                     catch (Exception) { break; }
-                    ThreadPool.QueueUserWorkItem(_ => service.Handle(ctx));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        if (gs1 == null || !gs1.Handle(ctx))
+                            service.Handle(ctx);
+                    });
                 }
             });
             worker.IsBackground = true;

@@ -1,11 +1,44 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Enterprise.Tests
 {
     public class AddInCydaLixTests
     {
+        /// <summary>
+        /// 1C's process for AddIn.CydaLix: a domain of its own, with 1C's configuration (the GS1 portal's address, the
+        /// port that the GS1 test serves the portal on). Under Mono an add-in loaded in two domains of one process binds
+        /// the add-in framework twice in the later one, so both tests run the add-in here.
+        /// </summary>
+        static readonly Lazy<Tuple<AppDomain, int>> OneCProcess = new Lazy<Tuple<AppDomain, int>>(() =>
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            XDocument config = XDocument.Load(setup.ConfigurationFile);
+            config.Root.Add(new XElement("appSettings", new XElement("add", new XAttribute("key", "GS1PortalUrl"), new XAttribute("value", "http://127.0.0.1:" + port + "/"))));
+            setup.ConfigurationFile = Path.Combine(Path.GetTempPath(), "1cv8-" + port + ".exe.config");
+            config.Save(setup.ConfigurationFile);
+            return Tuple.Create(AppDomain.CreateDomain("1C", null, setup), port);
+        });
+
+        static OneC InOneC()
+        {
+            return (OneC)OneCProcess.Value.Item1.CreateInstanceAndUnwrap(typeof(OneC).Assembly.FullName, typeof(OneC).FullName);
+        }
+
         /// <summary>
         /// 1C creates AddIn.CydaLix, initialises it with its connection, gives the organisation's GLN and GS1 password and
         /// asks for a GS1 export file. Without a licence for this machine the add-in refuses: no request id, the licence
@@ -14,24 +47,135 @@ namespace Enterprise.Tests
         [Fact]
         public void GS1RequestWithoutLicenceIsRefusedAndOneCHearsWhy()
         {
-            var host = new OneCHost();
-            object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
-            ((_1C.IInitDone)addIn).Init(host);
+            string[] seen = InOneC().RequestWithoutLicence();
+
+            Assert.Null(seen[0]);
+            Assert.StartsWith("Ошибка при проверке лицензии", seen[1]);
+            Assert.StartsWith("Лицензиия не проверена, загрузка файла из ГС1 выполнена не будет.", seen[2]);
+        }
+
+        /// <summary>
+        /// The GS1 portal (MarkingServer's GS1 pages, at the address of 1C's "GS1PortalUrl" setting). 1C's Test and
+        /// GetCompanyName log in and read the organisation; a wrong password fails the login. The export task runs behind
+        /// the licence check, which stays in force: the test starts where RequestFileForExport's worker starts, with its
+        /// task. The request leaves the task Requested with the portal's file name, stored for 1C's GetRequestStatus, and
+        /// 1C hears "ИзменениеСтатусаЗадачиОбмена" with "guid|Requested"; the next pass downloads the export.
+        /// </summary>
+        [Fact]
+        public void GS1PortalLoginAndExportTaskStatusReachOneC()
+        {
+            OneC oneC = InOneC();
+            string dir = Path.Combine(Path.GetTempPath(), "gs1-portal-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllLines(Path.Combine(dir, "organisation.txt"), new[] { "4600000000008", "secret", "Меха Север" });
+            File.WriteAllText(Path.Combine(dir, "FURS-17.xlsx"), "export of 4600000000008");
+            var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port "
+                + OneCProcess.Value.Item2 + " --gs1 \"" + dir + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             try
             {
-                ((IReflect)addIn).InvokeMember("Gln", BindingFlags.PutDispProperty, null, addIn, new object[] { "4600000000008" }, null, null, null);
-                ((IReflect)addIn).InvokeMember("Password", BindingFlags.PutDispProperty, null, addIn, new object[] { "secret" }, null, null, null);
+                Assert.StartsWith("listening ", server.StandardOutput.ReadLine());
+                string guid = Guid.NewGuid().ToString();
+                string[] seen = oneC.Gs1Export(guid);
 
-                Assert.Null(OneCHost.Invoke(addIn, "RequestFileForExport"));
-                Assert.StartsWith("Ошибка при проверке лицензии", (string)OneCHost.Invoke(addIn, "GetLastError"));
-                for (int i = 0; i < 50 && host.Events.Count == 0; i++) Thread.Sleep(100);
-                lock (host.Events)
-                    Assert.Contains(host.Events, e => e[0] == "CydaLix" && e[1] == "СообщениеОбмена"
-                        && e[2].StartsWith("Лицензиия не проверена, загрузка файла из ГС1 выполнена не будет."));
+                Assert.Equal(new[] { "False", "True", "Меха Север" }, seen.Take(3));
+                Assert.Equal(new[] { "True", "Requested", "FURS-17" }, seen.Skip(3).Take(3));
+                Assert.Equal(guid + "|Requested", seen[6]);
+                Assert.Equal("Requested", seen[7]);
+                Assert.Equal(new[] { "Completed", "export of 4600000000008" }, seen.Skip(8));
             }
             finally
             {
-                ((_1C.IInitDone)addIn).Done();
+                server.StandardInput.Close();
+                if (!server.WaitForExit(10000))
+                    server.Kill();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>1C's side of the tests, in 1C's process: what the add-in answered, in order.</summary>
+        public class OneC : MarshalByRefObject
+        {
+            public string[] RequestWithoutLicence()
+            {
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "secret");
+                    var request = (string)OneCHost.Invoke(addIn, "RequestFileForExport");
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    for (int i = 0; i < 50 && host.Events.Count == 0; i++) Thread.Sleep(100);
+                    lock (host.Events)
+                        return new[] { request, error, host.Events.Where(e => e[0] == "CydaLix" && e[1] == "СообщениеОбмена").Select(e => e[2]).FirstOrDefault() };
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+            }
+
+            public string[] Gs1Export(string guid)
+            {
+                var seen = new List<string>();
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "wrong");
+                    seen.Add(OneCHost.Invoke(addIn, "Test").ToString());
+                    SetProperty(addIn, "Password", "secret");
+                    seen.Add(OneCHost.Invoke(addIn, "Test").ToString());
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetCompanyName"));
+
+                    Assembly asm = addIn.GetType().Assembly;
+                    Type serviceType = asm.GetType("CydaLix.KIZExchangeService");
+                    object service = Activator.CreateInstance(serviceType);
+                    serviceType.GetProperty("Gln").SetValue(service, "4600000000008");
+                    serviceType.GetProperty("Password").SetValue(service, "secret");
+                    Type taskType = asm.GetType("CydaLix.ExchangeTaskWithGuid");
+                    object task = Activator.CreateInstance(taskType);
+                    taskType.GetProperty("Guid").SetValue(task, guid);
+                    SetEnum(task, "Type", "Import");
+                    SetEnum(task, "ExchangeTaskType", "RequestFileFromGS1");
+                    SetEnum(task, "Status", "None");
+                    taskType.GetProperty("CreationTime").SetValue(task, DateTime.Now);
+                    var tasks = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(taskType));
+                    tasks.Add(task);
+                    MethodInfo exchange = serviceType.GetMethod("Exchange", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                    seen.Add(exchange.Invoke(service, new object[] { tasks, "4600000000008", "secret" }).ToString());
+                    seen.Add(taskType.GetProperty("Status").GetValue(task).ToString());
+                    seen.Add((string)taskType.GetProperty("FileName").GetValue(task));
+                    serviceType.GetMethod("SaveTask", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(service, new[] { task });
+                    serviceType.GetMethod("OnExchangeTaskStatusChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(service, new[] { task });
+                    lock (host.Events)
+                        seen.Add(host.Events.Where(e => e[0] == "CydaLix" && e[1] == "ИзменениеСтатусаЗадачиОбмена").Select(e => e[2]).FirstOrDefault());
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetRequestStatus", guid));
+
+                    exchange.Invoke(service, new object[] { tasks, "4600000000008", "secret" });
+                    seen.Add(taskType.GetProperty("Status").GetValue(task).ToString());
+                    seen.Add(File.ReadAllText((string)taskType.GetProperty("ResultFilePath").GetValue(task)));
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+                return seen.ToArray();
+            }
+
+            static void SetProperty(object addIn, string name, object value)
+            {
+                ((IReflect)addIn).InvokeMember(name, BindingFlags.PutDispProperty, null, addIn, new[] { value }, null, null, null);
+            }
+
+            static void SetEnum(object target, string name, string value)
+            {
+                PropertyInfo p = target.GetType().GetProperty(name);
+                p.SetValue(target, Enum.Parse(p.PropertyType, value));
             }
         }
     }
