@@ -132,6 +132,29 @@ namespace Alnotor.Warehouse
 			set { breakPoint = value; }
 		}
 
+		/// <summary>
+		/// The group whose steps hold this one (the designer sets it when it lists a group's steps); null at the top.
+		/// </summary>
+		[Browsable(false)]
+		[ComVisible(false)]
+		public GroupAction ParentGroup { get; set; }
+
+		/// <summary>
+		/// The step's indent with the indents of the groups that hold it.
+		/// </summary>
+		[Browsable(false)]
+		[ComVisible(false)]
+		public int FullIndent
+		{
+			get
+			{
+				int fullIndent = Indent;
+				for (GroupAction group = ParentGroup; group != null; group = group.ParentGroup)
+					fullIndent += group.Indent;
+				return fullIndent;
+			}
+		}
+
 		public override string ToString()
 		{
 			// A step with no name is shown by its Id.

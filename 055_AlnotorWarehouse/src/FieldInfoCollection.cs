@@ -169,5 +169,19 @@ namespace Alnotor.Warehouse
 			return null;
 		}
 
+		public FieldInfoCollection(System.Collections.ICollection collection)
+		{
+			if (collection == null)
+				throw new ArgumentNullException("collection");
+			foreach (FieldInfo field in collection)
+				this.Add(field);
+		}
+
+		[ComVisible(false)]
+		public string DirName
+		{
+			get;
+			set;
+		}
 	}
 }

@@ -108,5 +108,25 @@ namespace Alnotor.Warehouse
 
 
         public System.Drawing.Color ForeColor { get; set; }
+
+        /// <summary>
+        /// Copies through Enabled, which also carries the obsolete Condition because both share one
+        /// field.
+        /// </summary>
+        public KeyToAction Clone()
+        {
+            KeyToAction result = new KeyToAction();
+            result.Action = this.Action;
+            result.Alias = this.Alias;
+            result.Barcode = this.Barcode;
+            result.Enabled = this.Enabled;
+            result.ForeColor = this.ForeColor;
+            result.Icon = this.Icon;
+            result.Key = this.Key;
+            result.Modifiers = this.Modifiers;
+            result.ViewType = this.ViewType;
+            result.Visible = this.Visible;
+            return result;
+        }
     }
 }

@@ -74,5 +74,41 @@ namespace Alnotor.Warehouse
             get { return errorDirection; }
             set { errorDirection = value; }
         }
+
+        /// <summary>
+        /// Only these lowercase endings count as a file path after trimming. For example, "a.jpg "
+        /// counts, but "a.JPG" or "a.jpeg" do not.
+        /// </summary>
+        private bool IsFilePath(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return false;
+
+            path = path.Trim();
+
+            if (path.EndsWith(".bmp"))
+                return true;
+            if (path.EndsWith(".jpg"))
+                return true;
+            if (path.EndsWith(".gif"))
+                return true;
+            if (path.EndsWith(".tiff"))
+                return true;
+            if (path.EndsWith(".png"))
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// True whenever PathTemplate is null, empty, or does not end with one of the listed
+        /// extensions.
+        /// </summary>
+        public bool ToMemory
+        {
+            get
+            {
+                return !IsFilePath(pathTemplate);
+            }
+        }
     }
 }

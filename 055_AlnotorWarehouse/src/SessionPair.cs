@@ -18,5 +18,18 @@ namespace Alnotor.Warehouse
 
         public string Key { get; set; }
         public object Object { get; set; }
+
+        // What the designer's watch list keeps beside a pair (the kind of its evaluation); not a column of the grid.
+        private object tag;
+
+        public void SetTag(object tag)
+        {
+            this.tag = tag;
+        }
+
+        public object GetTag()
+        {
+            return tag;
+        }
     }
 }

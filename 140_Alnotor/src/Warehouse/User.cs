@@ -392,6 +392,20 @@ namespace Alnotor.Warehouse
 		{
 		}
 
+		[System.ComponentModel.Browsable(false)]
+		[ComVisible(false)]
+		public string PasswordOnly
+		{
+			get
+			{
+				return password;
+			}
+			set
+			{
+				Password = value;
+			}
+		}
+
 		#region private
 		private string id;
 		private string name;

@@ -217,6 +217,18 @@ namespace Alnotor.Warehouse
 			return users;
 		}
 
+		[System.Runtime.InteropServices.ComVisible(false)]
+		public User FindByBarcodeOnly(string barcode)
+		{
+			if (this.Count == 0)
+				return null;
+			string encr = MD5.CreatePassword(barcode);
+			foreach (User u in this)
+				if (u.barcode == barcode || u.barcode == encr)
+					return u;
+			return null;
+		}//FindByBarcodeOnly
+
 		// Typed, so that callers walking the users with foreach var get User items.
 		public new System.Collections.Generic.IEnumerator<User> GetEnumerator()
 		{

@@ -484,7 +484,7 @@ namespace Alnotor.Warehouse.Design
 				// The cast is to CellSelectAction for both types, so a PalletSelectAction reaches
 				// this line only if it derives from CellSelectAction; otherwise csAction is null.
 				CellSelectAction csAction = action as CellSelectAction;
-				newDisplayName = TextColorizer.Current.ColorizeVarAuto(csAction.SelectingStorage) + " = " + TextColorizer.Current.ColorizeBold(string.Format(MultiLang.TR.Translate("BLI5pg-2026", "{0} by scanning"), displayName), true);
+				newDisplayName = TextColorizer.Current.ColorizeVarAuto(csAction.SelectingStorage.ToString()) + " = " + TextColorizer.Current.ColorizeBold(string.Format(MultiLang.TR.Translate("BLI5pg-2026", "{0} by scanning"), displayName), true);
 			}
 
 			else if (action is ItemsViewAction)

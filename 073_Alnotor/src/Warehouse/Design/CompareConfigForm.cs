@@ -2459,7 +2459,7 @@ namespace Alnotor.Warehouse.Design
         private void SetNodeIndex(int index, ObjectManager parentManager, TreeList TreeList, TreeListNode newNode, Object copy)
         {
             TreeList.SetNodeIndex(newNode, index);
-            CollectionBase parentBase = ObjectManager.GetCollection(parentManager);
+            System.Collections.IList parentBase = ObjectManager.GetCollection(parentManager);
 
             if (parentBase != null)
             {
@@ -2574,7 +2574,7 @@ namespace Alnotor.Warehouse.Design
                         TableManager t4 = (TableManager)objectMainManager;
                         // When the parent is a table manager, the pasted field is also added to
                         // the table's own field list.
-                        t4.DocumentTable.Fields.Add(copy);
+                        t4.DocumentTable.Fields.Add((FieldInfo)copy);
                     }
                 }
 

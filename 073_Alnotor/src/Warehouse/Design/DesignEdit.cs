@@ -337,7 +337,7 @@ namespace Alnotor.Warehouse.Design
 
 		public override void Redo()
 		{
-			CollectionBase collection = ObjectManager.GetCollection(this.parentManager);
+			System.Collections.IList collection = ObjectManager.GetCollection(this.parentManager);
 			if (collection == null)
 			{
 				return;
@@ -370,7 +370,7 @@ namespace Alnotor.Warehouse.Design
 
 		public override void Undo()
 		{
-			CollectionBase collection = ObjectManager.GetCollection(this.parentManager);
+			System.Collections.IList collection = ObjectManager.GetCollection(this.parentManager);
 			if (collection == null)
 			{
 				return;

@@ -20,7 +20,7 @@ namespace Alnotor.Warehouse.Design
         private IParentDirDocTypesOrOperations parent;
         private Type[] supportedChildTypes;
         private bool canModify = true;
-        public DirDocTypesOrOperationsManager(IParentDirDocTypesOrOperations parent, CollectionBase docTypesOrOperations, EnvironmentHost envHost, string dirName)
+        public DirDocTypesOrOperationsManager(IParentDirDocTypesOrOperations parent, System.Collections.IList docTypesOrOperations, EnvironmentHost envHost, string dirName)
             : base(docTypesOrOperations, envHost)
         {
             this.parent = parent;
@@ -332,7 +332,7 @@ namespace Alnotor.Warehouse.Design
 
             return index;
         }
-        internal static bool AddDirActivites(IParentDirDocTypesOrOperations parentManager, DevExpress.XtraTreeList.Nodes.TreeListNode parentNode = null, CollectionBase obj = null, string DirName = null, bool isUndoRedo = false)
+        internal static bool AddDirActivites(IParentDirDocTypesOrOperations parentManager, DevExpress.XtraTreeList.Nodes.TreeListNode parentNode = null, System.Collections.IList obj = null, string DirName = null, bool isUndoRedo = false)
         {
             if (obj == null)
                 obj = parentManager.CreateCollectionBase();
@@ -374,7 +374,7 @@ namespace Alnotor.Warehouse.Design
         internal static TreeListNode AddActivities(IParentDirDocTypesOrOperations parent, DirDocTypesOrOperationsNode activitiesNode, Dictionary<string, IActivity> dict, TreeListNode rootNode, bool checkUniqueFieldName = false)
         {
             string dirName = activitiesNode.Name;
-            CollectionBase collection = parent.CreateCollectionBase();
+            System.Collections.IList collection = parent.CreateCollectionBase();
             EnvironmentHost envHost = parent.Host;
             DocumentTypesHost dth = envHost.DocumentTypesHost;
             EnvironmentTree tree = envHost.TreeList;
@@ -403,7 +403,7 @@ namespace Alnotor.Warehouse.Design
         /// Variant that uses the activity stored on each file node instead of looking it up by
         /// name; only the top folder may share the given collection, subfolders get their own.
         /// </summary>
-        internal static TreeListNode AddActivities(IParentDirDocTypesOrOperations parent, DirDocTypesOrOperationsNode activitiesNode, TreeListNode rootNode, CollectionBase collection = null)
+        internal static TreeListNode AddActivities(IParentDirDocTypesOrOperations parent, DirDocTypesOrOperationsNode activitiesNode, TreeListNode rootNode, System.Collections.IList collection = null)
         {
             string dirName = activitiesNode.Name;
             if (collection == null)
@@ -439,7 +439,7 @@ namespace Alnotor.Warehouse.Design
         /// </summary>
         internal static void BuildDirDocTypesOrOperationsBranch(IParentDirDocTypesOrOperations parent, TreeList treeList, TreeListNode rootNode, DocumentTypesHost documentTypesHost)
         {
-            CollectionBase collection = parent.DocTypesOrOperations;
+            System.Collections.IList collection = parent.DocTypesOrOperations;
             Dictionary<string, IActivity> dict;
             if (collection != null)
                 dict = collection.OfType<IActivity>().ToDictionary(a => a.Name);
@@ -475,7 +475,7 @@ namespace Alnotor.Warehouse.Design
                 }
             }
         }
-        private static void AddActivityToNode(IActivity activity, IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, CollectionBase collection)
+        private static void AddActivityToNode(IActivity activity, IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, System.Collections.IList collection)
         {
             ActivityManager om = parent.CreateIActivityManager(activity);
             if (collection != null && !collection.Contains(activity))
@@ -483,7 +483,7 @@ namespace Alnotor.Warehouse.Design
             documentTypesHost.CreateView(rootNode, om);
             documentTypesHost.RecursiveCreateObjectManagers(om);
         }
-        private static void CreateActivityNode(IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, DirDocTypesOrOperationsNode node, CollectionBase collection = null)
+        private static void CreateActivityNode(IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, DirDocTypesOrOperationsNode node, System.Collections.IList collection = null)
         {
             IActivity activity = node.Activity;
             activity.FilePath = node.FullFileName;
@@ -493,7 +493,7 @@ namespace Alnotor.Warehouse.Design
         /// A file whose name has no activity is skipped. Removing from dict marks the activity as
         /// placed.
         /// </summary>
-        private static void CreateActivityNode(IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, Dictionary<string, IActivity> dict, DirDocTypesOrOperationsNode node, CollectionBase collection = null)
+        private static void CreateActivityNode(IParentDirDocTypesOrOperations parent, TreeListNode rootNode, DocumentTypesHost documentTypesHost, Dictionary<string, IActivity> dict, DirDocTypesOrOperationsNode node, System.Collections.IList collection = null)
         {
             string name = node.Name;
             if (!dict.ContainsKey(name))
@@ -512,7 +512,7 @@ namespace Alnotor.Warehouse.Design
         /// Recursive helper: every non-folder node's activity is relinked and appended to
         /// collection in tree order.
         /// </summary>
-        internal static void LinkDirName(IParentDirDocTypesOrOperations parent, EnvironmentHost host, CollectionBase collection, TreeListNode rootNode)
+        internal static void LinkDirName(IParentDirDocTypesOrOperations parent, EnvironmentHost host, System.Collections.IList collection, TreeListNode rootNode)
         {
             foreach (TreeListNode node in rootNode.Nodes)
             {
@@ -534,7 +534,7 @@ namespace Alnotor.Warehouse.Design
         {
             EnvObjectManager parentManager = parent.ParentManager;
             EnvironmentHost host = parent.Host;
-            CollectionBase mixedCollection = parent.DocTypesOrOperations;
+            System.Collections.IList mixedCollection = parent.DocTypesOrOperations;
             TreeListNode rootNode = parentManager.ObjectNode;
             LinkDirDocTypesOrOperations(parent, host, mixedCollection, rootNode);
         }
@@ -542,7 +542,7 @@ namespace Alnotor.Warehouse.Design
         /// The collection is cleared and refilled in tree order, depth first, so its order always
         /// mirrors the tree after this call.
         /// </summary>
-        internal static void LinkDirDocTypesOrOperations(IParentDirDocTypesOrOperations parent, EnvironmentHost host, CollectionBase collection, TreeListNode rootNode)
+        internal static void LinkDirDocTypesOrOperations(IParentDirDocTypesOrOperations parent, EnvironmentHost host, System.Collections.IList collection, TreeListNode rootNode)
         {
             collection?.Clear();
             foreach (TreeListNode node in rootNode.Nodes)

@@ -240,7 +240,7 @@ namespace Alnotor.Warehouse.Design
 			base.OnChildManagerRemoved(om);
 			if (parent.Fields.Contains(om.Object))
 			{
-				parent.Fields.Remove(om.Object);
+				parent.Fields.Remove((FieldInfo)om.Object);
 			}
 		}
 

@@ -57,6 +57,13 @@ namespace Alnotor.Warehouse.Design
 			return true;
 		}
 
+		/// <summary>A node of the document types' tree is selected: the property grid shows its manager's object.</summary>
+		public void Select(TreeListNode node)
+		{
+			IObjectManager manager = node == null ? null : node.Tag as IObjectManager;
+			environmentHost.PropertyGrid.SelectedObject = manager == null ? null : environmentHost.GetComponentWrapper(manager.Object);
+		}
+
 		private static IEnumerable<Action> EnumerateActions(ActionCollection actions)
 		{
 			foreach (Action action in actions)

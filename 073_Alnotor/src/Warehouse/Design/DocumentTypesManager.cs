@@ -79,7 +79,7 @@ namespace Alnotor.Warehouse.Design
 
             // Every user group gains access to the new type; the Contains check keeps a repeated
             // add from duplicating the name.
-            foreach(UserGroup grp in Host.Authorization.Groups)
+            foreach(UserGroup grp in Authorization.Groups)
             {
                 if(!grp.DocumentTypeNames.Contains(docType.Name))
                 {
@@ -205,7 +205,7 @@ namespace Alnotor.Warehouse.Design
 
         EnvObjectManager IParentDirDocTypesOrOperations.ParentManager => this;
 
-        CollectionBase IParentDirDocTypesOrOperations.DocTypesOrOperations => DocumentTypes;
+        System.Collections.IList IParentDirDocTypesOrOperations.DocTypesOrOperations => DocumentTypes;
 
         ActivityManager IParentDirDocTypesOrOperations.
             CreateIActivityManager(TreeListNode parentNode)
@@ -228,7 +228,7 @@ namespace Alnotor.Warehouse.Design
             }
         }
 
-        CollectionBase IParentDirDocTypesOrOperations.CreateCollectionBase()
+        System.Collections.IList IParentDirDocTypesOrOperations.CreateCollectionBase()
         {
             return new DocumentTypeCollection();
         }

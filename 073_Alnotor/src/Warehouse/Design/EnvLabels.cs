@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse.Design
 			return false;
 		}
 
-		internal void SetTemplateCode(string newCode, HashSet<string> fontFileNames)
+		internal void SetTemplateCode(string newCode, HashSet<string> fontFileNames = null)
 		{
 			Label.TemplateCode = newCode;
 			Host.NotifyChanged(this);

@@ -60,7 +60,7 @@ namespace Alnotor.Warehouse.Design
 			SessionPair pair = _sessionPairs.Find(x => x.Key == strExpression);
 			if (pair == null)
 			{
-				pair = new SessionPair(_sessionPairs, null, strExpression, objEvaluate, false);
+				pair = new SessionPair(strExpression, objEvaluate);
 				pair.SetTag(type);
 				_sessionPairs.Add(pair);
 			}

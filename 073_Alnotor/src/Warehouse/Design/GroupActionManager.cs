@@ -30,6 +30,7 @@ namespace Alnotor.Warehouse.Design
 			ObjectManagerCollection listManagers = new ObjectManagerCollection();
 			foreach(Action action in Action.Actions)
 			{
+				action.ParentGroup = Action;
 				listManagers.Add(Host.CreateObjectManager(action));
 			}
 			return listManagers.ToArray();

@@ -11,11 +11,11 @@ namespace Alnotor.Warehouse.Design
 	{
 		EnvironmentHost Host { get; }
 		EnvObjectManager ParentManager { get; }
-		CollectionBase DocTypesOrOperations { get; }
+		System.Collections.IList DocTypesOrOperations { get; }
 		ActivityManager CreateIActivityManager(TreeListNode parentNode);
 		ActivityManager CreateIActivityManager(IActivity activity);
 		void AddNewIActivity(IActivity activity);
-		CollectionBase CreateCollectionBase();
+		System.Collections.IList CreateCollectionBase();
 		IProjectFolderService GetProjectFolderService();
 		void LinkActivity(IActivity activity, TreeListNode docNode);
 		Comparison<DirDocTypesOrOperationsNode> ComparisonNodes { get; }

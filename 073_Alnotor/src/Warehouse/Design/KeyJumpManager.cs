@@ -67,9 +67,9 @@ namespace Alnotor.Warehouse.Design
 		public override string GetDisplayText()
 		{
 			string res = "";
-			if (KeyJump.Key != "None")
+			if (KeyJump.Key != System.Windows.Forms.Keys.None)
 			{
-				if (KeyJump.Modifiers != "None" && KeyJump.Modifiers != "" && KeyJump.Modifiers != null)
+				if (KeyJump.Modifiers != System.Windows.Forms.Keys.None)
 				{
 					res = KeyJump.Modifiers + "+";
 				}

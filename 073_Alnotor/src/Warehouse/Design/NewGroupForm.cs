@@ -719,7 +719,7 @@ namespace Alnotor.Warehouse.Design
 					}
 					return false;
 				}
-				Alnotor.Warehouse.UserGroup group = this.Authorization.Groups.FindByName(nameTextEdit.Text);
+				Alnotor.Warehouse.UserGroup group = Authorization.Groups.FindByName(nameTextEdit.Text);
 				if (group != null && group != AddedGroup)
 				{
 					if (showMessage)

@@ -107,7 +107,7 @@ namespace Alnotor.Warehouse.Design
             this.users = users;
             this.usersForm = usersForm;
 
-            userGroups = usersForm.envHost.Authorization.Groups.OfType<UserGroup>().ToList();
+            userGroups = Authorization.Groups.OfType<UserGroup>().ToList();
 
             groupBox.DataSource = userGroups.Select(u => new { Name = u.Name
                                                               , Id = u.Id })
@@ -331,7 +331,7 @@ namespace Alnotor.Warehouse.Design
                 // users is taken from the Authorization setter only if no collection was passed to
                 // the constructor, and only when authorization is not null.
                 if ((users == null) && (authorization != null))
-                    users = authorization.Users;
+                    users = Authorization.Users;
             }
         }
 

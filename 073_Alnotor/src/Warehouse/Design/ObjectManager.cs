@@ -657,7 +657,7 @@ namespace Alnotor.Warehouse.Design
 			IObjectManager parent = host.GetManager(parentNode);
 			if (parent == null)
 				return false;
-			CollectionBase collection = ObjectManager.GetCollection(parent);
+			System.Collections.IList collection = ObjectManager.GetCollection(parent);
 			if (collection == null)
 				return false;
 			// Up is enabled only when the object has a predecessor in the parent's collection;
@@ -671,7 +671,7 @@ namespace Alnotor.Warehouse.Design
 			IObjectManager parent = host.GetManager(parentNode);
 			if (parent == null)
 				return false;
-			CollectionBase collection = ObjectManager.GetCollection(parent);
+			System.Collections.IList collection = ObjectManager.GetCollection(parent);
 			if (collection == null)
 				return false;
 			return collection.IndexOf(this.Object) < collection.Count - 1;
@@ -679,14 +679,14 @@ namespace Alnotor.Warehouse.Design
 
 		/// <summary>
 		/// Resolves the reorderable collection behind a parent manager: table fields, pallet fields
-		/// or server tasks, otherwise ContentObject if it is a CollectionBase.
+		/// or server tasks, otherwise ContentObject if it is a System.Collections.IList.
 		/// </summary>
-		public static CollectionBase GetCollection(IObjectManager parentManager)
+		public static System.Collections.IList GetCollection(IObjectManager parentManager)
 		{
 			if (parentManager == null)
 				return null;
 			EnvTableManager etm = parentManager as EnvTableManager;
-			CollectionBase collection = null;
+			System.Collections.IList collection = null;
 			if (etm != null)
 				collection = etm.DocumentTable.Fields;
 			else if (parentManager is TableManager)
@@ -705,7 +705,7 @@ namespace Alnotor.Warehouse.Design
 					if (stm != null)
 						collection = stm.ServerTasks?.Tasks;
 					else
-						collection = parentManager.ContentObject as CollectionBase;
+						collection = parentManager.ContentObject as System.Collections.IList;
 				}
 			}
 			return collection;
@@ -723,7 +723,7 @@ namespace Alnotor.Warehouse.Design
 				IObjectManager parent = host.GetManager(this.ObjectNode.ParentNode);
 				if (parent == null)
 					return;
-				CollectionBase collection = ObjectManager.GetCollection(parent);
+				System.Collections.IList collection = ObjectManager.GetCollection(parent);
 				if (collection == null)
 					return;
 				// The collection is moved first and then the tree node, so both show the same
@@ -742,7 +742,7 @@ namespace Alnotor.Warehouse.Design
 				IObjectManager parent = host.GetManager(this.ObjectNode.ParentNode);
 				if (parent == null)
 					return;
-				CollectionBase collection = ObjectManager.GetCollection(parent);
+				System.Collections.IList collection = ObjectManager.GetCollection(parent);
 				if (collection == null)
 					return;
 				collection.ChangeItemIndex(index, index + 1);
@@ -792,7 +792,7 @@ namespace Alnotor.Warehouse.Design
 							continue;
 						}
 
-						CollectionBase collection = ObjectManager.GetCollection(this);
+						System.Collections.IList collection = ObjectManager.GetCollection(this);
 						if (collection != null)
 						{
 							if (collection.Contains(pastedItem))

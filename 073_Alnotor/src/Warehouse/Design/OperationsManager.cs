@@ -199,7 +199,7 @@ namespace Alnotor.Warehouse.Design {
             get { return this; }
         }
 
-        CollectionBase IParentDirDocTypesOrOperations.DocTypesOrOperations {
+        System.Collections.IList IParentDirDocTypesOrOperations.DocTypesOrOperations {
             get { return this.Operations; }
         }
 
@@ -225,7 +225,7 @@ namespace Alnotor.Warehouse.Design {
                 this.Operations.Add(op);
         }
 
-        Alnotor.Warehouse.CollectionBase IParentDirDocTypesOrOperations.CreateCollectionBase() {
+        System.Collections.IList IParentDirDocTypesOrOperations.CreateCollectionBase() {
             return new OperationCollection();
         }
 

@@ -40,7 +40,7 @@ namespace Alnotor.Warehouse.Design
 				return;
 
 			if (this.Pallet.DefinedFields == null)
-				this.Pallet.DefinedFields = new Warehouse.FieldInfoCollection();
+				this.Pallet.DefinedFields = new FieldInfoCollection();
 
 			this.Pallet.DefinedFields.Add(fieldInfo);
 		}

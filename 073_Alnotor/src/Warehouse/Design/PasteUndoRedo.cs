@@ -112,7 +112,7 @@ namespace Alnotor.Warehouse.Design
                                     string sourceDirectoryName = (objectMananager as DirDocTypesOrOperationsManager).DirName;
                                     // The folder branch returns without repositioning or selecting
                                     // the new node.
-                                    DirDocTypesOrOperationsManager.AddDirActivites(parentDirDocTypesOrOperations, parentManager.ObjectNode, obj as CollectionBase,
+                                    DirDocTypesOrOperationsManager.AddDirActivites(parentDirDocTypesOrOperations, parentManager.ObjectNode, obj as System.Collections.IList,
                                        sourceDirectoryName, true);
                                     return;
                                 }
@@ -128,7 +128,7 @@ namespace Alnotor.Warehouse.Design
 
             // redoIndex comes from Undo; it stays -1 only if Redo runs before any Undo.
             newNode.TreeList.SetNodeIndex(newNode, redoIndex);
-            CollectionBase collection = ObjectManager.GetCollection(parentManager);
+            System.Collections.IList collection = ObjectManager.GetCollection(parentManager);
             if (collection != null)
             {
                 // The item is added only if absent so a repeated Redo never duplicates it, then

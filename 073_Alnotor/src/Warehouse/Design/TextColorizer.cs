@@ -52,7 +52,7 @@ namespace Alnotor.Warehouse.Design
         public abstract string ColorizeError(string text, bool prepare);
         public abstract string ColorizeTextInQuotes(string text, bool prepare);
         public abstract string ColorizeBrace(string text, bool prepare);
-        public abstract string ColorizeFunction(string text, bool prepare);
+        public abstract string ColorizeFunction(string text, bool prepare = true);
         public abstract string ColorizeBold(string text, Color color, bool prepare);
         public abstract string ColorizeText(string text, Color color);
         public abstract Image RenderImage(string text, int width, Color backColor, RtfSelector rtfSelector = null);

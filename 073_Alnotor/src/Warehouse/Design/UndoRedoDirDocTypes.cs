@@ -18,7 +18,7 @@ namespace Alnotor.Warehouse.Design
         private Object obj;
         private int index;
         private TreeListNode redoNode;
-        private CollectionBase collection;
+        private System.Collections.IList collection;
 
         internal IParentDirDocTypesOrOperations owner { get; set; }
         
@@ -77,7 +77,7 @@ namespace Alnotor.Warehouse.Design
             TreeListNode node = sourceManager.ObjectNode;
             parentNode = node.ParentNode;
             obj = sourceManager.Object;
-            collection = obj as CollectionBase;
+            collection = obj as System.Collections.IList;
             index = parentNode.Nodes.IndexOf(node);
             parentManager = host.GetManager(parentNode) as ObjectManager;  
             owner = sourceManager.Owner;

@@ -40,7 +40,7 @@ namespace Alnotor.Warehouse.Design
             {
                 // The list of visible objects is the list of all users in the authorization, not
                 // only the users of this group.
-                return Host.Authorization.Users;
+                return Authorization.Users;
             }
         }
 
@@ -126,7 +126,7 @@ namespace Alnotor.Warehouse.Design
             // one, so those users stay in the group.
             if (propertyName == "Id")
             {
-                foreach (User user in Host.Authorization.Users)
+                foreach (User user in Authorization.Users)
                 {
                     if (user.GroupId == (oldValue as string))
                     {
@@ -186,11 +186,11 @@ namespace Alnotor.Warehouse.Design
           
             // Users are collected from every group under the parent, so the new Id and name are
             // unique across all groups.
-            TreeListNodes nodes = new TreeListNodes(ObjectNode.TreeList);
+            List<TreeListNode> nodes = new List<TreeListNode>();
             foreach (TreeListNode groupNode in ObjectNode.ParentNode.Nodes)
             {
-                foreach (TreeListNode userNode in groupNode.Nodes)
-                    nodes.Add(userNode);
+                foreach (TreeListNode childNode in groupNode.Nodes)
+                    nodes.Add(childNode);
             }
             string id = "";
             int maxInt = 0;

@@ -132,7 +132,7 @@ namespace Alnotor.Warehouse.Design
 			// The shown list is bound to the same instance as `origCollection`. While they are the
 			// same object, adds and removes made through one are seen through the other, so the
 			// reference-equality checks skip the second update.
-			var groups = envHost.Authorization.Groups;
+			var groups = Authorization.Groups;
 			origCollection = groups;
 			SetUserGroups(groups);
 			searchFiltered = false;
@@ -656,7 +656,7 @@ namespace Alnotor.Warehouse.Design
 
 			if (result == -1)
 			{
-				result = envHost.Authorization.Users.OfType<Warehouse.User>().Where(u => u.GroupId == userGroup.Id).Count();
+				result = Authorization.Users.OfType<Warehouse.User>().Where(u => u.GroupId == userGroup.Id).Count();
 				usersCountinGroup[userGroup.Id] = result;
 			}
 
@@ -845,7 +845,8 @@ namespace Alnotor.Warehouse.Design
 		{
 			if(resUsers == null)
 				return;
-			var resColl = new Warehouse.UserGroupCollection(resUsers.ToList());
+			var resColl = new Warehouse.UserGroupCollection();
+			resColl.AddRange(resUsers);
 
 			ResetFocus();
 			SetUserGroups(resColl);
@@ -1021,7 +1022,7 @@ namespace Alnotor.Warehouse.Design
 		{
 			if (userGroup != null)
 			{
-				if (envHost.Authorization.Users.OfType<Warehouse.User>().Where(u => u.GroupId == userGroup.Id).Any())
+				if (Authorization.Users.OfType<Warehouse.User>().Where(u => u.GroupId == userGroup.Id).Any())
 				{
 					return false;
 				}
@@ -1336,7 +1337,7 @@ namespace Alnotor.Warehouse.Design
 				var userGroup = FindUserGroup(e);
 				if (userGroup != null)
 				{
-					int count = envHost.Authorization.Users.OfType<Warehouse.User>().
+					int count = Authorization.Users.OfType<Warehouse.User>().
 						Where(u => u.GroupId == userGroup.Id).Count();
 					e.DisplayText = count.ToString();
 				}
@@ -1405,11 +1406,11 @@ namespace Alnotor.Warehouse.Design
 
 		private void AddFocusedUserToChanged()
 		{
-			// Only rows that are `Warehouse.User` are recorded. Negative handles, such as the
+			// Only rows that are `Warehouse.UserGroup` are recorded. Negative handles, such as the
 			// new-item row or no focus, are skipped.
 			if (usersView.FocusedRowHandle >= 0)
 			{
-				Warehouse.User user = usersView.GetRow(usersView.FocusedRowHandle) as Warehouse.User;
+				Warehouse.UserGroup user = usersView.GetRow(usersView.FocusedRowHandle) as Warehouse.UserGroup;
 				if (user != null && !changedUsers.Contains(user))
 					changedUsers.Add(user);
 				

@@ -84,7 +84,7 @@ namespace Alnotor.Warehouse.Design
 
                 // An Id counts as unique when no other user has it; a match on this same user is
                 // allowed.
-                User user = Host.Authorization.Users.FindById(id);
+                User user = Authorization.Users.FindById(id);
                 if (user != null && user != User)
                 {
                     Host.ShowBallon(ObjectNode, TR.Translate("BLI2Vg-1962", "The ID must be unique!"));
@@ -103,7 +103,7 @@ namespace Alnotor.Warehouse.Design
                         return false;
                     }
 
-                    User user = Host.Authorization.Users.FindByName(name);
+                    User user = Authorization.Users.FindByName(name);
 
                     if (user != null && user != User)
                     {
@@ -126,14 +126,14 @@ namespace Alnotor.Warehouse.Design
                             // Stored barcodes can be plain text or hashed with either of two MD5
                             // schemes, so all three forms are looked up before the value is
                             // treated as free.
-                            User user = Host.Authorization.Users.FindByBarcodeOnly(barcode);
+                            User user = Authorization.Users.FindByBarcodeOnly(barcode);
                             // возможно пароль уже закодирован с помощью старого MD5
                             if (user == null)
-                                user = Host.Authorization.Users.FindByBarcodeOnly(
+                                user = Authorization.Users.FindByBarcodeOnly(
                                     MD5.ComputeMD5HashFromString(barcode));
                             // возможно пароль уже закодирован с помощью нового MD5
                             if (user == null)
-                                user = Host.Authorization.Users.FindByBarcodeOnly(
+                                user = Authorization.Users.FindByBarcodeOnly(
                                     MD5.Digest(barcode).ToString());
                             if (user != null && user != User)
                             {

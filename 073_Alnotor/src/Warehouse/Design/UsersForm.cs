@@ -568,7 +568,7 @@ namespace Alnotor.Warehouse.Design
 
         string GetRoleAlias(User user)
         {
-            UserGroup group = envHost.Authorization.Groups.FindById(user.GroupId);
+            UserGroup group = Authorization.Groups.FindById(user.GroupId);
             if (group != null)
             {
                 // A user whose group is unknown gets an empty alias. An unmapped role throws.
@@ -742,7 +742,7 @@ namespace Alnotor.Warehouse.Design
 
         private Dictionary<string, string> GetGroupRoles()
         {
-            var userGroups = from u in envHost.Authorization.Groups.OfType<UserGroup>()
+            var userGroups = from u in Authorization.Groups.OfType<UserGroup>()
                              select new { Key = u.Id, Value = roleToAlias[u.Role] };
             Dictionary<string, string> dict = new Dictionary<string, string>();
             foreach (var item in userGroups)
@@ -962,7 +962,7 @@ namespace Alnotor.Warehouse.Design
                 if (File.Exists(fileName))
                 {
                     Authorization autorizationcs = DataUtil.LoadObjectFromFile(fileName) as Authorization;
-                    users = autorizationcs.Users;
+                    users = Authorization.Users;
                 }                
             }
 
@@ -1277,7 +1277,7 @@ namespace Alnotor.Warehouse.Design
                 User user = gv.GetRow(e.RowHandle) as User;
                 if (user == null)
                     return;
-                UserGroup userGroup = envHost.Authorization.Groups.FindById(user.GroupId);
+                UserGroup userGroup = Authorization.Groups.FindById(user.GroupId);
                 if (userGroup != null)
                 {
                     if (e.Column.Name == "groupRoleColumn")

@@ -97,7 +97,7 @@ namespace Alnotor.Warehouse.Design
         public void FilterProperties(PropertyDescriptorCollectionEx properties)
         {
             // old and unsupported properties
-            PropertyDescriptor pd = properties["AutoCreateNewDocument"];
+            System.ComponentModel.PropertyDescriptor pd = properties["AutoCreateNewDocument"];
             if (pd != null) properties.Remove(pd);
 
             // old and unsupported properties
@@ -374,7 +374,7 @@ namespace Alnotor.Warehouse.Design
             base.FilterProperties(properties);
             // A yes/no question does not use these visual and cancel settings, so they are removed
             // after the base designer has added its own properties.
-            PropertyDescriptor pd = properties["Fullscreen"];
+            System.ComponentModel.PropertyDescriptor pd = properties["Fullscreen"];
             if (pd != null) properties.Remove(pd);
             pd = properties["FullscreenValue"];
             if (pd != null) properties.Remove(pd);
@@ -425,7 +425,7 @@ namespace Alnotor.Warehouse.Design
 
                 // The getter also calls LinkAction on the action's tree node before reading the
                 // jump, so simply displaying this property in the grid may update the tree links.
-                KeyToAction kj = VisualAction.KeyJumps.FindByKey("Escape");
+                KeyToAction kj = VisualAction.KeyJumps.FindByKey(Keys.Escape);
                 if (kj != null) return kj.Action;
                 else return MultiLang.TR.Translate("BLIKXw-8", "No");
             }
@@ -435,7 +435,7 @@ namespace Alnotor.Warehouse.Design
                 // string. Any other text is treated as the name of a target action.
                 if (value == MultiLang.TR.Translate("BLIKXw-8", "No"))
                 {
-                    KeyToAction kj = VisualAction.KeyJumps.FindByKey("Escape");
+                    KeyToAction kj = VisualAction.KeyJumps.FindByKey(Keys.Escape);
                     if (kj != null)
                     {
                         // An Escape jump that carries no barcode exists only for cancelling, so it
@@ -450,21 +450,21 @@ namespace Alnotor.Warehouse.Design
                         }
                         else
                         {
-                            kj.Key = "None";
+                            kj.Key = Keys.None;
                             Host.UpdateView(kj);
                         }
                     }
                 }
                 else
                 {
-                    KeyToAction kj = VisualAction.KeyJumps.FindByKey("Escape");
+                    KeyToAction kj = VisualAction.KeyJumps.FindByKey(Keys.Escape);
                     // The Escape jump is created only when it is missing, so repeated edits never
                     // add a second Escape entry. Its tree node is attached under the action's node
                     // only when that node has a manager.
                     if (kj == null)
                     {
                         kj = new KeyToAction();
-                        kj.Key = "Escape";
+                        kj.Key = Keys.Escape;
                         VisualAction.KeyJumps.Add(kj);
 
                         KeyJumpManager kjm = new KeyJumpManager(kj, Host.DocumentTypesHost);
@@ -490,7 +490,7 @@ namespace Alnotor.Warehouse.Design
             base.FilterProperties(properties);
             // The component's own CancelType is replaced by this designer's string property, which
             // is edited as a reference to an action through the Escape key jump.
-            PropertyDescriptor pd = properties["CancelType"];
+            System.ComponentModel.PropertyDescriptor pd = properties["CancelType"];
 
             if (pd != null) properties.Remove(pd);
             EnvPropertyDescriptor cancelType = new EnvPropertyDescriptor(
