@@ -274,5 +274,41 @@ namespace Alnotor.GlyphDesigner
             return res;
         }
 
+        /// <summary>
+        /// The label's name, the raw job's document name (PrintingRaw).
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Binds the values to the page's glyphs by their keys: each binding takes the value of the key its binding
+        /// name starts with (the name's first segment, as DataBinder reads it) and sets it on the glyph of its
+        /// ObjectId. Written from its callers (PrintingRaw, 140's PrintPageInfo).
+        /// </summary>
+        public Dictionary<string, object> Bind(string[] keys, object[] values)
+        {
+            var keyValues = new Dictionary<string, object>();
+            for (int i = 0; i < keys.Length; i++)
+            {
+                if (!string.IsNullOrEmpty(keys[i]))
+                    keyValues[keys[i]] = values[i];
+            }
+            Bind(keyValues);
+            return keyValues;
         }
+
+        public void Bind(Dictionary<string, object> keyValues)
+        {
+            foreach (DataBinding binding in bindingCollection)
+            {
+                object value;
+                if (!keyValues.TryGetValue(binding.BindingName.Split('.', ':')[0], out value))
+                    continue;
+                foreach (TransformationPanelInfo panel in panels)
+                {
+                    if (panel.ComponentName == binding.ObjectId)
+                        binding.BindData(panel.GlyphInfo.Glyph, value);
+                }
+            }
+        }
+    }
 }

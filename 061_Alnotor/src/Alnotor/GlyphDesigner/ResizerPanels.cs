@@ -738,6 +738,28 @@ namespace Alnotor.GlyphDesigner
             resizer.SetNewLocation();
         }
 
+        /// <summary>
+        /// The page a label is printed on (written from its caller, the print server's PrintingRaw): with auto
+        /// resize set and the label's size (mm) given, the page takes that size and its panels keep their places in
+        /// proportion; else the page as it is.
+        /// </summary>
+        public static DesignPageInfo CheckPageAutoResize(DesignPageInfo designPageInfo, Alnotor.Printing.Labels.PrintLabelSettings printLabelSettings)
+        {
+            if (printLabelSettings.PageAutoResize != true || printLabelSettings.SizeLabel == null)
+                return designPageInfo;
+            var info = designPageInfo.PrintingPageInfo;
+            var oldSize = info.GetRealSize();
+            var newSize = new Size((int)Math.Ceiling(printLabelSettings.SizeLabel.Value.Width * 100 / 25.4f),
+                (int)Math.Ceiling(printLabelSettings.SizeLabel.Value.Height * 100 / 25.4f));
+            foreach (TransformationPanelInfo panel in designPageInfo.Panels)
+            {
+                var b = panel.Bounds;
+                panel.Bounds = new Special.Drawing.Rectangle(b.X * newSize.Width / oldSize.Width, b.Y * newSize.Height / oldSize.Height, b.Width, b.Height);
+            }
+            info.Width = info.Landscape ? newSize.Height : newSize.Width;
+            info.Height = info.Landscape ? newSize.Width : newSize.Height;
+            return designPageInfo;
+        }
 
     }
 }

@@ -383,6 +383,15 @@ namespace Special.Gui
 		{
 		}
 
+		/// <summary>
+		/// Paints the glyph and its children on a surface set to its own coordinates (the print server's label
+		/// graphics, PrintingRaw).
+		/// </summary>
+		public void Render(Special.Drawing.Surface surface)
+		{
+			ReceivePaint(new RenderingPaintEventArgs(surface, Special.Drawing.Rectangle.Infinite));
+		}
+
 		protected virtual void OnMouseDown(MouseEventArgs e)
 		{
 			if (MouseDown != null)

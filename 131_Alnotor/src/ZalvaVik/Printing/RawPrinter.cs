@@ -99,6 +99,18 @@ namespace Alnotor.ZalvaVik.Printing
         }
 
         /// <summary>
+        /// Prints a rendered label (its printer language's bytes) as one job under the label's name.
+        /// </summary>
+        public static void WriteData(string printerName, string labelName, byte[] data)
+        {
+            using (var printer = new RawPrinter(printerName))
+            {
+                printer.Open(labelName);
+                printer.Write(data);
+            }
+        }
+
+        /// <summary>
         /// The text of a text label template with the session's values: the model's session fills the template's
         /// {expressions} (ActionSession.ProcessTemplate, whose error text the callers compare with; the client parses
         /// it into 154's blocks, which the server does not build). The callers read the block as its text.

@@ -7,10 +7,10 @@ namespace Alnotor.ZalvaVik.Printing
     /// Prints a designer (graphic) label on a thread of its own in the single-threaded apartment that printing
     /// needs (written from its caller PrintingService.PrintLabelFromXml): PrintPage hands the job over in a
     /// DataForPrint and returns it; the caller waits for ThreadReadyEvent and reads Result and Exception.
-    /// The page itself is rendered by PrintGraphicLabel, which PrintingRaw (061's DesignPageInfo over 140's label
-    /// graphics) supplies; until those are built no graphic label is printed and Result stays false.
+    /// The page (the designer's template XML, 061's DesignPageInfo) is rendered by PrintingRaw in the printer
+    /// model's language and sent to the printer as one raw job a row.
     /// </summary>
-    public static partial class ThreadPrint
+    public static class ThreadPrint
     {
         public static DataForPrint PrintPage(string printerName, string pageXml, string[] dataFieldNames, object[] data,
             int copies, byte[] printerSetting, System.LabelTypes labelType, List<object[]> multiPrintData)
@@ -43,6 +43,15 @@ namespace Alnotor.ZalvaVik.Printing
         /// <summary>
         /// Renders df's page on its printer and sets df.Result.
         /// </summary>
-        static partial void PrintGraphicLabel(DataForPrint df);
+        static void PrintGraphicLabel(DataForPrint df)
+        {
+            var page = Alnotor.GlyphDesigner.DesignPageXml.Deserialize(df.PageXml);
+            page.Name = "ZalvaVik - Label";
+            if (df.multiPrintData == null)
+                PrintingRaw.Current.Print(df.PrinterName, page, df.DataFieldNames, df.Data, df.Copies);
+            else
+                PrintingRaw.Current.Print(df.PrinterName, page, df.DataFieldNames, df.multiPrintData, df.Copies);
+            df.Result = true;
+        }
     }
 }

@@ -1,0 +1,138 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web.Services.Protocols;
+using Alnotor.GlyphDesigner;
+using Alnotor.GlyphDesigner.LabelDesign;
+using Alnotor.Infrastructure;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    // The print server's graphic labels (131's PrintingRaw over the label graphics): a designer's page template with
+    // a text and a DataMatrix barcode, both bound to the field Barcode, printed through the print service on a ZPL
+    // printer model (PrinterModels.xml of the instance the service was initialized with) lands as one raw job, the
+    // page a ^GF graphic field at 203 dpi with the field's value in the barcode, and the copies in ^PQ; a printer of
+    // no model fails the call.
+    public class PrintServerGraphicLabelTests
+    {
+        [Fact]
+        public void GraphicLabelIsOneZplJobWithTheFieldRendered()
+        {
+            string xml = MakeTemplate();
+            int port;
+            string root = CassiniTests.CopyPrintServer(out port);
+            string printers = Directory.CreateDirectory(Path.Combine(root, "winspool", "printers")).FullName;
+            File.WriteAllText(Path.Combine(printers, "Label printer"), "ZDesigner\nUSB001\n");
+            File.WriteAllText(Path.Combine(printers, "Office"), "Generic / Text Only\nUSB002\n");
+            // the instance's folder, outside the web root (the service writes its Web.config there)
+            string database = Path.Combine(Path.GetTempPath(), "printdb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(database, "PrintService"));
+            string documents = Directory.CreateDirectory(Path.Combine(database, "Documents")).FullName;
+            File.WriteAllText(Path.Combine(documents, "PrinterModels.xml"),
+                "<PrinterModels><PrinterModel Name=\"Label printer\" Language=\"ZPL\" DpiX=\"203\" DpiY=\"203\" /></PrinterModels>");
+            using (var server = CassiniTests.StartPrintServer(root, port))
+            {
+                try
+                {
+                    var service = new Alnotor.Infrastructure.PrintingService.PrintingService();
+                    service.Url = "http://127.0.0.1:" + port + "/Zalvavik/PrintingService.asmx";
+                    service.Proxy = null;
+                    var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = database };
+                    CassiniTests.Send(service.Url, "<?xml version=\"1.0\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                        "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehousePrinting\"><strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) +
+                        "</strAppInstance></InitializeService></soap:Body></soap:Envelope>", "\"http://alnotor.ru/EasyWarehousePrinting/InitializeService\"");
+
+                    Assert.True(service.PrintLabelFromXml("Label printer", xml, new[] { "Barcode" }, new object[] { "4601234567890" }, 2, null));
+                    string job = File.ReadAllText(Path.Combine(root, "winspool", "jobs", "Label printer-1.prn"));
+                    var zpl = Regex.Match(job, @"^\^XA\^PW(\d+)\^LL(\d+).*\^FO0,0\^GFA,(\d+),\d+,(\d+),([0-9A-F]+)\^FS\^PQ2\^XZ$");
+                    Assert.True(zpl.Success, job.Substring(0, Math.Min(job.Length, 200)));
+                    Assert.Equal("609", zpl.Groups[1].Value);
+                    Assert.Equal("406", zpl.Groups[2].Value);
+                    using (var page = FromGraphicField(int.Parse(zpl.Groups[1].Value), int.Parse(zpl.Groups[2].Value), int.Parse(zpl.Groups[4].Value), zpl.Groups[5].Value))
+                    {
+                        var reader = new ZXing.BarcodeReader();
+                        reader.Options.PossibleFormats = new[] { ZXing.BarcodeFormat.DATA_MATRIX };
+                        reader.Options.TryHarder = true;
+                        var read = reader.Decode(page.Clone(new Rectangle(5, 105, 200, 200), page.PixelFormat)); // the barcode's corner
+                        Assert.NotNull(read);
+                        Assert.Equal("4601234567890", read.Text);
+                        bool dark = false;
+                        for (int x = 20; x < 400; x++)
+                            for (int y = 20; y < 80; y++)
+                                dark |= page.GetPixel(x, y).GetBrightness() < 0.5f;
+                        Assert.True(dark);
+                    }
+
+                    Assert.Throws<SoapException>(() => service.PrintLabelFromXml("Office", xml, new[] { "Barcode" }, new object[] { "1" }, 1, null));
+                    Assert.False(File.Exists(Path.Combine(root, "winspool", "jobs", "Office-1.prn")));
+                }
+                finally
+                {
+                    CassiniTests.Stop(server, root);
+                    Directory.Delete(database, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A 3 x 2 inch page (the designer's hundredths of an inch) with a text and a DataMatrix barcode, each bound
+        /// to the field Barcode, in the template's XML.
+        /// </summary>
+        internal static string MakeTemplate()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(DevXLabelGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+            app.AddDesignerProviders(typeof(ZintBarcodeGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            var text = new DevXLabelGlyph { Version = 1, Size = new Size(180, 30) };
+            text.Label.Text = "?";
+            var barcode = new ZintBarcodeGlyph(ZintNet.Symbology.DataMatrix) { TextToEncode = "0", Module = 4, Size = new Size(80, 80) };
+            page.NamingService.AddName(text, "Text1");
+            page.NamingService.AddName(barcode, "Barcode1");
+            page.Place(text, 10, 10);
+            page.Place(barcode, 10, 60);
+            var info = new DesignPageInfo
+            {
+                Panels = new[] { TextPanel(text, "Text1"), new TransformationPanelInfo((TransformationHostPanel)barcode.Parent, page) },
+                PrintingPageInfo = new PrintingPageInfo { PaperName = "Label", Width = 300, Height = 200 }
+            };
+            info.BindingCollection.Add(new DataBinding("Text1", "Label.Text", "Barcode"));
+            info.BindingCollection.Add(new DataBinding("Barcode1", "TextToEncode", "Barcode"));
+            return DesignPageXml.Serialize(info);
+        }
+
+        /// <summary>
+        /// A text label's panel as the designer saves it (TransformationPanelInfo of its host panel), less the font's
+        /// file name, which the save looks up through WPF (FontInfoForAndroid), which Mono does not run.
+        /// </summary>
+        static TransformationPanelInfo TextPanel(DevXLabelGlyph text, string name)
+        {
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var bounds = new MemoryStream();
+            formatter.Serialize(bounds, text.Bounds);
+            var control = new MemoryStream();
+            text.Save(control);
+            return new TransformationPanelInfo
+            {
+                Bounds = text.Parent.Bounds, MatrixElements = new System.Drawing.Drawing2D.Matrix().Elements, ComponentName = name,
+                GlyphInfo = new GlyphInfo { Glyph = text, SerializableData = new[] { new SerializableInfo("Bounds", bounds.ToArray()) }, ComponentInfo = control.ToArray() }
+            };
+        }
+
+        static Bitmap FromGraphicField(int width, int height, int bytesPerRow, string hex)
+        {
+            var page = new Bitmap(width, height);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    int b = Convert.ToInt32(hex.Substring((y * bytesPerRow + x / 8) * 2, 2), 16);
+                    page.SetPixel(x, y, (b & (0x80 >> (x % 8))) != 0 ? Color.Black : Color.White);
+                }
+            return page;
+        }
+    }
+}
