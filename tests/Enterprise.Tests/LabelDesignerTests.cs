@@ -126,6 +126,43 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// A label page printed (PagePrintingDocument over the page's print document): each printed page draws the
+        /// label's glyphs in the page's units from the margins' corner, a rectangle at 10,10 of 50 x 30 in its colour
+        /// and nothing beside it; a print document needs its page. Mono's PrintDocument.Print refuses with no printer
+        /// installed (PageSettings.PaperSize), so the page is printed on the Graphics a print controller hands over,
+        /// a bitmap's.
+        /// </summary>
+        [Fact]
+        public void PrintedPageDrawsTheLabel()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(RectangleGlyph), typeof(ShapeGlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            page.Place(new RectangleGlyph { BrushColor = System.Drawing.Color.Red, Size = new System.Drawing.Size(50, 30) }, 10, 10);
+            var document = new PrintedPage(page);
+            using (var bitmap = new System.Drawing.Bitmap(200, 100))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                var bounds = new System.Drawing.Rectangle(0, 0, 200, 100);
+                document.PrintOn(new System.Drawing.Printing.PrintPageEventArgs(graphics, bounds, bounds, new System.Drawing.Printing.PageSettings()));
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(34, 24).ToArgb());
+                Assert.NotEqual(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(64, 24).ToArgb());
+                Assert.NotEqual(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(34, 44).ToArgb());
+            }
+            Assert.Throws<ArgumentNullException>(() => new PagePrintingDocument(null));
+        }
+
+        class PrintedPage : PagePrintingDocument
+        {
+            public PrintedPage(GlyphDesignerPage page) : base(page) { }
+
+            public void PrintOn(System.Drawing.Printing.PrintPageEventArgs e)
+            {
+                OnPrintPage(e);
+            }
+        }
+
         public struct GlyphSize
         {
             public int Width { get; set; }

@@ -240,5 +240,32 @@ namespace Alnotor.GlyphDesigner
 			panel.PageOrigin = new Point((int)(panel.Width - pageSize.Width * scale) / 2,
 				(int)(panel.Height - pageSize.Height * scale) / 2);
 		}
+
+		/// <summary>
+		/// Draws the label, its panels' glyphs, in the page's own units (hundredths of an inch, a printer's Display
+		/// unit) on a printer's Graphics (written from its callers: the print documents, PrintBrick, PrintingService).
+		/// </summary>
+		public void RenderPage(Graphics graphics)
+		{
+			var surface = new Special.Drawing.Surface(graphics);
+			foreach (Glyph panel in designPanel.GlyphPanel.TransformationPanel.Children)
+			{
+				graphics.TranslateTransform(panel.Left, panel.Top);
+				panel.Render(surface);
+				graphics.TranslateTransform(-panel.Left, -panel.Top);
+			}
+		}
+
+		/// <summary>
+		/// Draws the label inside the bounds, from their corner.
+		/// </summary>
+		public void RenderPage(Graphics graphics, System.Drawing.Rectangle bounds)
+		{
+			var state = graphics.Save();
+			graphics.SetClip(bounds);
+			graphics.TranslateTransform(bounds.X, bounds.Y);
+			RenderPage(graphics);
+			graphics.Restore(state);
+		}
 	}
 }

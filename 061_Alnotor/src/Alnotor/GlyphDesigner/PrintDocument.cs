@@ -1,0 +1,41 @@
+using System;
+using System.Drawing.Printing;
+using System.Runtime.InteropServices;
+
+namespace Alnotor.GlyphDesigner
+{
+    /// <summary>
+    /// A label page's print document (written from its callers, PagePrintingDocument and PrintingService): the page
+    /// on its own printer and paper (when asked), the printer's saved settings (a DEVMODE) and the copies; each
+    /// printed page draws the label in the margins.
+    /// </summary>
+    public class PrintDocument : System.Drawing.Printing.PrintDocument
+    {
+        private readonly GlyphDesignerPage page;
+
+        public PrintDocument(GlyphDesignerPage designPage, int copies, byte[] printerSetting, bool usePageSettings)
+        {
+            page = designPage;
+            if (designPage != null && usePageSettings)
+            {
+                PrinterSettings = designPage.PrintingPage.PrinterSettings;
+                DefaultPageSettings = designPage.PrintingPage.PageSettings;
+            }
+            if (printerSetting != null)
+            {
+                IntPtr devMode = Marshal.AllocHGlobal(printerSetting.Length);
+                Marshal.Copy(printerSetting, 0, devMode, printerSetting.Length);
+                PrinterSettings.SetHdevmode(devMode);
+                DefaultPageSettings.SetHdevmode(devMode);
+                Marshal.FreeHGlobal(devMode);
+            }
+            PrinterSettings.Copies = (short)copies;
+        }
+
+        protected override void OnPrintPage(PrintPageEventArgs e)
+        {
+            base.OnPrintPage(e);
+            page.RenderPage(e.Graphics, e.MarginBounds);
+        }
+    }
+}
