@@ -12,3 +12,52 @@ namespace DevExpress.XtraPrinting.Native
         }
     }
 }
+
+namespace DevExpress.XtraPrinting
+{
+    /// <summary>
+    /// The surface a brick draws on; GdiGraphics is the one over a GDI+ Graphics (061's PrintBrick).
+    /// </summary>
+    public interface IGraphics
+    {
+    }
+
+    public class GdiGraphics : IGraphics
+    {
+        public GdiGraphics(System.Drawing.Graphics graphics)
+        {
+            Graphics = graphics;
+        }
+
+        public System.Drawing.Graphics Graphics { get; private set; }
+    }
+
+    /// <summary>
+    /// A brick of a printed document that draws itself (DrawObject) in its rectangle; whether it may be split
+    /// across pages.
+    /// </summary>
+    public class VisualBrick
+    {
+        public virtual bool Separable { get; set; }
+
+        public virtual bool SeparableHorz { get; set; }
+
+        public virtual bool SeparableVert { get; set; }
+
+        protected virtual void DrawObject(IGraphics gr, System.Drawing.RectangleF rect)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The printing system: a document is printed through PrintDocument (061's LabelPrintingSystem sets its name and
+    /// pages first).
+    /// </summary>
+    public class PrintingSystem
+    {
+        protected virtual void PrintDocument(System.Drawing.Printing.PrintDocument pd)
+        {
+            pd.Print();
+        }
+    }
+}
