@@ -1,6 +1,5 @@
-using System;
 using System.Drawing.Printing;
-using System.Runtime.InteropServices;
+using Alnotor.ZalvaVik.Printing;
 
 namespace Alnotor.GlyphDesigner
 {
@@ -22,13 +21,7 @@ namespace Alnotor.GlyphDesigner
                 DefaultPageSettings = designPage.PrintingPage.PageSettings;
             }
             if (printerSetting != null)
-            {
-                IntPtr devMode = Marshal.AllocHGlobal(printerSetting.Length);
-                Marshal.Copy(printerSetting, 0, devMode, printerSetting.Length);
-                PrinterSettings.SetHdevmode(devMode);
-                DefaultPageSettings.SetHdevmode(devMode);
-                Marshal.FreeHGlobal(devMode);
-            }
+                PrinterSettings.SetDevModeData(printerSetting);
             PrinterSettings.Copies = (short)copies;
         }
 

@@ -61,7 +61,7 @@ namespace Alnotor.ZalvaVik.Printing
         /// Expects bytes shaped as GetDevModeData returns them, copied into a new block for the
         /// call.
         /// </summary>
-        public static void SetDevModeData(PrinterSettings settings, byte[] data)
+        public static void SetDevModeData(this PrinterSettings settings, byte[] data)
         {
             IntPtr hglb;
 
