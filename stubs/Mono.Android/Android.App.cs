@@ -52,6 +52,27 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
+        // for the Android forms' launcher (issue 18)
+        protected virtual void OnStart() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public virtual Android.Views.View CurrentFocus => null;
+        public void SetTaskDescription(ActivityManager.TaskDescription taskDescription) { }
+        public Application Application => (Application)Application.Context;
+        public void OpenOptionsMenu() { }
+        public virtual bool OnCreateOptionsMenu(Android.Views.IMenu menu) => true;
+        // No view is drawn here: the activity keeps its content view.
+        public Android.Views.View ContentView { get; private set; }
+        public void SetContentView(Android.Views.View view) { ContentView = view; }
+    }
+
+    public class ActivityManager : Java.Lang.Object
+    {
+        public class TaskDescription : Java.Lang.Object
+        {
+            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
+        }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }

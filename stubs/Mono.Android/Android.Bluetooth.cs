@@ -6,6 +6,7 @@ namespace Android.Bluetooth
 {
     public sealed class BluetoothAdapter : Java.Lang.Object
     {
+        public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
         public interface ILeScanCallback : IJavaObject
         {
         }

@@ -100,6 +100,8 @@ namespace Android.Content.Res
     {
         public Configuration Configuration => null;
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+        // the dimensions the code asks for: the launcher icon's size (48 px at 160 dpi)
+        public int GetDimensionPixelSize(int id) => id == Android.Resource.Dimension.AppIconSize ? 48 : 0;
 
         /// <summary>A context's theme: no theme attribute is set here, so none resolves.</summary>
         public class Theme : Java.Lang.Object
@@ -111,6 +113,7 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Android.OS.LocaleList Locales => null;
+        public Orientation Orientation { get; set; }
     }
 
     public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
@@ -141,6 +144,7 @@ namespace Android.Content.PM
     public class ApplicationInfo : Java.Lang.Object
     {
         public int Icon { get; set; }
+        public string LoadLabel(PackageManager pm) => PackageName;
 
         // The app's data folder: the program's folder.
         public string DataDir { get; set; } = System.AppDomain.CurrentDomain.BaseDirectory;
@@ -289,6 +293,9 @@ namespace Android
         {
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
+            public const string Bluetooth = "android.permission.BLUETOOTH";
+            public const string BluetoothAdmin = "android.permission.BLUETOOTH_ADMIN";
         }
     }
 }

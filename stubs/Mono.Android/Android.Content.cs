@@ -19,6 +19,8 @@ namespace Android.Content
         public const string WindowService = "window";
         public const string UsbService = "usb";
         public const string ConnectivityService = "connectivity";
+        public const string InputMethodService = "input_method";
+        public virtual Context ApplicationContext => Android.App.Application.Context;
 
         protected Context() { }
 

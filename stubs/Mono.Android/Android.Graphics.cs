@@ -12,6 +12,14 @@ namespace Android.Graphics
 
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Transparent => new Color(0);
+        public static Color Gray => new Color(unchecked((int)0xFF888888));
+        public static Color DarkGray => new Color(unchecked((int)0xFF444444));
+        /// <summary>#RRGGBB or #AARRGGBB.</summary>
+        public static Color ParseColor(string colorString)
+        {
+            long value = Convert.ToInt64(colorString.Substring(1), 16);
+            return new Color(unchecked((int)(colorString.Length == 7 ? value | 0xFF000000 : value)));
+        }
 
         public static implicit operator int(Color color) => color.argb;
         public Color(int r, int g, int b, int a) { argb = (a << 24) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF); }
@@ -83,6 +91,7 @@ namespace Android.Graphics
         public bool IsRecycled { get; private set; }
 
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap { Width = width, Height = height };
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => src == null ? null : new Bitmap { Width = dstWidth, Height = dstHeight };
         public void Recycle() { IsRecycled = true; }
     }
 
@@ -150,6 +159,7 @@ namespace Android.Graphics
         public sealed class Mode : Java.Lang.Object
         {
             public static Mode Clear { get; } = new Mode();
+            public static Mode SrcAtop { get; } = new Mode();
         }
     }
 
@@ -166,6 +176,7 @@ namespace Android.Graphics.Drawables
         public virtual void SetAlpha(int alpha) { }
         public int Alpha { get; set; }
         public virtual void SetColorFilter(Android.Graphics.ColorFilter colorFilter) { }
+        public void SetColorFilter(Android.Graphics.Color color, Android.Graphics.PorterDuff.Mode mode) { }
         public virtual int Opacity => 0;
         public virtual int IntrinsicWidth => -1;
         public virtual int IntrinsicHeight => -1;

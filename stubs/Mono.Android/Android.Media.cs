@@ -67,6 +67,8 @@ namespace Android.OS
         public static string ExternalStorageState => "unmounted";
 
         public static Java.IO.File ExternalStorageDirectory => new Java.IO.File("/storage/emulated/0");
+        /// <summary>The app has no all-files access here.</summary>
+        public static bool IsExternalStorageManager => false;
     }
 }
 

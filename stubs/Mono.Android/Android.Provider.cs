@@ -11,5 +11,7 @@ namespace Android.Provider
             public static int GetInt(ContentResolver cr, string name, int def) => def;
             public static string GetString(ContentResolver resolver, string name) => null;
         }
+        public const string ActionManageAppAllFilesAccessPermission = "android.settings.MANAGE_APP_ALL_FILES_ACCESS_PERMISSION";
+        public const string ActionManageAllFilesAccessPermission = "android.settings.MANAGE_ALL_FILES_ACCESS_PERMISSION";
     }
 }

@@ -46,6 +46,10 @@ namespace Android.Views.InputMethods
 {
     public class InputMethodManager : Java.Lang.Object
     {
+        // No soft keyboard here: nothing shows or hides.
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => false;
+        public bool ShowSoftInput(Android.Views.View view, ShowFlags flags) => false;
+        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 }
 

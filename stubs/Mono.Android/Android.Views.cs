@@ -60,20 +60,86 @@ namespace Android.Views
         {
             public StatusBarVisibility Visibility { get; set; }
         }
+        // for the Android forms' launcher (issue 18): a view knows the group it was added to
+        public IViewParent Parent { get; internal set; }
+        public interface IOnClickListener : Android.Runtime.IJavaObject
+        {
+            void OnClick(View v);
+        }
+        public void RequestLayout() { }
+        public bool HasFocus { get; private set; }
+        public void ClearFocus() { HasFocus = false; }
+        public bool RequestFocus() { HasFocus = true; return true; }
+        public bool RequestFocusFromTouch() => RequestFocus();
+        public Android.OS.IBinder WindowToken => null;
+        // no layout pass runs here: a view is measured at no size
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) { }
+        public int MeasuredHeight => 0;
+        public int MeasuredWidth => 0;
+        public event EventHandler Click;
+        public Java.Lang.Object Tag { get; set; }
+        public virtual bool DispatchKeyEvent(KeyEvent e) => false;
+        public void SetBackgroundColor(Android.Graphics.Color color) { }
+        public bool Clickable { get; set; }
+        public bool FocusableInTouchMode { get; set; }
+        public void SetPadding(int left, int top, int right, int bottom) { }
+    }
+
+    [Flags]
+    public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
+
+    public interface IViewParent : Android.Runtime.IJavaObject
+    {
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
     {
         int ItemId { get; }
         int GroupId { get; }
+        Android.Graphics.Drawables.Drawable Icon { get; }
+        IMenuItem SetIcon(Android.Graphics.Drawables.Drawable icon);
+        IMenuItem SetIcon(int iconRes);
+        IMenuItem SetEnabled(bool enabled);
+        IMenuItem SetActionView(View view);
+        void SetShowAsAction(ShowAsAction actionEnum);
     }
 
-    public class ViewGroup : View
+    public class ViewGroup : View, IViewParent
     {
-        // No view is added to a group here.
-        public int ChildCount => 0;
-        public View GetChildAt(int index) => null;
-        public void AddView(View child) { }
+        // A group keeps the views added to it (none is laid out or drawn).
+        readonly System.Collections.Generic.List<View> children = new System.Collections.Generic.List<View>();
+        public int ChildCount => children.Count;
+        public View GetChildAt(int index) => index < children.Count ? children[index] : null;
+        public void AddView(View child) { AddView(child, null); }
+        public void AddView(View child, LayoutParams layoutParams)
+        {
+            if (child.Parent != null)
+                throw new InvalidOperationException("The specified child already has a parent.");
+            if (layoutParams != null)
+                child.LayoutParameters = layoutParams;
+            children.Add(child);
+            child.Parent = this;
+        }
+        public void RemoveView(View view)
+        {
+            if (children.Remove(view))
+                view.Parent = null;
+        }
+        public ViewGroup() { }
+        public ViewGroup(Android.Content.Context context) : base(context) { }
+        public event EventHandler<ChildViewAddedEventArgs> ChildViewAdded;
+        public class ChildViewAddedEventArgs : EventArgs
+        {
+            public View Child { get; set; }
+            public View Parent { get; set; }
+        }
+        public class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height) : base(width, height) { }
+            public int TopMargin { get; set; }
+        }
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
@@ -122,6 +188,7 @@ namespace Android.Views
         // No key character map here: a key stands for no character (0) unless a subclass says which.
         public virtual int UnicodeChar => 0;
         public MetaKeyStates Modifiers => MetaState;
+        public bool IsCanceled => (Flags & KeyEventFlags.Canceled) != 0;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -162,6 +229,10 @@ namespace Android.Views
         ThumbsDown = 287,
         VolumeUp = 24,
         VolumeDown = 25,
+        Enter = 66,
+        Del = 67,
+        Menu = 82,
+        NumpadEnter = 160,
     }
 
     [Flags]
@@ -173,6 +244,7 @@ namespace Android.Views
     [Flags]
     public enum KeyEventFlags
     {
+        Canceled = 32,
     }
 
     [Flags]
@@ -191,6 +263,14 @@ namespace Android.Widget
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public string Text { get; set; }
         public void SetTextColor(Android.Graphics.Color color) { }
+        // for the Android forms' action bar (issue 18): the text's buffer kind, typeface, gravity and hint are kept
+        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+        public void SetText(Java.Lang.ICharSequence text, BufferType type) { Text = text?.ToString(); }
+        public Android.Graphics.Typeface Typeface { get; private set; }
+        public void SetTypeface(Android.Graphics.Typeface tf, Android.Graphics.TypefaceStyle style) { Typeface = tf; }
+        public Android.Views.GravityFlags Gravity { get; set; }
+        public string Hint { get; set; }
+        public void SetHintTextColor(Android.Graphics.Color color) { }
     }
 
     public class EditText : TextView
@@ -280,6 +360,12 @@ namespace Android
         public sealed class Drawable
         {
             public const int IcDialogAlert = 17301543;
+            public const int IcMenuSearch = 17301583;
+        }
+
+        public sealed class Dimension
+        {
+            public const int AppIconSize = 17104896;
         }
 
         public sealed class Id

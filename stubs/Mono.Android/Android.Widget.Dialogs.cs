@@ -151,10 +151,12 @@ namespace Android.Views
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { Flags = (Flags & ~mask) | (flags & mask); }
         public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
         public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
+        public Android.Graphics.Color StatusBarColor { get; private set; }
+        public void SetStatusBarColor(Android.Graphics.Color color) { StatusBarColor = color; }
     }
 
     [Flags]
-    public enum WindowManagerFlags { NotFocusable = 8, TranslucentStatus = 67108864, TranslucentNavigation = 134217728 }
+    public enum WindowManagerFlags { DrawsSystemBarBackgrounds = int.MinValue, NotFocusable = 8, TranslucentStatus = 67108864, TranslucentNavigation = 134217728 }
 
     [Flags]
     public enum StatusBarVisibility { Visible = 0, Hidden = 1 }

@@ -8,6 +8,8 @@ namespace Android.Widget
     public class ImageView : Android.Views.View
     {
         public ImageView(Android.Content.Context context) : base(context) { }
+        public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
+        public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
     }
 
     public class SeekBar : Android.Views.View
@@ -32,10 +34,18 @@ namespace Android.Graphics.Drawables
 
 namespace Android.Util
 {
+    public enum DisplayMetricsDensity { Low = 120, Medium = 160, High = 240, Xhigh = 320 }
+
     /// <summary>The display's metrics: a medium-density (160 dpi) screen here.</summary>
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density { get; set; } = 1f;
+        // the display: 480x800 at 160 dpi
+        public DisplayMetricsDensity DensityDpi { get; set; } = DisplayMetricsDensity.Medium;
+        public float Xdpi { get; set; } = 160f;
+        public float Ydpi { get; set; } = 160f;
+        public int WidthPixels { get; set; } = 480;
+        public int HeightPixels { get; set; } = 800;
     }
 }
 
@@ -45,6 +55,7 @@ namespace Android.Graphics
     {
         // No image decoder here: a stream gives no bitmap.
         public static Bitmap DecodeStream(System.IO.Stream stream) => null;
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => null;
     }
 }
 

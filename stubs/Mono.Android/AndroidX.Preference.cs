@@ -22,13 +22,6 @@ namespace AndroidX.Fragment.App
     }
 }
 
-namespace AndroidX.AppCompat.Widget
-{
-    public class Toolbar : Android.Views.ViewGroup
-    {
-    }
-}
-
 namespace AndroidX.Preference
 {
     public class Preference : Java.Lang.Object

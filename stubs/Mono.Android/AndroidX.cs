@@ -9,6 +9,10 @@ namespace AndroidX.AppCompat.App
 {
     public class AppCompatActivity : Activity
     {
+        // for the Android forms' launcher (issue 18): the toolbar taken as the action bar gives a support action bar
+        public ActionBar SupportActionBar { get; private set; }
+        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { SupportActionBar = toolbar == null ? null : new ActionBar(); }
+        public void SetSupportProgressBarIndeterminateVisibility(bool visible) { }
     }
 
     public class AlertDialog : Android.App.Dialog
@@ -68,6 +72,7 @@ namespace AndroidX.Core.App
     public class ActivityCompat : Java.Lang.Object
     {
         public static void RequestPermissions(Activity activity, string[] permissions, int requestCode) { }
+        public static bool ShouldShowRequestPermissionRationale(Activity activity, string permission) => false;
     }
 }
 

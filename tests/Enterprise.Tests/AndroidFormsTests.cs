@@ -1,4 +1,3 @@
-extern alias client;
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -8,7 +7,6 @@ using Alnotor.Warehouse.Compact.Localization;
 using AndroidX.Preference;
 using Android.Views;
 using Xunit;
-using FormOptions = client::Alnotor.CompactForms.FormOptions;
 
 namespace Enterprise.Tests
 {

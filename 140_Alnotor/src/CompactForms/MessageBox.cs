@@ -94,7 +94,7 @@ namespace Alnotor.CompactForms
             else
                 dlg.caption = caption;
 
-            return dlg.ShowDialog();
+            return ShowCounted(dlg);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Alnotor.CompactForms
             dlg.buttonTexts = buttonTexts;
             if (!string.IsNullOrEmpty(caption))
                 dlg.caption = caption;
-            return dlg.ShowDialog();
+            return ShowCounted(dlg);
         }
 
         /// <summary>
@@ -553,6 +553,27 @@ namespace Alnotor.CompactForms
         {
             DialogResult result = Show(context, message, caption, buttons);
             onClosed(result == DialogResult.OK || result == DialogResult.Yes);
+        }
+
+        private static int showing;
+
+        /// <summary>True while a box shows (the Android activity lets no key through then).</summary>
+        public static bool IsShowing
+        {
+            get { return showing > 0; }
+        }
+
+        private static DialogResult ShowCounted(MessageBox dlg)
+        {
+            System.Threading.Interlocked.Increment(ref showing);
+            try
+            {
+                return dlg.ShowDialog();
+            }
+            finally
+            {
+                System.Threading.Interlocked.Decrement(ref showing);
+            }
         }
     }
 }

@@ -156,5 +156,17 @@ namespace Alnotor.CompactForms
                 return d;
             return null;
         }
+
+        /// <summary>
+        /// The Android activity's pause and resume (MainActivity): its markup layouts stop animating while it is in the
+        /// background and are laid out again on its return. This build lays markup out on each paint: nothing to do.
+        /// </summary>
+        public static void PauseMarkupLayouts()
+        {
+        }
+
+        public static void RestoreMarkupLayoutsOnResume()
+        {
+        }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Android.App;
-using Android.App.Job;
 using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;

@@ -5,7 +5,6 @@ using Android.Views;
 using AndroidX.Core.View;
 using AndroidX.DrawerLayout.Widget;
 using Alnotor.DataCollection;
-using Alnotor.Extensions;
 using Google.Android.Material.Navigation;
 using System;
 using System.Linq;

@@ -1,3 +1,4 @@
+extern alias android;
 #nullable enable
 
 using Android.Content;
@@ -20,6 +21,8 @@ using Exception = System.Exception;
 
 namespace Alnotor.Compact.Core.Zebra
 {
+    // the Android forms' FormStack (its OwnerForm the MainActivity), not the shared client's
+    using FormStack = android::Alnotor.CompactForms.FormStack;
   public class EmdkXScannerBase : BarcodeScanner, EMDKManager.IEMDKListener
   {
     private const int SYMB_TIMEOUT = 500;

@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Reflection;
 using Android.Content;
@@ -15,6 +16,8 @@ using Boolean = Java.Lang.Boolean;
 
 namespace Alnotor.Compact.Core.Zebra.EmdkX
 {
+    // the Android forms' FormStack (its OwnerForm the MainActivity), not the shared client's
+    using FormStack = android::Alnotor.CompactForms.FormStack;
     public class EmdkScannerParamUtils
     {
         private const string DECODERS_PREFIX = "ms_emdk_decoders_";

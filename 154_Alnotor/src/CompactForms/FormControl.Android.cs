@@ -1,0 +1,43 @@
+using Android.Content;
+
+namespace Alnotor.CompactForms
+{
+    /// <summary>
+    /// The Android forms' screen (the Android version of the shared FormControl, written from its Android callers): a
+    /// view the owner activity shows (FormStack), told when the configuration changes and when it is shown again.
+    /// </summary>
+    public class FormControl : BaseView
+    {
+        public FormControl(Context context) : base(context)
+        {
+        }
+
+        /// <summary>Shows the form on top of the stack.</summary>
+        public void Show()
+        {
+            FormStack.Show(this);
+        }
+
+        /// <summary>Takes the form off the stack.</summary>
+        public virtual void Close()
+        {
+            FormStack.Close(this);
+        }
+
+        /// <summary>The form's action buttons, set when it is shown (the plain form has none).</summary>
+        public virtual void UpdateActionBar()
+        {
+        }
+
+        /// <summary>The screen turned or resized: the form lays itself out again.</summary>
+        public virtual void UpdateOnConfigurationChanged()
+        {
+            RequestLayout();
+        }
+
+        /// <summary>The form is on top again after childForm closed.</summary>
+        public virtual void UpdateOnRestore(FormControl childForm)
+        {
+        }
+    }
+}

@@ -1,0 +1,155 @@
+extern alias client;
+using Alnotor.CompactForms;
+using Alnotor.CompactForms.ActionBar;
+using Alnotor.Warehouse.Compact;
+using Android.Content;
+using Android.Views;
+using Xunit;
+using ActionBarMode = client::Alnotor.CompactForms.ActionBar.ActionBarMode;
+using HomeButtonMode = client::Alnotor.CompactForms.ActionBar.HomeButtonMode;
+using MenuItem = Alnotor.CompactForms.MenuItem;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The Android client's launcher (LauncherActivity over 154's MainActivity, its ActionBarManager and
+	/// NavigationMenuManager, and the Android forms' FormStack) as Android drives it, over the Mono.Android stand-in.
+	/// </summary>
+	public class AndroidLauncherTests
+	{
+		class Launcher : LauncherActivity
+		{
+			public void Create() => OnCreate(null);
+		}
+
+		class KeyForm : FormControl
+		{
+			public Keycode? Key;
+			public int ActionBarUpdates;
+
+			public KeyForm(Context context) : base(context) { }
+
+			public override bool DispatchKeyEvent(KeyEvent e)
+			{
+				Key = e.KeyCode;
+				return true;
+			}
+
+			public override void UpdateActionBar() => ActionBarUpdates++;
+		}
+
+		static Launcher Start()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			activity.OnCreateOptionsMenu(new Menu());
+			return activity;
+		}
+
+		static bool Press(Launcher activity, Keycode key) => activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, key));
+
+		/// <summary>
+		/// OnCreate makes the launcher the forms' owner with its action bar; a form shown goes into its layout on top
+		/// and takes the keys; closed, the form below is shown again (its action bar renewed) and takes them.
+		/// </summary>
+		[Fact]
+		public void OnCreate_OwnsTheForms_KeysReachTheFormOnTop_ClosingShowsTheOneBelow()
+		{
+			var activity = Start();
+			try
+			{
+				Assert.Same(activity, FormStack.OwnerForm);
+				activity.Title = "Documents";
+				Assert.Equal("Documents", activity.SupportActionBar.Title);
+
+				var below = new KeyForm(activity);
+				var top = new KeyForm(activity);
+				below.Show();
+				top.Show();
+				Assert.Same(activity.MainView, top.Parent);
+				Assert.Same(top, FormStack.Current);
+				Assert.True(Press(activity, Keycode.Back));
+				Assert.Equal(Keycode.Back, top.Key);
+				Assert.Null(below.Key);
+
+				top.Close();
+				Assert.Null(top.Parent);
+				Assert.Same(below, FormStack.Current);
+				Assert.Equal(2, below.ActionBarUpdates);
+				Assert.True(Press(activity, Keycode.Enter));
+				Assert.Equal(Keycode.Enter, below.Key);
+				below.Close();
+				Assert.False(Press(activity, Keycode.Enter));
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// The action bar's search button starts the search; the next Back ends it instead of reaching the form (the
+		/// search button is back), and the Back after that reaches the form.
+		/// </summary>
+		[Fact]
+		public void SearchButton_StartsSearch_BackEndsItBeforeTheForm()
+		{
+			var activity = Start();
+			var form = new KeyForm(activity);
+			try
+			{
+				form.Show();
+				activity.ActionBarManager.SetHomeButtonMode(HomeButtonMode.BackArrow, hasSearch: true);
+				activity.OnOptionsItemSelected(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+				Assert.Equal(ActionBarMode.Search, activity.ActionBarManager.ActionBarMode);
+				Assert.Null(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+
+				Assert.True(Press(activity, Keycode.Back));
+				Assert.Null(form.Key);
+				Assert.Equal(ActionBarMode.Default, activity.ActionBarManager.ActionBarMode);
+				Assert.NotNull(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+
+				Press(activity, Keycode.Back);
+				Assert.Equal(Keycode.Back, form.Key);
+			}
+			finally
+			{
+				form.Close();
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// An item added to the activity's menu items shows as a header button and in the navigation view; chosen in
+		/// either, the activity raises MenuItemSelected with it; removed, it leaves the header.
+		/// </summary>
+		[Fact]
+		public void MenuItem_ShowsInHeaderAndNavigation_ChosenReachesTheActivity()
+		{
+			var activity = Start();
+			try
+			{
+				var print = new MenuItem(MenuItem.Group.InHeaderCommon, "Print");
+				var chosen = new System.Collections.Generic.List<MenuItem>();
+				activity.MenuItemSelected += (s, e) => chosen.Add(e.Item);
+				activity.MenuItems.Add(print);
+
+				IMenuItem header = activity.Menu.FindItem(print.ItemId);
+				Assert.NotNull(header);
+				IMenuItem navigation = activity.NavigationView.Menu.FindItem(print.ItemId);
+				Assert.NotNull(navigation);
+
+				activity.OnOptionsItemSelected(header);
+				activity.NavigationView.Listener.OnNavigationItemSelected(navigation);
+				Assert.Equal(new[] { print, print }, chosen);
+
+				activity.MenuItems.Remove(print);
+				Assert.Null(activity.Menu.FindItem(print.ItemId));
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
+	}
+}
