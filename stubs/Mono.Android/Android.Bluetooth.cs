@@ -7,6 +7,8 @@ namespace Android.Bluetooth
     public sealed class BluetoothAdapter : Java.Lang.Object
     {
         public const string ActionRequestEnable = "android.bluetooth.adapter.action.REQUEST_ENABLE";
+        public bool IsEnabled { get; private set; }
+        public bool Enable() { IsEnabled = true; return true; }
         public interface ILeScanCallback : IJavaObject
         {
         }

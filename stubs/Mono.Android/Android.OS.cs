@@ -195,6 +195,7 @@ namespace Android.OS
         JellyBean = 16,
         JellyBeanMr2 = 18,
         Kitkat = 19,
+        Tiramisu = 33,
     }
 
     public static class Build

@@ -189,6 +189,7 @@ namespace Android.Views
         public virtual int UnicodeChar => 0;
         public MetaKeyStates Modifiers => MetaState;
         public bool IsCanceled => (Flags & KeyEventFlags.Canceled) != 0;
+        public InputDevice Device => null;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -233,6 +234,31 @@ namespace Android.Views
         Del = 67,
         Menu = 82,
         NumpadEnter = 160,
+        DpadUp = 19,
+        DpadDown = 20,
+        DpadLeft = 21,
+        DpadRight = 22,
+        AltLeft = 57,
+        AltRight = 58,
+        ShiftLeft = 59,
+        ShiftRight = 60,
+        Home = 3,
+        Num = 78,
+        PageUp = 92,
+        PageDown = 93,
+        CapsLock = 115,
+        ScrollLock = 116,
+        CtrlLeft = 113,
+        CtrlRight = 114,
+        Window = 171,
+        F1 = 131,
+        F2 = 132,
+        F3 = 133,
+        F4 = 134,
+        F5 = 135,
+        F6 = 136,
+        F7 = 137,
+        F8 = 138,
     }
 
     [Flags]
@@ -245,6 +271,18 @@ namespace Android.Views
     public enum KeyEventFlags
     {
         Canceled = 32,
+        SoftKeyboard = 2,
+    }
+
+    public enum InputKeyboardType { None = 0, NonAlphabetic = 1, Alphabetic = 2 }
+
+    /// <summary>An input device (no device is attached here: a key event comes from none).</summary>
+    public sealed class InputDevice : Java.Lang.Object
+    {
+        public int Id { get; }
+        public bool IsVirtual { get; }
+        public bool IsExternal { get; }
+        public InputKeyboardType KeyboardType { get; }
     }
 
     [Flags]
