@@ -151,23 +151,59 @@ namespace Android.App
         protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
         protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
         public bool IsShowing { get; private set; }
-        public virtual void Show() { IsShowing = true; }
+        public virtual void Show()
+        {
+            IsShowing = true;
+            lock (showing)
+            {
+                showing.Remove(this);
+                showing.Add(this);
+            }
+        }
         public virtual void Dismiss()
         {
             if (!IsShowing)
                 return;
             IsShowing = false;
+            lock (showing)
+                showing.Remove(this);
             OnStop();
         }
-        public void Cancel() { Dismiss(); }
+        public void Cancel()
+        {
+            if (IsShowing)
+                cancelListener?.OnCancel(this);
+            Dismiss();
+        }
         protected virtual void OnStop() { }
         public virtual void OnAttachedToWindow() { }
         public virtual void OnDetachedFromWindow() { }
-        public void SetCancelable(bool flag) { }
+        public void SetCancelable(bool flag) { cancelable = flag; }
         public void SetCanceledOnTouchOutside(bool cancel) { }
         public virtual void SetTitle(string title) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
         public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params) { }
+        // for 154's progress dialog (issue 18, h107): no window feature or layout is shown here; the dialog in front
+        // (the last one shown that still shows) takes the device's keys: its key listener first, then Back cancels it
+        // if it is cancelable, as Android's Dialog.dispatchKeyEvent does
+        static readonly System.Collections.Generic.List<Dialog> showing = new System.Collections.Generic.List<Dialog>();
+        public static Dialog Front { get { lock (showing) return showing.Count > 0 ? showing[showing.Count - 1] : null; } }
+        bool cancelable = true;
+        Android.Content.IDialogInterfaceOnCancelListener cancelListener;
+        Android.Content.IDialogInterfaceOnKeyListener keyListener;
+        public bool RequestWindowFeature(int featureId) => true;
+        public void SetContentView(int layoutResID) { }
+        public void SetOnCancelListener(Android.Content.IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
+        public void SetOnKeyListener(Android.Content.IDialogInterfaceOnKeyListener onKeyListener) { keyListener = onKeyListener; }
+        public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e)
+        {
+            if (keyListener != null && keyListener.OnKey(this, e.KeyCode, e))
+                return true;
+            if (e.KeyCode != Android.Views.Keycode.Back || !cancelable)
+                return false;
+            Cancel();
+            return true;
+        }
     }
 
     public class ProgressDialog : Dialog

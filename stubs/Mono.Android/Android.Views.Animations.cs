@@ -65,6 +65,12 @@ namespace Android.Widget
     public class LinearLayout : Android.Views.ViewGroup
     {
         public LinearLayout(Android.Content.Context context) { }
+
+        public new class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public Android.Views.GravityFlags Gravity { get; set; }
+        }
     }
 
     public class PopupWindow : Java.Lang.Object

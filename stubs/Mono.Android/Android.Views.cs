@@ -45,7 +45,8 @@ namespace Android.Views
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => null;
         public View() { }
-        public View(Android.Content.Context context) { }
+        public View(Android.Content.Context context) { Context = context; }
+        public Android.Content.Context Context { get; }
         public class BaseSavedState : AbsSavedState
         {
             public BaseSavedState(Android.OS.Parcel source) : base(source) { }
@@ -139,6 +140,10 @@ namespace Android.Views
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
             public int TopMargin { get; set; }
+            public int LeftMargin { get; set; }
+            public int RightMargin { get; set; }
+            public int BottomMargin { get; set; }
+            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
         public class LayoutParams : Java.Lang.Object
         {

@@ -20,6 +20,11 @@ namespace Android.Content
     {
         void OnCancel(IDialogInterface dialog);
     }
+
+    public interface IDialogInterfaceOnKeyListener : Android.Runtime.IJavaObject
+    {
+        bool OnKey(IDialogInterface dialog, Android.Views.Keycode keyCode, Android.Views.KeyEvent e);
+    }
 }
 
 namespace Android.App
@@ -152,11 +157,16 @@ namespace Android.Views
         public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
         public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
         public Android.Graphics.Color StatusBarColor { get; private set; }
+        public float DimAmount { get; private set; }
+        public void SetDimAmount(float amount) { DimAmount = amount; }
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
         public void SetStatusBarColor(Android.Graphics.Color color) { StatusBarColor = color; }
     }
 
+    public enum WindowFeatures { NoTitle = 1 }
+
     [Flags]
-    public enum WindowManagerFlags { DrawsSystemBarBackgrounds = int.MinValue, NotFocusable = 8, TranslucentStatus = 67108864, TranslucentNavigation = 134217728 }
+    public enum WindowManagerFlags { DrawsSystemBarBackgrounds = int.MinValue, DimBehind = 2, NotFocusable = 8, TranslucentStatus = 67108864, TranslucentNavigation = 134217728 }
 
     [Flags]
     public enum StatusBarVisibility { Visible = 0, Hidden = 1 }

@@ -25,6 +25,12 @@ namespace Android.Widget
 
 namespace Android.Graphics.Drawables
 {
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Android.Graphics.Color color) { Color = color; }
+        public Android.Graphics.Color Color { get; }
+    }
+
     public class BitmapDrawable : Drawable
     {
         public BitmapDrawable(Bitmap bitmap) { Bitmap = bitmap; }

@@ -35,6 +35,9 @@ namespace Alnotor.CompactForms
             RequestLayout();
         }
 
+        /// <summary>Whether the form shows a wait message of its own (then the progress dialog shows none).</summary>
+        public bool IsWaitMessageShown { get; set; }
+
         /// <summary>The form is on top again after childForm closed.</summary>
         public virtual void UpdateOnRestore(FormControl childForm)
         {

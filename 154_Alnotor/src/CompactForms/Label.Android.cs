@@ -9,5 +9,12 @@ namespace Alnotor.CompactForms
         public Label(Context context) : base(context)
         {
         }
+
+        /// <summary>Sets the text (shown as given) when it differs.</summary>
+        public void SetOrUpdateTemplatedText(string text)
+        {
+            if (Text != text)
+                Text = text;
+        }
     }
 }
