@@ -253,7 +253,20 @@ namespace Alnotor.Barcoding
         // 014's Unitech HT330 scanner
         Usps4Cb = USPSS4CB,
         // 025's Emdoor RT42G and Space M85 scanners
-        GS1_QRCode = GS1_QR, UNKNOWN_BARCODE = UNKNOWN_TYPE
+        GS1_QRCode = GS1_QR, UNKNOWN_BARCODE = UNKNOWN_TYPE,
+        // 025's M3 scanners (their type names and codes; "UPC-A" is UPCAll, its +2 and +5 add-ons UPCAllWithAddOn and
+        // UPCAllWithAddOn2, the interleaved 2 of 5 code CODE25, as their maps pair them)
+        Gs1128 = EAN128, EAN13WithAddOn2 = EAN13_2Supps, EAN13WithAddOn5 = EAN13_5Supps, UPCAll = UPCA, UPCAllWithAddOn = UPCA_2Supps,
+        UPCAllWithAddOn2 = UPCA_5Supps, RSS14Expanded = RSSExpanded, CODE25 = Interleaved2of5,
+        // 025's Ralsano (barcode-tray) scanner; Royal Mail's Mailmark has no type above: a number of its own
+        US_Planet = USPlanet, Netherlands_KIX = NetherlandKIX, CompositeCodeC = Composite_CCC, CompositeCodeAB = Composite_CCAB,
+        CompositeCodeTLC39 = Composite_TLC39, Code128Emulation = Code128Emultion, Mailmark = 282, GS1_DataBar14Stacked = GS1_Databar_Stacked,
+        GS1_DataBarStackedOmnidirectional = GS1DatabarStackedOmnidirectional, GS1_DataBarExpandedStacked = RssExpandedStacked,
+        UPCE0_2 = UPCE0_2Supps, UPCE1_2 = UPCE1_2Supps, UPCE0_5 = UPCE0_5Supps, UPCE1_5 = UPCE1_5Supps,
+        // 025's Unitech default scanner (maps keyed by type; its UPC/EAN add-ons are the add-on switches above)
+        UPCAAddon2 = UPCA_2Supps, UPCAAddon5 = UPCA_5Supps, UPCEAddon2 = UPCEPlus2, UPCEAddon5 = UPCEPlus5, UPCE1Addon2 = UPCE1_2Supps,
+        EAN13Addon2 = EAN13_2Supps, EAN13Addon5 = EAN13_5Supps, UPCEANAddon2 = Supplemental2, UPCEANAddon5 = Supplemental5,
+        NetherlandsKix = NetherlandKIX
 }
 
     /// <summary>

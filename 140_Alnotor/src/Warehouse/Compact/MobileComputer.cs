@@ -337,5 +337,8 @@ namespace Alnotor.Warehouse.Compact
         {
             get { return GetHardwareModel(); }
         }
+
+        /// <summary>Whether the device runs Android (the Android drivers that say so override it; nothing asks it here).</summary>
+        public virtual bool IsAndroid => false;
     }
 }

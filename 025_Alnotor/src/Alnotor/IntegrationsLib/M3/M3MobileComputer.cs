@@ -5,7 +5,6 @@ using Android.Content.PM;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Compact.Core.Android;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Alnotor.Warehouse.Compact.Core.DeviceDependency.Shopkeep;
 using Alnotor.Warehouse.Compact.DeviceDependency;
 
 namespace Alnotor.IntegrationsLib.M3

@@ -1,5 +1,7 @@
+extern alias android;
 namespace Alnotor.IntegrationsLib.M3
 {
+    using FormStack = android::Alnotor.CompactForms.FormStack;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using Android.Content;
 using Android.OS;
@@ -10,6 +11,7 @@ using Alnotor.Warehouse.Compact.Bluetooth;
 
 namespace Alnotor.IntegrationsLib.Newland
 {
+    using FormStack = android::Alnotor.CompactForms.FormStack;
     public class Nq300MobileComputer : MobileComputer
     {
         private Context context;

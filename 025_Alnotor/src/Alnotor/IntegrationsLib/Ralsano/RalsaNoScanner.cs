@@ -1,3 +1,4 @@
+extern alias android;
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -13,6 +14,7 @@ using AndroidX.Preference;
 
 namespace Alnotor.IntegrationsLib.Ralsano
 {
+    using FormStack = android::Alnotor.CompactForms.FormStack;
     /// <summary>
     /// Drives the barcodetray service over a bound interface and gets decoded data through a
     /// broadcast receiver; both are set up at construction and torn down on turn-off.

@@ -11,14 +11,11 @@ using Android.OS;
 using Android.Preferences;
 using Android.Views;
 using Alnotor.Barcoding;
-using Alnotor.ComponentModel;
 using Alnotor.Compact.API23Plus.Utils;
 using Alnotor.Compact.Core;
 using Alnotor.Compact.Core.Android;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Device;
-using Log = Alnotor.Warehouse.Compact.Log;
 
 namespace Alnotor.IntegrationsLib.UnitechElectronics
 {

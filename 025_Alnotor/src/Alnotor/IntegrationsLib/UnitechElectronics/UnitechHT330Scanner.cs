@@ -369,7 +369,7 @@ namespace Alnotor.IntegrationsLib.UnitechElectronics
         }
         private void OnScanCallback(string barcode, BarcodeType codetype)
         {
-            OnScan(barcode, codetype, sendToDestination: true);
+            OnScan(barcode, codetype, true);
         }
     }
 }
