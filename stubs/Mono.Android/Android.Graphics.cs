@@ -156,6 +156,16 @@ namespace Android.Graphics
     public class ColorFilter : Java.Lang.Object
     {
     }
+
+    /// <summary>A camera frame in a YUV format: its bytes and size, as given.</summary>
+    public class YuvImage : Java.Lang.Object
+    {
+        readonly byte[] yuv;
+        public YuvImage(byte[] yuv, ImageFormatType format, int width, int height, int[] strides) { this.yuv = yuv; Width = width; Height = height; }
+        public byte[] GetYuvData() => yuv;
+        public int Width { get; }
+        public int Height { get; }
+    }
 }
 
 namespace Android.Graphics.Drawables
