@@ -60,6 +60,39 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// A SQLite table kept on the data server: its Version, which the client's expression reads from the server
+		/// (HybridTable.Version), is its file's; while the server has no file, the client falls back to its own table's.
+		/// </summary>
+		[Fact]
+		public void ServerMode_ASQLiteTablesVersion_IsTheServersFiles()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var table = new DocumentTableInfo { Name = "Stock", IsSQLTable = true, ServerSide = true };
+				table.Fields.Add(new FieldInfo { FieldName = "Code", FieldType = "String" });
+				var environment = new Environment();
+				environment.Tables.Add(table);
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				string tables = System.IO.Path.Combine(root, "db", "Server", "Tables");
+				System.IO.Directory.CreateDirectory(tables);
+				string before = ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Stock.Version");
+				// The table's file as the server's tables exchange leaves it.
+				WarehouseModelTests.PlaceSQLiteEngineBesideProvider();
+				using (var tableFile = new Alnotor.Warehouse.SQLite.SQLiteTableFile(System.IO.Path.Combine(tables, Alnotor.Warehouse.SQLite.SQLiteTableFile.GetEnvironmentTableFileName("Stock")), Alnotor.Warehouse.SQLite.SQLiteFile.OpenType.ReadWrite, table))
+					tableFile.EnvironmentTable.NewVersion("v7");
+				string after = ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Stock.Version");
+				Assert.True(before != "v7" && after == "v7", before + ";" + after);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		/// <summary>Runs in the client's domain.</summary>
 		public class Runner : System.MarshalByRefObject
 		{

@@ -59,6 +59,9 @@ namespace Enterprise.Tests
                 WorkingDirectory = root,
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            // ASP.NET runs the bin folder's assemblies from shadow copies, beside which Mono looks for their native
+            // libraries: the SQLite engine (bin/SQLite.Interop.dll) is found through the library path.
+            psi.EnvironmentVariables["LD_LIBRARY_PATH"] = Path.Combine(root, "bin");
             var server = Process.Start(psi);
             string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
             url = baseUrl + "DataStorage.asmx";

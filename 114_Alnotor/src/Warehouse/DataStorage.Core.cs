@@ -155,8 +155,9 @@ namespace Alnotor.Warehouse
 
 		/// <summary>
 		/// A property of a server's table as text (the clients' ServerTable.GetTablePropertyValue): Count, its lines as
-		/// GetTableRowsCount counts them; Version and LastChangeDate (round-trip form), as its DocumentTable holds them;
-		/// null for a table the server holds none of or another property.
+		/// GetTableRowsCount counts them; Version and LastChangeDate (round-trip form), as its DocumentTable holds them,
+		/// a SQLite table's Version as its file holds it (read as the tables' exchange reads it); null for a table the
+		/// server holds none of or another property.
 		/// </summary>
 		[WebMethod]
 		[AuthorizationPermit(RoleUserGroup.Users)]
@@ -166,6 +167,18 @@ namespace Alnotor.Warehouse
 		{
 			if (propertyName == "Count")
 				return GetTableRowsCount(tableName).ToString();
+			DocumentTableInfo info = Environment.Instance.Tables.FindByName(tableName);
+			if (propertyName == "Version" && info != null && info.IsSQLTable)
+			{
+				string file = new TableExchangeFileCoreSupport().GetResultTableFileName(info);
+				if (!File.Exists(file))
+					return null;
+				return SQLite.SQLiteTableCommon.GetSQLiteTableVersion(info.Name, () =>
+				{
+					using (var tableFile = SQLite.SQLiteFile.GetEnvironmentTableFileByFileName(file, info, SQLite.SQLiteFile.OpenType.ReadOnly))
+						return tableFile.EnvironmentTable.Version.ToString();
+				});
+			}
 			DocumentTable table = TableStorage.GetTable(tableName);
 			if (table == null)
 				return null;
