@@ -175,4 +175,14 @@ namespace Android.App
     {
         Private = 0,
     }
+
+    public class ActivityManager : Java.Lang.Object
+    {
+        public System.Collections.Generic.IList<RunningAppProcessInfo> RunningAppProcesses { get; } = new System.Collections.Generic.List<RunningAppProcessInfo>();
+
+        public class RunningAppProcessInfo : Java.Lang.Object
+        {
+            public string ProcessName { get; set; }
+        }
+    }
 }

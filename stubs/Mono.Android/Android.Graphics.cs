@@ -193,6 +193,14 @@ namespace Android.Animation
         public virtual void Start() { }
         public virtual void Cancel() { }
         public virtual void End() { }
+
+        public interface IAnimatorListener : Android.Runtime.IJavaObject
+        {
+            void OnAnimationCancel(Animator animation);
+            void OnAnimationEnd(Animator animation);
+            void OnAnimationRepeat(Animator animation);
+            void OnAnimationStart(Animator animation);
+        }
     }
 
     public class ValueAnimator : Animator
