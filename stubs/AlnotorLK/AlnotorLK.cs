@@ -1,6 +1,6 @@
 // Stand-in for the Alnotor personal-account (LK) sign-in client, which no part holds: the sign-in service is not
 // rebuilt. Authorize finds no service and returns null (the page's "could not connect" path); the authorization
-// file is the one a real sign-in would leave in the user's profile. Compiled into ZalvaVik.Desktop (153).
+// file is the one a real sign-in would leave in the user's profile. Compiled into ZalvaVik.Desktop (153), with 141's LKAuthorizationFileMonitor, which watches the file.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -56,14 +56,14 @@ namespace Alnotor.LK
 {
     public static class LKConnectionSettings
     {
-        private static string AuthorizationFile
+        public static string AuthorizationFilePath
         {
             get { return Path.Combine(new Alnotor.Common.AppSettings.CommonConfig().AuthorizationFolder, "authorization.json"); }
         }
 
         public static bool AuthorizationFileExists()
         {
-            return File.Exists(AuthorizationFile);
+            return File.Exists(AuthorizationFilePath);
         }
 
         public static void SaveAlnotorUserInfoFile(Alnotor.LK.Authorization.UserInfo userInfo)
