@@ -52,6 +52,27 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
+        // for the Android forms' launcher (issue 18)
+        protected virtual void OnStart() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public virtual Android.Views.View CurrentFocus => null;
+        public void SetTaskDescription(ActivityManager.TaskDescription taskDescription) { }
+        public Application Application => (Application)Application.Context;
+        public void OpenOptionsMenu() { }
+        public virtual bool OnCreateOptionsMenu(Android.Views.IMenu menu) => true;
+        // No view is drawn here: the activity keeps its content view.
+        public Android.Views.View ContentView { get; private set; }
+        public void SetContentView(Android.Views.View view) { ContentView = view; }
+    }
+
+    public class ActivityManager : Java.Lang.Object
+    {
+        public class TaskDescription : Java.Lang.Object
+        {
+            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
+        }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
@@ -130,23 +151,59 @@ namespace Android.App
         protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
         protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
         public bool IsShowing { get; private set; }
-        public virtual void Show() { IsShowing = true; }
+        public virtual void Show()
+        {
+            IsShowing = true;
+            lock (showing)
+            {
+                showing.Remove(this);
+                showing.Add(this);
+            }
+        }
         public virtual void Dismiss()
         {
             if (!IsShowing)
                 return;
             IsShowing = false;
+            lock (showing)
+                showing.Remove(this);
             OnStop();
         }
-        public void Cancel() { Dismiss(); }
+        public void Cancel()
+        {
+            if (IsShowing)
+                cancelListener?.OnCancel(this);
+            Dismiss();
+        }
         protected virtual void OnStop() { }
         public virtual void OnAttachedToWindow() { }
         public virtual void OnDetachedFromWindow() { }
-        public void SetCancelable(bool flag) { }
+        public void SetCancelable(bool flag) { cancelable = flag; }
         public void SetCanceledOnTouchOutside(bool cancel) { }
         public virtual void SetTitle(string title) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
         public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params) { }
+        // for 154's progress dialog (issue 18, h107): no window feature or layout is shown here; the dialog in front
+        // (the last one shown that still shows) takes the device's keys: its key listener first, then Back cancels it
+        // if it is cancelable, as Android's Dialog.dispatchKeyEvent does
+        static readonly System.Collections.Generic.List<Dialog> showing = new System.Collections.Generic.List<Dialog>();
+        public static Dialog Front { get { lock (showing) return showing.Count > 0 ? showing[showing.Count - 1] : null; } }
+        bool cancelable = true;
+        Android.Content.IDialogInterfaceOnCancelListener cancelListener;
+        Android.Content.IDialogInterfaceOnKeyListener keyListener;
+        public bool RequestWindowFeature(int featureId) => true;
+        public void SetContentView(int layoutResID) { }
+        public void SetOnCancelListener(Android.Content.IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
+        public void SetOnKeyListener(Android.Content.IDialogInterfaceOnKeyListener onKeyListener) { keyListener = onKeyListener; }
+        public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e)
+        {
+            if (keyListener != null && keyListener.OnKey(this, e.KeyCode, e))
+                return true;
+            if (e.KeyCode != Android.Views.Keycode.Back || !cancelable)
+                return false;
+            Cancel();
+            return true;
+        }
     }
 
     public class ProgressDialog : Dialog
