@@ -73,6 +73,13 @@ namespace Android.App
         {
             public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
         }
+
+        public System.Collections.Generic.IList<RunningAppProcessInfo> RunningAppProcesses { get; } = new System.Collections.Generic.List<RunningAppProcessInfo>();
+
+        public class RunningAppProcessInfo : Java.Lang.Object
+        {
+            public string ProcessName { get; set; }
+        }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
@@ -231,15 +238,5 @@ namespace Android.App
     public enum NotificationVisibility
     {
         Private = 0,
-    }
-
-    public class ActivityManager : Java.Lang.Object
-    {
-        public System.Collections.Generic.IList<RunningAppProcessInfo> RunningAppProcesses { get; } = new System.Collections.Generic.List<RunningAppProcessInfo>();
-
-        public class RunningAppProcessInfo : Java.Lang.Object
-        {
-            public string ProcessName { get; set; }
-        }
     }
 }
