@@ -67,21 +67,6 @@ namespace Android.App
         public void SetContentView(Android.Views.View view) { ContentView = view; }
     }
 
-    public class ActivityManager : Java.Lang.Object
-    {
-        public class TaskDescription : Java.Lang.Object
-        {
-            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
-        }
-
-        public System.Collections.Generic.IList<RunningAppProcessInfo> RunningAppProcesses { get; } = new System.Collections.Generic.List<RunningAppProcessInfo>();
-
-        public class RunningAppProcessInfo : Java.Lang.Object
-        {
-            public string ProcessName { get; set; }
-        }
-    }
-
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
     public abstract class Service : Context
@@ -238,5 +223,20 @@ namespace Android.App
     public enum NotificationVisibility
     {
         Private = 0,
+    }
+
+    public class ActivityManager : Java.Lang.Object
+    {
+        public System.Collections.Generic.IList<RunningAppProcessInfo> RunningAppProcesses { get; } = new System.Collections.Generic.List<RunningAppProcessInfo>();
+
+        public class RunningAppProcessInfo : Java.Lang.Object
+        {
+            public string ProcessName { get; set; }
+        }
+
+        public class TaskDescription : Java.Lang.Object
+        {
+            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
+        }
     }
 }
