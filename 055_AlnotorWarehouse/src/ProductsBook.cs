@@ -2317,6 +2317,15 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// Forgets the local book set before (the designer opens another database).
+		/// </summary>
+		public static void ResetLocalProducts()
+		{
+			InternalProducts = null;
+			TrieWrapper = null;
+		}
+
+		/// <summary>
 		/// Points the searches at the book copy in folder (book xml and products.trie).
 		/// </summary>
 		public static void SetLocalProducts(string folder)

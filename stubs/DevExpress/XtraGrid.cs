@@ -138,6 +138,7 @@ namespace DevExpress.XtraGrid
 				dataSource = value;
 				binding.DataSource = value ?? new List<object>();
 				if (mainView != null) mainView.OnDataSourceChanged();
+				DataSourceChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
@@ -150,6 +151,8 @@ namespace DevExpress.XtraGrid
 		public void ShowPrintPreview() { }
 		public void Print() { }
 		internal void RaiseFocusedViewChanged(BaseView previous, BaseView view) { if (FocusedViewChanged != null) FocusedViewChanged(this, new ViewFocusEventArgs(previous, view)); }
+		public event ViewOperationEventHandler ViewRemoved;
+		public event EventHandler DataSourceChanged;
 	}
 
 }
@@ -214,6 +217,7 @@ namespace DevExpress.XtraGrid.Columns
 		public int GroupIndex { get; set; } = -1;
 		public void BestFit() { }
 		internal DataGridViewColumn Shown { get; set; }
+		public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
 	}
 
 	public class GridColumnCollection : CollectionBase
@@ -773,6 +777,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 				: ht.Type == DataGridViewHitTestType.RowHeader ? ViewInfo.GridHitTest.RowIndicator : ViewInfo.GridHitTest.EmptyRow;
 			return info;
 		}
+		/// <summary>The view's area: the grid's client rectangle.</summary>
+		public System.Drawing.Rectangle ViewRect { get { return GridControl == null ? System.Drawing.Rectangle.Empty : GridControl.ClientRectangle; } }
+		public int DetailHeight { get; set; } = 350;
 	}
 
 	namespace ViewInfo

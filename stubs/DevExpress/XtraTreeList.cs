@@ -883,6 +883,11 @@ namespace DevExpress.XtraTreeList.Nodes
 		{
 			foreach (TreeListNode n in list.ToArray()) Remove(n);
 		}
+
+		/// <summary>A list of nodes that stay where they are in the tree (the designer gathers several parents' children).</summary>
+		public TreeListNodes(TreeList tree) : this(tree, null) { }
+
+		public void Add(TreeListNode node) { list.Add(node); }
 	}
 }
 

@@ -1163,5 +1163,14 @@ namespace Alnotor.Parsing
             public ArrayList args = new ArrayList();
         }
         #endregion
+
+        /// <summary>
+        /// Whether an expression run on the server may call the type's member (the designer's code completion asks):
+        /// the engine keeps no list of members a server may not call, so every member may be called.
+        /// </summary>
+        public static bool CanCallMethod(string typeName, string memberName)
+        {
+            return true;
+        }
     }
 }

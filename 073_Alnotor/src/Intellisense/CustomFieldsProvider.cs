@@ -432,7 +432,7 @@ namespace Alnotor.Intellisense
         /// Calls a provider method by name, public or not. Unknown names do nothing; the method
         /// must take a single argument that accepts a TypeInfo, or Invoke throws.
         /// </summary>
-        public void InvokeProvider(string contentProvider, TypeInfo templateNode)
+        public void InvokeProvider(string contentProvider, object templateNode)
         {
             System.Reflection.MethodInfo mi = this.GetType().GetMethod(contentProvider,
                 System.Reflection.BindingFlags.Instance |

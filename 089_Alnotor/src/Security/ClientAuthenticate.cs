@@ -46,6 +46,11 @@ namespace Alnotor.Security
             _password = password;
         }
         
+        /// <summary>
+        /// Headers that every request of the process carries (the designer sends "ClientType: Panel").
+        /// </summary>
+        public static Dictionary<string, string> GeneralHeadersValue { get; } = new Dictionary<string, string>();
+
         public void Request(WebRequest webRequest)
         {
             // Both a missing source and a null id become an empty string, which SetHeader sends
@@ -53,6 +58,8 @@ namespace Alnotor.Security
             string deviceId = DeviceIdSource == null ? string.Empty : DeviceIdSource.GetDeviceId();
             deviceId = deviceId == null ? string.Empty : deviceId;
             SetHeader(webRequest, HttpHelper.HEADER_NAME_DEVICE_ID, deviceId, true);
+            foreach (KeyValuePair<string, string> header in GeneralHeadersValue)
+                SetHeader(webRequest, header.Key, header.Value, false);
             
             string type = null;
             string value = null;

@@ -38,6 +38,11 @@ namespace Alnotor.Infrastructure
 		}
 
 		/// <summary>
+		/// The log folder in the database's main data folder (the data server writes the devices' logs to its DeviceLogs).
+		/// </summary>
+		public string MainLogFolder { get { return Path.Combine(MainDataFolder, PATH_LOGS); } }
+
+		/// <summary>
 		/// The database's own client installer folder (the data server's update service looks there first).
 		/// </summary>
 		public string ClientInstallPath { get { return Path.Combine(appInstance.Folder, PATH_CLIENTINSTALLER); } }

@@ -2878,7 +2878,7 @@ namespace Alnotor.Warehouse.Design
             string item1 = obj1 == null ? "" : DataUtil.SaveObjectToString(obj1);
             string item2 = obj2 == null ? "" : DataUtil.SaveObjectToString(obj2);
 
-            Diff.Net.Options.CompareType = CompareType.Xml;
+            Diff.Net.Options.CompareType = Diff.Net.CompareType.Xml;
 
 
             var diff = new Menees.Diffs.Controls.ToSaveNode(currentNode, saveNodeFromDiff);

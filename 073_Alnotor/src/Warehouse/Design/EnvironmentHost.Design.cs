@@ -609,6 +609,20 @@ namespace Alnotor.Warehouse.Design
 		{
 			get { return base.TreeList as EnvironmentTree; }
 		}
+
+		/// <summary>An action type's help text: the actions' help file is in no part, so there is none (the help command shows nothing).</summary>
+		public static string GetActionHelpFromXml(string actionTypeName)
+		{
+			return null;
+		}
+
+		/// <summary>The icon of an action type of the model, by its [Icon] name, as the tree shows it.</summary>
+		public static System.Drawing.Image GetActionImage(string actionTypeName)
+		{
+			System.Type type = typeof(Action).Assembly.GetType(typeof(Action).Namespace + "." + actionTypeName);
+			object[] attrs = type == null ? new object[0] : type.GetCustomAttributes(typeof(IconAttribute), true);
+			return attrs.Length == 0 ? null : ImageStorage.GetImage(((IconAttribute)attrs[0]).IconName);
+		}
 	}
 
 	public partial class DocumentTypesHost

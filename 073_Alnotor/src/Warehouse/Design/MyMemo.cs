@@ -115,7 +115,7 @@ namespace Alnotor.Warehouse.Design
 
             this.textBox.KeyDown += TextBox_KeyDown;
             textBox.Dock = DockStyle.Fill;
-            textBox.BorderStyle = BorderStyle.None;
+            textBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
             textBox.WordWrap = true;
 
             textBox.Font = System.Drawing.SystemFonts.MessageBoxFont;

@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse.Design
 			this.OwnerEnvironment = ownerEnvironment;
 			// Assumes the manager's host tree list is a DevExpress editor container; any other
 			// type throws an invalid cast here.
-			this.ToolTipController = ((EditorContainer)actionMainManager.Host.TreeList).ToolTipController;
+			this.ToolTipController = ((DevExpress.XtraEditors.Container.EditorContainer)actionMainManager.Host.TreeList).ToolTipController;
 		}
 	}
 }

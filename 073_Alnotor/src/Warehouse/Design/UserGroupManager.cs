@@ -186,7 +186,7 @@ namespace Alnotor.Warehouse.Design
           
             // Users are collected from every group under the parent, so the new Id and name are
             // unique across all groups.
-            List<TreeListNode> nodes = new List<TreeListNode>();
+            TreeListNodes nodes = new TreeListNodes(ObjectNode.TreeList);
             foreach (TreeListNode groupNode in ObjectNode.ParentNode.Nodes)
             {
                 foreach (TreeListNode childNode in groupNode.Nodes)

@@ -305,7 +305,7 @@ namespace Alnotor.Warehouse.Design
         {
             base.FilterProperties(properties);
 
-            PropertyDescriptor pd;
+            System.ComponentModel.PropertyDescriptor pd;
             // The asynchronous settings are shown only in advanced edit mode.
             if (!Host.AdvancedEditMode)
             {
