@@ -3,7 +3,8 @@
 // docked over ActiveSync / Windows Mobile Device Center. The real one calls rapi.dll of Windows. Here the docked device
 // is a local folder named in the environment variable RAPI_DEVICE; with none named (or no such folder) no device is
 // connected. Device paths are written with backslashes ("\Windows\ItsUtils.dll"); '/' is taken as well. The device's
-// registry has no keys, and a process started on it runs nothing. Only the members Terminal calls are here.
+// registry has no keys, and a process started on it runs nothing. Only the members Terminal calls are here, and the
+// device information 073's terminal page shows.
 using System.IO;
 using System.Linq;
 
@@ -117,6 +118,56 @@ namespace System.Devices
 
             public object GetValue(string name, object defaultValue) { return defaultValue; }
         }
+
+        // The device information the designer's terminal page shows (073's TerminalForm.FillInfo): plain values of a
+        // Pocket PC with a QVGA screen on a full battery, docked over USB to this machine.
+        public string Name
+        {
+            get { return Path.GetFileName(root); }
+        }
+
+        public string Platform
+        {
+            get { return "PocketPC"; }
+        }
+
+        public string ConnectionType
+        {
+            get { return "USB"; }
+        }
+
+        public DeviceSystemInformation SystemInformation
+        {
+            get { return new DeviceSystemInformation(); }
+        }
+
+        public Version OSVersion
+        {
+            get { return new Version(5, 2); }
+        }
+
+        public int GetDeviceCaps(DeviceCapsItem item) { return 320; }
+
+        public int GetSystemMetrics(SystemMetricsItem item) { return 240; }
+
+        public string GetFolderPath(SpecialFolder folder) { return "\\Windows\\Start Menu\\Programs"; }
+
+        public string GetTempPath() { return "\\Temp\\"; }
+
+        public DevicePowerStatus PowerStatus
+        {
+            get { return new DevicePowerStatus(); }
+        }
+
+        public Net.IPEndPoint HostAddress
+        {
+            get { return new Net.IPEndPoint(Net.IPAddress.Loopback, 0); }
+        }
+
+        public Net.IPAddress IPAddress
+        {
+            get { return Net.IPAddress.Loopback; }
+        }
     }
 
     public static class RemoteFile
@@ -197,6 +248,28 @@ namespace System.Devices
         public long Length
         {
             get { return info.Length; }
+        }
+    }
+
+    public enum DeviceCapsItem { VertRes = 10 }
+
+    public enum SystemMetricsItem { ScreenWidth = 0 }
+
+    public enum SpecialFolder { Programs = 2 }
+
+    public class DeviceSystemInformation
+    {
+        public string ProcessorArchitecture
+        {
+            get { return "ARM"; }
+        }
+    }
+
+    public class DevicePowerStatus
+    {
+        public byte BatteryLifePercent
+        {
+            get { return 100; }
         }
     }
 }

@@ -532,13 +532,9 @@ namespace Alnotor.Warehouse.Design
                         Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName olClientName = (Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName)oldValue;
                         if (curClientName != olClientName)
                         {
-                            // Switching to the thin client selects custom binary serialization
-                            // with Unicode strings; any other client type selects native
-                            // serialization.
-                            if (curClientName == Alnotor.Connectivity.OneC.OneC_8_Connector.ConnectorTypeName.ThinClient)
-                                conn.SerializationType = SerializationType.CustomBinaryWithUnicodeStrings;
-                            else
-                                conn.SerializationType = SerializationType.Native;
+                            // Another client type: the 1C side names the serialization again (115's connector has
+                            // no thin client and no binary or native kinds).
+                            conn.SerializationType = SerializationType.Auto;
                         }
                     }
                 }

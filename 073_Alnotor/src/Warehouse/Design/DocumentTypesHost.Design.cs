@@ -163,5 +163,29 @@ namespace Alnotor.Warehouse.Design
 			RecursiveCreateObjectManagers(algorithm);
 			algorithm.AlgorithmTreeBuilded = true;
 		}
+
+		/// <summary>
+		/// Once the user agrees, the actions under the nodes, and the actions of their groups, get new ids, unique as
+		/// the ones a pasted action gets; true when they were renumbered.
+		/// </summary>
+		public bool Renumerate(TreeListNodes nodes)
+		{
+			if (System.Windows.Forms.MessageBox.Show(MultiLang.TR.Translate("BLJf6A-2384", "Renumber") + "?", "ZalvaVik",
+				System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)
+				return false;
+			RenumerateNodes(nodes);
+			return true;
+		}
+
+		private void RenumerateNodes(TreeListNodes nodes)
+		{
+			foreach (TreeListNode node in nodes)
+			{
+				Action action = GetManager(node) == null ? null : GetManager(node).Object as Action;
+				if (action != null)
+					action.Id = System.Guid.NewGuid().ToString();
+				RenumerateNodes(node.Nodes);
+			}
+		}
 	}
 }

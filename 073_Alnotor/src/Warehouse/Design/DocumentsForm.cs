@@ -289,7 +289,7 @@ namespace Alnotor.Warehouse.Design
 			this.documentAddedButtonItem.Id = 6;
 			this.documentAddedButtonItem.Name = "documentAddedButtonItem";
 			this.documentAddedButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DocumentButtonItem_ItemClick);
-			this.documentAddedButtonItem.Tag = Alnotor.Connectivity.EventType.DocumentCreated;
+			this.documentAddedButtonItem.Tag = Alnotor.Connectivity.EventType.DocumentAdded;
 			// 
 			// documentChangedButtonItem
 			// 
@@ -481,7 +481,7 @@ namespace Alnotor.Warehouse.Design
 			string result = "";
 			switch (eventType)
 			{
-				case EventType.DocumentCreated:
+				case EventType.DocumentAdded:
 					result = TR.Translate("BLIKXw-1115", @"Document added");
 					break;
 				case EventType.DocumentFinished:

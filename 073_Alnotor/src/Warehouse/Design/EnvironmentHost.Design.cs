@@ -623,6 +623,29 @@ namespace Alnotor.Warehouse.Design
 			object[] attrs = type == null ? new object[0] : type.GetCustomAttributes(typeof(IconAttribute), true);
 			return attrs.Length == 0 ? null : ImageStorage.GetImage(((IconAttribute)attrs[0]).IconName);
 		}
+		/// <summary>A configuration may be saved as a new version when there is one and a connector to take it.</summary>
+		public bool CanSaveNewVersion(Alnotor.Warehouse.Environment env, StorageConnector connector)
+		{
+			return env != null && connector != null;
+		}
+
+		/// <summary>
+		/// Before a save: the tables' renames are already in the model's objects, which the tree's managers edit
+		/// themselves, and no part keeps files named after a table, so nothing is left to do.
+		/// </summary>
+		public void RenameTables()
+		{
+		}
+
+		/// <summary>See RenameTables: the algorithms' changes are already in the activities' action lists.</summary>
+		public void CheckAlgorithmChanged()
+		{
+		}
+
+		/// <summary>Before the barcode templates are edited: the schema's templates are the ones the tree edits.</summary>
+		public void LinkProductSchemaBarcodeTemplates()
+		{
+		}
 	}
 
 	public partial class DocumentTypesHost

@@ -70,7 +70,7 @@ namespace Alnotor.Warehouse.Design
 			// white.
 			if (Text.Trim() == "")
 			{
-				Alnotor.CompactForms.TextBlock.Parse("<b></b>");
+				TextBlock.Parse("<b></b>");
 				BackColor = Color.White;
 				return;
 			}
@@ -109,7 +109,7 @@ namespace Alnotor.Warehouse.Design
 			{
 				try
 				{
-					Alnotor.CompactForms.TextBlock tb = Alnotor.CompactForms.TextBlock.Parse(Text, false, true);
+					TextBlock tb = TextBlock.Parse(Text, true);
 					BackColor = Color.White;
 				}
 				catch (Exception ex)
