@@ -339,5 +339,8 @@ namespace DevExpress.XtraBars.Docking
 				root.Add(new System.Xml.Linq.XElement("Panel", new System.Xml.Linq.XAttribute("Name", p.Name ?? ""), new System.Xml.Linq.XAttribute("Dock", p.Dock), new System.Xml.Linq.XAttribute("Visibility", p.Visibility), new System.Xml.Linq.XAttribute("Width", p.Width), new System.Xml.Linq.XAttribute("Height", p.Height)));
 			root.Save(path);
 		}
+
+		/// <summary>Called by name (073's EditorMainForm): the form's layout held while its panels change, then done once.</summary>
+		void SetRedraw(Control control, bool redraw) { if (redraw) control.ResumeLayout(); else control.SuspendLayout(); }
 	}
 }

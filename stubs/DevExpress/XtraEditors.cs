@@ -457,7 +457,7 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
-	public class ListBoxControl : ListBox
+	public class ListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
 	{
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 		public AppearanceObject Appearance { get; } = new AppearanceObject();

@@ -71,5 +71,13 @@ namespace Alnotor
         {
             return assembly.GetManifestResourceStream(name);
         }
+
+        /// <summary>
+        /// A language table was loaded (as MelleVia's LR.Loaded; 087's Main reads it).
+        /// </summary>
+        public static bool Loaded
+        {
+            get { return table != null; }
+        }
     }
 }

@@ -288,9 +288,10 @@ namespace Alnotor.Warehouse.Design
 			SetWindowText();
 		}
 
+		/// <summary>The connector of the database the window is connected to (its device information, its connectors' states).</summary>
 		private StorageConnector GetConnector()
 		{
-			return GetConnector(null);
+			return connector;
 		}
 
 		private void saveButtonItem_ItemClick(object sender, ItemClickEventArgs e)

@@ -113,6 +113,9 @@ namespace Alnotor.Warehouse.Design
             saveItemButtonItem.Tag = Commands.SaveItem;
             commandsManager.RegisterCommand(Commands.SaveItem, saveItemButtonItem);
             commandsManager.RegisterSaveItemButton(saveItemButtonItemFile);
+            // The configuration tree's commands go to the window's bars (as the compare window joins its own).
+            commandsManager.ConnectToHost(environmentControl1.EnvironmentHost, environmentControl1.TreeList);
+            environmentControl1.SetCommandsManager(commandsManager);
             Commands.SaveItemButtonFile = this.saveItemButtonItemFile;
             Commands.SaveItemButton = this.saveItemButtonItem;
             SetToolBars();

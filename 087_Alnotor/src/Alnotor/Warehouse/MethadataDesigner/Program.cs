@@ -9,7 +9,6 @@ namespace Alnotor.Warehouse.MethadataDesigner
 	using Alnotor.Common;
 	using Alnotor.DataCollection;
 	using Alnotor.DataCollection.DataAccess;
-	using Alnotor.DataCollection.DataAccess.Storages;
 	using Alnotor.Infrastructure;
 	using Alnotor.ZalvaVik.Design;
 	using Alnotor.Warehouse.Design;
@@ -145,7 +144,7 @@ namespace Alnotor.Warehouse.MethadataDesigner
 
 		private static void InitializeLog()
 		{
-			Log.Initialize(FolderInfo.GetLogFilePath(FolderInfo.LevelType.local, FolderInfo.LogFunction.main, ""), false, "All");
+			Log.Initialize(FolderInfo.GetLogFilePath(FolderInfo.LevelType.Local, FolderInfo.LogFunction.Panel, "", null), false, "All", false);
 		}
 
 		private static void InitializeExtensions()
