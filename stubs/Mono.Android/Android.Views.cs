@@ -45,7 +45,8 @@ namespace Android.Views
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => null;
         public View() { }
-        public View(Android.Content.Context context) { }
+        public View(Android.Content.Context context) { Context = context; }
+        public Android.Content.Context Context { get; }
         public class BaseSavedState : AbsSavedState
         {
             public BaseSavedState(Android.OS.Parcel source) : base(source) { }
@@ -139,6 +140,10 @@ namespace Android.Views
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
             public int TopMargin { get; set; }
+            public int LeftMargin { get; set; }
+            public int RightMargin { get; set; }
+            public int BottomMargin { get; set; }
+            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
         public class LayoutParams : Java.Lang.Object
         {
@@ -189,6 +194,7 @@ namespace Android.Views
         public virtual int UnicodeChar => 0;
         public MetaKeyStates Modifiers => MetaState;
         public bool IsCanceled => (Flags & KeyEventFlags.Canceled) != 0;
+        public InputDevice Device => null;
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -233,6 +239,31 @@ namespace Android.Views
         Del = 67,
         Menu = 82,
         NumpadEnter = 160,
+        DpadUp = 19,
+        DpadDown = 20,
+        DpadLeft = 21,
+        DpadRight = 22,
+        AltLeft = 57,
+        AltRight = 58,
+        ShiftLeft = 59,
+        ShiftRight = 60,
+        Home = 3,
+        Num = 78,
+        PageUp = 92,
+        PageDown = 93,
+        CapsLock = 115,
+        ScrollLock = 116,
+        CtrlLeft = 113,
+        CtrlRight = 114,
+        Window = 171,
+        F1 = 131,
+        F2 = 132,
+        F3 = 133,
+        F4 = 134,
+        F5 = 135,
+        F6 = 136,
+        F7 = 137,
+        F8 = 138,
     }
 
     [Flags]
@@ -245,6 +276,18 @@ namespace Android.Views
     public enum KeyEventFlags
     {
         Canceled = 32,
+        SoftKeyboard = 2,
+    }
+
+    public enum InputKeyboardType { None = 0, NonAlphabetic = 1, Alphabetic = 2 }
+
+    /// <summary>An input device (no device is attached here: a key event comes from none).</summary>
+    public sealed class InputDevice : Java.Lang.Object
+    {
+        public int Id { get; }
+        public bool IsVirtual { get; }
+        public bool IsExternal { get; }
+        public InputKeyboardType KeyboardType { get; }
     }
 
     [Flags]
