@@ -158,6 +158,12 @@ namespace Android.Content.PM
         public System.Collections.Generic.IList<string> RequestedPermissions => null;
         public int VersionCode => 0;
         public string PackageName { get; set; }
+        public System.Collections.Generic.IList<ServiceInfo> Services { get; set; }
+    }
+
+    public class ServiceInfo : Java.Lang.Object
+    {
+        public string Name { get; set; }
     }
 
     [Flags]

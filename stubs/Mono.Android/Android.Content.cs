@@ -17,6 +17,7 @@ namespace Android.Content
         public const string WifiService = "wifi";
         public const string SensorService = "sensor";
         public const string WindowService = "window";
+        public const string InputService = "input";
         public const string UsbService = "usb";
         public const string ConnectivityService = "connectivity";
         public const string InputMethodService = "input_method";
@@ -65,6 +66,7 @@ namespace Android.Content
         }
 
         public virtual ComponentName StartService(Intent service) => null;
+        public virtual ComponentName StartForegroundService(Intent service) => null;
         public virtual Android.Content.ContentResolver ContentResolver => null;
         public virtual ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
         // The app's databases: `databases` in the program's folder.

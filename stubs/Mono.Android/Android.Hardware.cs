@@ -58,3 +58,14 @@ namespace Android.Hardware
         Z = 3,
     }
 }
+
+// The input service (Context.InputService), as 014's Zebra WT6000 computer looks its external keyboard up: no input
+// device is attached here, so it lists none.
+namespace Android.Hardware.Input
+{
+    public class InputManager : Java.Lang.Object
+    {
+        public int[] GetInputDeviceIds() => new int[0];
+        public Android.Views.InputDevice GetInputDevice(int id) => null;
+    }
+}

@@ -196,6 +196,7 @@ namespace Android.OS
         JellyBeanMr2 = 18,
         Kitkat = 19,
         Tiramisu = 33,
+        Q = 29,
     }
 
     public static class Build

@@ -11,6 +11,13 @@ namespace Android.Provider
             public static int GetInt(ContentResolver cr, string name, int def) => def;
             public static string GetString(ContentResolver resolver, string name) => null;
         }
+        // The system table: what the app puts in it (a device's own settings are not here; an unset one reads 0).
+        public static class System
+        {
+            static readonly global::System.Collections.Generic.Dictionary<string, int> values = new global::System.Collections.Generic.Dictionary<string, int>();
+            public static int GetInt(ContentResolver cr, string name) { lock (values) return values.TryGetValue(name, out var v) ? v : 0; }
+            public static bool PutInt(ContentResolver cr, string name, int value) { lock (values) values[name] = value; return true; }
+        }
         public const string ActionManageAppAllFilesAccessPermission = "android.settings.MANAGE_APP_ALL_FILES_ACCESS_PERMISSION";
         public const string ActionManageAllFilesAccessPermission = "android.settings.MANAGE_ALL_FILES_ACCESS_PERMISSION";
     }

@@ -41,6 +41,8 @@ namespace Android.Views
         // No message loop runs here (no view is attached to a window): posted actions are not run.
         public bool Post(Action action) => false;
         public bool PostDelayed(Action action, long delayMillis) => false;
+        // not attached to a window: no handler
+        public Android.OS.Handler Handler => null;
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => null;
@@ -288,6 +290,7 @@ namespace Android.Views
         public bool IsVirtual { get; }
         public bool IsExternal { get; }
         public InputKeyboardType KeyboardType { get; }
+        public string Name { get; }
     }
 
     [Flags]

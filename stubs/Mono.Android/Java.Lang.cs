@@ -111,6 +111,12 @@ namespace Java.Lang
         public SecurityException(string message) : base(message) { }
     }
 
+    /// <summary>A Java class the device lacks (a vendor's library not installed); no Java VM here throws it.</summary>
+    public class NoClassDefFoundError : Throwable
+    {
+        public NoClassDefFoundError(string message) : base(message) { }
+    }
+
     /// <summary>A Java method the device's library lacks (an older SDK on the device); nothing here throws it.</summary>
     public class IllegalArgumentException : Exception
     {

@@ -117,6 +117,8 @@ namespace Alnotor
             Technical = 3,
             // the Android client's exchange with the device's services (006's IntentHelper logs each intent it sends)
             Network = 3,
+            // an entry whose writer names no kind (025's M3 drivers): Information's value
+            Unknown = 2,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error

@@ -340,5 +340,9 @@ namespace Alnotor.Warehouse.Compact
 
         /// <summary>Whether the device runs Android (the Android drivers that say so override it; nothing asks it here).</summary>
         public virtual bool IsAndroid => false;
+
+        /// <summary>Whether the Android forms take the hardware keyboard's keys as typed (the drivers of devices with
+        /// a keyboard say true; nothing reads it here); null, the forms' default.</summary>
+        public virtual bool? EnableHardKeyboardMode => null;
     }
 }

@@ -11,11 +11,10 @@ using Alnotor.CompactForms;
 
 namespace Alnotor.IntegrationsLib.M3
 {
-    using BluetoothDevice = Android.Bluetooth.BluetoothDevice;
     public class M3WD10MobileComputer : Alnotor.Warehouse.Compact.MobileComputer
     {
         public M3WD10Scanner _scanner;
-        BluetoothInterface _bluetooth;
+        Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface _bluetooth;
 
         public override bool IsHardwareScanner => false;
 

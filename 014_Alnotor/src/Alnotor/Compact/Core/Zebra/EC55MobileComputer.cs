@@ -1,6 +1,5 @@
 using System;
 using Alnotor.Compact.Hardware.EmdkX;
-using Alnotor.Logger;
 
 namespace Alnotor.Compact.Core.Zebra
 {

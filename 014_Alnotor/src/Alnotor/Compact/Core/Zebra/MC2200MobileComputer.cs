@@ -9,7 +9,6 @@ using Android.Widget;
 using Alnotor.Compact.Hardware.DataWedge;
 using Alnotor.Compact.Hardware.EmdkX;
 using Android.Content.PM;
-using MelleVia;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
 

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Content.PM;
 using Alnotor.Compact.Hardware.EmdkX;
-using MelleVia;
 using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Compact.Core.Zebra

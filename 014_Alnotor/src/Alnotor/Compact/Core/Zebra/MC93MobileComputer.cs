@@ -7,7 +7,6 @@ using Android.Preferences;
 using Alnotor.Compact.Core.Zebra.EmdkX.MC93;
 using Alnotor.Compact.Hardware.DataWedge;
 using Alnotor.Compact.Hardware.EmdkX;
-using MelleVia;
 using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Compact.Core.Zebra
