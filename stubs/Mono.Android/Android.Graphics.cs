@@ -166,6 +166,16 @@ namespace Android.Graphics
     public class ColorFilter : Java.Lang.Object
     {
     }
+
+    /// <summary>A camera frame in a YUV format: its bytes and size, as given.</summary>
+    public class YuvImage : Java.Lang.Object
+    {
+        readonly byte[] yuv;
+        public YuvImage(byte[] yuv, ImageFormatType format, int width, int height, int[] strides) { this.yuv = yuv; Width = width; Height = height; }
+        public byte[] GetYuvData() => yuv;
+        public int Width { get; }
+        public int Height { get; }
+    }
 }
 
 namespace Android.Graphics.Drawables
@@ -204,6 +214,14 @@ namespace Android.Animation
         public virtual void Start() { }
         public virtual void Cancel() { }
         public virtual void End() { }
+
+        public interface IAnimatorListener : Android.Runtime.IJavaObject
+        {
+            void OnAnimationCancel(Animator animation);
+            void OnAnimationEnd(Animator animation);
+            void OnAnimationRepeat(Animator animation);
+            void OnAnimationStart(Animator animation);
+        }
     }
 
     public class ValueAnimator : Animator
