@@ -67,14 +67,6 @@ namespace Android.App
         public void SetContentView(Android.Views.View view) { ContentView = view; }
     }
 
-    public class ActivityManager : Java.Lang.Object
-    {
-        public class TaskDescription : Java.Lang.Object
-        {
-            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
-        }
-    }
-
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
     public abstract class Service : Context
@@ -240,6 +232,11 @@ namespace Android.App
         public class RunningAppProcessInfo : Java.Lang.Object
         {
             public string ProcessName { get; set; }
+        }
+
+        public class TaskDescription : Java.Lang.Object
+        {
+            public TaskDescription(string label, Android.Graphics.Bitmap icon, int colorPrimary) { }
         }
     }
 }
