@@ -284,6 +284,7 @@ namespace Android.Content.PM
     public enum Permission
     {
         Granted = 0,
+        Denied = -1,
     }
 
     public enum ScreenOrientation

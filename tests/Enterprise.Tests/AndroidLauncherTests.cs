@@ -20,6 +20,19 @@ namespace Enterprise.Tests
 		class Launcher : LauncherActivity
 		{
 			public void Create() => OnCreate(null);
+
+			/// <summary>The permissions the device has not granted the app.</summary>
+			public System.Collections.Generic.List<string> Denied = new System.Collections.Generic.List<string>();
+
+			/// <summary>The request codes of the activities started for a result.</summary>
+			public System.Collections.Generic.List<int> Started = new System.Collections.Generic.List<int>();
+
+			public override Android.Content.PM.Permission CheckSelfPermission(string permission) =>
+				Denied.Contains(permission) ? Android.Content.PM.Permission.Denied : Android.Content.PM.Permission.Granted;
+
+			public override void StartActivityForResult(Intent intent, int requestCode) => Started.Add(requestCode);
+
+			public void Result(int requestCode) => OnActivityResult(requestCode, Android.App.Result.Ok, null);
 		}
 
 		class KeyForm : FormControl
@@ -115,6 +128,47 @@ namespace Enterprise.Tests
 			finally
 			{
 				form.Close();
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// Bluetooth on Android 14: with a permission not granted the activity asks for it; the user's grant starts
+		/// the Bluetooth enable prompt and runs the work; while that prompt is open a second grant starts none, once its
+		/// result came the next grant starts it again; a refusal runs nothing.
+		/// </summary>
+		[Fact]
+		public void BluetoothPermissions_GrantedStartsOneEnablePrompt_RefusedRunsNothing()
+		{
+			var activity = Start();
+			try
+			{
+				activity.Denied.Add("android.permission.BLUETOOTH_SCAN");
+				int ran = 0;
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				Assert.Equal(0, ran);
+				// the activity's requests are numbered from 0; Android answers each with its code
+				activity.OnRequestPermissionsResult(0, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(1, ran);
+				Assert.Equal(new[] { 1001 }, activity.Started);
+
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(1, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(2, ran);
+				Assert.Single(activity.Started);
+				activity.Result(1001);
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(2, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(new[] { 1001, 1001 }, activity.Started);
+
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(3, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Denied });
+				Assert.Equal(3, ran);
+				Assert.Equal(2, activity.Started.Count);
+			}
+			finally
+			{
+				activity.Result(1001);
 				FormStack.OwnerForm = null;
 			}
 		}
