@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Content;
 
-using MelleVia;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
 using Alnotor.Warehouse.Compact.DeviceDependency;

@@ -8,14 +8,11 @@ using Android.Text;
 using Alnotor.Hardware;
 using Alnotor.Warehouse.Compact;
 using Alnotor.Warehouse.Compact.Bluetooth;
-using Alnotor.Warehouse.Compact.MediaPlayers;
 
 using Alnotor.Barcoding.Hardware;
 
 using System.Collections.Generic;
 
-using ILog = Alnotor.Barcoding.Hardware.ILog;
-using HistoryExtended = Alnotor.Hardware.HistoryExtended;
 
 namespace Alnotor.Compact.Hardware.Ralsano
 {

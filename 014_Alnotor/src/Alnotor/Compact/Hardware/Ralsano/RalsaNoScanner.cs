@@ -1,3 +1,4 @@
+extern alias android;
 #region Using Directives
 using System;
 
@@ -10,8 +11,6 @@ using App.Torrador.Barcodetray;
 
 using Alnotor.Barcoding;
 using Alnotor.Compact;
-using Alnotor.Compact.Barcoding;
-using Alnotor.Compact.Core.Android;
 
 using Alnotor.Warehouse.Compact;
 using Alnotor.CompactForms;
@@ -30,6 +29,7 @@ using AndroidX.Preference;
 
 namespace Alnotor.Compact.Hardware.Ralsano
 {
+    using FormStack = android::Alnotor.CompactForms.FormStack;
 	public class RalsaNoScanner : BarcodeScanner
 	{
 		/// <summary>
