@@ -83,6 +83,10 @@ namespace Android.Hardware.Usb
         public string SerialNumber { get; }
         public int InterfaceCount => interfaces?.Length ?? 0;
         public UsbInterface GetInterface(int index) => interfaces[index];
+        // the device's side names its maker and ids (the kiosk commutators are told by them)
+        public string ManufacturerName { get; set; }
+        public int ProductId { get; set; }
+        public int VendorId { get; set; }
     }
     public class UsbInterface : Java.Lang.Object
     {
@@ -90,6 +94,8 @@ namespace Android.Hardware.Usb
         public UsbInterface() { }
         public UsbInterface(params UsbEndpoint[] endpoints) { this.endpoints = endpoints; }
         public UsbEndpoint GetEndpoint(int index) => endpoints[index];
+        public int EndpointCount => endpoints?.Length ?? 0;
+        public string Name { get; set; }
     }
     public class UsbEndpoint : Java.Lang.Object
     {
@@ -102,6 +108,9 @@ namespace Android.Hardware.Usb
         {
             foreach (var report in reports) Reports.Add(report);
         }
+        // an endpoint's transfer type and direction, as the device's side declares them
+        public int Attributes { get; set; }
+        public UsbAddressing Direction { get; set; }
     }
 
     /// <summary>The USB service (Context.UsbService): the attached devices, each with permission granted.</summary>
@@ -138,7 +147,7 @@ namespace Android.Hardware.Usb
     }
 
     [System.Flags]
-    public enum UsbAddressing { Out = 0, In = 128 }
+    public enum UsbAddressing { Out = 0, In = 128, XferInterrupt = 3 }
 }
 
 namespace Android.Graphics
