@@ -168,7 +168,7 @@ namespace Alnotor.Printing.Labels
 			Write("^Q{0},{1}\r\n^W{2}\r\n", ToMm(page.Height, Settings.DpiY), Settings.IsContinuousLabel ? 0 : Settings.GapLength, ToMm(page.Width, Settings.DpiX));
 			if (Settings.Contrast > 0)
 				Write("^H{0}\r\n", Settings.Contrast);
-			Write("^P{0}\r\n^L\r\nQ{1},{2},{3},{4}\r\n", Settings.Count, Settings.LabelLeft ?? 0, Settings.LabelTop ?? 0, bytesPerRow, page.Height);
+			Write("^P{0}\r\n^L\r\nQ{1},{2},{3},{4}\n", Settings.Count, Settings.LabelLeft ?? 0, Settings.LabelTop ?? 0, bytesPerRow, page.Height);
 			Write(data);
 			Write("\r\nE\r\n");
 		}
