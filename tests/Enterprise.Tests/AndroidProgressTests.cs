@@ -40,6 +40,44 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// A long action (140's LongActionExecutor, on the launcher) shows the progress dialog once it runs past its
+		/// delay; Escape asks the action's cancel check, and a refusal keeps the dialog; the action's end hides it.
+		/// </summary>
+		[Fact]
+		public void LongAction_ShowsProgressPastItsDelay_RefusedCancelKeepsIt_EndHidesIt()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			var release = new ManualResetEvent(false);
+			int asked = 0;
+			var executor = new Alnotor.Warehouse.Compact.Utils.LongActionExecutor();
+			try
+			{
+				executor.RunLongAction(() => release.WaitOne(), () => { asked++; return false; }, false, 50);
+				Assert.True(SpinWait.SpinUntil(() => Android.App.Dialog.Front?.IsShowing == true, 5000));
+				Android.App.Dialog dialog = Android.App.Dialog.Front;
+				Thread.Sleep(200);
+
+				Assert.True(dialog.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Escape)));
+				Assert.Equal(1, asked);
+				Assert.True(dialog.IsShowing);
+
+				release.Set();
+				Assert.True(SpinWait.SpinUntil(() => !dialog.IsShowing && !Alnotor.Warehouse.Compact.Utils.LongActionExecutor.InLongActionExecute, 5000));
+			}
+			finally
+			{
+				release.Set();
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		class Launcher : Alnotor.Warehouse.Compact.LauncherActivity
+		{
+			public void Create() => OnCreate(null);
+		}
+
 		/// <summary>The work ended, its progress hides the dialog and its token is dropped uncancelled.</summary>
 		[Fact]
 		public void Progress_HiddenWhenTheWorkEnds_TokenNotCancelled()

@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Compact
         /// <param name="onCancel">Обработчик отмены, возвращает true, 
         /// если отмена подтверждается
         /// </param>
-        public void RunLongAction(Action action, Func<bool> onCancel, 
+        public void RunLongAction(System.Action action, Func<bool> onCancel, 
             bool waitActionComplete = false, int progressDelay = 1000, bool showProgressDialog = true)
         {
             // Дожидаемся предыдущего выполнения:

@@ -39,7 +39,7 @@ namespace Alnotor.Warehouse.Compact.Utils
         /// <param name="waitActionComplete">Ожидать ли завершения текущей работы</param>
         /// <param name="progressDelay">Задержка после которой будет показан экран с сообщением о том что идет выполнение работы</param>
         /// <param name="showProgressDialog">Показывать ли экран с сообщением </param>
-        public void RunLongAction(Action action, Func<bool> onCancel, bool waitActionComplete = false, int progressDelay = 1000, bool showProgressDialog = true)
+        public void RunLongAction(System.Action action, Func<bool> onCancel, bool waitActionComplete = false, int progressDelay = 1000, bool showProgressDialog = true)
         {
             lock(_lockExecutor)
             {
