@@ -339,7 +339,7 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary>The full exchange, online as the connection check finds the server; its messages.</summary>
-			static string Exchange()
+			internal static string Exchange()
 			{
 				var messages = new System.Text.StringBuilder();
 				var finished = new System.Threading.ManualResetEvent(false);

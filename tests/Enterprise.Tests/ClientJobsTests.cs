@@ -91,7 +91,7 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> After a scan: the quantity typed into the quantity step's box and Enter. </summary>
-			static void EnterQuantity(ActionWorkflow workflow, string quantity)
+			internal static void EnterQuantity(ActionWorkflow workflow, string quantity)
 			{
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
 				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);

@@ -15,7 +15,7 @@ namespace Alnotor.Warehouse
     /// items with some hidden, followed by the items added locally.
     /// </summary>
     [ComVisible(true)]
-    public abstract class CollectionBase : System.ComponentModel.IBindingList, System.Collections.IList, IDisposable
+    public abstract class CollectionBase : System.ComponentModel.IBindingList, System.Collections.IList, IDisposable, Alnotor.Collections.IGuidCollection
     {
         #region private variables
 

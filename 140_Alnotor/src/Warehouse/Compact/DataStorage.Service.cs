@@ -395,6 +395,27 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("GetTablePropertyValue", new object[] { tableName, propertyName, deviceInfoXml })[0];
 		}
 
+		/// <summary>
+		/// A collection the server gives for the text (ChildPackingsListItemCollection: a product's id, whose packings the
+		/// server keeps and the client pages through by the collection's id); none, null.
+		/// </summary>
+		CollectionBase IDataStorageService.GetCollection(string guidCollection)
+		{
+			return (CollectionBase)DataExchanging.LoadObjectFromString(GetCollection(guidCollection, DeviceInfoXml));
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCollection", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetCollection(string strObject, string strDeviceInfoXml)
+		{
+			return (string)Invoke("GetCollection", new object[] { strObject, strDeviceInfoXml })[0];
+		}
+
+		/// <summary>The products the server finds for the query (ProductSelectForm's search on the server), kept there and paged.</summary>
+		CollectionBase IDataStorageService.FindProductsPacked(string strQuery)
+		{
+			return (CollectionBase)DataExchanging.LoadObjectFromString(FindProductsPacked(strQuery, DeviceInfoXml));
+		}
+
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetCollectionCount", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public int GetCollectionCount(string guidCollection)
 		{
@@ -466,8 +487,6 @@ namespace Alnotor.Warehouse.Compact
 		int IDataStorageService.GetCollectionIndexOf(string guidCollection, object obj) => throw new NotSupportedException();
 		System.Collections.ICollection IDataStorageService.GetCollectionQuery(string guidCollection, DocumentQuery dq) => throw new NotSupportedException();
 		System.Collections.IList IDataStorageService.CreateServerHostedCollection() => throw new NotSupportedException();
-		CollectionBase IDataStorageService.GetCollection(string guidCollection) => throw new NotSupportedException();
-		CollectionBase IDataStorageService.FindProductsPacked(string strQuery) => throw new NotSupportedException();
 		PackedProductCollection IDataStorageService.GetProductFindByMarkingAndId(string code, bool onlyBase) => throw new NotSupportedException();
 		PackedProductCollection IDataStorageService.GetProductsByPackingBarcode(string barcode) => throw new NotSupportedException();
 		ProductCollection IDataStorageService.GetProductsByBarcode(string barcode) => throw new NotSupportedException();

@@ -1,5 +1,6 @@
 using System;
 using Alnotor.Barcoding;
+using Alnotor.CompactForms;
 using Label = Alnotor.CompactForms.Label;
 
 namespace Alnotor.Warehouse.Compact
@@ -8,7 +9,8 @@ namespace Alnotor.Warehouse.Compact
 	/// The client's scan step (in no part; written from the configuration's ScanAction and the session keys the next
 	/// steps read): the screen asks for a product's barcode; the form's scan (the device scanner or the keyboard
 	/// wedge) is looked up in the products (ProductsManager) and the product found becomes the session's
-	/// SelectedProduct, and the step finishes; an unknown code is refused and the step waits for the next one.
+	/// SelectedProduct, and the step finishes; an unknown code is refused and the step waits for the next one. With
+	/// AutoShowSelectionList the products list (ProductSelectForm) shows first: the product chosen there is the step's.
 	/// </summary>
 	public class ScanAction : VisualAction
 	{
@@ -16,6 +18,9 @@ namespace Alnotor.Warehouse.Compact
 		private string notFoundErrorText = LR.Get("the item is not found");
 		private bool ignoreBaseBarcodes;
 		private bool ignoreQuantityPolicy;
+		private bool autoShowSelectionList;
+		private string selectionListFormat = "";
+		private string productsListHeaderText = "";
 		private Label welcomeLabel;
 
 		public string WelcomeText
@@ -43,6 +48,24 @@ namespace Alnotor.Warehouse.Compact
 			set { ignoreQuantityPolicy = value; }
 		}
 
+		public bool AutoShowSelectionList
+		{
+			get { return autoShowSelectionList; }
+			set { autoShowSelectionList = value; }
+		}
+
+		public string SelectionListFormat
+		{
+			get { return selectionListFormat; }
+			set { selectionListFormat = value; }
+		}
+
+		public string ProductsListHeaderText
+		{
+			get { return productsListHeaderText; }
+			set { productsListHeaderText = value; }
+		}
+
 		public override bool NeedScanner
 		{
 			get { return true; }
@@ -59,6 +82,38 @@ namespace Alnotor.Warehouse.Compact
 			Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			Session.WorkspaceForm.BarcodeCaptured += Form_BarcodeCaptured;
 			base.BeginImpl(repeatedly);
+			if (autoShowSelectionList)
+				ShowProductsList();
+		}
+
+		/// <summary>
+		/// The products list on the forms' thread: the book's products, their packings from the data server while the client
+		/// works online against it. A product chosen finishes the step; a code scanned over the list is taken as a scan;
+		/// leaving the list leaves the step waiting for a scan.
+		/// </summary>
+		private void ShowProductsList()
+		{
+			PackedProduct product = null;
+			string barcode = null;
+			FormStack.Invoke(new System.Threading.ThreadStart(() =>
+			{
+				using (var form = new ProductSelectForm())
+				{
+					form.KeyJumps = KeyJumps;
+					form.HeaderText = Session.ProcessTemplateToString(productsListHeaderText);
+					if (MainApp.Online && MainApp.GetOne().ServerSearchAvailable)
+						form.InitializeForServer(selectionListFormat, true);
+					else
+						form.InitializeForTrie(selectionListFormat, true);
+					if (form.ShowAsDialog() == System.Windows.Forms.DialogResult.OK)
+						product = form.SelectedProduct;
+					barcode = form.ScannedBarcode;
+				}
+			}));
+			if (product != null)
+				SelectProduct(product);
+			else if (!string.IsNullOrEmpty(barcode))
+				Form_BarcodeCaptured(this, new ScanEventArgs(barcode, true));
 		}
 
 		private void Form_BarcodeCaptured(object sender, ScanEventArgs e)
@@ -73,6 +128,11 @@ namespace Alnotor.Warehouse.Compact
 				Baloon.ShowError(Session.ProcessTemplateToString(notFoundErrorText));
 				return;
 			}
+			SelectProduct(product);
+		}
+
+		private void SelectProduct(PackedProduct product)
+		{
 			Session[SessionKeys.SelectedProduct] = product;
 			OnFinished();
 		}

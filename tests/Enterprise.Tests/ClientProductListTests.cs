@@ -1,0 +1,134 @@
+extern alias client;
+using System.Linq;
+using Alnotor.Warehouse;
+using Xunit;
+using ClientDocument = client::Alnotor.Warehouse.Document;
+using ActionWorkflow = client::Alnotor.Warehouse.Compact.ActionWorkflow;
+using FormStack = client::Alnotor.CompactForms.FormStack;
+using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using ProductSelectForm = client::Alnotor.Warehouse.Compact.ProductSelectForm;
+using SplashForm = client::Alnotor.Warehouse.Compact.SplashForm;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The scan step's products list (the configuration's ScanAction with autoShowSelectionList, ProductSelectForm) on a
+	/// client working online against the data server: a product of two packings is listed without one; choosing it lists
+	/// its packings as the server keeps them (GetCollection with the product's id, paged through GetCollectionCount and
+	/// GetCollectionItems), and the packing chosen is the operation's next line. Leaving the list (Escape) leaves the step
+	/// waiting for a scan.
+	/// </summary>
+	public class ClientProductListTests
+	{
+		[Fact]
+		public void ServerMode_TheScanStepsList_TakesAPackingTheServerKeeps()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var type = new DocumentType { Name = "Приход", Cyclic = true };
+				var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
+				scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
+				type.Actions.Add(scan);
+				type.Actions.Add(new SimpleQuantityAction { Id = "quantity" });
+				type.Actions.Add(new AcceptInDocumentAction { Id = "accept", CheckDocumentInfill = false, CheckQuantity = false, OnlyInCurrentItems = true });
+				var environment = new Environment();
+				environment.DocumentTypes.Add(type);
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				var products = new ProductCollection();
+				var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
+				product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
+				product.Packings.Add(new Packing { Id = "box", Name = "box of 6", UnitsQuantity = 6m, Barcode = "4600000000012" });
+				products.Add(product);
+				admin.BeginUploadProducts(true, true, false);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, false);
+
+				string messages = ClientDriverDomain.Get<Runner>().DownloadProducts(url);
+				// The server's product gains a packing the device's book does not have.
+				product.Packings.Add(new Packing { Id = "pallet", Name = "pallet", UnitsQuantity = 600m, Barcode = "4600000000013" });
+				admin.BeginUploadProducts(true, true, false);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, false);
+
+				string got = ClientDriverDomain.Get<Runner>().ChooseAPackingFromTheList();
+				Assert.True(got == "<b>[..]</b>|Milk (piece)|Milk (box of 6)|Milk (pallet);p-1:box:2;scan", got + "\n" + messages);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
+		/// <summary>Runs in the client's domain.</summary>
+		public class Runner : System.MarshalByRefObject
+		{
+			/// <summary>The client's start against the data server and its exchange, which brings the products book; its messages.</summary>
+			public string DownloadProducts(string url)
+			{
+				ClientExchangeTests.Runner.SignIn(url, "Ivanov");
+				return ClientExchangeTests.Runner.Exchange();
+			}
+
+			/// <summary>
+			/// After DownloadProducts, online, the splash shown as the forms' owner window: the operation's scan step shows
+			/// the list, where the product and then its box are chosen, 2 entered; when the list shows again it is left.
+			/// Returns the packings listed, the document's line (product:packing:quantity) and the step the operation waits in.
+			/// </summary>
+			public string ChooseAPackingFromTheList()
+			{
+				System.Windows.Forms.Form splash = null;
+				System.Windows.Forms.Timer choose = null;
+				try
+				{
+					MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
+					choose = new System.Windows.Forms.Timer { Interval = 200 };
+					splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
+
+					string listed = null;
+					int shown = 0;
+					choose.Tick += (sender, e) =>
+					{
+						ProductSelectForm form = client::Alnotor.Warehouse.Compact.EnvironmentTest.EnvironmentTest.Instance.LastProductSelectForm;
+						if (form == null || !form.Visible)
+							return;
+						var list = (client::Alnotor.CompactForms.ListBox)typeof(ProductSelectForm).GetField("productListBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+						var rows = Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].Text).ToArray();
+						if (shown++ > 1)
+							// The list shown again for the next line: left.
+							typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+								.Invoke(form, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape) });
+						else if (rows[0].Contains("[..]"))
+						{
+							listed = string.Join("|", rows);
+							list.SelectedIndex = System.Array.FindIndex(rows, r => r.Contains("box"));
+							form.PerformSubmit();
+						}
+						else
+							form.PerformSubmit();
+					};
+					choose.Start();
+
+					var document = new ClientDocument { Id = "new_1", DocumentTypeName = "Приход", CreateDate = System.DateTime.Now };
+					ActionWorkflow workflow = ActionWorkflow.Create(document);
+					workflow.Start();
+					ClientJobsTests.Runner.EnterQuantity(workflow, "2");
+					ClientJobsTests.Runner.WaitFor(() => shown > 2);
+					ClientJobsTests.Runner.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					var line = (client::Alnotor.Warehouse.DocumentItem)document.CurrentItems[0];
+					string step = client::Alnotor.Warehouse.Compact.ActionsApplication.GlobalCurrentAction.Id;
+					workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Stop);
+					return listed + ";" + line.ProductId + ":" + line.PackingId + ":" + line.CurrentQuantity.ToString("0") + ";" + step;
+				}
+				finally
+				{
+					if (choose != null) choose.Dispose();
+					if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
+					if (splash != null) splash.Dispose();
+				}
+			}
+		}
+	}
+}
