@@ -17,8 +17,11 @@ namespace Android.Content
         public const string WifiService = "wifi";
         public const string SensorService = "sensor";
         public const string WindowService = "window";
+        public const string InputService = "input";
         public const string UsbService = "usb";
         public const string ConnectivityService = "connectivity";
+        public const string InputMethodService = "input_method";
+        public virtual Context ApplicationContext => Android.App.Application.Context;
 
         protected Context() { }
 
@@ -63,6 +66,7 @@ namespace Android.Content
         }
 
         public virtual ComponentName StartService(Intent service) => null;
+        public virtual ComponentName StartForegroundService(Intent service) => null;
         public virtual Android.Content.ContentResolver ContentResolver => null;
         public virtual ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
         // The app's databases: `databases` in the program's folder.
@@ -282,6 +286,7 @@ namespace Android.Content.PM
     public enum Permission
     {
         Granted = 0,
+        Denied = -1,
     }
 
     public enum ScreenOrientation

@@ -195,6 +195,8 @@ namespace Android.OS
         JellyBean = 16,
         JellyBeanMr2 = 18,
         Kitkat = 19,
+        Tiramisu = 33,
+        Q = 29,
     }
 
     public static class Build

@@ -46,6 +46,10 @@ namespace Android.Views.InputMethods
 {
     public class InputMethodManager : Java.Lang.Object
     {
+        // No soft keyboard here: nothing shows or hides.
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => false;
+        public bool ShowSoftInput(Android.Views.View view, ShowFlags flags) => false;
+        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 }
 
@@ -61,6 +65,12 @@ namespace Android.Widget
     public class LinearLayout : Android.Views.ViewGroup
     {
         public LinearLayout(Android.Content.Context context) { }
+
+        public new class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public Android.Views.GravityFlags Gravity { get; set; }
+        }
     }
 
     public class PopupWindow : Java.Lang.Object

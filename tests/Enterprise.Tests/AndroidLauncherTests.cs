@@ -1,0 +1,209 @@
+extern alias client;
+using Alnotor.CompactForms;
+using Alnotor.CompactForms.ActionBar;
+using Alnotor.Warehouse.Compact;
+using Android.Content;
+using Android.Views;
+using Xunit;
+using ActionBarMode = client::Alnotor.CompactForms.ActionBar.ActionBarMode;
+using HomeButtonMode = client::Alnotor.CompactForms.ActionBar.HomeButtonMode;
+using MenuItem = Alnotor.CompactForms.MenuItem;
+
+namespace Enterprise.Tests
+{
+	/// <summary>
+	/// The Android client's launcher (LauncherActivity over 154's MainActivity, its ActionBarManager and
+	/// NavigationMenuManager, and the Android forms' FormStack) as Android drives it, over the Mono.Android stand-in.
+	/// </summary>
+	public class AndroidLauncherTests
+	{
+		class Launcher : LauncherActivity
+		{
+			public void Create() => OnCreate(null);
+
+			/// <summary>The permissions the device has not granted the app.</summary>
+			public System.Collections.Generic.List<string> Denied = new System.Collections.Generic.List<string>();
+
+			/// <summary>The request codes of the activities started for a result.</summary>
+			public System.Collections.Generic.List<int> Started = new System.Collections.Generic.List<int>();
+
+			public override Android.Content.PM.Permission CheckSelfPermission(string permission) =>
+				Denied.Contains(permission) ? Android.Content.PM.Permission.Denied : Android.Content.PM.Permission.Granted;
+
+			public override void StartActivityForResult(Intent intent, int requestCode) => Started.Add(requestCode);
+
+			public void Result(int requestCode) => OnActivityResult(requestCode, Android.App.Result.Ok, null);
+		}
+
+		class KeyForm : FormControl
+		{
+			public Keycode? Key;
+			public int ActionBarUpdates;
+
+			public KeyForm(Context context) : base(context) { }
+
+			public override bool DispatchKeyEvent(KeyEvent e)
+			{
+				Key = e.KeyCode;
+				return true;
+			}
+
+			public override void UpdateActionBar() => ActionBarUpdates++;
+		}
+
+		static Launcher Start()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			activity.OnCreateOptionsMenu(new Menu());
+			return activity;
+		}
+
+		static bool Press(Launcher activity, Keycode key) => activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, key));
+
+		/// <summary>
+		/// OnCreate makes the launcher the forms' owner with its action bar; a form shown goes into its layout on top
+		/// and takes the keys; closed, the form below is shown again (its action bar renewed) and takes them.
+		/// </summary>
+		[Fact]
+		public void OnCreate_OwnsTheForms_KeysReachTheFormOnTop_ClosingShowsTheOneBelow()
+		{
+			var activity = Start();
+			try
+			{
+				Assert.Same(activity, FormStack.OwnerForm);
+				activity.Title = "Documents";
+				Assert.Equal("Documents", activity.SupportActionBar.Title);
+
+				var below = new KeyForm(activity);
+				var top = new KeyForm(activity);
+				below.Show();
+				top.Show();
+				Assert.Same(activity.MainView, top.Parent);
+				Assert.Same(top, FormStack.Current);
+				Assert.True(Press(activity, Keycode.Back));
+				Assert.Equal(Keycode.Back, top.Key);
+				Assert.Null(below.Key);
+
+				top.Close();
+				Assert.Null(top.Parent);
+				Assert.Same(below, FormStack.Current);
+				Assert.Equal(2, below.ActionBarUpdates);
+				Assert.True(Press(activity, Keycode.Enter));
+				Assert.Equal(Keycode.Enter, below.Key);
+				below.Close();
+				Assert.False(Press(activity, Keycode.Enter));
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// The action bar's search button starts the search; the next Back ends it instead of reaching the form (the
+		/// search button is back), and the Back after that reaches the form.
+		/// </summary>
+		[Fact]
+		public void SearchButton_StartsSearch_BackEndsItBeforeTheForm()
+		{
+			var activity = Start();
+			var form = new KeyForm(activity);
+			try
+			{
+				form.Show();
+				activity.ActionBarManager.SetHomeButtonMode(HomeButtonMode.BackArrow, hasSearch: true);
+				activity.OnOptionsItemSelected(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+				Assert.Equal(ActionBarMode.Search, activity.ActionBarManager.ActionBarMode);
+				Assert.Null(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+
+				Assert.True(Press(activity, Keycode.Back));
+				Assert.Null(form.Key);
+				Assert.Equal(ActionBarMode.Default, activity.ActionBarManager.ActionBarMode);
+				Assert.NotNull(activity.Menu.FindItem(ActionBarManager.MenuSearchId));
+
+				Press(activity, Keycode.Back);
+				Assert.Equal(Keycode.Back, form.Key);
+			}
+			finally
+			{
+				form.Close();
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// Bluetooth on Android 14: with a permission not granted the activity asks for it; the user's grant starts
+		/// the Bluetooth enable prompt and runs the work; while that prompt is open a second grant starts none, once its
+		/// result came the next grant starts it again; a refusal runs nothing.
+		/// </summary>
+		[Fact]
+		public void BluetoothPermissions_GrantedStartsOneEnablePrompt_RefusedRunsNothing()
+		{
+			var activity = Start();
+			try
+			{
+				activity.Denied.Add("android.permission.BLUETOOTH_SCAN");
+				int ran = 0;
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				Assert.Equal(0, ran);
+				// the activity's requests are numbered from 0; Android answers each with its code
+				activity.OnRequestPermissionsResult(0, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(1, ran);
+				Assert.Equal(new[] { 1001 }, activity.Started);
+
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(1, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(2, ran);
+				Assert.Single(activity.Started);
+				activity.Result(1001);
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(2, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Granted });
+				Assert.Equal(new[] { 1001, 1001 }, activity.Started);
+
+				activity.CheckOrRequestPermissionsForBluetoothWorking(() => ran++);
+				activity.OnRequestPermissionsResult(3, new[] { "android.permission.BLUETOOTH_SCAN" }, new[] { Android.Content.PM.Permission.Denied });
+				Assert.Equal(3, ran);
+				Assert.Equal(2, activity.Started.Count);
+			}
+			finally
+			{
+				activity.Result(1001);
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// An item added to the activity's menu items shows as a header button and in the navigation view; chosen in
+		/// either, the activity raises MenuItemSelected with it; removed, it leaves the header.
+		/// </summary>
+		[Fact]
+		public void MenuItem_ShowsInHeaderAndNavigation_ChosenReachesTheActivity()
+		{
+			var activity = Start();
+			try
+			{
+				var print = new MenuItem(MenuItem.Group.InHeaderCommon, "Print");
+				var chosen = new System.Collections.Generic.List<MenuItem>();
+				activity.MenuItemSelected += (s, e) => chosen.Add(e.Item);
+				activity.MenuItems.Add(print);
+
+				IMenuItem header = activity.Menu.FindItem(print.ItemId);
+				Assert.NotNull(header);
+				IMenuItem navigation = activity.NavigationView.Menu.FindItem(print.ItemId);
+				Assert.NotNull(navigation);
+
+				activity.OnOptionsItemSelected(header);
+				activity.NavigationView.Listener.OnNavigationItemSelected(navigation);
+				Assert.Equal(new[] { print, print }, chosen);
+
+				activity.MenuItems.Remove(print);
+				Assert.Null(activity.Menu.FindItem(print.ItemId));
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
+	}
+}
