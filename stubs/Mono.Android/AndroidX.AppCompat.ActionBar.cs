@@ -201,7 +201,6 @@ namespace AndroidX.AppCompat.Widget
         public bool Iconified { get; set; } = true;
         public void SetIconifiedByDefault(bool iconified) { Iconified = iconified; }
         public void SetOnQueryTextListener(IOnQueryTextListener listener) { this.listener = listener; }
-        public void SetOnCloseListener(IOnCloseListener listener) { }
 
         public void SetQuery(string query, bool submit)
         {
@@ -240,7 +239,6 @@ namespace AndroidX.DrawerLayout.Widget
         bool open;
         public int LockMode { get; private set; }
         public bool IsDrawerOpen(int gravity) => open;
-        public void OpenDrawer(int gravity) { open = true; }
         public void CloseDrawer(int gravity) { open = false; }
         public void SetDrawerLockMode(int lockMode) { LockMode = lockMode; }
         public void SetStatusBarBackgroundColor(int color) { }
