@@ -62,9 +62,8 @@ namespace Android.App
         public Application Application => (Application)Application.Context;
         public void OpenOptionsMenu() { }
         public virtual bool OnCreateOptionsMenu(Android.Views.IMenu menu) => true;
-        // No view is drawn here: the activity keeps its content view.
-        public Android.Views.View ContentView { get; private set; }
-        public void SetContentView(Android.Views.View view) { ContentView = view; }
+        // No view is drawn here.
+        public void SetContentView(Android.Views.View view) { }
     }
 
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }

@@ -157,8 +157,7 @@ namespace Android.Views
         public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
         public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
         public Android.Graphics.Color StatusBarColor { get; private set; }
-        public float DimAmount { get; private set; }
-        public void SetDimAmount(float amount) { DimAmount = amount; }
+        public void SetDimAmount(float amount) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
         public void SetStatusBarColor(Android.Graphics.Color color) { StatusBarColor = color; }
     }

@@ -53,8 +53,7 @@ namespace Android.Views
         public ISubMenu AddSubMenu(int groupId, int itemId, int order, string title)
         {
             var item = (MenuItemImpl)Add(groupId, itemId, order, title);
-            item.SubMenu = new Menu(item);
-            return item.SubMenu;
+            return new Menu(item);
         }
 
         public ISubMenu AddSubMenu(int groupId, int itemId, int order, Java.Lang.ICharSequence title) => AddSubMenu(groupId, itemId, order, title?.ToString());
@@ -81,17 +80,15 @@ namespace Android.Views
         public int GroupId { get; }
         public int Order { get; }
         public string TitleFormatted { get; set; }
-        public ISubMenu SubMenu { get; set; }
         public Drawable Icon { get; private set; }
         public bool IsEnabled { get; private set; } = true;
         public View ActionView { get; private set; }
-        public ShowAsAction ShowAs { get; private set; }
         public IMenuItem SetIcon(Drawable icon) { Icon = icon; return this; }
         // the resource's drawable: no image is decoded here (an empty bitmap)
         public IMenuItem SetIcon(int iconRes) => SetIcon(new global::Android.Graphics.Drawables.BitmapDrawable(null));
         public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
         public IMenuItem SetActionView(View view) { ActionView = view; return this; }
-        public void SetShowAsAction(ShowAsAction actionEnum) { ShowAs = actionEnum; }
+        public void SetShowAsAction(ShowAsAction actionEnum) { }
     }
 }
 
@@ -138,16 +135,12 @@ namespace AndroidX.AppCompat.App
         public void Show() { IsShowing = true; }
         public void Hide() { IsShowing = false; }
         public Context ThemedContext => global::Android.App.Application.Context;
-        public bool DisplayShowTitle { get; private set; } = true;
-        public bool DisplayShowCustom { get; private set; }
-        public bool DisplayHomeAsUp { get; private set; }
-        public View CustomView { get; private set; }
         public void SetDisplayShowHomeEnabled(bool showHome) { }
         public void SetDisplayUseLogoEnabled(bool useLogo) { }
-        public void SetDisplayShowTitleEnabled(bool showTitle) { DisplayShowTitle = showTitle; }
-        public void SetDisplayShowCustomEnabled(bool showCustom) { DisplayShowCustom = showCustom; }
-        public void SetCustomView(View view, LayoutParams layoutParams) { CustomView = view; }
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { DisplayHomeAsUp = showHomeAsUp; }
+        public void SetDisplayShowTitleEnabled(bool showTitle) { }
+        public void SetDisplayShowCustomEnabled(bool showCustom) { }
+        public void SetCustomView(View view, LayoutParams layoutParams) { }
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
         public void SetHomeButtonEnabled(bool enabled) { }
 
         public class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
@@ -228,7 +221,7 @@ namespace AndroidX.AppCompat.Widget
 
 namespace AndroidX.DrawerLayout.Widget
 {
-    /// <summary>The drawer layout: keeps whether its drawer is open and its lock mode.</summary>
+    /// <summary>The drawer layout: no one swipes its drawer open here, so it stays closed.</summary>
     public class DrawerLayout : Android.Views.ViewGroup
     {
         public const int LockModeUnlocked = 0;
@@ -236,11 +229,9 @@ namespace AndroidX.DrawerLayout.Widget
 
         public DrawerLayout(Context context) : base(context) { }
 
-        bool open;
-        public int LockMode { get; private set; }
-        public bool IsDrawerOpen(int gravity) => open;
-        public void CloseDrawer(int gravity) { open = false; }
-        public void SetDrawerLockMode(int lockMode) { LockMode = lockMode; }
+        public bool IsDrawerOpen(int gravity) => false;
+        public void CloseDrawer(int gravity) { }
+        public void SetDrawerLockMode(int lockMode) { }
         public void SetStatusBarBackgroundColor(int color) { }
 
         public interface IDrawerListener : global::Android.Runtime.IJavaObject
