@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -37,6 +39,88 @@ namespace Enterprise.Tests
                 Assert.DoesNotContain("\"OK\"", titles);
             }
             finally { StorageConnectorTests.RemoveDatabase(instance); }
+        }
+
+        /// <summary>
+        /// An AddIns\*.dll beside the program (087's InitializeExtensions, before the main window is made) is loaded
+        /// into the designer's process, where 073's action lists (ActionsControl.FillActions, CreateActionForm) scan
+        /// the loaded assemblies for Action types: the program, copied to a temp folder with a small add-in holding
+        /// one action, opens its main window with the add-in mapped into the process and no error box.
+        /// </summary>
+        [Fact]
+        public void DesignerLoadsTheAddInsBesideTheProgram()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string addins = Path.Combine(folder, "AddIns");
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                using (var cp = Process.Start("cp", "-r \"" + ProgramRunner.OutDir + "\" \"" + folder + "\"")) cp.WaitForExit();
+                Directory.CreateDirectory(addins);
+                File.WriteAllText(Path.Combine(addins, "Stamp.cs"),
+                    "namespace StampAddIn { [Alnotor.Warehouse.Design.DisplayTypeName(\"Stamp\")] public class StampAction : Alnotor.Warehouse.Action { } }");
+                string references = string.Join(" ", new[] { "Alnotor.Warehouse.Com", "Alnotor.DataCollection", "Alnotor.Common" }
+                    .Select(a => "-r:\"" + Path.Combine(folder, a + ".dll") + "\""));
+                using (var mcs = Process.Start(new ProcessStartInfo("mcs", "-target:library -out:Stamp.Actions.dll " + references + " Stamp.cs")
+                    { WorkingDirectory = addins, UseShellExecute = false }))
+                {
+                    mcs.WaitForExit();
+                    Assert.Equal(0, mcs.ExitCode);
+                }
+                string dll = Path.Combine(addins, "Stamp.Actions.dll");
+                string titles = "", maps = "";
+                using (var p = Start(Path.Combine(folder, "Alnotor.Warehouse.MethadataDesigner.exe"), instance.Id))
+                {
+                    string title = "\"ZalvaVik - Control Panel - " + instance.Name + "\"";
+                    var clock = Stopwatch.StartNew();
+                    while (!p.HasExited && clock.ElapsedMilliseconds < 60000 && !titles.Contains(title))
+                    {
+                        Thread.Sleep(500);
+                        titles = MessageBoxProgram.WindowTitles();
+                    }
+                    if (!p.HasExited) maps = File.ReadAllText("/proc/" + p.Id + "/maps");
+                    if (!p.HasExited) p.Kill();
+                    p.WaitForExit();
+                }
+                Assert.Contains(dll, maps);
+                Assert.DoesNotContain("\"OK\"", titles);
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// An unknown /id takes the code's path: StorageConnector.SelectCurrentApp throws "database does not exist"
+        /// from EditorMainForm's constructor, 087's Main logs it and shows its "ZalvaVik" error box; no main window.
+        /// </summary>
+        [Fact]
+        public void DesignerWithAnUnknownIdShowsItsErrorBox()
+        {
+            string titles = "";
+            using (var p = Start(Path.Combine(ProgramRunner.OutDir, "Alnotor.Warehouse.MethadataDesigner.exe"), Guid.NewGuid().ToString()))
+            {
+                var clock = Stopwatch.StartNew();
+                while (!p.HasExited && clock.ElapsedMilliseconds < 60000 && !titles.Contains("\"OK\""))
+                {
+                    Thread.Sleep(500);
+                    titles = MessageBoxProgram.WindowTitles();
+                }
+                if (!p.HasExited) p.Kill();
+                p.WaitForExit();
+            }
+            Assert.Contains("\"ZalvaVik\"", titles);
+            Assert.Contains("\"OK\"", titles);
+            Assert.DoesNotContain("Control Panel", titles);
+        }
+
+        static Process Start(string exe, string id)
+        {
+            var psi = new ProcessStartInfo("mono", "\"" + exe + "\" /noaskdatasource /id " + id) { UseShellExecute = false };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return Process.Start(psi);
         }
     }
 }
