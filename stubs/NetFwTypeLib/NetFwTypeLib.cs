@@ -15,7 +15,6 @@ namespace NetFwTypeLib
     public enum NET_FW_IP_PROTOCOL_
     {
         NET_FW_IP_PROTOCOL_TCP = 6,
-        NET_FW_IP_PROTOCOL_UDP = 17,
     }
 
     public interface INetFwPolicy
