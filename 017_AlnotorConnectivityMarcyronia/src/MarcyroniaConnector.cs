@@ -1195,5 +1195,9 @@ namespace Alnotor.Connectivity.Marcyronia
         private int _timeout;
         private TimeoutBehavaior timeoutBehavaior;
         #endregion
+
+        // Joined from 018's settings copy of this connector: no text or result type of its own for the designer.
+        public string GetDisplayTextForAction(InvokeMethodAction action) { return ""; }
+        public Type GetResultType(InvokeMethodAction action) { return null; }
     }
 }

@@ -133,5 +133,8 @@ namespace Alnotor.Connectivity
                 return false;
             }
         }
+
+        public virtual string GetDisplayTextForAction(Alnotor.Warehouse.InvokeMethodAction action) { return ""; }
+        public virtual Type GetResultType(Alnotor.Warehouse.InvokeMethodAction action) { return null; }
     }
 }

@@ -53,5 +53,12 @@ namespace Alnotor.Connectivity
         /// </summary>
         bool IsSelfTimeoutBehavior { get; }
         #endregion
+
+        /// <summary>
+        /// The designer's text of an invoke-method action on this connector ("" gives the designer's own), and the type
+        /// of its result (null gives InvokeResult).
+        /// </summary>
+        string GetDisplayTextForAction(InvokeMethodAction action);
+        System.Type GetResultType(InvokeMethodAction action);
     }
 }

@@ -160,10 +160,12 @@ namespace ZalvaVik_TestConnector_ServerSide
         }
 
         // The members the server's IConnector added since this sample was written: no licence limitation, no device
-        // information in the arguments, the host's timeout.
+        // information in the arguments, the host's timeout, no text or result type of its own for the designer.
         void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
         bool IConnector.IsSupportDeviceInfoInArgs { get { return false; } }
         bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
+        string IConnector.GetDisplayTextForAction(InvokeMethodAction action) { return ""; }
+        Type IConnector.GetResultType(InvokeMethodAction action) { return null; }
 
     }
 }

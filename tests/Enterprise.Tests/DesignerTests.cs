@@ -345,6 +345,47 @@ namespace Enterprise.Tests
             Assert.Contains("ComConnectorPoolTimeout", com);
         }
 
+        /// <summary>
+        /// An invoke-method action in the algorithm tree (the manager the document types' host makes for it, over the
+        /// server events' connectors): 118's SQL connector gives its own text and result type (its overrides of
+        /// ConnectorBase's members, reached through IConnector); the server-operation connector gives none, and the text
+        /// falls back to "var = Method(args)" and the type to InvokeResult.
+        /// </summary>
+        [Fact]
+        public void InvokeMethodActionShowsItsConnectorsTextAndResultType()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(new Alnotor.Warehouse.Environment());
+                var events = new Alnotor.Warehouse.ServerEvents();
+                events.ConnectivityManager.Connectors.Add(new Alnotor.Connectivity.SqlServer.SqlServerConnector { Id = "mssql" });
+                host.SetServerEvents(events);
+                Func<Alnotor.Warehouse.InvokeMethodAction, string[]> shown = action =>
+                {
+                    var manager = host.DocumentTypesHost.CreateObjectManager(action);
+                    var vars = (List<Alnotor.Warehouse.Design.VarDescription>)manager.GetType().GetMethod("GetActionVariables").Invoke(manager, null);
+                    return new[] { manager.GetDisplayText(), vars.Last().Type };
+                };
+                var query = new Alnotor.Warehouse.InvokeMethodAction { ConnectorId = "mssql", MethodName = "query", SessionVariable = "rows" };
+                query.Parameters.Add(new Alnotor.Warehouse.InvokeParameter { Name = "query", Value = "select * from dbo.Cells" });
+                var call = new Alnotor.Warehouse.InvokeMethodAction { ConnectorId = Alnotor.Connectivity.ServerOperationConnector.ServerOperationConnectorId, MethodName = "GetDocument", SessionVariable = "doc" };
+                call.Parameters.Add(new Alnotor.Warehouse.InvokeParameter { Name = "id" });
+                call.Parameters.Add(new Alnotor.Warehouse.InvokeParameter { Name = "mode" });
+
+                Assert.Equal(new[] { "rows = select * from dbo.Cells", "RowCollection" }, shown(query));
+                Assert.Equal(new[] { "doc = GetDocument(id, mode)", "InvokeResult" }, shown(call));
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {

@@ -85,7 +85,8 @@ namespace Alnotor.Warehouse.Design
 
 
 		/// <summary>
-		/// The text is "var = Method(args)", or just the call when no session variable is set.
+		/// A connector that supplies its own non-empty text wins; otherwise the text is "var =
+		/// Method(args)", or just the call when no session variable is set.
 		/// </summary>
 		public string GetFullText()
 		{
@@ -94,8 +95,10 @@ namespace Alnotor.Warehouse.Design
 				return base.GetDisplayText();
 			}
 
-            // The connectors (082's IConnector) give no text of their own for an action.
             string prefix = "";
+            IConnector connector = Host.GetConnectors().FindById(InvokeAction.ConnectorId) as IConnector;
+            if (connector != null)
+                prefix = connector.GetDisplayTextForAction(InvokeAction);
             
             if (!string.IsNullOrEmpty(prefix))
                 return prefix;
@@ -185,14 +188,22 @@ namespace Alnotor.Warehouse.Design
         }
 
         /// <summary>
-        /// The result variable's type is "InvokeResult".
+        /// The result variable's type falls back to "InvokeResult" when no connector is found or
+        /// the connector gives no type.
         /// </summary>
         public override List<VarDescription> GetActionVariables()
 		{
 			List<VarDescription> vars = base.GetActionVariables();
 			
-			// The connectors (082's IConnector) name no result type of their own.
 			string methodResultType = "InvokeResult";
+
+            IConnector connector = Host.GetConnectors().FindById(InvokeAction.ConnectorId) as IConnector;
+            if (connector != null)
+            {
+                Type type2 = connector.GetResultType(InvokeAction);
+                if (type2 != null)
+                    methodResultType = type2.Name;
+            }
 
 			vars.Add(new VarDescription(InvokeAction.SessionVariable, MultiLang.TR.Translate("BLI4Og-1993", "result of function call") + InvokeAction.ToString(), methodResultType));
 			return vars;

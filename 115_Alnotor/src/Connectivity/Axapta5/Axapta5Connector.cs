@@ -19,11 +19,11 @@ namespace Alnotor.Connectivity.Axapta5
         private string objectServer;
         private string configurationName;
 
-        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public override string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        public Type GetResultType(Warehouse.InvokeMethodAction action)
+        public override Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }

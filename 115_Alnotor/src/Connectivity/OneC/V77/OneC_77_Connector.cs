@@ -77,11 +77,11 @@ namespace Alnotor.Connectivity.OneC.V77
         /// <summary>
         /// Returns an empty text and null type for every action.
         /// </summary>
-        public string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
+        public override string GetDisplayTextForAction(Warehouse.InvokeMethodAction action)
         {
             return "";
         }
-        public Type GetResultType(Warehouse.InvokeMethodAction action)
+        public override Type GetResultType(Warehouse.InvokeMethodAction action)
         {
             return null;
         }

@@ -104,7 +104,8 @@ namespace Alnotor.Connectivity.OneC.V77
             set { database = value; }
         }
 
-        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing.
+        // 082's IConnector/IConnectivityBase members: a settings entry has nothing to start, and a call to it returns nothing
+        // (nor any text or result type of its own for the designer).
         void IConnectivityBase.Initialize() { }
         void IConnectivityBase.CheckLicenseLimitations(System.Collections.Generic.List<Alnotor.Licensing.LicenseExternalSystem> supportedSystems) { }
         object IConnector.InvokeMethod(string methodName, object[] args) { return null; }
@@ -112,5 +113,7 @@ namespace Alnotor.Connectivity.OneC.V77
         bool IConnector.IsSelfTimeoutBehavior { get { return false; } }
         int IConnector.Timeout { get; set; }
         TimeoutBehavaior IConnector.TimeoutBehavaior { get; set; }
+        string IConnector.GetDisplayTextForAction(Warehouse.InvokeMethodAction action) { return ""; }
+        Type IConnector.GetResultType(Warehouse.InvokeMethodAction action) { return null; }
     }
 }

@@ -169,7 +169,7 @@ namespace Alnotor.Connectivity.SqlServer
 		/// <summary>
 		/// Получить текст для дерева
 		/// </summary>
-		public string GetDisplayTextForAction(InvokeMethodAction action)
+		public override string GetDisplayTextForAction(InvokeMethodAction action)
 		{
 			// Builds a label such as "rows = select ..." from the session variable and the "query"
 			// parameter, with "?" and "???" standing in for missing values.
@@ -191,7 +191,7 @@ namespace Alnotor.Connectivity.SqlServer
 		/// <summary>
 		/// Получить результат метода
 		/// </summary>
-		public Type GetResultType(InvokeMethodAction action)
+		public override Type GetResultType(InvokeMethodAction action)
 		{
 			var method = action.MethodName;
 			// A null MethodName throws here. A "stored_" prefix means a stored procedure; with an
