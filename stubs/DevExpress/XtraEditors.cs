@@ -469,7 +469,7 @@ namespace DevExpress.XtraEditors
 
 
 	/// <summary>A list of check boxes; its items are CheckedListBoxItem values.</summary>
-	public class CheckedListBoxControl : CheckedListBox
+	public class CheckedListBoxControl : CheckedListBox, System.ComponentModel.ISupportInitialize
 	{
 		readonly CheckedListBoxItemCollection items;
 
@@ -491,6 +491,8 @@ namespace DevExpress.XtraEditors
 		public void SetItemChecked(int index, bool value) { base.SetItemChecked(index, value); }
 		public void CheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, true); }
 		public void UnCheckAll() { for (int i = 0; i < items.Count; i++) SetItemChecked(i, false); }
+		public void BeginInit() { BeginUpdate(); }
+		public void EndInit() { EndUpdate(); }
 
 		public class CheckedListBoxItemCollection : IEnumerable
 		{

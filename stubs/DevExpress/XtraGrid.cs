@@ -136,7 +136,7 @@ namespace DevExpress.XtraGrid
 			set
 			{
 				dataSource = value;
-				binding.DataSource = value ?? new List<object>();
+				binding.DataSource = value == null ? new List<object>() : value is IList && !(value is IBindingList) && !(value is ITypedList) ? new IndexedList((IList)value) : value;
 				if (mainView != null) mainView.OnDataSourceChanged();
 				DataSourceChanged?.Invoke(this, EventArgs.Empty);
 			}
@@ -153,6 +153,40 @@ namespace DevExpress.XtraGrid
 		internal void RaiseFocusedViewChanged(BaseView previous, BaseView view) { if (FocusedViewChanged != null) FocusedViewChanged(this, new ViewFocusEventArgs(previous, view)); }
 		public event ViewOperationEventHandler ViewRemoved;
 		public event EventHandler DataSourceChanged;
+
+		/// <summary>
+		/// A bound list read by index. Mono's BindingSource enumerates a list to learn its item type and never disposes the
+		/// enumerator, so a list whose enumerator holds a lock until disposed (the model's ThreadSafeCollection holds its
+		/// reader lock) would refuse every later write on the forms' thread.
+		/// </summary>
+		internal sealed class IndexedList : IList, ITypedList
+		{
+			internal readonly IList List;
+			readonly Type itemType;
+			internal IndexedList(IList list)
+			{
+				List = list;
+				foreach (Type i in list.GetType().GetInterfaces())
+					if (i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>)) itemType = i.GetGenericArguments()[0];
+			}
+			public IEnumerator GetEnumerator() { for (int i = 0; i < List.Count; i++) yield return List[i]; }
+			public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) { return TypeDescriptor.GetProperties(itemType ?? typeof(object)); }
+			public string GetListName(PropertyDescriptor[] listAccessors) { return ""; }
+			public object this[int index] { get { return List[index]; } set { List[index] = value; } }
+			public int Count { get { return List.Count; } }
+			public bool IsReadOnly { get { return List.IsReadOnly; } }
+			public bool IsFixedSize { get { return List.IsFixedSize; } }
+			public object SyncRoot { get { return List.SyncRoot; } }
+			public bool IsSynchronized { get { return List.IsSynchronized; } }
+			public int Add(object value) { return List.Add(value); }
+			public void Clear() { List.Clear(); }
+			public bool Contains(object value) { return List.Contains(value); }
+			public int IndexOf(object value) { return List.IndexOf(value); }
+			public void Insert(int index, object value) { List.Insert(index, value); }
+			public void Remove(object value) { List.Remove(value); }
+			public void RemoveAt(int index) { List.RemoveAt(index); }
+			public void CopyTo(Array array, int index) { List.CopyTo(array, index); }
+		}
 	}
 
 }
@@ -369,10 +403,11 @@ namespace DevExpress.XtraGrid.Views.Base
 		public string ViewCaption { get; set; }
 		public string LevelName { get; set; }
 		public BaseView ParentView { get; internal set; }
-		public BaseView SourceView { get { return this; } }
+		/// <summary>The pattern a detail clone was made from: the grid's main view has none (no clones here: a pattern view is its own).</summary>
+		public BaseView SourceView { get { return GridControl != null && GridControl.MainView == this ? null : this; } }
 		public object Tag { get; set; }
 		public bool IsDetailView { get { return ParentView != null; } }
-		public object DataSource { get { return binding == null ? null : binding.DataSource; } }
+		public object DataSource { get { return binding == null ? null : binding.DataSource is GridControl.IndexedList ? ((GridControl.IndexedList)binding.DataSource).List : binding.DataSource; } }
 		public ViewAppearances Appearance { get; } = new ViewAppearances();
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 		public event EventHandler DataSourceChanged;

@@ -508,6 +508,8 @@ namespace Alnotor.Warehouse
 		public Authorization GetAuthorization()
 		{
 			object oAuth = this.GetObjectFromFileFromExchangeFolder(AUTH_FILENAME);
+			// The model's Authorization is a singleton: reading it fills its static users and groups and gives back its type.
+			if (oAuth == (object)typeof(Authorization)) return new Authorization();
 			if (oAuth == null || !(oAuth is Authorization)) return null;
 			return oAuth as Authorization;
 		}

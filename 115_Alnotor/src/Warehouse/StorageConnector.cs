@@ -2630,12 +2630,14 @@ namespace Alnotor.Warehouse
                 CheckUsers(users);
 
                 // The users and groups (the authorization's static lists) are replaced by the given
-                // ones before the authorization is stored.
+                // ones before the authorization is stored; the given ones are copied first, as the
+                // designer gives the static lists themselves.
                 Authorization am = new Authorization();
+                ArrayList givenUsers = new ArrayList(users), givenGroups = new ArrayList(userGroups);
                 Authorization.Users.Clear();
                 Authorization.Groups.Clear();
-                foreach (User user in users) Authorization.Users.Add(user);
-                foreach (UserGroup group in userGroups) Authorization.Groups.Add(group);
+                foreach (User user in givenUsers) Authorization.Users.Add(user);
+                foreach (UserGroup group in givenGroups) Authorization.Groups.Add(group);
                 exchangeHelper.SetAuthorization(am);
             }
             catch (Exception exp)
