@@ -100,7 +100,7 @@ namespace Alnotor.Warehouse.Design {
         /// These actions always appear first, in this order, ahead of the alphabetically sorted
         /// rest; they are skipped during the scan so none is listed twice.
         /// </summary>
-        private static Type[] topActions = { typeof(AssignAction), typeof(ConditionAction), typeof(ScanAction),
+        internal static Type[] topActions = { typeof(AssignAction), typeof(ConditionAction), typeof(ScanAction),
                                              typeof(SelectDocumentLineAction), typeof(SelectDocumentLinesAction),
                                              typeof(QuestionAction), typeof(QuestionYesNoAction), typeof(BaloonAction), typeof(FieldEditAction),
                                              typeof(MultilineFieldEditAction),

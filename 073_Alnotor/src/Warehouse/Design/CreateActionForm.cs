@@ -6,7 +6,7 @@ namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
 	/// The choice of a new action's type (the algorithm's "add" command): the action types of the loaded assemblies,
-	/// as the actions' palette lists them (those with a display name), with their icons. In no part; written from its callers (ActionManager,
+	/// as the actions' palette lists them (its top actions and those with a display name), with their icons. In no part; written from its callers (ActionManager,
 	/// ActionMainManager, GroupActionManager).
 	/// </summary>
 	public class CreateActionForm : Form
@@ -18,7 +18,7 @@ namespace Alnotor.Warehouse.Design
 			Text = MultiLang.TR.Translate("BLI5rw-2030", "action...");
 			list.SmallImageList = imageStorage.ImageList;
 			foreach (Type type in LoadedTypes())
-				if (!type.IsAbstract && type.IsSubclassOf(typeof(Action)) && type.GetCustomAttributes(typeof(DisplayTypeNameAttribute), false).Length > 0)
+				if (!type.IsAbstract && type.IsSubclassOf(typeof(Action)) && (type.GetCustomAttributes(typeof(DisplayTypeNameAttribute), false).Length > 0 || Array.IndexOf(ActionsControl.topActions, type) != -1))
 				{
 					TypeItem item = new TypeItem(type);
 					list.Items.Add(new ListViewItem(item.ToString(), imageStorage.GetImageIndex(item.GetIconName())) { Tag = item });

@@ -36,6 +36,19 @@ namespace Alnotor.Warehouse.Design
 				childHost.AddNode(childManager, node);
 				childHost.RecursiveCreateObjectManagers(childManager, expand);
 			}
+			// A document types' or operations' section: its activities, in the project's folders where it has them.
+			IParentDirDocTypesOrOperations section = manager as IParentDirDocTypesOrOperations;
+			if (section != null && section.GetProjectFolderService() != null)
+				DirDocTypesOrOperationsManager.BuildDirDocTypesOrOperationsBranch(section, treeList, node, section.Host.DocumentTypesHost);
+			else if (section != null)
+				foreach (IActivity activity in section.DocTypesOrOperations)
+				{
+					ActivityManager activityManager = section.CreateIActivityManager(activity);
+					section.Host.DocumentTypesHost.AddNode(activityManager, node);
+					section.Host.DocumentTypesHost.RecursiveCreateObjectManagers(activityManager);
+				}
+			if (manager is ActionMainManager)
+				((ActionMainManager)manager).AlgorithmTreeBuilded = true;
 			if (expand)
 				node.Expanded = true;
 		}

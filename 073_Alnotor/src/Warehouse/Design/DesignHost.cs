@@ -25,8 +25,18 @@ namespace Alnotor.Warehouse.Design
 			get { return treeList; }
 		}
 
-		private readonly Dictionary<object, IObjectManager> objectManagers = new Dictionary<object, IObjectManager>(new ReferenceComparer());
-		private readonly Dictionary<object, TreeListNode> views = new Dictionary<object, TreeListNode>(new ReferenceComparer());
+		private Dictionary<object, IObjectManager> objectManagers = new Dictionary<object, IObjectManager>(new ReferenceComparer());
+		private Dictionary<object, TreeListNode> views = new Dictionary<object, TreeListNode>(new ReferenceComparer());
+
+		/// <summary>
+		/// A host over another's tree list (the document types' host in the configuration's tree) keeps its nodes and
+		/// managers with the other's, so either finds the node of any manager the tree shows (the tree's selection).
+		/// </summary>
+		protected void ShareViews(DesignHost host)
+		{
+			objectManagers = host.objectManagers;
+			views = host.views;
+		}
 
 		/// <summary>The node shows the manager, which stands for its object (the node's Tag is the manager).</summary>
 		public void Associate(IObjectManager manager, TreeListNode node)

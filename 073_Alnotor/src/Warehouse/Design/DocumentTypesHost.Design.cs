@@ -105,9 +105,17 @@ namespace Alnotor.Warehouse.Design
 			RecursiveCreateObjectManagers(node.Tag, true);
 		}
 
-		/// <summary>A group's actions become those of its nodes, in their order.</summary>
+		/// <summary>A group's actions become those of its nodes, in their order; a screen's keys those of its key nodes.</summary>
 		public void LinkAction(Action action, TreeListNode node)
 		{
+			VisualAction visual = action as VisualAction;
+			if (visual != null)
+			{
+				visual.KeyJumps.Clear();
+				foreach (TreeListNode child in node.Nodes)
+					if (child.Tag is KeyJumpManager)
+						visual.KeyJumps.Add(((KeyJumpManager)child.Tag).KeyJump);
+			}
 			GroupAction group = action as GroupAction;
 			if (group == null)
 				return;

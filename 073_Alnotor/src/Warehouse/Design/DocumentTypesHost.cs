@@ -12,6 +12,7 @@ namespace Alnotor.Warehouse.Design
 			: base(environmentHost.TreeList)
 		{
 			this.environmentHost = environmentHost;
+			ShareViews(environmentHost);
 		}
 
 		public EnvironmentHost EnvironmentHost

@@ -113,7 +113,8 @@ namespace Alnotor.Warehouse.Design
             saveItemButtonItem.Tag = Commands.SaveItem;
             commandsManager.RegisterCommand(Commands.SaveItem, saveItemButtonItem);
             commandsManager.RegisterSaveItemButton(saveItemButtonItemFile);
-            // The configuration tree's commands go to the window's bars (as the compare window joins its own).
+            // The configuration tree's commands go to the window's bars, and its host knows the window (as the compare window joins its own).
+            environmentControl1.EnvironmentHost.MainForm = this;
             commandsManager.ConnectToHost(environmentControl1.EnvironmentHost, environmentControl1.TreeList);
             environmentControl1.SetCommandsManager(commandsManager);
             Commands.SaveItemButtonFile = this.saveItemButtonItemFile;

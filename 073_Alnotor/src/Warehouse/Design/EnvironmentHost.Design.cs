@@ -97,10 +97,27 @@ namespace Alnotor.Warehouse.Design
 		public bool ShowLabels { get; set; }
 		public bool ShowConnectors { get; set; }
 
-		/// <summary>The configuration with the tree's edits: the tree's managers edit its own objects.</summary>
+		/// <summary>
+		/// The configuration with the tree's edits: the add commands only make nodes, so the document types' and
+		/// operations' sections (each activity with its algorithm) and their field collections are linked back from
+		/// their nodes, in the tree's order, as a folder's removal links them.
+		/// </summary>
 		public Alnotor.Warehouse.Environment LinkEnvironmentWhereChanged()
 		{
+			LinkNodes(base.TreeList.Nodes);
 			return Environment;
+		}
+
+		private void LinkNodes(TreeListNodes nodes)
+		{
+			foreach (TreeListNode node in nodes)
+			{
+				LinkNodes(node.Nodes);
+				if (node.Tag is FieldsManager)
+					DirFieldsManager.LinkFieldsInfo((FieldsManager)node.Tag);
+				else if (node.Tag is IParentDirDocTypesOrOperations)
+					DirDocTypesOrOperationsManager.LinkDirDocTypesOrOperations((IParentDirDocTypesOrOperations)node.Tag);
+			}
 		}
 
 		/// <summary>The errors the managers find in the objects as they are checked.</summary>

@@ -46,6 +46,32 @@ namespace Alnotor.Warehouse.Design
 			return DirFieldsManager.PasteDirFieldOrField(this, pasteObj);
 		}
 
+		public override IObjectManager[] CreateChildManagers()
+		{
+			ObjectManagerCollection children = new ObjectManagerCollection();
+			foreach (FieldInfo field in Fields)
+				children.Add(new FieldManager(field, Host, hideFields));
+			return children.ToArray();
+		}
+
+		public override void CollectCommands(CommandCollection commands, IObjectManager contextItem)
+		{
+			commands.Add(Commands.AddField);
+			base.CollectCommands(commands, contextItem);
+		}
+
+		/// <summary>A new String field with a name unique under the node (the collection takes it when the tree is linked).</summary>
+		public override bool ExecuteCommand(Command command, IObjectManager contextItem)
+		{
+			if (command != Commands.AddField)
+				return base.ExecuteCommand(command, contextItem);
+			FieldManager manager = ((IParentDirFieldsManager)this).CreateFieldManager();
+			TreeListNode node = Host.AddNode(manager, ObjectNode);
+			Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, node);
+			Host.SelectNewNode(node);
+			return true;
+		}
+
 		/// <summary>The field leaves the collection, then its node the tree (as a table's fields).</summary>
 		public bool RemoveField(FieldManager manager)
 		{
