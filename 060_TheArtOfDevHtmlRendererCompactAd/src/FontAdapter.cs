@@ -30,6 +30,13 @@ namespace TheArtOfDev.HtmlRenderer.Compact.Adapters
     {
       _height = height;
     }
+
+    /// <summary>A size in points in pixels of the display (154's Font measures by it).</summary>
+    public static float ConvertPtToPx(float sizeInPt)
+    {
+      return global::Android.Util.TypedValue.ApplyDimension(global::Android.Util.ComplexUnitType.Pt, sizeInPt,
+        global::Alnotor.HtmlRenderer.Compact.Android.Adapters.DisplayMetricsHelper.Instance.DisplayMetrics);
+    }
   }
 
   /// <summary>

@@ -102,6 +102,8 @@ namespace Android.Content.Res
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
         // the dimensions the code asks for: the launcher icon's size (48 px at 160 dpi)
         public int GetDimensionPixelSize(int id) => id == Android.Resource.Dimension.AppIconSize ? 48 : 0;
+        /// <summary>The system's resources (the display's metrics).</summary>
+        public static Resources System { get; } = new Resources();
 
         /// <summary>A context's theme: no theme attribute is set here, so none resolves.</summary>
         public class Theme : Java.Lang.Object

@@ -14,6 +14,7 @@ namespace Android.Graphics
         public static Color Transparent => new Color(0);
         public static Color Gray => new Color(unchecked((int)0xFF888888));
         public static Color DarkGray => new Color(unchecked((int)0xFF444444));
+        public static Color Black => new Color(unchecked((int)0xFF000000));
         /// <summary>#RRGGBB or #AARRGGBB.</summary>
         public static Color ParseColor(string colorString)
         {
@@ -54,10 +55,27 @@ namespace Android.Graphics
         {
             public float Top, Ascent, Descent, Bottom;
         }
+        // for 154's Android views (issue 18, h120): the text's bounds in the metrics above, the stroke's ends and joins
+        public float Ascent() => -0.8f * TextSize;
+        public float Descent() => 0.2f * TextSize;
+        public void GetTextBounds(string text, int start, int end, Rect bounds)
+        {
+            bounds.Left = 0; bounds.Right = (int)((end - start) * TextSize / 2);
+            bounds.Top = (int)Ascent(); bounds.Bottom = (int)Descent();
+        }
+        public void GetTextBounds(char[] text, int index, int count, Rect bounds) => GetTextBounds(new string(text), index, index + count, bounds);
+        public enum Cap { Butt, Round, Square }
+        public enum Join { Miter, Round, Bevel }
+        public Cap StrokeCap { get; set; }
+        public Join StrokeJoin { get; set; }
     }
 
     public class Typeface : Java.Lang.Object
     {
+        // for 154's Android font (issue 18, h120): a typeface of a family in a style
+        public static Typeface SansSerif { get; } = new Typeface();
+        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface { Style = style };
+        public TypefaceStyle Style { get; private set; }
     }
 
     public class PathEffect : Java.Lang.Object
@@ -97,7 +115,19 @@ namespace Android.Graphics
 
     public class Canvas : Java.Lang.Object
     {
-        public Canvas(Bitmap bitmap) { clips.Peek().Right = bitmap.Width; clips.Peek().Bottom = bitmap.Height; }
+        public Canvas(Bitmap bitmap) { clips.Peek().Right = Width = bitmap.Width; clips.Peek().Bottom = Height = bitmap.Height; }
+        // for 154's Android views (issue 18, h120): the bitmap's size, a clip that replaces the last, circles
+        public int Width { get; }
+        public int Height { get; }
+        public bool ClipRect(Rect rect, Region.Op op)
+        {
+            if (op != Region.Op.Replace)
+                return ClipRect(rect);
+            var clip = clips.Peek();
+            clip.Left = rect.Left; clip.Top = rect.Top; clip.Right = rect.Right; clip.Bottom = rect.Bottom;
+            return !clip.IsEmpty;
+        }
+        public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public void DrawColor(Color color, PorterDuff.Mode mode) { }
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) { }
         public void DrawBitmap(Bitmap bitmap, Matrix matrix, Paint paint) { }
@@ -197,6 +227,19 @@ namespace Android.Graphics.Drawables
         public Android.Graphics.Rect Bounds { get; set; } = new Android.Graphics.Rect();
         // Nothing is drawn here: no view redraws its drawable.
         public void InvalidateSelf() { }
+        public void SetBounds(int left, int top, int right, int bottom) { Bounds = new Android.Graphics.Rect(left, top, right, bottom); }
+    }
+
+    /// <summary>A drawable of a shape filled with its paint (154's controls read the paint's colour).</summary>
+    public class ShapeDrawable : Drawable
+    {
+        public Android.Graphics.Paint Paint { get; } = new Android.Graphics.Paint();
+    }
+
+    public class PaintDrawable : ShapeDrawable
+    {
+        public PaintDrawable() { }
+        public PaintDrawable(Android.Graphics.Color color) { Paint.Color = color; }
     }
 }
 

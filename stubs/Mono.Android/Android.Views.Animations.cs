@@ -11,6 +11,18 @@ namespace Android.Views.Animations
     {
     }
 
+    /// <summary>A view animation (none runs here).</summary>
+    public class Animation : Java.Lang.Object
+    {
+        public void Reset() { }
+    }
+
+    public static class AnimationUtils
+    {
+        // no animation resources are loaded: an animation that does nothing
+        public static Animation LoadAnimation(Android.Content.Context context, int id) => new Animation();
+    }
+
     public class PathInterpolator : Java.Lang.Object, Android.Animation.ITimeInterpolator
     {
         public PathInterpolator(float controlX1, float controlY1, float controlX2, float controlY2) { }
@@ -64,12 +76,14 @@ namespace Android.Widget
 {
     public class LinearLayout : Android.Views.ViewGroup
     {
-        public LinearLayout(Android.Content.Context context) { }
+        public LinearLayout(Android.Content.Context context) : base(context) { }
 
         public new class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public Android.Views.GravityFlags Gravity { get; set; }
+            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
+            public float Weight { get; set; }
         }
     }
 

@@ -36,7 +36,7 @@ namespace Android.Views
         public virtual ViewStates Visibility { get; set; }
         public bool Focusable { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public void Invalidate() { }
+        public virtual void Invalidate() { }
         public void ClearAnimation() { }
         // No message loop runs here (no view is attached to a window): posted actions are not run.
         public bool Post(Action action) => false;
@@ -88,13 +88,54 @@ namespace Android.Views
         public bool Clickable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public void SetPadding(int left, int top, int right, int bottom) { }
+        // for 154's Android views (issue 18, h120): the XML constructors, the key, touch and click hooks (a key event
+        // goes to OnKeyDown/OnKeyUp, a click to the click listener and Click), drawing and the view's place
+        public View(Android.Content.Context context, Android.Util.IAttributeSet attrs) : this(context) { }
+        public View(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : this(context) { }
+        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool DispatchKeyEventPreIme(KeyEvent e) => OnKeyPreIme(e.KeyCode, e);
+        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        public interface IOnTouchListener : Android.Runtime.IJavaObject
+        {
+            bool OnTouch(View v, MotionEvent e);
+        }
+        IOnTouchListener touchListener;
+        IOnClickListener clickListener;
+        public void SetOnTouchListener(IOnTouchListener l) { touchListener = l; }
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
+        public virtual bool DispatchTouchEvent(MotionEvent e) => (touchListener != null && touchListener.OnTouch(this, e)) || OnTouchEvent(e);
+        public virtual bool PerformClick()
+        {
+            clickListener?.OnClick(this);
+            Click?.Invoke(this, EventArgs.Empty);
+            return clickListener != null || Click != null;
+        }
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public void StartAnimation(Android.Views.Animations.Animation animation) { }
     }
+
+    /// <summary>A touch: its action and where it was.</summary>
+    public sealed class MotionEvent : Java.Lang.Object
+    {
+        public MotionEvent(MotionEventActions action, float x, float y) { Action = action; x0 = x; y0 = y; }
+        readonly float x0, y0;
+        public MotionEventActions Action { get; }
+        public float GetX() => x0;
+        public float GetY() => y0;
+    }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     [Flags]
     public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
 
     public interface IViewParent : Android.Runtime.IJavaObject
     {
+        IViewParent Parent { get; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -380,7 +421,22 @@ namespace Android.Util
     public class TypedValue : Java.Lang.Object
     {
         public int ResourceId { get; set; }
+        /// <summary>A dimension in pixels, as Android converts it (a point is 1/72 inch).</summary>
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+        {
+            switch (unit)
+            {
+                case ComplexUnitType.Dip: return value * metrics.Density;
+                case ComplexUnitType.Sp: return value * metrics.ScaledDensity;
+                case ComplexUnitType.Pt: return value * metrics.Xdpi / 72;
+                case ComplexUnitType.In: return value * metrics.Xdpi;
+                case ComplexUnitType.Mm: return value * metrics.Xdpi / 25.4f;
+                default: return value;
+            }
+        }
     }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
 
     public static class Log
     {

@@ -86,6 +86,13 @@ namespace Android.Graphics
         public bool IsEmpty => Left >= Right || Top >= Bottom;
         public Rect() { }
         public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Width() => Right - Left;
+        public int Height() => Bottom - Top;
+    }
+
+    public class Region : Java.Lang.Object
+    {
+        public enum Op { Difference = 0, Intersect = 1, Union = 2, Xor = 3, ReverseDifference = 4, Replace = 5 }
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2 }

@@ -52,6 +52,7 @@ namespace Android.Util
         public float Ydpi { get; set; } = 160f;
         public int WidthPixels { get; set; } = 480;
         public int HeightPixels { get; set; } = 800;
+        public float ScaledDensity { get; set; } = 1f;
     }
 }
 

@@ -406,5 +406,10 @@ namespace Alnotor.CompactForms
             // No border or padding is subtracted, so the client size equals the full size.
             get { return Size; }
         }
+
+        /// <summary>
+        /// The paint the control draws with (written from its callers: Line colours it, IBaseControl has it).
+        /// </summary>
+        public Paint Paint { get; } = new Paint(PaintFlags.AntiAlias);
     }
 }

@@ -6,6 +6,7 @@ using Alnotor.Drawing;
 using Alnotor.HtmlRenderer.Compact.Android.Adapters;
 using TheArtOfDev.HtmlRenderer.Compact.Adapters;
 using Color = Android.Graphics.Color;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace Alnotor.CompactForms
 {

@@ -38,6 +38,9 @@ namespace Alnotor.CompactForms
         /// <summary>Whether the form shows a wait message of its own (then the progress dialog shows none).</summary>
         public bool IsWaitMessageShown { get; set; }
 
+        /// <summary>The form's background picture, which its controls draw over (BaseControl.ParentBackground).</summary>
+        public Android.Graphics.Bitmap BackgroundImage { get; set; }
+
         /// <summary>The form is on top again after childForm closed.</summary>
         public virtual void UpdateOnRestore(FormControl childForm)
         {
