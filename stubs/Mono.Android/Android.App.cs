@@ -142,6 +142,8 @@ namespace Android.App
         protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
         protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
         public bool IsShowing { get; private set; }
+        // for 154's message box keys (issue 18, h120): the focused view of the dialog's window (none is laid out here)
+        public Android.Views.View CurrentFocus { get; set; }
         public virtual void Show()
         {
             IsShowing = true;

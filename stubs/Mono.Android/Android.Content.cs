@@ -279,6 +279,15 @@ namespace Android.Content
     public class DialogClickEventArgs : EventArgs
     {
     }
+
+    /// <summary>A key pressed in a dialog (its KeyPress event).</summary>
+    public class DialogKeyEventArgs : EventArgs
+    {
+        public DialogKeyEventArgs(bool handled, Android.Views.Keycode keyCode, Android.Views.KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
+        public bool Handled { get; set; }
+        public Android.Views.Keycode KeyCode { get; }
+        public Android.Views.KeyEvent Event { get; }
+    }
 }
 
 namespace Android.Content.PM

@@ -175,6 +175,14 @@ namespace Android.OS
         // no message loop runs: a posted action is not run
         public bool Post(System.Action action) => true;
         public bool PostDelayed(System.Action action, long delayMillis) => true;
+        // for 154's progress control (issue 18, h120): a message is handled when sent (no loop queues it)
+        public virtual void HandleMessage(Message msg) { }
+        public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
+    }
+
+    public sealed class Message : Java.Lang.Object
+    {
+        public int What { get; set; }
     }
 
     // One looper, the main one: the calling thread is taken for the main thread.

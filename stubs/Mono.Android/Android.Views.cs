@@ -116,6 +116,10 @@ namespace Android.Views
         public int Left { get; set; }
         public int Top { get; set; }
         public void StartAnimation(Android.Views.Animations.Animation animation) { }
+        public bool CallOnClick() { clickListener?.OnClick(this); return clickListener != null; }
+        // no layout here: no view lies in a direction from another
+        public View FocusSearch(FocusSearchDirection direction) => null;
+        public bool Enabled { get; set; } = true;
     }
 
     /// <summary>A touch: its action and where it was.</summary>
@@ -166,6 +170,7 @@ namespace Android.Views
             children.Add(child);
             child.Parent = this;
         }
+        public int IndexOfChild(View child) => children.IndexOf(child);
         public void RemoveView(View view)
         {
             if (children.Remove(view))
@@ -307,6 +312,9 @@ namespace Android.Views
         F6 = 136,
         F7 = 137,
         F8 = 138,
+        Num4 = 11,
+        Num6 = 13,
+        Tab = 61,
     }
 
     [Flags]

@@ -90,6 +90,13 @@ namespace Android.Graphics
         public int Height() => Bottom - Top;
     }
 
+    public class Point : Java.Lang.Object
+    {
+        public int X, Y;
+        public Point() { }
+        public Point(int x, int y) { X = x; Y = y; }
+    }
+
     public class Region : Java.Lang.Object
     {
         public enum Op { Difference = 0, Intersect = 1, Union = 2, Xor = 3, ReverseDifference = 4, Replace = 5 }

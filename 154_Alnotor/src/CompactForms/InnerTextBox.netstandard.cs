@@ -463,26 +463,6 @@ namespace Alnotor.CompactForms
 		public bool? RealActionHandled { get; set; }
 		
 	}
-	/// <summary>
-	/// Аргументы события изменения текста
-	/// </summary>
-	public class TextChangedEventExArgs : EventArgs
-	{
-		public TextChangedEventExArgs(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter)
-		{
-			Text = text;
-			Start = start;
-			LengthBefore = lengthBefore;
-			LengthAfter = lengthAfter;
-		}
-
-		public Java.Lang.ICharSequence Text { get; set; }
-		public int Start { get; set; }
-		public int LengthBefore { get; set; }
-		public int LengthAfter { get; set; }
-		
-
-	}
 
 
 }
