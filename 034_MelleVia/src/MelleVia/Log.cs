@@ -17,7 +17,7 @@ namespace MelleVia
         private const string FileName = @"JallazaLink";
         private const string FileNameExtension = @".log";
         public enum LevelLog : int {Fatal, Error, ErrorWarning, All, Debug}; 
-        public enum LogType : int {Error, Warning, Information, Debug, Err=Error, Warn=Warning, Info=Information, File=Error /* 074's: an entry for the log file */}
+        public enum LogType : int {Error, Warning, Information, Debug, Err=Error, Warn=Warning, Info=Information, File=Error /* 074's: an entry for the log file */, Screen=Error, ScreenOnly=Error /* 140's Android reader base's: an error also shown */}
         /// <summary>
         /// Only messages that Ignore lets through at this level are written; the default keeps
         /// errors and warnings.
@@ -47,6 +47,12 @@ namespace MelleVia
         public static void Write(Exception exc)
         {
             Write(string.Empty, exc);
+        }
+
+        /// <summary>An error at a level (140's Android reader base's call, in no part; written from it).</summary>
+        public static void Write(Exception exc, LogType logType)
+        {
+            Write(string.Empty, exc, logType);
         }
 
         public static void Write(string additionText, LogType logType)

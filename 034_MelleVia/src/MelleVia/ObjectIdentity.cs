@@ -150,6 +150,15 @@ namespace MelleVia
             return result;
         }
 
+        /// <summary>
+        /// Decodes a tag id read without its PC word (140's Android reader base's call, in no part; written from it): as
+        /// an EPCglobal identity of that many words with no attribute bits.
+        /// </summary>
+        public static ObjectIdentity Decode(string tagId)
+        {
+            return Decode(tagId, (ushort)(tagId.Length / 4 << 11));
+        }
+
         public abstract string GetEncodedDataDescription();
 
         /// <summary>

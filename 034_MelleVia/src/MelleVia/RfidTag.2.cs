@@ -93,7 +93,10 @@ namespace MelleVia
         ReservedMemoryBank = RESERVED,
         MemoryBank1 = EPC,
         MemoryBank2 = TID,
-        OperationalDataBank = VIRTUAL
+        OperationalDataBank = VIRTUAL,
+        // 140's Android reader base's names: the values decoded from the tag id, and the EPC/UII bank.
+        Unknown = VIRTUAL,
+        EpcUii = EPC
     }
 
 }

@@ -35,6 +35,9 @@ namespace MelleVia
 		On = Connected,
 		ReadStarted = Reading,
 		WriteStarted = Writing,
-		Error = None
+		Error = None,
+		// 140's Android reader base's names: not connected, connecting.
+		NotConnected = Disconnected,
+		Connecting = Initialization
 	}
 }

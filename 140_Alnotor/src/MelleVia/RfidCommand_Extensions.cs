@@ -1,5 +1,6 @@
 using System;
 using Alnotor.Warehouse.Compact;
+using Alnotor.Execution.Bindings;
 
 namespace MelleVia
 {

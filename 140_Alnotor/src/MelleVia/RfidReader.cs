@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,6 @@ using Android.Views;
 using Alnotor.Warehouse;
 using Alnotor.Licensing;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Rfid;
 using Newtonsoft.Json;
 using Alnotor.CompactForms;
 using Application = Android.App.Application;
@@ -17,6 +17,9 @@ using Alnotor.Exceptions;
 using KeyEvent = Android.Views.KeyEvent;
 using View = Android.Views.View;
 using Android.Content.PM;
+// The Android forms' FormControl and FormStack (Alnotor.Compact.Android), not the shared client's of the same names.
+using FormControl = android::Alnotor.CompactForms.FormControl;
+using FormStack = android::Alnotor.CompactForms.FormStack;
 
 namespace MelleVia
 {
@@ -909,6 +912,15 @@ namespace MelleVia
                     gpoStates[gpoNumber] = false;
                 }
             }));
+        }
+
+        /// <summary>
+        /// Writes hex data at a byte offset of a bank of the tag with this TID (034's NxpChip sets a chip's EPC bank size
+        /// so; in no part, written from that caller, as 135's CE reader base has it): readers that can do it override it.
+        /// </summary>
+        public virtual void WriteHexDataForTID(string tagId, RfidTag.TID_BANK tid, RfidBankId bankId, uint accessPassword, string hexData, int byteOffset, bool _lock)
+        {
+            throw new NotSupportedException();
         }
 
         private class ProductsProvider : IRfidProductsProvider

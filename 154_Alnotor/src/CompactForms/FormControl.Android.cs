@@ -42,5 +42,12 @@ namespace Alnotor.CompactForms
         public virtual void UpdateOnRestore(FormControl childForm)
         {
         }
+
+        /// <summary>The key and touch events of every form (140's Android RFID reader base watches them; the forms'
+        /// view code that raises them, 154's BaseControl, is not built, so nothing raises them here).</summary>
+        public static event KeyEventHandler GlobalKeyDown;
+        public static event KeyEventHandler GlobalKeyUp;
+        public static event KeyPressEventHandler GlobalKeyPress;
+        public static event System.EventHandler<Android.Views.View.TouchEventArgs> GlobalTouchEvent;
     }
 }

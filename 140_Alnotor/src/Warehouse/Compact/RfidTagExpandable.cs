@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using Alnotor.DataCollection;
 using MelleVia;
-using Alnotor.Warehouse.Model;
 
 namespace Alnotor.Warehouse.Compact
 {
@@ -31,7 +30,7 @@ namespace Alnotor.Warehouse.Compact
         {}
 
         public RfidTagExpandable(object reader, int antennaId, int rssi, string tagId, ObjectIdentity epcuii)
-            :base(reader,antennaId,rssi,tagId,epcuii)
+            :base((RfidReader)reader,antennaId,rssi,tagId,epcuii)
         {}
 
         #region IExpandable members
@@ -84,7 +83,7 @@ namespace Alnotor.Warehouse.Compact
 
         class PrivateExpandable : Expandable
         {
-            public override Platform.Metadata.FieldInfo GetAssociatedFieldInfo(string fieldName)
+            public override FieldInfo GetAssociatedFieldInfo(string fieldName)
             {
                 // With no common fields loaded, no field metadata is found for any name.
                 if (Environment.CommonFields != null)
