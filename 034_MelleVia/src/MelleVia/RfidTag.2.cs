@@ -35,6 +35,8 @@ namespace MelleVia
         // client asks for.
         WriteBlocked = Lock,
         Permanent = Permalock,
+        // 014's Dorvator reader's name of the perma-lock.
+        Perma = Permalock,
         Blocked = 4
     }
 
@@ -96,7 +98,12 @@ namespace MelleVia
         OperationalDataBank = VIRTUAL,
         // 140's Android reader base's names: the values decoded from the tag id, and the EPC/UII bank.
         Unknown = VIRTUAL,
-        EpcUii = EPC
+        EpcUii = EPC,
+        // 014's Android readers' names: the banks' data, and no bank.
+        EPCData = EPC,
+        TIDData = TID,
+        UserData = USER,
+        Undefined = None
     }
 
 }

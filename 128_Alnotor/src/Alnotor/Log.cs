@@ -189,7 +189,10 @@ namespace Alnotor
             /// <summary>
             /// The failed read 025's Cilico M85 computer logs (an exception caught): Error's value.
             /// </summary>
-            Minimal = 0
+            Minimal = 0,
+            // 014's Android RFID readers' kinds: the reader's course (Information's value) and a refused command (Error's).
+            Rfid = 2,
+            SERIOUS = 0
         }
 
         #region Public methods

@@ -38,6 +38,15 @@ namespace MelleVia
 		Error = None,
 		// 140's Android reader base's names: not connected, connecting.
 		NotConnected = Disconnected,
-		Connecting = Initialization
+		Connecting = Initialization,
+		// 014's Dorvator reader's names: initializing and working (connected, idle, the state reading starts from), reading,
+		// switched off, and an error it does not restore from.
+		INITIALIZATION = Initialization,
+		OPERATING = Connected,
+		Enabled = Connected,
+		Busy = Reading,
+		DEINITIALIZATION = Disconnected,
+		OFF = Disconnected,
+		FATAL_ERROR = Disabled
 	}
 }

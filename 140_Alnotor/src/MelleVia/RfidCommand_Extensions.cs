@@ -1,6 +1,5 @@
 using System;
 using Alnotor.Warehouse.Compact;
-using Alnotor.Execution.Bindings;
 
 namespace MelleVia
 {

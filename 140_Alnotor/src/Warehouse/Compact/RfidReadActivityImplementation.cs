@@ -58,6 +58,11 @@ namespace Alnotor.Warehouse.Compact
 		PushToStart = OnOffStartOnOffStop,
 		// 144's RFID3 reader's names of the same.
 		Automatic = OnStartOffStop,
-		Manual = OnOffStartOnOffStop
+		Manual = OnOffStartOnOffStop,
+		// 014's Android readers' names: read while held, or from one press to the next.
+		Hold = OnStartOffStop,
+		StartStop = OnOffStartOnOffStop,
+		OnePress = OnStartOffStop,
+		TwoPress = OnOffStartOnOffStop
 	}
 }

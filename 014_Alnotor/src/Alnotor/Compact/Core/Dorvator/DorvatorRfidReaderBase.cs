@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -8,6 +9,9 @@ using MelleVia;
 using MelleVia.LLRP;
 using Alnotor.Warehouse.Compact;
 using LLRP = MelleVia.LLRP;
+
+// The Android forms' FormStack (Alnotor.Compact.Android), not the shared client's of that name.
+using FormStack = android::Alnotor.CompactForms.FormStack;
 
 namespace Alnotor.Compact.Core.Dorvator
 {
@@ -82,6 +86,15 @@ namespace Alnotor.Compact.Core.Dorvator
 		protected abstract void SetPowerPercent(uint value, int min, int max);
 
 		protected abstract void SetGPOState(int gpoNumber, bool status);
+
+		/// <summary>
+		/// What the reader can do: the plain capabilities, as 014's RfidReaderExtended gives them (the Android reader base
+		/// asks it as an abstract member; this reader, written against a base where it was not, lacked it).
+		/// </summary>
+		public override RfidReaderCapabilities GetCapabilities()
+		{
+			return new RfidReaderCapabilities();
+		}
 
 		#region ХЕЛПЕРЫ
 

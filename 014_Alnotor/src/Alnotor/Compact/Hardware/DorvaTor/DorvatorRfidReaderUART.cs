@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,6 +13,9 @@ using Com.Rscja.Deviceapi;
 using Com.Rscja.Deviceapi.Entity;
 using Java.Nio.Channels;
 
+
+// The Android forms' FormStack (Alnotor.Compact.Android), not the shared client's of that name.
+using FormStack = android::Alnotor.CompactForms.FormStack;
 
 namespace Alnotor.Compact.Hardware.DorvaTor
 {
@@ -353,7 +357,7 @@ namespace Alnotor.Compact.Hardware.DorvaTor
             return lockRegion.Count > 0 ? _reader.GenerateLockCode(lockRegion, 48) : null;
         }
 
-        Dictionary<RfidBankId, LockPayload> CreateLockInfo(RFID.LLRP.Command command)
+        Dictionary<RfidBankId, LockPayload> CreateLockInfo(MelleVia.LLRP.Command command)
         {
             var result = CreateLockArray();
             foreach (AccessWrite write in command.Writes)

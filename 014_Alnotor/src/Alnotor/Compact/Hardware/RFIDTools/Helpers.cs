@@ -1,3 +1,4 @@
+using MelleVia;
 using MelleVia.BinaryCoding;
 
 using System;
