@@ -30,7 +30,7 @@ namespace Android.Content
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
         public virtual void StartActivity(Intent intent) { }
         /// <summary>Of the system services only the notification manager, the USB service (no device) and the connectivity service (no network) are here.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : name == UsbService ? new Android.Hardware.Usb.UsbManager() : name == ConnectivityService ? new Android.Net.ConnectivityManager() : null;
+        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : name == UsbService ? new Android.Hardware.Usb.UsbManager() : name == ConnectivityService ? new Android.Net.ConnectivityManager() : name == "location" ? new Android.Locations.LocationManager() : null;
         public virtual void SendBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual void SendBroadcast(Intent intent)
         {
