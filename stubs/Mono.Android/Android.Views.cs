@@ -163,7 +163,7 @@ namespace Android.Views
     {
     }
 
-    public class KeyEvent : Java.Lang.Object
+    public class KeyEvent : InputEvent
     {
         public KeyEvent(long downTime, long eventTime, KeyEventActions action, Keycode code, int repeat, MetaKeyStates metaState, int deviceId, int scancode, KeyEventFlags flags, InputSourceType source)
         {
@@ -296,6 +296,8 @@ namespace Android.Views
     [Flags]
     public enum InputSourceType
     {
+        Keyboard = 257,
+        Touchscreen = 4098,
     }
 }
 
