@@ -209,7 +209,7 @@ namespace Android.Views
     {
     }
 
-    public class KeyEvent : Java.Lang.Object
+    public class KeyEvent : InputEvent
     {
         public KeyEvent(long downTime, long eventTime, KeyEventActions action, Keycode code, int repeat, MetaKeyStates metaState, int deviceId, int scancode, KeyEventFlags flags, InputSourceType source)
         {
@@ -345,6 +345,8 @@ namespace Android.Views
     [Flags]
     public enum InputSourceType
     {
+        Keyboard = 257,
+        Touchscreen = 4098,
     }
 }
 
