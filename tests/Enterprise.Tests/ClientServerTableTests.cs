@@ -93,6 +93,46 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// A SQLite table uploaded to the data server (BeginUploadTable, UploadTableRows, EndUploadTable) is searched from
+		/// the client; a second upload without overwrite adds its rows to the kept ones; rows sent with no upload begun
+		/// are refused.
+		/// </summary>
+		[Fact]
+		public void ServerMode_ASQLiteTableUploaded_IsSearchedFromTheClient()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var table = new DocumentTableInfo { Name = "Stock", IsSQLTable = true, ServerSide = true };
+				table.Fields.Add(new FieldInfo { FieldName = "Code", FieldType = "String" });
+				table.Fields.Add(new FieldInfo { FieldName = "Place", FieldType = "String" });
+				var environment = new Environment();
+				environment.Tables.Add(table);
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				for (int upload = 0; upload < 2; upload++)
+				{
+					var rows = new RowCollection();
+					var row = new Row();
+					row.SetField("Code", "c" + upload);
+					row.SetField("Place", "A" + upload);
+					rows.Add(row);
+					admin.BeginUploadTable("Stock", upload == 0);
+					admin.UploadTableRows("Stock", WarehouseModel.Serializer.Serialize(rows));
+					admin.EndUploadTable("Stock");
+				}
+				Assert.Equal("A0;A1;null", ClientDriverDomain.Get<Runner>().FindLineOnServer(url, "Ivanov", "Stock.Find(\"Code\", \"c0\").Place", "Stock.Find(\"Code\", \"c1\").Place", "Stock.Find(\"Code\", \"x\")"));
+				var refused = Assert.ThrowsAny<System.Exception>(() => admin.UploadTableRows("Stock", WarehouseModel.Serializer.Serialize(new RowCollection { new Row() })));
+				Assert.Contains("Begin", refused.Message);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		/// <summary>Runs in the client's domain.</summary>
 		public class Runner : System.MarshalByRefObject
 		{

@@ -211,7 +211,7 @@ namespace Alnotor.Warehouse
 			if (overwrite) _updateVersion = false;
 			// Write mode is used only for overwrite; otherwise the temp copy made by PrepareUpdate
 			// is opened for edits.
-			_tableFile = SQLiteFile.GetEnvironmentTableFileByFileName(tableName, this._tableInfo, overwrite ? (SQLiteFile.OpenType.Write) : (SQLiteFile.OpenType.ReadOnly));
+			_tableFile = SQLiteFile.GetEnvironmentTableFileByFileName(tableName, this._tableInfo, overwrite ? (SQLiteFile.OpenType.Write) : (SQLiteFile.OpenType.ReadWrite));
 			if (_updateVersion)
 			{
 				SQLiteTableCommon tb = _tableFile.EnvironmentTable;
@@ -223,7 +223,7 @@ namespace Alnotor.Warehouse
 				// the result file, whose checksum and version are the baseline for a table being
 				// rebuilt from scratch.
 				tableName = tableName.Substring(0, tableName.Length - "_temp".Length);
-				using (SQLiteTableFile _tf = SQLiteFile.GetEnvironmentTableFileByFileName(tableName, this._tableInfo, SQLiteFile.OpenType.ReadOnly))
+				using (SQLiteTableFile _tf = SQLiteFile.GetEnvironmentTableFileByFileName(tableName, this._tableInfo, SQLiteFile.OpenType.ReadWrite))
 				{
 					using (SQLiteTableCommon tb = _tf.EnvironmentTable)
 					{
