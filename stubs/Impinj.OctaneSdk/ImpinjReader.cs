@@ -4,7 +4,8 @@
 // Stop it reports, every 100 ms, each tag on an enabled antenna that the settings' tag filter lets through
 // (TagsReported), then runs the op sequences whose target the tag matches and reports their results (TagOpComplete):
 // reads give the bank words, writes change them. Banks are numbered as in EPC Gen2; bit pointers count from the start
-// of the bank.
+// of the bank. A reader in another process (the data server's) starts with the tags listed in Impinj.Field.txt in its
+// program's folder, when there is one: one tag a line, its EPC and TID in hex.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +44,13 @@ namespace Impinj.OctaneSdk
         public event TransitionReportedHandler TransitionReported;
 
         /// <summary>The tags the reader sees; a test places them here.</summary>
-        public static readonly List<FieldTag> Field = new List<FieldTag>();
+        public static readonly List<FieldTag> Field = FieldOfFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Impinj.Field.txt"));
+
+        private static List<FieldTag> FieldOfFile(string file)
+        {
+            return !System.IO.File.Exists(file) ? new List<FieldTag>() : System.IO.File.ReadAllLines(file)
+                .Select(line => line.Split(' ')).Where(tag => tag.Length == 2).Select(tag => new FieldTag(tag[0], tag[1])).ToList();
+        }
 
         /// <summary>The reader's model and serial number.</summary>
         public static string ModelName = "Speedway R420", SerialNumber = "37017090613";

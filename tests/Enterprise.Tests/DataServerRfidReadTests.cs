@@ -13,7 +13,8 @@ namespace Enterprise.Tests
 	/// call of the operation (InvokeRemoteMethod through the ServerOperationConnector, its ReaderUri a parameter) runs
 	/// it: for a reader URI no driver knows, the step takes its error path and the operation returns the error message;
 	/// with the Nordic ID driver, which the server's bin/ holds beside MelleVia.Api (its stand-in's field given in
-	/// NurApi.Field.txt in the server's folder), the operation returns the id of the tag it read (a step after it assigns it).
+	/// NurApi.Field.txt in the server's folder), the operation returns the id of the tag it read (a step after it assigns it);
+	/// the other drivers are there too: the Impinj reader (its stand-in's field in Impinj.Field.txt) answers with its own tag.
 	/// </summary>
 	public class DataServerRfidReadTests
 	{
@@ -51,13 +52,22 @@ namespace Enterprise.Tests
 				Assert.Contains("url", answer);
 
 				const string epc = "30351930644B50C0000003E9";
+				const string impinjEpc = "311519306400000001000000";
 				File.WriteAllText(Path.Combine(root, "NurApi.Field.txt"), epc + " E2801105200074AB12340000\n");
+				File.WriteAllText(Path.Combine(root, "Impinj.Field.txt"), impinjEpc + " E2801105200074AB12350000\n");
 				args["ReaderUri"] = "NORDICID:usb";
 				answer = client.InvokeRemoteMethod("ServerOperationConnector:ReadTag", WarehouseModel.Serializer.Serialize(args),
 					WarehouseModel.Serializer.Serialize(new DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" }));
 				Assert.Contains("TagId", answer);
 				// Without a reader licence the library gives about every other new tag as a demo tag.
 				Assert.True(answer.Contains(epc) || answer.Contains("ДЕМО"), answer);
+
+				// A second driver of the server's bin/: the Impinj reader's tag.
+				args["ReaderUri"] = "Impinj:SpeedwayR420:llrp://127.0.0.1:5084";
+				answer = client.InvokeRemoteMethod("ServerOperationConnector:ReadTag", WarehouseModel.Serializer.Serialize(args),
+					WarehouseModel.Serializer.Serialize(new DeviceInfo { DeviceId = "T1", UserId = "Кладовщик", WarehouseId = "1" }));
+				Assert.True(answer.Contains(impinjEpc) || answer.Contains("ДЕМО"), answer);
+				Assert.DoesNotContain(epc, answer);
 			}
 			finally
 			{
