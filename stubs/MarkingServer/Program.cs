@@ -2,7 +2,7 @@
 // (ISMP: certificate sign-in, code info, documents) and the SUZ/OMS code-ordering service (API v2), on one
 // loopback HTTP port, with their state kept in memory. Start: mono out/MarkingServer.exe --port N
 // It prints "listening http://127.0.0.1:N/" once it serves and stops when its standard input closes.
-// With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs).
+// With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs), with --kiz DIR the fur-marking system's (KizSystem.cs).
 using System;
 using System.Net;
 using System.Threading;
@@ -15,11 +15,14 @@ namespace MarkingServer
         {
             int port = 0;
             Gs1Portal gs1 = null;
+            KizSystem kiz = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--port")
                     int.TryParse(args[i + 1], out port);
                 else if (args[i] == "--gs1")
                     gs1 = new Gs1Portal(args[i + 1]);
+                else if (args[i] == "--kiz")
+                    kiz = new KizSystem(args[i + 1]);
             if (port <= 0)
             {
                 Console.Error.WriteLine("usage: MarkingServer.exe --port N");
@@ -40,7 +43,7 @@ namespace MarkingServer
                     catch (Exception) { break; }
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
-                        if (gs1 == null || !gs1.Handle(ctx))
+                        if ((gs1 == null || !gs1.Handle(ctx)) && (kiz == null || !kiz.Handle(ctx)))
                             service.Handle(ctx);
                     });
                 }

@@ -92,6 +92,54 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// 1C's LoadAllKIZes: the add-in signs in to the fur-marking system (MarkingServer's pages, started with --kiz; 1C's
+        /// machine resolves the system's address to it) with the certificate whose thumbprint it keeps, its uuid signed
+        /// through CryptoPro's COM objects (the CAdESCOM stand-in, which 1C's process has loaded), and reads the codes: without
+        /// a licence it keeps the first three. With a certificate the system knows no participant of, the sign-in is
+        /// refused: LoadAllKIZes gives nothing and GetLastError tells why.
+        /// </summary>
+        [Fact]
+        public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
+        {
+            string thumbprint = Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "kiz", "kiz-signer.pfx")), "test");
+            string dir = Path.Combine(Path.GetTempPath(), "kiz-system-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port "
+                + OneCProcess.Value.Item2 + " --kiz \"" + dir + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                Assert.StartsWith("listening ", server.StandardOutput.ReadLine());
+                OneC oneC = InOneC();
+                string[] refused = oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2);
+                Assert.Null(refused[0]);
+                Assert.StartsWith("Ошибка при вызове LoadAllKIZes", refused[1]);
+                Assert.Contains("Не получилось выполнить вход", refused[1]);
+
+                Directory.CreateDirectory(Path.Combine(dir, thumbprint));
+                File.WriteAllText(Path.Combine(dir, thumbprint, "organization.json"), "{\"inn\":\"7700000001\",\"name\":\"Меха Север\"}");
+                File.WriteAllText(Path.Combine(dir, thumbprint, "cises.json"), "[" + string.Join(",",
+                    Enumerable.Range(1, 4).Select(i => "{\"kiz\":\"RU-430302-AAA000000" + i + "\",\"tidsgtin\":\"E28011052000000" + i + "\"}")) + "]");
+                Assert.Equal(new[] { "3", "RU-430302-AAA0000001", "RU-430302-AAA0000002", "RU-430302-AAA0000003" }, oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2));
+            }
+            finally
+            {
+                server.StandardInput.Close();
+                if (!server.WaitForExit(10000))
+                    server.Kill();
+                Directory.Delete(dir, true);
+                Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Remove(thumbprint);
+            }
+        }
+
+        /// <summary>1C's machine resolves the fur-marking system's address to the test's stand-in, as a hosts entry would.</summary>
+        class ToThisMachine : IWebRequestCreate
+        {
+            readonly int _port;
+            public ToThisMachine(int port) { _port = port; }
+            public WebRequest Create(Uri uri) { return WebRequest.CreateHttp("http://127.0.0.1:" + _port + uri.PathAndQuery); }
+        }
+
         /// <summary>1C's side of the tests, in 1C's process: what the add-in answered, in order.</summary>
         public class OneC : MarshalByRefObject
         {
@@ -165,6 +213,39 @@ namespace Enterprise.Tests
                     ((_1C.IInitDone)addIn).Done();
                 }
                 return seen.ToArray();
+            }
+
+            /// <summary>LoadAllKIZes' codes (their count first), or nothing and GetLastError.</summary>
+            public string[] LoadKizes(string thumbprint, int port)
+            {
+                WebRequest.RegisterPrefix("https://alpha.cibp-marcyronia.ru/", new ToThisMachine(port));
+                Assert.NotNull(typeof(CAdESCOM.CPSigner));
+                // The certificate the user picked once, as the add-in keeps it.
+                string exchange = Directory.CreateDirectory(Path.Combine(Alnotor.Infrastructure.FolderInfo.GetPlatformDataDir(), "Gs1Exchange")).FullName;
+                File.WriteAllText(Path.Combine(exchange, "certThumbPrint.txt"), thumbprint);
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "secret");
+                    object kizes = OneCHost.Invoke(addIn, "LoadAllKIZes");
+                    if (kizes == null)
+                        return new[] { null, (string)OneCHost.Invoke(addIn, "GetLastError") };
+                    int count = (int)GetProperty(kizes, "Count");
+                    return new[] { count.ToString() }.Concat(Enumerable.Range(0, count)
+                        .Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz"))).ToArray();
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+            }
+
+            static object GetProperty(object target, string name)
+            {
+                return ((IReflect)target).InvokeMember(name, BindingFlags.GetProperty, null, target, null, null, null, null);
             }
 
             static void SetProperty(object addIn, string name, object value)

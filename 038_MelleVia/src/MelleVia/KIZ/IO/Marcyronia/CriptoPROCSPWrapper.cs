@@ -199,8 +199,8 @@ namespace MelleVia.KIZ.IO.Marcyronia
         private static dynamic GetCom(string progId)
         {
             // If the ProgID is not registered, GetTypeFromProgID returns null and CreateInstance
-            // throws, which Init wraps.
-            return Activator.CreateInstance(Type.GetTypeFromProgID(progId));
+            // throws, which Init wraps. Where the runtime has no unmanaged activation (Mono), a loaded class with that ProgId.
+            return Activator.CreateInstance(Alnotor.Runtime.InteropServices.DispatchHelper.GetTypeFromProgID(progId));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
