@@ -44,5 +44,27 @@ namespace MelleVia.Printing
                 "KAETU"[(int)bank],
                 "ULOPW"[(int)lockStyle]);
         }
+
+        /// <summary>
+        /// ^SS: задать датчики носителя (веб, носитель, риббон, длина этикетки в точках, яркость светодиодов носителя и
+        /// риббона, датчик метки, носитель метки, светодиод метки).
+        /// </summary>
+        public string MediaSensors(int web, int media, int ribbon, int labelLength, int mediaLed, int ribbonLed, int mark, int markMedia, int markLed)
+        {
+            return string.Format("^SS{0:000},{1:000},{2:000},{3:0000},{4:000},{5:000},{6:000},{7:000},{8:000}",
+                web, media, ribbon, labelLength, mediaLed, ribbonLed, mark, markMedia, markLed);
+        }
+
+        /// <summary>^SI2: базовая линия датчика на просвет.</summary>
+        public string TransmissiveSensorBaseLine(int value)
+        {
+            return "^SI2," + value;
+        }
+
+        /// <summary>^SI1: яркость датчика на просвет.</summary>
+        public string TransmissiveSensorBrightness(int value)
+        {
+            return "^SI1," + value;
+        }
     }
 }
