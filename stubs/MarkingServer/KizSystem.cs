@@ -1,10 +1,12 @@
 // Stand-in for the fur-marking state system's web pages (v2) that 038's MarkingWebInteractionService reads for 001's
 // AddIn.CydaLix, on the marking server's port when it is started with --kiz DIR. A participant is known by its
 // signing certificate's thumbprint: DIR/<thumbprint>/ holds what the system knows of it, organization.json (its
-// organisation) and cises.json (an array of its codes). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
+// organisation), cises.json (an array of its codes) and production.json (an array of the products it registered, each
+// with its GTIN). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
 // fresh uuid), POST /v2/auth/simpleSignIn/ (uuid, data: the uuid's detached CMS signature in Base64 over its UTF-16LE
 // text, inn: the signer's thumbprint; a known participant's good signature gets the session cookie), and, with the
-// session, GET /v2/organization/ and GET /v2/cises/?page=&count= (a page of the codes, with totalCount). Without a
+// session, GET /v2/organization/, GET /v2/cises/?page=&count= (a page of the codes, with totalCount) and
+// GET /v2/production/{gtin} (the product of that GTIN, an empty object for one it does not know). Without a
 // session every page is the sign-in form.
 using System;
 using System.Collections.Generic;
@@ -61,6 +63,12 @@ namespace MarkingServer
                 var cises = JArray.Parse(File.ReadAllText(Path.Combine(folder, "cises.json")));
                 int page = int.Parse(req.QueryString["page"]), count = int.Parse(req.QueryString["count"]);
                 return Write(ctx, "application/json", new JObject { ["results"] = new JArray(cises.Skip((page - 1) * count).Take(count)), ["totalCount"] = cises.Count }.ToString());
+            }
+            if (path.StartsWith("/v2/production/"))
+            {
+                string gtin = path.Substring("/v2/production/".Length);
+                var product = JArray.Parse(File.ReadAllText(Path.Combine(folder, "production.json"))).FirstOrDefault(p => (string)p["GTIN"] == gtin);
+                return Write(ctx, "application/json", product == null ? "{}" : product.ToString());
             }
             ctx.Response.StatusCode = 404;
             return Write(ctx, "text/html", "");

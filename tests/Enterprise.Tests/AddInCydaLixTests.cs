@@ -97,7 +97,8 @@ namespace Enterprise.Tests
         /// machine resolves the system's address to it) with the certificate whose thumbprint it keeps, its uuid signed
         /// through CryptoPro's COM objects (the CAdESCOM stand-in, which 1C's process has loaded), and reads the codes: without
         /// a licence it keeps the first three. With a certificate the system knows no participant of, the sign-in is
-        /// refused: LoadAllKIZes gives nothing and GetLastError tells why.
+        /// refused: LoadAllKIZes gives nothing and GetLastError tells why. GetProductionInfo gives a registered GTIN's
+        /// product, and for one the system does not know nothing, with the code's message.
         /// </summary>
         [Fact]
         public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
@@ -120,7 +121,11 @@ namespace Enterprise.Tests
                 File.WriteAllText(Path.Combine(dir, thumbprint, "organization.json"), "{\"inn\":\"7700000001\",\"name\":\"Меха Север\"}");
                 File.WriteAllText(Path.Combine(dir, thumbprint, "cises.json"), "[" + string.Join(",",
                     Enumerable.Range(1, 4).Select(i => "{\"kiz\":\"RU-430302-AAA000000" + i + "\",\"tidsgtin\":\"E28011052000000" + i + "\"}")) + "]");
+                File.WriteAllText(Path.Combine(dir, thumbprint, "production.json"), "[{\"GTIN\":\"04600000000015\",\"Name\":\"Шуба норковая\"}]");
                 Assert.Equal(new[] { "3", "RU-430302-AAA0000001", "RU-430302-AAA0000002", "RU-430302-AAA0000003" }, oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2));
+                // GetProductionInfo, signed in the same way: a product the system registered, and one it does not know.
+                Assert.Equal(new[] { "Шуба норковая", "По GTIN 04600000000099 не получена информация о товаре." },
+                    oneC.ProductionInfo("04600000000015", "04600000000099"));
             }
             finally
             {
@@ -236,6 +241,27 @@ namespace Enterprise.Tests
                     int count = (int)GetProperty(kizes, "Count");
                     return new[] { count.ToString() }.Concat(Enumerable.Range(0, count)
                         .Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz"))).ToArray();
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+            }
+
+            /// <summary>GetProductionInfo's product name for a known GTIN, and GetLastError's message for an unknown one.</summary>
+            public string[] ProductionInfo(string gtin, string unknownGtin)
+            {
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "secret");
+                    string name = (string)GetProperty(OneCHost.Invoke(addIn, "GetProductionInfo", gtin), "Name");
+                    Assert.Null(OneCHost.Invoke(addIn, "GetProductionInfo", unknownGtin));
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    return new[] { name, error.Substring(error.IndexOf("По GTIN")) };
                 }
                 finally
                 {
