@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's input events, for 140's test-script event injector (issue 18): a motion event is made (nothing
+// Stand-in for Mono.Android's input events, for 140's test-script event injector (issue 18): a motion event is made (MotionEvent.Obtain, in Android.Views.cs; nothing
 // reads it: nothing is injected); no key character map is loaded (GetEvents finds no events for the text: null, as
 // Android's for characters the map cannot produce); the uptime clock counts from the process's start. No Java VM is
 // here: the injector's reflected InputManager.injectInputEvent injects nothing.
@@ -8,18 +8,6 @@ namespace Android.Views
 {
     public abstract class InputEvent : Java.Lang.Object
     {
-    }
-
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2 }
-
-    public sealed class MotionEvent : InputEvent
-    {
-        MotionEvent() { }
-
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, float pressure,
-            float size, int metaState, float xPrecision, float yPrecision, int deviceId, int edgeFlags) => new MotionEvent();
-
-        public void SetSource(InputSourceType source) { }
     }
 
     public class KeyCharacterMap : Java.Lang.Object

@@ -123,9 +123,14 @@ namespace Android.Views
     }
 
     /// <summary>A touch: its action and where it was.</summary>
-    public sealed class MotionEvent : Java.Lang.Object
+    public sealed class MotionEvent : InputEvent
     {
         public MotionEvent(MotionEventActions action, float x, float y) { Action = action; x0 = x; y0 = y; }
+
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, float pressure,
+            float size, int metaState, float xPrecision, float yPrecision, int deviceId, int edgeFlags) => new MotionEvent(action, x, y);
+
+        public void SetSource(InputSourceType source) { }
         readonly float x0, y0;
         public MotionEventActions Action { get; }
         public float GetX() => x0;
