@@ -38,9 +38,19 @@ namespace Alnotor.CompactForms
         /// <summary>Whether the form shows a wait message of its own (then the progress dialog shows none).</summary>
         public bool IsWaitMessageShown { get; set; }
 
+        /// <summary>The form's background picture, which its controls draw over (BaseControl.ParentBackground).</summary>
+        public Android.Graphics.Bitmap BackgroundImage { get; set; }
+
         /// <summary>The form is on top again after childForm closed.</summary>
         public virtual void UpdateOnRestore(FormControl childForm)
         {
         }
+
+        /// <summary>The key and touch events of every form (140's Android RFID reader base watches them; the forms'
+        /// view code that raises them, 154's BaseControl, is not built, so nothing raises them here).</summary>
+        public static event KeyEventHandler GlobalKeyDown;
+        public static event KeyEventHandler GlobalKeyUp;
+        public static event KeyPressEventHandler GlobalKeyPress;
+        public static event System.EventHandler<Android.Views.View.TouchEventArgs> GlobalTouchEvent;
     }
 }
