@@ -51,7 +51,7 @@ namespace DevExpress.XtraPrinting
 
     /// <summary>
     /// The printing system: a document is printed through PrintDocument (061's LabelPrintingSystem sets its name and
-    /// pages first).
+    /// pages first), after StartPrint (061's PrintingService names the document there).
     /// </summary>
     public class PrintingSystem
     {
@@ -59,5 +59,31 @@ namespace DevExpress.XtraPrinting
         {
             pd.Print();
         }
+
+        /// <summary>Who holds the printing system (the services it asks for when printing starts).</summary>
+        public System.ComponentModel.ISite Site { get; set; }
+
+        public bool ShowMarginsWarning { get; set; } = true;
+
+        /// <summary>Told before a document prints, with the document.</summary>
+        public event PrintDocumentEventHandler StartPrint;
+
+        internal void OnStartPrint(System.Drawing.Printing.PrintDocument pd)
+        {
+            if (StartPrint != null)
+                StartPrint(this, new PrintDocumentEventArgs(pd));
+        }
+    }
+
+    public delegate void PrintDocumentEventHandler(object sender, PrintDocumentEventArgs e);
+
+    public class PrintDocumentEventArgs : System.EventArgs
+    {
+        public PrintDocumentEventArgs(System.Drawing.Printing.PrintDocument printDocument)
+        {
+            PrintDocument = printDocument;
+        }
+
+        public System.Drawing.Printing.PrintDocument PrintDocument { get; private set; }
     }
 }

@@ -102,7 +102,7 @@ namespace Enterprise.Tests
             };
             info.BindingCollection.Add(new DataBinding("Text1", "Label.Text", "Barcode"));
             info.BindingCollection.Add(new DataBinding("Barcode1", "TextToEncode", "Barcode"));
-            return DesignPageXml.Serialize(info);
+            return new DesignPageSerializer().Serialize(info);
         }
 
         /// <summary>

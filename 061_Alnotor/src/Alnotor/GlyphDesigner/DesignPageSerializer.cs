@@ -28,10 +28,10 @@ namespace Alnotor.GlyphDesigner
         protected virtual Type[] GetAdditionalTypes() 
         {
             return new Type[] {
-                typeof(Special.Gui.RectangleGlyph)
+                typeof(RectangleGlyph)
                 ,typeof(Special.Gui.Button)
-                ,typeof(Special.Gui.EllipseGlyph)
-                ,typeof(Special.Gui.LineGlyph)
+                ,typeof(EllipseGlyph)
+                ,typeof(LineGlyph)
                 ,typeof(Special.Gui.TextGlyph)
                 ,typeof(Alnotor.GlyphDesigner.LabelDesign.DevXBarCodeGlyph)
                 ,typeof(Alnotor.GlyphDesigner.LabelDesign.DevXImageGlyph)
@@ -230,6 +230,27 @@ namespace Alnotor.GlyphDesigner
             doc.LoadXml(xml);
 
             doc.Save(filePath);
+        }
+
+        /// <summary>
+        /// The page template's XML of a page kept as its info (the print server's template, which SaveToFile writes).
+        /// </summary>
+        public string Serialize(DesignPageInfo pageInfo)
+        {
+            System.IO.StringWriter stringWriter = new StringWriter();
+            GetXmlSerializer().Serialize(new XmlTextWriter(stringWriter), pageInfo);
+            return stringWriter.ToString();
+        }
+
+        /// <summary>
+        /// A page template read as its info, its panels' glyphs restored (the print server draws them: PrintingRaw).
+        /// </summary>
+        public DesignPageInfo DeserializeInfo(string xml)
+        {
+            DesignPageInfo pageInfo = (DesignPageInfo)GetXmlSerializer().Deserialize(new StringReader(xml));
+            foreach (TransformationPanelInfo panel in pageInfo.Panels)
+                panel.Restore();
+            return pageInfo;
         }
         #endregion
     }

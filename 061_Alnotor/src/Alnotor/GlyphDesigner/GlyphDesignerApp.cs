@@ -3,7 +3,7 @@ using Special.Design;
 namespace Alnotor.GlyphDesigner
 {
 	/// <summary>
-	/// The label designer's design application: the designer providers of the glyphs and the designer's settings.
+	/// The label designer's design application: the designer providers of the glyphs, the designer's settings and its active page.
 	/// Written from its callers.
 	/// </summary>
 	public class GlyphDesignerApp : DesignApplication
@@ -14,5 +14,10 @@ namespace Alnotor.GlyphDesigner
 		{
 			get { return settings; }
 		}
+
+		/// <summary>
+		/// The page being worked on (printed).
+		/// </summary>
+		public GlyphDesignerPage ActivePage { get; set; }
 	}
 }

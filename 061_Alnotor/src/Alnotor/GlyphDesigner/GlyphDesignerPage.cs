@@ -53,6 +53,22 @@ namespace Alnotor.GlyphDesigner
 		public bool Modified { get; set; }
 
 		/// <summary>
+		/// The name the page's print job gets.
+		/// </summary>
+		public string DocumentName { get; set; }
+
+		/// <summary>
+		/// Binds a printed label's values to the page's components: each field's value goes to the bindings of its
+		/// name (and its sub-paths), each setting it on the component its ObjectId names.
+		/// </summary>
+		public void BindData(string[] dataFieldNames, object[] data)
+		{
+			for (int i = 0; i < dataFieldNames.Length; i++)
+				foreach (DataBinding binding in bindingTable.GetDataBindingByName(dataFieldNames[i]))
+					binding.BindData(NamingService.GetComponent(binding.ObjectId), data[i]);
+		}
+
+		/// <summary>
 		/// The page template's version, saved with it (as the text label's: 0, sizes in the label's dpi units).
 		/// </summary>
 		public int Version { get; set; }

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using EaseOfUseWinControls;
 using Special.Gui;
 using Alnotor.ZalvaVik;
 using Alnotor.ZalvaVik.Printing;

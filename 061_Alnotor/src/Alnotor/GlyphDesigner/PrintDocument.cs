@@ -4,7 +4,7 @@ using Alnotor.ZalvaVik.Printing;
 namespace Alnotor.GlyphDesigner
 {
     /// <summary>
-    /// A label page's print document (written from its callers, PagePrintingDocument and PrintingService): the page
+    /// A label page's print document (written from its callers, PagePrintingDocument, MultiPrintDocument and PrintingService): the page
     /// on its own printer and paper (when asked), the printer's saved settings (a DEVMODE) and the copies; each
     /// printed page draws the label in the margins.
     /// </summary>
@@ -25,10 +25,18 @@ namespace Alnotor.GlyphDesigner
             PrinterSettings.Copies = (short)copies;
         }
 
+        /// <summary>
+        /// A document of no page of its own (MultiPrintDocument) prints what its PrintPage handlers draw.
+        /// </summary>
+        public PrintDocument()
+        {
+        }
+
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
-            page.RenderPage(e.Graphics, e.MarginBounds);
+            if (page != null)
+                page.RenderPage(e.Graphics, e.MarginBounds);
         }
     }
 }

@@ -5,7 +5,6 @@ using MultiLang;
 using Special.Collections;
 using Special.Design;
 using Special.Gui;
-using DataSchemaDesign;
 using DevExpress.XtraReports.UI;
 using ActionResult = System.Windows.Forms.DialogResult;
 

@@ -73,7 +73,7 @@ namespace Alnotor.GlyphDesigner
 			int totPixels = columns.GetTotalPixels();
 			localColumns = columns;
 			columnWidths = new int[columns.Count];
-			foreach (var column in columns)
+			foreach (ItemsColumn column in columns)
 			{
 				if (column.Width.Units == LengthUnits.Percents)
 				{

@@ -3,6 +3,7 @@ namespace Special.Drawing
 	/// <summary>
 	/// A point of the design surface in whole units; it converts to and from System.Drawing's point.
 	/// </summary>
+	[System.Xml.Serialization.XmlType(Namespace = "Special.Drawing")]
 	public struct Point
 	{
 		public static readonly Point Zero = new Point(0, 0);

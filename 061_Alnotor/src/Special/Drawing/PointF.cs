@@ -3,6 +3,7 @@ namespace Special.Drawing
 	/// <summary>
 	/// A point of the design surface in fractional units.
 	/// </summary>
+	[System.Xml.Serialization.XmlType(Namespace = "Special.Drawing")]
 	public struct PointF
 	{
 		public static readonly PointF Zero = new PointF(0, 0);

@@ -4,6 +4,7 @@ namespace Special.Drawing
 	/// A rectangle of the design surface in whole units: its corner and size; it converts to and from
 	/// System.Drawing's rectangle.
 	/// </summary>
+	[System.Xml.Serialization.XmlType(Namespace = "Special.Drawing")]
 	public struct Rectangle
 	{
 		/// <summary>

@@ -3,6 +3,7 @@ namespace Special.Drawing
 	/// <summary>
 	/// A rectangle of the design surface in fractional units: its corner and size.
 	/// </summary>
+	[System.Xml.Serialization.XmlType(Namespace = "Special.Drawing")]
 	public struct RectangleF
 	{
 		public RectangleF(float x, float y, float width, float height) : this()

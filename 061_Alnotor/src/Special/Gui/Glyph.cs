@@ -142,7 +142,7 @@ namespace Special.Gui
 		/// <summary>
 		/// The point the glyph turns about, in its parent's coordinates, and the angle it is turned by, in degrees.
 		/// </summary>
-		public Special.Drawing.Point RotationCenter { get; set; }
+		public System.Drawing.Point RotationCenter { get; set; }
 
 		public float RotationAngle { get; set; }
 
@@ -265,6 +265,10 @@ namespace Special.Gui
 			get { return bounds; }
 		}
 
+		/// <summary>
+		/// The corner of Bounds (a saved page keeps the glyph's place as its Bounds).
+		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
 		public Special.Drawing.Point Location
 		{
 			get { return bounds.Location; }
@@ -315,6 +319,7 @@ namespace Special.Gui
 		/// <summary>
 		/// The glyph's centre in its parent's coordinates.
 		/// </summary>
+		[System.Xml.Serialization.XmlIgnore]
 		public Special.Drawing.Point CenterPoint
 		{
 			get { return new Special.Drawing.Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2); }

@@ -21,6 +21,16 @@ namespace Special.Gui
 		}
 
 		/// <summary>
+		/// A page point as the panel shows it.
+		/// </summary>
+		public System.Drawing.Point ToVisiblePoint(System.Drawing.Point point)
+		{
+			System.Drawing.Point[] points = { point };
+			matrix.TransformPoints(points);
+			return points[0];
+		}
+
+		/// <summary>
 		/// A page rectangle as the panel shows it, and back.
 		/// </summary>
 		public System.Drawing.Rectangle ToVisibleRect(System.Drawing.Rectangle rect)

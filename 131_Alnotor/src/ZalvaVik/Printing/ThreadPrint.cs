@@ -7,7 +7,7 @@ namespace Alnotor.ZalvaVik.Printing
     /// Prints a designer (graphic) label on a thread of its own in the single-threaded apartment that printing
     /// needs (written from its caller PrintingService.PrintLabelFromXml): PrintPage hands the job over in a
     /// DataForPrint and returns it; the caller waits for ThreadReadyEvent and reads Result and Exception.
-    /// The page (the designer's template XML, 061's DesignPageInfo) is rendered by PrintingRaw in the printer
+    /// The page (the designer's template XML, 061's DesignPageInfo read by DesignPageSerializer) is rendered by PrintingRaw in the printer
     /// model's language and sent to the printer as one raw job a row.
     /// </summary>
     public static class ThreadPrint
@@ -45,7 +45,7 @@ namespace Alnotor.ZalvaVik.Printing
         /// </summary>
         static void PrintGraphicLabel(DataForPrint df)
         {
-            var page = Alnotor.GlyphDesigner.DesignPageXml.Deserialize(df.PageXml);
+            var page = new Alnotor.GlyphDesigner.DesignPageSerializer().DeserializeInfo(df.PageXml);
             page.Name = "ZalvaVik - Label";
             if (df.multiPrintData == null)
                 PrintingRaw.Current.Print(df.PrinterName, page, df.DataFieldNames, df.Data, df.Copies);

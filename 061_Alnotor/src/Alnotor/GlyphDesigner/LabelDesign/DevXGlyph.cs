@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Special.Gui;
@@ -9,7 +8,8 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 {
 	/// <summary>
 	/// The base of the label glyphs over a report control (DevXLabelGlyph, TableGlyph). Written from its callers:
-	/// the report control it shows (made by the glyph kind, sized with the glyph, saved to and loaded from a stream), the lock that every glyph's
+	/// the report control it shows (made by the glyph kind, sized with the glyph, saved to and loaded from a stream, drawn
+	/// when it draws itself), the lock that every glyph's
 	/// drawing takes, the marker of a bound object not found and the border drawing.
 	/// </summary>
 	public class DevXGlyph : Glyph, INotFoundObjectProvider
@@ -42,12 +42,24 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 
 		public void Save(Stream stream)
 		{
-			new BinaryFormatter().Serialize(stream, XrControl);
+			DevExpress.XtraReports.Serialization.XRSerializer.Save(XrControl, stream);
 		}
 
-		public void Load(Stream stream)
+		public virtual void Load(Stream stream)
 		{
-			XrControl = (XRControl)new BinaryFormatter().Deserialize(stream);
+			XrControl = DevExpress.XtraReports.Serialization.XRSerializer.Load(stream);
+		}
+
+		/// <summary>
+		/// A control that draws itself (IPageControl: the table) is drawn on the surface's graphics.
+		/// </summary>
+		protected override void Render(RenderingPaintEventArgs e)
+		{
+			base.Render(e);
+			var control = XrControl as IPageControl;
+			var g = e.Surface.RealSurface as Graphics;
+			if (control != null && g != null)
+				control.DrawGraphics(g);
 		}
 
 		protected virtual void OnSetNotFoundObject(NotFoundObject notFoundObject)

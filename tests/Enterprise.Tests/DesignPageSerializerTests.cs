@@ -1,0 +1,57 @@
+using System;
+using System.Drawing;
+using Alnotor.GlyphDesigner;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The label designer's page template (061's DesignPageSerializer) with a table (TableGlyph over its report table),
+    /// printed through the printing service.
+    /// </summary>
+    public class DesignPageSerializerTests
+    {
+        /// <summary>
+        /// A table's panel saved in the template's XML comes back with its columns; placed on a page and bound to a
+        /// list, the printing service's label drawing (PrintPageToGraphics, a label of a multi-print) fills it a row
+        /// an item under its header, grows it to fit and draws the rows; a broken template is refused.
+        /// </summary>
+        [Fact]
+        public void SavedTableComesBackAndPrintsARowAnItem()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(TableGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            var table = new TableGlyph();
+            table.Table.Columns[0].Format = "{x.Name}";
+            table.Table.Columns[1].Format = "{x.Qty}";
+            page.Place(table, 0, 0);
+            var serializer = new DesignPageSerializer();
+            string xml = serializer.Serialize(new[] { (TransformationHostPanel)table.Parent }, page);
+
+            var back = (TableGlyph)serializer.DeserializeVisuals(xml)[0].Restore();
+            Assert.Equal("{x.Qty}", back.Table.Columns[1].Format);
+            var printed = new GlyphDesignerPage(app);
+            printed.NamingService.AddName(back, "Table1");
+            printed.Place(back, 0, 0);
+            printed.BindingTable.Add("Table1", new TableDataBinding("Table1", "Items"));
+            var items = new[] { new { Name = "Молоко", Qty = 2 }, new { Name = "Хлеб", Qty = 5 } };
+            using (var service = new PrintingService())
+            using (var bitmap = new Bitmap(700, 300))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                service.PrintPageToGraphics(graphics, new Rectangle(0, 0, 700, 300), printed, new[] { "Items" }, new object[] { items });
+                Assert.Equal("Хлеб", back.Table.Rows[2].Cells[0].Text);
+                Assert.Equal("5", back.Table.Rows[2].Cells[1].Text);
+                Assert.Equal(180, back.Height);
+                bool dark = false; // the second item's name in the third row
+                for (int x = 2; x < 60; x++)
+                    for (int y = 117; y < 135; y++)
+                        dark |= bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
+                Assert.True(dark);
+            }
+            Assert.Throws<InvalidOperationException>(() => serializer.DeserializeVisuals("<Alnotor xmlns=\"Alnotor.GlyphDesigner\"><TransformationPanelInfo>"));
+        }
+    }
+}
