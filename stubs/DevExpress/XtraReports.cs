@@ -252,6 +252,16 @@ namespace DevExpress.XtraReports.UI
     {
         public List<XRTableRow> Rows { get; } = new List<XRTableRow>();
 
+        /// <summary>A new row below the given one, as high, with as many cells in the same widths; the table grows by it.</summary>
+        public void InsertRowBelow(XRTableRow row)
+        {
+            var newRow = new XRTableRow { Height = row.Height };
+            foreach (XRTableCell cell in row.Cells)
+                newRow.Cells.Add(new XRTableCell { Width = cell.Width });
+            Rows.Insert(Rows.IndexOf(row) + 1, newRow);
+            Height += newRow.Height;
+        }
+
         /// <summary>The rows keep filling the table: their heights in proportion to theirs, equal while they have none.</summary>
         internal override void OnHeightChanged(int oldHeight)
         {

@@ -53,5 +53,28 @@ namespace Enterprise.Tests
             }
             Assert.Throws<InvalidOperationException>(() => serializer.DeserializeVisuals("<Alnotor xmlns=\"Alnotor.GlyphDesigner\"><TransformationPanelInfo>"));
         }
+
+        /// <summary>
+        /// The table's designer verb "Add a line" (TableVisualDesigner, with the table's model designer as the designer
+        /// registers them) adds a row as high as the last one below it and grows the table and its glyph by it; a verb
+        /// it does not know changes nothing.
+        /// </summary>
+        [Fact]
+        public void AddLineVerbGrowsTheTableByARow()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(TableGlyph), typeof(TableModelDesigner), typeof(TableVisualDesigner));
+            var page = new GlyphDesignerPage(app);
+            var table = new TableGlyph();
+            page.Place(table, 0, 0);
+            var designer = (TableVisualDesigner)page.GetDesignBlockByVisual(table.Parent).VisualDesigner;
+
+            designer.ExecuteCommand("AddRow");
+            Assert.Equal(3, table.Table.Rows.Count);
+            Assert.Equal(2, table.Table.Rows[2].Cells.Count);
+            Assert.Equal(180, table.Height);
+            designer.ExecuteCommand("AddColumn");
+            Assert.Equal(3, table.Table.Rows.Count);
+        }
     }
 }

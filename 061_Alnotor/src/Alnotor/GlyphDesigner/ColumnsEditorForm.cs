@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Special.Design;
-using DesignerApplication;
 using MultiLang;
 
 namespace Alnotor.GlyphDesigner {

@@ -6,7 +6,7 @@ namespace Alnotor.GlyphDesigner
 {
     /// <summary>
     /// The label designer's frame around a selected element (GlyphSelectionDesigner's): the framework's selection box
-    /// on the design page's selection layer, which the designer moves with the other selected elements, and whose
+    /// of an element (component) on the design page's selection layer, which the designer moves with the other selected elements, and whose
     /// rotation grip turns the element (each change told as the step since the last). Written from its callers.
     /// </summary>
     public class SelectionBox : Special.Gui.SelectionBox
@@ -15,6 +15,7 @@ namespace Alnotor.GlyphDesigner
         private readonly BoundsChangingInfo boundsChangingInfo = new BoundsChangingInfo(false);
         private bool enableRotating = true;
         private float lastAngle;
+        protected readonly Glyph component;
 
         public new event SelectionBoxMovingHangler Moving;
         public event EventHandler RotationStarted;
@@ -23,6 +24,7 @@ namespace Alnotor.GlyphDesigner
 
         public SelectionBox(Glyph component, TransformationHostPanel pad, GlyphDesignerPage designPage)
         {
+            this.component = component;
             DesignPage = designPage;
             base.Moving += (sender, delta) =>
             {

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using Alnotor.LabelDataSources;
-using DataSchemaDesign;
-using DesignerApplication;
-using GlyphDesigner;
 using MultiLang;
 using Special.Design;
 using Special.Gui;

@@ -1,5 +1,4 @@
 using Alnotor.GlyphDesigner;
-using DesignerApplication;
 using DevExpress.XtraReports.UI;
 using Special.Design;
 using Special.Gui;
@@ -7,9 +6,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Forms;
-using Special.Gui.Dialog;
-using DataSchemaDesign;
-using GlyphDesigner;
 using MultiLang;
 using System.Drawing.Design;
 using ActionResult = System.Windows.Forms.DialogResult;

@@ -380,6 +380,14 @@ namespace Special.Gui
 				return;
 			Render(e);
 			DispatchingStrategy.DispatchPaint(e);
+			OnPaint(e);
+		}
+
+		/// <summary>
+		/// Tells of the glyph painted (after its children).
+		/// </summary>
+		protected virtual void OnPaint(RenderingPaintEventArgs e)
+		{
 			if (Paint != null)
 				Paint(this, e);
 		}

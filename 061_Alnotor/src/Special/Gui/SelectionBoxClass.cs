@@ -30,14 +30,7 @@ namespace Special.Gui
 
 		public SelectionBox()
 		{
-			foreach (ContentAlignment alignment in gripAlignments)
-			{
-				var grip = new SizingGrip(alignment);
-				grip.MouseDown += grip_MouseDown;
-				grip.MouseMove += grip_MouseMove;
-				grip.MouseUp += grip_MouseUp;
-				Children.Add(grip);
-			}
+			InitializeComponent();
 			MovingStarted += (sender, e) => { moveStart = Location; moveOffset = Size.Empty; };
 			base.Moving += (sender, e) =>
 			{
@@ -54,11 +47,34 @@ namespace Special.Gui
 		/// </summary>
 		public bool UseEmptyContentArea { get; set; }
 
+		/// <summary>
+		/// Makes the frame's sizing grips.
+		/// </summary>
+		protected virtual void InitializeComponent()
+		{
+			foreach (ContentAlignment alignment in gripAlignments)
+			{
+				var grip = new SizingGrip(alignment);
+				grip.MouseDown += grip_MouseDown;
+				grip.MouseMove += grip_MouseMove;
+				grip.MouseUp += grip_MouseUp;
+				Children.Add(grip);
+			}
+		}
+
 		protected override void OnBoundsChanged(bool locationChanged, bool sizeChanged, BoundsChangedEventArgs e)
 		{
 			base.OnBoundsChanged(locationChanged, sizeChanged, e);
 			if (sizeChanged)
-				PlaceGrips();
+				OnSizeChanged();
+		}
+
+		/// <summary>
+		/// The frame's grips follow its new size.
+		/// </summary>
+		protected virtual void OnSizeChanged()
+		{
+			PlaceGrips();
 		}
 
 		private void PlaceGrips()

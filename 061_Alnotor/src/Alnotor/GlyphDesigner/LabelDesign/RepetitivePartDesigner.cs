@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Special;
-using Special.CommonClasses.ComponentModel;
 using Special.Design;
 using Special.Gui;
 using PropertyDescriptor = Special.Design.PropertyDescriptor;
