@@ -137,8 +137,9 @@ namespace Android.App
         // Nothing is shown here: Show only marks the dialog showing, and dismissing a showing dialog stops it (OnStop),
         // as Android does.
         public Dialog() { }
-        public Dialog(Context context) { }
-        public Dialog(Context context, int themeResId) { }
+        public Dialog(Context context) { Context = context; }
+        public Dialog(Context context, int themeResId) { Context = context; }
+        public Context Context { get; }
         protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
         protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
         public bool IsShowing { get; private set; }
@@ -165,7 +166,10 @@ namespace Android.App
         public void Cancel()
         {
             if (IsShowing)
+            {
                 cancelListener?.OnCancel(this);
+                CancelEvent?.Invoke(this, EventArgs.Empty);
+            }
             Dismiss();
         }
         protected virtual void OnStop() { }
@@ -186,11 +190,25 @@ namespace Android.App
         Android.Content.IDialogInterfaceOnKeyListener keyListener;
         public bool RequestWindowFeature(int featureId) => true;
         public void SetContentView(int layoutResID) { }
+        // for 154's wait dialog (issue 18, h120): the key hooks (a key the dialog takes is not Back's cancel), the
+        // cancel event, hiding (no longer showing, not dismissed) and a content view
+        public virtual bool OnKeyDown(Android.Views.Keycode keyCode, Android.Views.KeyEvent e) => false;
+        public virtual bool OnKeyUp(Android.Views.Keycode keyCode, Android.Views.KeyEvent e) => false;
+        public event EventHandler CancelEvent;
+        public void Hide()
+        {
+            IsShowing = false;
+            lock (showing)
+                showing.Remove(this);
+        }
+        public void SetContentView(Android.Views.View view) { }
         public void SetOnCancelListener(Android.Content.IDialogInterfaceOnCancelListener listener) { cancelListener = listener; }
         public void SetOnKeyListener(Android.Content.IDialogInterfaceOnKeyListener onKeyListener) { keyListener = onKeyListener; }
         public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e)
         {
             if (keyListener != null && keyListener.OnKey(this, e.KeyCode, e))
+                return true;
+            if (e.Action == Android.Views.KeyEventActions.Down ? OnKeyDown(e.KeyCode, e) : OnKeyUp(e.KeyCode, e))
                 return true;
             if (e.KeyCode != Android.Views.Keycode.Back || !cancelable)
                 return false;

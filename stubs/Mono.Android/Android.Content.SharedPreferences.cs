@@ -104,6 +104,8 @@ namespace Android.Content.Res
         public int GetDimensionPixelSize(int id) => id == Android.Resource.Dimension.AppIconSize ? 48 : 0;
         /// <summary>The system's resources (the display's metrics).</summary>
         public static Resources System { get; } = new Resources();
+        // no resource is named here: none is found (0, as Android answers for an unknown name)
+        public int GetIdentifier(string name, string defType, string defPackage) => 0;
 
         /// <summary>A context's theme: no theme attribute is set here, so none resolves.</summary>
         public class Theme : Java.Lang.Object

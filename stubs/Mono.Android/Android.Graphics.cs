@@ -190,6 +190,7 @@ namespace Android.Graphics
         {
             public static Mode Clear { get; } = new Mode();
             public static Mode SrcAtop { get; } = new Mode();
+            public static Mode SrcIn { get; } = new Mode();
         }
     }
 

@@ -120,6 +120,7 @@ namespace Android.Views
         // no layout here: no view lies in a direction from another
         public View FocusSearch(FocusSearchDirection direction) => null;
         public bool Enabled { get; set; } = true;
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
     }
 
     /// <summary>A touch: its action and where it was.</summary>
@@ -171,6 +172,12 @@ namespace Android.Views
             child.Parent = this;
         }
         public int IndexOfChild(View child) => children.IndexOf(child);
+        public void RemoveAllViews()
+        {
+            foreach (var child in children)
+                child.Parent = null;
+            children.Clear();
+        }
         public void RemoveView(View view)
         {
             if (children.Remove(view))
@@ -207,6 +214,10 @@ namespace Android.Views
 
     public abstract class LayoutInflater : Java.Lang.Object
     {
+        // for 154's wait dialog (issue 18, h120): no layout is inflated here (as View.Inflate)
+        class Inflater : LayoutInflater { }
+        public static LayoutInflater From(Android.Content.Context context) => new Inflater();
+        public View Inflate(int resource, ViewGroup root) => null;
     }
 
     public class KeyEvent : Java.Lang.Object
@@ -429,6 +440,7 @@ namespace Android.Util
     public class TypedValue : Java.Lang.Object
     {
         public int ResourceId { get; set; }
+        public int Data { get; set; }
         /// <summary>A dimension in pixels, as Android converts it (a point is 1/72 inch).</summary>
         public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
         {

@@ -59,7 +59,14 @@ namespace Android.Widget
 
     public class FrameLayout : Android.Views.ViewGroup
     {
-        public FrameLayout(Android.Content.Context context) { }
+        public FrameLayout(Android.Content.Context context) : base(context) { }
+    }
+
+    /// <summary>A progress spinner (154's wait dialog tints its drawable).</summary>
+    public class ProgressBar : Android.Views.View
+    {
+        public ProgressBar(Android.Content.Context context) : base(context) { }
+        public Android.Graphics.Drawables.Drawable IndeterminateDrawable { get; set; }
     }
 }
 

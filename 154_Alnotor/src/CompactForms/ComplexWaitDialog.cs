@@ -5,10 +5,7 @@ using Android.Content;
 using Android.Util;
 using Android.Widget;
 using Android.Views;
-using AppCompat = AndroidX.AppCompat.Content.Res;
-using FormColl = System.Collections.Concurrent.ConcurrentBag<Alnotor.CompactForms.IForm>;
 using AndroidGraphics = Android.Graphics;
-using Alnotor.CompactForms.Animations;
 
 namespace Alnotor.CompactForms
 {
@@ -176,9 +173,9 @@ namespace Alnotor.CompactForms
 
 			AndroidGraphics.Color color = new AndroidGraphics.Color(FormStyle.EvalColorFromStyle("colorPrimary"));
 			
-			(_onlyProgressBarLayout.GetChildAt(0) as ProgressBar).IndeterminateDrawable.SetColorFilter(color, AndroidGraphics.PorterDuff.Mode.SrcIn);
+			(_onlyProgressBarLayout.GetChildAt(0) as Android.Widget.ProgressBar).IndeterminateDrawable.SetColorFilter(color, AndroidGraphics.PorterDuff.Mode.SrcIn);
 
-			var innerProgressBar = _progressBarWithMessageLayout.FindViewById<ProgressBar>(Resource.Id.progressBar2);
+			var innerProgressBar = _progressBarWithMessageLayout.FindViewById<Android.Widget.ProgressBar>(Resource.Id.progressBar2);
 			innerProgressBar.IndeterminateDrawable.SetColorFilter(color, AndroidGraphics.PorterDuff.Mode.SrcIn);
 
 			RequestWindowFeature((int)Android.Views.WindowFeatures.NoTitle);

@@ -43,5 +43,14 @@ namespace Alnotor.CompactForms
         public Android.Graphics.Drawables.Drawable GetButtonBackgroundFocused() => new Android.Graphics.Drawables.PaintDrawable(Android.Graphics.Color.ParseColor("#BBDEFB"));
 
         public Android.Graphics.Drawables.Drawable GetButtonBackgroundDisabled() => new Android.Graphics.Drawables.PaintDrawable(Android.Graphics.Color.ParseColor("#F5F5F5"));
+
+        /// <summary>The colour of the active context's theme attribute of that name (0 where the theme has none).</summary>
+        public static int EvalColorFromStyle(string attrName)
+        {
+            var value = new Android.Util.TypedValue();
+            var context = Common.ActiveContext;
+            context.Theme.ResolveAttribute(context.Resources.GetIdentifier(attrName, "attr", context.PackageName), value, true);
+            return value.Data;
+        }
     }
 }
