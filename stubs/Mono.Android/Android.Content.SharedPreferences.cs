@@ -96,6 +96,13 @@ namespace Android.Content
 
 namespace Android.Content.Res
 {
+    /// <summary>Style attributes read for a view (none is set here: each read gives its default).</summary>
+    public class TypedArray : Java.Lang.Object
+    {
+        public int GetColor(int index, int defValue) => defValue;
+        public void Recycle() { }
+    }
+
     public class Resources : Java.Lang.Object
     {
         public Configuration Configuration => null;

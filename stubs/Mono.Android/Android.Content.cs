@@ -86,6 +86,11 @@ namespace Android.Content
         public virtual Context CreatePackageContext(string packageName, PackageContextFlags flags) => throw new Android.Content.PM.PackageManager.NameNotFoundException(packageName);
         public virtual void SendOrderedBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
+        // for 154's switches (issue 18, h120): no theme or style attribute is set here, so each reads its default
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray();
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new Android.Content.Res.TypedArray();
+        // no drawable resource file is read here: a drawable resource comes as a plain shape drawable
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.GradientDrawable();
     }
 
     [Flags]

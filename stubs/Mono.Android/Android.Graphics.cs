@@ -23,6 +23,7 @@ namespace Android.Graphics
         }
 
         public static implicit operator int(Color color) => color.argb;
+        public int ToArgb() => argb;
         public Color(int r, int g, int b, int a) { argb = (a << 24) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF); }
     }
 
@@ -235,6 +236,13 @@ namespace Android.Graphics.Drawables
     public class ShapeDrawable : Drawable
     {
         public Android.Graphics.Paint Paint { get; } = new Android.Graphics.Paint();
+    }
+
+    /// <summary>A shape drawable (a drawable resource's shape): its fill colour.</summary>
+    public class GradientDrawable : Drawable
+    {
+        public int Color { get; private set; }
+        public void SetColor(int argb) { Color = argb; }
     }
 
     public class PaintDrawable : ShapeDrawable

@@ -142,6 +142,7 @@ namespace Android.OS
         public void PutStringArray(string key, string[] value) { strings[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
         public int GetInt(string key) => GetInt(key, 0);
+        public bool GetBoolean(string key, bool defaultValue) => strings.TryGetValue(key, out var value) && value is bool b ? b : defaultValue;
         public int GetInt(string key, int defaultValue) => strings.TryGetValue(key, out var value) && value is int i ? i : defaultValue;
         public void PutByte(string key, sbyte value) { strings[key] = value; }
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;

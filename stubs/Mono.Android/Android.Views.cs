@@ -45,7 +45,10 @@ namespace Android.Views
         public Android.OS.Handler Handler => null;
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
-        public View FindViewById(int id) => null;
+        public View FindViewById(int id) => FindViewTraversal(id);
+        // for 154's switches (issue 18, h120): a view is found by its id in the views added to it (this one first)
+        public int Id { get; set; }
+        protected virtual View FindViewTraversal(int id) => id != 0 && id == Id ? this : null;
         public View() { }
         public View(Android.Content.Context context) { Context = context; }
         public Android.Content.Context Context { get; }
@@ -79,8 +82,9 @@ namespace Android.Views
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) { }
-        public int MeasuredHeight => 0;
-        public int MeasuredWidth => 0;
+        public int MeasuredHeight { get; private set; }
+        public int MeasuredWidth { get; private set; }
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
         public event EventHandler Click;
         public Java.Lang.Object Tag { get; set; }
         public virtual bool DispatchKeyEvent(KeyEvent e) => false;
@@ -121,6 +125,10 @@ namespace Android.Views
         public View FocusSearch(FocusSearchDirection direction) => null;
         public bool Enabled { get; set; } = true;
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        // a view's saved state (154's switches keep theirs in a bundle)
+        protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
+        protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
+        public Android.Content.Res.Resources Resources => Context?.Resources;
     }
 
     /// <summary>A touch: its action and where it was.</summary>
@@ -172,6 +180,13 @@ namespace Android.Views
             child.Parent = this;
         }
         public int IndexOfChild(View child) => children.IndexOf(child);
+        protected override View FindViewTraversal(int id)
+        {
+            var found = base.FindViewTraversal(id);
+            for (int i = 0; found == null && i < children.Count; i++)
+                found = children[i].FindViewById(id);
+            return found;
+        }
         public void RemoveAllViews()
         {
             foreach (var child in children)

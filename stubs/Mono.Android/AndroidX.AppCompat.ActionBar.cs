@@ -103,7 +103,7 @@ namespace Android.Views.InputMethods
 
 namespace Android.Widget
 {
-    public enum LayoutRules { AlignParentTop = 10, AlignParentBottom = 12, Below = 3, Above = 2, CenterInParent = 13 }
+    public enum LayoutRules { AlignParentTop = 10, AlignParentBottom = 12, Below = 3, Above = 2, CenterInParent = 13, AlignParentLeft = 9, AlignParentRight = 11, CenterHorizontal = 14 }
 
     public class RelativeLayout : Android.Views.ViewGroup
     {
@@ -119,6 +119,7 @@ namespace Android.Widget
             readonly int[] rules = new int[22];
             public void AddRule(LayoutRules verb) { rules[(int)verb] = -1; }
             public void AddRule(LayoutRules verb, int subject) { rules[(int)verb] = subject; }
+            public void RemoveRule(LayoutRules verb) { rules[(int)verb] = 0; }
             public int[] GetRules() => rules;
         }
     }

@@ -51,6 +51,23 @@ namespace AndroidX.Preference
 
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
 
+        // for 154's switch preferences (issue 18, h120): the widget's layout, the click listener, and a change the
+        // preference asks its listener (or the PreferenceChange handlers) to take
+        public int WidgetLayoutResource { get; set; }
+        public IOnPreferenceClickListener OnPreferenceClickListener { get; set; }
+        public interface IOnPreferenceClickListener : Android.Runtime.IJavaObject
+        {
+            bool OnPreferenceClick(Preference preference);
+        }
+        public bool CallChangeListener(Java.Lang.Object newValue)
+        {
+            if (OnPreferenceChangeListener != null)
+                return OnPreferenceChangeListener.OnPreferenceChange(this, newValue);
+            var e = new PreferenceChangeEventArgs(true, this, newValue);
+            PreferenceChange?.Invoke(this, e);
+            return e.Handled;
+        }
+
         /// <summary>Whether the value is kept under the key (a screen keeps none), the place among its siblings and a
         /// title wrapped or cut at one line: kept as set, nothing is drawn.</summary>
         public bool Persistent { get; set; } = true;
@@ -67,6 +84,8 @@ namespace AndroidX.Preference
 
         public class PreferenceChangeEventArgs : EventArgs
         {
+            public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue) { Handled = handled; Preference = preference; NewValue = newValue; }
+            public bool Handled { get; set; }
             public Preference Preference { get; }
             public Java.Lang.Object NewValue { get; }
         }

@@ -81,5 +81,15 @@ namespace AndroidX.Core.Content
     public class ContextCompat : Java.Lang.Object
     {
         public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
+        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.GetDrawable(id);
+    }
+}
+
+namespace Android.Support.V4.Content
+{
+    /// <summary>The older support library's ContextCompat (154's two- and four-state switches call it).</summary>
+    public class ContextCompat : Java.Lang.Object
+    {
+        public static Android.Graphics.Drawables.Drawable GetDrawable(Android.Content.Context context, int id) => context.GetDrawable(id);
     }
 }

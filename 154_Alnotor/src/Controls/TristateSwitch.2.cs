@@ -1,13 +1,10 @@
 using Android.Content;
 using Android.Graphics;
-using Android.Hardware.Camera2;
 using Android.OS;
 using Android.Util;
 using Android.Views;
 using Java.Lang;
-using NineOldAndroids.Animation;
 using Alnotor.Controls;
-using Alnotor.Extensions;
 
 namespace Alnotor.Controls
 {
@@ -34,7 +31,8 @@ namespace Alnotor.Controls
     {
         Large,
         Slim,
-        Android
+        Android,
+        NOSIDEWAYS
     }
 
     /// <summary>
