@@ -76,6 +76,7 @@ namespace Android.Graphics
         // for 154's Android font (issue 18, h120): a typeface of a family in a style
         public static Typeface SansSerif { get; } = new Typeface();
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface { Style = style };
+        public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface { Style = style };
         public TypefaceStyle Style { get; private set; }
     }
 

@@ -74,8 +74,36 @@ namespace Android.Views
         }
         public void RequestLayout() { }
         public bool HasFocus { get; private set; }
-        public void ClearFocus() { HasFocus = false; }
-        public bool RequestFocus() { HasFocus = true; return true; }
+        public void ClearFocus() { SetFocus(false); }
+        public bool RequestFocus() { SetFocus(true); return true; }
+        // for 154's Android text box (issue 18, h120): a focus change reaches OnFocusChanged and FocusChange; a layout
+        // change (none comes here: no layout pass runs) would be told by LayoutChange
+        void SetFocus(bool focus)
+        {
+            if (HasFocus == focus)
+                return;
+            HasFocus = focus;
+            OnFocusChanged(focus, FocusSearchDirection.Forward, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(focus));
+        }
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
+            public bool HasFocus { get; }
+        }
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public int Left { get; set; }
+            public int Top { get; set; }
+            public int Right { get; set; }
+            public int Bottom { get; set; }
+            public int OldLeft { get; set; }
+            public int OldTop { get; set; }
+            public int OldRight { get; set; }
+            public int OldBottom { get; set; }
+        }
         public bool RequestFocusFromTouch() => RequestFocus();
         public Android.OS.IBinder WindowToken => null;
         // no layout pass runs here: a view is measured at no size
@@ -124,6 +152,7 @@ namespace Android.Views
         // no layout here: no view lies in a direction from another
         public View FocusSearch(FocusSearchDirection direction) => null;
         public bool Enabled { get; set; } = true;
+        public bool IsFocused => HasFocus;
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
         // a view's saved state (154's switches keep theirs in a bundle)
         protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
@@ -149,7 +178,7 @@ namespace Android.Views
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     [Flags]
-    public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
+    public enum GravityFlags { HorizontalGravityMask = 7, NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
 
     public interface IViewParent : Android.Runtime.IJavaObject
     {
@@ -386,7 +415,7 @@ namespace Android.Widget
     public class TextView : Android.Views.View
     {
         public TextView() { }
-        public TextView(Android.Content.Context context) { }
+        public TextView(Android.Content.Context context) : base(context) { }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public string Text { get; set; }
@@ -399,11 +428,39 @@ namespace Android.Widget
         public Android.Views.GravityFlags Gravity { get; set; }
         public string Hint { get; set; }
         public void SetHintTextColor(Android.Graphics.Color color) { }
+        // for 154's Android text box (issue 18, h120): the XML constructor, the text's size, and the hooks of a text
+        // change, a selection change and the soft keyboard's editor action (none comes by itself here)
+        public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public float TextSize { get; private set; }
+        public void SetTextSize(Android.Util.ComplexUnitType unit, float size) { TextSize = Android.Util.TypedValue.ApplyDimension(unit, size, Context.Resources.DisplayMetrics); }
+        protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
+        protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
+        public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction actionCode) { }
     }
 
     public class EditText : TextView
     {
         public Android.Text.InputTypes InputType { get; set; }
+        // for 154's Android text box (issue 18, h120): the selection (a cursor at the start here)
+        public EditText() { }
+        public EditText(Android.Content.Context context) : base(context) { }
+        public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public int SelectionStart { get; private set; }
+        public int SelectionEnd { get; private set; }
+        public void SetSelection(int index)
+        {
+            SelectionStart = SelectionEnd = index;
+            OnSelectionChanged(index, index);
+        }
+    }
+}
+
+namespace Google.Android.Material.TextField
+{
+    /// <summary>Material's text field editor (an EditText here).</summary>
+    public class TextInputEditText : global::Android.Widget.EditText
+    {
+        public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 }
 

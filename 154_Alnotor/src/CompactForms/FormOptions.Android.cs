@@ -11,5 +11,8 @@ namespace Alnotor.CompactForms
         public static Keycode EscapeKey { get; set; } = Keycode.Escape;
 
         public static bool Kiosk { get; set; }
+
+        /// <summary>The device's key that acts as Enter in text boxes (none by default; issue 18, h120).</summary>
+        public static Keycode EnterKey { get; set; }
     }
 }

@@ -291,11 +291,4 @@ namespace System.Windows.Forms
 		public event KeyEventHandler KeyDown;
 	}
 
-	public class MouseEventArgs
-	{
-		public bool TouchEventResult { get; set; }
-		public bool Handled { get; set; }
-		public int X { get; set; }
-		public int Y { get; set; }
-	}
 }
