@@ -266,7 +266,21 @@ namespace Alnotor.Barcoding
         // 025's Unitech default scanner (maps keyed by type; its UPC/EAN add-ons are the add-on switches above)
         UPCAAddon2 = UPCA_2Supps, UPCAAddon5 = UPCA_5Supps, UPCEAddon2 = UPCEPlus2, UPCEAddon5 = UPCEPlus5, UPCE1Addon2 = UPCE1_2Supps,
         EAN13Addon2 = EAN13_2Supps, EAN13Addon5 = EAN13_5Supps, UPCEANAddon2 = Supplemental2, UPCEANAddon5 = Supplemental5,
-        NetherlandsKix = NetherlandKIX
+        NetherlandsKix = NetherlandKIX,
+        // 014's Jalrilor (default and HDMS engine) scanners' names, each the symbology above that its engine setting or
+        // type name gives: the EAN-13 add-ons, Bookland (EAN-13_BOOKLAND_EAN), composite TLC-39, Code 128 emulation
+        // (EMUL_EAN128), GS1-128 ("GS1-128 (UCC/EAN-128)"), ISBT 128, industrial ("Industrial 2 of 5") and interleaved 2 of
+        // 5, the GS1 DataBar kinds ("GS1 DataBar", the omnidirectional DataBar-14, GsDatabar: the default scanner also lists
+        // Gs1Databar and Gs1, distinct labels), GS1 QR, (micro) QR, Codablock F, Code 32, the postal codes (US_PLANET_ENABLE: Planet)
+        Ean13Digit2 = EAN13_2Supps, Ean13Digit5 = EAN13_5Supps, Ean13_2SuppsEnabled = EAN13_2Supps, Ean13_5SuppsEnabled = EAN13_5Supps,
+        Composite_EAN13 = BooklandEAN, Composite_CC_C_TLC39 = Composite_TLC39, EmulationEan128 = Code128Emultion,
+        Code128_1SuppsEnabled = EAN128, IsbtEnabled = ISBT128, I2Of5 = Straight2of5_Industrial, Int2of5 = Interleaved2of5,
+        Descrete2of5 = Discrete2of5, GsDatabar = GS1_DATABAR_OMNIDIRECTIONAL, Databar14 = GS1_Databar14, Gs1Expanded = GS1_DATABAR_Expanded,
+        ExpandedGS1 = GS1_DATABAR_Expanded, GsDatabarLimited = GS1_DATABAR_Limited, Gs1LimitedDatabar = GS1_DATABAR_Limited,
+        Gs1OmniDirectionalDatabar = GS1_DATABAR_OMNIDIRECTIONAL, GsQr = GS1_QR, GS1QR = GS1_QR, Qr = QR, QrMicro = MicroQR,
+        CodaBlockF = CodablockF, Code32Enabled = Code32, AztecEnabled = Aztec, AustraliaPostalEnabled = AustraliaPost,
+        Japanpostal = JapanPost, Neth = NetherlandKIX, NetherlandsKixCode = NetherlandKIX, PostnetPlanet = USPlanet,
+        TrioptiCode39 = TriopticCode39, UpuFics = UPUFICS, UpuFicsPostal = UPUFICS
 }
 
     /// <summary>

@@ -128,7 +128,7 @@ namespace Alnotor.Compact.Hardware.Jalrilor
             }
         }
 
-        public override void OnPause()
+        protected override void OnPause()
         {
             TryUnRegisterReceiver();
 
@@ -139,7 +139,7 @@ namespace Alnotor.Compact.Hardware.Jalrilor
         /// Settings are reapplied on every resume, so the prefix, broadcast target and no-Enter
         /// rule hold again after another app has changed them.
         /// </summary>
-        public override void OnResume()
+        protected override void OnResume()
         {
             RegisterReceiverIfNeeded();
             InitializeScannerSettings();

@@ -90,12 +90,12 @@ namespace Alnotor.Compact.Hardware.Jalrilor
 
         protected override IReadOnlyDictionary<string, KeyboardModel> devicesWithKeyboardFields => new Dictionary<string, KeyboardModel>()
         {
-            {JALRILOR_M40_MODEL, new KeyboardModel(navigationKeyWithLetters:true, numericKeyboardWithLetters:true, systemKeys:true)},
-            {JALRILOR_M50_MODEL, new KeyboardModel(navigationKeyWithLetters:false, numericKeyboardWithLetters:false, systemKeys:false)},
-            {JALRILOR_D60_MODEL, new KeyboardModel(navigationKeyWithLetters:false, numericKeyboardWithLetters:false, systemKeys:false)},
-            {INFODATA_T2_MODEL, new KeyboardModel(navigationKeyWithLetters:true, numericKeyboardWithLetters:true, systemKeys:true)},
-            {INFODATA_T1_MODEL, new KeyboardModel(navigationKeyWithLetters:false, numericKeyboardWithLetters:false, systemKeys:false)},
-            {G_SENSE_K_1S_MODEL, new KeyboardModel(navigationKeyWithLetters:true, numericKeyboardWithLetters:true, systemKeys:true)}
+            {JALRILOR_M40_MODEL, new KeyboardModel(true, true, true)},
+            {JALRILOR_M50_MODEL, new KeyboardModel(false, false, false)},
+            {JALRILOR_D60_MODEL, new KeyboardModel(false, false, false)},
+            {INFODATA_T2_MODEL, new KeyboardModel(true, true, true)},
+            {INFODATA_T1_MODEL, new KeyboardModel(false, false, false)},
+            {G_SENSE_K_1S_MODEL, new KeyboardModel(true, true, true)}
         };
 
         protected override string GetManufacturer()

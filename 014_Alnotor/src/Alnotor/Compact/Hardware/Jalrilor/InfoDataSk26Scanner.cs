@@ -1,5 +1,4 @@
 using Android.Content;
-using Alnotor.Compact.Logging;
 
 namespace Alnotor.Compact.Hardware.Jalrilor
 {
