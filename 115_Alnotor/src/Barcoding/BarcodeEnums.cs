@@ -280,7 +280,18 @@ namespace Alnotor.Barcoding
         Gs1OmniDirectionalDatabar = GS1_DATABAR_OMNIDIRECTIONAL, GsQr = GS1_QR, GS1QR = GS1_QR, Qr = QR, QrMicro = MicroQR,
         CodaBlockF = CodablockF, Code32Enabled = Code32, AztecEnabled = Aztec, AustraliaPostalEnabled = AustraliaPost,
         Japanpostal = JapanPost, Neth = NetherlandKIX, NetherlandsKixCode = NetherlandKIX, PostnetPlanet = USPlanet,
-        TrioptiCode39 = TriopticCode39, UpuFics = UPUFICS, UpuFicsPostal = UPUFICS
+        TrioptiCode39 = TriopticCode39, UpuFics = UPUFICS, UpuFicsPostal = UPUFICS,
+        // 025's Atol Smart Lite scanner's names, each the symbology its engine's type code pairs it with both ways (Codablock
+        // A and F as Code 16K, GS1 Composite as Code3Of9CheckDigitBarcode, GS1 DataBar Limited as its "truncated" type)
+        AztecBarcode = Aztec, ChinaPostBarcode = ChinaPost, CodabarBarcode = Codabar, Code16KBarcode = Code16k, Code128Barcode = Code128,
+        Code39Barcode = Code39, Code93Barcode = Code93, Code11Barcode = Code11, Code3Of9CheckDigitBarcode = CompositeCode,
+        DataMatrixBarcode = DataMatrix, EAN128Barcode = EAN128, EAN8Barcode = EAN8, EAN13Barcode = EAN13,
+        GS1DataBarExpandedBarcode = GS1_DATABAR_Expanded, GS1DataBarTruncatedBarcode = GS1_DATABAR_Limited,
+        GS1DataBarOmnidirectionalBarcode = GS1_DATABAR_OMNIDIRECTIONAL, HanXinBarcode = HANXIN, Interleaved2of5Barcode = Interleaved2of5,
+        PDF417Barcode = PDF417, Matrix2of5Barcode = Matrix2of5, MaxiCodeBarcode = MaxiCode, MSIPlesseyBarcode = MSI_PLESSEY,
+        MicroPDF417Barcode = MicroPDF, KoreaPost13Barcode = KoreanPost, QRCodeBarcode = QR, IndustrialStraightBarcode = Straight2of5_Industrial,
+        IATA25Barcode = Straight2of5_IATA, NEC25Barcode = NEC2OF5, TelepenBarcode = Telepen, TrioptBarcode = TriopticCode39,
+        UPCABarcode = UPCA, UPCE0Barcode = UPCE0
 }
 
     /// <summary>
