@@ -3,8 +3,6 @@ using Android.OS;
 using Android.Views;
 using AndroidX.Core.Content;
 using Alnotor.CompactForms;
-using Alnotor.CompactForms.Views;
-using Alnotor.Warehouse.Compact.Infrastructure.AppSelection.Unicom;
 using AndroidFragment = AndroidX.Fragment.App.Fragment;
 
 namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
