@@ -324,12 +324,14 @@ namespace Enterprise.Tests
 			/// The client's start against the data server at url (settings folderBasedExchange false, dataServerUrl): the
 			/// configuration comes from the server; the user signs in at warehouse W1.
 			/// </summary>
-			internal static void SignIn(string url, string userName)
+			internal static void SignIn(string url, string userName, params string[] settings)
 			{
 				MainApp.ParseArgs(new string[0]);
 				Assert.True(MainApp.StartupInitialize());
 				MainApp.Configuration.AppSettings["folderBasedExchange"] = "false";
 				MainApp.Configuration.AppSettings["dataServerUrl"] = url;
+				for (int i = 0; i < settings.Length; i += 2)
+					MainApp.Configuration.AppSettings[settings[i]] = settings[i + 1];
 				MainApp.Configuration.SaveDocument();
 				Assert.True(MainApp.StartupInitialize());
 				Directory.CreateDirectory(PathConfiguration.DocumentsPath);

@@ -62,6 +62,45 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// The list's search on the data server (ProductSelectForm.Search, FindProductsPacked) when the configuration
+		/// searches there (its product schema's Server mode) and the client has serverSideInventory: a part of the name,
+		/// typed and sent with Enter, lists the server's product; a text no product has lists none ("nothing found").
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheListsSearch_FindsTheServersProduct()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var type = new DocumentType { Name = "Приход", Cyclic = true };
+				var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
+				scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
+				type.Actions.Add(scan);
+				var environment = new Environment();
+				environment.DocumentTypes.Add(type);
+				environment.ProductSchema.ServerSide = true;
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				var products = new ProductCollection();
+				var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
+				product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
+				products.Add(product);
+				products.Add(new Product { Id = "p-2", Name = "Bread" });
+				admin.BeginUploadProducts(true, true, true);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, true);
+
+				string got = ClientDriverDomain.Get<Runner>().SearchTheList(url, "mil", "kefir");
+				Assert.True(got == "Milk (piece)|;nothing found", got);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		/// <summary>Runs in the client's domain.</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -70,6 +109,67 @@ namespace Enterprise.Tests
 			{
 				ClientExchangeTests.Runner.SignIn(url, "Ivanov");
 				return ClientExchangeTests.Runner.Exchange();
+			}
+
+			/// <summary>
+			/// The client's start against the data server with serverSideInventory, online; the scan step's list shows,
+			/// each query is typed into it and sent with Enter: the lines listed for each, then the list's message.
+			/// </summary>
+			public string SearchTheList(string url, params string[] queries)
+			{
+				ClientExchangeTests.Runner.SignIn(url, "Ivanov", "serverSideInventory", "true");
+				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
+				System.Windows.Forms.Form splash = null;
+				System.Windows.Forms.Timer type = null;
+				try
+				{
+					type = new System.Windows.Forms.Timer { Interval = 200 };
+					splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
+					var found = new System.Collections.Generic.List<string>();
+					string message = null;
+					var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					var keyDown = typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", flags);
+					type.Tick += (sender, e) =>
+					{
+						ProductSelectForm form = client::Alnotor.Warehouse.Compact.EnvironmentTest.EnvironmentTest.Instance.LastProductSelectForm;
+						if (form == null || !form.Visible)
+							return;
+						var list = (client::Alnotor.CompactForms.ListBox)typeof(ProductSelectForm).GetField("productListBox", flags).GetValue(form);
+						var box = (System.Windows.Forms.Control)typeof(ProductSelectForm).GetField("searchBox", flags).GetValue(form);
+						if (found.Count == queries.Length)
+						{
+							message = ((System.Windows.Forms.Control)typeof(ProductSelectForm).GetField("waitLabel", flags).GetValue(form)).Text;
+							keyDown.Invoke(form, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape) });
+						}
+						else if (box.Text != queries[found.Count])
+							box.Text = queries[found.Count];
+						else if (!list.Enabled)
+						{
+							// The query waits for Enter (the server list's search mode).
+							keyDown.Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+							found.Add(string.Join(",", Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].Text)));
+						}
+					};
+					type.Start();
+					var document = new ClientDocument { Id = "new_1", DocumentTypeName = "Приход", CreateDate = System.DateTime.Now };
+					ActionWorkflow workflow = ActionWorkflow.Create(document);
+					workflow.Start();
+					ClientJobsTests.Runner.WaitFor(() => message != null);
+					// (Left open when the list never ends: the step's form stays for the test's report.)
+					if (message != null)
+						workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Stop);
+					return string.Join("|", found) + ";" + message;
+				}
+				finally
+				{
+					if (type != null) type.Dispose();
+					// The client domain's next tests search on the device again.
+					MainApp.Configuration.AppSettings["serverSideInventory"] = "false";
+					MainApp.Configuration.SaveDocument();
+					MainApp.ServerSideInventory = false;
+					if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
+					if (splash != null) splash.Dispose();
+				}
 			}
 
 			/// <summary>
