@@ -30,7 +30,7 @@ namespace Android.Content
         public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
         public virtual void StartActivity(Intent intent) { }
         /// <summary>Of the system services only the notification manager, the USB service (no device) and the connectivity service (no network) are here.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : name == UsbService ? new Android.Hardware.Usb.UsbManager() : name == ConnectivityService ? new Android.Net.ConnectivityManager() : null;
+        public virtual Java.Lang.Object GetSystemService(string name) => name == NotificationService ? new Android.App.NotificationManager() : name == UsbService ? new Android.Hardware.Usb.UsbManager() : name == ConnectivityService ? new Android.Net.ConnectivityManager() : name == "location" ? new Android.Locations.LocationManager() : null;
         public virtual void SendBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual void SendBroadcast(Intent intent)
         {
@@ -278,6 +278,15 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
+    }
+
+    /// <summary>A key pressed in a dialog (its KeyPress event).</summary>
+    public class DialogKeyEventArgs : EventArgs
+    {
+        public DialogKeyEventArgs(bool handled, Android.Views.Keycode keyCode, Android.Views.KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
+        public bool Handled { get; set; }
+        public Android.Views.Keycode KeyCode { get; }
+        public Android.Views.KeyEvent Event { get; }
     }
 }
 
