@@ -1,11 +1,12 @@
 // Stand-in for the fur-marking state system's web pages (v2) that 038's MarkingWebInteractionService reads for 001's
 // AddIn.CydaLix, on the marking server's port when it is started with --kiz DIR. A participant is known by its
 // signing certificate's thumbprint: DIR/<thumbprint>/ holds what the system knows of it, organization.json (its
-// organisation), cises.json (an array of its codes) and production.json (an array of the products it registered, each
-// with its GTIN). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
+// organisation), cises.json (an array of its codes), sale.json and sold.json (its codes in stock, unmarked and marked)
+// and production.json (an array of the products it registered, each with its GTIN). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
 // fresh uuid), POST /v2/auth/simpleSignIn/ (uuid, data: the uuid's detached CMS signature in Base64 over its UTF-16LE
 // text, inn: the signer's thumbprint; a known participant's good signature gets the session cookie), and, with the
-// session, GET /v2/organization/, GET /v2/cises/?page=&count= (a page of the codes, with totalCount) and
+// session, GET /v2/organization/, GET /v2/cises/, /v2/poscashier/sale/ and /v2/poscashier/sold/ with ?page=&count=
+// (a page of the list, with totalCount) and
 // GET /v2/production/{gtin} (the product of that GTIN, an empty object for one it does not know). Without a
 // session every page is the sign-in form.
 using System;
@@ -25,6 +26,14 @@ namespace MarkingServer
         readonly string _dir;
         readonly HashSet<string> _uuids = new HashSet<string>();
         readonly Dictionary<string, string> _sessions = new Dictionary<string, string>();
+
+        /// <summary>The lists read page by page, and the participant's file of each.</summary>
+        static readonly Dictionary<string, string> Lists = new Dictionary<string, string>
+        {
+            ["/v2/cises/"] = "cises.json",
+            ["/v2/poscashier/sale/"] = "sale.json",
+            ["/v2/poscashier/sold/"] = "sold.json",
+        };
 
         public KizSystem(string dir) { _dir = dir; }
 
@@ -58,11 +67,12 @@ namespace MarkingServer
             string folder = Path.Combine(_dir, participant);
             if (path == "/v2/organization/")
                 return Write(ctx, "application/json", File.ReadAllText(Path.Combine(folder, "organization.json")));
-            if (path == "/v2/cises/")
+            string list;
+            if (Lists.TryGetValue(path, out list))
             {
-                var cises = JArray.Parse(File.ReadAllText(Path.Combine(folder, "cises.json")));
+                var items = JArray.Parse(File.ReadAllText(Path.Combine(folder, list)));
                 int page = int.Parse(req.QueryString["page"]), count = int.Parse(req.QueryString["count"]);
-                return Write(ctx, "application/json", new JObject { ["results"] = new JArray(cises.Skip((page - 1) * count).Take(count)), ["totalCount"] = cises.Count }.ToString());
+                return Write(ctx, "application/json", new JObject { ["results"] = new JArray(items.Skip((page - 1) * count).Take(count)), ["totalCount"] = items.Count }.ToString());
             }
             if (path.StartsWith("/v2/production/"))
             {

@@ -97,8 +97,10 @@ namespace Enterprise.Tests
         /// machine resolves the system's address to it) with the certificate whose thumbprint it keeps, its uuid signed
         /// through CryptoPro's COM objects (the CAdESCOM stand-in, which 1C's process has loaded), and reads the codes: without
         /// a licence it keeps the first three. With a certificate the system knows no participant of, the sign-in is
-        /// refused: LoadAllKIZes gives nothing and GetLastError tells why. GetProductionInfo gives a registered GTIN's
-        /// product, and for one the system does not know nothing, with the code's message.
+        /// refused: LoadAllKIZes gives nothing and GetLastError tells why. The stocked unmarked codes load in a task
+        /// (BeginLoadAllStockedUnmarkedKIZes): 1C hears its "guid|Completed" and takes them by the request id; an unknown
+        /// id gives nothing. GetProductionInfo gives a registered GTIN's product, and for one the system does not know
+        /// nothing, with the code's message.
         /// </summary>
         [Fact]
         public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
@@ -123,6 +125,11 @@ namespace Enterprise.Tests
                     Enumerable.Range(1, 4).Select(i => "{\"kiz\":\"RU-430302-AAA000000" + i + "\",\"tidsgtin\":\"E28011052000000" + i + "\"}")) + "]");
                 File.WriteAllText(Path.Combine(dir, thumbprint, "production.json"), "[{\"GTIN\":\"04600000000015\",\"Name\":\"Шуба норковая\"}]");
                 Assert.Equal(new[] { "3", "RU-430302-AAA0000001", "RU-430302-AAA0000002", "RU-430302-AAA0000003" }, oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2));
+                // The stocked unmarked codes, loaded by a task: its status event reaches 1C, which then takes them.
+                File.WriteAllText(Path.Combine(dir, thumbprint, "sale.json"), "[{\"kiz\":\"RU-430302-BBB0000001\",\"ProductName\":\"Шуба\"}]");
+                string[] task = oneC.UnmarkedKizesTask();
+                Assert.Equal(task[0] + "|Completed", task[1]);
+                Assert.Equal(new[] { "1", "RU-430302-BBB0000001", null, "По ид. nosuch не найден запрос." }, task.Skip(2));
                 // GetProductionInfo, signed in the same way: a product the system registered, and one it does not know.
                 Assert.Equal(new[] { "Шуба норковая", "По GTIN 04600000000099 не получена информация о товаре." },
                     oneC.ProductionInfo("04600000000015", "04600000000099"));
@@ -241,6 +248,37 @@ namespace Enterprise.Tests
                     int count = (int)GetProperty(kizes, "Count");
                     return new[] { count.ToString() }.Concat(Enumerable.Range(0, count)
                         .Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz"))).ToArray();
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+            }
+
+            /// <summary>
+            /// BeginLoadAllStockedUnmarkedKIZes' request id, the status event 1C hears for it, and GetLoadedUnmarkedKIZes' codes
+            /// (their count first); then GetLoadedUnmarkedKIZes of a request never made, and GetLastError's message.
+            /// </summary>
+            public string[] UnmarkedKizesTask()
+            {
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "secret");
+                    var guid = (string)OneCHost.Invoke(addIn, "BeginLoadAllStockedUnmarkedKIZes");
+                    Func<string> status = () => { lock (host.Events) return host.Events.Where(e => e[1] == "ИзменениеСтатусаЗадачиОбмена" && e[2].StartsWith(guid)).Select(e => e[2]).FirstOrDefault(); };
+                    for (int i = 0; i < 150 && status() == null; i++) Thread.Sleep(100);
+                    object kizes = OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", guid);
+                    int count = (int)GetProperty(kizes, "Count");
+                    var seen = new List<string> { guid, status(), count.ToString() };
+                    seen.AddRange(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz")));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", "nosuch"));
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    seen.Add(error.Substring(error.IndexOf("По ид.")));
+                    return seen.ToArray();
                 }
                 finally
                 {
