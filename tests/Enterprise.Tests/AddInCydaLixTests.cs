@@ -235,24 +235,11 @@ namespace Enterprise.Tests
                 // The certificate the user picked once, as the add-in keeps it.
                 string exchange = Directory.CreateDirectory(Path.Combine(Alnotor.Infrastructure.FolderInfo.GetPlatformDataDir(), "Gs1Exchange")).FullName;
                 File.WriteAllText(Path.Combine(exchange, "certThumbPrint.txt"), thumbprint);
-                var host = new OneCHost();
-                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
-                ((_1C.IInitDone)addIn).Init(host);
-                try
+                return WithAddIn((host, addIn) =>
                 {
-                    SetProperty(addIn, "Gln", "4600000000008");
-                    SetProperty(addIn, "Password", "secret");
                     object kizes = OneCHost.Invoke(addIn, "LoadAllKIZes");
-                    if (kizes == null)
-                        return new[] { null, (string)OneCHost.Invoke(addIn, "GetLastError") };
-                    int count = (int)GetProperty(kizes, "Count");
-                    return new[] { count.ToString() }.Concat(Enumerable.Range(0, count)
-                        .Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz"))).ToArray();
-                }
-                finally
-                {
-                    ((_1C.IInitDone)addIn).Done();
-                }
+                    return kizes == null ? new[] { null, (string)OneCHost.Invoke(addIn, "GetLastError") } : Kizes(kizes).ToArray();
+                });
             }
 
             /// <summary>
@@ -261,33 +248,34 @@ namespace Enterprise.Tests
             /// </summary>
             public string[] UnmarkedKizesTask()
             {
-                var host = new OneCHost();
-                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
-                ((_1C.IInitDone)addIn).Init(host);
-                try
+                return WithAddIn((host, addIn) =>
                 {
-                    SetProperty(addIn, "Gln", "4600000000008");
-                    SetProperty(addIn, "Password", "secret");
                     var guid = (string)OneCHost.Invoke(addIn, "BeginLoadAllStockedUnmarkedKIZes");
                     Func<string> status = () => { lock (host.Events) return host.Events.Where(e => e[1] == "ИзменениеСтатусаЗадачиОбмена" && e[2].StartsWith(guid)).Select(e => e[2]).FirstOrDefault(); };
                     for (int i = 0; i < 150 && status() == null; i++) Thread.Sleep(100);
-                    object kizes = OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", guid);
-                    int count = (int)GetProperty(kizes, "Count");
-                    var seen = new List<string> { guid, status(), count.ToString() };
-                    seen.AddRange(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz")));
+                    var seen = new List<string> { guid, status() };
+                    seen.AddRange(Kizes(OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", guid)));
                     seen.Add((string)OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", "nosuch"));
                     var error = (string)OneCHost.Invoke(addIn, "GetLastError");
                     seen.Add(error.Substring(error.IndexOf("По ид.")));
                     return seen.ToArray();
-                }
-                finally
-                {
-                    ((_1C.IInitDone)addIn).Done();
-                }
+                });
             }
 
             /// <summary>GetProductionInfo's product name for a known GTIN, and GetLastError's message for an unknown one.</summary>
             public string[] ProductionInfo(string gtin, string unknownGtin)
+            {
+                return WithAddIn((host, addIn) =>
+                {
+                    string name = (string)GetProperty(OneCHost.Invoke(addIn, "GetProductionInfo", gtin), "Name");
+                    Assert.Null(OneCHost.Invoke(addIn, "GetProductionInfo", unknownGtin));
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    return new[] { name, error.Substring(error.IndexOf("По GTIN")) };
+                });
+            }
+
+            /// <summary>1C's calls on a new AddIn.CydaLix, initialised with the organisation's GLN and password.</summary>
+            static string[] WithAddIn(Func<OneCHost, object, string[]> calls)
             {
                 var host = new OneCHost();
                 object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
@@ -296,15 +284,19 @@ namespace Enterprise.Tests
                 {
                     SetProperty(addIn, "Gln", "4600000000008");
                     SetProperty(addIn, "Password", "secret");
-                    string name = (string)GetProperty(OneCHost.Invoke(addIn, "GetProductionInfo", gtin), "Name");
-                    Assert.Null(OneCHost.Invoke(addIn, "GetProductionInfo", unknownGtin));
-                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
-                    return new[] { name, error.Substring(error.IndexOf("По GTIN")) };
+                    return calls(host, addIn);
                 }
                 finally
                 {
                     ((_1C.IInitDone)addIn).Done();
                 }
+            }
+
+            /// <summary>A code collection's count, then its codes, read as 1C reads them.</summary>
+            static IEnumerable<string> Kizes(object kizes)
+            {
+                int count = (int)GetProperty(kizes, "Count");
+                return new[] { count.ToString() }.Concat(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz")));
             }
 
             static object GetProperty(object target, string name)
