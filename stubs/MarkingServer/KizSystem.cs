@@ -2,11 +2,12 @@
 // AddIn.CydaLix, on the marking server's port when it is started with --kiz DIR. A participant is known by its
 // signing certificate's thumbprint: DIR/<thumbprint>/ holds what the system knows of it, organization.json (its
 // organisation), cises.json (an array of its codes), sale.json and sold.json (its codes in stock, unmarked and marked)
-// and production.json (an array of the products it registered, each with its GTIN). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
+// production.json (an array of the products it registered, each with its GTIN) and history.json (each code's
+// events, by code). Pages: GET /v2/auth/simpleSignIn/ (the sign-in form with a
 // fresh uuid), POST /v2/auth/simpleSignIn/ (uuid, data: the uuid's detached CMS signature in Base64 over its UTF-16LE
 // text, inn: the signer's thumbprint; a known participant's good signature gets the session cookie), and, with the
-// session, GET /v2/organization/, GET /v2/cises/, /v2/poscashier/sale/ and /v2/poscashier/sold/ with ?page=&count=
-// (a page of the list, with totalCount) and
+// session, GET /v2/organization/, GET /v2/cises/, /v2/poscashier/sale/, /v2/poscashier/sold/ and
+// /v2/cises/{code}/history/ with ?page=&count= (a page of the list, with totalCount; a code without events has none) and
 // GET /v2/production/{gtin} (the product of that GTIN, an empty object for one it does not know). Without a
 // session every page is the sign-in form.
 using System;
@@ -67,10 +68,12 @@ namespace MarkingServer
             string folder = Path.Combine(_dir, participant);
             if (path == "/v2/organization/")
                 return Write(ctx, "application/json", File.ReadAllText(Path.Combine(folder, "organization.json")));
-            string list;
-            if (Lists.TryGetValue(path, out list))
+            string list = null;
+            bool history = path.StartsWith("/v2/cises/") && path.EndsWith("/history/");
+            if (history || Lists.TryGetValue(path, out list))
             {
-                var items = JArray.Parse(File.ReadAllText(Path.Combine(folder, list)));
+                var items = !history ? JArray.Parse(File.ReadAllText(Path.Combine(folder, list)))
+                    : (JArray)JObject.Parse(File.ReadAllText(Path.Combine(folder, "history.json")))[path.Split('/')[3]] ?? new JArray();
                 int page = int.Parse(req.QueryString["page"]), count = int.Parse(req.QueryString["count"]);
                 return Write(ctx, "application/json", new JObject { ["results"] = new JArray(items.Skip((page - 1) * count).Take(count)), ["totalCount"] = items.Count }.ToString());
             }

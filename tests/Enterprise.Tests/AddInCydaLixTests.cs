@@ -100,7 +100,8 @@ namespace Enterprise.Tests
         /// refused: LoadAllKIZes gives nothing and GetLastError tells why. The stocked unmarked codes load in a task
         /// (BeginLoadAllStockedUnmarkedKIZes): 1C hears its "guid|Completed" and takes them by the request id; an unknown
         /// id gives nothing. GetProductionInfo gives a registered GTIN's product, and for one the system does not know
-        /// nothing, with the code's message.
+        /// nothing, with the code's message. GetKIZTrackInfo gives a code's events; an empty code is refused, and
+        /// GetLastError names the call.
         /// </summary>
         [Fact]
         public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
@@ -133,6 +134,12 @@ namespace Enterprise.Tests
                 // GetProductionInfo, signed in the same way: a product the system registered, and one it does not know.
                 Assert.Equal(new[] { "Шуба норковая", "По GTIN 04600000000099 не получена информация о товаре." },
                     oneC.ProductionInfo("04600000000015", "04600000000099"));
+                // GetKIZTrackInfo: a code's events; an empty code is refused.
+                File.WriteAllText(Path.Combine(dir, thumbprint, "history.json"), "{\"RU-430302-AAA0000001\":[{\"EventDate\":\"2026-11-02T10:00:00\",\"EventText\":\"Эмиссия\"},{\"EventDate\":\"2026-11-20T12:00:00\",\"EventText\":\"Ввод в оборот\"}]}");
+                string[] track = oneC.TrackInfo("RU-430302-AAA0000001");
+                Assert.Equal(new[] { "2", "Эмиссия", "Ввод в оборот", null }, track.Take(4));
+                Assert.StartsWith("Ошибка при вызове GetKIZTrackInfo", track[4]);
+                Assert.Contains("Передан пустой КИЗ.", track[4]);
             }
             finally
             {
@@ -271,6 +278,21 @@ namespace Enterprise.Tests
                     Assert.Null(OneCHost.Invoke(addIn, "GetProductionInfo", unknownGtin));
                     var error = (string)OneCHost.Invoke(addIn, "GetLastError");
                     return new[] { name, error.Substring(error.IndexOf("По GTIN")) };
+                });
+            }
+
+            /// <summary>GetKIZTrackInfo's events (their count first, then each one's text), then its answer for an empty code and GetLastError.</summary>
+            public string[] TrackInfo(string kiz)
+            {
+                return WithAddIn((host, addIn) =>
+                {
+                    object track = OneCHost.Invoke(addIn, "GetKIZTrackInfo", kiz);
+                    int count = (int)GetProperty(track, "Count");
+                    var seen = new List<string> { count.ToString() };
+                    seen.AddRange(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(track, "GetItemByIndex", i), "EventText")));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetKIZTrackInfo", ""));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetLastError"));
+                    return seen.ToArray();
                 });
             }
 

@@ -860,7 +860,7 @@ namespace CydaLix
 			}
 			catch (Exception exp)
 			{
-				SetLastError("Ошибка при вызове GetProductionInfo", exp);
+				SetLastError("Ошибка при вызове GetKIZTrackInfo", exp);
 				return null;
 			}
 		}
