@@ -142,6 +142,7 @@ namespace Android.OS
         public void PutStringArray(string key, string[] value) { strings[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
         public int GetInt(string key) => GetInt(key, 0);
+        public bool GetBoolean(string key, bool defaultValue) => strings.TryGetValue(key, out var value) && value is bool b ? b : defaultValue;
         public int GetInt(string key, int defaultValue) => strings.TryGetValue(key, out var value) && value is int i ? i : defaultValue;
         public void PutByte(string key, sbyte value) { strings[key] = value; }
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
@@ -175,6 +176,14 @@ namespace Android.OS
         // no message loop runs: a posted action is not run
         public bool Post(System.Action action) => true;
         public bool PostDelayed(System.Action action, long delayMillis) => true;
+        // for 154's progress control (issue 18, h120): a message is handled when sent (no loop queues it)
+        public virtual void HandleMessage(Message msg) { }
+        public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
+    }
+
+    public sealed class Message : Java.Lang.Object
+    {
+        public int What { get; set; }
     }
 
     // One looper, the main one: the calling thread is taken for the main thread.

@@ -36,7 +36,7 @@ namespace Android.Views
         public virtual ViewStates Visibility { get; set; }
         public bool Focusable { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public void Invalidate() { }
+        public virtual void Invalidate() { }
         public void ClearAnimation() { }
         // No message loop runs here (no view is attached to a window): posted actions are not run.
         public bool Post(Action action) => false;
@@ -45,7 +45,10 @@ namespace Android.Views
         public Android.OS.Handler Handler => null;
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
-        public View FindViewById(int id) => null;
+        public View FindViewById(int id) => FindViewTraversal(id);
+        // for 154's switches (issue 18, h120): a view is found by its id in the views added to it (this one first)
+        public int Id { get; set; }
+        protected virtual View FindViewTraversal(int id) => id != 0 && id == Id ? this : null;
         public View() { }
         public View(Android.Content.Context context) { Context = context; }
         public Android.Content.Context Context { get; }
@@ -71,16 +74,45 @@ namespace Android.Views
         }
         public void RequestLayout() { }
         public bool HasFocus { get; private set; }
-        public void ClearFocus() { HasFocus = false; }
-        public bool RequestFocus() { HasFocus = true; return true; }
+        public void ClearFocus() { SetFocus(false); }
+        public bool RequestFocus() { SetFocus(true); return true; }
+        // for 154's Android text box (issue 18, h120): a focus change reaches OnFocusChanged and FocusChange; a layout
+        // change (none comes here: no layout pass runs) would be told by LayoutChange
+        void SetFocus(bool focus)
+        {
+            if (HasFocus == focus)
+                return;
+            HasFocus = focus;
+            OnFocusChanged(focus, FocusSearchDirection.Forward, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(focus));
+        }
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
+            public bool HasFocus { get; }
+        }
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public int Left { get; set; }
+            public int Top { get; set; }
+            public int Right { get; set; }
+            public int Bottom { get; set; }
+            public int OldLeft { get; set; }
+            public int OldTop { get; set; }
+            public int OldRight { get; set; }
+            public int OldBottom { get; set; }
+        }
         public bool RequestFocusFromTouch() => RequestFocus();
         public Android.OS.IBinder WindowToken => null;
         // no layout pass runs here: a view is measured at no size
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) { }
-        public int MeasuredHeight => 0;
-        public int MeasuredWidth => 0;
+        public int MeasuredHeight { get; private set; }
+        public int MeasuredWidth { get; private set; }
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
         public event EventHandler Click;
         public Java.Lang.Object Tag { get; set; }
         public virtual bool DispatchKeyEvent(KeyEvent e) => false;
@@ -88,13 +120,69 @@ namespace Android.Views
         public bool Clickable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public void SetPadding(int left, int top, int right, int bottom) { }
+        // for 154's Android views (issue 18, h120): the XML constructors, the key, touch and click hooks (a key event
+        // goes to OnKeyDown/OnKeyUp, a click to the click listener and Click), drawing and the view's place
+        public View(Android.Content.Context context, Android.Util.IAttributeSet attrs) : this(context) { }
+        public View(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : this(context) { }
+        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool OnKeyPreIme(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool DispatchKeyEventPreIme(KeyEvent e) => OnKeyPreIme(e.KeyCode, e);
+        protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }
+        public interface IOnTouchListener : Android.Runtime.IJavaObject
+        {
+            bool OnTouch(View v, MotionEvent e);
+        }
+        IOnTouchListener touchListener;
+        IOnClickListener clickListener;
+        public void SetOnTouchListener(IOnTouchListener l) { touchListener = l; }
+        public void SetOnClickListener(IOnClickListener l) { clickListener = l; }
+        public virtual bool OnTouchEvent(MotionEvent e) => false;
+        public virtual bool DispatchTouchEvent(MotionEvent e) => (touchListener != null && touchListener.OnTouch(this, e)) || OnTouchEvent(e);
+        public virtual bool PerformClick()
+        {
+            clickListener?.OnClick(this);
+            Click?.Invoke(this, EventArgs.Empty);
+            return clickListener != null || Click != null;
+        }
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public void StartAnimation(Android.Views.Animations.Animation animation) { }
+        public bool CallOnClick() { clickListener?.OnClick(this); return clickListener != null; }
+        // no layout here: no view lies in a direction from another
+        public View FocusSearch(FocusSearchDirection direction) => null;
+        public bool Enabled { get; set; } = true;
+        public bool IsFocused => HasFocus;
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        // a view's saved state (154's switches keep theirs in a bundle)
+        protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
+        protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
+        public Android.Content.Res.Resources Resources => Context?.Resources;
     }
 
+    /// <summary>A touch: its action and where it was.</summary>
+    public sealed class MotionEvent : InputEvent
+    {
+        public MotionEvent(MotionEventActions action, float x, float y) { Action = action; x0 = x; y0 = y; }
+
+        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, float pressure,
+            float size, int metaState, float xPrecision, float yPrecision, int deviceId, int edgeFlags) => new MotionEvent(action, x, y);
+
+        public void SetSource(InputSourceType source) { }
+        readonly float x0, y0;
+        public MotionEventActions Action { get; }
+        public float GetX() => x0;
+        public float GetY() => y0;
+    }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
+
     [Flags]
-    public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
+    public enum GravityFlags { HorizontalGravityMask = 7, NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
 
     public interface IViewParent : Android.Runtime.IJavaObject
     {
+        IViewParent Parent { get; }
     }
 
     public interface IMenuItem : Android.Runtime.IJavaObject
@@ -124,6 +212,20 @@ namespace Android.Views
                 child.LayoutParameters = layoutParams;
             children.Add(child);
             child.Parent = this;
+        }
+        public int IndexOfChild(View child) => children.IndexOf(child);
+        protected override View FindViewTraversal(int id)
+        {
+            var found = base.FindViewTraversal(id);
+            for (int i = 0; found == null && i < children.Count; i++)
+                found = children[i].FindViewById(id);
+            return found;
+        }
+        public void RemoveAllViews()
+        {
+            foreach (var child in children)
+                child.Parent = null;
+            children.Clear();
         }
         public void RemoveView(View view)
         {
@@ -161,9 +263,13 @@ namespace Android.Views
 
     public abstract class LayoutInflater : Java.Lang.Object
     {
+        // for 154's wait dialog (issue 18, h120): no layout is inflated here (as View.Inflate)
+        class Inflater : LayoutInflater { }
+        public static LayoutInflater From(Android.Content.Context context) => new Inflater();
+        public View Inflate(int resource, ViewGroup root) => null;
     }
 
-    public class KeyEvent : Java.Lang.Object
+    public class KeyEvent : InputEvent
     {
         public KeyEvent(long downTime, long eventTime, KeyEventActions action, Keycode code, int repeat, MetaKeyStates metaState, int deviceId, int scancode, KeyEventFlags flags, InputSourceType source)
         {
@@ -266,6 +372,9 @@ namespace Android.Views
         F6 = 136,
         F7 = 137,
         F8 = 138,
+        Num4 = 11,
+        Num6 = 13,
+        Tab = 61,
     }
 
     [Flags]
@@ -296,6 +405,8 @@ namespace Android.Views
     [Flags]
     public enum InputSourceType
     {
+        Keyboard = 257,
+        Touchscreen = 4098,
     }
 }
 
@@ -304,7 +415,7 @@ namespace Android.Widget
     public class TextView : Android.Views.View
     {
         public TextView() { }
-        public TextView(Android.Content.Context context) { }
+        public TextView(Android.Content.Context context) : base(context) { }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public string Text { get; set; }
@@ -317,11 +428,39 @@ namespace Android.Widget
         public Android.Views.GravityFlags Gravity { get; set; }
         public string Hint { get; set; }
         public void SetHintTextColor(Android.Graphics.Color color) { }
+        // for 154's Android text box (issue 18, h120): the XML constructor, the text's size, and the hooks of a text
+        // change, a selection change and the soft keyboard's editor action (none comes by itself here)
+        public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public float TextSize { get; private set; }
+        public void SetTextSize(Android.Util.ComplexUnitType unit, float size) { TextSize = Android.Util.TypedValue.ApplyDimension(unit, size, Context.Resources.DisplayMetrics); }
+        protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
+        protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
+        public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction actionCode) { }
     }
 
     public class EditText : TextView
     {
         public Android.Text.InputTypes InputType { get; set; }
+        // for 154's Android text box (issue 18, h120): the selection (a cursor at the start here)
+        public EditText() { }
+        public EditText(Android.Content.Context context) : base(context) { }
+        public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public int SelectionStart { get; private set; }
+        public int SelectionEnd { get; private set; }
+        public void SetSelection(int index)
+        {
+            SelectionStart = SelectionEnd = index;
+            OnSelectionChanged(index, index);
+        }
+    }
+}
+
+namespace Google.Android.Material.TextField
+{
+    /// <summary>Material's text field editor (an EditText here).</summary>
+    public class TextInputEditText : global::Android.Widget.EditText
+    {
+        public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 }
 
@@ -380,7 +519,23 @@ namespace Android.Util
     public class TypedValue : Java.Lang.Object
     {
         public int ResourceId { get; set; }
+        public int Data { get; set; }
+        /// <summary>A dimension in pixels, as Android converts it (a point is 1/72 inch).</summary>
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
+        {
+            switch (unit)
+            {
+                case ComplexUnitType.Dip: return value * metrics.Density;
+                case ComplexUnitType.Sp: return value * metrics.ScaledDensity;
+                case ComplexUnitType.Pt: return value * metrics.Xdpi / 72;
+                case ComplexUnitType.In: return value * metrics.Xdpi;
+                case ComplexUnitType.Mm: return value * metrics.Xdpi / 25.4f;
+                default: return value;
+            }
+        }
     }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
 
     public static class Log
     {

@@ -59,7 +59,14 @@ namespace Android.Widget
 
     public class FrameLayout : Android.Views.ViewGroup
     {
-        public FrameLayout(Android.Content.Context context) { }
+        public FrameLayout(Android.Content.Context context) : base(context) { }
+    }
+
+    /// <summary>A progress spinner (154's wait dialog tints its drawable).</summary>
+    public class ProgressBar : Android.Views.View
+    {
+        public ProgressBar(Android.Content.Context context) : base(context) { }
+        public Android.Graphics.Drawables.Drawable IndeterminateDrawable { get; set; }
     }
 }
 
@@ -86,6 +93,20 @@ namespace Android.Graphics
         public bool IsEmpty => Left >= Right || Top >= Bottom;
         public Rect() { }
         public Rect(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Width() => Right - Left;
+        public int Height() => Bottom - Top;
+    }
+
+    public class Point : Java.Lang.Object
+    {
+        public int X, Y;
+        public Point() { }
+        public Point(int x, int y) { X = x; Y = y; }
+    }
+
+    public class Region : Java.Lang.Object
+    {
+        public enum Op { Difference = 0, Intersect = 1, Union = 2, Xor = 3, ReverseDifference = 4, Replace = 5 }
     }
 
     public enum TypefaceStyle { Normal = 0, Bold = 1, Italic = 2 }

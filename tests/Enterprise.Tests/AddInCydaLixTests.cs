@@ -92,6 +92,73 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// 1C's LoadAllKIZes: the add-in signs in to the fur-marking system (MarkingServer's pages, started with --kiz; 1C's
+        /// machine resolves the system's address to it) with the certificate whose thumbprint it keeps, its uuid signed
+        /// through CryptoPro's COM objects (the CAdESCOM stand-in, which 1C's process has loaded), and reads the codes: without
+        /// a licence it keeps the first three. With a certificate the system knows no participant of, the sign-in is
+        /// refused: LoadAllKIZes gives nothing and GetLastError tells why. The stocked unmarked codes load in a task
+        /// (BeginLoadAllStockedUnmarkedKIZes): 1C hears its "guid|Completed" and takes them by the request id; an unknown
+        /// id gives nothing. GetProductionInfo gives a registered GTIN's product, and for one the system does not know
+        /// nothing, with the code's message. GetKIZTrackInfo gives a code's events; an empty code is refused, and
+        /// GetLastError names the call.
+        /// </summary>
+        [Fact]
+        public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
+        {
+            string thumbprint = Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "kiz", "kiz-signer.pfx")), "test");
+            string dir = Path.Combine(Path.GetTempPath(), "kiz-system-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port "
+                + OneCProcess.Value.Item2 + " --kiz \"" + dir + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            try
+            {
+                Assert.StartsWith("listening ", server.StandardOutput.ReadLine());
+                OneC oneC = InOneC();
+                string[] refused = oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2);
+                Assert.Null(refused[0]);
+                Assert.StartsWith("Ошибка при вызове LoadAllKIZes", refused[1]);
+                Assert.Contains("Не получилось выполнить вход", refused[1]);
+
+                Directory.CreateDirectory(Path.Combine(dir, thumbprint));
+                File.WriteAllText(Path.Combine(dir, thumbprint, "organization.json"), "{\"inn\":\"7700000001\",\"name\":\"Меха Север\"}");
+                File.WriteAllText(Path.Combine(dir, thumbprint, "cises.json"), "[" + string.Join(",",
+                    Enumerable.Range(1, 4).Select(i => "{\"kiz\":\"RU-430302-AAA000000" + i + "\",\"tidsgtin\":\"E28011052000000" + i + "\"}")) + "]");
+                File.WriteAllText(Path.Combine(dir, thumbprint, "production.json"), "[{\"GTIN\":\"04600000000015\",\"Name\":\"Шуба норковая\"}]");
+                Assert.Equal(new[] { "3", "RU-430302-AAA0000001", "RU-430302-AAA0000002", "RU-430302-AAA0000003" }, oneC.LoadKizes(thumbprint, OneCProcess.Value.Item2));
+                // The stocked unmarked codes, loaded by a task: its status event reaches 1C, which then takes them.
+                File.WriteAllText(Path.Combine(dir, thumbprint, "sale.json"), "[{\"kiz\":\"RU-430302-BBB0000001\",\"ProductName\":\"Шуба\"}]");
+                string[] task = oneC.UnmarkedKizesTask();
+                Assert.Equal(task[0] + "|Completed", task[1]);
+                Assert.Equal(new[] { "1", "RU-430302-BBB0000001", null, "По ид. nosuch не найден запрос." }, task.Skip(2));
+                // GetProductionInfo, signed in the same way: a product the system registered, and one it does not know.
+                Assert.Equal(new[] { "Шуба норковая", "По GTIN 04600000000099 не получена информация о товаре." },
+                    oneC.ProductionInfo("04600000000015", "04600000000099"));
+                // GetKIZTrackInfo: a code's events; an empty code is refused.
+                File.WriteAllText(Path.Combine(dir, thumbprint, "history.json"), "{\"RU-430302-AAA0000001\":[{\"EventDate\":\"2026-11-02T10:00:00\",\"EventText\":\"Эмиссия\"},{\"EventDate\":\"2026-11-20T12:00:00\",\"EventText\":\"Ввод в оборот\"}]}");
+                string[] track = oneC.TrackInfo("RU-430302-AAA0000001");
+                Assert.Equal(new[] { "2", "Эмиссия", "Ввод в оборот", null }, track.Take(4));
+                Assert.StartsWith("Ошибка при вызове GetKIZTrackInfo", track[4]);
+                Assert.Contains("Передан пустой КИЗ.", track[4]);
+            }
+            finally
+            {
+                server.StandardInput.Close();
+                if (!server.WaitForExit(10000))
+                    server.Kill();
+                Directory.Delete(dir, true);
+                Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Remove(thumbprint);
+            }
+        }
+
+        /// <summary>1C's machine resolves the fur-marking system's address to the test's stand-in, as a hosts entry would.</summary>
+        class ToThisMachine : IWebRequestCreate
+        {
+            readonly int _port;
+            public ToThisMachine(int port) { _port = port; }
+            public WebRequest Create(Uri uri) { return WebRequest.CreateHttp("http://127.0.0.1:" + _port + uri.PathAndQuery); }
+        }
+
         /// <summary>1C's side of the tests, in 1C's process: what the add-in answered, in order.</summary>
         public class OneC : MarshalByRefObject
         {
@@ -165,6 +232,98 @@ namespace Enterprise.Tests
                     ((_1C.IInitDone)addIn).Done();
                 }
                 return seen.ToArray();
+            }
+
+            /// <summary>LoadAllKIZes' codes (their count first), or nothing and GetLastError.</summary>
+            public string[] LoadKizes(string thumbprint, int port)
+            {
+                WebRequest.RegisterPrefix("https://alpha.cibp-marcyronia.ru/", new ToThisMachine(port));
+                Assert.NotNull(typeof(CAdESCOM.CPSigner));
+                // The certificate the user picked once, as the add-in keeps it.
+                string exchange = Directory.CreateDirectory(Path.Combine(Alnotor.Infrastructure.FolderInfo.GetPlatformDataDir(), "Gs1Exchange")).FullName;
+                File.WriteAllText(Path.Combine(exchange, "certThumbPrint.txt"), thumbprint);
+                return WithAddIn((host, addIn) =>
+                {
+                    object kizes = OneCHost.Invoke(addIn, "LoadAllKIZes");
+                    return kizes == null ? new[] { null, (string)OneCHost.Invoke(addIn, "GetLastError") } : Kizes(kizes).ToArray();
+                });
+            }
+
+            /// <summary>
+            /// BeginLoadAllStockedUnmarkedKIZes' request id, the status event 1C hears for it, and GetLoadedUnmarkedKIZes' codes
+            /// (their count first); then GetLoadedUnmarkedKIZes of a request never made, and GetLastError's message.
+            /// </summary>
+            public string[] UnmarkedKizesTask()
+            {
+                return WithAddIn((host, addIn) =>
+                {
+                    var guid = (string)OneCHost.Invoke(addIn, "BeginLoadAllStockedUnmarkedKIZes");
+                    Func<string> status = () => { lock (host.Events) return host.Events.Where(e => e[1] == "ИзменениеСтатусаЗадачиОбмена" && e[2].StartsWith(guid)).Select(e => e[2]).FirstOrDefault(); };
+                    for (int i = 0; i < 150 && status() == null; i++) Thread.Sleep(100);
+                    var seen = new List<string> { guid, status() };
+                    seen.AddRange(Kizes(OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", guid)));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetLoadedUnmarkedKIZes", "nosuch"));
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    seen.Add(error.Substring(error.IndexOf("По ид.")));
+                    return seen.ToArray();
+                });
+            }
+
+            /// <summary>GetProductionInfo's product name for a known GTIN, and GetLastError's message for an unknown one.</summary>
+            public string[] ProductionInfo(string gtin, string unknownGtin)
+            {
+                return WithAddIn((host, addIn) =>
+                {
+                    string name = (string)GetProperty(OneCHost.Invoke(addIn, "GetProductionInfo", gtin), "Name");
+                    Assert.Null(OneCHost.Invoke(addIn, "GetProductionInfo", unknownGtin));
+                    var error = (string)OneCHost.Invoke(addIn, "GetLastError");
+                    return new[] { name, error.Substring(error.IndexOf("По GTIN")) };
+                });
+            }
+
+            /// <summary>GetKIZTrackInfo's events (their count first, then each one's text), then its answer for an empty code and GetLastError.</summary>
+            public string[] TrackInfo(string kiz)
+            {
+                return WithAddIn((host, addIn) =>
+                {
+                    object track = OneCHost.Invoke(addIn, "GetKIZTrackInfo", kiz);
+                    int count = (int)GetProperty(track, "Count");
+                    var seen = new List<string> { count.ToString() };
+                    seen.AddRange(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(track, "GetItemByIndex", i), "EventText")));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetKIZTrackInfo", ""));
+                    seen.Add((string)OneCHost.Invoke(addIn, "GetLastError"));
+                    return seen.ToArray();
+                });
+            }
+
+            /// <summary>1C's calls on a new AddIn.CydaLix, initialised with the organisation's GLN and password.</summary>
+            static string[] WithAddIn(Func<OneCHost, object, string[]> calls)
+            {
+                var host = new OneCHost();
+                object addIn = OneCHost.CreateAddIn("AddIn.CydaLix.dll", "AddIn.CydaLix");
+                ((_1C.IInitDone)addIn).Init(host);
+                try
+                {
+                    SetProperty(addIn, "Gln", "4600000000008");
+                    SetProperty(addIn, "Password", "secret");
+                    return calls(host, addIn);
+                }
+                finally
+                {
+                    ((_1C.IInitDone)addIn).Done();
+                }
+            }
+
+            /// <summary>A code collection's count, then its codes, read as 1C reads them.</summary>
+            static IEnumerable<string> Kizes(object kizes)
+            {
+                int count = (int)GetProperty(kizes, "Count");
+                return new[] { count.ToString() }.Concat(Enumerable.Range(0, count).Select(i => (string)GetProperty(OneCHost.Invoke(kizes, "GetItemByIndex", i), "Kiz")));
+            }
+
+            static object GetProperty(object target, string name)
+            {
+                return ((IReflect)target).InvokeMember(name, BindingFlags.GetProperty, null, target, null, null, null, null);
             }
 
             static void SetProperty(object addIn, string name, object value)
