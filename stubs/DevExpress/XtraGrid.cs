@@ -170,7 +170,8 @@ namespace DevExpress.XtraGrid
 					if (i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>)) itemType = i.GetGenericArguments()[0];
 			}
 			public IEnumerator GetEnumerator() { for (int i = 0; i < List.Count; i++) yield return List[i]; }
-			public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) { return TypeDescriptor.GetProperties(itemType ?? typeof(object)); }
+			// As Mono reads an item type: the first item's, else the list's item type.
+			public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors) { return TypeDescriptor.GetProperties(List.Count > 0 && List[0] != null ? List[0].GetType() : itemType ?? typeof(object)); }
 			public string GetListName(PropertyDescriptor[] listAccessors) { return ""; }
 			public object this[int index] { get { return List[index]; } set { List[index] = value; } }
 			public int Count { get { return List.Count; } }
