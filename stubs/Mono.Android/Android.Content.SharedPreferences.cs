@@ -234,6 +234,7 @@ namespace Java.Lang
         public Java.Lang.Reflect.Field GetDeclaredField(string name) => throw new NoSuchFieldException(name);
         public Java.Lang.Reflect.Constructor GetDeclaredConstructor(params Class[] parameterTypes) => throw new NoSuchMethodException(Name);
         public Java.Lang.Reflect.Method[] GetDeclaredMethods() => GetMethods();
+        public Java.Lang.Reflect.Constructor GetConstructor(params Class[] parameterTypes) => throw new NoSuchMethodException(Name);
     }
 
     public class NoSuchFieldException : Exception

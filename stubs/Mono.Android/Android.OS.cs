@@ -176,8 +176,11 @@ namespace Android.OS
         public bool Post(System.Action action) => true;
         public bool PostDelayed(System.Action action, long delayMillis) => true;
         // for 154's progress control (issue 18, h120): a message is handled when sent (no loop queues it)
-        public virtual void HandleMessage(Message msg) { }
+        public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
         public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
+        // a handler of the messages given as a callback (148's Honeywell scanner, the decoder's results)
+        readonly System.Action<Message> callback;
+        public Handler(System.Action<Message> handler) { callback = handler; }
     }
 
     public sealed class Message : Java.Lang.Object
@@ -221,5 +224,14 @@ namespace Android.OS
             // the release of SdkInt's level (34)
             public static string Release => "14";
         }
+    }
+}
+
+namespace Android.OS
+{
+    // a failed call of a bound Android service (148's Honeywell scanner catches it around the decoder's calls)
+    public class RemoteException : Java.Lang.Exception
+    {
+        public RemoteException(string message) : base(message) { }
     }
 }

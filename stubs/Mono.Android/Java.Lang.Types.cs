@@ -15,6 +15,9 @@ namespace Java.Lang
     public abstract class Number : Object
     {
         protected Number(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        // a number a reflected Java call returns (148's Honeywell Decoder): no Java VM gives one here, so it holds none
+        public sbyte ByteValue() => 0;
+        public virtual int IntValue() => 0;
     }
 
     public sealed class Boolean : Object
@@ -57,7 +60,7 @@ namespace Java.Lang
 
         public static Class Type => new Class();
 
-        public int IntValue() => Value;
+        public override int IntValue() => Value;
     }
 
     public sealed class Long : Number

@@ -25,6 +25,11 @@ namespace Java.Util
     public class LinkedHashMap : Java.Lang.Object
     {
     }
+
+    // the lists of symbology ids a reflected Honeywell decoder class returns (148's ConfigDoc, SymConfigActivityOperator)
+    public class ArrayList : Java.Lang.Object
+    {
+    }
 }
 
 namespace Java.Nio

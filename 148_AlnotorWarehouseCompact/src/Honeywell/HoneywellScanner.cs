@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using Android.Content;
 using Android.Views;
@@ -9,6 +10,8 @@ using Alnotor.Warehouse.Compact.Honeywell;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
+    using Common = android::Alnotor.Common;
+    using FormStack = android::Alnotor.CompactForms.FormStack;
     /// <summary>
     /// Drives the built-in imager through reflected decoder service classes; hardware key events
     /// start and cancel decodes and results arrive on a message handler.

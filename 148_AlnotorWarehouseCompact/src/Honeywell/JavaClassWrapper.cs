@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,7 @@ using Java.IO;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
+    using Common = android::Alnotor.Common;
     /// <summary>
     /// Base for reflection wrappers: subclasses set _class in Initialize, and each C# member name
     /// must match the Java member it wraps.
@@ -93,6 +95,12 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             }
         }
 
+        // the name the wrappers of the decoder's configuration classes (ConfigDoc, Decoder, SymbologyConfig*) call it by
+        protected static Java.Lang.Class LoadClass(string strClassName)
+        {
+            return GetClass(strClassName);
+        }
+
         public Java.Lang.Object Object
         {
             get { return _object; }
@@ -146,7 +154,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             field.Set(_object, objValue);
         }
 
-        protected Java.Lang.Object InvokeMethod(Java.Lang.Object[] arrParams)
+        protected Java.Lang.Object InvokeMethod(params Java.Lang.Object[] arrParams)
         {
             string strName = new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().Name;
 
