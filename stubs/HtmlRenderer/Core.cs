@@ -55,6 +55,37 @@ namespace TheArtOfDev.HtmlRenderer.Core.Dom
 {
 	public class CssBox
 	{
+		// the object the layout's creator tags a box with (142's HTMLAdapterCoreUtils reads the client's TextBlock from it)
+		public object TagObject { get; set; }
+	}
+}
+
+namespace TheArtOfDev.HtmlRenderer.Adapters
+{
+	/// <summary>
+	/// The host's evaluation of a box's expressions and units, which the layout asks (142's HTMLAdapterCoreUtils
+	/// implements it): the members it implements.
+	/// </summary>
+	public interface IAdapterCoreUtils
+	{
+		object GetLocalScope(Core.Dom.CssBox box);
+		string EvalExpressionString(string s, object localScope);
+		double EvalPx(double value);
+		double EvalPtToPx(double value);
+		double EvalSpToPx(double value);
+		int EvalColorName(string colorName);
+	}
+}
+
+namespace TheArtOfDev.HtmlRenderer.Compact.Utilities
+{
+	public static class Utils
+	{
+		// a CSS colour name as System.Drawing names it
+		public static System.Drawing.Color GetNamedColor(string colorName)
+		{
+			return System.Drawing.Color.FromName(colorName);
+		}
 	}
 }
 
