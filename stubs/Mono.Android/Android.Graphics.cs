@@ -23,6 +23,7 @@ namespace Android.Graphics
         }
 
         public static implicit operator int(Color color) => color.argb;
+        public int ToArgb() => argb;
         public Color(int r, int g, int b, int a) { argb = (a << 24) | ((r & 0xFF) << 16) | ((g & 0xFF) << 8) | (b & 0xFF); }
     }
 
@@ -75,6 +76,7 @@ namespace Android.Graphics
         // for 154's Android font (issue 18, h120): a typeface of a family in a style
         public static Typeface SansSerif { get; } = new Typeface();
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface { Style = style };
+        public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface { Style = style };
         public TypefaceStyle Style { get; private set; }
     }
 
@@ -190,6 +192,7 @@ namespace Android.Graphics
         {
             public static Mode Clear { get; } = new Mode();
             public static Mode SrcAtop { get; } = new Mode();
+            public static Mode SrcIn { get; } = new Mode();
         }
     }
 
@@ -234,6 +237,13 @@ namespace Android.Graphics.Drawables
     public class ShapeDrawable : Drawable
     {
         public Android.Graphics.Paint Paint { get; } = new Android.Graphics.Paint();
+    }
+
+    /// <summary>A shape drawable (a drawable resource's shape): its fill colour.</summary>
+    public class GradientDrawable : Drawable
+    {
+        public int Color { get; private set; }
+        public void SetColor(int argb) { Color = argb; }
     }
 
     public class PaintDrawable : ShapeDrawable
