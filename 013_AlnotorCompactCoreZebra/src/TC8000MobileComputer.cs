@@ -16,7 +16,7 @@ namespace Alnotor.Compact.Core.Zebra
         private Context context;
 
         private TC8000Scanner _scanner;
-        private Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface _bluetooth;
+        private BluetoothInterface _bluetooth;
 
         public TC8000MobileComputer(Context context)
         {
@@ -25,7 +25,7 @@ namespace Alnotor.Compact.Core.Zebra
 
         #region Overriden MobileComputer properties
 
-        public override Alnotor.Warehouse.Compact.BarcodeScanner Scanner
+        public override BarcodeScanner Scanner
         {
             get
             {
@@ -41,13 +41,13 @@ namespace Alnotor.Compact.Core.Zebra
             }
         }
 
-        public override Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface Bluetooth
+        public override BluetoothInterface Bluetooth
         {
             get
             {
                 if (_bluetooth == null)
                 {
-                    _bluetooth = new Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface();
+                    _bluetooth = new BluetoothInterface();
                 }
 
                 return _bluetooth;

@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -15,12 +16,13 @@ using Exception = System.Exception;
 
 namespace Alnotor.Compact.Core.Zebra
 {
+    using FormControl = android::Alnotor.CompactForms.FormControl;
     /// <summary>
     /// Scanner adapter over the EMDK Barcode API. The EMDK manager opens asynchronously, so the
     /// scanner device only becomes usable after OnOpened. Scans are started and stopped by key code
     /// 103, and each decoded barcode goes to OnScan.
     /// </summary>
-    public class TC8000Scanner : Alnotor.Warehouse.Compact.BarcodeScanner, EMDKManager.IEMDKListener
+    public class TC8000Scanner : BarcodeScanner, EMDKManager.IEMDKListener
     {
         public static Alnotor.Barcoding.BarcodeType[] Supported1D = new[]
                                                                            {
@@ -245,6 +247,12 @@ namespace Alnotor.Compact.Core.Zebra
             // attached.
             FormControl.GlobalKeyDown += Alnotor_CompactForms_FormControl_GlobalKeyDown;
             FormControl.GlobalKeyUp += Alnotor_CompactForms_FormControl_GlobalKeyUp;
+        }
+
+        // the 1D and 2D scanners' form: the device type is given, not taken from the EMDK's default device
+        public TC8000Scanner(Context context, TC8000ScannerType scannerType) : this(context)
+        {
+            this.scannerType = scannerType;
         }
 
         ~TC8000Scanner()

@@ -40,6 +40,9 @@ namespace Symbol.XamarinEMDK
         }
 
         public void Release(FEATURE_TYPE feature) => features.Remove(feature);
+
+        // every feature (013's TC8000 scanner, when the service closes)
+        public void Release() => features.Clear();
     }
 
     public class EMDKResults : Java.Lang.Object

@@ -291,7 +291,10 @@ namespace Alnotor.Barcoding
         PDF417Barcode = PDF417, Matrix2of5Barcode = Matrix2of5, MaxiCodeBarcode = MaxiCode, MSIPlesseyBarcode = MSI_PLESSEY,
         MicroPDF417Barcode = MicroPDF, KoreaPost13Barcode = KoreanPost, QRCodeBarcode = QR, IndustrialStraightBarcode = Straight2of5_Industrial,
         IATA25Barcode = Straight2of5_IATA, NEC25Barcode = NEC2OF5, TelepenBarcode = Telepen, TrioptBarcode = TriopticCode39,
-        UPCABarcode = UPCA, UPCE0Barcode = UPCE0
+        UPCABarcode = UPCA, UPCE0Barcode = UPCE0,
+        // 013's Zebra TC8000 scanner (the EMDK decoders it switches: US4State the USPS 4-state code, US4State FICS the UPU FICS one)
+        Upca = UPCA, Upce0 = UPCE0, Upce1 = UPCE1, d2of5 = Discrete2of5, CompositeAb = Composite_CCAB, USSplanet = USPlanet,
+        USStatePostal = USPSS4CB, Us4StateFics = UPUFICS
 }
 
     /// <summary>
