@@ -46,6 +46,29 @@ namespace Android.Device
             return 0;
         }
     }
+
+    /// <summary>
+    /// The scan service's device of the Atol Smart F20 (the same SDK's older scan API): it keeps the scanner's open and
+    /// scanning state, output mode, beep and parameters as set; no engine decodes (a read is the service's
+    /// "scan.rcv.message" broadcast).
+    /// </summary>
+    public class ScanDevice : Java.Lang.Object
+    {
+        readonly Dictionary<int, int> parameters = new Dictionary<int, int>();
+
+        public bool IsOpen { get; private set; }
+        public bool IsScanning { get; private set; }
+        public int OutScanMode { get; private set; }
+        public bool Beep { get; private set; }
+
+        public bool OpenScan() => IsOpen = true;
+        public bool CloseScan() { IsOpen = IsScanning = false; return true; }
+        public bool StartScan() => IsScanning = IsOpen;
+        public bool StopScan() { IsScanning = false; return true; }
+        public void SetOutScanMode(int mode) => OutScanMode = mode;
+        public void SetScanBeep() => Beep = true;
+        public bool SetParam(int id, int value) { parameters[id] = value; return IsOpen; }
+    }
 }
 
 namespace Android.Device.Scanner.Configuration

@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Views;
 using Android.OS;
-using Android.InputMethodServices;
 
 
 using Alnotor.Warehouse.Compact;
@@ -16,7 +15,7 @@ namespace Alnotor.IntegrationsLib.Space_M85
     {
         Context _context;
         BarcodeScanner _scanner;
-        Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface _bluetooth;
+        BluetoothInterface _bluetooth;
 
         public SpaceM85MobileComputer(Context context)
         {
@@ -34,11 +33,11 @@ namespace Alnotor.IntegrationsLib.Space_M85
             get { return this._scanner = this._scanner ?? new SpaceM85Scanner(this._context); }
         }
 
-        public override Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface Bluetooth
+        public override BluetoothInterface Bluetooth
         {
             get
             {
-                return this._bluetooth = this._bluetooth ?? new Alnotor.Warehouse.Compact.Bluetooth.BluetoothInterface();
+                return this._bluetooth = this._bluetooth ?? new BluetoothInterface();
             }
         }
 
