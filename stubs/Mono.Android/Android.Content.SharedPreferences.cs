@@ -163,9 +163,13 @@ namespace Android.Content.PM
         public System.Collections.Generic.IList<ServiceInfo> Services { get; set; }
     }
 
-    public class ServiceInfo : Java.Lang.Object
+    public class PackageItemInfo : Java.Lang.Object
     {
         public string Name { get; set; }
+    }
+
+    public class ServiceInfo : PackageItemInfo
+    {
     }
 
     [Flags]

@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using System.Linq;
 using Android.Content;
@@ -527,7 +528,7 @@ namespace Alnotor.Compact.Core.M3
             {
                 var packageName = "net.m3mobile.app.scanemul";
                 var serviceName = "net.m3mobile.app.scanemul.StartService";
-                var scanemul = Alnotor.CompactForms.FormStack.OwnerForm.PackageManager.GetPackageInfo(packageName, Android.Content.PM.PackageInfoFlags.Services);
+                var scanemul = android::Alnotor.CompactForms.FormStack.OwnerForm.PackageManager.GetPackageInfo(packageName, Android.Content.PM.PackageInfoFlags.Services);
                 var service = scanemul.Services?.FirstOrDefault(s => ((Android.Content.PM.PackageItemInfo)s).Name.Equals(serviceName));
                 var serviceExists = service != null;
 
@@ -541,7 +542,7 @@ namespace Alnotor.Compact.Core.M3
                     // StartForegroundService returns null until the service can be started, so the
                     // call is retried every 500 ms. After 30 s it gives up and skips the setting
                     // updates.
-                    while (Alnotor.CompactForms.FormStack.OwnerForm.StartForegroundService(componentIntent) == null)
+                    while (android::Alnotor.CompactForms.FormStack.OwnerForm.StartForegroundService(componentIntent) == null)
                     {
                         if ((DateTime.Now - time).TotalMilliseconds > 30000)
                         {
