@@ -291,7 +291,9 @@ namespace Alnotor.Barcoding
         PDF417Barcode = PDF417, Matrix2of5Barcode = Matrix2of5, MaxiCodeBarcode = MaxiCode, MSIPlesseyBarcode = MSI_PLESSEY,
         MicroPDF417Barcode = MicroPDF, KoreaPost13Barcode = KoreanPost, QRCodeBarcode = QR, IndustrialStraightBarcode = Straight2of5_Industrial,
         IATA25Barcode = Straight2of5_IATA, NEC25Barcode = NEC2OF5, TelepenBarcode = Telepen, TrioptBarcode = TriopticCode39,
-        UPCABarcode = UPCA, UPCE0Barcode = UPCE0
+        UPCABarcode = UPCA, UPCE0Barcode = UPCE0,
+        // 014's DorlaNo (Ralsano) scanner's name of no type
+        NullType = UNKNOWN_TYPE
 }
 
     /// <summary>

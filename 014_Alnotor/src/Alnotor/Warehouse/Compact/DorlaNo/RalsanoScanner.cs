@@ -1,3 +1,4 @@
+extern alias android;
 using System;
 using Android.App;
 using Android.Content;
@@ -12,6 +13,8 @@ using Alnotor.Barcoding;
 using Alnotor.CompactForms;
 using Alnotor.Warehouse.Compact.Bluetooth;
 
+// The Android forms' FormStack (Alnotor.Compact.Android), not the shared client's of that name.
+using FormStack = android::Alnotor.CompactForms.FormStack;
 namespace Alnotor.Warehouse.Compact.DorlaNo
 {
     /// <summary>
