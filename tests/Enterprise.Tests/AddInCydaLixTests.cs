@@ -104,7 +104,7 @@ namespace Enterprise.Tests
         /// GetLastError names the call.
         /// </summary>
         [Fact]
-        public void KizLoadSignsInThroughCryptoProAndKeepsTheDemoCut()
+        public void StateSystemJobsSignInThroughCryptoPro()
         {
             string thumbprint = Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "kiz", "kiz-signer.pfx")), "test");
             string dir = Path.Combine(Path.GetTempPath(), "kiz-system-" + Guid.NewGuid().ToString("N"));
