@@ -45,7 +45,10 @@ namespace Android.Views
         public Android.OS.Handler Handler => null;
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
-        public View FindViewById(int id) => null;
+        public View FindViewById(int id) => FindViewTraversal(id);
+        // for 154's switches (issue 18, h120): a view is found by its id in the views added to it (this one first)
+        public int Id { get; set; }
+        protected virtual View FindViewTraversal(int id) => id != 0 && id == Id ? this : null;
         public View() { }
         public View(Android.Content.Context context) { Context = context; }
         public Android.Content.Context Context { get; }
@@ -71,16 +74,45 @@ namespace Android.Views
         }
         public void RequestLayout() { }
         public bool HasFocus { get; private set; }
-        public void ClearFocus() { HasFocus = false; }
-        public bool RequestFocus() { HasFocus = true; return true; }
+        public void ClearFocus() { SetFocus(false); }
+        public bool RequestFocus() { SetFocus(true); return true; }
+        // for 154's Android text box (issue 18, h120): a focus change reaches OnFocusChanged and FocusChange; a layout
+        // change (none comes here: no layout pass runs) would be told by LayoutChange
+        void SetFocus(bool focus)
+        {
+            if (HasFocus == focus)
+                return;
+            HasFocus = focus;
+            OnFocusChanged(focus, FocusSearchDirection.Forward, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(focus));
+        }
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
+            public bool HasFocus { get; }
+        }
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public int Left { get; set; }
+            public int Top { get; set; }
+            public int Right { get; set; }
+            public int Bottom { get; set; }
+            public int OldLeft { get; set; }
+            public int OldTop { get; set; }
+            public int OldRight { get; set; }
+            public int OldBottom { get; set; }
+        }
         public bool RequestFocusFromTouch() => RequestFocus();
         public Android.OS.IBinder WindowToken => null;
         // no layout pass runs here: a view is measured at no size
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Android.Graphics.Rect previouslyFocusedRect) { }
-        public int MeasuredHeight => 0;
-        public int MeasuredWidth => 0;
+        public int MeasuredHeight { get; private set; }
+        public int MeasuredWidth { get; private set; }
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
         public event EventHandler Click;
         public Java.Lang.Object Tag { get; set; }
         public virtual bool DispatchKeyEvent(KeyEvent e) => false;
@@ -120,6 +152,12 @@ namespace Android.Views
         // no layout here: no view lies in a direction from another
         public View FocusSearch(FocusSearchDirection direction) => null;
         public bool Enabled { get; set; } = true;
+        public bool IsFocused => HasFocus;
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        // a view's saved state (154's switches keep theirs in a bundle)
+        protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
+        protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
+        public Android.Content.Res.Resources Resources => Context?.Resources;
     }
 
     /// <summary>A touch: its action and where it was.</summary>
@@ -140,7 +178,7 @@ namespace Android.Views
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 
     [Flags]
-    public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
+    public enum GravityFlags { HorizontalGravityMask = 7, NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80, Start = 8388611, End = 8388613 }
 
     public interface IViewParent : Android.Runtime.IJavaObject
     {
@@ -176,6 +214,19 @@ namespace Android.Views
             child.Parent = this;
         }
         public int IndexOfChild(View child) => children.IndexOf(child);
+        protected override View FindViewTraversal(int id)
+        {
+            var found = base.FindViewTraversal(id);
+            for (int i = 0; found == null && i < children.Count; i++)
+                found = children[i].FindViewById(id);
+            return found;
+        }
+        public void RemoveAllViews()
+        {
+            foreach (var child in children)
+                child.Parent = null;
+            children.Clear();
+        }
         public void RemoveView(View view)
         {
             if (children.Remove(view))
@@ -212,6 +263,10 @@ namespace Android.Views
 
     public abstract class LayoutInflater : Java.Lang.Object
     {
+        // for 154's wait dialog (issue 18, h120): no layout is inflated here (as View.Inflate)
+        class Inflater : LayoutInflater { }
+        public static LayoutInflater From(Android.Content.Context context) => new Inflater();
+        public View Inflate(int resource, ViewGroup root) => null;
     }
 
     public class KeyEvent : InputEvent
@@ -360,7 +415,7 @@ namespace Android.Widget
     public class TextView : Android.Views.View
     {
         public TextView() { }
-        public TextView(Android.Content.Context context) { }
+        public TextView(Android.Content.Context context) : base(context) { }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
         public string Text { get; set; }
@@ -373,11 +428,39 @@ namespace Android.Widget
         public Android.Views.GravityFlags Gravity { get; set; }
         public string Hint { get; set; }
         public void SetHintTextColor(Android.Graphics.Color color) { }
+        // for 154's Android text box (issue 18, h120): the XML constructor, the text's size, and the hooks of a text
+        // change, a selection change and the soft keyboard's editor action (none comes by itself here)
+        public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public float TextSize { get; private set; }
+        public void SetTextSize(Android.Util.ComplexUnitType unit, float size) { TextSize = Android.Util.TypedValue.ApplyDimension(unit, size, Context.Resources.DisplayMetrics); }
+        protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
+        protected virtual void OnSelectionChanged(int selStart, int selEnd) { }
+        public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction actionCode) { }
     }
 
     public class EditText : TextView
     {
         public Android.Text.InputTypes InputType { get; set; }
+        // for 154's Android text box (issue 18, h120): the selection (a cursor at the start here)
+        public EditText() { }
+        public EditText(Android.Content.Context context) : base(context) { }
+        public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public int SelectionStart { get; private set; }
+        public int SelectionEnd { get; private set; }
+        public void SetSelection(int index)
+        {
+            SelectionStart = SelectionEnd = index;
+            OnSelectionChanged(index, index);
+        }
+    }
+}
+
+namespace Google.Android.Material.TextField
+{
+    /// <summary>Material's text field editor (an EditText here).</summary>
+    public class TextInputEditText : global::Android.Widget.EditText
+    {
+        public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 }
 
@@ -436,6 +519,7 @@ namespace Android.Util
     public class TypedValue : Java.Lang.Object
     {
         public int ResourceId { get; set; }
+        public int Data { get; set; }
         /// <summary>A dimension in pixels, as Android converts it (a point is 1/72 inch).</summary>
         public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics)
         {
