@@ -106,6 +106,7 @@ namespace Enterprise.Tests
         [Fact]
         public void StateSystemJobsSignInThroughCryptoPro()
         {
+            // Left in the user's store afterwards: a run of these tests in another checkout may be signing with it.
             string thumbprint = Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "kiz", "kiz-signer.pfx")), "test");
             string dir = Path.Combine(Path.GetTempPath(), "kiz-system-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -147,7 +148,6 @@ namespace Enterprise.Tests
                 if (!server.WaitForExit(10000))
                     server.Kill();
                 Directory.Delete(dir, true);
-                Alnotor.Marcyronia.CryptoApiStandIn.TestCertificates.Remove(thumbprint);
             }
         }
 
