@@ -223,6 +223,7 @@ namespace DevExpress.XtraTreeList
 		public void Set(IEnumerable list) { nodes.Clear(); Add(list); }
 		public IEnumerator GetEnumerator() { return nodes.ToArray().GetEnumerator(); }
 		internal void Drop(TreeListNode node) { nodes.Remove(node); }
+		internal void Seed(TreeListNode node) { nodes.Add(node); }
 		public void CopyTo(Array array, int index) { ((ICollection)nodes).CopyTo(array, index); }
 		public bool IsSynchronized { get { return false; } }
 		public object SyncRoot { get { return nodes; } }
@@ -473,7 +474,10 @@ namespace DevExpress.XtraTreeList
 		public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
 		{
 			TreeListNodes target = parentNode == null ? nodes : parentNode.Nodes;
-			return target.Add(nodeData);
+			TreeListNode node = target.Add(nodeData);
+			// As DevExpress's, a tree with nodes has a focused (and selected) node: the first one added.
+			if (focused == null) { focused = node; selection.Seed(node); }
+			return node;
 		}
 
 		public TreeListNode AppendNode(object nodeData, int parentNodeId)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Alnotor.Warehouse;
@@ -24,7 +25,7 @@ namespace Enterprise.Tests
             var instance = StorageConnectorTests.AddFolderDatabase();
             try
             {
-                string[] added = Domain().AddDocumentTypeAndOperation(instance.Id);
+                string[] added = Domain("designer").AddDocumentTypeAndOperation(instance.Id);
                 Assert.Equal("", added[3]);
 
                 var connector = new StorageConnector(false);
@@ -43,16 +44,59 @@ namespace Enterprise.Tests
             }
         }
 
-        static AppDomain domain;
+        /// <summary>
+        /// Two configurations compared (CompareConfigForm over two configuration folders): of the same document types
+        /// the one whose header field differs is marked changed on both sides, the one only the second holds is
+        /// marked added on its side, the equal one neither; a side that is no configuration closes the window.
+        /// </summary>
+        [Fact]
+        public void CompareShowsTheDifferingDocumentTypes()
+        {
+            string left = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cmp-" + Guid.NewGuid().ToString("N"));
+            string right = left + "-2";
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                foreach (var (folder, field, extra) in new[] { (left, "Номер", false), (right, "Склад", true) })
+                {
+                    var configuration = new Alnotor.Warehouse.Environment();
+                    configuration.DocumentTypes.Add(new DocumentType { Name = "Приход", Alias = "Приход" });
+                    var changed = new DocumentType { Name = "Расход", Alias = "Расход" };
+                    changed.Fields.Add(new Alnotor.Warehouse.FieldInfo { FieldName = field, FieldType = "String" });
+                    configuration.DocumentTypes.Add(changed);
+                    if (extra)
+                        configuration.DocumentTypes.Add(new DocumentType { Name = "Перемещение", Alias = "Перемещение" });
+                    System.IO.Directory.CreateDirectory(folder);
+                    Alnotor.Warehouse.Environment.PersistToDirectory(configuration, folder);
+                }
+
+                var marked = Domain("compare").Compare(left, right);
+                Assert.Equal(new[] { "Расход" }, marked[0]);
+                Assert.Equal(new[] { "Расход" }, marked[1]);
+                Assert.Equal(new[] { "Перемещение" }, marked[2]);
+                Assert.Equal(new[] { "" }, marked[3]);
+                Assert.Null(Domain("compare").Compare(left, right + "-none"));
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                foreach (string folder in new[] { left, right })
+                    if (System.IO.Directory.Exists(folder)) System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        static readonly Dictionary<string, AppDomain> domains = new Dictionary<string, AppDomain>();
 
         /// <summary>
-        /// The designer runs in a domain of its own, as in its process: its actions' palette scans the loaded
-        /// assemblies' types, and other tests load assemblies whose WPF types Mono cannot load.
+        /// The designer and the compare window each run in a domain of their own, as in their process: the actions'
+        /// palette scans the loaded assemblies' types (other tests load assemblies whose WPF types Mono cannot load),
+        /// and the compare window of two folders takes the designer's static property grid for its own.
         /// </summary>
-        static Runner Domain()
+        static Runner Domain(string name)
         {
-            if (domain == null)
-                domain = AppDomain.CreateDomain("designer", null, AppDomain.CurrentDomain.SetupInformation);
+            if (!domains.TryGetValue(name, out AppDomain domain))
+                domains[name] = domain = AppDomain.CreateDomain(name, null, AppDomain.CurrentDomain.SetupInformation);
             return (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
         }
 
@@ -61,9 +105,60 @@ namespace Enterprise.Tests
             /// <summary>The commands clicked and the configuration saved: the document type's name and alias, the operation's name, the boxes shown.</summary>
             public string[] AddDocumentTypeAndOperation(string appId)
             {
+                string[] added = null;
+                string boxes = Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        Click(designer, host.Environment.DocumentTypes, Commands.AddDocumentType);
+                        var docType = (DocumentType)host.SelectedObject;
+                        Click(designer, docType.Fields, Commands.AddField);
+                        Click(designer, host.Environment.Operations, Commands.AddOperation);
+                        var operation = (Operation)host.SelectedObject;
+                        Click(designer, operation.Actions, Commands.Add);
+                        Click(designer, (ScanAction)host.SelectedObject, Commands.AddKey);
+                        ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
+                        added = new[] { docType.Name, docType.Alias, operation.Name };
+                    }
+                });
+                return added.Concat(new[] { boxes }).ToArray();
+            }
+
+            /// <summary>
+            /// The compare window on two configurations: the document types marked changed on the left, changed on the
+            /// right and added on the right, and the boxes shown (null: the window closed itself).
+            /// </summary>
+            public string[][] Compare(string left, string right)
+            {
+                string[][] marked = null;
+                string boxes = Answered(() =>
+                {
+                    using (var compare = new CompareConfigForm(left, right))
+                    {
+                        try
+                        {
+                            compare.Show();
+                        }
+                        catch (ObjectDisposedException)
+                        {
+                            return; // the window closed itself as it loaded
+                        }
+                        System.Func<HashSet<DevExpress.XtraTreeList.Nodes.TreeListNode>, string[]> types = nodes => nodes
+                            .Select(n => (n.Tag as IObjectManager)?.Object).OfType<DocumentType>().Select(t => t.Name).OrderBy(n => n).ToArray();
+                        marked = new[] { types(compare.ChangeNodes1), types(compare.ChangeNodes2), types(compare.AddedNodes2) };
+                    }
+                });
+                return marked?.Concat(new[] { new[] { boxes } }).ToArray();
+            }
+
+            /// <summary>
+            /// Runs the steps while the windows that wait for an answer get one: the step type's choice picks the scan
+            /// screen, any other (an error box) is noted and closed; gives the boxes' texts.
+            /// </summary>
+            static string Answered(System.Action steps)
+            {
                 string boxes = "";
-                // The step type's choice picks the scan screen; any other window that waits for an answer (an error
-                // box) is noted and closed, so that the run goes on.
                 var answer = new System.Windows.Forms.Timer { Interval = 200 };
                 answer.Tick += (s, e) =>
                 {
@@ -81,20 +176,15 @@ namespace Enterprise.Tests
                         }
                 };
                 answer.Start();
-                using (var designer = Open(appId))
+                try
                 {
-                    var host = designer.EnvironmentHost;
-                    Click(designer, host.Environment.DocumentTypes, Commands.AddDocumentType);
-                    var docType = (DocumentType)host.SelectedObject;
-                    Click(designer, docType.Fields, Commands.AddField);
-                    Click(designer, host.Environment.Operations, Commands.AddOperation);
-                    var operation = (Operation)host.SelectedObject;
-                    Click(designer, operation.Actions, Commands.Add);
-                    Click(designer, (ScanAction)host.SelectedObject, Commands.AddKey);
-                    ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
-                    answer.Stop();
-                    return new[] { docType.Name, docType.Alias, operation.Name, boxes };
+                    steps();
                 }
+                finally
+                {
+                    answer.Stop();
+                }
+                return boxes;
             }
         }
 

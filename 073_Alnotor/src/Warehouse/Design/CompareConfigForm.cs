@@ -3188,8 +3188,9 @@ namespace Alnotor.Warehouse.Design
             {
 
                 // Path-based comparisons save only to the original path and only if the user
-                // agrees. The editor's grid is not involved, so nothing else is done.
-                if (isModified || environmentControl1.EnvironmentHost.IsChanged)
+                // agrees (a side that did not load closes the window with nothing to save). The
+                // editor's grid is not involved, so nothing else is done.
+                if (isModified || environmentControl1 != null && environmentControl1.EnvironmentHost.IsChanged)
                 {
                     DialogResult result =
                         MessageBox.Show(MultiLang.TR.Translate("BLJcWg-2305", "The configuration has been changed! Save the configuration to a file?"),
