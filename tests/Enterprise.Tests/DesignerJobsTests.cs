@@ -26,7 +26,8 @@ namespace Enterprise.Tests
             try
             {
                 string[] added = Domain("designer").AddDocumentTypeAndOperation(instance.Id);
-                Assert.Equal("", added[3]);
+                Assert.Equal("", added[4]);
+                Assert.DoesNotContain("*", added[3]);
 
                 var connector = new StorageConnector(false);
                 connector.SelectCurrentApp(instance.Id);
@@ -40,6 +41,27 @@ namespace Enterprise.Tests
             }
             finally
             {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
+        /// The Save button on a database whose configuration folder cannot be written (a file stands in its place):
+        /// the designer's error box comes up, the title keeps the unsaved star.
+        /// </summary>
+        [Fact]
+        public void SaveThatCannotWriteShowsTheErrorAndKeepsTheEditsUnsaved()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                string[] added = Domain("designer, unwritable").AddDocumentTypeAndOperation(instance.Id, instance.Folders.MainDataFolder);
+                Assert.Contains("ZalvaVik - Control Panel", added[4]);
+                Assert.EndsWith("*", added[3]);
+            }
+            finally
+            {
+                System.IO.File.Delete(instance.Folders.MainDataFolder);
                 StorageConnectorTests.RemoveDatabase(instance);
             }
         }
@@ -89,8 +111,8 @@ namespace Enterprise.Tests
         static readonly Dictionary<string, AppDomain> domains = new Dictionary<string, AppDomain>();
 
         /// <summary>
-        /// The designer and the compare window each run in a domain of their own, as in their process: the actions'
-        /// palette scans the loaded assemblies' types (other tests load assemblies whose WPF types Mono cannot load),
+        /// Each run of the designer and the compare window has a domain of its own, as a process: the actions' palette
+        /// scans the loaded assemblies' types (other tests and a save load assemblies whose WPF types Mono cannot load),
         /// and the compare window of two folders takes the designer's static property grid for its own.
         /// </summary>
         static Runner Domain(string name)
@@ -102,8 +124,11 @@ namespace Enterprise.Tests
 
         public class Runner : MarshalByRefObject
         {
-            /// <summary>The commands clicked and the configuration saved: the document type's name and alias, the operation's name, the boxes shown.</summary>
-            public string[] AddDocumentTypeAndOperation(string appId)
+            /// <summary>
+            /// The commands clicked and the configuration saved (its folder made a file first, if named): the document
+            /// type's name and alias, the operation's name, the window's title after saving, the boxes shown.
+            /// </summary>
+            public string[] AddDocumentTypeAndOperation(string appId, string breakFolder = null)
             {
                 string[] added = null;
                 string boxes = Answered(() =>
@@ -118,8 +143,13 @@ namespace Enterprise.Tests
                         var operation = (Operation)host.SelectedObject;
                         Click(designer, operation.Actions, Commands.Add);
                         Click(designer, (ScanAction)host.SelectedObject, Commands.AddKey);
+                        if (breakFolder != null)
+                        {
+                            System.IO.Directory.Delete(breakFolder, true);
+                            System.IO.File.WriteAllText(breakFolder, "");
+                        }
                         ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
-                        added = new[] { docType.Name, docType.Alias, operation.Name };
+                        added = new[] { docType.Name, docType.Alias, operation.Name, designer.Text };
                     }
                 });
                 return added.Concat(new[] { boxes }).ToArray();
@@ -163,10 +193,10 @@ namespace Enterprise.Tests
                 answer.Tick += (s, e) =>
                 {
                     foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
-                        if (form is CreateActionForm)
+                        if (form is CreateActionForm && form.Controls.OfType<System.Windows.Forms.ListView>().Single().Items.Cast<System.Windows.Forms.ListViewItem>()
+                            .FirstOrDefault(i => ((TypeItem)i.Tag).Type == typeof(ScanAction)) is System.Windows.Forms.ListViewItem scan)
                         {
-                            var list = form.Controls.OfType<System.Windows.Forms.ListView>().Single();
-                            list.Items.Cast<System.Windows.Forms.ListViewItem>().First(i => ((TypeItem)i.Tag).Type == typeof(ScanAction)).Selected = true;
+                            scan.Selected = true;
                             form.DialogResult = System.Windows.Forms.DialogResult.OK;
                         }
                         else

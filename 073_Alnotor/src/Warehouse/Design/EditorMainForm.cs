@@ -115,6 +115,8 @@ namespace Alnotor.Warehouse.Design
             commandsManager.RegisterSaveItemButton(saveItemButtonItemFile);
             // The configuration tree's commands go to the window's bars, and its host knows the window (as the compare window joins its own).
             environmentControl1.EnvironmentHost.MainForm = this;
+            // An edit in the tree is an unsaved change of the window (the title's star, the question on leaving).
+            environmentControl1.Changed += delegate { changed = true; SetWindowText(); };
             commandsManager.ConnectToHost(environmentControl1.EnvironmentHost, environmentControl1.TreeList);
             environmentControl1.SetCommandsManager(commandsManager);
             Commands.SaveItemButtonFile = this.saveItemButtonItemFile;
