@@ -8,7 +8,8 @@ namespace Alnotor.ZalvaVik.Printing
     /// needs (written from its caller PrintingService.PrintLabelFromXml): PrintPage hands the job over in a
     /// DataForPrint and returns it; the caller waits for ThreadReadyEvent and reads Result and Exception.
     /// The page (the designer's template XML, 061's DesignPageInfo read by DesignPageSerializer) is rendered by PrintingRaw in the printer
-    /// model's language and sent to the printer as one raw job a row.
+    /// model's language and sent to the printer as one raw job a row; a XAML label (LabelTypes.Xaml) is printed through
+    /// WPF.
     /// </summary>
     public static class ThreadPrint
     {
@@ -28,7 +29,10 @@ namespace Alnotor.ZalvaVik.Printing
             var df = (DataForPrint)state;
             try
             {
-                PrintGraphicLabel(df);
+                if (df.LabelType == System.LabelTypes.Xaml)
+                    PrintXamlLabel(df);
+                else
+                    PrintGraphicLabel(df);
             }
             catch (System.Exception ex)
             {
@@ -52,6 +56,28 @@ namespace Alnotor.ZalvaVik.Printing
             else
                 PrintingRaw.Current.Print(df.PrinterName, page, df.DataFieldNames, df.multiPrintData, df.Copies);
             df.Result = true;
+        }
+
+        /// <summary>
+        /// Prints df's XAML label (120's FlowDocumentReportTemplate): its report built from the call's values, a record
+        /// a row, printed on the spooler's printer of that name with df's copies (WPF, which Mono does not run) and sets
+        /// df.Result.
+        /// </summary>
+        static void PrintXamlLabel(DataForPrint df)
+        {
+            var template = Alnotor.Reporting.FlowDocumentReportTemplate.LoadFromString(df.PageXml);
+            var records = new List<Alnotor.Reporting.ValuesBag>();
+            foreach (object[] row in df.multiPrintData ?? new List<object[]> { df.Data })
+            {
+                var record = new Alnotor.Reporting.ValuesBag(df.DataFieldNames.Length);
+                for (int i = 0; i < df.DataFieldNames.Length; i++)
+                    record[df.DataFieldNames[i]] = row[i];
+                records.Add(record);
+            }
+            var queue = new System.Printing.LocalPrintServer().GetPrintQueue(df.PrinterName);
+            var ticket = queue.UserPrintTicket;
+            ticket.CopyCount = df.Copies;
+            df.Result = template.BuildAndPrepareReports(ticket, records, null).Print(queue);
         }
     }
 }
