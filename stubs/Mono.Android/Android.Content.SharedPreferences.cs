@@ -172,9 +172,13 @@ namespace Android.Content.PM
         public System.Collections.Generic.IList<ServiceInfo> Services { get; set; }
     }
 
-    public class ServiceInfo : Java.Lang.Object
+    public class PackageItemInfo : Java.Lang.Object
     {
         public string Name { get; set; }
+    }
+
+    public class ServiceInfo : PackageItemInfo
+    {
     }
 
     [Flags]
@@ -243,6 +247,7 @@ namespace Java.Lang
         public Java.Lang.Reflect.Field GetDeclaredField(string name) => throw new NoSuchFieldException(name);
         public Java.Lang.Reflect.Constructor GetDeclaredConstructor(params Class[] parameterTypes) => throw new NoSuchMethodException(Name);
         public Java.Lang.Reflect.Method[] GetDeclaredMethods() => GetMethods();
+        public Java.Lang.Reflect.Constructor GetConstructor(params Class[] parameterTypes) => throw new NoSuchMethodException(Name);
     }
 
     public class NoSuchFieldException : Exception
