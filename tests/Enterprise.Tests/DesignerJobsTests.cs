@@ -189,6 +189,9 @@ namespace Enterprise.Tests
             static string Answered(System.Action steps)
             {
                 string boxes = "";
+                // The system clipboard is taken by this domain: the designer reads it as it lists a node's commands,
+                // and a window of the tests' own domain that owns it answers nothing while that domain waits here.
+                System.Windows.Forms.Clipboard.SetText("designer");
                 var answer = new System.Windows.Forms.Timer { Interval = 200 };
                 answer.Tick += (s, e) =>
                 {

@@ -401,6 +401,12 @@ namespace Alnotor.Warehouse.Design
 			return true;
 		}
 
+		public bool SavePallets(bool upload)
+		{
+			Connector.SetPallets(pallets);
+			return true;
+		}
+
 		public bool SaveServerTasks(bool upload)
 		{
 			Connector.SetServerTasks(ServerTasks);

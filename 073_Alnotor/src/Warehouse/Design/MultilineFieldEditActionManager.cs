@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse.Design
                 if (line.Path != null && line.Path.IndexOf('.') == -1)
                 {
                     string name = line.Path;
-                    string type = line.FieldType;
+                    string type = line.FieldType.ToString();
                     string desc = MultiLang.TR.Translate(@"BLI4sg-2008", @"a variable entered by the user");
                     vars.Add(new VarDescription(name, desc, type));
                 }

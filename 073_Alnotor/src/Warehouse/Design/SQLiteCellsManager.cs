@@ -34,7 +34,7 @@ namespace Alnotor.Warehouse.Design
 		/// The base object is a new empty collection; the cells come from the warehouse and the
 		/// connector.
 		/// </summary>
-		public SQLiteCellsManager(Alnotor.Warehouse.Warehouse warehouse, EnvironmentHost host) : base(new Warehouse.CellCollection(), host)
+		public SQLiteCellsManager(Alnotor.Warehouse.Warehouse warehouse, EnvironmentHost host) : base(new Alnotor.Warehouse.CellCollection(), host)
 		{
 			_warehouse = warehouse;
 		}
