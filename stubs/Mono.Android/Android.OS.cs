@@ -142,6 +142,7 @@ namespace Android.OS
         public void PutStringArray(string key, string[] value) { strings[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { strings[key] = value; }
         public int GetInt(string key) => GetInt(key, 0);
+        public bool GetBoolean(string key, bool defaultValue) => strings.TryGetValue(key, out var value) && value is bool b ? b : defaultValue;
         public int GetInt(string key, int defaultValue) => strings.TryGetValue(key, out var value) && value is int i ? i : defaultValue;
         public void PutByte(string key, sbyte value) { strings[key] = value; }
         public Bundle GetBundle(string key) => strings.TryGetValue(key, out var value) ? value as Bundle : null;
@@ -176,8 +177,11 @@ namespace Android.OS
         public bool Post(System.Action action) => true;
         public bool PostDelayed(System.Action action, long delayMillis) => true;
         // for 154's progress control (issue 18, h120): a message is handled when sent (no loop queues it)
-        public virtual void HandleMessage(Message msg) { }
+        public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
         public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
+        // a handler of the messages given as a callback (148's Honeywell scanner, the decoder's results)
+        readonly System.Action<Message> callback;
+        public Handler(System.Action<Message> handler) { callback = handler; }
     }
 
     public sealed class Message : Java.Lang.Object
@@ -221,5 +225,14 @@ namespace Android.OS
             // the release of SdkInt's level (34)
             public static string Release => "14";
         }
+    }
+}
+
+namespace Android.OS
+{
+    // a failed call of a bound Android service (148's Honeywell scanner catches it around the decoder's calls)
+    public class RemoteException : Java.Lang.Exception
+    {
+        public RemoteException(string message) : base(message) { }
     }
 }
