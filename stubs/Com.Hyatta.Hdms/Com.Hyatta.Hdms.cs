@@ -65,8 +65,7 @@ namespace Com.Hyatta.Hdms.Scanner
         public void SetParameterString(string key, string value) => parameters[key] = value;
         public int GetParameterInt(string key, int defValue) => parameters.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defValue;
 
-        /// <summary>Whether the device's scan key is taken from the engine (kept as set).</summary>
-        public bool ScanKeyDisabled { get; private set; }
-        public void DisableScanKey(bool disable) => ScanKeyDisabled = disable;
+        /// <summary>Whether the device's scan key is taken from the engine: no key is here.</summary>
+        public void DisableScanKey(bool disable) { }
     }
 }

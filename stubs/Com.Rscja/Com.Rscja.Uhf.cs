@@ -109,12 +109,10 @@ namespace Com.Rscja.Deviceapi
     {
         public static RFIDWithUHFA8 Instance { get; } = new RFIDWithUHFA8();
 
-        public bool Output3 { get; private set; }
-        public bool Output4 { get; private set; }
-
-        public void Output3On() => Output3 = true;
-        public void Output3Off() => Output3 = false;
-        public void Output4On() => Output4 = true;
-        public void Output4Off() => Output4 = false;
+        // The A8's outputs 3 and 4: nothing is wired to them here.
+        public void Output3On() { }
+        public void Output3Off() { }
+        public void Output4On() { }
+        public void Output4Off() { }
     }
 }
