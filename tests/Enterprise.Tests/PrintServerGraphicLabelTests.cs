@@ -102,7 +102,11 @@ namespace Enterprise.Tests
             };
             info.BindingCollection.Add(new DataBinding("Text1", "Label.Text", "Barcode"));
             info.BindingCollection.Add(new DataBinding("Barcode1", "TextToEncode", "Barcode"));
-            return new DesignPageSerializer().Serialize(info);
+            string file = Path.GetTempFileName();
+            new DesignPageSerializer().SaveToFile(file, info);
+            string xml = File.ReadAllText(file);
+            File.Delete(file);
+            return xml;
         }
 
         /// <summary>

@@ -233,16 +233,6 @@ namespace Alnotor.GlyphDesigner
         }
 
         /// <summary>
-        /// The page template's XML of a page kept as its info (the print server's template, which SaveToFile writes).
-        /// </summary>
-        public string Serialize(DesignPageInfo pageInfo)
-        {
-            System.IO.StringWriter stringWriter = new StringWriter();
-            GetXmlSerializer().Serialize(new XmlTextWriter(stringWriter), pageInfo);
-            return stringWriter.ToString();
-        }
-
-        /// <summary>
         /// A page template read as its info, its panels' glyphs restored (the print server draws them: PrintingRaw).
         /// </summary>
         public DesignPageInfo DeserializeInfo(string xml)
