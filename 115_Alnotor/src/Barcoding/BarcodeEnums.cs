@@ -282,8 +282,8 @@ namespace Alnotor.Barcoding
         Japanpostal = JapanPost, Neth = NetherlandKIX, NetherlandsKixCode = NetherlandKIX, PostnetPlanet = USPlanet,
         TrioptiCode39 = TriopticCode39, UpuFics = UPUFICS, UpuFicsPostal = UPUFICS,
         // 025's Atol Smart Lite scanner's names, each the symbology its engine's type code pairs it with both ways (Codablock
-        // A and F as Code 16K, GS1 Composite as Code3Of9CheckDigitBarcode, GS1 DataBar Limited as its "truncated" type)
-        AztecBarcode = Aztec, ChinaPostBarcode = ChinaPost, CodabarBarcode = Codabar, Code16KBarcode = Code16k, Code128Barcode = Code128,
+        // A and F as Code16KBarcode: Codablock, GS1 Composite as Code3Of9CheckDigitBarcode, GS1 DataBar Limited as its "truncated" type)
+        AztecBarcode = Aztec, ChinaPostBarcode = ChinaPost, CodabarBarcode = Codabar, Code16KBarcode = Codablock, Code128Barcode = Code128,
         Code39Barcode = Code39, Code93Barcode = Code93, Code11Barcode = Code11, Code3Of9CheckDigitBarcode = CompositeCode,
         DataMatrixBarcode = DataMatrix, EAN128Barcode = EAN128, EAN8Barcode = EAN8, EAN13Barcode = EAN13,
         GS1DataBarExpandedBarcode = GS1_DATABAR_Expanded, GS1DataBarTruncatedBarcode = GS1_DATABAR_Limited,
