@@ -48,26 +48,21 @@ namespace Android.Device
     }
 
     /// <summary>
-    /// The scan service's device of the Atol Smart F20 (the same SDK's older scan API): it keeps the scanner's open and
-    /// scanning state, output mode, beep and parameters as set; no engine decodes (a read is the service's
-    /// "scan.rcv.message" broadcast).
+    /// The scan service's device of the Atol Smart F20 (the same SDK's older scan API): a closed scanner neither scans
+    /// nor takes a parameter; no engine decodes, so its output mode, beep and parameters go nowhere (a read is the
+    /// service's "scan.rcv.message" broadcast).
     /// </summary>
     public class ScanDevice : Java.Lang.Object
     {
-        readonly Dictionary<int, int> parameters = new Dictionary<int, int>();
+        bool open;
 
-        public bool IsOpen { get; private set; }
-        public bool IsScanning { get; private set; }
-        public int OutScanMode { get; private set; }
-        public bool Beep { get; private set; }
-
-        public bool OpenScan() => IsOpen = true;
-        public bool CloseScan() { IsOpen = IsScanning = false; return true; }
-        public bool StartScan() => IsScanning = IsOpen;
-        public bool StopScan() { IsScanning = false; return true; }
-        public void SetOutScanMode(int mode) => OutScanMode = mode;
-        public void SetScanBeep() => Beep = true;
-        public bool SetParam(int id, int value) { parameters[id] = value; return IsOpen; }
+        public bool OpenScan() => open = true;
+        public bool CloseScan() { open = false; return true; }
+        public bool StartScan() => open;
+        public bool StopScan() => true;
+        public void SetOutScanMode(int mode) { }
+        public void SetScanBeep() { }
+        public bool SetParam(int id, int value) => open;
     }
 }
 
