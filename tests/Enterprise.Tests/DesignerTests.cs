@@ -395,88 +395,99 @@ namespace Enterprise.Tests
         [Fact]
         public void UsersAndGroupsAreAddedThroughTheFormsAndDuplicatesRefused()
         {
-            var instance = StorageConnectorTests.AddFolderDatabase();
-            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
-            var environment = Alnotor.Warehouse.Environment.Instance;
-            var designer = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly;
-            var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var refusals = new List<string>();
-            var keptUsers = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Users);
-            var keptGroups = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Groups);
-            // The page's Add runs the dialog modally; a timer on the forms' thread fills it and presses Save, reads and
-            // closes a message box the save shows, and then cancels the refused dialog.
-            Action<System.Windows.Forms.Form, Action<System.Windows.Forms.Form>> add = (page, fill) =>
+            // A domain of its own, as a process (see DesignerJobsTests.Domain): the designer's forms scan the loaded
+            // assemblies' types, and other tests load assemblies whose types Mono cannot load.
+            var domain = AppDomain.CreateDomain("users", null, AppDomain.CurrentDomain.SetupInformation);
+            ((UsersAndGroups)domain.CreateInstanceAndUnwrap(typeof(UsersAndGroups).Assembly.FullName, typeof(UsersAndGroups).FullName)).Run();
+        }
+
+        public class UsersAndGroups : MarshalByRefObject
+        {
+            public void Run()
             {
-                System.Windows.Forms.Form dialog = null;
-                int ticks = 0;
-                var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
+                var instance = StorageConnectorTests.AddFolderDatabase();
+                var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+                var environment = Alnotor.Warehouse.Environment.Instance;
+                var designer = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly;
+                var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+                var refusals = new List<string>();
+                var keptUsers = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Users);
+                var keptGroups = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Groups);
+                // The page's Add runs the dialog modally; a timer on the forms' thread fills it and presses Save, reads and
+                // closes a message box the save shows, and then cancels the refused dialog.
+                Action<System.Windows.Forms.Form, Action<System.Windows.Forms.Form>> add = (page, fill) =>
                 {
-                    var forms = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList();
-                    var box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (box != null)
+                    System.Windows.Forms.Form dialog = null;
+                    int ticks = 0;
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
                     {
-                        refusals.Add((string)box.GetType().GetField("msgbox_text", flags).GetValue(box));
-                        box.Close();
-                    }
-                    else if (dialog == null && (dialog = forms.FirstOrDefault(f => f.GetType().Name.StartsWith("New"))) != null)
-                    {
-                        fill(dialog);
-                        dialog.BeginInvoke(new System.Action(((System.Windows.Forms.Button)dialog.GetType().GetField("simpleButton1", flags).GetValue(dialog)).PerformClick));
-                    }
-                    else if (dialog != null && dialog.Visible && (refusals.Count > 0 || ++ticks > 100))
-                        ((System.Windows.Forms.Button)dialog.GetType().GetField("simpleButton2", flags).GetValue(dialog)).PerformClick();
+                        var forms = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList();
+                        var box = forms.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box != null)
+                        {
+                            refusals.Add((string)box.GetType().GetField("msgbox_text", flags).GetValue(box));
+                            box.Close();
+                        }
+                        else if (dialog == null && (dialog = forms.FirstOrDefault(f => f.GetType().Name.StartsWith("New"))) != null)
+                        {
+                            fill(dialog);
+                            dialog.BeginInvoke(new System.Action(((System.Windows.Forms.Button)dialog.GetType().GetField("simpleButton1", flags).GetValue(dialog)).PerformClick));
+                        }
+                        else if (dialog != null && dialog.Visible && (refusals.Count > 0 || ++ticks > 100))
+                            ((System.Windows.Forms.Button)dialog.GetType().GetField("simpleButton2", flags).GetValue(dialog)).PerformClick();
+                    };
+                    timer.Start();
+                    page.GetType().GetMethod("AddRecord", Type.EmptyTypes).Invoke(page, null);
+                    timer.Stop();
                 };
-                timer.Start();
-                page.GetType().GetMethod("AddRecord", Type.EmptyTypes).Invoke(page, null);
-                timer.Stop();
-            };
-            Action<System.Windows.Forms.Form, string, string> set = (form, field, text) => ((System.Windows.Forms.Control)form.GetType().GetField(field, flags).GetValue(form)).Text = text;
-            try
-            {
-                var connector = new Alnotor.Warehouse.StorageConnector(false);
-                connector.SelectCurrentApp(instance.Id);
-                var configuration = connector.GetEnvironment();
-                configuration.Warehouses.Add(new Alnotor.Warehouse.Warehouse { Id = "main", Name = "Основной" });
-                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
-                host.SetStorageConnector(connector);
-                host.SetEnvironment(configuration);
-                host.SetAuthorization(connector.GetAuthorization());
-                var groups = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UserGroupsForm"), flags, null, new object[] { host }, null);
-                var users = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UsersForm"), flags, null, new object[] { null, host }, null);
+                Action<System.Windows.Forms.Form, string, string> set = (form, field, text) => ((System.Windows.Forms.Control)form.GetType().GetField(field, flags).GetValue(form)).Text = text;
+                try
+                {
+                    var connector = new Alnotor.Warehouse.StorageConnector(false);
+                    connector.SelectCurrentApp(instance.Id);
+                    var configuration = connector.GetEnvironment();
+                    configuration.Warehouses.Add(new Alnotor.Warehouse.Warehouse { Id = "main", Name = "Основной" });
+                    var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                    host.SetStorageConnector(connector);
+                    host.SetEnvironment(configuration);
+                    host.SetAuthorization(connector.GetAuthorization());
+                    var groups = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UserGroupsForm"), flags, null, new object[] { host }, null);
+                    var users = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UsersForm"), flags, null, new object[] { null, host }, null);
 
-                add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Кладовщики"); });
-                add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Грузчики"); });
-                Assert.Equal(new[] { "The user group ID must be unique!" }, refusals);
-                refusals.Clear();
-                foreach (string id in new[] { "1", "2" })
-                    add(users, dialog =>
-                    {
-                        set(dialog, "idTextEdit", id);
-                        set(dialog, "textEdit1", "Петров");
-                        set(dialog, "passwordEdit", "12" + id);
-                        ((DevExpress.XtraEditors.CheckedListBoxControl)dialog.GetType().GetField("warehousesListBox", flags).GetValue(dialog)).SetItemChecked(0, true);
-                    });
-                Assert.Equal(new[] { "The username must be unique!" }, refusals);
+                    add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Кладовщики"); });
+                    add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Грузчики"); });
+                    Assert.Equal(new[] { "The user group ID must be unique!" }, refusals);
+                    refusals.Clear();
+                    foreach (string id in new[] { "1", "2" })
+                        add(users, dialog =>
+                        {
+                            set(dialog, "idTextEdit", id);
+                            set(dialog, "textEdit1", "Петров");
+                            set(dialog, "passwordEdit", "12" + id);
+                            ((DevExpress.XtraEditors.CheckedListBoxControl)dialog.GetType().GetField("warehousesListBox", flags).GetValue(dialog)).SetItemChecked(0, true);
+                        });
+                    Assert.Equal(new[] { "The username must be unique!" }, refusals);
 
-                Alnotor.Warehouse.Authorization.Users.Clear();
-                Alnotor.Warehouse.Authorization.Groups.Clear();
-                var reread = new Alnotor.Warehouse.StorageConnector(false);
-                reread.SelectCurrentApp(instance.Id);
-                var group = Assert.Single(reread.GetUserGroups().Cast<Alnotor.Warehouse.UserGroup>());
-                Assert.Equal("Кладовщики", group.Name);
-                var user = Assert.Single(reread.GetUsers().Cast<Alnotor.Warehouse.User>());
-                Assert.Equal(new object[] { "1", "Петров", "store", "main" }, new object[] { user.Id, user.Name, user.GroupId, user.WarehouseIds.Cast<string>().Single() });
-            }
-            finally
-            {
-                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
-                Alnotor.Warehouse.Environment.Instance = environment;
-                StorageConnectorTests.RemoveDatabase(instance);
-                Alnotor.Warehouse.Authorization.Users.Clear();
-                Alnotor.Warehouse.Authorization.Groups.Clear();
-                foreach (Alnotor.Warehouse.User user in keptUsers) Alnotor.Warehouse.Authorization.Users.Add(user);
-                foreach (Alnotor.Warehouse.UserGroup group in keptGroups) Alnotor.Warehouse.Authorization.Groups.Add(group);
+                    Alnotor.Warehouse.Authorization.Users.Clear();
+                    Alnotor.Warehouse.Authorization.Groups.Clear();
+                    var reread = new Alnotor.Warehouse.StorageConnector(false);
+                    reread.SelectCurrentApp(instance.Id);
+                    var group = Assert.Single(reread.GetUserGroups().Cast<Alnotor.Warehouse.UserGroup>());
+                    Assert.Equal("Кладовщики", group.Name);
+                    var user = Assert.Single(reread.GetUsers().Cast<Alnotor.Warehouse.User>());
+                    Assert.Equal(new object[] { "1", "Петров", "store", "main" }, new object[] { user.Id, user.Name, user.GroupId, user.WarehouseIds.Cast<string>().Single() });
+                }
+                finally
+                {
+                    Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                    Alnotor.Warehouse.Environment.Instance = environment;
+                    StorageConnectorTests.RemoveDatabase(instance);
+                    Alnotor.Warehouse.Authorization.Users.Clear();
+                    Alnotor.Warehouse.Authorization.Groups.Clear();
+                    foreach (Alnotor.Warehouse.User user in keptUsers) Alnotor.Warehouse.Authorization.Users.Add(user);
+                    foreach (Alnotor.Warehouse.UserGroup group in keptGroups) Alnotor.Warehouse.Authorization.Groups.Add(group);
+                }
             }
         }
 
