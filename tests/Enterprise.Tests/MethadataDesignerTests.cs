@@ -22,6 +22,7 @@ namespace Enterprise.Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             string title = "\"ZalvaVik - Control Panel - " + instance.Name + "\"";
             string titles = "";
+            int boxesBefore = Boxes(MessageBoxProgram.WindowTitles());
             try
             {
                 using (var p = Process.Start(psi))
@@ -36,7 +37,7 @@ namespace Enterprise.Tests
                     p.WaitForExit();
                 }
                 Assert.True(titles.Contains(title), titles);
-                Assert.DoesNotContain("\"OK\"", titles);
+                Assert.True(Boxes(titles) <= boxesBefore, titles);
             }
             finally { StorageConnectorTests.RemoveDatabase(instance); }
         }
@@ -69,6 +70,7 @@ namespace Enterprise.Tests
                 }
                 string dll = Path.Combine(addins, "Stamp.Actions.dll");
                 string titles = "", maps = "";
+                int boxesBefore = Boxes(MessageBoxProgram.WindowTitles());
                 using (var p = Start(Path.Combine(folder, "Alnotor.Warehouse.MethadataDesigner.exe"), instance.Id))
                 {
                     string title = "\"ZalvaVik - Control Panel - " + instance.Name + "\"";
@@ -83,7 +85,7 @@ namespace Enterprise.Tests
                     p.WaitForExit();
                 }
                 Assert.Contains(dll, maps);
-                Assert.DoesNotContain("\"OK\"", titles);
+                Assert.True(Boxes(titles) <= boxesBefore, titles);
             }
             finally
             {
@@ -122,5 +124,8 @@ namespace Enterprise.Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             return Process.Start(psi);
         }
+
+        /// <summary>The "OK" buttons on the display: the tests' own process may hold some already (forms of earlier tests).</summary>
+        static int Boxes(string titles) { return titles.Split(new[] { "\"OK\"" }, StringSplitOptions.None).Length - 1; }
     }
 }
