@@ -102,10 +102,11 @@ namespace Enterprise.Tests
         public void DesignerWithAnUnknownIdShowsItsErrorBox()
         {
             string titles = "";
+            int boxesBefore = Boxes(MessageBoxProgram.WindowTitles());
             using (var p = Start(Path.Combine(ProgramRunner.OutDir, "Alnotor.Warehouse.MethadataDesigner.exe"), Guid.NewGuid().ToString()))
             {
                 var clock = Stopwatch.StartNew();
-                while (!p.HasExited && clock.ElapsedMilliseconds < 60000 && !titles.Contains("\"OK\""))
+                while (!p.HasExited && clock.ElapsedMilliseconds < 60000 && !(titles.Contains("\"ZalvaVik\"") && Boxes(titles) > boxesBefore))
                 {
                     Thread.Sleep(500);
                     titles = MessageBoxProgram.WindowTitles();
@@ -114,7 +115,7 @@ namespace Enterprise.Tests
                 p.WaitForExit();
             }
             Assert.Contains("\"ZalvaVik\"", titles);
-            Assert.Contains("\"OK\"", titles);
+            Assert.True(Boxes(titles) > boxesBefore, titles);
             Assert.DoesNotContain("Control Panel", titles);
         }
 
