@@ -132,7 +132,10 @@ namespace Enterprise.Tests
 			{
 				if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
 				if (splash != null) splash.Dispose();
-				Directory.Delete(PathConfiguration.DocumentsPath, true);
+				// The operation's last save may still be writing there ("Directory not empty"): try again a while.
+				for (int i = 0; ; i++)
+					try { Directory.Delete(PathConfiguration.DocumentsPath, true); break; }
+					catch (IOException) when (i < 20) { System.Threading.Thread.Sleep(250); }
 			}
 
 			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
