@@ -458,6 +458,50 @@ namespace StampAddIn
             }
         }
 
+        // The designer's users and groups in data-server mode: the connector gives them to the server (SetUsersAndGroups,
+        // the Authorization book written by type) and reads them back (GetUsers/GetUserGroups through the server's
+        // GetAuthorization, whose reading fills the book's static lists and gives back its type).
+        [Fact]
+        public void StorageConnectorInServerModeReadsBackTheUsersAndGroupsItGave()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = "1C users test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            var keptUsers = Alnotor.Warehouse.Authorization.Users.Cast<Alnotor.Warehouse.User>().ToList();
+            var keptGroups = Alnotor.Warehouse.Authorization.Groups.Cast<Alnotor.Warehouse.UserGroup>().ToList();
+            try
+            {
+                var connector = new Alnotor.Warehouse.StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                var users = new Alnotor.Warehouse.UserCollection();
+                users.Add(new Alnotor.Warehouse.User { Id = "7", Name = "Петров", Password = "12", GroupId = "store" });
+                var groups = new Alnotor.Warehouse.UserGroupCollection();
+                groups.Add(new Alnotor.Warehouse.UserGroup { Id = "store", Name = "Кладовщики" });
+                connector.SetUsersAndGroups(users, groups);
+
+                Alnotor.Warehouse.Authorization.Users.Clear();
+                Alnotor.Warehouse.Authorization.Groups.Clear();
+                Assert.Equal("Кладовщики", Assert.Single(connector.GetUserGroups().Cast<Alnotor.Warehouse.UserGroup>()).Name);
+                var user = Assert.Single(connector.GetUsers().Cast<Alnotor.Warehouse.User>());
+                Assert.Equal(new object[] { "7", "Петров", "store" }, new object[] { user.Id, user.Name, user.GroupId });
+            }
+            finally
+            {
+                new AppsManager().RemoveInstance(instance.Id);
+                Stop(server, root);
+                Alnotor.Warehouse.Authorization.Users.Clear();
+                Alnotor.Warehouse.Authorization.Groups.Clear();
+                foreach (var user in keptUsers) Alnotor.Warehouse.Authorization.Users.Add(user);
+                foreach (var group in keptGroups) Alnotor.Warehouse.Authorization.Groups.Add(group);
+            }
+        }
+
         // More than ten documents of a type are sent as a proxy the server keeps (ServerCollectionCollector): the 1C
         // connector in data-server mode reads their count and items through its page retriever (GetCollectionCount,
         // GetCollectionItems).

@@ -526,7 +526,10 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		public Authorization GetAuthorization()
 		{
-			return (GetObjectFromTerminal(AUTH_FILENAME) ?? GetObjectFromMainDataFolder(AUTH_FILENAME)) as Authorization;
+			object oAuth = GetObjectFromTerminal(AUTH_FILENAME) ?? GetObjectFromMainDataFolder(AUTH_FILENAME);
+			// The model's Authorization is a singleton: reading it fills its static users and groups and gives back its type.
+			if (oAuth == (object)typeof(Authorization)) return new Authorization();
+			return oAuth as Authorization;
 		}
 
 		public void SetAuthorization(Authorization authorization)

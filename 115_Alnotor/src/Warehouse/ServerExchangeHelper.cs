@@ -948,7 +948,10 @@ namespace Alnotor.Warehouse
         public Authorization GetAuthorization()
         {
             var str = this.DataStorage.GetAuthorization(string.Empty);
-            return this.storageConnector.FromXml(str) as Authorization;
+            object oAuth = this.storageConnector.FromXml(str);
+            // The model's Authorization is a singleton: reading it fills its static users and groups and gives back its type.
+            if (oAuth == (object)typeof(Authorization)) return new Authorization();
+            return oAuth as Authorization;
         }
 
         public void SetAuthorization(Authorization authorization)
