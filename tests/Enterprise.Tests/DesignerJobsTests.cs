@@ -46,6 +46,38 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// The pallets of a folder database (given by the connector's SetPallets, as 1C gives them) are still there after
+        /// the designer opened the database and saved it with the Save button: it reads the book with the configuration
+        /// (StorageConnector.GetPallets) and writes it back.
+        /// </summary>
+        [Fact]
+        public void SaveKeepsTheDatabasesPallets()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            var kept = PalletsBook.Pallets.Cast<Pallet>().ToList();
+            try
+            {
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                PalletsBook.Pallets.Clear();
+                PalletsBook.Pallets.Add(new Pallet { Barcode = "PL0001" });
+                connector.SetPallets(new PalletsBook());
+
+                Assert.Equal("", Domain("designer, pallets").Save(instance.Id));
+
+                PalletsBook.Pallets.Clear();
+                Assert.NotNull(connector.GetPallets());
+                Assert.Equal("PL0001", Assert.Single(PalletsBook.Pallets.Cast<Pallet>()).Barcode);
+            }
+            finally
+            {
+                PalletsBook.Pallets.Clear();
+                foreach (var pallet in kept) PalletsBook.Pallets.Add(pallet);
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The Save button on a database whose configuration folder cannot be written (a file stands in its place):
         /// the designer's error box comes up, the title keeps the unsaved star.
         /// </summary>
@@ -153,6 +185,16 @@ namespace Enterprise.Tests
                     }
                 });
                 return added.Concat(new[] { boxes }).ToArray();
+            }
+
+            /// <summary>The designer opened on the database and saved with the Save button; the boxes shown.</summary>
+            public string Save(string appId)
+            {
+                return Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                        ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
+                });
             }
 
             /// <summary>

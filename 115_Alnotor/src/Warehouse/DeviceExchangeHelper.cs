@@ -539,7 +539,10 @@ namespace Alnotor.Warehouse
 
 		public PalletsBook GetPallets()
 		{
-			return (GetObjectFromTerminal(PALLETS_FILENAME) ?? GetObjectFromMainDataFolder(PALLETS_FILENAME)) as PalletsBook;
+			object oPallets = GetObjectFromTerminal(PALLETS_FILENAME) ?? GetObjectFromMainDataFolder(PALLETS_FILENAME);
+			// The model's PalletsBook is a singleton: reading it fills its static pallets and gives back its type.
+			if (oPallets == (object)typeof(PalletsBook)) return new PalletsBook();
+			return oPallets as PalletsBook;
 		}
 
 		public void SetPallets(PalletsBook palletsBook)

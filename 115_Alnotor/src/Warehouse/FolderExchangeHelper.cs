@@ -522,6 +522,8 @@ namespace Alnotor.Warehouse
 		public PalletsBook GetPallets()
 		{
 			object oPallets = this.GetObjectFromFileFromExchangeFolder(PALLETS_FILENAME);
+			// The model's PalletsBook is a singleton: reading it fills its static pallets and gives back its type.
+			if (oPallets == (object)typeof(PalletsBook)) return new PalletsBook();
 			if (oPallets == null || !(oPallets is PalletsBook)) return null;
 			return oPallets as PalletsBook;
 		}

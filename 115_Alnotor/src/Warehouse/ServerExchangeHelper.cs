@@ -966,7 +966,10 @@ namespace Alnotor.Warehouse
 		public PalletsBook GetPallets()
 		{
             var str = this.DataStorage.GetPalletsBook(null);
-			var retVal = this.storageConnector.LoadObjectFromString(str) as PalletsBook;
+			object oPallets = this.storageConnector.LoadObjectFromString(str);
+			// The model's PalletsBook is a singleton: reading it fills its static pallets and gives back its type.
+			if (oPallets == (object)typeof(PalletsBook)) return new PalletsBook();
+			var retVal = oPallets as PalletsBook;
             if (retVal == null)
             {
                 retVal = new PalletsBook();
