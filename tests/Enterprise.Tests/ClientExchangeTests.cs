@@ -139,6 +139,35 @@ namespace Enterprise.Tests
 		}
 
 		/// <summary>
+		/// The documents the server gives the device come over the zip download (get_documents_over_http, on unless set
+		/// false): their ids, then each document zipped, written to a file, submitted and unpacked; the download counts
+		/// both, and its zip files are removed after it.
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheExchangeDownloadsTheDevicesDocumentsInZip()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var documents = new DocumentCollection();
+				documents.Add(new Document { Id = "srv-1", Name = "Приход 7", DocumentTypeName = "Приход", WarehouseId = "W1" });
+				documents.Add(new Document { Id = "srv-2", Name = "Приход 8", DocumentTypeName = "Приход", WarehouseId = "W1" });
+				admin.SetDocuments(WarehouseModel.Serializer.Serialize(documents));
+
+				string messages;
+				string got = ClientDriverDomain.Get<Runner>().DownloadDocumentsInZip(url, "Ivanov", out messages);
+				Assert.True(got == "Приход 7, Приход 8; zip files: 0", got + "\n" + messages);
+				Assert.Contains("OK Downloading documents - 2 pcs", messages);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
+		/// <summary>
 		/// The products the administrator uploads to the data server reach the device with one exchange: the server's book
 		/// is newer, its zip (BeginGetProductsBookZip) is unpacked into the client's books folder and loaded. The device's
 		/// log goes to the server (SaveClientErrorLog), kept as &lt;device id&gt;.log in the devices' log folder. A server
@@ -374,6 +403,24 @@ namespace Enterprise.Tests
 				var registers = client::Alnotor.Warehouse.CashRegistersBook.CashRegisters;
 				return (pallets.Count == 0 ? "" : pallets[0].Barcode) + ";" + (File.Exists(template) ? File.ReadAllText(template) : "") + ";" + (document == null ? "" : document.Name)
 					+ ";" + (registers.Count == 0 ? "" : registers[0].CashRegisterName);
+			}
+
+			/// <summary>
+			/// The client's start against the data server and its full exchange (the documents over the zip download); the
+			/// names of the device's documents of the type Приход and the zip files left in its documents folder.
+			/// </summary>
+			public string DownloadDocumentsInZip(string url, string userName, out string exchangeMessages)
+			{
+				SignIn(url, userName);
+				exchangeMessages = Exchange();
+				var names = new System.Collections.Generic.List<string>();
+				foreach (client::Alnotor.Warehouse.DocumentDescription description in DocumentStorage.GetDescriptions("Приход"))
+					names.Add(DocumentStorage.GetDocument(description).Name);
+				names.Sort();
+				int zips = Directory.GetFiles(PathConfiguration.DocumentsPath, "*.zip").Length;
+				foreach (client::Alnotor.Warehouse.DocumentDescription description in new System.Collections.ArrayList(DocumentStorage.GetDescriptions("Приход")))
+					DocumentStorage.RemoveDocument(description);
+				return string.Join(", ", names) + "; zip files: " + zips;
 			}
 
 			/// <summary>

@@ -604,6 +604,28 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
+		/// The documents of the ids that GetDocumentIdsForProcessing gave the device, each zipped (PackDocument), for the
+		/// client's download in zip (written from its DownloadTwoDocumentsInZip, in no part): a document no longer held
+		/// for the device's user (released, or given to another) is left out.
+		/// </summary>
+		[WebMethod]
+		[AuthorizationPermit(Security.RoleUserGroup.Administrator)]
+		[AuthorizationPermit(Security.RoleUserGroup.User)]
+		public string[] GetDocumentsInZip(string[] documentIds, string deviceInfoString)
+		{
+			var di = (DeviceInfo)LoadObjectFromString(deviceInfoString);
+			var zips = new List<string>();
+			foreach (string id in documentIds)
+			{
+				var held = _capturing.captureDocs[id] as DocumentCapturingInfo;
+				Document document = DocumentStorage.Documents.FindById(id);
+				if (held != null && held.UserId == di.UserId && document != null)
+					zips.Add(PackDocument(document, deviceInfoString));
+			}
+			return zips.ToArray();
+		}
+
+		/// <summary>
 		/// The whole document collection kept under the id, with the documents' lines (null when the id holds no
 		/// documents).
 		/// </summary>

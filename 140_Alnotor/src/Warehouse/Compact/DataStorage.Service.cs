@@ -140,6 +140,24 @@ namespace Alnotor.Warehouse.Compact
 			return (string)Invoke("GetDocumentsForProcessing", new object[] { deviceInfoString, onlyPersonal })[0];
 		}
 
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetDocumentIdsForProcessing", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string GetDocumentIdsForProcessing(string deviceInfoString, bool onlyPersonal)
+		{
+			return (string)Invoke("GetDocumentIdsForProcessing", new object[] { deviceInfoString, onlyPersonal })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetDocumentsInZip", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string[] GetDocumentsInZip(string[] documentIds, string deviceInfoString)
+		{
+			return (string[])Invoke("GetDocumentsInZip", new object[] { documentIds, deviceInfoString })[0];
+		}
+
+		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/SubmitDocuments", RequestNamespace = Ns, ResponseNamespace = Ns)]
+		public string[] SubmitDocuments(string[] ids, string deviceInfoXml)
+		{
+			return (string[])Invoke("SubmitDocuments", new object[] { ids, deviceInfoXml })[0];
+		}
+
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetPrintersInfo", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public string GetPrintersInfo()
 		{
@@ -342,6 +360,54 @@ namespace Alnotor.Warehouse.Compact
 			return true;
 		}
 
+		/// <summary>The ids of the documents the server gives this device now (its own only while it has active ones); none, empty.</summary>
+		StringCollection IDataStorageService.GetDocumentIdsForProcessing(bool onlyPersonal)
+		{
+			return (StringCollection)DataExchanging.LoadObjectFromString(GetDocumentIdsForProcessing(DeviceInfoXml, onlyPersonal)) ?? new StringCollection();
+		}
+
+		/// <summary>The documents of the ids that this device took: the server keeps them as given to it. Returns the ids it took.</summary>
+		string[] IDataStorageService.SubmitDocuments(string[] ids)
+		{
+			return SubmitDocuments(ids, DeviceInfoXml);
+		}
+
+		/// <summary>
+		/// A round of the documents' download, in two steps. The documents of the ids (those the server gave this device,
+		/// GetDocumentIdsForProcessing) come each zipped (GetDocumentsInZip: its XML as &lt;id&gt;.xml) and are written to
+		/// zip files in the documents folder (notSubmittedDocFiles; the caller deletes them after its rounds). Then they are
+		/// submitted, and each document the server took is unpacked under its description and listed in submittedDocs.
+		/// count is prevCount and the documents loaded.
+		/// </summary>
+		void IDataStorageService.DownloadTwoDocumentsInZip(string devInfo, int stateNum, out int count, StringCollection loadedStrs, List<string> submittedDocs, List<string> notSubmittedDocFiles, int allCount, int prevCount)
+		{
+			count = prevCount;
+			var files = new Dictionary<string, string>();
+			foreach (string zip in GetDocumentsInZip((string[])new System.Collections.ArrayList(loadedStrs).ToArray(typeof(string)), devInfo))
+			{
+				string file = Path.Combine(PathConfiguration.DocumentsPath, Guid.NewGuid().ToString() + ".zip");
+				File.WriteAllBytes(file, Convert.FromBase64String(zip));
+				notSubmittedDocFiles.Add(file);
+				using (var zipFile = new ICSharpCode.SharpZipLib.Zip.ZipFile(file))
+					files[Path.GetFileNameWithoutExtension(zipFile[0].Name)] = file;
+			}
+			if (files.Count == 0)
+				return;
+
+			foreach (string id in SubmitDocuments(new List<string>(files.Keys).ToArray(), devInfo))
+			{
+				string xml;
+				using (var zipFile = new ICSharpCode.SharpZipLib.Zip.ZipFile(files[id]))
+				using (var reader = new StreamReader(zipFile.GetInputStream(0), System.Text.Encoding.UTF8))
+					xml = reader.ReadToEnd();
+				var description = new DocumentDescription((Document)DataExchanging.LoadObjectFromString(xml));
+				DocumentStorage.Persist(xml, description);
+				DocumentStorage.AddDescription(description);
+				submittedDocs.Add(id);
+				count++;
+			}
+		}
+
 		/// <summary>
 		/// The lines of a server's table the query selects (HybridTable's and ServerTable's search on the server): the
 		/// server answers them, or, past a hundred, a collection it keeps, which the client pages through by its id
@@ -514,11 +580,8 @@ namespace Alnotor.Warehouse.Compact
 		string[] IDataStorageService.CheckRemovingDocumentsFromTerminal(string[] documentIds) => throw new NotSupportedException();
 		StringCollection IDataStorageService.GetDocumentsForProcessing(bool onlyPersonal) => throw new NotSupportedException();
 		StringCollection IDataStorageService.GetDocumentForProcessingById(string documentId, string documentTypeName, bool zip) => throw new NotSupportedException();
-		string[] IDataStorageService.SubmitDocuments(string[] ids) => throw new NotSupportedException();
 		List<string> IDataStorageService.DownloadDocumentByDocLink(string url, DocumentDescription newDescr, Action<int> onProgress) => throw new NotSupportedException();
 		object IDataStorageService.GetDocumentFromServerByBarcode(string barcode, DocumentType docType, out bool notFound) => throw new NotSupportedException();
-		StringCollection IDataStorageService.GetDocumentIdsForProcessing(bool onlyPersonal) => throw new NotSupportedException();
-		void IDataStorageService.DownloadTwoDocumentsInZip(string devInfo, int stateNum, out int count, StringCollection loadedStrs, List<string> submittedDocs, List<string> notSubmittedDocFiles, int allCount, int prevCount) => throw new NotSupportedException();
 		bool IDataStorageService.CanDocumentBeReleased() => throw new NotSupportedException();
 		DocumentDescriptionCollection IDataStorageService.GetServerHostedDescriptions(string docTypeName) => throw new NotSupportedException();
 		InvokeResult IDataStorageService.ServerHostedAcceptInDocument(InvokeArgs args) => throw new NotSupportedException();
