@@ -11,6 +11,8 @@ using Alnotor.Marcyronia.General.GeneralModel.GS1Product;
 using Alnotor.Marcyronia.General.GeneralModel.TNVED;
 using Alnotor.Marcyronia.ISMP;
 using Alnotor.Marcyronia.ISMP.ISMPModel;
+using Alnotor.Marcyronia.ISMP.Security;
+using Alnotor.Marcyronia.ISMP.Security.SignService;
 using I = Alnotor.Marcyronia.ISMP.ISMPModel;
 using Alnotor.Marcyronia.SUZ.SUZV3;
 using Alnotor.Marcyronia.SUZ.SUZV3.Model;
@@ -45,14 +47,16 @@ namespace Alnotor.Connectivity.Marcyronia
         }
 
         /// <summary>
-        /// The address of an outside signing service. The client for it (078's ISMPCryptoAPISecurityRestClient)
-        /// stays out of the build, so documents are signed with the certificate store's signer either way.
+        /// The address of an outside signing service: both services sign through the client 078's SecurityClientBuilder
+        /// makes for it ("Renvitix|" + address: the signing server's; else the extension service's). With none they
+        /// sign with the certificate store's signer.
         /// </summary>
         public string UriSignService { get; private set; }
 
         public void SetUriSignService(string uri)
         {
             UriSignService = uri;
+            _ismp.SignService = _suz.SignService = string.IsNullOrEmpty(uri) ? new ISMPCryptoAPISecurity() : SecurityClientBuilder.Create(uri);
         }
 
         public void CheckConnection()

@@ -2,7 +2,8 @@
 // (ISMP: certificate sign-in, code info, documents) and the SUZ/OMS code-ordering service (API v2), on one
 // loopback HTTP port, with their state kept in memory. Start: mono out/MarkingServer.exe --port N
 // It prints "listening http://127.0.0.1:N/" once it serves and stops when its standard input closes.
-// With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs), with --kiz DIR the fur-marking system's (KizSystem.cs).
+// With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs), with --kiz DIR the fur-marking system's (KizSystem.cs),
+// with --signer PFX (and --signer-password P) the signing server's (SignServer.cs).
 using System;
 using System.Net;
 using System.Threading;
@@ -16,6 +17,7 @@ namespace MarkingServer
             int port = 0;
             Gs1Portal gs1 = null;
             KizSystem kiz = null;
+            string signer = null, signerPassword = "";
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--port")
                     int.TryParse(args[i + 1], out port);
@@ -23,12 +25,17 @@ namespace MarkingServer
                     gs1 = new Gs1Portal(args[i + 1]);
                 else if (args[i] == "--kiz")
                     kiz = new KizSystem(args[i + 1]);
+                else if (args[i] == "--signer")
+                    signer = args[i + 1];
+                else if (args[i] == "--signer-password")
+                    signerPassword = args[i + 1];
             if (port <= 0)
             {
                 Console.Error.WriteLine("usage: MarkingServer.exe --port N");
                 return 2;
             }
 
+            SignServer sign = signer == null ? null : new SignServer(signer, signerPassword);
             var listener = new HttpListener();
             string prefix = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(prefix);
@@ -43,7 +50,7 @@ namespace MarkingServer
                     catch (Exception) { break; }
                     ThreadPool.QueueUserWorkItem(_ =>
                     {
-                        if ((gs1 == null || !gs1.Handle(ctx)) && (kiz == null || !kiz.Handle(ctx)))
+                        if ((gs1 == null || !gs1.Handle(ctx)) && (kiz == null || !kiz.Handle(ctx)) && (sign == null || !sign.Handle(ctx)))
                             service.Handle(ctx);
                     });
                 }

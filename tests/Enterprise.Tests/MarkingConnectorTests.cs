@@ -75,3 +75,68 @@ namespace Enterprise.Tests
         }
     }
 }
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The marking connector's signing-server address (uriSignService "Renvitix|" + address): the connector signs in
+    /// to the True API through the signing server (the stand-in's --signer, holding a certificate that is in no local
+    /// store), while the same connector without the address signs with the store's signer, which lacks it.
+    /// </summary>
+    public class MarkingSignServerTests
+    {
+        [Fact]
+        public void ConnectorWithASigningServer_SignsInThroughIt()
+        {
+            // As the hosts do (and MarkingServerFixture): the client writes its HTTP trace beside the second log file.
+            string logDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "marking-tests");
+            System.IO.Directory.CreateDirectory(logDir);
+            Alnotor.Log.SecondFilePath = System.IO.Path.Combine(logDir, "errors.log");
+            string pfx = System.IO.Path.GetFullPath(System.IO.Path.Combine("Data", "marking", "marking-signer.pfx"));
+            string thumbprint = new System.Security.Cryptography.X509Certificates.X509Certificate2(System.IO.File.ReadAllBytes(pfx), "test").Thumbprint;
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            var psi = new ProcessStartInfo("mono", "\"" + System.IO.Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port " + port +
+                " --signer \"" + pfx + "\" --signer-password test")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (var process = Process.Start(psi))
+            {
+                try
+                {
+                    string line = process.StandardOutput.ReadLine();
+                    if (line == null || !line.StartsWith("listening "))
+                        throw new InvalidOperationException("MarkingServer did not start: " + line + process.StandardError.ReadToEnd());
+                    string url = "http://127.0.0.1:" + port;
+
+                    var connectors = (ConnectorCollection)SqlServerConnectorTests.ServerSerializerWithAddIns().Deserialize(
+                        "<ConnectorCollection count=\"2\"><MarcyroniaConnector id=\"remote\" enabled=\"True\" emulator=\"False\" " +
+                        "iSMPConnectionUrl=\"" + url + "\" iSMPCertificateThumb=\"" + thumbprint + "\" uriSignService=\"Renvitix|" + url + "\" productGroup=\"shoes\" />" +
+                        "<MarcyroniaConnector id=\"local\" enabled=\"True\" emulator=\"False\" iSMPConnectionUrl=\"" + url + "\" " +
+                        "iSMPCertificateThumb=\"" + thumbprint + "\" productGroup=\"shoes\" /></ConnectorCollection>");
+                    var manager = new ConnectivityManager();
+                    manager.Connectors.Add(connectors.FindById("remote"));
+                    manager.Connectors.Add(connectors.FindById("local"));
+                    manager.InitializeAllConnectors(true);
+                    for (int i = 0; i < 100 && manager.Initializing; i++) Thread.Sleep(50);
+
+                    // Signed in: the True API answers on the document itself.
+                    var remote = (InvokeResult)manager.InvokeMethod("remote:ПолучитьСтатусДокумента", new object[] { new InvokeArgs { ["DocId"] = "no-such-document" } });
+                    Assert.False((bool)remote.Result);
+                    Assert.Contains("Document not found: no-such-document", (string)remote["Error"]);
+
+                    var local = (InvokeResult)manager.InvokeMethod("local:ПолучитьСтатусДокумента", new object[] { new InvokeArgs { ["DocId"] = "no-such-document" } });
+                    Assert.False((bool)local.Result);
+                    Assert.Equal("Сертификат с отпечатком " + thumbprint + " не найден среди личных сертификатов.", (string)local["Error"]);
+                }
+                finally
+                {
+                    process.StandardInput.Close();
+                    if (!process.WaitForExit(10000))
+                        process.Kill();
+                }
+            }
+        }
+    }
+}
