@@ -29,6 +29,14 @@ namespace Alnotor.Warehouse
         {
         }
         /// <summary>
+        /// A collection of the given templates (the designer's labels' nodes: written from its callers).
+        /// </summary>
+        public LabelTemplateCollection(List<LabelTemplate> labels)
+        {
+            foreach (LabelTemplate label in labels)
+                Add(label);
+        }
+        /// <summary>
         /// This restores items the same way as LabelCollection: through CollectionBase's private
         /// "list" field, with no OnInsert calls. Duplicate names in the stored data are therefore
         /// not rejected.

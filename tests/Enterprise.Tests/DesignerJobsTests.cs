@@ -108,6 +108,95 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// The label designer as the designer's users open it: a page label added in the labels' section (its Add
+        /// command) and edited (Edit: the label editor's window), a barcode placed from the window's tool bar and
+        /// saved; the database holds the label's page template, which reads back as the print server and the client
+        /// read it, with the barcode. A label page reads its printer's paper, so the machine has a printer (a CUPS
+        /// queue on this machine, LabelPrinter).
+        /// </summary>
+        [Fact]
+        public void LabelEditedInTheLabelDesignerIsSavedAndReadBack()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                using (var printer = new LabelPrinter())
+                {
+                    string[] edited = Domain("labels").EditLabel(instance.Id, printer.Server);
+                    Assert.Equal("", edited[1]);
+
+                    var connector = new StorageConnector(false);
+                    connector.SelectCurrentApp(instance.Id);
+                    Assert.Contains(edited[0], connector.GetAvailableLabelNames().Cast<string>());
+                    string code = connector.GetLabelTemplate(edited[0]).TemplateCode;
+                    Assert.Equal(LabelTypes.Xml, code.GetTypeLabel());
+                    var page = new Alnotor.GlyphDesigner.DesignPageSerializer().DeserializeInfo(code);
+                    var barcode = Assert.IsType<Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph>(Assert.Single(page.Panels).GlyphInfo.Glyph);
+                    Assert.Equal(ZintNet.Symbology.DataMatrix, barcode.SymbolID);
+                    Assert.Equal("4607001234567", barcode.TextToEncode);
+                }
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
+        /// A label printer on this machine: a CUPS scheduler of its own (cupsd, Debian's cups-daemon) on a free
+        /// loopback port, with one queue (a raw one: the paper is the page's own); the process reaches it through CUPS_SERVER.
+        /// </summary>
+        sealed class LabelPrinter : IDisposable
+        {
+            readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cups-" + Guid.NewGuid().ToString("N"));
+            readonly System.Diagnostics.Process cupsd;
+            public readonly string Server;
+
+            public LabelPrinter()
+            {
+                var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                Server = "127.0.0.1:" + port;
+                foreach (string sub in new[] { "spool", "cache", "state", "log", "tmp" })
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, sub));
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "cupsd.conf"),
+                    "Listen " + Server + "\nBrowsing No\nDefaultAuthType None\n<Location />\n  Order allow,deny\n  Allow all\n</Location>\n");
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "cups-files.conf"), "ServerRoot " + folder + "\n" + string.Concat(
+                    new[] { ("RequestRoot", "spool"), ("CacheDir", "cache"), ("StateDir", "state"), ("TempDir", "tmp"), ("ErrorLog", "log/error_log") }
+                    .Select(d => d.Item1 + " " + System.IO.Path.Combine(folder, d.Item2) + "\n")));
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "printers.conf"),
+                    "<DefaultPrinter Label>\nInfo Label\nDeviceURI file:///dev/null\nState Idle\nAccepting Yes\nShared No\n</DefaultPrinter>\n");
+                cupsd = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/sbin/cupsd",
+                    "-f -c " + System.IO.Path.Combine(folder, "cupsd.conf") + " -s " + System.IO.Path.Combine(folder, "cups-files.conf"))
+                    { UseShellExecute = false });
+                var waited = System.Diagnostics.Stopwatch.StartNew();
+                while (true)
+                {
+                    try
+                    {
+                        using (new System.Net.Sockets.TcpClient("127.0.0.1", port))
+                            break;
+                    }
+                    catch (System.Net.Sockets.SocketException) when (waited.Elapsed < TimeSpan.FromSeconds(30) && !cupsd.HasExited)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+                }
+            }
+
+            public void Dispose()
+            {
+                if (!cupsd.HasExited)
+                    cupsd.Kill();
+                cupsd.WaitForExit(10000);
+                cupsd.Dispose();
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
         static readonly Dictionary<string, AppDomain> domains = new Dictionary<string, AppDomain>();
 
         /// <summary>
@@ -183,6 +272,54 @@ namespace Enterprise.Tests
             }
 
             /// <summary>
+            /// A page label added in the labels' section and edited: in the label editor's window a barcode is placed
+            /// and saved, and the window closed. Runs on a thread of its own, whose CUPS client reads the printer's
+            /// server (CUPS keeps a thread's server once it asked). Gives the label's name and the boxes shown.
+            /// </summary>
+            public string[] EditLabel(string appId, string printServer)
+            {
+                string[] edited = null;
+                Exception failed = null;
+                var thread = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        string boxes = Answered(() =>
+                        {
+                            using (var designer = Open(appId))
+                            {
+                                var host = designer.EnvironmentHost;
+                                Click(designer, host.Labels, Commands.AddLabelXml);
+                                var label = (LabelTemplate)host.SelectedObject;
+                                Click(designer, label, Commands.Edit);
+                                edited = new[] { label.Name };
+                            }
+                        });
+                        edited = edited.Concat(new[] { boxes }).ToArray();
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
+                });
+                thread.SetApartmentState(System.Threading.ApartmentState.STA);
+                System.Environment.SetEnvironmentVariable("CUPS_SERVER", printServer);
+                try
+                {
+                    thread.Start();
+                    if (!thread.Join(TimeSpan.FromMinutes(3)))
+                        throw new TimeoutException("the label designer did not close");
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("CUPS_SERVER", null);
+                }
+                if (failed != null)
+                    throw new Exception(failed.ToString());
+                return edited;
+            }
+
+            /// <summary>
             /// Runs the steps while the windows that wait for an answer get one: the step type's choice picks the scan
             /// screen, any other (an error box) is noted and closed; gives the boxes' texts.
             /// </summary>
@@ -196,7 +333,15 @@ namespace Enterprise.Tests
                 answer.Tick += (s, e) =>
                 {
                     foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Modal).ToArray())
-                        if (form is CreateActionForm && form.Controls.OfType<System.Windows.Forms.ListView>().Single().Items.Cast<System.Windows.Forms.ListViewItem>()
+                        if (form.Controls["tools"] is System.Windows.Forms.ToolStrip tools)
+                        {
+                            // the label editor: a barcode placed, saved, the window closed
+                            tools.Items["DataMatrix"].PerformClick();
+                            Glyphs(((Special.Gui.GlyphHostControl)form.Controls["surface"]).Glyph).OfType<Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph>().Single().TextToEncode = "4607001234567";
+                            tools.Items["save"].PerformClick();
+                            form.Close();
+                        }
+                        else if (form is CreateActionForm && form.Controls.OfType<System.Windows.Forms.ListView>().Single().Items.Cast<System.Windows.Forms.ListViewItem>()
                             .FirstOrDefault(i => ((TypeItem)i.Tag).Type == typeof(ScanAction)) is System.Windows.Forms.ListViewItem scan)
                         {
                             scan.Selected = true;
@@ -219,6 +364,11 @@ namespace Enterprise.Tests
                 }
                 return boxes;
             }
+        }
+
+        static IEnumerable<Special.Gui.Glyph> Glyphs(Special.Gui.Glyph glyph)
+        {
+            return new[] { glyph }.Concat(glyph.Children.Concat(glyph.PrivateChildren).SelectMany(Glyphs));
         }
 
         /// <summary>The designer's window on a database (087's Main with `/id`: the settings made global first), its configuration loaded.</summary>

@@ -26,5 +26,11 @@ namespace MultiLang
 				return Text;
 			}
 		}
+
+		/// <summary>The text of an id, with a word for the translator (the labels' Add: what is added); the lookup reads the id alone.</summary>
+		public static string Translate(object StringID, string Text, string Comment)
+		{
+			return Translate(StringID, Text);
+		}
 	}
 }

@@ -279,9 +279,9 @@ namespace Alnotor.Warehouse
 
 		private bool IsInLabelTemplatesFolder(string path)
 		{
-			// The trailing separator stops a sibling folder like "Labels2" from passing as inside
-			// "Labels".
-			string rootPathFull = Path.GetFullPath(LabelTemplatesPath.Replace('/', '\\')).TrimEnd('\\') + "\\";
+			// The trailing separator (the system's: Mono gives full paths with '/') stops a sibling folder like "Labels2"
+			// from passing as inside "Labels".
+			string rootPathFull = Path.GetFullPath(LabelTemplatesPath.Replace('/', '\\')).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 			string filePathFull = Path.GetFullPath(path.Replace('/', '\\'));
 			return filePathFull.StartsWith(rootPathFull, StringComparison.OrdinalIgnoreCase);
 		}

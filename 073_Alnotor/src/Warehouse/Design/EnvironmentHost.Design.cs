@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using DevExpress.XtraTreeList.Nodes;
 
 namespace Alnotor.Warehouse.Design
@@ -389,9 +392,27 @@ namespace Alnotor.Warehouse.Design
 			return true;
 		}
 
+		/// <summary>
+		/// One label written to the database, beside the others (the connector's SetLabelTemplate takes a data server
+		/// only; its SetLabelTemplates a folder database too).
+		/// </summary>
 		public bool SaveLabel(LabelTemplate label, bool upload)
 		{
-			Connector.SetLabelTemplate(label);
+			Connector.SetLabelTemplates(new LabelTemplateCollection(new System.Collections.Generic.List<LabelTemplate> { label }), false);
+			return true;
+		}
+
+		/// <summary>The labels' section saved: the database's labels are those of the tree.</summary>
+		public bool SaveLabels(bool upload)
+		{
+			Connector.SetLabelTemplates(LinkLabelTemplates(), true);
+			return true;
+		}
+
+		/// <summary>A printer model's folder saved: its labels, filed under its name.</summary>
+		internal bool SaveDirLabels(DirLabelsManager manager, TreeListNode node, string dirName, bool upload)
+		{
+			Connector.SetLabelTemplates(new LabelTemplateCollection(LinkLabels(node.Nodes, dirName)), false);
 			return true;
 		}
 
@@ -562,7 +583,28 @@ namespace Alnotor.Warehouse.Design
 			EnvironmentManager root = new EnvironmentManager(Environment, this);
 			TreeListNode node = AddNode(root, null);
 			RecursiveCreateObjectManagers(root);
+			if (ShowLabels && Labels != null)
+				BuildLabelsBranch(node);
 			node.Expanded = true;
+		}
+
+		/// <summary>
+		/// The labels' section: the printer models' folders (the labels' DirName), then the labels outside them.
+		/// </summary>
+		private void BuildLabelsBranch(TreeListNode parentNode)
+		{
+			TreeListNode labelsNode = AddNode(new LabelsManager(Labels, this), parentNode);
+			List<LabelTemplate> labels = new List<LabelTemplate>();
+			foreach (LabelTemplate label in Labels)
+				labels.Add(label);
+			foreach (IGrouping<string, LabelTemplate> folder in labels.Where(l => !String.IsNullOrEmpty(l.DirName)).GroupBy(l => l.DirName))
+			{
+				TreeListNode folderNode = AddNode(new DirLabelsManager(folder.ToList(), this, folder.Key), labelsNode);
+				foreach (LabelTemplate label in folder)
+					AddNode(new LabelManager(label, this), folderNode);
+			}
+			foreach (LabelTemplate label in labels.Where(l => String.IsNullOrEmpty(l.DirName)))
+				AddNode(new LabelManager(label, this), labelsNode);
 		}
 
 		/// <summary>An algorithm's page: its actions under a root of their own in the page's tree.</summary>

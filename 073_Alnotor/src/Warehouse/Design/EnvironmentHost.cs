@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 
 namespace Alnotor.Warehouse.Design
 {
@@ -85,9 +87,40 @@ namespace Alnotor.Warehouse.Design
 			Labels = labels;
 		}
 
+		/// <summary>
+		/// The label templates as the tree holds them (the labels' section and its printer models' folders), each
+		/// filed under the folder it is in; with no labels' section in the tree, those set.
+		/// </summary>
 		public LabelTemplateCollection LinkLabelTemplates()
 		{
+			TreeListNode labelsNode = null;
+			foreach (TreeListNode node in TreeList.Nodes)
+				foreach (TreeListNode section in node.Nodes)
+					if (GetManager(section) != null && GetManager(section).GetType() == typeof(LabelsManager))
+						labelsNode = section;
+			if (labelsNode == null)
+				return Labels;
+			Labels = new LabelTemplateCollection(LinkLabels(labelsNode.Nodes, null));
 			return Labels;
+		}
+
+		/// <summary>The labels of these nodes and of the folders among them, each with its folder's name.</summary>
+		internal List<LabelTemplate> LinkLabels(TreeListNodes nodes, string dirName)
+		{
+			List<LabelTemplate> labels = new List<LabelTemplate>();
+			foreach (TreeListNode node in nodes)
+			{
+				LabelManager label = GetManager(node) as LabelManager;
+				DirLabelsManager folder = GetManager(node) as DirLabelsManager;
+				if (label != null)
+				{
+					label.Label.DirName = dirName;
+					labels.Add(label.Label);
+				}
+				else if (folder != null)
+					labels.AddRange(LinkLabels(node.Nodes, folder.DirName));
+			}
+			return labels;
 		}
 	}
 }

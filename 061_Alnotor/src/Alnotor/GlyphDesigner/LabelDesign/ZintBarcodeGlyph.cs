@@ -25,7 +25,8 @@ namespace Alnotor.GlyphDesigner.LabelDesign
 
         public Symbology SymbolID { get; set; }
 
-        public string TextToEncode { get; set; }
+        /// <summary>Empty in a new glyph: GlyphInfo saves it through a BinaryFormatter, which refuses null.</summary>
+        public string TextToEncode { get; set; } = string.Empty;
 
         public CompositeMode CompositeMode { get; set; }
 
