@@ -8,6 +8,7 @@ using Alnotor.DataCollection.Xml;
 namespace Alnotor.Warehouse
 {
 	[Guid("828FBB0F-AFC9-46e3-95F6-D22A8B87AF5F"), ClassInterface(ClassInterfaceType.AutoDual), ProgId("Alnotor.Warehouse.QuestionAction")]
+	[Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.QuestionActionDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's question action node and property grid use it
 	public class QuestionAction : VisualAction, IXmlSelfSerializable 
 	{
 		public QuestionAction() { }

@@ -491,6 +491,58 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// A question action's buttons in the property grid (its QuestionActionDesigner, from the action's [Designer]
+        /// attribute, shows Buttons with the button editor instead of the text and direction lists): the editor's form
+        /// offers the other actions of the operation as directions; OK gives the buttons as edited, a row with no text
+        /// left out; Cancel keeps them.
+        /// </summary>
+        [Fact]
+        public void QuestionActionsButtonsAreEditedThroughTheButtonsEditor()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var question = new Alnotor.Warehouse.QuestionAction { Name = "Вопрос" };
+                question.Buttons.Add(new Alnotor.Warehouse.KeyToAction { Alias = "Да", Action = "Скан" });
+                var operation = new Alnotor.Warehouse.Operation { Name = "Приёмка" };
+                operation.Actions.Add(question);
+                operation.Actions.Add(new Alnotor.Warehouse.ScanAction { Name = "Скан" });
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.Operations.Add(operation);
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(configuration);
+                var wrapper = host.GetComponentWrapper(question);
+                var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+                    Assert.Equal("QuestionActionDesigner", host.GetDesigner(question)?.GetType().Name);
+            Assert.Null(properties["ButtonTexts"]);
+                var editor = (System.Drawing.Design.UITypeEditor)properties["Buttons"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+
+                string[] offered = null;
+                var edit = new PropertyGridContext(wrapper, form =>
+                {
+                    var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                    offered = ((DevExpress.XtraEditors.Repository.RepositoryItemComboBox)form.GetType().GetField("repositoryItemComboBox1", flags).GetValue(form)).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    var rows = (System.Collections.ArrayList)form.GetType().GetField("list", flags).GetValue(form);
+                    rows.Add(new Alnotor.Warehouse.KeyToAction { Alias = "Нет", Action = "Вопрос" });
+                    rows.Add(new Alnotor.Warehouse.KeyToAction { Action = "Скан" });
+                    return System.Windows.Forms.DialogResult.OK;
+                });
+                var edited = (Alnotor.Warehouse.KeyToActionCollection)editor.EditValue(edit, edit, question.Buttons);
+                Assert.Equal(new[] { "Скан" }, offered);
+                Assert.Equal(new[] { "Да:Скан", "Нет:Вопрос" }, edited.Cast<Alnotor.Warehouse.KeyToAction>().Select(b => b.Alias + ":" + b.Action));
+                var cancel = new PropertyGridContext(wrapper, form => System.Windows.Forms.DialogResult.Cancel);
+                Assert.Same(question.Buttons, editor.EditValue(cancel, cancel, question.Buttons));
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {

@@ -278,7 +278,8 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>The designer a configuration class names in its [Designer] attribute, made for the object and this host.</summary>
 		public IDesigner GetDesigner(object component)
 		{
-			System.ComponentModel.DesignerAttribute attribute = System.ComponentModel.TypeDescriptor.GetAttributes(component)[typeof(System.ComponentModel.DesignerAttribute)] as System.ComponentModel.DesignerAttribute;
+			// the model names its designers with its own attribute (115's Alnotor.Warehouse.Design.DesignerAttribute)
+			DesignerAttribute attribute = (DesignerAttribute)Attribute.GetCustomAttribute(component.GetType(), typeof(DesignerAttribute));
 			System.Type type = attribute == null ? null : System.Type.GetType(attribute.DesignerTypeName, false);
 			if (type == null || !typeof(IDesigner).IsAssignableFrom(type))
 				return null;
