@@ -111,8 +111,8 @@ namespace Enterprise.Tests
         /// <summary>
         /// The label designer as the designer's users open it: a page label added in the labels' section (its Add
         /// command) and edited (Edit: the label editor's window), a barcode placed from the window's tool bar and
-        /// saved; the database holds the label's page template, which reads back as the print server and the client
-        /// read it, with the barcode. A label page reads its printer's paper, so the machine has a printer (a CUPS
+        /// saved, then the configuration saved (the main window's Save writes the labels as the tree holds them);
+        /// the database holds the label's page template, which reads back as the print server reads it, with the barcode. A label page reads its printer's paper, so the machine has a printer (a CUPS
         /// queue on this machine, LabelPrinter).
         /// </summary>
         [Fact]
@@ -292,6 +292,7 @@ namespace Enterprise.Tests
                                 Click(designer, host.Labels, Commands.AddLabelXml);
                                 var label = (LabelTemplate)host.SelectedObject;
                                 Click(designer, label, Commands.Edit);
+                                ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
                                 edited = new[] { label.Name };
                             }
                         });

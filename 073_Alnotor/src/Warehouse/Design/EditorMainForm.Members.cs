@@ -71,6 +71,7 @@ namespace Alnotor.Warehouse.Design
 		private void LinkAll()
 		{
 			environment = environmentControl1.GetEnvironment();
+			labels = environmentControl1.GetLabels();
 			serverEvents = environmentControl1.GetServerEvents();
 			serverTasks = environmentControl1.GetServerTasks();
 		}
