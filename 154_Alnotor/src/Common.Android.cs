@@ -11,5 +11,8 @@ namespace Alnotor
         public static Context ActiveContext { get; set; }
 
         public static bool IsArrows { get; set; }
+
+        /// <summary>Whether a list is being scrolled by the arrow keys (a touch on the list ends it).</summary>
+        public static bool IsScrollingByArrows { get; set; }
     }
 }

@@ -33,7 +33,8 @@ namespace Android.Views
 
         public int Width { get; set; }
         public int Height { get; set; }
-        public virtual ViewStates Visibility { get; set; }
+        public virtual ViewStates Visibility { get => visibility; set { visibility = value; OnVisibilityChanged(this, value); } }
+        ViewStates visibility;
         public bool Focusable { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public virtual void Invalidate() { }
@@ -115,7 +116,7 @@ namespace Android.Views
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
         public event EventHandler Click;
         public Java.Lang.Object Tag { get; set; }
-        public virtual bool DispatchKeyEvent(KeyEvent e) => false;
+        public virtual bool DispatchKeyEvent(KeyEvent e) => keyListener != null && keyListener.OnKey(this, e.KeyCode, e);
         public void SetBackgroundColor(Android.Graphics.Color color) { }
         public bool Clickable { get; set; }
         public bool FocusableInTouchMode { get; set; }
@@ -158,6 +159,24 @@ namespace Android.Views
         protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
         protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
         public Android.Content.Res.Resources Resources => Context?.Resources;
+        // for 154's Android list (issue 18, h130): the key and long-click listeners (a long click reaches the long-click
+        // listener; a key event, the key listener first), the visibility hook (told when Visibility is set) and an
+        // invalidation from another thread (nothing is drawn here)
+        public interface IOnKeyListener : Android.Runtime.IJavaObject
+        {
+            bool OnKey(View v, Keycode keyCode, KeyEvent e);
+        }
+        public interface IOnLongClickListener : Android.Runtime.IJavaObject
+        {
+            bool OnLongClick(View v);
+        }
+        IOnKeyListener keyListener;
+        IOnLongClickListener longClickListener;
+        public void SetOnKeyListener(IOnKeyListener l) { keyListener = l; }
+        public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; }
+        public bool PerformLongClick() => longClickListener != null && longClickListener.OnLongClick(this);
+        protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
+        public void PostInvalidate() { Invalidate(); }
     }
 
     /// <summary>A touch: its action and where it was.</summary>

@@ -1,6 +1,6 @@
 // Stand-in for the Mono.Android (Xamarin/.NET for Android) and AndroidX dialog, picker, drawable and RecyclerView
-// types that 154's Android CompactForms use: called members only. No dialog is shown and no list is laid out here:
-// a dialog's buttons are what a test's own call to its listener stands for.
+// types that 154's Android CompactForms use: called members only. No dialog is shown here: a dialog's buttons are
+// what a test's own call to its listener stands for. A RecyclerView lays its items out at once (see it).
 using System;
 
 namespace Android.Content
@@ -114,14 +114,100 @@ namespace Android.Graphics
 
 namespace AndroidX.RecyclerView.Widget
 {
+    /// <summary>
+    /// A list of views bound by an adapter (for 154's Android list, issue 18, h130). No message loop or drawing runs
+    /// here, so the layout pass is done at once: when the adapter is set or tells of a change, the layout manager lays
+    /// out every position (none is off the screen), taking a holder of the position's view type (one that held it
+    /// before, else a new one from the adapter), binding it and adding its view in order; a changed item is bound again
+    /// in place. With no layout manager nothing is laid out, as on Android.
+    /// </summary>
     public class RecyclerView : Android.Views.ViewGroup
     {
+        public const int ScrollStateIdle = 0;
+
+        public RecyclerView(Android.Content.Context context) : base(context) { recycler = new Recycler { Owner = this }; }
+
+        readonly Recycler recycler;
+        Adapter adapter;
+        LayoutManager layout;
+        System.Collections.Generic.List<ViewHolder> holders = new System.Collections.Generic.List<ViewHolder>();
+
+        public bool NestedScrollingEnabled { get; set; }
+        public void SetAdapter(Adapter adapter)
+        {
+            this.adapter?.Owners.Remove(this);
+            this.adapter = adapter;
+            adapter?.Owners.Add(this);
+            RequestLayoutPass();
+        }
+        public Adapter GetAdapter() => adapter;
+        public void SetLayoutManager(LayoutManager layout) { this.layout = layout; RequestLayoutPass(); }
+        public LayoutManager GetLayoutManager() => layout;
+        public void SetItemAnimator(ItemAnimator animator) { }
+        public void SetItemViewCacheSize(int size) { }
+        public virtual void OnScrollStateChanged(int state) { }
+        public virtual bool Fling(int velocityX, int velocityY) => false;
+
+        internal void RequestLayoutPass()
+        {
+            if (layout == null)
+                return;
+            var state = new State();
+            layout.OnLayoutChildren(recycler, state);
+            layout.OnLayoutCompleted(state);
+        }
+
+        void Fill()
+        {
+            var old = holders;
+            holders = new System.Collections.Generic.List<ViewHolder>();
+            RemoveAllViews();
+            int count = adapter == null ? 0 : adapter.ItemCount;
+            for (int i = 0; i < count; i++)
+            {
+                int type = adapter.GetItemViewType(i);
+                var holder = old.Find(h => h.ItemViewType == type);
+                if (holder != null)
+                    old.Remove(holder);
+                else
+                    holder = adapter.OnCreateViewHolder(this, type);
+                holder.ItemViewType = type;
+                holder.AdapterPosition = i;
+                adapter.OnBindViewHolder(holder, i);
+                AddView(holder.ItemView);
+                holders.Add(holder);
+            }
+        }
+
+        internal void Rebind(int position)
+        {
+            if (position >= 0 && position < holders.Count)
+                adapter.OnBindViewHolder(holders[position], position);
+        }
+
         public abstract class ViewHolder : Java.Lang.Object
         {
+            protected ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
+            public Android.Views.View ItemView { get; }
+            public int AdapterPosition { get; internal set; } = -1;
+            public int ItemViewType { get; internal set; }
+        }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            internal readonly System.Collections.Generic.List<RecyclerView> Owners = new System.Collections.Generic.List<RecyclerView>();
+            public abstract int ItemCount { get; }
+            public virtual long GetItemId(int position) => -1;
+            public virtual int GetItemViewType(int position) => 0;
+            public abstract ViewHolder OnCreateViewHolder(Android.Views.ViewGroup parent, int viewType);
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public void NotifyDataSetChanged() { foreach (var rv in Owners.ToArray()) rv.RequestLayoutPass(); }
+            public void NotifyItemChanged(int position) { foreach (var rv in Owners.ToArray()) rv.Rebind(position); }
         }
 
         public class Recycler : Java.Lang.Object
         {
+            internal RecyclerView Owner;
         }
 
         public class State : Java.Lang.Object
@@ -130,7 +216,8 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract class LayoutManager : Java.Lang.Object
         {
-            public virtual void OnLayoutChildren(Recycler recycler, State state) { }
+            // every position is laid out (see the class)
+            public virtual void OnLayoutChildren(Recycler recycler, State state) { recycler?.Owner?.Fill(); }
             public virtual void OnLayoutCompleted(State state) { }
             public virtual bool CanScrollVertically() => false;
         }
@@ -148,6 +235,15 @@ namespace AndroidX.RecyclerView.Widget
         public LinearLayoutManager(Android.Content.Context context, int orientation, bool reverseLayout) { Orientation = orientation; }
         public int Orientation { get; set; }
         public override bool CanScrollVertically() => Orientation == Vertical;
+        // every position is laid out here (see RecyclerView)
+        public int FindFirstVisibleItemPosition() => lastCount > 0 ? 0 : -1;
+        public int FindLastVisibleItemPosition() => lastCount - 1;
+        int lastCount;
+        public override void OnLayoutChildren(RecyclerView.Recycler recycler, RecyclerView.State state)
+        {
+            base.OnLayoutChildren(recycler, state);
+            lastCount = recycler?.Owner?.ChildCount ?? 0;
+        }
     }
 
     public class GridLayoutManager : LinearLayoutManager

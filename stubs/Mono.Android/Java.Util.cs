@@ -29,6 +29,10 @@ namespace Java.Util
     // the lists of symbology ids a reflected Honeywell decoder class returns (148's ConfigDoc, SymConfigActivityOperator)
     public class ArrayList : Java.Lang.Object
     {
+        public ArrayList() { }
+        // a copy of the collection's items (154's list filter hands its items on in one)
+        public ArrayList(System.Collections.ICollection c) { foreach (var item in c) items.Add(item); }
+        readonly System.Collections.Generic.List<object> items = new System.Collections.Generic.List<object>();
     }
 }
 

@@ -7,8 +7,6 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 
-using Android.Support.V7.Widget;
-
 using Android.Graphics;
 
 namespace Alnotor.CompactForms

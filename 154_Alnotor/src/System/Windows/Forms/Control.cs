@@ -9,23 +9,9 @@ using Android.Graphics;
 
 namespace System.Windows.Forms
 {
-    public class Control : IDisposable
+    // InvalidateRecursive is in Control.InvalidateRecursive.cs (built alone in the Android list's assembly)
+    public partial class Control : IDisposable
     {
-		public static void InvalidateRecursive(View view)
-		{
-			if (view == null) return;
-
-			view.Invalidate();
-
-			var viewGroup = view as ViewGroup;
-			if (viewGroup == null) return;
-
-			for (int i = 0; i < viewGroup.ChildCount; ++i)
-			{
-				InvalidateRecursive(viewGroup.GetChildAt(i));
-			}
-		}
-
 
 		static EditText _editTextDrawable;
 		
