@@ -38,7 +38,9 @@ namespace Android.Content
                 if (r.Item2.Actions.Contains(intent.Action))
                     r.Item1.OnReceive(r.Item3, intent);
         }
-        public virtual Android.Content.Res.Resources Resources => null;
+        // for 154's Android list (issue 18, h130): a context's resources are the app's, one for the process (the
+        // display's metrics, the system's)
+        public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.System;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
             registered.Add(Tuple.Create(receiver, filter, this));

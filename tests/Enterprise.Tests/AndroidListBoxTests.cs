@@ -64,5 +64,43 @@ namespace Enterprise.Tests
 				FormStack.OwnerForm = null;
 			}
 		}
+
+		/// <summary>
+		/// A drop-down's adapter (ListBoxFixedItemCountMeasure, set as the combo box sets its own) with its empty row:
+		/// position 0 is the "not selected" row and the items follow one down; its key listener, set on the drop-down
+		/// list, takes a pick as made only once Enter was pressed since the last reset.
+		/// </summary>
+		[Fact]
+		public void DropDownAdapter_ShiftsItemsBelowTheEmptyRow_ThePickIsMadeByEnter()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			try
+			{
+				var list = new ListBox(activity);
+				list.Items.Add("Milk");
+				list.Items.Add("Bread");
+				var adapter = new ListBoxFixedItemCountMeasure(list.Items) { WithEmptyItem = true, GrayscaleEvenItems = false };
+				var dropDown = new FrameLayout(activity);
+
+				Assert.Equal(3, adapter.Count);
+				Assert.Equal("not selected", ((TextView)adapter.GetView(0, null, dropDown)).Text);
+				Assert.Equal("Bread", ((TextView)adapter.GetView(2, null, dropDown)).Text);
+				Assert.Equal(1, adapter.GetItemId(2));
+
+				adapter.ResetLastKey();
+				Assert.False(adapter.IsSelectionWas);
+				dropDown.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.DpadDown));
+				Assert.False(adapter.IsSelectionWas);
+				dropDown.DispatchKeyEvent(new KeyEvent(KeyEventActions.Down, Keycode.Enter));
+				Assert.True(adapter.IsSelectionWas);
+				adapter.ResetLastKey();
+				Assert.False(adapter.IsSelectionWas);
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
 	}
 }
