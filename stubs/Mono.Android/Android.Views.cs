@@ -457,6 +457,12 @@ namespace Android.Widget
         public virtual void OnEditorAction(Android.Views.InputMethods.ImeAction actionCode) { }
     }
 
+    /// <summary>A button (its click: View's PerformClick).</summary>
+    public class Button : TextView
+    {
+        public Button(Android.Content.Context context) : base(context) { }
+    }
+
     public class EditText : TextView
     {
         public Android.Text.InputTypes InputType { get; set; }

@@ -22,8 +22,23 @@ namespace AndroidX.AppCompat.App
         protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
         protected AlertDialog(Context context, bool cancelable, EventHandler cancelHandler) : base(context, cancelable, cancelHandler) { }
         protected AlertDialog(Context context, bool cancelable, IDialogInterfaceOnCancelListener cancelListener) : base(context, cancelable, cancelListener) { }
-        // The buttons are not shown: a click is the listener's own OnClick.
-        public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener) { }
+        // The buttons are not shown: a click is the listener's own OnClick, or (for 154's Android message box, issue 18,
+        // h130) a click of the button GetButton gives (positive -1, negative -2, neutral -3), which tells the listener and
+        // dismisses the dialog, as Android's does.
+        readonly System.Collections.Generic.Dictionary<int, Android.Widget.Button> buttons = new System.Collections.Generic.Dictionary<int, Android.Widget.Button>();
+        public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener)
+        {
+            var button = new Android.Widget.Button(Context) { Text = text };
+            button.Click += (sender, e) =>
+            {
+                listener?.OnClick(this, whichButton);
+                Dismiss();
+            };
+            buttons[whichButton] = button;
+        }
+        public Android.Widget.Button GetButton(int whichButton) => buttons.TryGetValue(whichButton, out var button) ? button : null;
+        public string Message { get; private set; }
+        public void SetMessage(string message) { Message = message; }
         public void SetView(Android.Views.View view) { }
 
         public T FindViewById<T>(int id) where T : Android.Views.View => null;

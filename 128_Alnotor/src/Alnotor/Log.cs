@@ -119,6 +119,9 @@ namespace Alnotor
             Network = 3,
             // an entry whose writer names no kind (025's M3 drivers): Information's value
             Unknown = 2,
+            // an error the Android client's external scanner receivers log for the server's eyes (140's IntelliWorker
+            // receiver): Error's value
+            Server = 0,
 
             /// <summary>
             /// The kinds the Alnotor.Warehouse model and its connectivity (its connector add-ins, the print service) write: error

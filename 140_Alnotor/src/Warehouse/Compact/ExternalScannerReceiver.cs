@@ -5,11 +5,8 @@ using Android.Content;
 using Android.Content.PM;
 using Alnotor.Barcoding;
 using Alnotor.CompactForms;
-using Alnotor.Exceptions;
 using Alnotor.Infrastructure;
-using Alnotor.Log;
-using Alnotor.Rfid;
-using Alnotor.Warehouse.Logic;
+using static Alnotor.Log;
 using AndroidX.Preference;
 using Android.OS;
 
