@@ -159,9 +159,9 @@ namespace Android.Views
         protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
         protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
         public Android.Content.Res.Resources Resources => Context?.Resources;
-        // for 154's Android list (issue 18, h130): the key and long-click listeners (a long click reaches the long-click
-        // listener; a key event, the key listener first), the visibility hook (told when Visibility is set) and an
-        // invalidation from another thread (nothing is drawn here)
+        // for 154's Android list (issue 18, h130): the key listener (a key event reaches it), the long-click listener (no
+        // long press comes here: no touch screen), the visibility hook (told when Visibility is set) and an invalidation
+        // from another thread (nothing is drawn here)
         public interface IOnKeyListener : Android.Runtime.IJavaObject
         {
             bool OnKey(View v, Keycode keyCode, KeyEvent e);
@@ -171,10 +171,8 @@ namespace Android.Views
             bool OnLongClick(View v);
         }
         IOnKeyListener keyListener;
-        IOnLongClickListener longClickListener;
         public void SetOnKeyListener(IOnKeyListener l) { keyListener = l; }
-        public void SetOnLongClickListener(IOnLongClickListener l) { longClickListener = l; }
-        public bool PerformLongClick() => longClickListener != null && longClickListener.OnLongClick(this);
+        public void SetOnLongClickListener(IOnLongClickListener l) { }
         protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
         public void PostInvalidate() { Invalidate(); }
     }
