@@ -71,6 +71,9 @@ namespace Enterprise.Tests
 								: path.EndsWith("/sell")
 									? "{\"uuid\":\"u1\",\"status\":\"wait\",\"timestamp\":\"14.12.2026 02:00:00\"}"
 									: "{\"uuid\":\"u1\",\"status\":\"done\",\"device_code\":\"KKT1\",\"timestamp\":\"14.12.2026 02:00:01\",\"payload\":{\"fiscal_receipt_number\":7,\"shift_number\":3,\"total\":20.0,\"ecr_registration_number\":\"RN1\",\"fiscal_document_number\":11,\"fiscal_document_attribute\":12345}}";
+							// One connection a request: under Mono a request of this test sometimes never reached this listener
+							// (the client waited its timeout, on CI and on two cores here); a kept-alive connection is not reused then.
+							context.Response.KeepAlive = false;
 							byte[] data = Encoding.UTF8.GetBytes(answer);
 							context.Response.ContentType = "application/json";
 							context.Response.OutputStream.Write(data, 0, data.Length);

@@ -50,6 +50,9 @@ namespace Enterprise.Tests
 							XmlNode call = doc.GetElementsByTagName("NeedUpdate", "http://alnotor.ru/EasyWarehouse")[0];
 							asked = call["appName"].InnerText + " " + call["lastDate"].InnerText;
 							bool newer = call["appName"].InnerText == "Alnotor.Compact.Core" && published > XmlConvert.ToDateTime(call["lastDate"].InnerText, XmlDateTimeSerializationMode.Unspecified);
+							// One connection a request: under Mono a request of this test sometimes never reached this listener
+							// (the client waited its timeout, on CI and on two cores here); a kept-alive connection is not reused then.
+							context.Response.KeepAlive = false;
 							byte[] data = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
 								"<NeedUpdateResponse xmlns=\"http://alnotor.ru/EasyWarehouse\"><NeedUpdateResult>" + (newer ? "true" : "false") + "</NeedUpdateResult></NeedUpdateResponse></soap:Body></soap:Envelope>");
 							context.Response.ContentType = "text/xml; charset=utf-8";
