@@ -82,6 +82,7 @@ namespace Enterprise.Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["WINSPOOL_STORE"] = Path.Combine(root, "winspool"); // the raw printers' spooler
             var server = Process.Start(psi);
+            ProgramRunner.Drain(server);
             string info = null;
             for (int i = 0; i < 60 && info == null; i++)
             {

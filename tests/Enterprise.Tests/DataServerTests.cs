@@ -63,6 +63,7 @@ namespace Enterprise.Tests
             // libraries: the SQLite engine (bin/SQLite.Interop.dll) is found through the library path.
             psi.EnvironmentVariables["LD_LIBRARY_PATH"] = Path.Combine(root, "bin");
             var server = Process.Start(psi);
+            ProgramRunner.Drain(server);
             string baseUrl = "http://127.0.0.1:" + port + "/Zalvavik/";
             url = baseUrl + "DataStorage.asmx";
             string info = null;

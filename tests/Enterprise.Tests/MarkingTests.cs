@@ -50,6 +50,7 @@ namespace Enterprise.Tests
             string line = _process.StandardOutput.ReadLine();
             if (line == null || !line.StartsWith("listening "))
                 throw new InvalidOperationException("MarkingServer did not start: " + line + _process.StandardError.ReadToEnd());
+            ProgramRunner.Drain(_process);
             Url = "http://127.0.0.1:" + port;
             Thumbprint = TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "marking", "marking-signer.pfx")), "test");
         }

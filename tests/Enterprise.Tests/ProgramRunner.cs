@@ -35,6 +35,17 @@ namespace Enterprise.Tests
                 return (p.ExitCode, output + err.Result);
             }
         }
+
+        /// <summary>
+        /// Reads away what a server started with its output redirected writes, for as long as it runs: a full pipe would
+        /// stop the server at its next write (with /debug the data server writes a line or more a request), and its
+        /// clients would wait for their timeouts.
+        /// </summary>
+        public static void Drain(Process server)
+        {
+            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
+            if (server.StartInfo.RedirectStandardError) server.StandardError.BaseStream.CopyToAsync(Stream.Null);
+        }
     }
 }
 
