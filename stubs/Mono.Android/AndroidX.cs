@@ -24,7 +24,7 @@ namespace AndroidX.AppCompat.App
         protected AlertDialog(Context context, bool cancelable, IDialogInterfaceOnCancelListener cancelListener) : base(context, cancelable, cancelListener) { }
         // The buttons are not shown: a click is the listener's own OnClick, or (for 154's Android message box, issue 18,
         // h130) a click of the button GetButton gives (positive -1, negative -2, neutral -3), which tells the listener and
-        // dismisses the dialog, as Android's does.
+        // dismisses the dialog, as Android's does. Its message is not shown either.
         readonly System.Collections.Generic.Dictionary<int, Android.Widget.Button> buttons = new System.Collections.Generic.Dictionary<int, Android.Widget.Button>();
         public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener)
         {
@@ -37,8 +37,7 @@ namespace AndroidX.AppCompat.App
             buttons[whichButton] = button;
         }
         public Android.Widget.Button GetButton(int whichButton) => buttons.TryGetValue(whichButton, out var button) ? button : null;
-        public string Message { get; private set; }
-        public void SetMessage(string message) { Message = message; }
+        public void SetMessage(string message) { }
         public void SetView(Android.Views.View view) { }
 
         public T FindViewById<T>(int id) where T : Android.Views.View => null;

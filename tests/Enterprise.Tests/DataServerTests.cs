@@ -414,6 +414,19 @@ namespace StampAddIn
             }
         }
 
+        // The database of a started data server in data-server mode (settings Mode Server, the data service's port),
+        // registered as a 1C app of that name.
+        static AppInstance AddServerModeDatabase(string root, string url, AppInstanceSettings settings, string name)
+        {
+            string database = Path.Combine(root, "db");
+            settings.Mode = AppInstanceMode.Server;
+            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
+            AppInstanceSettings.SaveSettings(settings, database);
+            var instance = new AppInstance { Name = name, AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
+            new AppsManager().AddInstance(instance);
+            return instance;
+        }
+
         // 115's StorageConnector (the 1C add-in) on a database in data-server mode (settings Mode Server, the data
         // service's port): selecting it by id, the connector talks to the running data server over SOAP (its
         // ServerExchangeHelper through the Alnotor.Infrastructure client at GetDataServerAddress); a document 1C uploads
@@ -425,12 +438,7 @@ namespace StampAddIn
             string root, url;
             AppInstanceSettings settings;
             var server = StartServer(out root, out url, out settings);
-            string database = Path.Combine(root, "db");
-            settings.Mode = AppInstanceMode.Server;
-            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
-            AppInstanceSettings.SaveSettings(settings, database);
-            var instance = new AppInstance { Name = "1C server test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
-            new AppsManager().AddInstance(instance);
+            var instance = AddServerModeDatabase(root, url, settings, "1C server test");
             try
             {
                 var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
@@ -467,12 +475,7 @@ namespace StampAddIn
             string root, url;
             AppInstanceSettings settings;
             var server = StartServer(out root, out url, out settings);
-            string database = Path.Combine(root, "db");
-            settings.Mode = AppInstanceMode.Server;
-            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
-            AppInstanceSettings.SaveSettings(settings, database);
-            var instance = new AppInstance { Name = "1C users test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
-            new AppsManager().AddInstance(instance);
+            var instance = AddServerModeDatabase(root, url, settings, "1C users test");
             var keptUsers = Alnotor.Warehouse.Authorization.Users.Cast<Alnotor.Warehouse.User>().ToList();
             var keptGroups = Alnotor.Warehouse.Authorization.Groups.Cast<Alnotor.Warehouse.UserGroup>().ToList();
             try
@@ -511,12 +514,7 @@ namespace StampAddIn
             string root, url;
             AppInstanceSettings settings;
             var server = StartServer(out root, out url, out settings);
-            string database = Path.Combine(root, "db");
-            settings.Mode = AppInstanceMode.Server;
-            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
-            AppInstanceSettings.SaveSettings(settings, database);
-            var instance = new AppInstance { Name = "1C collection test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
-            new AppsManager().AddInstance(instance);
+            var instance = AddServerModeDatabase(root, url, settings, "1C collection test");
             try
             {
                 var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
@@ -555,12 +553,7 @@ namespace StampAddIn
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><ProductsBook version=\"v1\"><Products><Product basePackingId=\"шт\" id=\"p-1\" name=\"Молоко 3,2%\">" +
                 "<Packings count=\"1\"><Packing barcode=\"4600000000011\" id=\"шт\"></Packing></Packings></Product></Products></ProductsBook>",
                 "Server/Documents/update.txt", "");
-            string database = Path.Combine(root, "db");
-            settings.Mode = AppInstanceMode.Server;
-            settings.ServerSettings.DataService.Port = (ushort)new Uri(url).Port;
-            AppInstanceSettings.SaveSettings(settings, database);
-            var instance = new AppInstance { Name = "1C product search test", AppId = Apps.Driver1CWiFiProf.Id, Folder = database };
-            new AppsManager().AddInstance(instance);
+            var instance = AddServerModeDatabase(root, url, settings, "1C product search test");
             try
             {
                 var connector = (System.Reflection.IReflect)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");

@@ -516,8 +516,8 @@ namespace Enterprise.Tests
                 host.SetEnvironment(configuration);
                 var wrapper = host.GetComponentWrapper(question);
                 var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
-                    Assert.Equal("QuestionActionDesigner", host.GetDesigner(question)?.GetType().Name);
-            Assert.Null(properties["ButtonTexts"]);
+                Assert.Equal("QuestionActionDesigner", host.GetDesigner(question)?.GetType().Name);
+                Assert.Null(properties["ButtonTexts"]);
                 var editor = (System.Drawing.Design.UITypeEditor)properties["Buttons"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
 
                 string[] offered = null;

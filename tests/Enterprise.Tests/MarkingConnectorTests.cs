@@ -119,7 +119,8 @@ namespace Enterprise.Tests
                     manager.Connectors.Add(connectors.FindById("remote"));
                     manager.Connectors.Add(connectors.FindById("local"));
                     manager.InitializeAllConnectors(true);
-                    for (int i = 0; i < 100 && manager.Initializing; i++) Thread.Sleep(50);
+                    // the sign-in goes through the signing server: a generous wait (30 s) for the initialization to end
+                    for (int i = 0; i < 600 && manager.Initializing; i++) Thread.Sleep(50);
 
                     // Signed in: the True API answers on the document itself.
                     var remote = (InvokeResult)manager.InvokeMethod("remote:ПолучитьСтатусДокумента", new object[] { new InvokeArgs { ["DocId"] = "no-such-document" } });

@@ -58,10 +58,10 @@ namespace Enterprise.Tests
                     ctx.Response.Close();
                 }
             });
+            AppDomain domain = AppDomain.CreateDomain("gepir", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
-                var host = (Host)AppDomain.CreateDomain("gepir", null, AppDomain.CurrentDomain.SetupInformation)
-                    .CreateInstanceAndUnwrap(typeof(Host).Assembly.FullName, typeof(Host).FullName);
+                var host = (Host)domain.CreateInstanceAndUnwrap(typeof(Host).Assembly.FullName, typeof(Host).FullName);
 
                 int[] lengths = host.Lookup("http://127.0.0.1:" + port + "/GEPIR40/Gepir4xService", "04607001771233");
 
@@ -73,6 +73,7 @@ namespace Enterprise.Tests
             finally
             {
                 listener.Stop();
+                AppDomain.Unload(domain);
             }
         }
     }
