@@ -152,7 +152,8 @@ namespace Android.Views
         public bool CallOnClick() { clickListener?.OnClick(this); return clickListener != null; }
         // no layout here: no view lies in a direction from another
         public View FocusSearch(FocusSearchDirection direction) => null;
-        public bool Enabled { get; set; } = true;
+        // virtual for 154's Android combo box (h137), which hands it on to its edit view
+        public virtual bool Enabled { get; set; } = true;
         public bool IsFocused => HasFocus;
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
         // a view's saved state (154's switches keep theirs in a bundle)
@@ -435,7 +436,28 @@ namespace Android.Widget
         public TextView(Android.Content.Context context) : base(context) { }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public string Text { get; set; }
+        // for 154's Android combo box (h137): a text set (another than the one held) tells AfterTextChanged, whose
+        // handler may edit it (IEditable over this view's text)
+        string text;
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                if (text == value)
+                    return;
+                text = value;
+                AfterTextChanged?.Invoke(this, new Android.Text.AfterTextChangedEventArgs(new Editable(this)));
+            }
+        }
+        public event EventHandler<Android.Text.AfterTextChangedEventArgs> AfterTextChanged;
+        class Editable : Java.Lang.Object, Android.Text.IEditable
+        {
+            readonly TextView view;
+            public Editable(TextView view) { this.view = view; }
+            public void Clear() { view.Text = ""; }
+            public override string ToString() => view.Text;
+        }
         public void SetTextColor(Android.Graphics.Color color) { }
         // for the Android forms' action bar (issue 18): the text's buffer kind, typeface, gravity and hint are kept
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }

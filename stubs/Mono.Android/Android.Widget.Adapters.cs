@@ -11,6 +11,8 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public virtual int GetItemViewType(int position) => 0;
         public abstract Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent);
+        // no list view observes an adapter here (no drop-down shows; h137)
+        public void NotifyDataSetChanged() { }
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter

@@ -30,7 +30,17 @@ namespace Alnotor.CompactForms
 				Owner = owner;
 			}
 
+			/// <summary>The combo box's items (ComboBox): no list view shows them, its drop-down's adapter reads them.</summary>
+			public ListItemCollection(IListBox owner)
+			{
+			}
+
 			public ListBox Owner { get; private set; }
+
+			public int IndexOf(ListItem item)
+			{
+				return items.IndexOf(item);
+			}
 
 			/// <summary>The collection's own "not selected" row (none: the adapter makes the default one).</summary>
 			public virtual ListItem EmptyListItem

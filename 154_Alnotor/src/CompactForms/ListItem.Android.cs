@@ -53,6 +53,12 @@ namespace Alnotor.CompactForms
 			}
 		}
 
+		/// <summary>The item's text, as the combo box's field shows a picked item (CustomAutoCompleteTextView).</summary>
+		public override string ToString()
+		{
+			return Text;
+		}
+
 		/// <summary>The item's template: the one given, else one parsed from Text.</summary>
 		public virtual TextBlock TextBlock
 		{
