@@ -6,6 +6,7 @@ using Android.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;
 using Alnotor.Compact.Common;
+using Alnotor.Compact.Common.Android;
 
 namespace Alnotor.CompactForms
 {
