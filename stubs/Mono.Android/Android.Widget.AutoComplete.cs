@@ -1,7 +1,6 @@
-// Stand-in for the Mono.Android (Xamarin/.NET for Android), AppCompat and Material types that 154's Android combo box
-// (ComboBox, CustomAutoCompleteTextView, CustomSpinner) calls (issue 18, h137): called members only. No drop-down
-// popup is shown here: a pick from it is the item click listener's own OnItemClick; a spinner's selection is what was
-// set on it.
+// Stand-in for the Mono.Android (Xamarin/.NET for Android) and Material types that 154's Android combo box (ComboBox,
+// CustomAutoCompleteTextView) calls (issue 18, h137): called members only. No drop-down popup is shown here: a pick
+// from it is the item click listener's own OnItemClick.
 using System;
 
 namespace Android.Widget
@@ -30,20 +29,6 @@ namespace Android.Widget
         {
             void OnItemClick(AdapterView parent, Android.Views.View view, int position, long id);
         }
-
-        public BaseAdapter Adapter { get; set; }
-        // no selection is made here (nothing shows the list to pick from): Android's "invalid" position and row id
-        public int SelectedItemPosition => -1;
-        public long SelectedItemId => long.MinValue;
-        public Android.Views.View SelectedView => null;
-    }
-
-    /// <summary>A spinner: its drop-down's width is kept; no popup shows.</summary>
-    public class Spinner : AdapterView
-    {
-        public Spinner(Android.Content.Context context, int mode) : base(context) { }
-        public int DropDownWidth { get; set; }
-        public virtual void OnWindowFocusChanged(bool hasWindowFocus) { }
     }
 
     /// <summary>
@@ -73,14 +58,6 @@ namespace Android.Text
     {
         public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
         public IEditable Editable { get; }
-    }
-}
-
-namespace Android.Support.V7.Widget
-{
-    public class AppCompatSpinner : Android.Widget.Spinner
-    {
-        public AppCompatSpinner(Android.Content.Context context, int mode) : base(context, mode) { }
     }
 }
 

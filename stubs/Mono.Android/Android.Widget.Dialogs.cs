@@ -36,10 +36,6 @@ namespace Android.App
             public Builder(Android.Content.Context context) { }
             // Nothing is shown here: the dialog is only made.
             public AlertDialog Show() => new AlertDialog();
-            // for 154's CustomSpinner (h137): the content view is kept; Create makes the dialog with it
-            Android.Views.View view;
-            public Builder SetView(Android.Views.View view) { this.view = view; return this; }
-            public AlertDialog Create() { var dialog = new AlertDialog(); dialog.SetContentView(view); return dialog; }
         }
     }
 
@@ -279,8 +275,6 @@ namespace Android.Views
         public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
         public Android.Graphics.Color StatusBarColor { get; private set; }
         public void SetDimAmount(float amount) { }
-        // no window is laid out here (154's CustomSpinner sizes its dialog's)
-        public void SetLayout(int width, int height) { }
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) { }
         public void SetStatusBarColor(Android.Graphics.Color color) { StatusBarColor = color; }
     }
