@@ -68,9 +68,10 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// Starts `mono Alnotor.PrintServer.exe /debug` in root and waits until /Zalvavik/ answers with the info page.
+        /// Starts `mono Alnotor.PrintServer.exe /debug` in root and waits until /Zalvavik/ answers with the info page;
+        /// its printers' CUPS server is cupsServer, when given.
         /// </summary>
-        internal static Process StartPrintServer(string root, int port)
+        internal static Process StartPrintServer(string root, int port, string cupsServer = null)
         {
             var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(root, "Alnotor.PrintServer.exe") + "\" /debug")
             {
@@ -81,6 +82,8 @@ namespace Enterprise.Tests
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["WINSPOOL_STORE"] = Path.Combine(root, "winspool"); // the raw printers' spooler
+            if (cupsServer != null)
+                psi.EnvironmentVariables["CUPS_SERVER"] = cupsServer;
             var server = Process.Start(psi);
             string info = null;
             for (int i = 0; i < 60 && info == null; i++)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.Services.Protocols;
@@ -15,8 +16,9 @@ namespace Enterprise.Tests
     // The print server's graphic labels (131's PrintingRaw over the label graphics): a designer's page template with
     // a text and a DataMatrix barcode, both bound to the field Barcode, printed through the print service on a ZPL
     // printer model (PrinterModels.xml of the instance the service was initialized with) lands as one raw job, the
-    // page a ^GF graphic field at 203 dpi with the field's value in the barcode, and the copies in ^PQ; a printer of
-    // no model fails the call.
+    // page a ^GF graphic field at 203 dpi with the field's value in the barcode, and the copies in ^PQ; on a printer of
+    // no model the printer's driver prints the page (061's PrintingService: a CUPS queue here), and a printer of no model
+    // that the machine does not know fails the call.
     public class PrintServerGraphicLabelTests
     {
         [Fact]
@@ -74,6 +76,53 @@ namespace Enterprise.Tests
                 {
                     CassiniTests.Stop(server, root);
                     Directory.Delete(database, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A graphic label on a printer whose name is no model of PrinterModels.xml (a CUPS queue, LabelPrinter) is
+        /// printed by the printer's driver (061's PrintingService, as ThreadPrint hands it over): the queue gets one
+        /// job, the label's page.
+        /// </summary>
+        [Fact]
+        public void GraphicLabelOnAPrinterOfNoModelIsAJobOfItsQueue()
+        {
+            string xml = MakeTemplate();
+            int port;
+            string root = CassiniTests.CopyPrintServer(out port);
+            using (var printer = new LabelPrinter())
+            using (var server = CassiniTests.StartPrintServer(root, port, printer.Server))
+            {
+                try
+                {
+                    var service = new Alnotor.Infrastructure.PrintingService.PrintingService();
+                    service.Url = "http://127.0.0.1:" + port + "/Zalvavik/PrintingService.asmx";
+                    service.Proxy = null;
+                    Assert.True(service.PrintLabelFromXml("Label", xml, new[] { "Barcode" }, new object[] { "4601234567890" }, 1, null));
+                    string job = File.ReadAllText(Assert.Single(printer.Jobs));
+                    // cairo's PostScript of the page: the label's own paper (3 x 2 inches), the text shown, the barcode's modules filled
+                    Assert.Contains("%%DocumentMedia: 76x51mm 216 144", job);
+                    Assert.Equal("4601234567890", Regex.Replace(Regex.Match(job, @"\[(.*)\]TJ").Groups[1].Value, @"\)?-?[\d.]*\(|\)$", ""));
+                    float[][] modules = Regex.Matches(job, @"([\d.]+) ([\d.]+) m ([\d.]+) [\d.]+ l [\d.]+ ([\d.]+) l").Cast<Match>()
+                        .Select(m => new[] { 1, 2, 3, 4 }.Select(n => 4 * float.Parse(m.Groups[n].Value, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                    using (var barcode = new Bitmap(260, 260))
+                    {
+                        using (var g = Graphics.FromImage(barcode))
+                        {
+                            g.Clear(Color.White);
+                            g.TranslateTransform(40 - modules.Min(v => v[0]), 40 - modules.Min(v => v[1]));
+                            foreach (float[] v in modules)
+                                g.FillRectangle(Brushes.Black, v[0], v[1], v[2] - v[0], v[3] - v[1]);
+                        }
+                        var reader = new ZXing.BarcodeReader();
+                        reader.Options.PossibleFormats = new[] { ZXing.BarcodeFormat.DATA_MATRIX };
+                        Assert.Equal("4601234567890", reader.Decode(barcode)?.Text);
+                    }
+                }
+                finally
+                {
+                    CassiniTests.Stop(server, root);
                 }
             }
         }

@@ -8,8 +8,11 @@ namespace Alnotor.ZalvaVik.Printing
     /// needs (written from its caller PrintingService.PrintLabelFromXml): PrintPage hands the job over in a
     /// DataForPrint and returns it; the caller waits for ThreadReadyEvent and reads Result and Exception.
     /// The page (the designer's template XML, 061's DesignPageInfo read by DesignPageSerializer) is rendered by PrintingRaw in the printer
-    /// model's language and sent to the printer as one raw job a row; a XAML label (LabelTypes.Xaml) is printed through
-    /// WPF.
+    /// model's language and sent to the printer as one raw job a row, when the printer's name is a model of PrinterModels.xml (as
+    /// PrintingRaw reads it); on any other printer the page is printed by the printer's driver through 061's PrintingService
+    /// (a print document on the printer, with the printer's saved settings, a service and a job a row, as its
+    /// PrintMultiPageFromSource prints; the service's application gets the designers of the label's elements, which the
+    /// designer's start registers and no part shows for the print server); a XAML label (LabelTypes.Xaml) is printed through WPF.
     /// </summary>
     public static class ThreadPrint
     {
@@ -49,6 +52,21 @@ namespace Alnotor.ZalvaVik.Printing
         /// </summary>
         static void PrintGraphicLabel(DataForPrint df)
         {
+            if (Alnotor.Printing.PrintHelper.FindPrinterSetting(df.PrinterName) == null)
+            {
+                foreach (object[] row in df.multiPrintData ?? new List<object[]> { df.Data })
+                    using (var service = new Alnotor.GlyphDesigner.PrintingService())
+                    {
+                        // the designers of the label's elements, through which the page read from its template places its glyphs
+                        service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.LabelDesign.DevXLabelGlyph), typeof(Alnotor.GlyphDesigner.LabelDesign.DevXGlyphModelDesigner), typeof(Alnotor.GlyphDesigner.GlyphVisualDesigner));
+                        service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph), typeof(Alnotor.GlyphDesigner.GlyphModelDesigner), typeof(Alnotor.GlyphDesigner.GlyphVisualDesigner));
+                        service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.RectangleGlyph), typeof(Alnotor.GlyphDesigner.ShapeGlyphModelDesigner), typeof(Alnotor.GlyphDesigner.GlyphVisualDesigner));
+                        service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.EllipseGlyph), typeof(Alnotor.GlyphDesigner.ShapeGlyphModelDesigner), typeof(Alnotor.GlyphDesigner.GlyphVisualDesigner));
+                        service.PrintPageFromSource(df.PrinterName, df.PageXml, df.DataFieldNames, row, df.Copies, df.PrinterSetting);
+                    }
+                df.Result = true;
+                return;
+            }
             var page = new Alnotor.GlyphDesigner.DesignPageSerializer().DeserializeInfo(df.PageXml);
             page.Name = "ZalvaVik - Label";
             if (df.multiPrintData == null)
