@@ -21,6 +21,7 @@ namespace Alnotor.Warehouse
     [Summary("Тип документа. Задает поведение системы при обработке документов этого типа")]
     [ProgId("Alnotor.Warehouse.DocumentType"), Guid("f9ec0921-215d-4ca4-bdf5-861765180c2e")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
+    [Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.DocumentTypeDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
     public class DocumentType : IActivity, IXmlSerializableNotify
     {
         private string name;

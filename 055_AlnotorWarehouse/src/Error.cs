@@ -22,6 +22,7 @@ namespace Alnotor.Warehouse
 	[EntityType(EntityTypeCode.XmlObject)]
 	[LocalizedName("Error", "")]
 	[Summary("Ошибка процесса обработки документа", "")]
+	[Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.ErrorDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
 	public class Error : Expandable, ISerializable
 	{
 

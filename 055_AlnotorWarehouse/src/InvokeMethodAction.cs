@@ -12,6 +12,7 @@ namespace Alnotor.Warehouse
     [Guid("B1C37287-650A-4ddf-9784-C056900B2960")]
     [ProgId("Alnotor.Warehouse.InvokeMethodAction")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
+    [Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.InvokeMethodActionDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
     public class InvokeMethodAction : Action, ISynchronousAction
     {
         /// <summary>

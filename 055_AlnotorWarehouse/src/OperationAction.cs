@@ -17,6 +17,7 @@ namespace Alnotor.Warehouse
     [Guid("F49CAB34-BA00-40FD-961C-9EA7A5E94DE6")]
     [ProgId("Alnotor.Warehouse.OperationAction")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
+    [Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.OperationActionDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
     public class OperationAction : Action, ISynchronousAction
     {
         // Словарь блокировок по имени операции или её типу

@@ -14,6 +14,7 @@ namespace Alnotor.Warehouse
     [LocalizedName("Printer", "")]
     [EntityType(EntityTypeCode.Entity)]
     [ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
+    [Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.PrinterDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
     public class Printer : System.Runtime.Serialization.ISerializable
     {
     	public Printer()

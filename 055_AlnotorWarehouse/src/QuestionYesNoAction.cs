@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 namespace Alnotor.Warehouse
 {
 	[Guid("b5857bd0-f1d3-4d24-9768-36451f62c4a8"), ClassInterface(ClassInterfaceType.AutoDual), ProgId("Alnotor.Warehouse.QuestionYesNoAction")]
+	[Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.QuestionYesNoActionDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
 	public class QuestionYesNoAction : VisualAction 
 	{
 		public QuestionYesNoAction() { }

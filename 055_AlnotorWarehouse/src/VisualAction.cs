@@ -11,6 +11,7 @@ namespace Alnotor.Warehouse
 	/// <summary>
 	/// Обобщающий класс для всех действий с графикой.
 	/// </summary>
+	[Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.VisualActionDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
 	public abstract class VisualAction : Action
 	{
 		protected KeyToActionCollection keyJumps = new KeyToActionCollection();

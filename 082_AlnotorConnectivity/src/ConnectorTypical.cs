@@ -19,6 +19,7 @@ namespace Alnotor.Connectivity
     /// handle the event.
     /// </summary>
     [ComVisible(false)]
+    [Alnotor.Warehouse.Design.Designer("Alnotor.Warehouse.Design.ConnectorTypicalDesigner, Alnotor.ZalvaVik.Design")] // joined from 115's copy: the designer's property grid takes this class's designer from it
     public abstract class ConnectorTypical : ConnectorBase
     {
         #region EventHandler properties

@@ -543,6 +543,56 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// The model's classes name their designers (joined from 115's copies): a document type's grid shows the two
+        /// creation modes in place of its three flags, and a mode set there sets the flags; an operation call's grid
+        /// shows its parameters as pairs in place of the key and value lists, and its asynchronous settings only in
+        /// the advanced edit mode.
+        /// </summary>
+        [Fact]
+        public void DocumentTypesAndOperationCallsPropertiesAreFilteredByTheirDesigners()
+        {
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                var documentType = new Alnotor.Warehouse.DocumentType { Name = "Приход", AutoStartNewDocumentCreation = true };
+                var call = new Alnotor.Warehouse.OperationAction { Name = "Вызов" };
+                call.InKeys.Add("Склад");
+                call.InValues.Add("Основной");
+                var operation = new Alnotor.Warehouse.Operation { Name = "Приёмка" };
+                operation.Actions.Add(call);
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(documentType);
+                configuration.Operations.Add(operation);
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(configuration);
+
+                var wrapper = host.GetComponentWrapper(documentType);
+                var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+                Assert.Null(properties["AutoCreateNewDocument"]);
+                Assert.Null(properties["AutoStartNewDocumentCreation"]);
+                Assert.Null(properties["AutoStartNewDocumentCreationForEmptyList"]);
+                Assert.NotNull(properties["ShowNewDocumentCreationFormMode"]);
+                Assert.Equal(Alnotor.Warehouse.Design.NewDocumentCreationMode.ShowNewDocumentFormAlways, properties["NewDocumentCreationMode"].GetValue(wrapper));
+                properties["NewDocumentCreationMode"].SetValue(wrapper, Alnotor.Warehouse.Design.NewDocumentCreationMode.ShowNewDocumentFormIfEmptyList);
+                Assert.False(documentType.AutoStartNewDocumentCreation);
+                Assert.True(documentType.AutoStartNewDocumentCreationForEmptyList);
+
+                var callWrapper = host.GetComponentWrapper(call);
+                var callProperties = System.ComponentModel.TypeDescriptor.GetProperties(callWrapper);
+                Assert.Null(callProperties["InValues"]);
+                Assert.Null(callProperties["IsAsync"]);
+                var parameters = (Alnotor.Warehouse.Design.StringEntryCollection)callProperties["Params"].GetValue(callWrapper);
+                Assert.Equal("Склад=Основной", string.Join(";", parameters.Select(e => e.Key + "=" + e.Value)));
+                host.AdvancedEditMode = true;
+                Assert.NotNull(System.ComponentModel.TypeDescriptor.GetProperties(host.GetComponentWrapper(call))["IsAsync"]);
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {
