@@ -593,6 +593,48 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// A server task's designer (from 115's ServerTask [Designer]): the call period is shown as a time span and a
+        /// period under 30 seconds is stored as 30; the input parameters are edited as pairs in the pairs dialog, OK
+        /// stores the edited pairs, a row without a name left out, and Cancel keeps them.
+        /// </summary>
+        [Fact]
+        public void ServerTasksPeriodAndParametersAreEditedThroughItsDesigner()
+        {
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                var task = new Alnotor.Warehouse.ServerTask { Name = "Выгрузка", Period = 90 };
+                task.Parameters.Add(new Alnotor.Warehouse.FieldValue("Склад", "Основной"));
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(new Alnotor.Warehouse.Environment());
+                var wrapper = host.GetComponentWrapper(task);
+                var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+                Assert.Equal(TimeSpan.FromSeconds(90), properties["Period"].GetValue(wrapper));
+                properties["Period"].SetValue(wrapper, TimeSpan.FromSeconds(10));
+                Assert.Equal(30, task.Period);
+
+                var editor = (System.Drawing.Design.UITypeEditor)properties["Parameters"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+                var shown = properties["Parameters"].GetValue(wrapper);
+                var edit = new PropertyGridContext(wrapper, form =>
+                {
+                    var rows = (System.Collections.ArrayList)form.GetType().GetField("list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    ((Alnotor.Warehouse.Design.StringEntry)rows[0]).Value = "Второй";
+                    rows.Add(new Alnotor.Warehouse.Design.StringEntry("Дата", "01.12.2026"));
+                    rows.Add(new Alnotor.Warehouse.Design.StringEntry(null, "без имени"));
+                    return System.Windows.Forms.DialogResult.OK;
+                });
+                properties["Parameters"].SetValue(wrapper, editor.EditValue(edit, edit, shown));
+                Assert.Equal("Склад=Второй;Дата=01.12.2026", string.Join(";", task.Parameters.Cast<Alnotor.Warehouse.FieldValue>().Select(p => p.FieldName + "=" + p.Value)));
+                var cancel = new PropertyGridContext(wrapper, form => System.Windows.Forms.DialogResult.Cancel);
+                Assert.Same(shown, editor.EditValue(cancel, cancel, shown));
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {

@@ -94,9 +94,9 @@ namespace Alnotor.Warehouse.Design
 
             // Parameters is added back even when no descriptor by that name was found, so it
             // always appears with the list editor.
-            var propParameters = new EnvPropertyDescriptor(this, "Parameters", "Parameters",
+            var propParameters = new EnvPropertyDescriptor(this, "Parameters", "Parameters", new Attribute[] {
                 new EditorAttribute(typeof(ParametersServerTaskActionEditor), typeof(System.Drawing.Design.UITypeEditor)),
-                new TypeConverterAttribute(typeof(CollectionTypeConverter)));
+                new TypeConverterAttribute(typeof(CollectionTypeConverter)) });
             properties.Add(propParameters);
         }
     }
