@@ -543,6 +543,98 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// The model's classes name their designers (joined from 115's copies): a document type's grid shows the two
+        /// creation modes in place of its three flags, and a mode set there sets the flags; an operation call's grid
+        /// shows its parameters as pairs in place of the key and value lists, and its asynchronous settings only in
+        /// the advanced edit mode.
+        /// </summary>
+        [Fact]
+        public void DocumentTypesAndOperationCallsPropertiesAreFilteredByTheirDesigners()
+        {
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                var documentType = new Alnotor.Warehouse.DocumentType { Name = "Приход", AutoStartNewDocumentCreation = true };
+                var call = new Alnotor.Warehouse.OperationAction { Name = "Вызов" };
+                call.InKeys.Add("Склад");
+                call.InValues.Add("Основной");
+                var operation = new Alnotor.Warehouse.Operation { Name = "Приёмка" };
+                operation.Actions.Add(call);
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(documentType);
+                configuration.Operations.Add(operation);
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(configuration);
+
+                var wrapper = host.GetComponentWrapper(documentType);
+                var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+                Assert.Null(properties["AutoCreateNewDocument"]);
+                Assert.Null(properties["AutoStartNewDocumentCreation"]);
+                Assert.Null(properties["AutoStartNewDocumentCreationForEmptyList"]);
+                Assert.NotNull(properties["ShowNewDocumentCreationFormMode"]);
+                Assert.Equal(Alnotor.Warehouse.Design.NewDocumentCreationMode.ShowNewDocumentFormAlways, properties["NewDocumentCreationMode"].GetValue(wrapper));
+                properties["NewDocumentCreationMode"].SetValue(wrapper, Alnotor.Warehouse.Design.NewDocumentCreationMode.ShowNewDocumentFormIfEmptyList);
+                Assert.False(documentType.AutoStartNewDocumentCreation);
+                Assert.True(documentType.AutoStartNewDocumentCreationForEmptyList);
+
+                var callWrapper = host.GetComponentWrapper(call);
+                var callProperties = System.ComponentModel.TypeDescriptor.GetProperties(callWrapper);
+                Assert.Null(callProperties["InValues"]);
+                Assert.Null(callProperties["IsAsync"]);
+                var parameters = (Alnotor.Warehouse.Design.StringEntryCollection)callProperties["Params"].GetValue(callWrapper);
+                Assert.Equal("Склад=Основной", string.Join(";", parameters.Select(e => e.Key + "=" + e.Value)));
+                host.AdvancedEditMode = true;
+                Assert.NotNull(System.ComponentModel.TypeDescriptor.GetProperties(host.GetComponentWrapper(call))["IsAsync"]);
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
+        /// <summary>
+        /// A server task's designer (from 115's ServerTask [Designer]): the call period is shown as a time span and a
+        /// period under 30 seconds is stored as 30; the input parameters are edited as pairs in the pairs dialog, OK
+        /// stores the edited pairs, a row without a name left out, and Cancel keeps them.
+        /// </summary>
+        [Fact]
+        public void ServerTasksPeriodAndParametersAreEditedThroughItsDesigner()
+        {
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                var task = new Alnotor.Warehouse.ServerTask { Name = "Выгрузка", Period = 90 };
+                task.Parameters.Add(new Alnotor.Warehouse.FieldValue("Склад", "Основной"));
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(new Alnotor.Warehouse.Environment());
+                var wrapper = host.GetComponentWrapper(task);
+                var properties = System.ComponentModel.TypeDescriptor.GetProperties(wrapper);
+                Assert.Equal(TimeSpan.FromSeconds(90), properties["Period"].GetValue(wrapper));
+                properties["Period"].SetValue(wrapper, TimeSpan.FromSeconds(10));
+                Assert.Equal(30, task.Period);
+
+                var editor = (System.Drawing.Design.UITypeEditor)properties["Parameters"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+                var shown = properties["Parameters"].GetValue(wrapper);
+                var edit = new PropertyGridContext(wrapper, form =>
+                {
+                    var rows = (System.Collections.ArrayList)form.GetType().GetField("list", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                    ((Alnotor.Warehouse.Design.StringEntry)rows[0]).Value = "Второй";
+                    rows.Add(new Alnotor.Warehouse.Design.StringEntry("Дата", "01.12.2026"));
+                    rows.Add(new Alnotor.Warehouse.Design.StringEntry(null, "без имени"));
+                    return System.Windows.Forms.DialogResult.OK;
+                });
+                properties["Parameters"].SetValue(wrapper, editor.EditValue(edit, edit, shown));
+                Assert.Equal("Склад=Второй;Дата=01.12.2026", string.Join(";", task.Parameters.Cast<Alnotor.Warehouse.FieldValue>().Select(p => p.FieldName + "=" + p.Value)));
+                var cancel = new PropertyGridContext(wrapper, form => System.Windows.Forms.DialogResult.Cancel);
+                Assert.Same(shown, editor.EditValue(cancel, cancel, shown));
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
         /// <summary>The property grid's side of a type editor: the edited object and the dialog service.</summary>
         private class PropertyGridContext : System.ComponentModel.ITypeDescriptorContext, System.Windows.Forms.Design.IWindowsFormsEditorService
         {
