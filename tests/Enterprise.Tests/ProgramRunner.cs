@@ -38,13 +38,14 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// Reads away what a server started with its output redirected writes, for as long as it runs: a full pipe would
-        /// stop the server at its next write (with /debug the data server writes a line or more a request), and its
+        /// stop the server at its next write to its console, and its
         /// clients would wait for their timeouts.
         /// </summary>
         public static void Drain(Process server)
         {
-            server.StandardOutput.BaseStream.CopyToAsync(Stream.Null);
-            if (server.StartInfo.RedirectStandardError) server.StandardError.BaseStream.CopyToAsync(Stream.Null);
+            // Threads of their own: a pool thread blocked in a pipe's read would be one the clients' calls lack.
+            foreach (var stream in server.StartInfo.RedirectStandardError ? new[] { server.StandardOutput.BaseStream, server.StandardError.BaseStream } : new[] { server.StandardOutput.BaseStream })
+                new System.Threading.Thread(() => { try { stream.CopyTo(Stream.Null); } catch (Exception) { } }) { IsBackground = true }.Start();
         }
     }
 }
