@@ -43,6 +43,8 @@ namespace Enterprise.Tests
 					Jobs.ScanWithQuantity(workflow, "4600000000011", "3");
 					// Bread takes the else branch: the document's error E1, back to the scan, no quantity, no line.
 					workflow.Form.SendBarcodeEvent(new ScanEventArgs("4600000000028", true));
+					// The scan step is current before the branch too: first the error, then the scan again.
+					Jobs.WaitFor(() => document.Errors != null && document.Errors.Count > 0);
 					Jobs.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
 					Jobs.ScanWithQuantity(workflow, "4600000000011", "2");
 
