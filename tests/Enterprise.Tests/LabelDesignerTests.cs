@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Alnotor.GlyphDesigner;
 using Xunit;
 
@@ -151,6 +152,97 @@ namespace Enterprise.Tests
                 Assert.NotEqual(System.Drawing.Color.Red.ToArgb(), bitmap.GetPixel(34, 44).ToArgb());
             }
             Assert.Throws<ArgumentNullException>(() => new PagePrintingDocument(null));
+        }
+
+        /// <summary>
+        /// A label page's print preview (PrintingService.ShowPrintPreview over the report stand-in's preview window), on
+        /// a machine with a printer (a CUPS queue, LabelPrinter; a page reads its printer's paper): the template's text
+        /// bound to a value shows the value on the previewed page at its place at the page's top left, the page's right part and
+        /// bottom stay blank, and the previewed document bears the page's name. Closing the window leaves none shown.
+        /// </summary>
+        [Fact]
+        public void PrintPreviewShowsTheBoundLabel()
+        {
+            string name = null;
+            System.Drawing.Bitmap shown = null;
+            Exception failed = null;
+            using (var printer = new LabelPrinter())
+            {
+                var thread = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        using (var service = new PrintingService())
+                        {
+                            service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.LabelDesign.DevXLabelGlyph), typeof(Alnotor.GlyphDesigner.LabelDesign.DevXGlyphModelDesigner), typeof(GlyphVisualDesigner));
+                            service.DesignerApp.AddDesignerProviders(typeof(Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+                            using (var page = service.DeserializePage(PrintServerGraphicLabelTests.MakeTemplate("Label")))
+                            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+                            {
+                                page.DocumentName = "Shelf label";
+                                page.BindData(new[] { "Barcode" }, new object[] { "4601234567890" });
+                                timer.Tick += (s, e) =>
+                                {
+                                    // the preview window alone shown (Mono's printing status window hidden again): what it shows is taken, then it is closed
+                                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.PrintPreviewDialog>().FirstOrDefault();
+                                    if (dialog == null || System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Count(f => f.Visible) != 1 || !dialog.Visible)
+                                        return;
+                                    timer.Stop();
+                                    try
+                                    {
+                                        var preview = dialog.PrintPreviewControl;
+                                        shown = new System.Drawing.Bitmap(preview.Width, preview.Height);
+                                        preview.DrawToBitmap(shown, new System.Drawing.Rectangle(0, 0, shown.Width, shown.Height));
+                                        name = dialog.Document.DocumentName;
+                                    }
+                                    finally
+                                    {
+                                        dialog.Close();
+                                    }
+                                };
+                                timer.Start();
+                                PrintingService.ShowPrintPreview(page);
+                            }
+                            if (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible))
+                                throw new InvalidOperationException("a window stayed open");
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        failed = e;
+                    }
+                });
+                thread.SetApartmentState(System.Threading.ApartmentState.STA);
+                // the preview's thread asks CUPS for the first time: it reads the printer's server
+                System.Environment.SetEnvironmentVariable("CUPS_SERVER", printer.Server);
+                try
+                {
+                    thread.Start();
+                    Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the preview did not close");
+                }
+                finally
+                {
+                    System.Environment.SetEnvironmentVariable("CUPS_SERVER", null);
+                }
+            }
+            Assert.Null(failed);
+            Assert.Equal("Shelf label", name);
+            using (shown)
+            {
+                // the page: the white box on the preview's grey ground, its 300 x 200 units drawn at the preview's scale
+                var white = Enumerable.Range(0, shown.Width).SelectMany(x => Enumerable.Range(0, shown.Height).Select(y => new System.Drawing.Point(x, y)))
+                    .Where(p => shown.GetPixel(p.X, p.Y).ToArgb() == System.Drawing.Color.White.ToArgb()).ToArray();
+                int left = white.Min(p => p.X), top = white.Min(p => p.Y);
+                float scale = (white.Max(p => p.X) - left + 1) / 300f;
+                System.Func<int, int, int, int, int> dark = (x0, y0, x1, y1) => Enumerable.Range(left + (int)(x0 * scale), (int)((x1 - x0) * scale))
+                    .SelectMany(x => Enumerable.Range(top + (int)(y0 * scale), (int)((y1 - y0) * scale)).Select(y => shown.GetPixel(x, y)))
+                    .Count(c => c.GetBrightness() < 0.5f);
+                // the bound value's digits in the text's box (10,10 180 x 30), on past the template's own one-character text
+                Assert.True(dark(10, 10, 60, 40) > 10, "the text is not shown");
+                Assert.True(dark(60, 10, 110, 40) > 10, "the bound value is not shown");
+                Assert.Equal(0, dark(200, 5, 295, 195));
+                Assert.Equal(0, dark(5, 150, 295, 195));
+            }
         }
 
         class PrintedPage : PagePrintingDocument

@@ -129,9 +129,9 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A 3 x 2 inch page (the designer's hundredths of an inch) with a text and a DataMatrix barcode, each bound
-        /// to the field Barcode, in the template's XML.
+        /// to the field Barcode, in the template's XML (on the printer named, if one is).
         /// </summary>
-        internal static string MakeTemplate()
+        internal static string MakeTemplate(string printerName = null)
         {
             var app = new GlyphDesignerApp();
             app.AddDesignerProviders(typeof(DevXLabelGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
@@ -147,7 +147,7 @@ namespace Enterprise.Tests
             var info = new DesignPageInfo
             {
                 Panels = new[] { TextPanel(text, "Text1"), new TransformationPanelInfo((TransformationHostPanel)barcode.Parent, page) },
-                PrintingPageInfo = new PrintingPageInfo { PaperName = "Label", Width = 300, Height = 200 }
+                PrintingPageInfo = new PrintingPageInfo { PaperName = "Label", Width = 300, Height = 200, PrinterName = printerName }
             };
             info.BindingCollection.Add(new DataBinding("Text1", "Label.Text", "Barcode"));
             info.BindingCollection.Add(new DataBinding("Barcode1", "TextToEncode", "Barcode"));
