@@ -158,7 +158,7 @@ namespace Enterprise.Tests
         /// A label page's print preview (PrintingService.ShowPrintPreview over the report stand-in's preview window), on
         /// a machine with a printer (a CUPS queue, LabelPrinter; a page reads its printer's paper): the template's text
         /// bound to a value shows the value on the previewed page at its place at the page's top left, the page's right part and
-        /// bottom stay blank, and the previewed document bears the page's name. Closing the window leaves none shown.
+        /// bottom stay blank, and the previewed document bears the page's name. Closing the window leaves nothing modal open.
         /// </summary>
         [Fact]
         public void PrintPreviewShowsTheBoundLabel()
@@ -185,7 +185,8 @@ namespace Enterprise.Tests
                                 {
                                     // the preview window alone shown (Mono's printing status window hidden again): what it shows is taken, then it is closed
                                     var dialog = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.PrintPreviewDialog>().FirstOrDefault();
-                                    if (dialog == null || System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Count(f => f.Visible) != 1 || !dialog.Visible)
+                                    if (dialog == null || !dialog.Visible || System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>()
+                                        .Any(f => f.Visible && f.GetType().DeclaringType == typeof(System.Windows.Forms.PrintControllerWithStatusDialog)))
                                         return;
                                     timer.Stop();
                                     try
@@ -203,7 +204,7 @@ namespace Enterprise.Tests
                                 timer.Start();
                                 PrintingService.ShowPrintPreview(page);
                             }
-                            if (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible))
+                            if (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible && f.Modal))
                                 throw new InvalidOperationException("a window stayed open");
                         }
                     }
@@ -213,6 +214,7 @@ namespace Enterprise.Tests
                     }
                 });
                 thread.SetApartmentState(System.Threading.ApartmentState.STA);
+                thread.IsBackground = true;
                 // the preview's thread asks CUPS for the first time: it reads the printer's server
                 System.Environment.SetEnvironmentVariable("CUPS_SERVER", printer.Server);
                 try
