@@ -72,14 +72,20 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// xunit's assert exceptions are not serializable: the test's domain gets a SerializationException in their place,
-        /// so a failed assert in the client's domain is printed where it is thrown.
+        /// so a failed assert in the client's domain is printed where it is thrown (and kept in CLIENT_ASSERTS_LOG's file).
         /// </summary>
         public static void TellFailedAsserts()
         {
             AppDomain.CurrentDomain.FirstChanceException += (sender, e) =>
             {
-                if (e.Exception.GetType().Namespace == "Xunit.Sdk")
-                    Console.WriteLine("[" + AppDomain.CurrentDomain.FriendlyName + "] " + e.Exception.Message + Environment.NewLine + new StackTrace(1, true));
+                if (e.Exception.GetType().Namespace != "Xunit.Sdk")
+                    return;
+                string text = "[" + AppDomain.CurrentDomain.FriendlyName + "] " + e.Exception.Message + Environment.NewLine + new StackTrace(1, true);
+                Console.WriteLine(text);
+                // .ci/run prints this file after a failed run: its log shows the failed tests' messages only at the end.
+                string log = Environment.GetEnvironmentVariable("CLIENT_ASSERTS_LOG");
+                if (!string.IsNullOrEmpty(log))
+                    File.AppendAllText(log, text + Environment.NewLine);
             };
         }
     }
