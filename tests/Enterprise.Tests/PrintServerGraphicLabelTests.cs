@@ -25,6 +25,65 @@ namespace Enterprise.Tests
         public void GraphicLabelIsOneZplJobWithTheFieldRendered()
         {
             string xml = MakeTemplate();
+            OnZplPrinter((service, root) =>
+            {
+                Assert.True(service.PrintLabelFromXml("Label printer", xml, new[] { "Barcode" }, new object[] { "4601234567890" }, 2, null));
+                using (var page = ZplPage(root, "609", "406", 2))
+                {
+                    var reader = new ZXing.BarcodeReader();
+                    reader.Options.PossibleFormats = new[] { ZXing.BarcodeFormat.DATA_MATRIX };
+                    reader.Options.TryHarder = true;
+                    var read = reader.Decode(page.Clone(new Rectangle(5, 105, 200, 200), page.PixelFormat)); // the barcode's corner
+                    Assert.NotNull(read);
+                    Assert.Equal("4601234567890", read.Text);
+                    Assert.True(Dark(page, new Rectangle(20, 20, 380, 60)));
+                }
+
+                Assert.Throws<SoapException>(() => service.PrintLabelFromXml("Office", xml, new[] { "Barcode" }, new object[] { "1" }, 1, null));
+                Assert.False(File.Exists(Path.Combine(root, "winspool", "jobs", "Office-1.prn")));
+            });
+        }
+
+        /// <summary>
+        /// A table (TableGlyph, its columns' titles in its header) on a graphic label printed by the print server on a ZPL
+        /// printer: the job's page holds the table at the designer's place (its host panel's on the page panel), the first
+        /// title's text inside its cell, nothing above the table.
+        /// </summary>
+        [Fact]
+        public void GraphicLabelWithATableDrawsTheTableOnTheZplPage()
+        {
+            var app = new GlyphDesignerApp();
+            app.AddDesignerProviders(typeof(TableGlyph), typeof(GlyphModelDesigner), typeof(GlyphVisualDesigner));
+            var designPage = new GlyphDesignerPage(app);
+            var table = new TableGlyph { Size = new Size(200, 60) };
+            table.Table.Columns[0].Title = "Товар";
+            table.Table.Columns[1].Title = "Кол-во";
+            table.Table.BuildTable();
+            designPage.NamingService.AddName(table, "Table1");
+            designPage.Place(table, 50, 50);
+            var info = new DesignPageInfo
+            {
+                Panels = new[] { new TransformationPanelInfo((TransformationHostPanel)table.Parent, designPage) },
+                PrintingPageInfo = new PrintingPageInfo { PaperName = "Label", Width = 300, Height = 200 }
+            };
+            string xml = ToXml(info);
+            OnZplPrinter((service, root) =>
+            {
+                Assert.True(service.PrintLabelFromXml("Label printer", xml, new string[0], new object[0], 1, null));
+                using (var page = ZplPage(root, "609", "406", 1))
+                {
+                    Assert.True(Dark(page, new Rectangle(105, 105, 185, 50))); // the first title, inside its cell's borders
+                    Assert.False(Dark(page, new Rectangle(0, 0, 609, 90)));
+                }
+            });
+        }
+
+        /// <summary>
+        /// Runs print against the print server (PrintService /debug), its instance initialized with a PrinterModels.xml
+        /// that makes "Label printer" a 203 dpi ZPL model; "Office" is a spooler printer of no model.
+        /// </summary>
+        static void OnZplPrinter(Action<Alnotor.Infrastructure.PrintingService.PrintingService, string> print)
+        {
             int port;
             string root = CassiniTests.CopyPrintServer(out port);
             string printers = Directory.CreateDirectory(Path.Combine(root, "winspool", "printers")).FullName;
@@ -48,29 +107,7 @@ namespace Enterprise.Tests
                         "<InitializeService xmlns=\"http://alnotor.ru/EasyWarehousePrinting\"><strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) +
                         "</strAppInstance></InitializeService></soap:Body></soap:Envelope>", "\"http://alnotor.ru/EasyWarehousePrinting/InitializeService\"");
 
-                    Assert.True(service.PrintLabelFromXml("Label printer", xml, new[] { "Barcode" }, new object[] { "4601234567890" }, 2, null));
-                    string job = File.ReadAllText(Path.Combine(root, "winspool", "jobs", "Label printer-1.prn"));
-                    var zpl = Regex.Match(job, @"^\^XA\^PW(\d+)\^LL(\d+).*\^FO0,0\^GFA,(\d+),\d+,(\d+),([0-9A-F]+)\^FS\^PQ2\^XZ$");
-                    Assert.True(zpl.Success, job.Substring(0, Math.Min(job.Length, 200)));
-                    Assert.Equal("609", zpl.Groups[1].Value);
-                    Assert.Equal("406", zpl.Groups[2].Value);
-                    using (var page = FromGraphicField(int.Parse(zpl.Groups[1].Value), int.Parse(zpl.Groups[2].Value), int.Parse(zpl.Groups[4].Value), zpl.Groups[5].Value))
-                    {
-                        var reader = new ZXing.BarcodeReader();
-                        reader.Options.PossibleFormats = new[] { ZXing.BarcodeFormat.DATA_MATRIX };
-                        reader.Options.TryHarder = true;
-                        var read = reader.Decode(page.Clone(new Rectangle(5, 105, 200, 200), page.PixelFormat)); // the barcode's corner
-                        Assert.NotNull(read);
-                        Assert.Equal("4601234567890", read.Text);
-                        bool dark = false;
-                        for (int x = 20; x < 400; x++)
-                            for (int y = 20; y < 80; y++)
-                                dark |= page.GetPixel(x, y).GetBrightness() < 0.5f;
-                        Assert.True(dark);
-                    }
-
-                    Assert.Throws<SoapException>(() => service.PrintLabelFromXml("Office", xml, new[] { "Barcode" }, new object[] { "1" }, 1, null));
-                    Assert.False(File.Exists(Path.Combine(root, "winspool", "jobs", "Office-1.prn")));
+                    print(service, root);
                 }
                 finally
                 {
@@ -151,6 +188,14 @@ namespace Enterprise.Tests
             };
             info.BindingCollection.Add(new DataBinding("Text1", "Label.Text", "Barcode"));
             info.BindingCollection.Add(new DataBinding("Barcode1", "TextToEncode", "Barcode"));
+            return ToXml(info);
+        }
+
+        /// <summary>
+        /// The page's template XML, as the designer saves it.
+        /// </summary>
+        static string ToXml(DesignPageInfo info)
+        {
             string file = Path.GetTempFileName();
             new DesignPageSerializer().SaveToFile(file, info);
             string xml = File.ReadAllText(file);
@@ -174,6 +219,29 @@ namespace Enterprise.Tests
                 Bounds = text.Parent.Bounds, MatrixElements = new System.Drawing.Drawing2D.Matrix().Elements, ComponentName = name,
                 GlyphInfo = new GlyphInfo { Glyph = text, SerializableData = new[] { new SerializableInfo("Bounds", bounds.ToArray()) }, ComponentInfo = control.ToArray() }
             };
+        }
+
+        /// <summary>
+        /// The spooler's first job of "Label printer": one ZPL page of the given width and height in dots, a ^GF graphic
+        /// field printed copies times, read back as a bitmap.
+        /// </summary>
+        static Bitmap ZplPage(string root, string width, string height, int copies)
+        {
+            string job = File.ReadAllText(Path.Combine(root, "winspool", "jobs", "Label printer-1.prn"));
+            var zpl = Regex.Match(job, @"^\^XA\^PW(\d+)\^LL(\d+).*\^FO0,0\^GFA,(\d+),\d+,(\d+),([0-9A-F]+)\^FS\^PQ" + copies + @"\^XZ$");
+            Assert.True(zpl.Success, job.Substring(0, Math.Min(job.Length, 200)));
+            Assert.Equal(width, zpl.Groups[1].Value);
+            Assert.Equal(height, zpl.Groups[2].Value);
+            return FromGraphicField(int.Parse(width), int.Parse(height), int.Parse(zpl.Groups[4].Value), zpl.Groups[5].Value);
+        }
+
+        static bool Dark(Bitmap page, Rectangle area)
+        {
+            for (int x = area.Left; x < area.Right; x++)
+                for (int y = area.Top; y < area.Bottom; y++)
+                    if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+                        return true;
+            return false;
         }
 
         static Bitmap FromGraphicField(int width, int height, int bytesPerRow, string hex)

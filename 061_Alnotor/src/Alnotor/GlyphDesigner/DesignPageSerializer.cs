@@ -233,13 +233,20 @@ namespace Alnotor.GlyphDesigner
         }
 
         /// <summary>
-        /// A page template read as its info, its panels' glyphs restored (the print server draws them: PrintingRaw).
+        /// A page template read as its info, its panels' glyphs restored (the print server draws them: PrintingRaw),
+        /// each in its host panel at the panel's bounds on one page panel, as the designer holds them (a table draws at
+        /// its host panel's place on the page panel: TableXRControl).
         /// </summary>
         public DesignPageInfo DeserializeInfo(string xml)
         {
             DesignPageInfo pageInfo = (DesignPageInfo)GetXmlSerializer().Deserialize(new StringReader(xml));
+            var pagePanel = new PageTransformPanel(null);
             foreach (TransformationPanelInfo panel in pageInfo.Panels)
-                panel.Restore();
+            {
+                var host = new TransformationHostPanel { Bounds = panel.Bounds };
+                host.Children.Add(panel.Restore());
+                pagePanel.Children.Add(host);
+            }
             return pageInfo;
         }
         #endregion
