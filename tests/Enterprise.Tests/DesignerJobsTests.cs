@@ -78,6 +78,38 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A printer added in the printers' section (its Add command) as a print-to-image printer: the section's Save
+        /// refuses it while it names no folder for the images (CheckPrinters) and writes it once it does; the
+        /// database's printers' book then reads it back.
+        /// </summary>
+        [Fact]
+        public void PrinterAddedInThePrintersSectionIsSavedOnceItPassesItsCheck()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            var kept = PrintersBook.Printers.Cast<Printer>().ToList();
+            try
+            {
+                string[] added = Domain("designer, printers").AddPrinter(instance.Id, instance.Folders.MainDataFolder);
+                Assert.Equal(new[] { "False", "True" }, added.Skip(1).Take(2));
+                Assert.Equal("", added[3]);
+
+                PrintersBook.Printers.Clear();
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                Assert.NotNull(connector.GetPrintersBook());
+                var read = Assert.Single(PrintersBook.Printers.Cast<Printer>());
+                Assert.Equal(added[0], read.Id);
+                Assert.Equal(instance.Folders.MainDataFolder, read.DirPrintLabelImage);
+            }
+            finally
+            {
+                PrintersBook.Printers.Clear();
+                foreach (var printer in kept) PrintersBook.Printers.Add(printer);
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The Save button on a database whose configuration folder cannot be written (a file stands in its place):
         /// the designer's error box comes up, the title keeps the unsaved star.
         /// </summary>
@@ -230,6 +262,33 @@ namespace Enterprise.Tests
                     using (var designer = Open(appId))
                         ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
                 });
+            }
+
+            /// <summary>
+            /// A print-to-image printer added in the printers' section and saved with the section's Save, then given
+            /// its images' folder and saved again: its id, whether the database's printers' file held it after each
+            /// save, the boxes shown.
+            /// </summary>
+            public string[] AddPrinter(string appId, string mainDataFolder)
+            {
+                string[] added = null;
+                string boxes = Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        Click(designer, PrintersBook.Printers, Commands.Add);
+                        var printer = (Printer)designer.EnvironmentHost.SelectedObject;
+                        printer.ConnectionString = "Печать в изображение";
+                        string file = System.IO.Path.Combine(mainDataFolder, "Alnotor.Warehouse.PrintersBook.xml");
+                        System.Func<string> held = () => (System.IO.File.Exists(file) && System.IO.File.ReadAllText(file).Contains(printer.Id)).ToString();
+                        Click(designer, PrintersBook.Printers, Commands.SaveItem);
+                        string refused = held();
+                        printer.DirPrintLabelImage = mainDataFolder;
+                        Click(designer, PrintersBook.Printers, Commands.SaveItem);
+                        added = new[] { printer.Id, refused, held() };
+                    }
+                });
+                return added.Concat(new[] { boxes }).ToArray();
             }
 
             /// <summary>

@@ -72,6 +72,8 @@ namespace Alnotor.Warehouse.Design
 		{
 			environment = environmentControl1.GetEnvironment();
 			labels = environmentControl1.GetLabels();
+			printers = environmentControl1.GetPrinters();
+			pallets = environmentControl1.GetPallets();
 			serverEvents = environmentControl1.GetServerEvents();
 			serverTasks = environmentControl1.GetServerTasks();
 		}

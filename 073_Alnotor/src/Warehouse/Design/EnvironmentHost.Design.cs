@@ -33,6 +33,7 @@ namespace Alnotor.Warehouse.Design
 
 		public PrintersBook LinkPrintersBook()
 		{
+			LinkItems(typeof(PrintersManager));
 			return Printers;
 		}
 
@@ -57,6 +58,7 @@ namespace Alnotor.Warehouse.Design
 
 		public PalletsBook LinkPalletsBook()
 		{
+			LinkItems(typeof(PalletsManager));
 			return pallets;
 		}
 
@@ -81,7 +83,22 @@ namespace Alnotor.Warehouse.Design
 
 		public ServerEvents LinkServerEvents()
 		{
+			LinkItems(typeof(ConnectorsManager));
 			return ServerEvents;
+		}
+
+		/// <summary>
+		/// A book's section in the tree (printers, pallets, connectors): its collection holds the items of the
+		/// section's nodes, in their order, as the add commands only make nodes; with no such section, the book as set.
+		/// </summary>
+		private void LinkItems(System.Type sectionType)
+		{
+			ObjectManager section = FindServerDataManager(sectionType) as ObjectManager;
+			if (section == null)
+				return;
+			section.ContentObject.Clear();
+			foreach (TreeListNode node in section.ObjectNode.Nodes)
+				section.ContentObject.Add(GetManager(node).Object);
 		}
 
 		public ServerEvents.InvokeInfoCollection InvokeInfo { get; private set; }
@@ -425,7 +442,22 @@ namespace Alnotor.Warehouse.Design
 
 		public bool SavePallets(bool upload)
 		{
-			Connector.SetPallets(pallets);
+			Connector.SetPallets(LinkPalletsBook());
+			return true;
+		}
+
+		/// <summary>The printers' section is saved only when each printer passes its node's check (a print-to-image printer names its folder).</summary>
+		internal bool CheckPrinters(PrintersManager printers)
+		{
+			foreach (TreeListNode node in printers.ObjectNode.Nodes)
+				if (!((PrinterManager)GetManager(node)).CheckImagePrinter(true))
+					return false;
+			return true;
+		}
+
+		public bool SavePrinters(bool upload)
+		{
+			Connector.SetPrintersBook(LinkPrintersBook());
 			return true;
 		}
 
@@ -584,9 +616,26 @@ namespace Alnotor.Warehouse.Design
 			EnvironmentManager root = new EnvironmentManager(Environment, this);
 			TreeListNode node = AddNode(root, null);
 			RecursiveCreateObjectManagers(root);
+			BuildItemsBranch(typeof(PrintersManager), item => new PrinterManager((Printer)item, this));
+			BuildItemsBranch(typeof(PalletsManager), item => new PalletManager((Pallet)item, this));
+			BuildItemsBranch(typeof(ConnectorsManager), item => new ConnectorManager((Alnotor.Connectivity.IConnectivityBase)item, this, true));
 			if (ShowLabels && Labels != null)
 				BuildLabelsBranch(node);
 			node.Expanded = true;
+		}
+
+		/// <summary>A book's section shown (printers, pallets, connectors): a node for each of its items, with the item's own below it.</summary>
+		private void BuildItemsBranch(System.Type sectionType, Func<object, ObjectManager> createManager)
+		{
+			ObjectManager section = FindServerDataManager(sectionType) as ObjectManager;
+			if (section == null)
+				return;
+			foreach (object item in section.ContentObject)
+			{
+				ObjectManager manager = createManager(item);
+				AddNode(manager, section.ObjectNode);
+				RecursiveCreateObjectManagers(manager);
+			}
 		}
 
 		/// <summary>

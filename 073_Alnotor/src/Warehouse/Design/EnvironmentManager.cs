@@ -4,8 +4,9 @@ namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
 	/// The root of the configuration tree (EnvironmentHost.BuildTree): the configuration, with the sections the
-	/// designer shows below it (its Show... switches). In no part; written from its callers (EnvironmentControl,
-	/// Finder, FinderUnusedActions, which stop their paths at it).
+	/// designer shows below it (its Show... switches: the nodes AdministratorSettings names, the books the designer
+	/// opens; the model's static books). In no part; written from its callers (EnvironmentControl, Finder,
+	/// FinderUnusedActions, which stop their paths at it).
 	/// </summary>
 	public class EnvironmentManager : EnvObjectManager
 	{
@@ -34,6 +35,12 @@ namespace Alnotor.Warehouse.Design
 			}
 			if (Host.ShowUsers)
 				sections.Add(new UserGroupsManager(Alnotor.Warehouse.Authorization.Groups, Host));
+			if (Host.ShowPallets)
+				sections.Add(new PalletsManager(PalletsBook.Pallets, Host));
+			if (Host.ShowPrinters)
+				sections.Add(new PrintersManager(PrintersBook.Printers, Host));
+			if (Host.ShowConnectors && Host.ServerEvents != null)
+				sections.Add(new ConnectorsManager(Host.ServerEvents, Host));
 			return sections.ToArray();
 		}
 	}
