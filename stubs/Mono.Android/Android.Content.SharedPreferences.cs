@@ -134,7 +134,8 @@ namespace Android.Content.PM
 {
     public class PackageManager : Java.Lang.Object
     {
-        public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => null;
+        // no application is installed here: Android answers so for a package it does not have
+        public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags) => throw new NameNotFoundException(packageName);
         public virtual Android.Content.Intent GetLaunchIntentForPackage(string packageName) => null;
 
         public class NameNotFoundException : Java.Lang.Exception

@@ -23,6 +23,12 @@ namespace Enterprise.Tests
 			public void Create() => OnCreate(null);
 		}
 
+		/// <summary>The app's context on a device with CipherLab IntelliWorker installed.</summary>
+		class Device : Application
+		{
+			public override Android.Content.PM.PackageManager PackageManager => new AndroidLauncherTests.IntelliWorkerPackages();
+		}
+
 		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 		static readonly Assembly Client = typeof(ListBox).Assembly;
 		static readonly Type IntelliWorker = Client.GetType("Alnotor.Warehouse.Compact.CipherLabIntelliWorker_ExternalScannerReceiver", true);
@@ -98,7 +104,7 @@ namespace Enterprise.Tests
 				var check = IntelliWorker.GetMethod("CheckSharedPrefAndAskUser", Any, null, new[] { typeof(Context) }, null);
 				var before = Dialog.Front;
 				bool? answer = null;
-				var asking = new Thread(() => answer = (bool)check.Invoke(null, new object[] { activity }));
+				var asking = new Thread(() => answer = (bool)check.Invoke(null, new object[] { new Device() }));
 				asking.Start();
 				var deadline = DateTime.UtcNow.AddSeconds(30);
 				while ((Dialog.Front == before || !(Dialog.Front is AndroidX.AppCompat.App.AlertDialog)) && DateTime.UtcNow < deadline)
@@ -115,7 +121,7 @@ namespace Enterprise.Tests
 				Assert.False(box.IsShowing);
 				Assert.True(prefs.GetBoolean(PrefKey, false));
 
-				Assert.True((bool)check.Invoke(null, new object[] { activity }));
+				Assert.True((bool)check.Invoke(null, new object[] { new Device() }));
 				Assert.Same(before, Dialog.Front);
 			}
 			finally

@@ -1,3 +1,4 @@
+extern alias android;
 extern alias client;
 using Alnotor.CompactForms;
 using Alnotor.CompactForms.ActionBar;
@@ -33,6 +34,44 @@ namespace Enterprise.Tests
 			public override void StartActivityForResult(Intent intent, int requestCode) => Started.Add(requestCode);
 
 			public void Result(int requestCode) => OnActivityResult(requestCode, Android.App.Result.Ok, null);
+
+			/// <summary>CipherLab IntelliWorker, a scanner app, is installed on the device.</summary>
+			public bool IntelliWorkerInstalled;
+
+			public override Android.Content.PM.PackageManager PackageManager =>
+				IntelliWorkerInstalled ? new IntelliWorkerPackages() : base.PackageManager;
+
+			/// <summary>The codes the activity's barcode sender was given.</summary>
+			public readonly Sender Scans = new Sender();
+
+			public override android::Alnotor.Barcoding.Hardware.IBarcodeSender BarcodeSender => Scans;
+
+			public void Resume() => OnResume();
+			public void Pause() => OnPause();
+			public void Destroy() => OnDestroy();
+		}
+
+		/// <summary>The device's packages with CipherLab IntelliWorker among them.</summary>
+		internal class IntelliWorkerPackages : Android.Content.PM.PackageManager
+		{
+			public override Android.Content.PM.PackageInfo GetPackageInfo(string packageName, Android.Content.PM.PackageInfoFlags flags) =>
+				packageName == "sw.programme.intelliworker" ? new Android.Content.PM.PackageInfo { PackageName = packageName } : base.GetPackageInfo(packageName, flags);
+		}
+
+		internal class Sender : android::Alnotor.Barcoding.Hardware.IBarcodeSender
+		{
+			public readonly System.Collections.Generic.List<string> Codes = new System.Collections.Generic.List<string>();
+
+			public void SendBarcode(string text, string barcodeEx, client::Alnotor.Barcoding.BarcodeType barcodeType, bool hardware)
+			{
+				lock (Codes)
+					Codes.Add(text);
+			}
+
+			public int Count
+			{
+				get { lock (Codes) return Codes.Count; }
+			}
 		}
 
 		class KeyForm : FormControl
@@ -169,6 +208,58 @@ namespace Enterprise.Tests
 			finally
 			{
 				activity.Result(1001);
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
+		/// OnCreate starts the scanners of other apps: with CipherLab IntelliWorker installed and its use allowed (the
+		/// stored answer), its broadcast code reaches the activity's barcode sender while the activity is resumed, not
+		/// once it paused, and not after it was destroyed; the activity's pause and resume reach the drivers (MainApp).
+		/// </summary>
+		[Fact]
+		public void OnCreate_StartsTheExternalScanners_TheirBroadcastReachesTheBarcodeSenderWhileResumed()
+		{
+			const string action = "sw.programme.intelliworker_read_characteristic";
+			System.Func<Intent> scan = () => new Intent(action).PutExtra("sw.programme.intelliworker_read_bytes", System.Text.Encoding.Default.GetBytes("4600000000008\r\n"));
+			var prefs = AndroidX.Preference.PreferenceManager.GetDefaultSharedPreferences(null);
+			prefs.Edit().PutBoolean("intelliWorkerScannerUsing", true).Commit();
+			var activity = new Launcher { IntelliWorkerInstalled = true };
+			int resumes = 0, pauses = 0;
+			System.EventHandler resumed = (s, e) => resumes++, paused = (s, e) => pauses++;
+			client::Alnotor.Warehouse.Compact.MainApp.OnResume += resumed;
+			client::Alnotor.Warehouse.Compact.MainApp.OnPause += paused;
+			try
+			{
+				activity.Create();
+				activity.Resume();
+				Assert.Equal(1, resumes);
+				// the stored answer is read off the UI thread; the receiver is registered after it
+				var deadline = System.DateTime.UtcNow.AddSeconds(30);
+				while (activity.Scans.Count == 0 && System.DateTime.UtcNow < deadline)
+				{
+					activity.SendBroadcast(scan());
+					System.Threading.Thread.Sleep(20);
+				}
+				Assert.Equal(new[] { "4600000000008" }, activity.Scans.Codes);
+
+				activity.Pause();
+				Assert.Equal(1, pauses);
+				activity.SendBroadcast(scan());
+				Assert.Equal(1, activity.Scans.Count);
+
+				activity.Resume();
+				activity.Destroy();
+				activity.SendBroadcast(scan());
+				Assert.Equal(1, activity.Scans.Count);
+			}
+			finally
+			{
+				activity.Destroy();
+				client::Alnotor.Warehouse.Compact.MainApp.OnResume -= resumed;
+				client::Alnotor.Warehouse.Compact.MainApp.OnPause -= paused;
+				prefs.Edit().Remove("intelliWorkerScannerUsing").Commit();
+				client::Alnotor.CompactForms.Baloon.CloseBaloon();
 				FormStack.OwnerForm = null;
 			}
 		}

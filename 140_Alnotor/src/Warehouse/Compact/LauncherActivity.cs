@@ -14,10 +14,15 @@ namespace Alnotor.Warehouse.Compact
     /// The Android client's launcher (in no part: MainActivity says programs inherit from it; written from MainActivity
     /// and its ActionBarManager and NavigationMenuManager): it makes the activity the forms' owner and the active
     /// context, and builds the main layout (a drawer holding the toolbar, the forms' layout and the navigation view).
+    /// It starts the scanners of other apps (ExternalScannersController, whose receivers' codes go to the activity's
+    /// BarcodeSender, as the hardware keyboard's do) and tells the drivers when it pauses and resumes (MainApp).
     /// </summary>
     [Activity(Label = "@string/app_name", MainLauncher = true)]
     public class LauncherActivity : MainActivity
     {
+        private ExternalScannersController _externalScanners;
+        private bool _resumed;
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -40,6 +45,42 @@ namespace Alnotor.Warehouse.Compact
             _actionBarManager = new ActionBarManager(this);
             _actionBarManager.InitializeActionBarDrawerToggle(drawer, toolbar);
             _navigationMenuManager = new NavigationMenuManager(this, _navigationView, drawer, 0);
+
+            _externalScanners = new ExternalScannersController(this, (barcode, type) => BarcodeSender?.SendBarcode(barcode, barcode, type, true));
+            // The user may be asked whether to use the app's scanner, and the question is waited for: off the UI thread.
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                if (CipherLabIntelliWorker_ExternalScannerReceiver.CheckSharedPrefAndAskUser(this))
+                    RunOnUiThread(() =>
+                    {
+                        _externalScanners.Add(typeof(CipherLabIntelliWorker_ExternalScannerReceiver));
+                        _externalScanners.RegisterAll();
+                        if (_resumed)
+                            _externalScanners.ResumeAll();
+                    });
+            });
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            _resumed = true;
+            _externalScanners?.ResumeAll();
+            MainApp.RaiseOnResume();
+        }
+
+        protected override void OnPause()
+        {
+            _resumed = false;
+            _externalScanners?.PauseAll();
+            MainApp.RaiseOnPause();
+            base.OnPause();
+        }
+
+        protected override void OnDestroy()
+        {
+            _externalScanners?.UnregisterAll();
+            base.OnDestroy();
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

@@ -455,11 +455,15 @@ namespace Alnotor.Warehouse.Compact
 			CommonDevice.DisposeAll();
 		}
 
-		/// <summary>The Android activity is paused or resumed (the Android drivers release and take their scanner there);
-		/// the WinForms client raises neither.</summary>
+		/// <summary>The Android activity is paused or resumed (the Android drivers release and take their scanner there):
+		/// the Android launcher raises them (RaiseOnPause, RaiseOnResume); the WinForms client raises neither.</summary>
 		public static event EventHandler OnPause;
 
 		public static event EventHandler OnResume;
+
+		public static void RaiseOnPause() => OnPause?.Invoke(null, EventArgs.Empty);
+
+		public static void RaiseOnResume() => OnResume?.Invoke(null, EventArgs.Empty);
 
 		/// <summary>The application's Android context (the Android drivers read their preferences through it, 014's Honeywell
 		/// EDA50 scanner); the WinForms client reads none.</summary>
