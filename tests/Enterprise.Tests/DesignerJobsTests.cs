@@ -79,14 +79,15 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A printer added in the printers' section (its Add command) as a print-to-image printer: the section's Save
-        /// refuses it while it names no folder for the images (CheckPrinters) and writes it once it does; the
-        /// database's printers' book then reads it back.
+        /// refuses it while it names no folder for the images (CheckPrinters) and writes it once it does, with the mapping
+        /// added under it (the printer's Add command); the database's printers' book then reads both back.
         /// </summary>
         [Fact]
         public void PrinterAddedInThePrintersSectionIsSavedOnceItPassesItsCheck()
         {
             var instance = StorageConnectorTests.AddFolderDatabase();
             var kept = PrintersBook.Printers.Cast<Printer>().ToList();
+            var keptMappings = PrintersBook.PrinterMappings.ToList();
             try
             {
                 string[] added = Domain("designer, printers").AddPrinter(instance.Id, instance.Folders.MainDataFolder);
@@ -94,17 +95,22 @@ namespace Enterprise.Tests
                 Assert.Equal("", added[3]);
 
                 PrintersBook.Printers.Clear();
+                PrintersBook.PrinterMappings.Clear();
                 var connector = new StorageConnector(false);
                 connector.SelectCurrentApp(instance.Id);
                 Assert.NotNull(connector.GetPrintersBook());
                 var read = Assert.Single(PrintersBook.Printers.Cast<Printer>());
                 Assert.Equal(added[0], read.Id);
                 Assert.Equal(instance.Folders.MainDataFolder, read.DirPrintLabelImage);
+                var mapping = Assert.Single(PrintersBook.PrinterMappings);
+                Assert.Equal(new[] { added[0], "Склад 1" }, new[] { mapping.PrinterId, mapping.WarehouseId });
             }
             finally
             {
                 PrintersBook.Printers.Clear();
                 foreach (var printer in kept) PrintersBook.Printers.Add(printer);
+                PrintersBook.PrinterMappings.Clear();
+                PrintersBook.PrinterMappings.AddRange(keptMappings);
                 StorageConnectorTests.RemoveDatabase(instance);
             }
         }
@@ -266,8 +272,8 @@ namespace Enterprise.Tests
 
             /// <summary>
             /// A print-to-image printer added in the printers' section and saved with the section's Save, then given
-            /// its images' folder and saved again: its id, whether the database's printers' file held it after each
-            /// save, the boxes shown.
+            /// its images' folder and saved again, with a mapping added under it: its id, whether the database's printers'
+            /// file held it after each save, the boxes shown.
             /// </summary>
             public string[] AddPrinter(string appId, string mainDataFolder)
             {
@@ -279,6 +285,8 @@ namespace Enterprise.Tests
                         Click(designer, PrintersBook.Printers, Commands.Add);
                         var printer = (Printer)designer.EnvironmentHost.SelectedObject;
                         printer.ConnectionString = "Печать в изображение";
+                        Click(designer, printer, Commands.Add);
+                        ((PrinterMapping)designer.EnvironmentHost.SelectedObject).WarehouseId = "Склад 1";
                         string file = System.IO.Path.Combine(mainDataFolder, "Alnotor.Warehouse.PrintersBook.xml");
                         System.Func<string> held = () => (System.IO.File.Exists(file) && System.IO.File.ReadAllText(file).Contains(printer.Id)).ToString();
                         Click(designer, PrintersBook.Printers, Commands.SaveItem);

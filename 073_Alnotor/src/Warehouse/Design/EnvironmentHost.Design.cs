@@ -33,7 +33,7 @@ namespace Alnotor.Warehouse.Design
 
 		public PrintersBook LinkPrintersBook()
 		{
-			LinkItems(typeof(PrintersManager));
+			LinkItems(typeof(PrintersManager), PrintersBook.PrinterMappings);
 			return Printers;
 		}
 
@@ -90,15 +90,22 @@ namespace Alnotor.Warehouse.Design
 		/// <summary>
 		/// A book's section in the tree (printers, pallets, connectors): its collection holds the items of the
 		/// section's nodes, in their order, as the add commands only make nodes; with no such section, the book as set.
+		/// Where the book keeps the items' own apart (the printers' mappings), that collection holds the nodes under the items'.
 		/// </summary>
-		private void LinkItems(System.Type sectionType)
+		private void LinkItems(System.Type sectionType, System.Collections.IList itemsBelow = null)
 		{
 			ObjectManager section = FindServerDataManager(sectionType) as ObjectManager;
 			if (section == null)
 				return;
 			section.ContentObject.Clear();
+			itemsBelow?.Clear();
 			foreach (TreeListNode node in section.ObjectNode.Nodes)
+			{
 				section.ContentObject.Add(GetManager(node).Object);
+				if (itemsBelow != null)
+					foreach (TreeListNode below in node.Nodes)
+						itemsBelow.Add(GetManager(below).Object);
+			}
 		}
 
 		public ServerEvents.InvokeInfoCollection InvokeInfo { get; private set; }
@@ -616,7 +623,8 @@ namespace Alnotor.Warehouse.Design
 			EnvironmentManager root = new EnvironmentManager(Environment, this);
 			TreeListNode node = AddNode(root, null);
 			RecursiveCreateObjectManagers(root);
-			BuildItemsBranch(typeof(PrintersManager), item => new PrinterManager((Printer)item, this));
+			BuildItemsBranch(typeof(PrintersManager), item => new PrinterManager((Printer)item, this),
+				item => PrintersBook.PrinterMappings.FindByPrinterId(((Printer)item).Id).Select(mapping => new PrinterMappingManager(mapping, this)));
 			BuildItemsBranch(typeof(PalletsManager), item => new PalletManager((Pallet)item, this));
 			BuildItemsBranch(typeof(ConnectorsManager), item => new ConnectorManager((Alnotor.Connectivity.IConnectivityBase)item, this, true));
 			if (ShowLabels && Labels != null)
@@ -624,8 +632,11 @@ namespace Alnotor.Warehouse.Design
 			node.Expanded = true;
 		}
 
-		/// <summary>A book's section shown (printers, pallets, connectors): a node for each of its items, with the item's own below it.</summary>
-		private void BuildItemsBranch(System.Type sectionType, Func<object, ObjectManager> createManager)
+		/// <summary>
+		/// A book's section shown (printers, pallets, connectors): a node for each of its items, with the item's own below
+		/// it; where the book keeps the items' own apart (a printer's mappings, by the printer's Id), those too.
+		/// </summary>
+		private void BuildItemsBranch(System.Type sectionType, Func<object, ObjectManager> createManager, Func<object, IEnumerable<ObjectManager>> managersBelow = null)
 		{
 			ObjectManager section = FindServerDataManager(sectionType) as ObjectManager;
 			if (section == null)
@@ -635,6 +646,9 @@ namespace Alnotor.Warehouse.Design
 				ObjectManager manager = createManager(item);
 				AddNode(manager, section.ObjectNode);
 				RecursiveCreateObjectManagers(manager);
+				if (managersBelow != null)
+					foreach (ObjectManager below in managersBelow(item))
+						AddNode(below, manager.ObjectNode);
 			}
 		}
 
