@@ -42,6 +42,7 @@ namespace Enterprise.Tests
             {
                 graphics.Clear(Color.White);
                 service.PrintPageToGraphics(graphics, new Rectangle(0, 0, 700, 300), printed, new[] { "Items" }, new object[] { items });
+                Assert.Equal("Column 1", back.Table.Rows[0].Cells[0].Text); // a new table's column title, from the caption table
                 Assert.Equal("Хлеб", back.Table.Rows[2].Cells[0].Text);
                 Assert.Equal("5", back.Table.Rows[2].Cells[1].Text);
                 Assert.Equal(180, back.Height);
