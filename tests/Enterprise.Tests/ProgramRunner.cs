@@ -63,30 +63,8 @@ namespace Enterprise.Tests
         public static T Get<T>() where T : MarshalByRefObject
         {
             if (domain == null)
-            {
                 domain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
-                domain.DoCallBack(TellFailedAsserts);
-            }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
-        }
-
-        /// <summary>
-        /// xunit's assert exceptions are not serializable: the test's domain gets a SerializationException in their place,
-        /// so a failed assert in the client's domain is printed where it is thrown (and kept in CLIENT_ASSERTS_LOG's file).
-        /// </summary>
-        public static void TellFailedAsserts()
-        {
-            AppDomain.CurrentDomain.FirstChanceException += (sender, e) =>
-            {
-                if (e.Exception.GetType().Namespace != "Xunit.Sdk")
-                    return;
-                string text = "[" + AppDomain.CurrentDomain.FriendlyName + "] " + e.Exception.Message + Environment.NewLine + new StackTrace(1, true);
-                Console.WriteLine(text);
-                // .ci/run prints this file after a failed run: its log shows the failed tests' messages only at the end.
-                string log = Environment.GetEnvironmentVariable("CLIENT_ASSERTS_LOG");
-                if (!string.IsNullOrEmpty(log))
-                    File.AppendAllText(log, text + Environment.NewLine);
-            };
         }
     }
 
@@ -135,7 +113,6 @@ namespace Enterprise.Tests
                 var setup = AppDomain.CurrentDomain.SetupInformation;
                 setup.ApplicationBase = dir;
                 domains[key] = domain = AppDomain.CreateDomain("client " + key, null, setup);
-                domain.DoCallBack(ClientDomain.TellFailedAsserts);
             }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
         }
