@@ -24,6 +24,7 @@ namespace Enterprise.Tests
         // waits for its page and initializes the service with the database.
         internal static Process StartServer(out string root, out string url, out AppInstanceSettings settings, Action<AppInstanceSettings> configure = null, params string[] files)
         {
+            ClientDomain.SendBodiesAtOnce();
             root = Path.Combine(Path.GetTempPath(), "dataserver-" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(ProgramRunner.OutDir, "DataServer");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))

@@ -63,8 +63,21 @@ namespace Enterprise.Tests
         public static T Get<T>() where T : MarshalByRefObject
         {
             if (domain == null)
+            {
                 domain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
+                domain.DoCallBack(SendBodiesAtOnce);
+            }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
+        }
+
+        /// <summary>
+        /// The domain's web calls send their body with their headers, not after an "Expect: 100-continue" wait: under load
+        /// Mono's client and the servers' HttpListener miss each other's continue, the server closes the connection and
+        /// the call waits out its timeout (the client's exchange then stays busy for the tests after it).
+        /// </summary>
+        public static void SendBodiesAtOnce()
+        {
+            System.Net.ServicePointManager.Expect100Continue = false;
         }
     }
 
@@ -113,6 +126,7 @@ namespace Enterprise.Tests
                 var setup = AppDomain.CurrentDomain.SetupInformation;
                 setup.ApplicationBase = dir;
                 domains[key] = domain = AppDomain.CreateDomain("client " + key, null, setup);
+                domain.DoCallBack(ClientDomain.SendBodiesAtOnce);
             }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
         }
