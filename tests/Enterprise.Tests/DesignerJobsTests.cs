@@ -116,6 +116,25 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// The users' section of the designer's tree (EnvironmentHost.RefreshUsers, as BuildTree and the groups' page's
+        /// refresh reach it) shows the database's groups, each with its users below it, at the opening and again after a
+        /// group and its user joined the books and the groups' page (UserGroupsForm) was refreshed.
+        /// </summary>
+        [Fact]
+        public void UsersSectionShowsTheGroupsWithTheirUsersAfterARefresh()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                Assert.Equal(new[] { "Кладовщики: Петров", "Кладовщики: Петров; Грузчики: Сидоров" }, Domain("designer, users").UsersSection(instance.Id));
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The Save button on a database whose configuration folder cannot be written (a file stands in its place):
         /// the designer's error box comes up, the title keeps the unsaved star.
         /// </summary>
@@ -258,6 +277,38 @@ namespace Enterprise.Tests
                     }
                 });
                 return added.Concat(new[] { boxes }).ToArray();
+            }
+
+            /// <summary>
+            /// The database given a group with a user, the designer opened on it: its users' section (each group's name with
+            /// its users' names) as opened, and after a second group with a user joined the books and the groups' page refreshed.
+            /// </summary>
+            public string[] UsersSection(string appId)
+            {
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(appId);
+                connector.SetUsersAndGroups(new UserCollection { new User { Id = "1", Name = "Петров", Password = "121", GroupId = "store" } },
+                    new UserGroupCollection { new UserGroup { Id = "store", Name = "Кладовщики" } });
+                var shown = new string[2];
+                Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        var section = host.GetView(Authorization.Groups);
+                        System.Func<DevExpress.XtraTreeList.Nodes.TreeListNode, object> item = node => host.GetManager(node).Object;
+                        System.Func<string> groups = () => string.Join("; ", section.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(g =>
+                            ((UserGroup)item(g)).Name + ": " + string.Join(", ", g.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Select(u => ((User)item(u)).Name))));
+                        shown[0] = groups();
+                        Authorization.Groups.Add(new UserGroup { Id = "loaders", Name = "Грузчики" });
+                        Authorization.Users.Add(new User { Id = "2", Name = "Сидоров", GroupId = "loaders" });
+                        using (var page = (System.Windows.Forms.Form)Activator.CreateInstance(typeof(EnvironmentHost).Assembly.GetType("Alnotor.Warehouse.Design.UserGroupsForm"),
+                            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { host }, null))
+                            page.GetType().GetMethod("RefreshUsers").Invoke(page, null);
+                        shown[1] = groups();
+                    }
+                });
+                return shown;
             }
 
             /// <summary>The designer opened on the database and saved with the Save button; the boxes shown.</summary>

@@ -505,11 +505,15 @@ namespace Alnotor.Warehouse.Design
 			RefreshUsers();
 		}
 
+		/// <summary>The users' section is made again from the books: its groups, each with its users below it.</summary>
 		public void RefreshUsers()
 		{
-			IObjectManager manager = FindServerDataManager(typeof(UserGroupsManager));
-			if (manager != null)
-				RecursiveCreateObjectManagers(manager);
+			UserGroupsManager manager = FindServerDataManager(typeof(UserGroupsManager)) as UserGroupsManager;
+			if (manager == null)
+				return;
+			RecursiveCreateObjectManagers(manager);
+			foreach (UserGroup group in manager.UserGroups)
+				BuildUserGroupBranch(group, base.TreeList, manager.ObjectNode);
 		}
 
 		/// <summary>A user is added to a group: there must be one.</summary>
@@ -623,6 +627,7 @@ namespace Alnotor.Warehouse.Design
 			EnvironmentManager root = new EnvironmentManager(Environment, this);
 			TreeListNode node = AddNode(root, null);
 			RecursiveCreateObjectManagers(root);
+			RefreshUsers();
 			BuildItemsBranch(typeof(PrintersManager), item => new PrinterManager((Printer)item, this),
 				item => PrintersBook.PrinterMappings.FindByPrinterId(((Printer)item).Id).Select(mapping => new PrinterMappingManager(mapping, this)));
 			BuildItemsBranch(typeof(PalletsManager), item => new PalletManager((Pallet)item, this));
@@ -681,12 +686,13 @@ namespace Alnotor.Warehouse.Design
 			return algorithm;
 		}
 
-		/// <summary>A pasted group's node with its users below it.</summary>
+		/// <summary>A group's node (a pasted one's too) with its users (those of its Id) below it.</summary>
 		public TreeListNode BuildUserGroupBranch(UserGroup group, DevExpress.XtraTreeList.TreeList treeList, TreeListNode parentNode)
 		{
-			UserGroupManager manager = new UserGroupManager(group, this);
-			TreeListNode node = AddNode(manager, parentNode);
-			RecursiveCreateObjectManagers(manager);
+			TreeListNode node = AddNode(new UserGroupManager(group, this), parentNode);
+			foreach (User user in Users)
+				if (user.GroupId == group.Id)
+					AddNode(new UserManager(user, this), node);
 			return node;
 		}
 
