@@ -41,10 +41,10 @@ namespace Enterprise.Tests
 			public override Android.Content.PM.PackageManager PackageManager =>
 				IntelliWorkerInstalled ? new IntelliWorkerPackages() : base.PackageManager;
 
-			/// <summary>The codes the activity's barcode sender was given.</summary>
-			public readonly Sender Scans = new Sender();
+			/// <summary>The codes the activity's barcode sender was given (null: the launcher's own sender).</summary>
+			public Sender Scans = new Sender();
 
-			public override android::Alnotor.Barcoding.Hardware.IBarcodeSender BarcodeSender => Scans;
+			public override android::Alnotor.Barcoding.Hardware.IBarcodeSender BarcodeSender => Scans ?? base.BarcodeSender;
 
 			public void Resume() => OnResume();
 			public void Pause() => OnPause();
@@ -261,6 +261,61 @@ namespace Enterprise.Tests
 				prefs.Edit().Remove("intelliWorkerScannerUsing").Commit();
 				client::Alnotor.CompactForms.Baloon.CloseBaloon();
 				FormStack.OwnerForm = null;
+			}
+		}
+
+		[Fact]
+		public void IntelliWorkerScan_ReachesTheOpenOperation_AsTheProductsLine() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").IntelliWorkerScan_ReachesTheOpenOperation_AsTheProductsLine(); }
+
+		/// <summary>Runs in the client's domain with the default Android driver beside it (ClientDriverDomain).</summary>
+		public class Runner : System.MarshalByRefObject
+		{
+			/// <summary>
+			/// With an operation open on the Android driver, IntelliWorker's broadcast code goes through the launcher's own
+			/// barcode sender to the device's scan event and the operation's screen: its product's line is scanned,
+			/// takes the quantity typed and is saved with the document.
+			/// </summary>
+			public void IntelliWorkerScan_ReachesTheOpenOperation_AsTheProductsLine()
+			{
+				const string action = "sw.programme.intelliworker_read_characteristic";
+				var prefs = AndroidX.Preference.PreferenceManager.GetDefaultSharedPreferences(null);
+				prefs.Edit().PutBoolean("intelliWorkerScannerUsing", true).Commit();
+				var activity = new Launcher { IntelliWorkerInstalled = true, Scans = null };
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					var workflow = ClientJobsTests.Runner.StartReceipt(out splash);
+					var document = workflow.GetDocument();
+					var device = client::Alnotor.Warehouse.Compact.CommonDevice.Current;
+					Assert.Equal("DefaultMobileComputer", device.GetType().Name);
+					int scans = 0;
+					device.Scan += (sender, e) => scans++;
+					ClientJobsTests.Runner.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					activity.Create();
+					activity.Resume();
+					// the stored answer is read off the UI thread; the receiver is registered after it
+					var deadline = System.DateTime.UtcNow.AddSeconds(30);
+					while (scans == 0 && System.DateTime.UtcNow < deadline)
+					{
+						activity.SendBroadcast(new Intent(action).PutExtra("sw.programme.intelliworker_read_bytes", System.Text.Encoding.Default.GetBytes("4600000000028\r\n")));
+						System.Threading.Thread.Sleep(20);
+					}
+					Assert.Equal(1, scans);
+					ClientJobsTests.Runner.EnterQuantity(workflow, "4");
+
+					workflow.AcceptKeyDown(new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					Assert.False(workflow.Working);
+					bool finished;
+					Assert.Equal(new[] { "2:4" }, ClientJobsTests.Runner.SavedDocument(document, out finished));
+				}
+				finally
+				{
+					activity.Destroy();
+					prefs.Edit().Remove("intelliWorkerScannerUsing").Commit();
+					client::Alnotor.CompactForms.Baloon.CloseBaloon();
+					FormStack.OwnerForm = null;
+					ClientJobsTests.Runner.Cleanup(splash);
+				}
 			}
 		}
 

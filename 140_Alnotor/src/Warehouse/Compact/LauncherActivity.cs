@@ -1,3 +1,5 @@
+using Alnotor.Barcoding;
+using Alnotor.Barcoding.Hardware;
 using Alnotor.CompactForms;
 using Alnotor.CompactForms.ActionBar;
 using Android.App;
@@ -16,9 +18,11 @@ namespace Alnotor.Warehouse.Compact
     /// context, and builds the main layout (a drawer holding the toolbar, the forms' layout and the navigation view).
     /// It starts the scanners of other apps (ExternalScannersController, whose receivers' codes go to the activity's
     /// BarcodeSender, as the hardware keyboard's do) and tells the drivers when it pauses and resumes (MainApp).
+    /// It is its own BarcodeSender: the codes are the device's scans, raised by the device's scanner (MobileComputer.Scan,
+    /// as a driver raises its own), where the open screens take them (the operation's ActionForm, for the form on top).
     /// </summary>
     [Activity(Label = "@string/app_name", MainLauncher = true)]
-    public class LauncherActivity : MainActivity
+    public class LauncherActivity : MainActivity, IBarcodeSender
     {
         private ExternalScannersController _externalScanners;
         private bool _resumed;
@@ -81,6 +85,13 @@ namespace Alnotor.Warehouse.Compact
         {
             _externalScanners?.UnregisterAll();
             base.OnDestroy();
+        }
+
+        public override IBarcodeSender BarcodeSender => this;
+
+        void IBarcodeSender.SendBarcode(string text, string barcodeEx, BarcodeType barcodeType, bool hardware)
+        {
+            CommonDevice.Current.Scanner?.OnScan(text, barcodeType, true);
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)
