@@ -108,9 +108,20 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Start_ShowsTheSplash_StopsWithoutAConfiguration_AndSignsInWithOne() { ClientDomain.Get<Runner>().Start_ShowsTheSplash_StopsWithoutAConfiguration_AndSignsInWithOne(); }
 
-		/// <summary>Runs in the client's domain (ClientDomain).</summary>
+		[Fact]
+		public void WithNoDriverBesideIt_TheClientKeepsItsDefaultDevice() { ClientDriverDomain.Get<Runner>().WithNoDriverBesideIt_TheClientKeepsItsDefaultDevice(); }
+
+		/// <summary>Runs in the client's domain (ClientDomain), or over a folder with no driver DLL (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			/// <summary>CommonDevice's loader finds no Alnotor.Compact.Core.*.dll driver: the plain MobileComputer, a keyboard-wedge scanner.</summary>
+			public void WithNoDriverBesideIt_TheClientKeepsItsDefaultDevice()
+			{
+				var device = client::Alnotor.Warehouse.Compact.CommonDevice.Current;
+				Assert.Equal(typeof(client::Alnotor.Warehouse.Compact.MobileComputer), device.GetType());
+				Assert.Equal("KeyboardWedgeScanner", device.Scanner.GetType().Name);
+			}
+
 			public void Start_ShowsTheSplash_StopsWithoutAConfiguration_AndSignsInWithOne()
 			{
 				var splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));

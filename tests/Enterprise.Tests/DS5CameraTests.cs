@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using CameraDevice = client::Alnotor.Warehouse.Compact.CameraDevice;
@@ -23,9 +24,61 @@ namespace Enterprise.Tests
 		[Fact]
 		public void DS5Camera_ShootKey_TakesThePhotoThroughTheGraph() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5").DS5Camera_ShootKey_TakesThePhotoThroughTheGraph(); }
 
+		[Fact]
+		public void PhotoStep_InAnOperation_StoresTheCamerasPicture()
+		{
+			// A domain of its own (the second name matches no file): the camera above stays as that test leaves it.
+			ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5", "PhotoStep").PhotoStep_InAnOperation_StoresTheCamerasPicture();
+		}
+
 		/// <summary>Runs in the client's domain with the DS5 camera beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
+			/// <summary>
+			/// The client's photo step (140's PhotoAction) in an operation: it turns the camera plug-in on, the shoot key takes the
+			/// photo, and the step saves the picture under its path template in the documents folder.
+			/// </summary>
+			public void PhotoStep_InAnOperation_StoresTheCamerasPicture()
+			{
+				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");
+				using (var image = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
+				{
+					using (Graphics g = Graphics.FromImage(image))
+						g.Clear(Color.Blue);
+					image.Save(scene, ImageFormat.Bmp);
+				}
+				System.Environment.SetEnvironmentVariable("DIRECTSHOW_SCENE", scene);
+				Form splash = null;
+				try
+				{
+					var login = ClientJobsTests.Runner.SignInForm(out splash,
+						"<DocumentType name=\"Photo\" alias=\"Photo\" cyclic=\"True\"><Actions><PhotoAction id=\"photo\" pathTemplate=\"shot.jpg\" /></Actions><Columns /></DocumentType>");
+					MainApp.Configuration["camera"]["shootKey"] = "F1";
+					login.Controls.OfType<TextBox>().Single().Text = "1234";
+					Assert.True(login.SignIn());
+					var workflow = MainApp.MainForm.ProcessDocuments(client::Alnotor.Warehouse.Environment.DocumentTypes.FindByName("Photo"));
+					ClientJobsTests.Runner.WaitForStep<client::Alnotor.Warehouse.Compact.PhotoAction>(workflow);
+					Assert.Equal("Alnotor.Warehouse.Compact.DS5Camera", CameraDevice.Current.GetType().FullName);
+					Assert.True(CameraDevice.Current.IsTurnedOn);
+
+					string shot = Path.Combine(client::Alnotor.Warehouse.PathConfiguration.DocumentsPath, "shot.jpg");
+					FormControl.RaiseGlobalKeyUp(this, new KeyEventArgs(Keys.F1));
+					ClientJobsTests.Runner.WaitFor(() => File.Exists(shot));
+					using (var stored = new Bitmap(new MemoryStream(File.ReadAllBytes(shot))))
+					{
+						Assert.Equal(new Size(800, 600), stored.Size);
+						Color pixel = stored.GetPixel(400, 300);
+						Assert.True(pixel.B > 200 && pixel.R < 50 && pixel.G < 50, pixel.ToString());
+					}
+					workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Normal);
+				}
+				finally
+				{
+					File.Delete(scene);
+					ClientJobsTests.Runner.Cleanup(splash);
+				}
+			}
+
 			public void DS5Camera_ShootKey_TakesThePhotoThroughTheGraph()
 			{
 				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");

@@ -1,9 +1,20 @@
 /* Stand-in for Point Mobile's PM_DecodeApi.dll, the PM260/PM200 scan engine library, as 105's DecodeApi.net wrapper
    calls it: init/deinit, the numbered settings (DecodeApiSet/DecodeApiGet keep the number of each index; the module
-   type 0x20001 is an IT4000 imager), the symbology properties (kept by symbology and property). No engine is attached,
-   so no read comes: the engine would post its results to the window the wrapper names, which a library cannot reach
-   under Mono. */
+   type 0x20001 is an IT4000 imager), the symbology properties (kept by symbology and property). No engine is attached:
+   a test plays a read with PMStandInDecode (its text and symbology type), which the result index (0x30007) hands out,
+   and posts the engine's WM_DECODE_DONE to the wrapper's window itself. */
 #include <string.h>
+
+/* The read, in the wrapper's DECODE_RESULT as Mono lays it out (no CharSet: its strings are 260 8-bit characters,
+   dwSymType at offset 524). */
+static char result_value[260];
+static unsigned int result_type;
+
+void PMStandInDecode(const char *value, unsigned int type)
+{
+    strncpy(result_value, value, sizeof result_value - 1);
+    result_type = type;
+}
 
 #define SLOTS 256
 static unsigned int keys[SLOTS], values[SLOTS], used;
@@ -36,6 +47,13 @@ unsigned int DecodeApiSet(unsigned int index, void *buffer, unsigned int size, u
 
 unsigned int DecodeApiGet(unsigned int index, void *buffer, unsigned int size, unsigned int number, unsigned int *out)
 {
+    if (index == 0x30007 && buffer && size >= 528)
+    {
+        memset(buffer, 0, size);
+        memcpy(buffer, result_value, sizeof result_value);
+        memcpy((char *)buffer + 524, &result_type, sizeof result_type);
+        return 1;
+    }
     unsigned int *v = slot(index);
     if (!v)
         return 0;
