@@ -1,5 +1,5 @@
 /*
- * Stand-in for iphlpapi.dll's GetTcpStatistics, for Mono on Linux.
+ * Stand-in for iphlpapi.dll's GetTcpStatistics and GetAdaptersInfo (below), for Mono on Linux.
  * Used by 047_Alnotor's updater (Alnotor.Update.exe, MainForm logs the TCP statistics) through
  * <dllmap dll="iphlpapi.dll" target="libiphlpapi.so"/> in Alnotor.Update.exe.config.
  * Fills MIB_TCPSTATS from the "Tcp:" lines of /proc/net/snmp, which hold the same counters in the
@@ -8,6 +8,7 @@
  */
 #include <stdint.h>
 #include <stdio.h>
+#include <stdlib.h>
 #include <string.h>
 
 typedef struct {
@@ -50,5 +51,33 @@ int32_t GetTcpStatistics(MIB_TCPSTATS *stats)
 	if (seen < 2)
 		return 50;
 	stats->v[14] = count_lines("/proc/net/tcp") + count_lines("/proc/net/tcp6");
+	return 0;
+}
+
+/*
+ * GetAdaptersInfo as the handheld client reads it (140's ToolHelp.GetLocalAdaptersInfo: one 648-byte IP_ADAPTER_INFO
+ * of the terminal, its next pointer read as 32 bits): the adapter named in IPHLPAPI_ADAPTER, "name=hexaddress" (for
+ * example "WLAN1=001A2B3C4D5E"), an Ethernet-type one; without it no adapter (ERROR_NO_DATA, 232). A buffer too small
+ * gets the size needed and ERROR_BUFFER_OVERFLOW (111).
+ */
+
+int32_t GetAdaptersInfo(unsigned char *info, int32_t *size)
+{
+	const char *adapter = getenv("IPHLPAPI_ADAPTER");
+	const char *hex;
+	unsigned int i, n, byte;
+	if (!adapter || !(hex = strchr(adapter, '=')))
+		return 232;
+	n = strlen(++hex) / 2;
+	if (!info || *size < 648) {
+		*size = 648;
+		return 111;
+	}
+	memset(info, 0, 648);
+	memcpy(info + 8, adapter, (size_t)(hex - 1 - adapter) < 259 ? (size_t)(hex - 1 - adapter) : 259); /* AdapterName */
+	for (i = 0; i < 8 && i < n && sscanf(hex + 2 * i, "%2x", &byte) == 1; i++)
+		info[404 + i] = (unsigned char)byte; /* Address */
+	*(uint32_t *)(info + 400) = i; /* AddressLength */
+	*(uint32_t *)(info + 416) = 6; /* Type: MIB_IF_TYPE_ETHERNET */
 	return 0;
 }
