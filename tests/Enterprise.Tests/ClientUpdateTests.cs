@@ -22,9 +22,57 @@ namespace Enterprise.Tests
 		[Fact]
 		public void UpdateCheck_GoesOnWithoutANewerPackage() { ClientDomain.Get<Runner>().UpdateCheck_GoesOnWithoutANewerPackage(); }
 
+		/// <summary>
+		/// Against the data server (no update list): the splash's update check asks the server's UpdateService whether the
+		/// client in the database's "Client Installer" cabinet is newer than the running one (the administrator has started
+		/// the update service with the database, as the data service).
+		/// </summary>
+		[Fact]
+		public void UpdateCheck_AgainstTheDataServer_FindsTheNewerClientInItsCabinet()
+		{
+			string core = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Alnotor.Compact.Core.dll");
+			Directory.CreateDirectory(Path.GetDirectoryName(core));
+			Assert.False(System.CodeDom.Compiler.CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = core },
+				"[assembly: System.Reflection.AssemblyInformationalVersion(\"2.5.0.0\")] class C { }").Errors.HasErrors);
+			string root, url;
+			Alnotor.Infrastructure.AppInstanceSettings settings;
+			var server = DataServerTests.StartServer(out root, out url, out settings, null, "Client Installer/install20.ini", "[App]\nCabFiles=client.cab\n");
+			try
+			{
+				DataServerTests.WriteCabinet(Path.Combine(root, "db", "Client Installer", "client.cab"), "Alnotor.Compact.Core.dll", File.ReadAllBytes(core));
+				var instance = new Alnotor.Infrastructure.AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = Path.Combine(root, "db") };
+				Assert.Contains("InitializeServiceResponse", CassiniTests.Send(url.Replace("DataStorage.asmx", "UpdateService.asmx"), string.Format(DataServerTests.Soap,
+					"<InitializeService xmlns=\"http://alnotor.ru/EasyWarehouse\"><strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) +
+					"</strAppInstance></InitializeService>"), "\"http://alnotor.ru/EasyWarehouse/InitializeService\""));
+				Assert.True(ClientDriverDomain.Get<Runner>().UpdateCheckAgainstTheDataServer(url));
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+				Directory.Delete(Path.GetDirectoryName(core), true);
+			}
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
+			/// <summary>
+			/// The splash's start against the data server at url (folderBasedExchange false, dataServerUrl) and its update
+			/// check; whether the client is to update.
+			/// </summary>
+			public bool UpdateCheckAgainstTheDataServer(string url)
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				MainApp.Configuration.AppSettings["folderBasedExchange"] = "false";
+				MainApp.Configuration.AppSettings["dataServerUrl"] = url;
+				MainApp.Configuration.SaveDocument();
+				Assert.True(MainApp.StartupInitialize());
+				MainApp.CheckUpdate();
+				try { return MainApp.NeedUpdate; }
+				finally { MainApp.NeedUpdate = false; }
+			}
+
 			public void UpdateCheck_GoesOnWithoutANewerPackage()
 			{
 				// The update list: the client's package of 1 November 2026; a later one is added below.

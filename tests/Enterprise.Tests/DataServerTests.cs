@@ -362,7 +362,7 @@ namespace StampAddIn
         }
 
         // A cabinet of one file, stored without compression (the form the installer's cabinets are read in).
-        static void WriteCabinet(string path, string name, byte[] content)
+        internal static void WriteCabinet(string path, string name, byte[] content)
         {
             const int Block = 32768;
             byte[] nameBytes = System.Text.Encoding.ASCII.GetBytes(name + "\0");

@@ -110,10 +110,11 @@ namespace Alnotor.Warehouse.Compact
 			return (int[])Invoke("GetDistributedDocumentsCountForTypes", new object[] { docTypeNames, deviceInfoString })[0];
 		}
 
+		/// <summary>A web method of the data server's UpdateService (UpdateServiceUrl), which its data service lacks.</summary>
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/IsMainUpdate", RequestNamespace = Ns, ResponseNamespace = Ns)]
 		public bool IsMainUpdate(string strVersionClient)
 		{
-			return (bool)Invoke("IsMainUpdate", new object[] { strVersionClient })[0];
+			return (bool)new DataStorage { Url = UpdateServiceUrl, Timeout = Timeout }.Invoke("IsMainUpdate", new object[] { strVersionClient })[0];
 		}
 
 		[System.Web.Services.Protocols.SoapDocumentMethod(Ns + "/GetPalletsBook", RequestNamespace = Ns, ResponseNamespace = Ns)]
@@ -184,10 +185,12 @@ namespace Alnotor.Warehouse.Compact
 
 		public bool Busy { get; set; }
 
-		/// <summary>The data server of the application instance (its DataServerUrl).</summary>
+		/// <summary>The data server of the application instance (its DataServerUrl), and its update service beside it
+		/// (UpdateService.asmx, as the designer's terminal settings name it).</summary>
 		public void CreateWebService(AppInstanceInfo info, bool relogin)
 		{
 			Url = info.DataServerUrl;
+			UpdateServiceUrl = Url == null ? null : Url.Substring(0, Url.LastIndexOf('/') + 1) + "UpdateService.asmx";
 		}
 
 		public string GetServerUrl()
