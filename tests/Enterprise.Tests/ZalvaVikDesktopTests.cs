@@ -11,7 +11,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The setup wizard (ZalvaVik.Desktop) references PresentationFramework, so, as in EafTests, its code runs in a
+    /// The setup wizard (Alnotor.ZalvaVik.Desktop) references PresentationFramework, so, as in EafTests, its code runs in a
     /// domain of its own. The 1C platform discovery reads Mono's registry (MONO_REGISTRY_PATH), made here.
     /// </summary>
     public class ZalvaVikDesktopTests
