@@ -411,6 +411,7 @@ namespace Enterprise.Tests
                 var designer = typeof(Alnotor.Warehouse.Design.StringEnumConverter).Assembly;
                 var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
                 var refusals = new List<string>();
+                Alnotor.Warehouse.Design.EditorMainForm window = null;
                 var keptUsers = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Users);
                 var keptGroups = new System.Collections.ArrayList(Alnotor.Warehouse.Authorization.Groups);
                 // The page's Add runs the dialog modally; a timer on the forms' thread fills it and presses Save, reads and
@@ -448,12 +449,26 @@ namespace Enterprise.Tests
                     connector.SelectCurrentApp(instance.Id);
                     var configuration = connector.GetEnvironment();
                     configuration.Warehouses.Add(new Alnotor.Warehouse.Warehouse { Id = "main", Name = "Основной" });
-                    var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
-                    host.SetStorageConnector(connector);
-                    host.SetEnvironment(configuration);
-                    host.SetAuthorization(connector.GetAuthorization());
-                    var groups = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UserGroupsForm"), flags, null, new object[] { host }, null);
-                    var users = (System.Windows.Forms.Form)Activator.CreateInstance(designer.GetType("Alnotor.Warehouse.Design.UsersForm"), flags, null, new object[] { null, host }, null);
+                    connector.SetEnvironment(configuration);
+                    // the pages as the designer's window opens them: the section's node selected, its Edit clicked
+                    System.Windows.Forms.Clipboard.SetText("designer");
+                    window = DesignerJobsTests.Open(instance.Id);
+                    Func<string, System.Windows.Forms.Form> open = section =>
+                    {
+                        // the user's click on the tree gives it the focus (the users' section's Edit asks for it)
+                        var clock = System.Diagnostics.Stopwatch.StartNew();
+                        while (!window.EnvironmentHost.TreeList.Focused && clock.ElapsedMilliseconds < 10000)
+                        {
+                            window.Activate();
+                            window.EnvironmentHost.TreeList.Focus();
+                            System.Windows.Forms.Application.DoEvents();
+                        }
+                        DesignerJobsTests.Click(window, window.EnvironmentHost.FindServerDataManager(designer.GetType("Alnotor.Warehouse.Design." + section)), Alnotor.Warehouse.Design.Commands.Edit);
+                        return window.MdiChildren.Last();
+                    };
+                    var groups = open("NewUserGroupsManager");
+                    var users = open("UsersManager");
+                    Assert.Equal(new[] { "UserGroupsForm", "UsersForm" }, new[] { groups.GetType().Name, users.GetType().Name });
 
                     add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Кладовщики"); });
                     add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Грузчики"); });
@@ -480,6 +495,7 @@ namespace Enterprise.Tests
                 }
                 finally
                 {
+                    window?.Dispose();
                     Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
                     Alnotor.Warehouse.Environment.Instance = environment;
                     StorageConnectorTests.RemoveDatabase(instance);

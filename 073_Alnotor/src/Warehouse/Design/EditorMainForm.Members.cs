@@ -211,6 +211,8 @@ namespace Alnotor.Warehouse.Design
 			environmentControl1.SetServerTasks(serverTasks);
 			environmentControl1.SetInvokeInfo(invokeInfo);
 			environmentControl1.BuildTree();
+			// the designer's file hides the tree until a configuration is open; nothing else shows it
+			environmentControl1.Visible = true;
 			changed = false;
 			SetVisiblePanells(true);
 			SetWindowText();

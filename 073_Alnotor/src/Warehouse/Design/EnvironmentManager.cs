@@ -34,7 +34,13 @@ namespace Alnotor.Warehouse.Design
 				sections.Add(new OperationsManager(Environment.Operations, Host));
 			}
 			if (Host.ShowUsers)
+			{
 				sections.Add(new UserGroupsManager(Alnotor.Warehouse.Authorization.Groups, Host));
+				// the groups' and users' pages (UserGroupsForm, UsersForm), which add, check and save them; the groups'
+				// nodes above only show them (their own pages save nothing: NewGroupForm/NewUserForm need those pages)
+				sections.Add(new NewUserGroupsManager(Alnotor.Warehouse.Authorization.Groups, Host));
+				sections.Add(new UsersManager(Alnotor.Warehouse.Authorization.Users, Host));
+			}
 			if (Host.ShowPallets)
 				sections.Add(new PalletsManager(PalletsBook.Pallets, Host));
 			if (Host.ShowPrinters)
