@@ -285,10 +285,14 @@ namespace Enterprise.Tests
             /// </summary>
             public string[] UsersSection(string appId)
             {
-                var connector = new StorageConnector(false);
+                // stored as the designer stores them (its connector keeps the books in the database's main folder), and read
+                // by the designer at its opening: the books in this domain are emptied first
+                var connector = new StorageConnector(false) { IsControlPanel = true };
                 connector.SelectCurrentApp(appId);
                 connector.SetUsersAndGroups(new UserCollection { new User { Id = "1", Name = "Петров", Password = "121", GroupId = "store" } },
                     new UserGroupCollection { new UserGroup { Id = "store", Name = "Кладовщики" } });
+                Authorization.Users.Clear();
+                Authorization.Groups.Clear();
                 var shown = new string[2];
                 Answered(() =>
                 {
