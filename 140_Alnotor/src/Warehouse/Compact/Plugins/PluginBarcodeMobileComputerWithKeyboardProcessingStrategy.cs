@@ -8,6 +8,8 @@ namespace Alnotor.Warehouse.Compact.Plugins
 	internal class PluginBarcodeMobileComputerWithKeyboardProcessingStrategy : PluginBarcodeMobileComputer,
 		IHasKeyboardProcessingStrategy
 	{
+		private readonly Func<KeyEvent, IEnumerable<KeyEvent>> _strategy;
+
 		/// <summary>
 		/// Scanner connection goes to the base class; only the key-event function is kept here.
 		/// </summary>
