@@ -36,6 +36,9 @@ namespace Enterprise.Tests
 		public void Operation_TakesTheDriversScan_AsTheProductsLine() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Unitech").Operation_TakesTheDriversScan_AsTheProductsLine(); }
 
 		[Fact]
+		public void Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt() { ClientDriverDomain.Get<Runner>().Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt(); }
+
+		[Fact]
 		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
@@ -188,6 +191,43 @@ namespace Enterprise.Tests
 				{
 					Cleanup(splash);
 				}
+			}
+
+			/// <summary>
+			/// Without a driver beside the client (a domain of its own) the device's scanner is the keyboard wedge: the code and Enter typed fast into the window the
+			/// operation's screen fills (the splash, FormStack's owner) are a scan; Escape there ends the cyclic operation.
+			/// </summary>
+			public void Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					ActionWorkflow workflow = StartReceipt(out splash);
+					Document document = workflow.GetDocument();
+					Assert.Equal("MobileComputer", client::Alnotor.Warehouse.Compact.CommonDevice.Current.GetType().Name);
+					WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					foreach (char c in "4600000000028")
+						Type(splash, "OnKeyPress", new System.Windows.Forms.KeyPressEventArgs(c));
+					Type(splash, "OnKeyDown", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter));
+					EnterQuantity(workflow, "2");
+
+					Type(splash, "OnKeyDown", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					Assert.False(workflow.Working);
+					bool finished;
+					Assert.Equal(new[] { "2:2" }, SavedDocument(document, out finished));
+					Assert.True(finished);
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
+			}
+
+			/// <summary> A key as the window takes it from the keyboard. </summary>
+			static void Type(System.Windows.Forms.Form window, string handler, System.EventArgs key)
+			{
+				typeof(System.Windows.Forms.Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(window, new object[] { key });
 			}
 
 			public void Operation_OnAnUnlicensedType_RefusesTheFourthLine()

@@ -133,7 +133,13 @@ namespace Alnotor.CompactForms
             if (window != null)
             {
                 if (ownerForm == null || ownerForm.IsDisposed)
+                {
                     ownerForm = window;
+                    // The keys the owner window takes (a keyboard-wedge scan, the operation's keys; its own controls hand theirs to
+                    // it) are the screen's on top of it.
+                    window.KeyDown += delegate(object sender, KeyEventArgs e) { FormControl top = Current; if (top != null && top.Parent == sender) top.int_Form_KeyDown(e); };
+                    window.KeyPress += delegate(object sender, KeyPressEventArgs e) { FormControl top = Current; if (top != null && top.Parent == sender) top.int_Form_KeyPress(e); };
+                }
                 window.FormClosed += delegate { Pop(window); };
                 IFormStackable stackable = window as IFormStackable;
                 if (stackable != null)
@@ -147,6 +153,8 @@ namespace Alnotor.CompactForms
             FormControl previousControl = previous as FormControl;
             control.FormStackDiagnoseAddingToStack();
             control.Closing += delegate { Pop(control); };
+            control.KeyDown += delegate(object sender, KeyEventArgs e) { control.int_Form_KeyDown(e); };
+            control.KeyPress += delegate(object sender, KeyPressEventArgs e) { control.int_Form_KeyPress(e); };
             control.Dock = DockStyle.Fill;
             control.InitUI();
             control.BeforeShow();
@@ -154,6 +162,8 @@ namespace Alnotor.CompactForms
             {
                 ownerForm.Controls.Add(control);
                 control.BringToFront();
+                // The owner window comes over the windows shown since (the main menu), as the screen fills it.
+                ownerForm.Activate();
             }
             if (previousControl != null)
                 previousControl.UpdateOnHide(control);
@@ -183,7 +193,12 @@ namespace Alnotor.CompactForms
             if (window != null && belowForm != null)
                 belowForm.UpdateOnRestore(window);
             else if (control != null && below is IFormStackable)
+            {
+                // A window below the closed screen (the main menu) comes back over the owner window.
+                if (below is System.Windows.Forms.Form && below != ownerForm)
+                    ((System.Windows.Forms.Form)below).Activate();
                 ((IFormStackable)below).UpdateOnRestore(control);
+            }
         }
 
         /// <summary>Remembers the window an opening document is shown over, to bring it back afterwards.</summary>

@@ -5,6 +5,8 @@
  *   AllKeys - 058's Casio laser scanner (Alnotor.NativeMethods): the keys' routing is CE's own, so it is taken as done.
  *   KernelIoControl - 155's Unitech driver's device id (below).
  *   SystemParametersInfo - the Symbol drivers' OEM string (081's Alnotor.Environment.OemInfo; at the end).
+ *   GetTickCount - the handheld client's screens (154's FormControl): the keystrokes' timing that tells a
+ *     keyboard-wedge scan from typing (at the end).
  *
  * Folders: CSIDL_PROGRAMS (0x2) is $COREDLL_PROGRAMS, else $HOME/Windows/Start Menu/Programs;
  * CSIDL_DESKTOPDIRECTORY (0x10) is $COREDLL_DESKTOP, else $HOME/Windows/Desktop (the CE layout
@@ -232,4 +234,13 @@ int SystemParametersInfo(unsigned action, unsigned param, uint16_t *buffer, unsi
         return 0;
     wide(buffer, oem);
     return 1;
+}
+
+/* Milliseconds since the system started (CE's tick count), from the monotonic clock; wraps as CE's does. */
+#include <time.h>
+unsigned GetTickCount(void)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    return (unsigned)((unsigned long long)now.tv_sec * 1000u + now.tv_nsec / 1000000);
 }

@@ -38,12 +38,24 @@ namespace Alnotor.Warehouse.Compact
 				_opened.Add(this);
 			// The device's scans reach the screen while it is on top (SendBarcodeEvent), as the client's other forms take them.
 			CommonDevice.Current.Scan += Device_Scan;
+			// A step's control hidden while it has the focus (the quantity box after its step) hands it to the screen, as
+			// .NET does (Mono leaves it on the hidden control, which takes no keys).
+			ControlAdded += delegate(object sender, System.Windows.Forms.ControlEventArgs e)
+			{
+				e.Control.VisibleChanged += delegate { if (!e.Control.Visible && e.Control.Focused) Focus(); };
+			};
 			Closing += delegate
 			{
 				CommonDevice.Current.Scan -= Device_Scan;
 				lock (_opened)
 					_opened.Remove(this);
 			};
+		}
+
+		/// <summary> The keys of the screen go to the workflow's current step (its key jumps: Escape ends a cyclic operation). </summary>
+		public override void Form_KeyDown(System.Windows.Forms.KeyEventArgs e)
+		{
+			MainWorkflow.AcceptKeyDown(e);
 		}
 
 		private void Device_Scan(object sender, Alnotor.Barcoding.ScanEventArgs e)
