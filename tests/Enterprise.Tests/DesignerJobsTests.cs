@@ -1,3 +1,4 @@
+extern alias client;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -201,7 +202,8 @@ namespace Enterprise.Tests
         /// The label designer as the designer's users open it: a page label added in the labels' section (its Add
         /// command) and edited (Edit: the label editor's window), a barcode placed from the window's tool bar and
         /// saved, then the configuration saved (the main window's Save writes the labels as the tree holds them);
-        /// the database holds the label's page template, which reads back as the print server reads it, with the barcode. A label page reads its printer's paper, so the machine has a printer (a CUPS
+        /// the database holds the label's page template, which reads back as the print server reads it, with the barcode, and as the
+        /// handheld client finds it in its labels' folder (a designer's page); the editor's Preview showed the page with the barcode. A label page reads its printer's paper, so the machine has a printer (a CUPS
         /// queue on this machine, LabelPrinter).
         /// </summary>
         [Fact]
@@ -224,11 +226,42 @@ namespace Enterprise.Tests
                     var barcode = Assert.IsType<Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph>(Assert.Single(page.Panels).GlyphInfo.Glyph);
                     Assert.Equal(ZintNet.Symbology.DataMatrix, barcode.SymbolID);
                     Assert.Equal("4607001234567", barcode.TextToEncode);
+                    // the editor's Preview showed the label's page, the barcode drawn on it
+                    Assert.Equal(edited[0], edited[2]);
+                    Assert.True(int.Parse(edited[3]) > 5, "the preview shows no barcode: " + edited[3]);
+                    // the handheld client finds the database's label file in its labels' folder and reads it as a designer's page
+                    Assert.Equal("DesignPageInfo True", ClientDomain.Get<ClientLabel>().Read("edited", System.IO.Path.Combine(instance.Folders.LabelTemplatesFolder, edited[0] + ".lbl")));
                 }
             }
             finally
             {
                 StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>The handheld client's labels (140), in the client's domain.</summary>
+        public class ClientLabel : MarshalByRefObject
+        {
+            /// <summary>
+            /// A database's label file put in the client's labels' folder (as the exchange unpacks the server's files), found
+            /// by its name: its type, and whether its page is read.
+            /// </summary>
+            public string Read(string name, string labelFile)
+            {
+                string folder = client::Alnotor.Warehouse.PathConfiguration.LabelTemplatesPath;
+                System.IO.Directory.CreateDirectory(folder);
+                string file = System.IO.Path.Combine(folder, name + ".lbl");
+                System.IO.File.Copy(labelFile, file, true);
+                try
+                {
+                    var template = client::Alnotor.Warehouse.LabelTemplate.GetTemplate(name, null);
+                    return template.LabelType + " " + (template.DesignPageInfo != null);
+                }
+                finally
+                {
+                    System.IO.File.Delete(file);
+                    client::Alnotor.Warehouse.LabelTemplate.DropCachedTemplates();
+                }
             }
         }
 
@@ -383,13 +416,15 @@ namespace Enterprise.Tests
 
             /// <summary>
             /// A page label added in the labels' section and edited: in the label editor's window a barcode is placed
-            /// and saved, and the window closed. Runs on a thread of its own, whose CUPS client reads the printer's
-            /// server (CUPS keeps a thread's server once it asked). Gives the label's name and the boxes shown.
+            /// and saved, previewed, and the window closed. Runs on a thread of its own, whose CUPS client reads the printer's
+            /// server (CUPS keeps a thread's server once it asked). Gives the label's name, the boxes shown, and the preview's
+            /// document name and dark points.
             /// </summary>
             public string[] EditLabel(string appId, string printServer)
             {
                 string[] edited = null;
                 Exception failed = null;
+                previewed = null;
                 var thread = new System.Threading.Thread(() =>
                 {
                     try
@@ -404,9 +439,10 @@ namespace Enterprise.Tests
                                 Click(designer, label, Commands.Edit);
                                 ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
                                 edited = new[] { label.Name };
+                                edited = edited.Concat(previewed ?? new string[2]).ToArray();
                             }
                         });
-                        edited = edited.Concat(new[] { boxes }).ToArray();
+                        edited = edited.Take(1).Concat(new[] { boxes }).Concat(edited.Skip(1)).ToArray();
                     }
                     catch (Exception e)
                     {
@@ -430,6 +466,56 @@ namespace Enterprise.Tests
                 return edited;
             }
 
+            static string[] previewed;
+
+            /// <summary>
+            /// The print preview opened with the button, its document's name and its page's dark points taken once its pages
+            /// are made (Mono's printing status window hidden again), then closed.
+            /// </summary>
+            static string[] Previewed(System.Windows.Forms.ToolStripItem preview)
+            {
+                string[] shown = null;
+                using (var close = new System.Windows.Forms.Timer { Interval = 200 })
+                {
+                    close.Tick += (s, e) =>
+                    {
+                        var dialog = System.Windows.Forms.Application.OpenForms.OfType<System.Windows.Forms.PrintPreviewDialog>().FirstOrDefault();
+                        if (dialog == null || !dialog.Visible || System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>()
+                            .Any(f => f.Visible && f.GetType().DeclaringType == typeof(System.Windows.Forms.PrintControllerWithStatusDialog)))
+                            return;
+                        if (dialog.Height < 1000)
+                        {
+                            // the page drawn large enough for the barcode's modules to be seen
+                            dialog.Size = new System.Drawing.Size(1000, 1000);
+                            return;
+                        }
+                        close.Stop();
+                        try
+                        {
+                            var control = dialog.PrintPreviewControl;
+                            using (var bitmap = new System.Drawing.Bitmap(control.Width, control.Height))
+                            {
+                                control.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
+                                // the page: the white box on the preview's grey ground, less its edge
+                                var white = Enumerable.Range(0, bitmap.Width).SelectMany(x => Enumerable.Range(0, bitmap.Height).Select(y => new System.Drawing.Point(x, y)))
+                                    .Where(p => bitmap.GetPixel(p.X, p.Y).ToArgb() == System.Drawing.Color.White.ToArgb()).ToArray();
+                                int left = white.Min(p => p.X) + 2, top = white.Min(p => p.Y) + 2, right = white.Max(p => p.X) - 2, bottom = white.Max(p => p.Y) - 2;
+                                int dark = Enumerable.Range(left, right - left).SelectMany(x => Enumerable.Range(top, bottom - top).Select(y => bitmap.GetPixel(x, y)))
+                                    .Count(c => c.GetBrightness() < 0.5f);
+                                shown = new[] { dialog.Document.DocumentName, dark.ToString() };
+                            }
+                        }
+                        finally
+                        {
+                            dialog.Close();
+                        }
+                    };
+                    close.Start();
+                    preview.PerformClick();
+                }
+                return shown;
+            }
+
             /// <summary>
             /// Runs the steps while the windows that wait for an answer get one: the step type's choice picks the scan
             /// screen, any other (an error box) is noted and closed; gives the boxes' texts.
@@ -450,6 +536,11 @@ namespace Enterprise.Tests
                             tools.Items["DataMatrix"].PerformClick();
                             Glyphs(((Special.Gui.GlyphHostControl)form.Controls["surface"]).Glyph).OfType<Alnotor.GlyphDesigner.LabelDesign.ZintBarcodeGlyph>().Single().TextToEncode = "4607001234567";
                             tools.Items["save"].PerformClick();
+                            // the preview is modal: this answering waits while it is shown
+                            var answering = (System.Windows.Forms.Timer)s;
+                            answering.Stop();
+                            previewed = Previewed(tools.Items["preview"]);
+                            answering.Start();
                             form.Close();
                         }
                         else if (form is CreateActionForm && form.Controls.OfType<System.Windows.Forms.ListView>().Single().Items.Cast<System.Windows.Forms.ListViewItem>()

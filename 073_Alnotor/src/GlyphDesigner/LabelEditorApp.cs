@@ -10,7 +10,7 @@ namespace Alnotor.GlyphDesigner.Editor
 	/// <summary>
 	/// The designer's label editor window (written from its callers, EnvLabels and the main window; the window of
 	/// 061's visual label designer is in no part): the label's page (its template code read by DesignPageSerializer,
-	/// or a new page) on a design surface, a tool bar whose buttons place the label's elements, and Save, which hands
+	/// or a new page) on a design surface, a tool bar whose buttons place the label's elements, Preview (061's print preview), and Save, which hands
 	/// the page's template code to the label's node while the window stays open (the node saves it); Yes gives it
 	/// back on closing.
 	/// </summary>
@@ -78,6 +78,10 @@ namespace Alnotor.GlyphDesigner.Editor
 					page.Modified = false;
 				};
 				tools.Items.Add(save);
+				// 061's print preview (PrintingService.ShowPrintPreview: the page on its printer's paper), which nothing built called: its label window is in no part
+				ToolStripButton preview = new ToolStripButton(MultiLang.TR.Translate("_BLIKXw-964", "Preview")) { Name = "preview" };
+				preview.Click += (s, e) => PrintingService.ShowPrintPreview(page);
+				tools.Items.Add(preview);
 				form.Text = label.Name;
 				form.Controls.Add(surface);
 				form.Controls.Add(tools);

@@ -15,16 +15,18 @@ namespace Alnotor.Printing.Labels
 
 	/// <summary>
 	/// Reads a designer's template file: the page the designer's serializer writes (root "Alnotor" in the
-	/// "Alnotor.GlyphDesigner" namespace); another file throws, as the serializer does.
+	/// "Alnotor.GlyphDesigner" namespace), as the server saves it; another file throws, as the serializer does.
 	/// </summary>
 	public static class DesignPageInfoReader
 	{
 		public static DesignPageInfo DeserializeFile(string fileName)
 		{
 			var serializer = new XmlSerializer(typeof(DesignPageInfo), null, new System.Type[0], new XmlRootAttribute("Alnotor"), "Alnotor.GlyphDesigner");
-			using (var stream = File.OpenRead(fileName))
+			// read as text, as the client reads a label's type (PrintHelper.GetTypeLabel): the server writes the designer's
+			// code, declared utf-16, in UTF-8 (ExchangeOps.SaveXmlContent), which an XML reader of the bytes refuses
+			using (var reader = File.OpenText(fileName))
 			{
-				return (DesignPageInfo)serializer.Deserialize(stream);
+				return (DesignPageInfo)serializer.Deserialize(reader);
 			}
 		}
 	}
