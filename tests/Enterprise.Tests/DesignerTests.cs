@@ -390,7 +390,8 @@ namespace Enterprise.Tests
         /// Users and groups through the designer's pages as its tree opens them (the groups' and users' pages; Add opens
         /// the group's or user's dialog, whose Save stores the books at once): a new group and a user in it are read back
         /// from the database by a new connector; a second user of the same name and a second group of the same id take
-        /// the page's refusal and are not stored.
+        /// the page's refusal and are not stored. Groups made outside the designer, with the model's default role (as 1C
+        /// makes them) or as administrators, show their roles on both pages.
         /// </summary>
         [Fact]
         public void UsersAndGroupsAreAddedThroughTheFormsAndDuplicatesRefused()
@@ -445,11 +446,24 @@ namespace Enterprise.Tests
                 Action<System.Windows.Forms.Form, string, string> set = (form, field, text) => ((System.Windows.Forms.Control)form.GetType().GetField(field, flags).GetValue(form)).Text = text;
                 try
                 {
-                    var connector = new Alnotor.Warehouse.StorageConnector(false);
+                    // the designer's connector keeps the books in the database's main folder (IsControlPanel)
+                    var connector = new Alnotor.Warehouse.StorageConnector(false) { IsControlPanel = true };
                     connector.SelectCurrentApp(instance.Id);
                     var configuration = connector.GetEnvironment();
                     configuration.Warehouses.Add(new Alnotor.Warehouse.Warehouse { Id = "main", Name = "Основной" });
                     connector.SetEnvironment(configuration);
+                    // groups made outside the designer (as 1C makes them: the model's default role) and an administrators' one
+                    var outside = new Alnotor.Warehouse.UserGroupCollection();
+                    outside.Add(new Alnotor.Warehouse.UserGroup { Id = "1c", Name = "Из 1С" });
+                    outside.Add(new Alnotor.Warehouse.UserGroup { Id = "admins", Name = "Админы", Role = Alnotor.Security.RoleUserGroup.Administrator });
+                    var outsiders = new Alnotor.Warehouse.UserCollection();
+                    outsiders.Add(new Alnotor.Warehouse.User { Id = "7", Name = "Сидоров", Password = "7", GroupId = "1c" });
+                    outsiders.Add(new Alnotor.Warehouse.User { Id = "8", Name = "Иванов", Password = "8", GroupId = "admins" });
+                    outsiders.Cast<Alnotor.Warehouse.User>().ToList().ForEach(u => u.WarehouseIds.Add("main"));
+                    // read by the designer at its opening
+                    connector.SetUsersAndGroups(outsiders, outside);
+                    Alnotor.Warehouse.Authorization.Users.Clear();
+                    Alnotor.Warehouse.Authorization.Groups.Clear();
                     // the pages as the designer's window opens them: the section's node selected, its Edit clicked
                     System.Windows.Forms.Clipboard.SetText("designer");
                     window = DesignerJobsTests.Open(instance.Id);
@@ -469,6 +483,18 @@ namespace Enterprise.Tests
                     var groups = open("NewUserGroupsManager");
                     var users = open("UsersManager");
                     Assert.Equal(new[] { "UserGroupsForm", "UsersForm" }, new[] { groups.GetType().Name, users.GetType().Name });
+                    // the pages paint the role column (the grid formats each cell through the page's display text)
+                    Func<System.Windows.Forms.Form, string[]> roles = page =>
+                    {
+                        page.Refresh();
+                        var controls = new List<System.Windows.Forms.Control> { page };
+                        for (int i = 0; i < controls.Count; i++) controls.AddRange(controls[i].Controls.Cast<System.Windows.Forms.Control>());
+                        var grid = controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                        int column = grid.Columns.Cast<System.Windows.Forms.DataGridViewColumn>().Single(c => c.Name == "groupRoleColumn").Index;
+                        return grid.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Select(r => (string)r.Cells[column].FormattedValue).ToArray();
+                    };
+                    Assert.Equal(new[] { "Mobile user", "Administrator" }, roles(groups));
+                    Assert.Equal(new[] { "Mobile user", "Administrator" }, roles(users));
 
                     add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Кладовщики"); });
                     add(groups, dialog => { set(dialog, "idTextEdit", "store"); set(dialog, "nameTextEdit", "Грузчики"); });
@@ -478,6 +504,7 @@ namespace Enterprise.Tests
                         add(users, dialog =>
                         {
                             set(dialog, "idTextEdit", id);
+                            ((System.Windows.Forms.ComboBox)dialog.GetType().GetField("groupBox", flags).GetValue(dialog)).SelectedValue = "store";
                             set(dialog, "textEdit1", "Петров");
                             set(dialog, "passwordEdit", "12" + id);
                             ((DevExpress.XtraEditors.CheckedListBoxControl)dialog.GetType().GetField("warehousesListBox", flags).GetValue(dialog)).SetItemChecked(0, true);
@@ -488,9 +515,9 @@ namespace Enterprise.Tests
                     Alnotor.Warehouse.Authorization.Groups.Clear();
                     var reread = new Alnotor.Warehouse.StorageConnector(false);
                     reread.SelectCurrentApp(instance.Id);
-                    var group = Assert.Single(reread.GetUserGroups().Cast<Alnotor.Warehouse.UserGroup>());
-                    Assert.Equal("Кладовщики", group.Name);
-                    var user = Assert.Single(reread.GetUsers().Cast<Alnotor.Warehouse.User>());
+                    var group = reread.GetUserGroups().Cast<Alnotor.Warehouse.UserGroup>().Single(g => g.Id == "store");
+                    Assert.Equal(new object[] { "Кладовщики", default(Alnotor.Security.RoleUserGroup) }, new object[] { group.Name, group.Role });
+                    var user = reread.GetUsers().Cast<Alnotor.Warehouse.User>().Single(u => u.Id != "7" && u.Id != "8");
                     Assert.Equal(new object[] { "1", "Петров", "store", "main" }, new object[] { user.Id, user.Name, user.GroupId, user.WarehouseIds.Cast<string>().Single() });
                 }
                 finally

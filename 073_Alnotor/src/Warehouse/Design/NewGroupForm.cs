@@ -53,7 +53,7 @@ namespace Alnotor.Warehouse.Design
 
 		static NewGroupForm()
 		{
-			roleToAlias[RoleUserGroup.Mobile] = TR.Translate("BLIyzg-1884", "Mobile user");
+			roleToAlias[RoleUserGroup.MobileDeviceUser] = TR.Translate("BLIyzg-1884", "Mobile user");
 			roleToAlias[RoleUserGroup.DataExchange] = TR.Translate("BLIyzQ-1883", "External connection");
 			roleToAlias[RoleUserGroup.Administrator] = TR.Translate("BLIyyw-1882", "Administrator");
 		}
@@ -178,7 +178,7 @@ namespace Alnotor.Warehouse.Design
 				onFinishComboBox.Items.Add(operation.Name);
 			}
 			this.roleBox.Items.Clear();
-			roleBox.Items.Add(RoleUserGroup.Mobile);
+			roleBox.Items.Add(RoleUserGroup.MobileDeviceUser);
 			roleBox.Items.Add(RoleUserGroup.DataExchange);
 			roleBox.Items.Add(RoleUserGroup.Administrator);
 			this.autorunBox.Items.Clear();
@@ -187,7 +187,7 @@ namespace Alnotor.Warehouse.Design
 			this.autorunBox.Items.Add("");
 			if (AddedGroup == null)
 			{
-				roleBox.SelectedItem = RoleUserGroup.Mobile;
+				roleBox.SelectedItem = RoleUserGroup.MobileDeviceUser;
 				foreach (Alnotor.Warehouse.DocumentType docType in Environment.DocumentTypes)
 				{
                     this.docTypesListBox.Items.Add(new DocTypeItem(docType), true);

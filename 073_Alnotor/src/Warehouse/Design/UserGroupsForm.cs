@@ -102,7 +102,7 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		private UserGroupsForm()
 		{
-			roleToAlias[Security.RoleUserGroup.Mobile] = TR.Translate("BLIyzg-1884", "Mobile user");
+			roleToAlias[Security.RoleUserGroup.MobileDeviceUser] = TR.Translate("BLIyzg-1884", "Mobile user");
 			roleToAlias[Security.RoleUserGroup.DataExchange] = TR.Translate("BLIyzQ-1883", "External connection");
 			roleToAlias[Security.RoleUserGroup.Administrator] = TR.Translate("BLIyyw-1882", "Administrator");
 

@@ -80,9 +80,9 @@ namespace Alnotor.Warehouse.Design
 		{
             // The aliases are filled before InitializeComponent so they exist before any grid
             // display text is requested.
-            roleToAlias[RoleUserGroup.Mobile] = MultiLang.TR.Translate("BLIyzg-1884", "Mobile user");
+            roleToAlias[RoleUserGroup.MobileDeviceUser] = MultiLang.TR.Translate("BLIyzg-1884", "Mobile user");
             roleToAlias[RoleUserGroup.DataExchange] = MultiLang.TR.Translate("BLIyzQ-1883", "External connection");
-            roleToAlias[RoleUserGroup.Administration] = MultiLang.TR.Translate("BLIyyw-1882", "Administrator");
+            roleToAlias[RoleUserGroup.Administrator] = MultiLang.TR.Translate("BLIyyw-1882", "Administrator");
             InitializeComponent();
 
 			// @@ form icon
