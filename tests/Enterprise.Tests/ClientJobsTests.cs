@@ -205,16 +205,21 @@ namespace Enterprise.Tests
 					ActionWorkflow workflow = StartReceipt(out splash);
 					Document document = workflow.GetDocument();
 					Assert.Equal("MobileComputer", client::Alnotor.Warehouse.Compact.CommonDevice.Current.GetType().Name);
+					// Two lines: the code and Enter typed fast (the scan), then the quantity typed into the step's box and Enter.
+					foreach (string line in new[] { "4600000000011:3", "4600000000028:2" })
+					{
+						WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+						Keyboard(splash, line.Split(':')[0], System.Windows.Forms.Keys.Enter);
+						WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
+						Keyboard(splash, line.Split(':')[1], System.Windows.Forms.Keys.Enter);
+					}
 					WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
-					foreach (char c in "4600000000028")
-						Type(splash, "OnKeyPress", new System.Windows.Forms.KeyPressEventArgs(c));
-					Type(splash, "OnKeyDown", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter));
-					EnterQuantity(workflow, "2");
 
-					Type(splash, "OnKeyDown", new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape));
+					Keyboard(splash, "", System.Windows.Forms.Keys.Escape);
+					WaitFor(() => !workflow.Working);
 					Assert.False(workflow.Working);
 					bool finished;
-					Assert.Equal(new[] { "2:2" }, SavedDocument(document, out finished));
+					Assert.Equal(new[] { "1:3", "2:2" }, SavedDocument(document, out finished));
 					Assert.True(finished);
 				}
 				finally
@@ -223,11 +228,31 @@ namespace Enterprise.Tests
 				}
 			}
 
-			/// <summary> A key as the window takes it from the keyboard. </summary>
-			static void Type(System.Windows.Forms.Form window, string handler, System.EventArgs key)
+			/// <summary>
+			/// Typed characters, then the key, as the keyboard gives them to the control with the focus in the window (else the
+			/// window): Mono's keyboard posts them to the message queue of the thread the control was made on.
+			/// </summary>
+			static void Keyboard(System.Windows.Forms.Form window, string characters, System.Windows.Forms.Keys key)
 			{
-				typeof(System.Windows.Forms.Control).GetMethod(handler, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-					.Invoke(window, new object[] { key });
+				System.Windows.Forms.Control target = FocusedIn(window) ?? window;
+				System.Type msg = typeof(System.Windows.Forms.Control).Assembly.GetType("System.Windows.Forms.Msg");
+				var post = typeof(System.Windows.Forms.Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
+					System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static,
+					null, new[] { typeof(System.IntPtr), msg, typeof(System.IntPtr), typeof(System.IntPtr) }, null);
+				foreach (char c in characters)
+					post.Invoke(null, new object[] { target.Handle, System.Enum.ToObject(msg, 0x102), (System.IntPtr)c, System.IntPtr.Zero });
+				post.Invoke(null, new object[] { target.Handle, System.Enum.ToObject(msg, 0x100), (System.IntPtr)(int)key, System.IntPtr.Zero });
+			}
+
+			static System.Windows.Forms.Control FocusedIn(System.Windows.Forms.Control parent)
+			{
+				foreach (System.Windows.Forms.Control control in parent.Controls)
+				{
+					System.Windows.Forms.Control focused = control.Focused ? control : FocusedIn(control);
+					if (focused != null)
+						return focused;
+				}
+				return null;
 			}
 
 			public void Operation_OnAnUnlicensedType_RefusesTheFourthLine()

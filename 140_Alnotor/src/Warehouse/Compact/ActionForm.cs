@@ -39,10 +39,11 @@ namespace Alnotor.Warehouse.Compact
 			// The device's scans reach the screen while it is on top (SendBarcodeEvent), as the client's other forms take them.
 			CommonDevice.Current.Scan += Device_Scan;
 			// A step's control hidden while it has the focus (the quantity box after its step) hands it to the screen, as
-			// .NET does (Mono leaves it on the hidden control, which takes no keys).
+			// .NET does (Mono leaves it on the hidden control, which takes no keys; the screen, a container, gives the focus
+			// back to it unless it is disabled meanwhile).
 			ControlAdded += delegate(object sender, System.Windows.Forms.ControlEventArgs e)
 			{
-				e.Control.VisibleChanged += delegate { if (!e.Control.Visible && e.Control.Focused) Focus(); };
+				e.Control.VisibleChanged += delegate { if (!e.Control.Visible && e.Control.Focused) { e.Control.Enabled = false; Focus(); e.Control.Enabled = true; } };
 			};
 			Closing += delegate
 			{

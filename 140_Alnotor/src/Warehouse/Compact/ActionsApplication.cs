@@ -255,7 +255,12 @@ namespace Alnotor.Warehouse.Compact
 			next.Finished += Action_Finished;
 			try
 			{
-				next.Begin();
+				// A step's screen is built on the forms' thread (the steps go on on pool threads): under Mono a control made on
+				// another thread gets its typed characters in that thread's message queue, which nothing reads.
+				if (next is VisualAction)
+					Alnotor.CompactForms.FormStack.Invoke(new ThreadStart(next.Begin));
+				else
+					next.Begin();
 			}
 			catch (Exception ex)
 			{
