@@ -35,8 +35,10 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Operation_TakesTheDriversScan_AsTheProductsLine() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Unitech").Operation_TakesTheDriversScan_AsTheProductsLine(); }
 
+		// A driverless domain of its own ("keyboard" names no driver): the server-mode tests leave their sign-in settings in
+		// the shared driverless domain.
 		[Fact]
-		public void Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt() { ClientDriverDomain.Get<Runner>().Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt(); }
+		public void Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt() { ClientDriverDomain.Get<Runner>("keyboard").Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt(); }
 
 		[Fact]
 		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
