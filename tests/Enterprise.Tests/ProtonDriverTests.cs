@@ -12,31 +12,37 @@ using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 namespace Enterprise.Tests
 {
 	/// <summary>
-	/// 080's Proton PMC-1200 driver (Alnotor.Compact.Core.Proton) beside the client, over the MB_Barcode2D, MB_CommonAPI
-	/// and iphlpapi stand-ins: CommonDevice takes it, its id is the WLAN adapter's address, and with the scanner on the
-	/// scan key starts the imager, whose read, posted to the driver's window, reaches the client's Scan event, its
-	/// GS1-128 as GS1128.
+	/// 080's Proton PMC-1200 driver (Alnotor.Compact.Core.Proton, over the MB_Barcode2D stand-in) and 127's PMC-1100
+	/// (Alnotor.Compact.Core.Proton.PMC1100, over MB_Barcode1D), each beside the client with the MB_CommonAPI and iphlpapi
+	/// stand-ins: CommonDevice takes it, its id is the WLAN adapter's address, and with the scanner on the scan key starts
+	/// the scanner, whose read, posted to the driver's window, reaches the client's Scan event, its GS1-128 as GS1128.
 	/// </summary>
 	public class ProtonDriverTests
 	{
-		[Fact]
-		public void PMC1200_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Proton").PMC1200_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient(); }
+		[Theory]
+		[InlineData("Alnotor.Compact.Core.Proton", "PMC1200MobileComputer", "PROTONIMG-001A2B3C4D5E0000")]
+		[InlineData("Alnotor.Compact.Core.Proton.PMC1100", "PMC1100MobileComputer", "PROTON-001A2B3C4D5E0000")]
+		public void Proton_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient(string driver, string device, string id) { ClientDriverDomain.Get<Runner>(driver).Proton_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient(device, id); }
 
 		/// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
-			[DllImport("MB_Barcode2D.dll")]
-			static extern IntPtr MBStandInScan();
+			[DllImport("MB_Barcode2D.dll", EntryPoint = "MBStandInScan")]
+			static extern IntPtr ImagerStandInScan();
 
-			public void PMC1200_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient()
+			[DllImport("MB_Barcode1D.dll", EntryPoint = "MBStandInScan")]
+			static extern IntPtr ScannerStandInScan();
+
+			public void Proton_IsTheDevice_WithItsWlanAddress_AndTheScanKeysReadReachesTheClient(string deviceClass, string id)
 			{
+				Func<IntPtr> MBStandInScan = deviceClass == "PMC1100MobileComputer" ? (Func<IntPtr>)ScannerStandInScan : ImagerStandInScan;
 				Environment.SetEnvironmentVariable("IPHLPAPI_ADAPTER", "WLAN1=001A2B3C4D5E");
 				try
 				{
 					var device = CommonDevice.Current;
-					Assert.Equal("PMC1200MobileComputer", device.GetType().Name);
+					Assert.Equal(deviceClass, device.GetType().Name);
 					// The adapter's 8 address bytes, the last two unused.
-					Assert.Equal("PROTONIMG-001A2B3C4D5E0000", device.GetDeviceId());
+					Assert.Equal(id, device.GetDeviceId());
 
 					ScanEventArgs scan = null;
 					device.Scan += (sender, e) => scan = e;
@@ -48,7 +54,8 @@ namespace Enterprise.Tests
 					IntPtr window = MBStandInScan();
 					Assert.NotEqual(IntPtr.Zero, window);
 
-					// The imager posts MB_MSG_DATA_FROM_IMAG: its type number and the code as a Unicode string.
+					// The scanner posts its read (MB_MSG_DATA_FROM_IMAG, 127's WM_MB_BarcodeApp_Read): its type number and
+					// the code as a Unicode string.
 					var ean128 = (int)Enum.Parse(device.GetType().GetNestedType("BarcodeTypes", BindingFlags.NonPublic), "TYPE_EAN128");
 					IntPtr code = Marshal.StringToHGlobalUni("0104600000000003");
 					try
