@@ -244,7 +244,7 @@ namespace DevExpress.XtraReports.UI
 
     /// <summary>
     /// A table: its rows fill its height in proportion to theirs (equally while they have none), its cells lie side by
-    /// side in their widths, scaled to the table's (a new width is told to OnSizeChanged, a new height to the rows); each cell's text is drawn in the table's font (its size in points, whatever the graphics' unit) and colour by the
+    /// side in their widths, scaled to the table's (a new width is told to OnSizeChanged, a new height to the rows); each cell's text is drawn in the table's font (its size in points, whatever the graphics' unit, zoomed by its transform) and colour by the
     /// cell's alignment, inside the table's borders, which each cell has too.
     /// </summary>
     [Serializable]
@@ -280,9 +280,10 @@ namespace DevExpress.XtraReports.UI
             foreach (XRTableRow row in Rows)
                 rowsHeight += row.Height;
             float y = rect.Y;
+            float[] m = g.Transform.Elements; // the text grows with the transform's zoom, as the cells do
             using (Pen pen = new Pen(BorderColor, BorderWidth))
             using (Brush brush = new SolidBrush(ForeColor))
-            using (Font font = new Font(viewData.Font.FontFamily, viewData.Font.SizeInPoints * g.DpiY / 72, viewData.Font.Style, GraphicsUnit.Pixel))
+            using (Font font = new Font(viewData.Font.FontFamily, viewData.Font.SizeInPoints * g.DpiY / 72 * (float)Math.Sqrt(Math.Abs(m[0] * m[3] - m[1] * m[2])), viewData.Font.Style, GraphicsUnit.Pixel))
                 foreach (XRTableRow row in Rows)
                 {
                     float height = rowsHeight > 0 ? rect.Height * row.Height / rowsHeight : rect.Height / Rows.Count;

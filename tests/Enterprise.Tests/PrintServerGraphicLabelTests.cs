@@ -46,8 +46,9 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A table (TableGlyph, its columns' titles in its header) on a graphic label printed by the print server on a ZPL
-        /// printer: the job's page holds the table at the designer's place (its host panel's on the page panel), the first
-        /// title's text inside its cell, nothing above the table.
+        /// printer: the job's page holds the table at the designer's place (its host panel's on the page panel) and size, at
+        /// the page's zoom to the printer's dots as the other glyphs, the first title's text inside its cell, nothing
+        /// around the table.
         /// </summary>
         [Fact]
         public void GraphicLabelWithATableDrawsTheTableOnTheZplPage()
@@ -73,7 +74,14 @@ namespace Enterprise.Tests
                 using (var page = ZplPage(root, "609", "406", 1))
                 {
                     Assert.True(Dark(page, new Rectangle(105, 105, 185, 50))); // the first title, inside its cell's borders
+                    Assert.True(Dark(page, new Rectangle(105, 118, 80, 6))); // its letters zoomed as the table (9.75 pt: 19 dots tall)
                     Assert.False(Dark(page, new Rectangle(0, 0, 609, 90)));
+                    // its designed size in dots (200 x 60 at 203 dpi: 406 x 122 from 101, 101), less the 4% of the table
+                    // drawing's page scale that Mono's libgdiplus leaves out: its right and bottom borders, nothing past them
+                    Assert.True(Dark(page, new Rectangle(480, 110, 30, 90)));
+                    Assert.True(Dark(page, new Rectangle(110, 208, 370, 20)));
+                    Assert.False(Dark(page, new Rectangle(512, 0, 97, 406)));
+                    Assert.False(Dark(page, new Rectangle(0, 228, 609, 178)));
                 }
             });
         }

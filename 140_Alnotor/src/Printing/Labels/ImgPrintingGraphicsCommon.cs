@@ -10,7 +10,7 @@ using Alnotor.GlyphDesigner;
 namespace Alnotor.Printing.Labels
 {
 	/// <summary>
-	/// A label page's drawing surface: a white bitmap of the label at the printer's resolution, on which the glyphs
+	/// A label page's drawing surface: a white bitmap of the label in the printer's dots, on which the glyphs
 	/// draw in page units (the page transform scales them and turns the label by the settings' angle).
 	/// </summary>
 	public abstract class ImgPrintingGraphics : Special.Drawing.Surface, IDisposable
@@ -64,6 +64,13 @@ namespace Alnotor.Printing.Labels
 				Graphics.MultiplyTransform(new Matrix(m[0], m[1], m[2], m[3], m[4], m[5]));
 			var glyph = panelInfo.GlyphInfo.Glyph;
 			Graphics.TranslateTransform(glyph.Bounds.X, glyph.Bounds.Y);
+			// the page panel shows the page as the designer's zoom does, at the printer's dots (TableXRControl places a table by it)
+			var pagePanel = glyph.Parent == null ? null : glyph.Parent.Parent as Special.Gui.TransformationPanel;
+			if (pagePanel != null)
+			{
+				pagePanel.Matrix.Reset();
+				pagePanel.Matrix.Multiply(pageTransform);
+			}
 		}
 
 		public void ResetTransform()
@@ -133,7 +140,8 @@ namespace Alnotor.Printing.Labels
 			int width = (int)Math.Ceiling(sizeInPoints.Width * cx);
 			int height = (int)Math.Ceiling(sizeInPoints.Height * cy);
 			var page = IsTurned(printLabelSettings) ? new Bitmap(height, width) : new Bitmap(width, height);
-			page.SetResolution(printLabelSettings.DpiX, printLabelSettings.DpiY);
+			// the designer's screen resolution: the page transform alone takes the page to the printer's dots
+			page.SetResolution(96, 96);
 			return page;
 		}
 
