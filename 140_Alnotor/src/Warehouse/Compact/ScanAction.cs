@@ -80,6 +80,7 @@ namespace Alnotor.Warehouse.Compact
 			}
 			welcomeLabel.Text = Session.ProcessTemplateToString(welcomeText);
 			welcomeLabel.Visible = true;
+			welcomeLabel.SetBounds(2, 2, Flow.Width - 4, welcomeLabel.Height);
 			Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			Session.WorkspaceForm.BarcodeCaptured += Form_BarcodeCaptured;
 			base.BeginImpl(repeatedly);
