@@ -100,9 +100,6 @@ namespace Enterprise.Tests
 			{
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
 				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
-				// The scan step's prompt is gone from the form the quantity step now fills (it stayed drawn over it).
-				Assert.DoesNotContain(workflow.Form.Controls.OfType<client::Alnotor.CompactForms.Label>(),
-					l => l.Visible && l.Text == Alnotor.LR.Get("Scan the product barcode:"));
 				// Its one quantity box (reused at each step) shows the new product's default quantity, 1.
 				WaitFor(() => workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Text == "1"));
 				var box = workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Single();

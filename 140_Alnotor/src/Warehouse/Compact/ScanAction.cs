@@ -79,8 +79,6 @@ namespace Alnotor.Warehouse.Compact
 				Flow.Controls.Add(welcomeLabel);
 			}
 			welcomeLabel.Text = Session.ProcessTemplateToString(welcomeText);
-			welcomeLabel.Visible = true;
-			welcomeLabel.SetBounds(2, 2, Flow.Width - 4, welcomeLabel.Height);
 			Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			Session.WorkspaceForm.BarcodeCaptured += Form_BarcodeCaptured;
 			base.BeginImpl(repeatedly);
@@ -144,15 +142,6 @@ namespace Alnotor.Warehouse.Compact
 			if (Session != null && Session.WorkspaceForm != null)
 				Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			base.OnFinished(ea);
-		}
-
-		/// <summary> The step is left: its prompt is hidden, as the next step's screen comes over the same form. </summary>
-		public override void BeforeLeave()
-		{
-			base.BeforeLeave();
-			Label label = welcomeLabel;
-			if (label != null)
-				FormStack.Invoke(new System.Threading.ThreadStart(() => label.Visible = false));
 		}
 
 		protected override void DisposeInternalResources()
