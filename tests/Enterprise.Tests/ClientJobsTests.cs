@@ -100,9 +100,17 @@ namespace Enterprise.Tests
 			{
 				// The next step starts on the workflow's own thread and builds its screen on the forms' thread.
 				WaitForStep<client::Alnotor.Warehouse.Compact.SimpleQuantityAction>(workflow);
+				// The screen's header line shows the step's header, "{SelectedProduct}", as the scanned product's name and packing.
+				var product = (client::Alnotor.Warehouse.PackedProduct)workflow.Session["SelectedProduct"];
+				// (Its height is 0 unless shown: Visible is the window's too, and a test's driver domain may hold the screen in a hidden window.)
+				Assert.True(workflow.Form.HeaderTextLabel.Height > 0);
+				Assert.Equal(product.Product.Name + " (" + product.Packing.Name + ")", workflow.Form.HeaderTextLabel.Text);
+				// The scan step's prompt is gone from the workspace the quantity step now fills (it stayed drawn over it).
+				Assert.DoesNotContain(workflow.Form.Workspace.Controls.OfType<client::Alnotor.CompactForms.Label>(),
+					l => l.Visible && l.Text == Alnotor.LR.Get("Scan the product barcode:"));
 				// Its one quantity box (reused at each step) shows the new product's default quantity, 1.
-				WaitFor(() => workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Text == "1"));
-				var box = workflow.Form.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Single();
+				WaitFor(() => workflow.Form.Workspace.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Any(b => b.Text == "1"));
+				var box = workflow.Form.Workspace.Controls.OfType<client::Alnotor.CompactForms.TextBox>().Single();
 				box.Text = quantity;
 				typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Enter) });

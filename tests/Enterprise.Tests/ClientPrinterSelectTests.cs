@@ -27,7 +27,7 @@ namespace Enterprise.Tests
 		{
 			static ListBox List(ActionWorkflow workflow)
 			{
-				return workflow.Form.Controls.OfType<ListBox>().Single();
+				return workflow.Form.Workspace.Controls.OfType<ListBox>().Single();
 			}
 
 			/// <summary> The list's item whose tag is the text given, chosen with Enter. </summary>

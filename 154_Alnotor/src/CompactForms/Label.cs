@@ -61,9 +61,9 @@ namespace Alnotor.CompactForms
 
 		/// <summary>
 		/// Sets the text only when it differs, so a caller sees from RealSize whether the label changed (ActionSession's
-		/// header and footer); the text is shown as given.
+		/// header and footer); the text is shown as given (ActionForm's header and footer lines work the template out).
 		/// </summary>
-		public void SetOrUpdateTemplatedText(string text)
+		public virtual void SetOrUpdateTemplatedText(string text)
 		{
 			if (Text != text)
 				Text = text;

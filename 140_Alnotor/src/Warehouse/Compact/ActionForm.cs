@@ -9,8 +9,8 @@ namespace Alnotor.Warehouse.Compact
 {
 	/// <summary>
 	/// The screen of a running workflow (an operation, or an opened document): the actions put
-	/// their controls on it between the header line (the action's HeaderText) and the footer line
-	/// (its FooterText), above which the document type's info strings are shown. A fullscreen
+	/// their controls on its workspace, between the header line (the action's HeaderText) and the
+	/// footer line (its FooterText), above which the document type's info strings are shown. A fullscreen
 	/// action hides the header and the info strings, a really fullscreen one the footer too. The
 	/// opened forms are listed, so that a document's form is found by the document's id.
 	/// </summary>
@@ -18,9 +18,10 @@ namespace Alnotor.Warehouse.Compact
 	{
 		private static readonly List<ActionForm> _opened = new List<ActionForm>();
 
-		private readonly Label _headerTextLabel = new Label();
-		private readonly Label _footerTextLabel = new Label();
+		private readonly Label _headerTextLabel;
+		private readonly Label _footerTextLabel;
 		private readonly Label _infoFooter = new Label();
+		private readonly System.Windows.Forms.Control _workspace = new System.Windows.Forms.Control();
 		private string _backgroundImageString;
 		private bool _fullscreen;
 		private bool _reallyFullscreen;
@@ -28,12 +29,21 @@ namespace Alnotor.Warehouse.Compact
 		public ActionForm(ActionWorkflow workflow)
 		{
 			MainWorkflow = workflow;
+			_headerTextLabel = new SessionLabel(workflow);
+			_footerTextLabel = new SessionLabel(workflow);
 			foreach (Label label in new[] { _headerTextLabel, _infoFooter, _footerTextLabel })
 			{
 				label.AutoSize = false;
 				label.Height = 0;
 				Controls.Add(label);
 			}
+			Controls.Add(_workspace);
+			// The workspace shows the screen's background picture under the steps' controls; the keys it takes (the debugger's,
+			// or the typed ones while the screen hands it the focus) are the screen's.
+			_workspace.Paint += delegate(object sender, System.Windows.Forms.PaintEventArgs e) { if (Background != null) e.Graphics.DrawImageUnscaled(Background, -_workspace.Left, -_workspace.Top); };
+			_workspace.KeyDown += delegate(object sender, System.Windows.Forms.KeyEventArgs e) { OnKeyDown(e); };
+			_workspace.KeyPress += delegate(object sender, System.Windows.Forms.KeyPressEventArgs e) { OnKeyPress(e); };
+			Resize += delegate { LocateControls(null); };
 			lock (_opened)
 				_opened.Add(this);
 			// The device's scans reach the screen while it is on top (SendBarcodeEvent), as the client's other forms take them.
@@ -41,7 +51,7 @@ namespace Alnotor.Warehouse.Compact
 			// A step's control hidden while it has the focus (the quantity box after its step) hands it to the screen, as
 			// .NET does (Mono leaves it on the hidden control, which takes no keys; the screen, a container, gives the focus
 			// back to it unless it is disabled meanwhile).
-			ControlAdded += delegate(object sender, System.Windows.Forms.ControlEventArgs e)
+			_workspace.ControlAdded += delegate(object sender, System.Windows.Forms.ControlEventArgs e)
 			{
 				e.Control.VisibleChanged += delegate { if (!e.Control.Visible && e.Control.Focused) { e.Control.Enabled = false; Focus(); e.Control.Enabled = true; } };
 			};
@@ -51,6 +61,24 @@ namespace Alnotor.Warehouse.Compact
 				lock (_opened)
 					_opened.Remove(this);
 			};
+		}
+
+		/// <summary> The header and footer lines show their step's template as the workflow's session works it out. </summary>
+		private class SessionLabel : Label
+		{
+			private readonly ActionWorkflow _workflow;
+
+			public SessionLabel(ActionWorkflow workflow)
+			{
+				_workflow = workflow;
+			}
+
+			public override void SetOrUpdateTemplatedText(string text)
+			{
+				if (!string.IsNullOrEmpty(text) && _workflow.Session != null)
+					text = ((string)_workflow.Session.ProcessTemplate(text)).Trim('\r', '\n');
+				base.SetOrUpdateTemplatedText(text);
+			}
 		}
 
 		/// <summary> The keys of the screen go to the workflow's current step (its key jumps: Escape ends a cyclic operation). </summary>
@@ -106,6 +134,12 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		public ActionWorkflow MainWorkflow { get; private set; }
+
+		/// <summary> The area between the header and the info strings that the steps lay their controls out on (the session's Workspace). </summary>
+		public System.Windows.Forms.Control Workspace
+		{
+			get { return _workspace; }
+		}
 
 		public Label HeaderTextLabel
 		{
@@ -197,7 +231,7 @@ namespace Alnotor.Warehouse.Compact
 			return true;
 		}
 
-		/// <summary> Puts the header at the top and the footer, with the info strings above it, at the bottom. </summary>
+		/// <summary> Puts the header at the top and the footer, with the info strings above it, at the bottom; the workspace fills the rest. </summary>
 		public void LocateControls(VisualAction action)
 		{
 			SuspendLayout();
@@ -210,6 +244,7 @@ namespace Alnotor.Warehouse.Compact
 				_footerTextLabel.Top = ClientSize.Height - _footerTextLabel.Height;
 				PlaceLine(_infoFooter, !_fullscreen, width);
 				_infoFooter.Top = _footerTextLabel.Top - _infoFooter.Height;
+				_workspace.Bounds = new Rectangle(0, _headerTextLabel.Bottom, width, Math.Max(0, _infoFooter.Top - _headerTextLabel.Bottom));
 			}
 			finally
 			{

@@ -86,7 +86,7 @@ namespace Alnotor.Warehouse.Compact
 			{
 				_form = new ActionForm(this);
 				uiContext.WorkspaceForm = _form;
-				uiContext.Workspace = _form;
+				uiContext.Workspace = _form.Workspace;
 				uiContext.HeaderControl = _form.HeaderTextLabel;
 				uiContext.FooterControl = _form.FooterTextLabel;
 			}));
@@ -108,6 +108,7 @@ namespace Alnotor.Warehouse.Compact
 			var documentType = _activity as DocumentType;
 			_app = new ActionsApplication(_activity.Name, actions, Session, documentType != null && documentType.Cyclic);
 			_app.Finished += App_Finished;
+			_app.Flow += App_Flow;
 
 			if (NewWorkflow != null)
 				NewWorkflow(this, new WorkflowEventArgs(this));
@@ -121,6 +122,25 @@ namespace Alnotor.Warehouse.Compact
 		{
 			if (_app != null && _app.Working)
 				_app.Stop(state);
+		}
+
+		/// <summary>
+		/// Before an interactive step shows, the screen takes its fullscreen mode, the type's info strings and the step's
+		/// header and footer lines, as a nested operation's screen does (OperationAction).
+		/// </summary>
+		private void App_Flow(ActionsApplication sender, ActionFlowEventArgs e)
+		{
+			var action = e.NextAction as VisualAction;
+			if (e.CheckStopOnly || action == null || !action.Interactive)
+				return;
+			FormStack.Invoke(new ThreadStart(() =>
+			{
+				_form.InitializeBeforeNewAction(action);
+				_form.ProcessFooter(Session);
+				Session.SetHeaderText(action.HeaderText);
+				Session.SetFooterText(action.FooterText);
+				_form.LocateControls(action);
+			}));
 		}
 
 		private void App_Finished(object sender, ActionEventArgs e)
