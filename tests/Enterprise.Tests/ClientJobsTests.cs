@@ -224,6 +224,8 @@ namespace Enterprise.Tests
 						Keyboard(splash, line.Split(':')[1], System.Windows.Forms.Keys.Enter);
 					}
 					WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					// The scan step has no header line: the quantity step's ("{SelectedProduct}") is gone from the screen.
+					Assert.Equal("", workflow.Form.HeaderTextLabel.Text);
 
 					Keyboard(splash, "", System.Windows.Forms.Keys.Escape);
 					WaitFor(() => !workflow.Working);

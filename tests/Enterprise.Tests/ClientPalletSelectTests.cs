@@ -45,6 +45,9 @@ namespace Enterprise.Tests
 
 					workflow.Form.SendBarcodeEvent(new ScanEventArgs("P100", true));
 					Jobs.WaitForStep<client::Alnotor.Warehouse.Compact.ScanAction>(workflow);
+					// The pallet step's prompt is gone from the workspace the scan step now fills.
+					Assert.DoesNotContain(workflow.Form.Workspace.Controls.OfType<client::Alnotor.CompactForms.Label>(),
+						l => l.Visible && l.Text == Alnotor.LR.Get("Scan the barcode of the pallet:"));
 					Jobs.ScanWithQuantity(workflow, "4600000000011", "3");
 					Jobs.WaitFor(() => !workflow.Working);
 

@@ -42,6 +42,12 @@ namespace Alnotor.Warehouse.Compact
 			set { canSelectPallet = value; }
 		}
 
+		/// <summary> The step waits for the operator's scan (its screen takes the step's header and footer lines). </summary>
+		public override bool Interactive
+		{
+			get { return true; }
+		}
+
 		public override bool NeedScanner
 		{
 			get { return true; }
@@ -55,6 +61,8 @@ namespace Alnotor.Warehouse.Compact
 				Flow.Controls.Add(welcomeLabel);
 			}
 			welcomeLabel.Text = Session.ProcessTemplateToString(welcomeText);
+			welcomeLabel.Visible = true;
+			welcomeLabel.SetBounds(2, 2, Flow.Width - 4, welcomeLabel.Height);
 			Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			Session.WorkspaceForm.BarcodeCaptured += Form_BarcodeCaptured;
 			base.BeginImpl(repeatedly);
@@ -87,6 +95,14 @@ namespace Alnotor.Warehouse.Compact
 			if (Session != null && Session.WorkspaceForm != null)
 				Session.WorkspaceForm.BarcodeCaptured -= Form_BarcodeCaptured;
 			base.OnFinished(ea);
+		}
+
+		/// <summary> The step is left: its prompt is hidden, as SimpleQuantityAction hides its controls, for the next step's screen. </summary>
+		public override void BeforeLeave()
+		{
+			base.BeforeLeave();
+			if (welcomeLabel != null)
+				welcomeLabel.Visible = false;
 		}
 
 		protected override void DisposeInternalResources()

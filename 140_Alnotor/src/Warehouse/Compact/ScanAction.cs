@@ -66,6 +66,12 @@ namespace Alnotor.Warehouse.Compact
 			set { productsListHeaderText = value; }
 		}
 
+		/// <summary> The step waits for the operator's scan (its screen takes the step's header and footer lines). </summary>
+		public override bool Interactive
+		{
+			get { return true; }
+		}
+
 		public override bool NeedScanner
 		{
 			get { return true; }
