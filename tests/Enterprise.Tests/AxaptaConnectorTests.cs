@@ -15,21 +15,26 @@ namespace Enterprise.Tests
     /// <summary>
     /// 062's Axapta connector as the data server takes its add-ins (SqlServerConnectorTests.ServerSerializerWithAddIns):
     /// its saved settings read, the connectivity manager initialises it (a logon through the Business Connector,
-    /// here its stand-in) and calls "connectorId:Class.method", a static method of an Axapta class.
+    /// here its stand-in, which knows the user "store") and calls "connectorId:Class.method", a static method of an Axapta
+    /// class; the same user with a wrong password is refused.
     /// </summary>
     public class AxaptaConnectorTests
     {
         [Fact]
         public void ConnectorLogsOnThroughTheBusinessConnectorAndCallsAStaticClassMethod()
         {
+            AxaptaCOMConnector.Axapta.AddUser("store", "secret");
             var connectors = (ConnectorCollection)SqlServerConnectorTests.ServerSerializerWithAddIns().Deserialize(
-                "<ConnectorCollection count=\"1\"><AxaptaConnector id=\"ax\" enabled=\"True\" userName=\"store\" password=\"secret\" " +
-                "objectServer=\"AOS@127.0.0.1:2712\" configurationName=\"Shop\" /></ConnectorCollection>");
+                "<ConnectorCollection count=\"2\"><AxaptaConnector id=\"ax\" enabled=\"True\" userName=\"store\" password=\"secret\" " +
+                "objectServer=\"AOS@127.0.0.1:2712\" configurationName=\"Shop\" /><AxaptaConnector id=\"wrong\" enabled=\"True\" " +
+                "userName=\"store\" password=\"guess\" objectServer=\"AOS@127.0.0.1:2712\" configurationName=\"Shop\" /></ConnectorCollection>");
             var manager = new ConnectivityManager();
             manager.Connectors.Add(connectors.FindById("ax"));
+            manager.Connectors.Add(connectors.FindById("wrong"));
             manager.InitializeAllConnectors(true);
             for (int i = 0; i < 100 && manager.Initializing; i++) Thread.Sleep(50);
             Assert.True(connectors.FindById("ax").Initialized);
+            Assert.False(connectors.FindById("wrong").Initialized);
 
             AxaptaCOMConnector.Axapta.AddClass("InventTable", typeof(InventTableStandIn));
             Assert.Equal("item A-1", manager.InvokeMethod("ax:InventTable.itemName", new object[] { "A-1" }));
