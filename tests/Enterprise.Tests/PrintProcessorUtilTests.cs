@@ -37,7 +37,9 @@ namespace Enterprise.Tests
             var (code, output) = Run("-exec add");
             Assert.Equal(0, code);
             Assert.Contains("STATUS: Добавлен обработчик печати", output);
-            Assert.Contains("Clspprf", LastListing(output));
+            // The registered processors alone: the store's prtprocs folder is none.
+            Assert.Equal(new[] { "PRINT PROCESSOR LIST:", "winprint", "Clspprf" },
+                LastListing(output).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         [Fact]

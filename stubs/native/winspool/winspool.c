@@ -10,7 +10,7 @@
  * For 131's RawPrinter (the print server's raw label jobs): StartDocPrinterW, StartPagePrinter, WritePrinter,
  * EndPagePrinter, EndDocPrinter; a job's bytes land in <store>/jobs/<printer>-<job id>.prn.
  * The registered processors are kept as files in one folder, one file a processor,
- * named by the processor and holding its DLL name:
+ * named by the processor and holding its DLL name (its folders are not processors):
  *   $WINSPOOL_STORE, else $HOME/.winspool, else /tmp/winspool.
  * The built-in "winprint" is always listed, as on Windows. As the spooler, AddPrintProcessor
  * finds the processor DLL in the print-processor folder, here <store>/prtprocs, and fails with
@@ -120,8 +120,12 @@ intptr_t EnumPrintProcessors(const char *pName, const char *pEnvironment, uint32
     names[count++] = strdup(BUILTIN_PROCESSOR);
     store_dir(dir, sizeof dir);
     d = opendir(dir);
+    /* Only the processors' files: the store's prtprocs, printers and jobs folders are no processors. */
     while (d && (e = readdir(d)) != NULL && count < 1024) {
-        if (e->d_name[0] != '.' && strcmp(e->d_name, BUILTIN_PROCESSOR) != 0)
+        char path[8448];
+        struct stat st;
+        snprintf(path, sizeof path, "%s/%s", dir, e->d_name);
+        if (e->d_name[0] != '.' && strcmp(e->d_name, BUILTIN_PROCESSOR) != 0 && stat(path, &st) == 0 && S_ISREG(st.st_mode))
             names[count++] = strdup(e->d_name);
     }
     if (d)
