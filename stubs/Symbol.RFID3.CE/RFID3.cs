@@ -1,12 +1,14 @@
 // Stand-in for the Symbol.RFID3 API of the Windows CE EMDK (the RFID3 reader of Motorola MC319Z handhelds, reached at
 // localhost:5084), another generation than the FX readers' SDK of stubs/Symbol.RFID3 (here Events, TagAccess, PreFilters and
 // Antennas are namespaces). Only the members 144's SymbolRfidReader calls. The reader plays the device: the tags a test
-// places in RFIDReader.Field are what an inventory, or a sequence's reads, find while they run (a sequence's EPC read gives
-// the EPC, other banks read empty; prefilters are kept, not applied); a sequence with writes counts each field tag as
-// written; stopping a sequence reports the access stop. Connect fails with RFID_HANDLER_CONNECTION_FAILED while
-// RFIDReader.Running is false (the reader service stopped).
+// places in RFIDReader.Field (FieldTag, with its banks, shared with the FX stand-in) that the prefilters select, as EPC
+// Gen2's Select does, are what an inventory, or a sequence's reads, find while they run (a read gives the bank's bytes);
+// a sequence's writes change the banks of those tags (the access filter 144 passes is null: every selected tag), and
+// the last access result counts them; stopping a sequence reports the access stop. Connect fails with
+// RFID_HANDLER_CONNECTION_FAILED while RFIDReader.Running is false (the reader service stopped).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Symbol.RFID3.Events;
 using Symbol.RFID3.TagAccess;
 using Symbol.RFID3.TagAccess.Sequence;
@@ -35,8 +37,8 @@ namespace Symbol.RFID3
 
     public class RFIDReader : IDisposable
     {
-        /// <summary>The EPCs (hex) of the tags in the reader's field, and whether the reader service runs.</summary>
-        public static readonly List<string> Field = new List<string>();
+        /// <summary>The tags in the reader's field, and whether the reader service runs.</summary>
+        public static readonly List<FieldTag> Field = new List<FieldTag>();
         public static bool Running = true;
 
         public RFIDReader(string host, uint port, uint timeout)
@@ -141,20 +143,41 @@ namespace Symbol.RFID3
             DateTime now = DateTime.UtcNow;
             lock (RFIDReader.Field)
                 lock (buffer)
-                    foreach (string epc in RFIDReader.Field)
+                    foreach (FieldTag tag in PreFilters.Select(RFIDReader.Field))
                     {
                         if (running == ACCESS_OPERATION_CODE.ACCESS_OPERATION_NONE)
-                            buffer.Add(new TagData(epc, ACCESS_OPERATION_CODE.ACCESS_OPERATION_NONE, MEMORY_BANK.MEMORY_BANK_EPC, "", now));
+                            buffer.Add(new TagData(tag, ACCESS_OPERATION_CODE.ACCESS_OPERATION_NONE, MEMORY_BANK.MEMORY_BANK_EPC, "", now));
                         foreach (Operation op in TagAccess.OperationSequence.operations)
                             if (op.AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ)
                             {
                                 ReadAccessParams read = op.ReadAccessParams;
-                                string data = read.MemoryBank != MEMORY_BANK.MEMORY_BANK_EPC ? "" : ("0000" + epc).Substring(Math.Min((int)read.ByteOffset * 2, epc.Length + 4));
-                                if (read.ByteCount > 0 && data.Length > read.ByteCount * 2)
-                                    data = data.Substring(0, (int)read.ByteCount * 2);
-                                buffer.Add(new TagData(epc, ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ, read.MemoryBank, data, now));
+                                byte[] bank = tag.Banks[(int)read.MemoryBank];
+                                int offset = Math.Min((int)read.ByteOffset, bank.Length);
+                                int count = read.ByteCount > 0 ? Math.Min((int)read.ByteCount, bank.Length - offset) : bank.Length - offset;
+                                buffer.Add(new TagData(tag, ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ, read.MemoryBank, Hex.Text(bank.Skip(offset).Take(count)), now));
                             }
                     }
+        }
+
+        /// <summary>Runs the sequence's writes on the field's selected tags; returns how many tags were written.</summary>
+        internal uint Write()
+        {
+            uint written = 0;
+            lock (RFIDReader.Field)
+                foreach (FieldTag tag in PreFilters.Select(RFIDReader.Field))
+                {
+                    bool any = false;
+                    foreach (Operation op in TagAccess.OperationSequence.operations)
+                        if (op.AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE)
+                        {
+                            WriteAccessParams write = op.WriteAccessParams;
+                            tag.Write((int)write.MemoryBank, write.ByteOffset, write.WriteData, write.WriteDataLength);
+                            any = true;
+                        }
+                    if (any)
+                        written++;
+                }
+            return written;
         }
 
         internal void Stop()
@@ -217,10 +240,7 @@ namespace Symbol.RFID3
             public void PerformSequence(object accessFilter, object triggerInfo, object antennaInfo)
             {
                 access.actions.Start(ACCESS_OPERATION_CODE.ACCESS_OPERATION_READ);
-                access.written = 0;
-                if (operations.Exists(op => op.AccessOperationCode == ACCESS_OPERATION_CODE.ACCESS_OPERATION_WRITE))
-                    lock (RFIDReader.Field)
-                        access.written = (uint)RFIDReader.Field.Count;
+                access.written = access.actions.Write();
             }
 
             public void StopSequence()
@@ -233,15 +253,15 @@ namespace Symbol.RFID3
 
     public class TagData
     {
-        internal TagData(string epc, ACCESS_OPERATION_CODE code, MEMORY_BANK bank, string data, DateTime seen)
+        internal TagData(FieldTag tag, ACCESS_OPERATION_CODE code, MEMORY_BANK bank, string data, DateTime seen)
         {
-            TagID = epc;
+            TagID = Hex.Text(tag.Epc);
             OpCode = code;
             MemoryBank = bank;
             MemoryBankData = data;
             SeenTime = new SeenTime(seen);
             AntennaID = 1;
-            PC = (ushort)(epc.Length / 4 << 11);
+            PC = tag.Pc;
             PeakRSSI = -60;
             TagSeenCount = 1;
         }
@@ -348,6 +368,22 @@ namespace Symbol.RFID3.PreFilters
         public void Add(PreFilter filter) { filters.Add(filter); }
 
         public void DeleteAll() { filters.Clear(); }
+
+        /// <summary>
+        /// The tags the filters select, in turn, as EPC Gen2's Select sets the SL flag: a SELECT_NOT_UNSELECT filter selects
+        /// the tags it matches and unselects the others, a SELECT filter selects the ones it matches; no filter, every tag.
+        /// </summary>
+        internal List<FieldTag> Select(List<FieldTag> field)
+        {
+            var selected = new HashSet<FieldTag>(filters.Count == 0 ? field : Enumerable.Empty<FieldTag>());
+            foreach (PreFilter filter in filters)
+                foreach (FieldTag tag in field)
+                    if (tag.Matches(filter.MemoryBank, filter.BitOffset, filter.TagPattern, filter.TagPatternBitCount))
+                        selected.Add(tag);
+                    else if (filter.StateUnawareAction.Action == STATE_UNAWARE_ACTION.SELECT_NOT_UNSELECT)
+                        selected.Remove(tag);
+            return field.FindAll(selected.Contains);
+        }
     }
 
     public class PreFilter

@@ -58,56 +58,6 @@ namespace Symbol.RFID3
         }
     }
 
-    /// <summary>A tag in the stand-in reader's field: its four memory banks and the antenna that sees it.</summary>
-    public class FieldTag
-    {
-        public readonly byte[][] Banks = new byte[4][];
-        public ushort Antenna = 1;
-        internal ushort SeenCount;
-
-        public FieldTag(string epcHex, string tidHex, string userHex = "")
-        {
-            byte[] epc = Hex.Bytes(epcHex);
-            int pc = (epc.Length / 2) << 11;
-            Banks[0] = new byte[8];
-            Banks[1] = new byte[] { 0, 0, (byte)(pc >> 8), (byte)pc }.Concat(epc).ToArray();
-            Banks[2] = Hex.Bytes(tidHex);
-            Banks[3] = Hex.Bytes(userHex);
-        }
-
-        public ushort Pc { get { return (ushort)((Banks[1][2] << 8) | Banks[1][3]); } }
-
-        public byte[] Epc { get { return Banks[1].Skip(4).Take((Pc >> 11) * 2).ToArray(); } }
-
-        internal bool Matches(MEMORY_BANK bank, uint bitOffset, byte[] pattern, uint bitCount)
-        {
-            byte[] memory = Banks[(int)bank];
-            for (uint bit = 0; bit < bitCount && pattern != null; bit++)
-            {
-                uint at = bitOffset + bit;
-                if (at / 8 >= memory.Length || bit / 8 >= pattern.Length)
-                    return false;
-                if (((memory[at / 8] >> (7 - (int)(at % 8))) & 1) != ((pattern[bit / 8] >> (7 - (int)(bit % 8))) & 1))
-                    return false;
-            }
-            return true;
-        }
-    }
-
-    internal static class Hex
-    {
-        public static byte[] Bytes(string hex)
-        {
-            hex = (hex ?? "").Replace(" ", "");
-            return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
-        }
-
-        public static string Text(IEnumerable<byte> bytes)
-        {
-            return string.Concat(bytes.Select(b => b.ToString("X2")));
-        }
-    }
-
     public class ReaderID
     {
         public string ID { get; internal set; }
@@ -359,13 +309,7 @@ namespace Symbol.RFID3
 
                 internal static void WriteInto(FieldTag tag, WriteAccessParams write)
                 {
-                    byte[] bank = tag.Banks[(int)write.MemoryBank];
-                    int start = (int)write.ByteOffset;
-                    int length = (int)Math.Min(write.WriteDataLength, (uint)write.WriteData.Length);
-                    if (start + length > bank.Length)
-                        Array.Resize(ref bank, start + length);
-                    Array.Copy(write.WriteData, 0, bank, start, length);
-                    tag.Banks[(int)write.MemoryBank] = bank;
+                    tag.Write((int)write.MemoryBank, write.ByteOffset, write.WriteData, write.WriteDataLength);
                 }
             }
         }

@@ -13,7 +13,10 @@ using MainForm = client::Alnotor.Warehouse.Compact.MainForm;
 using RfidReader = cerfid::MelleVia.RfidReader;
 using RfidReaderState = cerfid::MelleVia.RfidReaderState;
 using RfidReadCommand = cerfid::MelleVia.RfidReadCommand;
+using RfidCommand = cerfid::MelleVia.RfidCommand;
+using RfidWriteCommand = cerfid::MelleVia.RfidWriteCommand;
 using RFIDReader = cerfid3::Symbol.RFID3.RFIDReader;
+using FieldTag = cerfid3::Symbol.RFID3.FieldTag;
 
 namespace Enterprise.Tests
 {
@@ -21,7 +24,8 @@ namespace Enterprise.Tests
 	/// 144's CE RFID plug-in of the MC319Z (Alnotor.Compact.Core.Symbol.RFID.dll) beside the client, over the CE EMDK's
 	/// RFID3 and ResourceCoordination stand-ins: the client's RfidReader finds it; while the reader service is stopped its
 	/// turning on fails and leaves no reader (no power to read), and the next turning on connects; without an RFID licence
-	/// the check answers no; a trigger pull reads the field's tag, and the release stops the read.
+	/// the check answers no; a trigger pull reads the field's tag, and the release stops the read. A write filtered by a
+	/// tag's EPC writes that tag's EPC bank alone and is reported written; one whose filter matches no tag is not.
 	/// </summary>
 	public class SymbolRfidDriverTests
 	{
@@ -37,8 +41,9 @@ namespace Enterprise.Tests
 				Assert.True(MainApp.StartupInitialize());
 				// The reader connects on the client's window thread (MainForm.Invoke): the window is made here.
 				System.IntPtr window = new MainForm().Handle;
+				var tag = new FieldTag("3034257BF7194E4000001A85", "E2801105200074AB12340000");
 				lock (RFIDReader.Field)
-					RFIDReader.Field.Add("3034257BF7194E4000001A85");
+					RFIDReader.Field.Add(tag);
 
 				RfidReader.InitReader();
 				var reader = (RfidReader)CommonDevice.Current.Rfid;
@@ -66,8 +71,26 @@ namespace Enterprise.Tests
 				Assert.True(done.WaitOne(0));
 				Trigger.Press(TriggerState.OFF);
 				Assert.Equal(RfidReaderState.On, reader.State);
-				reader.TurnOff();
 				Assert.Equal(new[] { "3034257BF7194E4000001A85" }, read);
+
+				var other = new FieldTag("3034257BF7194E4000001A99", "E2801105200074AB12350000");
+				lock (RFIDReader.Field)
+					RFIDReader.Field.Add(other);
+				int written = 0;
+				reader.SuccessfulWrite += (s, e) => Interlocked.Increment(ref written);
+				reader.WriteTags((RfidWriteCommand)RfidCommand.Parse("write epc(4,12) = (hex)\"3034257BF7194E4000001A86\" where (hex) epc(4,12) == \"3034257BF7194E4000001A85\""), true);
+				for (int i = 0; i < 100 && written == 0; i++) { Application.DoEvents(); Thread.Sleep(50); }
+				Assert.Equal(1, written);
+				Assert.Equal("3034257BF7194E4000001A86", System.BitConverter.ToString(tag.Epc).Replace("-", ""));
+				Assert.Equal("3034257BF7194E4000001A99", System.BitConverter.ToString(other.Epc).Replace("-", ""));
+				// No tag has this EPC: nothing is written, and the reader's write timer sees no success.
+				reader.WriteTags((RfidWriteCommand)RfidCommand.Parse("write epc(4,12) = (hex)\"3034257BF7194E4000001A87\" where (hex) epc(4,12) == \"3034257BF7194E4000001A85\""), true);
+				for (int i = 0; i < 30; i++) { Application.DoEvents(); Thread.Sleep(50); }
+				Assert.Equal(1, written);
+				Assert.Equal("3034257BF7194E4000001A86", System.BitConverter.ToString(tag.Epc).Replace("-", ""));
+				reader.TurnOff();
+				lock (RFIDReader.Field)
+					RFIDReader.Field.Clear();
 			}
 		}
 	}
