@@ -3,7 +3,8 @@
 // (SUZ ClientToken), GET /api/v3/facade/identifytools/info?cis=, POST /api/v3/lk/documents/create?pg=,
 // GET /api/v3/facade/doc/{id}/body. SUZ v2: POST /api/v2/{pg}/orders, GET /api/v2/{pg}/pool/status,
 // GET /api/v2/{pg}/codes. Signatures are CMS (PKCS#7) signed data, as 078's ISMPCryptoAPISecurity makes them: the
-// sign-in challenge attached, documents detached; a participant is known by its signing certificate's thumbprint.
+// sign-in challenge attached, documents detached; a participant is known by its signing certificate's thumbprint, and
+// sign-in refuses a certificate of no participant it was given, and a SUZ connection id it was not given.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +41,13 @@ namespace MarkingServer
         readonly Dictionary<string, Document> _documents = new Dictionary<string, Document>();
         readonly byte[] _tokenKey = Guid.NewGuid().ToByteArray();
         readonly RandomNumberGenerator _rng = RandomNumberGenerator.Create();
+        readonly HashSet<string> _participants, _connections;
+
+        public MarkingService(HashSet<string> participants, HashSet<string> connections)
+        {
+            _participants = participants;
+            _connections = connections;
+        }
 
         class HttpError : Exception
         {
@@ -153,6 +161,10 @@ namespace MarkingServer
             SignedCms signed = CheckSignature(data, null);
             if (signed == null || Encoding.UTF8.GetString(signed.ContentInfo.Content) != c.Data)
                 throw new HttpError(400, TokenError("400", "Invalid auth request: the signature does not verify"));
+            if (!_participants.Contains(signed.SignerInfos[0].Certificate.Thumbprint))
+                throw new HttpError(403, TokenError("403", "Certificate doesn't exist"));
+            if (connectionId != null && !_connections.Contains(connectionId))
+                throw new HttpError(403, TokenError("403", "Connection " + connectionId + " is not registered"));
 
             string token;
             if (connectionId == null)

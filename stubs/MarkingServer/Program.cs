@@ -1,10 +1,13 @@
 // Stand-in for the state goods-marking services that 078_AlnotorMarcyronia's clients call: the True API
 // (ISMP: certificate sign-in, code info, documents) and the SUZ/OMS code-ordering service (API v2), on one
 // loopback HTTP port, with their state kept in memory. Start: mono out/MarkingServer.exe --port N
+// [--participant THUMBPRINT]... [--connection ID]...: the participants it knows (by their certificates' thumbprints)
+// and the SUZ connection ids it has issued; sign-in refuses any other.
 // It prints "listening http://127.0.0.1:N/" once it serves and stops when its standard input closes.
 // With --gs1 DIR it serves the GS1 portal's pages too (Gs1Portal.cs), with --kiz DIR the fur-marking system's (KizSystem.cs),
 // with --signer PFX (and --signer-password P) the signing server's (SignServer.cs).
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Threading;
 
@@ -18,6 +21,8 @@ namespace MarkingServer
             Gs1Portal gs1 = null;
             KizSystem kiz = null;
             string signer = null, signerPassword = "";
+            var participants = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            var connections = new HashSet<string>();
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--port")
                     int.TryParse(args[i + 1], out port);
@@ -29,6 +34,10 @@ namespace MarkingServer
                     signer = args[i + 1];
                 else if (args[i] == "--signer-password")
                     signerPassword = args[i + 1];
+                else if (args[i] == "--participant")
+                    participants.Add(args[i + 1]);
+                else if (args[i] == "--connection")
+                    connections.Add(args[i + 1]);
             if (port <= 0)
             {
                 Console.Error.WriteLine("usage: MarkingServer.exe --port N");
@@ -40,7 +49,7 @@ namespace MarkingServer
             string prefix = "http://127.0.0.1:" + port + "/";
             listener.Prefixes.Add(prefix);
             listener.Start();
-            var service = new MarkingService();
+            var service = new MarkingService(participants, connections);
             var worker = new Thread(() =>
             {
                 while (listener.IsListening)

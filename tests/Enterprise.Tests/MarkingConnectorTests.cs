@@ -99,7 +99,7 @@ namespace Enterprise.Tests
             int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             var psi = new ProcessStartInfo("mono", "\"" + System.IO.Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port " + port +
-                " --signer \"" + pfx + "\" --signer-password test")
+                " --participant " + thumbprint + " --signer \"" + pfx + "\" --signer-password test")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             using (var process = Process.Start(psi))
             {

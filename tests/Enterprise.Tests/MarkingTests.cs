@@ -20,7 +20,8 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The marking-services stand-in, started as the README starts it: mono out/MarkingServer.exe --port N; and the
+    /// The marking-services stand-in, started as the README starts it: mono out/MarkingServer.exe --port N, knowing the
+    /// participant (--participant, its certificate's thumbprint) and the tests' SUZ connections (--connection); and the
     /// participant's test certificate with its key in the personal store, where the client's signer finds it.
     /// </summary>
     public sealed class MarkingServerFixture : IDisposable
@@ -39,7 +40,9 @@ namespace Enterprise.Tests
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port " + port)
+            Thumbprint = TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "marking", "marking-signer.pfx")), "test");
+            var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(ProgramRunner.OutDir, "MarkingServer.exe") + "\" --port " + port +
+                " --participant " + Thumbprint + " --connection order-conn --connection doc-conn --connection refused-conn")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
@@ -52,7 +55,6 @@ namespace Enterprise.Tests
                 throw new InvalidOperationException("MarkingServer did not start: " + line + _process.StandardError.ReadToEnd());
             ProgramRunner.Drain(_process);
             Url = "http://127.0.0.1:" + port;
-            Thumbprint = TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "marking", "marking-signer.pfx")), "test");
         }
 
         public void Dispose()
@@ -158,6 +160,12 @@ namespace Enterprise.Tests
             var cis = ismp.GetCIS(codes[1]);
             Assert.Equal(Alnotor.Marcyronia.ISMP.ISMPModel.CISStatus.INTRODUCED, cis.Status);
             Assert.Equal("7700000001", cis.OwnerInn);
+
+            // A certificate of no participant the services know (in the store, as AddInCydaLixTests leaves it): refused.
+            string stranger = TestCertificates.Register(File.ReadAllBytes(Path.Combine("Data", "kiz", "kiz-signer.pfx")), "test");
+            var refused = Assert.Throws<MarcyroniaException>(() =>
+                new ISMPServiceBase { BaseUrl = _server.Url, CertificateThumb = stranger, SignService = Signer, DefaultPG = ProductGroup.shoes }.GetCIS(codes[1]));
+            Assert.Contains("Certificate doesn't exist", refused.Message);
         }
 
         [Fact]
@@ -172,6 +180,10 @@ namespace Enterprise.Tests
             string token = TokenStorage.GetToken(suz.AuthUrl, suz.ConnectionId);
             Assert.False(string.IsNullOrEmpty(token));
             Assert.NotEqual("not-issued-by-the-server", token);
+
+            // A connection id the services never issued: the sign-in is refused.
+            var unknown = Assert.Throws<SUZException>(() => OrderCodes(Suz("unknown-conn"), 1, 1));
+            Assert.Contains("Connection unknown-conn is not registered", unknown.Message);
         }
     }
 }
