@@ -502,10 +502,15 @@ namespace Alnotor.Warehouse.Compact
 			if (childForm is LoginForm || childForm is BarcodeLoginForm)
 				PostLogin();
 			else
-			if (childForm is WarehouseSelectionForm) 
-				StartMainForm();
-				else
 					if (childForm is MainForm) Login();
+		}
+
+		/// <summary> The warehouse selection is a FormControl: FormStack hands it back here, not as a Form. </summary>
+		public override void UpdateOnRestore(FormControl childForm)
+		{
+			base.UpdateOnRestore(childForm);
+			if (childForm is WarehouseSelectionForm)
+				StartMainForm();
 		}
 	}
 }

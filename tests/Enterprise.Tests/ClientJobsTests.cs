@@ -30,6 +30,9 @@ namespace Enterprise.Tests
 		public void SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations() { ClientDomain.Get<Runner>().SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations(); }
 
 		[Fact]
+		public void SignIn_OfAUserWithTwoWarehouses_TheChosenOneOpensTheMainMenu() { ClientDriverDomain.Get<Runner>("keyboard").SignIn_OfAUserWithTwoWarehouses_TheChosenOneOpensTheMainMenu(); }
+
+		[Fact]
 		public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument() { ClientDomain.Get<Runner>().Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument(); }
 
 		[Fact]
@@ -62,10 +65,11 @@ namespace Enterprise.Tests
 					"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType>" + otherTypes +
 					"</DocumentTypes></Alnotor.Warehouse.Environment>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Warehouses.xml"),
-					"<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /><Warehouse id=\"W2\" name=\"Store\" /></WarehouseCollection>");
+					"<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /><Warehouse id=\"W2\" name=\"Store\" /><Warehouse id=\"W3\" name=\"Depot\" /></WarehouseCollection>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\" password=\"" + MD5.ComputeMD5HashFromString("1234") +
-					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\" /></Users></Alnotor.Warehouse.Authorization>");
+					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\"><WarehouseIds><String>W1</String><String>W3</String></WarehouseIds></User>" +
+					"</Users></Alnotor.Warehouse.Authorization>");
 				// The products book, saved as the client saves the products it receives (the book, its trie and lookup) and
 				// loaded again as the exchange does after it.
 				ProductLocalSaver.PersistProducts((ProductCollection)DataExchanging.Serializer.Deserialize("<ProductCollection>" +
@@ -293,13 +297,41 @@ namespace Enterprise.Tests
 				}
 			}
 
+			/// <summary>
+			/// A user with no password and two warehouses (no driver beside the client): the sign-in brings the splash's
+			/// warehouse selection; the second chosen and Enter as the keyboard gives it make it the current warehouse and
+			/// the splash opens the main menu.
+			/// </summary>
+			public void SignIn_OfAUserWithTwoWarehouses_TheChosenOneOpensTheMainMenu()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					LoginForm login = SignInForm(out splash);
+					login.Controls.OfType<System.Windows.Forms.ComboBox>().Single().SelectedItem = "Petrov";
+					Assert.True(login.SignIn());
+					var list = ((client::Alnotor.Warehouse.Compact.WarehouseSelectionForm)FormStack.Current).Controls.OfType<ListBox>().Single();
+					Assert.Equal(new[] { "Main", "Depot" }, list.Items.Cast<client::Alnotor.CompactForms.ListItem>().Select(i => i.Text));
+					list.SelectedIndex = 1;
+					Keyboard(splash, "", System.Windows.Forms.Keys.Enter);
+					// (A test before in this domain may leave its main menu there, disposed.)
+					WaitFor(() => MainApp.MainForm != null && !MainApp.MainForm.IsDisposed);
+					Assert.Equal("W3", MainApp.CurrentWarehouse.Id);
+					Assert.True(MainApp.MainForm != null && MainApp.MainForm.Visible);
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
+			}
+
 			public void SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations()
 			{
 				System.Windows.Forms.Form splash = null;
 				try
 				{
 					LoginForm login = SignInForm(out splash);
-					Assert.Equal(2, Environment.Warehouses.Count);
+					Assert.Equal(3, Environment.Warehouses.Count);
 					Assert.Equal(2, Environment.Users.Count);
 					var password = login.Controls.OfType<System.Windows.Forms.TextBox>().Single();
 
