@@ -171,6 +171,11 @@ namespace Enterprise.Tests
 					bool finished;
 					Assert.Equal(new[] { "1:3", "2:2" }, SavedDocument(document, out finished));
 					Assert.True(finished);
+					// The document read back carries the signed-in user and the chosen warehouse, by which the documents'
+					// list (GetDescriptions) gives a user the documents of the warehouse.
+					DocumentStorage.UpdateDescriptions("Receipt");
+					var description = DocumentStorage.GetDescriptions("Receipt").FindById(document.Id);
+					Assert.Equal(new[] { "1", "W2" }, new[] { description.UserId, description.WarehouseId });
 				}
 				finally
 				{

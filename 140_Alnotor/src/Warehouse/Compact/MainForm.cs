@@ -41,11 +41,13 @@ namespace Alnotor.Warehouse.Compact
 		/// <summary>
 		/// A new document of the type, run through the type's actions; when its workflow ends the document is saved
 		/// (DocumentStorage), finished when the workflow finished. It is dated now: an undated one is written with an
-		/// empty createDate, which neither model reads back.
+		/// empty createDate, which neither model reads back. It takes the signed-in user and the chosen warehouse, by
+		/// which DocumentStorage.GetDescriptions lists a user's documents.
 		/// </summary>
 		public ActionWorkflow ProcessDocuments(DocumentType documentType)
 		{
-			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name, CreateDate = DateTime.Now };
+			Document document = new Document { Id = "new_" + Guid.NewGuid().ToString(), DocumentTypeName = documentType.Name, CreateDate = DateTime.Now,
+				UserId = MainApp.CurrentUser.Id, UserName = MainApp.CurrentUser.Name, WarehouseId = MainApp.CurrentWarehouse.Id };
 			ActionWorkflow workflow = new DocumentOpeningService(screen).RunDocumentWorkflow(document, documentType);
 			if (workflow != null)
 				workflow.Ended += delegate(object sender, WorkflowEventArgs e)
