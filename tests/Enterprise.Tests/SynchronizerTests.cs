@@ -88,6 +88,7 @@ namespace Enterprise.Tests
         /// <summary>
         /// upload: the products of "Номенклатура.xls" in the folder "На терминал" become the products book and its index
         /// in the phone's documents folder, with the units book and the exchange's time stamp; the client then reads them.
+        /// The next upload, of a changed file, replaces the book (the last upload's book is read first).
         /// </summary>
         [Fact]
         public void UploadPutsTheProductsOfTheXlsFileOnThePhone()
@@ -109,6 +110,15 @@ namespace Enterprise.Tests
             string products = File.ReadAllText(Path.Combine(PhoneDocuments, "Alnotor.Warehouse.ProductsBook.xml"));
             Assert.Contains("Молоко", products);
             Assert.Contains("4600000000024", products);
+
+            sheet.Cells[3, 2].Value = "Батон";
+            book.SaveAs(Path.Combine(ToTerminal, "Номенклатура.xls"));
+            (code, output) = Run("Alnotor.ZalvaVik.Synchronizer.exe", "upload close closeerr");
+            Assert.Equal(1, code);
+            Assert.Contains("Файл номенклатуры Номенклатура.xls преобразован", output);
+            products = File.ReadAllText(Path.Combine(PhoneDocuments, "Alnotor.Warehouse.ProductsBook.xml"));
+            Assert.Contains("Батон", products);
+            Assert.DoesNotContain("Хлеб", products);
         }
 
         /// <summary>

@@ -410,6 +410,8 @@ namespace Alnotor.ZalvaVik
             var qtyPolicies = synchronizer.GetQuantityPolicies();
 
             ProductsBook productsBook = new ProductsBook();
+            // The products are the model's static ones, where a book read before (the last upload's) left its own.
+            ProductsBook.Products.Clear();
 
             string templateFileName = Path.Combine(uploadTemplatesFolder, Path.GetFileName(fileName));
 

@@ -224,6 +224,8 @@ namespace Alnotor.ZalvaVik
             }
 
             ProductsBook res = new ProductsBook();
+            // The products are the model's static ones, where a book read before (the last upload's) left its own.
+            ProductsBook.Products.Clear();
             // Without a name column the book comes back empty, not null. Null is returned only
             // when the file is missing.
             if (firstRealRow == -1 || nameColumn == -1)
