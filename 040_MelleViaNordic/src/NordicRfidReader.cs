@@ -669,6 +669,7 @@ namespace MelleVia.Nordic
         #region HardwareLookupTagsBegin
         protected override void HardwareLookupTagsBegin(bool async, uint password)
         {
+            _syncTagCollection = new RfidTagCollection();
             StartReading();
         }
         #endregion
@@ -676,7 +677,6 @@ namespace MelleVia.Nordic
         #region HardwareCollectTags
         protected override RfidTagCollection HardwareLookupCollectTags(int dueTime)
         {
-            _syncTagCollection = new RfidTagCollection();
             // The lookup dictionaries are cleared under event_syncRoot so the stream handler does
             // not fill them while they are reset.
             lock (event_syncRoot)
@@ -739,8 +739,8 @@ namespace MelleVia.Nordic
                     {
                         event_Tags_lastTag = CreateRfidTag(nordicTag);
 
-                        // The collection only gathers tags while HardwareLookupCollectTags has it
-                        // set. Tags that CreateRfidTag rejects (null) are not added.
+                        // The collection gathers tags from the lookup's begin to its collect. Tags
+                        // that CreateRfidTag rejects (null) are not added.
                         if (_syncTagCollection != null && event_Tags_lastTag != null)
                             _syncTagCollection.Add(event_Tags_lastTag);
 
