@@ -47,6 +47,30 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A document type's node selected in the designer's tree: the Features panel (the property grid) shows the
+        /// document type as its designer gives it; its alias set there (as the grid's text box sets it) marks the
+        /// configuration changed (the title's star), and the Save button writes it: the designer's next read has it.
+        /// </summary>
+        [Fact]
+        public void AliasSetInThePropertyGridIsSaved()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                string[] edited = Domain("designer, grid").SetAliasInTheGrid(instance.Id, "Приход", "Поступление");
+                Assert.Equal(new[] { "Приход", "True", "ZalvaVik - Control Panel - 1C folder test *", "" }, edited);
+
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                Assert.Equal("Поступление", connector.GetEnvironment().DocumentTypes.Cast<DocumentType>().Single(t => t.Name == "Приход").Alias);
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The pallets of a folder database (given by the connector's SetPallets, as 1C gives them) are still there after
         /// the designer opened the database and saved it with the Save button: it reads the book with the configuration
         /// (StorageConnector.GetPallets) and writes it back.
@@ -346,6 +370,32 @@ namespace Enterprise.Tests
                     }
                 });
                 return shown;
+            }
+
+            /// <summary>
+            /// The document type's node selected (as a click focuses it), its alias set through the property grid's item
+            /// (GridEntry.SetValue, what the grid's text box calls on Enter), then the Save button clicked: the name of the
+            /// document type the grid showed, whether it showed its designer's creation mode, the title after the edit,
+            /// the boxes shown.
+            /// </summary>
+            public string[] SetAliasInTheGrid(string appId, string typeName, string alias)
+            {
+                string[] edited = null;
+                string boxes = Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        var docType = host.Environment.DocumentTypes.Cast<DocumentType>().Single(t => t.Name == typeName);
+                        host.TreeList.FocusedNode = host.DocumentTypesHost.GetView(docType);
+                        var items = EditorMainForm.MainPropertyGrid.EnumerateAllItems().Where(i => i.PropertyDescriptor != null).ToDictionary(i => i.PropertyDescriptor.Name);
+                        var args = new object[] { alias, null };
+                        Assert.True((bool)items["Alias"].GetType().GetMethod("SetValue").Invoke(items["Alias"], args), (string)args[1]);
+                        edited = new[] { (string)items["Name"].Value, items.ContainsKey("NewDocumentCreationMode").ToString(), designer.Text };
+                        ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
+                    }
+                });
+                return edited.Concat(new[] { boxes }).ToArray();
             }
 
             /// <summary>The designer opened on the database and saved with the Save button; the boxes shown.</summary>

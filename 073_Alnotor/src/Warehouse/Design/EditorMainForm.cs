@@ -117,6 +117,8 @@ namespace Alnotor.Warehouse.Design
             environmentControl1.EnvironmentHost.MainForm = this;
             // An edit in the tree is an unsaved change of the window (the title's star, the question on leaving).
             environmentControl1.Changed += delegate { changed = true; SetWindowText(); };
+            // A property set in the Features panel (the property grid) is an edit of the tree's selected node.
+            MainPropertyGrid.PropertyValueChanged += environmentControl1.propertyGrid_PropertyValueChanged;
             // The tree's pages (users, groups, products, ...) are shown as the window's tabs.
             environmentControl1.ShowFormPage += environmentControl1_ShowFormPage;
             commandsManager.ConnectToHost(environmentControl1.EnvironmentHost, environmentControl1.TreeList);

@@ -1506,7 +1506,7 @@ namespace Alnotor.Warehouse.Design
 			cmdsManager.UpdateToolBars(envHost.GetContextCommands(TreeList.Selection[0]));
 		}
 
-		private void propertyGrid_PropertyValueChanged(object s, System.Windows.Forms.PropertyValueChangedEventArgs e)
+		internal void propertyGrid_PropertyValueChanged(object s, System.Windows.Forms.PropertyValueChangedEventArgs e)
 		{
 			if (TreeList.Selection.Count == 0)
 			{
@@ -1515,7 +1515,9 @@ namespace Alnotor.Warehouse.Design
 			IObjectManager om = TreeList.Selection[0].Tag as IObjectManager;
 			if (om != null)
 			{
-				om.UpdateView();
+				// The node is marked changed as its view is updated (the manager's OnChanged), and the host tells its
+				// listeners: the configuration is changed (the main window's star); UpdateView alone left the edit unmarked.
+				envHost.NotifyChanged(om);
 			}
 		}
 

@@ -246,6 +246,19 @@ namespace Alnotor.Warehouse.Design
 			OnSelectedManagersChanged();
 		}
 
+		/// <summary>
+		/// The selection goes to the designer's property grid, as the compare window's host puts it there: an object
+		/// manager's PropertiesObject, another manager's object, each through GetComponentWrapper. None is shown for
+		/// no manager (EnvironmentControl.OnSelectionChanged's when no node is focused) nor for a PropertiesObject of
+		/// null (the tables' sections): the grid takes no null.
+		/// </summary>
+		protected override void OnSelectedManagersChanged()
+		{
+			PropertyGrid.SelectedObjects = SelectedManagers.Select(m => m is ObjectManager ? ((ObjectManager)m).PropertiesObject : m?.Object)
+				.Where(o => o != null).Select(GetComponentWrapper).ToArray();
+			base.OnSelectedManagersChanged();
+		}
+
 		/// <summary>The selected node's manager (the first of the selection).</summary>
 		public IObjectManager GetCurrentManager()
 		{
