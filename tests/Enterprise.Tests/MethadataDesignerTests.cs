@@ -95,8 +95,9 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// An unknown /id takes the code's path: StorageConnector.SelectCurrentApp throws "database does not exist"
-        /// from EditorMainForm's constructor, 087's Main logs it and shows its "ZalvaVik" error box; no main window.
+        /// An unknown /id takes the code's path: StorageConnector.SelectCurrentApp, from EditorMainForm's constructor, takes
+        /// it for a data server's address and throws "Cannot create remote connection"; 087's Main logs it and shows its
+        /// "ZalvaVik" error box; no main window.
         /// </summary>
         [Fact]
         public void DesignerWithAnUnknownIdShowsItsErrorBox()
