@@ -193,11 +193,14 @@ namespace DevExpress.XtraBars
 		internal LinksInfo(ILinksOwner owner) { this.owner = owner; }
 		public new void Add(LinkPersistInfo info) { base.Add(info); owner.AddLink(info.Item, info.BeginGroup); }
 		public new void AddRange(IEnumerable<LinkPersistInfo> infos) { foreach (LinkPersistInfo i in infos) Add(i); }
+		/// <summary>The links go with their infos, as the library makes its links from the infos again at EndInit.</summary>
+		public new void Clear() { base.Clear(); owner.ClearLinks(); }
 	}
 
 	interface ILinksOwner
 	{
 		BarItemLink AddLink(BarItem item, bool beginGroup);
+		void ClearLinks();
 	}
 
 	/// <summary>One appearance of an item in a bar or menu.</summary>

@@ -79,7 +79,8 @@ namespace DevExpress.XtraEditors
 		public virtual string EditorTypeName { get { return "BaseEdit"; } }
 		public virtual bool IsModified { get { return modified; } set { modified = value; } }
 		public virtual bool IsNeededKey(KeyEventArgs e) { return false; }
-		public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); return !e.Cancel; }
+		/// <summary>As the library's: Validating, then Validated when it is not cancelled (an in-place editor's value is posted so).</summary>
+		public virtual bool DoValidate() { var e = new CancelEventArgs(); OnValidating(e); if (e.Cancel) return false; OnValidated(EventArgs.Empty); return true; }
 		public string ErrorText { get; set; }
 		public bool ReadOnly { get { return Properties.ReadOnly; } set { Properties.ReadOnly = value; OnReadOnlyChanged(); } }
 		public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();

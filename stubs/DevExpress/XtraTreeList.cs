@@ -262,6 +262,8 @@ namespace DevExpress.XtraTreeList
 		object stateImages, selectImages;
 		ToolTipController toolTip;
 		TreeListState state = TreeListState.Regular;
+		TreeListNode editingNode;
+		bool clickOnFocused;
 
 		public TreeList()
 		{
@@ -278,12 +280,13 @@ namespace DevExpress.XtraTreeList
 			view.AfterExpand += (s, e) => { if (AfterExpand != null) AfterExpand(this, new NodeEventArgs(NodeOf(e.Node))); };
 			view.AfterCollapse += (s, e) => { if (AfterCollapse != null) AfterCollapse(this, new NodeEventArgs(NodeOf(e.Node))); };
 			view.NodeMouseClick += (s, e) => { if (e.Button == MouseButtons.Right) view.SelectedNode = e.Node; };
-			view.MouseDown += (s, e) => OnMouseDown(e);
-			view.MouseUp += (s, e) => OnMouseUp(e);
+			// As the library's: a click on the focused node's cell, or F2, shows the editor
+			view.MouseDown += (s, e) => { TreeListHitInfo hit = CalcHitInfo(e.Location); clickOnFocused = e.Button == MouseButtons.Left && e.Clicks == 1 && hit.HitInfoType == HitInfoType.Cell && hit.Node == focused && ActiveEditor == null; OnMouseDown(e); };
+			view.MouseUp += (s, e) => { OnMouseUp(e); if (clickOnFocused && CalcHitInfo(e.Location).Node == focused) ShowEditor(); clickOnFocused = false; };
 			view.MouseMove += (s, e) => OnMouseMove(e);
 			view.MouseClick += (s, e) => OnMouseClick(e);
 			view.MouseDoubleClick += (s, e) => { OnMouseDoubleClick(e); OnDoubleClick(e); };
-			view.KeyDown += (s, e) => OnKeyDown(e);
+			view.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyData == Keys.F2) ShowEditor(); };
 			view.KeyUp += (s, e) => OnKeyUp(e);
 			view.KeyPress += (s, e) => OnKeyPress(e);
 			view.GotFocus += (s, e) => OnGotFocus(e);
@@ -292,7 +295,6 @@ namespace DevExpress.XtraTreeList
 			view.DragOver += (s, e) => OnDragOver(e);
 			view.DragDrop += (s, e) => OnDragDrop(e);
 			view.ItemDrag += (s, e) => { var n = NodeOf((TreeNode)e.Item); if (n != null) DoDragDrop(n, DragDropEffects.Move | DragDropEffects.Copy); };
-			view.AfterLabelEdit += View_AfterLabelEdit;
 			Controls.Add(view);
 		}
 
@@ -395,49 +397,77 @@ namespace DevExpress.XtraTreeList
 		public void InvalidateNodes() { RefreshTexts(nodes); }
 		public void RefreshNode(TreeListNode node) { InvalidateNode(node); }
 		public void ForceInitialize() { }
-		public void PostEditor() { }
-		public void CloseEditor() { if (view.SelectedNode != null && view.SelectedNode.IsEditing) view.SelectedNode.EndEdit(false); }
-		public void CancelCurrentEdit() { if (view.SelectedNode != null && view.SelectedNode.IsEditing) view.SelectedNode.EndEdit(true); }
-		public void HideEditor() { CancelCurrentEdit(); }
+		/// <summary>The editor's value, once the editor validates it (Validating, Validated) and ValidatingEditor takes it, goes to the node's cell.</summary>
+		public bool PostEditor()
+		{
+			DevExpress.XtraEditors.BaseEdit editor = ActiveEditor;
+			if (editor == null || !editor.IsModified) return true;
+			if (!editor.DoValidate()) return false;
+			var v = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(editor.EditValue);
+			if (ValidatingEditor != null) ValidatingEditor(this, v);
+			if (!v.Valid) return false;
+			TreeListColumn column = MainColumn;
+			if (CellValueChanging != null) CellValueChanging(this, new CellValueChangedEventArgs(column, editingNode, v.Value));
+			editingNode.SetValue(column, v.Value);
+			editor.IsModified = false;
+			if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(column, editingNode, v.Value));
+			return true;
+		}
+
+		public void CloseEditor() { if (PostEditor()) HideEditor(); }
+		public void CancelCurrentEdit() { HideEditor(); }
 		public void EndCurrentEdit() { CloseEditor(); }
 
-		/// <summary>Starts editing the focused node's text when ShowingEditor lets it.</summary>
+		/// <summary>The editor goes without posting its value.</summary>
+		public void HideEditor()
+		{
+			DevExpress.XtraEditors.BaseEdit editor = ActiveEditor;
+			if (editor == null) return;
+			ActiveEditor = null;
+			state = TreeListState.Regular;
+			editor.KeyDown -= Editor_KeyDown;
+			editor.Leave -= Editor_Leave;
+			Controls.Remove(editor);
+			view.Focus();
+			if (HiddenEditor != null) HiddenEditor(this, EventArgs.Empty);
+			if (StateChanged != null) StateChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>When ShowingEditor lets it, the column's editor (its repository item's, a text editor without one) is shown over the focused node with the cell's value.</summary>
 		public void ShowEditor()
 		{
-			if (focused == null || !OptionsBehavior.Editable) return;
+			if (focused == null || ActiveEditor != null || !OptionsBehavior.Editable) return;
 			var e = new CancelEventArgs();
 			if (ShowingEditor != null) ShowingEditor(this, e);
 			if (e.Cancel) return;
-			view.LabelEdit = true;
+			TreeListColumn column = MainColumn;
+			DevExpress.XtraEditors.BaseEdit editor = (column == null || column.ColumnEdit == null ? new RepositoryItemTextEdit() : column.ColumnEdit).CreateEditor();
+			editingNode = focused;
+			editor.EditValue = focused.GetValue(column);
+			editor.IsModified = false;
+			Rectangle b = focused.TreeNode.Bounds;
+			editor.Bounds = new Rectangle(view.Left + b.Left, view.Top + b.Top, Math.Max(view.ClientSize.Width - b.Left, b.Width), b.Height + 4);
+			ActiveEditor = editor;
 			state = TreeListState.Editing;
-			focused.TreeNode.BeginEdit();
+			Controls.Add(editor);
+			editor.BringToFront();
+			(editor.Controls.Count > 0 ? editor.Controls[0] : editor).Focus();
+			editor.KeyDown += Editor_KeyDown;
+			editor.Leave += Editor_Leave;
 			if (ShownEditor != null) ShownEditor(this, EventArgs.Empty);
 			if (StateChanged != null) StateChanged(this, EventArgs.Empty);
 		}
 
-		void View_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+		/// <summary>Keys the editor does not take: Enter closes it with its value, Escape without.</summary>
+		void Editor_KeyDown(object sender, KeyEventArgs e)
 		{
-			state = TreeListState.Regular;
-			view.LabelEdit = false;
-			TreeListNode node = NodeOf(e.Node);
-			TreeListColumn column = MainColumn;
-			if (e.Label != null && node != null && column != null)
-			{
-				var v = new DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs(e.Label);
-				if (ValidatingEditor != null) ValidatingEditor(this, v);
-				if (!v.Valid) e.CancelEdit = true;
-				else
-				{
-					if (CellValueChanging != null) CellValueChanging(this, new CellValueChangedEventArgs(column, node, v.Value));
-					node.SetValue(column, v.Value);
-					if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(column, node, v.Value));
-					e.CancelEdit = true;
-					node.RefreshText();
-				}
-			}
-			if (HiddenEditor != null) HiddenEditor(this, EventArgs.Empty);
-			if (StateChanged != null) StateChanged(this, EventArgs.Empty);
+			RaiseEditorKeyDown(e);
+			if (e.Handled || ActiveEditor == null || ActiveEditor.IsNeededKey(e)) return;
+			if (e.KeyData == Keys.Enter) { e.SuppressKeyPress = true; CloseEditor(); }
+			else if (e.KeyData == Keys.Escape) { e.SuppressKeyPress = true; HideEditor(); }
 		}
+
+		void Editor_Leave(object sender, EventArgs e) { if (OptionsBehavior.CloseEditorOnLostFocus) CloseEditor(); }
 
 		internal void RaiseEditorKeyDown(KeyEventArgs e) { if (EditorKeyDown != null) EditorKeyDown(this, e); }
 

@@ -47,6 +47,54 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A document type renamed in the tree's editor (F2 on its node, the new alias typed, Enter) and one removed with the
+        /// Remove button (a type added and saved first) reach the saved configuration: read back, the first has the new
+        /// alias and the second is gone.
+        /// </summary>
+        [Fact]
+        public void RenamedAndRemovedDocumentTypesReachTheSavedConfiguration()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                string[] edited = Domain("designer, rename").RenameAndRemoveDocumentTypes(instance.Id, "Поступление");
+                Assert.Equal("", edited[1]);
+
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                var read = Assert.Single(connector.GetEnvironment().DocumentTypes.Cast<DocumentType>());
+                Assert.Equal("Приход", read.Name);
+                Assert.Equal("Поступление", read.Alias);
+                Assert.NotEqual(edited[0], read.Name);
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
+        /// The tree's context menu (a right-click on a document type's node, EnvironmentControl's BuildPopup) lists the
+        /// node's commands alone, the same at the third right-click as at the first.
+        /// </summary>
+        [Fact]
+        public void ContextMenuListsTheNodesCommandsOnlyAtEveryRightClick()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                string[][] menus = Domain("designer, menu").RightClicks(instance.Id, 3);
+                Assert.DoesNotContain("Aaaa", menus[0]);
+                Assert.Contains("Add a document type", menus[0]);
+                Assert.Equal(menus[0], menus[2]);
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The pallets of a folder database (given by the connector's SetPallets, as 1C gives them) are still there after
         /// the designer opened the database and saved it with the Save button: it reads the book with the configuration
         /// (StorageConnector.GetPallets) and writes it back.
@@ -310,6 +358,63 @@ namespace Enterprise.Tests
                     }
                 });
                 return added.Concat(new[] { boxes }).ToArray();
+            }
+
+            /// <summary>
+            /// A document type added and saved, then the database's own type renamed to the alias in the tree's editor
+            /// (F2, the alias typed, Enter) and the added one removed with the Remove button, and saved: the added type's
+            /// name, the boxes shown.
+            /// </summary>
+            public string[] RenameAndRemoveDocumentTypes(string appId, string alias)
+            {
+                string added = null;
+                string boxes = Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        var own = host.Environment.DocumentTypes.Cast<DocumentType>().Single();
+                        Click(designer, host.Environment.DocumentTypes, Commands.AddDocumentType);
+                        var docType = (DocumentType)host.SelectedObject;
+                        added = docType.Name;
+                        var save = (DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem");
+                        save.PerformClick();
+                        var tree = host.TreeList;
+                        tree.FocusedNode = host.DocumentTypesHost.GetView(own);
+                        Key(tree.TreeView, System.Windows.Forms.Keys.F2);
+                        tree.ActiveEditor.Text = alias;
+                        Key(tree.ActiveEditor, System.Windows.Forms.Keys.Enter);
+                        Click(designer, docType, Commands.Remove);
+                        save.PerformClick();
+                    }
+                });
+                return new[] { added, boxes };
+            }
+
+            /// <summary>The database's document type's node right-clicked that many times: the tree's context menu's items each time.</summary>
+            public string[][] RightClicks(string appId, int times)
+            {
+                var menus = new List<string[]>();
+                Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        var tree = host.TreeList;
+                        var node = host.DocumentTypesHost.GetView(host.Environment.DocumentTypes.Cast<DocumentType>().Single());
+                        node.ParentNode.Expanded = true;
+                        var popup = (DevExpress.XtraBars.PopupMenu)Field(Field(designer, "environmentControl1"), "popupMenu");
+                        var at = tree.ViewInfo.RowsInfo[node].DataBounds.Location + new System.Drawing.Size(5, 5);
+                        // the mouse's arguments by the method's type: the Android client's assembly has one of the name too
+                        var down = typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                        for (int i = 0; i < times; i++)
+                        {
+                            down.Invoke(tree.TreeView, new[] { Activator.CreateInstance(down.GetParameters()[0].ParameterType, System.Windows.Forms.MouseButtons.Right, 1, at.X, at.Y, 0) });
+                            menus.Add(popup.ItemLinks.Select(l => l.Caption).ToArray());
+                        }
+                    }
+                });
+                return menus.ToArray();
             }
 
             /// <summary>
@@ -594,6 +699,12 @@ namespace Enterprise.Tests
             var button = (DevExpress.XtraBars.BarItem)commands.GetType().GetMethod("GetCommandItem").Invoke(commands, new object[] { command });
             Assert.True(button.Enabled, command.Name);
             button.PerformClick();
+        }
+
+        /// <summary>A key pressed on the control (its KeyDown, as the keyboard raises it).</summary>
+        internal static void Key(System.Windows.Forms.Control control, System.Windows.Forms.Keys key)
+        {
+            typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new System.Windows.Forms.KeyEventArgs(key) });
         }
 
         internal static object Field(object target, string name)

@@ -2,7 +2,7 @@ namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
 	/// The manager of a document type's node in the configuration tree. Written from its callers; so far the
-	/// members they call.
+	/// members they call, and the rename and Remove that the other managers of the tree offer.
 	/// </summary>
 	public class DocumentTypeManager : ActivityManager
 	{
@@ -28,6 +28,49 @@ namespace Alnotor.Warehouse.Design
 		public override bool IsNameChanged
 		{
 			get { return DocumentType.Name != loadedName; }
+		}
+
+		/// <summary>The tree's editor renames the alias.</summary>
+		public override bool NameEditable
+		{
+			get { return true; }
+		}
+
+		public override string GetName()
+		{
+			return DocumentType.Alias;
+		}
+
+		public override bool SetName(string name, string oldName)
+		{
+			if (name == oldName)
+				return true;
+			if (Validate("Alias", name, oldName))
+			{
+				DocumentType.Alias = name;
+				Host.NotifyChanged(this);
+				UpdateView();
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>The type's own node offers Remove (its branches do not); the section's collection is linked from the tree as it is saved.</summary>
+		public override void CollectCommands(CommandCollection commands, IObjectManager contextItem)
+		{
+			if (contextItem == this)
+				commands.Add(Commands.Remove);
+			base.CollectCommands(commands, contextItem);
+		}
+
+		public override bool ExecuteCommand(Command command, IObjectManager contextItem)
+		{
+			if (command == Commands.Remove && contextItem == this)
+			{
+				Host.RemoveNode(ObjectNode);
+				return true;
+			}
+			return base.ExecuteCommand(command, contextItem);
 		}
 
 		/// <summary>A document type's branches: its header's fields, its lines' columns, its tables and its algorithm.</summary>
