@@ -48,8 +48,8 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A document type renamed in the tree's editor (F2 on its node, the new alias typed, Enter) and one removed with the
-        /// Remove button (a type added and saved first) reach the saved configuration: read back, the first has the new
-        /// alias and the second is gone.
+        /// Remove button (a type added and saved first; the removal marks the configuration changed) reach the saved
+        /// configuration: read back, the first has the new alias and the second is gone.
         /// </summary>
         [Fact]
         public void RenamedAndRemovedDocumentTypesReachTheSavedConfiguration()
@@ -58,7 +58,8 @@ namespace Enterprise.Tests
             try
             {
                 string[] edited = Domain("designer, rename").RenameAndRemoveDocumentTypes(instance.Id, "Поступление");
-                Assert.Equal("", edited[1]);
+                Assert.EndsWith("*", edited[1]);
+                Assert.Equal("", edited[2]);
 
                 var connector = new StorageConnector(false);
                 connector.SelectCurrentApp(instance.Id);
@@ -361,13 +362,13 @@ namespace Enterprise.Tests
             }
 
             /// <summary>
-            /// A document type added and saved, then the database's own type renamed to the alias in the tree's editor
-            /// (F2, the alias typed, Enter) and the added one removed with the Remove button, and saved: the added type's
-            /// name, the boxes shown.
+            /// A document type added and saved, then removed with the Remove button, the database's own type renamed to
+            /// the alias in the tree's editor (F2, the alias typed, Enter), and saved: the added type's name, the window's
+            /// title after the removal, the boxes shown.
             /// </summary>
             public string[] RenameAndRemoveDocumentTypes(string appId, string alias)
             {
-                string added = null;
+                string added = null, removed = null;
                 string boxes = Answered(() =>
                 {
                     using (var designer = Open(appId))
@@ -379,16 +380,17 @@ namespace Enterprise.Tests
                         added = docType.Name;
                         var save = (DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem");
                         save.PerformClick();
+                        Click(designer, docType, Commands.Remove);
+                        removed = designer.Text;
                         var tree = host.TreeList;
                         tree.FocusedNode = host.DocumentTypesHost.GetView(own);
                         Key(tree.TreeView, System.Windows.Forms.Keys.F2);
                         tree.ActiveEditor.Text = alias;
                         Key(tree.ActiveEditor, System.Windows.Forms.Keys.Enter);
-                        Click(designer, docType, Commands.Remove);
                         save.PerformClick();
                     }
                 });
-                return new[] { added, boxes };
+                return new[] { added, removed, boxes };
             }
 
             /// <summary>The database's document type's node right-clicked that many times: the tree's context menu's items each time.</summary>

@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Design
 			return false;
 		}
 
-		/// <summary>The type's own node offers Remove (its branches do not); the section's collection is linked from the tree as it is saved.</summary>
+		/// <summary>The type's own node offers Remove (its branches do not): the configuration is changed, and the section's collection is linked from the tree as it is saved.</summary>
 		public override void CollectCommands(CommandCollection commands, IObjectManager contextItem)
 		{
 			if (contextItem == this)
@@ -68,6 +68,7 @@ namespace Alnotor.Warehouse.Design
 			if (command == Commands.Remove && contextItem == this)
 			{
 				Host.RemoveNode(ObjectNode);
+				Host.NotifyChanged(this);
 				return true;
 			}
 			return base.ExecuteCommand(command, contextItem);
