@@ -73,6 +73,9 @@ namespace DevExpress.XtraBars.Docking
 			caption.ForeColor = SystemColors.ActiveCaptionText;
 			base.Controls.Add(caption);
 			base.Dock = DockStyle.Left;
+			// the size it is given stays when its form scales to its font (AutoScaleBaseSize; Mono's fonts measure wider),
+			// as the dock manager keeps a docked panel's size; scaled, the designer's panels took its window's whole width
+			SetStyle(ControlStyles.FixedWidth | ControlStyles.FixedHeight, true);
 		}
 
 		public DockPanel(bool createControlContainer, DockingStyle dock, DockManager manager) : this()

@@ -47,7 +47,8 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// A document type's node selected in the designer's tree: the Features panel (the property grid) shows the
+        /// A document type's node selected in the designer's tree: on a first start (no saved panel sizes) the tree is seen
+        /// between the Actions list and the Features panel; the Features panel (the property grid) shows the
         /// document type as its designer gives it; its alias set there (as the grid's text box sets it) marks the
         /// configuration changed (the title's star), and the Save button writes it: the designer's next read has it.
         /// </summary>
@@ -58,7 +59,7 @@ namespace Enterprise.Tests
             try
             {
                 string[] edited = Domain("designer, grid").SetAliasInTheGrid(instance.Id, "Приход", "Поступление");
-                Assert.Equal(new[] { "Приход", "True", "ZalvaVik - Control Panel - 1C folder test *", "" }, edited);
+                Assert.Equal(new[] { "True", "Приход", "True", "ZalvaVik - Control Panel - 1C folder test *", "" }, edited);
 
                 var connector = new StorageConnector(false);
                 connector.SelectCurrentApp(instance.Id);
@@ -481,7 +482,8 @@ namespace Enterprise.Tests
 
             /// <summary>
             /// The document type's node selected (as a click focuses it), its alias set through the property grid's item
-            /// (GridEntry.SetValue, what the grid's text box calls on Enter), then the Save button clicked: the name of the
+            /// (GridEntry.SetValue, what the grid's text box calls on Enter), then the Save button clicked: whether the tree
+            /// was seen (100 px wide at least) right of the Actions list and left of the Features panel, the name of the
             /// document type the grid showed, whether it showed its designer's creation mode, the title after the edit,
             /// the boxes shown.
             /// </summary>
@@ -494,15 +496,29 @@ namespace Enterprise.Tests
                     {
                         var host = designer.EnvironmentHost;
                         var docType = host.Environment.DocumentTypes.Cast<DocumentType>().Single(t => t.Name == typeName);
+                        // the window maximized, as a window manager shows it (the display the tests run on has none)
+                        designer.Bounds = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea;
+                        var tree = Seen(host.TreeList.TreeView);
+                        string beside = (tree.Width >= 100 && Seen((System.Windows.Forms.Control)Field(designer, "actionsDockPanel")).Right <= tree.Left
+                            && tree.Right <= Seen(EditorMainForm.MainPropertyGrid).Left).ToString();
                         host.TreeList.FocusedNode = host.DocumentTypesHost.GetView(docType);
                         var items = EditorMainForm.MainPropertyGrid.EnumerateAllItems().Where(i => i.PropertyDescriptor != null).ToDictionary(i => i.PropertyDescriptor.Name);
                         var args = new object[] { alias, null };
                         Assert.True((bool)items["Alias"].GetType().GetMethod("SetValue").Invoke(items["Alias"], args), (string)args[1]);
-                        edited = new[] { (string)items["Name"].Value, items.ContainsKey("NewDocumentCreationMode").ToString(), designer.Text };
+                        edited = new[] { beside, (string)items["Name"].Value, items.ContainsKey("NewDocumentCreationMode").ToString(), designer.Text };
                         ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
                     }
                 });
                 return edited.Concat(new[] { boxes }).ToArray();
+            }
+
+            /// <summary>The control's box on the screen as far as its parents show it.</summary>
+            static System.Drawing.Rectangle Seen(System.Windows.Forms.Control control)
+            {
+                var seen = control.RectangleToScreen(control.ClientRectangle);
+                for (var parent = control.Parent; parent != null; parent = parent.Parent)
+                    seen.Intersect(parent.RectangleToScreen(parent.ClientRectangle));
+                return seen;
             }
 
             /// <summary>The designer opened on the database and saved with the Save button; the boxes shown.</summary>
