@@ -41,6 +41,9 @@ namespace Enterprise.Tests
 		public void Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt() { ClientDriverDomain.Get<Runner>("keyboard").Operation_TakesAKeyboardWedgeScan_AndEscapeFinishesIt(); }
 
 		[Fact]
+		public void SignIn_OfAUserWithTwoWarehouses_ShowsTheirListUnderItsCaption_AndTheButtonsTexts() { ClientDomain.Get<Runner>().SignIn_OfAUserWithTwoWarehouses_ShowsTheirListUnderItsCaption_AndTheButtonsTexts(); }
+
+		[Fact]
 		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
@@ -62,10 +65,10 @@ namespace Enterprise.Tests
 					"<DocumentType name=\"Inventory\" alias=\"Stocktaking\"><Actions /></DocumentType>" + otherTypes +
 					"</DocumentTypes></Alnotor.Warehouse.Environment>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Warehouses.xml"),
-					"<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /><Warehouse id=\"W2\" name=\"Store\" /></WarehouseCollection>");
+					"<WarehouseCollection><Warehouse id=\"W1\" name=\"Main\" /><Warehouse id=\"W2\" name=\"Store\" /><Warehouse id=\"W3\" name=\"Depot\" /></WarehouseCollection>");
 				File.WriteAllText(Path.Combine(folder, "Alnotor.Warehouse.Authorization.xml"),
 					"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\" password=\"" + MD5.ComputeMD5HashFromString("1234") +
-					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\" /></Users></Alnotor.Warehouse.Authorization>");
+					"\"><WarehouseIds><String>W2</String></WarehouseIds></User><User id=\"2\" name=\"Petrov\"><WarehouseIds><String>W1</String><String>W3</String></WarehouseIds></User></Users></Alnotor.Warehouse.Authorization>");
 				// The products book, saved as the client saves the products it receives (the book, its trie and lookup) and
 				// loaded again as the exchange does after it.
 				ProductLocalSaver.PersistProducts((ProductCollection)DataExchanging.Serializer.Deserialize("<ProductCollection>" +
@@ -293,13 +296,46 @@ namespace Enterprise.Tests
 				}
 			}
 
+			/// <summary>
+			/// Petrov (no password, two warehouses) signs in: the splash shows the warehouse choice as its Designer file lays
+			/// it out, the list under its caption (it sat at (0,0), under the caption) and the buttons with their texts.
+			/// </summary>
+			public void SignIn_OfAUserWithTwoWarehouses_ShowsTheirListUnderItsCaption_AndTheButtonsTexts()
+			{
+				System.Windows.Forms.Form splash = null;
+				try
+				{
+					LoginForm login = SignInForm(out splash);
+					login.Controls.OfType<System.Windows.Forms.ComboBox>().Single().SelectedItem = "Petrov";
+					Assert.True(login.SignIn());
+					var selection = splash.Controls.OfType<client::Alnotor.Warehouse.Compact.WarehouseSelectionForm>().Single();
+					var list = selection.Controls.OfType<ListBox>().Single();
+					Assert.Equal(new[] { "W1", "W3" }, list.Items.Cast<client::Alnotor.CompactForms.ListItem>().Select(i => ((client::Alnotor.Warehouse.Warehouse)i.Tag).Id));
+					Assert.Equal(new System.Drawing.Point(4, 25), list.Location);
+					// Each button's text is drawn: dark pixels inside its border.
+					foreach (var button in selection.Controls.OfType<client::Alnotor.CompactForms.Button>())
+						using (var image = new System.Drawing.Bitmap(button.Width, button.Height))
+						{
+							button.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
+							Assert.True(Enumerable.Range(5, button.Width - 10).Any(x => Enumerable.Range(5, button.Height - 10).Any(y => image.GetPixel(x, y).GetBrightness() < 0.5f)), button.Text);
+						}
+					// The splash, the stack's top again, is closed too: left there, a later test's sign-in would go on in it.
+					selection.Close();
+					splash.Close();
+				}
+				finally
+				{
+					Cleanup(splash);
+				}
+			}
+
 			public void SignIn_RefusesAWrongPassword_ThenSelectsTheUsersWarehouse_AndListsTheOperations()
 			{
 				System.Windows.Forms.Form splash = null;
 				try
 				{
 					LoginForm login = SignInForm(out splash);
-					Assert.Equal(2, Environment.Warehouses.Count);
+					Assert.Equal(3, Environment.Warehouses.Count);
 					Assert.Equal(2, Environment.Users.Count);
 					var password = login.Controls.OfType<System.Windows.Forms.TextBox>().Single();
 

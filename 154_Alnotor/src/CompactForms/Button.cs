@@ -62,11 +62,28 @@ namespace Alnotor.CompactForms
 		public ControlFace ButtonFacePushed { get; set; }
 		public ControlFace ButtonFaceHovered { get; set; }
 
+		// Mono's button draws no text whose line is taller than its text box, its area less 4 px a side: the forms'
+		// 23 px buttons keep 15 px, and their 10 pt font takes 16 (the Select and Cancel of the warehouse choice showed
+		// none). The button is drawn without its text, and the text over it, centred, as the scanner box draws its own.
+		private bool paintingBase;
+
+		public override string Text
+		{
+			get { return paintingBase ? "" : base.Text; }
+			set { base.Text = value; }
+		}
+
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
 			ControlFace face = Enabled ? (Capture && ButtonFacePushed != null ? ButtonFacePushed : ButtonFace) : ButtonFaceDisabled;
 			if (face == null)
+			{
+				paintingBase = true;
 				base.OnPaint(e);
+				paintingBase = false;
+				System.Windows.Forms.TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : System.Drawing.SystemColors.GrayText,
+					System.Windows.Forms.TextFormatFlags.HorizontalCenter | System.Windows.Forms.TextFormatFlags.VerticalCenter);
+			}
 			else
 				face.Render(e.Graphics, ClientRectangle);
 		}

@@ -19,22 +19,25 @@ namespace Alnotor.CompactForms
             this.Font = new System.Drawing.Font("Tahoma", 10, FontStyle.Regular);
 
             this.Disposed += new EventHandler(Control_Disposed);
-            ancController.Control = this;
         }
 
+        // The controller takes the control once its forms set an Anchor* flag (SplashForm's and DocumentInfoForm's
+        // lines, before they are placed on the Form, an IAnchorHost). Taken by every control, it moved those of a
+        // FormControl, which is no anchor host, to (0,0) at its first resize: their place came into the controller
+        // only from a resize of their own (the warehouse list under its caption).
         private AnchorController ancController = new AnchorController();
 
         public bool AnchorLeft
-        { get { return ancController.Left; } set { ancController.Left = value; } }
+        { get { return ancController.Left; } set { ancController.Left = value; ancController.Control = this; } }
 
         public bool AnchorRight
-        { get { return ancController.Right; } set { ancController.Right = value; } }
+        { get { return ancController.Right; } set { ancController.Right = value; ancController.Control = this; } }
 
         public bool AnchorTop
-        { get { return ancController.Top; } set { ancController.Top = value; } }
+        { get { return ancController.Top; } set { ancController.Top = value; ancController.Control = this; } }
 
         public bool AnchorBottom
-        { get { return ancController.Bottom; } set { ancController.Bottom = value; } }
+        { get { return ancController.Bottom; } set { ancController.Bottom = value; ancController.Control = this; } }
 
         protected virtual bool NeedDoubleBuffering { get { return true; } }
 
