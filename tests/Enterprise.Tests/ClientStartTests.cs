@@ -27,7 +27,8 @@ namespace Enterprise.Tests
 		/// <summary>
 		/// The program itself, `mono out/ZalvaVik.exe` under Xvfb: the splash opens; once activated (the window manager's
 		/// part, played here by naming it the root window's _NET_ACTIVE_WINDOW, as a window manager does), it runs its
-		/// steps: without a configuration the program ends by itself; with one beside it the sign-in opens with the
+		/// steps: without a configuration the program ends by itself; with one that turns balloons on and cannot be loaded
+		/// it shows why in a balloon (show time 0) and ends by itself; with one beside it the sign-in opens with the
 		/// configuration's first user.
 		/// </summary>
 		[Fact]
@@ -45,11 +46,30 @@ namespace Enterprise.Tests
 				Assert.Equal(0, program.ExitCode);
 			}
 			Directory.CreateDirectory(documents);
-			File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment />");
-			File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Authorization.xml"),
-				"<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
+			string users = Path.Combine(documents, "Alnotor.Warehouse.Authorization.xml");
 			try
 			{
+				// The users' file cut short: the splash's reason (the file that cannot be read) shows in its balloon until the
+				// program ends.
+				File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment useBaloons=\"True\" />");
+				File.WriteAllText(users, "<Alnotor.Warehouse.Authorization><Users>");
+				using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
+				{
+					var clock = Stopwatch.StartNew();
+					bool shown = false;
+					do
+					{
+						Activate(program, "\"control2\"");
+						for (var wait = Stopwatch.StartNew(); !program.HasExited && wait.ElapsedMilliseconds < 5000; )
+							shown |= MessageBoxProgram.WindowTitles().Contains("'" + users + "'");
+					}
+					while (!program.HasExited && clock.ElapsedMilliseconds < 60000);
+					Assert.True(program.HasExited, "the client did not end with a configuration it cannot load");
+					Assert.True(shown, "the reason was not shown");
+					Assert.Equal(0, program.ExitCode);
+				}
+				File.WriteAllText(Path.Combine(documents, "Alnotor.Warehouse.Environment.xml"), "<Alnotor.Warehouse.Environment />");
+				File.WriteAllText(users, "<Alnotor.Warehouse.Authorization><Users><User id=\"1\" name=\"Ivanov\"></User></Users></Alnotor.Warehouse.Authorization>");
 				using (Process program = MessageBoxProgram.Start(Path.Combine(ProgramRunner.OutDir, "ZalvaVik.exe"), new System.Collections.Generic.Dictionary<string, string>()))
 				{
 					var clock = Stopwatch.StartNew();

@@ -1,6 +1,7 @@
 // Written from its callers (140's Alnotor.Warehouse.Baloon; in no part): the client's popup message, a borderless
-// window on top with the text in the given colours, closed after its show time or when the next one opens. It is
-// built on the forms' thread (an operation's steps show it from their own threads).
+// window on top with the text in the given colours, closed after its show time or when the next one opens; a show
+// time of 0 (the splash's reason it cannot start, the debugger's error, closed by CloseBaloon) has no end of its own.
+// It is built on the forms' thread (an operation's steps show it from their own threads).
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -29,12 +30,16 @@ namespace Alnotor.CompactForms
                 current.Close();
             var popup = new System.Windows.Forms.Form { FormBorderStyle = FormBorderStyle.None, TopMost = true, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, BackColor = backColor, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             popup.Controls.Add(new System.Windows.Forms.Label { Text = text, ForeColor = foreColor, AutoSize = true, MaximumSize = new Size(Screen.PrimaryScreen.WorkingArea.Width - 20, 0), Padding = new Padding(8) });
-            var timer = new System.Windows.Forms.Timer { Interval = showTime };
+            var timer = new System.Windows.Forms.Timer();
             timer.Tick += (s, e) => popup.Close();
             popup.FormClosed += (s, e) => { timer.Dispose(); if (current == popup) current = null; };
             current = popup;
             popup.Show();
-            timer.Start();
+            if (showTime > 0)
+            {
+                timer.Interval = showTime;
+                timer.Start();
+            }
         }
 
         public static void CloseBaloon()
