@@ -304,8 +304,9 @@ namespace Enterprise.Tests
 
 			/// <summary>
 			/// A user with no password and two warehouses (no driver beside the client): the sign-in brings the splash's
-			/// warehouse selection; the second chosen and Enter as the keyboard gives it make it the current warehouse and
-			/// the splash opens the main menu.
+			/// warehouse selection as its Designer file lays it out (the list under its caption, the buttons with their
+			/// texts); the second chosen and Enter as the keyboard gives it make it the current warehouse and the splash
+			/// opens the main menu.
 			/// </summary>
 			public void SignIn_OfAUserWithTwoWarehouses_TheChosenOneOpensTheMainMenu()
 			{
@@ -315,8 +316,17 @@ namespace Enterprise.Tests
 					LoginForm login = SignInForm(out splash);
 					login.Controls.OfType<System.Windows.Forms.ComboBox>().Single().SelectedItem = "Petrov";
 					Assert.True(login.SignIn());
-					var list = ((client::Alnotor.Warehouse.Compact.WarehouseSelectionForm)FormStack.Current).Controls.OfType<ListBox>().Single();
+					var selection = (client::Alnotor.Warehouse.Compact.WarehouseSelectionForm)FormStack.Current;
+					var list = selection.Controls.OfType<ListBox>().Single();
 					Assert.Equal(new[] { "Main", "Depot" }, list.Items.Cast<client::Alnotor.CompactForms.ListItem>().Select(i => i.Text));
+					Assert.Equal(new System.Drawing.Point(4, 25), list.Location);
+					// Each button's text is drawn: dark pixels inside its border.
+					foreach (var button in selection.Controls.OfType<client::Alnotor.CompactForms.Button>())
+						using (var image = new System.Drawing.Bitmap(button.Width, button.Height))
+						{
+							button.DrawToBitmap(image, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
+							Assert.True(Enumerable.Range(5, button.Width - 10).Any(x => Enumerable.Range(5, button.Height - 10).Any(y => image.GetPixel(x, y).GetBrightness() < 0.5f)), button.Text);
+						}
 					list.SelectedIndex = 1;
 					Keyboard(splash, "", System.Windows.Forms.Keys.Enter);
 					// (A test before in this domain may leave its main menu there, disposed.)
