@@ -48,9 +48,10 @@ namespace Enterprise.Tests
 
         /// <summary>
         /// A document type's node selected in the designer's tree: on a first start (no saved panel sizes) the tree is seen
-        /// between the Actions list and the Features panel; the Features panel (the property grid) shows the
-        /// document type as its designer gives it; its alias set there (as the grid's text box sets it) marks the
-        /// configuration changed (the title's star), and the Save button writes it: the designer's next read has it.
+        /// between the Actions list and the Features panel; the node shows the type's name (it has no alias); the Features
+        /// panel (the property grid) shows the document type as its designer gives it, also after a modal box disabled the
+        /// window; its alias set there (as the grid's text box sets it) marks the configuration changed (the title's star),
+        /// and the Save button writes it: the designer's next read has it.
         /// </summary>
         [Fact]
         public void AliasSetInThePropertyGridIsSaved()
@@ -59,7 +60,7 @@ namespace Enterprise.Tests
             try
             {
                 string[] edited = Domain("designer, grid").SetAliasInTheGrid(instance.Id, "Приход", "Поступление");
-                Assert.Equal(new[] { "True", "Приход", "True", "ZalvaVik - Control Panel - 1C folder test *", "" }, edited);
+                Assert.Equal(new[] { "True", "Приход", "True", "ZalvaVik - Control Panel - 1C folder test *", "Приход", "" }, edited);
 
                 var connector = new StorageConnector(false);
                 connector.SelectCurrentApp(instance.Id);
@@ -484,8 +485,8 @@ namespace Enterprise.Tests
             /// The document type's node selected (as a click focuses it), its alias set through the property grid's item
             /// (GridEntry.SetValue, what the grid's text box calls on Enter), then the Save button clicked: whether the tree
             /// was seen (100 px wide at least) right of the Actions list and left of the Features panel, the name of the
-            /// document type the grid showed, whether it showed its designer's creation mode, the title after the edit,
-            /// the boxes shown.
+            /// document type the grid showed, whether it showed its designer's creation mode (after the window was disabled,
+            /// as under a modal box), the title after the edit, the node's text before it (the type has no alias), the boxes shown.
             /// </summary>
             public string[] SetAliasInTheGrid(string appId, string typeName, string alias)
             {
@@ -502,10 +503,14 @@ namespace Enterprise.Tests
                         string beside = (tree.Width >= 100 && Seen((System.Windows.Forms.Control)Field(designer, "actionsDockPanel")).Right <= tree.Left
                             && tree.Right <= Seen(EditorMainForm.MainPropertyGrid).Left).ToString();
                         host.TreeList.FocusedNode = host.DocumentTypesHost.GetView(docType);
+                        string node = (string)host.TreeList.FocusedNode.GetValue(0);
+                        // the window disabled and enabled again, as under a modal box (the Delete question)
+                        designer.Enabled = false;
+                        designer.Enabled = true;
                         var items = EditorMainForm.MainPropertyGrid.EnumerateAllItems().Where(i => i.PropertyDescriptor != null).ToDictionary(i => i.PropertyDescriptor.Name);
                         var args = new object[] { alias, null };
                         Assert.True((bool)items["Alias"].GetType().GetMethod("SetValue").Invoke(items["Alias"], args), (string)args[1]);
-                        edited = new[] { beside, (string)items["Name"].Value, items.ContainsKey("NewDocumentCreationMode").ToString(), designer.Text };
+                        edited = new[] { beside, (string)items["Name"].Value, items.ContainsKey("NewDocumentCreationMode").ToString(), designer.Text, node };
                         ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
                     }
                 });

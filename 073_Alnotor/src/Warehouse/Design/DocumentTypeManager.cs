@@ -19,10 +19,10 @@ namespace Alnotor.Warehouse.Design
 			get { return (DocumentType)Object; }
 		}
 
-		/// <summary>Users see and edit the alias; the name is a GUID.</summary>
+		/// <summary>Users see and edit the alias; the name is a GUID. A type without an alias (a configuration not made in the designer) shows its name, not a blank node.</summary>
 		public override string GetDisplayText()
 		{
-			return DocumentType.Alias;
+			return string.IsNullOrEmpty(DocumentType.Alias) ? DocumentType.Name : DocumentType.Alias;
 		}
 
 		public override bool IsNameChanged
