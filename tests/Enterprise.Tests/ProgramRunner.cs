@@ -66,18 +66,30 @@ namespace Enterprise.Tests
             {
                 domain = AppDomain.CreateDomain("client", null, AppDomain.CurrentDomain.SetupInformation);
                 domain.DoCallBack(SendBodiesAtOnce);
+                domain.DoCallBack(LeaveNoFormsContext);
             }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
         }
 
         /// <summary>
-        /// The domain's web calls send their body with their headers, not after an "Expect: 100-continue" wait: under load
-        /// Mono's client and the servers' HttpListener miss each other's continue, the server closes the connection and
-        /// the call waits out its timeout (the client's exchange then stays busy for the tests after it).
+        /// The domain's web calls send their body with their headers, not after an "Expect: 100-continue" wait.
         /// </summary>
         public static void SendBodiesAtOnce()
         {
             System.Net.ServicePointManager.Expect100Continue = false;
+        }
+
+        /// <summary>
+        /// Controls made in the domain leave no WinForms synchronization context on their thread. Mono gives one to every
+        /// thread that makes a control, posting to the control of the first such thread; here those are the tests' pool
+        /// threads and the client's exchange thread, which pump no messages. Mono's HttpWebRequest resumes steps of a
+        /// synchronous call on the caller's context when its socket write or read ends before the step awaits it, so under
+        /// load a call to the loopback data server, answered at once, waited out its 100-s timeout (and the client's
+        /// exchange stayed busy for the tests after it).
+        /// </summary>
+        public static void LeaveNoFormsContext()
+        {
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
         }
     }
 
@@ -127,6 +139,7 @@ namespace Enterprise.Tests
                 setup.ApplicationBase = dir;
                 domains[key] = domain = AppDomain.CreateDomain("client " + key, null, setup);
                 domain.DoCallBack(ClientDomain.SendBodiesAtOnce);
+                domain.DoCallBack(ClientDomain.LeaveNoFormsContext);
             }
             return (T)domain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
         }
