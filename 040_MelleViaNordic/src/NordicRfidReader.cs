@@ -739,10 +739,23 @@ namespace MelleVia.Nordic
                     {
                         event_Tags_lastTag = CreateRfidTag(nordicTag);
 
-                        // The collection gathers tags from the lookup's begin to its collect. Tags
-                        // that CreateRfidTag rejects (null) are not added.
+                        // The collection gathers tags from the lookup's begin to its collect, each tag
+                        // (by its hash) once, as the Impinj lookup keeps them: a read within DueTime ms
+                        // of the kept one is dropped, a later one takes its place with the first-seen
+                        // time kept and the count raised. Tags that CreateRfidTag rejects (null) are not
+                        // added.
                         if (_syncTagCollection != null && event_Tags_lastTag != null)
-                            _syncTagCollection.Add(event_Tags_lastTag);
+                        {
+                            int kept = _syncTagCollection.FindIndex(t => t.GetHashCode() == event_Tags_lastTag.GetHashCode());
+                            if (kept < 0)
+                                _syncTagCollection.Add(event_Tags_lastTag);
+                            else if ((event_Tags_lastTag.LastTimeSeen - _syncTagCollection[kept].LastTimeSeen).TotalMilliseconds >= InternalLookupParams.DueTime)
+                            {
+                                event_Tags_lastTag.FirstTimeSeen = _syncTagCollection[kept].FirstTimeSeen;
+                                event_Tags_lastTag.SeenCount = _syncTagCollection[kept].SeenCount + 1;
+                                _syncTagCollection[kept] = event_Tags_lastTag;
+                            }
+                        }
 
                         OnReadComplete();
                     }

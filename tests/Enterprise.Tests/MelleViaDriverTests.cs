@@ -56,10 +56,10 @@ namespace Enterprise.Tests
 
             Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
-            // The one-call inventory returns the tags read from its begin to its collect (each read of a tag).
+            // The one-call inventory returns the tags read from its begin to its collect, each tag once.
             Assert.Equal(new[] { "30351930644B50C0000003E9", "311519306400000001000000" },
                 ((System.Collections.IEnumerable)Call(reader, "LookupTags", 600, 0, false, false, false, int.MaxValue, 0))
-                    .Cast<object>().Select(t => (string)Get(t, "TagId")).Distinct().OrderBy(id => id).ToArray());
+                    .Cast<object>().Select(t => (string)Get(t, "TagId")).OrderBy(id => id).ToArray());
         }
     
         [Fact]
