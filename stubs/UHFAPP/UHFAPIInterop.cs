@@ -1,8 +1,9 @@
 // Stand-in for the UHFAPP SDK of Dorvator's serial, USB and network UHF readers (UHFAPIInterop): only the members that
 // 035's DorvatorUHFAPIWrapper calls. No reader is attached to these machines, so the stand-in plays one on any port
 // or address, working on the tags a test places in UHFAPIInterop.Field: after Inventory, each uhfGetReceived gives
-// the next tag of the field (one every 20 ms, as a reader reports them) until StopGet; ReadData and WriteData select
-// a tag by the data at a bit address of a bank and read or change words of a bank. Banks are numbered as in EPC Gen2.
+// the next tag of the field (one every 20 ms, as a reader reports them) until StopGet, in EPC+TID mode (SetEPCTIDMode's
+// mode 1) with its TID bank; ReadData and WriteData select a tag by the data at a bit address of a bank and read or
+// change words of a bank. Banks are numbered as in EPC Gen2.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +50,7 @@ namespace UHFAPP
         private bool _connected, _inventory;
         private int _next;
         private ushort _antennas = 0x0001;
-        private byte _power = 30;
+        private byte _power = 30, _epcTidMode;
         private byte[] _gen2 = new byte[14];
 
         public static UHFAPIInterop getInstance()
@@ -135,6 +136,7 @@ namespace UHFAPP
 
         public bool SetEPCTIDMode(byte saveflag, byte mode)
         {
+            _epcTidMode = mode;
             return _connected;
         }
 
@@ -160,8 +162,8 @@ namespace UHFAPP
                 return Field.Where(t => (_antennas & (1 << (t.Antenna - 1))) != 0).ToArray();
         }
 
-        /// <summary>The next tag an inventory sees: its EPC and PC in hex, RSSI and antenna.</summary>
-        public bool uhfGetReceived(ref string epc, ref string rssi, ref string antennaId, ref string pc)
+        /// <summary>The next tag an inventory sees: its EPC, TID (in EPC+TID mode) and PC in hex, RSSI and antenna.</summary>
+        public bool uhfGetReceived(ref string epc, ref string tid, ref string rssi, ref string antennaId, ref string pc)
         {
             Thread.Sleep(20);
             FieldTag[] tags = InField();
@@ -169,6 +171,8 @@ namespace UHFAPP
                 return false;
             FieldTag tag = tags[_next++ % tags.Length];
             epc = Text(tag.Epc);
+            if (_epcTidMode == 1)
+                tid = Text(tag.Banks[2]);
             pc = Text(tag.Pc);
             rssi = "55";
             antennaId = tag.Antenna.ToString();

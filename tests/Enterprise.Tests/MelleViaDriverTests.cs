@@ -13,6 +13,7 @@ namespace Enterprise.Tests
     /// over its SDK's stand-in, through the COM object late-bound. Without a reader licence the library shows about
     /// half of the tags an inventory reports as demo tags ("ДЕМО", the real id's hash kept).
     /// </summary>
+    [Collection("UHFAPP reader")] // the UHFAPP stand-in's one reader and field, shared with RfidDriver1CTests
     public class MelleViaDriverTests
     {
         [System.Runtime.InteropServices.DllImport("libdl.so.2")]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
@@ -6,6 +7,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    [Collection("UHFAPP reader")] // the UHFAPP stand-in's one reader and field, shared with MelleViaDriverTests
     public class RfidDriver1CTests
     {
         /// <summary>1C's call of an equipment driver method: the number by FindMethod, then CallAsFunc with the parameters.</summary>
@@ -71,6 +73,60 @@ namespace Enterprise.Tests
                 Assert.NotEmpty(XDocument.Parse((string)tags[2]).Root.Elements("Tag").Select(t => (string)t.Attribute("EPC")));
                 Assert.Equal(true, Call(driver, "CloseSessionRFID", new object[] { deviceId }));
                 Assert.Equal(true, Call(driver, "Close", new object[] { deviceId }));
+            }
+            finally
+            {
+                ((_1C.IInitDone)driver).Done();
+            }
+        }
+
+        /// <summary>
+        /// 1C's driver on a Dorvator reader (035's driver over the UHFAPP stand-in), TID reading on as the parameters table has
+        /// it: each of three tags reaches 1C with its own TID. Unlicensed, a tag may come as a demo tag (without id or TID) for
+        /// a whole reading session, so sessions are opened until each tag has come as itself.
+        /// </summary>
+        [Fact]
+        public void DorvatorReaderGivesOneCEachTagWithItsTid()
+        {
+            var placed = new Dictionary<string, string> {
+                { "3035A7F21C0E4D8000000B22", "E2801105200074AB12340000" },
+                { "3035A7F21C0E4D8000000B23", "E2801105200074AB12350000" },
+                { "3035A7F21C0E4D8000000B24", "E2801105200074AB12360000" } };
+            var read = new Dictionary<string, string>();
+            var host = new OneCHost();
+            var driver = (_1C.ILanguageExtender)OneCHost.CreateAddIn("AddIn.Alnotor.RfidDriver_Impl.dll", "AddIn.Alnotor.RfidDriver_Impl");
+            ((_1C.IInitDone)driver).Init(host);
+            lock (UHFAPP.UHFAPIInterop.Field)
+            {
+                UHFAPP.UHFAPIInterop.Field.Clear();
+                UHFAPP.UHFAPIInterop.Field.AddRange(placed.Select(t => new UHFAPP.UHFAPIInterop.FieldTag(t.Key, t.Value)));
+            }
+            try
+            {
+                var parameters = new object[] { "" };
+                Assert.Equal(true, Call(driver, "GetParameters", parameters));
+                XElement url = XDocument.Parse((string)parameters[0]).Descendants("Parameter").First(p => ((string)p.Attribute("Name")).StartsWith("Url_"));
+                Assert.Equal(true, Call(driver, "SetParameter", new object[] { (string)url.Attribute("Name"), "DORVATOR:UR4:COM7" }));
+                var open = new object[] { "" };
+                Assert.Equal(true, Call(driver, "Open", open));
+                for (int session = 0; session < 20 && read.Count < placed.Count; session++)
+                {
+                    host.CleanBuffer();
+                    Assert.Equal(true, Call(driver, "OpenSessionRFID", new object[] { open[0] }));
+                    Thread.Sleep(1000);
+                    Assert.Equal(true, Call(driver, "CloseSessionRFID", new object[] { open[0] }));
+                    string[][] packages;
+                    lock (host.Events) packages = host.Events.Where(e => e[1] == "RFID").ToArray();
+                    foreach (string[] package in packages)
+                    {
+                        var tags = new object[] { open[0], package[2], "" };
+                        Assert.Equal(true, Call(driver, "GetDataTagsRFID", tags));
+                        foreach (XElement tag in XDocument.Parse((string)tags[2]).Root.Elements("Tag").Where(t => placed.ContainsKey((string)t.Attribute("EPC"))))
+                            read[(string)tag.Attribute("EPC")] = (string)tag.Attribute("TID");
+                    }
+                }
+                Assert.Equal(placed, read);
+                Assert.Equal(true, Call(driver, "Close", new object[] { open[0] }));
             }
             finally
             {

@@ -63,10 +63,10 @@ namespace MelleVia.Dorvator.API
         /// <summary>Takes the next tag the reader reports, if there is one, and hands it to TagScanned.</summary>
         public bool GetReceived()
         {
-            string epc = string.Empty, rssi = string.Empty, antennaId = string.Empty, pc = string.Empty;
-            if (!Api.uhfGetReceived(ref epc, ref rssi, ref antennaId, ref pc))
+            string epc = string.Empty, tid = null, rssi = string.Empty, antennaId = string.Empty, pc = string.Empty;
+            if (!Api.uhfGetReceived(ref epc, ref tid, ref rssi, ref antennaId, ref pc))
                 return false;
-            TagScanned?.Invoke(new ScannedTag(epc, null, rssi, antennaId, pc));
+            TagScanned?.Invoke(new ScannedTag(epc, tid, rssi, antennaId, pc));
             return true;
         }
     }
