@@ -15,7 +15,7 @@ namespace Enterprise.Tests
 {
     public class LicensingTests
     {
-        static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();

@@ -29,12 +29,21 @@ namespace Alnotor.Update
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			Rectangle rect = ClientRectangle;
-			ProgressBarRenderer.DrawHorizontalBar(e.Graphics, rect);
+			if (ProgressBarRenderer.IsSupported)
+				ProgressBarRenderer.DrawHorizontalBar(e.Graphics, rect);
+			else // без визуальных стилей (Mono) полоса рисуется сама
+			{
+				e.Graphics.Clear(BackColor);
+				ControlPaint.DrawBorder(e.Graphics, rect, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+			}
 			if (Maximum > Minimum && Value > Minimum)
 			{
 				Rectangle chunks = Rectangle.Inflate(rect, -2, -2);
 				chunks.Width = (int)((long)chunks.Width * (Value - Minimum) / (Maximum - Minimum));
-				ProgressBarRenderer.DrawHorizontalChunks(e.Graphics, chunks);
+				if (ProgressBarRenderer.IsSupported)
+					ProgressBarRenderer.DrawHorizontalChunks(e.Graphics, chunks);
+				else
+					e.Graphics.FillRectangle(Brushes.LightGreen, chunks);
 			}
 			TextRenderer.DrawText(e.Graphics, Text, Font, rect, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 		}
