@@ -162,13 +162,6 @@ namespace UHFAPP
                 return Field.Where(t => (_antennas & (1 << (t.Antenna - 1))) != 0).ToArray();
         }
 
-        /// <summary>The next tag an inventory sees, as 035's RfidInteropReader asks for it: without its TID.</summary>
-        public bool uhfGetReceived(ref string epc, ref string rssi, ref string antennaId, ref string pc)
-        {
-            string tid = null;
-            return uhfGetReceived(ref epc, ref tid, ref rssi, ref antennaId, ref pc);
-        }
-
         /// <summary>The next tag an inventory sees: its EPC, TID (in EPC+TID mode) and PC in hex, RSSI and antenna.</summary>
         public bool uhfGetReceived(ref string epc, ref string tid, ref string rssi, ref string antennaId, ref string pc)
         {
