@@ -115,6 +115,9 @@ namespace Enterprise.Tests
                     Assert.Equal(true, Call(driver, "OpenSessionRFID", new object[] { open[0] }));
                     Thread.Sleep(1000);
                     Assert.Equal(true, Call(driver, "CloseSessionRFID", new object[] { open[0] }));
+                    // 034's LookupTagsEnd ends the session's stop timer on a pool thread; a session opened before it has
+                    // run is stopped by it ("CTS is in cancelled or null"), as a 1C user reopening at once would see.
+                    Thread.Sleep(500);
                     string[][] packages;
                     lock (host.Events) packages = host.Events.Where(e => e[1] == "RFID").ToArray();
                     foreach (string[] package in packages)
