@@ -49,7 +49,7 @@ namespace Alnotor.Connectivity.MedusaCloud
             {
                 // The dataId is appended to the path unescaped, so it must already be valid as a
                 // URL segment.
-                Invoke<bool>("BarcodeRegisterData/" + dataId, "Put", true, ms, contentType: "application/json;charset=UTF-8", accept: "application/json" );
+                Invoke<bool>("BarcodeRegisterData/" + dataId, "PUT", true, ms, contentType: "application/json;charset=UTF-8", accept: "application/json" );
             }
         }
 
