@@ -98,11 +98,14 @@ namespace Alnotor.Barcoding.Perference
         {
             if (settings != null && settings.Count > 0)
             {
-                // Assumes every item is a switch setting; any other type gives null, and
-                // AddButtonAfterSharedPreferencesCheck then fails.
+                // Only switch settings are added; items of any other type are skipped.
                 foreach (object o in settings)
                 {
-                    SwitchPreferenceCompat switchPreferenceCompat = AddButtonAfterSharedPreferencesCheck(o as SwitchTypeScannerSetting, context);
+                    if (!(o is SwitchTypeScannerSetting switchSetting))
+                    {
+                        continue;
+                    }
+                    SwitchPreferenceCompat switchPreferenceCompat = AddButtonAfterSharedPreferencesCheck(switchSetting, context);
                     screen.AddPreference(switchPreferenceCompat);
                 }
             }
