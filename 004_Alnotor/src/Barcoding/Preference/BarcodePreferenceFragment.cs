@@ -274,8 +274,10 @@ namespace Alnotor.Barcoding.Preference
             {
                 foreach (var setting in settings)
                 {
-                    // Each setting is cast with "as", so a non-switch setting becomes null and
-                    // throws when its Key is read.
+                    // Each setting is cast with "as"; a non-switch setting becomes null and is
+                    // skipped.
+                    if (!(setting is SwitchTypeScannerSetting))
+                        continue;
                     SwitchPreferenceCompat sw = AddButtonAfterSharedPreferencesCheck(setting as SwitchTypeScannerSetting, context);
                     screen.AddPreference(sw);
                 }
