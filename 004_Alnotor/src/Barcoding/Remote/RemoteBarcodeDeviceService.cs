@@ -101,9 +101,21 @@ namespace Alnotor.Barcoding.Remote
 
         protected RemoteBarcodeDeviceStub stub;
 
+        bool hardwareReleased;
+
+        private void RestoreHardware()
+        {
+            if (hardwareReleased)
+            {
+                hardwareReleased = false;
+                InitHardware();
+            }
+        }
+
         public override Android.OS.IBinder OnBind(Android.Content.Intent intent)
         {
             Log.Write("Service OnBind Start", Log.LogType.Debug);
+            RestoreHardware();
             if (stub == null)
             {
                 stub = new RemoteBarcodeDeviceStub(this);
@@ -113,8 +125,16 @@ namespace Alnotor.Barcoding.Remote
             return stub;
         }
 
+        public override void OnRebind(Android.Content.Intent intent)
+        {
+            RestoreHardware();
+            base.OnRebind(intent);
+        }
+
         public override bool OnUnbind(Android.Content.Intent intent)
         {
+            if (scanner != null || device != null) hardwareReleased = true;
+
             if (scanner != null)
             {
                 scanner.Dispose();
@@ -129,7 +149,8 @@ namespace Alnotor.Barcoding.Remote
 
             stub = null;
 
-            return base.OnUnbind(intent);
+            base.OnUnbind(intent);
+            return true;
         }
         
         protected static bool willWait = false;
