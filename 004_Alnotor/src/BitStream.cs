@@ -83,9 +83,8 @@ namespace MelleVia
         /// <returns></returns>
         public bool IsEOF()
         {
-            // True when either offset has reached the length set at construction; for a stream
-            // built with the capacity constructor that length stays 0.
-            return (this.readOffset >= this.length) || (this.writeOffset >= this.length);
+            // True when the read offset has reached the current stream length.
+            return this.readOffset >= this.Length;
         }
 
 
@@ -271,7 +270,7 @@ namespace MelleVia
             Func<int, int> byteCalculator = (!doubleBytes) ? (Func<int, int>)IntExtensionMethods.InBytesCeiling : IntExtensionMethods.InDoubleBytesCeiling;
 
             // Создаем массив байт нужной длины (сначала это кол-во бит в диапазоне, высчитываем кол-во байт и округляем до ближайшего больше)
-            byte[] bytes = new byte[byteCalculator(from + length)];
+            byte[] bytes = new byte[byteCalculator(length)];
 
             // Данные помещаются в массив 
             //   блоками по 8 бит
@@ -279,9 +278,9 @@ namespace MelleVia
             for (int i = 0; i < length; i += 8)
                 bytes[i.InBytesFloor()] = (byte)this[(from + i), 8];
 
-            // Запишем биты, не составившие полный байт, в последний байт массива
+            // Запишем биты, не составившие полный байт, в последний байт данных
             if (length % 8 > 0)
-                bytes[bytes.Length - 1] = (byte)this[from + length - (length % 8), (length % 8)];
+                bytes[length.InBytesFloor()] = (byte)this[from + length - (length % 8), (length % 8)];
 
             return bytes;
         }
