@@ -272,7 +272,7 @@ namespace Alnotor.Compact.API23Plus.Utils
             }
 
             // One denied permission makes the whole request fail; an empty result array counts as
-            // granted.
+            // denied.
             foreach (Permission permission in grantResults)
             {
                 if (permission != Permission.Granted)
@@ -283,7 +283,7 @@ namespace Alnotor.Compact.API23Plus.Utils
                 }
             }
 
-            _permissionResult = true;
+            _permissionResult = grantResults.Length > 0;
             Finish();
             return;
         }
