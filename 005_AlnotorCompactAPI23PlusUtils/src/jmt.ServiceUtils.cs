@@ -195,6 +195,9 @@ namespace Alnotor.Compact.API23Plus.Utils
                 }
                 catch (System.Exception) {
                 }
+                if (mre != null) {
+                    mre.Set();
+                }
             }
             else {
                 Android.Util.Log.Debug("PERMISS", "got permissions");
