@@ -105,9 +105,10 @@ namespace Alnotor.Warehouse.Compact
         public bool SendIntent(string intentAction, string extra, object value)
         {
             Android.Content.Intent intent = new Android.Content.Intent(intentAction);
-            // If PutObject rejects the value it returns null, and SendIntent then throws
-            // ArgumentNullException.
+            // If PutObject rejects the value it returns null, and nothing is sent.
             intent = this.PutObject(intent, extra, value);
+            if (intent == null)
+                return false;
 
             return SendIntent(intent);
         }
@@ -128,6 +129,8 @@ namespace Alnotor.Warehouse.Compact
             foreach (var extra in extras)
             {
                 intent = this.PutObject(intent, extra.Key, extra.Value);
+                if (intent == null)
+                    return false;
             }
 
             return SendIntent(intent);
