@@ -203,6 +203,7 @@ namespace Alnotor.Warehouse.Compact.DorlaNo {
             Intent intent = new Intent();
 
             intent.SetAction("app.dsic.barcodetray.IBarcodeInterface");
+            intent.SetPackage("app.dsic.barcodetray");
 
             _ctx.BindService(intent, _servConn, Bind.AutoCreate);
 
