@@ -394,7 +394,7 @@ namespace MelleVia
 
                             // A tag still pending from an earlier 'T' that got no 'R' is reported
                             // before it is replaced.
-                            if (_onEvent != null && _tagCurrent != null)
+                            if (_onEvent != null && _tagCurrent != null && _packetOption == PacketOption.RSSI)
                                 _onEvent(Event.Tag, _tagCurrent);
                             _tagCurrent = new Alnotor.Warehouse.Compact.RfidTagExpandable(null, 0, 0, strPacket, nPC);
                             // In RSSI mode the report waits for the following 'R' packet, so the
