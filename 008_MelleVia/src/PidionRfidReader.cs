@@ -91,6 +91,8 @@ namespace MelleVia
             // turnedOn is set only when a reader exists, and the key handlers ignore the trigger
             // until then.
             turnedOn = true;
+            if (rfidReaderState == RfidReaderState.NotInitialized)
+                rfidReaderState = RfidReaderState.Off;
         }
 
         /// <summary>
@@ -465,6 +467,7 @@ namespace MelleVia
             LoadBannedTags();
 
             reader.StopOperation();
+            StopReading();
             currentWriteCommand = command;
             readerIsWritingTags = true;
             if (immediately)
@@ -895,7 +898,7 @@ namespace MelleVia
                     reader.GetPower();
                     // Waits for the 'p' reply handled in reader_ReaderEvent. If no reply comes
                     // within 1 s, 0 is returned.
-                    if (!_eventPower.WaitOne(1000, false))
+                    if (!_eventPower.WaitOne(1000, false) || txPower < 0)
                         return 0;
                     return (uint)txPower;
                 }
