@@ -148,7 +148,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 				case BarcodeType.China: return "CHINA";
 				case BarcodeType.Code128Eml: return "CODE128EML";
 				case BarcodeType.D25: return "D25";
-				case BarcodeType.DataMatrix: return "CODE128";
+				case BarcodeType.DataMatrix: return "DATAMATRIX";
 				case BarcodeType.Han_Xin: return "HAN_XIN";
 				case BarcodeType.I25: return "I25";
 				case BarcodeType.ISBT_128: return "ISBT_128";
