@@ -385,6 +385,9 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                 inventoryMode = true;
                 currentReadParams = null;
                 currentReadCommand = command;
+                if (writeTagsMutex != null)
+                    writeTagsMutex.Reset();
+                readerIsWritingTheTag = false;
             }
             else
             {
@@ -613,6 +616,7 @@ namespace Alnotor.Compact.Core.Symbol.RFID
             ourTag.PeakRSSI = (int)mototag.RSSI;
             ourTag.SeenCount = 1;
             // Every requested field is decoded from the tag ID, not from bank data.
+            if (currentReadCommand != null)
             foreach (RfidCommandReadParam field in currentReadCommand.Fields)
             {
                 object data = field.Field.Decode(mototag.TagID);
@@ -693,19 +697,14 @@ namespace Alnotor.Compact.Core.Symbol.RFID
         }
 
         /// <summary>
-        /// The parameters are captured once per thread. A later WriteTags call while this thread is
-        /// still alive does not change the data it writes.
+        /// The parameters are taken from the current write fields on every pass, so a later
+        /// WriteTags call changes the data it writes.
         /// </summary>
         void WriteTags_Async()
         {
             try
             {
                 Gen2ParmWrite parms = new Gen2ParmWrite();
-
-                parms.memBank = currentWriteParams.MemBank;
-                parms.newData = currentWriteData;
-                parms.wordCnt = currentWriteParams.WordCount;
-                parms.wordPtr = currentWriteParams.WordPointer;
                 
                 //Этот код будет выполняться в отдельном потоке
                 while (true)
@@ -724,9 +723,26 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                         return;
                     }
 
+                    parms.memBank = currentWriteParams.MemBank;
+                    parms.newData = currentWriteData;
+                    parms.wordCnt = currentWriteParams.WordCount;
+                    parms.wordPtr = currentWriteParams.WordPointer;
+
                     // One write attempt per pass. Status 0 counts as success, and status 3 has its
                     // return code logged.
-                    IEnumerable<IRFIDTag> tags = reader.WriteTagID(parms);
+                    IEnumerable<IRFIDTag> tags;
+                    try
+                    {
+                        tags = reader.WriteTagID(parms);
+                    }
+                    catch (Exception ex)
+                    {
+                        errorString = ex.Message;
+                        Log.Write("Motorola RFID2 WriteTags_Async", ex);
+                        OnStateChangedSync();
+                        Thread.Sleep(300);
+                        continue;
+                    }
                     bool isAnyTagOk = false;
                     foreach (IRFIDTag tag in tags)
                     {
@@ -823,6 +839,11 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                 reader.Disconnect();
             reader = null;
             trigger = null;
+            if (host != null)
+            {
+                host.KeyDown -= new KeyEventHandler(host_KeyDown);
+                host.KeyUp -= new KeyEventHandler(host_KeyUp);
+            }
             initializationFlag = false;
         }
 
