@@ -82,7 +82,7 @@ namespace Alnotor.Compact.Ixvenor
                 // A version code of 0 means no "rs.core" package was found, because Inspect leaves
                 // the field at its default. That case gets its own message instead of the
                 // old-version one.
-                if (this.RsCoreVersion == 0 && model.RsCoreVersion != 0)
+                if (model.RsCoreVersion == 0 && this.RsCoreVersion != 0)
                 {
                     sb.AppendLine($"{header} Для терминала IXVENOR не обнаружен установленный сервис RS CORE! Поддержка работы сканера не гарантируется.");
                     header = "";
