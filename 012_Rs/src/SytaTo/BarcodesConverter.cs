@@ -26,7 +26,7 @@ namespace SytaTo
                 { BarcodeType.UPCE,             BarcodeTypes.upce},
                 { BarcodeType.GS1_128_CCA,      BarcodeTypes.gs128},
                 { BarcodeType.DATA_MATRIX,      BarcodeTypes.datamatrix},
-                { BarcodeType.EAN13_WITH_ADD5,  BarcodeTypes.gs128}
+                { BarcodeType.EAN13_WITH_ADD5,  BarcodeTypes.ean13_2of5}
             };
         }
 
@@ -39,9 +39,9 @@ namespace SytaTo
                 byRSType = new Dictionary<BarcodeTypes, BarcodeType>();
                 foreach (var item in byCodeType)
                 {
-                    // Several library types share one app type (gs128 appears twice), so only the
-                    // first pair met while enumerating is kept and the reverse lookup returns that
-                    // single library type.
+                    // Several library types share one app type (ean13_2of5 appears twice), so only
+                    // the first pair met while enumerating is kept and the reverse lookup returns
+                    // that single library type.
                     if (!byRSType.ContainsKey(item.Value))
                         byRSType[item.Value] = item.Key;
                 }
