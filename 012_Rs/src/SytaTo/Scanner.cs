@@ -324,6 +324,7 @@ namespace SytaTo
             if (_fWasTurnedOn)
             {
                 // _turnOn is used rather than TurnOn so the cached flag does not stop the restore.
+                _fIsTurnedOn = false;
                 _turnOn();
                 return;
             }
@@ -404,7 +405,11 @@ namespace SytaTo
         public void OnServiceDisconnected(ComponentName name)
         {
             if (_core == null) return;
-            _core.Unsubscribe(Scanner.MESSAGE);
+            try
+            {
+                _core.Unsubscribe(Scanner.MESSAGE);
+            }
+            catch { } // the service may already be gone
             _core = null;
         }
 
