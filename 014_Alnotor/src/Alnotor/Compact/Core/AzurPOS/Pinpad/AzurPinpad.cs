@@ -328,8 +328,8 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
 
         /// <summary>
         /// Polls Available every 100 ms for up to timeout ms and returns an empty array on timeout.
-        /// It keeps only the first non-empty read, at most MAX_ANSWER_PACKET_SIZE bytes, so an
-        /// answer split across reads arrives truncated.
+        /// Once data arrives it keeps reading until no more is available after a 100 ms pause,
+        /// at most MAX_ANSWER_PACKET_SIZE bytes.
         /// </summary>
         private byte[] ReadAnswer(TcpClient tcpClient, Stream stream, int timeout)
         {
@@ -342,10 +342,16 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
                 // deadline.
                 if (tcpClient.Available > 0)
                 {
-                    cnt = stream.Read(buffer, 0, buffer.Length);
-                    if (cnt > 0)
-                        break;
+                    int read = stream.Read(buffer, cnt, buffer.Length - cnt);
+                    cnt += read;
+                    if (read > 0 && cnt < buffer.Length)
+                    {
+                        Thread.Sleep(100);
+                        continue;
+                    }
                 }
+                if (cnt > 0)
+                    break;
                 if ((DateTime.Now - startTime).TotalMilliseconds > timeout)
                     return new byte[0];
                 Thread.Sleep(100);
