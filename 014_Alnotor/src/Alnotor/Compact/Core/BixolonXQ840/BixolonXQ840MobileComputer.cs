@@ -154,7 +154,7 @@ namespace Alnotor.Compact.Core.BixolonXQ840
         public static bool Connected = false;
         /// <summary>
         /// Set by DispatchMessage when a status reply arrives. CheckPrinterStatus waits on it
-        /// without a timeout.
+        /// for up to GETTING_STATUS_TIMEOUT ms.
         /// </summary>
         public static ManualResetEvent GetStatusEvent = new ManualResetEvent(false);
 
@@ -337,7 +337,7 @@ namespace Alnotor.Compact.Core.BixolonXQ840
                 BixolonPrinterStatus = null;
                 GetStatusEvent.Reset();
                 Printer.GetStatus(true);
-                GetStatusEvent.WaitOne();
+                GetStatusEvent.WaitOne(GETTING_STATUS_TIMEOUT);
 
                 if (BixolonPrinterStatus == null)
                 {
@@ -400,8 +400,13 @@ namespace Alnotor.Compact.Core.BixolonXQ840
                     }
                 }
 
-                // A new receiver is registered on every call, and the one it replaces is not
-                // unregistered here.
+                // A new receiver is registered on every call, and the one it replaces is
+                // unregistered first.
+                if (_receiver != null)
+                {
+                    _context.UnregisterReceiver(_receiver);
+                    _receiver = null;
+                }
                 _receiver = new UsbReceiver(Printer, device);
 
                 // Register the BroadcastReceiver
@@ -426,7 +431,7 @@ namespace Alnotor.Compact.Core.BixolonXQ840
             }
         }
 
-        public static void PrintLabel(byte[] content)
+        public static bool PrintLabel(byte[] content)
         {
             try
             {
@@ -435,8 +440,9 @@ namespace Alnotor.Compact.Core.BixolonXQ840
             catch (Exception ex)
             {
                 Log.Write(LR.GetLog("Print faillure"), ex, Log.LogType.Error);
+                return false;
             }
-
+            return true;
         }
         public static void PrintLabel(string content)
         {
@@ -545,7 +551,10 @@ namespace Alnotor.Compact.Core.BixolonXQ840
                 {
                     return false;
                 }
-                PrintLabel(labelBody);
+                if (!PrintLabel(labelBody))
+                {
+                    return false;
+                }
                 if (!CheckPrinterStatus())
                 {
                     return false;
