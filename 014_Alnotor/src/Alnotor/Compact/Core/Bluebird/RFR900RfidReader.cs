@@ -106,7 +106,7 @@ namespace Alnotor.Compact.Core.Bluebird
                     wrapper.SetToggle(0);
                     wrapper.RfidRead += Wrapper_RfidRead;
                     wrapper.RfidWrote += Wrapper_RfidWrote;
-                    wrapper.RfidWrote += Wrapper_RfidLocked;
+                    wrapper.RfidLocked += Wrapper_RfidLocked;
                     wrapper.RfidInvertoried += Wrapper_RfidInvertoried;
                     wrapper.TriggerPressed += Wrapper_TriggerPressed;
                     wrapper.TriggerReleased += Wrapper_TriggerReleased;
