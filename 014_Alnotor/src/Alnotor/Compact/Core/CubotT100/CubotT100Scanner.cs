@@ -381,7 +381,8 @@ namespace Alnotor.Compact.Core.CubotT100
 		private void SaveDefaultSettings()
 		{
 			SaveSettingsToExternalStorage();
-			File.Copy(GetSettingsFullFileName(), GetDefaultSettingsFullFileName(), true);
+			if (File.Exists(GetSettingsFullFileName()))
+				File.Copy(GetSettingsFullFileName(), GetDefaultSettingsFullFileName(), true);
 		}
 
 		private void SaveSettingsToExternalStorage()
