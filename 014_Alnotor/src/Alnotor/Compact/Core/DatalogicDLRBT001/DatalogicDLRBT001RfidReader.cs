@@ -105,6 +105,7 @@ namespace Alnotor.Compact.Core.DatalogicDLRBT001
 		/// </summary>
 		public override void ReadTags(RfidReadCommand command)
 		{
+			_stopWrite.Set();
 			_writeCommand = null;
 			_readCommand = command;
 			_sessionTags.Clear();
@@ -340,8 +341,8 @@ namespace Alnotor.Compact.Core.DatalogicDLRBT001
 		}
 
 		/// <summary>
-		/// Only EPC prefilters are accepted; any other bank throws. The mask is a zero buffer sized
-		/// to the last EPC filter's data, and with no filter it is 4 zero bytes with length and
+		/// Only EPC prefilters are accepted; any other bank throws. The mask is the last EPC
+		/// filter's data, and with no filter it is 4 zero bytes with length and
 		/// offset 0.
 		/// </summary>
 		void CreateInventoryEPCPrefilters(Command llrpReadCommand, out byte[] mask, out short offset, out short length)
@@ -355,7 +356,7 @@ namespace Alnotor.Compact.Core.DatalogicDLRBT001
 					throw new NotSupportedException("Фильтрация по банку " + filter.BankId + " не поддерживается.");
 				else
 				{
-					mask = new byte[filter.Data.Length];
+					mask = filter.Data;
 					length = (short)filter.LengthInBits;
 					offset = (short)filter.OffsetInBits;
 				}
@@ -400,12 +401,14 @@ namespace Alnotor.Compact.Core.DatalogicDLRBT001
 		/// </summary>
 		public void DisconnectInternal(bool callDisconnectReader)
 		{
+			_stopWrite.Set();
 			_reader.RemoveDLRFIDEventListener(_readerListener);
 			if (callDisconnectReader)
 				SafeDisconnectReader();
 			CloseConnectionStream();
 
 			UnregisterBluetoothConnectionChangeReceiver();
+			SetState(RfidReaderState.TurnedOff);
 		}
 
 		/// <summary>
