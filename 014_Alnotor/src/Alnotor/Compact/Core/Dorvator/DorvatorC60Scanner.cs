@@ -117,7 +117,7 @@ namespace Alnotor.Compact.Core.Dorvator
             {
                 string result;
                 BarcodeUtility barocode = BarcodeUtility.Instance;
-                result = intent.GetStringExtra("barcodeStringData"); //for 1D and 2D 
+                result = intent.GetStringExtra("data"); //for 1D and 2D 
                 string codeType = intent.GetStringExtra("CODE_TYPE");
                 // Empty or missing data is logged as "Scan fail" and is not passed on. Only EAN128
                 // is given a barcode type; every other type is passed as -1 along with the raw
