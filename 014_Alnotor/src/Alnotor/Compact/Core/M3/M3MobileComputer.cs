@@ -61,7 +61,13 @@ namespace Alnotor.Compact.Core.M3
 			}
 			catch {  }
 			if (sn == "unknown")
-				sn = Android.OS.Build.GetSerial();
+			{
+				try
+				{
+					sn = Android.OS.Build.GetSerial();
+				}
+				catch { sn = ""; }
+			}
 			if (sn == null)
 				sn = "";
 			// Trailing NUL characters are removed as well as whitespace, then dashes and spaces,
