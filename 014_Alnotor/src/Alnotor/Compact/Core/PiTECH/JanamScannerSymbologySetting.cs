@@ -542,7 +542,7 @@ namespace Alnotor.Compact.Core.PiTECH
                 case BarcodeType.AZTEC:
                     return "AZTEC";
                 case BarcodeType.BOOKLAND_EAN:
-                    return "BOOKLAND_EAN";
+                    return "BOOKLAND";
                 case BarcodeType.CODABAR:
                     return "CODABAR";
                 case BarcodeType.CODE128:
@@ -570,31 +570,31 @@ namespace Alnotor.Compact.Core.PiTECH
                 case BarcodeType.D25:
                     return "D25";
                 case BarcodeType.HAN_XIN:
-                    return "HAN_XIN";
+                    return "HANXIN";
                 case BarcodeType.I25:
                     return "I25";
                 case BarcodeType.ISBT_128:
                     return "ISBT_128";
                 case BarcodeType.JAPAN_POSTAL:
-                    return "JAPAN_POSTAL";
+                    return "JAPAN";
                 case BarcodeType.KOREAN35:
-                    return "KOREAN35";
+                    return "KOREAN";
                 case BarcodeType.MATRIX25:
-                    return "MATRIX25";
+                    return "MATRIX";
                 case BarcodeType.MICROPDF417:
                     return "MICROPDF417";
                 case BarcodeType.KIX_CODE:
-                    return "KIX_CODE";
+                    return "KIXCODE";
                 case BarcodeType.QRCODE:
                     return "QRCODE";
                 case BarcodeType.RSS_TO_UPC:
-                    return "RSS_TO_UPC";
+                    return "RSS_14_TO_UPC";
                 case BarcodeType.RSS_14:
                     return "RSS_14";
                 case BarcodeType.RSS_EXP:
-                    return "RSS_EXP";
+                    return "RSS_14_EXPANDED";
                 case BarcodeType.RSS_LIM:
-                    return "RSS_LIM";
+                    return "RSS_14_LIMITED";
                 case BarcodeType.TRIOPTIC:
                     return "TRIOPTIC";
                 case BarcodeType.UK_POSTAL:
