@@ -916,7 +916,7 @@ To learn about other possible problems with the reader, <a href=""{0}"">click he
 
         // Releasing the scanner also releases the EMDK barcode feature and drops the manager.
         // ConnectToDecoder must obtain a new manager before scanning again.
-        emdkManager.Release(EMDKManager.FEATURE_TYPE.Barcode);
+        emdkManager?.Release(EMDKManager.FEATURE_TYPE.Barcode);
         emdkManager = null;
       }
     }
