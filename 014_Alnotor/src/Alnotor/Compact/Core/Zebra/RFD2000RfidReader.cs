@@ -85,6 +85,7 @@ namespace Alnotor.Compact.Core.Zebra
                     if (this.isWritingAction)
                     {
                         this.isWritingAction = false;
+                        StopWriting();
                     }
 
                     try
@@ -1150,6 +1151,7 @@ namespace Alnotor.Compact.Core.Zebra
                 {
                     Log.Write("Запуск записи метки не удался.", err, Log.LogType.Error);
 
+                    SetState(RfidReaderState.Ready);
                     StopWriting();
 
                     OnFailedWrite(cmdWrite, err);
