@@ -179,11 +179,13 @@ namespace Alnotor.Compact.Core.Zebra
         {
             if (initialized)
                 return;
-            // initialized is set even when connection failed and Shutdown cleared it, so a later
-            // call to Initialize does not retry.
+            // initialized is set only when connection succeeded, so a later call to Initialize
+            // retries after a failure.
             base.Initialize();
             
             this.InitializeThread();
+            if (this.reader == null)
+                return;
             
 
             initialized = true;
