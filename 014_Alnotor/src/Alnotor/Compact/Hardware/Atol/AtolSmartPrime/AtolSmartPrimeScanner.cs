@@ -132,7 +132,11 @@ namespace Alnotor.Compact.Hardware.Atol.AtolSmartPrime
         }
         protected override void Dispose(bool disposing)
         {
-            _receiver = null;
+            if (_receiver != null)
+            {
+                _context.UnregisterReceiver(_receiver);
+                _receiver = null;
+            }
             base.Dispose(disposing);
         }
 
