@@ -122,7 +122,7 @@ namespace Alnotor.Compact.Hardware.Atol.SmartTouch.Receivers
 
             public static byte PICKLIST_NEVER = 0x00;
             public static byte PICKLIST_OUT_OF_SCANSTAND = 0x01;
-            public static byte PICKLIST_ALWAYS = 0x01;
+            public static byte PICKLIST_ALWAYS = 0x02;
 
             public static byte MIRROR_NEVER = 0x00;
             public static byte MIRROR_ALWAYS = 0x01;
