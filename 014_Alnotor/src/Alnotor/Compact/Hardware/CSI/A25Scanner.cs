@@ -73,7 +73,7 @@ namespace Alnotor.Compact.Hardware.CSI
         {
             // The codetype is ignored and every scan is reported as Invalid. Trimming strips the
             // '\n' appended by the receiver, one '\r' or '\n' layer at a time.
-            OnScan(barcode.Trim('\r').Trim('\n'), BarcodeType.Invalid, true);
+            OnScan(barcode.Trim('\n').Trim('\r'), BarcodeType.Invalid, true);
         }
 
         public override void Dispose()
@@ -95,6 +95,7 @@ namespace Alnotor.Compact.Hardware.CSI
             }
             scanner = null;
             context.UnregisterReceiver(scanReceiver);
+            scanReceiver = null;
         }
 
         public override bool IsSettingsAvailable => true;
@@ -129,7 +130,7 @@ namespace Alnotor.Compact.Hardware.CSI
                 log("Up: stopping");
                 // The scan may already have been stopped by the result receiver. In that case the
                 // key-up passes on to the base.
-                if (scanner.ScanStarted)
+                if (scanner != null && scanner.ScanStarted)
                 {
                     log("really stopping");
                     scanner.scan_stop();
@@ -139,6 +140,10 @@ namespace Alnotor.Compact.Hardware.CSI
                 {
                     base.OnGlobalKeyUp(sender, e);
                 }
+            }
+            else
+            {
+                base.OnGlobalKeyUp(sender, e);
             }
         }
 
