@@ -92,9 +92,10 @@ namespace Alnotor.Compact.Hardware.CheckWay.Scanners
         protected override void OnResume()
         {
             RegisterListeners();
-            // ToggleState returns early when the state already matches, so after a pause this
-            // sends no open broadcast even though the scanner was closed.
-            ToggleState(turnedOn);
+            // The pause closed the scanner without clearing the flag, so it is reopened directly
+            // when it was on before.
+            if (turnedOn)
+                SendBroadcast(Intent_ACTION_OPEN);
         }
 
         protected override void OnGlobalKeyDown(object sender, View.KeyEventArgs e)
