@@ -28,6 +28,7 @@ namespace Alnotor.Compact.Hardware.CipherLab.RFID
         private readonly ManualResetEvent _innerInitEvent = new ManualResetEvent(false);
         private bool _init;
         private readonly Context _context;
+        private readonly InnerRfidData.ScannerBroadcastReciever _receiver;
 
         public CipherLabRK25UHFRFID(Context context)
         {
@@ -44,7 +45,8 @@ namespace Alnotor.Compact.Hardware.CipherLab.RFID
 
             // Registered before Connect, so the SERVICE_CONNECTED broadcast that releases the wait
             // in Connect can be received.
-            _context.RegisterReceiver(new InnerRfidData.ScannerBroadcastReciever(this), filter);
+            _receiver = new InnerRfidData.ScannerBroadcastReciever(this);
+            _context.RegisterReceiver(_receiver, filter);
 
             Connect();
         }
@@ -71,6 +73,7 @@ namespace Alnotor.Compact.Hardware.CipherLab.RFID
 
         public override void Dispose()
         {
+            _context.UnregisterReceiver(_receiver);
             _manager.Release();
             base.Dispose();
         }
