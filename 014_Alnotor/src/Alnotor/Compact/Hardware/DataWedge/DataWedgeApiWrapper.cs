@@ -87,9 +87,11 @@ namespace Alnotor.Compact.Hardware.DataWedge
 
 			Intent result = await intentHelper.SendAndRecieveAsync(request);
 			string errResult = result.GetStringExtra("RESULT");
-			// The reply is read but no failure is reported to the caller.
+			// Any reply without RESULT "SUCCESS" is reported to the caller as an exception.
 			if (errResult != null && errResult == "SUCCESS")
 				return; //success
+
+			throw new InvalidOperationException($"Scanner suspend failed: {result.Extras}");
 		}
 
 		internal async Task ResumeScannerInput()
@@ -103,6 +105,8 @@ namespace Alnotor.Compact.Hardware.DataWedge
 			string errResult = result.GetStringExtra("RESULT");
 			if (errResult != null && errResult == "SUCCESS")
 				return; //success
+
+			throw new InvalidOperationException($"Scanner resume failed: {result.Extras}");
 		}
 
 		internal void UnRegisterScannerStatus(string packageName)
