@@ -165,7 +165,7 @@ namespace Alnotor.Compact.Hardware.DataWedge
 
         private async ValueTask WaitEmptyQueue()
         {
-            while (!commandQueue.IsEmpty) { }
+            while (!commandQueue.IsEmpty) { await Task.Delay(50); }
             await Task.Delay(50);
         }
 
