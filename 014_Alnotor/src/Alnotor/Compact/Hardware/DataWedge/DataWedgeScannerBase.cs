@@ -156,9 +156,8 @@ namespace Alnotor.Compact.Hardware.DataWedge
             }
 
             disconnected = false;
-            // This resets isTurnedOn to false even after TurnOn above, so the next TurnOnInternal
-            // still sends a resume.
-            isTurnedOn = false;
+            // Keeps isTurnedOn in step with the input state left by the switch and TurnOn above.
+            isTurnedOn = scannerState == DataWedgeScannerState.Enabled;
             return true;
         }
 
