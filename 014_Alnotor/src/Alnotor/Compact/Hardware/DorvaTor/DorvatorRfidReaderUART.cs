@@ -56,8 +56,7 @@ namespace Alnotor.Compact.Hardware.DorvaTor
         }
         protected override bool ReadData(uint password, RfidBankId bankId, int offsetInWords, int lengthInWord)
         {
-            _reader.ReadData(AccessPasswordConvert(password), BankIdConvert(bankId), offsetInWords, lengthInWord);
-            return true;
+            return _reader.ReadData(AccessPasswordConvert(password), BankIdConvert(bankId), offsetInWords, lengthInWord) != null;
         }
         protected override bool StopInventoryImpl()
         {
@@ -73,7 +72,7 @@ namespace Alnotor.Compact.Hardware.DorvaTor
             if (tag != null)
             {
                 // RSSI is parsed from text, truncated and its sign flipped to give PeakRSSI.
-                tag.PeakRSSI = -(int)Decimal.Parse(uhfTagInfo.Rssi);
+                tag.PeakRSSI = -(int)Decimal.Parse(uhfTagInfo.Rssi, CultureInfo.InvariantCulture);
             }
             return tag;
         }
