@@ -79,6 +79,7 @@ namespace Alnotor.Compact.Hardware.DorvaTor.ScannerImpl
             finally
             {
                 _scanner = null;
+                _barcodeUtility = null;
 
             }
         }
@@ -133,9 +134,8 @@ namespace Alnotor.Compact.Hardware.DorvaTor.ScannerImpl
 
         protected override void TurnOnInternal()
         {
-            // _scanner is dereferenced before its null check, so this relies on _scanner being
-            // set.
-            if (!_isTurnedOn && !_scanner.IsOpen)
+            // Nothing is opened while _scanner is not set.
+            if (!_isTurnedOn && _scanner != null && !_scanner.IsOpen)
             {
                 if (_scanner != null) _scanner.Open(_context);
             }
@@ -161,7 +161,7 @@ namespace Alnotor.Compact.Hardware.DorvaTor.ScannerImpl
             {
                 // Repeated key-down events while held, or a press while turned off, do not restart
                 // scanning.
-                if (_triggerPressed || !IsTurnedOn) return;
+                if (_triggerPressed || !IsTurnedOn || _scanner == null) return;
 
                 if (!_scanner.IsOpen)
                 {
