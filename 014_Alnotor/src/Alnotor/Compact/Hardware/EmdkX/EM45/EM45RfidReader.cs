@@ -1515,8 +1515,11 @@ namespace Alnotor.Compact.Hardware.EmdkX.EM45
 
                     // Clearing the merged tag and the event stops the next pass from seeing data
                     // left over from this pass.
-                    ResetReadTrackingState();
-                    _readEvent.Reset();
+                    lock (_sync)
+                    {
+                        ResetReadTrackingState();
+                        _readEvent.Reset();
+                    }
                 }
 
                 LogDiag($"{operationName} timed out. expectedTagIdSegment={expectedTagIdSegment}, lastTagId={lastTagId ?? "null"}, waitForExpected={waitForExpected}, stopOnStableMismatch={stopOnStableMismatch}");
