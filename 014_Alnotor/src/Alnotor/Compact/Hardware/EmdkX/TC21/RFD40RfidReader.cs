@@ -396,9 +396,10 @@ namespace Alnotor.Compact.Hardware.EmdkX.TC21
 
         protected override void RfidRead(ReadData data)
         {
-            // Sets the session on a fresh singulation-control object without writing it back to
-            // the reader.
-            rfidReader.Config.Antennas.GetSingulationControl(1).Session = ConvertSession(data.Session);
+            // Sets the requested session on antenna 1 and writes it back to the reader.
+            var singulationControl = rfidReader.Config.Antennas.GetSingulationControl(1);
+            singulationControl.Session = ConvertSession(data.Session);
+            rfidReader.Config.Antennas.SetSingulationControl(1, singulationControl);
 
             if (inventory)
             {
@@ -622,15 +623,15 @@ namespace Alnotor.Compact.Hardware.EmdkX.TC21
         }
 
         /// <summary>
-        /// Returns early when the reader is still connected, so Disconnect is called only on a
-        /// reader that is not connected.
+        /// Disconnects the reader when it is connected and marks the state as Disconnected.
         /// </summary>
         public void RfidDisconnect()
         {
-            if (rfidReader == null || rfidReader.IsConnected)
+            if (rfidReader == null)
                 return;
 
-            rfidReader.Disconnect();
+            if (rfidReader.IsConnected)
+                rfidReader.Disconnect();
             InternalState = RfidReaderState.Disconnected;
         }
 
@@ -741,9 +742,10 @@ namespace Alnotor.Compact.Hardware.EmdkX.TC21
                     _rfidReader.OnGlobalKeyUp(null, test);
                 }
 
-                // Any status event that arrives while writing releases the waiting write or lock
-                // call, including trigger events, not only the completion of the access operation.
-                if (_rfidReader.State == RfidReaderState.Writing)
+                // The end of the access operation, reported while writing, releases the waiting
+                // write or lock call.
+                if (_rfidReader.State == RfidReaderState.Writing
+                    && rfidStatusEvents.StatusEventData.StatusEventType == STATUS_EVENT_TYPE.OperationEndSummaryEvent)
                     _rfidReader.Data.SetWaiter();
             }
         }
