@@ -59,13 +59,14 @@ namespace Alnotor.Compact.Hardware.Emdoor.RT36L
                 case 68: return BarcodeType.Code39;
                 case 73: return BarcodeType.Interleaved2of5;
                 // The same id covers plain EAN-13 and EAN-13 with a supplement, so length decides:
-                // 13 digits is plain, 16 is 13 plus a 2-digit add-on, 19 is 13 plus a 5-digit
-                // add-on. Any other length maps to Unknown.
+                // 13 digits is plain, 15 is 13 plus a 2-digit add-on, 18 is 13 plus a 5-digit
+                // add-on (16 and 19 when the engine puts a separator before the add-on). Any other
+                // length maps to Unknown.
                 case 100:
                     // EAN variative behaviour
                     if (barcode.Length == 13) return BarcodeType.EAN13;
-                    else if (barcode.Length == 16) return BarcodeType.EAN13_2DIGIT; //2
-                    else if (barcode.Length == 19) return BarcodeType.EAN13_5DIGIT; //5
+                    else if (barcode.Length == 15 || barcode.Length == 16) return BarcodeType.EAN13_2DIGIT; //2
+                    else if (barcode.Length == 18 || barcode.Length == 19) return BarcodeType.EAN13_5DIGIT; //5
 
                     return BarcodeType.Unknown;
                 case 106: return BarcodeType.Matrix2of5;
