@@ -163,8 +163,9 @@ namespace Alnotor.Compact.Hardware.Jalrilor
 
         protected override void Dispose(bool disposing)
         {
-            _scanManager.Open();
+            _scanManager.Close();
             TryUnRegisterReceiver();
+            base.Dispose(disposing);
         }
 
         protected override void OnGlobalKeyDown(object sender, View.KeyEventArgs e)
