@@ -118,7 +118,7 @@ namespace Alnotor.Compact.Hardware.MertechMovfast
 
                 _saf = new StorageAccessFrameworkManager(_context, "DocumentsFolderUri", "content://com.android.externalstorage.documents/tree/primary%3A");
 
-                CheckReset();
+                bool isReset = CheckReset();
 
                 // First run requests folder access, enables default symbologies after 6000 ms and
                 // imports the bundled profile after 200 ms. The first-run flag is cleared before
@@ -135,15 +135,18 @@ namespace Alnotor.Compact.Hardware.MertechMovfast
                 }
                 else
                 {
-                    // Later runs skip the profile import and only patch the exported
-                    // configuration. Folder access is requested again if the earlier grant is
+                    // Later runs re-import the profile only after a reset, and otherwise only
+                    // patch the exported configuration. Folder access is requested again if the earlier grant is
                     // gone, because EditConfiguration depends on it.
                     SwitchScannerTriggersState(false);
                     if (!_saf.HasAccess)
                     {
                         _saf.RequestFolderAccess();
                     }
-                    DelayedEditConfiguration();
+                    if (isReset)
+                        DelayedImportSettigs();
+                    else
+                        DelayedEditConfiguration();
                 }
                 // Scans must arrive as broadcasts for IntentReceiver to pick them up. OnPause
                 // switches this to keyboard output and OnResume switches it back.
