@@ -20,6 +20,7 @@ namespace Alnotor.Compact.Hardware.MertechMovfast.S55
         private readonly Context _context;
         private MertechX21RingBarcodeScanner _ringScanner;
         private bool _allowRingConnect;
+        private bool _isTurnedOn;
 
 
         public MertechMovfastS55BarcodeScanner(Context context)
@@ -76,6 +77,10 @@ namespace Alnotor.Compact.Hardware.MertechMovfast.S55
                 // flag set to true.
                 _ringScanner = new MertechX21RingBarcodeScanner(_context, barcode => OnScan(barcode, (BarcodeType)(-1), true));
                 _ringScanner.Connect(mac, name);
+                if (_isTurnedOn)
+                {
+                    _ringScanner.TurnOn();
+                }
             }
             catch (Exception ex)
             {
@@ -110,6 +115,7 @@ namespace Alnotor.Compact.Hardware.MertechMovfast.S55
         protected override void TurnOnInternal()
         {
             base.TurnOnInternal();
+            _isTurnedOn = true;
             // The base engine is switched first, then the ring, if one exists, follows the same
             // on/off state.
             _ringScanner?.TurnOn();
@@ -118,6 +124,7 @@ namespace Alnotor.Compact.Hardware.MertechMovfast.S55
         protected override void TurnOffInternal()
         {
             base.TurnOffInternal();
+            _isTurnedOn = false;
             _ringScanner?.TurnOff();
         }
 
