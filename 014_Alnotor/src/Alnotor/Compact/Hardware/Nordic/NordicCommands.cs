@@ -350,6 +350,10 @@ namespace Alnotor.Compact.Hardware.Nordic
             /// </summary>
             internal static class EnableSingle
             {
+                static EnableSingle()
+                {
+                }
+
                 /// <summary>
                 /// This is intentionally empty. Calling it is what makes the runtime touch this
                 /// class.
@@ -358,7 +362,7 @@ namespace Alnotor.Compact.Hardware.Nordic
                 {
                 }
 
-                internal static BarcodeTypeCommand All1D = new BarcodeTypeCommand("ВСА", BarcodeTypeCommand.CommandType.EnableOnly);
+                internal static BarcodeTypeCommand All1D = new BarcodeTypeCommand("BCA", BarcodeTypeCommand.CommandType.EnableOnly);
 
                 internal static BarcodeTypeCommand Code11 = new BarcodeTypeCommand("BLB", BarcodeTypeCommand.CommandType.EnableOnly, null, BarcodeType.Code11);
                 internal static BarcodeTypeCommand Code39 = new BarcodeTypeCommand("A2", BarcodeTypeCommand.CommandType.EnableOnly, null, BarcodeType.Code39);
@@ -447,6 +451,10 @@ namespace Alnotor.Compact.Hardware.Nordic
             /// </summary>
             internal static class Enable
             {
+                static Enable()
+                {
+                }
+
                 /// <summary>
                 /// This is intentionally empty. Calling it touches the class so its commands
                 /// register.
@@ -537,6 +545,10 @@ namespace Alnotor.Compact.Hardware.Nordic
             /// </summary>
             internal static class Disable
             {
+                static Disable()
+                {
+                }
+
                 /// <summary>
                 /// This is intentionally empty. Calling it touches the class so its commands
                 /// register and pair with their Enable counterparts.
