@@ -231,17 +231,17 @@ namespace Alnotor.Compact.Hardware.Nordic
 
 		private static void setupScanner(Filter data)
 		{
-			setupScanner((int)data.Bank, data.Offset.Bytes, data.Length.Words);
+			setupScanner((int)data.Bank, data.Offset.Bytes / 2, data.Length.Words);
 		}
 
 		private static void setupScanner(WriteBankData data)
 		{
-			setupScanner((int)data.Bank, data.Offset.Bytes, data.Length.Words);
+			setupScanner((int)data.Bank, data.Offset.Bytes / 2, data.Length.Words);
 		}
 
 		private static void setupScanner(ReadData data)
 		{
-			setupScanner((int)data.Bank, data.Offset.Bytes, data.Length.Words, (int)data.Session);
+			setupScanner((int)data.Bank, data.Offset.Bytes / 2, data.Length.Words, (int)data.Session);
 		}
 
 		private static void setupScanner(int bank, int offset, int lengthInWords, int session = -1)
@@ -256,7 +256,8 @@ namespace Alnotor.Compact.Hardware.Nordic
 			int pass = 0;
 			try
 			{
-				pass = Convert.ToInt32(password.String);
+				if (!string.IsNullOrEmpty(password.String))
+					pass = Convert.ToInt32(password.String, 16);
 			}
 			catch (FormatException e)
 			{
