@@ -504,7 +504,7 @@ namespace Alnotor.Compact.Hardware.Nordic
 			{
 				var key = i.Key.ToString();
 				var val = i.Value;
-				if (preferences.Contains(key))
+				if (!preferences.Contains(key) || preferences.GetBoolean(key, val) != val)
 				{
 					editor.PutBoolean(key, val).Commit();
 				}
