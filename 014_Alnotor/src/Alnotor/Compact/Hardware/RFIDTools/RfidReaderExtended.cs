@@ -129,11 +129,13 @@ namespace Alnotor.Compact.Hardware.RFIDTools
                     {
                         Log.Write(e, Log.LogType.Error);
                         Baloon.ShowError("Failed to write a tag! Data is too big.");
+                        _reader.OnFailedWrite(command, e);
                     }
                     catch (Exception e)
                     {
                         Baloon.ShowError("Failed to write a tag!");
                         Log.Write(e, Log.LogType.Error);
+                        _reader.OnFailedWrite(command, e);
                     }
                 });
             }
@@ -532,15 +534,17 @@ namespace Alnotor.Compact.Hardware.RFIDTools
 
         protected override void OnGlobalKeyUp(object sender, Android.Views.View.KeyEventArgs e)
         {
-            // Key ups without a matching trigger key down are dropped, which also stops a key up
-            // after OnEnterRfidAction from stopping work.
-            if (e.Event == null || !keyDown)
+            // Trigger key ups without a matching trigger key down are dropped, which also stops a
+            // key up after OnEnterRfidAction from stopping work.
+            if (e.Event == null)
                 return;
             if (!TriggerKeys.Contains(e.KeyCode) || InternalState == RfidReaderState.Error)
             {
                 base.OnGlobalKeyUp(sender, e);
                 return;
             }
+            if (!keyDown)
+                return;
             keyDown = false;
             _pressTimeoutFunction.Stop();
             Data.ProcessTrigger(false);
@@ -741,7 +745,7 @@ namespace Alnotor.Compact.Hardware.RFIDTools
                 LlrpCommand = new Command(readCommand);
                 // Only the last prefilter is kept for reading, and null means no tag filter;
                 // Reads.Last() below throws when the command has no read entries.
-                TagFilter = LlrpCommand.Prefilters.Count > 0 ? LlrpCommand.Prefilters.Last() : null;
+                TagFilter = LlrpCommand.Prefilters.Count > 0 ? (Filter)LlrpCommand.Prefilters.Last() : null;
                 ReadTarget = LlrpCommand.Reads.Last();
                 Bank = ReadTarget.BankId;
                 // Word counts become bit counts, 16 bits per word, so 4 words gives a Length of
