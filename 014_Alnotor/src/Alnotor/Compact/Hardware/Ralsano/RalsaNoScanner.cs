@@ -301,8 +301,11 @@ namespace Alnotor.Compact.Hardware.Ralsano
 		{
 			lock (this)
 			{
-				// Already bound means already on; it returns without changing _turnedOn.
-				if (this._serviceInitialized) return;
+				// Already bound: enable scanning on the connected service and mark the scanner on.
+				if (this._serviceInitialized && this._scannerI != null)
+				{
+					this._scannerI.SetScanEnable(true);
+				}
 				this._scannerStateOnStart = true;
 				this._inititalizeInterface();
 				this._turnedOn = true;
