@@ -65,6 +65,7 @@ namespace Alnotor.Compact.Hardware.Seuic
         private readonly Context _ctx;
         private bool _isTurnedOn;
         private readonly BroadcastReceiver _receiver;
+        private bool _isReceiverRegistered;
         private readonly object _lockObj = new object();
 
         #endregion
@@ -86,7 +87,7 @@ namespace Alnotor.Compact.Hardware.Seuic
         #endregion
 
         /// <summary>
-        /// The receiver must still be registered here. Android's UnregisterReceiver throws for a
+        /// The receiver is unregistered here only if it is still registered. Android's UnregisterReceiver throws for a
         /// receiver that is not registered.
         /// </summary>
         public override void Dispose()
@@ -230,11 +231,15 @@ namespace Alnotor.Compact.Hardware.Seuic
         {
             var filter = new IntentFilter(BROADCAST_NAME);
             _ctx.RegisterReceiver(_receiver, filter);
+            _isReceiverRegistered = true;
         }
 
         private void UnRegisterBroadcastReceiver()
         {
+            if (!_isReceiverRegistered)
+                return;
             _ctx.UnregisterReceiver(_receiver);
+            _isReceiverRegistered = false;
         }
 
         /// <summary>
