@@ -13,6 +13,7 @@ namespace Alnotor.Compact.Hardware.Space_ONE
         private readonly Context _context;
         private readonly BroadcastReceiver _receiver;
         private bool _isTurnedOn;
+        private bool _isReceiverRegistered;
         private readonly object _lockObj = new object();
 
         /// <summary>
@@ -77,14 +78,20 @@ namespace Alnotor.Compact.Hardware.Space_ONE
 
         private void DeinitializeBroadcastReceiver()
         {
+            if (!_isReceiverRegistered)
+                return;
             _context.UnregisterReceiver(_receiver);
+            _isReceiverRegistered = false;
         }
 
         private void RegisterBroadcastReceiver()
         {
+            if (_isReceiverRegistered)
+                return;
             var intentFilter = new IntentFilter();
             intentFilter.AddAction(BroadcastReceiveName);
             _context.RegisterReceiver(_receiver, intentFilter);
+            _isReceiverRegistered = true;
         }
 
         private void OnFinishProcessBarcode(Context context, Intent intent)
