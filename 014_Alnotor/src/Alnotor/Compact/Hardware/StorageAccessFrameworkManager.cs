@@ -277,8 +277,12 @@ namespace Alnotor.Compact.Hardware
         /// </summary>
         public Uri Uri
         {
-            // Reads preferences each time; if nothing has been saved, Parse gets null.
-            get => Uri.Parse(_context.GetSharedPreferences(_prefsKey, FileCreationMode.Append).GetString(_prefsKey, null));
+            // Reads preferences each time; if nothing has been saved, null is returned.
+            get
+            {
+                var saved = _context.GetSharedPreferences(_prefsKey, FileCreationMode.Append).GetString(_prefsKey, null);
+                return saved == null ? null : Uri.Parse(saved);
+            }
             private set => _Uri = value;
         }
 
@@ -444,7 +448,7 @@ namespace Alnotor.Compact.Hardware
             catch (System.Exception e)
             {
                 Log.Write(e);
-                return true;
+                return false;
             }
         }
     }
