@@ -150,6 +150,7 @@ namespace Alnotor.Compact.Hardware.Sunmi.Scanners
             // Unregister comes before disposing the receiver. Dispose must not run twice, or
             // unregistering fails.
             CloseScanner();
+            _context.UnbindService(_conn);
             scanReceiver.Dispose();
             base.Dispose();
         }
