@@ -501,10 +501,12 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
         private void ToggleBarcodeTypesViaIntent(BarcodeType barcodeType, bool enable)
         {
             int barcodeIntent = ConvertBarcodeToIntentType(barcodeType);
+            if (barcodeIntent < 0)
+                return;
             // Codes above 239 are sent as extended. NUM keeps only the low byte of the code and
             // EXT carries the high byte of the value in _barcodesHexForTSD. For QR_CODE, 61477 is
             // 0xF025, so NUM is 0x25 = 37, and 293 / 256 = 1, so EXT is 1. A type absent from that
-            // table sends EXT 0. An unmapped type sends NUM -1 without EXTEND.
+            // table sends EXT 0. An unmapped type sends nothing.
             bool flag = barcodeIntent > 239;
 
             Bundle bundle = new Bundle();
