@@ -430,9 +430,8 @@ namespace Alnotor.Compact.Hardware.Zebra.WT6000
 
         public override void EnableDefaultBarcodeTypes()
         {
-            // Reapplies the last settings read from the device; empty until a GET_CONFIG reply
-            // arrives, in which case only scanner_selection and input enable are sent.
-            this.SetDecoders(_scannerSettings, this._context.PackageName);
+            // Reapplies the default decoder table, restoring types disabled by earlier calls.
+            this.SetDecoders(ZebraDefaultBarcodeSettings, this._context.PackageName);
         }
 
         public override void DisableBarcodeType(BarcodeType type)
