@@ -44,7 +44,9 @@ namespace Alnotor.Hardware.CipherLab
             where T : ISymbologyInterface, new()
         {
             var symbology = (ISymbologyInterface)new T();
+            GetSettings(readerManager, symbology);
             SetEnableField(symbology, enabled);
+            SetSettings(readerManager, symbology);
         }
 
         /// <summary>
