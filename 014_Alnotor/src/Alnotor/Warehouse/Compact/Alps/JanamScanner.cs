@@ -96,8 +96,8 @@ namespace Alnotor.Warehouse.Compact.Alps
         }
 
         /// <summary>
-        /// Turning off disables the trigger button, while turning on enables the plugin, so the two
-        /// calls are not exact opposites.
+        /// Turning off disables the trigger button, while turning on enables the trigger button and
+        /// the plugin.
         /// </summary>
         protected override void TurnOffInternal()
         {
@@ -106,6 +106,7 @@ namespace Alnotor.Warehouse.Compact.Alps
         }
         protected override void TurnOnInternal()
         {
+            _sendItent(ActionSoftScanTrigger, ExtraParameter, EnableTriggerButton);
             _sendItent(ActionScannerInputPlugin, ExtraParameter, EnablePlugin);
             _enabled = true;
         }
