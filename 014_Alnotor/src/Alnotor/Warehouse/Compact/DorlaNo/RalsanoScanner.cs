@@ -128,6 +128,7 @@ namespace Alnotor.Warehouse.Compact.DorlaNo
                 return;
             _ctx.UnregisterReceiver(this._scannerEvents);
             _ctx.UnbindService(this._servConn);
+            _scannerI = null;
             _serviceInitialized = false;
         }
 
@@ -218,7 +219,7 @@ namespace Alnotor.Warehouse.Compact.DorlaNo
             {
                 // Key-down toggles scanning; key-up below always stops it, so holding the trigger
                 // scans and releasing ends the scan.
-                if (softScanning)
+                if (softScanning && e.Event.RepeatCount == 0)
                 {
                     this.StopSoftScan();
                 }
