@@ -67,7 +67,10 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             var filter = new IntentFilter("com.honeywell.ezservice.SERIAL_NUMBER");
             // The receiver is never unregistered. Each call leaves one more receiver registered on
             // the context.
-            context.RegisterReceiver(new BroadcastReceiver(tcs), filter);
+            var handlerThread = new HandlerThread("SerialReceiver");
+            handlerThread.Start();
+            tcs.Task.ContinueWith(t => handlerThread.QuitSafely());
+            context.RegisterReceiver(new BroadcastReceiver(tcs), filter, null, new Handler(handlerThread.Looper));
             
             var intent = new Intent("com.honeywell.ezservice.GET_SERIAL_NUMBER");
             context.SendBroadcast(intent);
