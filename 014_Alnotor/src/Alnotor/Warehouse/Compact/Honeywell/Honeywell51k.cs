@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading;
 
 using Android.Content;
@@ -186,6 +187,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             _class = GetClass("com.honeywell.decodemanager.barcode.SymbologyConfig");
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void readFromParcel(Android.OS.Parcel parcel)
         {
             base.InvokeMethod(new Java.Lang.Object[] { parcel });
@@ -194,6 +196,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             writeToParcel(parcel, new Java.Lang.Integer(nParam));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void writeToParcel(Android.OS.Parcel parcel, Java.Lang.Integer jParamInt)
         {
             base.InvokeMethod(new Java.Lang.Object[] { parcel, jParamInt });
@@ -204,27 +207,37 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         /// </summary>
         public int Flags
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return GetField().JavaCast<Java.Lang.Integer>().IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Java.Lang.Integer(value)); }
         }
         public int Mask
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return GetField().JavaCast<Java.Lang.Integer>().IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Java.Lang.Integer(value)); }
         }
         public int symID
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return GetField().JavaCast<Java.Lang.Integer>().IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Java.Lang.Integer(value)); }
         }
         public int MinLength
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return GetField().JavaCast<Java.Lang.Integer>().IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Java.Lang.Integer(value)); }
         }
         public int MaxLength
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return GetField().JavaCast<Java.Lang.Integer>().IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Java.Lang.Integer(value)); }
         }
     }
@@ -250,10 +263,12 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             _class = GetClass("com.honeywell.decodemanager.DecodeManager");
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setSymbologyConfig(SymbologyConfig config)
         {
             return InvokeMethod(new Java.Lang.Object[] { config.Object }).JavaCast<Java.Lang.Integer>().IntValue();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void cancelDecode()
         {
             base.InvokeMethod(new Java.Lang.Object[] { });
@@ -262,35 +277,43 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             doDecode(new Java.Lang.Integer(timout));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void doDecode(Java.Lang.Integer timout)
         {
             base.InvokeMethod(new Java.Lang.Object[] { timout });
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string getBarcodeData()
         {
             // A null result from Java would throw here.
             return InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.String>().ToString();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public byte getBarcodeCodeID()
         {
             return (byte)InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.Byte>().ByteValue();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public SymConfigActivityOperator getSymConfigActivityOperator()
         {
             return new SymConfigActivityOperator(InvokeMethod(new Java.Lang.Object[] { }));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void release()
         {
             base.InvokeMethod(new Java.Lang.Object[] { });
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void enableSymbology(int i)
         {
             base.InvokeMethod(new Java.Lang.Object[] { new Java.Lang.Integer(i) });
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setProperty(int i, int i1)
         {
             return InvokeMethod(new Java.Lang.Object[] { new Java.Lang.Integer(i), new Java.Lang.Integer(i1) }).JavaCast<Java.Lang.Integer>().IntValue();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int getSymID()
         {
             return InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.Integer>().IntValue();
@@ -305,11 +328,13 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             _class = GetClass("com.honeywell.decodemanager.DecodeManager$SymConfigActivityOpeartor");
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public ArrayList getAllSymbologyId()
         {
             // The cast depends on the Java object being bound as an ArrayList.
             return (ArrayList)(object)InvokeMethod(new Java.Lang.Object[] { });
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void start()
         {
             base.InvokeMethod(new Java.Lang.Object[] { });
@@ -339,6 +364,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             return getBoolean(new Java.Lang.String(strKey), new Java.Lang.Boolean(fValue));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool getBoolean(Java.Lang.String jKey, Java.Lang.Boolean jValue)
         {
             return InvokeMethod(new Java.Lang.Object[] { jKey, jValue }).JavaCast<Java.Lang.Boolean>().BooleanValue();
@@ -347,6 +373,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             return putBoolean(new Java.Lang.String(strKey), new Java.Lang.Boolean(fValue));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public EZPreference putBoolean(Java.Lang.String jKey, Java.Lang.Boolean jValue)
         {
             // The returned editor is wrapped as a new EZPreference object.
@@ -356,6 +383,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             return getString(new Java.Lang.String(strKey), new Java.Lang.String(strDefaultValue));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string getString(Java.Lang.String jKey, Java.Lang.String jDefaultValue)
         {
             return InvokeMethod(new Java.Lang.Object[] { jKey, jDefaultValue }).JavaCast<Java.Lang.String>().ToString();
@@ -364,10 +392,12 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             return putString(new Java.Lang.String(strKey), new Java.Lang.String(strValue));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public EZPreference putString(Java.Lang.String jKey, Java.Lang.String jValue)
         {
             return new EZPreference(InvokeMethod(new Java.Lang.Object[] { jKey, jValue }));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool commit()
         {
             return InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.Boolean>().BooleanValue();
@@ -525,9 +555,11 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             if (!_fTurnedOn) return;
             var keyCode = e.KeyCode;
-            // Releasing the trigger stops decoding, but releasing the toggle key also clears the
+            // Releasing the trigger stops decoding, while releasing the toggle key leaves the
             // flag that the key-down toggle relies on.
-            if (keyCode == Keycode.Unknown || keyCode == _toggleScanKey)
+            if (keyCode == _toggleScanKey)
+                e.Handled = true;
+            else if (keyCode == Keycode.Unknown)
             {
                 if (_decodeManager != null)
                 {
