@@ -32,11 +32,11 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 
         private Utils.LongActionExecutor _longExecutor = new Utils.LongActionExecutor();
         /// <summary>
-        /// A single flag covers listener registration for all readers, not one flag per reader.
-        /// With more than one reader, only the first reader in a loop gets its listeners added or
-        /// removed, because the flag changes after that first reader.
+        /// Records whether listeners were last added or removed. Registration itself is tracked
+        /// per reader in _registeredReaders, so every reader gets its listeners added or removed.
         /// </summary>
         private volatile bool _isRegisteredReceiver;
+        private readonly HashSet<BarcodeReader> _registeredReaders = new HashSet<BarcodeReader>();
         /// <summary>
         /// True while a software trigger started by the soft-scan key is active. Key-up and failure
         /// events use it to stop the scan or drop the state.
@@ -310,7 +310,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 
         private void AddListeners(BarcodeReader reader)
         {
-            if (reader != null && !_isRegisteredReceiver)
+            if (reader != null && _registeredReaders.Add(reader))
             {
                 reader.AddBarcodeListener(this);
                 reader.AddTriggerListener(this);
@@ -320,7 +320,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 
         private void RemoveListeners(BarcodeReader reader)
         {
-            if (reader != null && _isRegisteredReceiver)
+            if (reader != null && _registeredReaders.Remove(reader))
             {
                 reader.RemoveBarcodeListener(this);
                 reader.RemoveTriggerListener(this);
