@@ -100,9 +100,9 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		private void SoftwareTrigger(bool flag)
 		{
 			foreach (BarcodeReader reader in readers) {
-				// Every reader gets false regardless of the flag argument, so both the key-down
-				// and key-up paths send the same value to the reader.
-				reader.SoftwareTrigger(false);
+				// Every reader gets the flag argument, so key-down and key-up can start and stop
+				// the read.
+				reader.SoftwareTrigger(flag);
 			}
 		}
 
