@@ -36,7 +36,7 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
             // The context argument is not passed through; the static open(Context) always receives
             // Alnotor.Common.Context.
             return new BarCodeReader(
-                Java.Lang.Class.ForName("com.zebra.adc.decoder.BarCodeReader").
+                LoadClass("com.zebra.adc.decoder.BarCodeReader").
                 GetMethod(
                     "open",
                     Java.Lang.Class.FromType(typeof(Context))
@@ -57,12 +57,12 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
         /// </summary>
         public BarCodeReader(int nScannerIndex)
         {
-            Constructor constructor = _class.GetConstructor(Java.Lang.Class.FromType(typeof(Java.Lang.Integer)));
+            Constructor constructor = _class.GetConstructor(Java.Lang.Integer.Type);
             _object = constructor.NewInstance(new Java.Lang.Integer(nScannerIndex));
         }
         public BarCodeReader(int nScannerIndex, Context context)
         {
-            Constructor constructor = _class.GetConstructor(Java.Lang.Class.FromType(typeof(Java.Lang.Integer)), Java.Lang.Class.FromType(typeof(Context)));
+            Constructor constructor = _class.GetConstructor(Java.Lang.Integer.Type, Java.Lang.Class.FromType(typeof(Context)));
             _object = constructor.NewInstance(new Java.Lang.Integer(nScannerIndex), context);
         }
         #endregion
