@@ -513,7 +513,7 @@ namespace Alnotor.Warehouse.Compact
 
 		protected override WriteResult RfidWriteLock(Filter target, RfidData password, RfidBankId rfidBankId, MelleVia.LockPayload lockPayload)
 		{
-			var writeResult = _rfidManager.LockbyTID((sbyte)target.Length.Words, (byte[])target.Data, (IxvenorBank)target.Bank, (IxvenorLock)lockPayload, (byte[])password);
+			var writeResult = _rfidManager.LockbyTID((sbyte)target.Length.Words, (byte[])target.Data, (IxvenorBank)rfidBankId, (IxvenorLock)lockPayload, (byte[])password);
 
 			// Zero from the module means success, and every other code maps to None.
 			return writeResult != 0 ? WriteResult.None : WriteResult.Success;
@@ -568,7 +568,7 @@ namespace Alnotor.Warehouse.Compact
 				// Version 1.20 or later, going by the Major and Minor checks, selects the
 				// firmware-12 driver. A null version, where detection failed, falls back to
 				// IxvenorDT50Rfid. Keep this in step with CreateRfidReaderObject.
-				if (_rfidFirmwareVersion != null && _rfidFirmwareVersion.Major >= 1 && _rfidFirmwareVersion.Minor >= 20)
+				if (_rfidFirmwareVersion != null && _rfidFirmwareVersion >= new System.Version(1, 20))
 					return RfidReaderExtended.IsRfidSupported<IxvenorDT50RfidFirmware12>();
 				else
 					return RfidReaderExtended.IsRfidSupported<IxvenorDT50Rfid>();
@@ -577,7 +577,7 @@ namespace Alnotor.Warehouse.Compact
 
 		protected override RfidReader CreateRfidReaderObject()
 		{
-			if (_rfidFirmwareVersion != null && _rfidFirmwareVersion.Major >= 1 && _rfidFirmwareVersion.Minor >= 20)
+			if (_rfidFirmwareVersion != null && _rfidFirmwareVersion >= new System.Version(1, 20))
 				return RfidReaderExtended.GetRfidReaderObject<IxvenorDT50RfidFirmware12>();
 			else
 				return RfidReaderExtended.GetRfidReaderObject<IxvenorDT50Rfid>();
