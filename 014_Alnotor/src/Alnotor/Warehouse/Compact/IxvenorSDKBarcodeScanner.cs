@@ -465,7 +465,7 @@ namespace Alnotor.Warehouse.Compact
 				case BarcodeType.EAN13:
 					// Length decides the add-on: 15 = 13 + 2 digits, 18 = 13 + 5 digits with the
 					// space removed. Any other length keeps EAN13.
-					switch (barcode.Length)
+					switch (barcode.Replace(" ", string.Empty).Length)
 					{
 						case EAN13_2SUPPS_LENGTH:
 							return BarcodeType.EAN13_2;
