@@ -526,6 +526,7 @@ namespace Alnotor.Warehouse.Compact
 					_waitScannerOpen.Set ();
 				} catch(Exception x) {
 					Log.Write ("OpenScanner", x);
+					_waitScannerOpen.Set ();
 				}
 			}, false);
 			_waitScannerOpen.WaitOne ();
@@ -554,8 +555,13 @@ namespace Alnotor.Warehouse.Compact
 				// Поэтому если это случилось, то пытаемся перезапустить сканнер и пробуем снова
 				// После перезапуска сканнера, в нем почему-то сбрасываются настройки - поэтому мы перечитываем их заново
 				RestartScanner ();
-				// This retry repeats for as long as Enable keeps throwing.
-				Enable ();
+				// The retry is made once. A second failure is logged.
+				try {
+					if (_scanner != null)
+						_scanner.Enable ();
+				} catch (Exception e) {
+					Log.Write ("Enable", e);
+				}
 			}
 		}
 
@@ -586,7 +592,12 @@ namespace Alnotor.Warehouse.Compact
 				// The reader comes back disabled after a restart, so it is enabled before the scan
 				// is retried.
 				Enable ();
-				StartScanning ();
+				try {
+					if (_scanner != null)
+						_scanner.StartScanning ();
+				} catch (Exception e) {
+					Log.Write ("StartScanning", e);
+				}
 			}
 		}
 
