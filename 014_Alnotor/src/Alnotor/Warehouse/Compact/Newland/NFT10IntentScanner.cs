@@ -178,11 +178,17 @@ namespace Alnotor.Warehouse.Compact.Newland
 
         /// <summary>
         /// Trigger buttons are switched back on when disposed, so the device buttons work again
-        /// outside the app. The receiver is left registered here.
+        /// outside the app. The receiver is unregistered here.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             Deinitialize();
+
+            if (receiver != null)
+            {
+                context.UnregisterReceiver(receiver);
+                receiver = null;
+            }
 
             base.Dispose(disposing);
         }
