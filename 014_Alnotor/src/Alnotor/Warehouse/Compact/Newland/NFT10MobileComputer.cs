@@ -59,7 +59,7 @@ namespace Alnotor.Warehouse.Compact.Newland
             {
                 if (_id == null)
                 {
-                    _id = System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN");
+                    _id = System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN").Trim();
                 }
                 return _id;
             }
