@@ -14,6 +14,13 @@ namespace Alnotor.Warehouse.Compact.Newland
         {
             base.EnterLockMode();
             //блокируем боковые кнопки
+            SetPhysicalButtonsState(false);
+        }
+
+        public override void ExitLockMode()
+        {
+            base.ExitLockMode();
+            //разблокируем боковые кнопки
             SetPhysicalButtonsState(true);
         }
 
