@@ -147,11 +147,12 @@ namespace Alnotor.Warehouse.Compact.Newland
 
         /// <summary>
         /// Saves the current flags in oldUI before replacing them, so ExitLockMode can restore
-        /// them. A second call overwrites oldUI with the already-hidden flags.
+        /// them. A later call keeps the flags already saved until ExitLockMode restores them.
         /// </summary>
         public void HideSystemBar()
         {
-            oldUI = (int)FormStack.OwnerForm.Window.DecorView.SystemUiVisibility;
+            if (oldUI == -1)
+                oldUI = (int)FormStack.OwnerForm.Window.DecorView.SystemUiVisibility;
             FormStack.OwnerForm.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.LayoutFullscreen | SystemUiFlags.HideNavigation | SystemUiFlags.Fullscreen | SystemUiFlags.ImmersiveSticky);
         }
         /// <summary>
@@ -191,7 +192,7 @@ namespace Alnotor.Warehouse.Compact.Newland
         /// </summary>
         private void DecorView_SystemUiVisibilityChange(object sender, View.SystemUiVisibilityChangeEventArgs e)
         {
-            var flags = e.Visibility;
+            var flags = (SystemUiFlags)e.Visibility;
             if (!flags.HasFlag(SystemUiFlags.Fullscreen) || !flags.HasFlag(SystemUiFlags.HideNavigation))
             {
                 HideSystemBar();
@@ -220,6 +221,7 @@ namespace Alnotor.Warehouse.Compact.Newland
                 FormStack.OwnerForm.Window.DecorView.SystemUiVisibilityChange -= DecorView_SystemUiVisibilityChange;
                 if (oldUI != -1)
                     FormStack.OwnerForm.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)oldUI;
+                oldUI = -1;
             });
             locked = false;
         }
