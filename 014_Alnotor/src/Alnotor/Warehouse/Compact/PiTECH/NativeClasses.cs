@@ -216,8 +216,8 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 
 					int nBarcodeType = (Android.Runtime.Extensions.JavaCast<Java.Lang.Integer>(args[0])).IntValue();
 					int nBarcodeLength = (Android.Runtime.Extensions.JavaCast<Java.Lang.Integer>(args[1])).IntValue();
-					// args[2] is cast to a Java list of bytes and copied into a managed array.
-					byte[] arrBarcode = Android.Runtime.Extensions.JavaCast<Android.Runtime.JavaList<byte>>(args[2]).ToArray();
+					// args[2] is a Java byte array, copied into a managed array.
+					byte[] arrBarcode = Android.Runtime.JNIEnv.GetArray<byte>(args[2].Handle);
 
 					if (_onDecode != null)
 						_onDecode.onDecodeComplete(nBarcodeType, nBarcodeLength, arrBarcode);
@@ -229,7 +229,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 
 					int nParam1 = (Android.Runtime.Extensions.JavaCast<Java.Lang.Integer>(args[0])).IntValue();
 					int nParam2 = (Android.Runtime.Extensions.JavaCast<Java.Lang.Integer>(args[1])).IntValue();
-					byte[] arrData = Android.Runtime.Extensions.JavaCast<Android.Runtime.JavaList<byte>>(args[2]).ToArray();
+					byte[] arrData = Android.Runtime.JNIEnv.GetArray<byte>(args[2].Handle);
 
 					if (_onDecode != null)
 						_onDecode.onEvent(nParam1, nParam2, arrData);
