@@ -9,7 +9,7 @@ namespace Alnotor.Warehouse.Compact
 {
     internal class Scanner : Object, Java.Lang.Reflect.IInvocationHandler
     {
-        static         Object _jObjectProxy    = null;
+        Object _jObjectProxy    = null;
         static IntPtr  _pMethodUnregisterScanEventCallback = IntPtr.Zero;
         static IntPtr  _pMethodGetNumberOfScanners = IntPtr.Zero;
         static IntPtr  _pMethodGetScannerInfo      = IntPtr.Zero;
