@@ -276,6 +276,7 @@ namespace Alnotor.Warehouse.Compact {
         public override void Finish() {
             if (!WriteParameters()) {
                 SetResult(Result.FirstUser);
+                base.Finish();
                 return;
             }
 
