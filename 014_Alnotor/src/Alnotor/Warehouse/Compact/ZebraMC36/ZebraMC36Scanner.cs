@@ -258,9 +258,10 @@ namespace Alnotor.Warehouse.Compact.ZebraMC36
 				FormStack.InvokeIfNeeded(() =>
 				{
 					// CheckScanDemo reconnects only when the vendor settings service is running;
-					// otherwise _scanner stays null after OnPause, because only the constructor
-					// and CheckScanDemo reconnect, and the Config access below throws.
-					CheckScanDemo();
+					// otherwise the decoder is reconnected directly, so _scanner is set before the
+					// Config access below.
+					if (!CheckScanDemo())
+						ConnectToDecoder();
 					
 					// Assigning the config back to itself is what pushes the in-memory decoder
 					// settings to the device; edits to DecoderParamsObject have no effect until
@@ -806,7 +807,7 @@ namespace Alnotor.Warehouse.Compact.ZebraMC36
 					dp.UsPostNetObject.Enabled = enabled;
 					break;
 				case Barcoding.BarcodeType.TLC39:
-					dp.Tlc39Object.Enabled = true;
+					dp.Tlc39Object.Enabled = enabled;
 					break;
 				case Barcoding.BarcodeType.UKPOST:
 					dp.UkPostalObject.Enabled = enabled;
@@ -818,7 +819,7 @@ namespace Alnotor.Warehouse.Compact.ZebraMC36
 					dp.Upce0Object.Enabled = enabled;
 					break;
 				case Barcoding.BarcodeType.UPCE1:
-					dp.Upce1Object.Enabled = true;
+					dp.Upce1Object.Enabled = enabled;
 					break;
 				case Barcoding.BarcodeType.US4STATEFICS:
 					dp.Us4StateFicsObject.Enabled = enabled;
