@@ -45,7 +45,7 @@ namespace SytaTo
                         return;
                     Log.Info("URVSCAN", "not null");
 
-                    Barcode data = extra as Barcode;
+                    global::RS.Core.HW.Barcode data = extra as global::RS.Core.HW.Barcode;
                     if (data == null)
                         return;
                     Log.Info("URVSCAN", "barcode not null");
@@ -76,7 +76,7 @@ namespace SytaTo
         /// </summary>
         /// <param name="type"></param>
         /// <returns></returns>
-        private static BarcodeType FromBarcodeTypes(Barcode.BarcodeTypes type)
+        private static BarcodeType FromBarcodeTypes(global::RS.Core.HW.Barcode.BarcodeTypes type)
         {
             // Converts between the two enums by member name; a name missing from BarcodeTypes
             // makes Enum.Parse throw, which OnReceive logs.
