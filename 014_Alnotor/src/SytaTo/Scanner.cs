@@ -225,9 +225,10 @@ namespace SytaTo
         public override void Dispose()
         {
             // Leaves the reader on when this adapter is disposed.
-            base.TurnOn();
+            if (_connection != null)
+                base.TurnOn();
 
-            if (_receiver != null)
+            if (_receiver != null && _isReceiverRegistred)
             {
                 Context.UnregisterReceiver(_receiver);
                 _receiver = null;
@@ -331,7 +332,7 @@ namespace SytaTo
 
             // Cache is cleared on pause and refilled when the new connection reports in.
             ServiceConnection.CachedSymbologies.Clear(); //Destroy in Pause
-            if (_receiver != null)
+            if (_receiver != null && _isReceiverRegistred)
             {
                 Context.UnregisterReceiver(_receiver);
                 _isReceiverRegistred = false;
