@@ -159,9 +159,9 @@ namespace SytaTo
 
         internal void disableAllSymbologies()
         {
+            if (_core == null) return;
             LogCat("disabling all");
-            // Skips "all" and value 0; unlike other members this one does not check for a null
-            // core.
+            // Skips "all" and value 0.
             foreach (BarcodeTypes barcode in System.Enum.GetValues(typeof(BarcodeTypes)))
             {
                 if (barcode != BarcodeTypes.all && (int)barcode != 0)
