@@ -168,8 +168,9 @@ namespace SmartsExchange
             }
             var packing = GetNewPacking(position, prod, false);
             // GetNewPacking sets the ID to шт_1, and this line replaces it with a free one. The
-            // new packing is not added to prod.Packings here.
+            // new packing is then added to prod.Packings.
             packing.Id = getNewPackedId(existingPackIds);
+            prod.Packings.Add(packing);
         }
 
         /// <summary>
@@ -691,7 +692,9 @@ namespace SmartsExchange
                             var amclist = boxAmcInfo.amclist;
                             if (amclist != null && amclist.Count > 0)
                                 AddToCountInbox(CountInbox, boxAmcInfo.boxnumber, amclist.Count);
-                            // Throws if amclist is null. Only the count above is guarded.
+                            // A box entry with a null amclist gives no lines.
+                            if (amclist == null)
+                                continue;
                             foreach (amcType_Alnotor amcType in boxAmcInfo.amclist)
                             {
                                 LineDoc lineDoc = new LineDoc
@@ -1529,19 +1532,18 @@ namespace SmartsExchange
         /// </summary>
         static void CreateUpperLevelPositions(Documents_Alnotor egdoc, AggregationDocument doc)
         {
-            var boxesInFB = new Dictionary<string, boxamcType_Alnotor>();
+            var boxesInFB = new Dictionary<string, Dictionary<string, boxamcType_Alnotor>>();
             var positions = new Dictionary<string, PositionType_Alnotor>();
             foreach (LineDoc line in doc.CurrentItems.OrderBy(linedoc => linedoc.BoxNumber))
             {
                 if (!positions.ContainsKey(line.Key))
                 {
                     CreatePositionForLine(positions, line);
-                    // The box map is reset only when a new position is created. A box whose lines
-                    // span two positions can be reused only while lines of the same position keep
-                    // coming.
-                    boxesInFB = new Dictionary<string, boxamcType_Alnotor>();
+                    // Each position keeps its own box map, so a box whose lines span two
+                    // positions gets a separate entry in each of them.
+                    boxesInFB[line.Key] = new Dictionary<string, boxamcType_Alnotor>();
                 }
-                positions[line.Key].AddMark(line, boxesInFB, doc.BoxesFact);
+                positions[line.Key].AddMark(line, boxesInFB[line.Key], doc.BoxesFact);
             }
             // Replaces the state document's declared content with the rebuilt positions.
             egdoc.Document.Item.Content.Clear();
@@ -1700,10 +1702,9 @@ namespace SmartsExchange
             {
                 var flatBoxesList = new Dictionary<string, boxtype_Alnotor>();
                 BoxTreeToFlatList(position.boxInfo, flatBoxesList);
-                // Returns on the first position without MarkInfo, so later positions in Content
-                // are not synced.
+                // A position without MarkInfo is skipped, and later positions are still synced.
                 if (position.InformF2 == null || position.InformF2.MarkInfo == null)
-                    return;
+                    continue;
                 foreach (var boxinfo in position.InformF2.MarkInfo)
                 {
                     if (boxinfo.boxnumber != null)
