@@ -103,8 +103,8 @@ namespace SmartsExchange
                 var alcCode = pos.Product.AlcCode;
 
                 var f2 = pos.InformF2?.F2RegId;
-                // InformF2 is read here without a null check, unlike the line above, so a position
-                // without it throws.
+                // A position without InformF2 has no stamp lines to read, so it is skipped here.
+                if (pos.InformF2 != null)
                 foreach (var formABox in pos.InformF2.MarkInfo)
                 {
                     var codes = formABox.amclist;
