@@ -62,10 +62,11 @@ namespace SmartsExchange
                     DateTime? date = position.FARegId.DateOfBottling;
                     var FarRegId = position.FARegId.Id;
                     var AlcCode = position.Product.AlcCode;
-                    // The null-conditional here does not guard the MarkInfo loop below, which
-                    // reads InformF2 directly and throws when it is null.
+                    // A position without InformF2 has no form B and no boxes, so the MarkInfo
+                    // loop below is skipped for it.
                     var FB = position.InformF2?.F2RegId;
                     var dataTTN = new DataGroupTTN(AlcCode, FarRegId, FB, documentID);
+                    if (position.InformF2 != null)
                     foreach (var box in position.InformF2.MarkInfo) {
                         var list = box.amclist;
                         // The box is registered even when it lists no marks, so box matching still
