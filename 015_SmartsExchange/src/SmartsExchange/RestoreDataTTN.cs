@@ -99,7 +99,7 @@ namespace SmartsExchange
 
                 var data = new InfoPosition(alcCode, formA, F2);
 
-                foreach (var formABox in position.InformF2.MarkInfo)
+                foreach (var formABox in position.InformF2?.MarkInfo ?? Enumerable.Empty<boxamcType_Alnotor>())
                 {
                     var codes = formABox.amclist;
                     // The box is recorded even when its stamp list is empty, so box-level matching
@@ -163,9 +163,10 @@ namespace SmartsExchange
             Dictionary<string, Dictionary<Box, List<LineDoc>>> itemsByFormB = BuildFormBTree(aggrDoc.DeclaredItems, aggrDoc.DeclaredBoxes);
             foreach (var FormB in itemsByFormB.Keys)
             {
-                // The document item is recreated on each pass, replacing Content, so only the last
-                // certificate group's position remains.
-                CreateEgaisDocumentItem();
+                // The document item is created once, on the first pass; each certificate group adds
+                // its own position.
+                if (egdoc.Document.Item == null)
+                    CreateEgaisDocumentItem();
                 var position = new PositionType_Alnotor();
                 egdoc.Document.Item.Content.Add(position);
                 position.InformF2 = new InformF2TypeItemBC_Alnotor();
@@ -277,7 +278,7 @@ namespace SmartsExchange
                         lastadded.Add(box.BoxNum, last);
                     }
                     /*Ищем родительский хранитель, и не добавлены еще в дерево коробяя к найденному родительскому*/
-                    if (lastadded.ContainsKey(box.ParentBoxNum)
+                    if (box.ParentBoxNum != null && lastadded.ContainsKey(box.ParentBoxNum)
                         && !lastadded.ContainsKey(box.BoxNum))
                     {
                         if (lastadded[box.ParentBoxNum].Items == null)
