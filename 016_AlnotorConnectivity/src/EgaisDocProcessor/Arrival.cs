@@ -94,7 +94,7 @@ namespace Alnotor.Connectivity.EgaisDocProcessor
         {
             LogWrite("RebuildBoxes", doc);
             var mode = getWorkMode(doc);
-            if (mode == 4)
+            if (mode == 4 && doc.Tables.FindByName(BOXES_TABLE) != null)
             {
                 LogWrite(" mode 4; adding IDs", doc);
                 AddBoxIds(doc);
