@@ -89,8 +89,8 @@ namespace Alnotor.Connectivity.EgaisDocProcessor
                 // GroupBy never yields an empty group, so the first item always exists. Name,
                 // packing and product id come from that item only; the other items in the group
                 // only add to the sums.
-                string prodName = productLines.FirstOrDefault().Product.Name;
-                string prodBasePackingId = productLines.FirstOrDefault().Product.BasePackingId;
+                string prodName = productLines.FirstOrDefault().Product?.Name;
+                string prodBasePackingId = productLines.FirstOrDefault().Product?.BasePackingId;
                 string prodProductId = productLines.FirstOrDefault().ProductId;
                 int sumProdQntFact = productLines.Sum(SumExp2);
                 int sumProdQnt = productLines.Sum(SumExp1);
