@@ -32,7 +32,7 @@ namespace Alnotor.Connectivity.Marcyronia {
 			string enumString = rowValue.ToString();
 			// Only a leading digit takes the numeric path; a leading sign goes to Enum.Parse.
 			if (enumString.Length > 0 && char.IsDigit(enumString[0]))
-				return System.Convert.ChangeType(int.Parse(enumString), propType);
+				return Enum.ToObject(propType, int.Parse(enumString));
 			return Enum.Parse(propType, rowValue.ToString());
 		}
 
