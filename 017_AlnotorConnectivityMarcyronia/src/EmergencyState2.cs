@@ -42,10 +42,18 @@ namespace Alnotor.Connectivity.Marcyronia
         /// </summary>
         private static void LogWrite(string text, Alnotor.Log.LogType loglevel = Alnotor.Log.LogType.Error)
         {
-            // If the event log write throws, the ordinary log entry below is not written.
+            // If the event log write throws, the ordinary log entry below is still written.
             if (level == EmergencyLevel2.Critical)
+            {
                 // нулевой уровень, критический
-                EventLog.WriteEntry("ZALVAVIK", text);
+                try
+                {
+                    EventLog.WriteEntry("ZALVAVIK", text);
+                }
+                catch (Exception)
+                {
+                }
+            }
             
             Alnotor.Log.Write(text, loglevel);
         }
