@@ -337,14 +337,14 @@ internal class InvokeCheckProducts : InvokeCommon
             }
 
             // A 4-digit code usually gets no exact match, so it takes the group of a returned code
-            // that contains it; the first match wins.
+            // that starts with it; the first match wins.
             foreach (var item in tnVeds)
             {
                 if (item.Length == 4)
                 {
                     foreach (var tnved in responce)
                     {
-                        if (tnved.TNVED.Contains(item))
+                        if (tnved.TNVED.StartsWith(item, StringComparison.Ordinal))
                         {
                             if (!dicTnVeds.ContainsKey(item))
                             {
