@@ -151,7 +151,7 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
                     {
                         // Kit i gets chunk i; when there are too few chunks the kit gets the error
                         // status and is left without items.
-                        if (set.ItemRows.ContainsKey(itm.Key) && set.ItemRows[itm.Key].Count > i) // вложено как минимум количество в 1
+                        if (set.ItemRows.ContainsKey(itm.Key) && set.ItemRows[itm.Key].Count > i && set.ItemRows[itm.Key][i].Count >= itm.Value) // вложено как минимум количество в 1
                         {
                             var items = set.ItemRows[itm.Key][i];
                             foreach (var ip in items)
