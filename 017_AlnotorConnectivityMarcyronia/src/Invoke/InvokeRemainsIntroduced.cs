@@ -85,11 +85,11 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
                     WrittenOffCollection.AddRange(sold); 
                 
                 LogHelper.WriteInformation($"Документ 'Ввод в оборот. Остатки'. " +
-                                           $"Эмитировано: {EmittedCollection.Count}. " +
-                                           $"Нанесено: {DocumentCollection.Count}. " +
-                                           $"В обороте: {IntroducedCollection.Count}. " +
+                                           $"Эмитировано: {EmittedCollection?.Count ?? 0}. " +
+                                           $"Нанесено: {DocumentCollection?.Count ?? 0}. " +
+                                           $"В обороте: {IntroducedCollection?.Count ?? 0}. " +
                                            $"Списано: {WrittenOffCollection.Count}. " +
-                                           $"Не идентифицировано: {ErrorCollection.Count}. " +
+                                           $"Не идентифицировано: {ErrorCollection?.Count ?? 0}. " +
                                            $"Всего: {cisList.Count}.");
 
                 // When the check fails, nothing is sent and DocumentId stays null. The status
