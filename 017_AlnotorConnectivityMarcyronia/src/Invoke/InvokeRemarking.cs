@@ -122,14 +122,14 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
                 if (utilized != null)
                     WrittenOffCollection.AddRange(utilized);
 
-                // The counts here dereference the four collections directly, so this log line
-                // assumes FindByStatusRows returned non-null for those statuses.
+                // A collection that FindByStatusRows returned as null is counted as zero in this
+                // log line.
                 LogHelper.WriteInformation($"Документ 'Перемаркировка'. " +
-                                           $"Эмитировано: {EmittedCollection.Count}. " +
-                                           $"Нанесено: {DocumentCollection.Count}. " +
-                                           $"В обороте: {IntroducedCollection.Count}. " +
+                                           $"Эмитировано: {EmittedCollection?.Count ?? 0}. " +
+                                           $"Нанесено: {DocumentCollection?.Count ?? 0}. " +
+                                           $"В обороте: {IntroducedCollection?.Count ?? 0}. " +
                                            $"Списано: {WrittenOffCollection.Count}. " +
-                                           $"Не идентифицировано: {ErrorCollection.Count}. " +
+                                           $"Не идентифицировано: {ErrorCollection?.Count ?? 0}. " +
                                            $"Всего: {cisCollection.Count}.");
 
                 // Narrows the document's products using the production and invalid collections, so
