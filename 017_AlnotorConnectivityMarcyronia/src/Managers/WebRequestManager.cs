@@ -37,7 +37,7 @@ internal class WebRequestManager
         HttpResponseMessage response = null;
         try
         {
-            var httpClient = new HttpClient();
+            using var httpClient = new HttpClient();
             // A bearer token is attached only when both a redirect URL and a redirect user are
             // configured; otherwise the request goes out without authorization.
             if (!string.IsNullOrEmpty(_marcyroniaConnector.ServerRederectUrl) &&
