@@ -512,12 +512,16 @@ namespace Alnotor.Connectivity.Marcyronia
         /// </summary>
         private void InvokeReleaseLine(InvokeArgs args, InvokeResult result)
         {
-            result = _core.ReleaseLine(args);
+            InvokeResult reply = _core.ReleaseLine(args);
+            result.Result = reply.Result;
+            foreach (DictionaryEntry pair in reply.Results) result.Results[pair.Key] = pair.Value;
         }
 
         private void InvokeReleaseLines(InvokeArgs args, InvokeResult result)
         {
-            result = _core.ReleaseLines(args);
+            InvokeResult reply = _core.ReleaseLines(args);
+            result.Result = reply.Result;
+            foreach (DictionaryEntry pair in reply.Results) result.Results[pair.Key] = pair.Value;
         }
 
         private void InvokeGetSUZConnectionId(InvokeArgs invokeArgs, InvokeResult result)
