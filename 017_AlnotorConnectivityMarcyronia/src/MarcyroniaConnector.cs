@@ -718,12 +718,24 @@ namespace Alnotor.Connectivity.Marcyronia
 
         private void InvokeReleaseLine(InvokeArgs args, InvokeResult result)
         {
-            result = _core.ReleaseLine(args);
+            CopyResult(_core.ReleaseLine(args), result);
         }
 
         private void InvokeReleaseLines(InvokeArgs args, InvokeResult result)
         {
-            result = _core.ReleaseLines(args);
+            CopyResult(_core.ReleaseLines(args), result);
+        }
+
+        private void CopyResult(InvokeResult source, InvokeResult target)
+        {
+            if (source == null)
+                return;
+            target.Result = source.Result;
+            target.RemoveArg(ERROR_ARGUMENT_NAME);
+            foreach (string key in source.Results.Keys)
+            {
+                target.Results[key] = source.Results[key];
+            }
         }
 
         /// <summary>
