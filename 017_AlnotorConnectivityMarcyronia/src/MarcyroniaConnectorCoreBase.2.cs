@@ -218,9 +218,10 @@ namespace Alnotor.Connectivity.Marcyronia
                 }
                 catch (Exception exclFormat)
                 {
-                    // A value that fails to convert is only logged; the order keeps the Main
-                    // release method set above and is built anyway.
+                    // A value that fails to convert is logged and rethrown, so the order is not
+                    // built with the Main release method set above.
                     Log.Write(LR.Get($"Невозможно сконвертировать параметр {FIELD_EMISSION_TYPE} - {req.GetString(FIELD_EMISSION_TYPE)}"), exclFormat);
+                    throw;
                 }
             }
 
@@ -261,15 +262,16 @@ namespace Alnotor.Connectivity.Marcyronia
                 {
                     try
                     {
-                        // The connection-level LabelTemplateId is converted first and the
-                        // request's LabelTemplate replaces it when present. If the setting fails
-                        // to convert, the catch is reached before the request value is read, so
-                        // that product keeps its default TemplateId even when the request supplies
-                        // one.
-                        product.TemplateId = (int)DataCollection.Convertion.Convert(LabelTemplateId, typeof(int));
+                        // The request's LabelTemplate is used when present; otherwise the
+                        // connection-level LabelTemplateId is converted. If the used value fails
+                        // to convert, that product keeps its default TemplateId.
                         if (req.Contains(FIELD_LABEL_TEMPLATE))
                         {
                             product.TemplateId = req.GetInt(FIELD_LABEL_TEMPLATE);
+                        }
+                        else
+                        {
+                            product.TemplateId = (int)DataCollection.Convertion.Convert(LabelTemplateId, typeof(int));
                         }
                     }
                     catch
