@@ -400,13 +400,13 @@ namespace Alnotor.Connectivity.Marcyronia
 				{
 					try
 					{
-						// The instance template must convert to an int before the request override
-						// is read. If that conversion throws, the catch also skips
-						// FIELD_LABEL_TEMPLATE for this product.
-						rDoc.TemplateId = (int)Alnotor.DataCollection.Convertion.Convert(LabelTemplateId, typeof(int));
+						// The request template is used when present; otherwise the instance template
+						// must convert to an int. A conversion failure is logged by the catch.
 						//if passed as a parameter then use the parameter value
 						if (req.Contains(FIELD_LABEL_TEMPLATE))
 							rDoc.TemplateId = req.GetInt(FIELD_LABEL_TEMPLATE);
+						else
+							rDoc.TemplateId = (int)Alnotor.DataCollection.Convertion.Convert(LabelTemplateId, typeof(int));
 
 					}
 					catch
