@@ -135,6 +135,8 @@ namespace Alnotor.Connectivity.Marcyronia.Storages
             fields.Add(new TableRowFieldInfo("InternalId", FieldTypeCode.STRING) { Indexed = true });
             fields.Add(new TableRowFieldInfo("INN", FieldTypeCode.STRING));
             fields.Add(new TableRowFieldInfo("UniteGtins", FieldTypeCode.STRING));
+            fields.Add(new TableRowFieldInfo("Handler", FieldTypeCode.STRING));
+            fields.Add(new TableRowFieldInfo("HandlerFinished", FieldTypeCode.STRING));
             dti.SetFields(fields);
             return dti;
         }
