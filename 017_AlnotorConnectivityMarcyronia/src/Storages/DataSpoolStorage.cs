@@ -49,7 +49,7 @@ namespace Alnotor.Connectivity.Marcyronia.Storages
             var table = MarcyroniaConnector.Static.EnvironmentRepository.Tables.FindByName("Марки");
             var fileName = (MarcyroniaConnector.Static.ServiceProvider.GetRequiredService<SQLiteTableManager>())
                 .GetTableFile(table).Filepath;
-            using (var file = new SQLiteTableFile(
+            var file = new SQLiteTableFile(
                 MarcyroniaConnector.Static.ServiceProvider,
                 MarcyroniaConnector.Static.VersionGenerator,
                 MarcyroniaConnector.Static.ServiceProvider.GetRequiredService<ModelStorageScopedGlobalsThreadIdStub>(),
@@ -58,10 +58,8 @@ namespace Alnotor.Connectivity.Marcyronia.Storages
                 new SimpleFileAccessor(fileName),
                 
                 ModelStorageOpenType.ExclusivePermanent, table, false,
-                MarcyroniaConnector.Static.PathConfiguration))
-            {
-                return new DataSpoolStorage(file, table);
-            }
+                MarcyroniaConnector.Static.PathConfiguration);
+            return new DataSpoolStorage(file, table);
         }
 
 
