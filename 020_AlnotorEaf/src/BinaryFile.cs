@@ -106,7 +106,7 @@ namespace Alnotor.Eaf
 					// Disk contents are read once and cached; later changes to the file on disk
 					// are not seen.
 					if (localBinaryData==null)
-						using (FileStream dataStream = new FileStream(localPath, FileMode.Open))
+						using (FileStream dataStream = new FileStream(localPath, FileMode.Open, FileAccess.Read))
 						{
 							byte[] buffer = new byte[dataStream.Length];
 							// A single Read is relied on to fill the whole buffer; the cast limits
