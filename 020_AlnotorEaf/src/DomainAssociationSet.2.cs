@@ -43,9 +43,9 @@ namespace Alnotor.Eaf
         {
             var association = SelectAssociations().ToList().Cast<TAssociation>().Where(ass => object.Equals(Type_ExtesionMethods.GetPath(typeof(TAssociation), resultMember, ass), otherEnd)).FirstOrDefault();
             if (association == null)
-                association = ServerData.GetFromGlobalCache(new ComposedKey(anchor.Uid, otherEnd)) as TAssociation;
+                association = ServerData.GetFromGlobalCache(new ComposedKey(anchor.Uid, otherEndIsEntity ? (object)(otherEnd as EntityObject).SafeGetUid() : otherEnd)) as TAssociation;
             if (association == null)
-                association = ServerData.ServerScope.GetFromPurgatory(new ComposedKey(anchor.Uid, otherEnd)) as TAssociation;
+                association = ServerData.ServerScope.GetFromPurgatory(new ComposedKey(anchor.Uid, otherEndIsEntity ? (object)(otherEnd as EntityObject).SafeGetUid() : otherEnd)) as TAssociation;
             if (association != null)
             {
                 if (association is DomainAssociationObject)
@@ -69,7 +69,7 @@ namespace Alnotor.Eaf
                 constructor = typeof(TAssociation).GetConstructor(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Guid), typeof(TOtherEnd) }, null);
                 if (constructor == null)
                     throw new MissingMemberException();
-                return Activator.CreateInstance(typeof(TAssociation), new object[] { anchor.Uid, otherEnd }) as TAssociation;
+                return constructor.Invoke(new object[] { anchor.Uid, otherEnd }) as TAssociation;
             }
         }
 
@@ -129,10 +129,10 @@ namespace Alnotor.Eaf
             if (propertyInfo.PropertyType == typeof(Guid) && typeof(EntityObject).IsAssignableFrom(typeof(TOtherEnd)))
             {
                 var requestDomainObject = typeof(ServerData).GetMethod("RequestDomainObject", new Type[] { typeof(Type), typeof(Guid) });
-                return DomainAssociationSet.Select<TAssociation>(anchor, referencingMember).AsEnumerable().Select(u => Cast(requestDomainObject, (Guid)u.GetValue(resultMember))).AsQueryable();
+                return DomainAssociationSet.Select<TAssociation>(anchor, referencingMember).AsEnumerable().Where(u => (!(u.IsDeleted || u.DeleteMark))).Select(u => Cast(requestDomainObject, (Guid)u.GetValue(resultMember))).AsQueryable();
             }
             else
-                return DomainAssociationSet.Select<TAssociation>(anchor, referencingMember).AsEnumerable().Where(u => (!(u.IsDeleted))).Where(u => (!(u.IsDeleted))).Select(u => (TOtherEnd)u.GetValue(resultMember)).AsQueryable();
+                return DomainAssociationSet.Select<TAssociation>(anchor, referencingMember).AsEnumerable().Where(u => (!(u.IsDeleted))).Where(u => (!(u.DeleteMark))).Select(u => (TOtherEnd)u.GetValue(resultMember)).AsQueryable();
         }
 
         /// <summary>
