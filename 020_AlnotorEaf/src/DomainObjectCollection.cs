@@ -46,6 +46,24 @@ namespace Alnotor.Eaf
             return item.Key;
         }
 
+		protected override void RemoveItem(int index)
+		{
+			DomainObject item = this.Items[index];
+			base.RemoveItem(index);
+
+			Dictionary<object, DomainObject> typeIndex;
+			if(types.TryGetValue(item.GetType(), out typeIndex))
+				typeIndex.Remove(item.Key);
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+
+			foreach(Dictionary<object, DomainObject> typeIndex in types.Values)
+				typeIndex.Clear();
+		}
+
         public bool Remove(DomainObject domainObj)
         {
             if (domainObj == null)
