@@ -230,9 +230,10 @@ namespace Alnotor.Eaf
 
 			IEnumerator<TObject> IEnumerable<TObject>.GetEnumerator()
 			{
-				// Without pending inserts or deletes the database result is used as is and no
+				// Without pending inserts, deletes or changes the database result is used as is and no
 				// merge enumerator is built.
-				if (ServerData.ServerScope.GetInsertsCount() == 0 && ServerData.ServerScope.GetDeletesCount() == 0)
+				if (ServerData.ServerScope.GetInsertsCount() == 0 && ServerData.ServerScope.GetDeletesCount() == 0
+					&& !HasChangesToMerge())
 					return SelectFromDatabase();
 				IEnumerator<TObject> persistent = SelectFromDatabase();
 				IEnumerable<TObject> local = SelectFromServerDataInserts();
@@ -241,9 +242,16 @@ namespace Alnotor.Eaf
 					expression.GetSortOrder(), expression.GetSortByEnqueryMethod());
 			}
 
+			// Only the domain object reader skips rows with unsaved changes; a projection reads
+			// them from the database, so the changed objects are not merged into it.
+			bool HasChangesToMerge()
+			{
+				return typeof(TObject) == typeof(TDomainObject) && ServerData.ServerScope.GetChanges<TDomainObject>().Any();
+			}
+
 			IEnumerable<TObject> SelectFromServerDataInserts()
 			{
-				if (ServerData.ServerScope.GetInsertsCount() == 0) return new TObject[] { };
+				if (ServerData.ServerScope.GetInsertsCount() == 0 && !HasChangesToMerge()) return new TObject[] { };
 				// Inserts of other domain types do not count here, so an empty cache for this type
 				// skips the in-memory query.
 				if (ServerData.ServerScope.objects[typeof(TDomainObject)].Count == 0) return new TObject[] { };
@@ -283,7 +291,8 @@ namespace Alnotor.Eaf
 					// A projection to another domain type cannot be read here and is rejected.
 					if (typeof(DomainObject).IsAssignableFrom(typeof(TObject)))
 						throw new InvalidOperationException();
-					else if (typeof(TObject).IsPrimitive || typeof(TObject) == typeof(string) || typeof(TObject) == typeof(Guid))
+					else if (typeof(TObject).IsPrimitive || typeof(TObject) == typeof(string) || typeof(TObject) == typeof(Guid)
+						|| typeof(TObject) == typeof(decimal) || typeof(TObject) == typeof(DateTime) || Nullable.GetUnderlyingType(typeof(TObject)) != null)
 						return new PrivitiveReader<TObject>(set, set.dc.GetCommand(this));
 					else
 						return new OtherObjectReader<TObject>(set, set.dc.GetCommand(this));
@@ -314,7 +323,8 @@ namespace Alnotor.Eaf
 					if (!cmd.CommandText.StartsWith("SELECT COUNT")) return res;
 					int dbRes = Convert.ToInt32(res);
 
-					if (ServerData.ServerScope.GetInsertsCount() == 0 && ServerData.ServerScope.GetDeletesCount() == 0)
+					if (ServerData.ServerScope.GetInsertsCount() == 0 && ServerData.ServerScope.GetDeletesCount() == 0
+						&& !ServerData.ServerScope.GetChanges<TDomainObject>().Any())
 						return dbRes;
 
 					IEnumerable<TDomainObject> themInserts = ServerData.ServerScope.GetInserts<TDomainObject>();
@@ -390,7 +400,7 @@ namespace Alnotor.Eaf
 			public TObject Current { get { return current; } }
 
 
-			public void Dispose() { }
+			public void Dispose() { persistent.Dispose(); local.Dispose(); }
 
 			object IEnumerator.Current { get { return current; } }
 
@@ -773,6 +783,8 @@ namespace Alnotor.Eaf
 			{
 				if (reader == null)
 				{
+					if(command.Connection.State == ConnectionState.Open)
+						command.Connection = new System.Data.SqlClient.SqlConnection(command.Connection.ConnectionString);
 					command.Connection.Open();
 					reader = command.ExecuteReader();
 				}
