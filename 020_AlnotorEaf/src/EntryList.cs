@@ -158,10 +158,9 @@ namespace Alnotor.Eaf
 
         internal override void OnEntryCreating(EntryObject entry)
         {
-            // This load, unlike Select, is not ordered by Index, so renumbering below follows
-            // database order.
+            // Loads through Select, so renumbering below follows Index order.
             if (persistedData == null)
-                this.persistedData = DomainAssociationSet.Select<TEntry>(this.entity, this.referencingMember).ToList();
+                Select();
 
             persistedData.Add(entry as TEntry);
 
@@ -189,7 +188,7 @@ namespace Alnotor.Eaf
         {
             // Load before removing so the cached list reflects the database minus this entry.
             if (persistedData == null)
-                persistedData = DomainAssociationSet.Select<TEntry>(entity, referencingMember).ToList();
+                Select();
 
             persistedData.Remove(entry as TEntry);
             hasChaged = true;
