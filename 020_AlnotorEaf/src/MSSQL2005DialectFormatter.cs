@@ -84,7 +84,7 @@ namespace Alnotor.Eaf
             else if (columnDbType.ToLower().StartsWith("bit"))
                 columnCmdText = "[bit]" + (useDefault ? " DEFAULT 0" : "");
             else if (columnDbType.ToLower().Contains("datetime"))
-                columnCmdText = "[datetime]" + (useDefault ? " DEFAULT 01/01/2000" : "");
+                columnCmdText = "[datetime]" + (useDefault ? " DEFAULT '01/01/2000'" : "");
             else if (decimalRegex.IsMatch(columnDbType))
             {
                 var m = decimalRegex.Match(columnDbType);
