@@ -50,9 +50,9 @@ namespace Alnotor.Eaf.Model
 				new MSSQL2005DialectFormatter());
 			transform.Transform(source, args, result);
 
-			// Output bytes are read as ASCII, so any non-ASCII characters in names come back as
-			// question marks.
-			return Encoding.ASCII.GetString(result.ToArray());
+			// Output bytes are decoded with the stylesheet's output encoding, honouring any
+			// byte-order mark.
+			return new StreamReader(new MemoryStream(result.ToArray()), transform.OutputSettings.Encoding, true).ReadToEnd();
 		}
 
 		public static DomainModelInfo FromXml(string xml)
