@@ -86,7 +86,7 @@ namespace Alnotor.Eaf {
             foreach (System.WeakReference wr in purgatory) {
                 if (!wr.IsAlive) { continue; }
                 var displ = wr.Target as DomainObject;
-                if (object.Equals(displ.Key, key))
+                if (displ != null && object.Equals(displ.Key, key))
                     return displ;
             }
             // The call counter may wrap; after more than 1000 lookups that miss, the list is
@@ -104,7 +104,7 @@ namespace Alnotor.Eaf {
             foreach (System.WeakReference wr in purgatory) {
                 if (!wr.IsAlive) continue;
                 var displ = wr.Target as DomainObject;
-                if (displ.IsForbidden || displ.IsDeleted) {
+                if (displ != null && (displ.IsForbidden || displ.IsDeleted)) {
                     newPurgatory.Add(wr);
                 }
             }
