@@ -883,13 +883,14 @@ namespace Alnotor.Eaf
                         {
                             if (domainProp.IsPrimaryKey)
                             {
-                                cm.Append((object)sqlDialect.FormatColumnName(domainProp.ColumnName)).Append("=").Append("@p").Append(nameIndex).Append(' ');
+                                cm.Append((object)sqlDialect.FormatColumnName(domainProp.ColumnName)).Append("=").Append("@p").Append(nameIndex).Append(" AND ");
                                 object value = domainObj.GetValue(domainProp.PropertyName);
                                 value = Convertion.Convert(value, domainProp.PropertyType);
                                 values.Add(value);
                                 nameIndex++;
                             }
                         }
+                        cm.Length -= " AND ".Length;
 
                         context.ExecuteCommand(cm.ToString(), values.ToArray());
                     }
