@@ -60,7 +60,7 @@ namespace System.Linq {
             // default for First or FirstOrDefault, otherwise an empty array of the source element
             // type.
             if (select != null) { // если selector последний в цепочке вызывается, то следует вернуть null, class.Default или пустой массив, так, как делает Query<T>()
-                var selectorType = select.Method.GetParameters()[0].ParameterType;
+                var selectorType = select.Method.ReturnType;
                 if (selectorType.IsGenericImplementation(typeof(IQueryable<>))) {
                     var type = selectorType.GetGenericArguments()[0];
                     if (type.IsAnonimous()) {
