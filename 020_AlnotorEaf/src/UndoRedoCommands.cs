@@ -97,12 +97,16 @@ namespace Alnotor.Eaf
                 UndoRedoCommand command = undoStack.Pop();
 
                 // Pushed to the redo stack before the inverse runs, so if it throws the command is
-                // still redoable; but the flag then stays true and every later Undo or Redo
-                // throws.
+                // still redoable; the flag is cleared either way.
                 redoStack.Push(command);
-                command.GetUndoCommand().Execute();
-
-                isInUndoRedoState = false;
+                try
+                {
+                    command.GetUndoCommand().Execute();
+                }
+                finally
+                {
+                    isInUndoRedoState = false;
+                }
 
                 return command;
             }
@@ -125,10 +129,15 @@ namespace Alnotor.Eaf
                 isInUndoRedoState = true;
 
                 UndoRedoCommand command = redoStack.Pop();
-                command.Execute();
                 undoStack.Push(command);
-
-                isInUndoRedoState = false;
+                try
+                {
+                    command.Execute();
+                }
+                finally
+                {
+                    isInUndoRedoState = false;
+                }
                 return command;
             }
         }
