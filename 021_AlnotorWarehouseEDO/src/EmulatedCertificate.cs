@@ -225,7 +225,7 @@ namespace Alnotor.Warehouse.EDO
 
         public override bool IsValidByDate { get { return true; } }
 
-        public override string DeviceSerial { get { return "EMULATED-SERIAL"; } }
+        public override string DeviceSerial { get { return "EMULATED"; } }
 
         private string getField(string key)
         {
