@@ -1525,14 +1525,15 @@ public class PlatformException : Exception
         /// <returns>Platform exception</returns>
         public static PlatformException FailedToSaveNewUnitOfMeasureToDocumentInventory(Exception ex, string newPackingBarcode, string newInventoryItemId, string docId)
         {
-            // The inner exception argument is not passed to the constructor, so it is lost; the
+            // The inner exception argument is passed to the constructor; the
             // barcode, item ID and document ID only appear in the message.
             return new PlatformException(
                 MODULE,
                 4,
                 string.Format(TR.Translate("FAILED_TO_SAVE_NEW_UNIT_OF_MEASURE_TO_DOCUMENT_INVENTORY-0",
                     "There was an error adding new unit of measure with barcode '{0}' to the inventory item with id '{1}' to the collaborative document inventory '{2}'."),
-                    newPackingBarcode, newInventoryItemId, docId)
+                    newPackingBarcode, newInventoryItemId, docId),
+                ex
                 );
         }
 
@@ -1545,14 +1546,15 @@ public class PlatformException : Exception
         /// <returns>Platform exception</returns>
         public static PlatformException FailedToSaveNewInventoryItemToDocumentInventory(Exception ex, string newInventoryItemId, string docId)
         {
-            // The inner exception is not attached here either; the item ID fills the barcode
+            // The inner exception is attached here too; the item ID fills the barcode
             // placeholder in the text.
             return new PlatformException(
                 MODULE,
                 5,
                 string.Format(TR.Translate("FAILED_TO_SAVE_NEW_NVENTORY_ITEM_TO_DOCUMENT_INVENTORY-0",
                     "There was an error adding new inventory item with barcode '{0}' to the collaborative document inventory '{1}'."),
-                    newInventoryItemId, docId)
+                    newInventoryItemId, docId),
+                ex
                 );
         }
     }
