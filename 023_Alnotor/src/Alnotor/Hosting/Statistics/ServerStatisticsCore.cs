@@ -171,7 +171,7 @@ namespace Alnotor.Hosting.Statistics
 			}
 
 			ILoggerDebugSettings debugSettings = HostingLog.DebugSettings;
-			if (debugSettings.LogResponseBody)
+			if (debugSettings != null && debugSettings.LogResponseBody)
 			{
 				needLogResponseBody = true;
 			}
