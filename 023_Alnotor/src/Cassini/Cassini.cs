@@ -135,7 +135,7 @@ namespace Cassini
         {
             get
             {
-                return "http://localhost:" + Port + _settings.VirtualPath;
+                return Protocol + "://localhost:" + Port + _settings.VirtualPath;
             }
         }
 
@@ -205,7 +205,7 @@ namespace Cassini
                     new WSD_LOCALIZED_STRING(_strLang, _strModelName));
 
             string strHostName = System.Net.Dns.GetHostName();
-            Uri modelUri = new Uri(String.Format("http://{0}:{1}/", strHostName, Port.ToString()));
+            Uri modelUri = new Uri(String.Format("{0}://{1}:{2}/", Protocol, strHostName, Port.ToString()));
             WSD_THIS_MODEL_METADATA tmmModelMetadata =
                 new WSD_THIS_MODEL_METADATA(
                     wszManufacturer,                   // manufacturer
