@@ -210,7 +210,7 @@ namespace Cassini
 
                 MakeResponseHeaders(statusCode, extraHeaders, length, keepAlive, _host.Version, "text/html; charset=utf-8");
 
-                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                byte[] bytes = (body != null) ? Encoding.UTF8.GetBytes(body) : new byte[0];
 
                 _responseStream.Write(bytes, 0, length);
                 UpdateLastStreamOperationTime();
