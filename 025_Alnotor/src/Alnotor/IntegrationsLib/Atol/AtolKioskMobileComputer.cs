@@ -139,7 +139,7 @@ namespace Alnotor.IntegrationsLib.Atol
             }
             else
             {
-                if (_currentModel != IK101AP_CHIP_MODEL)
+                if (_currentModel != IK101AP_CHIP_MODEL || !(_scanner is DefaultUsbScanner))
                 {
                     return base.GetModelAndCode();
                 }
