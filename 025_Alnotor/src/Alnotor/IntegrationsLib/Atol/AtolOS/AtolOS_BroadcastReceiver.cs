@@ -79,15 +79,21 @@ namespace Alnotor.IntegrationsLib.Atol.AtolOS
 
         /// <summary>
         /// At most one scan is handled at a time. A scan that arrives during processing is refused
-        /// and a message is shown. If the callback throws, AfterProcessing is skipped, _processing
-        /// stays set, and every later scan is refused.
+        /// and a message is shown. If the callback throws, AfterProcessing still runs, so later
+        /// scans are accepted.
         /// </summary>
         private void BarcodeProcessingWithSingleAccess(Intent intent)
         {
             if (ShowErrorIfProcessing())
                 return;
-            BarcodeProcessing(intent);
-            AfterProcessing();
+            try
+            {
+                BarcodeProcessing(intent);
+            }
+            finally
+            {
+                AfterProcessing();
+            }
         }
 
         private void BarcodeProcessing(Intent intent)
