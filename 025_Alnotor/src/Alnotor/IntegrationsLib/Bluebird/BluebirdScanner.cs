@@ -274,6 +274,7 @@ namespace Alnotor.IntegrationsLib.Bluebird
 			try
 			{
 				_broadcastReceiver.Register();
+				_api.Open();
 				// Set on resume and reversed in ReleaseResources, so the device setting is
 				// restored whenever the app leaves the foreground.
 				_api.SetParameter(545, "0");
@@ -293,9 +294,11 @@ namespace Alnotor.IntegrationsLib.Bluebird
 
 		private void ReleaseResources()
 		{
-			// Leaves the scanner on for other apps; _isTurnedOn becomes true, so OnResume cannot
-			// tell an earlier off state unless TurnOffInternal ran since.
+			// Leaves the scanner on for other apps; _isTurnedOn keeps its earlier value, so
+			// OnResume can reapply an off state.
+			bool wasTurnedOn = _isTurnedOn;
 			TurnOnInternal();
+			_isTurnedOn = wasTurnedOn;
 			_broadcastReceiver.Unregister();
 			_api.SetParameter(545, "1");
 			_api.Close();
