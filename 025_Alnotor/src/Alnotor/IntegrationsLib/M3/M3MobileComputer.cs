@@ -61,7 +61,13 @@ namespace Alnotor.IntegrationsLib.M3
             }
             catch { }
             if (Serial == "unknown")
-                Serial = Android.OS.Build.GetSerial();
+            {
+                try
+                {
+                    Serial = Android.OS.Build.GetSerial();
+                }
+                catch { }
+            }
             if (Serial == null)
                 Serial = string.Empty;
 
