@@ -291,9 +291,10 @@ namespace Alnotor.IntegrationsLib.M3
                 {
                     var filter = new IntentFilter();
                     filter.AddAction(M3Scanner.InternalConst.SCANNER_ACTION_BARCODE);
-                    // The filter covers barcode, status and is-enable answer, but not the
+                    // The filter covers barcode, status, is-enable answer and the
                     // startup-system response that OnIntentReceive checks for the serial.
                     filter.AddAction(M3Scanner.InternalConst.SCANNER_ACTION_STATUS);
+                    filter.AddAction(M3Scanner.InternalConst.STARTUP_SYSTEM_RESPONSE);
                     filter.AddAction(M3Scanner.InternalConst.SCANNER_ACTION_IS_ENABLE_ANSWER);
                     _context.SafeRegisterReceiver(_receiver, filter, true);
                     _isReceiverRegistered = true;
