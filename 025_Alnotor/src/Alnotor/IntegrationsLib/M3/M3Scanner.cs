@@ -369,6 +369,7 @@ namespace Alnotor.IntegrationsLib.M3
             // Scanning is turned on before disposal so the device does not stay with scanning
             // switched off after this object is gone.
             TurnOn();
+            UnRegisterReceiver();
 
             base.Dispose(disposing);
         }
