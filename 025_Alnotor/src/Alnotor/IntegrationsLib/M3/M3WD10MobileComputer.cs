@@ -68,7 +68,7 @@ namespace Alnotor.IntegrationsLib.M3
 
             // A bonded, connected device whose name contains "wr10" (any case) counts as the ring.
             // Otherwise a chain of pairing instructions is shown.
-            if (GetConnectedDevices().Any(bd => bd.Name.ToLower().Contains("wr10")))
+            if (GetConnectedDevices().Any(bd => bd.Name?.ToLower().Contains("wr10") == true))
             {
                 _isWR10Connected = true;
             }
@@ -177,7 +177,14 @@ namespace Alnotor.IntegrationsLib.M3
                                     {
                                         if (d)
                                         {
-                                            StartWR10ScanActivity();
+                                            try
+                                            {
+                                                StartWR10ScanActivity();
+                                            }
+                                            catch (Exception activityEx)
+                                            {
+                                                Log.Write(activityEx);
+                                            }
                                         }
                                     });
                             });
