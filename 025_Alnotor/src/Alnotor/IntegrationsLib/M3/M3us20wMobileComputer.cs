@@ -47,9 +47,10 @@ namespace Alnotor.IntegrationsLib.M3
             }
 
             // if IntentSerial doesn't work, we try to get serial number by props
-            var serialNo = Props
-                .Select(prop => SysProp.GetProp(prop))
-                .FirstOrDefault(value => double.TryParse(value, out var _));
+            // A numeric value is still taken first; another serial only when none is numeric.
+            var values = Props.Select(prop => SysProp.GetProp(prop)).ToList();
+            var serialNo = values.FirstOrDefault(value => double.TryParse(value, out var _))
+                ?? values.FirstOrDefault(value => !string.IsNullOrWhiteSpace(value) && !string.Equals(value.Trim(), "unknown", StringComparison.OrdinalIgnoreCase));
             if (!string.IsNullOrEmpty(serialNo))
             {
                 return serialNo;
