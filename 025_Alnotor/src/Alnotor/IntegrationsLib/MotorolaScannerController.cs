@@ -220,8 +220,8 @@ namespace Alnotor.IntegrationsLib
         /// </summary>
         private void OpenScanner()
         {
-            // OpenScanner waits until Set is called, and Set runs only after a successful open. If
-            // Scanner.Open or LoadParameters throws, the wait never ends.
+            // OpenScanner waits until Set is called, and Set runs after the open attempt, whether
+            // it succeeds or Scanner.Open or LoadParameters throws.
             _waitScannerOpen.Reset();
             FormStack.InvokeIfNeeded(() =>
             {
@@ -240,6 +240,7 @@ namespace Alnotor.IntegrationsLib
                 catch (Exception excp)
                 {
                     Log.Write("OpenScanner", excp);
+                    _waitScannerOpen.Set();
                 }
             }, false);
             _waitScannerOpen.WaitOne();
@@ -270,10 +271,19 @@ namespace Alnotor.IntegrationsLib
             }
             catch
             {
-                // On failure the scanner is reopened and the call retried. Nothing limits the
-                // retries, so a scanner that keeps failing recurses without end.
+                // On failure the scanner is reopened and the call retried once.
                 RestartScanner();
-                Enable();
+                try
+                {
+                    if (_scanner != null)
+                    {
+                        _scanner.Enable();
+                    }
+                }
+                catch (Exception excp)
+                {
+                    Log.Write("Enable", excp);
+                }
             }
         }
 
@@ -307,7 +317,17 @@ namespace Alnotor.IntegrationsLib
                 // disabled.
                 RestartScanner();
                 Enable();
-                StartScanning();
+                try
+                {
+                    if (_scanner != null)
+                    {
+                        _scanner.StartScanning();
+                    }
+                }
+                catch (Exception excp)
+                {
+                    Log.Write("StartScanning", excp);
+                }
             }
         }
 
