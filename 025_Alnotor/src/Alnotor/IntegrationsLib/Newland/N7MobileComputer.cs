@@ -82,7 +82,7 @@ public class N7MobileComputer : MobileComputer
     {
         try
         {
-            return System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN");
+            return System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN").Trim();
         }
 
         catch (System.Exception exc)
