@@ -187,11 +187,16 @@ public class NFT10IntentScanner : BarcodeScanner, IIntentReceiverCallback
 
     /// <summary>
     /// Re-enables the hardware triggers on teardown so the device is not left with dead scan
-    /// buttons. The receiver is not unregistered here.
+    /// buttons. The receiver is unregistered here.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
         Deinitialize();
+        if (receiver != null)
+        {
+            context.UnregisterReceiver(receiver);
+            receiver = null;
+        }
 
         base.Dispose(disposing);
     }
