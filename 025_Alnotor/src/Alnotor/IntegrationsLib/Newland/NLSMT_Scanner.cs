@@ -142,6 +142,10 @@ namespace Alnotor.IntegrationsLib.Newland
                     // this and the defaults are applied again next start.
                     PreferenceUtils.Instance.IsFirstRun = false;
                 }
+                else
+                {
+                    FillSettings();
+                }
 
                 // Called here so a fresh instance applies settings and state at once, without
                 // waiting for the host's resume.
