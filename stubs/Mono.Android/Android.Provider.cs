@@ -16,6 +16,7 @@ namespace Android.Provider
         {
             static readonly global::System.Collections.Generic.Dictionary<string, int> values = new global::System.Collections.Generic.Dictionary<string, int>();
             public static int GetInt(ContentResolver cr, string name) { lock (values) return values.TryGetValue(name, out var v) ? v : 0; }
+            public static int GetInt(ContentResolver cr, string name, int def) { lock (values) return values.TryGetValue(name, out var v) ? v : def; }
             public static bool PutInt(ContentResolver cr, string name, int value) { lock (values) values[name] = value; return true; }
         }
         public const string ActionManageAppAllFilesAccessPermission = "android.settings.MANAGE_APP_ALL_FILES_ACCESS_PERMISSION";

@@ -186,7 +186,8 @@ namespace Alnotor.IntegrationsLib.Newland
         int oldUI = -1;
         public void HideSystemBar()
         {
-            oldUI = (int)FormStack.OwnerForm.Window.DecorView.SystemUiVisibility;
+            if (oldUI == -1)
+                oldUI = (int)FormStack.OwnerForm.Window.DecorView.SystemUiVisibility;
             FormStack.OwnerForm.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.ImmersiveSticky | SystemUiFlags.Fullscreen | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.LayoutFullscreen | SystemUiFlags.HideNavigation);
         }
 
@@ -197,12 +198,13 @@ namespace Alnotor.IntegrationsLib.Newland
         {
             if (!locked)
             {
-                oldImmersive = Settings.System.GetInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName);
+                oldImmersive = Settings.System.GetInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName, -1);
                 Settings.System.PutInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName, 1);
 
                 FormStack.InvokeIfNeeded(() =>
                 {
                     FormStack.OwnerForm.Window.DecorView.SystemUiVisibilityChange -= DecorView_SystemUiVisibilityChange;
+                    oldUI = -1;
                     HideSystemBar();
                     FormStack.OwnerForm.Window.DecorView.SystemUiVisibilityChange += DecorView_SystemUiVisibilityChange;
                 });
