@@ -75,9 +75,8 @@ namespace Alnotor.IntegrationsLib.Poscenter
 					intent.GetByteArrayExtra(SCAN_CODE_SRC);
 
 					// A type missing from the map, including a null type extra, maps to unknown. A
-					// null key makes ContainsKey throw, and the catch below logs that scan and
-					// drops it.
-					var bType = _barcodeTypeMapper.ContainsKey(barcodeType) ? _barcodeTypeMapper[barcodeType] : BarcodeType.unknown;
+					// null key is never passed to ContainsKey, so that scan is still delivered.
+					var bType = barcodeType != null && _barcodeTypeMapper.ContainsKey(barcodeType) ? _barcodeTypeMapper[barcodeType] : BarcodeType.unknown;
 
 					OnScan(barcode, bType);
 					// Each received scan turns the scanner off, so the caller must turn it on
