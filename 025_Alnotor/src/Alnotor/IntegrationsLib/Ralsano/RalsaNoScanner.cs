@@ -203,10 +203,13 @@ namespace Alnotor.IntegrationsLib.Ralsano
             // it.
             if ((int)e.KeyCode == 0xFFFF) //target button
             {
-                if (softScanning)
-                    StopSoftScan();
-                else
-                    StartSoftScan();
+                if (e.Event == null || e.Event.RepeatCount == 0)
+                {
+                    if (softScanning)
+                        StopSoftScan();
+                    else
+                        StartSoftScan();
+                }
 
                 e.Handled = true;
             }
@@ -271,12 +274,16 @@ namespace Alnotor.IntegrationsLib.Ralsano
         {
             lock (this)
             {
-                if (_serviceInitialized)
-                    return;
-
                 // Stored before binding because the connection callback reads it to decide whether
                 // scanning is enabled.
                 _scannerStateOnStart = true;
+                if (_serviceInitialized)
+                {
+                    if (_scannerI != null)
+                        _scannerI.SetScanEnable(true);
+                    _turnedOn = true;
+                    return;
+                }
                 _inititalizeInterface();
 
                 _turnedOn = true;
