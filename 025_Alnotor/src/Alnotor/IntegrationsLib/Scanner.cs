@@ -15,10 +15,9 @@ namespace Alnotor.IntegrationsLib
     internal class Scanner : ISharpInvocationHandler
     {
         /// <summary>
-        /// Static, so the most recently constructed instance's proxy is the one every instance
-        /// passes to startScanning.
+        /// Per instance, so each scanner passes its own proxy to startScanning.
         /// </summary>
-        static Java.Lang.Object _jObjectProxy = null;
+        Java.Lang.Object _jObjectProxy = null;
         static Java.Lang.Class _classScanner = null;
 
         static IntPtr _pMethodUnregisterScanEventCallback = IntPtr.Zero;
@@ -200,7 +199,7 @@ namespace Alnotor.IntegrationsLib
         }
 
         /// <summary>
-        /// Hands the shared proxy to the scanner as the decode callback; decoded data then arrives
+        /// Hands this instance's proxy to the scanner as the decode callback; decoded data then arrives
         /// through Invoke.
         /// </summary>
         public void StartScanning()
