@@ -51,6 +51,7 @@ namespace Alnotor.IntegrationsLib.Seuic {
         readonly Context _ctx;
         bool _isTurnedOn;
         readonly BroadcastReceiver _receiver;
+        bool _isReceiverRegistered;
 
         public SeuicCruiseGE2Scanner(Context context) {
             _ctx = context;
@@ -63,8 +64,8 @@ namespace Alnotor.IntegrationsLib.Seuic {
         }
 
         /// <summary>
-        /// Unregisters unconditionally, so this assumes the receiver is still registered; a Dispose
-        /// after OnPause would unregister it twice.
+        /// Unregisters the receiver only if it is still registered, so a Dispose after OnPause does
+        /// not unregister it twice.
         /// </summary>
         protected override void Dispose(bool disposing) {
             UnRegisterBroadcastReceiver();
@@ -168,9 +169,13 @@ namespace Alnotor.IntegrationsLib.Seuic {
         void RegisterBroadcastReceiver() {
             var intentFilter = new IntentFilter(BROADCAST_NAME);
             _ctx.RegisterReceiver(_receiver, intentFilter);
+            _isReceiverRegistered = true;
         }
 
         void UnRegisterBroadcastReceiver() {
+            if (!_isReceiverRegistered)
+                return;
+            _isReceiverRegistered = false;
             _ctx.UnregisterReceiver(_receiver);
         }
 
