@@ -15,6 +15,7 @@ namespace Alnotor.IntegrationsLib.Space_ONE
         private readonly Context _context;
         private readonly BroadcastReceiver _receiver;
         private bool _isTurnedOn;
+        private bool _isReceiverRegistered;
 
         public SpaceOneScanner(Context context)
         {
@@ -71,7 +72,11 @@ namespace Alnotor.IntegrationsLib.Space_ONE
 
         private void DeinitializeBroadcastReceiver()
         {
+            if (!_isReceiverRegistered)
+                return;
+
             _context.UnregisterReceiver(_receiver);
+            _isReceiverRegistered = false;
         }
 
         private void RegisterBroadcastReceiver()
@@ -79,6 +84,7 @@ namespace Alnotor.IntegrationsLib.Space_ONE
             IntentFilter itFilter = new IntentFilter();
             itFilter.AddAction(BROADCAST_RECEIVE_NAME);
             _context.SafeRegisterReceiver(_receiver, itFilter, exported: true);
+            _isReceiverRegistered = true;
         }
 
         public void OnIntentReceive(Context context, Intent intent)
