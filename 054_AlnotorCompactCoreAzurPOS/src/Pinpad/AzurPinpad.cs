@@ -141,7 +141,7 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
         }
 
         /// <summary>
-        /// 128 KiB cap on a reply; ReadAnswer does a single read into this buffer.
+        /// 128 KiB cap on a reply; ReadAnswer reads into this buffer.
         /// </summary>
         const int MAX_ANSWER_PACKET_SIZE = 0x00020000;
 
@@ -349,8 +349,8 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
         }
 
         /// <summary>
-        /// Polls every 100 ms until data is available, then returns the first non-empty read.
-        /// Returns an empty array on timeout, and the caller treats that as an error.
+        /// Polls every 100 ms until data is available, then keeps reading until none is left after
+        /// a 100 ms pause. Returns an empty array on timeout, and the caller treats that as an error.
         /// </summary>
         byte[] ReadAnswer(TcpClient tcpClient, Stream stream, int timeout)
         {
@@ -361,10 +361,16 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
             {
                 if (tcpClient.Available > 0)
                 {
-                    dataLength = stream.Read(data, 0, data.Length);
-                    if (dataLength > 0)
-                        break;
+                    int read = stream.Read(data, dataLength, data.Length - dataLength);
+                    dataLength += read;
+                    if (read > 0 && dataLength < data.Length)
+                    {
+                        Thread.Sleep(100);
+                        continue;
+                    }
                 }
+                if (dataLength > 0)
+                    break;
                 if ((DateTime.Now - dt).TotalMilliseconds > timeout)
                 {
                     return new byte[0];
