@@ -237,7 +237,8 @@ namespace Alnotor.Compact.Core.BixolonXQ840
                 Printer.ClearBuffer();
                 if (!CheckPrinterStatus())
                     return false;
-                PrintLabel(labelBody);
+                if (!PrintLabel(labelBody))
+                    return false;
                 if (!CheckPrinterStatus())
                     return false;
                 // Pause between copies so the printer can take the next job.
@@ -251,10 +252,10 @@ namespace Alnotor.Compact.Core.BixolonXQ840
         }
 
         /// <summary>
-        /// Sends raw bytes straight to the printer; failures are logged and not rethrown, so the
-        /// caller cannot see them.
+        /// Sends raw bytes straight to the printer; failures are logged and not rethrown, and
+        /// the result tells the caller whether the bytes were sent.
         /// </summary>
-        public static void PrintLabel(byte[] content)
+        public static bool PrintLabel(byte[] content)
         {
             try
             {
@@ -263,7 +264,9 @@ namespace Alnotor.Compact.Core.BixolonXQ840
             catch (System.Exception e)
             {
                 Log.Write(LR.GetLog("Print faillure"), e, Log.LogType.App);
+                return false;
             }
+            return true;
         }
 
 
