@@ -3,6 +3,7 @@ using System.Reflection;
 using Alnotor.Compact.Core.Zebra;
 using Android.App;
 using Android.Views;
+using Symbol.XamarinEMDK;
 using Symbol.XamarinEMDK.Barcode;
 using EmdkScanner = Symbol.XamarinEMDK.Barcode.Scanner;
 using Xunit;
@@ -19,6 +20,9 @@ namespace Enterprise.Tests
     {
         [Fact]
         public void EmdkScan_MapsTheLabelTypeAndTurnsOff() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdkScan_MapsTheLabelTypeAndTurnsOff(); }
+
+        [Fact]
+        public void EmdkServiceClosed_TheScannerIsStillDisposed() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdkServiceClosed_TheScannerIsStillDisposed(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : System.MarshalByRefObject
@@ -51,6 +55,21 @@ namespace Enterprise.Tests
                 Assert.Equal("4607001234561", scanned);
                 Assert.Equal(BarcodeType.Unknown, type);
                 scanner.Dispose();
+                Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().Remove("scanner_connection_method").Commit();
+            }
+
+            /// <summary>The EMDK service goes away (its listener, the scanner, is told) while the scanner is held: the
+            /// scanner is still disposed, letting go of its reader.</summary>
+            public void EmdkServiceClosed_TheScannerIsStillDisposed()
+            {
+                Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit()
+                    .PutString("scanner_connection_method", "EMDK").Commit();
+                var scanner = new TC25MobileComputer(Application.Context).Scanner;
+                scanner.TurnOn();
+                ((EMDKManager.IEMDKListener)scanner).OnClosed();
+
+                scanner.Dispose();
+                Assert.False(EmdkScanner.Last.IsEnabled);
                 Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().Remove("scanner_connection_method").Commit();
             }
         }
