@@ -1,5 +1,6 @@
 extern alias client;
 using System;
+using Alnotor.Compact.Core.CubotT100;
 using Alnotor.Compact.Hardware.Seuic;
 using Alnotor.Compact.Hardware.Sunmi.Scanners;
 using Alnotor.Compact.Hardware.Zebra.WT6000;
@@ -24,6 +25,9 @@ namespace Enterprise.Tests
 
         [Fact]
         public void SeuicCruiseScanner_MapsTheCodeType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SeuicCruiseScanner_MapsTheCodeType(); }
+
+        [Fact]
+        public void CubotScanner_StartsWithoutTheServicesSettingsFile() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CubotScanner_StartsWithoutTheServicesSettingsFile(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -69,6 +73,25 @@ namespace Enterprise.Tests
                 Assert.Equal(BarcodeType.Code128, scan("Code128/ISBT128"));
                 Assert.Equal("0104607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), scan("Dot Code X"));
+                scanner.Dispose();
+            }
+
+            /// <summary>No scanner service here writes its settings file: the scanner type stays the default engine's
+            /// and the scanner starts, taking the service's scan broadcast.</summary>
+            public void CubotScanner_StartsWithoutTheServicesSettingsFile()
+            {
+                var scanner = new CubotT100Scanner(Application.Context);
+                string scanned = null;
+                BarcodeType type = BarcodeType.EAN13;
+                scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = e.BarcodeData.BarcodeType; };
+                scanner.TurnOn();
+                var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+                broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", "0104607001234561");
+                broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", "GS1 128");
+                Application.Context.SendBroadcast(broadcast);
+
+                Assert.Equal("0104607001234561", scanned);
+                Assert.Equal(BarcodeType.EAN128, type);
                 scanner.Dispose();
             }
 
