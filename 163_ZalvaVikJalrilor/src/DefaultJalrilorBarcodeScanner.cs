@@ -83,8 +83,9 @@ namespace ZalvaVik.Jalrilor
         }
         protected override void Dispose(bool disposing)
         {
-            _scanManager.Open();
+            _scanManager.Close();
             TryUnRegisterReceiver();
+            base.Dispose(disposing);
         }
         protected override void OnGlobalKeyDown(Android.Views.View.KeyEventArgs e)
         {
