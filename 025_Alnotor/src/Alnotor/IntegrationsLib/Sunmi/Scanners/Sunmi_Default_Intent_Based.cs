@@ -81,6 +81,7 @@ namespace Alnotor.IntegrationsLib.Sunmi.Scanners
         protected override void Dispose(bool disposing)
         {
             this.CloseScanner();
+            _context.UnbindService(_conn);
             this.scanReceiver.Dispose();
             base.Dispose(disposing);
         }
