@@ -472,8 +472,10 @@ namespace Alnotor.IntegrationsLib.UnitechElectronics
         private void ToggleBarcodeTypesViaIntent(BarcodeType barcodeType, bool enable)
         {
             var barcode = ConvertBarcodeToIntentType(barcodeType);
+            if (barcode < 0)
+                return;
             // Codes above 239 do not fit the NUM byte alone and are sent as extended. An unknown
-            // type maps to -1, which is not extended.
+            // type maps to -1 and sends nothing.
             var isBarcodeExtended = barcode > 239;
 
             var bundle = new Bundle();
