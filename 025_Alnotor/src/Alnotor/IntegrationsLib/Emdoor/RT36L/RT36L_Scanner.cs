@@ -57,13 +57,13 @@ namespace Alnotor.IntegrationsLib.Emdoor.RT36L
                 case 68: return BarcodeType.EAN8;
                 case 73: return BarcodeType.GS1_128;               
                 // Id 100 covers EAN-13 and its add-ons, told apart only by length: 13 digits for
-                // plain, 16 for +2 and 19 for +5. Other lengths give Undefined, and a null barcode
-                // throws.
+                // plain, 15 (16 with a separator) for +2 and 18 (19) for +5. Other lengths give
+                // Undefined, and a null barcode throws.
                 case 100:
                     {
                         if (barcode.Length == 13) return BarcodeType.EAN13;
-                        if (barcode.Length == 16) return BarcodeType.EAN13_2;
-                        if (barcode.Length == 19) return BarcodeType.EAN13_5;
+                        if (barcode.Length == 15 || barcode.Length == 16) return BarcodeType.EAN13_2;
+                        if (barcode.Length == 18 || barcode.Length == 19) return BarcodeType.EAN13_5;
                         return BarcodeType.Undefined;
                     }                
                 case 106: return BarcodeType.Code128;
