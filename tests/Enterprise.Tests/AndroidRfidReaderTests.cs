@@ -1,5 +1,7 @@
 extern alias androidrfid;
 using System;
+using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using Alnotor.Compact.Hardware.DorvaTor;
 using Com.Rscja.Deviceapi;
@@ -28,6 +30,9 @@ namespace Enterprise.Tests
         [Fact]
         public void DorvatorReader_WritesTheFilteredTag_RefusesAnUnfilteredWrite() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Write(); }
 
+        [Fact]
+        public void DorvatorReader_ReadsAFractionalRssi_UnderACommaCulture() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ReadFractionalRssi(); }
+
         /// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
         {
@@ -54,6 +59,29 @@ namespace Enterprise.Tests
                 Assert.Equal(Epc, tag.TagId);
                 Assert.False(reader.CheckRfidLicense(null));
                 reader.Dispose();
+            }
+
+            public void ReadFractionalRssi()
+            {
+                var reader = Start(new UHFTAGInfo { EPC = Epc, Tid = "E2801130200020A1B2C30000", Pc = "3000", Rssi = "60.5" });
+                var culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+                try
+                {
+                    var command = (RfidReadCommand)RfidCommand.Parse("READ tagid");
+                    reader.ReadTags(command);
+                    RFIDWithUHFUART.Instance.StartInventoryTag(0, 0, 0);
+                    var read = typeof(DorvatorRfidReaderUART).GetMethod("ReadTagFromBufferInternal", BindingFlags.NonPublic | BindingFlags.Instance);
+                    var tag = (RfidTag)read.Invoke(reader, new object[] { command, false });
+                    RFIDWithUHFUART.Instance.StopInventory();
+                    Assert.Equal(Epc, tag.TagId);
+                    Assert.Equal(-60, tag.PeakRSSI);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                    reader.Dispose();
+                }
             }
 
             public void Write()
