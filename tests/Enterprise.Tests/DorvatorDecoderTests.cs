@@ -20,6 +20,9 @@ namespace Enterprise.Tests
         [Fact]
         public void Decode_ReachesTheScanEventOnceATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Decode_ReachesTheScanEventOnceATurnOn(); }
 
+        [Fact]
+        public void TurnOn_WhileDisconnected_ReadsAfterTheReconnect() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").TurnOn_WhileDisconnected_ReadsAfterTheReconnect(); }
+
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
         {
@@ -44,6 +47,24 @@ namespace Enterprise.Tests
                 scanner.TurnOn();
                 decoder.Decode("4607001234578");
                 Assert.Equal("4607001234578", scan.BarcodeData.BarcodeRaw);
+                scanner.Dispose();
+            }
+
+            public void TurnOn_WhileDisconnected_ReadsAfterTheReconnect()
+            {
+                var type = typeof(AlnotorCompactHardware).Assembly.GetType("Alnotor.Compact.Hardware.DorvaTor.ScannerImpl.BarcodeDecoderImpl");
+                var scanner = (BarcodeScanner)Activator.CreateInstance(type, Application.Context);
+                ScanEventArgs scan = null;
+                scanner.Scan += (sender, e) => scan = e;
+
+                scanner.DisconnectFromDecoder();
+                scanner.TurnOn();
+                Assert.True(scanner.IsTurnedOn);
+                scanner.ConnectToDecoder();
+                scanner.TurnOff();
+                scanner.TurnOn();
+                Assert.True(BarcodeFactory.Instance.BarcodeDecoder.Decode("4607001234561"));
+                Assert.Equal("4607001234561", scan.BarcodeData.BarcodeRaw);
                 scanner.Dispose();
             }
         }
