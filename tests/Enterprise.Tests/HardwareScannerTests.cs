@@ -2,6 +2,7 @@ extern alias client;
 using System;
 using Alnotor.Compact.Hardware.Atol.AtolOS;
 using Alnotor.Compact.Hardware.Kozen.L200;
+using Alnotor.Compact.Hardware.Ralsano;
 using Alnotor.Compact.Hardware.Space_ONE;
 using Alnotor.Warehouse.Compact.Newland;
 using Android.App;
@@ -22,6 +23,9 @@ namespace Enterprise.Tests
 
         [Fact]
         public void SpaceOneScanner_StaysOnAfterAScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SpaceOneScanner_StaysOnAfterAScan(); }
+
+        [Fact]
+        public void RalsaNoScanner_TakesAScanAfterTheFirstTurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").RalsaNoScanner_TakesAScanAfterTheFirstTurnOn(); }
 
         [Fact]
         public void AtolOsReceiver_MapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOsReceiver_MapsTheSymbologyName(); }
@@ -62,6 +66,23 @@ namespace Enterprise.Tests
 
                 Assert.Equal("4607001234561", scanned);
                 Assert.True(scanner.IsTurnedOn);
+                scanner.Dispose();
+            }
+
+            public void RalsaNoScanner_TakesAScanAfterTheFirstTurnOn()
+            {
+                // the constructor binds the scan service already
+                var scanner = new RalsaNoScanner(Application.Context);
+                string scanned = null;
+                scanner.Scan += (sender, e) => scanned = e.BarcodeData.BarcodeRaw;
+                scanner.TurnOn();
+                Assert.True(scanner.IsTurnedOn);
+                var broadcast = new Intent("app.dsic.barcodetray.BARCODE_BR_DECODING_DATA");
+                broadcast.PutExtra("EXTRA_BARCODE_DECODED_SYMBOLE", 3);
+                broadcast.PutExtra("EXTRA_BARCODE_DECODED_DATA", "4607001234561");
+                Application.Context.SendBroadcast(broadcast);
+
+                Assert.Equal("4607001234561", scanned);
                 scanner.Dispose();
             }
 
