@@ -1,5 +1,6 @@
 extern alias client;
 using System;
+using System.Reflection;
 using Alnotor.Compact.Hardware.Meferi;
 using Android.App;
 using Android.Content;
@@ -20,6 +21,9 @@ namespace Enterprise.Tests
 
         [Fact]
         public void CheckWayDT92Scanner_TakesTheServiceScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CheckWayDT92Scanner_TakesTheServiceScan(); }
+
+        [Fact]
+        public void CheckWayDT92Scanner_OpensAgainOnResume() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CheckWayDT92Scanner_OpensAgainOnResume(); }
 
         /// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
         public class Runner : MarshalByRefObject
@@ -62,6 +66,29 @@ namespace Enterprise.Tests
                 Assert.Equal("4607001234561", scanned);
                 Assert.Equal((BarcodeType)(-1), type);
                 scanner.Dispose();
+            }
+
+            public void CheckWayDT92Scanner_OpensAgainOnResume()
+            {
+                var scanner = (client::Alnotor.Barcoding.BarcodeScanner)Activator.CreateInstance(typeof(MeferiBarcodeScanner).Assembly
+                    .GetType("Alnotor.Compact.Hardware.CheckWay.Scanners.CheckWayDT92_6603Scanner"), Application.Context);
+                var opens = new Counter();
+                Application.Context.RegisterReceiver(opens, new IntentFilter("com.jbservice.action.OPEN_SCAN"));
+                scanner.TurnOn();
+                Assert.Equal(1, opens.Count);
+                // the client's activity paused and resumed
+                foreach (var step in new[] { "OnPause", "OnResume" })
+                    scanner.GetType().GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scanner, null);
+
+                Assert.Equal(2, opens.Count);
+                Application.Context.UnregisterReceiver(opens);
+                scanner.Dispose();
+            }
+
+            class Counter : BroadcastReceiver
+            {
+                public int Count;
+                public override void OnReceive(Context context, Intent intent) => Count++;
             }
         }
     }
