@@ -21,6 +21,9 @@ namespace Enterprise.Tests
         public void ZebraDataWedgeScanner_MapsTheLabelType() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ZebraDataWedgeScanner_MapsTheLabelType(); }
 
         [Fact]
+        public void ZebraDataWedgeScanner_DefaultTypesAfterOneTypeOnly() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ZebraDataWedgeScanner_DefaultTypesAfterOneTypeOnly(); }
+
+        [Fact]
         public void SunmiScanner_TakesOneScanATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SunmiScanner_TakesOneScanATurnOn(); }
 
         [Fact]
@@ -53,6 +56,27 @@ namespace Enterprise.Tests
                 Assert.Equal((BarcodeType)(-1), scan("LABEL-TYPE-NEW"));
                 Assert.True(scanner.IsTurnedOn);
                 scanner.Dispose();
+            }
+
+            public void ZebraDataWedgeScanner_DefaultTypesAfterOneTypeOnly()
+            {
+                var scanner = new WT6000Scanner(Application.Context);
+                var sent = new ConfigCatcher();
+                Application.Context.RegisterReceiver(sent, new IntentFilter("com.symbol.datawedge.api.ACTION"));
+                scanner.EnableBarcodeType(BarcodeType.EAN13, true);
+                scanner.EnableDefaultBarcodeTypes();
+
+                var decoders = sent.Config.GetBundle("PLUGIN_CONFIG").GetBundle("PARAM_LIST");
+                Assert.Equal("true", decoders.GetString("decoder_ean8"));
+                Application.Context.UnregisterReceiver(sent);
+                scanner.Dispose();
+            }
+
+            /// <summary>The last SET_CONFIG that the driver sent to DataWedge.</summary>
+            class ConfigCatcher : BroadcastReceiver
+            {
+                public Android.OS.Bundle Config;
+                public override void OnReceive(Context context, Intent intent) => Config = intent.GetBundleExtra("com.symbol.datawedge.api.SET_CONFIG") ?? Config;
             }
 
             public void SeuicCruiseScanner_MapsTheCodeType()
