@@ -107,7 +107,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         private void SoftwareTrigger(bool flag)
         {
             foreach (BarcodeReader reader in readers)
-                reader.SoftwareTrigger(false);
+                reader.SoftwareTrigger(flag);
         }
 
         public override bool IsTurnedOn
