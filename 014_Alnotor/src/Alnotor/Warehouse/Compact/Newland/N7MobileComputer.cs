@@ -56,7 +56,7 @@ namespace Alnotor.Warehouse.Compact.Newland
         {
             try
             {
-                return System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN");
+                return System.IO.File.ReadAllText("/sys/bus/platform/devices/newland-misc/SN").Trim();
             }
             catch (Exception e)
             {
