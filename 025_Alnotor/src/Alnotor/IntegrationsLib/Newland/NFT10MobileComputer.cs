@@ -59,7 +59,7 @@ public class NFT10MobileComputer : MobileComputer
         {
             if (this._id == null)
             {
-                _id = result = System.IO.File.ReadAllText(@"/sys/bus/platform/devices/newland-misc/SN");
+                _id = result = System.IO.File.ReadAllText(@"/sys/bus/platform/devices/newland-misc/SN").Trim();
             }
             else
             {
