@@ -16,6 +16,13 @@ namespace Alnotor.IntegrationsLib.Newland
         {
             base.EnterLockMode();
 
+            SetPhysicalButtonsState(false);
+        }
+
+        public override void ExitLockMode()
+        {
+            base.ExitLockMode();
+
             SetPhysicalButtonsState(true);
         }
 
