@@ -495,12 +495,12 @@ namespace Alnotor.IntegrationsLib.PiTECH
 
             _disposed = true;
 
-            // On Alps builds the datawedge intents are not sent at shutdown. Other builds leave
-            // the trigger and plugin disabled.
+            // On Alps builds the datawedge intents are not sent at shutdown. Other builds give
+            // the trigger back to the device and disable the plugin.
             if (_osType != OsBuildType.Alps)
             {
                 _sendItent("com.hht.emdk.datawedge.api.ACTION_SOFTSCANTRIGGER", "com.hht.emdk.datawedge.api.EXTRA_PARAMETER",
-                           "DISABLE_TRIGGERBUTTON");
+                           "ENABLE_TRIGGERBUTTON");
                 _sendItent("com.hht.emdk.datawedge.api.ACTION_SCANNERINPUTPLUGIN", "com.hht.emdk.datawedge.api.EXTRA_PARAMETER",
                            "DISABLE_PLUGIN");
             }
