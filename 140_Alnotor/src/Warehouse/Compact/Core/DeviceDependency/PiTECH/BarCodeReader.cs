@@ -151,9 +151,9 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 					{
 						int symbology = args[0].JavaCast<Java.Lang.Integer>().IntValue();
 						int length = args[1].JavaCast<Java.Lang.Integer>().IntValue();
-						// The third argument is read as a Java list of bytes; length from the
-						// second argument is passed on as given.
-						var bytes = args[2].JavaCast<JavaList<byte>>().ToArray<byte>();
+						// The third argument is a Java byte array; length from the second
+						// argument is passed on as given.
+						var bytes = (byte[])JNIEnv.GetArray(args[2].Handle, JniHandleOwnership.DoNotTransfer, typeof(byte));
 
 						if (_onDecode != null)
 						{
@@ -167,7 +167,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 					{
 						int event_type = args[0].JavaCast<Java.Lang.Integer>().IntValue();
 						int data = args[1].JavaCast<Java.Lang.Integer>().IntValue();
-						var arg = args[2].JavaCast<JavaList<byte>>().ToArray<byte>();
+						var arg = (byte[])JNIEnv.GetArray(args[2].Handle, JniHandleOwnership.DoNotTransfer, typeof(byte));
 
 						// Events go to the decode callback, not the error callback.
 						if (_onDecode != null)
