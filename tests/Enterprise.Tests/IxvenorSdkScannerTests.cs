@@ -42,6 +42,8 @@ namespace Enterprise.Tests
                 Assert.Equal("0104607001234562", scanned);
                 Assert.Equal(BarcodeType.Code128, scan("ABC-1", "", 8));
                 Assert.Equal(BarcodeType.EAN13_2Supps, scan("460700123456112", "EAN-13", 0));
+                Assert.Equal(BarcodeType.EAN13_2Supps, scan("4607001234561 12", "", 11));
+                Assert.Equal("460700123456112", scanned);
                 scanner.Dispose();
             }
         }
