@@ -9,6 +9,7 @@ using Java.Lang;
 using Java.Lang.Reflect;
 using Java.Util;
 using System;
+using System.Runtime.CompilerServices;
 using Environment = Android.OS.Environment;
 
 namespace Alnotor.Compact.Hardware.Ixvenor
@@ -35,6 +36,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			this._class = Java.Lang.Class.ForName("android.device.ScanManager");
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool closeScanner()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -43,6 +45,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool doAck()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -54,6 +57,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			// signature.
 			return doNack(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool doNack(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
@@ -64,6 +68,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			enableAllSymbologies(new Java.Lang.Boolean(fEnable));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableAllSymbologies(Java.Lang.Boolean jEnable)
 		{
 			InvokeMethod(jEnable);
@@ -79,11 +84,13 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			Java.Lang.Integer jSymbology = new Java.Lang.Integer((int)symbology);
 			enableSymbology(jSymbology, jEnable);
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableSymbology(Java.Lang.Integer jSymbology, Java.Lang.Boolean jEnable)
 		{
 			InvokeMethod(jSymbology, jEnable);
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getOutputMode()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -94,6 +101,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			return getOutputParameter(new Java.Lang.String(strParam1), new Java.Lang.String(strParam2));
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getOutputParameter(Java.Lang.String jParam1, Java.Lang.String jParam2)
 		{
 			// 0x0001（beep） 0x0002（vibrate） 0x0003（append CR）
@@ -105,6 +113,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return getOutputParameter(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getOutputParameter(Java.Lang.Integer jParam)
 		{
 			// 0x0001（beep） 0x0002（vibrate） 0x0003（append CR）
@@ -116,36 +125,42 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return getPropertyString(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getPropertyString(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
 			return ret.JavaCast<Java.Lang.String>().ToString();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Java.Util.IMap getScanerList()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Util.IMap>();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool getScannerState()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getScannerType()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Integer>().IntValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool getTriggerLockState()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Triggering getTriggerMode()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -154,6 +169,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			return (Triggering)ret.JavaCast<Java.Lang.Enum>().Ordinal();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool initOutputMode()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -165,6 +181,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			Java.Lang.Integer jSymbology = new Java.Lang.Integer((int)symbology);
 			return isSymbologyEnabled(jSymbology);
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool isSymbologyEnabled(Java.Lang.Integer jSymbology)
 		{
 			Java.Lang.Object ret = InvokeMethod(jSymbology);
@@ -176,6 +193,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			Java.Lang.Integer jSymbology = new Java.Lang.Integer((int)symbology);
 			return isSymbologySupported(jSymbology);
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool isSymbologySupported(Java.Lang.Integer jSymbology)
 		{
 			Java.Lang.Object ret = InvokeMethod(jSymbology);
@@ -185,18 +203,21 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		/// <summary>
 		/// Named lockTriggler to match the Java method name; renaming breaks the reflective lookup.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool lockTriggler()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool openScanner()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool resetScannerParameters()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -206,6 +227,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return resetScannerParameters(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool resetScannerParameters(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
@@ -215,6 +237,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return setIndicatorBlue(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setIndicatorBlue(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
@@ -224,6 +247,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return setIndicatorRed(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setIndicatorRed(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
@@ -233,6 +257,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return setOutputParameter(new Java.Lang.String(strParam1), new Java.Lang.String(strParam2));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setOutputParameter(Java.Lang.String jParam1, Java.Lang.String jParam2)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam1, jParam2);
@@ -242,6 +267,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return setOutputParameter(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setOutputParameter(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam1, jParam2);
@@ -251,6 +277,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return setPropertyString(new Java.Lang.Integer(nParam), new Java.Lang.String(strParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setPropertyString(Java.Lang.Integer jParam1, Java.Lang.String jParam2)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam1, jParam2);
@@ -263,17 +290,20 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			int jTriggering = (int)triggering;
 			setTriggerMode(new Java.Lang.Integer(jTriggering));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setTriggerMode(Java.Lang.Integer jTriggering)
 		{
 			InvokeMethod(jTriggering);
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool startDecode()
 		{
 			Java.Lang.Object ret = InvokeMethod();
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool stopDecode()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -283,12 +313,14 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			return switchOutputMode(new Java.Lang.Integer(nParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool switchOutputMode(Java.Lang.Integer jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
 			return ret.JavaCast<Java.Lang.Boolean>().BooleanValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool unlockTriggler()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -312,6 +344,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			enableHomeKey(new Java.Lang.Boolean(fEnable));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableHomeKey(Java.Lang.Boolean jEnable)
 		{
 			InvokeMethod(jEnable);
@@ -321,11 +354,13 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			enableStatusBar(new Java.Lang.Boolean(fEnable));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableStatusBar(Java.Lang.Boolean jEnable)
 		{
 			InvokeMethod(jEnable);
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getDeviceId()
 		{
 			Java.Lang.Object ret = InvokeMethod();
@@ -337,6 +372,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			// lookup falls back to FindMethod by name.
 			return setCurrentTime(new Java.Lang.Long(lParam));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool setCurrentTime(Java.Lang.Long jParam)
 		{
 			Java.Lang.Object ret = InvokeMethod(jParam);
@@ -346,6 +382,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			setLedIndicate(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
 		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setLedIndicate(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
 		{
 			InvokeMethod(jParam1, jParam2);
