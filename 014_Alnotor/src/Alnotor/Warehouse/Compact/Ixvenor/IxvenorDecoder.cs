@@ -14,6 +14,7 @@ using Java.Util;
 using Java.Lang;
 using Java.Lang.Reflect;
 using Java.IO;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Ixvenor
 {
@@ -72,6 +73,7 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
             _class = LoadClass("com.zebra.adc.decoder.BarCodeReader");
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void release()
         {
             InvokeMethod();
@@ -80,18 +82,22 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
         {
             return setParameter(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setParameter(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
         {
             return InvokeMethod(jParam1, jParam2).JavaCast<Java.Lang.Integer>().IntValue();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void startDecode()
         {
             InvokeMethod();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void stopDecode()
         {
             InvokeMethod();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void setDecodeCallback(DecodeCallback onDecode)
         {
             _onDecode = onDecode;
