@@ -5,6 +5,7 @@ using Android.Content;
 using Android.OS;
 using AndroidX.Preference;
 using Dalvik.SystemInterop;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.PiTECH
 {
@@ -33,6 +34,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 		{
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void close()
 		{
 			InvokeMethod();
@@ -50,11 +52,13 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 			_class = LoadClass("com.hht.scanwedge.Control");
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void DisableScanner()
 		{
 			InvokeMethod();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EnableScanner()
 		{
 			InvokeMethod();
@@ -138,6 +142,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 		{
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void release()
 		{
 			InvokeMethod();
@@ -152,16 +157,19 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 			return setParameter(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int setParameter(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
 		{
 			return (Android.Runtime.Extensions.JavaCast<Java.Lang.Integer>(InvokeMethod(jParam1, jParam2))).IntValue();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void barcodeStartDecode()
 		{
 			InvokeMethod();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void barcodeStopDecode()
 		{
 			InvokeMethod();
@@ -170,6 +178,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 		DecodeCallback _onDecode;
 		ErrorCallback _onError;
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setDecodeCallback(DecodeCallback onDecode)
 		{
 			_onDecode = onDecode;
@@ -185,6 +194,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 			InvokeMethod(callbackDecode);
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setErrorCallback(ErrorCallback onError)
 		{
 			_onError = onError;
