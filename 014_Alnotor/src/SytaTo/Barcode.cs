@@ -1,5 +1,6 @@
 using Android.Runtime;
 using Java.Lang;
+using System.Runtime.CompilerServices;
 
 namespace SytaTo
 {
@@ -30,6 +31,7 @@ namespace SytaTo
         /// </summary>
         public BarcodeTypes type
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // The enum is converted through its ordinal, so BarcodeTypes must list members in
@@ -43,6 +45,7 @@ namespace SytaTo
         /// </summary>
         public string value
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 // Fails with an exception when the field is null, because ToString is called on
