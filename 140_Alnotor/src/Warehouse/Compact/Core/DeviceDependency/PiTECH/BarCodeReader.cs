@@ -5,6 +5,7 @@ using Android.Runtime;
 using System;
 using Java.Lang;
 using Java.Lang.Reflect;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 {
@@ -91,6 +92,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 		{
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void release()
 		{
 			// Method name is taken from the calling C# method, so these lowercase names must match
@@ -103,17 +105,20 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 			return setParameter(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int setParameter(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
 		{
 			int nRes = InvokeMethod(jParam1, jParam2).JavaCast<Java.Lang.Integer>().IntValue();
 			return nRes;
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void barcodeStartDecode()
 		{
 			InvokeMethod();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void barcodeStopDecode()
 		{
 			InvokeMethod();
@@ -122,6 +127,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 		private DecodeCallback _onDecode;
 		private ErrorCallback _onError;
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setDecodeCallback(DecodeCallback onDecode)
 		{
 			_onDecode = onDecode;
@@ -131,6 +137,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 			InvokeMethod(proxy);
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void setErrorCallback(ErrorCallback onError)
 		{
 			_onError = onError;
