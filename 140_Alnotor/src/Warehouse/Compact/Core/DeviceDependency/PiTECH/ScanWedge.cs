@@ -1,4 +1,5 @@
 using Java.Lang.Reflect;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 {
@@ -15,11 +16,13 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
             _class = LoadClass("com.hht.scanwedge.Control");
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void DisableScanner()
         {
             InvokeMethod();
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void EnableScanner()
         {
             InvokeMethod();
