@@ -1,6 +1,7 @@
 using Java.Lang.Reflect;
 using Java.IO;
 using Java.Lang;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 {
@@ -24,6 +25,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
         {
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void close()
         {
             InvokeMethod();
