@@ -1,6 +1,7 @@
 using System;
 using Android.Runtime;
 using Java.Util;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -29,6 +30,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ArrayList getOneSymbologyProerty(Java.Lang.Integer jSymbologyId) 
 		{
 			// The result is a raw Java ArrayList whose element types are not checked here.
@@ -36,12 +38,14 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ArrayList getAllCommonSymbologyId() 
 		{
 			return (ArrayList)InvokeMethod().JavaCast<ArrayList>();
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ArrayList getAllSymbologyId() 
 		{
 			return (ArrayList)InvokeMethod().JavaCast<ArrayList>();
@@ -57,6 +61,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool HasMinMaxProperty(Java.Lang.Integer jSymbologyId) 
 		{
 			return ((Java.Lang.Boolean)InvokeMethod(jSymbologyId).JavaCast<Java.Lang.Boolean>()).BooleanValue();
