@@ -4,6 +4,7 @@ using Java.Lang;
 using Dalvik.SystemInterop;
 using Java.IO;
 using Android.Content;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -34,11 +35,13 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             _class = GetClass("com.honeywell.decodemanager.DecodeManager");
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setSymbologyConfig(SymbologyConfig config)
         {
             return ((Integer)InvokeMethod(new Java.Lang.Object[] { config.Object }).JavaCast<Integer>()).IntValue();
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void cancelDecode()
         {
             InvokeMethod(new Java.Lang.Object[] {});
@@ -53,16 +56,19 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             doDecode(new Integer(timout));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void doDecode(Integer timout)
         {
             InvokeMethod(new Java.Lang.Object[] { timout });
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string getBarcodeData()
         {
             return InvokeMethod(new Java.Lang.Object[] { }).JavaCast<String>().ToString();
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public byte getBarcodeCodeID()
         {
             // Java byte is signed, so values above 127 come back wrapped through the cast to C#
@@ -70,28 +76,33 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             return (byte)((Java.Lang.Byte)InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.Byte>()).ByteValue();
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public SymConfigActivityOperator getSymConfigActivityOperator()
         {
             return new SymConfigActivityOperator(InvokeMethod(new Java.Lang.Object[] { }));
             
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void release()
         {
             InvokeMethod(new Java.Lang.Object[] {});
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void enableSymbology(int i)
         {
             InvokeMethod(new Java.Lang.Object[] { new Java.Lang.Integer(i) });
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setProperty(int i, int i1)
         {
             return ((Integer)InvokeMethod(new Java.Lang.Object[] { new Java.Lang.Integer(i), new Java.Lang.Integer(i1) })
                 .JavaCast<Integer>()).IntValue();
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int getSymID()
         {
             return ((Java.Lang.Integer)InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Java.Lang.Integer>()).IntValue();
