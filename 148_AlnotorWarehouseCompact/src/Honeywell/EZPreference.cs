@@ -3,6 +3,7 @@ using Android.Views;
 using Java.Lang;
 using Dalvik.SystemInterop;
 using Java.IO;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -35,6 +36,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             return getBoolean(new String(strKey), new Boolean(fValue));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool getBoolean(String jKey, Boolean jValue)
         {
             return InvokeMethod(new Java.Lang.Object[] { jKey, jValue }).JavaCast<Boolean>().BooleanValue();
@@ -45,6 +47,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             return putBoolean(new String(strKey), new Boolean(fValue));
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public EZPreference putBoolean(String jKey, Boolean jValue)
         {
             // Put methods return a new wrapper around the Java object returned by the call.
@@ -56,6 +59,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             return getString(new String(strKey), new String(strDefaultValue));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public string getString(String jKey, String jDefaultValue)
         {
             return InvokeMethod(new Java.Lang.Object[] { jKey, jDefaultValue }).JavaCast<String>().ToString();
@@ -66,11 +70,13 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             return putString(new String(strKey), new String(strValue));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public EZPreference putString(String jKey, String jValue)
         {
             return new EZPreference(InvokeMethod(new Java.Lang.Object[] { jKey, jValue }));
         }
         
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool commit()
         {
             return InvokeMethod(new Java.Lang.Object[] { }).JavaCast<Boolean>().BooleanValue();
