@@ -4,6 +4,7 @@ using Java.Lang;
 using Dalvik.SystemInterop;
 using Java.IO;
 using Java.Util;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -22,11 +23,13 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 
         // methods
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public Java.Util.ArrayList getAllSymbologyId()
         {
             return (Java.Util.ArrayList)InvokeMethod(new Java.Lang.Object[] { });
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void start()
         {
             InvokeMethod(new Java.Lang.Object[] {});
