@@ -4,6 +4,7 @@ using Android.Runtime;
 using Java.Lang;
 using Dalvik.SystemInterop;
 using Java.IO;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -15,31 +16,41 @@ namespace Alnotor.Warehouse.Compact.Honeywell
     {
         public int Flags
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return ((Integer)GetField().JavaCast<Integer>()).IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Integer(value)); }
         }
 
         public int Mask
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return ((Integer)GetField().JavaCast<Integer>()).IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Integer(value)); }
         }
 
         public int symID
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return ((Integer)GetField().JavaCast<Integer>()).IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Integer(value)); }
         }
 
         public int MinLength
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return ((Integer)GetField().JavaCast<Integer>()).IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Integer(value)); }
         }
 
         public int MaxLength
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
             get { return ((Integer)GetField().JavaCast<Integer>()).IntValue(); }
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { SetField(new Integer(value)); }
         }
 
@@ -50,6 +61,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 
         // methods
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void readFromParcel(Parcel parcel)
         {
             InvokeMethod(new Java.Lang.Object[] { parcel });
@@ -61,6 +73,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             writeToParcel(parcel, new Integer(nParam));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void writeToParcel(Parcel parcel, Integer jParamInt)
         {
             InvokeMethod(new Java.Lang.Object[] { parcel, jParamInt });
