@@ -1,5 +1,6 @@
 using System;
 using Android.Runtime;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -21,6 +22,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableSymbology(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
@@ -30,12 +32,14 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		/// <summary>
 		/// Each getter unboxes a Java Integer returned by the wrapped object into a C# int.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getFlags() 
 		{
 			return ((Java.Lang.Number)((Java.Lang.Integer)InvokeMethod().JavaCast<Java.Lang.Integer>())).IntValue();
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getMask() 
 		{
 			return ((Java.Lang.Number)((Java.Lang.Integer)InvokeMethod().JavaCast<Java.Lang.Integer>())).IntValue();
@@ -45,18 +49,21 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		/// <summary>
 		/// Length limits are read here only; this class has no setter for them.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getMaxLength() 
 		{
 			return ((Java.Lang.Number)((Java.Lang.Integer)InvokeMethod().JavaCast<Java.Lang.Integer>())).IntValue();
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getMinLength() 
 		{
 			return ((Java.Lang.Number)((Java.Lang.Integer)InvokeMethod().JavaCast<Java.Lang.Integer>())).IntValue();
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int getSymID() 
 		{
 			return ((Java.Lang.Number)((Java.Lang.Integer)InvokeMethod().JavaCast<Java.Lang.Integer>())).IntValue();
