@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -25,6 +26,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableAddenda2Digit(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
@@ -37,6 +39,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableAddenda5Digit(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
@@ -52,6 +55,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableAddendaRequired(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
@@ -64,6 +68,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableAddendaSeparator(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
@@ -76,6 +81,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		}
 		
 		
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void enableCheckTransmit(Java.Lang.Boolean jEnable) 
 		{
 			InvokeMethod(jEnable);
