@@ -1,5 +1,6 @@
 using System;
 using Android.Runtime;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Honeywell
 {
@@ -17,6 +18,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 		/// Passes the underlying Java object, not the wrapper, and returns the Java boolean result
 		/// unboxed.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool addSymbologyConfig(SymbologyConfigBase scb) 
 		{
 			return ((Java.Lang.Boolean)InvokeMethod(scb.Object).JavaCast<Java.Lang.Boolean>()).BooleanValue();	
