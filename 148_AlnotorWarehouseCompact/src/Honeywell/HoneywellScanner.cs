@@ -182,8 +182,10 @@ namespace Alnotor.Warehouse.Compact.Honeywell
                 return;
 
             // Releasing the trigger cancels the decode, which gives hold-to-scan behaviour; the
-            // toggle key's release is consumed as well.
-            if (e.KeyCode == Keycode.Unknown || e.KeyCode == ToggleScanKey)
+            // toggle key's release is only consumed, so the decode its press started goes on.
+            if (e.KeyCode == ToggleScanKey)
+                e.Handled = true;
+            else if (e.KeyCode == Keycode.Unknown)
             {
                 if (_decodeManager != null)
                     _decodeManager.cancelDecode();
