@@ -82,9 +82,14 @@ namespace Alnotor.Compact.Hardware.Atol.AtolOS
             if (ShowErrorIfProcessing())
                 return;
 
-            BarcodeProcessing(intent);
-            
-            AfterProcessing();
+            try
+            {
+                BarcodeProcessing(intent);
+            }
+            finally
+            {
+                AfterProcessing();
+            }
         }
 
         private void BarcodeProcessing(Intent intent)
