@@ -127,6 +127,7 @@ namespace Alnotor.Compact.Core.M3
         public override void Dispose()
         {
             TurnOn();
+            UnRegisterReceiver();
             base.Dispose();
         }
 
