@@ -49,7 +49,7 @@ namespace Alnotor.Compact.Core.M3
 
         /// <summary>
         /// The service's serial is used first. If it is missing, the first system property that
-        /// parses as a number is used. If none does, "Unknown" is returned.
+        /// parses as a number is used, else the first other serial. If none, "Unknown" is returned.
         /// </summary>
         string GetSerialNumber()
         {
@@ -60,6 +60,8 @@ namespace Alnotor.Compact.Core.M3
 
             return Props.Select(prop => Alnotor.Compact.Common.SysProp.GetProp(prop))
                 .FirstOrDefault(value => double.TryParse(value, out _))
+                ?? Props.Select(prop => Alnotor.Compact.Common.SysProp.GetProp(prop))
+                .FirstOrDefault(value => !string.IsNullOrWhiteSpace(value) && !value.Trim().Equals("unknown", StringComparison.OrdinalIgnoreCase))
                 ?? "Unknown";
         }
 
