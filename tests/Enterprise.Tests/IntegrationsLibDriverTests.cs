@@ -22,10 +22,10 @@ namespace Enterprise.Tests
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
-	/// the device's Scan with the SDK's symbology name mapped; so does the InfoWedge data broadcast of the Dorvator MC62;
+	/// the device's Scan with the SDK's symbology name mapped, and the next scan does so after a handler failed on one; so does the InfoWedge data broadcast of the Dorvator MC62;
 	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed;
 	/// the Emdoor RT36L's bundled result maps its code id, EAN-13 by the code's length; the Cilico M85 takes the type from
-	/// the first extra that maps (UPC-A refined by the length), else from the code's length, and drops reads while off.
+	/// the first extra that maps (UPC-A refined by the length), else from the code's length, and drops reads while off; the Poscenter scanner's broadcast without its type extra reaches Scan as the unknown type.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -49,6 +49,12 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void AtolOS_DecoderBroadcastMapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOS_DecoderBroadcastMapsTheSymbologyName(); }
+
+		[Fact]
+		public void AtolOS_ScanAfterAFailedHandlerIsTaken() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOS_ScanAfterAFailedHandlerIsTaken(); }
+
+		[Fact]
+		public void Poscenter_ScanWithoutItsTypeReachesScanAsUnknown() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Poscenter_ScanWithoutItsTypeReachesScanAsUnknown(); }
 
 		[Fact]
 		public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DorvatorMc62_InfoWedgeDataReachesTheDevicesScan(); }
@@ -241,6 +247,44 @@ namespace Enterprise.Tests
 				Assert.Equal("04600012345612345", scanned);
 				Assert.Equal(new[] { (int)client::Alnotor.Barcoding.BarcodeType.UPCA_5Supps, (int)client::Alnotor.Barcoding.BarcodeType.Code93, -1 }, types);
 				device.Scanner.Dispose();
+			}
+
+			public void AtolOS_ScanAfterAFailedHandlerIsTaken()
+			{
+				var device = new AtolOS_MobileComputer(Application.Context);
+				var scanned = new System.Collections.Generic.List<string>();
+				device.Scan += (sender, e) =>
+				{
+					scanned.Add(e.BarcodeData.BarcodeRaw);
+					if (scanned.Count == 1)
+						throw new System.InvalidOperationException("the first code's document is locked");
+				};
+				foreach (string code in new[] { "4607001234561", "4607001234578" })
+				{
+					var broadcast = new Intent("com.xcheng.scanner.action.BARCODE_DECODING_BROADCAST");
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_DATA", code);
+					broadcast.PutExtra("EXTRA_BARCODE_DECODING_SYMBOLE", "EAN-13");
+					Record.Exception(() => Application.Context.SendBroadcast(broadcast));
+				}
+
+				Assert.Equal(new[] { "4607001234561", "4607001234578" }, scanned);
+				device.Scanner.Dispose();
+			}
+
+			public void Poscenter_ScanWithoutItsTypeReachesScanAsUnknown()
+			{
+				Alnotor.Warehouse.Compact.Preferences.PreferenceUtils.Instance.IsFirstRun = false;
+				var scanner = new Alnotor.IntegrationsLib.Poscenter.PoscenterScanner(Application.Context);
+				string scanned = null;
+				int type = 0;
+				scanner.Scan += (sender, e) => { scanned = e.BarcodeData.BarcodeRaw; type = (int)e.BarcodeData.BarcodeType; };
+				var broadcast = new Intent("com.kte.scan.result");
+				broadcast.PutExtra("code", "4607001234561");
+				Application.Context.SendBroadcast(broadcast);
+
+				Assert.Equal("4607001234561", scanned);
+				Assert.Equal((int)client::Alnotor.Barcoding.BarcodeType.unknown, type);
+				scanner.Dispose();
 			}
 
 			public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan()
