@@ -22,10 +22,12 @@ namespace Enterprise.Tests
 	/// Emdoor (Saotron) RD40TE's serial-port broadcast, the Newland N7 scanner's result broadcast and the Seuic scanner
 	/// service's broadcast; the Seuic scanner sets its symbologies by the service's parameter numbers; the Jalrilor F10,
 	/// whose scanner types its codes, gives the GS separator for its scanner's key; the Atol OS decoder broadcast reaches
-	/// the device's Scan with the SDK's symbology name mapped, and the next scan does so after a handler failed on one; so does the InfoWedge data broadcast of the Dorvator MC62;
-	/// the iData 25 scanner service's result reaches it with its code id mapped, and nothing after the device is disposed;
-	/// the Emdoor RT36L's bundled result maps its code id, EAN-13 by the code's length; the Cilico M85 takes the type from
-	/// the first extra that maps (UPC-A refined by the length), else from the code's length, and drops reads while off; the Poscenter scanner's broadcast without its type extra reaches Scan as the unknown type.
+	/// the device's Scan with the SDK's symbology name mapped, and the next scan does so after a handler failed on one; so
+	/// does the InfoWedge data broadcast of the Dorvator MC62; the iData 25 scanner service's result reaches it with its
+	/// code id mapped, and nothing after the device is disposed; the Emdoor RT36L's bundled result maps its code id, EAN-13
+	/// by the code's length; the Cilico M85 takes the type from the first extra that maps (UPC-A refined by the length),
+	/// else from the code's length, and drops reads while off; the Poscenter scanner's broadcast without its type extra
+	/// reaches Scan as the unknown type; the RalsaNo scanner turned on after its start takes the barcode tray's broadcast.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -55,6 +57,9 @@ namespace Enterprise.Tests
 
 		[Fact]
 		public void Poscenter_ScanWithoutItsTypeReachesScanAsUnknown() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").Poscenter_ScanWithoutItsTypeReachesScanAsUnknown(); }
+
+		[Fact]
+		public void RalsaNo_TurnedOnScannerTakesTheTraysBroadcast() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").RalsaNo_TurnedOnScannerTakesTheTraysBroadcast(); }
 
 		[Fact]
 		public void DorvatorMc62_InfoWedgeDataReachesTheDevicesScan() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DorvatorMc62_InfoWedgeDataReachesTheDevicesScan(); }
@@ -284,6 +289,21 @@ namespace Enterprise.Tests
 
 				Assert.Equal("4607001234561", scanned);
 				Assert.Equal((int)client::Alnotor.Barcoding.BarcodeType.unknown, type);
+				scanner.Dispose();
+			}
+
+			public void RalsaNo_TurnedOnScannerTakesTheTraysBroadcast()
+			{
+				var scanner = new Alnotor.IntegrationsLib.Ralsano.RalsaNoScanner(Application.Context);
+				string scanned = null;
+				scanner.Scan += (sender, e) => scanned = e.BarcodeData.BarcodeRaw;
+				scanner.TurnOn();
+				var broadcast = new Intent("app.dsic.barcodetray.BARCODE_BR_DECODING_DATA");
+				broadcast.PutExtra("EXTRA_BARCODE_DECODED_SYMBOLE", 3);
+				broadcast.PutExtra("EXTRA_BARCODE_DECODED_DATA", "4607001234561");
+				Application.Context.SendBroadcast(broadcast);
+
+				Assert.Equal("4607001234561", scanned);
 				scanner.Dispose();
 			}
 
