@@ -197,6 +197,7 @@ namespace Alnotor.Barcoding.Remote
                 Android.Util.Log.Debug("PERMISS", "no permissions granted");
                 try { Log.Write(LR.GetLog("The necessary rights for the service were not obtained.")); }
                 catch (Exception) { }
+                if (mre != null) mre.Set();
             }
             else
             {
