@@ -293,7 +293,7 @@ namespace Alnotor.Compact.API23Plus.Utils
                     Finish();
                     return;
                 }
-            _permitionResult = true;
+            _permitionResult = grantResults.Length > 0;
             Finish();
         }
     }
