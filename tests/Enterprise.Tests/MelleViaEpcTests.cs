@@ -27,5 +27,21 @@ namespace Enterprise.Tests
             Assert.False(bad.IsValid);
             Assert.ThrowsAny<FormatException>(() => Epc.Decode("30XYZ", true));
         }
+
+        /// <summary>004's BitStream, which the codings read and write: a stream written from empty ends only when its
+        /// bits are read, and a range's bytes are its own (past bit 0, and its tail in its last byte, not the padding).</summary>
+        [Fact]
+        public void BitStreamEndsAfterItsBitsAndGivesARangesOwnBytes()
+        {
+            var stream = new MelleVia.BitStream();
+            stream.Write(new byte[] { 0x30, 0xAB, 0xCD });
+            stream.Write(0x5, 4);
+            Assert.False(stream.IsEOF());
+            Assert.Equal(new byte[] { 0xAB, 0xCD }, stream.ToBytesArray(8, 16));
+            Assert.Equal(new byte[] { 0xAB, 0xCD, 0x05 }, stream.ToBytesArray(8, 20));
+            Assert.Equal(new byte[] { 0x30, 0xAB, 0x0C, 0x00 }, stream.ToDoubleBytesArray(0, 20));
+            stream.Read(28);
+            Assert.True(stream.IsEOF());
+        }
     }
 }
