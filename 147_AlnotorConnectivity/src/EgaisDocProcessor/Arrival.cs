@@ -85,7 +85,7 @@ namespace Alnotor.Connectivity.EgaisDocProcessor
 
             switch (workMode)
             {
-                case 4:
+                case 4 when doc.Tables.FindByName(BOXES_TABLE) != null:
                     LogWrite(" mode 4; adding IDs", doc);
                     AddBoxIds(doc);
                     return;
@@ -163,8 +163,8 @@ namespace Alnotor.Connectivity.EgaisDocProcessor
             // Заполняем табличную часть коробок
             var tableBoxes = doc.Tables.FindByName(BOXES_TABLE);
 
-            // This requires the boxes table to exist. In mode 4 nothing creates it, so the lookup
-            // result would be null when this runs.
+            // This requires the boxes table to exist; RebuildBoxes creates it first when it is
+            // missing, in mode 4 too.
             foreach(var key in boxCodes.Keys)
             {
                 //обрабатываю список уникальных кодов коробок
