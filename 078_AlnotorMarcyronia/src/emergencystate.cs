@@ -174,7 +174,13 @@ namespace Alnotor.Marcyronia
             // Windows event log under source "ZALVAVIK".
             if (level == EmergencyLevel.Critical)
             {
-                EventLog.WriteEntry("ZALVAVIK", text);
+                try
+                {
+                    EventLog.WriteEntry("ZALVAVIK", text);
+                }
+                catch (Exception)
+                {
+                }
             }
             Log.Write(text, loglevel);
         }
