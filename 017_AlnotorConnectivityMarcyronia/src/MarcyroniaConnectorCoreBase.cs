@@ -361,8 +361,8 @@ namespace Alnotor.Connectivity.Marcyronia
 			reqDoc.ReleaseMethodType = Alnotor.Marcyronia.General.GeneralModel.OrderReleaseMethodType.PRODUCTION;// by default
 			if (req.Contains(FIELD_EMISSION_TYPE))
 			{
-				// A value that cannot be converted is logged and ignored, so the order keeps the
-				// Commercial method rather than failing.
+				// A value that cannot be converted is logged and rethrown, so the order is not
+				// built with the default method set above.
 				try
 				{
 					reqDoc.ReleaseMethodType = (OrderReleaseMethodType)Alnotor.DataCollection.Convertion.Convert(
@@ -372,6 +372,7 @@ namespace Alnotor.Connectivity.Marcyronia
 				{
 					Alnotor.Log.Write(LR.Get(string.Format("Невозможно сконвертировать параметр {0} - {1}",
 						FIELD_EMISSION_TYPE, req.GetString(FIELD_EMISSION_TYPE))), e);
+					throw;
 				}
 
 			}
