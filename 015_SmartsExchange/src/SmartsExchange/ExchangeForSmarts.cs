@@ -659,7 +659,7 @@ namespace SmartsExchange
                 foreach (PositionType_Alnotor cc in Content)
                 {                  
                     string FARegId = cc.FARegId?.Id;
-                    string F2RegId = cc.InformF2.F2RegId;
+                    string F2RegId = cc.InformF2?.F2RegId;
                     // Mark counts are tallied per position, so a box shared by two positions is
                     // counted separately for each of them.
                     var CountInbox = new Dictionary<string, int>();
@@ -667,7 +667,7 @@ namespace SmartsExchange
                     var product = cc.Product;
                     Product FoundProd = FindOrCreateProduct(cc);
                     DateTime? dateOfBottling = cc.FARegId?.DateOfBottling;
-                    List<boxamcType_Alnotor> boxAmc = cc.InformF2.MarkInfo;
+                    List<boxamcType_Alnotor> boxAmc = cc.InformF2?.MarkInfo;
                     if (boxAmc == null || boxAmc.Count == 0)
                     {
                         LineDoc lineDoc = new LineDoc
