@@ -150,6 +150,30 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A shipment whose scanned marks of two positions lie in one box: the positions are rebuilt from the lines, and
+        /// each position's box entry holds that position's own marks.
+        /// </summary>
+        [Fact]
+        public void ShipmentPositionsSharingABoxKeepTheirOwnMarks()
+        {
+            LineDoc Mark(string alcCode, string pdf) => new LineDoc { AlcCode = alcCode, FARegId = "FA-" + alcCode, FB = "FB-" + alcCode, BoxNumber = "BOX-1", BarcodePDF417 = pdf, Status = StatusProduct.ok };
+            var egDoc = new Documents_Alnotor { Document = new DocBody_Alnotor { Item = new Picking_v3_Alnotor { Content = new List<PositionType_Alnotor>() } } };
+            var scanned = new EgaisAggregation.AggregationDocument
+            {
+                CurrentItems = new List<LineDoc> { Mark("A", "PDF-1"), Mark("B", "PDF-2"), Mark("A", "PDF-3") },
+                CurrentBoxes = new List<EgaisAggregation.Box>(),
+                BoxesFact = new Dictionary<string, EgaisAggregation.Box>(),
+            };
+
+            ExchangeForSmarts.FillTTNFromSmart(egDoc, null, null, null, null, scanned);
+
+            var positions = egDoc.Document.Item.Content;
+            Assert.Equal(new[] { "PDF-1", "PDF-3" }, positions.Single(p => p.Product.AlcCode == "A").InformF2.MarkInfo.SelectMany(b => b.amclist).Select(m => m.BarcodePDF417));
+            Assert.Equal(new[] { "PDF-2" }, positions.Single(p => p.Product.AlcCode == "B").InformF2.MarkInfo.SelectMany(b => b.amclist).Select(m => m.BarcodePDF417));
+            Assert.Equal(2m, positions.Single(p => p.Product.AlcCode == "A").Quantity);
+        }
+
+        /// <summary>
         /// An arrival without positions gives a document with no lines; the arrival validation marks it
         /// as an error and says why.
         /// </summary>
