@@ -72,6 +72,11 @@ namespace Enterprise.Tests
             var refused = (InvokeResult)manager.InvokeMethod("marking:ВвестиВОборот", new object[] { new InvokeArgs { ["INN"] = "7700000001" } });
             Assert.False((bool)refused.Result);
             Assert.True(refused.IsDemo);
+
+            // Releasing the temporary lines needs no licence: the core's success comes back to the caller.
+            var released = (InvokeResult)manager.InvokeMethod("marking:УдалитьВременныеСтроки", new object[] { new InvokeArgs() });
+            Assert.True((bool)released.Result);
+            Assert.Null(released["Error"]);
         }
     }
 }
