@@ -64,6 +64,19 @@ namespace Enterprise.Tests
                     .ToDictionary(r => (string)r.GetField("Номенклатура"), r => r.GetField("План"));
                 Assert.Equal(1, Convert.ToInt32(byName["Водка"]));
                 Assert.Equal(1, Convert.ToInt32(byName["Смешанная коробка"]));
+
+                // Working mode 4 keeps the boxes table and only refreshes it; a document that has none yet gets it built.
+                var refreshed = (Document)Invoke(connector, "CreateDocument");
+                refreshed.Id = "egais-2";
+                refreshed.Name = "Поступление 2";
+                refreshed.DocumentTypeName = "ПоступлениеЕГАИС3";
+                refreshed.SetField("РежимРаботы", 4);
+                var boxed = new DocumentItem { ProductId = "v", ProductName = "Водка", DeclaredQuantity = 1 };
+                boxed.SetField("РодительПлан", "BOX-0003");
+                refreshed.DeclaredItems.Add(boxed);
+                Invoke(connector, "ВыгрузитьДокумент", refreshed);
+                var keptRefreshed = (Document)Invoke(connector, "GetDocument", "egais-2");
+                Assert.Equal("BOX-0003", keptRefreshed.Tables.FindByName("Коробки").Rows.Cast<Row>().Single().GetField("Ид"));
             }
             finally { RemoveDatabase(instance); }
         }
