@@ -66,16 +66,15 @@ internal class InvokeCheckCIS : InvokeCommon
             WrittenOffCollection.AddRange(outcome);
         }
 
-        // The counts below assume FindByStatusRows returns non-null collections for these four
-        // statuses; Всего is the number of requested codes, which may differ from the sum of the
-        // groups.
+        // A collection that FindByStatusRows returned as null is counted as zero; Всего is the
+        // number of requested codes, which may differ from the sum of the groups.
         LogHelper.WriteInformation(
             $"Обработан запрос на проверку марок. " +
-            $"Эмитировано: {EmittedCollection.Count}. " +
-            $"Нанесено: {AppledCollection.Count}. " +
-            $"В обороте: {IntroducedCollection.Count}. " +
+            $"Эмитировано: {EmittedCollection?.Count ?? 0}. " +
+            $"Нанесено: {AppledCollection?.Count ?? 0}. " +
+            $"В обороте: {IntroducedCollection?.Count ?? 0}. " +
             $"Списано: {WrittenOffCollection.Count}. " +
-            $"Не идентифицировано: {ErrorCollection.Count}. " +
+            $"Не идентифицировано: {ErrorCollection?.Count ?? 0}. " +
             $"Всего: {cises.Count}.");
     }
 }
