@@ -90,11 +90,11 @@ namespace Alnotor.Connectivity.Marcyronia.Strategies
                 // The counts here are taken before Check runs, so they describe the codes as the
                 // service returned them and not what remains in the document.
                 LogHelper.WriteInformation($"Документ '{MethodFullName}'. " +
-                    $"Эмитировано: {EmittedCollection.Count}. " +
-                    $"Нанесено: {DocumentCollection.Count}. " +
-                    $"В обороте: {IntroducedCollection.Count}. " +
+                    $"Эмитировано: {EmittedCollection?.Count ?? 0}. " +
+                    $"Нанесено: {DocumentCollection?.Count ?? 0}. " +
+                    $"В обороте: {IntroducedCollection?.Count ?? 0}. " +
                     $"Списано: {WrittenOffCollection.Count}. " +
-                    $"Не идентифицировано: {ErrorCollection.Count}. " +
+                    $"Не идентифицировано: {ErrorCollection?.Count ?? 0}. " +
                     $"Всего: {productsToFind.Count}.");
 
                 // update status
