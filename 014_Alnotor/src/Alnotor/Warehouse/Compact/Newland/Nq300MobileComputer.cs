@@ -173,7 +173,7 @@ namespace Alnotor.Warehouse.Compact.Newland
             {
                 // The previous system value is captured before it is overwritten with 1, so
                 // ExitLockMode can put it back.
-                oldImmersive = Settings.System.GetInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName);
+                oldImmersive = Settings.System.GetInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName, -1);
                 Settings.System.PutInt(context.ApplicationContext.ContentResolver, ImmersiveModeParamName, 1);
                 FormStack.InvokeIfNeeded(() =>
                 {
