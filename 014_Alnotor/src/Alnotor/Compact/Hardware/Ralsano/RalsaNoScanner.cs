@@ -224,11 +224,11 @@ namespace Alnotor.Compact.Hardware.Ralsano
 				return;
 			}
 
-			// A key-down while a soft scan runs stops it, so auto-repeated key-downs toggle the
-			// scan.
+			// A key-down while a soft scan runs stops it; the auto-repeated key-downs of a held key
+			// do not.
 			if (e.KeyCode == ScanKeyCode)
 			{
-				if (this.softScanning)
+				if (this.softScanning && (e.Event == null || e.Event.RepeatCount == 0))
 				{
 					this.StopSoftScan();
 				}
