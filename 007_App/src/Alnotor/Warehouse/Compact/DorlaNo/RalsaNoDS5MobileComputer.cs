@@ -187,6 +187,7 @@ namespace Alnotor.Warehouse.Compact.DorlaNo {
             _ctx.UnregisterReceiver(_scannerEvents);
 
             _ctx.UnbindService(_servConn);
+            _scannerI = null;
 
             _serviceInitialized = false;
         }
@@ -252,7 +253,7 @@ namespace Alnotor.Warehouse.Compact.DorlaNo {
 
             var keyCode = e.KeyCode;
             if (keyCode == ((Keycode)KEYCODE_MB_SCAN)) {
-                if (this.softScanning)
+                if (this.softScanning && e.Event.RepeatCount == 0)
                     this.StopSoftScan();
                 else
                     this.StartSoftScan();
