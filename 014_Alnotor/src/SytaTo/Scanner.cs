@@ -311,7 +311,11 @@ namespace SytaTo
             if (_connection != null)
             {
                 if (_fWasTurnedOn)
+                {
+                    // The settings screen may have disabled the module, so the cached flag must not stop the restore.
+                    _fIsTurnedOn = false;
                     _turnOn();
+                }
                 else
                     _turnOff();
             }
