@@ -81,6 +81,8 @@ namespace Alnotor.IntegrationsLib.Space_ONE
 
         private void RegisterBroadcastReceiver()
         {
+            if (_isReceiverRegistered)
+                return;
             IntentFilter itFilter = new IntentFilter();
             itFilter.AddAction(BROADCAST_RECEIVE_NAME);
             _context.SafeRegisterReceiver(_receiver, itFilter, exported: true);
