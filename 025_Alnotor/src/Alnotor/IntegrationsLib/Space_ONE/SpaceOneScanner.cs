@@ -15,6 +15,7 @@ namespace Alnotor.IntegrationsLib.Space_ONE
         private readonly Context _context;
         private readonly BroadcastReceiver _receiver;
         private bool _isTurnedOn;
+        private bool _isReceiverRegistered;
 
         public SpaceOneScanner(Context context)
         {
@@ -71,14 +72,21 @@ namespace Alnotor.IntegrationsLib.Space_ONE
 
         private void DeinitializeBroadcastReceiver()
         {
+            if (!_isReceiverRegistered)
+                return;
+
             _context.UnregisterReceiver(_receiver);
+            _isReceiverRegistered = false;
         }
 
         private void RegisterBroadcastReceiver()
         {
+            if (_isReceiverRegistered)
+                return;
             IntentFilter itFilter = new IntentFilter();
             itFilter.AddAction(BROADCAST_RECEIVE_NAME);
             _context.SafeRegisterReceiver(_receiver, itFilter, exported: true);
+            _isReceiverRegistered = true;
         }
 
         public void OnIntentReceive(Context context, Intent intent)

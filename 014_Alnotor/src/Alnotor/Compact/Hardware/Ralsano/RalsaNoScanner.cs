@@ -224,11 +224,11 @@ namespace Alnotor.Compact.Hardware.Ralsano
 				return;
 			}
 
-			// A key-down while a soft scan runs stops it, so auto-repeated key-downs toggle the
-			// scan.
+			// A key-down while a soft scan runs stops it; the auto-repeated key-downs of a held key
+			// do not.
 			if (e.KeyCode == ScanKeyCode)
 			{
-				if (this.softScanning)
+				if (this.softScanning && (e.Event == null || e.Event.RepeatCount == 0))
 				{
 					this.StopSoftScan();
 				}
@@ -301,8 +301,11 @@ namespace Alnotor.Compact.Hardware.Ralsano
 		{
 			lock (this)
 			{
-				// Already bound means already on; it returns without changing _turnedOn.
-				if (this._serviceInitialized) return;
+				// Already bound: enable scanning on the connected service and mark the scanner on.
+				if (this._serviceInitialized && this._scannerI != null)
+				{
+					this._scannerI.SetScanEnable(true);
+				}
 				this._scannerStateOnStart = true;
 				this._inititalizeInterface();
 				this._turnedOn = true;

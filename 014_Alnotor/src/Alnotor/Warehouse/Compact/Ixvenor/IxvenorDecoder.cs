@@ -14,6 +14,7 @@ using Java.Util;
 using Java.Lang;
 using Java.Lang.Reflect;
 using Java.IO;
+using System.Runtime.CompilerServices;
 
 namespace Alnotor.Warehouse.Compact.Ixvenor
 {
@@ -36,7 +37,7 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
             // The context argument is not passed through; the static open(Context) always receives
             // Alnotor.Common.Context.
             return new BarCodeReader(
-                Java.Lang.Class.ForName("com.zebra.adc.decoder.BarCodeReader").
+                LoadClass("com.zebra.adc.decoder.BarCodeReader").
                 GetMethod(
                     "open",
                     Java.Lang.Class.FromType(typeof(Context))
@@ -57,12 +58,12 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
         /// </summary>
         public BarCodeReader(int nScannerIndex)
         {
-            Constructor constructor = _class.GetConstructor(Java.Lang.Class.FromType(typeof(Java.Lang.Integer)));
+            Constructor constructor = _class.GetConstructor(Java.Lang.Integer.Type);
             _object = constructor.NewInstance(new Java.Lang.Integer(nScannerIndex));
         }
         public BarCodeReader(int nScannerIndex, Context context)
         {
-            Constructor constructor = _class.GetConstructor(Java.Lang.Class.FromType(typeof(Java.Lang.Integer)), Java.Lang.Class.FromType(typeof(Context)));
+            Constructor constructor = _class.GetConstructor(Java.Lang.Integer.Type, Java.Lang.Class.FromType(typeof(Context)));
             _object = constructor.NewInstance(new Java.Lang.Integer(nScannerIndex), context);
         }
         #endregion
@@ -72,6 +73,7 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
             _class = LoadClass("com.zebra.adc.decoder.BarCodeReader");
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void release()
         {
             InvokeMethod();
@@ -80,18 +82,22 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
         {
             return setParameter(new Java.Lang.Integer(nParam1), new Java.Lang.Integer(nParam2));
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int setParameter(Java.Lang.Integer jParam1, Java.Lang.Integer jParam2)
         {
             return InvokeMethod(jParam1, jParam2).JavaCast<Java.Lang.Integer>().IntValue();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void startDecode()
         {
             InvokeMethod();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void stopDecode()
         {
             InvokeMethod();
         }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void setDecodeCallback(DecodeCallback onDecode)
         {
             _onDecode = onDecode;
