@@ -141,6 +141,10 @@ namespace Alnotor.IntegrationsLib.UnitechElectronics
             {BarcodeType.UPCA, 1},
             {BarcodeType.UPCE, 85},
             {BarcodeType.MicroQR, 85},
+            {BarcodeType.CompositeAB, 342},
+            {BarcodeType.UPUFICS, 611},
+            {BarcodeType.USPS4CB, 592},
+            {BarcodeType.Matrix2of5, 618},
         };
         private string _modelDevice = Build.Model;
         private string _settingsFileName = "key_config.xml";
