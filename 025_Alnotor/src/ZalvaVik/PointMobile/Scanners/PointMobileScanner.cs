@@ -536,7 +536,7 @@ namespace ZalvaVik.PointMobile.Scanners
             }
             finally
             {
-                _manager.Dispose();
+                _manager?.Dispose();
             }
         }
 
