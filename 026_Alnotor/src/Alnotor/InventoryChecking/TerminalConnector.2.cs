@@ -430,10 +430,10 @@ namespace Alnotor.InventoryChecking
         private string GetColumnName(object column)
         {
             // The caption is used only when it is a known upload-table field name. Otherwise the
-            // column's own name is used. The lookup is case-sensitive here, while the table keys
-            // are lower-cased.
+            // column's own name is used. The caption is lower-cased for the lookup, matching the
+            // table keys.
             string name = (string)InvokeExternalMethod(column, "Заголовок");
-            if (name == null || name == String.Empty || !uploadTableFieldToName.ContainsKey(name))
+            if (name == null || name == String.Empty || !uploadTableFieldToName.ContainsKey(name.ToLower()))
                 name = (string)InvokeExternalMethod(column, "Имя");
             return name;
         }
