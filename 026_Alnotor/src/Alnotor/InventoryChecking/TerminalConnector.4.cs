@@ -21,6 +21,9 @@ namespace Alnotor.InventoryChecking
         {
             int curDocRowNum = 0;
             AddTableColumns(DownloadTable, document);
+            if (oneCVersion != "v8")
+                curDocRowNum = Convert.ToInt32(InvokeExternalMethod(DownloadTable, "КоличествоСтрок"));
+            int firstRowNum = curDocRowNum;
             if (this.UseExchangeFolder)
                 CheckLicense(document.DeviceId);
             // loadDeclared picks between the declared list and the counted list. The other list is
@@ -33,7 +36,7 @@ namespace Alnotor.InventoryChecking
                     // In demo mode, and only when no document server is used, the loop stops after
                     // three items. With a server, the trimming happens earlier, in
                     // GetDocumentsFromTerminal or through LicenseStatus.
-                    if (demo && curDocRowNum == 3)
+                    if (demo && curDocRowNum - firstRowNum == 3)
                     {
                         break;
                     }
