@@ -122,6 +122,7 @@ namespace Alnotor.InventoryChecking
 						{
 							//нашли карточку с такими параметрами в базе, добавляем туда штрихкод
 							Packing packingOnServer = packingsByName[0];
+							replacement.NewId = packingOnServer.Id;
 							if (String.IsNullOrEmpty(packingOnServer.Barcode))
 								packingOnServer.Barcode = packing.Barcode;
 							else
