@@ -192,13 +192,14 @@ namespace Alnotor.InventoryChecking
                 }
                 else
                 {
-                    // A download is needed, but files are fetched only if one of the seven local
-                    // files is missing. If all seven exist, the existing local files are used as
-                    // they are, even with a different version.
+                    // A download is needed. Files are fetched when the remote version is known, or
+                    // when one of the seven local files is missing. If the remote version is
+                    // unknown and all seven exist, the existing local files are used as they are.
                     string termPBookFile = Path.Combine(docsFolder, "Alnotor.Warehouse.ProductsBook.xml");
                     string localProductsBookFile = Path.Combine(configFolder, "Alnotor.Warehouse.ProductsBook.xml");
 
-                    if (!File.Exists(localProductsBookFile) ||
+                    if (remoteIndex != "" ||
+                        !File.Exists(localProductsBookFile) ||
                         !File.Exists(Path.Combine(configFolder, "productsIndex.txt")) ||
                         !File.Exists(Path.Combine(configFolder, "products.trie")) ||
                         !File.Exists(Path.Combine(configFolder, "products.trie.1")) ||
