@@ -159,7 +159,11 @@ namespace Alnotor.Warehouse {
                 string parentPath = Path.GetDirectoryName(remoteFileName);
                 PortableDeviceFolder parent = dev.GetDeviceObject(parentPath) as PortableDeviceFolder;
                 if (parent == null) throw new Exception("На устройстве не найдена папка " + parentPath);
-                // The overwrite flag is not passed to the transfer call.
+                // The transfer call takes no overwrite flag, so an existing file is deleted first.
+                if (overwrite) {
+                    PortableDeviceFile existing = dev.GetDeviceObject(remoteFileName) as PortableDeviceFile;
+                    if (existing != null) dev.DeleteFile(existing);
+                }
                 string newName = Path.GetFileName(remoteFileName);
                 dev.TransferContentToDevice(localFileName, newName, parent.Id);
             } catch {
