@@ -521,7 +521,7 @@ namespace Alnotor.Warehouse {
             try {
                 int structSize = Marshal.SizeOf(param);
                 sendData = Marshal.AllocHGlobal(structSize);
-                Marshal.StructureToPtr(param, sendData, true);
+                Marshal.StructureToPtr(param, sendData, false);
 
                 IntPtr recvData = IntPtr.Zero;
                 byte[] data = new byte[structSize];
