@@ -85,13 +85,14 @@ namespace Alnotor.EasyWarehouse3
 
 		public void ClearDataAt(Spreadsheet spreadsheet, int rowIndex, int columnIndex)
 		{
-			SetDataAt(spreadsheet, rowIndex, columnIndex, null);
+			SetDataAt(spreadsheet, rowIndex, columnIndex, DBNull.Value);
 		}
 
 		public bool ClearRow(Spreadsheet spreadsheet, int rowIndex)
 		{
 			object[] hz = dataTable.Rows[rowIndex].ItemArray;
-			dataTable.Rows[rowIndex].ItemArray = new object[hz.Length];
+			for (int i = 0; i < hz.Length; ++i) hz[i] = DBNull.Value;
+			dataTable.Rows[rowIndex].ItemArray = hz;
 			return true;
 		}
 
