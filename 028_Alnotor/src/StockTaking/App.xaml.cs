@@ -217,21 +217,22 @@ namespace Alnotor.StockTaking
         /// </summary>
         private static List<FlowDocumentReportTemplateDescriptor> ScanForTemplates(string p)
         {
-            templateDescriptors = new List<FlowDocumentReportTemplateDescriptor>();
+            var descriptors = new List<FlowDocumentReportTemplateDescriptor>();
 
             string templatesFolder = p;
             if (string.IsNullOrEmpty(templatesFolder) || !Path.IsPathRooted(templatesFolder))
                 templatesFolder = GetTemplatesDataFolder();
 
             foreach (var dir in Directory.GetDirectories(templatesFolder))
-                ScanForTemplates(dir);
+                descriptors.AddRange(ScanForTemplates(dir));
             foreach (var file in Directory.GetFiles(templatesFolder, "*.xaml"))
                 try
                 {
-                    templateDescriptors.Add(new FlowDocumentReportTemplateDescriptor(file));
+                    descriptors.Add(new FlowDocumentReportTemplateDescriptor(file));
                 }
                 catch { }
 
+            templateDescriptors = descriptors;
             return templateDescriptors;
         }
 
