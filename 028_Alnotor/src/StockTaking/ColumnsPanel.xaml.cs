@@ -123,7 +123,7 @@ namespace Alnotor.StockTaking
       foreach (UIElement child in Children)
       {
         // The next row starts below the tallest child of the current row plus rowsSpan.
-        if (column == columnsCount)
+        if (column >= columnsCount)
         {
           column = 0;
           y += currentHeight + rowsSpan;
