@@ -17,7 +17,7 @@ namespace Alnotor.StockTaking
 		{
 			SetPersistentRawValue("Prefix", "");
 			SetPersistentRawValue("Postfix", "");
-			SetPersistentRawValue("DigitsCount", 7);
+			SetPersistentRawValue("DigitsCount", (byte)7);
 			SetPersistentRawValue("LastRealNumber", 0);
 		}
 
