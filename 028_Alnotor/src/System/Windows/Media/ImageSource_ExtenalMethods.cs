@@ -50,7 +50,7 @@ namespace System.Windows.Media
 				bytes2[i - 2] = (byte)average;
 				bytes2[i - 1] = (byte)average;
 			}
-			return BitmapSource.Create(bmp.PixelWidth, bmp.PixelHeight, 96, 96, PixelFormats.Bgra32, null, bytes2, bmp.PixelWidth * 4);
+			return BitmapSource.Create(bmp.PixelWidth, bmp.PixelHeight, 96, 96, PixelFormats.Pbgra32, null, bytes2, bmp.PixelWidth * 4);
 		}
 
 		private static Dictionary<ImageSource, ImageSource> grayscaleLookup = new Dictionary<ImageSource, ImageSource>();
