@@ -157,12 +157,13 @@ namespace Alnotor.Data
             bool unZeroFmt = fmt.Length > 0 && fmt.IndexOf("(0)") == -1;
             string res = exp.Clone() as string;
             bool RealValueFound = false;
+            int shift = 0;
             Match m = regex.Match(exp);
-            // Matches are dotted names such as "Folder.Name"; the loop stops at the first match
-            // that does not start with a letter, so names after a leading number literal are left
-            // as text.
-            while (m.Success && m.Value.Length > 0 && Char.IsLetter(m.Value[0]))
+            // Matches are dotted names such as "Folder.Name"; matches that do not start with a
+            // letter are number literals and are skipped.
+            while (m.Success)
             {
+                if (m.Value.Length == 0 || !Char.IsLetter(m.Value[0])) { m = m.NextMatch(); continue; }
                 // The dotted name contains no operators, so this lookup goes down the path branch
                 // and does not recurse into CalcValue.
                 object val = FindTemplateValue("{" + m.Value + "}");
@@ -180,9 +181,10 @@ namespace Alnotor.Data
                 // e.g. 2.5 stays "2.5".
                 if (val is double) StrVal = ((double)val).ToString(CultureInfo.InvariantCulture);
                 else if (val is DateTime) StrVal = ((DateTime)val).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-                else StrVal = val.ToString();
+                else StrVal = Convert.ToString(val, CultureInfo.InvariantCulture);
 
-                res = res.Replace(m.Value, StrVal);
+                res = res.Remove(m.Index + shift, m.Length).Insert(m.Index + shift, StrVal);
+                shift += StrVal.Length - m.Length;
                 m = m.NextMatch();
             }
             if (!RealValueFound) return "";
