@@ -924,7 +924,7 @@ namespace Alnotor.ZalvaVik
 
                         object oValue = value;
                         // Typed conversion uses the invariant culture and throws on the first
-                        // value that fails. The converted value is not put into the row.
+                        // value that fails. The converted value is put into the row.
                         FieldInfo columnInfo = tableInfo.Fields.FindByFieldName(field);
                         if(columnInfo != null)
                         {
@@ -942,6 +942,8 @@ namespace Alnotor.ZalvaVik
                                 throw new Exception(string.Format(Resource.ОшибкаПриПреобразованииПоля0Значение1ТипПоля2, field, value, columnInfo.FieldType), error);
                             }
                         }
+
+                        row.Fields.Add(field, oValue);
                     }
 
                     table.Rows.Add(row);
@@ -1440,7 +1442,7 @@ namespace Alnotor.ZalvaVik
                                     // The quantities are parsed in the current culture. A value
                                     // that cannot be parsed is ignored silently and leaves the
                                     // quantity at its default.
-                                    declaredQuantity = Convert.ToDouble(line[declaredColumnIndex]);
+                                    declaredQuantity = Convert.ToDouble(((string)line[declaredColumnIndex]).Replace(" ", "").Replace(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                                     docItem.DeclaredQuantity = (decimal)declaredQuantity;
                                 }
                                 catch { }
@@ -1449,7 +1451,7 @@ namespace Alnotor.ZalvaVik
                             {
                                 try
                                 {
-                                    currentQuantity = Convert.ToDouble(line[currentColumnIndex]);
+                                    currentQuantity = Convert.ToDouble(((string)line[currentColumnIndex]).Replace(" ", "").Replace(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                                     docItem.CurrentQuantity = (decimal)currentQuantity;
                                 }
                                 catch { }
