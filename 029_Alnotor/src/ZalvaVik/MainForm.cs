@@ -1115,8 +1115,21 @@ namespace Alnotor.ZalvaVik
                 if (uploadConvertFolder != form.ToTerminalPath)
                 {
                     uploadConvertFolder = form.ToTerminalPath;
+                    string uploadConvertArchiveFolder = Path.Combine(uploadConvertFolder, Resource.Архив);
                     xlsConverter.UploadConvertFolder = uploadConvertFolder;
                     csvConverter.UploadConvertFolder = uploadConvertFolder;
+                    synchronizer.UploadConvertFolder = uploadConvertFolder;
+                    xlsConverter.UploadConvertArchiveFolder = uploadConvertArchiveFolder;
+                    csvConverter.UploadConvertArchiveFolder = uploadConvertArchiveFolder;
+                    try
+                    {
+                        if (!Directory.Exists(uploadConvertArchiveFolder))
+                            Directory.CreateDirectory(uploadConvertArchiveFolder);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.Write(Resource.СозданиеПапок, ex);
+                    }
 
                     cf.AppSettings["uploadConvertFolder"] = uploadConvertFolder;
                     needSaveOptions = true;
