@@ -760,7 +760,7 @@ namespace Alnotor.ZalvaVik
                                     string columnName = splittedText[1];
                                     if (name.IndexOf("=") != -1)
                                     {
-                                        string value = splittedText[splittedText.Length - 1];
+                                        string value = name.Substring(name.IndexOf("=") + 1);
                                         constColumnValues[column] = value.Trim();
                                     }
                                     if (Synchronizer.CheckName(DocumentColumnNames.nameColumn, columnName) || columnName == "ProductName")
@@ -992,6 +992,9 @@ namespace Alnotor.ZalvaVik
             DocumentType docType = synchronizer.Environment.DocumentTypes.FindByName(resDoc.DocumentTypeName);
             if (docType == null)
                 throw new Exception(string.Format(Resource.НеНайденТипДокумента0ВыгрузкаНеВыполнена, resDoc.DocumentTypeName));
+
+            if (firstRealRow == -1)
+                return resDoc; // Неправильный формат документа
 
             // Заполняем товарные позиции документа
             for (int row = firstRealRow; row < lastRow; row++)
@@ -1431,9 +1434,10 @@ namespace Alnotor.ZalvaVik
                         {
                             IRange mergeArea = cell.MergeArea;
                             // The merge area is mapped to the result sheet with the same
-                            // one-column shift as single cells. Rows are not shifted by rowSyncs
-                            // here.
-                            IRange resUsedRange = resSheet.Cells[mergeArea.Row, mergeArea.Column - 1, mergeArea.Row + mergeArea.Rows.Count - 1, mergeArea.Column - 1 + mergeArea.Columns.Count - 1];
+                            // one-column shift as single cells. Rows are shifted by rowSyncs
+                            // like the cell itself.
+                            int mergeShift = resCell.Row - row;
+                            IRange resUsedRange = resSheet.Cells[mergeArea.Row + mergeShift, mergeArea.Column - 1, mergeArea.Row + mergeShift + mergeArea.Rows.Count - 1, mergeArea.Column - 1 + mergeArea.Columns.Count - 1];
                             for (int row1 = mergeArea.Row; row1 < mergeArea.Row + mergeArea.Rows.Count; row1++)
                             {
                                 for (int column1 = mergeArea.Column; column1 < mergeArea.Column + mergeArea.Columns.Count; column1++)
@@ -1454,7 +1458,7 @@ namespace Alnotor.ZalvaVik
                                 {
                                     // The value goes to the top-left cell of the merge, the only
                                     // cell whose value a merged range displays.
-                                    resSheet.Cells[cell.MergeArea.Row, cell.MergeArea.Column - 1].Value = textValue;
+                                    resSheet.Cells[cell.MergeArea.Row + mergeShift, cell.MergeArea.Column - 1].Value = textValue;
                                 }
                                 catch
                                 {
