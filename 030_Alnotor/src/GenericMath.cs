@@ -421,7 +421,7 @@ namespace Alnotor
         private static object UnsafeBinaryOr(object left, object right)
         {
             // A null left is moved to the right, so null | x gives x.
-            if (left == null) return UnsafeBinaryOr(right, left);
+            if (left == null) return right == null ? null : UnsafeBinaryOr(right, left);
             if (right == null) return left;
 
             var prediction = CheckCasting(left, right);
@@ -471,7 +471,7 @@ namespace Alnotor
 
         private static object UnsafeBinaryAnd(object left, object right)
         {
-            if (left == null) return UnsafeBinaryAnd(right, left);
+            if (left == null) return right == null ? null : UnsafeBinaryAnd(right, left);
             if (right == null) return left;
 
             var prediction = CheckCasting(left, right);
@@ -525,7 +525,7 @@ namespace Alnotor
                 return TypeCastPrediction.NarrowerThan;
             if (type == typeof(char))
                 if (!castTo.IsPrimitive) return TypeCastPrediction.Incompatible;
-                else if (castTo == typeof(bool)) return TypeCastPrediction.NarrowerThan;
+                else if (castTo == typeof(bool)) return TypeCastPrediction.WiderThan;
                 else if (castTo == typeof(bool)) return TypeCastPrediction.WiderThan;
                 else if (castTo == typeof(char)) return TypeCastPrediction.WiderThan;
                 else if (castTo == typeof(byte)) return TypeCastPrediction.WiderThan;
