@@ -67,6 +67,19 @@ namespace Alnotor.Parsing
         /// </remarks>
         public override void SeekTo(int position)
         {
+            if (position < this.index)
+            {
+                // Backward: the line counts the line starts already recorded up to position, and
+                // the column the symbols after the last line break before it.
+                int k = lines.BinarySearch(position);
+                this.line = k >= 0 ? k + 1 : ~k;
+                this.column = 0;
+                for (int i = System.Math.Min(position, text.Length) - 1; i >= 0 && text[i] != '\r' && text[i] != '\n'; i--)
+                    this.column++;
+                this.index = position;
+            }
+            while (this.index < position && this.index < text.Length)
+                ReadOne();
             this.index = position;
         }
 
@@ -89,21 +102,21 @@ namespace Alnotor.Parsing
                     if (lines[b] > position)
                         c = b;
                     else
-                        return new CodePosition(position, b, 0);
+                        return new CodePosition(position, b + 1, 0);
             }
 
-            if (lines.Count == 0)
+            if (lines.Count == 0 || position < lines[0])
                 return new CodePosition(position, 0, position);
             else
             {
                 // When the entry begins with '\r' or '\n' (the '\n' of a "\r\n" pair), that symbol
                 // is not counted in the column. Example: for "ab\r\ncd", lines holds 3, text[3] is
                 // '\n', and position 5 gives column 5 - 3 - 1 = 1.
-                char k = text[lines[a]];
+                char k = lines[a] < text.Length ? text[lines[a]] : '\0';
                 int off = 0;
                 if (k == '\r' || k == '\n')
                     off = 1;
-                return new CodePosition(position, a, position - lines[a] - off);
+                return new CodePosition(position, a + 1, position - lines[a] - off);
             }
         }
 
@@ -131,12 +144,15 @@ namespace Alnotor.Parsing
             if (c == '\r')
             {
                 line++;
-                lines.Add(index);
+                if (lines.Count == 0 || lines[lines.Count - 1] < index)
+                    lines.Add(index);
                 column = 0;
             }
             else
                 if (c == '\n')
                     column = 0;
+                else
+                    column++;
 
             return c;
         }
