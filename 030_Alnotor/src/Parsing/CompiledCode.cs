@@ -168,8 +168,8 @@ namespace Alnotor.Parsing
         }
 
         /// <summary>
-        /// Returns the value of the last element run, or stops at the first ReturnObject. Break is
-        /// not checked here, so a BreakBlock result is only acted on by an enclosing while.
+        /// Returns the value of the last element run, or stops at the first ReturnObject. In nested
+        /// code a BreakBlock result also stops the run and is handed up to an enclosing while.
         /// </summary>
         public object Evaluate(ILocalScope localScope, IGlobalScope globalScope, IMath math)
         {
@@ -218,6 +218,10 @@ namespace Alnotor.Parsing
                     {
                         return ((ReturnObject)v).Value;
                     }
+                    return v;
+                }
+                if (!topLevel && (v is BreakBlock))
+                {
                     return v;
                 }
             }
