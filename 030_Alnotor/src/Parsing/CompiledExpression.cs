@@ -291,7 +291,10 @@ namespace Alnotor.Parsing
             {
                 // Unary minus compiles as 0 - operand: "-5" emits 0 5 -.
                 ce.PushArgument(0);
-                ce.PushOperator(Operator.substract);
+                // Queued without emitting pending operators, and binding tighter than * and /.
+                Operator.Substract negate = new Operator.Substract();
+                negate.priority = 4;
+                ce.operators.Push(negate);
                 return;
             }
             else
