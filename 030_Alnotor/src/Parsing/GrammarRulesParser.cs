@@ -163,7 +163,7 @@ namespace Alnotor.Parsing
                     new ParserTableLine
                     {
                         check = isOR,
-                        actions = new ParserAction[] { aPopNonterminal, aPushOrOperator, aPushState(ParserState.LookupString)}
+                        actions = new ParserAction[] { aPopNonterminal, aPushOrOperator, aPopState}
                     },
                     
                     new ParserTableLine
@@ -828,7 +828,7 @@ namespace Alnotor.Parsing
 
         static void aPopTerminal(ParserContext p, char c)
         {
-            GrammarRuleTerminalItem gtis = new GrammarRuleTerminalItem(p.currentLiteral.ToString());
+            GrammarRuleTerminalItem gtis = new GrammarRuleTerminalItem(p.currentLiteral == null ? string.Empty : p.currentLiteral.ToString());
             MergeStack(p, gtis);
 
             p.currentLiteral = null;
