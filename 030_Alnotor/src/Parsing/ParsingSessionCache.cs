@@ -112,7 +112,7 @@ namespace Alnotor.Parsing
             {
                 int k = (n + m) / 2;
                 CacheEntry ck = cache2.GetByIndex(k) as CacheEntry;
-                if (ck.cp.position > position)
+                if (ck.cp.position >= position)
                     n = k;
                 else
                     m = k;
