@@ -296,30 +296,33 @@ namespace Alnotor.PluginInterop
 					}
 					else
 					{
-						_callEnded.Reset();
+						var callEnded = new ManualResetEvent(false);
+						_callEnded = callEnded;
+						StdResult asyncResult = null;
 						_asyncResultRef = null;
 						ThreadPool.QueueUserWorkItem((obj) =>
 						{
 							try
 							{
-								_asyncResultRef = ProcessResult(_interop.Invoke(methodName, serializedParameters));
+								asyncResult = ProcessResult(_interop.Invoke(methodName, serializedParameters));
 							}
 							catch (Exception ex)
 							{
 								if (!isSilent)
 									Log.Write(string.Format(LR.Get("Error calling the service method '{0}'."), methodName), ex);
-								_asyncResultRef = StdResult.CreateBoolResult(false);
+								asyncResult = StdResult.CreateBoolResult(false);
 							}
 							finally
 							{
-								_callEnded.Set();
+								callEnded.Set();
 							}
 						});
 
-						if (!_callEnded.WaitOne(_callTimeout))
+						if (!callEnded.WaitOne(_callTimeout))
 						{
 							throw new TimeoutException();
 						}
+						_asyncResultRef = asyncResult;
 						return _asyncResultRef;
 					}
 				}
