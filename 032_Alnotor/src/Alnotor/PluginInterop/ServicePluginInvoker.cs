@@ -103,6 +103,14 @@ namespace Alnotor.PluginInterop
                     {
                         if (!paramArray[i].GetType().IsPrimitive)
                             return false;
+                        try
+                        {
+                            paramArray[i] = Enum.ToObject(piArray[i].ParameterType, paramArray[i]);
+                        }
+                        catch
+                        {
+                            return false;
+                        }
                     }
                     else if (piArray[i].ParameterType.IsPrimitive)
                     {
