@@ -31,11 +31,11 @@ namespace Alnotor.DataCollection.Remoting
 			Exception exception = result as Exception;
 
 			string detail = "<exceptionType>{0}</exceptionType><message>{1}</message>";
-			detail = String.Format(detail, exception.GetType().FullName, exception.Message);
+			detail = String.Format(detail, exception.GetType().FullName, System.Security.SecurityElement.Escape(exception.Message));
 
 			XmlDocument soapInfoDoc = new XmlDocument();
 			soapInfoDoc.InnerXml = soapFaultText.
-				Replace("%FaultString%", exception.Message).
+				Replace("%FaultString%", System.Security.SecurityElement.Escape(exception.Message)).
 				Replace("%FaultActor%", exception.TargetSite.Name).
 				Replace("%Detail%", detail);
 
