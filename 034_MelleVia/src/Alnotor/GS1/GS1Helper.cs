@@ -165,7 +165,9 @@ namespace Alnotor.GS1
                 {
                     return new DateTime();
                 }
-                // GS1 dates are yyMMdd. A day of "00" fails to parse and yields DateTime.MinValue.
+                // GS1 dates are yyMMdd. A day of "00" means the last day of the month.
+                if (value.Length == 6 && value.EndsWith("00"))
+                    return DateTime.ParseExact(value.Substring(0, 4), "yyMM", CultureInfo.InvariantCulture).AddMonths(1).AddDays(-1);
                 return DateTime.ParseExact(value, "yyMMdd", CultureInfo.InvariantCulture);
             }
             catch
@@ -502,6 +504,10 @@ namespace Alnotor.GS1
                 return ApplicationIndentifier.AI310y;
             if (ai.StartsWith("311"))
                 return ApplicationIndentifier.AI311y;
+            if (ai.StartsWith("312"))
+                return ApplicationIndentifier.AI312y;
+            if (ai.StartsWith("313"))
+                return ApplicationIndentifier.AI313y;
             if (ai.StartsWith("315"))
                 return ApplicationIndentifier.AI315y;
             if (ai.StartsWith("330"))
@@ -775,7 +781,7 @@ namespace Alnotor.GS1
             aiAddLength["36"] = 2;
             aiAddLength["37"] = 0;
             aiAddLength["40"] = 1;
-            aiAddLength["41"] = 2;
+            aiAddLength["41"] = 1;
             aiAddLength["42"] = 1;
             aiAddLength["80"] = 2;
             aiAddLength["81"] = 2;
