@@ -58,7 +58,7 @@ namespace MelleVia.ANSI
 				if (optimized) {
 					return RelativeOid.GetOid(RootOid.ANSI_MH10_8_2_Optimised, di.RelativeOID);
 				} else {
-					return RelativeOid.GetOid(RootOid.ANSI_MH10_8_2, di.RelativeOID);
+					return RelativeOid.GetOid(RootOid.ANSI_MH10_8_2, EncodeDItoRelativeOID(di.IDString));
 				}
 			}
 			/// <summary>
