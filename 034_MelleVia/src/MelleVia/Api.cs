@@ -415,16 +415,15 @@ namespace MelleVia
         /// <returns></returns>
         public RfidTag[] FetchTags(string fetchQuery)
         {
-            if (string.IsNullOrEmpty(fetchQuery)) return new RfidTag[0];
-            FetchQuery fq = FetchQuery.Parse(fetchQuery);
+            FetchQuery fq = string.IsNullOrEmpty(fetchQuery) ? null : FetchQuery.Parse(fetchQuery);
             List<RfidTag> resultList = new List<RfidTag>();
             foreach (RfidReader r in RfidReader.readers)
             {
-                if (fq.ReaderUrl == null || r.AddressEquals(fq.ReaderUrl))
+                if (fq == null || fq.ReaderUrl == null || r.AddressEquals(fq.ReaderUrl))
                 {
-                    if (string.IsNullOrEmpty(fq.TagId))
+                    if (fq == null || string.IsNullOrEmpty(fq.TagId))
                     {
-                        resultList.AddRange(r.FetchTags(fq.CommandId));
+                        resultList.AddRange(r.FetchTags(fq == null ? null : fq.CommandId) ?? new RfidTag[0]);
                     }
                     else
                     {
