@@ -52,19 +52,19 @@ namespace MelleVia.DecodingHelpers
 			result.ConvertorType = BankDecodingDataType.Uri;
 			try {
 				// Lower-casing lets "sscc" and "sgtin" match whatever case the URI uses. The
-				// serial text is lower-cased too.
-				data = data.ToLower();
+				// serial text keeps its case.
+				string[] keys = data.ToLower().Split(new char[] { ':' });
 				string[] parts = data.Split(new char[] { ':' });
 				int sgtinStart = -1;
 				// SSCC is checked first. Input with no "sscc" segment goes down the SGTIN path.
-				if ((sgtinStart = Array.IndexOf(parts, "sscc")) >= 0) {
+				if ((sgtinStart = Array.IndexOf(keys, "sscc")) >= 0) {
 					if (sgtinStart >= parts.Length - 1) {
 						throw new Exception("Недостаточно информации для декодирования");
 					}
 					string[] sgtinParts = parts[sgtinStart + 1].Split(new char[] { '.' });
 					DecodeSSCCInternal(sgtinParts, result);
 				} else {
-					sgtinStart = Array.IndexOf(parts, "sgtin");
+					sgtinStart = Array.IndexOf(keys, "sgtin");
 					if (sgtinStart >= parts.Length - 1) {
 						throw new Exception("Недостаточно информации для декодирования");
 					}
