@@ -283,7 +283,7 @@ namespace MelleVia
 				if (binaryString != null) {
 					return binaryString;
 				}
-				return epcuii.ToString ();
+				return epcuii != null ? epcuii.ToString () : (errorString ?? string.Empty);
 			}
 
 			public override bool Equals (object obj)
@@ -357,10 +357,11 @@ namespace MelleVia
 					// places it correctly when the data starts later.
 					PC_FIELD pc = PC_FIELD.Decode (hdr, 16 - data.MemoryRange.Offset);
 
-					// Data shorter than four bytes makes a negative length and throws here, even
-					// when throwException is false.
-					byte [] newData = new byte [data.Data.Length - 4];
-					Array.Copy (data.Data, 4, newData, 0, newData.Length);
+					// Data shorter than the bytes before the identity makes a negative length and
+					// throws here, even when throwException is false.
+					int uiiStart = (EpcUiiOffset - data.MemoryRange.Offset) / 8;
+					byte [] newData = new byte [data.Data.Length - uiiStart];
+					Array.Copy (data.Data, uiiStart, newData, 0, newData.Length);
 					var binary = new BitStream (newData);
 
 					EPCUII_BANK result;
