@@ -18,7 +18,7 @@ namespace MelleVia.GS1
 			{
 				// These schemes carry no separate serial component in the URI.
 				case EpcScheme.SSCC:
-				case EpcScheme.GLN:
+				case EpcScheme.SGLN:
 				case EpcScheme.GSRN:
 					return false;
 
