@@ -147,7 +147,7 @@ namespace MelleVia.GS1
                     return ObjectIdentitySubType.Others;
                 }
 
-                if (this == SGTIN_PointOfSaleTradeItem)
+                if (this == SGTIN_PointOfSaleTradeItem && this.epcScheme == EpcScheme.SGTIN)
                 {
                     return ObjectIdentitySubType.PointOfSaleTradeItem;
                 }
