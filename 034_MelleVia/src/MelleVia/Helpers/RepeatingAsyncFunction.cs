@@ -71,6 +71,9 @@ namespace MelleVia.Helpers
 
             lock (_startLock)
             {
+                if (Started)
+                    return;
+
                 _cts = new CancellationTokenSource();
                 ThreadPool.QueueUserWorkItem(ct =>
                     {
