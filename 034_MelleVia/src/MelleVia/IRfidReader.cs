@@ -185,8 +185,8 @@ namespace MelleVia
         string LookupTagsBegin(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime);
 
         /// <summary>
-        /// Shares DispId 153 with the session overload of LookupTags, so a late-bound call by that
-        /// number cannot tell the two apart.
+        /// Session overload of LookupTagsBegin; its DispId 153 is not shared with the session
+        /// overload of LookupTags.
         /// </summary>
         [DispId(153)]
         string LookupTagsBegin(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime, int session);
@@ -235,10 +235,10 @@ namespace MelleVia
         decimal SetTransmitPower(int antennaId, int powerLevel);
 
         /// <summary>
-        /// Same DispId as LookupTagsBegin with session; a change to either must keep this pair in
-        /// mind.
+        /// Has its own DispId, apart from LookupTagsBegin with session; a change to either must keep
+        /// this pair in mind.
         /// </summary>
-        [DispId(153)]
+        [DispId(154)]
         RfidTagCollection LookupTags(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime, int nSession);
 
         [DispId(136)]
