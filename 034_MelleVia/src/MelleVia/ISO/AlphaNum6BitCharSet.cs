@@ -169,13 +169,12 @@ namespace MelleVia.ISO
         }
 
         /// <summary>
-        /// Writes bits from the end of the code string, so the least significant bit comes first.
-        /// Decode reads them in stream order, so the two are only symmetric if BitStream reverses
-        /// bit order.
+        /// Writes bits from the start of the code string, so the most significant bit comes first.
+        /// Decode reads them in stream order, so the two are symmetric.
         /// </summary>
         private static void _encodeChar(CharEntry ce, BitStream bs)
         {
-            for (int i = ce.BitEncoding.Length - 1; i >= 0; i--)
+            for (int i = 0; i < ce.BitEncoding.Length; i++)
             {
                 if (ce.BitEncoding[i] == '1')
                 {
