@@ -1019,13 +1019,11 @@ namespace MelleVia.ISO
 
         private static void ClearTrailingZeros(PackNodeList list)
         {
-            foreach (PackedEncNode node in list)
+            list.EnumerateAllConstrained((idx, node, n, cNode) =>
             {
-                foreach (EncNode n in node.Nodes)
-                {
+                if (cNode.Charset == PackedObjectIDTableRowConstarint.ConstraintCharset.Numeric)
                     n.Data = ClearTrailingZeros(n.Data);
-                }
-            }
+            });
         }
 
         /// <summary>
@@ -1156,14 +1154,15 @@ namespace MelleVia.ISO
                     throw new Exception(String.Format("Secondary ID Table = {0} not supported", secTableId));
 
 
-                string aiToFind = GetAiStrToFind(node.Nodes[0].Ai);
-                PackedObjectIDTableRow secRow = secTable.FindRowByAiString(aiToFind);
-                if (secRow == null)
-                    throw new Exception(String.Format("Secondary Table {0} does not contain AI = {1}", secTableId, aiToFind));
-
                 // secId is read before the row checks, keeping the same bit order the encoder
                 // wrote. It is stored only for variable-length rows.
                 int secId = (int)bs.Read(secTable.IDBitSize);
+
+                PackedObjectIDTableRow secRow = secTable.FindRowByIDVal(secId);
+                if (secRow == null)
+                    throw new Exception(String.Format("Secondary Table {0} does not contain ID = {1}", secTableId, secId));
+
+                node.Nodes[0].Ai = GetAiFromFindStr(secRow.GetAI(0));
 
                 if (secRow.Constraint.ConstraintCount != 1)
                     throw new Exception("Invalid Secondary ID Table format string");
@@ -1338,6 +1337,15 @@ namespace MelleVia.ISO
             // Data starts empty and is filled by later decode sections. Ai may be replaced by
             // _decodeBaseTableSecIDs.
             List<EncNode> encList = new List<EncNode>() { new EncNode() { Ai = ai, Data = "" } };
+            foreach (PackedObjectIDTableRow combRow in PackedObjectIDTable.BaseTable.GetCombinedRows())
+            {
+                if (combRow != row)
+                    continue;
+                encList.Clear();
+                foreach (string aiStr in row.GetCombinedAiList())
+                    encList.Add(new EncNode() { Ai = GetAiFromFindStr(aiStr), Data = "" });
+                break;
+            }
             return new PackedEncNode() { BaseRow = row, Nodes = encList };
         }
 
