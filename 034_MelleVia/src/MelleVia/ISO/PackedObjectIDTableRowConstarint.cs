@@ -95,10 +95,10 @@ namespace MelleVia.ISO
                 if (!Exists)
                     return s;
 
-                if (s.Length < MinLen || s.Length > MaxLen)
+                if (s.Length < MinLen)
                     throw new Exception(string.Format(LR.Get("Неверная длина строки '{0}' данных для кодирования."), s));
 
-                // After the length check above, len always equals s.Length.
+                // len is at most MaxLen; the rest of s is left for the following nodes.
                 int len = Math.Min(s.Length, MaxLen);
 
                 for (int i = 0; i < len; i++)
@@ -172,6 +172,10 @@ namespace MelleVia.ISO
                     var subS = item.CheckAndCut(ref s);
                     retVal.Add(subS);
                 }
+
+                // Data left over after the last node is longer than the constraints allow.
+                if (s.Length > 0 && _list.Count > 0 && _list[_list.Count - 1].Exists)
+                    throw new Exception(string.Format(LR.Get("Неверная длина строки '{0}' данных для кодирования."), s));
 
                 return retVal;
             }
