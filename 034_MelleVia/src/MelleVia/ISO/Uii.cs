@@ -97,7 +97,7 @@ namespace MelleVia.ISO
 
 		public static Uii Decode(string hexUII, bool throwException)
 		{
-			return Decode(hexUII, Afi.Unknown, false);
+			return Decode(hexUII, Afi.Unknown, throwException);
 		}
 
 		public static Uii Decode(string hexUII, Afi afi, bool throwException)
