@@ -80,7 +80,16 @@ namespace MelleVia
                 }
                 else if (value != null && value.GetType().IsPrimitive)
                 {
-                    stream.Write((uint)Convert.ToInt64(value), this.LengthInBits);
+                    ulong bits = value is ulong ? (ulong)value : unchecked((ulong)Convert.ToInt64(value));
+                    if (this.LengthInBits > 32)
+                    {
+                        stream.Write((uint)(bits >> 32), this.LengthInBits - 32);
+                        stream.Write((uint)bits, 32);
+                    }
+                    else
+                    {
+                        stream.Write((uint)bits, this.LengthInBits);
+                    }
                 }
                 else
                 {
