@@ -61,7 +61,7 @@ namespace MelleVia.LLRP
 
                 var maxBankSize = chip.GetBankMaxSize(bankId);
                 // реально записываем смещение на BitStream, умноженное на 2, т.к. hi-word offset не пишем
-                if (2 * (writeParam.OffsetInWords + writeParam.OffsetInWords).InBits() > maxBankSize)
+                if ((2 * writeParam.OffsetInWords + writeParam.Data.Length).InBits() > maxBankSize)
                 {
                     // Thrown before anything is added for this bank, so earlier banks stay in
                     // Writes.
