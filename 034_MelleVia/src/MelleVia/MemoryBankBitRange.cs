@@ -84,9 +84,9 @@ namespace MelleVia
             {
                 return range._length == -1;
             }
-            // The end bit offset+length is checked too, so a range ending exactly at this range's
-            // end is not counted as contained.
-            return Contains(range._offset) && Contains(range._offset + range._length);
+            // The end bit offset+length is exclusive, so a range ending exactly at this range's
+            // end is counted as contained.
+            return Contains(range._offset) && range._offset + range._length <= _offset + _length;
         }
 
         /// <summary>
@@ -96,9 +96,10 @@ namespace MelleVia
         public MemoryBankBitRange AlignToBytes()
         {
             // Rounds the offset down and the length up to whole bytes, e.g. offset 13, length 5
-            // becomes offset 8, length 8; "any" parts become 0.
+            // becomes offset 8, length 16; "any" parts become 0.
             var alignedOffset = _offset == -1 ? 0 : _offset - _offset % 8;
-            var alignedLength = _length == -1 ? 0 : _length + 7 - (_length + 7) % 8;
+            var shiftedLength = _length + (_offset == -1 ? 0 : _offset % 8);
+            var alignedLength = _length == -1 ? 0 : shiftedLength + 7 - (shiftedLength + 7) % 8;
             return new MemoryBankBitRange(alignedOffset, alignedLength);
         }
 
@@ -111,7 +112,8 @@ namespace MelleVia
             // Same rounding to 16-bit words, e.g. offset 20, length 3 becomes offset 16, length
             // 16.
             var alignedOffset = _offset == -1 ? 0 : _offset - _offset % 16;
-            var alignedLength = _length == -1 ? 0 : _length + 15 - (_length + 15) % 16;
+            var shiftedLength = _length + (_offset == -1 ? 0 : _offset % 16);
+            var alignedLength = _length == -1 ? 0 : shiftedLength + 15 - (shiftedLength + 15) % 16;
             return new MemoryBankBitRange(alignedOffset, alignedLength);
         }
 
