@@ -380,7 +380,7 @@ namespace MelleVia.PackedObjects
                 }
             }
 
-            return (int)bs.Read(6) + minlen;
+            return (int)bs.Read(6) + 44 + minlen;
         }
 
         /// <summary>
