@@ -129,8 +129,10 @@ namespace MelleVia
 					}
 				}
 
-				uint accessPasssword = BitConverter.ToUInt32 (data.Data, 0);
-				uint killPasssword = BitConverter.ToUInt32 (data.Data, 4);
+				// Data holds the bank's bytes as a BitStream keeps them (RfidBankData rotates them).
+				var bits = new BitStream (data.Data);
+				uint accessPasssword = (uint)bits [0, 32];
+				uint killPasssword = (uint)bits [32, 32];
 
 				var rest = new byte[data.Data.Length - 8];
 				Array.Copy (data.Data, 8, rest, 0, rest.Length);
@@ -144,7 +146,7 @@ namespace MelleVia
 				Array.Reverse (killPassword);
 				byte[] accessPassword = BitConverter.GetBytes (KillPassword);
 				Array.Reverse (accessPassword);
-				var result = new byte[64 + (ExtededBytes == null ? 0 : ExtededBytes.Length)];
+				var result = new byte[8 + (ExtededBytes == null ? 0 : ExtededBytes.Length)];
 				killPassword.CopyTo (result, 0);
 				accessPassword.CopyTo (result, killPassword.Length);
 				if (ExtededBytes != null) {
