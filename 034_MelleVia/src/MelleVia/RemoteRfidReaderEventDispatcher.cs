@@ -27,6 +27,7 @@ namespace MelleVia
         Thread _processingEventsThread;
         EventWaitHandle _stopProcessingEventThread;
         Thread _deferredStopThread;
+        readonly object _deferredStopLock = new object();
 
         /// <summary>
         /// Очередь событий
@@ -46,8 +47,7 @@ namespace MelleVia
             _isStarted = false;
             _stopServerEventsThread = new EventWaitHandle(false, EventResetMode.ManualReset);
             _stopProcessingEventThread = new EventWaitHandle(false, EventResetMode.ManualReset);
-            // A Thread can be started only once, so each dispatcher supports a single deferred
-            // stop.
+            // A Thread can be started only once, so each deferred stop gets a thread of its own.
             _deferredStopThread = new Thread(DeferredStopThreadProc);
             _deferredStopThread.IsBackground = true;
         }
@@ -97,11 +97,12 @@ namespace MelleVia
         {
             if (!_isStarted)
                 return;
-            // Only the polling thread is joined. The processing thread sees its signal within 100
-            // ms and ends by itself.
+            // Both threads are joined, unless Stop runs on the processing thread itself.
             _stopProcessingEventThread.Set();
             _stopServerEventsThread.Set();
             _serverEventsThread.Join();
+            if (Thread.CurrentThread != _processingEventsThread)
+                _processingEventsThread.Join();
             _isStarted = false;
         }
 
@@ -110,7 +111,7 @@ namespace MelleVia
         /// </summary>
         public void WaitDeferredStop()
         {
-            lock (_deferredStopThread)
+            lock (_deferredStopLock)
             {
                 try
                 {
@@ -143,17 +144,19 @@ namespace MelleVia
             if (!_isStarted)
                 return;
 
-            lock (_deferredStopThread)
+            lock (_deferredStopLock)
             {
                 try
                 {
                     // Waiting here means a second deferred stop does not overlap the first.
-                    // Starting the same thread again then throws to the caller.
+                    // A new thread is then made for this stop.
                     _deferredStopThread.Join();
                 }
                 catch
                 {
                 }
+                _deferredStopThread = new Thread(DeferredStopThreadProc);
+                _deferredStopThread.IsBackground = true;
                 _deferredStopThread.Start();
             }
         }
