@@ -16,19 +16,25 @@ namespace MelleVia
     static System.Collections.Generic.Dictionary<uint, RfidChipModel> lookup = new Dictionary<uint, RfidChipModel>();
 
     /// <summary>
+    /// Every chip passed to OptionalAdd, including those whose key was already taken. Must also
+    /// stay above the chip fields.
+    /// </summary>
+    static List<RfidChipModel> all = new List<RfidChipModel>();
+
+    /// <summary>
     /// Gets the chip model by display name.
     /// </summary>
     /// <param name="displayName">Name of the RFID-tag to be searched.</param>
     public static RfidChipModel Get(string displayName)
     {
-      // Linear scan over every registered chip, because the dictionary is keyed by identifiers
+      // Linear scan over every registered chip, because the registry is keyed by identifiers
       // rather than names.
-      foreach (var kv in lookup)
+      foreach (var chip in all)
       {
         // Matching ignores case and uses the invariant culture, so "monza 4d" finds "Monza 4D" on
         // any machine locale.
-        if (String.Compare(kv.Value.DisplayName, displayName, StringComparison.InvariantCultureIgnoreCase) == 0)
-          return kv.Value;
+        if (String.Compare(chip.DisplayName, displayName, StringComparison.InvariantCultureIgnoreCase) == 0)
+          return chip;
       }
 
       // No registered chip carries this name, so callers must handle null.
@@ -52,8 +58,8 @@ namespace MelleVia
     }
 
     /// <summary>
-    /// Registers a chip unless its key is already taken. The first chip registered under a key
-    /// stays, and later ones with the same key are dropped without notice.
+    /// Registers a chip for identifier lookup unless its key is already taken. The first chip
+    /// registered under a key stays there, and later ones with the same key are still found by name.
     /// </summary>
     internal static void OptionalAdd(RfidChipModel chip)
     {
@@ -67,6 +73,8 @@ namespace MelleVia
         {
           lookup.Add(key, chip);
         }
+        if (!all.Exists(c => ReferenceEquals(c, chip)))
+          all.Add(chip);
       }
     }
     #region Common Tags
