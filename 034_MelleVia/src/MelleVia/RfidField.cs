@@ -130,7 +130,21 @@ namespace MelleVia
         /// <summary>
         /// Gets or sets a value indicating whether to read the full memory bank or not.
         /// </summary>
-        public bool ReadFullBank { get { return this.OffsetInBits == -1; } set { this.OffsetInBits = -1; } }
+        public bool ReadFullBank
+        {
+            get { return this.OffsetInBits == -1; }
+            set
+            {
+                if (value)
+                {
+                    this.OffsetInBits = -1;
+                }
+                else if (this.OffsetInBits == -1)
+                {
+                    this.OffsetInBits = 0;
+                }
+            }
+        }
 
         /// <summary>
         /// Gets value indicating whether this field has a defined offset and length.
@@ -157,7 +171,7 @@ namespace MelleVia
                 return;
             }
 
-            object value = this.Decode(new BitStream(data.Data), localOffset);
+            object value = this.Decode(new BitStream(data.Data), localOffset - this.OffsetInBits);
             this.SetValue(intoTag, value);
         }
 
@@ -177,7 +191,7 @@ namespace MelleVia
 
         public void Encode(byte[] array, object value, int offset)
         {
-            this.Encode(array, value, offset);
+            this.Encode(new BitStream(array), value, offset);
         }
 
         public object Decode(string hex)
