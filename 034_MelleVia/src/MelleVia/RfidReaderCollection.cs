@@ -317,7 +317,7 @@ namespace MelleVia
         {
             try
             {
-                req.EndGetResponse(ar);
+                req.EndGetResponse(ar).Close();
                 SetWebStatus(true, "OK");
             }
             catch (System.Net.WebException webExc)
