@@ -386,22 +386,14 @@ namespace MelleVia {
 
 		public override int GetHashCode ()
 		{
-			// A non-zero Hash set from outside takes the place of the identifier's hash.
-			int hash = idHash;
-			if (hash == 0 && TagId != null) {
-				hash = TagId.GetHashCode ();
+			// Built only from values that Equals compares.
+			int hash = 0;
+			if (TagId != null) {
+				hash = StringComparer.InvariantCultureIgnoreCase.GetHashCode (TagId);
 			}
 
 			if (TID != null) {
 				hash = hash ^ TID.GetHashCode ();
-			}
-
-			if (USER != null) {
-				hash = hash ^ USER.GetHashCode ();
-			}
-
-			if (RESERVED != null) {
-				hash = hash ^ RESERVED.GetHashCode ();
 			}
 
 			return hash;
