@@ -46,6 +46,7 @@ namespace MelleVia
             }
           }
 
+          if (oldTag != null) event_tagsList.Remove(oldTag);
           event_tagsList.AddLast(tag);
           event_tagsLookup[tag] = tag;
           res_tagsList.Add(tag);
