@@ -139,7 +139,7 @@ namespace MelleVia.Server
             return Find(
                 delegate( RfidServerReaderInfo r )
                 {
-                    return ( r.ServerReaderName.ToLower() == readerName.ToLower() );
+                    return ( r.ServerReaderName != null && r.ServerReaderName.ToLower() == readerName.ToLower() );
                 }
                 );
         }
