@@ -187,6 +187,8 @@ namespace MelleVia
                 do
                 {
                     var tmp_timestamp = DateTime.Now;
+                    if (virtual_tags.Count == 0)
+                        break;
 
                     int index = r.Next(virtual_tags.Count);
                     var tag = virtual_tags[index];
@@ -279,7 +281,7 @@ namespace MelleVia
                 {
                     // LookupTagsEnd clears this flag, which ends the worker loop early. Otherwise
                     // it runs until readTime has elapsed.
-                    if (!LookupTagsBegin_flag)
+                    if (!LookupTagsBegin_flag || virtual_tags.Count == 0)
                     {
                         break;
                     }
