@@ -68,10 +68,10 @@ namespace MelleVia
         int GetLocalTransportAddress(out IntPtr ppszLocalTransportAddress);
         
         /// <summary>
-        /// LPStruct on an out Guid marshals it as a pointer to a GUID.
+        /// An out Guid marshals as a pointer to a GUID.
         /// </summary>
         [PreserveSig]
-        int GetLocalInterfaceGUID([MarshalAs(UnmanagedType.LPStruct)] out Guid pGuid);
+        int GetLocalInterfaceGUID(out Guid pGuid);
 
         [PreserveSig]
         int GetInstanceId(out ulong pullInstanceId);
@@ -106,13 +106,13 @@ namespace MelleVia
         [PreserveSig]
         int SearchByType([In] IntPtr pTypesList, [In] IntPtr pScopesList, [MarshalAs(UnmanagedType.LPWStr)] string pszMatchBy, [MarshalAs(UnmanagedType.LPWStr)] string pszTag);
         
+        [PreserveSig]
+        int GetXMLContext(out IWSDXMLContext ppContext);
+
         /// <summary>
         /// Has no PreserveSig, so a failing HRESULT becomes an exception and the return value is
         /// not an HRESULT.
         /// </summary>
         int Next([In] uint celt, [Out, MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.LPWStr, SizeParamIndex = 0)] string[] rgelt, out uint pceltFetched);
-        
-        [PreserveSig]
-        int GetXMLContext(out IWSDXMLContext ppContext);
     }
 }
