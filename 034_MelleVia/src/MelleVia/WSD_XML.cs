@@ -38,11 +38,16 @@ namespace MelleVia
     internal static class WSDAPI
     {
         /// <summary>
-        /// This overload passes the context by reference, so the native side receives a pointer to
-        /// the interface.
+        /// This overload takes the context by reference, and the native side receives the
+        /// interface itself.
         /// </summary>
-        [DllImport("wsdapi.dll")]
-        public static extern int WSDCreateDiscoveryProvider([In] ref IWSDXMLContext pContext, out IWSDiscoveryProvider ppProvider);
+        public static int WSDCreateDiscoveryProvider([In] ref IWSDXMLContext pContext, out IWSDiscoveryProvider ppProvider)
+        {
+            return WSDCreateDiscoveryProviderWithContext(pContext, out ppProvider);
+        }
+
+        [DllImport("wsdapi.dll", EntryPoint = "WSDCreateDiscoveryProvider")]
+        private static extern int WSDCreateDiscoveryProviderWithContext([In] IWSDXMLContext pContext, out IWSDiscoveryProvider ppProvider);
         /// <summary>
         /// The IntPtr overload lets a caller pass IntPtr.Zero when no XML context is supplied.
         /// </summary>
