@@ -43,10 +43,12 @@ namespace RfidLlrpCommands {
 					llrpCommand.Reads.Add(read);
 				}
 			else if (rfidCommand is RfidWriteCommand writeCommand) {
+				if (!writeCommand.WriteParams.Any(p => p.Field.BankId == bankId))
+					return;
 				RfidChipModel chip = rfidCommand.GetMinimalRfidChip(bankId);
 				var write = MakeWrite(bankId, writeCommand.WriteParams);
 				int bankSize = chip.GetBankMaxSize(bankId);
-				int requiredSize = 2 * (write.OffsetInWords + write.OffsetInWords).InBits();
+				int requiredSize = (2 * write.OffsetInWords + write.Data.Length).InBits();
 				if (requiredSize > bankSize)
 					throw new ArgumentException(string.Format(SR.Values_are_out_of_memory_bank, bankSize, bankId, chip.DisplayName));
 				llrpCommand.Writes.Add(write);
