@@ -162,9 +162,8 @@ namespace VirtualRfid
     public override RfidTagCollection LookupTags(int durationMs, int maxCount, bool readTid, bool readUser, bool readReserved, 
                                                  int repetitiveReadTimeoutMs)
     {
-      // This overload forwards int.MaxValue in place of its repetitiveReadTimeoutMs argument, so
-      // repeat sightings are never counted through it.
-      return LookupTags(durationMs, maxCount, readTid, readUser, readReserved, int.MaxValue, 0);
+      // This overload forwards its repetitiveReadTimeoutMs argument with the default tag source.
+      return LookupTags(durationMs, maxCount, readTid, readUser, readReserved, repetitiveReadTimeoutMs, 0);
     }
 
     protected override void HardwareLookupTagsBegin(bool ReadBanksWorkaround, uint WordsToRead)
@@ -184,6 +183,8 @@ namespace VirtualRfid
         _tagsForRangeManagment.Clear();
 
         RfidTagCollection _readedTags = CreateRandomTagsList(readTid, readUser, readReserved);
+        if (_readedTags.Count == 0)
+          return new RfidTagCollection();
 
         Random _rand = new Random(DateTime.Now.Millisecond);
 
@@ -192,8 +193,8 @@ namespace VirtualRfid
         {
           DateTime _iterationStart = DateTime.Now;
 
-          // This picks a random tag on every pass. If no antenna is enabled, the list is empty and
-          // indexing it throws.
+          // This picks a random tag on every pass. An empty list, when no antenna is enabled, is
+          // handled before the loop.
           int _tagIndex = _rand.Next(_readedTags.Count);
           RfidTag _tagInList = _readedTags[_tagIndex];          
 
@@ -271,6 +272,7 @@ namespace VirtualRfid
         {
           DateTime start = DateTime.Now;
           RfidTagCollection tags = CreateRandomTagsList(readTid, readUser, readReserved);
+          if (tags.Count == 0) return;
           Random rnd = new Random(DateTime.Now.Millisecond);
 
           do
@@ -332,9 +334,8 @@ namespace VirtualRfid
     {
       RfidTagCollection list = new RfidTagCollection();
       List<int> ants = GetEnabledAntennaIndexes();
-      // When no antenna is enabled, the method returns an empty list. Callers that pick a random
-      // element from it then fail, because Next(0) returns 0 and indexing an empty collection
-      // throws.
+      // When no antenna is enabled, the method returns an empty list. Callers check for this
+      // before picking a random element from it.
       if (ants.Count > 0)
       {
         // The tag count is the smaller limit plus a random offset below their difference, so the
@@ -588,9 +589,8 @@ namespace VirtualRfid
       if (!_fConnected)
         throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
 
-      // antennaId is used as a list index, not as the antenna Id. Antenna 1 maps to the second
-      // entry, and Id 2 is out of range.
-      _readerCapabilities.Antennas[antennaId].IsEnabled = true;
+      // antennaId is the antenna Id. Ids start at 1, so Id 1 maps to the first entry.
+      _readerCapabilities.Antennas[antennaId - 1].IsEnabled = true;
     }
 
     public override void DisableAntenna(int antennaId)
@@ -598,7 +598,7 @@ namespace VirtualRfid
       if (!_fConnected) 
         throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
 
-      _readerCapabilities.Antennas[antennaId].IsEnabled = false;
+      _readerCapabilities.Antennas[antennaId - 1].IsEnabled = false;
     }
 
     public override decimal SetTransmitPower(int antennaId, int powerIdx)
@@ -608,8 +608,8 @@ namespace VirtualRfid
 
       // The power index is scaled linearly by 1.4, so index 10 gives 14.0. No range check is
       // applied against the 6 to 19 limits given in the constructor.
-      _readerCapabilities.Antennas[antennaId].TransmitPower = powerIdx * 1.4M;
-      return _readerCapabilities.Antennas[antennaId].TransmitPower;
+      _readerCapabilities.Antennas[antennaId - 1].TransmitPower = powerIdx * 1.4M;
+      return _readerCapabilities.Antennas[antennaId - 1].TransmitPower;
     }
     
     protected override void DisconnectImpl()
