@@ -129,7 +129,7 @@ namespace VirtualRfid
 
         public override RfidTagCollection LookupTags(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime)
         {
-            return LookupTags(readTime, password, readTid, readUser, readReserved, int.MaxValue, 0);
+            return LookupTags(readTime, password, readTid, readUser, readReserved, dueTime, 0);
         }
 
         protected override void HardwareLookupTagsBegin(bool a, uint b)
@@ -155,6 +155,8 @@ namespace VirtualRfid
                 reportTimes.Clear();
 
                 tags = GenerateTags(readTid, readUser, readReserved);
+                if (tags.Count == 0)
+                    return new RfidTagCollection();
                 seedTime = DateTime.Now;
                 // The seed is the current millisecond (0 to 999), so two lookups that start on the
                 // same millisecond value replay the same pick sequence.
@@ -230,6 +232,8 @@ namespace VirtualRfid
                 DateTime startTime;
                 startTime = DateTime.Now;
                 RfidTagCollection tags = owner.GenerateTags(readTid, readUser, readReserved); // get list of tags
+                if (tags.Count == 0)
+                    return;
 
                 Random tagRandom;
                 DateTime seedTime;
@@ -605,7 +609,7 @@ namespace VirtualRfid
                         continue;
                     // Both the id and the TID must match. Only the first unlocked match is
                     // written, and the lock state is then set from lockTag.
-                    if (tag.TidBank.BinaryString != tidBank.BinaryString)
+                    if (tag.TidBank == null || tag.TidBank.BinaryString != tidBank.BinaryString)
                         continue;
 
                     VirtualRfidTag virtualRfidTag = tag as VirtualRfidTag;
