@@ -258,8 +258,20 @@ namespace MelleVia.Dorvator.API
             var gen2 = UHFAPI.GetGen2();
             if (gen2 != null)
             {
+                gen2.SelectTarget = Target;
+                gen2.SelectAction = Action;
+                gen2.SelectTruncate = T;
+                gen2.Q = Q;
+                gen2.StartQ = StartQ;
+                gen2.MinQ = MinQ;
+                gen2.MaxQ = MaxQ;
+                gen2.QueryDR = D;
+                gen2.QueryM = C;
+                gen2.QueryTRext = P;
+                gen2.QuerySel = Sel;
                 gen2.QueryTarget = G;
                 gen2.QuerySession = Session;
+                gen2.LinkFrequency = LF;
 
                 if (UHFAPI.SetGen2(gen2))
                 {
@@ -375,7 +387,7 @@ namespace MelleVia.Dorvator.API
         public bool WriteData(byte[] uAccessPwd, byte FilterBank, int FilterStartaddr, int FilterLen, byte[] FilterData, byte uBank, int uPtr, byte uCnt, byte[] uDatabuf)
         {
             string hexAccessPwd = string.Join("", FilterData.Select(b => b.ToString("X2")));
-            string hexData = "00000000";
+            string hexData = string.Join("", uAccessPwd.Select(b => b.ToString("X2")));
             // The data bytes go out as contiguous uppercase hex with no spaces.
             string hexDatabuf = string.Join("", uDatabuf.Select(b => b.ToString("X2")));
 
