@@ -61,6 +61,7 @@ namespace MelleVia.Dorvator.Classes
 
         private readonly IDorvatorApi _interop;
         private readonly object _stopReadLockObject = new object();
+        private readonly object _tagCacheLockObject = new object();
         public DorvatorRfidInteropReader(IDorvatorApi api) 
         { 
             _interop = api;
@@ -126,8 +127,8 @@ namespace MelleVia.Dorvator.Classes
         }
 
         /// <summary>
-        /// The link is closed before settings are reapplied and reopened last, so
-        /// SetConnectionSettings talks to the device before UsbConnect returns.
+        /// The link is closed and reopened before settings are reapplied, so
+        /// SetConnectionSettings talks to the open device.
         /// </summary>
         public bool UsbReconnect()
         {
@@ -137,14 +138,14 @@ namespace MelleVia.Dorvator.Classes
             
             api.UsbDisconnect();
 
-            if (_currentState == ReaderState.Reading)
-                _interop.Inventory();
-
-            SetConnectionSettings(false);
-            
             if (!api.UsbConnect())
                 throw new Exception("Connection failed");
 
+            SetConnectionSettings(false);
+
+            if (_currentState == ReaderState.Reading)
+                _interop.Inventory();
+            
             return true;
         }
 
@@ -174,8 +175,8 @@ namespace MelleVia.Dorvator.Classes
         }
 
         /// <summary>
-        /// Returns the result of ComConnect instead of throwing; settings and inventory are sent
-        /// before the port is reopened.
+        /// Returns false if ComConnect fails instead of throwing; settings and inventory are sent
+        /// after the port is reopened.
         /// </summary>
         public bool ComReconnect(int comPort)
         {
@@ -185,12 +186,14 @@ namespace MelleVia.Dorvator.Classes
 
             api.ComDisconnect();
 
+            if (!api.ComConnect(comPort)) return false;
+
             SetConnectionSettings(false);
 
             if (_currentState == ReaderState.Reading)
                 _interop.Inventory();
 
-            return api.ComConnect(comPort);
+            return true;
         }
 
         public bool ComDisconnect()
@@ -272,12 +275,12 @@ namespace MelleVia.Dorvator.Classes
         }
 
         /// <summary>
-        /// The write is skipped while Connected is true, and it is tried at most twice. An
+        /// The write is skipped while Connected is false, and it is tried at most twice. An
         /// exception from the API counts as a failed try.
         /// </summary>
         private void SetGen2Params(Gen2Params @params)
         {
-            if (Connected)
+            if (!Connected)
                 return;
 
             bool TrySetGen2Parameters()
@@ -404,31 +407,35 @@ namespace MelleVia.Dorvator.Classes
         {
             _currentState = ReaderState.Reading;
             var key = new CompositeKey<string, string>(info.Epc, info.Tid);
-            if (!ScannedTagCache.ContainsKey(key))
+            ScannedTag info1;
+            lock (_tagCacheLockObject)
             {
-                info.Data.FirstSeen = DateTime.Now;
-                ScannedTagCache.Add(key, info);
-            }
+                if (!ScannedTagCache.ContainsKey(key))
+                {
+                    info.Data.FirstSeen = DateTime.Now;
+                    ScannedTagCache.Add(key, info);
+                }
 
-            _tagScanned.Refresh();
+                _tagScanned.Refresh();
 
             
-            // Pruning is checked on every tag once the cache holds more than 100 entries. ToList
-            // takes a copy so entries can be removed while looping.
-            if (ScannedTagCache.Count > COUNT_FOR_START_CLEAN_SCANNED_TAGS_CASH)
-            {
-                foreach (var t in ScannedTagCache.ToList())
+                // Pruning is checked on every tag once the cache holds more than 100 entries. ToList
+                // takes a copy so entries can be removed while looping.
+                if (ScannedTagCache.Count > COUNT_FOR_START_CLEAN_SCANNED_TAGS_CASH)
                 {
-                    if ((DateTime.Now - t.Value.Data.LastSeen).TotalMilliseconds >= TIMEOUT_FOR_CLEAN_SCANNED_TAGS_CASH)
-                        ScannedTagCache.Remove(t.Key);
+                    foreach (var t in ScannedTagCache.ToList())
+                    {
+                        if (!t.Key.Equals(key) && (DateTime.Now - t.Value.Data.LastSeen).TotalMilliseconds >= TIMEOUT_FOR_CLEAN_SCANNED_TAGS_CASH)
+                            ScannedTagCache.Remove(t.Key);
+                    }
                 }
-            }
 
-            // The entry is fetched again because the cached instance, not the new info, carries
-            // the counts. The current tag was just stamped, so pruning never removes it.
-            var info1 = ScannedTagCache[key];
-            info1.Data.LastSeen = DateTime.Now;
-            info1.Data.SeenCount++;
+                // The entry is fetched again because the cached instance, not the new info, carries
+                // the counts. Pruning skips the current key, so it is still present.
+                info1 = ScannedTagCache[key];
+                info1.Data.LastSeen = DateTime.Now;
+                info1.Data.SeenCount++;
+            }
             OnTagRead?.Invoke(this, new TagReadEventArgs(info1));
         }
 
@@ -481,7 +488,8 @@ namespace MelleVia.Dorvator.Classes
                 _interop.StopGet();
                 _currentState = ReaderState.Standby;
 
-                ScannedTagCache.Clear();
+                lock (_tagCacheLockObject)
+                    ScannedTagCache.Clear();
                 _interop.TagScanned -= HandleTagScanned;
             }
         }
@@ -525,7 +533,7 @@ namespace MelleVia.Dorvator.Classes
             if (string.IsNullOrEmpty(result))
                 return string.Empty;
 
-            return result.Replace(' ', '\0');
+            return result.Replace(" ", "");
         }
 
         public void WriteData(string target, Bank targetBank, string writeData, Bank writeBank, int accessPassword, bool @lock)
@@ -539,7 +547,7 @@ namespace MelleVia.Dorvator.Classes
             bool result = _interop.WriteData(BitConverter.GetBytes(accessPassword), 
                                              (byte)targetBank, 
                                              targetPointer, 
-                                             target.Length, 
+                                             target.Length * 4, 
                                              HexString.GetBytes(target), 
                                              (byte)writeBank, 
                                              ptr, 
