@@ -210,6 +210,12 @@ namespace MelleVia.Dorvator.Classes
                     if (!_interop.uhfGetReceived(ref epc, ref rssi, ref antennaId, ref pc))
                         continue;
 
+                    ScannedTag tag;
+                    lock (ScannedTagCache)
+                    {
+                    if (ct.IsCancellationRequested)
+                        break;
+
                     if (!ScannedTagCache.ContainsKey(epc))
                     {
                         var scannedTag = new ScannedTag
@@ -236,9 +242,10 @@ namespace MelleVia.Dorvator.Classes
                                 ScannedTagCache.Remove(kv.Key);
                         }
                     
-                    var tag = ScannedTagCache[epc];
+                    tag = ScannedTagCache[epc];
                     tag.Data.LastSeen = DateTime.Now;
                     tag.Data.SeenCount++;
+                    }
                     
                     OnTagRead?.Invoke(this, new TagReadEventArgs(tag));
                 }
@@ -264,7 +271,8 @@ namespace MelleVia.Dorvator.Classes
                 _currentState = ReaderState.Standby;
                 
                 // Clearing the cache makes every tag count as new in the next session.
-                ScannedTagCache.Clear();
+                lock (ScannedTagCache)
+                    ScannedTagCache.Clear();
             }
         }
 
@@ -274,7 +282,7 @@ namespace MelleVia.Dorvator.Classes
             // The EPC is a hex string of 4 bits per character, so a 24-character EPC gives a
             // 96-bit filter.
             var res = _interop.ReadData(BitConverter.GetBytes(accessPassword), 1, 32, epc.Length * 4, HexString.GetBytes(epc), (byte)tagBank, ptr, cnt);
-            return string.IsNullOrEmpty(res) ? string.Empty : res.Replace(' ', '\0');
+            return string.IsNullOrEmpty(res) ? string.Empty : res.Replace(" ", string.Empty);
         }
 
         public void WriteData(string target, Bank targetBank, string writeData, Bank writeBank, int accessPassword, bool @lock)
@@ -284,7 +292,7 @@ namespace MelleVia.Dorvator.Classes
             int tPtr = targetBank == Bank.Epc ? 32 : 0;
             
             var res = _interop.WriteData(BitConverter.GetBytes(accessPassword), (byte)targetBank,
-                tPtr, target.Length, HexString.GetBytes(target), (byte)writeBank, wPtr, (byte)wCnt, HexString.GetBytes(writeData));
+                tPtr, target.Length * 4, HexString.GetBytes(target), (byte)writeBank, wPtr, (byte)wCnt, HexString.GetBytes(writeData));
 
             if (!res)
                 throw new Exception("Unable to write tag!");
