@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ReaderAPI.UHF.Entity;
 
 namespace MelleVia.Dorvator.Classes
@@ -25,8 +26,8 @@ namespace MelleVia.Dorvator.Classes
 
         public ScannedTag(UHFTAGInfo tagInfo)
         {
-            // Throws on null or non-numeric text; parsing follows the current culture.
-            var fRssi = double.Parse(tagInfo.Rssi);
+            // Throws on null or non-numeric text; parsing uses the invariant culture.
+            var fRssi = double.Parse(tagInfo.Rssi, CultureInfo.InvariantCulture);
             var rssi = (int)Math.Floor(fRssi);
             Pc = tagInfo.Pc;
             Epc = tagInfo.Epc;
