@@ -320,9 +320,9 @@ namespace MelleVia
         public override RfidTag.EPCUII_BANK ReadEPCUII(string tagId, int accessPassword)
         {
             SelectPlan selectPlan = DataConvert.SelectPlanBuild(System.Text.Encoding.ASCII.GetBytes(tagId));
-            // The first argument is the bank number. Bank 0 is read here from word 0 for 8 words,
+            // The first argument is the bank number. Bank 1 is read here from word 0 for 8 words,
             // TID reads use bank 2, and the tag is selected by the ASCII bytes of its id.
-            ReadPlan readPlan = DataConvert.ReadPlanBuild(0, DataConvert.AddressBuild(0), 8);
+            ReadPlan readPlan = DataConvert.ReadPlanBuild(1, DataConvert.AddressBuild(0), 8);
 
             return RfidTag.EPCUII_BANK.Decode(System.Text.Encoding.ASCII.GetString(RunSyncMethod(() => _reader.TagRead(
                                           BitConverter.GetBytes(accessPassword), selectPlan, readPlan, 500))));
@@ -367,7 +367,7 @@ namespace MelleVia
         public override RfidTag.USER_BANK ReadUSER(string tagId, int accessPassword)
         {
             SelectPlan selectPlan = DataConvert.SelectPlanBuild(System.Text.Encoding.ASCII.GetBytes(tagId));
-            ReadPlan readPlan = DataConvert.ReadPlanBuild(2, DataConvert.AddressBuild(0), 12);
+            ReadPlan readPlan = DataConvert.ReadPlanBuild(3, DataConvert.AddressBuild(0), 12);
 
             return RfidTag.USER_BANK.Decode(System.Text.Encoding.ASCII.GetString(RunSyncMethod(() => _reader.TagRead(
                                           BitConverter.GetBytes(accessPassword), selectPlan, readPlan, 500))));
@@ -425,6 +425,9 @@ namespace MelleVia
         {
             try
             {
+                // The password is stored before the start call, so an inventory started here uses
+                // the password given to this call.
+                _inventoryPass = password;
                 if (!_inventoryRun)
                 {
                     // Option 0x03 reads the user bank alongside each tag instead of 0x02. It is
@@ -438,9 +441,6 @@ namespace MelleVia
                     RunSyncMethod(() => _reader.TagInventoryAndDataReadStart(accessPassword, readPlan));
                     _inventoryRun = true;
                 }
-                // The password is stored after the start call, so an inventory started here uses
-                // the password from the previous call. On the first call that is 0.
-                _inventoryPass = password;
             }
             catch (Exception ex)
             {
@@ -465,7 +465,7 @@ namespace MelleVia
             var data = DataConvert.HexStringToByte(epcuii.BinaryString);
             WritePlan writePlan = DataConvert.WritePlanBuild(1, address, data);
 
-            RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500));
+            if (!RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500))) throw new Exception(RunSyncMethod(() => _reader.StatusCodeTranslate(false, _reader.StatusCode)));
         }
 
         public override void WriteEPCUIIforTID(string tagId, RfidTag.TID_BANK tid, ObjectIdentity epcuii, int accessPassword, bool _lock)
@@ -486,14 +486,14 @@ namespace MelleVia
             var accessPasswordArray = DataConvert.PasswordBuild(accessPassword);
             byte[] tidWithoutBrand = HexString.GetBytes(userBank.BinaryString);
 
-            // The user-bank contents select the tag through the TID bank at word 0. The EPC data
-            // is written to bank 3 from word 2.
-            SelectPlan selectPlan = DataConvert.SelectPlanBuild(2, DataConvert.AddressBuild(0), 6, tidWithoutBrand);
+            // The user-bank contents select the tag through the user bank at word 0. The EPC data
+            // is written to bank 1 from word 2.
+            SelectPlan selectPlan = DataConvert.SelectPlanBuild(3, DataConvert.AddressBuild(0), 6, tidWithoutBrand);
             var address = DataConvert.AddressBuild(2);
             var data = DataConvert.HexStringToByte(epcUii.BinaryString);
-            WritePlan writePlan = DataConvert.WritePlanBuild(3, address, data);
+            WritePlan writePlan = DataConvert.WritePlanBuild(1, address, data);
 
-            RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500));
+            if (!RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500))) throw new Exception(RunSyncMethod(() => _reader.StatusCodeTranslate(false, _reader.StatusCode)));
         }
 
         public override void WriteLowLevel(TargetTagFilter filter, TagDataForWriting data, int timeout = 7000)
@@ -510,7 +510,7 @@ namespace MelleVia
                                                         (byte)data.Data.Length,
                                                         data.Data);
 
-            RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500));
+            if (!RunSyncMethod(() => _reader.TagWrite(accessPasswordArray, selectPlan, writePlan, 500))) throw new Exception(RunSyncMethod(() => _reader.StatusCodeTranslate(false, _reader.StatusCode)));
         }
         #endregion
 
