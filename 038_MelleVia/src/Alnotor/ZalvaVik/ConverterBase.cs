@@ -474,11 +474,12 @@ namespace Alnotor.ZalvaVik
             DocumentTable docTable = null;
 
             String sectionName = (String)section.Name;
-            // Section names ending in "title" describe document items. Only the four names below
-            // select an item collection; any other "title" section is dropped without error.
+            // Section names ending in "title" describe document items. Only the four names below,
+            // matched with the "title" suffix removed, select an item collection; any other
+            // "title" section is dropped without error.
             if (ExchangeHelper.IsEnds(sectionName, new String[] { "title" }))
             {
-                switch (sectionName)
+                switch (sectionName.Substring(0, sectionName.Length - "title".Length))
                 {
                     case "DocProdTable":
                     case "DocProducts":
