@@ -281,11 +281,11 @@ namespace Alnotor.ZalvaVik
 
             if (fullName.IsStarts("КЭ_"))
             {
-                return fullName.Substring(6);
+                return fullName.Substring(3);
             }
             else if (fullName.IsStarts("Склад_"))
             {
-                return fullName.Substring(8);
+                return fullName.Substring(6);
             }
             return fullName;
         }
@@ -301,7 +301,7 @@ namespace Alnotor.ZalvaVik
             }
             while (true)
             {
-                if (text.StartsWith("{") && text.EndsWith("-"))
+                if (text.Length > 1 && text.StartsWith("{") && text.EndsWith("}"))
                 {
                     text = text.Substring(1, text.Length - 2);
                 }
