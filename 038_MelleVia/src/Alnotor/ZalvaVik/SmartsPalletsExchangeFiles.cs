@@ -27,7 +27,7 @@ namespace Alnotor.ZalvaVik
 
         /// <summary>
         /// Maps a legacy field name back to its current column name only if
-        /// ExchangeHelper.CheckName matches it against a key, and that key's mapped value is
+        /// ExchangeHelper.CheckName matches it against a mapped value, and that value's key is
         /// returned. Any name without a match comes back unchanged, so callers can pass current
         /// names through. Null or empty input throws ArgumentNullException.
         /// </summary>
@@ -39,14 +39,14 @@ namespace Alnotor.ZalvaVik
             }
             foreach (var pair in Mapping)
             {
-                string current = pair.Value;
+                string current = pair.Key;
                 // Matching is left to ExchangeHelper.CheckName. The first matching entry in
                 // dictionary enumeration order wins.
-                if (!ExchangeHelper.CheckName(pair.Key, value))
+                if (!ExchangeHelper.CheckName(pair.Value, value))
                 {
                     continue;
                 }
-                // An empty mapped value stops the search and the input is returned as is. No value
+                // An empty current name stops the search and the input is returned as is. No key
                 // set in the static constructor is empty.
                 if (String.IsNullOrEmpty(current))
                 {
