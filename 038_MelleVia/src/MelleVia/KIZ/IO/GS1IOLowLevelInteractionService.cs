@@ -67,10 +67,10 @@ namespace MelleVia.KIZ.IO
             lock (webClientLoginedLockObject)
             {
                 // Clearing the flag forces a fresh login even if an earlier one succeeded; a
-                // failed login throws from SetLoginFlag instead of returning false.
+                // rejected login throws from SetLoginFlag, any other failed one returns false.
                 logined = false;
                 SetLoginFlag(gln, pass);
-                return true;
+                return logined;
             }
         }
 
