@@ -6,7 +6,7 @@ namespace MelleVia.KIZ.IO.Helpers
     {
         public static bool IsValidGtin(string code)
         {
-            if (string.IsNullOrWhiteSpace(code) || code != System.Text.RegularExpressions.Regex.Replace(code, @"[^0-9.]", ""))
+            if (string.IsNullOrWhiteSpace(code) || code != System.Text.RegularExpressions.Regex.Replace(code, @"[^0-9]", ""))
                 return false;
             // Shorter codes are left-padded with zeros to 14 digits so that the weights stay
             // aligned from the right; leading zeros add nothing to the sum. Any other length is
