@@ -20,9 +20,9 @@ namespace MelleVia.KIZ.IO.JsonConverters
 		/// </summary>
 		public override object ReadJson(Newtonsoft.Json.JsonReader reader, System.Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
 		{
-			// A JSON null gives a null value here, and Trim then throws; a non-string token throws
-			// on the cast.
-			return ((string)reader.Value).Trim();
+			// A JSON null gives a null value here, which is returned as a null string; a non-string
+			// token throws on the cast.
+			return ((string)reader.Value)?.Trim();
 		}
 
 		/// <summary>
