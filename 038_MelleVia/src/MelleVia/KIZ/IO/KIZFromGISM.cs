@@ -83,9 +83,9 @@ namespace MelleVia.KIZ.IO
                 // non-null string, and a null tidsgtin throws here.
                 if (Regex.IsMatch(tidsgtin, @"^(.*?)(\x1D|$)"))
                 {
-                    // Match.Value includes the separator when one is found, so "ABC\x1DXYZ" gives
-                    // "ABC\x1D", not "ABC". Without a separator the whole string is returned.
-                    snTag = Regex.Match(tidsgtin, @"^(.*?)(\x1D|$)").Value;
+                    // The first group excludes the separator, so "ABC\x1DXYZ" gives "ABC".
+                    // Without a separator the whole string is returned.
+                    snTag = Regex.Match(tidsgtin, @"^(.*?)(\x1D|$)").Groups[1].Value;
                 }
 
                 return snTag;
