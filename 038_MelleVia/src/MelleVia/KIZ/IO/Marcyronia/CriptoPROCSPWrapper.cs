@@ -138,10 +138,13 @@ namespace MelleVia.KIZ.IO.Marcyronia
             {
                 // Verify reaches true only when no exception is thrown; any verification failure
                 // surfaces as an exception, never as false.
-                Init();
-                ((dynamic)_CAdESCOM_SignedXML).Options = 0;
-                ((dynamic)_CAdESCOM_SignedXML).Verify(envelop);
-                return true;
+                lock (_lockObj)
+                {
+                    Init();
+                    ((dynamic)_CAdESCOM_SignedXML).Options = 0;
+                    ((dynamic)_CAdESCOM_SignedXML).Verify(envelop);
+                    return true;
+                }
             }
             catch (Exception ex)
             {
