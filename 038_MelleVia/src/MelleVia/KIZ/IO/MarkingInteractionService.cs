@@ -110,7 +110,7 @@ namespace MelleVia.KIZ.IO
         {
             var responseBody = new XmlDocument();
             responseBody.XmlResolver = null;
-            responseBody.LoadXml("<root>" + respond.ToString());
+            responseBody.LoadXml("<root>" + respond.ToString() + "</root>");
             byte[] signedEnvelopeBytes = System.Convert.FromBase64String(responseBody.GetElementsByTagName("base64Binary", "http://www.w3.org/2001/XMLSchema")[0].InnerText);
             return System.Text.Encoding.UTF8.GetString(signedEnvelopeBytes);
         }
@@ -135,11 +135,12 @@ namespace MelleVia.KIZ.IO
             signedXml.LoadXml((XmlElement)signedElements[0]);
             signedXml.SignedInfo.SignatureMethod = ("http://www.w3.org/2000/09/xmldsig#rsa-sha1");
             signedXml.SignedInfo.CanonicalizationMethod = ("http://www.w3.org/TR/2001/REC-xml-c14n-20010315");
-            var keyInfoList = signedXml.KeyInfo.GetXml().GetElementsByTagName("SecurityTokenReference", "http://www.w3.org/2000/09/xmldsig#");
+            var keyInfoList = signedXml.KeyInfo.GetXml().GetElementsByTagName("SecurityTokenReference", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd");
             if (keyInfoList == null || keyInfoList.Count == 0)
                 throw new XmlException("Тип SecurityTokenReference не найден");
 
-            var securityTokenReference = (string)((XmlElement)keyInfoList[0]).GetAttribute("xmlns:ns3");
+            var referenceList = ((XmlElement)keyInfoList[0]).GetElementsByTagName("Reference", "http://docs.oasis-open.org/wss/2004/01/oasis-200401-wss-wssecurity-secext-1.0.xsd");
+            var securityTokenReference = referenceList.Count > 0 ? ((XmlElement)referenceList[0]).GetAttribute("URI") : null;
             if (String.IsNullOrEmpty(securityTokenReference) || securityTokenReference[0] != '#')
                 throw new XmlException("Тип SecurityTokenReference не найден");
 
