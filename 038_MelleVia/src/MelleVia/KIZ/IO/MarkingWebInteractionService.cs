@@ -193,7 +193,7 @@ namespace MelleVia.KIZ.IO {
 			CertificateHelper.GetCerteficate(ref cerThumbprint);
 			var cert = cerThumbprint;
 			TryLogin(cert, log);
-			return GetList<ApplicantFromGISM>(cert, "https://alpha.cibp-marcyronia.ru/v2/organization/all/", log, progressInPercent).Cast<IApplicantFromGISM>().ToList();
+			return GetList<ApplicantFromGISM>(cert, "https://alpha.cibp-marcyronia.ru/v2/organization/all/?page={0}&count={1}", log, progressInPercent).Cast<IApplicantFromGISM>().ToList();
 		}
 
 		public CompanyInfoFromGISM GetCompanyInfo(ref string cerThumbprint, ILog log) {
