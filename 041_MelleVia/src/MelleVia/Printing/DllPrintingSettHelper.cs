@@ -45,7 +45,7 @@ namespace MelleVia.Printing
         {
             get
             {
-                if (SettStorage==null)
+                if (SettStorage==null || SettStorage.PrinterSettings == null)
                 {
                     return null;
                 }
@@ -54,7 +54,7 @@ namespace MelleVia.Printing
 
             set
             {
-                if (SettStorage != null)
+                if (SettStorage != null && SettStorage.PrinterSettings != null)
                 {
                     SettStorage.PrinterSettings.UsingSettingsForUser = value;
                 }
