@@ -185,9 +185,9 @@ namespace MelleVia.Printing.EncodingSchemes
 			foreach (char c in textBarcode)
 			{
 				int i = (int)c;
-				// Drops every control character below 32, including FNC1 or group separators,
-				// before the text is parsed.
-				if (i < 32)
+				// Drops control characters below 32, except group separators that end
+				// variable-length fields, before the text is parsed.
+				if (i < 32 && i != 29)
 					continue;
 
 				sb.Append(c);
@@ -344,8 +344,7 @@ namespace MelleVia.Printing.EncodingSchemes
 				}
 			}
 
-			// Null is returned when no barcode had a source text recorded; only template results
-			// set SourceBarcode here.
+			// Null is returned when no barcode had a source text recorded.
 			if (sourceBarcodes.Count == 0)
 				return null;
 
