@@ -20,13 +20,14 @@ namespace MelleVia.Printing.EncodingSchemes
         List<string> barcodeTemplatesForParse = new List<string>();
 
         /// <summary>
-        /// This public constructor leaves AisForSerial null, and EncodeEAN128 iterates it, so it
-        /// must be set before Encode is called.
+        /// This public constructor sets AisForSerial to an empty list, so only AI 21 is tried for
+        /// the serial.
         /// </summary>
         public ITIPByEan128()
         {
 			Description = "http://labels.example";
 
+            AisForSerial = new string[0];
             EncodeFromEAN128 = true;
         }
 
