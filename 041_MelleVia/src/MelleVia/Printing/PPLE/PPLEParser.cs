@@ -85,6 +85,7 @@ namespace MelleVia.Printing.PPLE
             {CommandsType.GG, new GG() },
             {CommandsType.GI, new GI() },
             {CommandsType.GK, new GK_DELETE_GRAPHIC() },
+            {CommandsType.GM, new GM() },
             {CommandsType.GW, new GW() },
             {CommandsType.JB, new JB() },
             {CommandsType.JF, new JF() },
@@ -498,7 +499,7 @@ namespace MelleVia.Printing.PPLE
             var imageBytesCount = int.Parse(addCommandParams.Substring(lenghtIndex + 1));
 
             //Сама картинка
-            var image = label.Substring(imageCommandIndex + 12, imageBytesCount);
+            var image = label.Substring(imageCommandIndex + lenghtIndex + 1, label.IndexOf('\n', imageCommandIndex) + imageBytesCount - imageCommandIndex - lenghtIndex);
 
             // The new image is written as its length, a newline, the data, and a newline.
             toLabel = toLabel.Length + "\n" + toLabel + "\n";
