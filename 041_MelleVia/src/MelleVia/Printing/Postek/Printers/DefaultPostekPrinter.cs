@@ -159,10 +159,10 @@ namespace MelleVia.Printing.Postek.Printers
             {             
                 InitializeGetPrinterInfoCommand();
                 printerDPI = GetPrinterDPI();
-                // This passes the HQ command string itself, not the printer's reply, to the
-                // firmware parser. The parser reads the second comma-separated field of whatever
-                // it is given.
-                firmware = DeterminePrinterFirmwareVersion(_getPrinterInfoCommand).ToString();
+                // This passes the printer's HQ reply, cached by GetPrinterDPI, to the firmware
+                // parser. The parser reads the second comma-separated field of whatever it is
+                // given.
+                firmware = DeterminePrinterFirmwareVersion(_printerInfo).ToString();
                 printerInfoDetermined = true;
             }
             catch (Exception ex)
@@ -240,6 +240,7 @@ namespace MelleVia.Printing.Postek.Printers
 
                 Thread.Sleep(10000);
                 onEndCalibrating(true);
+                return;
             }
             else if (labelType.Id.Equals(LABEL_IQRFID_VISTA_LUX))
             {
@@ -249,6 +250,7 @@ namespace MelleVia.Printing.Postek.Printers
 
                 Thread.Sleep(10000);
                 onEndCalibrating(true);
+                return;
             }
 
             #endregion
