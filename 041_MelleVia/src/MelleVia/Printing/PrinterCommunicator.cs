@@ -64,9 +64,11 @@ namespace MelleVia.Printing
                 AppLog.Write("Send Data to printer: " + request, null, AppLog.LogType.Information);
                 string strOutput = string.Empty;
                 int repeatCounter = 1;
+                bool sendFailed;
 
                 do
                 {
+                    sendFailed = false;
                     // Raised before the send so the catch and the loop condition see the count
                     // including the current try.
                     repeatCounter++;
@@ -86,14 +88,17 @@ namespace MelleVia.Printing
                         // A failure before the limit is swallowed and the loop tries again; the
                         // last failure is rethrown to the caller.
                         if (repeatCounter <= numberOfRepetitions)
+                        {
+                            sendFailed = true;
                             continue; //Repeat sending
+                        }
 
                         throw;
                     }
 
                 } 
                 // Не получили ответ от печатающиего устройства - попробуем ещё раз... для PPLZ типа принтеров приходится повторять до тех пор пока не получим ответ
-                while (strOutput.Equals(string.Empty) && (repeatCounter <= numberOfRepetitions && needFeedback));
+                while (sendFailed || (strOutput.Equals(string.Empty) && (repeatCounter <= numberOfRepetitions && needFeedback)));
                 return strOutput;
             }
             catch (Exception ex)
@@ -118,7 +123,7 @@ namespace MelleVia.Printing
 
                     // connect to printer
                     // can be done once and keep connection alive during server work
-                    connection.Connect(IPAddress.Parse(Host), Port);
+                    connection.Connect(Host, Port);
 
                     if (connection.Connected)
                     {
