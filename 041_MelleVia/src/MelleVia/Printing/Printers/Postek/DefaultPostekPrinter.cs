@@ -228,7 +228,8 @@ namespace MelleVia.Printing.Printers.Postek
                 // Inserts the RFID commands right after the line that starts with "GG", so they
                 // run before the label body. If "GG" is missing, the inner IndexOf returns -1 and
                 // the search starts at 0. The text then goes after the first newline.
-                int position = label.IndexOf("\n", label.IndexOf("\r\nGG"));
+                int ggIndex = label.IndexOf("\r\nGG");
+                int position = label.IndexOf("\n", ggIndex < 0 ? 0 : ggIndex + 2);
                 var newZplLabel = label.Insert(position + 1, readFromAreaCommand);
 
                 var answer = string.Empty;
@@ -407,6 +408,8 @@ namespace MelleVia.Printing.Printers.Postek
                             _DPI = DeterminePrinterDPI(_printerInfo);
                         }
                     }
+                    else
+                        _DPI = DeterminePrinterDPI(_printerInfo);
                 }
                 return _DPI;
             }
