@@ -121,6 +121,7 @@ namespace MelleVia.Printing.Quality
             AppLog.Write($"Can sending data = {_canSendingData}");
 
             var thread = new Thread(SendingCycle);
+            thread.IsBackground = true;
             thread.Start();
         }
 
