@@ -69,7 +69,11 @@ namespace MelleVia.Printing
                 return "";
             }
             byte[] inBuffer = new byte[len];
-            ReadThrow(inBuffer, 0, len);
+            int readTotal = 0;
+            while (readTotal < len)
+            {
+                readTotal += ReadThrow(inBuffer, readTotal, len - readTotal);
+            }
             string res = streamEncoding.GetString(inBuffer);
             AppLog.Write("ReadString result = " + res);
             return res;
