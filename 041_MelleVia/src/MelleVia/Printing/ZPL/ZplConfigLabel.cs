@@ -243,8 +243,11 @@ namespace MelleVia.Printing.ZPL
 			}
 			foreach (string raw_field in raw_fields)
 			{
-				// A line shorter than the boundary column makes Substring throw
-				// ArgumentOutOfRangeException, which aborts filling partway through.
+				// A line shorter than the boundary column holds no name part and is skipped.
+				if (raw_field.Length < defPos)
+				{
+					continue;
+				}
 				string value = raw_field.Substring(0, defPos).Trim();
 				string name = raw_field.Substring(defPos).Trim();
 				// A repeated name overwrites the earlier value, so the last occurrence wins.
