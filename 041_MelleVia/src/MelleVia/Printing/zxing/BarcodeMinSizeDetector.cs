@@ -95,7 +95,8 @@ namespace MelleVia.Printing.zxing
 					int x1 = (int)r.ResultPoints[1].X;
 					int y1 = (int)r.ResultPoints[1].Y;
 
-					var copyImage = ZxingHelper.CreateRotateBitmap(r, image);
+					using (var copyImage = ZxingHelper.CreateRotateBitmap(r, image))
+					{
 
 					// Only a horizontal scan line is verified; for any other orientation the check
 					// is reported as not performed.
@@ -148,13 +149,12 @@ namespace MelleVia.Printing.zxing
 							// With n at 0 or 1 the loop does not run and the barcode passes on the
 							// template row alone.
 							result = count >= n;
-							// This return skips the Dispose below, so the rotated copy is not
-							// disposed on this path.
+							// The using block disposes the rotated copy on this path as well.
 							return true;
 						}
 					}
 
-					copyImage.Dispose();
+					}
 				}
 			}
 			catch (Exception e)
