@@ -150,7 +150,7 @@ namespace ZPL_Parser
 
     public static Bitmap EncodeZ64(string zpl)
     {
-      int offset = zpl.IndexOf(":Z64:") + 6;
+      int offset = zpl.IndexOf(":Z64:") + 5;
       try
       {
         string zplBase64 = zpl.Substring(offset, zpl.Length - offset);
@@ -352,9 +352,15 @@ namespace ZPL_Parser
                 }
               }
 
-              //invert colors
-              for (int i = 0; i < limit; i++)
-                p[i] = (byte)(p[i] ^ 255);
+              //invert colors and lay rows out by stride
+              byte[] raw = new byte[limit];
+              Marshal.Copy(bmpdata.Scan0, raw, 0, limit);
+              for (int i = 0; i < bufferLen; i++)
+                p[i] = 255;
+              int rowLen = Math.Min(bytesPerLine2, bmpdata.Stride);
+              for (int r = 0; r < bmpdata.Height; r++)
+                for (int j = 0; j < rowLen && r * bytesPerLine2 + j < limit; j++)
+                  p[r * bmpdata.Stride + j] = (byte)(raw[r * bytesPerLine2 + j] ^ 255);
             }
           }
           catch
