@@ -187,13 +187,13 @@ namespace RfidPrintingInstaller {
                     // print-processor directory, so this copy has to happen before
                     // RegisterPrintProcessor runs.
                     string destd = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"spool\prtprocs\x64\Clspprf.dll");
-                    // Without overwrite, File.Copy throws if the file is already there. The catch
-                    // swallows that, and registration goes ahead with the existing file.
-                    File.Copy(processorDllPath, destd);
+                    // A file left by an earlier install is overwritten.
+                    File.Copy(processorDllPath, destd, true);
                 }
                 
             }
-            catch {
+            catch (Exception e) {
+                throw new InstallException("Не удалось скопировать процессор печати: " + e.Message, e);
             }
             
             // The result is ignored, so a failed registration does not abort the install.
