@@ -17,9 +17,9 @@ namespace Alnotor.TestDriver1C
             if (defaultValue.Equals("mscoree.dll", StringComparison.InvariantCultureIgnoreCase))
             {
                 defaultValue = GetRegistryValue(Registry.ClassesRoot, subKey,"CodeBase");
-                // CodeBase is a file URI; GetFullPath turns its path into a local path.
+                // CodeBase is a file URI; its unescaped local path is passed to GetFullPath.
                 var uri = new UriBuilder(defaultValue);
-                defaultValue = Path.GetFullPath(uri.Path);                
+                defaultValue = Path.GetFullPath(uri.Uri.LocalPath);                
             }
             return defaultValue;
         }
