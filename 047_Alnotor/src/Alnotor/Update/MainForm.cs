@@ -999,6 +999,8 @@ namespace Alnotor.Update
 			BackupInfo bi = (BackupInfo)objects[1];
 
 			FileInfo fi = null;
+			try
+			{
 			BackupRestore backup = new BackupRestore(BackupRestore.Operation.Restore, null);
 			BackupRestore backupPD = new BackupRestore(BackupRestore.Operation.Restore, null);
 			backup.OnProgress = BackupRestoreProgress;
@@ -1074,7 +1076,16 @@ namespace Alnotor.Update
 				}
 			}
 
-			_eventBackupRestore.Set();
+			}
+			catch (Exception ex)
+			{
+				Log.Write("Restore", ex, Log.LogType.Error);
+				System.Environment.ExitCode = (int)ThreadExit.Error;
+			}
+			finally
+			{
+				_eventBackupRestore.Set();
+			}
 		}
 
 		public void ReregisterDll(Product product)
@@ -1537,6 +1548,7 @@ namespace Alnotor.Update
 				{
 					Log.Write("Копирование файлов", ex, Log.LogType.Error);
 					SetStatus(StatusImage.Error);
+					throw;
 				}
 
 				//
@@ -1651,6 +1663,7 @@ namespace Alnotor.Update
 			}
 			finally
 			{
+				_fUpdating = false;
 				Cursor.Current = Cursors.Default;
 				CheckPersonalUpdatesBtn.Enabled = true;
 				archivesList.Enabled = true;
@@ -1710,6 +1723,7 @@ namespace Alnotor.Update
 			{
 				Log.Write("1C backup", ex, Log.LogType.Error);
 				SetStatus(StatusImage.Error);
+				System.Environment.ExitCode = (int)ThreadExit.Error;
 				return;
 			}
 
@@ -1854,7 +1868,8 @@ namespace Alnotor.Update
 				Cursor.Current = Cursors.WaitCursor;
 				Application.DoEvents();
 			}
-			SetStatus(StatusImage.Success);
+			bool fBackupOk = System.Environment.ExitCode != (int)ThreadExit.Error;
+			SetStatus(fBackupOk ? StatusImage.Success : StatusImage.Error);
 
 			product.FindAvailableBackups();
 			UpdateArchiveList(product);
@@ -1867,7 +1882,10 @@ namespace Alnotor.Update
 			UpdateRemoteDevicesBtn.Enabled = true;
 			archivesList.Enabled = true;
 			panel_2.BringToFront();
-			MessageBox.Show("Архив драйвера успешно создан", "Архивация", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			if (fBackupOk)
+				MessageBox.Show("Архив драйвера успешно создан", "Архивация", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			else
+				MessageBox.Show("Не удалось создать архив драйвера", "Архивация", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		/// <summary>
@@ -2335,6 +2353,13 @@ namespace Alnotor.Update
 			//
 			bool fUpdated = true;
 			BeforeUpdate(product);
+			if (System.Environment.ExitCode == (int)ThreadExit.Error)
+			{
+				StartServices();
+				panel_2.BringToFront();
+				UpdateBtn.Enabled = true;
+				return;
+			}
 
 			foreach (var update in product.Updates)
 			{
@@ -2481,7 +2506,10 @@ namespace Alnotor.Update
 					var dr = Common.MsgBox("Вы уверены что хотите закрыть программу?", "Обновление драйвера Клеверенс",
 						MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 					if (dr == DialogResult.No)
+					{
 						e.Cancel = true;
+						_fClosed = false;
+					}
 				}
 			}
 		}
