@@ -551,7 +551,7 @@ namespace Alnotor.Update
 
 					Directory.Delete(strTemp, true);
 					//Копируем
-					SaveSettings(strDBDefault); //Сохраняем настройки 1С из текущей базы для вызова обработки
+					if (!SaveSettings(strDBDefault)) continue; //Сохраняем настройки 1С из текущей базы для вызова обработки
 					
 					Common.CopyFile(strFileNew, pname);
 					Common.CopyFile(strFileNew, strFileBase);
