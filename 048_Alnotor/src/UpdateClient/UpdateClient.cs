@@ -41,6 +41,8 @@ namespace Alnotor.UpdateClient
 
         UpdateEntry updateEntry;
         UpdateService.UpdateDataStr updateData = null;
+        UpdateService.UpdateDataStr appliedData = null;
+        bool unpackFailed = false;
 
         public UpdateEntry UpdateEntry
         {
@@ -227,14 +229,16 @@ namespace Alnotor.UpdateClient
             }
 
             canceled = false;
+            unpackFailed = false;
+            appliedData = updData;
 
             if (updData.Data != null) UnpackData(updData.Data);
             if (updData.TsdData != null) UnpackData(updData.TsdData);
-            if (canceled) return;
+            if (canceled || unpackFailed) return;
             try
             {
                 MainApp.LoadConfig();
-                MainApp.Configuration.AppSettings["lastUpdate"] = updateData.When;
+                MainApp.Configuration.AppSettings["lastUpdate"] = updData.When;
                 MainApp.Configuration.SaveDocument();
             }
             catch (Exception exc)
@@ -260,6 +264,7 @@ namespace Alnotor.UpdateClient
             catch(Exception exc)
             {
                 OnError(new Exception(string.Format("Ошибка при записи архивного файла. {0}",exc.Message),exc));
+                unpackFailed = true;
                 return;
             }
 
@@ -295,6 +300,7 @@ namespace Alnotor.UpdateClient
             catch (Exception ex)
             {
                 OnError(new Exception(string.Format("Ошибка при распаковке архивного файла. {0}",ex.Message),ex));
+                unpackFailed = true;
                 return;
             }
             finally
@@ -311,7 +317,7 @@ namespace Alnotor.UpdateClient
 
         void OnUpdateComplete()
         {
-            updateEntry.LastUpdateDate = DateTime.ParseExact(UpdateData.When,new string[] { "dd.MM.yyyy","dd.MM.yyyy HH:mm"},CultureInfo.InvariantCulture,DateTimeStyles.None);
+            updateEntry.LastUpdateDate = DateTime.ParseExact(appliedData.When,new string[] { "dd.MM.yyyy","dd.MM.yyyy HH:mm"},CultureInfo.InvariantCulture,DateTimeStyles.None);
             if (UpdateComplete != null) UpdateComplete(this, EventArgs.Empty);
         }
 
@@ -385,7 +391,7 @@ namespace Alnotor.UpdateClient
         {
             string exeName = updateEntry.AppExeName;
             if (exeName == null || exeName == String.Empty)
-                exeName = Path.GetDirectoryName(updateEntry.AppFolder) + ".exe";
+                exeName = Path.GetFileName(updateEntry.AppFolder) + ".exe";
             string exePath = Path.Combine(updateEntry.AppFolder, exeName);
 
             RunApp(exePath, updateEntry.RunParams);
