@@ -45,7 +45,7 @@ namespace Alnotor.Eaf.Model.UI
 			if (rowIndex < typeInfo.Properties.Count)
 				return false;
 			// разрешить дописывать пользовательские свойства (разрешить добавление строки)
-			if (rowIndex == typeInfo.Properties.Count)
+			if (rowIndex == RowsCount)
 				return true;
 
 			return base.CanSetDataAt(spreadsheet, rowIndex, columnIndex);
@@ -54,7 +54,7 @@ namespace Alnotor.Eaf.Model.UI
 		public override void SetDataAt(Windows.Controls.Spreadsheet spreadsheet, int rowIndex, int columnIndex, object value)
 		{
 			// добавить новую строку
-			if (rowIndex == typeInfo.Properties.Count)
+			if (rowIndex == RowsCount)
 			{
 				var newExtensioProperty = new DomainPropertyInfo();
 				typeInfo.ExtensionProperties.Add(newExtensioProperty);
