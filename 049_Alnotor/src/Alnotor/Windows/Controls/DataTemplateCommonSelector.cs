@@ -70,7 +70,7 @@ namespace Alnotor.Windows.Controls
 			else
 			{
 				if (item == null) dataType = typeof(object);
-				else if (dataTypePropertyName == null || dataTypePropertyName.Length == 0) dataType = dataItem.GetType();
+				else if (dataTypePropertyName == null || dataTypePropertyName.Length == 0) dataType = dataItem == null ? typeof(object) : dataItem.GetType();
 				else
 				{
 					// A non-Type or null result from the DataTypePropertyName property falls back
