@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -21,11 +22,11 @@ namespace Alnotor.Windows.Controls
 
 		/// <summary>
 		/// Only items that carry a command were subscribed on open, so only those are unsubscribed;
-		/// the casts assume every item is a MenuItem.
+		/// items that are not a MenuItem are skipped.
 		/// </summary>
 		void ContextMenu_Closed(object sender, RoutedEventArgs e)
 		{
-			foreach (MenuItem menuItem in ContextMenu.Items)
+			foreach (MenuItem menuItem in ContextMenu.Items.OfType<MenuItem>())
 			{
 				if (menuItem.Command != null)
 					menuItem.Click -= new RoutedEventHandler(menuItem_Click);
@@ -54,7 +55,7 @@ namespace Alnotor.Windows.Controls
 
 		private void OpenContextMenu()
 		{
-			foreach (MenuItem menuItem in ContextMenu.Items)
+			foreach (MenuItem menuItem in ContextMenu.Items.OfType<MenuItem>())
 				if (menuItem.Command != null)
 					menuItem.Click += new RoutedEventHandler(menuItem_Click);
 
