@@ -24,7 +24,7 @@ namespace Alnotor.Windows.Controls
             Type sensorType = objectSet.GetType();
             // Walks up the base types until the generic definition matches; a type not derived
             // from DomainObjectSet<> is not handled here.
-            while (sensorType.GetGenericTypeDefinition() != parent)
+            while (!sensorType.IsGenericType || sensorType.GetGenericTypeDefinition() != parent)
                 sensorType = sensorType.BaseType;
 
             Type ObjectType = sensorType.GetGenericArguments()[0];
@@ -117,7 +117,7 @@ namespace Alnotor.Windows.Controls
                 // A column whose path does not resolve to a member is made read-only; only
                 // writable properties stay editable, and method results are always read-only.
                 if (pMemberInfo == null)
-                    spreadsheet.SetColumnReadOnly(column.Index, true);
+                    spreadsheet.SetColumnReadOnly(spreadsheet.GetSpreadsheetVisibleColumnIndex(column.Index), true);
                 else
                 {
                     int sIndex = spreadsheet.GetSpreadsheetVisibleColumnIndex(column.Index);
@@ -529,9 +529,10 @@ namespace Alnotor.Windows.Controls
                 throw new Exception("DataAdapter isnot initialized");
 
             TDomainObject newObj = new TDomainObject();
-            // New objects go to the top of the list, so existing rows shift down by one and their
-            // cached values no longer match their indexes.
+            // New objects go to the top of the list, so existing rows shift down by one and the
+            // cache is cleared because their cached values no longer match their indexes.
             objectsList.Insert(0, newObj);
+            ClearCache();
             OnChanged();
             return newObj;
         }
