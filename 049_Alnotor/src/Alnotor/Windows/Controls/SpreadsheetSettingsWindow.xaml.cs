@@ -47,6 +47,8 @@ namespace Alnotor.Windows.Controls
 
 		void TextBox_PreviewKeyDown (object sender, KeyEventArgs e)
 		{
+			if (e.Key != Key.Return)
+				return;
 			(sender as TextBox).MoveFocus (new TraversalRequest (FocusNavigationDirection.Next));
 		}
 
