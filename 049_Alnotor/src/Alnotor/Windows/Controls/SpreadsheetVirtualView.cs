@@ -703,8 +703,8 @@ namespace Alnotor.Windows.Controls
             // partly clipped bottom row. Paging and selection clamping depend on this reduced
             // value.
             this.SetValue(VisibleRowsCountPropertyKey, currentRow - 1);
-            // The vertical viewport size reported is twice the number of rows placed.
-            this.SetValue(VerticalViewportSizeKey, 2 * currentRow);
+            // The vertical viewport size reported is the number of rows placed.
+            this.SetValue(VerticalViewportSizeKey, currentRow);
 
             foreach (var vr in notArrangedVirturlRows)
                 vr.Visibility = Visibility.Hidden;
@@ -1571,13 +1571,13 @@ namespace Alnotor.Windows.Controls
                     }                    
                     else if (e.Key == Key.Tab && !e.IsRepeat && Keyboard.Modifiers == ModifierKeys.None)
                     {                        
-                        // Tab moves right and opens the editor on the cell just right of the old
-                        // position. EditAt is called with that raw index, not the index
+                        // Tab moves right and opens the editor on the cell that
                         // MoveSelectionToCell settled on.
                         MoveSelectionToCell(ci.RowIndex, ci.ColumnIndex + 1, SelectionAction.Override);
+                        CellIndex next = this.spreadsheet.Selection.LastSelectedCell;
 
                         if (!this.spreadsheet.IsReadOnly)
-                            this.EditAt(ci.RowIndex, ci.ColumnIndex + 1, Keyboard.PrimaryDevice);
+                            this.EditAt(next.RowIndex, next.ColumnIndex, Keyboard.PrimaryDevice);
 
                         e.Handled = true;
                     }
