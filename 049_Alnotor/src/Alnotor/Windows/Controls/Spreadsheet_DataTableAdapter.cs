@@ -131,7 +131,7 @@ namespace Alnotor.Windows.Controls
 				this.dataTable.Rows.Add(this.dataTable.NewRow());
 
 			while (!(this.dataTable.Columns.Count > columnIndex))
-				this.dataTable.Columns.Add((columnIndex + 1).ToString());
+				this.dataTable.Columns.Add((this.dataTable.Columns.Count + 1).ToString());
 
 			this.dataTable.Rows[rowIndex][columnIndex] = value;
 
