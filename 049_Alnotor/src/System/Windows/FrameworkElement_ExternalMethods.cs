@@ -126,6 +126,9 @@ namespace System.Windows
 
                 foreach (var item in panel.Children)
                 {
+                    if (item is TChild)
+                        return item as TChild;
+
                     var fChild = item as FrameworkElement;
                     if (fChild == null)
                         continue;
