@@ -293,6 +293,7 @@ namespace Alnotor
 
                 // Try their type converters
                 sourceConverter = GetTypeConverter(value.GetType());
+                if (sourceConverter != null && !sourceConverter.CanConvertTo(targetType)) sourceConverter = null;
             }
             
             // Try to use underlying standard system types conversion
