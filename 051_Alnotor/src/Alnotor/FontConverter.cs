@@ -144,7 +144,7 @@ namespace Alnotor
             result.Append("; ");
             // SizeInPoints is written, so fonts created in other units are still emitted as
             // points.
-            result.Append(value.SizeInPoints);
+            result.Append(value.SizeInPoints.ToString(CultureInfo.InvariantCulture));
             result.Append("pt");
 
             return result.ToString();
