@@ -90,9 +90,8 @@ namespace Alnotor
                     return method.Invoke(null, new object[] { value });
             }
 
-            // When nothing matches, the exception object is returned as the result, not thrown, so
-            // callers receive an InvalidCastException instance as the converted value.
-            return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), type));
+            // When nothing matches, an InvalidCastException is thrown.
+            throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), type));
         }
 
         public object ConvertFromString(string value)
@@ -122,8 +121,8 @@ namespace Alnotor
                     return method.Invoke(null, new object[] { value });
             }
 
-            // As in ConvertFrom, a failed conversion returns the exception instead of throwing it.
-            return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), destinationType));
+            // As in ConvertFrom, a failed conversion throws an InvalidCastException.
+            throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), destinationType));
         }
 
         public string ConvertToString(object value)
