@@ -466,7 +466,8 @@ namespace Alnotor.Xml {
 				if (attributes == null)
 					attributes = new Dictionary<string, string>();
 				attributes.Add(name, value);
-				bag.reader.Read();
+				if (bag.reader.MoveToNextAttribute() == false)
+					bag.reader.Read();
 			}
 			endReadAttributesCalled = true;
 		}
