@@ -578,7 +578,7 @@ namespace Alnotor.Xml
 				PropertyInfo prop = info.schema.ObjectType.GetProperty
 				(
 					entry.schemaEntry.MemberName,
-					BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
+					BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.IgnoreCase
 				);
 
 				if (prop == null)
@@ -632,7 +632,7 @@ namespace Alnotor.Xml
 
 			if (info.schema.embeddedListEntry == null)
 				PopulateListDefault(obj, info.Items);
-			else
+			else if (info.Items != null)
 			{
 				PropertyInfo prop = info.schema.objectType.GetProperty(info.schema.embeddedListEntry.memberName);
 				object o = prop.GetValue(obj, null);
