@@ -333,7 +333,7 @@ namespace Alnotor.Xml
 			XmlTextWriter writer = new XmlTextWriter(filename, Encoding.UTF8);
 			try
 			{
-				Serialize(root, writer);
+				Serialize(root, writer, serializationHeaders);
 			}
 			finally
 			{
@@ -646,7 +646,7 @@ namespace Alnotor.Xml
 							{
 								currentSchemaEntry = schema[subNodeName];
 								if (currentSchemaEntry != null)
-									if (currentSchemaEntry.basedOn != null && !currentSchemaEntry.basedOn.CanRead)
+									if (currentSchemaEntry.basedOn != null && !currentSchemaEntry.basedOn.CanWrite)
 										info.AddValue(subNodeName, Deserialize(schema, currentSchemaEntry.TryGetValue(obj), bag));
 									else
 										info.AddValue(subNodeName, Deserialize(schema, null, bag));
@@ -767,6 +767,8 @@ namespace Alnotor.Xml
 				throw new SerializationException(
 					string.Format("'{0}' node have no closing tag.", xmlNodeName));
 			bag.reader.Read();
+			if (value == NullValue && schema.ObjectType == typeof(string))
+				return null;
 			// Restores an escaped marker to its literal text, for example "\xsi:null" becomes
 			// "xsi:null".
 			if (value.StartsWith(NullValueEscaped))
@@ -828,7 +830,7 @@ namespace Alnotor.Xml
 			catch (XmlException ex)
 			{
 				// Treats an input with no root element as an empty result and returns null.
-				PropertyInfo pi = ex.GetType().GetProperty("ErrorCode", BindingFlags.Instance | BindingFlags.NonPublic);
+				PropertyInfo pi = ex.GetType().GetProperty("ResString", BindingFlags.Instance | BindingFlags.NonPublic);
 				if ("Xml_MissingRoot".Equals(pi.GetValue(ex, null)))
 					return null;
 				else
