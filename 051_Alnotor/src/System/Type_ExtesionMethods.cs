@@ -116,9 +116,9 @@ namespace System
 				return;
 			} }
 
-			// This lookup uses the type passed in, not the owner reached through the path, so it
-			// only fits single-segment paths.
-			var pi = type.GetProperty(path);
+			// This lookup uses the type passed in for single-segment paths, and the runtime type
+			// of the owner reached through the path otherwise.
+			var pi = (i != -1 ? obj.GetType() : type).GetProperty(path);
 			if(pi != null)
 			{
 				pi.SetValue(obj, Alnotor.Convertion.Convert(value, pi.PropertyType), null);
@@ -326,8 +326,8 @@ namespace System
 					.Where(method => method.GetParameters()[0]
 					       .ParameterType.IsAssignableFrom(extendedType));
 
-				// Generic methods match only when the first parameter type is a generic definition
-				// that extendedType implements; a bare T parameter does not match this way.
+				// Generic methods match only when the first parameter type is a generic type whose
+				// definition extendedType implements; a bare T parameter does not match this way.
 				var genericEMIs = allEMIs
 					.Where(method => method.IsGenericMethodDefinition)
 
@@ -338,7 +338,7 @@ namespace System
 					.Where(method => method.IsDefined(typeof(System.Runtime.CompilerServices.ExtensionAttribute), false))
 
 					// complex case: generic type
-					.Where(method => extendedType.IsGenericImplementation(method.GetParameters()[0].ParameterType));
+					.Where(method => { var pt = method.GetParameters()[0].ParameterType; return pt.IsGenericType && extendedType.IsGenericImplementation(pt.GetGenericTypeDefinition()); });
 
 				eMIs.AddRange(simpleEMIs);
 				eMIs.AddRange(genericEMIs);
