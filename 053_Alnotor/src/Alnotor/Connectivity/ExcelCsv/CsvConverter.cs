@@ -220,7 +220,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 								int addValueNumber = (Int32)additionalColumns[i];
 								// This index can lie beyond the end of a short row, because only
 								// the barcode column was checked against the row length.
-								string addValue = arr[addValueNumber] as string;
+								string addValue = addValueNumber < arr.Count ? arr[addValueNumber] as string : null;
 
 								if (addValue == null || addValue == "") continue;
 								cell.Fields.Add(addName, addValue);
@@ -525,7 +525,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 								// of it.
 								if (productIdColumn != -1)
 								{
-									string productId = arr[productIdColumn] as string;
+									string productId = productIdColumn < arr.Count ? arr[productIdColumn] as string : "";
 									productId = productId.Trim();
 									if (productId == "")
 										continue;
@@ -540,7 +540,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 								}
 								else if (productNameColumn != -1)
 								{
-									string productName = arr[productNameColumn] as string;
+									string productName = productNameColumn < arr.Count ? arr[productNameColumn] as string : "";
 									productName = productName.Trim();
 									if (productName != "")
 									{
@@ -561,7 +561,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 								}
 								else if (productBarcodeColumn != -1)
 								{
-									String barcode = arr[productBarcodeColumn] as string;
+									String barcode = productBarcodeColumn < arr.Count ? arr[productBarcodeColumn] as string : "";
 									barcode = barcode.Trim();
 									if (barcode != "")
 									{
@@ -583,7 +583,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 
 								// A row with an empty packing id is skipped, yet a product created
 								// for it above stays in the book.
-								string packingId = arr[packingIdColumn] as string;
+								string packingId = packingIdColumn < arr.Count ? arr[packingIdColumn] as string : "";
 								packingId = packingId.Trim();
 								if (packingId == "")
 									continue;
@@ -717,7 +717,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 							{
 								string addName = additionalColumnsName[i] as string;
 								int addValueNumber = (Int32)additionalColumns[i];
-								string addValue = arr[addValueNumber] as string;
+								string addValue = addValueNumber < arr.Count ? arr[addValueNumber] as string : null;
 								if (addValue == null || addValue == "")
 									continue;
 								if (onlyBase)
@@ -1118,21 +1118,21 @@ namespace Alnotor.Connectivity.ExcelCsv
 									string first = "";
 									string second = "";
 
-									if (docNameColumn != -1)
+									if (docNameColumn != -1 && docNameColumn < arr.Count)
 										productName = (string)arr[docNameColumn];
-									if (docIdColumn != -1)
+									if (docIdColumn != -1 && docIdColumn < arr.Count)
 										productId = (string)arr[docIdColumn];
-									if (packingIdColumn != -1)
+									if (packingIdColumn != -1 && packingIdColumn < arr.Count)
 										packingId = (string)arr[packingIdColumn];
-									if (barcodesColumn != -1)
+									if (barcodesColumn != -1 && barcodesColumn < arr.Count)
 										barcode = (string)arr[barcodesColumn];
-									if (markingColumn != -1)
+									if (markingColumn != -1 && markingColumn < arr.Count)
 										marking = (string)arr[markingColumn];
-									if (ssccColumn != -1)
+									if (ssccColumn != -1 && ssccColumn < arr.Count)
 										sscc = (string)arr[ssccColumn];
-									if (firstCellColumn != -1)
+									if (firstCellColumn != -1 && firstCellColumn < arr.Count)
 										first = (string)arr[firstCellColumn];
-									if (secondCellColumn != -1)
+									if (secondCellColumn != -1 && secondCellColumn < arr.Count)
 										second = (string)arr[secondCellColumn];
 									productName = productName == null ? null : productName.Trim();
 									productId = productId == null ? null : productId.Trim();
@@ -1241,7 +1241,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 									{
 										string addName = additionalColumnsName[i] as string;
 										int addValueNumber = (Int32)additionalColumns[i];
-										string addValue = arr[addValueNumber] as string;
+										string addValue = addValueNumber < arr.Count ? arr[addValueNumber] as string : null;
 										if (addValue == null || addValue == "")
 											continue;
 
@@ -1381,6 +1381,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 						lineCounter++;
 						if (line.TrimStart().StartsWith("#"))
 						{
+							w.WriteLine(line);
 							countOfLines++;
 							int pos1 = line.IndexOf('{');
 							int pos2 = line.IndexOf('}');
@@ -1397,8 +1398,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 							if (arr == null || arr.Count == 0)
 							{
 								// Non-data lines are copied unchanged and counted toward the
-								// control line total; "#" section lines are counted but not
-								// written.
+								// control line total, as are "#" section lines.
 								w.WriteLine(line);
 								countOfLines++;
 								continue;
@@ -1562,9 +1562,9 @@ namespace Alnotor.Connectivity.ExcelCsv
 											if (val == null)
 												val = "";
 
-											// Values are wrapped in quotes without doubling any
-											// quote inside them.
-											rasArr[i] = "\"" + val.ToString() + "\"";
+											// Values are wrapped in quotes, with any quote inside
+											// them doubled.
+											rasArr[i] = "\"" + val.ToString().Replace("\"", "\"\"") + "\"";
 										}
 										for (int i = attrCells.Count; i < rasArr.Length; i++)
 											rasArr[i] = "\"\"";
@@ -1612,7 +1612,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 															}
 														}
 														string val1 = Convert.ToString(val);
-														val1 = "\"" + val1 + "\"";
+														val1 = "\"" + val1.Replace("\"", "\"\"") + "\"";
 														rasArr[i] = val1;
 													}
 												}
