@@ -576,21 +576,24 @@ namespace Alnotor.Connectivity.ExcelCsv
 
         private void Repeating(object caller)
         {
-            if (!_enabled || _dataUploadConverter == null)
-                return;
-            // A sync already in progress makes the tick skip. Full syncs requested meanwhile are
-            // counted in fullExchangeQuery and run on a later tick.
-            lock (this)
-                if (fullExchanging || littleExchanging)
+            lock (_disposingLock)
+            {
+                if (!_enabled || _dataUploadConverter == null)
                     return;
-            if (fullExchangeQuery > 0)
-            {
-                FullSync();
-                return;
-            }
-            else
-            {
-                LittleSync();
+                // A sync already in progress makes the tick skip. Full syncs requested meanwhile are
+                // counted in fullExchangeQuery and run on a later tick.
+                lock (this)
+                    if (fullExchanging || littleExchanging)
+                        return;
+                if (fullExchangeQuery > 0)
+                {
+                    FullSync();
+                    return;
+                }
+                else
+                {
+                    LittleSync();
+                }
             }
         }
 
@@ -637,7 +640,8 @@ namespace Alnotor.Connectivity.ExcelCsv
                         // read.
                         Thread.Sleep(3000);
                         Monitor.Enter(_disposingLock);
-                        FullSync();
+                        if (_dataUploadConverter != null)
+                            FullSync();
                         WaitingForSync = false;
                     }
                     finally
@@ -742,7 +746,7 @@ namespace Alnotor.Connectivity.ExcelCsv
         private bool LoadSettingsFromFile()
         {
             AppInstance app = Alnotor.Warehouse.DataStorage.AppInstance;
-            if (app == null)
+            if (app == null || String.IsNullOrEmpty(app.Folders.XlsCsvFolder))
             {
                 return false;
             }
