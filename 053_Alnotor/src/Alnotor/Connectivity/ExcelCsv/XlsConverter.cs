@@ -856,6 +856,8 @@ namespace Alnotor.Connectivity.ExcelCsv
 				throw new Exception("Не найден тип документа '" + doc.DocumentTypeName + "'. Выгрузка не выполнена!");
 			
 			//подробности документа.
+			if(firstRow==-1)
+				throw new Exception(string.Format("Колонки документа в файле {0} не найдены. ",file));
 			row = firstRow;
 			// Reads from firstRow to the end of the used range. A finish marker can end the loop
 			// earlier.
