@@ -418,7 +418,9 @@ namespace Alnotor.Warehouse
                 if (prodIdIndex == -1)
                 {
                     // Default packing id when the schema has no id columns.
-                    packingId = "шт";
+                    packingId = packIdIndex >= 0 ? Convert.ToString(values[packIdIndex], CultureInfo.InvariantCulture).Trim() : "";
+                    if (String.IsNullOrEmpty(packingId))
+                        packingId = "шт";
 
                     //По-умолчанию - ничего не знаем.
                     int idx;
@@ -491,7 +493,7 @@ namespace Alnotor.Warehouse
                         throw new Exception(TR.Translate("AZA6iA-89", "The object code in the string is empty or undefined."));
                     prodId = prodId.Trim();
                     if (packIdIndex >= 0)
-                        packingId = values[packIdIndex] as string;
+                        packingId = Convert.ToString(values[packIdIndex], CultureInfo.InvariantCulture);
 
                     //Если код упаковки не обнаружен - принимаем за standart шт
                     if (String.IsNullOrEmpty(packingId))
