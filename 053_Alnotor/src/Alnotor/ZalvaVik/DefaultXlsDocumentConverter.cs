@@ -307,19 +307,19 @@ namespace Alnotor.ZalvaVik
                             }
                             if (page == null)
                             {
-                                // For a plain collection the key is the row just after the
+                                // For a plain collection the key is the last item row of the
                                 // expanded range, which is where the template's single row now
                                 // refers when pass three runs.
                                 for (int col2 = startColumn + 1; col2 < lastColumn; col2++)
                                 {
-                                    IRange anchorCell = worksheet.Cells[row, col2, row + collSize - 1, col2];
-                                    expandedCellInfo[string.Format("{0}:{1}", row + anchorCell.Rows.Count, col2)] = anchorCell;
+                                    IRange anchorCell = worksheet.Cells[row, col2, row + collSize, col2];
+                                    expandedCellInfo[string.Format("{0}:{1}", row + anchorCell.Rows.Count - 1, col2)] = anchorCell;
                                 }
                             }
                             // After expanding, scanning continues past the expanded rows. The used
                             // range is re-read because inserting rows changed the sheet's height.
                             col = lastColumn;
-                            row = collSize + nextStart;
+                            row = (page == null) ? row + collSize : collSize + nextStart;
 
                             r = worksheet.UsedRange;
                             lastRow = r.Row + r.Rows.Count;
