@@ -221,9 +221,9 @@ namespace Alnotor.ZalvaVik
         private int Extract(string address, int index, char separator = '-')
         {
             int result = -1;
-            // A value starting with "-" gives -1, so a missing row or column falls back to a
+            // A missing or unparsable part gives -1, so a missing row or column falls back to a
             // default in SendData.
-            if ((!string.IsNullOrEmpty(address)) && (!address.StartsWith("-")))
+            if (!string.IsNullOrEmpty(address))
             {
                 string[] offsets = address.Split(separator);
                 if ((offsets.Length > index)
