@@ -8,7 +8,7 @@ namespace Special.Configuration {
 
 		/// <summary>
 		/// Stays empty when built with the parameterless constructor, so SaveDocument on such an
-		/// instance finds no configuration element.
+		/// instance creates the configuration element.
 		/// </summary>
 		private XmlDocument xmlDocument;
 		private string fileName;
@@ -101,6 +101,8 @@ namespace Special.Configuration {
 		public void SaveDocument(string fileName) {
 
 			XmlNode configNode = this.xmlDocument["configuration"];
+			if (configNode == null)
+				configNode = this.xmlDocument.AppendChild(this.xmlDocument.CreateElement("configuration"));
 			XmlNode appSettingsNode = configNode["appSettings"];
 
 			// Creates appSettings on save when the loaded file had none.
