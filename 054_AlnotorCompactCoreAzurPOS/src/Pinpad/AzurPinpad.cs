@@ -173,7 +173,7 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
         void UpdateReconsilliationFile()
         {
             var dt = DateTime.Now;
-            var costr = dt.ToString(REC_LOG_DATE_FORMAT);
+            var costr = dt.ToString(REC_LOG_DATE_FORMAT, CultureInfo.InvariantCulture);
             if (File.Exists(ReconsilliationLogFileName))
             {
                 var lines = File.ReadAllLines(ReconsilliationLogFileName);
