@@ -42,7 +42,7 @@ namespace Alnotor.Warehouse
 			this.id = (string)formater.ReadAttribute(schema, "id", false);
 			// indent is converted only when the attribute exists, so an absent value keeps the
 			// default of 0 instead of failing in Convert.ToInt32.
-			string indent = formater.ReadAttribute(schema, "indent", false);
+			object indent = formater.ReadAttribute(schema, "indent", false);
 			if (indent != null)
 				this.indent = Convert.ToInt32(indent);
 			this.name = (string)formater.ReadAttribute(schema, "name", false);
