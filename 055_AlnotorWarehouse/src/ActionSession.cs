@@ -507,10 +507,16 @@ namespace Alnotor.Warehouse
             string replExp = exp.Clone() as string;
             bool hasID = false;
             var m = regex.Match(exp);
-            // Matches that start with a digit stop the loop entirely, so later identifiers after a
-            // numeric literal such as "2*A" are not replaced.
-            while (m.Success && m.Value.Length > 0 && char.IsLetter(m.Value[0]))
+            // Matches that start with a digit are skipped, so later identifiers after a numeric
+            // literal such as "2*A" are still replaced.
+            int offset = 0;
+            while (m.Success)
             {
+                if (m.Value.Length == 0 || !char.IsLetter(m.Value[0]))
+                {
+                    m = m.NextMatch();
+                    continue;
+                }
                 object res = FindTemplateValue("{" + m.Value + "}");
 
                 // A name resolving to DateTime.MinValue does not count as a value; if every name
@@ -530,12 +536,15 @@ namespace Alnotor.Warehouse
                     result = ((double)res).ToString(CultureInfo.InvariantCulture);
                 else if (res is DateTime)
                     result = ((DateTime)res).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
-                else
+                else if (res != null)
                     result = res.ToString();
+                else
+                    result = "";
 
-                // A plain text replace, so a name that is part of a longer name is also replaced
-                // inside it.
-                replExp = replExp.Replace(m.Value, result);
+                // The match is replaced at its own position, so a name that is part of a longer
+                // name is left intact.
+                replExp = replExp.Substring(0, m.Index + offset) + result + replExp.Substring(m.Index + offset + m.Length);
+                offset += result.Length - m.Length;
                 m = m.NextMatch();
             }
 
