@@ -188,9 +188,9 @@ namespace Alnotor.Warehouse
                     string name1 = name.Replace("{", "");
                     name1 = name1.Replace("}", "");
                     name1 = name1.Trim();
-                    // The guard compares the raw name, so "{GlobalVars}" or a different letter
-                    // case is still removed.
-                    if (name != "GlobalVars")
+                    // The guard compares the stripped name, so "{GlobalVars}" is kept; a different
+                    // letter case is still removed.
+                    if (name1 != "GlobalVars")
                         session.Remove(name1);
                 }
             }
