@@ -467,7 +467,7 @@ namespace Alnotor.Warehouse
 			// others come back unchanged.
 			if(decimalROund == Math.Round(value, 0))
 			{
-				return decimalROund;
+				return Math.Round(value, 0);
 			}
 			return value;
 		}
