@@ -121,7 +121,7 @@ namespace Alnotor.Warehouse
 
         public void Dispose()
         {
-            _jobScheduller.UninitSchedulerService();
+            JobSchedulerManager?.UninitSchedulerService();
         }
 
         public static HttpContext ContextSafe
