@@ -166,7 +166,7 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		protected virtual void OnSectionName1()
 		{
-			if (sectionName1.Length > 57)
+			if (sectionName1 != null && sectionName1.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -192,7 +192,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName2()
 		{
-			if (sectionName2.Length > 57)
+			if (sectionName2 != null && sectionName2.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -218,7 +218,7 @@ namespace Alnotor.Warehouse
 	
 		protected virtual void OnSectionName3()
 		{
-			if (sectionName3.Length > 57)
+			if (sectionName3 != null && sectionName3.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -244,7 +244,7 @@ namespace Alnotor.Warehouse
 		
 		protected virtual void OnSectionName4()
 		{
-			if (sectionName4.Length > 57)
+			if (sectionName4 != null && sectionName4.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -270,7 +270,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName5()
 		{
-			if (sectionName5.Length > 57)
+			if (sectionName5 != null && sectionName5.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -296,7 +296,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName6()
 		{
-			if (sectionName6.Length > 57)
+			if (sectionName6 != null && sectionName6.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -322,7 +322,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName7()
 		{
-			if (sectionName7.Length > 57)
+			if (sectionName7 != null && sectionName7.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -348,7 +348,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName8()
 		{
-			if (sectionName8.Length > 57)
+			if (sectionName8 != null && sectionName8.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -374,7 +374,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName9()
 		{
-			if (sectionName9.Length > 57)
+			if (sectionName9 != null && sectionName9.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -400,7 +400,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName10()
 		{
-			if (sectionName10.Length > 57)
+			if (sectionName10 != null && sectionName10.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -426,7 +426,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName11()
 		{
-			if (sectionName11.Length > 57)
+			if (sectionName11 != null && sectionName11.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -452,7 +452,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName12()
 		{
-			if (sectionName12.Length > 57)
+			if (sectionName12 != null && sectionName12.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -478,7 +478,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName13()
 		{
-			if (sectionName13.Length > 57)
+			if (sectionName13 != null && sectionName13.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -504,7 +504,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName14()
 		{
-			if (sectionName14.Length > 57)
+			if (sectionName14 != null && sectionName14.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
@@ -530,7 +530,7 @@ namespace Alnotor.Warehouse
 
 		protected virtual void OnSectionName15()
 		{
-			if (sectionName15.Length > 57)
+			if (sectionName15 != null && sectionName15.Length > 57)
 			{
 				throw new ArgumentException("Строка названия секции не может быть больше 57 символов");
 			}
