@@ -117,7 +117,7 @@ namespace Alnotor.Warehouse
 				{
 					name = value;
 					// Keeps the upper-case copy in step with Name; it is serialized as "nameUC".
-					this.nameUC = value.ToUpper();
+					this.nameUC = value == null ? null : value.ToUpper();
 					OnNameChanged();
 				}
 			}
