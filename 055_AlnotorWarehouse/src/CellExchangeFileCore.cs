@@ -158,9 +158,9 @@ namespace Alnotor.Warehouse
                         // чтобы не появились дубли на сервере.
                         CheckRenameBarcode( tac, rows);
 
-                        // Every row in the batch is added here, including template cells, whenever
-                        // the batch holds at least one fixed cell.
-                        foreach (Cell cell in rows)
+                        // Only the fixed cells of the batch are added here; template cells are
+                        // passed on at EndUploadCells.
+                        foreach (Cell cell in fixedCells)
                         {
                             tac.AddCell(_cellsWarehouseStorageId, cell);
                         }
