@@ -264,7 +264,7 @@ namespace Alnotor.Warehouse
                     {
                         var result = TemplateParser.Parse(identity, template);
 
-                        if (cell != null)
+                        if (result != null)
                         {
                             var newcell = new Cell();
                             newcell.Barcode = identity;
@@ -474,6 +474,8 @@ namespace Alnotor.Warehouse
 
             foreach (DataSearchMode step in searchOrder)
             {
+                if (result != null)
+                    break;
                 if (step == DataSearchMode.Server)
                 {
                     //Ищем на сервере
