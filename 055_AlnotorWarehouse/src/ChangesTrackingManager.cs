@@ -74,11 +74,14 @@ namespace Alnotor.Warehouse
 				return true;
 			}
 
-			// Reads the cache without a lock; it only reflects writes made by this process since
+			// Reads the cache under its lock; it only reflects writes made by this process since
 			// start.
-			if (documentToHasChanges.ContainsKey(doc.Id) && documentToHasChanges[doc.Id])
+			lock (documentToHasChanges)
 			{
-				return true;
+				if (documentToHasChanges.ContainsKey(doc.Id) && documentToHasChanges[doc.Id])
+				{
+					return true;
+				}
 			}
 
 			return false;
@@ -129,10 +132,12 @@ namespace Alnotor.Warehouse
 
 			// In cache mode the change only goes to memory; it reaches the file in
 			// TurnCacheModeOff, yet HasNotSavedChanges already reports true.
+			lock (DocumentStorage.GetDocumentLock(document.Id))
+			{
 			var cacheModeOn = GetCacheModeOn(document);
 			if (cacheModeOn)
 			{
-				lock (DocumentStorage.GetDocumentLock(document.Id))
+				lock (documentToHasChanges)
 				{
 					documentToHasChanges[document.Id] = true;
 				}
@@ -159,7 +164,10 @@ namespace Alnotor.Warehouse
 							output.WriteLine(content);
 						}
 
-						documentToHasChanges[document.Id] = true;
+						lock (documentToHasChanges)
+						{
+							documentToHasChanges[document.Id] = true;
+						}
 					}
 					catch (Exception ex)
 					{
@@ -168,6 +176,7 @@ namespace Alnotor.Warehouse
 						Log.Write("Ошибка записи в файл изменений " + path, ex);
 					}
 				}
+			}
 			}
 		}
 
@@ -191,8 +200,11 @@ namespace Alnotor.Warehouse
 						File.Delete(path);
 					}
 
-					if (documentToHasChanges.ContainsKey(document.Id))
-						documentToHasChanges.Remove(document.Id);
+					lock (documentToHasChanges)
+					{
+						if (documentToHasChanges.ContainsKey(document.Id))
+							documentToHasChanges.Remove(document.Id);
+					}
 				}
 				catch (Exception ex)
 				{
@@ -424,6 +436,8 @@ namespace Alnotor.Warehouse
 		public static void TurnCacheModeOff(Document document)
 		{
 			// Cache mode is switched off before writing, so later saves go straight to the file.
+			lock (DocumentStorage.GetDocumentLock(document.Id))
+			{
 			ResetCacheModeOn(document);
 			var changes = GetCachedChanges(document);
 			if (changes != null && changes.Count > 0)
@@ -448,7 +462,10 @@ namespace Alnotor.Warehouse
 							}
 
 						}
-						documentToHasChanges[document.Id] = true;
+						lock (documentToHasChanges)
+						{
+							documentToHasChanges[document.Id] = true;
+						}
 					}
 					catch (Exception ex)
 					{
@@ -459,6 +476,7 @@ namespace Alnotor.Warehouse
 					// lost apart from the log entry.
 					ResetCachedChanges(document);
 				}
+			}
 			}
 		}
 	}
