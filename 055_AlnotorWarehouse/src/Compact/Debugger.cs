@@ -784,6 +784,7 @@ namespace Alnotor.Warehouse.Compact
                     var actionInGroup = FindActionById(ga, strActionId, out collection);
                     if (actionInGroup != null)
                         return actionInGroup;
+                    collection = activity.Actions;
                 }
             }
 
