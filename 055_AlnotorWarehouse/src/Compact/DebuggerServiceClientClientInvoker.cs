@@ -21,7 +21,7 @@ namespace Alnotor.Warehouse.Compact
             string strEvalCommand;
             strEvalCommand = "Disconnect";
             TryInvokeMember(0, strEvalCommand, arrParam, out objResult, Connector);
-            return (Boolean) objResult;
+            return objResult != null && (Boolean) objResult;
         }
 
         public Boolean ActionBegin(String strActionId)
