@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse.Compact
 			for (int i = 0; i < values.Length; i++)
 			{
 				var v = values[i];
-				if (!v.GetType().IsValueType && v.GetType() != typeof(string))
+				if (v != null && !v.GetType().IsValueType && v.GetType() != typeof(string))
 				{
 					CheckIfBitmap(ref v);
 					values[i] = serializer.Serialize(v);
