@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse.Compact
@@ -16,6 +17,10 @@ namespace Alnotor.Warehouse.Compact
 		Document _document;
 		DocumentItemCollection _modifiedCurrentItems = new DocumentItemCollection();
 		DocumentItemCollection _modifiedDeclaredItems = new DocumentItemCollection();
+		// The client's DocumentItem raises the static CurrentQuantityChanging; the desktop model's
+		// has no such event, so it is looked up by name and nothing is recorded there.
+		static readonly EventInfo _quantityChanging = typeof(DocumentItem).GetEvent("CurrentQuantityChanging");
+		Delegate _handler;
 		#endregion
 		#region Constructors
 		public DocumentLinesChangeMonitor( Document document )
@@ -23,6 +28,11 @@ namespace Alnotor.Warehouse.Compact
 			_initialCurrentItemCount = document.CurrentItems.Count;
 			_initialDeclaredItemCount = document.DeclaredItems.Count;
 			_document = document;
+			if(_quantityChanging != null)
+			{
+				_handler = Delegate.CreateDelegate(_quantityChanging.EventHandlerType, this, new EventHandler(DocumentItem_CurrentQuantityChanging).Method);
+				_quantityChanging.AddEventHandler(null, _handler);
+			}
 		}
 		#endregion
 		#region Methods
@@ -97,6 +107,9 @@ namespace Alnotor.Warehouse.Compact
 
 		public void Dispose()
 		{
+			if(_handler != null)
+				_quantityChanging.RemoveEventHandler(null, _handler);
+			_handler = null;
 			_document = null;
 		}
 
