@@ -23,6 +23,7 @@ namespace Alnotor.Warehouse.Compact
             }
 
             var connector = new ClientRPC.TCPClientConnector( ipAdress, PanelPort, true );
+            CloseAsyncMessager();
             asyncMessager = new AsyncMessager(connector);
             _client = new DebuggerServiceClientClientInvoker( connector, asyncMessager );
             return _client;
