@@ -114,6 +114,7 @@ namespace Alnotor.Warehouse
             cachePages = null;
 
             _lastCount = -1; // reset last count
+            _truncatedRowCount = -1;
 
             var sqliteR = dataSupply as SQLiteQueryDataPageRetriever;
             if (sqliteR != null)
@@ -250,7 +251,12 @@ namespace Alnotor.Warehouse
             if (rowIndex >= GetLastCount())
                 return false;
             if (cachePages == null)
-                LoadFirstTwoPages();
+            {
+                if (RowsPerPage == int.MaxValue)
+                    LoadAllAsOnePage();
+                else
+                    LoadFirstTwoPages();
+            }
             bool hasinTable = false;
             // A page whose range covers the row counts as cached even when its array is null or
             // shorter than the page, and then the row is reported missing without a refetch.
@@ -454,7 +460,7 @@ namespace Alnotor.Warehouse
                 {
                     int k = i - LowestIndex;
                     // Slots past a short table are skipped, so a partial last page never throws.
-                    if (k >= 0 && k < table.Length)
+                    if (table != null && k >= 0 && k < table.Length)
                     {
                         object o = table[k];                        
                         if(o != null && o.Equals(obj))
