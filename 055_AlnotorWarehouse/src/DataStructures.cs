@@ -236,8 +236,8 @@ namespace Alnotor.Warehouse
             if (this.Count != fields.Count)
                 return false;
 
-            // Only names from the argument are looked up in this collection. With equal counts and
-            // unique names, that covers every entry on both sides.
+            // Names from the argument are looked up in this collection, and then names from this
+            // collection are looked up in the argument, so every entry on both sides is checked.
             foreach (FieldValue value in fields)
             {
                 FieldValue anotherField = this.FindByFieldName(value.FieldName);
@@ -261,6 +261,19 @@ namespace Alnotor.Warehouse
                     // as the values. An int 5 does not equal a decimal 5, and the string "5" does
                     // not equal an int 5.
                     if (!_thisvalue.Equals(_value))
+                        return false;
+                }
+            }
+
+            foreach (FieldValue value in this)
+            {
+                if (fields.FindByFieldName(value.FieldName) == null)
+                {
+                    // A name that exists only in this collection counts as equal under the same
+                    // blank-value rule as above.
+                    if (value.Value == null || value.Value.ToString() == "" || (value.Value is double && (double)value.Value == 0) || (value.Value is int && (int)value.Value == 0) || (value.Value is decimal && (decimal)value.Value == 0.0M))
+                        continue;
+                    else
                         return false;
                 }
             }
