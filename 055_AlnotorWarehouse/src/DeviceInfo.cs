@@ -386,14 +386,14 @@ namespace Alnotor.Warehouse
 			// "user_" rule is not re-applied.
 			DeviceInfo newObj = new DeviceInfo();
 
-			// customDeviceName is not copied, so the clone reports HasCustomName false until it is
-			// renamed again.
+			// customDeviceName is copied too, so the clone keeps HasCustomName and the custom name.
 			newObj.batteryStatus = this.batteryStatus;
 			newObj.cellId = this.cellId;
 			newObj.deviceId = this.deviceId;
 			newObj.pincode = this.pincode;
 			newObj.deviceIP = this.deviceIP;
 			newObj.deviceName = this.deviceName;
+			newObj.customDeviceName = this.customDeviceName;
 			newObj.documentId = this.documentId;
 			newObj.documentTypeName = this.documentTypeName;
 			newObj.lastInfoTime = this.lastInfoTime;
