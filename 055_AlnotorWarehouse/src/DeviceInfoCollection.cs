@@ -13,6 +13,7 @@ namespace Alnotor.Warehouse
 	/// <summary>
 	/// Коллекция объектов типа DeviceInfo
 	/// </summary>
+	[Serializable]
 	[EntityType(EntityTypeCode.Collection)]
 	[LocalizedName("DeviceInfo[]", LocalizedNameAttribute.LanguageCodes.Russian)]
     [LocalizedName("DeviceInfo[]", LocalizedNameAttribute.LanguageCodes.Neutral)]
