@@ -98,17 +98,23 @@ namespace Alnotor.Warehouse
 			{
 				Log.Write("DeviceStorage.Persist: AcquireWriterLock timeout", ex);
 
-				// When the lock times out, the data is written straight to the real file without
-				// holding the lock.
+				// When the lock times out, the write waits for the lock once more and then the data
+				// is written straight to the real file.
+				if (!lockTaken)
+				{
+					devices.Locker.AcquireWriterLock(Lock.Timeout);
+					lockTaken = true;
+				}
 				dataReader.WriteSingletonData("Alnotor.Warehouse.DeviceStorage", typeof (DeviceStorage));
 			}
 			finally
 			{
 				// After a successful move the temporary file no longer exists. This cleanup
-				// matters only when something failed before the move.
+				// matters only when something failed before the move, and the temporary file is
+				// kept when the target file is already gone.
 				if (!string.IsNullOrEmpty(tempUploadFileName))
 				{
-					if (File.Exists(tempUploadFileName))
+					if (File.Exists(tempUploadFileName) && File.Exists(dataReader.GetSingletonFilePath("Alnotor.Warehouse.DeviceStorage")))
 					{
 						try
 						{
@@ -146,6 +152,11 @@ namespace Alnotor.Warehouse
 			{
 				Log.Write("DeviceStorage.Update: AcquireWriterLock timeout", ex);
 
+				if (!lockTaken)
+				{
+					devices.Locker.AcquireWriterLock(Lock.Timeout);
+					lockTaken = true;
+				}
 				dataReader.ReadSingletonData(
 				"Alnotor.Warehouse.DeviceStorage", typeof(DeviceStorage));
 			}
@@ -378,16 +389,24 @@ namespace Alnotor.Warehouse
         {
             DeviceInfoCollection combined = new DeviceInfoCollection();
 
-            foreach (DeviceInfo di in DeviceStorage.Devices)
+            devices.Locker.AcquireReaderLock(Lock.Timeout);
+            try
             {
-                // The register is copied into clones, so the merge below never changes the stored
-                // objects.
-                var newDi = di.Clone();
-                //Нужно установить признак того, что устройство не лицензировано и в случае,
-                //если оно не указано, как лицензированное в менеджере лицензий - максимально
-                //ограничить работу терминалов
-                newDi.SetField("autoExchange", false);
-                combined.Add(newDi);
+                foreach (DeviceInfo di in DeviceStorage.Devices)
+                {
+                    // The register is copied into clones, so the merge below never changes the stored
+                    // objects.
+                    var newDi = di.Clone();
+                    //Нужно установить признак того, что устройство не лицензировано и в случае,
+                    //если оно не указано, как лицензированное в менеджере лицензий - максимально
+                    //ограничить работу терминалов
+                    newDi.SetField("autoExchange", false);
+                    combined.Add(newDi);
+                }
+            }
+            finally
+            {
+                devices.Locker.ReleaseReaderLock();
             }
 
             DeviceInfoCollection deviceInfos = null;
