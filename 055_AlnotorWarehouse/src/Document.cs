@@ -704,10 +704,8 @@ namespace Alnotor.Warehouse
         {
             get
             {
-                // Built once and cached. Nothing in this class resets combinedItems, so later
-                // changes to the items are not reflected.
-                if (combinedItems == null)
-                    CombineItems();
+                // Rebuilt on every read, so later changes to the items are reflected.
+                CombineItems();
                 return combinedItems;
             }
         }
@@ -1154,10 +1152,18 @@ namespace Alnotor.Warehouse
         [XmlSerializable(XmlSerializationType.Everywhere)]
         public bool AutoAppointed
         {
-            // This is the inverse of distributeByBarcode. Setting it bypasses the hash
+            // This is the inverse of distributeByBarcode. Setting it raises the same hash
             // notifications that the DistributeByBarcode setter raises.
             get { return !distributeByBarcode; }
-            set { distributeByBarcode = !value; }
+            set
+            {
+                if (distributeByBarcode != !value)
+                {
+                    RaiseOnInProcessHashChanging();
+                    distributeByBarcode = !value;
+                    RaiseOnInProcessHashChanged();
+                }
+            }
         }
 
         protected virtual void OnDistributeByBarcodeChanged() {}
@@ -2340,9 +2346,9 @@ namespace Alnotor.Warehouse
             string prodId = items[0].ProductId;
 
             Packing commitingPacking = null;
-            if (!String.IsNullOrEmpty(packingId))
+            if (!String.IsNullOrEmpty(prodId) && !String.IsNullOrEmpty(packingId))
                 commitingPacking = items[0].Product.Packings.FindById(packingId);
-            if(commitingPacking == null)
+            if(commitingPacking == null && !String.IsNullOrEmpty(prodId))
                 commitingPacking = items[0].Product.BasePacking;
 
             // нам нужно копию, так как есть вероятность, что мы будем удалять объекты во время
