@@ -1681,9 +1681,9 @@ namespace Alnotor.Warehouse
                 firstStorageBarcode = cellId;
             }
 
-            // The three locals still hold the values from the first storage block, so if one of
-            // these reads throws, the first storage's value is carried over into the second
-            // storage.
+            // The three locals are cleared first, so if one of these reads throws, the first
+            // storage's value is not carried over into the second storage.
+            cellId = null; storageId = null; storageBarcode = null;
             try { cellId = formater.ReadAttribute(schema, "secondCellId", false); }
             catch { }
             try { storageId = formater.ReadAttribute(schema, "secondStorageId", false); }
