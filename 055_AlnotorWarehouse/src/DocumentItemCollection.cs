@@ -1236,9 +1236,9 @@ namespace Alnotor.Warehouse
 				{
 					foreach (DocumentItem item in this)
 					{
-						// The non-zero branch reads item.Product without the null check the getter
-						// has.
-						if (item.PackingId == item.Product.BasePackingId)
+						// Lines without a product take the value unconverted, as the getter
+						// counts them.
+						if (item.Product == null || item.PackingId == item.Product.BasePackingId)
 						{
 							item.CurrentQuantity = value2;
 						}
@@ -1292,7 +1292,7 @@ namespace Alnotor.Warehouse
 				{
 					foreach (DocumentItem item in this)
 					{
-						if (item.PackingId == item.Product.BasePackingId)
+						if (item.Product == null || item.PackingId == item.Product.BasePackingId)
 						{
 							item.DeclaredQuantity = value2;
 						}
@@ -1483,13 +1483,13 @@ namespace Alnotor.Warehouse
 
 		public DocumentItem FirstByProductId(string productId)
 		{
-			if (this.Count == 0 || !_itemsByProductId.ContainsKey(productId))
+			if (this.Count == 0 || !_itemsByProductId.ContainsKey(productId) || _itemsByProductId[productId].Count == 0)
 			{
 				return null;
 			}
 
-			// The key can hold an empty list once its lines are removed, and then this indexing
-			// throws.
+			// The key can hold an empty list once its lines are removed, which the check above
+			// treats as no match.
 			return _itemsByProductId[productId][0];
 		}
 
