@@ -890,10 +890,11 @@ namespace Alnotor.Warehouse
 					IList selectedLines = SelectLines(list, finalScope);
 					if (selectedLines != null && selectedLines.Count > 0)
 					{
-						foreach (object item in selectedLines)
+						ArrayList toRemove = new ArrayList(selectedLines);
+						foreach (object item in toRemove)
 							list.Remove(item);
 
-						return selectedLines.Count;
+						return toRemove.Count;
 					}
 					else
 						return 0;
@@ -1096,7 +1097,7 @@ namespace Alnotor.Warehouse
 			lines.Sort(from, to - from + 1, comparer);
 
 			// Если есть какой-то интервал, то нужno сортировать дальше
-			if (to - from > 1)
+			if (to - from > 0)
 			{
 				// Держим сколько уже пройденно
 				int passed = from;
@@ -1108,7 +1109,7 @@ namespace Alnotor.Warehouse
 					if (comparer.Compare(lines[curr], lines[curr + 1]) != 0)
 					{
 						// отсортировать эти строки дальше, по следующему полю
-						SortLines(lines, sortBy, fieldIndex + 1, passed, curr);
+						SortLines(lines, sortBy, fieldIndex + 1, passed, curr, session);
 
 						// Обходим дальше и обновляем текущую успешную пару
 						passed = curr + 1;
@@ -1116,7 +1117,7 @@ namespace Alnotor.Warehouse
 				}
 
 				// Отсортировать оставшиеся 
-				SortLines(lines, sortBy, fieldIndex + 1, passed, to);
+				SortLines(lines, sortBy, fieldIndex + 1, passed, to, session);
 			}
 		}
 
@@ -1410,7 +1411,7 @@ namespace Alnotor.Warehouse
 				ICollection matchs = null;
 				try
 				{
-					var val = parentLine.GetField(fieldName);
+					var val = parentLine.GetField(fieldName) ?? NullGroupKey;
 					// The parent is removed from its own bucket first so it is not matched and
 					// added to itself. If the value has no bucket the exception is swallowed and
 					// matchs stays null.
@@ -1479,13 +1480,15 @@ namespace Alnotor.Warehouse
 			return retLines;
 		}
 
+		private static readonly object NullGroupKey = new object();
+
 		private static Dictionary<object, List<DocumentItem>> GroupAtField(ArrayList lines, string fieldName)
 		{
 			Dictionary<object, List<DocumentItem>> hashTable = new Dictionary<object, List<DocumentItem>>();
 			foreach (var line in lines)
 			{
 				DocumentItem docLine = line as DocumentItem;
-				var val = docLine.GetField(fieldName);
+				var val = docLine.GetField(fieldName) ?? NullGroupKey;
 				if (hashTable.ContainsKey(val))
 					hashTable[val].Add(docLine);
 				else
@@ -1512,7 +1515,7 @@ namespace Alnotor.Warehouse
 				if (parentLine == null)
 					throw new Exception(LR.Get("Не все объекты в коллекции имеют тип Row."));
 
-				object val = parentLine.GetField(fieldName);
+				object val = parentLine.GetField(fieldName) ?? NullGroupKey;
 
 				if (!valToParent.ContainsKey(val))
 				{
@@ -1725,9 +1728,8 @@ namespace Alnotor.Warehouse
 								object val2 = fieldFetch.Accessor.GetField(selectedLines[j]);
 
 								object val = FieldFetch.Add(val1, val2);
-								// The summed value is written through "as DocumentItem", so for
-								// lines of other types SetField receives null as the item.
-								fieldFetch.Accessor.SetField(selectedLines[i] as DocumentItem, val);
+								// The summed value is written back into the kept line.
+								fieldFetch.Accessor.SetField(selectedLines[i], val);
 
 								// Значения поля уже сделано
 							}
