@@ -631,7 +631,7 @@ namespace Alnotor.Warehouse
                         // The new conditions are appended to the earlier SQL query. If that fails,
                         // the cause is logged at debug level and the caller gets
                         // SQLiteUnsupportedComplexQuery instead.
-                        resultDataOrig = SQLiteTableQueryDataBuilder.AppendTableQueryParams(originalQuery, envFile.EnvironmentTable, localScope, dq);
+                        resultDataOrig = SQLiteTableQueryDataBuilder.AppendTableQueryParams(originalQuery, envFile.EnvironmentTable, scope, dq);
                     }
                     catch (Exception e)
                     {
