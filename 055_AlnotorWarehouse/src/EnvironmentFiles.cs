@@ -66,9 +66,8 @@ namespace Alnotor.Warehouse
             bool retbool = true;
             foreach (string file in files)
             {
-                // With && short-circuiting, once one file fails to load the remaining .mslx files
-                // are not loaded at all and false is returned.
-                retbool = retbool && UpdateEnvironmentFromAdditionalFile(file);
+                // Every .mslx file is loaded even after one fails; false is returned if any failed.
+                retbool = UpdateEnvironmentFromAdditionalFile(file) && retbool;
             }
             // Warehouses are loaded after the .mslx files. Their load result does not affect the
             // return value.
@@ -272,7 +271,7 @@ namespace Alnotor.Warehouse
             string operFileName = "Operation_" + Translit.GetBestTranslit(operationName, null) + "." + additionExtension;
             // When no existing file is found, the path where a new one would be created is
             // returned.
-            string filePath = FindActivityFile(operDirPath, operFileName);
+            string filePath = System.IO.Directory.Exists(operDirPath) ? FindActivityFile(operDirPath, operFileName) : null;
             if (filePath == null)
             {
                 filePath = System.IO.Path.Combine(operDirPath, operFileName);
