@@ -54,9 +54,8 @@ namespace Alnotor.Warehouse
 			for (int i = 0; i < _fieldsContainer.Fields.Count; i++)
 			{
 				var field = _fieldsContainer.Fields[i];
-				// Keys here are raw field names, unlike the enumerator, which uses lower camel
-				// case Uni keys.
-				array[targetIndex++] = new KeyValuePair<string, object>(field.FieldName, field.Value);
+				// Keys here are lower camel case Uni keys, as in the enumerator.
+				array[targetIndex++] = new KeyValuePair<string, object>(field.GetUni(_fieldsContainer).ToLowerCamelCase(), field.Value);
 			}
 		}
 
