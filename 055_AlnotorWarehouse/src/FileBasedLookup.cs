@@ -128,7 +128,7 @@ namespace Alnotor.Warehouse
         }
         /// <summary>
         /// With spaces, the result is the intersection of single-word hits. If every part is empty,
-        /// as in "   ", null is returned.
+        /// as in "   ", an empty result is returned.
         /// </summary>
         IEnumerable<int> Lookup_Private(string s, int entriesLimit)
         {
@@ -156,6 +156,8 @@ namespace Alnotor.Warehouse
                         }
                     }
                 }
+                if (total == null)
+                    total = new List<int>();
                 return total;
             }
         }
@@ -297,7 +299,7 @@ namespace Alnotor.Warehouse
             public bool disposed;
             public UnitOfWork(FileBasedLookup lookup)
             {
-                FileStream fstr = new FileStream(lookup.fileName, FileMode.Open);
+                FileStream fstr = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 reader = new BinaryReader(fstr);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
                 length = reader.ReadInt32();
