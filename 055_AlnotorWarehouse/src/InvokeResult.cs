@@ -142,6 +142,11 @@ namespace Alnotor.Warehouse
             if (!string.IsNullOrEmpty(isDemoStr) && bool.TryParse(isDemoStr, out isDemoVal))
                 this.isDemo = isDemoVal;
 
+            var wrappedStr = formater.ReadAttribute(schema, "wrapped", false);
+            bool wrappedVal;
+            if (!string.IsNullOrEmpty(wrappedStr) && bool.TryParse(wrappedStr, out wrappedVal))
+                this.wrapped = wrappedVal;
+
             // A missing node or a node that is not a Hashtable leaves an empty table rather than
             // null.
             this.results = formater.ReadNode(this, schema, "Results", false) as Hashtable;
