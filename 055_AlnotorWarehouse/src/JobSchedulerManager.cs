@@ -50,9 +50,10 @@ namespace Alnotor.Warehouse
 							break;
 
 						// GetTypes can throw for an assembly whose types fail to load; the
-						// exception leaves this method and the caller's catch logs it and starts
-						// no jobs.
-						Type[] arrTypes = a.GetTypes();
+						// types that did load are still searched.
+						Type[] arrTypes;
+						try { arrTypes = a.GetTypes(); }
+						catch (ReflectionTypeLoadException ex) { arrTypes = ex.Types; }
 						if (arrTypes != null)
 						{
 							foreach (Type t in arrTypes)
@@ -62,7 +63,7 @@ namespace Alnotor.Warehouse
 
 								// Types are matched by short name only, so the first loaded type
 								// with that name in any assembly wins, whatever its namespace.
-								if (t.Name == arr[0])
+								if (t != null && t.Name == arr[0])
 								{
 									MethodInfo mi = t.GetMethod(arr[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 									if (mi != null)
