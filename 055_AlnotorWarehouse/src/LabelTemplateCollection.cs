@@ -66,9 +66,8 @@ namespace Alnotor.Warehouse
             // aborts the insert.
             base.OnInsert(index, obj);
 
-            // The new template's Name is compared against each existing template's FullName. A
-            // template with a DirName is found only when Name itself already equals "Dir\Name".
-            LabelTemplate existsObject = FindByName(obj.Name);
+            // The new template's FullName is compared against each existing template's FullName.
+            LabelTemplate existsObject = FindByName(obj.FullName());
             if (existsObject != null)
             {
                 throw new ArgumentException("LabelTemplateCollection already contains element with Name = " + obj.Name + ".");
