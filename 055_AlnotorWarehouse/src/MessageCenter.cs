@@ -110,7 +110,6 @@ namespace Alnotor.Warehouse
             catch (ApplicationException ex)
             {
                 Log.Write("MessageCenter(): AcquireWriterLock timeout", ex);
-                dataReader.ReadSingletonData("Messages", typeof(MessageCenter));
             }
             catch (Exception caught)
             {
@@ -332,6 +331,11 @@ namespace Alnotor.Warehouse
             // Список MessageCollection очищается по следующим условиям:
             // 1. Если задан Ttl и настало время устаревания
             // 2. Если сообщение было доставлено и прошло 24 часа
+            bool isLockAquired = false;
+            try
+            {
+            ActiveMessages.Locker.AcquireWriterLock(Lock.Timeout);
+            isLockAquired = true;
             foreach (MessageInfo mi in ActiveMessages)
             {
                 if (mi.Ttl != TimeSpan.MaxValue)
@@ -350,6 +354,16 @@ namespace Alnotor.Warehouse
 
             foreach (MessageInfo mi in forRemoving)
                 ActiveMessages.Remove(mi);
+            }
+            catch (ApplicationException ex)
+            {
+                Log.Write("MessageCenter Clear: AcquireWriterLock timeout", ex);
+            }
+            finally
+            {
+                if (isLockAquired)
+                    ActiveMessages.Locker.ReleaseWriterLock();
+            }
         }
     }
     #endregion
