@@ -68,6 +68,8 @@ namespace Alnotor.Warehouse
             // A null argument throws NullReferenceException here, before any version check.
             Type tCOMObject = obj.GetType();
 
+            try
+            {
             switch (OneC.Version)
             {
                 case Alnotor.Connectivity.OneC.OneCVersion.v7:
@@ -80,6 +82,15 @@ namespace Alnotor.Warehouse
                     break;
                 default:
                     break;
+            }
+            }
+            catch (MissingMemberException)
+            {
+                objResult = null;
+            }
+            catch (COMException)
+            {
+                objResult = null;
             }
             // When the version is neither v7 nor v8 nothing is probed, so the result is always
             // false.
