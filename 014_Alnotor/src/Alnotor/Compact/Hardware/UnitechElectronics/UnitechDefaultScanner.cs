@@ -164,7 +164,11 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
             {BarcodeType.GS1_DATABAR_EXPANDED, 340},
             {BarcodeType.UPC_A, 1},
             {BarcodeType.UPC_E, 85},
-            {BarcodeType.MICRO_QR, 85}
+            {BarcodeType.MICRO_QR, 85},
+            {BarcodeType.COMPOSITE_AB, 342},
+            {BarcodeType.UPU_FICS, 611},
+            {BarcodeType.USPS_4CB, 592},
+            {BarcodeType.MATRIX_2_5, 618}
         };
 
         /// <summary>
