@@ -648,9 +648,9 @@ namespace Alnotor.Warehouse
         private string GetColumnName(object column)
         {
             string name = (string) InvokeExternalMethod(column, "Заголовок");
-            // The header is used only when it is an exact key of uploadTableFieldToName, whose
-            // keys were stored in lower case. Otherwise the column's Имя is returned.
-            if (name == null || name == String.Empty || !uploadTableFieldToName.ContainsKey(name))
+            // The header is used only when its lower-cased form is a key of uploadTableFieldToName,
+            // whose keys were stored in lower case. Otherwise the column's Имя is returned.
+            if (name == null || name == String.Empty || !uploadTableFieldToName.ContainsKey(name.ToLower()))
                 name = (string) InvokeExternalMethod(column, "Имя");
             return name;
         }
