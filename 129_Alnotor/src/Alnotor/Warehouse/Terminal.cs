@@ -588,7 +588,7 @@ namespace Alnotor.Warehouse
             {
                 int size = Marshal.SizeOf(parms);
                 sendData = Marshal.AllocHGlobal(size);
-                Marshal.StructureToPtr(parms, sendData, true);
+                Marshal.StructureToPtr(parms, sendData, false);
 
                 IntPtr recvData = IntPtr.Zero;
                 byte[] buff = new byte[size];
