@@ -482,7 +482,7 @@ namespace Alnotor.Warehouse
 			{
 				int num = Marshal.SizeOf(terminateProc);
 				localRawAlloc = Marshal.AllocHGlobal(num);
-				Marshal.StructureToPtr(terminateProc, localRawAlloc, true);
+				Marshal.StructureToPtr(terminateProc, localRawAlloc, false);
 				
 				IntPtr recvData = IntPtr.Zero;
 				byte[] input = new byte[num];
