@@ -404,7 +404,12 @@ namespace Alnotor.Warehouse
 				if (targetFolder == null) throw new Exception(TR.Translate("AZ6qDg-123", "Folder not found on the device ") + dir);
 
 				// The transfer takes a name inside the folder, so a rooted path is reduced to its
-				// file name. The overwrite flag is not used.
+				// file name. With overwrite, an existing file is deleted first.
+				if (overwrite)
+				{
+					PortableDeviceFile existing = dev.GetDeviceObject(remoteFileName) as PortableDeviceFile;
+					if (existing != null) dev.DeleteFile(existing);
+				}
 				if (Path.IsPathRooted(remoteFileName))
 					remoteFileName = Path.GetFileName(remoteFileName);
 
