@@ -156,6 +156,11 @@ namespace Alnotor.Warehouse
                 var remoteDir = Path.GetDirectoryName(remoteFileName);
                 var folder = dev.GetDeviceObject(remoteDir) as PortableDeviceFolder;
                 if (folder == null) throw new Exception("На устройстве не найдена папка " + remoteDir);
+                if (overwrite)
+                {
+                    var existing = dev.GetDeviceObject(remoteFileName) as PortableDeviceFile;
+                    if (existing != null) dev.DeleteFile(existing);
+                }
                 dev.TransferContentToDevice(localFileName, folder.Id);
             }
             catch
