@@ -202,11 +202,12 @@ namespace Alnotor.Data
             string res = v.Clone() as string;
             bool containsVars = false;
 
+            int shift = 0;
             Match m = regex.Match(v);
-            // The loop stops at the first match that starts with a digit, so in "2*a" the variable
-            // a is never replaced.
-            while (m.Success && m.Value.Length>0 && char.IsLetter(m.Value[0]))
+            // Matches that do not start with a letter are number literals and are skipped.
+            while (m.Success)
             {
+                if (m.Value.Length == 0 || !char.IsLetter(m.Value[0])) { m = m.NextMatch(); continue; }
                 var vrValue = FindTemplateValue("{" + m.Value + "}");
                 // Missing or empty variables become 0, but they do not mark the expression as
                 // using variables.
@@ -228,11 +229,11 @@ namespace Alnotor.Data
                 else if( vrValue is DateTime)
                     value = ((DateTime)vrValue).ToString("dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 else
-                    value = vrValue.ToString();
+                    value = Convert.ToString(vrValue, System.Globalization.CultureInfo.InvariantCulture);
 
-                // Replace is textual, so a variable name inside a longer one is also replaced.
-                // With a=1, the name "ab" becomes "1b".
-                res=res.Replace(m.Value, value);
+                // Only this match is replaced, so a name inside a longer one is left alone.
+                res = res.Remove(m.Index + shift, m.Length).Insert(m.Index + shift, value);
+                shift += value.Length - m.Length;
                 m=m.NextMatch();
             }
 
