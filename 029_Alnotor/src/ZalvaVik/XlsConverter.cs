@@ -1187,7 +1187,7 @@ namespace Alnotor.ZalvaVik
                     {
                         double declaredQuantity;
                         if (constColumnValues.ContainsKey(declaredColumn))
-                            declaredQuantity = Convert.ToDouble(constColumnValues[declaredColumn]);
+                            declaredQuantity = Convert.ToDouble(((string)constColumnValues[declaredColumn]).Replace(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                         else
                             declaredQuantity = Convert.ToDouble(sheet.Cells[row, declaredColumn].Value);
                         item.DeclaredQuantity = (decimal)declaredQuantity;
@@ -1202,7 +1202,7 @@ namespace Alnotor.ZalvaVik
                     {
                         double currentQuantity;
                         if (constColumnValues.ContainsKey(currentColumn))
-                            currentQuantity = Convert.ToDouble(constColumnValues[currentColumn]);
+                            currentQuantity = Convert.ToDouble(((string)constColumnValues[currentColumn]).Replace(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                         else
                             currentQuantity = Convert.ToDouble(sheet.Cells[row, currentColumn].Value);
                         item.CurrentQuantity = (decimal)currentQuantity;
