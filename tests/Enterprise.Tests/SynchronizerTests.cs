@@ -164,6 +164,23 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A template's calculation (Session.CalcValue, as the download templates call it) with a number before a
+        /// session value, a decimal under a comma culture: 2*Price with Price 2.5 gives 5.
+        /// </summary>
+        [Fact]
+        public void TemplateCalculationTakesANumberBeforeADecimalValue()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ru-RU");
+            try
+            {
+                Alnotor.Data.Session.ActiveSession.SetWithoutEvent("Price", 2.5m);
+                Assert.Equal(5.0, Alnotor.Data.Session.ActiveSession.FindTemplateValue("{2*Price}"));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        /// <summary>
         /// Without arguments the synchronizer opens its window; only one copy runs: a second start, even with a mode,
         /// finds the first one's window by its title, brings it up and ends at once with 0, running no exchange.
         /// </summary>
