@@ -20,11 +20,11 @@ namespace Alnotor.DataCollection.Remoting
 		{
 			System.Exception exception = (result as System.Exception);
 			string exceptionDetails = @"<exceptionType>{0}</exceptionType><message>{1}</message>";
-			exceptionDetails = string.Format(exceptionDetails, ((System.Object)exception).GetType().FullName, exception.Message);
+			exceptionDetails = string.Format(exceptionDetails, ((System.Object)exception).GetType().FullName, System.Security.SecurityElement.Escape(exception.Message));
 			XmlDocument soapDoc = new XmlDocument();
 			soapDoc.InnerXml = 
 			@"<?xml version=""1.0"" encoding=""utf-8""?><soap:Envelope xmlns:soap=""http://schemas.xmlsoap.org/soap/envelope/"" xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema""><soap:Body><soap:Fault><faultcode>Server</faultcode><faultstring>%FaultString%</faultstring><faultactor>%FaultActor%</faultactor><detail>%Detail%</detail></soap:Fault></soap:Body></soap:Envelope>"
-				.Replace("%FaultString%", exception.Message)
+				.Replace("%FaultString%", System.Security.SecurityElement.Escape(exception.Message))
 				.Replace("%FaultActor%", "(unknown)")
 				.Replace("%Detail%", exceptionDetails);
 			return soapDoc.OuterXml;
