@@ -135,7 +135,7 @@ namespace Alnotor.TestDriver1C
 			{
 				path = GetRegistryValue(Registry.ClassesRoot, iidPath, "CodeBase");
 				var uri = new UriBuilder(path);
-				path = Path.GetFullPath(uri.Path);
+				path = Path.GetFullPath(uri.Uri.LocalPath);
 			}
 
 			return path;
