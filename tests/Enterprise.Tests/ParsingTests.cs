@@ -34,6 +34,16 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void BreakInLoopSkipsTheStatementsAfterIt()
+        {
+            object result = CompiledCode.Compile(
+                "{ i = 0; j = 0;\r\n while (i < 5) { i = i + 1; if (i == 2) break; j = i; }\r\n return i * 10 + j; }")
+                .Evaluate(new LocalScope());
+
+            Assert.Equal(21, result);
+        }
+
+        [Fact]
         public void TemplateFindsFormattedValueAndWarnsOfUnknownHtmlNode()
         {
             Code code = Alnotor.Parsing.Parsers.TemplatesParser.Parse("Total: {price:N2} <b>ok</b><x/>");
