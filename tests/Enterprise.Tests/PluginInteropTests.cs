@@ -16,6 +16,7 @@ namespace Enterprise.Tests
         {
             public StdResult Deposit(int sum, string comment) => StdResult.CreateBoolResult(true, comment + ":" + (sum * 2));
             public StdResult Beep() => throw new InvalidOperationException("no device");
+            public StdResult Open(DayOfWeek day) => StdResult.CreateBoolResult(true, day.ToString());
         }
 
         static ClientPluginInvoker Connect(object serviceObject) =>
@@ -28,6 +29,15 @@ namespace Enterprise.Tests
 
             Assert.True(result.GetAt<bool>(0));
             Assert.Equal("cash:42", result.GetAt<string>(1));
+        }
+
+        [Fact]
+        public void EnumParameterReachesTheServiceMethod()
+        {
+            StdResult result = Connect(new CashRegisterService()).InvokeFunc("Open", DayOfWeek.Friday);
+
+            Assert.True(result.GetAt<bool>(0));
+            Assert.Equal("Friday", result.GetAt<string>(1));
         }
 
         [Fact]
