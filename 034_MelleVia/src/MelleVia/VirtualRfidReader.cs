@@ -156,10 +156,8 @@ namespace MelleVia
 
         public override RfidTagCollection LookupTags(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime)
         {
-            // This overload passes Int32.MaxValue as dueTime and 0 as the session. With that
-            // window a repeat never reaches the threshold, so each tag keeps the values from its
-            // first sighting.
-            return LookupTags(readTime, password, readTid, readUser, readReserved, Int32.MaxValue, 0);
+            // This overload passes its dueTime on, with 0 as the session.
+            return LookupTags(readTime, password, readTid, readUser, readReserved, dueTime, 0);
         }
 
         protected override void HardwareLookupTagsBegin(bool async, uint password)
