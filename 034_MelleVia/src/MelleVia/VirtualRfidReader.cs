@@ -628,7 +628,7 @@ namespace MelleVia
         {
             if (!isConnected)
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
-            capabilities.Antennas[antennaId].IsEnabled = true;
+            capabilities.Antennas[antennaId - 1].IsEnabled = true;
         }
 
         /// <summary>
@@ -639,7 +639,7 @@ namespace MelleVia
         {
             if (!isConnected)
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
-            capabilities.Antennas[antennaId].IsEnabled = false;
+            capabilities.Antennas[antennaId - 1].IsEnabled = false;
         }
 
         /// <summary>
@@ -654,8 +654,8 @@ namespace MelleVia
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
             // Each power step is 1.4; for example level 10 gives 14.0. The value returned is read
             // back from the antenna after the assignment.
-            capabilities.Antennas[antennaId].TransmitPower = ((decimal)powerLevel) * 1.4m;
-            return capabilities.Antennas[antennaId].TransmitPower;
+            capabilities.Antennas[antennaId - 1].TransmitPower = ((decimal)powerLevel) * 1.4m;
+            return capabilities.Antennas[antennaId - 1].TransmitPower;
         }
 
         protected override void DisconnectImpl()
