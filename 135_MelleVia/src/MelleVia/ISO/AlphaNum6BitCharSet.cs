@@ -166,9 +166,9 @@ namespace MelleVia.ISO
 
         private static void _encodeChar(CharEntry ce, BitStream bs)
         {
-            // Bits are written from the last to the first character of the pattern, so each group
-            // goes into the stream in reversed order.
-            for (int i = (ce.BitEncoding.Length - 1); (i >= 0); i--)
+            // Bits are written from the first to the last character of the pattern, the order
+            // Decode reads them in.
+            for (int i = 0; (i < ce.BitEncoding.Length); i++)
             {
                 if ((ce.BitEncoding[i] == '1'))
                 {
