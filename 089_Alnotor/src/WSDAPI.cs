@@ -52,7 +52,7 @@ namespace Alnotor
 		/// instead of a context.
 		/// </summary>
 		[DllImport("wsdapi.dll", CallingConvention = CallingConvention.StdCall)]
-		public static extern int WSDCreateDiscoveryProvider([In]ref IWSDXMLContext pContext, out IWSDiscoveryProvider ppProvider);
+		public static extern int WSDCreateDiscoveryProvider([In]IWSDXMLContext pContext, out IWSDiscoveryProvider ppProvider);
 
 		[DllImport("wsdapi.dll", CallingConvention = CallingConvention.StdCall)]
 		public static extern int WSDCreateDiscoveryProvider([In]IntPtr pContext, out IWSDiscoveryProvider ppProvider);
