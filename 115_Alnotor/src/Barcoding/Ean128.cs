@@ -777,6 +777,10 @@ namespace Alnotor.Barcoding
                     return default(DateTime);
                 }
 
+                // A day of "00" means the last day of the month.
+                if (value.Length == 6 && value.EndsWith("00"))
+                    return DateTime.ParseExact(value.Substring(0, 4), "yyMM", cultureForDateParse).AddMonths(1).AddDays(-1);
+
                 if (value.Length == 6)
                     return DateTime.ParseExact(value, "yyMMdd", cultureForDateParse);
 
