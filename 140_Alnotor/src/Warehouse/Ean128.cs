@@ -99,7 +99,9 @@ namespace Alnotor.Warehouse
 				string s = this.GetValue(ai);
 				if (s == null) return new DateTime();
 				// A missing or malformed date gives DateTime.MinValue. A day "00", allowed by GS1,
-				// also falls back to it.
+				// means the last day of the month.
+				if (s.Length == 6 && s.EndsWith("00"))
+					return DateTime.ParseExact(s.Substring(0, 4), "yyMM", System.Globalization.CultureInfo.InvariantCulture).AddMonths(1).AddDays(-1);
 				return DateTime.ParseExact(s, "yyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch
