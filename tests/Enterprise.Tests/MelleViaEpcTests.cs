@@ -43,5 +43,17 @@ namespace Enterprise.Tests
             stream.Read(28);
             Assert.True(stream.IsEOF());
         }
+
+        /// <summary>The Reserved bank's passwords come back from their encoding as written (big-endian words).</summary>
+        [Fact]
+        public void ReservedBankPasswordsComeBackFromTheirEncoding()
+        {
+            var bank = new MelleVia.RfidTag.RESERVED_BANK(0x12345678, 0x9ABCDEF0);
+            byte[] bytes = bank.Encode();
+            Assert.Equal(8, bytes.Length);
+            var back = MelleVia.RfidTag.RESERVED_BANK.Decode(new MelleVia.RfidBankData(MelleVia.RfidBankId.Reserved, MelleVia.HexString.GetString(bytes)), true);
+            Assert.Equal(0x12345678, back.AccessPassword);
+            Assert.Equal(unchecked((int)0x9ABCDEF0), back.KillPassword);
+        }
     }
 }
