@@ -47,9 +47,9 @@ namespace MelleVia.KIZ.IO
         SetLoginFlag(gln, pass);
       }
 
-      // Returns true whenever no exception escapes; a rejected login surfaces only as the
-      // exception thrown by SetLoginFlag.
-      return true;
+      // A rejected login surfaces as the exception thrown by SetLoginFlag; a login that leaves
+      // the flag false returns false.
+      return _logined;
     }
     #endregion
     #region GetCompanyName
