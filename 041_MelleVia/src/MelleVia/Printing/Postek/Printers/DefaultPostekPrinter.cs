@@ -398,9 +398,10 @@ namespace MelleVia.Printing.Postek.Printers
 
                 string additionalCommands = rzData + rfData + riData;
 
-                // The extra commands are inserted just after the line break that follows the first
-                // "\r\nGG". If the label has no "\r\nGG", IndexOf receives -1 and throws.
-                int xPos = label.IndexOf("\n", label.IndexOf("\r\nGG"));
+                // The extra commands are inserted just after the line that starts with the first
+                // "\r\nGG". If the label has no "\r\nGG", they go after its first line.
+                int ggIndex = label.IndexOf("\r\nGG");
+                int xPos = label.IndexOf("\n", ggIndex < 0 ? 0 : ggIndex + 2);
                 string commandFromLayoutEditor = label.Insert(xPos + 1, additionalCommands);
                 string response = string.Empty;
                 string commandFromLayoutEditorForDemoMode = string.Empty, gfx = string.Empty;
@@ -635,6 +636,8 @@ namespace MelleVia.Printing.Postek.Printers
                             _DPI = DeterminePrinterDPI(_printerInfo);
                         }
                     }
+                    else
+                        _DPI = DeterminePrinterDPI(_printerInfo);
                 }
 
                 return _DPI;
