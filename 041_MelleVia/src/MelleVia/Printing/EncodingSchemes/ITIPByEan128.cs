@@ -110,12 +110,11 @@ namespace MelleVia.Printing.EncodingSchemes
                 textBarcode = textBarcode.Substring(3);
             }
 
-            // Characters below 0x20 are dropped, which also removes the FNC1 group separator
-            // (0x1D) between variable-length AIs, so parsing relies on Ean128.FormatAndParse to
-            // find field boundaries without it.
+            // Characters below 0x20 are dropped, except the FNC1 group separator (0x1D) that
+            // ends a variable-length AI for Ean128.FormatAndParse.
             foreach (char ch in textBarcode)
             {
-                if (ch >= 0x20)
+                if (ch >= 0x20 || ch == 0x1D)
                 {
                     result.Append(ch);
                 }
