@@ -237,5 +237,46 @@ namespace Enterprise.Tests
                 listener.Stop();
             }
         }
+
+        /// <summary>A label's compressed graphic (^GF with :Z64: and its base64 data) gives the label image to encode from.</summary>
+        [Fact]
+        public void Z64GraphicGivesTheLabelImage()
+        {
+            MethodInfo encode = Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "MelleVia.Printing.dll"))
+                .GetType("ZPL_Parser.Utils").GetMethod("EncodeZ64");
+            var image = (System.Drawing.Bitmap)encode.Invoke(null, new object[] { "^XA^PW16\r\n^LL2\r\n^FO0,0^GFA,4,4,2,:Z64:eJz7z8DwHwAE/wH/:1A2B\r\n^XZ" });
+
+            Assert.NotNull(image);
+            Assert.Equal(System.Drawing.Color.Black.ToArgb(), image.GetPixel(0, 0).ToArgb());
+            Assert.Equal(System.Drawing.Color.White.ToArgb(), image.GetPixel(0, 1).ToArgb());
+        }
+
+        /// <summary>A network printer set by its host name, not a numeric address, is reached.</summary>
+        [Fact]
+        public void RequestReachesPrinterSetByHostName()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                Task<string> received = Task.Run(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream()))
+                        return reader.ReadToEnd();
+                });
+                object communicator = Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "MelleVia.Printing.dll"))
+                    .GetType("MelleVia.Printing.PrinterCommunicator"), "TX3r", null, true, "localhost", ((IPEndPoint)listener.LocalEndpoint).Port);
+
+                communicator.GetType().GetMethod("SendRequestToPrinter").Invoke(communicator, new object[] { "~S,CHECK", false, (byte)1, 3000 });
+
+                Assert.True(received.Wait(10000));
+                Assert.Equal("~S,CHECK", received.Result);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
