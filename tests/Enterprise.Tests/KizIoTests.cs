@@ -31,5 +31,14 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { "waybill.xml" }, archive.Entries.Select(e => Path.GetFileName(e.FileName)).ToArray());
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void ProductInfoWithNullTextMemberIsRead()
+        {
+            var info = Newtonsoft.Json.JsonConvert.DeserializeObject<ProductionInfoFromGISM>("{\"Name\":\" Milk \",\"Brand\":null}");
+
+            Assert.Equal("Milk", info.Name);
+            Assert.Null(info.Brand);
+        }
     }
 }
