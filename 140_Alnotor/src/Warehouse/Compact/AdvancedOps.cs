@@ -98,7 +98,7 @@ namespace Alnotor.Warehouse.Compact
 		public static decimal Round(decimal value)
 		{
 			decimal rounded = Math.Round(value, 7);
-			return rounded == Math.Round(value, 0) ? rounded : value;
+			return rounded == Math.Round(value, 0) ? Math.Round(value, 0) : value;
 		}
 
 		/// <summary>
