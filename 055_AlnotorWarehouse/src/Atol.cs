@@ -371,9 +371,8 @@ namespace Alnotor.Warehouse
         protected virtual void OnAdText1()
         {
             // Runs only after the field has been assigned, so an overlong value is already stored
-            // when the exception reaches the caller. This hook reads Length without a null check,
-            // so a changed value must be a non-null string.
-            if (adText1.Length > 57)
+            // when the exception reaches the caller. A null value clears the text and passes.
+            if (adText1 != null && adText1.Length > 57)
             {
                 // The 57-character limit is per line and counts UTF-16 characters, not printed
                 // width.
@@ -400,9 +399,9 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnAdText2()
         {
-            // Same rule as AdText1: a changed value must be non-null and at most 57 characters,
+            // Same rule as AdText1: a changed value must be null or at most 57 characters,
             // and it is stored before the check.
-            if (adText2.Length > 57)
+            if (adText2 != null && adText2.Length > 57)
             {
                 throw new ArgumentException("Строка рекламного текста не может быть больше 57 символов");
             }
@@ -427,9 +426,9 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnAdText3()
         {
-            // Same rule as AdText1: a changed value must be non-null and at most 57 characters,
+            // Same rule as AdText1: a changed value must be null or at most 57 characters,
             // and it is stored before the check.
-            if (adText3.Length > 57)
+            if (adText3 != null && adText3.Length > 57)
             {
                 throw new ArgumentException("Строка рекламного текста не может быть больше 57 символов");
             }
@@ -457,10 +456,10 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText1()
         {
-            // All seventeen cliché lines follow one rule. A changed value must be non-null,
-            // because Length is read directly, and at most 57 characters. The field is assigned
+            // All seventeen cliché lines follow one rule. A changed value must be null or at
+            // most 57 characters. The field is assigned
             // before this check, so the overlong text stays stored when the exception is thrown.
-            if (сlicheText1.Length > 57)
+            if (сlicheText1 != null && сlicheText1.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -485,7 +484,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText2()
         {
-            if (сlicheText2.Length > 57)
+            if (сlicheText2 != null && сlicheText2.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -510,7 +509,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText3()
         {
-            if (сlicheText3.Length > 57)
+            if (сlicheText3 != null && сlicheText3.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -535,7 +534,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText4()
         {
-            if (сlicheText4.Length > 57)
+            if (сlicheText4 != null && сlicheText4.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -560,7 +559,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText5()
         {
-            if (сlicheText5.Length > 57)
+            if (сlicheText5 != null && сlicheText5.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -585,7 +584,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText6()
         {
-            if (сlicheText6.Length > 57)
+            if (сlicheText6 != null && сlicheText6.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -610,7 +609,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText7()
         {
-            if (сlicheText7.Length > 57)
+            if (сlicheText7 != null && сlicheText7.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -635,7 +634,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText8()
         {
-            if (сlicheText8.Length > 57)
+            if (сlicheText8 != null && сlicheText8.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -660,7 +659,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText9()
         {
-            if (сlicheText9.Length > 57)
+            if (сlicheText9 != null && сlicheText9.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -685,7 +684,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText10()
         {
-            if (сlicheText10.Length > 57)
+            if (сlicheText10 != null && сlicheText10.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -710,7 +709,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText11()
         {
-            if (сlicheText11.Length > 57)
+            if (сlicheText11 != null && сlicheText11.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -735,7 +734,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText12()
         {
-            if (сlicheText12.Length > 57)
+            if (сlicheText12 != null && сlicheText12.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -760,7 +759,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText13()
         {
-            if (сlicheText13.Length > 57)
+            if (сlicheText13 != null && сlicheText13.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -785,7 +784,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText14()
         {
-            if (сlicheText14.Length > 57)
+            if (сlicheText14 != null && сlicheText14.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -810,7 +809,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText15()
         {
-            if (сlicheText15.Length > 57)
+            if (сlicheText15 != null && сlicheText15.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -835,7 +834,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText16()
         {
-            if (сlicheText16.Length > 57)
+            if (сlicheText16 != null && сlicheText16.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -860,7 +859,7 @@ namespace Alnotor.Warehouse
 
         protected virtual void OnClicheText17()
         {
-            if (сlicheText17.Length > 57)
+            if (сlicheText17 != null && сlicheText17.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
