@@ -44,7 +44,7 @@ namespace Alnotor.Warehouse
 					name = value;
                     // Keeps an upper-cased copy in step with Name. Set Name only through this
                     // property, or the copy goes stale.
-                    nameUC = value.ToUpper();
+                    nameUC = value == null ? null : value.ToUpper();
 					OnNameChanged();
 				}
 			}
