@@ -152,9 +152,9 @@ namespace Alnotor.Warehouse
 					{
 						tableCells.BeginTrans();
 						CheckRenameBarcode(tableCells, rows);
-						// All rows, template cells included, are written to the file whenever at
-						// least one fixed cell is present.
-						foreach (Cell cell in rows)
+						// Only the fixed cells are written to the file; template cells are
+						// passed on at EndUploadCells.
+						foreach (Cell cell in fixedCells)
 							tableCells.AddCell(_cellsWarehouseStorageId, cell);
 						tableCells.CommitTrans();
 					}
