@@ -882,6 +882,7 @@ namespace Alnotor.Warehouse.Compact
 					{
 						return actionFound;
 					}
+					collection = activity.Actions;
 				}
 			}
 			collection = null;
