@@ -25,7 +25,7 @@ namespace Alnotor.Warehouse.Compact
 			object result = null;
 			string pName = "Disconnect";
 			TryInvokeMember(0, pName, args, out result, Connector);
-			return (bool)result;
+			return result != null && (bool)result;
 		}
 
 		/// <param name="strActionId">Действие с которого начинается работа</param>
