@@ -39,8 +39,8 @@ namespace Alnotor.Warehouse.Compact
 			{
 				var valObj = values[i];
 				// Value types and strings are left as they are, and every other value is replaced
-				// by its serialized form. A null element throws NullReferenceException here.
-				if (!valObj.GetType().IsValueType && !(valObj.GetType() == typeof(string)))
+				// by its serialized form. A null element is left as it is.
+				if (valObj != null && !valObj.GetType().IsValueType && !(valObj.GetType() == typeof(string)))
 				{
 					CheckIfBitmap(ref valObj);
 					values[i] = serializer.Serialize(valObj);
