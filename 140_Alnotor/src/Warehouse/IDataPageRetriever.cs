@@ -95,13 +95,14 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// The next read reloads the first two pages and queries the count again; a count shortened
-		/// by a miss stays.
+		/// The next read reloads the first two pages and queries the count again, a count shortened
+		/// by a miss included.
 		/// </summary>
 		public void ResetCache()
 		{
 		    cachePages = null;
 		    _lastCount = -1;
+		    _truncatedRowCount = -1;
 		    var dpr = dataSupply as SQLiteQueryDataPageRetriever;
 		    if (dpr != null)
 		    {
@@ -274,7 +275,10 @@ namespace Alnotor.Warehouse
 
 			if (cachePages == null)
 			{
-				LoadFirstTwoPages();
+				if (RowsPerPage == int.MaxValue)
+					LoadAllAsOnePage();
+				else
+					LoadFirstTwoPages();
 			}
 
 			bool hasinTable = false;
@@ -537,7 +541,7 @@ namespace Alnotor.Warehouse
 				for (int idx = LowestIndex; idx <= HighestIndex; idx++)
 				{
 					int subidx = idx - LowestIndex;
-					if (subidx >= 0 && subidx < table.Length)
+					if (table != null && subidx >= 0 && subidx < table.Length)
 					{
 						object objCandidate = table[subidx];
 						if (objCandidate != null)
