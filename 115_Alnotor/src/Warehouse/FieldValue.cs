@@ -323,6 +323,12 @@ namespace Alnotor.Warehouse
                 if (!v1.Equals(v2))
                     return false;
             }
+            // A field missing from the argument is allowed under the same rule.
+            foreach (FieldValue fv in this)
+            {
+                if (fields.FindByFieldName(fv.FieldName) == null && fv.Value != null && fv.Value.ToString() != "" && !(fv.Value is double && (double)fv.Value==0.0) && !(fv.Value is Int32 && (Int32)fv.Value == 0) && !(fv.Value is decimal && (decimal)fv.Value == 0.0m))
+                    return false;
+            }
             return true;
         }
     }
