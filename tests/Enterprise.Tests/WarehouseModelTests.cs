@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Alnotor.Licensing;
 using Alnotor.Warehouse;
 using Alnotor.Warehouse.SQLite;
@@ -159,6 +160,39 @@ namespace Enterprise.Tests
             {
                 Directory.Delete(licenceDir, true);
             }
+        }
+
+        [Fact]
+        public void CalcValueSubstitutesNamesAfterANumberAndKeepsLongerNames()
+        {
+            var session = new ActionSession();
+            session["A"] = 1.0;
+            session["AB"] = 10.0;
+
+            Assert.Equal(12.0, session.CalcValue("2*A+AB"));
+        }
+
+        sealed class Rows : IDataPageRetriever
+        {
+            public object[] Data;
+            public int Count;
+            public object[] SupplyPageOfData(int lower, int rows) { return Data.Skip(lower).Take(rows).ToArray(); }
+            public int GetCount() { return Count; }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void DataCacheAsksTheSourceForItsCountAgainAfterReset()
+        {
+            var rows = new Rows { Data = new object[] { "a", "b" }, Count = 3 };
+            var cache = new DataCache(rows, 40);
+            Assert.IsType<NoDataPageRowObject>(cache.RetrieveElement(2));
+
+            rows.Data = new object[] { "a", "b", "c", "d", "e" };
+            rows.Count = 5;
+            cache.ResetCache();
+
+            Assert.Equal(5, cache.GetCount());
         }
     }
 }
