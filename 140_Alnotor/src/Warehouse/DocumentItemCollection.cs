@@ -431,7 +431,7 @@ namespace Alnotor.Warehouse
 
 		public DocumentItem FirstByProductId(String productId)
         {
-            if (this.Count == 0 || !_itemsByProductId.ContainsKey(productId))
+            if (this.Count == 0 || !_itemsByProductId.ContainsKey(productId) || _itemsByProductId[productId].Count == 0)
                 return null;
 			// Returns the first line indexed for the product, which is the first one added.
 			return _itemsByProductId[productId][0];
