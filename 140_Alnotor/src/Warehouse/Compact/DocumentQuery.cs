@@ -1455,7 +1455,7 @@ namespace Alnotor.Warehouse.Compact
 								object v1 = fieldFetch.Accessor.GetField(clonedLines[index]);
 								object v2 = fieldFetch.Accessor.GetField(clonedLines[secondIndex]);
 								object result = FieldFetch.Add(v1, v2);
-								fieldFetch.Accessor.SetField(clonedLines[index] as DocumentItem, result);
+								fieldFetch.Accessor.SetField(clonedLines[index], result);
 							}
 						}
 						// After removing a merged duplicate, the index steps back so that the
