@@ -512,7 +512,7 @@ namespace Alnotor.Warehouse
             lines.Sort(from, to - from + 1, comparer);
 
             // Выполняем подсортировку
-            if (to - from > 1)
+            if (to - from > 0)
             {
                 int subSortFrom = from;
                 for (int i = from; i < to; i++)
