@@ -48,9 +48,7 @@ namespace Alnotor.Warehouse
 			Boolean result = true;
 			foreach (String file in files)
 			{
-				// Because && short-circuits, once result is false the later .mslx files are not
-				// loaded at all.
-				result = result && UpdateEnvironmentFromAdditionalFile(environment, file);
+				result = UpdateEnvironmentFromAdditionalFile(environment, file) && result;
 			}
 
 			// Документы в старом формате
