@@ -68,7 +68,7 @@ namespace Alnotor.Warehouse
       string[] files = Directory.GetFiles(directory, "*." + additionExtension, SearchOption.AllDirectories);
       bool success = true;
       foreach (string file in files)
-        success = success && UpdateEnvironmentFromAdditionalFile(file);
+        success = UpdateEnvironmentFromAdditionalFile(file) && success;
       string filePath = Path.Combine(directory, "Alnotor.Warehouse.Warehouses.xml");
       if (File.Exists(filePath))
       {
