@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse
 			public UnitOfWork(FileBasedLookup lookup)
 			{
 				// FileMode.Open, so a missing file throws here rather than being created.
-				FileStream fs = new FileStream(lookup.fileName, FileMode.Open);
+				FileStream fs = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 				reader = new BinaryReader(fs);
 				reader.BaseStream.Seek(0, SeekOrigin.Begin);
 
@@ -144,7 +144,7 @@ namespace Alnotor.Warehouse
 		{
 			// Words separated by spaces are intersected. Each word is capped at entriesLimit
 			// before intersecting, so the result can miss matches that lie beyond the cap. A query
-			// made only of spaces returns null.
+			// made only of spaces returns an empty result.
 			if (s.IndexOf(' ') == -1)
 				return Lookup_Private_Single(s, entriesLimit);
 
@@ -162,6 +162,8 @@ namespace Alnotor.Warehouse
 								commonResults.RemoveAt(i--);
 				}
 			}
+			if (commonResults == null)
+				commonResults = new List<int>();
 			return commonResults;
 		}
 
