@@ -287,7 +287,7 @@ namespace Alnotor
 
             public UnitOfWork(FileBasedLookup lookup)
             {
-                FileStream stream = new FileStream(lookup.fileName, FileMode.Open);
+                FileStream stream = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 this.reader = new BinaryReader(stream);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
                 length = reader.ReadInt32();
