@@ -86,7 +86,7 @@ namespace Alnotor.Warehouse
 
             public UnitOfWork(FileBasedLookup lookup)
             {
-                FileStream stream = new FileStream(lookup.fileName, FileMode.Open);
+                FileStream stream = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 reader = new BinaryReader(stream);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
                 length = reader.ReadInt32();
@@ -232,12 +232,14 @@ namespace Alnotor.Warehouse
                     {
                         // Keeps only ids found for every word; j-- compensates for removal. Each
                         // word is limited separately, so the intersection may miss matches. If
-                        // every part is empty, the result is null.
+                        // every part is empty, the result is empty.
                         for (int j = 0; j < cumulativeResult.Count; j++)
                             if (!singleResult.Contains(cumulativeResult[j]))
                                 cumulativeResult.RemoveAt(j--);
                     }
                 }
+                if (cumulativeResult == null)
+                    cumulativeResult = new List<int>();
                 return cumulativeResult;
             }
         }
