@@ -364,7 +364,7 @@ namespace Alnotor
 
 			public UnitOfWork(FileBasedLookup lookup)
 			{
-				FileStream file = new FileStream(lookup.fileName, FileMode.Open);
+				FileStream file = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 				reader = new BinaryReader(file);
 				reader.BaseStream.Seek(0, SeekOrigin.Begin);
 				length = reader.ReadInt32();
