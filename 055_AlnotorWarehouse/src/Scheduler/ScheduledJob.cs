@@ -142,9 +142,11 @@ namespace Alnotor.Warehouse.Scheduler
                     {
                         if (isFound)
                             break;
-                        // GetTypes can throw ReflectionTypeLoadException; that exception reaches
-                        // RunInternal and marks the job as failed.
-                        Type[] types = asm.GetTypes();
+                        // GetTypes can throw for an assembly whose types fail to load; the
+                        // types that did load are still searched.
+                        Type[] types;
+                        try { types = asm.GetTypes(); }
+                        catch (ReflectionTypeLoadException ex) { types = ex.Types; }
                         if (types == null)
                         {
                             continue;
@@ -153,7 +155,7 @@ namespace Alnotor.Warehouse.Scheduler
                         {
                             if (isFound)
                                 break;
-                            if (tp.Name == strMethod[0])
+                            if (tp != null && tp.Name == strMethod[0])
                             {
                                 MethodInfo mi = tp.GetMethod(strMethod[1],
                                     BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
