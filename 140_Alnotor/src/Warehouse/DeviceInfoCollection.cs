@@ -7,6 +7,7 @@ using Alnotor.DataCollection;
 #endregion
 namespace Alnotor.Warehouse {
     /// <summary> DeviceInfo element collection. </summary>
+    [Serializable]
     [EntityType(EntityTypeCode.Enumerable)]
     [LocalizedName("DeviceInfo[]", "ru-RU")]
     [LocalizedName("DeviceInfo[]", "")]
