@@ -119,6 +119,21 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void JobRunsWhileAnAssemblyWhoseTypesFailToLoadIsLoaded()
+        {
+            InFreshDomain(nameof(RunsBesideUnloadableTypes));
+        }
+
+        static void RunsBesideUnloadableTypes()
+        {
+            // Alnotor.Windows.Controls is WPF: under Mono its GetTypes throws, and the unknown method's check reaches it.
+            System.Reflection.Assembly.Load("Alnotor.Windows.Controls");
+            ScheduledJob job = RunJobsOf(SaveDatabaseWithJobs("ghost", "NoSuchJobClass.Run", "wpf", "SchedulerTests.RecordRun"))["wpf"];
+
+            Assert.Equal(ScheduledJobStatus.JobSuccesfullyCompleted, job.Status);
+        }
+
+        [Fact]
         public void UnknownMethodIsNotScheduled_ThrowingMethodEndsInError()
         {
             InFreshDomain(nameof(UnknownAndThrowing));
