@@ -194,5 +194,16 @@ namespace Enterprise.Tests
 
             Assert.Equal(5, cache.GetCount());
         }
+
+        [Fact]
+        public void CombinedItemsFollowLaterLines()
+        {
+            Document document = MakeDocument(2);
+            Assert.Equal(2, document.CombinedItems.Count);
+
+            document.CurrentItems.Add(new DocumentItem { ProductId = "p3", CurrentQuantity = 3 });
+
+            Assert.Equal(3, document.CombinedItems.Count);
+        }
     }
 }
