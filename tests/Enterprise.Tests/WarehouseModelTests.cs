@@ -205,5 +205,15 @@ namespace Enterprise.Tests
 
             Assert.Equal(3, document.CombinedItems.Count);
         }
+
+        [Fact]
+        public void ProductWhoseLinesWereRemovedHasNoFirstLine()
+        {
+            Document document = MakeDocument(2);
+
+            document.CurrentItems.Remove(document.CurrentItems.FirstByProductId("p1"));
+
+            Assert.Null(document.CurrentItems.FirstByProductId("p1"));
+        }
     }
 }
