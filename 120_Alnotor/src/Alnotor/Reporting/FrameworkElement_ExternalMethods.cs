@@ -120,6 +120,9 @@ namespace Alnotor.Reporting
       {
         foreach (UIElement childElement in (element as Panel).Children)
         {
+          if (childElement is TChild)
+            return childElement as TChild;
+
           if (childElement is FrameworkElement)
           {
             TChild child = FindChild<TChild>(childElement as FrameworkElement);
