@@ -236,6 +236,7 @@ namespace Alnotor.DataCollection
 				// The source type's converter is preferred; the target's converter is looked up
 				// only when the source has none.
 				sourceConverter = GetTypeConverter(value.GetType());			
+				if (sourceConverter != null && !sourceConverter.CanConvertTo(targetType)) sourceConverter = null;
 			}
 
 			if (sourceConverter == null)
