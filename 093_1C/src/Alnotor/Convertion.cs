@@ -263,6 +263,7 @@ namespace Alnotor
                 // The source type's converter takes priority; the target type's converter is
                 // consulted only when the source has none.
                 fromConverter = GetTypeConverter(value.GetType());
+                if (fromConverter != null && !fromConverter.CanConvertTo(targetType)) fromConverter = null;
             }
 
             if (fromConverter == null)
