@@ -264,6 +264,7 @@ namespace Alnotor
 
             // Get type converter from the known type converters:
             srcTypeConverter = Convertion.GetTypeConverter(value.GetType());
+            if (srcTypeConverter != null && !srcTypeConverter.CanConvertTo(targetType)) srcTypeConverter = null;
         }
 
         // A source-type converter takes priority; the target-type converter is looked up only if
