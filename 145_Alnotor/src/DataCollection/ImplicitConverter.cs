@@ -109,9 +109,8 @@ namespace Alnotor.DataCollection {
                     return method.Invoke(null, new object[] { value });
                 }
             }
-            // When nothing matches, the exception object is returned as the result rather than
-            // thrown; callers receive an InvalidCastException instance.
-            return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), type));
+            // When nothing matches, an InvalidCastException is thrown.
+            throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), type));
         }
 
         ///<summary>
@@ -150,8 +149,8 @@ namespace Alnotor.DataCollection {
                     return method.Invoke(null, new object[] { value });
                 }
             }
-            // As in ConvertFrom, the exception is returned, not thrown.
-            return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), destinationType));
+            // As in ConvertFrom, a failed conversion throws an InvalidCastException.
+            throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", (value == null) ? "null" : value.ToString(), destinationType));
         }
 
         ///<summary>
