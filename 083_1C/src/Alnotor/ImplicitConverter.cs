@@ -154,7 +154,7 @@ namespace Alnotor
                     return m.Invoke(null, new object[] { value });
             }
 
-            return new InvalidCastException(String.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), type));
+            throw new InvalidCastException(String.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), type));
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace Alnotor
                     return m.Invoke(null, new object[] { value });
             }
 
-            return new InvalidCastException(String.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), destinationType));
+            throw new InvalidCastException(String.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), destinationType));
         }
 
         /// <summary>
