@@ -106,9 +106,8 @@ namespace Alnotor
 				}
 			}
 
-			// When nothing matches, the exception is returned as the result, not thrown, so
-			// callers receive an InvalidCastException object as the converted value.
-			return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), this.type));
+			// When nothing matches, an InvalidCastException is thrown.
+			throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), this.type));
 		}
 
 		public object ConvertFromString(string value)
@@ -143,8 +142,8 @@ namespace Alnotor
 				}
 			}
 
-			// Returned, not thrown, just as in ConvertFrom.
-			return new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), destinationType));
+			// Thrown, just as in ConvertFrom.
+			throw new InvalidCastException(string.Format("Cannot cast from {0} to {1}.", value == null ? "null" : value.ToString(), destinationType));
 		}
 		
 		/// <summary>
