@@ -763,14 +763,15 @@ namespace Alnotor.DataCollection.Xml
             // Read other attributes sequentially
             while (bag.reader.NodeType == System.Xml.XmlNodeType.Attribute) 
             {
-                // The loop runs only while the reader is on an attribute. Read() from an attribute
-                // moves on to the element's content, which ends the loop.
+                // The loop runs only while the reader is on an attribute. Read() from the last
+                // attribute moves on to the element's content, which ends the loop.
                 string actualName = bag.reader.Name;
                 string actualValue = bag.reader.Value;
                 if (actualValue == "null") actualValue = null;
                 else if (actualValue.StartsWith(@"\null")) actualValue = "null" + actualValue.Substring(@"\null".Length);
                 attributes.Add(actualName, actualValue);
-                bag.reader.Read();
+                if (!bag.reader.MoveToNextAttribute())
+                    bag.reader.Read();
             }
 
             // Every remaining attribute is now buffered, so named lookups from here on need no
