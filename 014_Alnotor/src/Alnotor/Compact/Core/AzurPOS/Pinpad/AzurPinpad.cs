@@ -161,7 +161,7 @@ namespace Alnotor.Compact.Core.AzurPOS.Pinpad
         private void UpdateReconsilliationFile()
         {
             DateTime now = DateTime.Now;
-            string dateStr = now.ToString(REC_LOG_DATE_FORMAT);
+            string dateStr = now.ToString(REC_LOG_DATE_FORMAT, CultureInfo.InvariantCulture);
             if (File.Exists(ReconsilliationLogFileName))
             {
                 string[] lines = File.ReadAllLines(ReconsilliationLogFileName);
