@@ -302,11 +302,13 @@ namespace Alnotor.Warehouse
 
 				// Without a product id column, the product is matched by the first mapped field in
 				// this order: marking, then barcode, then name, then packing barcode. The packing
-				// id defaults to "шт". If none of these fields is mapped, every row creates a new
-				// product.
+				// id is the packing id column's, else "шт". If none of these fields is mapped, every
+				// row creates a new product.
 				if (prodIdIndex == -1)
 				{
-					packId = "шт";
+					packId = packIdIndex >= 0 ? Convert.ToString(values[packIdIndex], CultureInfo.InvariantCulture).Trim() : "";
+					if (string.IsNullOrEmpty(packId))
+						packId = "шт";
 
 					int reqIndex;
 					if ((reqIndex = Schema_Node.IndexOf(product_schema, "Product.Marking")) != -1)
@@ -363,7 +365,7 @@ namespace Alnotor.Warehouse
 
 					if (packIdIndex >= 0)
 					{
-						packId = values[packIdIndex] as string;
+						packId = Convert.ToString(values[packIdIndex], CultureInfo.InvariantCulture);
 					}
 					if (string.IsNullOrEmpty(packId))
 					{
