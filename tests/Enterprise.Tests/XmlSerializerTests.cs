@@ -53,6 +53,15 @@ namespace Enterprise.Tests
 			Assert.Equal(TestFlags.A, Convertion.ConvertEnumFromString(null, typeof(TestFlags)));
 		}
 
+		// An enum value to its number, by 051's Alnotor.Convertion and the serializer's: the enum's converter gives
+		// only text, so the built-in conversion does it.
+		[Fact]
+		public void ConvertionTurnsAnEnumValueIntoItsNumber()
+		{
+			Assert.Equal(2, Convertion.Convert(TestFlags.C, typeof(int)));
+			Assert.Equal(2, global::Alnotor.Convertion.Convert(TestFlags.C, typeof(int)));
+		}
+
 		// A product's packings point back at it (XmlSerializationType.Reference): the back-reference is written only as
 		// the reference to the product already written, and left out where the write keeps no references (as the
 		// products book writes); reading gives the packings their product back either way.
