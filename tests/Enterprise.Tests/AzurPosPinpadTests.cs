@@ -20,6 +20,10 @@ namespace Enterprise.Tests
 		[Fact]
 		public void AzurPinpad_FromTheFactorysTypeString_RefusesAPurchaseWithoutACashRegister() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.AzurPOS").AzurPinpad_FromTheFactorysTypeString_RefusesAPurchaseWithoutACashRegister(); }
 
+		/// <summary>A culture whose time separator is not a colon: the reconciliation log still reads back, and the purchase goes on.</summary>
+		[Fact]
+		public void AzurPinpad_UnderACultureWithADotTimeSeparator_GoesOnWithThePurchase() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.AzurPOS").UnderDotTimeSeparator(); }
+
 		/// <summary>Runs in the client's domain with the driver beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
@@ -35,6 +39,16 @@ namespace Enterprise.Tests
 				Assert.Null(action.Result);
 				// the daily reconciliation log is begun on the first purchase
 				Assert.True(File.Exists(Path.Combine(PathConfiguration.ConfigurationPath, "AzurReconsilliation.dat")));
+			}
+
+			public void UnderDotTimeSeparator()
+			{
+				var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+				culture.DateTimeFormat.TimeSeparator = ".";
+				var before = System.Threading.Thread.CurrentThread.CurrentCulture;
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				try { AzurPinpad_FromTheFactorysTypeString_RefusesAPurchaseWithoutACashRegister(); }
+				finally { System.Threading.Thread.CurrentThread.CurrentCulture = before; }
 			}
 		}
 
