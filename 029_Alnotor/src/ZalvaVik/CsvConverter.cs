@@ -1771,7 +1771,7 @@ namespace Alnotor.ZalvaVik
                                             }
                                         }
                                         if (rValue == null) rValue = "";
-                                        sdt[i] = "\"" + rValue.ToString() + "\"";
+                                        sdt[i] = "\"" + rValue.ToString().Replace("\"", "\"\"") + "\"";
                                     }
                                 }
 
@@ -1822,7 +1822,7 @@ namespace Alnotor.ZalvaVik
                                                     }
                                                 }
                                                 string s = Convert.ToString(rValue);
-                                                sdt[i] = "\"" + s + "\"";
+                                                sdt[i] = "\"" + s.Replace("\"", "\"\"") + "\"";
                                             }
                                         }
 
