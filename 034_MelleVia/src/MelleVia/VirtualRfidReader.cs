@@ -156,10 +156,8 @@ namespace MelleVia
 
         public override RfidTagCollection LookupTags(int readTime, int password, bool readTid, bool readUser, bool readReserved, int dueTime)
         {
-            // This overload passes Int32.MaxValue as dueTime and 0 as the session. With that
-            // window a repeat never reaches the threshold, so each tag keeps the values from its
-            // first sighting.
-            return LookupTags(readTime, password, readTid, readUser, readReserved, Int32.MaxValue, 0);
+            // This overload passes its dueTime on, with 0 as the session.
+            return LookupTags(readTime, password, readTid, readUser, readReserved, dueTime, 0);
         }
 
         protected override void HardwareLookupTagsBegin(bool async, uint password)
@@ -187,6 +185,8 @@ namespace MelleVia
                 do
                 {
                     var tmp_timestamp = DateTime.Now;
+                    if (virtual_tags.Count == 0)
+                        break;
 
                     int index = r.Next(virtual_tags.Count);
                     var tag = virtual_tags[index];
@@ -279,7 +279,7 @@ namespace MelleVia
                 {
                     // LookupTagsEnd clears this flag, which ends the worker loop early. Otherwise
                     // it runs until readTime has elapsed.
-                    if (!LookupTagsBegin_flag)
+                    if (!LookupTagsBegin_flag || virtual_tags.Count == 0)
                     {
                         break;
                     }
@@ -628,7 +628,7 @@ namespace MelleVia
         {
             if (!isConnected)
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
-            capabilities.Antennas[antennaId].IsEnabled = true;
+            capabilities.Antennas[antennaId - 1].IsEnabled = true;
         }
 
         /// <summary>
@@ -639,7 +639,7 @@ namespace MelleVia
         {
             if (!isConnected)
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
-            capabilities.Antennas[antennaId].IsEnabled = false;
+            capabilities.Antennas[antennaId - 1].IsEnabled = false;
         }
 
         /// <summary>
@@ -654,8 +654,8 @@ namespace MelleVia
                 throw new InvalidOperationException(SR.RFID_reader_is_not_connected);
             // Each power step is 1.4; for example level 10 gives 14.0. The value returned is read
             // back from the antenna after the assignment.
-            capabilities.Antennas[antennaId].TransmitPower = ((decimal)powerLevel) * 1.4m;
-            return capabilities.Antennas[antennaId].TransmitPower;
+            capabilities.Antennas[antennaId - 1].TransmitPower = ((decimal)powerLevel) * 1.4m;
+            return capabilities.Antennas[antennaId - 1].TransmitPower;
         }
 
         protected override void DisconnectImpl()

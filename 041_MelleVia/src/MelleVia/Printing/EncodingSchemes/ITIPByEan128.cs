@@ -20,13 +20,14 @@ namespace MelleVia.Printing.EncodingSchemes
         List<string> barcodeTemplatesForParse = new List<string>();
 
         /// <summary>
-        /// This public constructor leaves AisForSerial null, and EncodeEAN128 iterates it, so it
-        /// must be set before Encode is called.
+        /// This public constructor sets AisForSerial to an empty list, so only AI 21 is tried for
+        /// the serial.
         /// </summary>
         public ITIPByEan128()
         {
 			Description = "http://labels.example";
 
+            AisForSerial = new string[0];
             EncodeFromEAN128 = true;
         }
 
@@ -109,12 +110,11 @@ namespace MelleVia.Printing.EncodingSchemes
                 textBarcode = textBarcode.Substring(3);
             }
 
-            // Characters below 0x20 are dropped, which also removes the FNC1 group separator
-            // (0x1D) between variable-length AIs, so parsing relies on Ean128.FormatAndParse to
-            // find field boundaries without it.
+            // Characters below 0x20 are dropped, except the FNC1 group separator (0x1D) that
+            // ends a variable-length AI for Ean128.FormatAndParse.
             foreach (char ch in textBarcode)
             {
-                if (ch >= 0x20)
+                if (ch >= 0x20 || ch == 0x1D)
                 {
                     result.Append(ch);
                 }
