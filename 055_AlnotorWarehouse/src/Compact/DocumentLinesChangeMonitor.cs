@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Alnotor.Warehouse.Compact;
 
 namespace Alnotor.Warehouse.Compact
@@ -17,10 +16,6 @@ namespace Alnotor.Warehouse.Compact
 		Document _document;
 		DocumentItemCollection _modifiedCurrentItems = new DocumentItemCollection();
 		DocumentItemCollection _modifiedDeclaredItems = new DocumentItemCollection();
-		// The client's DocumentItem raises the static CurrentQuantityChanging; the desktop model's
-		// has no such event, so it is looked up by name and nothing is recorded there.
-		static readonly EventInfo _quantityChanging = typeof(DocumentItem).GetEvent("CurrentQuantityChanging");
-		Delegate _handler;
 		#endregion
 		#region Constructors
 		public DocumentLinesChangeMonitor( Document document )
@@ -28,11 +23,11 @@ namespace Alnotor.Warehouse.Compact
 			_initialCurrentItemCount = document.CurrentItems.Count;
 			_initialDeclaredItemCount = document.DeclaredItems.Count;
 			_document = document;
-			if(_quantityChanging != null)
-			{
-				_handler = Delegate.CreateDelegate(_quantityChanging.EventHandlerType, this, new EventHandler(DocumentItem_CurrentQuantityChanging).Method);
-				_quantityChanging.AddEventHandler(null, _handler);
-			}
+#if !DESKTOP
+			// The client's DocumentItem raises the static CurrentQuantityChanging; the desktop
+			// model's has no such event, so nothing is recorded there.
+			DocumentItem.CurrentQuantityChanging += DocumentItem_CurrentQuantityChanging;
+#endif
 		}
 		#endregion
 		#region Methods
@@ -107,9 +102,9 @@ namespace Alnotor.Warehouse.Compact
 
 		public void Dispose()
 		{
-			if(_handler != null)
-				_quantityChanging.RemoveEventHandler(null, _handler);
-			_handler = null;
+#if !DESKTOP
+			DocumentItem.CurrentQuantityChanging -= DocumentItem_CurrentQuantityChanging;
+#endif
 			_document = null;
 		}
 
