@@ -416,7 +416,19 @@ namespace Alnotor.Warehouse
 
                         if (operationLocker != null && operationLocker.IsWriteLockHeld == false)
                         {
-                            operationLocker.EnterWriteLock();
+                            // While the operation lock is busy, the shared read lock taken here is
+                            // not held during the wait, so its owner can still get the shared lock.
+                            while (isApplicationLockerReadLockTaken && !operationLocker.TryEnterWriteLock(0))
+                            {
+                                applicationLocker.ExitReadLock();
+                                isApplicationLockerReadLockTaken = false;
+                                operationLocker.EnterWriteLock();
+                                operationLocker.ExitWriteLock();
+                                applicationLocker.EnterReadLock();
+                                isApplicationLockerReadLockTaken = true;
+                            }
+                            if (!isApplicationLockerReadLockTaken)
+                                operationLocker.EnterWriteLock();
                             isOperationLockerWriteLockTaken = true;
                         }
 
