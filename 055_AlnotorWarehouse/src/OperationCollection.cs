@@ -35,7 +35,10 @@ namespace Alnotor.Warehouse
             int _count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
             System.Reflection.FieldInfo fi = typeof (System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
             // No duplicate-name check runs here, because OnInsert is bypassed.
-            fi.SetValue(this, new ArrayList(list));
+            ArrayList items = new ArrayList(list);
+            if (items.Count > _count)
+                items.RemoveRange(_count, items.Count - _count);
+            fi.SetValue(this, items);
         }
         
         //Checking an existence of two Operations with same names
