@@ -93,9 +93,10 @@ namespace Alnotor.Warehouse
 		public static void Update()
 		{
 			bool lockAcquired = false;
+			PalletCollection lockedPallets = pallets;
 			try
 			{
-				pallets.Locker.AcquireWriterLock(Lock.Timeout);
+				lockedPallets.Locker.AcquireWriterLock(Lock.Timeout);
 				lockAcquired = true;
 				// Get singleton data from storage
 				dataReader.ReadSingletonData("Alnotor.Warehouse.PalletsBook", typeof(PalletsBook));
@@ -109,7 +110,7 @@ namespace Alnotor.Warehouse
 			finally
 			{
 				if (lockAcquired) 
-					pallets.Locker.ReleaseWriterLock();
+					lockedPallets.Locker.ReleaseWriterLock();
 			}
 		}
 
