@@ -94,7 +94,7 @@ namespace Alnotor.Warehouse
 
         public bool IsReadOnly
         {
-            get { return _list.IsReadOnly; }
+            get { return true; }
         }
 
         public IEnumerator<PackedProduct> GetEnumerator()
