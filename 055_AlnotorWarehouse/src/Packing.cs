@@ -570,17 +570,19 @@ namespace Alnotor.Warehouse
 						fvc = formater.ReadNode(this, schema, "Fields", false) as FieldValueCollection;
 					}
 					catch
-					{ }
+					{ break; }
 					if (null != fvc)
 					{
 						foreach (var fv in fvc)
 							this.fields.Add(fv);
 					}
 				}
-				if (String.Compare(peekName, "Barcodes", true) == 0)
+				else if (String.Compare(peekName, "Barcodes", true) == 0)
 				{
 					this.barcodes = formater.ReadNode(this, schema, "Barcodes", false) as StringCollection;
 				}
+				else
+					formater.Skip();
 			}
 
 			// The attribute barcode is used only when no Barcodes node was read, because the node
