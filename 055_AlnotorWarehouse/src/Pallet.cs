@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse
         }
 
 		/// <summary>
-		/// Only the barcode is restored; it is set into the field directly, so _ean128 is not
+		/// Only the barcode is restored; it is set into the field directly and _ean128 is
 		/// parsed here.
 		/// </summary>
 		private Pallet(SerializationInfo info, StreamingContext context)
@@ -42,6 +42,16 @@ namespace Alnotor.Warehouse
 			if (table.Contains("barcode"))
 			{
 				this.barcode = Alnotor.DataCollection.Convertion.Convert(table["barcode"], typeof(string)) as string;
+				if (this.barcode != null && this.barcode.IndexOf("(") >= 0)
+				{
+					try
+					{
+						this._ean128 = Ean128.Parse(this.barcode);
+					}
+					catch
+					{
+					}
+				}
 			}
 		}
         private String barcode;
