@@ -5,10 +5,10 @@ using System.Runtime.InteropServices;
 namespace Alnotor.Warehouse
 {
     /// <summary>
-    /// This ProgId is the same string CellSelectAction uses.
+    /// This ProgId is distinct from the one CellSelectAction uses.
     /// </summary>
     [Guid("19CE25B3-B531-4015-A1DF-7E09E3BA9436")]
-    [ProgId("Alnotor.Warehouse.CellSelectAction")]
+    [ProgId("Alnotor.Warehouse.PalletSelectAction")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
     public class PalletSelectAction : CellSelectAction
     {
