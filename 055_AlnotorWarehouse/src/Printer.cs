@@ -42,6 +42,19 @@ namespace Alnotor.Warehouse
     		{
     			this.printerName = Alnotor.DataCollection.Convertion.Convert(values["printerName"], typeof (string)) as string;
     		}
+    		if (values.Contains("devModeData"))
+    		{
+    			this.DevModeData = values["devModeData"] as byte[];
+    		}
+    		if (values.Contains("printerModel"))
+    		{
+    			this.PrinterModel = Alnotor.DataCollection.Convertion.Convert(values["printerModel"], typeof (string)) as string;
+    		}
+    		if (values.Contains("dirPrintLabelImage"))
+    		{
+    			this.DirPrintLabelImage =
+    				Alnotor.DataCollection.Convertion.Convert(values["dirPrintLabelImage"], typeof (string)) as string;
+    		}
     	}
 
     	[LocalizedName("Id", "")]
@@ -128,6 +141,18 @@ namespace Alnotor.Warehouse
     		if (this.printerName != null)
     		{
     			info.AddValue("printerName", this.printerName);
+    		}
+    		if (this.DevModeData != null)
+    		{
+    			info.AddValue("devModeData", this.DevModeData);
+    		}
+    		if (this.PrinterModel != null)
+    		{
+    			info.AddValue("printerModel", this.PrinterModel);
+    		}
+    		if (this.DirPrintLabelImage != null)
+    		{
+    			info.AddValue("dirPrintLabelImage", this.DirPrintLabelImage);
     		}
     	}
 
