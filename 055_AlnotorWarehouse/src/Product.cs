@@ -403,6 +403,7 @@ namespace Alnotor.Warehouse
 				foreach (Packing pack in table["packings"] as IEnumerable)
 					this.packings.Add(pack);
 			}
+			this.packings.InternalSetProduct(this);
 			if (table.Contains("barcode"))
 				this.barcode = Convertion.Convert(table["barcode"], typeof(string)) as string;
 			if (table.Contains("basePackingId"))
