@@ -119,6 +119,7 @@ namespace Alnotor.Warehouse
 			System.Reflection.FieldInfo dataSourceFieldInfo = typeof(System.Collections.CollectionBase).GetField("list",
 				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			dataSourceFieldInfo.SetValue(this, new ArrayList(dataSourceArray));
+			RecalcIdHash();
 		}
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
