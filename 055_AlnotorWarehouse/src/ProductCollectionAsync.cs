@@ -288,11 +288,14 @@ namespace Alnotor.Warehouse
                     }
                 }
             }
-            // Removal runs after the reader lock is released; each Remove also decrements Index
-            // and drops the id from Hashes.
+            // Removal runs after the reader lock is released; in list mode each Remove also
+            // decrements Index and drops the id from Hashes, in unsafe mode only the id is dropped.
             foreach (Product product in forRemoveFinal)
             {
-                Remove(product);
+                if (UnsafeWriting)
+                    this.Hashes.Remove(product.Id);
+                else
+                    Remove(product);
             }
             // Leaves the stop signal cleared so the collection can be streamed again.
             _eventStop.Reset();
