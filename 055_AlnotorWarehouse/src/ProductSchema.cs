@@ -285,6 +285,8 @@ namespace Alnotor.Warehouse
                     {
                         commonTemplates = formater.ReadNode(this, schema, "CommonTemplates", false) as StringCollection;
                     }
+                    else
+                        formater.ReadNode(this, schema, ch, false);
             }
 
             // The explicit searchOrder attribute wins; the deviceSide, serverSide, erpSide and
