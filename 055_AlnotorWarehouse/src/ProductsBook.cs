@@ -363,6 +363,8 @@ namespace Alnotor.Warehouse
 				{
 					persistCreator.Undo();
 				}
+				Log.Write("Не удалось сохранить справочник товаров.", e);
+				throw;
 			}
 		}
 
@@ -817,6 +819,10 @@ namespace Alnotor.Warehouse
 			{
 				Log.Write("ProductsBook.Update: AcquireWriterLock timeout", exceptionAquireLock);
 				dataReader.ReadSingletonData("Alnotor.Warehouse.ProductsBook", typeof(ProductsBook));
+				if (!TrieMode && tmp_products != null)
+				{
+					products = tmp_products;
+				}
 				Initialized = true;
 				return;
 			}
@@ -1118,18 +1124,21 @@ namespace Alnotor.Warehouse
 				return products;
 			}
 
+			var allProducts = new ProductCollection();
 			try
 			{
+				UnsafeProductCollection.methodForInsert = p => { if (p != null) allProducts.Add(p); };
 				loadAllAnyway = true;
 				dataReader.ReadSingletonData("Alnotor.Warehouse.ProductsBook", typeof(ProductsBook));
 				if (tmp_products == null)
 				{
 					tmp_products = new ProductCollection();
 				}
-				return tmp_products;
+				return allProducts;
 			}
 			finally
 			{
+				UnsafeProductCollection.methodForInsert = null;
 				tmp_products = null;
 			}
 		}
