@@ -818,8 +818,10 @@ namespace Alnotor.Warehouse
 				GC.WaitForPendingFinalizers();
 				ProductsBook.Products.ValidateInsertion = true;
 
-				// This decrement pairs with the increment made in the writer thread at start.
-				Interlocked.Decrement( ref ProductsBook.nBusy );
+				// This decrement pairs with the increment made in the writer thread at start,
+				// unless the writer thread's own error handling has already made it.
+				if( serializationError == null )
+					Interlocked.Decrement( ref ProductsBook.nBusy );
 			}
 		}
 
