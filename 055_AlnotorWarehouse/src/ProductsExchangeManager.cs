@@ -117,9 +117,12 @@ namespace Alnotor.Warehouse
                     BaseRuntimeContext.Current.ServerEvents?.InvokeProductsUploaded(successEnd, overwriteExisting, generateFullTextSearch);
                 }
 
-                // This decrement runs outside the lock, after EndPersist has finished or failed.
-                if (_uploadsCount > 0)
-                    _uploadsCount--;
+                // This decrement runs under the lock, after EndPersist has finished or failed.
+                lock (_asyncUploadProductsLock)
+                {
+                    if (_uploadsCount > 0)
+                        _uploadsCount--;
+                }
             }
         }
 
