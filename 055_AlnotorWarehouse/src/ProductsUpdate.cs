@@ -39,11 +39,18 @@ namespace Alnotor.Warehouse {
 			modifiedProducts = new ProductCollection();
 
 			if (values.Contains("modifiedProducts")) {
-				// Only modified products are restored; removed ids and version are not written by
-				// GetObjectData, so they come back empty.
+				// Removed ids and version are restored below when present.
 				foreach (Product product in values["modifiedProducts"] as System.Collections.IEnumerable) {
 					modifiedProducts.Add(product);
 				}
+			}
+
+			if (values.Contains("removedProductIds") && values["removedProductIds"] is StringCollection) {
+				removedProductIds = (StringCollection)values["removedProductIds"];
+			}
+
+			if (values.Contains("version") && values["version"] is string) {
+				version = (string)values["version"];
 			}
 
 		}
@@ -59,11 +66,12 @@ namespace Alnotor.Warehouse {
 
 
 		/// <summary>
-		/// Writes only modifiedProducts; RemovedProductIds and Version are not included in this
-		/// serialized form.
+		/// Writes modifiedProducts, RemovedProductIds and Version into this serialized form.
 		/// </summary>
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context){
 			info.AddValue("modifiedProducts", modifiedProducts);
+			info.AddValue("removedProductIds", removedProductIds);
+			info.AddValue("version", version);
 		}
 
 		/// <summary>
