@@ -36,6 +36,13 @@ namespace Alnotor.Warehouse
 				multiline = (bool)Convertion.Convert(hashtable["multiline"], typeof(bool));
 			if (hashtable.Contains("id"))
 				id = Convertion.Convert(hashtable["id"], typeof(string)) as string;
+			if (hashtable.Contains("packingIds"))
+			{
+				string[] ids = hashtable["packingIds"] as string[];
+				if (ids != null)
+					foreach (string packingId in ids)
+						packingIds.Add(packingId);
+			}
 		}
 		bool multiline;
 		[LocalizedName("Multiline")]
@@ -81,9 +88,13 @@ namespace Alnotor.Warehouse
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			// Only multiline is written; id and packingIds are not, so after a round trip Id is
-			// null and PackingIds is empty.
+			// Writes multiline, id and the packing ids as a string array.
 			info.AddValue("multiline", multiline);
+			info.AddValue("id", id);
+			string[] ids = new string[packingIds.Count];
+			for (int index = 0; index < packingIds.Count; index++)
+				ids[index] = packingIds[index];
+			info.AddValue("packingIds", ids);
 		}
 
 		/// <summary>
