@@ -61,10 +61,21 @@ namespace Alnotor.Warehouse
     /// </summary>
     public class QueryConditionCollection: ThreadSafeCollection<QueryCondition> , System.Runtime.Serialization.ISerializable
 	{
+        public QueryConditionCollection() { }
+
+        protected QueryConditionCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            QueryCondition[] items = (QueryCondition[])info.GetValue("_items", typeof(QueryCondition[]));
+            if (items != null)
+            {
+                foreach (QueryCondition item in items)
+                    Add(item);
+            }
+        }
         void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
-            // The same entry names as the other collections in this namespace. This class has no
-            // matching deserialization constructor.
+            // The same entry names as the other collections in this namespace. The deserialization
+            // constructor above reads them back.
             info.AddValue("_items", ToArray());
             info.AddValue("_count", Count);
         } 
