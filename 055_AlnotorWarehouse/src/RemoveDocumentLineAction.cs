@@ -58,6 +58,7 @@ namespace Alnotor.Warehouse
 			
 			Document document = session.GetVariableValue("Document") as Document;
 			bool deleteResult = false;
+			bool quantityShort = false;
 
 		    if (string.IsNullOrEmpty(this.Quantity))
 		    {
@@ -100,8 +101,8 @@ namespace Alnotor.Warehouse
                         throw new ApplicationException(string.Format(LR.Get("Невозможно распознать удаляемое количество {0}."), this.Quantity));
 
                     // diff is the amount that could not be removed. Any positive value is stored
-                    // in "lastdifference" and sends the flow to QuantityErrorDirection without
-                    // marking the document modified, although the change has already been saved.
+                    // in "lastdifference" and sends the flow to QuantityErrorDirection; the
+                    // document is still marked modified, since the change has already been saved.
                     decimal diff = 0;
                     if (variableValue is DocumentItem)
                     {
@@ -119,7 +120,7 @@ namespace Alnotor.Warehouse
                     if (diff > 0)
                     {
                         session["lastdifference"] = diff;
-                        return new ActionResult(this.QuantityErrorDirection, ApplicationState.Normal);
+                        quantityShort = true;
                     }
 
                     deleteResult = true;
@@ -145,7 +146,7 @@ namespace Alnotor.Warehouse
 			    document.SetStateModified(deviceInfo.UserId, true, DateTime.Now);
 		    }
 
-			return new ActionResult(NextDirection, ApplicationState.Normal);
+			return new ActionResult(quantityShort ? this.QuantityErrorDirection : NextDirection, ApplicationState.Normal);
 		}
 #pragma warning restore CS0618 // Type or member is obsolete
 	}
