@@ -16,6 +16,7 @@ namespace Alnotor.Warehouse
     public partial class RfidReadAction : VisualAction, ISynchronousAction
     {
         private static readonly ConcurrentDictionary<string, IRfidReader> readers;
+        private static readonly ConcurrentDictionary<object, ConcurrentQueue<RfidTag>> tagQueues = new ConcurrentDictionary<object, ConcurrentQueue<RfidTag>>();
         private string welcomeText = @"RFID: {RFID.StateString}{RFID.ErrorText: <red size=""10"">" + "\n\rОшибка: (0)</red>}";
         private string rfidCommand = "READ STRING(1:2,14)";
         private string powerValue = "";//%
@@ -199,7 +200,7 @@ namespace Alnotor.Warehouse
             while (true)
             {
                 RfidTag tag;
-                tags.TryDequeue(out tag);
+                tagQueues.GetOrAdd(reader, r => new ConcurrentQueue<RfidTag>()).TryDequeue(out tag);
                 if (tag != null)
                 {
                     return tag;
@@ -219,9 +220,10 @@ namespace Alnotor.Warehouse
         /// </summary>
         private void OnSuccessfulTagsReading(object sender, RfidSuccessEventArgs args)
         {
+            var readerTags = tagQueues.GetOrAdd(sender, r => new ConcurrentQueue<RfidTag>());
             foreach (RfidTag tag in args.Tags)
             {
-                tags.Enqueue(tag);
+                readerTags.Enqueue(tag);
             }
         }
 
@@ -237,6 +239,8 @@ namespace Alnotor.Warehouse
                 readers.TryRemove(readerUri, out reader);
                 reader.SuccessfulTagsReading -= this.OnSuccessfulTagsReading;
                 reader.Disconnect();
+                ConcurrentQueue<RfidTag> removedTags;
+                tagQueues.TryRemove(reader, out removedTags);
             }
         }
 
