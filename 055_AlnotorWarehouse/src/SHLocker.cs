@@ -249,12 +249,12 @@ namespace Alnotor.Warehouse
         /// </summary>
         public static void ReadUnlockUid(string uid, string accessUid)
         {
-            // Checked before taking intLock, so this lookup runs against the map unguarded.
-            if (!currentLocks.ContainsKey(uid))
-                return;
-            List<LockInfo> lst = currentLocks[uid];
+            // Checked after taking intLock, so this lookup runs against the map guarded.
             lock (intLock)
             {
+                if (!currentLocks.ContainsKey(uid))
+                    return;
+                List<LockInfo> lst = currentLocks[uid];
                 foreach (LockInfo li in lst)
                 {
                     if (li.AccessUid == accessUid)
@@ -317,12 +317,12 @@ namespace Alnotor.Warehouse
                             if (li.AccessUid == accessUid)
                             {
                                 cur = li;
-                                break;
+                                continue;
                             }
                             else
                             {
                                 // Unlike the read path, a reader counts as a blocker too. The
-                                // variable holds the last such entry seen before the caller's own.
+                                // variable holds the last such entry seen in the list.
                                 wrt = li;
                             }
                         }
@@ -372,11 +372,11 @@ namespace Alnotor.Warehouse
         /// </summary>
         public static void WriteUnlockUid(string uid, string accessUid)
         {
-            if (!currentLocks.ContainsKey(uid))
-                return;
-            List<LockInfo> lst = currentLocks[uid];
             lock (intLock)
             {
+                if (!currentLocks.ContainsKey(uid))
+                    return;
+                List<LockInfo> lst = currentLocks[uid];
                 foreach (LockInfo li in lst)
                 {
                     if (li.AccessUid == accessUid)
