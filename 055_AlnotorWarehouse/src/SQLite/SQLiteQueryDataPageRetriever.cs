@@ -202,7 +202,7 @@ namespace Alnotor.Warehouse.SQLite
 
                             object readerFieldValue = rdr.GetValue(index_of_fieldValueForSearch);
 
-                            if (readerFieldValue != null)
+                            if (readerFieldValue != null && !(readerFieldValue is DBNull))
                             {
                                 Type fieldType = readerFieldValue.GetType();
                                 bool retVal = false;
@@ -210,8 +210,20 @@ namespace Alnotor.Warehouse.SQLite
                                 // The search value is converted to the column's runtime type with
                                 // the invariant culture, so the string "5" can match an integer 5
                                 // read from the database.
-                                object objToCompare = Convert.ChangeType(fieldValue, fieldType, System.Globalization.CultureInfo.InvariantCulture);
-                                retVal = readerFieldValue.Equals(objToCompare);
+                                try
+                                {
+                                    object objToCompare = Convert.ChangeType(fieldValue, fieldType, System.Globalization.CultureInfo.InvariantCulture);
+                                    retVal = readerFieldValue.Equals(objToCompare);
+                                }
+                                catch (InvalidCastException)
+                                {
+                                }
+                                catch (FormatException)
+                                {
+                                }
+                                catch (OverflowException)
+                                {
+                                }
                                 if (retVal)
                                 {
                                     rowIndex = i;
@@ -285,6 +297,9 @@ namespace Alnotor.Warehouse.SQLite
             
             query += " ORDER BY " + _sortColumn;
 
+            if (_sortDesc)
+                query += " DESC";
+
             var sortIDNotSpecified = lowerPageBoundary > 0 && string.IsNullOrEmpty(_sortID);
             var recordOffsetForLimitOffset = Math.Max(lowerPageBoundary, 0);
 
@@ -294,7 +309,7 @@ namespace Alnotor.Warehouse.SQLite
             // 100.
             if (_rowsLimit != Int32.MaxValue && (rowsPerPage < 0 || _rowsLimit < (rowsPerPage + recordOffsetForLimitOffset)))
             {
-                query += " LIMIT " + (_rowsLimit - recordOffsetForLimitOffset).ToString();
+                query += " LIMIT " + Math.Max(_rowsLimit - recordOffsetForLimitOffset, 0).ToString();
             }
             else if (rowsPerPage > 0)
             {
@@ -445,9 +460,10 @@ namespace Alnotor.Warehouse.SQLite
                 {
                     using (SQLiteCommand sql = conn.CreateCommand())
                     {
+                        string fromSource = (_fromStr.Length > 0 && _fromStr[0] == '\'') ? _fromStr : "[" + _fromStr + "]";
                         if (string.IsNullOrEmpty(_groupBy))
                         {
-                            sql.CommandText = "SELECT COUNT(*) FROM [" + _fromStr + "]";
+                            sql.CommandText = "SELECT COUNT(*) FROM " + fromSource;
 
                             if (!string.IsNullOrEmpty(_whereStr))
                             {
@@ -458,7 +474,7 @@ namespace Alnotor.Warehouse.SQLite
                         {
                             // With grouping, the number of groups is counted through a subquery,
                             // since COUNT(*) over a GROUP BY gives one count per group.
-                            sql.CommandText = "SELECT COUNT(*) FROM (SELECT ROWID FROM [" + _fromStr + "]";
+                            sql.CommandText = "SELECT COUNT(*) FROM (SELECT ROWID FROM " + fromSource;
 
                             if (!string.IsNullOrEmpty(_whereStr))
                             {
