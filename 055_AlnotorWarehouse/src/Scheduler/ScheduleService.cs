@@ -48,6 +48,9 @@ namespace Alnotor.Warehouse.Scheduler
                         }
                     }
                 }
+                catch (InvalidOperationException)
+                {
+                }
                 finally
                 {
                     isWorkingTimerProc = false;
@@ -70,8 +73,9 @@ namespace Alnotor.Warehouse.Scheduler
 
         public void StopService()
         {
-            // Throws NullReferenceException if the service was never started.
-            timer.Dispose();
+            // The timer exists only if the service was started.
+            if (timer != null)
+                timer.Dispose();
             timer = null;
             foreach (var job in ScheduledJobs)
             {
