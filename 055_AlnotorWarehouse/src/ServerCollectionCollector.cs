@@ -200,10 +200,15 @@ namespace Alnotor.Warehouse
 			string productsStorageDir = System.IO.Path.Combine(offlineDir, DocumentProductsHelper.GetDocumentProductsDir(docId));
 			if (System.IO.Directory.Exists(productsStorageDir))
 			{
-				// The FindById above runs outside the lock, so two callers can both load from
-				// disk; the second Add then throws for the duplicate DocumentId.
+				// The FindById above runs outside the lock, so it is repeated inside the lock before
+				// loading from disk.
 				lock (GetDocumentLock(docId))
 				{
+					dp = _serverHostedDocumentProducts.FindById(docId);
+					if (dp != null)
+					{
+						return dp.Products;
+					}
 					result = ProductsBook.LoadProducts(productsStorageDir);
 					_serverHostedDocumentProducts.Add(new DocumentProducts(docId, result));
 				}
@@ -419,8 +424,8 @@ namespace Alnotor.Warehouse
 			_garbagePeriodInSeconds = DEFAULT_GARBAGE_PERIOD_IN_SECONDS;
 
 			_dictCollections = new Dictionary<string, ServerCollectionNode>();
-			// Online collections are never removed by the cleanup thread; only Dispose clears
-			// them.
+			// Online collections are removed by the cleanup thread once unused for the lifetime;
+			// Dispose clears them all.
 			_onlineCollections = new Dictionary<string, OnlineCollectionNode>();
 
 			_eventStop = new AutoResetEvent(false);
@@ -672,6 +677,22 @@ namespace Alnotor.Warehouse
 					foreach (string key in delList)
 					{
 						_dictCollections.Remove(key);
+					}
+				}
+				lock (_onlineCollections)
+				{
+					DateTime now = DateTime.Now;
+					List<string> onlineDelList = new List<string>();
+					foreach (KeyValuePair<string, OnlineCollectionNode> pair in _onlineCollections)
+					{
+						if ((now - pair.Value.LastAccess).TotalSeconds >= CollectionLifeTimeSeconds)
+						{
+							onlineDelList.Add(pair.Key);
+						}
+					}
+					foreach (string key in onlineDelList)
+					{
+						_onlineCollections.Remove(key);
 					}
 				}
 			}
