@@ -21,9 +21,11 @@ namespace ServerRPC
 
 	public static class DictionarySerializer
 	{
+		private static readonly XmlSerializer CachedSerializer = new XmlSerializer(typeof(DictionaryStringStringItem[]), new XmlRootAttribute { ElementName = "items" });
+
 		private static XmlSerializer CreateSerializer()
 		{
-			var serializer = new XmlSerializer(typeof(DictionaryStringStringItem[]), new XmlRootAttribute { ElementName = "items" });
+			var serializer = CachedSerializer;
 			return serializer;
 		}
 
