@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 
@@ -44,6 +45,10 @@ namespace ServerRPC {
                 offset += size;
             }
             while (length > offset && size != 0);
+            if (offset < length)
+            {
+                throw new EndOfStreamException(string.Format("Connection closed after {0} of {1} bytes", offset, length));
+            }
             return buffer;
         }
 
