@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse
                 if (serversessionIds.ContainsKey(Thread.CurrentThread))
                 {
                     string oldid = serversessionIds[Thread.CurrentThread];
-                    if (serverSessions.ContainsKey(oldid))
+                    if (oldid != serverSession.Id && serverSessions.ContainsKey(oldid))
                     {
                         serverSessions.Remove(oldid);
                     }
