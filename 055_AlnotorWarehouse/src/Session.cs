@@ -8,7 +8,7 @@ namespace Alnotor.Warehouse
 	public class Session : ILocalScope
 	{
 		/// <summary>
-		/// The static dictionary has no lock, so concurrent calls can corrupt it.
+		/// The static dictionary is accessed only under a lock on itself.
 		/// </summary>
 		static Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 
@@ -27,15 +27,18 @@ namespace Alnotor.Warehouse
 
 		public static Session GetSession(string uid)
 		{
-			if (sessions.ContainsKey(uid))
+			lock (sessions)
 			{
-				// update access time and return result
-				Session sess = sessions[uid];
-				sess.lastAccessTime = DateTime.Now;
-				return sess;
-			}
+				if (sessions.ContainsKey(uid))
+				{
+					// update access time and return result
+					Session sess = sessions[uid];
+					sess.lastAccessTime = DateTime.Now;
+					return sess;
+				}
 
-			return null;
+				return null;
+			}
 		}
 
 		public ArrayList ErrorList
@@ -51,47 +54,56 @@ namespace Alnotor.Warehouse
 
 		public static void ClearOldSessions()
 		{
-			var now = DateTime.Now;
-			List<string> uidsToRemove = new List<string>();
-			// collect keys to remove
-			foreach (var key in sessions.Keys)
+			lock (sessions)
 			{
-				var sess = sessions[key];
-				// A session idle for more than 6 hours is dropped only when ClearOldSessions is
-				// called; GetSession renews the time.
-				if ((now - sess.lastAccessTime).TotalHours > 6) { uidsToRemove.Add(key); }
-			}
+				var now = DateTime.Now;
+				List<string> uidsToRemove = new List<string>();
+				// collect keys to remove
+				foreach (var key in sessions.Keys)
+				{
+					var sess = sessions[key];
+					// A session idle for more than 6 hours is dropped only when ClearOldSessions is
+					// called; GetSession renews the time.
+					if ((now - sess.lastAccessTime).TotalHours > 6) { uidsToRemove.Add(key); }
+				}
 
-			// remove old sessions
-			foreach (var uid in uidsToRemove)
-			{
-				sessions.Remove(uid);
+				// remove old sessions
+				foreach (var uid in uidsToRemove)
+				{
+					sessions.Remove(uid);
+				}
 			}
 		}
 
 		public static void CloseSession(string uid)
 		{
-			if (sessions.ContainsKey(uid))
+			lock (sessions)
 			{
-				sessions.Remove(uid);
+				if (sessions.ContainsKey(uid))
+				{
+					sessions.Remove(uid);
+				}
 			}
 		}
 
 		public static Session CreateSession(string uid, string baseUid, string documentId, string userId)
 		{
-			// Reusing a uid throws; CloseSession must come first.
-			if (sessions.ContainsKey(uid))
+			lock (sessions)
 			{
-				throw new Exception($"Сессия с uid={uid}, documentId={documentId}, userId={userId} уже существует.");
-			}
+				// Reusing a uid throws; CloseSession must come first.
+				if (sessions.ContainsKey(uid))
+				{
+					throw new Exception($"Сессия с uid={uid}, documentId={documentId}, userId={userId} уже существует.");
+				}
 
-			Session result = new Session();
-			result.uid = uid;
-			result.baseuid = baseUid;
-			result.documentId = documentId;
-			result.userId = userId;
-			sessions.Add(uid, result);
-			return result;
+				Session result = new Session();
+				result.uid = uid;
+				result.baseuid = baseUid;
+				result.documentId = documentId;
+				result.userId = userId;
+				sessions.Add(uid, result);
+				return result;
+			}
 		}
 
 		public Document Document
