@@ -95,10 +95,11 @@ namespace Alnotor.Warehouse
                 if (v1 == null) v1 = 0;
                 if (v2 == null) v2 = 0;
 
-                // The wider type wins: any double makes the result double, then float, then long,
-                // then int. For example 2 and 3.5 give 5.5, and 2L and 3 give 5L.
+                // The wider type wins: any double makes the result double, then float,
+                // then decimal, then long, then int. For example 2 and 3.5 give 5.5, and 2L and 3 give 5L.
                 if (v1 is double || v2 is double) return QuickConvert.ToDouble(v1) + QuickConvert.ToDouble(v2);
                 else if (v1 is float || v2 is float) return Convert.ToSingle(v1) + Convert.ToSingle(v2);
+                else if (v1 is decimal || v2 is decimal) return Convert.ToDecimal(v1) + Convert.ToDecimal(v2);
                 else if (v1 is long || v2 is long) return Convert.ToInt64(v1) + Convert.ToInt64(v2);
                 else if (v1 is int || v2 is int) return Convert.ToInt32(v1) + Convert.ToInt32(v2);
                 else return v1.ToString() + v2.ToString();
@@ -611,8 +612,8 @@ namespace Alnotor.Warehouse
             lines.Sort(from, to - from + 1, comparer);
 
             // After sorting by the current key, each run of equal lines is sorted by the next key.
-            // A range of exactly two lines is not split further.
-            if (to - from > 1)
+            // A range of a single line is not split further.
+            if (to - from >= 1)
             {
                 int start = from;
                 for (int i = from; i < to; i++)
@@ -756,7 +757,7 @@ namespace Alnotor.Warehouse
             else if (x == null && y is string) return -1;
             else if (y == null && x is string) return 1;
             else if (x is IComparable) return ((IComparable)x).CompareTo(Alnotor.DataCollection.Convertion.Convert(y, x.GetType()));
-            else if (y is IComparable) return ((IComparable)y).CompareTo(Alnotor.DataCollection.Convertion.Convert(x, y.GetType()));
+            else if (y is IComparable) return -((IComparable)y).CompareTo(Alnotor.DataCollection.Convertion.Convert(x, y.GetType()));
             else return 0;
         }
 
