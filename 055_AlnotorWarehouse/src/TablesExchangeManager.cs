@@ -175,6 +175,7 @@ namespace Alnotor.Warehouse
         public void BeginUpload(string tableName, bool overwrite, bool anyway = false, bool generateFullTextSearch = false, bool allowVersionUpdate = true)
         {
             var successBegin = false;
+            var registered = false;
             try
             {
                 // Параметры вызова метода
@@ -203,6 +204,7 @@ namespace Alnotor.Warehouse
 
                     exchangeFileCore = TableExchangeFileCore.CreateExchangeFileCore(tableInfo, exchangeFileCoreSupport);
                     _tableExchStorage.Add(exchangeFileCore);
+                    registered = true;
                 }
 
                 // Waiting for the check-changes gate happens under the core lock, not the storage
@@ -217,6 +219,7 @@ namespace Alnotor.Warehouse
             catch (Exception ex)
             {
                 // очистим хранилище
+                if (registered)
                 lock (_tableExchStorage)
                 {
                     _tableExchStorage.Remove(tableName);
@@ -661,6 +664,7 @@ namespace Alnotor.Warehouse
             RowCollection changedRows, 
             string[] removedUids)
         {
+            var registered = false;
             try
             {
                 // Параметры вызова метода
@@ -686,6 +690,7 @@ namespace Alnotor.Warehouse
 
                     exchangeFileCore = TableExchangeFileCore.CreateExchangeFileCore(tableInfo, exchangeFileCoreSupport);
                     _tableExchStorage.Add(exchangeFileCore);
+                    registered = true;
                 }
 
                 lock (exchangeFileCore)
@@ -696,8 +701,8 @@ namespace Alnotor.Warehouse
             }
             finally
             {
-                // If the null check above threw, tableInfo.Name throws NullReferenceException
-                // here, and it replaces the ArgumentNullException.
+                // Only a core registered by this call is removed here.
+                if (registered)
                 lock (_tableExchStorage)
                 {
                     _tableExchStorage.Remove(tableInfo.Name);
