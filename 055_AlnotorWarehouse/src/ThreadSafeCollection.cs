@@ -183,7 +183,7 @@ namespace Alnotor.Warehouse
 			catch (System.ApplicationException ex)
 			{
 				Log.LockTimeout(this.GetType() + ".Add: AcquireWriterLock timeout", ex);
-				base.Add(obj);
+				throw;
 			}
 			finally
 			{
