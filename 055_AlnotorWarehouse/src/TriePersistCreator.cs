@@ -67,6 +67,7 @@ namespace Alnotor.Warehouse
 			trieHash = new Dictionary<string, object>();
 
 			lastPackingsBlock.Clear();
+			notTriedProduct = null;
 
 			lookupChars = new List<char>();
 			lookupIndexes = new List<int>();
