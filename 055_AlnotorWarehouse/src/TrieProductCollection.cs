@@ -252,9 +252,10 @@ namespace Alnotor.Warehouse
 			public bool MoveNext()
 			{
 				_nIndex++;
-				// Removed products are skipped by recursing into MoveNext, so a long run of
-				// removed items deepens the call stack.
-				return (_nIndex < _collection.Count && (!_collection.IsRemoved(_collection[_nIndex]) || MoveNext()));
+				// Removed products are skipped by advancing the index until a kept product or the end.
+				while (_nIndex < _collection.Count && _collection.IsRemoved(_collection[_nIndex]))
+					_nIndex++;
+				return _nIndex < _collection.Count;
 			}
 
 			public void Reset()
