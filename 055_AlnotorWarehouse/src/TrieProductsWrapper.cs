@@ -407,10 +407,12 @@ namespace Alnotor.Warehouse{
 
 			List<string> alreadyAdded = new List<string>();
 
-			// The cast fails if the offsets list contains a DualOffset; SearchOffsetsInLookup can
-			// return such entries from the marking and barcode trie search.
-			foreach (int offset in offsets) {
-				Product product = LoadProductByOffset(offset);
+			// The offsets list may contain DualOffset entries; SearchOffsetsInLookup can return
+			// such entries from the marking and barcode trie search.
+			foreach (object offset in offsets) {
+				Product product = offset is DualOffset
+					? LoadByOffset((DualOffset)offset).Product
+					: LoadProductByOffset((int)offset);
 
 				if (product == null) {
 					continue;
