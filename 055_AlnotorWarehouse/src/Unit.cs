@@ -15,6 +15,7 @@ namespace Alnotor.Warehouse
     [Guid("a012d6d5-1974-41f8-8f7a-779720394af1")]
     [ProgId("Alnotor.Warehouse.Unit")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
+    [Serializable]
     public class Unit : ISerializable
     {
         private string name;
