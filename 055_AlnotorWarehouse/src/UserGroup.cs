@@ -139,12 +139,11 @@ namespace Alnotor.Warehouse
 
 
 		/// <summary>
-		/// Looks up the dictionary filled only by the XML-loading constructor, so names added later
-		/// through DocumentTypeNames are not seen here.
+		/// Looks up the current DocumentTypeNames, so names added after loading are seen here too.
 		/// </summary>
 		public bool ContainsDocumentTypeName(string strDocumentTypeName)
 		{
-			return _dictDocumentTypeNames.ContainsKey(strDocumentTypeName);
+			return documentTypeNames.Contains(strDocumentTypeName);
 		}
 
 		/// <summary>
