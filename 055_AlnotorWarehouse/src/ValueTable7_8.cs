@@ -126,10 +126,10 @@ namespace Alnotor.Warehouse
                     row.InternalSetUid(uid);
                 }
 
-                foreach (OneC_Column column in _columns)
+                foreach (FieldInfo fi in _fields)
                 {
                     string realFieldName = null;
-                    object value = GetRowValue(valueTableRow, column.Name, out realFieldName);
+                    object value = GetRowValue(valueTableRow, fi, out realFieldName);
                     // Null and DBNull cells add no field, so missing columns never show up in
                     // row.Fields.
                     if (value == null || value is DBNull)
@@ -159,7 +159,7 @@ namespace Alnotor.Warehouse
                         }
                     }
                     // The key is the column name that was actually matched, which can differ from
-                    // column.Name.
+                    // fi.FieldName.
                     row.Fields.Add(realFieldName, value);
                 }
                 return row;
