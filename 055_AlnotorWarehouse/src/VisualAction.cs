@@ -78,9 +78,9 @@ namespace Alnotor.Warehouse
 				catch { }
 			}
 			this.autoCloseDirection = formater.ReadAttribute(schema, "autoCloseDirection", false);
-			// The cast yields null if the node is missing or of another type, replacing the empty
-			// collection set by the field initializer.
-			this.keyJumps = formater.ReadNode(this, schema, "KeyJumps", false) as KeyToActionCollection;
+			// The cast yields null if the node is missing or of another type, in which case an empty
+			// collection is used instead.
+			this.keyJumps = formater.ReadNode(this, schema, "KeyJumps", false) as KeyToActionCollection ?? new KeyToActionCollection();
 		}
 
 		protected override void WriteXmlAttributes(XmlSerializationSchema schema, XmlSerializationFormatter formater)
