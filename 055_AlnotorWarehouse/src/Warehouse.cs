@@ -126,8 +126,9 @@ namespace Alnotor.Warehouse
 			// leaves those fields null.
 			if (id != null) info.AddValue("id", id);
 			if (name != null) info.AddValue("name", name);
-			// StorageId is not written here, yet the deserializing constructor reads "storageId"
+			// StorageId is written when set, and the deserializing constructor reads "storageId"
 			// if present.
+			if (_storageId != null) info.AddValue("storageId", _storageId);
 			info.AddValue("cells", cells);
 		}
 
