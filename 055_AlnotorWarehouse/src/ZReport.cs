@@ -946,7 +946,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
         {
-            return GetProperty(propertyName, declaredFields);
+            return typeof(ZReport).GetProperty(propertyName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase);
         }
 
         /// <summary>
@@ -954,7 +954,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         public PropertyInfo[] GetProperties(FieldInfoCollection declaredFields)
         {
-            return GetProperties(declaredFields);
+            return typeof(ZReport).GetProperties(BindingFlags.Public | BindingFlags.Instance);
         }
 
         /// <summary>
@@ -973,7 +973,7 @@ namespace Alnotor.Warehouse
                 return pi.GetValue(this, null);
             }
 
-            return GetField(fieldName);
+            throw new ArgumentException("Unknown field: " + fieldName, "fieldName");
         }
 
         /// <summary>
@@ -993,7 +993,7 @@ namespace Alnotor.Warehouse
                 return;
             }
 
-            SetField(fieldName, value);
+            throw new ArgumentException("Unknown field: " + fieldName, "fieldName");
         }
 
         /// <summary>
