@@ -14,7 +14,7 @@ namespace Alnotor.Warehouse.Compact
         /// <summary>
         /// This field is used for async playing of sound
         /// </summary>
-        private static Thread asyncPlay;
+        private Thread asyncPlay;
 
         /// <summary>
         /// Last sound looping counter
@@ -142,8 +142,8 @@ namespace Alnotor.Warehouse.Compact
                 }
 
                 this.lastAsyncPath = fileName;
-                // The thread field is static, so only the first instance to play asynchronously
-                // creates and starts the worker, which runs that instance's AsyncPlay.
+                // Each instance creates and starts its own worker the first time it plays
+                // asynchronously; the worker runs this instance's AsyncPlay.
                 if (asyncPlay == null)
                 {
                     asyncPlay = new Thread(this.AsyncPlay);
