@@ -377,7 +377,7 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// Throws on any result other than OBR_OK or OBR_PON, and Dispose calls this, so Dispose
+		/// Throws on any result other than OBR_OK, OBR_PON or OBR_POF, and Dispose calls this, so Dispose
 		/// can throw.
 		/// </summary>
 		public override void TurnOff()
@@ -388,6 +388,7 @@ namespace Alnotor.Warehouse.Compact
 			{
 				case OBR_OK:
 				case OBR_PON:
+				case OBR_POF:
 					this._fIsOBRTurnedOn = false;
 					break;
 				default:
