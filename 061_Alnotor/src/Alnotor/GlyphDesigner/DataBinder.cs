@@ -23,7 +23,14 @@ namespace Alnotor.GlyphDesigner
                 // Walks the path by reflection to find the target type so the value can be
                 // converted before it is set.
                 Type type = GetPropertyType(target, new DottedPathWalker( propertyPath));
-                object sourceValue = TypeDescriptor.GetConverter(type).ConvertTo(data, type);
+                TypeConverter converter = TypeDescriptor.GetConverter(type);
+                object sourceValue;
+                if (data != null && type.IsInstanceOfType(data))
+                    sourceValue = data;
+                else if (data != null && converter.CanConvertFrom(data.GetType()))
+                    sourceValue = converter.ConvertFrom(data);
+                else
+                    sourceValue = converter.ConvertTo(data, type);
 
                 AccessingServices.SetObject(target, propertyPath, sourceValue);
 
