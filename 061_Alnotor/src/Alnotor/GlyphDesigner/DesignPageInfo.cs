@@ -152,15 +152,15 @@ namespace Alnotor.GlyphDesigner
             }
         }
          /// <summary>
-         /// Scales every panel by old/new size ratios, so a panel at X 100 with width 200 going to
-         /// width 100 moves to X 200. Needs the page-taking constructor, since designPage is not
+         /// Scales every panel by new/old size ratios, so a panel at X 100 with width 200 going to
+         /// width 100 moves to X 50. Needs the page-taking constructor, since designPage is not
          /// serialized.
          /// </summary>
          public void ResizeProportionally(Size newPageSize)
         {
             var oldPageSize = designPage.PrintingPage.PageSize;
-            double rateX = (double) oldPageSize.Width/newPageSize.Width;
-            double rateY = (double)oldPageSize.Height / newPageSize.Height;
+            double rateX = (double) newPageSize.Width/oldPageSize.Width;
+            double rateY = (double)newPageSize.Height / oldPageSize.Height;
 
             foreach (Special.Gui.Glyph cp in designPage.DesignPanel.GlyphPanel.TransformationPanel.Children)
             { 
