@@ -280,11 +280,14 @@ namespace Alnotor.GlyphDesigner
             if (glyph is DevXGlyph)
             {
                 s.Position = 0;
+                s.SetLength(0);
                 DevXGlyph component = glyph as DevXGlyph;
                 component.Save(s);
                 componentInfo = s.ToArray();
             }
         }
+        g.Dispose();
+        page.Dispose();
     }
 
       private SerializableInfo WriteToStream(BinaryFormatter formatter, MemoryStream stream, string name, object val)
@@ -308,6 +311,7 @@ namespace Alnotor.GlyphDesigner
     private void RestoreDevXGlyph(DevXGlyph glyph, byte[] buffer, Stream stream)
     {
       stream.Position = 0;
+      stream.SetLength(0);
       stream.Write(buffer, 0, buffer.Length);
       stream.Position = 0;
       glyph.Load(stream);
