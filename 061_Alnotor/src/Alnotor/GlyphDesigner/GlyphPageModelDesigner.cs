@@ -214,11 +214,11 @@ namespace Alnotor.GlyphDesigner
             get
             {
                 int val = DesignPage.PrintingPage.PageSettings.Margins.Left;
-                return PrinterUnitConvert.Convert(val, PrinterUnit.ThousandthsOfAnInch, PrinterUnit.TenthsOfAMillimeter);
+                return PrinterUnitConvert.Convert(val, PrinterUnit.Display, PrinterUnit.TenthsOfAMillimeter);
             }
             set
             {
-                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch);
+                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
                 DesignPage.PrintingPage.PageSettings.Margins.Left = (int)val;
             }
         }
@@ -228,11 +228,11 @@ namespace Alnotor.GlyphDesigner
             get
             {
                 int val = DesignPage.PrintingPage.PageSettings.Margins.Right;
-                return PrinterUnitConvert.Convert(val, PrinterUnit.ThousandthsOfAnInch, PrinterUnit.TenthsOfAMillimeter);
+                return PrinterUnitConvert.Convert(val, PrinterUnit.Display, PrinterUnit.TenthsOfAMillimeter);
             }
             set
             {
-                int val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch);
+                int val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
                 DesignPage.PrintingPage.PageSettings.Margins.Right = val;
             }
         }
@@ -242,11 +242,11 @@ namespace Alnotor.GlyphDesigner
             get
             {
                 int val = DesignPage.PrintingPage.PageSettings.Margins.Top;
-                return PrinterUnitConvert.Convert(val, PrinterUnit.ThousandthsOfAnInch, PrinterUnit.TenthsOfAMillimeter);
+                return PrinterUnitConvert.Convert(val, PrinterUnit.Display, PrinterUnit.TenthsOfAMillimeter);
             }
             set
             {
-                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch);
+                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
                 DesignPage.PrintingPage.PageSettings.Margins.Top = (int)val;
             }
         }
@@ -256,11 +256,11 @@ namespace Alnotor.GlyphDesigner
             get
             {
                 int val = DesignPage.PrintingPage.PageSettings.Margins.Bottom;
-                return PrinterUnitConvert.Convert(val, PrinterUnit.ThousandthsOfAnInch, PrinterUnit.TenthsOfAMillimeter);
+                return PrinterUnitConvert.Convert(val, PrinterUnit.Display, PrinterUnit.TenthsOfAMillimeter);
             }
             set
             {
-                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch);
+                double val = PrinterUnitConvert.Convert(value, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
                 DesignPage.PrintingPage.PageSettings.Margins.Bottom = (int)val;
             }
         }
