@@ -99,10 +99,18 @@ namespace Alnotor.GlyphDesigner
         {
             base.OnParentChanged(oldParent);
 
+            this.designPage.DesignPanel.GlyphPanel.ViewChanged -= new EventHandler(GlyphPanel_ViewChanged);
+            transformPanel.BoundsChanged -= new Special.Gui.BoundsChangedEventHandler(transformPanel_BoundsChanged);
+
             if (Parent == null)
             {
                 p0Grip.Parent = null;
                 p1Grip.Parent = null;
+            }
+            else
+            {
+                this.designPage.DesignPanel.GlyphPanel.ViewChanged += new EventHandler(GlyphPanel_ViewChanged);
+                transformPanel.BoundsChanged += new Special.Gui.BoundsChangedEventHandler(transformPanel_BoundsChanged);
             }
         }
 
