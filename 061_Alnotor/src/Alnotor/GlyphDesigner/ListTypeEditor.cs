@@ -20,6 +20,7 @@ namespace Alnotor.GlyphDesigner
         /// Upper limit in pixels for the height that FillListBox sets on the list.
         /// </summary>
         protected int maxListHeight = 200;
+        private bool itemClicked;
 
         #endregion
 
@@ -100,6 +101,7 @@ namespace Alnotor.GlyphDesigner
         {
             lb = new EditorListBox();
             lb.Size = new System.Drawing.Size(200, 150);
+            lb.KeyDown += lb_KeyDown;
         }
 
         #endregion
@@ -131,10 +133,11 @@ namespace Alnotor.GlyphDesigner
                     // closing the drop-down without a click leaves it attached and it is added
                     // again on the next open.
                     lb.Click += lb_Click;
+                    itemClicked = false;
                     edSvc.DropDownControl(lb);
 
                     // Dismissing the drop-down without a selection keeps the original value.
-                    if (lb.SelectedItem != null)
+                    if (itemClicked && lb.SelectedItem != null)
                     {
                         return GetSelectedValue();
                     }
@@ -187,8 +190,15 @@ namespace Alnotor.GlyphDesigner
 
         private void lb_Click(object sender, EventArgs e)
         {
+            itemClicked = true;
             edSvc.CloseDropDown();
             lb.Click -= lb_Click;
+        }
+
+        private void lb_KeyDown(object sender, KeyEventArgs e)
+        {
+            // An item chosen with the keys is kept as a clicked one; Escape keeps the original value.
+            itemClicked = e.KeyCode != Keys.Escape;
         }
 
         #endregion
