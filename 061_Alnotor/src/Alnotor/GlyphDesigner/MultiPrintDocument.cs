@@ -73,6 +73,7 @@ namespace Alnotor.GlyphDesigner
 			PrinterSettings.Copies = 1;
 
 			PrintPage += new PrintPageEventHandler(PrintDocument_PrintPage);
+			BeginPrint += delegate { currentIndex = 0; };
 		}
 
 		public MultiPrintDocument(PrintingService prnService, GlyphDesignerPage designPage, string printerName, string[] dataFieldNames, List<object[]> data, byte[] PrinterSettingParam, int copies)
