@@ -184,9 +184,9 @@ namespace Alnotor.GlyphDesigner
         public PaperSize GetPaperSize()
         {
             // Margins serves only as a carrier for the unit conversion: Right and Bottom hold
-            // width and height. E.g. 500 (50 mm) becomes 1969.
+            // width and height. E.g. 500 (50 mm) becomes 197.
             var m = PrinterUnitConvert.Convert(new Margins(0, LabelWidth, 0, LabelHeight),
-                PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch);
+                PrinterUnit.TenthsOfAMillimeter, PrinterUnit.Display);
             return new PaperSize(LabelName, m.Right, m.Bottom);
         }
 
