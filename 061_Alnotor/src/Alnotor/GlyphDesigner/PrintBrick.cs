@@ -42,6 +42,11 @@ namespace Alnotor.GlyphDesigner
         protected override void DrawObject(IGraphics gr, RectangleF rect)
         {
             var graphics = gr as GdiGraphics;
+            if (graphics == null)
+            {
+                base.DrawObject(gr, rect);
+                return;
+            }
             // The page unit is set to Display before RenderPage, which gets no bounds and draws at
             // its own size.
             graphics.Graphics.PageUnit = GraphicsUnit.Display;
