@@ -226,7 +226,10 @@ namespace Alnotor.GlyphDesigner
 
             PrintPage(printerName, designPage, dataFieldNames, data, copies, printerSetting);
 
-            designPage.Dispose();
+            if (!cachePages)
+            {
+                designPage.Dispose();
+            }
         }
 
         public void PrintPage(string printerName, string templateFilePath, string[] dataFieldNames, object[] data)
@@ -477,7 +480,7 @@ namespace Alnotor.GlyphDesigner
 
             PrintingService prnService = new PrintingService();
             DesignPageSerializer serializer = new DesignPageSerializer();
-            using (GlyphDesignerPage designPage = serializer.Deserialize(pageXml, prnService.designerApp))
+            GlyphDesignerPage designPage = serializer.Deserialize(pageXml, prnService.designerApp);
             {
                 designPage.DesignTime = false;
                 designPage.DocumentName = MultiLang.TR.Translate("BLNGng-121", "Light Warehouse - Label");
@@ -490,6 +493,7 @@ namespace Alnotor.GlyphDesigner
                 document.PrintController = new StandardPrintController();
                 result = new PrintPreviewDialog();
                 result.Document = document;
+                result.Disposed += delegate { designPage.Dispose(); };
                 result.WindowState = FormWindowState.Maximized;
             }
             return result;
