@@ -74,6 +74,7 @@ namespace Alnotor.GlyphDesigner
             this.repetitivePartGlyph = repetitivePartGlyph;
             childCommands = childs;
             this.posInSections = posInSections;
+            height = repetitivePartGlyph.Size.Height;
         }
 
         /// <summary>
