@@ -249,7 +249,7 @@ namespace Alnotor.GlyphDesigner
                     }
                     else if (rect.Left >= oldWidhtShiftCenter)
                     {
-                        panel.SetLocation(rect.Left+shiftRight, rect.Top);
+                        panel.SetLocation(Math.Max(0, rect.Left+shiftRight), rect.Top);
                         //Panel4
                         notSizablePanels.Add(new CloneTransformHostPanel(transPanel));
                     }
@@ -291,7 +291,7 @@ namespace Alnotor.GlyphDesigner
                     }
                     else if (rect.Left >= oldWidhtShiftCenter)
                     {
-                        panel.SetLocation(rect.Left + shiftRight, newPanelTop);
+                        panel.SetLocation(Math.Max(0, rect.Left + shiftRight), newPanelTop);
                         notSizablePanels.Add(new CloneTransformHostPanel(transPanel));
                     }
                     else
@@ -311,7 +311,7 @@ namespace Alnotor.GlyphDesigner
                 }
                 else if (rect.Left >= oldWidhtShiftCenter)
                 {
-                    panel.SetLocation(rect.Left + shiftRight,rect.Top);
+                    panel.SetLocation(Math.Max(0, rect.Left + shiftRight),rect.Top);
                     if (isNotSizable)
                     {
                         SetCenterLocationY(panel);
