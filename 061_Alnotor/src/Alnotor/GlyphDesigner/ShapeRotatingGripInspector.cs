@@ -11,6 +11,7 @@ namespace Alnotor.GlyphDesigner
 	public class ShapeRotatingGripInspector : ShapeSizingGripInspector
 	{
 		private float rotationAngle;
+		private float pendingAngle;
 		public ShapeRotatingGripInspector(ShapeSizingGrip shapeSizingGrip) : base(shapeSizingGrip)
 		{
 		}
@@ -34,6 +35,7 @@ namespace Alnotor.GlyphDesigner
 		protected override void OnMovingStarted()
 		{
 			rotationAngle = 0;
+			pendingAngle = 0;
 			if(RotationStarted != null)
 			{
 				RotationStarted(this, EventArgs.Empty);
@@ -89,11 +91,17 @@ namespace Alnotor.GlyphDesigner
 				new Point(dx + ShapeSizingGrip.CenterPoint.X, 
 				          dy + ShapeSizingGrip.CenterPoint.Y);
 			float newAngle = GetAngle(ShapeSizingGrip.RotationCenter, gspFuture);
-			// Changes below 3 degrees are ignored. The angle snaps to multiples of 3 toward zero,
-			// for example 7.9 becomes 7 and then 6.
-			if(Math.Abs(oldAngle - newAngle) >= 3)
+			// Changes below 3 degrees are carried over to later steps. The angle snaps to multiples
+			// of 3 toward zero, for example 7.9 becomes 7 and then 6.
+			float delta = oldAngle - newAngle;
+			if(!float.IsNaN(delta))
 			{
-				float angle = ((int)(oldAngle - newAngle))/3 * 3;
+				pendingAngle += delta;
+			}
+			if(Math.Abs(pendingAngle) >= 3)
+			{
+				float angle = ((int)pendingAngle)/3 * 3;
+				pendingAngle -= angle;
 				rotationAngle = angle;
 				if(RotationAngleChanged != null)
 				{
