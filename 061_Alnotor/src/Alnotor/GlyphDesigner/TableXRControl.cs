@@ -191,9 +191,10 @@ namespace Alnotor.GlyphDesigner
 				int width = columnWidths[i];
 				foreach (XRTableRow row in this.Rows)
 				{
-					// Assumes every row has at least as many cells as there are columns;
-					// ResizeTable indexes by column position.
-					row.Cells[i].Width = width;
+					// ResizeTable indexes by column position; rows with fewer cells than
+					// columns, such as the trailing empty row, are skipped at that position.
+					if (i < row.Cells.Count)
+						row.Cells[i].Width = width;
 				}
 			}
 			this.ResumeLayout();
