@@ -135,8 +135,8 @@ namespace Alnotor.GlyphDesigner
         }
 
         /// <summary>
-        /// Reads the angle back from the cosine term of the matrix. Acos only covers 0 to 180, so
-        /// 90 and 270 both come back as 90; the sign of the rotation is lost.
+        /// Reads the angle back from the cosine and sine terms of the matrix. Atan2 covers -180 to
+        /// 180, so the sign of the rotation is kept and uniform scaling cancels out.
         /// </summary>
         public int GetRotateFromMatrix()
         {
@@ -144,10 +144,11 @@ namespace Alnotor.GlyphDesigner
             
            var matrix = group.Matrix;
 
-            // Извлекаем угол из элемента (0, 0) матрицы
-            double angleRadians = System.Math.Acos(matrix.Elements[0]);
-            // Example: an element of 0.5 gives acos = 1.047 rad, which rounds to 60 degrees.
-            // Scaling in the matrix pushes the element outside [-1, 1], and Acos then returns NaN.
+            // Извлекаем угол из элементов (0, 0) и (0, 1) матрицы
+            float[] elements = matrix.Elements;
+            double angleRadians = System.Math.Atan2(elements[1], elements[0]);
+            // Example: elements 0.5 and 0.866 give atan2 = 1.047 rad, which rounds to 60 degrees.
+            // A uniform scale multiplies both elements alike, so the angle is unaffected.
             int angleDegrees = (int)System.Math.Round(angleRadians * 180.0 / System.Math.PI, 0);
             return angleDegrees;
         }
