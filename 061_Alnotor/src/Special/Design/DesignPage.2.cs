@@ -365,7 +365,7 @@ namespace Special.Design
                 }
                 else
                 {
-                    OnActiveDesignerChanging(activeDesigners[activeDesigners.Count - 1] as PageDesigner);
+                    OnActiveDesignerChanging(activeDesigners[activeDesigners.Count - 2] as PageDesigner);
                 }
             }
 
@@ -373,9 +373,9 @@ namespace Special.Design
             // stays in the list once.
             activeDesigners.Remove(pageDesigner);
 
-            if (activeDesigner != null)
+            if (pageDesigner != null)
             {
-                activeDesigner.AcceptDeactivation();
+                pageDesigner.AcceptDeactivation();
             }
 
             // The current designer has been removed, so the most recent remaining activation
