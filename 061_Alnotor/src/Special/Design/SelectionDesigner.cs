@@ -430,7 +430,7 @@ namespace Special.Design
 		private float rotationStartAngle;
 		private float componentStartAngle;
 		private bool isMasterRotationDesigner;
-		private bool deafToRotationChanged;
+		private static bool deafToRotationChanged;
 
 		#endregion
 
