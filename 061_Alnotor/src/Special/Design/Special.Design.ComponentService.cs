@@ -120,10 +120,10 @@ namespace Special.Design
 				if( this.componentToDesignBlock.Contains( component ))
 					this.componentToDesignBlock.Remove( component );
 
-				if( this.modelToDesignBlock.Contains( md ) )
+				if( this.modelToDesignBlock.Contains( md ) && this.modelToDesignBlock[md] == dblock )
 					this.modelToDesignBlock.Remove( md );
 
-				if( this.visualToDesignBlock.Contains( vd ))
+				if( this.visualToDesignBlock.Contains( vd ) && this.visualToDesignBlock[vd] == dblock )
 					this.visualToDesignBlock.Remove( vd );
 
 				throw;
@@ -182,16 +182,16 @@ namespace Special.Design
 			}
 			catch 
 			{
-				if( this.designBlocks.Contains( designBlock ) )
-					this.designBlocksArray.Remove( designBlock );
+				if( this.designBlocksArray.Count > 0 && this.designBlocksArray[this.designBlocksArray.Count - 1] == designBlock )
+					this.designBlocksArray.RemoveAt( this.designBlocksArray.Count - 1 );
                 
-				if( this.componentToDesignBlock.Contains( designBlock.Component ))
+				if( this.componentToDesignBlock.Contains( designBlock.Component ) && this.componentToDesignBlock[designBlock.Component] == designBlock )
 					this.componentToDesignBlock.Remove( designBlock.Component );
 
-				if( this.modelToDesignBlock.Contains( designBlock.ModelDesigner ) )
+				if( this.modelToDesignBlock.Contains( designBlock.ModelDesigner ) && this.modelToDesignBlock[designBlock.ModelDesigner] == designBlock )
 					this.modelToDesignBlock.Remove( designBlock.ModelDesigner );
 
-				if( this.visualToDesignBlock.Contains( designBlock.VisualDesigner ))
+				if( this.visualToDesignBlock.Contains( designBlock.VisualDesigner ) && this.visualToDesignBlock[designBlock.VisualDesigner] == designBlock )
 					this.visualToDesignBlock.Remove( designBlock.VisualDesigner );
 
 				throw;
