@@ -35,7 +35,7 @@ namespace Special.Design
 
 
         /// <summary>
-        /// Returns true only when the current value equals the declared default; without
+        /// Returns true only when the current value differs from the declared default; without
         /// DefaultValueAttribute reset is never offered.
         /// </summary>
         public override bool CanResetValue(object component)
@@ -45,7 +45,7 @@ namespace Special.Design
             
             if(dva == null) return false;
             
-            return dva.Value.Equals(this.GetValue(this.propertyOwner));
+            return !object.Equals(dva.Value, this.GetValue(this.propertyOwner));
         }
 
 
