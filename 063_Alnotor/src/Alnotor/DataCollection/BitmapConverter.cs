@@ -137,7 +137,9 @@ namespace Alnotor.DataCollection
 			  {
 				  // The Bitmap is built while the stream is open; the stream is disposed on
 				  // return, while the Bitmap stays with the caller, who must dispose it.
-				  Bitmap bmp = new Bitmap(ms);
+				  Bitmap bmp;
+				  using (Bitmap src = new Bitmap(ms))
+					  bmp = new Bitmap(src);
 				  return bmp;
 			  }
 		  }
