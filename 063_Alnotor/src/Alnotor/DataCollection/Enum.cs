@@ -26,6 +26,20 @@ namespace Alnotor.DataCollection
         {
         }
 
+        private static ulong ToUInt64Bits(object enumValue)
+        {
+            switch (Convert.GetTypeCode(enumValue))
+            {
+                case TypeCode.SByte:
+                case TypeCode.Int16:
+                case TypeCode.Int32:
+                case TypeCode.Int64:
+                    return unchecked((ulong) Convert.ToInt64(enumValue));
+                default:
+                    return Convert.ToUInt64(enumValue);
+            }
+        }
+
         #endregion
 
         #region Public
@@ -116,7 +130,7 @@ namespace Alnotor.DataCollection
             // member with an equal ulong value wins, so for aliased values the earliest field
             // returned.
             foreach (object enumValue in values)
-                if (enumValue != null && Convert.ToUInt64(enumValue) == value)
+                if (enumValue != null && ToUInt64Bits(enumValue) == value)
                     return enumValue;
 
             // Throw an exception
