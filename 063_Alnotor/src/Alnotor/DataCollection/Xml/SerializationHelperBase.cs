@@ -257,6 +257,7 @@ namespace Alnotor.DataCollection.Xml
 					if (notify != null) notify.Deserializing();
 
 					PopulateObject(result, info);
+					if (notify != null) notify.Deserialized();
 					return result;
 				}
 			}
