@@ -36,17 +36,25 @@ namespace Alnotor.DataCollection.Xml
 
 			MemberInfo[] members = GetSerializableMembers(obj.GetType(), context);
 			object[] rawData = FormatterServices.GetObjectData(obj, members);
+			Hashtable addedNames = new Hashtable();
 
 			for (int index = 0; index < members.Length; index++)
 			{
+				// A derived field that repeats a base field's name is stored under its
+				// declaring type's name too, so both values are kept.
+				string name = members[index].Name;
+				if (addedNames.Contains(name))
+					name = members[index].DeclaringType.Name + "+" + name;
+
+				addedNames.Add(name, null);
 				FieldInfo field = members[index] as FieldInfo;
 				
 				// Field entries keep the declared field type, so the stored type does not depend
 				// on the runtime value.
 				if (field != null)
-					info.AddValue(field.Name, rawData[index], field.FieldType);
+					info.AddValue(name, rawData[index], field.FieldType);
 				else
-					info.AddValue(members[index].Name, rawData[index]);
+					info.AddValue(name, rawData[index]);
 			}
 		}
 
@@ -67,10 +75,11 @@ namespace Alnotor.DataCollection.Xml
 			{
 				SerializationEntry entry = enumerator.Current;
 
-				// Entries are matched by name only. A name held by fields in both base and derived
-				// class matches each, so both get the value.
+				// Entries are matched by name. A name held by fields in both base and derived
+				// class matches each, so both get the value; the derived field's own entry,
+				// named with its declaring type, comes later and sets it again.
 				foreach (MemberInfo member in members)
-					if (member.Name == entry.Name)
+					if (member.Name == entry.Name || member.DeclaringType.Name + "+" + member.Name == entry.Name)
 					{
 						verifiedMembers.Add(member);
 						values.Add(entry.Value);
@@ -136,6 +145,13 @@ namespace Alnotor.DataCollection.Xml
 					// field.
 					if (!field.FieldType.IsValueType && "null".Equals(data[i]))
 						field.SetValue(obj, null);
+					else if (field.FieldType.IsArray && data[i] is IList)
+					{
+						IList source = data[i] as IList;
+						Array array = Array.CreateInstance(field.FieldType.GetElementType(), source.Count);
+						source.CopyTo(array, 0);
+						field.SetValue(obj, array);
+					}
 					else if (typeof(IList).IsAssignableFrom(field.FieldType) && data[i] is IList)
 					{
 						// Keeps the existing list instance where there is one and refills it;
@@ -158,6 +174,8 @@ namespace Alnotor.DataCollection.Xml
 					
 						if (dictionary == null)
 							dictionary = Activator.CreateInstance(field.FieldType) as IDictionary;
+
+						dictionary.Clear();
 
 						foreach (object element in (data[i] as ICollection))
 						{
