@@ -69,9 +69,9 @@ namespace Alnotor.DataCollection
         }
         public override int Read(byte[] array, int offset, int count)
         {
-            // Adding offset to Position only matches the buffer index when offset is zero, since
-            // the loop below scans from array[0].
-            long curPosition = Position + offset;
+            // The stream position before the read is the position of array[offset], where the
+            // loop below starts scanning.
+            long curPosition = Position;
 
             
             int bytesReaded = base.Read(array, offset, count);
@@ -84,7 +84,7 @@ namespace Alnotor.DataCollection
             // Bytes are cast one at a time to char, so tag names are read as single-byte text;
             // state carries across Read calls, so a tag split between two buffers is still
             // matched.
-            for (int i=0; i<bytesReaded; i++)
+            for (int i=offset; i<offset + bytesReaded; i++)
             {
                 if (array[i] == '/')
                 {
