@@ -15,6 +15,7 @@ namespace Alnotor.Warehouse.Compact
     {
         private bool _fTurnedOn;
         private MHLDriver _mhlScanner;
+        private int _scanInProgress;
 
         public override bool IsTurnedOn => _fTurnedOn;
 
@@ -119,7 +120,13 @@ namespace Alnotor.Warehouse.Compact
 
                 // Scan blocks until a code is read, the timeout passes or the scan is cancelled,
                 // so it runs off the UI thread; OnScan is therefore raised on this worker thread.
-                var thread = new Thread(ScannerThread);
+                if (Interlocked.CompareExchange(ref _scanInProgress, 1, 0) != 0)
+                    return;
+                var thread = new Thread(() =>
+                {
+                    try { ScannerThread(); }
+                    finally { Interlocked.Exchange(ref _scanInProgress, 0); }
+                });
                 thread.Name = "Scanner";
                 thread.Start();
             }
