@@ -118,6 +118,7 @@ namespace Alnotor.Warehouse.Server
 			}
 
 			statusBox.Enabled = true;
+			whService.Refresh();
 
 			// Every status other than Running, including pending ones, is shown as off.
 			if(whService.Status == System.ServiceProcess.ServiceControllerStatus.Running)
