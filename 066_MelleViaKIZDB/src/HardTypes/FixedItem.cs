@@ -39,7 +39,7 @@ namespace MelleVia.KIZ.DB.HardTypes
         public override int GetHashCode()
         {
             if (Name == null)
-                return base.GetHashCode();
+                return 0;
             return Name.GetHashCode();
         }
 
@@ -83,7 +83,7 @@ namespace MelleVia.KIZ.DB.HardTypes
         public override int GetHashCode()
         {
             if (GS1Value == null)
-                return base.GetHashCode();
+                return 0;
             return GS1Value.GetHashCode();
         }
 
