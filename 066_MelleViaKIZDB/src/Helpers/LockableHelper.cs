@@ -24,13 +24,15 @@ namespace MelleVia.KIZ.DB.Helpers
 		}
 
 		/// <summary>
-		/// Despite the name, this only raises PropertyChanged and never throws; a null handler
-		/// means nothing happens.
+		/// Raises PropertyChanged when a handler is attached, then throws LockObjectException
+		/// if the object is locked.
 		/// </summary>
 		internal static void RaiseAndThrowIfLocked(System.ComponentModel.PropertyChangedEventHandler propertyChanged, ILockable lockObject, string propertyName)
 		{
 			if (propertyChanged != null)
 				propertyChanged(lockObject, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+			if (lockObject != null && Get(lockObject))
+				throw new LockObjectException(lockObject.GetType(), propertyName);
 		}
 
 		internal static bool Get(ILockable lockObject)
