@@ -56,8 +56,8 @@ namespace MelleVia.KIZ.DB.Migrations
         /// </summary>
         public override void Down()
         {
-            AddColumn("dbo.FurTypes", "DressModelTemplate_ID", c => c.Int(nullable: false));
-            AddColumn("dbo.FurTypes", "DressModel_ID", c => c.Int(nullable: false));
+            AddColumn("dbo.FurTypes", "DressModelTemplate_ID", c => c.Int());
+            AddColumn("dbo.FurTypes", "DressModel_ID", c => c.Int());
             DropForeignKey("dbo.GS1ExchangeTaskDressModel", "DressModel_ID", "dbo.DressModels");
             DropForeignKey("dbo.GS1ExchangeTaskDressModel", "GS1ExchangeTask_ID", "dbo.GS1ExchangeTask");
             DropForeignKey("dbo.CountryManufacturers", "Manufacturer_ID", "dbo.Manufacturers");
