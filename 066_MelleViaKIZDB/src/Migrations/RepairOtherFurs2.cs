@@ -25,7 +25,7 @@ namespace MelleVia.KIZ.DB.Migrations
         {
             // Each row overwrites OtherFursSerialized for its model, and a null Name is stored as
             // an empty string.
-            var otherFurs = context.Database.SqlQuery<Temp>("Select DressModel_ID, Name from FurTypes where DressModel_ID is not null");
+            var otherFurs = context.Database.SqlQuery<Temp>("Select DressModel_ID, Name from FurTypes where DressModel_ID is not null").ToList();
             foreach (var otherFurr in otherFurs)
             {
                 string sql = "Update DressModels set OtherFursSerialized = {0} where ID = {1}";
