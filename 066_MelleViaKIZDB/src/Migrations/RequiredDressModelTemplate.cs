@@ -55,7 +55,7 @@ namespace MelleVia.KIZ.DB.Migrations
 
             // Only rows without a template are selected, so rows already updated are skipped on a
             // rerun.
-            var ids = context.Database.SqlQuery<int>("SELECT ID FROM DressModels WHERE DressModelTemplate_ID is NULL");
+            var ids = context.Database.SqlQuery<int>("SELECT ID FROM DressModels WHERE DressModelTemplate_ID is NULL").ToList();
 
             foreach (var id in ids)
             {
