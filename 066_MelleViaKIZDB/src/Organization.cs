@@ -36,8 +36,8 @@ namespace MelleVia.KIZ.DB
         }
 
         /// <summary>
-        /// Two organizations are equal when their GLN strings match. ID and every other field are
-        /// ignored.
+        /// Two organizations are equal when their GLN strings match; an organization without a GLN
+        /// equals only itself. ID and every other field are ignored.
         /// </summary>
         public override bool Equals(Object obj)
         {
@@ -48,7 +48,7 @@ namespace MelleVia.KIZ.DB
             }
             else
             {
-               return c.GLN == this.GLN;
+               return this.GLN == null ? ReferenceEquals(c, this) : c.GLN == this.GLN;
             }
         }
 
