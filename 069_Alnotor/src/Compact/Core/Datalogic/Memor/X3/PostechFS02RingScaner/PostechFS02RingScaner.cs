@@ -77,7 +77,20 @@ namespace Alnotor.Compact.Core.Datalogic.Memor.X3.PostechFS02RingScaner
 
         private void ReadCallback(IAsyncResult ar)
         {
-            int size = _device.ActiveConnection.EndRead(ar);
+            int size;
+            try
+            {
+                size = _device.ActiveConnection.EndRead(ar);
+            }
+            catch (Exception e)
+            {
+                Log.Write("PostechFS02RingScaner read failed: " + e.Message, Log.LogType.Error);
+                return;
+            }
+            if (size <= 0)
+            {
+                return;
+            }
             string str = Encoding.ASCII.GetString(_sizeBuffer, 0, size);
             if (IsTurnedOn)
             {
