@@ -353,13 +353,11 @@ namespace Alnotor.Warehouse.Compact
 				return;
 			}
 
-			// A type whose cached state in Symbologies already equals the requested value is
-			// skipped, so the device is written only when the cache is missing or different; the
-			// cache is only refreshed by BackupSymbologySettings, so after a restore or enable the
-			// cache still holds the backed-up values.
-			if (Symbologies != null)
-			if (Symbologies.ContainsKey(barcodeTypeValue))
-				if (Symbologies[barcodeTypeValue] == enable)
+			// A type whose current device state already equals the requested value is skipped,
+			// so the device is written only when the state cannot be read or is different.
+			uint current = 0;
+			if (_scanner.GetParameter(barcodeTypeValue, ref current))
+				if ((current != 0) == enable)
 				{
 					return;
 				}
