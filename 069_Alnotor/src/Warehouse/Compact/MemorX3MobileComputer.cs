@@ -76,6 +76,7 @@ namespace Alnotor.Warehouse.Compact
 	        catch (System.Exception ex)
 	        {
 	            Log.Write("DatalogicMobileComputer::GetDeviceId failed", ex);
+	            _strDeviceId = null;
 	            // The failure text carries the current tick count, so each failed call returns a
 	            // different string and nothing is cached.
 	            return Alnotor.LR.Get("Unable to get Datalogic device serial number") + "!!! [" + System.DateTime.Now.Ticks + "]";
