@@ -137,6 +137,7 @@ namespace Alnotor.ZalvaVik.Server
 			else
 			{
 				statusBox.Enabled = true;
+				whService.Refresh();
 				if (whService.Status == System.ServiceProcess.ServiceControllerStatus.Running)
 				{
 					statusLabel.Text = "Включен";
@@ -235,6 +236,7 @@ namespace Alnotor.ZalvaVik.Server
 			{
 				Enabled = false;
 				if (whService == null) return;
+				whService.Refresh();
 				if (whService.Status == System.ServiceProcess.ServiceControllerStatus.Running)
 				{
 					try
@@ -262,6 +264,7 @@ namespace Alnotor.ZalvaVik.Server
 			{
 				Enabled = false;
 				if (whService == null) return;
+				whService.Refresh();
 				if (whService.Status == System.ServiceProcess.ServiceControllerStatus.Stopped)
 				{
 					try
@@ -288,6 +291,7 @@ namespace Alnotor.ZalvaVik.Server
 			try
 			{
 				Enabled = false;
+				whService.Refresh();
 				if (whService.Status == System.ServiceProcess.ServiceControllerStatus.Running)
 				{
 					try
@@ -346,6 +350,12 @@ namespace Alnotor.ZalvaVik.Server
 				base.OnDeactivate(e);
 				this.Visible = false;
 			}
+		}
+
+		protected override void OnActivated(EventArgs e)
+		{
+			base.OnActivated(e);
+			FillStatus();
 		}
 
 		protected override void Dispose(bool disposing)
