@@ -681,7 +681,7 @@ namespace MelleVia
             writeOp1.MemoryBank = BankTypeConvert(data.BankType);
             writeOp1.Data = TagData.FromHexString(data.DataInHex);
             writeOp1.WordPointer = (UInt16)data.WordOffset;
-            writeOp1.AccessPassword = TagData.FromWord((UInt16)data.AccessPassword);
+            writeOp1.AccessPassword = TagData.FromUnsignedInt((uint)data.AccessPassword);
 
             op.Ops.Add(writeOp1);
 
