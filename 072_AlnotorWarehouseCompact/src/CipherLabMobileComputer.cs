@@ -1479,10 +1479,10 @@ namespace Alnotor.Warehouse.Compact
 							}
 						}
 
-						// Because the two pairing branches above either set connected to true or
-						// throw, connected is always true here. So this SetBTConnStatus call and
-						// the unpairing never run in the shown flow.
-						if (!connected && Member.SetBTConnStatus(3, 1, deviceInfo, serviceInfo) != 1)
+						// The two pairing branches above either set connected to true or throw.
+						// Once paired, the serial port connection is started unless its status
+						// already reports it connected; if that fails, the device is unpaired.
+						if (connectionStatus == 0 && Member.SetBTConnStatus(3, 1, deviceInfo, serviceInfo) != 1)
 						{
                             Member.StartUnpairing(deviceInfo);
 							throw new Exception(LR.Get("Couldn't start transmitting data to a bluetooth device") + this.Name + ".");
