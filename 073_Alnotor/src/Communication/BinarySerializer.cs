@@ -26,6 +26,11 @@ namespace Alnotor.Communication
 		/// ID of this node type
 		/// </summary>
 		private static readonly Guid ID = new Guid("{B7E50D56-EB6F-4B35-A0F6-EDC2D37803E5}");
+
+		/// <summary>
+		/// Objects currently being written (current path in the object graph)
+		/// </summary>
+		private readonly ArrayList m_writing = new ArrayList();
 		#endregion fields
 
 		#region CTOR
@@ -107,6 +112,12 @@ namespace Alnotor.Communication
 		private void WriteObject(BinaryWriter bw, object obj)
 		{
 			Type type = obj.GetType();
+			foreach (object written in m_writing)
+				if (ReferenceEquals(written, obj))
+					return;
+			m_writing.Add(obj);
+			try
+			{
 			var arrProps = obj.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 			foreach (var prop in arrProps)
 			{
@@ -179,6 +190,11 @@ namespace Alnotor.Communication
 					}
 				}
 			}
+			}
+			finally
+			{
+				m_writing.RemoveAt(m_writing.Count - 1);
+			}
 		}
 
 		private void WritePrimitive(BinaryWriter bw, object objValue)
@@ -216,6 +232,10 @@ namespace Alnotor.Communication
 				bw.Write((ulong)objValue);
 			else if (objValue is ushort)
 				bw.Write((ushort)objValue);
+			else if (objValue is decimal)
+				bw.Write((decimal)objValue);
+			else if (objValue is DateTime)
+				bw.Write(((DateTime)objValue).ToBinary());
 			else if (objValue is Enum)
 				bw.Write((int)objValue);
 			else
