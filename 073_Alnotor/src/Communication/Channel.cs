@@ -141,16 +141,19 @@ namespace Alnotor.Communication
 		private static bool CreateConnection(INode nodeIn, INode nodeOut, List<INode> listInput)
 		{
 			List<INode> list = new List<INode>(listInput);
-			INode nodeEnd = IsEndNodeReached(list, nodeOut);
+			INode nodeEnd = IsEndNodeReached(GetGoods(nodeIn, list), nodeOut);
 			if (nodeEnd == null)
 			{
-				foreach (INode node in list)
+				foreach (INode node in CanConnect(nodeIn, list))
 				{
-					bool bSuccess = CreateConnection(node, nodeOut, listInput);
+					List<INode> listRest = new List<INode>(list);
+					listRest.Remove(node);
+					bool bSuccess = CreateConnection(node, nodeOut, listRest);
 					if (bSuccess)
 					{
 						nodeIn.Next = node;
 						node.Prev = nodeIn;
+						return true;
 					}
 				}
 			}
