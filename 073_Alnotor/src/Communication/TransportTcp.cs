@@ -127,7 +127,6 @@ namespace Alnotor.Communication
 				_listener = null;
 			}
 
-			_eventStop.Reset();
 			return true;
 		}
 
@@ -384,6 +383,7 @@ namespace Alnotor.Communication
 			try
 			{
 				// Инициализация соединения с клиентом
+				_eventStop.Reset();
 				_listener = new System.Net.Sockets.TcpListener(_endpoint.IPEndPoint);
 				_listener.Start();
 
@@ -402,7 +402,13 @@ namespace Alnotor.Communication
 			{
 				while (_eventStop.WaitOne(1, false) == false)
 				{
-					_client = _listener.AcceptTcpClient();
+					var client = _listener.AcceptTcpClient();
+					if (IsConnected && _eventStop.WaitOne(0, false) == false)
+					{
+						client.Close();
+						continue;
+					}
+					_client = client;
 					_stream = _client.GetStream();
 
 					// Запустить потоки
