@@ -102,7 +102,7 @@ namespace DorriZa.SyntaxHighlightingTextBox
                         int pos = prevToken.Position;
                         int len = (token.Position - pos) + token.Length;
 
-                        result.Add(new ColorText(pos, len, TextColorizer.KeywordColor, kd.ToString()));
+                        result.Add(new ColorText(pos, len, TextColorizer.KeywordColor, text.Substring(pos, len)));
                         return true;
                     }
                 }
@@ -424,10 +424,10 @@ namespace DorriZa.SyntaxHighlightingTextBox
                         Token top = parseSt.Pop();
                         if (top.Value == "#") {
                             isN = true;
-                            top = parseSt.Pop();
+                            top = parseSt.Count != 0 ? parseSt.Pop() : null;
                         }
 
-                        if (CheckVariable(top.Value, parseSt))
+                        if (top != null && CheckVariable(top.Value, parseSt))
                         {
                             if (!hs.Contains(top.Value))
                             {
