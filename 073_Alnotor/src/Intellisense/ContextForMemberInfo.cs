@@ -406,7 +406,7 @@ namespace Alnotor.Intellisense
 			// Members already stored on a known TypeInfo are reused, and reflection is skipped.
 			if (!String.IsNullOrEmpty(ti.TypeName) && CurrentContext.FindTypeInfo(ti.TypeName, out tiAlready))
 			{
-				if (tiAlready.members != null)
+				if (!staticMembers && tiAlready.members != null)
 				{
 					return tiAlready.members;
 				}
@@ -462,7 +462,7 @@ namespace Alnotor.Intellisense
 			result = result.OrderBy(m => m, new MemberInfoComparer()).ToList();
 			// The result is stored on the registered TypeInfo so that the next call returns it
 			// directly.
-			if (ti != tiAlready && tiAlready != null)
+			if (!staticMembers && ti != tiAlready && tiAlready != null)
 				tiAlready.members = result;
 			return result;
 		}
