@@ -203,10 +203,19 @@ namespace Alnotor.Intellisense
                 XmlNode templateNodePlus = templateNode.OwnerDocument.CreateNode(
                     XmlNodeType.Element, "Template", null);
                 string name = table.Name;
+                XmlAttribute tableNameAttr = templateNode.OwnerDocument.CreateAttribute("name");
+                tableNameAttr.Value = name;
+                templateNodePlus.Attributes.Append(tableNameAttr);
                 templateNode.AppendChild(templateNodePlus);
                 foreach (FieldInfo field in table.Fields)
                 {
                     string fieldName = field.FieldName;                   
+                    XmlNode fieldNode = templateNode.OwnerDocument.CreateNode(
+                        XmlNodeType.Element, "Template", null);
+                    XmlAttribute fieldNameAttr = templateNode.OwnerDocument.CreateAttribute("name");
+                    fieldNameAttr.Value = fieldName;
+                    fieldNode.Attributes.Append(fieldNameAttr);
+                    templateNodePlus.AppendChild(fieldNode);
                 }
             }
         }
