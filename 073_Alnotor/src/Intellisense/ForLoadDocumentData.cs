@@ -218,8 +218,9 @@ namespace Alnotor.Intellisense
 					return null;
 				if (tokens[i + 1] != ".")
 					return null;
-				// Reads tokens[i + 2] without checking the count, so a list ending in "Document ."
-				// throws here.
+				// A list ending in "Document ." has no property name yet.
+				if (tokens.Count <= i + 2)
+					return null;
 				var propStr = tokens[i + 2];
 				// documentMI is not null-checked; if no declared variable is named "Document" this
 				// throws.
@@ -242,9 +243,9 @@ namespace Alnotor.Intellisense
 					return null;
 				if (tableMI.TypeName == "LocalTable" || tableMI.TypeName == "ServerTable")
 				{
-					// The format string has no placeholder, so this is the same key for every
-					// local or server table.
-					var key = string.Format("Item.Строка таблицы.ИзмененныеМарки", tableMI.Name);
+					// The row members come from the helper cache under a key built from the
+					// table name.
+					var key = string.Format("Item.Строка таблицы.{0}", tableMI.Name);
 					if (ContextForMemberInfo.CurrentContext.TypeInfosForTypesHelper.ContainsKey(key))
 						return ContextForMemberInfo.CurrentContext.TypeInfosForTypesHelper[key];
 					return null;
