@@ -67,8 +67,10 @@ namespace Alnotor.Intellisense
 
                 string fullTemplateName = nameAttr?.Value;
 
-                // Computed before the null check on the name. A node without a name attribute
-                // reaches StartsWith on the next line with a null string.
+                // A node without a name attribute is skipped.
+                if (fullTemplateName == null)
+                    continue;
+
                 string shortTemplateName = MemberInfo.CheckName(fullTemplateName);
 
                 // A name starting with '{' marks a template variable. Its members are wrapped in a
@@ -471,7 +473,8 @@ namespace Alnotor.Intellisense
                 // Sorts the type's member list in place, which affects every reference to that
                 // TypeInfo.
                 var tt = curMemberInfo.TypeInfo;
-                tt.Members = tt.Members.OrderBy(m => m, new MemberInfoComparer()).ToList();
+                if (tt != null)
+                    tt.Members = tt.Members.OrderBy(m => m, new MemberInfoComparer()).ToList();
             }
         }
 
