@@ -76,7 +76,7 @@ namespace Alnotor.Intellisense
             {
                 i++;
                 var pType = p.ParameterType;
-                var ptype = pType.FullName;
+                var ptype = pType.FullName ?? pType.ToString();
                 var name = p.Name;
                 var paramType = ParamType.NotRef;
                 if (pType.IsByRef)
@@ -155,7 +155,8 @@ namespace Alnotor.Intellisense
                 return GetIEnumerableShortStringName(typeName);
             // Keeps only the text after the last dot, e.g. "System.Collections.ArrayList" becomes
             // "ArrayList".
-            var el = typeName.Split(new[] { '.' });
+            var gen = typeName.IndexOf("[[");
+            var el = (gen > -1 ? typeName.Substring(0, gen) : typeName).Split(new[] { '.' });
             return el[el.Length - 1];
         }
 
