@@ -191,7 +191,9 @@ namespace Alnotor.Intellisense
                 // The indexer throws if the Cell or Pallet type is not registered in the global
                 // type table.
                 var typeInfo = ContextForMemberInfo.GlobalTypeInfosForType[v.TypeName];
-                CheckMembers(typeInfo, fs);
+                MemberInfo storageMember;
+                if (collecionMemberInfos.TryGetValue(v.Name, out storageMember))
+                    CheckMembers(typeInfo, storageMember);
                 var key = v.Name;
                 // Registers the member list under keys such as "FirstStorage.Cell" so completion
                 // after that prefix finds the members.
