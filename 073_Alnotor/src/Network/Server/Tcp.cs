@@ -29,6 +29,8 @@ namespace Alnotor.Network.Server
 			if (!base.Reconnect ())
 				return false;
 
+			_fConnected = false;
+
 			// Слушаем входящие TCP-коннекты
 			if (!Listen ())
 				return false;
@@ -72,6 +74,9 @@ namespace Alnotor.Network.Server
 		{
 			try
 			{
+				_tcpListener = new TcpListener (new IPEndPoint (IPAddress.Any, _nListenPort));
+				_tcpListener.Start ();
+
 				// Слушаем входящее соединение в другом потоке асинхронно
 				ThreadPool.QueueUserWorkItem (new WaitCallback (AcceptThread), null);
 				return true;
@@ -92,9 +97,6 @@ namespace Alnotor.Network.Server
 			IPEndPoint ep = new IPEndPoint (IPAddress.Any, _nListenPort);
 			Log.Write ("Server: listening on port " + _nListenPort);
 
-			_tcpListener = new TcpListener (ep);
-			_tcpListener.Start ();
-
 			while (_tcpListener != null)
 			{
 				// Здесь поток блокируется до тех пор, пока нет входящих коннектов
@@ -114,7 +116,7 @@ namespace Alnotor.Network.Server
           {
             _tcpClient.Close();
             _tcpClient = null;
-            return;
+            continue;
           }
 
           _fConnected = true;
