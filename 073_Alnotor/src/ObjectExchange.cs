@@ -195,7 +195,7 @@ namespace Alnotor
 				return;
 
 			// Запоминаем прошедшие объекты, чтобы не было бесконечных циклов
-			int nHash = objObject.GetHashCode();
+			int nHash = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(objObject);
 			int n = 0;
 
 			lock (_dictWalkedObjects)
