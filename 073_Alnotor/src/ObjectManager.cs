@@ -54,8 +54,8 @@ namespace Alnotor
         }
 		
         /// <summary>
-        /// Walks properties segment by segment. A numeric segment re-reads the preceding property
-        /// with that number as its indexer argument, so "Items.2" ends with Items[2].
+        /// Walks properties segment by segment. A numeric segment takes that item of the list read
+        /// so far, so "Items.2" ends with Items[2].
         /// </summary>
         public static object GetObjectProperty(object objParent, string strPropertyPath)
         {
@@ -71,7 +71,10 @@ namespace Alnotor
                 int nItem = 0;
                 if(int.TryParse(strItem, out nItem)) // it is IList item
                 {
-                    objNext = GetPropertyValue(objResult, pathItems[i-1], nItem);
+                    IList list = objResult as IList;
+                    if(list == null || nItem < 0 || nItem >= list.Count)
+                        return null;
+                    objNext = list[nItem];
                     if (objNext == null)
                         return null;
                 }
@@ -79,7 +82,7 @@ namespace Alnotor
                 {
                     objNext = GetPropertyValue(objResult, strItem);
                     if(objNext == null)
-                        return false;
+                        return null;
                 }
 
                 objResult = objNext;
@@ -108,13 +111,13 @@ namespace Alnotor
                 {
                     objNext = GetFieldValue(objResult, nItem);
                     if (objNext == null)
-                        return false;
+                        return null;
                 }
                 else
                 {
                     objNext = GetFieldValue(objResult, strItem);
                     if(objNext == null)
-                        return false;
+                        return null;
                 }
 
                 objResult = objNext;
