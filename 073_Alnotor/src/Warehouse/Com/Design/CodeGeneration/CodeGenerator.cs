@@ -4,6 +4,7 @@ using System.CodeDom.Compiler;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -94,7 +95,7 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
                     {
                         // An embedded container is filled in place through "parent.Prop.X = ..."
                         // with no constructor, so the generated code relies on the parent having
-                        // created it. It is then also handled by the CanWrite branch below.
+                        // created it. It does not go through the CanWrite branch below.
                         if (att != null && att.SerializationType == Alnotor.DataCollection.Xml.XmlSerializationType.EmbedContainer)
                         {
                             builder.AppendLine();
@@ -110,7 +111,7 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
 
                         // Read-only scalar properties are dropped silently. Only collections are
                         // written through getters.
-                        if (prop.CanWrite)
+                        else if (prop.CanWrite)
                         {
                             if (propValue == null)
                             {
@@ -121,7 +122,7 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
                                 builder.AppendFormat("{0}.{1} = TypeCode.{2};\r\n", varName, prop.Name, propValue);
                             else
                                 if (objType == typeof(KeyToAction) && (propName == "key" || propName == "modifiers"))
-                                builder.AppendFormat("{0}.{1} = System.Windows.Forms.Keys.{2};\r\n", varName, prop.Name, propValue);
+                                builder.AppendFormat("{0}.{1} = System.Windows.Forms.Keys.{2};\r\n", varName, prop.Name, propValue.ToString().Replace(", ", " | System.Windows.Forms.Keys."));
                             else if (objType == typeof(DocumentQuery) && propName == "documentlines")
                                 builder.AppendFormat("{0}.{1} = DocumentLines.{2};\r\n", varName, prop.Name, propValue);
                             else if (propName == "eanai")
@@ -138,7 +139,7 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
                                 if (val != Color.Empty && val != Color.Transparent)
                                 {
                                     if (val.IsNamedColor)
-                                        builder.AppendFormat("{0}.{1} = System.Drawing.Color.{2};\r\n", varName, prop.Name, val.Name);
+                                        builder.AppendFormat("{0}.{1} = System.Drawing.{3}.{2};\r\n", varName, prop.Name, val.Name, val.IsSystemColor ? "SystemColors" : "Color");
                                     else
                                         builder.AppendFormat("{0}.{1} = System.Drawing.Color.FromArgb({2});\r\n", varName, prop.Name, val.ToArgb());
                                 }
@@ -146,7 +147,7 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
                             else if (prop.PropertyType == typeof(Length))
                             {
                                 Length val = (Length)propValue;
-                                builder.AppendFormat("{0}.{1} = new Length({2}, LengthUnits.{3});\r\n", varName, prop.Name, val.Value, val.Units.ToString());
+                                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}.{1} = new Length({2}, LengthUnits.{3});\r\n", varName, prop.Name, val.Value, val.Units.ToString());
                             }
                             else
                             {
@@ -330,10 +331,18 @@ namespace Alnotor.Warehouse.Com.Design.CodeGeneration
         public string Generate(object obj)
         {
             indexer = 0;
+            generatedFunctions.Clear();
+            usedOperationNames.Clear();
+            generatedOperationNames.Clear();
             StringBuilder builder = new StringBuilder();
             var ot = obj.GetType();
             var name = ot.Name.ToLower();
             Generate(builder, obj, name, true);
+            foreach (var func in generatedFunctions)
+            {
+                builder.AppendLine(func);
+            }
+            if (Directory.Exists(@"c:\Temp"))
             using (var file = new StreamWriter(@"c:\Temp\qq.cs"))
             {
                 file.WriteLine(builder.ToString());
