@@ -304,7 +304,7 @@ namespace Alnotor.Warehouse.Com.Design.Forms
 				var et = ctrl as Alnotor.Warehouse.Design.EnvironmentTree;
 				if (et != null)
 				{
-					this.DirectionDown = true;
+					this.DirectionDown = rbDown.Checked;
 					EnvironmentHost = et.EnvironmentHost;
 					return;
 				}
