@@ -90,11 +90,13 @@ namespace Alnotor.Warehouse.Design
 
 		private TextBox GetTextBox(int nWidth, int nHeight)
 		{
-			// The cached box keeps its first size and text; only the font is refreshed, since
-			// importance can change the weight.
+			// The cached box is reused; its font, size and text are refreshed, since importance
+			// can change the weight.
 			if (_textBox != null)
 			{
 				_textBox.Font = GetFont();
+				_textBox.SetBounds(0, 0, nWidth, nHeight, BoundsSpecified.Size);
+				_textBox.Text = GetDisplayText();
 				return _textBox;
 			}
 
