@@ -599,7 +599,7 @@ namespace Alnotor.Warehouse.Design
 
 		/// <summary>
 		/// Rebuilds the pattern as everything before the first ':' plus ":" plus the new length
-		/// plus "}", so "{Count:5}" becomes "{Count:12}". A pattern with no ':' is left as it is,
+		/// plus "}" when the pattern ended with one, so "{Count:5}" becomes "{Count:12}". A pattern with no ':' is left as it is,
 		/// apart from trimming.
 		/// </summary>
 		private void lengthEdit_TextChanged(object sender, EventArgs e)
@@ -609,7 +609,7 @@ namespace Alnotor.Warehouse.Design
 			if (prefixSepIndex != -1)
 			{
 				string prefix = text.Substring(0, prefixSepIndex);
-				text = prefix + ":" + this.lengthEdit.Value.ToString("####") + "}";
+				text = prefix + ":" + this.lengthEdit.Value.ToString("####") + (text.EndsWith("}") ? "}" : "");
 			}
 
 			this.templateEdit.Text = text;
