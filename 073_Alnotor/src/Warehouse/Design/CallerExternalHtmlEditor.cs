@@ -62,6 +62,8 @@ namespace Alnotor.Warehouse.Design
 				return fileExe;
 			}
 			parentKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall");
+			if (parentKey == null)
+				return string.Empty;
 			return FindByDisplayName(parentKey, key, ExeName, resultKey);
 		}
 
