@@ -85,7 +85,7 @@ namespace Alnotor.Warehouse.Design
 		{
 			ClassificatorManager cm = (ClassificatorManager)om;
 			if (cm.Classificator.Id == null || cm.Classificator.Id.Length == 0 || 
-                Host.Classificators.Classificators.FindById(cm.Classificator.Name) != cm.Classificator)
+                Host.Classificators.Classificators.FindById(cm.Classificator.Id) != cm.Classificator)
                 cm.Classificator.Id = Host.FindNewNameFromParent("", "Id", ObjectNode, true);
 
             //если нам подсовывают нормальное имя классификатора - не меняя его, а просто ставим то, что есть
