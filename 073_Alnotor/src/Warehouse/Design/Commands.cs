@@ -846,13 +846,13 @@ namespace Alnotor.Warehouse.Design
 			101);
 
 		/// <summary>
-		/// Grouped under "connector", not "serverTask", and numbered 102 like DisableConnetor.
+		/// Grouped under "serverTask" and numbered 102, after Run and Enable.
 		/// </summary>
 		static Command disableServerTask = new Command(
 			"Disable",
 			TR.Translate("BLLmOg-2409", "Prohibit"),
 			"Запретить",
-			"connector",
+			"serverTask",
 			102);
 
 		public static Command RunServerTask {
