@@ -393,7 +393,19 @@ namespace Alnotor.Warehouse.Design
 		{
 			popupMenu.Manager.BeginInit();
 
+			ArrayList oldItems = new ArrayList();
+			foreach (LinkPersistInfo oldLink in popupMenu.LinksPersistInfo)
+			{
+				BarItem oldItem = oldLink.Item;
+				if (oldItem != null && oldItem.Tag is Command && !cmdNameToItem.ContainsValue(oldItem))
+					oldItems.Add(oldItem);
+			}
 			popupMenu.LinksPersistInfo.Clear();
+			foreach (BarItem oldItem in oldItems)
+			{
+				barManager.Items.Remove(oldItem);
+				popupMenu.Manager.Items.Remove(oldItem);
+			}
 			Hashtable groups = new Hashtable();
 
 			foreach (Command cmd in commands)
