@@ -115,12 +115,16 @@ namespace Alnotor.Warehouse.Design
         }
 
         /// <summary>
-        /// Goes through InnerList, which skips OnRemove, so the per-object count is not lowered for
-        /// errors removed here.
+        /// Goes through List, which calls OnRemove, so the per-object count is lowered for errors
+        /// removed here; an item not in the collection is ignored.
         /// </summary>
         public void Remove(ConfigError item)
         {
-            InnerList.Remove(item);
+            int index = InnerList.IndexOf(item);
+            if (index >= 0)
+            {
+                List.RemoveAt(index);
+            }
         }
 
         public ConfigError this[int index] { get { return InnerList[index] as ConfigError; } }
