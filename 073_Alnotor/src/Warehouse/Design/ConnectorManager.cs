@@ -488,9 +488,9 @@ namespace Alnotor.Warehouse.Design
                         Log.Write(ex);
                     }
                     Cursor.Current = Cursors.Default;
-                    // Exact equality is used: a state combining several flags, for example Enabled
-                    // together with Running, does not match and does not stop the connector.
-                    if (cstate == ConnectorState.Enabled || cstate == ConnectorState.Running)
+                    // Flags are tested individually, so a state combining several flags, for example
+                    // Enabled together with Running, also stops the connector.
+                    if ((cstate & ConnectorState.Enabled) == ConnectorState.Enabled || (cstate & ConnectorState.Running) == ConnectorState.Running)
                         this.StopConnector();
 
                     // The host is told about the rename only when there was an earlier non-empty
