@@ -123,7 +123,7 @@ namespace Alnotor.Warehouse.Design
         }
 
         /// <summary>
-        /// Any failure is swallowed, and the method returns false even after the Id has been set.
+        /// Any failure is swallowed and the method returns false; it returns true once the Id has been set.
         /// </summary>
         private bool SetNewId(Alnotor.Connectivity.IConnector cnctr)
         {
@@ -136,6 +136,7 @@ namespace Alnotor.Warehouse.Design
                     // The new Id is derived from the type name and is unique among the child
                     // nodes.
                     prp.SetValue(cnctr, nameid, null);
+                    return true;
                 }
             }
             catch
@@ -153,8 +154,8 @@ namespace Alnotor.Warehouse.Design
         {
             if (!this.Host.IsUniqueName(connector, connector.Id, "Id", this.ObjectNode.Nodes))
             {
-                // SetNewId always returns false, so a pasted connector whose Id clashes is dropped
-                // with a null result, even though it has already been renamed.
+                // If no new Id can be given, a pasted connector whose Id clashes is dropped
+                // with a null result.
                 if (!SetNewId(connector))
                     return null; 
             }
