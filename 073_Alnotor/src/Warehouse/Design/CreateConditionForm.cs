@@ -194,7 +194,15 @@ namespace Alnotor.Warehouse.Design
             TypeItem ti = listBoxControl1.SelectedItem as TypeItem;
             if(ti == null) return false;
 
-            AddedCondition = Activator.CreateInstance(ti.Type) as Condition;
+            try
+            {
+                AddedCondition = Activator.CreateInstance(ti.Type) as Condition;
+            }
+            catch(MemberAccessException)
+            {// abstract types and types without a public parameterless constructor cannot be created
+                AddedCondition = null;
+                return false;
+            }
             if(AddedCondition == null) return false;
 
             return true;
