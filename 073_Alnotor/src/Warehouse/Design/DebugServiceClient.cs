@@ -52,7 +52,11 @@ namespace Alnotor.Warehouse.Design
 		
 		public void ReceiveInvokation(WebInvokeResult result)
 		{
-			results[result.Id] = result;
+			lock (results)
+			{
+				results[result.Id] = result;
+				Monitor.PulseAll(results);
+			}
 			invokeEvent.Set();
 
 			if (asyncInvokes.ContainsKey(result.Id))
@@ -97,6 +101,25 @@ namespace Alnotor.Warehouse.Design
 			throw new System.Net.WebException("Timeout");
 		}
 
+		private void WaitForResult(string id, int timeout)
+		{
+			int start = System.Environment.TickCount;
+			lock (results)
+			{
+				while (!results.Contains(id))
+				{
+					int wait = timeout;
+					if (timeout != Timeout.Infinite)
+					{
+						wait = timeout - (System.Environment.TickCount - start);
+						if (wait <= 0)
+							return;
+					}
+					Monitor.Wait(results, wait);
+				}
+			}
+		}
+
 		private object EnqueueInvoke(string methodName, object[] args)
 		{
 			InvokeInfo invokeInfo = new InvokeInfo(methodName, args);
@@ -106,7 +129,7 @@ namespace Alnotor.Warehouse.Design
 			}
 
 			invokeEvent.Reset();
-			invokeEvent.WaitOne(invokeTimeout, false);
+			WaitForResult(invokeInfo.Id, invokeTimeout);
 
 			return GetInvokeResult(invokeInfo.Id);
 		}
@@ -451,6 +474,7 @@ namespace Alnotor.Warehouse.Design
 			else
 			{
 				InvokeInfo ii = (asyncResult as WebAsyncResult).InvokeInfo;
+				WaitForResult(ii.Id, Timeout.Infinite);
 				return GetInvokeResult(ii.Id) as string;
 			}
 		}
@@ -498,6 +522,7 @@ namespace Alnotor.Warehouse.Design
 			else
 			{
 				InvokeInfo ii = (asyncResult as WebAsyncResult).InvokeInfo;
+				WaitForResult(ii.Id, Timeout.Infinite);
 				return GetInvokeResult(ii.Id) as string;
 			}
 		}
@@ -545,6 +570,7 @@ namespace Alnotor.Warehouse.Design
 			else
 			{
 				InvokeInfo ii = (asyncResult as WebAsyncResult).InvokeInfo;
+				WaitForResult(ii.Id, Timeout.Infinite);
 				return GetInvokeResult(ii.Id) as string;
 			}
 		}
