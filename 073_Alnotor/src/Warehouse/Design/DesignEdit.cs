@@ -429,7 +429,7 @@ namespace Alnotor.Warehouse.Design
 
 		private void Restore()
 		{
-            ObjectManager objectManager = this.host.GetManager(this.sourceNode) as ObjectManager;
+            ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
 			this.sourceNode = objectManager.ObjectNode;
 
 			objectManager = (host.GetManager(this.parentObject) as ObjectManager);
