@@ -464,6 +464,7 @@ namespace Alnotor.Warehouse.Design
                 CreateActivityNode(parent, rootNode, documentTypesHost, dict, node);
             }
             //Add operations added by the user outside the project file
+            if (collection != null)
             foreach (var operation in collection.OfType<IActivity>().OrderBy(a => a.Name))
             {
                 // Entries still in dict had no project file, so their file path is cleared and
