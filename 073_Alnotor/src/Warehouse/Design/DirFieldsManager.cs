@@ -950,9 +950,9 @@ namespace Alnotor.Warehouse.Design
 					if (String.IsNullOrEmpty(g.DirName))
 					{
 						// Only one group can have a null-or-empty key per call to GroupBy, though
-						// null and "" form separate groups. If both occur, the later group
-						// replaces the basket.
-						basket = g.fields;
+						// null and "" form separate groups. If both occur, their fields are
+						// collected together in the basket.
+						basket.AddRange(g.fields);
 					}
 					else
 					{
