@@ -407,14 +407,15 @@ namespace Alnotor.Warehouse.Design
 				waitingForm.FormClosed += new FormClosedEventHandler(WaitingForm_FormClosed);
 
 				waitingForm.StartPosition = FormStartPosition.Manual;
-				// The point built from Left and Top is passed through PointToScreen as well, so
-				// the offset is applied on top of the form's screen origin.
-				waitingForm.Location = this.PointToScreen(new Point(this.Left + (this.Width - waitingForm.Width) / 2, this.Top + (this.Height - waitingForm.Height) / 2));
+				// The point is built in client coordinates and passed through PointToScreen, so
+				// the waiting form is centred on this form's client area.
+				waitingForm.Location = this.PointToScreen(new Point((this.ClientSize.Width - waitingForm.Width) / 2, (this.ClientSize.Height - waitingForm.Height) / 2));
 				waitingForm.Show(this);
 
-				// The lambda reads SelectedDocument when the caller runs it, not when the button
-				// is clicked, so it sees whatever row is selected at that moment.
-				Func<object> callerFunc = new Func<object>(() => RunDocumentEvent(this.SelectedDocument, eventType) );
+				// The document is taken when the button is clicked, so a later change of the
+				// selected row does not affect the call.
+				Document document = this.SelectedDocument;
+				Func<object> callerFunc = new Func<object>(() => RunDocumentEvent(document, eventType) );
 				// A new caller is made for every invocation, so the cancel flag set by
 				// WaitingForm_FormClosed only reaches the most recent call.
 				this.eventCaller = new EventCaller(this, waitingForm);
@@ -767,8 +768,7 @@ namespace Alnotor.Warehouse.Design
 			}
 
 			// Remove buttons follow the control's active view, while add follows the gridView
-			// passed in; when gridView is null but an active view exists, line 725 dereferences
-			// gridView.
+			// passed in; when gridView is null, removing stays disabled.
 			if (documentsControl.ActiveView == null)
 			{
 				removeButtonItem.Enabled = false;
@@ -777,7 +777,7 @@ namespace Alnotor.Warehouse.Design
 			}
 
 			removeButtonItem.Hint = removeButtonItem.Caption = string.Format(TR.Translate("BLIWAA-1758","Delete {0}"), documentsControl.ActiveView.NewItemRowText);
-			removeButtonItem.Enabled = (documentsControl.ActiveView.RowCount != 0) && gridView.OptionsMenu.EnableGroupPanelMenu;
+			removeButtonItem.Enabled = (documentsControl.ActiveView.RowCount != 0) && gridView != null && gridView.OptionsMenu.EnableGroupPanelMenu;
 			// Clearing is offered only when the active view is bound to a DocumentTableCollection.
 			removeAllButtonItem.Enabled = documentsControl.ActiveView.DataSource is DocumentTableCollection;
 		}
