@@ -110,8 +110,8 @@ namespace Alnotor.Warehouse.Design
             if (conn == null)
                 return;
 
-            // Nothing is saved when the connector cannot select the app at this path.
-            if (conn.SelectCurrentApp(dataSource.Path) != null)
+            // Nothing is saved when the connector cannot select this app.
+            if (conn.SelectCurrentApp(ai.Id) != null)
             {
                 // The unsaved-changes marker is cleared only when the save works and the target is
                 // the current data storage. Uploading to another server leaves local edits marked
@@ -688,7 +688,8 @@ namespace Alnotor.Warehouse.Design
 
                 string fileName = Path.Combine(tempFolder, zipFileName);
                 // The archive is built from the fixed temp folder "ZalvaVik Config" as it is
-                // on disk. This method does not fill that folder first.
+                // on disk. SaveAllData fills that folder first.
+                SaveAllData(folder);
                 CreateConfigArchive(folder, fileName);
 
                 SendFileTo.MAPI mapi = new SendFileTo.MAPI();
