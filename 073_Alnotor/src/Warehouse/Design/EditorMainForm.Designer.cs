@@ -970,6 +970,8 @@ namespace Alnotor.Warehouse.Design
             this.dockPanel1_Container.ResumeLayout(false);
             this.actionsDockPanel.ResumeLayout(false);
             this.actionsDockPanel_Container.ResumeLayout(false);
+            this.environmentDockPanel.ResumeLayout(false);
+            this.environmentDockPanel_Container.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.xtraTabbedMdiManager)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.popupMenu1)).EndInit();
             this.ResumeLayout(false);
