@@ -425,8 +425,7 @@ namespace Alnotor.Warehouse.Design
 				{
 					t.Name = FindNewName();
 				}
-				// The table is not added to DocumentTables here; TableAdded handlers are relied on
-				// for that.
+				// The table is not added to DocumentTables here; AddTable does that.
 				return AddTable(t);
 			}
 			else
@@ -441,6 +440,7 @@ namespace Alnotor.Warehouse.Design
 				table = new DocumentTableInfo();
 				table.Name = FindNewName();
 			}
+			DocumentTables.Add(table);
 			EnvTableManager om = new EnvTableManager(table, Host);
 			TreeListNode tln = Host.AddNode(om, ObjectNode);
 			Host.TreeList.undoRedo.AddPaste(Host, tln);
