@@ -125,6 +125,7 @@ namespace Alnotor.Warehouse.Design
 					EnvironmentHost eh = ((EnvironmentTree)Owner).EnvironmentHost as EnvironmentHost;
 					eh = eh.MainForm.EnvironmentHost;
 					IActivity doc = GetDocumentType(actionManager.ObjectNode, eh);
+					if (doc == null) return editor;
 					var stl = StringTemplatesLoader.CreateStringTemplatesLoaderAndBuild(eh, doc, null, "", null);
 					stl.Action = actionManager?.Action;
 					bool isDebugStep = Debugger.Instance.Connected && actionManager.Action == Debugger.Instance.CurrentAction;
