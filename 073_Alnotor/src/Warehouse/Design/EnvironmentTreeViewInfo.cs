@@ -44,6 +44,13 @@ namespace Alnotor.Warehouse.Design
 							return info;
 						}
 						info.HitInfoType = HitInfoType.Column;
+						if (ci.Bounds.Right - 3 <= pt.X && TreeList.Columns.IndexOf(ci.Column)
+							< TreeList.Columns.Count - (TreeList.OptionsView.AutoWidth ? 1 : 0))
+						{
+							info.HitInfoType = HitInfoType.ColumnEdge;
+							info.MousePoint.X = ci.Bounds.Right - 1;
+							return info;
+						}
 						return info;
 					}
 					else if (ci.Type == ColumnInfo.ColumnInfoType.ColumnButton)
