@@ -94,7 +94,7 @@ namespace Alnotor.Warehouse.Design
             if(parentManager is FieldsManager)
                 return (parentManager as FieldsManager).RemoveField(this);
             else if(parentManager is TableManager) 
-                (parentManager as TableManager).RemoveField(this);
+                return (parentManager as TableManager).RemoveField(this);
             else if(parentManager is EnvTableManager)
                 return (parentManager as EnvTableManager).RemoveField(this);
             else if(parentManager is ProductFieldsManager)
