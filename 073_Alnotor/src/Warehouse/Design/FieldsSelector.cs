@@ -148,7 +148,7 @@ namespace Alnotor.Warehouse.Design
 					// "Product" and "Name" give "Product.Name".
 					if (topLevelStr != "")
 					{
-						templatePath = topLevelStr + "." + nodeTemplate;
+						templatePath = nodeTemplate;
 					}
 					else
 					{
