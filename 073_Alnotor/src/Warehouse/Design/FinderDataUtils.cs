@@ -269,7 +269,7 @@ namespace Alnotor.Warehouse.Design
             // Each root is walked into its actions, which marks every operation they call as used.
             foreach (string operationName in reachableOperations)
             {
-                AddReachableOperation(operationName);
+                AddOperationName(operationName);
             }
 
             // unusedOperations follows the order of operationNames, a HashSet, so the listing
