@@ -225,7 +225,7 @@ namespace Alnotor.Warehouse.Design
 
 				// The uniqueness check is made against ObjectNode.ParentNode, so it needs the node
 				// to be attached to a parent.
-				if (!Host.IsUniqueName(Object, stringValue, "FieldName", ObjectNode.ParentNode.Nodes))
+				if (!Host.IsUniqueName(Object, stringValue, "KeyName", ObjectNode.ParentNode.Nodes))
 				{
 					Host.ShowBallon(ObjectNode, MultiLang.TR.Translate("BLI4Rg-1994", "The key must be unique!"));
 					return false;
