@@ -169,8 +169,8 @@ namespace Alnotor.Warehouse.Design
 		}
 
 		/// <summary>
-		/// Cached colorized text; it is built on first request and never rebuilt here, so later
-		/// edits do not refresh it.
+		/// Cached colorized text; it is built on first request and cleared after an edit so that
+		/// it is rebuilt.
 		/// </summary>
 		private string RtfText
 		{
@@ -255,6 +255,8 @@ namespace Alnotor.Warehouse.Design
 			{
 				currentInvoke.Parameters.Add(item);
 			}
+			RtfText = null;
+			Host.NotifyChanged(this);
 			return true;
 		}
 
