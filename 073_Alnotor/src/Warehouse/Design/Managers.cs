@@ -204,10 +204,11 @@ namespace Alnotor.Warehouse.Design
         {
             TreeListNode ParentNode;
             TreeListNode node = this.ObjectNode;
+            IManager<T> current = this;
             while (true)
             {
-                if ((this._host as EnvironmentHost).IsRootSavingObj(this.Object as object))
-                    return this.Save(upload);
+                if (current != this && (this._host as EnvironmentHost).IsRootSavingObj(current.Object as object))
+                    return current.Save(upload);
 
                 ParentNode = ObjectManager.GetParentNode(node);
 
@@ -215,6 +216,7 @@ namespace Alnotor.Warehouse.Design
                     break;
 
                 var parentManger = _host.GetManager<T>(ParentNode);
+                current = parentManger;
 
                 node = ParentNode;
             }
