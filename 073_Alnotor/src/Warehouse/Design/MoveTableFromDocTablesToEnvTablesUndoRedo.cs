@@ -15,6 +15,7 @@ namespace Alnotor.Warehouse.Design
 
         EnvironmentHost host;
         EnvTablesManager envTablesManager;
+        TreeListNode envTablesNode;
         int redoIndex;
 
         internal MoveTableFromDocTablesToEnvTablesUndoRedo(EnvironmentHost host, DocumentTableInfo sourceTable)
@@ -34,7 +35,7 @@ namespace Alnotor.Warehouse.Design
 
             // The environment list is looked up on each Redo, so a manager replaced between Undo
             // and Redo is not used stale.
-            envTablesManager = host.GetManager(tableManager.ObjectNode.ParentNode) as EnvTablesManager;
+            envTablesManager = host.GetManager(envTablesNode) as EnvTablesManager;
 
             host.MoveTableFromDocTablesToEnvTables(sourceTable, tableManager, envTablesManager, redoIndex);
         }
@@ -44,6 +45,7 @@ namespace Alnotor.Warehouse.Design
             EnvTableManager envTableManager = host.GetManager(sourceTable) as EnvTableManager;
 
             TreeListNode node = envTableManager.ObjectNode.ParentNode;
+            envTablesNode = node;
             // Position in the screen list is kept so Redo puts the table back at the same place.
             redoIndex = node.Nodes.IndexOf(envTableManager.ObjectNode);
 
