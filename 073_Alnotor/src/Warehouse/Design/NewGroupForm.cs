@@ -649,6 +649,11 @@ namespace Alnotor.Warehouse.Design
 			{
 				group = new Alnotor.Warehouse.UserGroup();
 			}
+			List<string> oldTypeNames = new List<string>();
+			foreach (string typeName in group.DocumentTypeNames)
+			{
+				oldTypeNames.Add(typeName);
+			}
 			if (!isNew)
 			{
 				group.DocumentTypeNames.Clear();
@@ -667,14 +672,17 @@ namespace Alnotor.Warehouse.Design
 
 			if (!userGroupsForm.Validate(group, "Id", this.idTextEdit.Text.Trim(), group.Name))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			if (!userGroupsForm.Validate(group, "Name", this.nameTextEdit.Text.Trim(), group.Name))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			if (!userGroupsForm.Validate(group, "DocumentTypes", null, null))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			group.Id = this.idTextEdit.Text.Trim();
@@ -705,6 +713,15 @@ namespace Alnotor.Warehouse.Design
 			// unsaved-changes prompt because the result is no longer None.
 			DialogResult = DialogResult.OK;
 			return true;
+		}
+
+		private static void RestoreDocumentTypeNames(Alnotor.Warehouse.UserGroup group, List<string> names)
+		{
+			group.DocumentTypeNames.Clear();
+			foreach (string name in names)
+			{
+				group.DocumentTypeNames.Add(name);
+			}
 		}
 
 		private bool CheckName(bool showMessage)
