@@ -767,6 +767,10 @@ namespace Alnotor.Warehouse.Design
                 if (!e.Cancel)
                 {
                     Save();
+                    if (this.changed)
+                    {
+                        e.Cancel = true;
+                    }
                 }
             }
 
@@ -1359,18 +1363,18 @@ namespace Alnotor.Warehouse.Design
         }
 
         /// <summary>
-        /// The child list is taken from the product in the focused row of the focused view.
+        /// The child list is taken from the product in the row being expanded in the sender view.
         /// Relation 0 is the packings and relation 1 is the fields. This matches the level tree and
         /// the relation count of 2.
         /// </summary>
         private void productsView_MasterRowGetChildList(object sender, MasterRowGetChildListEventArgs e)
         {
-            DevExpress.XtraGrid.Views.Grid.GridView gridView = this.gridControl.FocusedView as DevExpress.XtraGrid.Views.Grid.GridView;
+            DevExpress.XtraGrid.Views.Grid.GridView gridView = sender as DevExpress.XtraGrid.Views.Grid.GridView;
 
             if (gridView == null)
                 return;
 
-            Product prod = gridView.GetRow(gridView.FocusedRowHandle) as Product;
+            Product prod = gridView.GetRow(e.RowHandle) as Product;
 
             if (prod == null)
                 return;
