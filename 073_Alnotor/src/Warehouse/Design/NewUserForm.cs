@@ -220,8 +220,7 @@ namespace Alnotor.Warehouse.Design
         
         /// <summary>
         /// The prompt only appears when the form is closed without a result, such as from the title
-        /// bar. A save chosen here runs only when the Save and Cancel buttons are hidden; with the
-        /// buttons shown, Yes just closes the form without saving. A failed save keeps the form
+        /// bar. A save chosen here runs before the form closes. A failed save keeps the form
         /// open.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e) 
@@ -235,7 +234,7 @@ namespace Alnotor.Warehouse.Design
 
                 if (_dialogResult == DialogResult.Yes) 
                 {
-                    if (!ShowControlButtons && this.changed)
+                    if (this.changed)
                     {
                         if (!ProcessAdding())
                         {
@@ -799,7 +798,10 @@ namespace Alnotor.Warehouse.Design
             }
 
             if (isNew)
+            {
                 usersForm.AddUser(newUser);
+                AddedUser = newUser;
+            }
             else
                 usersForm.ChangeUser(newUser);
 
