@@ -171,6 +171,8 @@ namespace Alnotor.Warehouse.Design
             foreach (PropertyInfo mem in members)
             {
                 string name = mem.Name;
+                ComparedObject = new Dictionary<object, HashSet<object>>();
+                IsComparedObjects(obj1, obj2, ComparedObject);
                 object val1 = GetPropertyValue(name, type, obj1);
                 object val2 = GetPropertyValue(name, type, obj2);
 
