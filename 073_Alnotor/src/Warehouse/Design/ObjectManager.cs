@@ -737,9 +737,10 @@ namespace Alnotor.Warehouse.Design
 		public virtual void Down()
 		{
 			int index = this.ObjectNode.TreeList.GetNodeIndex(this.ObjectNode);
-			if (index < this.ObjectNode.ParentNode.Nodes.Count - 1)
+			int count = this.ObjectNode.ParentNode != null ? this.ObjectNode.ParentNode.Nodes.Count : this.ObjectNode.TreeList.Nodes.Count;
+			if (index < count - 1)
 			{
-				IObjectManager parent = host.GetManager(this.ObjectNode.ParentNode);
+				IObjectManager parent = host.GetManager(GetParentNode(this.ObjectNode));
 				if (parent == null)
 					return;
 				System.Collections.IList collection = ObjectManager.GetCollection(parent);
