@@ -231,9 +231,9 @@ namespace Alnotor.Warehouse.Design
 					System.Security.AccessControl.DirectorySecurity access = dInfo.GetAccessControl();
 					if (access != null)
 					{
-						// Grants NETWORK SERVICE full control of the folder, found by account
-						// name. Any failure is ignored.
-						access.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(@"NETWORK SERVICE", System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+						// Grants NETWORK SERVICE full control of the folder, found by its
+						// well-known SID. Any failure is ignored.
+						access.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.NetworkServiceSid, null), System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
 						dInfo.SetAccessControl(access);
 					}
 				}
@@ -255,10 +255,10 @@ namespace Alnotor.Warehouse.Design
 				if (security == null)
 					return;
 				var id2 = new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.NetworkServiceSid, null);
-				// The rule is inherited by subkeys, so the whole subtree becomes writable by
+				// The rule is inherited by subkeys, so the whole subtree becomes readable by
 				// NETWORK SERVICE.
 				security.AddAccessRule(
-					new System.Security.AccessControl.RegistryAccessRule(id2, System.Security.AccessControl.RegistryRights.FullControl,
+					new System.Security.AccessControl.RegistryAccessRule(id2, System.Security.AccessControl.RegistryRights.ReadKey,
 					System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit,
 					System.Security.AccessControl.PropagationFlags.None, System.Security.AccessControl.AccessControlType.Allow));
 				key.SetAccessControl(security);
@@ -379,7 +379,7 @@ namespace Alnotor.Warehouse.Design
 				acl.InsertAce(acl.Count, newAce);
 				return true;
 			}
-			return false;
+			return modified;
 		}
 
 		private static System.Security.AccessControl.RawSecurityDescriptor InitializeEmptySecurityDescriptor()
