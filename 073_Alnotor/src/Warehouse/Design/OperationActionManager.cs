@@ -208,9 +208,10 @@ namespace Alnotor.Warehouse.Design {
                             continue;
                         if (offset > 0)
                             label += ", ";
-                        // Assumes InValues is at least as long as InKeys; a shorter list throws
-                        // here.
-                        string pValue = action.InValues[i];
+                        // Keys without a matching value show with an empty value.
+                        string pValue = "";
+                        if (i < action.InValues.Count)
+                            pValue = action.InValues[i];
 
                         label += TextColorizer.Current.ColorizeError(pKey) + " = " + DorriZa.SyntaxHighlightingTextBox.FindTokens.GetColorizeRtfText(pValue, false);
                         if (offset == 4) {
