@@ -254,7 +254,7 @@ namespace Alnotor.Warehouse.Design
 			}
 			public object Component
 			{
-				get { return _hiddenFields; }
+				get { return _component; }
 			}
 			/// <summary>
 			/// The index moves on only when nothing was removed, because Remove shifts the
