@@ -41,9 +41,9 @@ namespace Alnotor.Warehouse.Design
             {
                 _fieldInfo.FieldName = value;
 
-                // The manager is looked up by the field object; when none is registered, the name
+                // The manager is looked up by this wrapper; when none is registered, the name
                 // still changes but no notification or redraw happens.
-                IObjectManager m = _host.GetManager(_fieldInfo);
+                IObjectManager m = _host.GetManager(this);
                 if (m != null)
                 {
                     _host.NotifyChanged(m);
