@@ -121,6 +121,12 @@ namespace Alnotor.Warehouse.Design
 
             ConnectorManager plugin = new ConnectorManager(connector, Host, false);
 
+            if (connector is Alnotor.Connectivity.ExcelCsv.ExcelCsvConnector)
+            {
+                var excelConnector = connector as Alnotor.Connectivity.ExcelCsv.ExcelCsvConnector;
+                Host.ServerEvents.UpdateCommonServerEventHandler(Alnotor.Connectivity.EventType.ExchangeDataFinished, excelConnector.Id, excelConnector.DocumentFinishedHandler);
+            }
+
             TreeListNode node = Host.AddNode(plugin, ObjectNode);
             return node;
         }
