@@ -33,13 +33,13 @@ namespace Alnotor.Warehouse.Design
 		}
 
 		/// <summary>
-		/// fi is typed FieldInfo here, so the FieldInfo overload of Create is chosen even for
-		/// ReturnFieldInfo items, unlike CreateParameterManager below.
+		/// Each item goes through CreateParameterManager below, so ReturnFieldInfo items get the
+		/// returned-parameter wrapper.
 		/// </summary>
 		public override IObjectManager[] CreateChildManagers() {
 			ObjectManagerCollection col = new ObjectManagerCollection();
 			foreach (FieldInfo fi in this.Fields)
-                col.Add(ParameterManager.Create(fi, (DesignHost)this.Host));
+                col.Add(this.CreateParameterManager(fi));
 			return col.ToArray();
 		}
 
