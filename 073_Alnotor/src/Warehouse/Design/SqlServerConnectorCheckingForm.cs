@@ -227,6 +227,8 @@ namespace Alnotor.Warehouse.Design
                 // The connector call runs on a thread-pool thread. The UI thread keeps pumping
                 // messages until it completes, so the window stays responsive while the query
                 // runs.
+                invokeButton.Enabled = false;
+                closeButton.Enabled = false;
                 IAsyncResult aresult = del.BeginInvoke(methodPath, paramStr, null, this);
                 while ((aresult.IsCompleted == false))
                     Application.DoEvents();
@@ -234,7 +236,10 @@ namespace Alnotor.Warehouse.Design
                 // InvokeRemoteMethod returns connector failures as an Exception object instead of
                 // throwing, so EndInvoke gets either a result string or the exception.
                 object result = del.EndInvoke(aresult);
+                if (IsDisposed)
+                    return;
                 invokeButton.Enabled = true;
+                closeButton.Enabled = true;
                 // если какая-то ошибка, то сообщить
                 if (result is Exception)
                 {
