@@ -361,7 +361,7 @@ namespace Alnotor.Warehouse.Design
 			panel.Name = "panel1";
 			panel.Size = new System.Drawing.Size(971, 45);
 			panel.TabIndex = 0;
-			panel.Visible = false;
+			panel.Visible = true;
 
 			this.Controls.Add(panel);
 			Text = labelManager.GetDisplayText();
@@ -433,6 +433,7 @@ namespace Alnotor.Warehouse.Design
 		private void OkButton_Click(object sender, EventArgs e)
 		{
 			LabelManager.SetTemplateCode(EditText);
+			textChanged = false;
 
 			Close();
 		}
@@ -1351,6 +1352,7 @@ namespace Alnotor.Warehouse.Design
 			// The external editor's callback may come from another thread, so the update is
 			// marshalled through Invoke. A null result keeps the current text but still re-enables
 			// the button.
+			if (this.IsDisposed || !this.IsHandleCreated) return;
 			this.Invoke(new System.Action(() =>
 			{
 				this.openNotepadPlus.Enabled = true;
