@@ -99,7 +99,9 @@ namespace Alnotor.Warehouse.Design
 
                 // Reverse lookup by display text takes the first matching key, so two keys with
                 // the same display name cannot be told apart.
-                var s = _rusEngDict.Where(x => x.Value == strVal).Select(x => x.Key).FirstOrDefault();  
+                string prefix = GetNamePrefix(context);
+                var s = _rusEngDict.Where(x => x.Value == strVal && x.Key.StartsWith(prefix, StringComparison.Ordinal))
+                    .Select(x => x.Key.Substring(prefix.Length)).FirstOrDefault();  
                 if (s == null)
                     return strVal;
                 return s;
@@ -115,7 +117,7 @@ namespace Alnotor.Warehouse.Design
                                          Type destinationType)
         {
             if (value == null)
-                return base.ConvertFrom(context, culture, value);
+                return base.ConvertTo(context, culture, value, destinationType);
 
             string strVal = value.ToString();
             try
