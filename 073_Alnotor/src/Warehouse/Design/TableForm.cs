@@ -997,7 +997,7 @@ namespace Alnotor.Warehouse.Design
         /// <summary>
         /// When closing without a set DialogResult, the user is asked about unsaved changes. Yes
         /// turns into OK, which triggers the save below. Cancel keeps the form open. A failed Save
-        /// does not cancel the close.
+        /// cancels the close.
         /// </summary>
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
@@ -1017,7 +1017,8 @@ namespace Alnotor.Warehouse.Design
 
             if (this.DialogResult == DialogResult.OK && this.changed)
             {
-                Save();                
+                if (!Save())
+                    e.Cancel = true;
             }
 
             base.OnClosing(e);
@@ -1420,7 +1421,11 @@ namespace Alnotor.Warehouse.Design
                 DialogResult dr = MessageBox.Show(this, warn, this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                 if (dr != DialogResult.Yes) return;                
 
-                _cells.Clear();
+                if (!ClearCells())
+                {
+                    SetChanged();
+                    return;
+                }
 
                 SetUnchanged();
                 RefreshTable();
@@ -1502,9 +1507,9 @@ namespace Alnotor.Warehouse.Design
                 gridControl.BeginUpdate();
                 if (string.IsNullOrEmpty(value))
                 {
-                    // This early return skips RefreshCells, so the grid keeps showing the old
-                    // binding until the next refresh.
+                    // The grid is rebound to the unfiltered cells before returning.
                     _cells = _cells.SeleсtCells(persistWhere);
+                    RefreshCells();
                     searchPanel1.SetIsFiltered(); 
                     return;
                 }
