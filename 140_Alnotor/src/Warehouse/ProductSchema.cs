@@ -215,6 +215,8 @@ namespace Alnotor.Warehouse
                     this.fields = formater.ReadNode(this, schema, "Fields", false) as FieldInfoCollection;
                 else if (String.Compare(nodeName, "CommonTemplates", true) == 0)
                     this.commonTemplates = formater.ReadNode(this, schema, "CommonTemplates", false) as StringCollection;
+                else
+                    formater.Skip();
             }
 
             // A stored searchOrder takes precedence over the older flags.
