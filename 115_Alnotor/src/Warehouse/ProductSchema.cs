@@ -308,6 +308,8 @@ namespace Alnotor.Warehouse
                 {
                     this.commonTemplates = formater.ReadNode(this, schema, "CommonTemplates", false) as StringCollection;
                 }
+                else
+                    formater.Skip();
             }
             // An explicit searchOrder is used as it stands, and the side flags are ignored.
             if (!String.IsNullOrEmpty(searchOrderStr))
