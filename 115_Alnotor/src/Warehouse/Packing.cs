@@ -170,6 +170,7 @@ namespace Alnotor.Warehouse
                     }
                     catch (Exception)
                     {
+                        break;
                     }
                     if (fc != null)
                     {
@@ -183,6 +184,8 @@ namespace Alnotor.Warehouse
                     // barcodes. It replaces whatever the attribute gave.
                     barcodes = formater.ReadNode(this, schema, "Barcodes", false) as StringCollection;
                 }
+                else
+                    formater.Skip();
             }
             // The "barcode" attribute is applied only when no Barcodes node was read. With more
             // than three barcodes the attribute holds just the first three, so it must not
