@@ -215,5 +215,46 @@ namespace Enterprise.Tests
 
             Assert.Null(document.CurrentItems.FirstByProductId("p1"));
         }
+
+        private static object ReadWithin(string xml)
+        {
+            string dir = TempDir();
+            try
+            {
+                string file = Path.Combine(dir, "read.xml");
+                File.WriteAllText(file, xml);
+                var reading = System.Threading.Tasks.Task.Run(() => WarehouseModel.Serializer.DeserializeFile(file));
+                Assert.True(reading.Wait(20000), "the read does not end");
+                return reading.Result;
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void PackingWithAChildNodeOfAnotherKindIsReadPastIt()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(MakeProduct("p1", "Milk", "4600000000017"))
+                .Replace("name=\"piece\" selfVolume=\"0\" selfWeight=\"0\">", "name=\"piece\" selfVolume=\"0\" selfWeight=\"0\"><Extra><Note /></Extra>");
+            Assert.Contains("<Extra>", xml);
+
+            var loaded = (Product)ReadWithin(xml);
+
+            Assert.Equal(2, loaded.Packings.Count);
+            Assert.Equal(6m, loaded.Packings.FindById("box").UnitsQuantity);
+        }
+
+        [Fact]
+        public void ProductSchemaWithAChildNodeOfAnotherKindIsReadPastIt()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(new ProductSchema { ProductsXmlSizeForSupportUpdates = 7 })
+                .Replace("</ProductSchema>", "<Extra><Note /></Extra></ProductSchema>");
+
+            var loaded = (ProductSchema)ReadWithin(xml);
+
+            Assert.Equal(7, loaded.ProductsXmlSizeForSupportUpdates);
+        }
     }
 }
