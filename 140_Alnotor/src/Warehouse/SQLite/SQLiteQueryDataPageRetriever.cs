@@ -176,11 +176,18 @@ namespace Alnotor.Warehouse.SQLite
 							var val = rdr.GetValue(fOrdinal);
 							// Each cell is converted to the runtime type of the stored value
 							// before Equals is called, so for example an int argument can match a
-							// long column. A failed conversion throws.
-							if (val != null)
+							// long column. A NULL cell or a failed conversion skips the row.
+							if (val != null && !(val is DBNull))
 							{
 								var type = val.GetType();
-								var val2 = Convert.ChangeType(fieldValue, type, CultureInfo.InvariantCulture);
+								object val2 = null;
+								try
+								{
+									val2 = Convert.ChangeType(fieldValue, type, CultureInfo.InvariantCulture);
+								}
+								catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+								{
+								}
 								
 								if (val.Equals(val2))
 								{
@@ -244,6 +251,7 @@ namespace Alnotor.Warehouse.SQLite
 
 			//Add Sort
 			query += " ORDER BY " + _sortColumn;
+			if (_sortDesc) query += " DESC";
 
 			// OFFSET is only the fallback for when no _sortID is given; with a _sortID, skipping
 			// is done by the key comparison instead.
@@ -257,7 +265,7 @@ namespace Alnotor.Warehouse.SQLite
 				// only the cap applies.
 				if (rowsPerPage < 0 || _rowsLimit < rowsPerPage + minBound)
 				{
-					query += " LIMIT " + (_rowsLimit - minBound).ToString();
+					query += " LIMIT " + Math.Max(_rowsLimit - minBound, 0).ToString();
 					limitAdded = true;
 				}
 			}
@@ -376,7 +384,7 @@ namespace Alnotor.Warehouse.SQLite
 
 		/// <summary>
 		/// The count is cached until ResetRowCount; -1 marks it as not yet computed. It ignores
-		/// _rowsLimit and always brackets _fromStr.
+		/// _rowsLimit and brackets _fromStr as CreateQuery does.
 		/// </summary>
 		int RowCount
 		{
@@ -389,9 +397,10 @@ namespace Alnotor.Warehouse.SQLite
 				{
 					using (SQLiteCommand m_cmd = m_conn.CreateCommand())
 					{
+						string fromSource = (_fromStr.Length > 0 && _fromStr[0] == '\'') ? _fromStr : "[" + _fromStr + "]";
 						if (String.IsNullOrEmpty(_groupBy))
 						{
-							m_cmd.CommandText = "SELECT COUNT(*) FROM [" + _fromStr + "]";
+							m_cmd.CommandText = "SELECT COUNT(*) FROM " + fromSource;
 							if (!String.IsNullOrEmpty(_whereStr))
 							{
 								m_cmd.CommandText = m_cmd.CommandText + " WHERE " + _whereStr;
@@ -401,7 +410,7 @@ namespace Alnotor.Warehouse.SQLite
 						{
 							// With grouping, the groups are counted by wrapping the grouped
 							// select, rather than counting the raw rows.
-							m_cmd.CommandText = "SELECT COUNT(*) FROM (SELECT ROWID FROM [" + _fromStr + "]";
+							m_cmd.CommandText = "SELECT COUNT(*) FROM (SELECT ROWID FROM " + fromSource;
 							if (!String.IsNullOrEmpty(_whereStr))
 							{
 								m_cmd.CommandText = m_cmd.CommandText + " WHERE " + _whereStr;
@@ -486,8 +495,7 @@ namespace Alnotor.Warehouse.SQLite
 			}
 
 			query += " ORDER BY " + _sortColumn;
-			// DESC is added only here, while the outer query's ORDER BY never gets it, so
-			// descending order has to come from _sortColumn itself.
+			// DESC is added here as in the outer query's ORDER BY.
 			if (_sortDesc) query += " DESC ";
 
 			//OFFSET
