@@ -176,7 +176,7 @@ namespace Alnotor
 			catch (ApplicationException exception)
 			{
 				Log.LockTimeout("" + this.GetType() + ".Add: AcquireWriterLock timeout", exception);
-				base.Add(obj);
+				throw;
 			}
 			finally
 			{
