@@ -756,7 +756,7 @@ namespace Alnotor.Warehouse
 		/// <seealso cref="PropertyInfo"/>
 		public PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
 		{
-			return GetProperty(propertyName, declaredFields);
+			return typeof(ZReport).GetProperty(propertyName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		}
 
 		/// <summary>
@@ -766,7 +766,7 @@ namespace Alnotor.Warehouse
 		/// <returns>Массив объявленных полей</returns>
 		public PropertyInfo[] GetProperties(FieldInfoCollection declaredFields)
 		{
-			return GetProperties(declaredFields);
+			return typeof(ZReport).GetProperties(BindingFlags.Instance | BindingFlags.Public);
 		}
 
 		/// <summary>
@@ -782,7 +782,7 @@ namespace Alnotor.Warehouse
 			PropertyInfo pi = typeof(ZReport).GetProperty(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if(pi != null)
 				return pi.GetValue(this, null);
-			return GetField(fieldName);
+			throw new ArgumentException("Unknown field: " + fieldName, "fieldName");
 		}
 
 		/// <summary>
@@ -799,7 +799,7 @@ namespace Alnotor.Warehouse
 			if (pi != null) 
 				pi.SetValue(this, Convertion.Convert(value, pi.PropertyType), null);
 			else
-				SetField(fieldName, value);
+				throw new ArgumentException("Unknown field: " + fieldName, "fieldName");
 		}
 	}
 }
