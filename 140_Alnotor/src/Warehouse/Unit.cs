@@ -11,6 +11,7 @@ namespace Alnotor.Warehouse
 	[Alnotor.DataCollection.EntityType(Alnotor.DataCollection.EntityTypeCode.Entity)]
 	[Alnotor.DataCollection.EntityBind("Alnotor.Warehouse.Unit")]
 	[System.Runtime.InteropServices.Guid("a012d6d5-1974-41f8-8f7a-779720394af1")]
+	[Serializable]
 
 	public class Unit : ISerializable {
 		#region Private fields
