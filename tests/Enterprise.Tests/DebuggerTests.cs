@@ -56,6 +56,30 @@ namespace Enterprise.Tests
             return port;
         }
 
+        // A message whose sender closes the connection before its whole payload has come is an error, not a
+        // payload padded with zeros.
+        [Fact]
+        public void MessageCutShortByItsSenderIsNotReadAsWhole()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var sender = new TcpClient("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port))
+                using (var receiver = listener.AcceptTcpClient())
+                {
+                    new TCPHeader(true, 10).Write(sender.GetStream());
+                    sender.GetStream().Write(new byte[] { 1, 2, 3 }, 0, 3);
+                    sender.Client.Shutdown(SocketShutdown.Send);
+                    Assert.ThrowsAny<IOException>(() => TcpUtils.ReadData(receiver.GetStream()));
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         [Fact]
         public void PanelConnectsToTheHandheldsDebuggerAndIsCalledBack()
         {
