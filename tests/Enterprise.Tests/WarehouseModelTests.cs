@@ -140,6 +140,43 @@ namespace Enterprise.Tests
             }
         }
 
+        // A search over a SQLite table's lines (FindRowByFieldValue) passes a line whose cell is empty (NULL).
+        [Fact]
+        public void SQLiteTableSearchPassesALineWithAnEmptyCell()
+        {
+            string dir = TempDir();
+            try
+            {
+                PlaceSQLiteEngineBesideProvider();
+                var info = new DocumentTableInfo { Name = "Stock" };
+                info.Fields.Add(new FieldInfo { FieldName = "Code", FieldType = "String", IsSQLKeyIndex = true });
+                info.Fields.Add(new FieldInfo { FieldName = "Cell", FieldType = "String" });
+                var rows = new RowCollection();
+                foreach (string cell in new[] { null, "A1" })
+                {
+                    var row = new Row();
+                    row.SetField("Code", "c" + rows.Count);
+                    row.SetField("Cell", cell);
+                    rows.Add(row);
+                }
+                using (var tableFile = new SQLiteTableFile(Path.Combine(dir, SQLiteTableFile.GetEnvironmentTableFileName(info.Name)), SQLiteFile.OpenType.ReadWrite, info))
+                {
+                    tableFile.EnvironmentTable.AddRows(rows);
+                    string table = tableFile.EnvironmentTable.TableName.Replace("'", "");
+                    using (var retriever = new SQLiteQueryDataPageRetriever(tableFile, tableFile.EnvironmentTable.Fields.Values.ToList(), table, "ROWID", "ROWID", table, false, "", null, null))
+                    {
+                        int index = -1;
+                        Assert.NotNull(retriever.FindRowByFieldValue("Cell", "A1", ref index));
+                        Assert.Equal(1, index);
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void WithoutLicenceOnlyTheDemoLinesStay()
         {
