@@ -236,15 +236,18 @@ namespace Alnotor.Communication
         {
             List<INode> listWork = new List<INode>(listInput);
 
-            INode nodeLast = IsEndNodeReached(listWork, nodeOut);
+            INode nodeLast = IsEndNodeReached(GetGoods(nodeIn, listWork), nodeOut);
             if (nodeLast == null)
             {
-                foreach (INode node in listWork)
+                foreach (INode node in CanConnect(nodeIn, listWork))
                 {
-                    if (CreateConnection(node, nodeOut, listInput))
+                    List<INode> listRest = new List<INode>(listWork);
+                    listRest.Remove(node);
+                    if (CreateConnection(node, nodeOut, listRest))
                     {
                         nodeIn.Next = node;
                         node.Prev = nodeIn;
+                        return true;
                     }
                 }
             }
