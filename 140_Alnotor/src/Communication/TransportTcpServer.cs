@@ -50,6 +50,7 @@ namespace Alnotor.Communication
         {
             try
             {
+                _eventStop.Reset();
                 _listener = new TcpListener(_endpoint.IPEndPoint);
                 _listener.Start();
 
