@@ -192,8 +192,6 @@ namespace Alnotor.Communication
                 _listener = null;
             }
 
-            _eventStop.Reset();
-
             return true;
         }
         #endregion
