@@ -28,6 +28,8 @@ namespace Alnotor.Warehouse.Compact.Network.Server
             if (!base.Reconnect())
                 return false;
 
+            _fConnected = false;
+
             if (!Listen())
                 return false;
 
