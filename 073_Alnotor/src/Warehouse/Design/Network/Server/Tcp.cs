@@ -32,6 +32,8 @@ namespace Alnotor.Warehouse.Design.Network.Server
             if(!base.Reconnect())
                 return false;
 
+            _fConnected = false;
+
             if(!Listen())
                 return false;
 
