@@ -178,9 +178,7 @@ namespace Alnotor
 		{
 			if (objObject == null) throw new NullReferenceException("objObject");
 
-			// Uses GetHashCode, so objects that compare equal by value are walked only once and
-			// later ones add no fields.
-			int nHash = objObject.GetHashCode();
+			int nHash = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(objObject);
 
 			//
 			// Check if this object has already been walked
