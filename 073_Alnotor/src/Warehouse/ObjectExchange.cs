@@ -222,10 +222,7 @@ namespace Alnotor.Warehouse
             if (objObject is Pointer)
                 return;
 
-            // Visited objects are tracked by hash code, not by reference. Two distinct objects
-            // with equal hashes are treated as already walked, and the second one is silently left
-            // out.
-            int nHash = objObject.GetHashCode();
+            int nHash = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(objObject);
             int nWalkedObjectsHash = 0;
             lock (_dictWalkedObjects)
             {
