@@ -72,13 +72,13 @@ namespace Alnotor
 			{
 				string strPropertyName = arProperties[i];
 
-				// A segment starting with a digit is read as an index into the collection property
-				// named by the previous segment. Because of this, an index cannot be the first
-				// segment.
+				// A segment starting with a digit is read as an index into the collection read by
+				// the previous segment.
 				if (Char.IsDigit(strPropertyName, 0))
 				{
 					int nIndex = int.Parse(strPropertyName);
-					property = GetPropertyValue(objAttribute, arProperties[i - 1], nIndex);
+					IList list = objAttribute as IList;
+					property = list != null && nIndex < list.Count ? list[nIndex] : null;
 				}
 				else
 					property = GetPropertyValue(objAttribute, strPropertyName);
@@ -110,7 +110,8 @@ namespace Alnotor
 				if (Char.IsDigit(strPropertyName, 0)) //index
 				{
 					int nIndex = int.Parse(strPropertyName);
-					property = GetPropertyValue(objAttribute, arProperties[i - 1], nIndex);
+					IList list = objAttribute as IList;
+					property = list != null && nIndex < list.Count ? list[nIndex] : null;
 				}
 				else
 					property = GetPropertyValue(objAttribute, strPropertyName);
@@ -147,7 +148,7 @@ namespace Alnotor
 				else
 					objAttribute = GetFieldValue(obj, strFieldName);
 				if (objAttribute == null)
-					return false;
+					return null;
 	
 				obj = objAttribute;
 			}
