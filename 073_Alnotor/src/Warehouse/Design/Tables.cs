@@ -318,6 +318,7 @@ namespace Alnotor.Warehouse.Design
 		{
 			DocumentTableInfo dti = new DocumentTableInfo();
 			dti.Name = FindNewName();
+			DocumentTables.Add(dti);
 			TableManager tableManager = new TableManager(dti, Host);
 			TreeListNode newNode = Host.AddNode(tableManager, ObjectNode);
 			Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, newNode);
@@ -345,6 +346,7 @@ namespace Alnotor.Warehouse.Design
 			//если это необходимо
 			table.MultiColumnSearchIndexList = null;
 
+			DocumentTables.Add(table);
 			TableManager tableManager = new TableManager(table, Host);
 			TreeListNode newNode = Host.AddNode(tableManager, ObjectNode);
 			Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, newNode);
