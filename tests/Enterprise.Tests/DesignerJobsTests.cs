@@ -122,6 +122,30 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// Two tables added with the Add command under the database's document type's tables and saved with the Save button
+        /// are in its configuration as the designer reads it at its next start, each under its own name.
+        /// </summary>
+        [Fact]
+        public void TablesAddedToADocumentTypeAreSaved()
+        {
+            var instance = StorageConnectorTests.AddFolderDatabase();
+            try
+            {
+                string[] added = Domain("designer, tables").AddTables(instance.Id);
+                Assert.Equal("", added[2]);
+                Assert.NotEqual(added[0], added[1]);
+                var connector = new StorageConnector(false);
+                connector.SelectCurrentApp(instance.Id);
+                var read = connector.GetEnvironment().DocumentTypes.Cast<DocumentType>().Single(t => t.Name == "Приход");
+                Assert.Equal(added.Take(2), read.Tables.Cast<DocumentTableInfo>().Select(t => t.Name).Where(added.Contains));
+            }
+            finally
+            {
+                StorageConnectorTests.RemoveDatabase(instance);
+            }
+        }
+
+        /// <summary>
         /// The pallets of a folder database (given by the connector's SetPallets, as 1C gives them) are still there after
         /// the designer opened the database and saved it with the Save button: it reads the book with the configuration
         /// (StorageConnector.GetPallets) and writes it back.
@@ -417,6 +441,27 @@ namespace Enterprise.Tests
                     }
                 });
                 return new[] { added, removed, boxes };
+            }
+
+            /// <summary>Two tables added under the database's document type's tables and saved: their names, the boxes shown.</summary>
+            public string[] AddTables(string appId)
+            {
+                var names = new List<string>();
+                string boxes = Answered(() =>
+                {
+                    using (var designer = Open(appId))
+                    {
+                        var host = designer.EnvironmentHost;
+                        var docType = host.Environment.DocumentTypes.Cast<DocumentType>().Single();
+                        for (int i = 0; i < 2; i++)
+                        {
+                            Click(designer, docType.Tables, Commands.Add);
+                            names.Add(((DocumentTableInfo)host.SelectedObject).Name);
+                        }
+                        ((DevExpress.XtraBars.BarItem)Field(designer, "saveButtonItem")).PerformClick();
+                    }
+                });
+                return names.Concat(new[] { boxes }).ToArray();
             }
 
             /// <summary>The database's document type's node right-clicked that many times: the tree's context menu's items each time.</summary>
