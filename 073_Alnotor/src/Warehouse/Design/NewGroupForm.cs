@@ -758,8 +758,8 @@ namespace Alnotor.Warehouse.Design
 
 		/// <summary>
 		/// Prompts only when the form is closed some other way than Save or Cancel, with unsaved
-		/// edits. Yes saves here only when the Save and Cancel buttons are hidden. Cancel keeps the
-		/// form open. No closes without saving.
+		/// edits. Yes saves here before the form closes. Cancel keeps the form open. No closes
+		/// without saving.
 		/// </summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
@@ -770,7 +770,7 @@ namespace Alnotor.Warehouse.Design
 					this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 				if (result == DialogResult.Yes)
 				{
-					if (ShowControlButtons == false && changed)
+					if (changed)
 					{
 						// A failed save keeps the form open so the edits are not lost.
 						if (!ProcessAdding())
