@@ -387,6 +387,34 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// An operation call's node draws its coloured text: a key the called operation does not declare, with fewer
+        /// values than keys, is shown with an empty value (the text was not drawn: ArgumentOutOfRange).
+        /// </summary>
+        [Fact]
+        public void OperationCallWithAnUndeclaredKeyWithoutValueIsShown()
+        {
+            var reader = Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader;
+            var instance = Alnotor.Warehouse.Environment.Instance;
+            try
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = new Alnotor.DataCollection.Xml.XmlSerializationReader(System.IO.Path.GetTempPath());
+                var environment = new Alnotor.Warehouse.Environment();
+                environment.Operations.Add(new Alnotor.Warehouse.Operation { Name = "Count" });
+                var host = new Alnotor.Warehouse.Design.EnvironmentHost(new DevExpress.XtraTreeList.TreeList());
+                host.SetEnvironment(environment);
+                var call = new Alnotor.Warehouse.OperationAction { OperationName = "Count" };
+                call.InKeys.Add("cell");
+                var manager = (Alnotor.Warehouse.Design.ObjectManager)host.DocumentTypesHost.CreateObjectManager(call);
+                Assert.Contains("cell", manager.GetColorizedDisplayText());
+            }
+            finally
+            {
+                Alnotor.DataCollection.DataAccess.SerializationContext.DefaultReader = reader;
+                Alnotor.Warehouse.Environment.Instance = instance;
+            }
+        }
+
+        /// <summary>
         /// Users and groups through the designer's pages as its tree opens them (the groups' and users' pages; Add opens
         /// the group's or user's dialog, whose Save stores the books at once): a new group and a user in it are read back
         /// from the database by a new connector; a second user of the same name and a second group of the same id take
