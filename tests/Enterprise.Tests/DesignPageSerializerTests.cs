@@ -77,5 +77,18 @@ namespace Enterprise.Tests
             designer.ExecuteCommand("AddColumn");
             Assert.Equal(3, table.Table.Rows.Count);
         }
+
+        /// <summary>
+        /// A table filled with its items (its rows close with an empty one) follows a new width of its glyph, as a
+        /// label's panels are resized for another paper: its columns, half of it each, take their new widths.
+        /// </summary>
+        [Fact]
+        public void FilledTableFollowsANewWidth()
+        {
+            var table = new TableGlyph();
+            table.Table.FillTable(new[] { new { Name = "Молоко" } });
+            table.Size = new Size(400, table.Height);
+            Assert.Equal(200, table.Table.Rows[1].Cells[1].Width);
+        }
     }
 }
