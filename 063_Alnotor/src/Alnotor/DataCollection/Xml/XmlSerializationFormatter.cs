@@ -857,13 +857,13 @@ namespace Alnotor.DataCollection.Xml
                 throw new Exception(string.Format("ReadNode called with '{0}' node name, but file sequentially contains '{1}'.", xmlName, bag.reader.Name));
 
             // With NoUnknownNodes set, the check above has already thrown on any out-of-order
-            // request. Otherwise the buffer is checked before the node just read is stored.
+            // request. Otherwise the node just read is stored before the buffer is checked.
+            nodes.Add(nodeName, node);
             object storedNode;
             if (nodes.Get(xmlName, out storedNode)) return storedNode;
 
             // Read all nodes (and retrieve node if exist)
-            nodes.Add(nodeName, node);
-            // The node just read is buffered under its own name, and the next sibling is read.
+            // The node just read is buffered under its own name above; the next sibling is read.
             // Each recursion consumes one child, so the depth equals the number of children
             // skipped.
             return this.ReadNode(deserialisingObj, schema, xmlName, throwException);
