@@ -523,14 +523,14 @@ namespace Alnotor.Xml {
 				// the reader's current name after the node was read, not readName.
 				if (throwException && (serializer.RelaxedMode == false))
 					throw new Exception(string.Format("ReadNode called with '{0}' node name, but file sequentially contains '{1}'.", xmlName, bag.reader.Name));
-				object found;
-				if (FindNodeValue(xmlName, out found))
-					return found;
 				if (nodes == null)
 					nodes = new ArrayList();
 				// A list keeps buffered nodes in read order; a duplicate name is allowed and the
 				// first one wins on lookup.
 				nodes.Add(new object[] { readName, value });
+				object found;
+				if (FindNodeValue(xmlName, out found))
+					return found;
 				return ReadNode(deserialisingObj, schema, xmlName, throwException);
 			}
 		}
