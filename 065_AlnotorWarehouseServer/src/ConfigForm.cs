@@ -221,6 +221,7 @@ namespace Alnotor.Warehouse.Server
 				if(whService == null)
 					return;
 
+				whService.Refresh();
 				if(whService.Status == ServiceControllerStatus.Running)
 				{
 					try
@@ -249,6 +250,7 @@ namespace Alnotor.Warehouse.Server
 				if(whService == null)
 					return;
 
+				whService.Refresh();
 				if(whService.Status == ServiceControllerStatus.Stopped)
 				{
 					try
@@ -276,6 +278,7 @@ namespace Alnotor.Warehouse.Server
 				Enabled = false;
 				// Stops only a running service, then always attempts a start. A start from a
 				// non-stopped state throws and is reported.
+				whService.Refresh();
 				if(whService.Status == ServiceControllerStatus.Running)
 				{
 					try
@@ -328,6 +331,12 @@ namespace Alnotor.Warehouse.Server
 				base.OnDeactivate(e);
 				Visible = false;
 			}
+		}
+
+		protected override void OnActivated(System.EventArgs e)
+		{
+			base.OnActivated(e);
+			FillStatus();
 		}
 
 		/// <summary>
