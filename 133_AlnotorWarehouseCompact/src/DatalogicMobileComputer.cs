@@ -98,6 +98,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception x)
             {
                 Log.Write("DatalogicMobileComputer::GetDeviceId failed", x);
+                _strDeviceId = null;
                 // The failure text is not cached and carries the current tick count, so each
                 // failed call returns a different value.
                 return LR.Get("Unable to get Datalogic device serial number") + "!!! [" + DateTime.Now.Ticks.ToString() + "]";
