@@ -789,6 +789,7 @@ namespace Alnotor.Warehouse.Compact
 			catch (Exception ex)
 			{
 				Log.Write(ex);
+				_strDeviceId = null;
 				// On failure a fresh value with the current tick count is returned and is not
 				// cached. As a result, each failed call yields a different identifier.
 				return LR.Get("Unable to get the CipherLab device serial number") + "!!![" + DateTime.Now.Ticks + "]";
