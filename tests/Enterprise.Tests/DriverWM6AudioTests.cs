@@ -19,6 +19,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void WM6AudioPlayer_PlaysThroughAygshell_OnceMoreForEachRepeatedAsyncRequest() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.WM6").WM6AudioPlayer_PlaysThroughAygshell_OnceMoreForEachRepeatedAsyncRequest(); }
 
+		[Fact]
+		public void WM6AudioPlayer_ANewPlayerAfterTheFirstIsDisposed_PlaysAsynchronously() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.WM6").WM6AudioPlayer_ANewPlayerAfterTheFirstIsDisposed_PlaysAsynchronously(); }
+
 		/// <summary>Runs in the client's domain with the player's assembly beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
@@ -37,6 +40,26 @@ namespace Enterprise.Tests
 				player.Dispose();
 
 				Assert.Equal(new[] { @"\Windows\barcode.wav", "error.wav", "error.wav", "error.wav" }, File.ReadAllLines(played));
+				File.Delete(played);
+			}
+
+			public void WM6AudioPlayer_ANewPlayerAfterTheFirstIsDisposed_PlaysAsynchronously()
+			{
+				string played = Path.GetTempFileName();
+				Environment.SetEnvironmentVariable("AYGSHELL_PLAYED", played);
+				var first = new WM6AudioPlayer();
+				first.PlaySound("ok.wav", true);
+				for (int wait = 0; wait < 50 && File.ReadAllLines(played).Length < 1; wait++)
+					Thread.Sleep(100);
+				first.Dispose();
+
+				var second = new WM6AudioPlayer();
+				second.PlaySound("error.wav", true);
+				for (int wait = 0; wait < 50 && File.ReadAllLines(played).Length < 2; wait++)
+					Thread.Sleep(100);
+				second.Dispose();
+
+				Assert.Equal(new[] { "ok.wav", "error.wav" }, File.ReadAllLines(played));
 				File.Delete(played);
 			}
 		}
