@@ -16,6 +16,13 @@ namespace Enterprise.Tests.XmlSerializerModel
 		C = 2,
 		D = 3
 	}
+
+	public enum TestSigned
+	{
+		Unknown = -1,
+		None = 0,
+		One = 1
+	}
 }
 
 namespace Enterprise.Tests
@@ -51,6 +58,13 @@ namespace Enterprise.Tests
 			Assert.Equal(new Version(1, 2, 3, 4), Convertion.Convert("1.2.3.4", typeof(Version)));
 			Assert.Equal(TestFlags.D, Convertion.ConvertEnumFromString("B, C", typeof(TestFlags)));
 			Assert.Equal(TestFlags.A, Convertion.ConvertEnumFromString(null, typeof(TestFlags)));
+		}
+
+		// A stored number of an enum that has a negative member gives the member of that number.
+		[Fact]
+		public void ConvertionReadsANumberOfAnEnumWithANegativeMember()
+		{
+			Assert.Equal(TestSigned.One, Convertion.ConvertEnumFromString("1", typeof(TestSigned)));
 		}
 
 		// An enum value to its number, by 051's Alnotor.Convertion and the serializer's: the enum's converter gives
