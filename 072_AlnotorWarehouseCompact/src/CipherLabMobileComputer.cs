@@ -789,6 +789,7 @@ namespace Alnotor.Warehouse.Compact
 			catch (Exception ex)
 			{
 				Log.Write(ex);
+				_strDeviceId = null;
 				// On failure a fresh value with the current tick count is returned and is not
 				// cached. As a result, each failed call yields a different identifier.
 				return LR.Get("Unable to get the CipherLab device serial number") + "!!![" + DateTime.Now.Ticks + "]";
@@ -1479,10 +1480,10 @@ namespace Alnotor.Warehouse.Compact
 							}
 						}
 
-						// Because the two pairing branches above either set connected to true or
-						// throw, connected is always true here. So this SetBTConnStatus call and
-						// the unpairing never run in the shown flow.
-						if (!connected && Member.SetBTConnStatus(3, 1, deviceInfo, serviceInfo) != 1)
+						// The two pairing branches above either set connected to true or throw.
+						// Once paired, the serial port connection is started unless its status
+						// already reports it connected; if that fails, the device is unpaired.
+						if (connectionStatus == 0 && Member.SetBTConnStatus(3, 1, deviceInfo, serviceInfo) != 1)
 						{
                             Member.StartUnpairing(deviceInfo);
 							throw new Exception(LR.Get("Couldn't start transmitting data to a bluetooth device") + this.Name + ".");

@@ -140,6 +140,43 @@ namespace Enterprise.Tests
             }
         }
 
+        // A search over a SQLite table's lines (FindRowByFieldValue) passes a line whose cell is empty (NULL).
+        [Fact]
+        public void SQLiteTableSearchPassesALineWithAnEmptyCell()
+        {
+            string dir = TempDir();
+            try
+            {
+                PlaceSQLiteEngineBesideProvider();
+                var info = new DocumentTableInfo { Name = "Stock" };
+                info.Fields.Add(new FieldInfo { FieldName = "Code", FieldType = "String", IsSQLKeyIndex = true });
+                info.Fields.Add(new FieldInfo { FieldName = "Cell", FieldType = "String" });
+                var rows = new RowCollection();
+                foreach (string cell in new[] { null, "A1" })
+                {
+                    var row = new Row();
+                    row.SetField("Code", "c" + rows.Count);
+                    row.SetField("Cell", cell);
+                    rows.Add(row);
+                }
+                using (var tableFile = new SQLiteTableFile(Path.Combine(dir, SQLiteTableFile.GetEnvironmentTableFileName(info.Name)), SQLiteFile.OpenType.ReadWrite, info))
+                {
+                    tableFile.EnvironmentTable.AddRows(rows);
+                    string table = tableFile.EnvironmentTable.TableName.Replace("'", "");
+                    using (var retriever = new SQLiteQueryDataPageRetriever(tableFile, tableFile.EnvironmentTable.Fields.Values.ToList(), table, "ROWID", "ROWID", table, false, "", null, null))
+                    {
+                        int index = -1;
+                        Assert.NotNull(retriever.FindRowByFieldValue("Cell", "A1", ref index));
+                        Assert.Equal(1, index);
+                    }
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void WithoutLicenceOnlyTheDemoLinesStay()
         {
@@ -214,6 +251,47 @@ namespace Enterprise.Tests
             document.CurrentItems.Remove(document.CurrentItems.FirstByProductId("p1"));
 
             Assert.Null(document.CurrentItems.FirstByProductId("p1"));
+        }
+
+        private static object ReadWithin(string xml)
+        {
+            string dir = TempDir();
+            try
+            {
+                string file = Path.Combine(dir, "read.xml");
+                File.WriteAllText(file, xml);
+                var reading = System.Threading.Tasks.Task.Run(() => WarehouseModel.Serializer.DeserializeFile(file));
+                Assert.True(reading.Wait(20000), "the read does not end");
+                return reading.Result;
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void PackingWithAChildNodeOfAnotherKindIsReadPastIt()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(MakeProduct("p1", "Milk", "4600000000017"))
+                .Replace("name=\"piece\" selfVolume=\"0\" selfWeight=\"0\">", "name=\"piece\" selfVolume=\"0\" selfWeight=\"0\"><Extra><Note /></Extra>");
+            Assert.Contains("<Extra>", xml);
+
+            var loaded = (Product)ReadWithin(xml);
+
+            Assert.Equal(2, loaded.Packings.Count);
+            Assert.Equal(6m, loaded.Packings.FindById("box").UnitsQuantity);
+        }
+
+        [Fact]
+        public void ProductSchemaWithAChildNodeOfAnotherKindIsReadPastIt()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(new ProductSchema { ProductsXmlSizeForSupportUpdates = 7 })
+                .Replace("</ProductSchema>", "<Extra><Note /></Extra></ProductSchema>");
+
+            var loaded = (ProductSchema)ReadWithin(xml);
+
+            Assert.Equal(7, loaded.ProductsXmlSizeForSupportUpdates);
         }
     }
 }

@@ -649,6 +649,11 @@ namespace Alnotor.Warehouse.Design
 			{
 				group = new Alnotor.Warehouse.UserGroup();
 			}
+			List<string> oldTypeNames = new List<string>();
+			foreach (string typeName in group.DocumentTypeNames)
+			{
+				oldTypeNames.Add(typeName);
+			}
 			if (!isNew)
 			{
 				group.DocumentTypeNames.Clear();
@@ -667,14 +672,17 @@ namespace Alnotor.Warehouse.Design
 
 			if (!userGroupsForm.Validate(group, "Id", this.idTextEdit.Text.Trim(), group.Name))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			if (!userGroupsForm.Validate(group, "Name", this.nameTextEdit.Text.Trim(), group.Name))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			if (!userGroupsForm.Validate(group, "DocumentTypes", null, null))
 			{
+				RestoreDocumentTypeNames(group, oldTypeNames);
 				return false;
 			}
 			group.Id = this.idTextEdit.Text.Trim();
@@ -705,6 +713,15 @@ namespace Alnotor.Warehouse.Design
 			// unsaved-changes prompt because the result is no longer None.
 			DialogResult = DialogResult.OK;
 			return true;
+		}
+
+		private static void RestoreDocumentTypeNames(Alnotor.Warehouse.UserGroup group, List<string> names)
+		{
+			group.DocumentTypeNames.Clear();
+			foreach (string name in names)
+			{
+				group.DocumentTypeNames.Add(name);
+			}
 		}
 
 		private bool CheckName(bool showMessage)
@@ -741,8 +758,8 @@ namespace Alnotor.Warehouse.Design
 
 		/// <summary>
 		/// Prompts only when the form is closed some other way than Save or Cancel, with unsaved
-		/// edits. Yes saves here only when the Save and Cancel buttons are hidden. Cancel keeps the
-		/// form open. No closes without saving.
+		/// edits. Yes saves here before the form closes. Cancel keeps the form open. No closes
+		/// without saving.
 		/// </summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
@@ -753,7 +770,7 @@ namespace Alnotor.Warehouse.Design
 					this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 				if (result == DialogResult.Yes)
 				{
-					if (ShowControlButtons == false && changed)
+					if (changed)
 					{
 						// A failed save keeps the form open so the edits are not lost.
 						if (!ProcessAdding())
