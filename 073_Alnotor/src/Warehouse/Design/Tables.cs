@@ -368,7 +368,7 @@ namespace Alnotor.Warehouse.Design
 				return AddTable(table);
 			}
 
-            throw new InvalidOperationException("pasteObj must be DocumentTableInfo");
+            return null;
 		}
 
 		/// <summary>
