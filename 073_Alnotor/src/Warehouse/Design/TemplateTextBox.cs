@@ -315,16 +315,17 @@ namespace Alnotor.Warehouse.Design
                     if (lastKeyWordPos > curToken.Position || CheckKeyWords(sb, curToken, ctd, fonts, colors, out lastKeyWordPos))
                         continue;
 
-                    // Text that contains a newline is written without highlighting or RTF escaping
-                    // of '\', '{' or '}', one line break at a time.
+                    // Text that contains a newline is written without highlighting, with '\', '{'
+                    // and '}' escaped, one line break at a time.
                     if (curToken.Value.IndexOf("\n") != -1)
                     {
-                        for (int i = 0; i < curToken.Value.Length; i++)
+                        string text = curToken.Value.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
+                        for (int i = 0; i < text.Length; i++)
                         {
-                            if (curToken.Value[i] == '\n')
+                            if (text[i] == '\n')
                                 AddNewLine(sb);
                             else
-                                AddToSb(sb, curToken.Value[i]);
+                                AddToSb(sb, text[i]);
 
                         }
                     }
