@@ -105,6 +105,7 @@ namespace Alnotor.Warehouse.Design
 		private IContainer components;
 		private Alnotor.Warehouse.Terminal terminal;
 		private String settingFilePath;
+		private String deviceConfigPath;
 		private String folderBasedExchangeVal = "";
 		private String storageMemoryAllocationVal = "";
 		private String screenMode = "";
@@ -1265,6 +1266,7 @@ namespace Alnotor.Warehouse.Design
 					return;
 				}
 				terminal.CopyFileFromDevice(settingFilePath, configPath, true);
+				deviceConfigPath = configPath;
 			} catch(Exception exc) {
 				Cursor.Current = Cursors.Default;
 				Alnotor.Log.Write(exc);
@@ -1379,7 +1381,8 @@ namespace Alnotor.Warehouse.Design
 			}
 
 			whdocsBox.Text = config.AppSettings["documentsPath"];
-			defaultPathButton.Checked = true;
+			defaultPathButton.Checked = string.IsNullOrEmpty(config.AppSettings["documentsPath"]);
+			radioButton2.Checked = !defaultPathButton.Checked;
 
 			if(config.AppSettings["osVersion"] != "") {
 				String os = config.AppSettings["osVersion"];
@@ -1696,8 +1699,13 @@ namespace Alnotor.Warehouse.Design
 			if(this.settingFilePath == null) return;
 
 
-			SaveAppSettings(this.settingFilePath);
-			String targetPath = System.IO.Path.Combine(Alnotor.Warehouse.Design.Settings.CurrentSettings.WarehouseClientDir, System.IO.Path.GetFileName(settingFilePath));
+			try {
+				SaveAppSettings(this.settingFilePath);
+			} catch(Exception exc) {
+				MessageBox.Show(this, exc.Message, MultiLang.TR.Translate("BLIWTQ-1779", "ZalvaVik - Control Panel"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+			String targetPath = this.deviceConfigPath;
 			try {
 				terminal.CopyFileToDevice(this.settingFilePath, targetPath, true);
 				MessageBox.Show(this, String.Format(MultiLang.TR.Translate("BLIzyQ-1895", "The settings file is copied along the {0}path . All changes will take effect after restarting the program on the terminal."), targetPath), MultiLang.TR.Translate("BLIWTQ-1779", "ZalvaVik - Control Panel"), MessageBoxButtons.OK, MessageBoxIcon.Information);
