@@ -197,7 +197,7 @@ namespace Alnotor.Warehouse.Design
 				start = IndexOf(str, "<", final, "</");
 				if (start != -1) end = str.IndexOf(">", start);
 				else break;
-				if (end == -1) break;
+				if (end == -1 || start > index2 || end > index2) break;
 			}//while
 			if (final < index2)	result.TextBlocks.Add(new TextBlock(str.Substring(final, index2-final)));
 			
@@ -215,12 +215,12 @@ namespace Alnotor.Warehouse.Design
 				Group group = match.Groups["node"];
 				if (group != null) nodeName = group.ToString();
 
-				// Groups 3 and 4 are attr and value, because named groups are numbered after the
-				// one unnamed group. Each Group reports its last capture.
-				for (int i = 3; i+1 < match.Groups.Count; i++)
+				// Each attr capture pairs with the value capture at the same index.
+				Group attrs = match.Groups["attr"], values = match.Groups["value"];
+				for (int i = 0; i < attrs.Captures.Count && i < values.Captures.Count; i++)
 				{
-					attrName = match.Groups[i++].ToString();
-					attrValue = match.Groups[i].ToString();
+					attrName = attrs.Captures[i].ToString();
+					attrValue = values.Captures[i].ToString();
 					if (attrName.ToLower() == "color")
 					{
 						try {textBlock.color = (Color)new System.Drawing.ColorConverter().ConvertFromString(attrValue);}
