@@ -140,7 +140,7 @@ namespace Alnotor.Warehouse.Design
 				{
 					#region Если строка закончилась...
 					if (maxLineWidth < w) maxLineWidth = w;
-					if (w + ch.width > width)
+					if (w + ch.width > width && widthOfLastWhitespaceInLine > 0)
 					{
 						// Skips the run of whitespace after the last word, stopping at a newline
 						// so it still ends a line.
@@ -167,7 +167,7 @@ namespace Alnotor.Warehouse.Design
 						// newline, so the block does not add an empty line.
 						while (startOfLastLine < chars.Length - 1 && char.IsWhiteSpace(chars[startOfLastLine].c) && chars[startOfLastLine].c != '\n')
 							startOfLastLine++;
-						if (chars[startOfLastLine].c == '\n') startOfLastLine++;
+						if (startOfLastLine < chars.Length && chars[startOfLastLine].c == '\n') startOfLastLine++;
 						if (startOfLastLine < chars.Length - 1)
 							prevChar = chars[startOfLastLine];
 						i = startOfLastLine - 1;
@@ -229,7 +229,7 @@ namespace Alnotor.Warehouse.Design
 				if ((w + ch.width > rect.Width && widthOfLastWhitespaceInLine > 0) || ch.c == '\n' || ch.tag != null)
 				{
 					#region Если строка закончилась...
-					if (w + ch.width > rect.Width)
+					if (w + ch.width > rect.Width && widthOfLastWhitespaceInLine > 0)
 					{
 						// Draws up to the end of the last whole word, at the width recorded for
 						// that word break.
@@ -260,7 +260,7 @@ namespace Alnotor.Warehouse.Design
 						h = this.DrawObject(g, ch, foreColor, rect, h, sf);
 						while (startOfLastLine < chars.Length - 1 && char.IsWhiteSpace(chars[startOfLastLine].c) && chars[startOfLastLine].c != '\n')
 							startOfLastLine++;
-						if (chars[startOfLastLine].c == '\n') startOfLastLine++;
+						if (startOfLastLine < chars.Length && chars[startOfLastLine].c == '\n') startOfLastLine++;
 						if (startOfLastLine < chars.Length - 1)
 							prevChar = chars[startOfLastLine + 1];
 						i = startOfLastLine - 1;
@@ -306,8 +306,8 @@ namespace Alnotor.Warehouse.Design
 			if (IsSimpleRenderPossible(startIndex, endIndex))
 			{
 				Color color1 = chars[startIndex].color;
-				SolidBrush brush = (color1.Equals(emptyColor))
-                    ? new SolidBrush(foreColor) : new SolidBrush(color1);
+				using (SolidBrush brush = (color1.Equals(emptyColor))
+                    ? new SolidBrush(foreColor) : new SolidBrush(color1))
 				// All text is drawn 2 pixels higher than the line top.
 				g.DrawString(text.Substring(startIndex, endIndex - startIndex + 1), chars[startIndex].font, brush, x, y - 2);
 			}
@@ -323,6 +323,7 @@ namespace Alnotor.Warehouse.Design
                     // A new brush is made only when the colour changes along the run.
                     if (ch.color != color)
                     {
+                        brush.Dispose();
                         brush = (ch.color.Equals(emptyColor))
                             ? new SolidBrush(foreColor) : new SolidBrush(ch.color);
                         color = ch.color;
@@ -331,6 +332,7 @@ namespace Alnotor.Warehouse.Design
                 	
                     x += ch.width;
                 }
+                brush.Dispose();
             }
         }
         private bool IsSimpleRenderPossible(int startIndex, int endIndex) 
@@ -338,8 +340,8 @@ namespace Alnotor.Warehouse.Design
             Color color = chars[startIndex].color;
             Font font = chars[startIndex].font;
 
-            // Leaves out endIndex, so the last char's style is not compared.
-            for(int i = startIndex; i < endIndex; i++) 
+            // Includes endIndex, so every char's style is compared.
+            for(int i = startIndex; i <= endIndex; i++) 
             {
                 CharStyle ch = chars[i];
                 if (!ch.color.Equals(color)) return false;
