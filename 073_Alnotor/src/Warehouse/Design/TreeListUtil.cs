@@ -20,14 +20,11 @@ namespace Alnotor.Warehouse.Design
         {
             ToolTipController ballon = new ToolTipController();
             TreeList tl = node.TreeList;
-            int vindex = tl.GetVisibleIndexByNode(node);
-            var rows = tl.ViewInfo.RowsInfo.Rows;
+            // The node's row is looked up by the node; it is null when the row is not shown.
+            RowInfo rinfo = tl.ViewInfo.RowsInfo[node];
             Point startPoint;
-            // The visible index is -1 for a collapsed or hidden node, and rows hold only the rows
-            // on screen, so the index has to be checked against both bounds.
-            if (vindex >= 0 && vindex < rows.Count)
+            if (rinfo != null)
             {
-                RowInfo rinfo = rows[vindex] as RowInfo;
                 // The balloon is placed 2 pixels below the row's data area, converted to screen
                 // coordinates.
                 startPoint = new Point(rinfo.DataBounds.Left, rinfo.DataBounds.Bottom + 2);
