@@ -111,6 +111,10 @@ namespace Alnotor.Warehouse.Design
           {
             units = DataUtil.LoadObjectFromFile(filePath) as UnitsBook;
           }
+          else
+          {
+            units = new UnitsBook();
+          }
         }
       }
       catch (Exception ex)
@@ -121,7 +125,7 @@ namespace Alnotor.Warehouse.Design
         return;
       }
 
-      // A missing file or a file that does not hold a UnitsBook leaves the grid and the changed
+      // A file that does not hold a UnitsBook leaves the grid and the changed
       // flag as they were.
       if (units == null) return;
 
@@ -387,10 +391,11 @@ namespace Alnotor.Warehouse.Design
     {
       get
       {
-        // The row handle is used directly as the list index. A negative handle means no row is
+        // The row handle is mapped to the list index. A negative handle means no row is
         // focused and gives null.
-        if (unitsView.FocusedRowHandle >= 0 && unitsView.FocusedRowHandle < units.Units.Count)
-          return units.Units[unitsView.FocusedRowHandle];
+        int index = unitsView.FocusedRowHandle >= 0 ? unitsView.GetDataSourceRowIndex(unitsView.FocusedRowHandle) : -1;
+        if (index >= 0 && index < units.Units.Count)
+          return units.Units[index];
         else
           return null;
       }
@@ -403,8 +408,9 @@ namespace Alnotor.Warehouse.Design
           int i = units.Units.IndexOf(value);
           if (i >= 0)
           {
-            unitsView.FocusedRowHandle = i;
-            unitsView.MakeRowVisible(i, true);
+            int handle = unitsView.GetRowHandle(i);
+            unitsView.FocusedRowHandle = handle;
+            unitsView.MakeRowVisible(handle, true);
           }
         }
       }
@@ -468,8 +474,8 @@ namespace Alnotor.Warehouse.Design
     {
       try
       {
-        ResetFocus();
         int[] selectedRows = unitsView.GetSelectedRows();
+        ResetFocus();
         if (selectedRows == null || selectedRows.Length == 0) return;
 
         int rowHandle;
