@@ -1683,7 +1683,7 @@ namespace Alnotor.Warehouse.Design
 					ShowError(TR.Translate("BLJSbQ-2161", "The user group ID must not be empty!"));
 					return false;
 				}                                
-				var userGroup = userGroups.FindById(id);
+				var userGroup = origCollection.FindById(id);
 				if (userGroup != null && !object.ReferenceEquals(userGroup, User))
 				{
 					ShowError(TR.Translate("BLJSbQ-2162", "The user group ID must be unique!"));
