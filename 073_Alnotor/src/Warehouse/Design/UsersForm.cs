@@ -856,7 +856,11 @@ namespace Alnotor.Warehouse.Design
             // Any close that is not Cancel saves pending changes, including Enter in the grid,
             // which sets OK.
             if (DialogResult != System.Windows.Forms.DialogResult.Cancel && changed && !e.Cancel)
+            {
                 Save();
+                if (changed)
+                    e.Cancel = true;
+            }
             base.OnClosing(e);
         }
 
@@ -1615,9 +1619,9 @@ namespace Alnotor.Warehouse.Design
                     ShowError(MultiLang.TR.Translate("BLJZBw-2244", "The user ID must not be empty!"));
                     return false;
                 }
-                // Ids and names are checked against users, which is the filtered or sorted copy
-                // while a search is active. The grid validator checks origCollection instead.
-                User findUser = users.FindById(newId);
+                // Ids and names are checked against origCollection, the full list, even while a
+                // search is active.
+                User findUser = origCollection.FindById(newId);
                 if (findUser != null && findUser != User)
                 {
                     ShowError(MultiLang.TR.Translate("BLJZCA-2245", "The user ID must be unique!"));
@@ -1632,7 +1636,7 @@ namespace Alnotor.Warehouse.Design
                     ShowError(MultiLang.TR.Translate("BLJZCg-2246", "The username must not be empty!"));
                     return false;
                 }
-                User findUser = users.FindByName(newName);
+                User findUser = origCollection.FindByName(newName);
                 if (findUser != null && findUser != User)
                 {
                     ShowError(MultiLang.TR.Translate("BLJZCw-2247", "The username must be unique!"));
