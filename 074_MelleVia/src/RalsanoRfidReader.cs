@@ -243,6 +243,9 @@ namespace MelleVia
 
         public override void Dispose()
         {
+            FormControl.GlobalKeyDown -= FormControl_GlobalKeyDown;
+            FormControl.GlobalKeyUp -= FormControl_GlobalKeyUp;
+            StopReading();
             // Lets the processing thread leave its wait before the port is closed.
             _eventStopReading.Set();
             if (null != _reader)
@@ -582,7 +585,6 @@ namespace MelleVia
         /// </summary>
         private void ProcessReadingTagsThread()
         {
-            _eventStopReading.Reset();
             List<RfidTag> tags = new List<RfidTag>();
 
             string s = null;
@@ -896,6 +898,7 @@ namespace MelleVia
                     _processingTagsThread.Name = "Process reading tags";
                     lock (_queueTagData)
                         _queueTagData.Clear();
+                    _eventStopReading.Reset();
                     _processingTagsThread.Start();
                 }
                 catch (Exception ex)
