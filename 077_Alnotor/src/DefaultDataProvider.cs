@@ -851,9 +851,9 @@ namespace Alnotor
                     return;
                 }
 
-                // The invoked name is built from confirmDocumentsCheckInMethodName.
+                // The invoked name is built from releaseDocumentsMethodName.
                 string method = String.Format("{0}:{1}", 
-                    connectorName, confirmDocumentsCheckInMethodName);
+                    connectorName, releaseDocumentsMethodName);
                 string strCollection = Serializer.Serialize(collection);
                 object[] args = new object[] { GetSessionId(), strCollection };
                 ConnectivityManager.InvokeMethod(method, args);
