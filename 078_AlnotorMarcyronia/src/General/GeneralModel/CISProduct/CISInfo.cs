@@ -49,7 +49,7 @@ namespace Alnotor.Marcyronia.General.GeneralModel.CISProduct
         [JsonProperty(PropertyName = "markingType")]
         public MarkingType? MarkingType { get; set; }
 
-        [JsonProperty(PropertyName = "countChildren ")]
+        [JsonProperty(PropertyName = "countChildren")]
         public int CountChildren { get; set; }
 
         [JsonProperty(PropertyName = "packType")]
