@@ -120,7 +120,7 @@ namespace Alnotor.Marcyronia.General.GeneralModel.CISRequest
         /// left out when writing.
         /// </summary>
         [DefaultValue(1)]
-        [JsonProperty("templateId", Required = Required.Always, DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate)]
+        [JsonProperty("templateId", Required = Required.Default, DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate)]
         public int TemplateId { get; set; }
 
         [JsonProperty(PropertyName = "quantity")]
