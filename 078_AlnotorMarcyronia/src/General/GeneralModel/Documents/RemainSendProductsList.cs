@@ -21,7 +21,7 @@ namespace Alnotor.Marcyronia.General.GeneralModel.Documents
         [JsonProperty(PropertyName = "declaration_number")]
         public string DeclarationNumber { get; set; }
 
-        [JsonProperty(PropertyName = "declaration_date ")]
+        [JsonProperty(PropertyName = "declaration_date")]
         public string DeclarationDate { get; set; }
 
         [JsonProperty(PropertyName = "certificate_type")]
