@@ -55,7 +55,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.CISProduct
         [JsonProperty(PropertyName = "markingType")]
         public MarkingType? MarkingType { get; set; }
 
-        [JsonProperty(PropertyName = "countChildren ")]
+        [JsonProperty(PropertyName = "countChildren")]
         public int CountChildren { get; set; }
 
         /// <summary>
