@@ -44,7 +44,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.CISProduct
         /// <summary>
         /// Количество потомков
         /// </summary>
-        [JsonProperty(PropertyName = "countChildren ")]
+        [JsonProperty(PropertyName = "countChildren")]
         public int CountChildren { get; set; }
 
         /// <summary>
