@@ -251,9 +251,9 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Documents
         [JsonProperty(PropertyName = "kkt_number")] public string KktNumber { get; set; }
         [JsonProperty(PropertyName = "pdfFile")] public string PdfFile { get; set; }
         /// <summary>
-        /// The property name and the JSON key differ; the key is what the registry receives.
+        /// The property name and the JSON key match; the key is what the registry receives.
         /// </summary>
-        [JsonProperty(PropertyName = "prodorder_numberucts")] public string OrderNumber { get; set; }
+        [JsonProperty(PropertyName = "order_number")] public string OrderNumber { get; set; }
         [JsonProperty(PropertyName = "primary_document_custom_name")] public string PrimaryDocumentCustomName { get; set; }
 
         [JsonProperty(PropertyName = "order_date")]
