@@ -41,7 +41,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Documents
         /// Признак подтверждения кода КИТУ, если не указывать, то значение передается со значением true (код подтвержден)
         /// </summary>
         [JsonProperty(PropertyName = "accepted")]
-        public bool Accepted { get; set; }
+        public bool Accepted { get; set; } = true;
 
     }
 }
