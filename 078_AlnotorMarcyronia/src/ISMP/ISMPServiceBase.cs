@@ -599,8 +599,8 @@ namespace Alnotor.Marcyronia.ISMP
         /// <returns>КиЗ</returns>
         public CISRespond GetCIS(string cis)
         {
-            // The code is inserted into the query string without escaping.
-            return InvokeStd<CISRespond>(string.Format("/api/v3/facade/identifytools/info?cis={0}", cis), Consts.GET, null);
+            // The code is escaped before it is inserted into the query string.
+            return InvokeStd<CISRespond>(string.Format("/api/v3/facade/identifytools/info?cis={0}", Uri.EscapeDataString(cis)), Consts.GET, null);
         }
 
         /// <summary>
@@ -620,7 +620,7 @@ namespace Alnotor.Marcyronia.ISMP
         /// <returns>КиЗ</returns>
         public CISMarkedRespondFull GetCISMarked(string uit)
         {
-            return InvokeStd<CISMarkedRespondFull>("/api/v3/facade/marked_products/" + uit, Consts.GET, null);
+            return InvokeStd<CISMarkedRespondFull>("/api/v3/facade/marked_products/" + Uri.EscapeDataString(uit), Consts.GET, null);
         }
 
         /// <summary>
