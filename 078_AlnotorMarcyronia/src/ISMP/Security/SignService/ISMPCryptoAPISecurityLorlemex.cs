@@ -49,8 +49,8 @@ namespace Alnotor.Marcyronia.ISMP.Security.SignService
         }
 
         /// <summary>
-        /// Returns null when the request or the read fails, because the exception is logged and not
-        /// rethrown; callers that Base64-encode the result then fail on null.
+        /// When the request or the read fails, the exception is logged and then rethrown to the
+        /// caller.
         /// </summary>
         private byte[] PostData(byte[] data, string certificateThumb)
         {
@@ -86,7 +86,7 @@ namespace Alnotor.Marcyronia.ISMP.Security.SignService
                         {
                             // The buffer is sized from Content-Length; if the server sends no
                             // length, the value is -1 and creating the array throws, which ends in
-                            // the catch and returns null.
+                            // the catch and is rethrown.
                             buffer = new Byte[response.ContentLength];
                             int offset = 0;
                             while (offset < buffer.Length)
@@ -105,6 +105,7 @@ namespace Alnotor.Marcyronia.ISMP.Security.SignService
             catch (Exception ex)
             {
                 Log.Write(ex);
+                throw;
             }
             finally
             {
