@@ -83,7 +83,7 @@ namespace Alnotor.Marcyronia
                 if (ISMPDateTimeOutputIsobj == ISMPDateTimeOutputType.String)
                     sb.Append(Utils.FormatISMPDateTime((DateTime)value));
                 else if (ISMPDateTimeOutputIsobj == ISMPDateTimeOutputType.Unix)
-                    sb.Append(Utils.FromUnixTime((long)value));
+                    sb.Append(((DateTime)value).ToUnixTime());
                 else if (ISMPDateTimeOutputIsobj == ISMPDateTimeOutputType.StringShortDate)
                     sb.Append(Utils.FormatShortDate((DateTime)value));
                 else
