@@ -309,10 +309,9 @@ namespace Alnotor.Marcyronia.SUZ.SUZV3.Model
         public int? OrderType { get; set; }
         
         /// <summary>
-        /// The JSON name carries a trailing space, so the key sent and matched is "ownerId " and
-        /// not "ownerId".
+        /// The key sent and matched is "ownerId".
         /// </summary>
-        [JsonProperty("ownerId ", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("ownerId", NullValueHandling = NullValueHandling.Ignore)]
         public string OwnerId { get; set; }
         
         [JsonProperty("seriesNumber", NullValueHandling = NullValueHandling.Ignore)]
