@@ -373,7 +373,7 @@ namespace Alnotor.Marcyronia
         {
             // Milliseconds since 1970-01-01, with no time zone conversion applied to the DateTime.
             // Example: 1970-01-02 gives "86400000".
-            return date.Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds.ToString();
+            return ((long)date.Subtract(new DateTime(1970, 1, 1)).TotalMilliseconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
