@@ -30,7 +30,7 @@ namespace Alnotor.Marcyronia.TrueApiService
     }
 
     /// <summary>
-    /// The JSON name "goodId " keeps its trailing space; it binds only to a key spelled exactly
+    /// The JSON name "goodId" binds only to a key spelled exactly
     /// that way.
     /// </summary>
     public class NK_FEED_PRODUCT_DOCUMENT_OK
@@ -38,7 +38,7 @@ namespace Alnotor.Marcyronia.TrueApiService
         /// <summary>
         /// ID карточки товара
         /// </summary>
-        [JsonProperty(PropertyName = "goodId ")]
+        [JsonProperty(PropertyName = "goodId")]
         public long Id { get; set; }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Alnotor.Marcyronia.TrueApiService
         /// <summary>
         /// ID карточки товара
         /// </summary>
-        [JsonProperty(PropertyName = "goodId ")]
+        [JsonProperty(PropertyName = "goodId")]
         public long Id { get; set; }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Alnotor.Marcyronia.TrueApiService
         /// <summary>
         /// ID карточки товара
         /// </summary>
-        [JsonProperty(PropertyName = "goodId ")]
+        [JsonProperty(PropertyName = "goodId")]
         public long Id { get; set; }
 
         /// <summary>
