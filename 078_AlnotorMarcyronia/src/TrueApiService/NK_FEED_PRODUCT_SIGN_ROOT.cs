@@ -47,7 +47,7 @@ namespace Alnotor.Marcyronia.TrueApiService
         /// <summary>
         /// ID карточки товара
         /// </summary>
-        [JsonProperty(PropertyName = "goodId ")]
+        [JsonProperty(PropertyName = "goodId")]
         public long Id { get; set; }
 
         /// <summary>
