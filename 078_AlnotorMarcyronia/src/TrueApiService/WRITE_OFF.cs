@@ -55,7 +55,7 @@ namespace Alnotor.Marcyronia.TrueApiService
         /// true - выводит только родительские пакеты или унакомплектованные единицы
         /// false - выводит все переданные КМ
         /// </summary>
-        [JsonProperty(PropertyName = " withChild" , NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty(PropertyName = "withChild", NullValueHandling = NullValueHandling.Ignore)]
         public bool? WithChild { get; set; }
 
         /// <summary>
