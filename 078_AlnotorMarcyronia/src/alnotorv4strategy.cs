@@ -46,10 +46,10 @@ namespace Alnotor.Marcyronia
             {
                 try
                 {
-                    // .Result blocks the caller until the HTTP exchange ends, and it does so while
-                    // TokenManager holds its lock. A fault surfaces as an AggregateException
-                    // rather than a MarcyroniaException, so the catch below does not handle it.
-                    var token2 = GetAccessToken(_url + "/connect/token", _user, _password).Result;
+                    // GetResult() blocks the caller until the HTTP exchange ends, and it does so while
+                    // TokenManager holds its lock. A fault surfaces as the TokenException that
+                    // GetAccessToken throws rather than an AggregateException.
+                    var token2 = GetAccessToken(_url + "/connect/token", _user, _password).GetAwaiter().GetResult();
                     if (token2 == null)
                         throw new TokenException("1002", "Не получен ответ на запрос токена с сервиса авторизации", "token");
                     if (string.IsNullOrEmpty(token2.Token))
