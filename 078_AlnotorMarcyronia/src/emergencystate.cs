@@ -55,6 +55,11 @@ namespace Alnotor.Marcyronia
                 folder = exception.MainFolder;
             }
 
+            if (emergencyFolder == null)
+            {
+                emergencyFolder = exception.EmergencyFolder;
+            }
+
             var drive = new DriveInfo(Path.GetPathRoot(folder));
             long stat = drive.AvailableFreeSpace;
             // Less than 1000 bytes free counts as Critical, which also routes LogWrite to the
