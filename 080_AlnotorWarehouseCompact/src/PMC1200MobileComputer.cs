@@ -427,6 +427,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			CompactForms.FormControl.GlobalKeyDown -= new System.Windows.Forms.KeyEventHandler(this.FormControl_GlobalKeyDown);
 			CompactForms.FormControl.GlobalKeyUp -= new System.Windows.Forms.KeyEventHandler(this.FormControl_GlobalKeyUp);
+			if (_scanner != null)
+			{
+				_scanner.Dispose();
+				_scanner = null;
+			}
 			base.Dispose();
 		}
 	}
