@@ -142,8 +142,9 @@ namespace Alnotor.Warehouse.Compact
             const int WINMM_WAVEOUT_VOLUME_SCALE = 65535;
 
             // The result code is ignored; on failure volume stays 0 and the index is 0. Both
-            // channels are packed in one int, so high values can read as negative and clamp to 0.
+            // channels are packed in one int, so only the low word (one channel) is used.
             waveOutGetVolume(System.IntPtr.Zero, ref volume);
+            volume = volume & 0xFFFF;
             if (volume < 0)
                 volume = 0;
             if (volume > WINMM_WAVEOUT_VOLUME_SCALE)
