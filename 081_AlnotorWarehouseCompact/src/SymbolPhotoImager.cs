@@ -163,6 +163,7 @@ namespace Alnotor.Warehouse.Compact
 				triggerHandler = trigger_Stage2Notify;
 			}
 
+			trigger.Stage2Notify -= triggerHandler;
 			trigger.Stage2Notify += triggerHandler;
 
 			// Removing first keeps repeated TurnOn calls from attaching the key handler twice.
