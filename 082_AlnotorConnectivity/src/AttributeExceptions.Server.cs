@@ -52,6 +52,7 @@ namespace Alnotor.Connectivity
     /// Если нужно передать детализированную информацию, то можно перехватить исключение ДО вызова Event, обработать и выбросить исключение из Event
     /// Одна из целей - не давать обрабатывать ошибку в двух разных местах (не обрабатывать exception дважды)
     /// </summary>
+    [Serializable]
     public class DatabaseException : Exception
     {
         public DatabaseException(string message)
