@@ -493,7 +493,10 @@ namespace Alnotor.Connectivity
                     description.Args = invokeArgs;
                     call.CallDescription = description;
 
-                    this.callStack.Add(call);
+                    lock (this.invokeLock)
+                    {
+                        this.callStack.Add(call);
+                    }
 
                     // Ожидаем, пока отладочная сессия не вернет результат
                     bool calculated;
@@ -513,7 +516,7 @@ namespace Alnotor.Connectivity
                 ManualResetEvent mre = new ManualResetEvent(false);
                 Thread connectorThread = null;
 
-                ThreadPool.QueueUserWorkItem(delegate(object s)
+                new Thread(delegate(object s)
                 {
                     connectorThread = Thread.CurrentThread;
                     if (connectorThread.Name == null)
@@ -584,7 +587,7 @@ namespace Alnotor.Connectivity
                         finished = true;
                         mre.Set();
                     }
-                });
+                }) { IsBackground = true }.Start();
 
                 mre.WaitOne(millisecondsTimeout);
                 threads.Remove(connectorThread);
@@ -727,23 +730,26 @@ namespace Alnotor.Connectivity
                 debugConnections_SessionIdToId.Remove(sessionId);
 
                 List<DebugCall> callsToRemove = new List<DebugCall>();
-                foreach (DebugCall call in this.callStack)
+                lock (this.invokeLock)
                 {
-                    // убираем те вызовы, что еще не обработанны и принадлежат даннойотладочной сессии, либо они
-                    // отправлены на конкретный ид/тип, который используется данной сессией
-                    if (
-                        (call.WorkingSessionId == sessionId)
-                        || (call.Connector.Id == id)
-                        || (call.Connector.GetType().Name == id)
-                    )
+                    foreach (DebugCall call in this.callStack)
                     {
-                        callsToRemove.Add(call);
+                        // убираем те вызовы, что еще не обработанны и принадлежат даннойотладочной сессии, либо они
+                        // отправлены на конкретный ид/тип, который используется данной сессией
+                        if (
+                            (call.WorkingSessionId == sessionId)
+                            || (call.Connector.Id == id)
+                            || (call.Connector.GetType().Name == id)
+                        )
+                        {
+                            callsToRemove.Add(call);
+                        }
                     }
-                }
 
-                foreach (DebugCall call in callsToRemove)
-                {
-                    this.callStack.Remove(call);
+                    foreach (DebugCall call in callsToRemove)
+                    {
+                        this.callStack.Remove(call);
+                    }
                 }
                 if (debugConnections_IdToSessionId.ContainsKey(id) && debugConnections_IdToSessionId[id] == sessionId)
                 {
