@@ -109,7 +109,7 @@ namespace Alnotor.Connectivity
                     DocumentAddedHandler = eventMethod; break;
 
                 case EventType.DocumentAppointing:
-                    DocumentAppointedHandler = eventMethod; break;
+                    DocumentAppointingHandler = eventMethod; break;
                 case EventType.DocumentAppointed:
                     DocumentAppointedHandler = eventMethod; break;
 
