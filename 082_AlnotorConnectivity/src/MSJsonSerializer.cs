@@ -168,6 +168,11 @@ namespace Alnotor.Connectivity
                     return false;
                 }
 
+                if ((type.Assembly == typeof(int).Assembly || type.Assembly == typeof(Uri).Assembly) && !IsAllowedLibraryType(type))
+                {
+                    return false;
+                }
+
                 if (type.IsGenericType)
                 {
                     foreach (Type argument in type.GetGenericArguments())
@@ -180,6 +185,22 @@ namespace Alnotor.Connectivity
                 }
 
                 return true;
+            }
+
+            private static bool IsAllowedLibraryType(Type type)
+            {
+                if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                    || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(Uri) || type == typeof(object))
+                {
+                    return true;
+                }
+
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
+                {
+                    return true;
+                }
+
+                return type.Namespace == "System.Collections.Generic" || type.Namespace == "System.Collections.ObjectModel";
             }
         }
 
