@@ -1050,6 +1050,7 @@ namespace Alnotor.Connectivity
 		{
 			try
 			{
+				result.Result = null;
 				Document tempDoc = GetDocumentFromServerEventParams(prms);
 
 				// When the parameters carry no Document, a new one is built from the event's
@@ -1075,7 +1076,7 @@ namespace Alnotor.Connectivity
 
 				if (ar.IsSuccess && ar.State == ApplicationState.Normal)
 				{
-					if (session.Contains(resultOpParamName))
+					if (session.Contains(resultOpParamName) && !ReferenceEquals(session[resultOpParamName], result.PreviousResult))
 					{
 						result.Result = session[resultOpParamName];
 					}
