@@ -64,9 +64,11 @@ namespace _1C
       if (obj is Array)
       {
         Array array = obj as Array;
+        // Arrays of object are packed in place; typed arrays are copied into an object array.
+        Array packed = array.GetType().GetElementType() == typeof(object) ? array : new object[array.Length];
         for (int i = 0; i < array.Length; i++)
-          array.SetValue(array.GetValue(i).Pack(), i);
-        return array;
+          packed.SetValue(array.GetValue(i).Pack(), i);
+        return packed;
       }
       return new Proxy(obj);
     }
