@@ -405,7 +405,7 @@ namespace _1C
 					{
 						string alias = entry.Key as string;
 						string realName = entry.Value as string;
-						if(alregAllMethod.Name == realName)
+						if(alregAllMethod.Name != realName)
 							continue;
 
 						ProxyPropertyInfo pi = new ProxyPropertyInfo(type, alias, alregAllMethod);
