@@ -155,6 +155,7 @@ namespace Alnotor.Warehouse.Compact
             // The flag is set before base cleanup so that a Bluetooth access during disposal does
             // not create a fresh interface.
             disposing = true;
+            _scanner.Dispose();
             base.Dispose();
         }
 
@@ -204,11 +205,9 @@ namespace Alnotor.Warehouse.Compact
             /// Releases unmanaged resources and performs other cleanup operations before unloading
             /// the barcode scanner.
             /// </summary>
-            public new void Dispose()
+            public override void Dispose()
             {
                 base.Dispose();
-                // This hides the base Dispose instead of overriding it, so it runs only when
-                // called through an InternalScanner reference.
                 TurnOff();
             }
 
