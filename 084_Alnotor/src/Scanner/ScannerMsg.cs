@@ -115,10 +115,10 @@ namespace Scanner
             switch (msg.Msg)
             {
                 case WM_READMSG:
-                    // OnScannerReader is invoked without a null check, so a data-ready message
-                    // arriving with no subscriber throws a NullReferenceException.
-                    if ((int)msg.WParam == (int)ScannerMessage.SM_DATAREADY)
-                        OnScannerReader(this, new EventArgs());
+                    // OnScannerReader is raised only when a subscriber is attached.
+                    ScannerReader handler = OnScannerReader;
+                    if ((int)msg.WParam == (int)ScannerMessage.SM_DATAREADY && handler != null)
+                        handler(this, new EventArgs());
                     break;
             }
 
