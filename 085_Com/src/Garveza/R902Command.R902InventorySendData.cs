@@ -15,9 +15,9 @@ namespace Com.Garveza {
 			[Register (".ctor", "(Lcom/garveza/r902Command;ILcom/garveza/r902Command$R902Filter;Lcom/garveza/r902Command$R902MetadataFlag;ILcom/garveza/r902Command$InventoryWay;)V", "")]
 			public unsafe R902InventorySendData (global::Com.Garveza.R902Command __self, int ptimeout, global::Com.Garveza.R902Command.R902Filter rfilter, global::Com.Garveza.R902Command.R902MetadataFlag rmf, int pantflag, global::Com.Garveza.R902Command.InventoryWay singleop) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 			{
-				// The signature is rebuilt from the declaring type's JNI name at run time, so it
-				// matches whatever the enclosing class is registered as.
-				string __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (base.GetType().DeclaringType) + ";ILcom/garveza/r902Command$R902Filter;Lcom/garveza/r902Command$R902MetadataFlag;ILcom/garveza/r902Command$InventoryWay;)V";
+				// The signature names the enclosing class explicitly, so it
+				// matches the registered constructor whatever the runtime type is.
+				string __id = "(Lcom/garveza/r902Command;ILcom/garveza/r902Command$R902Filter;Lcom/garveza/r902Command$R902MetadataFlag;ILcom/garveza/r902Command$InventoryWay;)V";
 				// A subclass or activation path may already have set the handle; creating a second
 				// Java object here would orphan the first.
 				if (Handle != IntPtr.Zero)
