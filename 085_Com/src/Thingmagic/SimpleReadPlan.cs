@@ -60,16 +60,16 @@ namespace Com.Thingmagic
 		}
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.thingmagic']/class[@name='SimpleReadPlan']/field[@name='op']"
-		[Register ("Op")]
+		[Register ("op")]
 		public global::Com.Thingmagic.TagOp Op {
 			get {
-				const string __id = "Op.Lcom/thingmagic/TagOp;";
+				const string __id = "op.Lcom/thingmagic/TagOp;";
 
 				var __v = _members.InstanceFields.GetObjectValue (__id, this);
 				return global::Java.Lang.Object.GetObject<global::Com.Thingmagic.TagOp> (__v.Handle, JniHandleOwnership.TransferLocalRef);
 			}
 			set {
-				const string __id = "Op.Lcom/thingmagic/TagOp;";
+				const string __id = "op.Lcom/thingmagic/TagOp;";
 				IntPtr native_value = JNIEnv.ToLocalJniHandle (value);
 
 				try {
