@@ -120,7 +120,8 @@ namespace Alnotor.Excel
                         if (col == null)
                         {
                             col = dt.Columns.Add();
-                            col.ColumnName = firstLine[i];
+                            if (firstLine[i].Length > 0)
+                                col.ColumnName = firstLine[i];
                             col.Caption = firstLine[i];
                             col.DataType = typeof(string);                        
                         }
@@ -154,7 +155,7 @@ namespace Alnotor.Excel
 
                 // A line wider than any before it adds unnamed string columns and maps its extra
                 // fields to them.
-                while (dt.Columns.Count < fields.Count)
+                while (colsUsed.Count < fields.Count)
                 {
                     DataColumn col = dt.Columns.Add();
                     col.DataType = typeof(string);
