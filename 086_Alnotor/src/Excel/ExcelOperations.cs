@@ -362,8 +362,8 @@ namespace Alnotor.Excel
                         {
                             // Merged area is rebuilt one column to the left, keeping its row and
                             // column span.
-                            IRange resRange = resSheet.Cells[curColumn.MergeArea.Row, curColumn.MergeArea.Column - 1,
-                                curColumn.MergeArea.Row + curColumn.MergeArea.Rows.Count - 1, curColumn.MergeArea.Column + curColumn.MergeArea.Columns.Count - 2];
+                            IRange resRange = resSheet.Cells[rowOffset + curColumn.MergeArea.Row - curColumn.Row, curColumn.MergeArea.Column - 1,
+                                rowOffset + curColumn.MergeArea.Row - curColumn.Row + curColumn.MergeArea.Rows.Count - 1, curColumn.MergeArea.Column + curColumn.MergeArea.Columns.Count - 2];
                             resRange.MergeCells = true;
                             CopyCell(curColumn, resRange);
 
@@ -477,7 +477,7 @@ namespace Alnotor.Excel
 
                 foreach (IRange curSourceCell in sourceRange)
                 {
-                    CopyCell(curSourceCell, resSheet.Cells[startRow, sourceRange.Column - 1 + curColumn]);
+                    CopyCell(curSourceCell, resSheet.Cells[startRow + curSourceCell.Row - sourceRange.Row, curSourceCell.Column - 1]);
                     curColumn++;
                 }
 
@@ -535,7 +535,7 @@ namespace Alnotor.Excel
             if (dataCollection.Count > 0)
                 foreach (IRange curSourceCell in sourceRange)
                 {
-                    IRange resCells = resSheet.Cells[curSourceCell.Row, curSourceCell.Column - 1, curSourceCell.Row + dataCollection.Count - 1, curSourceCell.Column - 1];
+                    IRange resCells = resSheet.Cells[startRow - endRow, curSourceCell.Column - 1, startRow - 1, curSourceCell.Column - 1];
                     sourceCellToResRange[GetRangeName(curSourceCell)] = resCells;
                 }
 
