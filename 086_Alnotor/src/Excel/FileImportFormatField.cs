@@ -21,9 +21,9 @@ namespace Alnotor.Excel
         }
 
         /// <summary>
-        /// Empty or null gives 0. A numeric string is returned as written. Otherwise letters count
-        /// from 'A' = 0 in base 26 with no case folding, e.g. "C" gives 2 and "BC" gives 1*26+2 =
-        /// 28.
+        /// Empty or null gives 0. A numeric string is returned as written. Otherwise letters are read
+        /// as spreadsheet column letters with 'A' = 0 and no case folding, e.g. "C" gives 2, "Z" gives
+        /// 25 and "AA" gives 26.
         /// </summary>
         public int GetColumnIndex()
         {
@@ -36,8 +36,8 @@ namespace Alnotor.Excel
             
             int ret = 0;
             foreach (char c in this.ColumnIndex)
-                ret = ret * 26 + c - 'A';
-            return ret;
+                ret = ret * 26 + (c - 'A' + 1);
+            return ret - 1;
         }
 
         private FileImportFormatFieldAliasesCollection aliases = new FileImportFormatFieldAliasesCollection();
