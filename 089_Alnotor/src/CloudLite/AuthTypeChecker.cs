@@ -16,6 +16,7 @@ namespace Alnotor.CloudLite
             try
             {
                 var response = request.GetResponse();
+                response.Close();
                 // A successful response means the API asked for no sign-in, so cloud sign-in is
                 // not reported.
                 return false;
@@ -23,7 +24,10 @@ namespace Alnotor.CloudLite
             catch (WebException ex)
             {
                 // An error status carries the response whose headers may hold the sign-in flag.
-                return CheckCloudLiteAuthorizationHeader(ex.Response);
+                using (var errorResponse = ex.Response)
+                {
+                    return errorResponse != null && CheckCloudLiteAuthorizationHeader(errorResponse);
+                }
             }
         }
 
