@@ -49,8 +49,8 @@ namespace Alnotor.Collections
                     Log.Write(ex);
                     if (gch.IsAllocated)
                         gch.Free();
-                    // Each failure is logged, then the read is attempted again.
-                    continue;
+                    // Each failure is logged, then passed on to the caller.
+                    throw;
                 }
             }
         }
