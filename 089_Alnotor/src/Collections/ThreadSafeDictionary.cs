@@ -45,12 +45,28 @@ namespace Alnotor.Collections
 		{
 			get
 			{
-				// The indexer takes no lock, so it can race with writers that use the lock.
+				// The getter takes no lock, so it can race with writers that use the lock.
 				return _dictInner[key];
 			}
 			set
 			{
-				_dictInner[key] = value;
+				bool bLocked = false;
+				try
+				{
+					_rwLock.AcquireWriterLock(Timeout);
+					bLocked = true;
+					_dictInner[key] = value;
+				}
+				catch (ApplicationException ex)
+				{
+					Log.LockTimeout(GetType() + ".this[]: AcquireWriterLock timeout", ex);
+					throw;
+				}
+				finally
+				{
+					if (bLocked)
+						_rwLock.ReleaseWriterLock();
+				}
 			}
 		}
 
@@ -170,7 +186,23 @@ namespace Alnotor.Collections
 
 		public void Add(KeyValuePair<TKey, TValue> item)
 		{
-			((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Add(item);
+			bool bLocked = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Timeout);
+				bLocked = true;
+				((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Add(item);
+			}
+			catch (ApplicationException ex)
+			{
+				Log.LockTimeout(GetType() + ".Add: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (bLocked)
+					_rwLock.ReleaseWriterLock();
+			}
 		}
 
 		public void Clear()
@@ -206,7 +238,25 @@ namespace Alnotor.Collections
 
 		public bool Remove(KeyValuePair<TKey, TValue> item)
 		{
-			return ((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Remove(item);
+			bool bResult = false;
+			bool bLocked = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Timeout);
+				bLocked = true;
+				bResult = ((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Remove(item);
+			}
+			catch (ApplicationException ex)
+			{
+				Log.LockTimeout(GetType() + ".Remove: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (bLocked)
+					_rwLock.ReleaseWriterLock();
+			}
+			return bResult;
 		}
 
 		public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
