@@ -62,10 +62,18 @@ namespace Alnotor.Collections
 
 		int System.Collections.IList.Add(object obj)
 		{
-			this.Add((T)obj);
-			// Assumes the item was added at the end, which PartialCollection.Add does only while
-			// every earlier part is full.
-			return base.Count - 1;
+			_rwLock.AcquireWriterLock(Timeout);
+			try
+			{
+				this.Add((T)obj);
+				// Assumes the item was added at the end, which PartialCollection.Add does only while
+				// every earlier part is full.
+				return base.Count - 1;
+			}
+			finally
+			{
+				_rwLock.ReleaseWriterLock();
+			}
 		}
 
 		void System.Collections.IList.Insert(int index, object obj)
@@ -190,9 +198,8 @@ namespace Alnotor.Collections
 			catch (ApplicationException ex)
 			{
 				Log.LockTimeout(GetType() + ".Add: AcquireWriterLock timeout", ex);
-				// On lock timeout the item is added at the end without the lock and the exception
-				// is swallowed.
-				base.Add(obj);
+				// On lock timeout the exception is passed on to the caller.
+				throw;
 			}
 			finally
 			{
