@@ -11,11 +11,10 @@ namespace Alnotor.Common
         private bool _global;
         private const int MUTEX_WAIT = 5000;
         /// <summary>
-        /// This field is static, so it is shared by every MutexHolder in the process. Once any
-        /// holder owns a mutex, GetMutex returns true for all others, whatever their name, until it
-        /// is released.
+        /// This field belongs to each MutexHolder. Once this holder owns its mutex, GetMutex
+        /// returns true for it until it is released.
         /// </summary>
-        private static Mutex _mutex;
+        private Mutex _mutex;
 
         public MutexHolder(string name, bool global)
         {
@@ -44,13 +43,17 @@ namespace Alnotor.Common
                 else
                     _mutex = new Mutex(false, _name, out not_exist);
 
-                // This waits up to MUTEX_WAIT (5 s). A timeout, an abandoned mutex or any creation
-                // error ends with false and _mutex cleared.
+                // This waits up to MUTEX_WAIT (5 s). A timeout or any creation error ends with
+                // false and _mutex cleared; an abandoned mutex is owned and ends with true.
                 if (!_mutex.WaitOne(MUTEX_WAIT))
                 {
                     _mutex = null;
                     return false;
                 }
+            }
+            catch (AbandonedMutexException)
+            {
+                return true;
             }
             catch
             {
