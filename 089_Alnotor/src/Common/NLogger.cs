@@ -25,7 +25,7 @@ namespace Alnotor.Common
         /// A stack trace of up to 10 frames is appended only when the event property stackTrace is
         /// true, as set by ProcessMessage.
         /// </summary>
-        private const string LAYOUT_MESSAGES = "[${longdate}]|${appdomain:format=short}|${threadid}|${message}${when:when='${event-properties:item=stackTrace}'=='true':inner=${newline}[Stacktrace]${stacktrace:format=Flat:topFrames=10}:inner=}";
+        private const string LAYOUT_MESSAGES = "[${longdate}]|${appdomain:format=short}|${threadid}|${message}${when:when='${event-properties:item=stackTrace}'=='true':inner=${newline}[Stacktrace]${stacktrace:format=Flat:topFrames=10}}";
         /// <summary>
         /// The exception block, framed by separator lines, appears only when an exception is
         /// attached. Inner exceptions are listed up to 10 levels deep.
@@ -277,6 +277,7 @@ namespace Alnotor.Common
                 FileName = path,
                 ArchiveFileName = CreateArchivePathTemplate(path),
                 ArchiveEvery = FileArchivePeriod.Day,
+                ArchiveAboveSize = fileSizeByteMax,
                 ArchiveNumbering = ArchiveNumberingMode.DateAndSequence,
                 ConcurrentWrites = true,
                 Encoding = Encoding.UTF8,
