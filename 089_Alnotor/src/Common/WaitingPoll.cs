@@ -37,9 +37,9 @@ namespace Alnotor.Common
             Stopwatch time = new Stopwatch();
             time.Start();
 
-            // A span of 100 ms or less returns false at once without ever evaluating the
-            // condition.
-            if (span <= DEFAULT_POLL_INTERVAL) return false;
+            // A span of 100 ms or less evaluates the condition once and returns without
+            // waiting.
+            if (span <= DEFAULT_POLL_INTERVAL) return !ConditionReady.Invoke();
 
             while (time.Elapsed < span)
             {
