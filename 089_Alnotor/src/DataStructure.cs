@@ -58,19 +58,15 @@ namespace Alnotor
                         int size = Marshal.ReadInt32(p); //getting the size of array
                         p = new IntPtr(p.ToInt64() + 4);//4=offset for reading first element
                         List<string> strList = new List<string>();
+                        IntPtr elems = Marshal.ReadIntPtr(p);
                         for (int i = 0; i < size; i++)
                         {
                             // Only string vectors produce entries; any other vector type returns
                             // an empty list, never null.
                             if ((vt & (ushort)VarEnum.VT_LPWSTR) == (ushort)VarEnum.VT_LPWSTR)
                             {
-                                int strLen = Marshal.ReadInt32(p);
-                                p = new IntPtr(p.ToInt64() + 4);
-                                for (int strCnt = 0; strCnt < strLen; strCnt++)
-                                {
-                                    strList.Add(Marshal.PtrToStringUni(p));
-                                    p = new IntPtr(p.ToInt64() + IntPtr.Size);
-                                }
+                                IntPtr strPtr = Marshal.ReadIntPtr(elems, i * IntPtr.Size);
+                                strList.Add(Marshal.PtrToStringUni(strPtr));
                             }
                         }
                         return strList;
