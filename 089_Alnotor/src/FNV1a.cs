@@ -25,7 +25,7 @@ namespace Alnotor
 						// Offsets follow the runtime's in-memory string layout; the length is in
 						// characters, not bytes.
 						long x = IntPtr.Size + 4; // m_stringLength
-						nSize = Marshal.ReadInt32(pPtr, (int) x);
+						nSize = Marshal.ReadInt32(pPtr, (int) x) * sizeof(char);
 						x += pPtr.ToInt64() + 4;  // m_firstChar
 						pPtr = new IntPtr(x);
 					}
@@ -49,6 +49,7 @@ namespace Alnotor
 					Alnotor.Log.Write(exception);
 					if (pHandle.IsAllocated)
 						pHandle.Free();
+					return 0;
 				}
 
 			} while (true);
