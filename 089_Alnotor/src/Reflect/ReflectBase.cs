@@ -134,7 +134,8 @@ namespace Alnotor.Reflect
             }
 
             // The outer empty catch means any failure in the fallbacks, including one from the
-            // getName retry, ends at the DISPID= call below and is never thrown to the script.
+            // getName lookup, ends at the DISPID= call below and is never thrown to the script.
+            string resolvedName = null;
             try
             {
                 try
@@ -143,8 +144,7 @@ namespace Alnotor.Reflect
 
                     if (!string.IsNullOrEmpty(name))
                     {
-                        ReflectionHelper.Invoke(this, name, ReflectionHelper.GetDispFlags(flags), ref args, pVarResult);
-                        return;
+                        resolvedName = name;
                     }
                 }
                 catch (Exception ex)
@@ -165,13 +165,18 @@ namespace Alnotor.Reflect
 
                     if (name != null)
                     {
-                        ReflectionHelper.Invoke(this, name, ReflectionHelper.GetDispFlags(flags), ref args, pVarResult);
-                        return;
+                        resolvedName = name;
                     }
                 }
             }
             catch (Exception)
             { }
+
+            if (resolvedName != null)
+            {
+                ReflectionHelper.Invoke(this, resolvedName, ReflectionHelper.GetDispFlags(flags), ref args, pVarResult);
+                return;
+            }
 
             // Last resort: the member is invoked by the literal name "DISPID=<n>". For example,
             // dispid 7 is invoked as "DISPID=7".
@@ -425,15 +430,13 @@ namespace Alnotor.Reflect
                 return;
             }
 
+            string resolvedName = null;
             try
             {
                 string name = GetNameForDispId(dispId);
                 if (!string.IsNullOrEmpty(name))
                 {
-                    ReflectionHelper.Invoke(this, name,
-                        ReflectionHelper.GetFlags(wFlags),
-                        ref pDispParams, result);
-                    return;
+                    resolvedName = name;
                 }
             }
             catch (Exception)
@@ -452,11 +455,15 @@ namespace Alnotor.Reflect
 
                 if (name != null)
                 {
-                    ReflectionHelper.Invoke(this, name,
-                        ReflectionHelper.GetFlags(wFlags),
-                        ref pDispParams, result);
-                    return;
+                    resolvedName = name;
                 }
+            }
+            if (resolvedName != null)
+            {
+                ReflectionHelper.Invoke(this, resolvedName,
+                    ReflectionHelper.GetFlags(wFlags),
+                    ref pDispParams, result);
+                return;
             }
             ReflectionHelper.Invoke(this, "DISPID=" + dispId.ToString(),
                 ReflectionHelper.GetFlags(wFlags),
