@@ -37,14 +37,14 @@ namespace Alnotor.Reflect
         static Dictionary<string, string> typeNameToAlias;
 
         /// <summary>
-        /// Not synchronized, unlike the two alias tables; when calls race, both may build a
+        /// Synchronized, like the two alias tables; when calls race, both may build a
         /// ReflectionProxy for the same type and the last write wins.
         /// </summary>
         static Hashtable typeToProxy;
 
         static ReflectionAliases()
         {
-            typeToProxy = new Hashtable();
+            typeToProxy = Hashtable.Synchronized(new Hashtable());
             // Type names are matched case-insensitively here, using ordinal comparison.
             typeNameToAliasDictionaryForProperties = Hashtable.Synchronized(new Hashtable(StringComparer.OrdinalIgnoreCase));
             typeNameToAliasDictionaryForMethods = Hashtable.Synchronized(new Hashtable(StringComparer.OrdinalIgnoreCase));
@@ -90,7 +90,7 @@ namespace Alnotor.Reflect
                 var table = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
                 var table2 = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
 
-                if (type.Attributes["alias"] != null)
+                if (type.Attributes != null && type.Attributes["alias"] != null)
                 {
                     typeNameToAlias[typeName] = type.Attributes["alias"].Value;
                 }
