@@ -172,7 +172,7 @@ namespace Alnotor.Reflect
 			if (pDispParams.rgdispidNamedArgs != IntPtr.Zero)
 			{
 				pNamedArgs = new int[pDispParams.cNamedArgs];
-				Marshal.Copy(pNamedArgs, 0, pDispParams.rgdispidNamedArgs, pDispParams.cNamedArgs);
+				Marshal.Copy(pDispParams.rgdispidNamedArgs, pNamedArgs, 0, pDispParams.cNamedArgs);
 			}
 			int i = 0;
 			for (; i < pDispParams.cNamedArgs; i++)
@@ -214,6 +214,7 @@ namespace Alnotor.Reflect
 				IntPtr pBuffer;
 				typeinfo.GetFuncDesc(i, out pBuffer);
 				var structure = (FUNCDESC)Marshal.PtrToStructure(pBuffer, typeof(FUNCDESC));
+				typeinfo.ReleaseFuncDesc(pBuffer);
 				string strname, docstr, helpfile;
 				int helpid;
 				typeinfo.GetDocumentation(structure.memid, out strname, out docstr, out helpid, out helpfile);
@@ -244,6 +245,7 @@ namespace Alnotor.Reflect
 				IntPtr b;
 				next.GetTypeAttr(out b);
 				var attr2 = (TYPEATTR)Marshal.PtrToStructure(b, typeof(TYPEATTR));
+				next.ReleaseTypeAttr(b);
 				getds(name, next, attr2, cNames, ref rgDispId, out compl);
 				if (compl) break;
 			}
@@ -257,6 +259,7 @@ namespace Alnotor.Reflect
 				IntPtr pBuffer;
 				typeinfo.GetFuncDesc(i, out pBuffer);
 				var structure = (FUNCDESC)Marshal.PtrToStructure(pBuffer, typeof(FUNCDESC));
+				typeinfo.ReleaseFuncDesc(pBuffer);
 
 				// A match needs the same id, an overlapping invoke kind and an exact parameter
 				// count. This lets a getter and a setter that share one id be told apart.
@@ -277,6 +280,7 @@ namespace Alnotor.Reflect
 				IntPtr b;
 				next.GetTypeAttr(out b);
 				var attr2 = (TYPEATTR)Marshal.PtrToStructure(b, typeof(TYPEATTR));
+				next.ReleaseTypeAttr(b);
 				var name = getName(dispid, next, attr2, flags, argsCount);
 				if (name != null) return name;
 			}
