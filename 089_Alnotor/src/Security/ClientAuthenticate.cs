@@ -42,6 +42,8 @@ namespace Alnotor.Security
             this.savePermanently = savePermanently;
             Warehouse.MD5.IsOnlyOldAlgCreating = false;
             ResetToken();
+            if (this.TokenSource != null)
+                this.TokenSource.SetToken(this.Login, null, null, this.savePermanently);
             Login = login;
             _password = password;
         }
