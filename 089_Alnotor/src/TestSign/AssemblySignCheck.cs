@@ -363,7 +363,7 @@ namespace Alnotor.TestSign
             wvtData.dwUnionChoice = WTD_CHOICE_FILE;
             // Restricts URL retrieval to the cache and skips revocation, so verification does not
             // go to the network.
-            wvtData.dwProvFlags = WTD_CACHE_ONLY_URL_RETRIEVAL | WTD_HASH_ONLY_FLAG | WTD_REVOCATION_CHECK_NONE;
+            wvtData.dwProvFlags = WTD_CACHE_ONLY_URL_RETRIEVAL | WTD_REVOCATION_CHECK_NONE;
             wvtData.fdwRevocationChecks = WTD_REVOKE_NONE;
             wvtData.dwStateAction = WTD_STATEACTION_VERIFY;
             // The file info must sit in unmanaged memory because WINTRUST_DATA holds it as a raw
