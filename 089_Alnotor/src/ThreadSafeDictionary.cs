@@ -25,8 +25,13 @@ namespace Alnotor
 			get
 			{
 				// Returns a snapshot copy, so later changes to the dictionary do not show in it.
-				ThreadSafeCollection<TKey> list = new ThreadSafeCollection<TKey>(_dictInner.Keys);
-				return list;
+				_rwLock.AcquireReaderLock(Timeout);
+				try
+				{
+					ThreadSafeCollection<TKey> list = new ThreadSafeCollection<TKey>(_dictInner.Keys);
+					return list;
+				}
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
@@ -34,8 +39,13 @@ namespace Alnotor
 		{
 			get
 			{
-				ThreadSafeCollection<TValue> list = new ThreadSafeCollection<TValue>(_dictInner.Values);
-				return list;
+				_rwLock.AcquireReaderLock(Timeout);
+				try
+				{
+					ThreadSafeCollection<TValue> list = new ThreadSafeCollection<TValue>(_dictInner.Values);
+					return list;
+				}
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
@@ -43,11 +53,15 @@ namespace Alnotor
 		{
 			get
 			{
-				return _dictInner[key];
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return _dictInner[key]; }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 			set
 			{
-				_dictInner[key] = value;
+				_rwLock.AcquireWriterLock(Timeout);
+				try { _dictInner[key] = value; }
+				finally { _rwLock.ReleaseWriterLock(); }
 			}
 		}
 
@@ -184,7 +198,9 @@ namespace Alnotor
 
 		public void Add(KeyValuePair<TKey, TValue> item)
 		{
-			(_dictInner as ICollection<KeyValuePair<TKey, TValue>>).Add(item);
+			_rwLock.AcquireWriterLock(Timeout);
+			try { (_dictInner as ICollection<KeyValuePair<TKey, TValue>>).Add(item); }
+			finally { _rwLock.ReleaseWriterLock(); }
 		}
 
 		public void Clear()
@@ -222,7 +238,9 @@ namespace Alnotor
 
 		public bool Remove(KeyValuePair<TKey, TValue> item)
 		{
-			return (_dictInner as ICollection<KeyValuePair<TKey, TValue>>).Remove(item);
+			_rwLock.AcquireWriterLock(Timeout);
+			try { return (_dictInner as ICollection<KeyValuePair<TKey, TValue>>).Remove(item); }
+			finally { _rwLock.ReleaseWriterLock(); }
 		}
 
 		#endregion
