@@ -79,7 +79,7 @@ namespace Alnotor.Threading
                 throw new ApplicationException(MultiLang.TR.Translate("AYRoVQ-130", "Cannot create") +name);
             // Read straight after CreateEvent, because a later native call can overwrite the last
             // error.
-            createdNew = Marshal.GetLastWin32Error() == NativeMethods.ERROR_ALREADY_EXISTS;
+            createdNew = Marshal.GetLastWin32Error() != NativeMethods.ERROR_ALREADY_EXISTS;
             Handle = h;
         }
 
@@ -115,7 +115,7 @@ namespace Alnotor.Threading
         public bool WaitOne(TimeSpan timeout, bool exitContext)
         {
             // Fractional milliseconds are truncated by the cast: 2.9 ms waits 2 ms.
-            return (NativeMethods.WaitForSingleObject(Handle, (uint)timeout.TotalMilliseconds) != NativeMethods.WAIT_TIMEOUT);
+            return (NativeMethods.WaitForSingleObject(Handle, (uint)(long)timeout.TotalMilliseconds) != NativeMethods.WAIT_TIMEOUT);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace Alnotor.Threading
         public bool WaitOne(TimeSpan aTs, bool notApplicableOnCE)
         {
             // Fractional milliseconds are truncated before the wait.
-            return (NativeMethods.WaitForSingleObject(Handle, (uint)aTs.TotalMilliseconds) != NativeMethods.WAIT_TIMEOUT);
+            return (NativeMethods.WaitForSingleObject(Handle, (uint)(long)aTs.TotalMilliseconds) != NativeMethods.WAIT_TIMEOUT);
         }
 
         /// <summary>
