@@ -116,7 +116,7 @@ namespace Alnotor.Warehouse.Compact
 
         /// <summary>
         /// Builds the result path from the capture folder, the file name and ".jpg". The photo is
-        /// reported as successful even if capture fails.
+        /// reported as failed, with no picture, if capture fails.
         /// </summary>
         public override Picture MakePhoto()
         {
@@ -153,14 +153,16 @@ namespace Alnotor.Warehouse.Compact
                     Log.Write("SetStillCaptureState failed: " + Member.GetErrorCode());
             }
 
+            bool fStateOk = result != 0;
             result = Member.StartStillCapture(1);
 
             if (result == 0)
                 Log.Write("StartStillCapture failed: " + Member.GetErrorCode());
 
             PhotoArgs args = new PhotoArgs();
-            args.Picture = new Picture( System.IO.Path.Combine(stPicSettings.lpPathName, stPicSettings.lpFileName + ".jpg"));
-            args.Success = true;
+            bool fCaptured = fStateOk && result != 0;
+            args.Picture = fCaptured ? new Picture( System.IO.Path.Combine(stPicSettings.lpPathName, stPicSettings.lpFileName + ".jpg")) : null;
+            args.Success = fCaptured;
 
             this.OnPhoto(args);
 
