@@ -481,8 +481,7 @@ namespace Alnotor.Warehouse.Compact
                 case BarcodeType.Code128:
                     return 8;
                 case BarcodeType.Code39:
-                    // Code39 and UPC_E both map to 0, so switching either one changes the other
-                    // too.
+                    // Code39 maps to 0 and shares this parameter with no other type.
                     return 0;
                 case BarcodeType.Code93:
                     return 9;
@@ -533,7 +532,7 @@ namespace Alnotor.Warehouse.Compact
                 case BarcodeType.UPC_A:
                     return 1;
                 case BarcodeType.UPC_E:
-                    return 0;
+                    return 2;
                 case BarcodeType.UPC_E1:
                     return 12;
                 case BarcodeType.Postnet:
