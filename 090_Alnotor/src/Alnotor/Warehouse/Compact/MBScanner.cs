@@ -725,7 +725,7 @@ namespace Alnotor.Warehouse.Compact
 
 			// The version read from the library is compared with the expected constants. A
 			// mismatch throws here, and Create then returns null.
-			if ( pstVersion.nMajor != SE4500_VERSION_MAJOR && pstVersion.nMinor != SE4500_VERSION_MINOR )
+			if ( pstVersion.nMajor != SE4500_VERSION_MAJOR || pstVersion.nMinor != SE4500_VERSION_MINOR )
 			{
 				var str = string.Format( 
 					LR.Get( "{0}::constructor::The SE4500 library version is not supported: Major = {1}, Minor = {2}" ),
@@ -831,14 +831,20 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// When enableOnlyThis is set, either every type is disabled or only the single currently
-		/// enabled one is. Then the requested type is enabled. If the requested type is already the
-		/// only enabled one, the method does nothing.
+		/// When enableOnlyThis is set and the type can be switched, either every type is disabled
+		/// or only the single currently enabled one is. Then the requested type is enabled. If the
+		/// requested type is already the only enabled one, the method does nothing.
 		/// </summary>
 		public override void EnableBarcodeType( BarcodeType type, bool enableOnlyThis )
 		{
 			if ( enableOnlyThis )
 			{
+				if ( !CanSetEnable( type ) )
+				{
+					var strError = string.Format( "{0}::EnableBarcodeType({1}) cannot be switched", GetType().Name, type );
+					Log.Write( strError );
+					return;
+				}
 				if ( IsCurrentlyEnabledMoreThanOneSymbology() )
 				{
 					// A failed disable-all is logged but not raised. The cache is still cleared to
@@ -884,6 +890,19 @@ namespace Alnotor.Warehouse.Compact
 			if ( !IsEnabled( type ) )
 				return;
 			SetEnable( type, false );
+		}
+		private static bool CanSetEnable( BarcodeType barcodeType )
+		{
+			switch ( barcodeType )
+			{
+				case BarcodeType.EAN8:
+				case BarcodeType.EAN13:
+				case BarcodeType.DataMatrix:
+				case BarcodeType.PDF417:
+				case BarcodeType.QR:
+					return true;
+			}
+			return false;
 		}
 		/// <summary>
 		/// Only EAN8, EAN13, DataMatrix, PDF417 and QR can be switched here. Any other type returns
