@@ -22,7 +22,12 @@ namespace MotoSDL {
 		/// <summary>
 		/// Created on the thread that builds this object, which decides where listeners run.
 		/// </summary>
-		private System.Windows.Forms.Control invokeCtl = new System.Windows.Forms.Control();
+		private System.Windows.Forms.Control invokeCtl = CreateInvokeControl();
+		private static System.Windows.Forms.Control CreateInvokeControl() {
+			System.Windows.Forms.Control c = new System.Windows.Forms.Control();
+			IntPtr h = c.Handle;
+			return c;
+		}
 		public delegate void ImageCallbackDelegate(Image e);
 		private ImageCallbackDelegate i;
 		public event ImageCallbackDelegate ImageInvoke {
