@@ -157,6 +157,7 @@ namespace AddIn
 		{
 			// The counter never drops below zero. DisposeImpl runs only when the last reference is
 			// released and the object exists.
+			GC.SuppressFinalize(this);
 			lock (_lockCounterObject)
 			{
 				if (_lockCounter <= 0)
