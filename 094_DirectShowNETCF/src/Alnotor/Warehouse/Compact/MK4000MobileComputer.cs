@@ -367,6 +367,11 @@ namespace Alnotor.Warehouse.Compact
                             preventInitReader = true;
                         }
                     }
+                    else
+                    {
+                        reader = null;
+                        readerData = null;
+                    }
 
                     // After a reset is requested, reader is left as assigned, so a later
                     // InitReader returns false immediately.
@@ -466,8 +471,9 @@ namespace Alnotor.Warehouse.Compact
                         reader.Actions.Flush();
                         reader.ReadNotify += scanEventHandler;
 
-                        // This has no matching removal, so each successful TurnOn adds another
-                        // StatusNotify subscription.
+                        // Removed first, so repeated TurnOn calls keep a single StatusNotify
+                        // subscription.
+                        reader.StatusNotify -= reader_StatusNotify;
                         reader.StatusNotify += reader_StatusNotify;
 
                         // When read is complete, this will cause MyReader_ReadNotify to be called 
