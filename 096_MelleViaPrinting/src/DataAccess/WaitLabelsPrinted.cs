@@ -81,13 +81,13 @@ namespace MelleVia.Printing.DataAccess
 
 			if (_labelsPrintedProcessor == null)
 			{
-				_labelsPrintedProcessor = new Thread(PrintedMessageDispatchProc);
+				_labelsPrintedProcessor = new Thread(PrintedMessageDispatchProc) { IsBackground = true };
 			}
 			_labelsPrintedProcessor.Start();
 
 			if (_waitLabelsPrintedThread == null)
 			{
-				_waitLabelsPrintedThread = new Thread(WaitEventProc);
+				_waitLabelsPrintedThread = new Thread(WaitEventProc) { IsBackground = true };
 			}
             _waitLabelsPrintedThread.Start();
         }
