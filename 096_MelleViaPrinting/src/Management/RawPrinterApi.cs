@@ -59,12 +59,12 @@ namespace MelleVia.Printing.Management
         public static extern bool ClosePrinter(IntPtr hPrinter);
 
         /// <summary>
-        /// The device name is marshalled as an ANSI string although the entry point is the
-        /// wide-character one. The only call in this file passes a null output buffer and fMode 0.
+        /// The device name is marshalled as a wide-character string to match the entry point.
+        /// The only call in this file passes a null output buffer and fMode 0.
         /// </summary>
         [DllImport("winspool.Drv", EntryPoint = "DocumentPropertiesW", SetLastError = true, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
         public static extern int DocumentProperties(IntPtr hwnd, IntPtr hPrinter,
-            [MarshalAs(UnmanagedType.LPStr)] string pDeviceName, IntPtr pDevModeOutput, IntPtr pDevModeInput, int fMode);
+            [MarshalAs(UnmanagedType.LPWStr)] string pDeviceName, IntPtr pDevModeOutput, IntPtr pDevModeInput, int fMode);
 
         [DllImport("winspool.drv", CharSet = CharSet.Auto, SetLastError = true)]
         public static extern bool GetPrinter(IntPtr hPrinter, int dwLevel, IntPtr pPrinter, int dwBuf, out int dwNeeded);
