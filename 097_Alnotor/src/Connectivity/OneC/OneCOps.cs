@@ -17,7 +17,7 @@ namespace Alnotor.Connectivity.OneC
 		/// </summary>
 		public static string GetFuncName(OneCVersion ver, OneCActions action, OneCObjectType objType = OneCObjectType.ValueList)
 		{
-			if (ver == OneCVersion.v77)
+			if (ver == OneCVersion.v7)
 			{
 				switch (action)
 				{
@@ -54,7 +54,7 @@ namespace Alnotor.Connectivity.OneC
 		/// </summary>
 		public static int GetIndex(OneCVersion ver, int index)
 		{
-			if (ver == OneCVersion.v77)
+			if (ver == OneCVersion.v7)
 				return index + 1;
 			return index;
 		}
