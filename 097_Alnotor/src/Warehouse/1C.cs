@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
@@ -106,6 +107,7 @@ namespace Alnotor.Warehouse
 		/// property named Name calls get_Name and invokes the host property Name. If the caller is
 		/// inlined or renamed, the wrong member gets called.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected object Invoke(params object[] arrParams)
 		{
 			try
@@ -195,6 +197,7 @@ namespace Alnotor.Warehouse
 
 		public string AppVersion
 		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return (string)this.Invoke();
@@ -216,6 +219,7 @@ namespace Alnotor.Warehouse
 
 		public string Name
 		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return (string)this.Invoke();
@@ -224,6 +228,7 @@ namespace Alnotor.Warehouse
 
 		public string Version
 		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return (string)this.Invoke();
@@ -253,6 +258,7 @@ namespace Alnotor.Warehouse
 
 		public IMetadata Metadata
 		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				object metaData = this.Invoke();
@@ -260,11 +266,13 @@ namespace Alnotor.Warehouse
 			}
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string InfoBaseConnectionString()
 		{
 			return (string)this.Invoke();
 		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string IBDir()
 		{
 			return (string)this.Invoke();
@@ -273,6 +281,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// T must have a public constructor that takes the single object returned by the host.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public T NewObject<T>(string strName)
 		{
 			object val = Invoke(strName);
@@ -296,6 +305,7 @@ namespace Alnotor.Warehouse
 
 		public IAppDispatch AppDispatch
 		{
+			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return OneC_AppDispatch.Create(this.Invoke());
