@@ -259,7 +259,8 @@ namespace Alnotor.Warehouse
 						if (column == null || column is DBNull) column = "";
                         if (UploadColumnNames[j] == null || UploadColumnNames[j] == string.Empty)
                         {
-                            throw new KnownException("Пустое имя поля");
+                            //выбран пустой столбец
+                            continue;
                         }
 					    string sColName = UploadColumnNames[j].ToLower();
 					    if (uploadTableFieldToName.ContainsKey(sColName)) sColName = (string)uploadTableFieldToName[sColName];
