@@ -64,7 +64,7 @@ namespace Alnotor.Warehouse
 
 		private bool DownloadFile(string from, string to)
 		{
-			if (!File.Exists(from))
+			if (!terminal.DeviceFileExists(from))
 			{
 				Alnotor.Log.Write(String.Format("Попытка скопировать c терминала несуществующий файл {0}", from));
 				return false;
