@@ -616,7 +616,7 @@ namespace Alnotor.Warehouse
 					}
 				}
 
-				if(setBarCode)
+				if(setBarCode && !string.IsNullOrEmpty(newBarCode))
 					packing.Barcode = packing.Barcode + "|" + newBarCode;
 			}
 
