@@ -1539,7 +1539,7 @@ namespace Alnotor.Warehouse
                 // Only the fields of the packing with fewer fields are looked up in the larger
                 // one, so a packing that sets a subset of another's fields still counts as equal.
                 // Any field that is missing or has a different value rules the candidate out.
-                if (newFields.Count > candidatePack.Fields.Count)
+                if (newFields.Count < candidatePack.Fields.Count)
                 {
                     smallFields = newFields;
                     bigFields = candidatePack.Fields;
