@@ -15,7 +15,9 @@ namespace Alnotor.Warehouse
 			foreach (Packing pp in packs)
 				if (pp.Id.StartsWith(basedOn + "_")) n++;
 			// If "P" is taken and "P_1" exists, one id matches, so the result is "P_2".
-			return string.Format("{0}_{1}", basedOn, n + 1);
+			n++;
+			while (packs.FindById(string.Format("{0}_{1}", basedOn, n)) != null) n++;
+			return string.Format("{0}_{1}", basedOn, n);
 		}
 
 
