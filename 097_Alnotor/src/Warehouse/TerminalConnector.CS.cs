@@ -555,6 +555,8 @@ namespace Alnotor.Warehouse
                         p.Packings.RemoveAt(j);
                         j--;
                     }
+                    else
+                        continue;
                     // A packing whose id already exists in the catalogue product is not merged
                     // again.
                     if (baseP.Packings.FindById(pk.Id, true) != null)
