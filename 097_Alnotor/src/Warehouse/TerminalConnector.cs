@@ -1004,8 +1004,8 @@ namespace Alnotor.Warehouse
 
 				// In direct terminal mode Connected is always false, so every Open reconnects to
 				// the device.
-				if (!Connected)
-					Connect();
+				if (!Connected && !Connect() && lastException != null)
+					throw lastException;
 				if (!workWithServer && !UseExchangeFolder)
 				{
 					CheckLicense();
