@@ -61,10 +61,9 @@ namespace _1CBaseSelector
             if(AutoBase)
             {
                 string result = "Авто";
-                // The check is on this entry's Version string, while the text printed is the
-                // matched instance's Version, so an instance whose Version is null would throw
-                // here.
-                if(CompatibleOneCInstance!=null && Version!=null)
+                // The check is on the matched instance's Version, the same value printed here,
+                // so an instance whose Version is null adds nothing.
+                if(CompatibleOneCInstance!=null && CompatibleOneCInstance.Version!=null)
                 {
                     result += " (" + CompatibleOneCInstance.Version.ToString() + ")";
                 }
@@ -73,7 +72,7 @@ namespace _1CBaseSelector
 
             if(ShowVersionAsString)
             {
-                if(CompatibleOneCInstance!=null && Version!=null)
+                if(CompatibleOneCInstance!=null && Version!=null && CompatibleOneCInstance.Version!=null)
                 {
                     return CompatibleOneCInstance.Version.ToString();
                 }
