@@ -13,7 +13,8 @@ namespace MelleVia.JalsaRia.Devices.KL9005S
             this.Status = null;
 
             Data = readBuffer;
-            Check();
+            if (!Check())
+                Data = null;
 
         }
         public byte[] Data { get; private set; }
@@ -41,7 +42,7 @@ namespace MelleVia.JalsaRia.Devices.KL9005S
             // The status and the checksum occupy two of the counted bytes. Parameters are what
             // remains, starting at index 4.
             var paramsLen = packageLen - 2; //  ADDR, LEN + CMD are not parameters :)
-            if (paramsLen > 0)
+            if (paramsLen > 0 && 4 + paramsLen <= this.Data.Length)
             {
                 this.Parameters = new byte[paramsLen];
                 Array.Copy(Data, 4 , Parameters, 0, paramsLen);
