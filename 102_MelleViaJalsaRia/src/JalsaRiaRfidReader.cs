@@ -174,6 +174,7 @@ namespace MelleVia.JalsaRia
     /// </summary>
     private readonly System.Threading.Timer inventaryTimer;
     private bool _isInInventoryState = false;
+    private readonly object _inventoryLock = new object();
     private RfidTagCollection _tagsSync = new RfidTagCollection();
     private const string WMI_SCOPE = @"root\CIMV2";
     private const string WMI_QUERY = "SELECT * FROM Win32_PnPEntity WHERE ClassGuid=\"{4d36e978-e325-11ce-bfc1-08002be10318}\" And Description Like '%Silicon Labs CP210x USB to UART Bridge%'";
@@ -511,18 +512,19 @@ namespace MelleVia.JalsaRia
     /// <param name="accessPassword">Пароль доступа для операции чтения TID-банка метки</param>
     public override RfidTag.TID_BANK ReadTID(string tagId, int accessPassword)
     {
-      // This reads whatever tag answers first and does not use tagId or accessPassword. With
-      // several tags in the field, the TID may belong to another tag.
+      // This runs an inventory and returns the TID of the tag whose ID matches tagId. The
+      // accessPassword is not used.
       var predicate = new InventoryPredicate();
       predicate.ReadPCBits = false;
       predicate.ReadTID = true;
       predicate.ReadUser = false;
       predicate.TIDLength = (byte)InternalLookupParams.TidWordsCount;
       var listResult = reader.Inventory_G2(predicate);
-      if (listResult.Any())
-        return RfidTag.TID_BANK.Decode(BitConverter.ToString(listResult.First().TID.ToArray()).Replace("-", ""));
+      var matching = listResult.Where(r => string.Equals(BitConverter.ToString(r.TagId.ToArray()).Replace("-", ""), tagId, StringComparison.OrdinalIgnoreCase)).ToList();
+      if (matching.Any())
+        return RfidTag.TID_BANK.Decode(BitConverter.ToString(matching.First().TID.ToArray()).Replace("-", ""));
 
-      // Returns null when no tag answers.
+      // Returns null when no matching tag answers.
       return null;
     }
 
@@ -744,10 +746,13 @@ namespace MelleVia.JalsaRia
       // released port.
       if (LookupTagsInProgress)
         LookupTagsEnd();
-      reader.Dispose();
-      // Setting the field to null marks the reader as disconnected for IsConnected and for later
-      // Connect calls.
-      reader = null;
+      lock (_inventoryLock)
+      {
+        reader.Dispose();
+        // Setting the field to null marks the reader as disconnected for IsConnected and for later
+        // Connect calls.
+        reader = null;
+      }
     }
 
 #endregion
@@ -794,7 +799,13 @@ namespace MelleVia.JalsaRia
         predicate.TIDLength = (byte)this.InternalLookupParams.TidWordsCount;
         predicate.ReadUser = this.InternalLookupParams.ReadUser;
         predicate.UserLength = (byte)this.InternalLookupParams.UserWordsCount;
-        var listResult = reader.Inventory_G2(predicate);
+        ListInventoryResult listResult;
+        lock (_inventoryLock)
+        {
+          if (reader == null)
+            return;
+          listResult = reader.Inventory_G2(predicate);
+        }
         if (listResult.HasError)
         {
           // After an error, polling slows to once per second instead of every 10 ms.
