@@ -1247,7 +1247,7 @@ namespace MelleVia.JalsaRia
                             {
                                 //параметр слишком велик
                                 //корректируем параметр 
-                                predicate.TIDLength -= 2;
+                                predicate.TIDLength = (byte)Math.Max(0, predicate.TIDLength - 2);
                                 
                             }
                             else
@@ -1281,7 +1281,7 @@ namespace MelleVia.JalsaRia
                             {
                                 //параметр слишком велик
                                 //корректируем параметр 
-                                predicate.UserLength -= 2;
+                                predicate.UserLength = (byte)Math.Max(0, predicate.UserLength - 2);
 
                             }
                             else
