@@ -389,7 +389,7 @@ namespace Alnotor.Connectivity.OneC
             {
                 // Releases whatever was created before the failure, then rethrows the original
                 // exception.
-                if (dataProcessor != null)
+                if (dataProcessor != null && Marshal.IsComObject(dataProcessor))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(dataProcessor);
 
                 if (connector != null)
@@ -744,13 +744,13 @@ namespace Alnotor.Connectivity.OneC
                 }
 
                 comType = null;
-
-                // Forces a collection and waits for finalizers, so wrappers no longer referenced
-                // are released before Dispose returns.
-                GC.Collect();
-
-                GC.WaitForPendingFinalizers();
             }
+
+            // Forces a collection and waits for finalizers, so wrappers no longer referenced
+            // are released before Dispose returns.
+            GC.Collect();
+
+            GC.WaitForPendingFinalizers();
         }
 
         ILog log;
