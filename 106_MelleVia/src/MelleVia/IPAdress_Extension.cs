@@ -23,7 +23,7 @@ namespace MelleVia
             Array.Reverse(s172);
             loc172_lower = BitConverter.ToInt32(s172, 0);
 
-            byte[] e172 = new byte[] { 172, 16, 240, 0 };
+            byte[] e172 = new byte[] { 172, 31, 0xff, 0xff };
             Array.Reverse(e172);
             loc172_upper = BitConverter.ToInt32(e172, 0);
 
