@@ -158,12 +158,6 @@ namespace MelleVia
                         {
                             var ipAddress = (IPAddress)objParam;
 
-                            // The count goes up inside the thread, not before it starts. The wait
-                            // loop below can therefore see zero while threads are still starting
-                            // and return early.
-                            lock (semaphore)
-                                nCount++;
-
                             MotorolaReaderModel model = MotorolaReadersSupport.DetermineReaderModel(ipAddress);
                             if (model != null)
                             {
@@ -231,6 +225,10 @@ namespace MelleVia
                     });
 
                     t.Name = ip.ToString();
+                    // The count goes up before the thread starts, so the wait loop below cannot
+                    // see zero while threads are still starting.
+                    lock (semaphore)
+                        nCount++;
                     t.Start(ip);
                 }
 
@@ -277,7 +275,7 @@ namespace MelleVia
             {
                 if (reader == null) return "<" + SR.Unknown + ">";
                 if (!reader.IsConnected) return "<" + SR.RFID_reader_is_not_connected + ">";
-                else return "Motorola" + readerModel.Name + '-' + reader.ReaderCapabilities.ReaderID.ID.Replace(':', '-');
+                else return "Motorola" + (readerModel != null ? readerModel.Name : "") + '-' + reader.ReaderCapabilities.ReaderID.ID.Replace(':', '-');
             }
         }
 
@@ -988,15 +986,19 @@ namespace MelleVia
 
             _eventWriteLowLevelSuccessful.Reset();
 
-            _actionDoWriteLowLevel();
-            // On timeout the exception skips the unsubscribe line, so this handler stays attached
-            // to StatusNotify.
-            if (!_eventWriteLowLevelSuccessful.WaitOne(timeout))
+            // The handler is detached from StatusNotify in every case, including timeout.
+            try
             {
-                throw new RfidException(string.Format(SR.Write_wait, "[" + filter.BankType.ToString() + " ~ " + filter.DataInHex + "]"));
+                _actionDoWriteLowLevel();
+                if (!_eventWriteLowLevelSuccessful.WaitOne(timeout))
+                {
+                    throw new RfidException(string.Format(SR.Write_wait, "[" + filter.BankType.ToString() + " ~ " + filter.DataInHex + "]"));
+                }
             }
-
-            reader.Events.StatusNotify -= WaitForEndOfWriting;
+            finally
+            {
+                reader.Events.StatusNotify -= WaitForEndOfWriting;
+            }
         }
 
         void WaitForEndOfWriting(object sender, Symbol.RFID3.Events.StatusEventArgs e)
