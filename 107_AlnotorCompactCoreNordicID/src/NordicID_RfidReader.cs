@@ -109,6 +109,9 @@ namespace Alnotor.Compact.Core.NordicID
 			if(_mhl==null)
 			    OpenDrivers();
 
+			if (_mhl == null)
+				return;
+
 			isTurnedOn = true;
 		}
 
@@ -141,7 +144,7 @@ namespace Alnotor.Compact.Core.NordicID
 
         /// <summary>
         /// State reports Initialization while _mhlOpening is true; an early return on a bad RFID
-        /// driver leaves it true.
+        /// driver clears it and _mhl.
         /// </summary>
         private void OpenDrivers()
         {
@@ -158,7 +161,12 @@ namespace Alnotor.Compact.Core.NordicID
             // reads "UHF".
             if (!VALID_HANDLE(hRFID) || (LastError != 0 && Frequency!="UHF") || isThingMagic==false)
             {
+                if (VALID_HANDLE(hRFID))
+                    _mhl.CloseDrv(hRFID);
                 hRFID = 0;
+                _mhl = null;
+                _mhlOpening = false;
+                OnStateChanged();
                 return;
             }
             // Settings are saved before being changed, so Dispose can put the driver back as it
@@ -304,9 +312,12 @@ namespace Alnotor.Compact.Core.NordicID
 
         public void Dispose()
         {
-            // Stops the Run loop before closing the RFID driver, though the thread is not waited
-            // for.
+            // Stops the Run loop before closing the RFID driver, and waits for the loop, which
+            // holds this lock, to finish.
             m_Thread = null;
+            lock (this) { }
+            isTurnedOn = false;
+            bScanning = false;
             if (VALID_HANDLE(hRFID))
             {
                 _mhl.LoadProfile(hRFID, RFID_PROFILE);
