@@ -59,7 +59,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 if (this.buzzerEnabled)
                 {
-                    this.decoder.Device.VibratorOn(true);
+                    this.decoder.Device.VibratorOn(false);
                 }
             }
             catch { }
