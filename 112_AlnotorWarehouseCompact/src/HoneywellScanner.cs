@@ -154,10 +154,10 @@ namespace Alnotor.Warehouse.Compact
         }
 
         /// <summary>
-        /// Hides the base Dispose, so this runs only when called through this type; it also
+        /// Overrides the base Dispose, so this runs also when called through the base type; it also
         /// releases the shared decoder.
         /// </summary>
-        public new void Dispose()
+        public override void Dispose()
         {
             base.Dispose();
 
