@@ -267,6 +267,8 @@ namespace Alnotor
         public bool AddKey(string strPath, string strValue, Object objValue)
         {
             ushort nHive = AddRegistryHive(strPath);
+            if (nHive == 0xFFFF)
+                return false;
             if (AddRegistryKey(nHive, strValue, objValue) != 0xFFFF)
                 return true;
             return false;
