@@ -46,7 +46,7 @@ namespace Alnotor.Printing
                     if (_fullPath2 == "")
                         return GetDefaultPrinterLabelDir(PrinterModel);
 
-            if (_fullPath2 != "" && !File.Exists(Path.Combine(Warehouse.PathConfiguration.LabelTemplatesPath, Path.Combine(PrinterModel, _fullPath2))))
+            if (_fullPath2 != "" && !File.Exists(Path.Combine(Warehouse.PathConfiguration.LabelTemplatesPath, Path.Combine(PrinterModel, _fullPath))) && !File.Exists(Path.Combine(Warehouse.PathConfiguration.LabelTemplatesPath, Path.Combine(PrinterModel, _fullPath2))))
                 return GetDefaultPrinterLabelDir(PrinterModel);
 
             return PrinterModel;
