@@ -30,8 +30,8 @@ namespace Alnotor.Warehouse
         public static System.Collections.Generic.List<string> _checkUserIds;
         /// <summary>
         /// Statistics are on only when the "useStats" app setting is exactly "true",
-        /// case-sensitive. The timer is created once, with due time 0 and period -1, so it fires a
-        /// single time at once and reschedules itself in OnUserTimer.
+        /// case-sensitive. The timer is created once, then armed with due time 0 and period -1, so
+        /// it fires a single time at once and reschedules itself in OnUserTimer.
         /// </summary>
         static void InitStats()
         {
@@ -40,7 +40,10 @@ namespace Alnotor.Warehouse
                 useStats = true;
 
             if (useStats && tt == null)
-                tt = new System.Threading.Timer(new System.Threading.TimerCallback(OnUserTimer), null, 0, -1);
+            {
+                tt = new System.Threading.Timer(new System.Threading.TimerCallback(OnUserTimer), null, -1, -1);
+                tt.Change(0, -1);
+            }
         }
         private static System.Threading.Timer tt;
         private static object _lockSetValueContains;
@@ -596,7 +599,7 @@ namespace Alnotor.Warehouse
                         // Entries use bare file names, matching the names the client sends back in
                         // alreadyAvaibleNames.
                         var zipEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(Path.GetFileName(strFilePath));
-                        using (var fileStream = new FileStream(strFilePath, FileMode.Open))
+                        using (var fileStream = new FileStream(strFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                         {
                             zipEntry.Size = fileStream.Length;
                             zipStream.PutNextEntry(zipEntry);
