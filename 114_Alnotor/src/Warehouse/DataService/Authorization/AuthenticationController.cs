@@ -226,9 +226,11 @@ namespace Alnotor.Warehouse.DataService.Authorization
       string device = RequestSource.GetDeviceValue();
       if (AuthSett.DeviceAuth)
       {
-        RoleSource.AuthenticateAtDevice(device);
-        SetResponseUnathorized();
-        return;
+        if (!RoleSource.AuthenticateAtDevice(device))
+        {
+          SetResponseUnathorized();
+          return;
+        }
       }
 
       RequestSource.GetIPAddress();
