@@ -86,6 +86,7 @@ namespace Alnotor.Warehouse.DataService.Authorization
             string urlBaseNameFile = url.Substring(startBaseNameIdx);
             int startBaseNameIdxInner = urlBaseNameFile.IndexOf('/') + 1;
             int lengthBaseNameIdxInner = urlBaseNameFile.LastIndexOf('/') - 1 - startBaseNameIdxInner + 1;
+            if (lengthBaseNameIdxInner < 0) return urlBaseNameFile.Substring(startBaseNameIdxInner); // файл лежит прямо в папке базы
             string baseName = urlBaseNameFile.Substring(startBaseNameIdxInner, lengthBaseNameIdxInner);
             return baseName;
         }
