@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Web;
 using System.Web.Caching;
 using System.Net;
 using System.Threading;
@@ -25,7 +26,7 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
             /// <summary>
             /// Коллекция ключей с обратным отсчетом. Что бы можно было декрементировать значение Count по истечении времени строки в кеше.
             /// </summary>
-            public Cache CacheCount = new Cache();
+            public Cache CacheCount = HttpRuntime.Cache;
         }
 
         /// <summary>
@@ -41,12 +42,12 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
         /// <summary>
         /// кеш с обратным епериодом для счетчика
         /// </summary>
-        Cache _cacheAll = new Cache();
+        Cache _cacheAll = HttpRuntime.Cache;
 
         /// <summary>
         /// кеш определенных ip адресов
         /// </summary>
-        Cache _cacheIps = new Cache();
+        Cache _cacheIps = HttpRuntime.Cache;
 
         /// <summary>
         /// Добавляет ip адрес в лог подключений. Возвращает TRUE если подключение разрешено.
@@ -61,13 +62,14 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
                 if (_blockAll) return false;
 
                 DateTime d = DateTime.Now;
-                string key = d.Ticks.ToString();
+                string key = Guid.NewGuid().ToString();
                 d = d.AddMilliseconds(settings.DenyOnDiffIPTime);
 
                 int count = Interlocked.Increment(ref _ipallcount);
                 _cacheAll.Add(key, 1, null, d, TimeSpan.Zero, CacheItemPriority.Normal, ((k, x, r) =>
                 {
-                    Interlocked.Decrement(ref _ipallcount);
+                    if (Interlocked.Decrement(ref _ipallcount) <= settings.DenyOnDiffIPCount)
+                        _blockAll = false;
                 }));
                 if (count > settings.DenyOnDiffIPCount)
                 {
@@ -89,7 +91,7 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
 
                     int counteachip = Interlocked.Increment(ref isipcount.Count);
 
-                    isipcount.CacheCount.Add(key, 1, null, d, TimeSpan.Zero, CacheItemPriority.Normal, ((k, x, r) =>
+                    isipcount.CacheCount.Add(Guid.NewGuid().ToString(), 1, null, d, TimeSpan.Zero, CacheItemPriority.Normal, ((k, x, r) =>
                     {
                         CacheConteiner cnt = isipcount;
                         if (cnt != null)
