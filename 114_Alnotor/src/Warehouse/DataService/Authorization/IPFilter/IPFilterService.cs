@@ -63,7 +63,7 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
         {
             if (Settings != null && !Settings.IsEnabled)
             {
-                return true;
+                return false;
             }
 
             var addresses = GetAdresses(request);
