@@ -37,6 +37,10 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
         {
             filteredBegin = begin;
             filteredEnd = end;
+
+            addressFamily = filteredBegin.AddressFamily;
+            lowerBytes = filteredBegin.GetAddressBytes();
+            upperBytes = filteredEnd.GetAddressBytes();
         }
 
         public override bool Contains(IPAddress ip)
