@@ -41,7 +41,8 @@ namespace Alnotor.Warehouse.DataService.Authorization
             {
                 int indx = path.LastIndexOf("/");
                 if (indx > 0) return CheckDir(path.Substring(0, indx));
-                else return CheckDir(string.Empty);
+                else if (path.Length > 0) return CheckDir(string.Empty);
+                else return new RoleUserGroup[] { RoleUserGroup.Selector };
             }
             catch (Exception)
             {
