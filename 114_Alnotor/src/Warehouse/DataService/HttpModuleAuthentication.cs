@@ -70,6 +70,7 @@ namespace Alnotor.Warehouse.DataService
       catch (Exception ex)
       {
         Log.Write(ex);
+        CompleteRequest((HttpApplication)sender, HttpStatusCode.InternalServerError, "Internal Server Error");
       }
     }
 
@@ -242,7 +243,7 @@ namespace Alnotor.Warehouse.DataService
         int length = Convert.ToInt32(paramStream.Length);
         byte[] paramsArray = new byte[length];
         paramStream.Read(paramsArray, 0, length);
-        return Encoding.ASCII.GetString(paramsArray);
+        return Encoding.UTF8.GetString(paramsArray);
       }
       return null;
     }
