@@ -98,7 +98,11 @@ namespace Alnotor.Warehouse.DataService.Jobs
         public void Initialize()
         {
             if (_initialized) return;
-            _timer = new Timer(new TimerCallback(TimerProc), null, 60000, 60000);
+            _nextPeriodTime = DateTime.MinValue;
+            if (_enabled)
+            {
+                _timer = new Timer(new TimerCallback(TimerProc), null, 60000, 60000);
+            }
             _initialized = true;
         }
 
