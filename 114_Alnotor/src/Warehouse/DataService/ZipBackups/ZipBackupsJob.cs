@@ -79,8 +79,8 @@ namespace Alnotor.Warehouse.DataService.ZipBackups
                             }
                         }
                         // The run time goes into the archive name, so repeat runs on the same
-                        // bucket make separate archives. The "hh" format is a 12-hour clock, so
-                        // runs 12 hours apart get the same name.
+                        // bucket make separate archives. The "HH" format is a 24-hour clock, so
+                        // runs 12 hours apart get different names.
                         var currentDate = DateTime.Now; //для именования архива
 
 
@@ -96,7 +96,7 @@ namespace Alnotor.Warehouse.DataService.ZipBackups
                                 // collect more files.
                                 if (keyDate <= DateTime.Now.Date.AddDays(-1 * period))
                                 {
-                                    var zipName = string.Format("Backup_{0}_({1}).zip", keyDate.ToString("yyyyMMdd"), currentDate.ToString("yyyyMMdd_hhmmss"));
+                                    var zipName = string.Format("Backup_{0}_({1}).zip", keyDate.ToString("yyyyMMdd"), currentDate.ToString("yyyyMMdd_HHmmss"));
 
                                     zipName = Path.Combine(path, zipName);
                                     try
