@@ -273,6 +273,7 @@ namespace Alnotor.Warehouse
 			DocumentCollection documents = null;
 			DeviceInfo di = null;
 			var userIds = new Hashtable();
+			var userNames = new Hashtable();
 
 			try
 			{
@@ -343,6 +344,7 @@ namespace Alnotor.Warehouse
 						DecreaseDocCount(doc);
 
 						userIds[doc.Id] = doc.UserId;
+						userNames[doc.Id] = doc.UserName;
 
 						doc.UserId = user.Id;
 						doc.UserName = user.Name;
@@ -361,8 +363,9 @@ namespace Alnotor.Warehouse
 					{
 						if (userIds.Contains(doc.Id))
 						{
-							doc.UserName = userIds[doc.Id] as string;
-							doc.SetStateInProcess(di.UserId, true);
+							doc.UserId = userIds[doc.Id] as string;
+							doc.UserName = userNames[doc.Id] as string;
+							doc.SetStateInProcess(di.UserId, false);
 						}
 					}
 				}
@@ -384,6 +387,7 @@ namespace Alnotor.Warehouse
 			DocumentCollection documents = null;
 			DeviceInfo di = null;
 			var userIds = new Hashtable();
+			var userNames = new Hashtable();
 			DocumentDescriptionCollection ddc = new DocumentDescriptionCollection();
 
 			try
@@ -420,6 +424,7 @@ namespace Alnotor.Warehouse
 						DecreaseDocCount(document);
 
 						userIds[document.Id] = document.UserId;
+						userNames[document.Id] = document.UserName;
 
 						document.UserId = user.Id;
 						document.UserName = user.Name;
@@ -445,8 +450,9 @@ namespace Alnotor.Warehouse
 					{
 						if (userIds.Contains(doc.Id))
 						{
-							doc.UserName = userIds[doc.Id] as string;
-							doc.SetStateInProcess(di.UserId, true);
+							doc.UserId = userIds[doc.Id] as string;
+							doc.UserName = userNames[doc.Id] as string;
+							doc.SetStateInProcess(di.UserId, false);
 						}
 					}
 				}
