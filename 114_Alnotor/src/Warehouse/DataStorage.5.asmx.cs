@@ -57,6 +57,7 @@ namespace Alnotor.Warehouse
 		[AuthorizationPermit(RoleUserGroup.AdministratorGroup)]
 		public void BeginUploadTable(string tableName, bool overwrite)
 		{
+			bool registered = false;
 			try
 			{
 				ProcessMessage("BeginUploadTable вход");
@@ -87,6 +88,7 @@ namespace Alnotor.Warehouse
 					support.PrepareUpdate(docTable, overwrite);
 					tableInfo = TableExchangeFileCore.CreateExchangeFileCore(docTable, support);
 					_tableExchStorage.Add(tableInfo);
+					registered = true;
 				} // отпускаем из лап всю эту муть
 
 				// теперь собственно таблица и выполняется процесс обновления.
@@ -97,11 +99,12 @@ namespace Alnotor.Warehouse
 			}
 			catch (Exception ex)
 			{
-				// Any failure drops the session for this name, so the client must start again with
-				// Begin.
+				// Any failure after this call registered its session drops it, so the client must
+				// start again with Begin.
 				lock (_tableExchStorage)
 				{
-					_tableExchStorage.Remove(tableName);
+					if (registered)
+						_tableExchStorage.Remove(tableName);
 				}
 				ProcessException(ex);
 				throw;
@@ -262,6 +265,7 @@ namespace Alnotor.Warehouse
 		[AuthorizationPermit(RoleUserGroup.AdministratorGroup)]
 		public void ApplyChangesToTable(string tableName, string added, string changed, string[] removedUids)
 		{
+			bool registered = false;
 			try
 			{
 				ProcessMessage("ApplyChangesToTable вход");
@@ -275,7 +279,7 @@ namespace Alnotor.Warehouse
 				TableExchangeFileCore tableInfo = null;
 				TableExchangeFileCoreSupport support = null;
 				// A temporary session is registered so that a Begin for the same table is refused
-				// while the changes are applied. It is always removed in finally.
+				// while the changes are applied. Once registered, it is removed in finally.
 				lock (_tableExchStorage)
 				{
 					tableInfo = _tableExchStorage.Get(tableName);
@@ -290,6 +294,7 @@ namespace Alnotor.Warehouse
 					support.PrepareUpdate(docTable, false);
                     tableInfo = TableExchangeFileCore.CreateExchangeFileCore(docTable, support);
 					_tableExchStorage.Add(tableInfo);
+					registered = true;
 				}
 
 				// десериализуем части таблицы, из которых нужно сделать изменения
@@ -306,7 +311,8 @@ namespace Alnotor.Warehouse
 				lock (_tableExchStorage)
 				{
 					//освобождаем файл таблички
-					_tableExchStorage.Remove(tableName);
+					if (registered)
+						_tableExchStorage.Remove(tableName);
 				}
 				ProcessMessage("ApplyChangesToTable выход");
 			}
@@ -364,6 +370,7 @@ namespace Alnotor.Warehouse
             object[] arrParam = (object[]) objParam;
             DocumentTableInfo tableInfo = (DocumentTableInfo) arrParam[0];
             DeviceInfo deviceInfo = (DeviceInfo) arrParam[1];
+            bool begun = false;
 
             try
             {
@@ -386,6 +393,7 @@ namespace Alnotor.Warehouse
                     // so it replaces the whole table and follows the same one-session-per-table
                     // rule as back-office uploads.
                     BeginUploadTable(tableInfo.Name, true);
+                    begun = true;
                     TableExchangeFileCore tableInfoEx;
                     lock (_tableExchStorage)
                     {
@@ -420,6 +428,7 @@ namespace Alnotor.Warehouse
                             return;
 
                         BeginUploadTable(tableInfo.Name, true);
+                        begun = true;
                         TableExchangeFileCore tableInfoEx;
                         lock (_tableExchStorage)
                         {
@@ -444,9 +453,10 @@ namespace Alnotor.Warehouse
             }
             catch (Exception ex)
             {
-                // Clearing the session here lets a later Begin for this table be accepted instead
-                // of refused as already started.
-                ResetUploadTable(tableInfo.Name);
+                // Clearing the session this refresh opened lets a later Begin for this table be
+                // accepted instead of refused as already started.
+                if (begun)
+                    ResetUploadTable(tableInfo.Name);
                 ProcessException(ex, "Ошибка автовыгрузки таблицы " + tableInfo.Name);
             }
             finally
@@ -526,7 +536,8 @@ namespace Alnotor.Warehouse
 			    
                 // When the table has a server query, a refresh is started (or skipped if one is
                 // already running), then the request polls every 100 ms until the SQLite file or
-                // the in-memory table exists. Only the first request for a table that was never
+                // the in-memory table exists or no refresh is running any more. Only the first
+                // request for a table that was never
                 // loaded actually waits. Later requests find the table at once and read the
                 // previous data while the refresh runs in the background.
                 if (!string.IsNullOrEmpty(tableInfo.Method)) // Тоесть.. запрос на выборку таблички указан. 
@@ -549,6 +560,11 @@ namespace Alnotor.Warehouse
                         else
                         {
                             if (TableStorage.GetTable(tableName) != null)
+                                break;
+                        }
+                        lock (_listUploadServerEventsTable)
+                        {
+                            if (!_listUploadServerEventsTable.Contains(tableInfo.Name))
                                 break;
                         }
                         Thread.Sleep(100);
