@@ -214,6 +214,11 @@ namespace Alnotor.Warehouse
                         {
                             product = ProductsBook.Products.FindById(productId);
                         }
+                        if (product != null && isDeviceInfo)
+                        {
+                            // работаем с копией, чтобы не менять общий объект справочника
+                            product = LoadObjectFromBytes(SaveObjectToBytes(product)) as Product;
+                        }
                     }
 
                     if (product != null)
