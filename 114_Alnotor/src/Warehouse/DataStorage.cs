@@ -956,7 +956,6 @@ namespace Alnotor.Warehouse
         /// <returns>Строка, содержащая сериализованное представление настроек (экземпляр класса <see cref="Authorization"/>)</returns>
         [Alnotor.Warehouse.DataService.Authorization.AuthorizationPermit(RoleUserGroup.Administrator)]
         [Alnotor.Warehouse.DataService.Authorization.AuthorizationPermit(RoleUserGroup.Operator)]
-        [Alnotor.Warehouse.DataService.Authorization.AuthorizationPermit(RoleUserGroup.Guest)]
         [WebMethod]
         public string GetAuthorization(string deviceInfoXml)
         {
