@@ -203,7 +203,10 @@ namespace Alnotor.Warehouse
 
 		private void IntCheckDocumentCapturing()
 		{
-			lock (this._timer)
+			System.Threading.Timer timer = this._timer;
+			if (timer == null)
+				return;
+			lock (timer)
 			{
 				// Prevents timer callbacks from overlapping; the flag is set under the timer lock.
 				if (this.inCapturing)
@@ -327,7 +330,7 @@ namespace Alnotor.Warehouse
 					}
 					else if (time > 500)
 						this._timer.Change(time + 500, System.Threading.Timeout.Infinite);
-					else if (time < 500)
+					else if (time <= 500)
 						this._timer.Change(500, System.Threading.Timeout.Infinite);
 				}
 				catch (Exception ex)
