@@ -140,7 +140,7 @@ namespace Alnotor.Warehouse
 
 		protected void Session_End(Object sender, EventArgs e)
 		{
-			StopConnectors();
+
 		}
 
 		public static void OnApplicationEndImpl()
