@@ -26,7 +26,7 @@ namespace Alnotor.Warehouse
                 bool equals = true;
                 FieldValueCollection lesser, larger;
                 // When the counts are equal, the candidate's fields drive the comparison.
-                if (flds.Count > pack.Fields.Count)
+                if (flds.Count < pack.Fields.Count)
                 {
                     lesser = flds;
                     larger = pack.Fields;
@@ -371,22 +371,6 @@ namespace Alnotor.Warehouse
                     }
                 }
 
-                if (packProdFields!=null)
-                {
-                    // The key is the product id concatenated with the packing id. At this point
-                    // pack.Id has not been assigned yet.
-                    string key = prod.Id + pack.Id;
-                    FieldValueCollection flds = null;
-                    if (packProdFields.ContainsKey(key))
-                        flds = packProdFields[key];
-                    else
-                    {
-                        flds = new FieldValueCollection();
-                        packProdFields[key] = flds;
-                    }
-                    flds.AddRange(anonymousFlds);
-                }
-
                 #endregion
                 // On the first row of a product, a packing is kept only if it has a Name.
                 if (!foundProd)
@@ -415,6 +399,22 @@ namespace Alnotor.Warehouse
                         
                         pack = ep;
                     }
+                }
+
+                if (packProdFields!=null)
+                {
+                    // The key is the product id concatenated with the packing id. At this point
+                    // pack.Id holds the final packing id.
+                    string key = prod.Id + pack.Id;
+                    FieldValueCollection flds = null;
+                    if (packProdFields.ContainsKey(key))
+                        flds = packProdFields[key];
+                    else
+                    {
+                        flds = new FieldValueCollection();
+                        packProdFields[key] = flds;
+                    }
+                    flds.AddRange(anonymousFlds);
                 }
                 
                 // The first named packing becomes the base packing if none is set yet. Otherwise a
