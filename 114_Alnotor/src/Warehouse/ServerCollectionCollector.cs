@@ -237,6 +237,24 @@ namespace Alnotor.Warehouse
                         _dictCollections.Remove(key);
                     }
                 }
+
+                List<string> deleteOnline = new List<string>();
+                lock (_onlineCollections)
+                {
+                    DateTime now = DateTime.Now;
+                    foreach (KeyValuePair<string, OnlineCollectionNode> pair in _onlineCollections)
+                    {
+                        if ((now - pair.Value.LastAccess).TotalMilliseconds >= GARBAGE_TTL)
+                        {
+                            deleteOnline.Add(pair.Key);
+                        }
+                    }
+
+                    foreach (string key in deleteOnline)
+                    {
+                        _onlineCollections.Remove(key);
+                    }
+                }
             }
 
         }
