@@ -1673,15 +1673,26 @@ namespace Alnotor.Warehouse
                 UserId = deviceInfo.UserId;
             }
             string sesStr = null;
+            ServerSession ses = null;
             if (AddSessionToEventCalls)
             {
-                sesStr = SaveObjectToString(ServerSession.Add(deviceInfo, context == null || context.Request == null ? "" : context.Request.UserHostAddressSafe(), DataStorage.AppInstance.Id));
+                ses = ServerSession.Add(deviceInfo, context == null || context.Request == null ? "" : context.Request.UserHostAddressSafe(), DataStorage.AppInstance.Id);
+                sesStr = SaveObjectToString(ses);
             }
             // The connector always receives three arguments in this order: the request parameter
             // (null for table queries), the user id (empty without a device) and the session
             // string. Device info is never appended here, and no call statistics are recorded,
             // unlike Invoke.
-            object result = manager.InvokeMethod(strMethod, new object[] { strParam, UserId, sesStr });
+            object result;
+            try
+            {
+                result = manager.InvokeMethod(strMethod, new object[] { strParam, UserId, sesStr });
+            }
+            finally
+            {
+                if (ses != null)
+                    ServerSession.Remove(ses.Id);
+            }
             if (result == null)
                 return null;
 
