@@ -18,6 +18,8 @@ namespace Alnotor.Warehouse
 
         private static Dictionary<string, Dictionary<int, CacheEntry>> innerList;
 
+        private static readonly object syncRoot = new object();
+
 		/// <summary>
 		/// Constructor
 		/// </summary>
@@ -38,6 +40,8 @@ namespace Alnotor.Warehouse
 		/// <returns>Contains or not</returns>
 		public static bool Contains(int key)
         {
+            lock (syncRoot)
+            {
             if (!innerList.ContainsKey(Main.AppInstance.Id))
             {
                 // The missing inner dictionary is created even on a read, so the next SetValue
@@ -46,6 +50,7 @@ namespace Alnotor.Warehouse
                 return false;
             }
             return innerList[Main.AppInstance.Id].ContainsKey(key);
+            }
         }
 
 		/// <summary>
@@ -55,6 +60,8 @@ namespace Alnotor.Warehouse
 		/// <returns>Value or null</returns>
 		public static string GetValue(int index)
         {
+            lock (syncRoot)
+            {
             if (!innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id] = new Dictionary<int, CacheEntry>();
@@ -69,6 +76,7 @@ namespace Alnotor.Warehouse
 
             // Reading through GetData stamps LastUse on every hit. Used is never incremented here.
             return innerList[Main.AppInstance.Id][index].GetData();
+            }
         }
 
 		/// <summary>
@@ -78,6 +86,8 @@ namespace Alnotor.Warehouse
 		/// <param name="value">Value</param>
         public static void SetValue(int index, string value)
         {
+            lock (syncRoot)
+            {
             if (!innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id] = new Dictionary<int, CacheEntry>();
@@ -85,6 +95,7 @@ namespace Alnotor.Warehouse
             // An existing key is replaced by a new entry, so SetAt restarts and LastUse goes back
             // to its default value.
             innerList[Main.AppInstance.Id][index] = new CacheEntry(value);
+            }
         }
 
 		/// <summary>
@@ -96,9 +107,12 @@ namespace Alnotor.Warehouse
         {
             // This only clears the dictionary of the application that is current when the event
             // fires. The dictionaries of other application ids keep their entries.
+            lock (syncRoot)
+            {
             if (innerList != null && innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id].Clear();
+            }
             }
         }
 
@@ -109,9 +123,12 @@ namespace Alnotor.Warehouse
         public static void Invalidate(int key)
         {
             // A missing application or key is a no-op, so removing something twice never throws.
+            lock (syncRoot)
+            {
             if (innerList != null && innerList.ContainsKey(Main.AppInstance.Id) && innerList[Main.AppInstance.Id].ContainsKey(key))
             {
                 innerList[Main.AppInstance.Id].Remove(key);
+            }
             }
         }
     }
