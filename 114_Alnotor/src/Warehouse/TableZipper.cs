@@ -337,12 +337,12 @@ namespace Alnotor.Warehouse
         /// <summary>
         /// Example: separate=false with tables A and B gives "#AllZips\nA\nB". A single table never
         /// gets the prefix, so it shares its key with the per-table entry of split archives. Note
-        /// the two lists are joined with no separator between them.
+        /// the two lists are joined as one newline-separated list.
         /// </summary>
         private static string GetZipKey(List<string> forExchange, List<string> forExchangeSQL, bool separateZips)
         {
             int tablesCount = forExchange.Count + forExchangeSQL.Count;
-            string zipKey = (separateZips || (tablesCount == 1) ? "" : ALL_ZIP_KEY) + string.Join("\n", forExchange) + string.Join("\n", forExchangeSQL);
+            string zipKey = (separateZips || (tablesCount == 1) ? "" : ALL_ZIP_KEY) + string.Join("\n", forExchange.Concat(forExchangeSQL));
             return zipKey;
         }
 
