@@ -861,8 +861,8 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// Scans every dated subfolder and keeps the last one in Directory.GetDirectories order
-		/// whose date is later than dtClient, which is not necessarily the latest date. fileDate is
+		/// Scans every dated subfolder and keeps the one with the latest date that is later than
+		/// dtClient. fileDate is
 		/// set first so it stays DateTime.MinValue on every null return.
 		/// </summary>
 		private static string GetUpdateDir(string strClientInstallPath, string strPreset, DateTime dtClient, out DateTime fileDate)
@@ -893,7 +893,7 @@ namespace Alnotor.Warehouse
 					if (DateTime.TryParse(strFileName, out date)
 						|| DateTime.TryParseExact(strFileName, new string[] { "dd.MM.yyyy HH.mm", "dd.MM.yy HH.mm" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
 					{
-						if (date > dtClient)
+						if (date > dtClient && date > fileDate)
 						{
 							fileDate = date;
 							strUpdateDir = strFullName;
