@@ -1719,7 +1719,15 @@ namespace Alnotor.Barcoding
                     return false;
                 }
                 int ai = int.Parse(aiRawValue);
-                string value = GetAIValue(ai, aiRawValue, content, out precision);
+                string value;
+                try
+                {
+                    value = GetAIValue(ai, aiRawValue, content, out precision);
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                    return false;
+                }
 
                 // A duplicate AI replaces the earlier entry while keys keeps both positions.
                 result[ai] = new Entry(ai, aiRawValue, value, content, precision);
