@@ -16,7 +16,7 @@ namespace Alnotor.Barcoding
         static Dictionary<string, AiTagInfo> innerList;
         static InMemoryProvider()
         {
-            // AddLength is 1 for keys 23, 24, 42 and 390 to 393, and 2 for 31 to 36, 41 and 70.
+            // AddLength is 1 for keys 23, 24, 41, 42 and 390 to 393, and 2 for 31 to 36 and 70.
             // Every other key has 0.
             innerList = new Dictionary<string, AiTagInfo>();
             // Min equals max, so the content must be exactly 18 characters.
@@ -56,7 +56,7 @@ namespace Alnotor.Barcoding
             AddElement(new AiTagInfo { Key = "393", AddLength = 1, ContentMinLength = 3, ContentMaxLength = 18 });//Сумма к оплате для области с кодом ISO - 3 цифры, следующие за бар-кодом ISO, определяют ключ оплаты области. Три следующие цифры определяют код ISO. Все последующие цифры определяют сумму к оплате в указанной валюте. 
             // Three-digit key with AddLength 0 and 1 to 29 characters.
             AddElement(new AiTagInfo { Key = "400", AddLength = 0, ContentMinLength = 1, ContentMaxLength = 29 });//Номер заказа покупки X..29 
-            AddElement(new AiTagInfo { Key = "41", AddLength = 2, ContentMinLength = 13, ContentMaxLength = 13 });//GLN адресата для поставки N13 
+            AddElement(new AiTagInfo { Key = "41", AddLength = 1, ContentMinLength = 13, ContentMaxLength = 13 });//GLN адресата для поставки N13 
             // This entry replaces the earlier "42" entry, since the indexer keeps the last value
             // written.
             AddElement(new AiTagInfo { Key = "42", AddLength = 1, ContentMinLength = 4, ContentMaxLength = 12 });//ISO код страны N3 
