@@ -394,7 +394,8 @@ namespace Alnotor.Connectivity
                     HttpContext.Current = context;
 
                     connectorThread = Thread.CurrentThread;
-                    connectorThread.Name = string.Format("{0}.{1}", connector.Id, eventType);
+                    if (connectorThread.Name == null)
+                        connectorThread.Name = string.Format("{0}.{1}", connector.Id, eventType);
                     this.threads.Add(connectorThread);
 
                     try
@@ -623,7 +624,7 @@ namespace Alnotor.Connectivity
                     i--;                    
                     while (i >= 0)
                     {                        
-                        RunConnectorEvent(orderedConnectorsList[i], null, eventType & EventType.ErrorProcessor, prms, ref ret, ref customObj);
+                        RunConnectorEvent(orderedConnectorsList[i], null, eventType | EventType.ErrorProcessor, prms, ref ret, ref customObj);
                         i--;
                     }
                     throw ex;
@@ -649,7 +650,7 @@ namespace Alnotor.Connectivity
                     i++;                    
                     while (i < orderedConnectorsList.Count)
                     {                        
-                        RunConnectorEvent(orderedConnectorsList[i], null, eventType & EventType.ErrorProcessor, prms, ref ret, ref customObj);
+                        RunConnectorEvent(orderedConnectorsList[i], null, eventType | EventType.ErrorProcessor, prms, ref ret, ref customObj);
                         i++;
                     }
                     throw ex;
