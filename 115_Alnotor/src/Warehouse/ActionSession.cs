@@ -537,7 +537,16 @@ namespace Alnotor.Warehouse
 				return new CDATA(args);
 			}
 
-			MethodInfo method = GetType().GetMethod(name, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+			MethodInfo method = null;
+			try
+			{
+				method = GetType().GetMethod(name, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+			}
+			catch (AmbiguousMatchException)
+			{
+				// Several public overloads share this name; let the default binder pick one by the arguments.
+				return GetType().InvokeMember(name, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public, null, this, args);
+			}
 			if (method == null)
 			{
 				throw new MissingMethodException("unknown function '".TR() + name + "'");
