@@ -581,12 +581,16 @@ namespace Alnotor.Warehouse
 
 		public System.Reflection.PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
 		{
-			return GetProperty(propertyName, declaredFields);
+			return typeof(ZReport).GetProperty(propertyName,
+				System.Reflection.BindingFlags.IgnoreCase |
+				System.Reflection.BindingFlags.Instance |
+				System.Reflection.BindingFlags.Public |
+				System.Reflection.BindingFlags.NonPublic);
 		}
 
 		public System.Reflection.PropertyInfo[] GetProperties(FieldInfoCollection declaredFields)
 		{
-			return GetProperties(declaredFields);
+			return typeof(ZReport).GetProperties();
 		}
 
 		public object GetField(string fieldName)
@@ -601,7 +605,7 @@ namespace Alnotor.Warehouse
 			if (property != null)
 				return property.GetValue(this, null);
 			else
-				return GetField(fieldName);
+				throw new ArgumentException("Unknown field: " + fieldName, "fieldName");
 		}
 
 		public void SetField(string fieldName, object value)
