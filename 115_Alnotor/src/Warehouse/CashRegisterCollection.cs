@@ -52,12 +52,15 @@ namespace Alnotor.Warehouse
     private CashRegisterCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
     {
       // Restores the item list from the serialized "_items" array and writes it straight into the
-      // private "list" field of CollectionBase through reflection; the "_count" value read below
-      // is not used.
+      // private "list" field of CollectionBase through reflection; only the first "_count" items
+      // read below are kept.
       Array array = info.GetValue("_items", typeof(object)) as Array;
       int _count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
       FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-      fi.SetValue(this, new ArrayList(array));
+      ArrayList items = new ArrayList(array);
+      if (items.Count > _count)
+        items.RemoveRange(_count, items.Count - _count);
+      fi.SetValue(this, items);
     }
     
     /// <summary>
