@@ -147,6 +147,7 @@ namespace Alnotor.Warehouse
                     tempCell.Name = name;
                     return tempCell;
                 }
+                return tempCell;
                
             }
             return null;
