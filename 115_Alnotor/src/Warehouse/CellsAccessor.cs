@@ -381,6 +381,7 @@ namespace Alnotor.Warehouse
         public void Add(Cell item)
         {
             if (item == null) throw new ArgumentNullException("item");
+            if (_count == -1) { int total = Count; }
             item.SetField("OriginalIndex", _count + _changedRows.AddedRowCount);
 
             var i = item as Cell;
@@ -490,15 +491,20 @@ namespace Alnotor.Warehouse
         [ComVisible(false)]
         public IEnumerator<Cell> GetEnumerator()
         {
-            currentInd = -1;
-            return this;
+            int ind = -1;
+            for (int i = 0; ; i++)
+            {
+                Cell row = _getRow(i, ref ind);
+                if (row == null)
+                    yield break;
+                yield return row;
+            }
         }
 
         [ComVisible(false)]
         IEnumerator IEnumerable.GetEnumerator()
         {
-            currentInd = -1;
-            return this;
+            return GetEnumerator();
         }
 
         /// <summary>
@@ -645,7 +651,7 @@ namespace Alnotor.Warehouse
         /// <remarks>В случае неудачной синхронизации восстанавливаются служебные поля ячеек</remarks>
         public void CommitChanges()
         {
-            var deletedRows = _changedRows.GetDeletedRows(c => c.Barcode);
+            var deletedRows = _changedRows.GetDeletedRows(GetOldBarcode);
             //проверяем изменения в ячейках
             var addedRows = _changedRows.GetAddedRows();
             var changedRows = _changedRows.GetModifiedRows();
