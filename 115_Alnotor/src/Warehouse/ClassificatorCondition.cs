@@ -101,7 +101,7 @@ namespace Alnotor.Warehouse
 
                 if (inclusiveIds.Count > 0 && exclusiveIds.Count > 0)
                 {
-                    str += " && ";
+                    str += " && " + RemoveBrackets(objct);
                 }
 
                 if (exclusiveIds.Count > 0)
