@@ -63,7 +63,10 @@ namespace Alnotor.Warehouse
 			// The private CollectionBase field is set through reflection because there is no
 			// public way to replace the list.
 			FieldInfo arrayList = typeof( CollectionBase ).GetField( "list", BindingFlags.Instance | BindingFlags.NonPublic );
-			arrayList.SetValue( this, new ArrayList( items ) );
+			ArrayList restored = new ArrayList( items );
+			if( restored.Count > count )
+				restored.RemoveRange( count, restored.Count - count );
+			arrayList.SetValue( this, restored );
 		}
 
 		#endregion
