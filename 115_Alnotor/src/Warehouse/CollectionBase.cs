@@ -168,12 +168,12 @@ namespace Alnotor.Warehouse
         {
             // Works on InnerList only, so in remote-proxy mode the cached remote items are not
             // reordered.
-            int bottom = this.Count - 1;
+            int bottom = InnerList.Count - 1;
 
             // Empty and single-item lists are already in reverse order.
             if (bottom < 1)
                 return;
-            object lastValue = InnerList[this.Count - 1];
+            object lastValue = InnerList[InnerList.Count - 1];
             // The loop moves the head item behind the block it has already placed, and stops once
             // the original last item reaches the front. The test compares references. For [A,B,C]
             // the steps are B,C,A then C,B,A.
@@ -704,10 +704,12 @@ namespace Alnotor.Warehouse
         /// </summary>
         public void Clear()
         {
-            // No ListChanged event is raised here, so bound controls are not told about the clear.
+            // A ListChanged reset tells bound controls about the clear.
             OnClear();
             InnerList.Clear();
             OnClearComplete();
+            if (ListChanged != null)
+                ListChanged(this, new System.ComponentModel.ListChangedEventArgs(System.ComponentModel.ListChangedType.Reset, -1));
         }
 
         /// <summary>
@@ -717,6 +719,20 @@ namespace Alnotor.Warehouse
         /// <returns>The index of the object or -1 if it doesn't exist</returns>
         public int IndexOf(object value)
         {
+            if (IsRemoteProxyCollection && _Cache != null)
+            {
+                // Local items follow the visible remote block.
+                int remoteVisible = Count - InnerList.Count;
+                int localIndex = InnerList.IndexOf(value);
+                if (localIndex >= 0)
+                    return remoteVisible + localIndex;
+                for (int i = 0; i < remoteVisible; i++)
+                {
+                    if (object.Equals(this[i], value))
+                        return i;
+                }
+                return -1;
+            }
             return InnerList.IndexOf(value);
         }
 
