@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse.Compact
         {
             Product prod = value as Product;
 
-            if (prod.Offset <= 0 || prod.SourceTrie == null)
+            if (prod == null || prod.Offset <= 0 || prod.SourceTrie == null)
                 return -1;
 
             // Finds the product's source by reference among the wrappers, so a product from an
