@@ -150,8 +150,8 @@ namespace Alnotor.Warehouse
 		public override string ToString()
 		{
 			string result = "";
-			// A null FirstValue throws NullReferenceException inside RemoveBrackets.
-			result += RemoveBrackets(this.firstValue) + " ";
+			// A null FirstValue is shown as empty.
+			result += RemoveBrackets(this.firstValue == null ? "" : this.firstValue) + " ";
 
 			// Compare types other than the four listed add no operator, leaving just the two
 			// operands.
@@ -172,13 +172,13 @@ namespace Alnotor.Warehouse
 			}
 			// A plain string literal is quoted while a bracketed template is not, for example
 			// Equals on "{Code}" and "A1" renders as "Code == \"A1\"".
-			if ((this.dataType == TypeCode.String) && (!HasBrackets(this.secondValue)))
+			if ((this.dataType == TypeCode.String) && (!HasBrackets(this.secondValue == null ? "" : this.secondValue)))
 			{
-				result += " " + "\"" + RemoveBrackets(this.secondValue) + "\"";
+				result += " " + "\"" + RemoveBrackets(this.secondValue == null ? "" : this.secondValue) + "\"";
 			}
 			else
 			{
-				result += " " + RemoveBrackets(this.secondValue);
+				result += " " + RemoveBrackets(this.secondValue == null ? "" : this.secondValue);
 			}
 			return result;
 		}
