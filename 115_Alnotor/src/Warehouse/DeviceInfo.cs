@@ -494,6 +494,8 @@ namespace Alnotor.Warehouse
             // The Fields node is left out when there are no extra fields.
             if(fields != null && fields.Count > 0)
                 formater.WriteNode(schema, "Fields", fields, false);
+            if (Document != null)
+                formater.WriteNode(schema, "Document", Document, false);
         }
         #endregion
     }
