@@ -34,7 +34,10 @@ namespace Alnotor.Warehouse
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
             // _list is private in the base class, so it is set through reflection.
             System.Reflection.FieldInfo lf = typeof(CollectionBase).GetField("_list", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            lf.SetValue(this, new System.Collections.ArrayList(list));
+            System.Collections.ArrayList items = new System.Collections.ArrayList(list);
+            if (count < items.Count)
+                items.RemoveRange(count, items.Count - count);
+            lf.SetValue(this, items);
         }
 
         protected override void OnValidate(object element)
