@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse
 		{
 			// This key must match the one passed to GetReader in the constructor, or the data is
 			// written under a different name than it is read from.
-			dataReader.WriteSingletonData("Alnotor.Warehouse.DeviceStorage", typeof(DeviceStorage));
+			dataReader.WriteSingletonData("Alnotor.Warehouse.DeviceStorage", this);
 		}
 
 		[DefaultValue("code: new Alnotor.Warehouse.DeviceInfoCollection()")]
