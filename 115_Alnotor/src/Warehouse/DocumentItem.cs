@@ -63,9 +63,9 @@ namespace Alnotor.Warehouse
     public override object GetField(string fieldName)
     {
       // The session document is pointed at this line's document before the base read, so
-      // GetAssociatedFieldInfo resolves columns from the right document type. This call throws if
+      // GetAssociatedFieldInfo resolves columns from the right document type. Nothing is set if
       // there is no active session.
-      if (Lines != null && Lines.Document != null)
+      if (Lines != null && Lines.Document != null && ActionSession.ActiveSession != null)
         ActionSession.ActiveSession.Document = Lines.Document;
       return base.GetField(fieldName);
     }
@@ -526,10 +526,12 @@ namespace Alnotor.Warehouse
                 if (value is Cell)
                 {
                     this.firstStorageId = (value as Cell).Id;
+                    this.firstStorageBarcode = null;
                 }
                 else if (value is Pallet)
                 {
                     this.firstStorageId = (value as Pallet).Barcode;
+                    this.firstStorageBarcode = null;
                 }
             }
         }
