@@ -333,10 +333,10 @@ namespace Alnotor.Warehouse
                 foreach(FieldValue v in item.Fields)
                 {
                     // A line is kept only if every field it carries equals the field of the same
-                    // name in the filter. When the filter has no such name, f comes back from
-                    // FindByFieldName and is compared as it is, so the line is kept only if that
-                    // comparison holds.
+                    // name in the filter. When the filter has no such name, that line field is
+                    // ignored.
                     FieldValue f = fields.FindByFieldName(v.FieldName);
+                    if (f == null) continue;
                     // found means a mismatch was seen; a line with no fields at all is always
                     // kept.
                     if (!v.Equals(f)) { found = true;  break; }
@@ -630,10 +630,12 @@ namespace Alnotor.Warehouse
             foreach (DocumentItem di in this)
                 value = DocumentQuery.FieldFetch.Add(value, di.GetField(fieldName));
             
-            // With no column description, this returns the field of a fresh empty DocumentItem,
-            // that is, its default. The aggregate computed above is not returned in that case.
+            // With no column description, the aggregate is returned as it is; when it is null,
+            // the field of a fresh empty DocumentItem, that is, its default, is returned.
             if(fInfo==null)
             {
+                if (value != null)
+                    return value;
                 DocumentItem temp = new DocumentItem();
                 return temp.GetField(fieldName);
             }
