@@ -270,7 +270,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection result = new DocumentStateCollection();
 			foreach (DocumentState docState in this)
-				if (docState.ModifiedDate == date)
+				if (docState.ModifiedDate.Date == date.Date)
 					result.Add(docState);
 			return result;
 		}
@@ -287,7 +287,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection result = new DocumentStateCollection();
 			foreach (DocumentState docState in this)
-				if (docState.InProcessDate == date)
+				if (docState.InProcessDate.Date == date.Date)
 					result.Add(docState);
 			return result;
 		}
@@ -304,7 +304,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection result = new DocumentStateCollection();
 			foreach (DocumentState docState in this)
-				if (docState.FinishedDate == date)
+				if (docState.FinishedDate.Date == date.Date)
 					result.Add(docState);
 			return result;
 		}
