@@ -331,7 +331,7 @@ namespace Alnotor.Warehouse
 			{
 				dataSearchOrder = DataSearchModeCollection.FromString(searchOrder);
 			}
-			else
+			else if (sidesSpecified || string.IsNullOrEmpty(formater.ReadAttribute(schema, "serverTable", false)))
 			{
 				dataSearchOrder.Clear();
 				if (deviceSide)
