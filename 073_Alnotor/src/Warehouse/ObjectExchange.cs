@@ -37,9 +37,13 @@ namespace Alnotor.Warehouse
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
                 // GetTypes throws ReflectionTypeLoadException when any type in an assembly cannot
-                // load, and that fails the whole type initializer.
-                foreach (Type t in a.GetTypes())
+                // load; the types that did load are then taken from the exception.
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException ex) { types = ex.Types; }
+                foreach (Type t in types)
                 {
+                    if (t == null) continue;
                     Type tCached = null;
 
                     // Only the first type seen with a given full name is kept; later assemblies
@@ -112,8 +116,11 @@ namespace Alnotor.Warehouse
                             // The walked-object table is static and shared by every call. It is
                             // cleared at the start of each graph walk so objects seen in a
                             // previous call are not skipped.
-                            _dictWalkedObjects.Clear();
-                            GetPrimitiveFields("", objObject, ref dictPrimitives);
+                            lock (_dictWalkedObjects)
+                            {
+                                _dictWalkedObjects.Clear();
+                                GetPrimitiveFields("", objObject, ref dictPrimitives);
+                            }
 
                             // Serializing objects in dictionary
                             string strTypeName = objObject.GetType().ToString();
@@ -166,10 +173,14 @@ namespace Alnotor.Warehouse
                 strTypeName = strTypeAlias;
 
             Type type = null;
-            // Only types present when the static constructor ran are known. Assemblies loaded
-            // later are not found and cause an exception.
+            // Types present when the static constructor ran are taken from the cache; other names
+            // are resolved through the loaded assemblies, and an unresolved name causes an exception.
             if (!_dictKnownTypes.TryGetValue(strTypeName, out type))
-                throw new Exception("Can't find type " + strTypeName);
+            {
+                type = FindType(strTypeName);
+                if (type == null)
+                    throw new Exception("Can't find type " + strTypeName);
+            }
 
             object objObject = null;
 
@@ -208,6 +219,18 @@ namespace Alnotor.Warehouse
             return objObject;
         }
 
+        private static Type FindType(string strTypeName)
+        {
+            Type type = Type.GetType(strTypeName);
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (type != null)
+                    break;
+                type = a.GetType(strTypeName);
+            }
+            return type;
+        }
+
         /// <summary>
         /// Gets all primitive fields and their paths in tree
         /// </summary>
@@ -234,7 +257,7 @@ namespace Alnotor.Warehouse
 
             // Get all fields and serialize objects
             FieldInfo[] fiInfo = objObject.GetType().GetFields(BindingFlags.Instance |
-                BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                BindingFlags.Public | BindingFlags.NonPublic);
 
             foreach (FieldInfo fi in fiInfo)
             {
