@@ -15,7 +15,7 @@ namespace Enterprise.Tests
     /// <summary>A 1C-side connector that answers the provider's sync calls with the books it keeps.</summary>
     public class BooksTestConnector : ConnectorBase
     {
-        public string UsersSent, WarehousesSent;
+        public string UsersSent, WarehousesSent, Released;
 
         public override bool Initialized { get { return true; } }
         public override void Initialize() { }
@@ -36,6 +36,11 @@ namespace Enterprise.Tests
                 var warehouses = new WarehouseCollection();
                 warehouses.Add(new Warehouse { Id = "w1", Name = "Main" });
                 return DataStorage.ConnectivitySerializer.Serialize(warehouses);
+            }
+            if (methodName == "ReleaseDocuments")
+            {
+                Released = (string)args[1];
+                return null;
             }
             throw new MissingMethodException("BooksTestConnector", methodName);
         }
@@ -77,6 +82,31 @@ namespace Enterprise.Tests
 
                 connector.Enabled = false;
                 Assert.Null(provider.GetUsers());
+            }
+            finally
+            {
+                ServerEvents.ConnectivityManager.Connectors.Remove(connector);
+            }
+        }
+
+        [Fact]
+        public void ReleaseDocumentsSendsTheIdsToTheReleaseMethod()
+        {
+            SetStatic("serializer", WarehouseModel.Serializer);
+            var connectivity = new DcXmlSerializer();
+            connectivity.TypeProvider.AddAssembly(typeof(WarehouseModel).Assembly);
+            SetStatic("connectivitySerializer", connectivity);
+
+            var connector = new BooksTestConnector { Id = "books", Enabled = true };
+            ServerEvents.ConnectivityManager.Connectors.Add(connector);
+            try
+            {
+                var assembly = Assembly.LoadFrom(Path.Combine(ProgramRunner.OutDir, "DataServer", "bin", "Alnotor.Connectivity.DefaultDataProvider.dll"));
+                var provider = (IWarehouseDataProvider)Activator.CreateInstance(assembly.GetType("Alnotor.Connectivity.DefaultDataProvider", true));
+                provider.Initialize(new NameValueCollection { { "connectorName", "books" } });
+
+                provider.ReleaseDocuments(new[] { "doc-17" });
+                Assert.Contains("doc-17", connector.Released);
             }
             finally
             {
