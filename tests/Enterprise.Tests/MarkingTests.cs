@@ -169,6 +169,24 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void GetCIS_FindsACodeWhoseSerialHasReservedCharacters()
+        {
+            var suz = Suz("order-conn");
+            var order = new Order
+            {
+                Products = new List<OrderProduct>
+                {
+                    new OrderProduct { Gtin = Gtin, Quantity = 1, SerialNumberType = SerialNumberTypeEnum.SELF_MADE, SerialNumbers = new List<string> { "Ab+c&d=e%f" }, TemplateId = 1 }
+                }
+            };
+            string orderId = suz.SendOrder(order).OrderId;
+            WaitFor(() => suz.GetICArrayStatus(orderId, Gtin), s => s.Status != ICStatusEnum.NOT_APPROVED);
+            string code = suz.GetICFromOrder(orderId, Gtin, 1).Single();
+
+            Assert.Equal(code, Ismp().GetCIS(code).CIS);
+        }
+
+        [Fact]
         public void RefusedToken_IsResetAndRenewed()
         {
             var suz = Suz("refused-conn");
