@@ -23,9 +23,14 @@ namespace Alnotor
 			Type tstub;
 			// Организуем список всех известных типов
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in a.GetTypes())
-					if (!_dictKnownTypes.TryGetValue(t.FullName, out tstub))
+			{
+				Type[] types;
+				try { types = a.GetTypes(); }
+				catch (ReflectionTypeLoadException ex) { types = ex.Types; }
+				foreach (Type t in types)
+					if (t != null && !_dictKnownTypes.TryGetValue(t.FullName, out tstub))
 						_dictKnownTypes.Add(t.FullName, t);
+			}
 		}
 
 		/// <summary>Defines a type alias for an old type name</summary>
@@ -71,8 +76,11 @@ namespace Alnotor
 					{
 						System.Collections.Generic.Dictionary<string, object> dictObjectFields = new System.Collections.Generic.Dictionary<string, object>();
 
-						_dictWalkedObjects.Clear();
-						GetPrimitiveFields("", objObject, ref dictObjectFields);
+						lock (_dictWalkedObjects)
+						{
+							_dictWalkedObjects.Clear();
+							GetPrimitiveFields("", objObject, ref dictObjectFields);
+						}
 
 						string strType = objObject.GetType().ToString();
 						bw.Write(strType);
@@ -115,7 +123,11 @@ namespace Alnotor
 
 			Type tstub = null;
 			if (!_dictKnownTypes.TryGetValue(strType, out tstub))
-				throw new Exception("Can't find type " + strType);
+			{
+				tstub = FindType(strType);
+				if (tstub == null)
+					throw new Exception("Can't find type " + strType);
+			}
 
 			object objObject = null;
 
@@ -142,6 +154,18 @@ namespace Alnotor
 			}
 
 			return objObject;
+		}
+
+		private static Type FindType(string strType)
+		{
+			Type type = Type.GetType(strType);
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (type != null)
+					break;
+				type = a.GetType(strType);
+			}
+			return type;
 		}
 
 		/// <summary>Метод рекурсивно наполняет dictProperties свойствами объекта, пропуская примитивные свойства</summary>
@@ -205,7 +229,7 @@ namespace Alnotor
 				_dictWalkedObjects.Add(nHash, nHash);
 			}
 
-			FieldInfo[] arrFields = objObject.GetType().GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			FieldInfo[] arrFields = objObject.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			foreach (FieldInfo fi in arrFields)
 			{
 				if (fi.FieldType == typeof(Type))		// Не сериализуем типы, иначе сереализируются все сборки
