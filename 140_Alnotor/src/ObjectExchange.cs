@@ -10,8 +10,8 @@ namespace Alnotor
 	public static class ObjectExchange
 	{
 		/// <summary>
-		/// Static and cleared at the start of each Serialize, so concurrent Serialize calls share
-		/// and reset the same visit set.
+		/// Static and cleared at the start of each Serialize; a Serialize holds its lock for the
+		/// whole walk, so concurrent calls do not share the visit set.
 		/// </summary>
 		private static Dictionary<int, int> _dictWalkedObjects = new Dictionary<int, int>();
 
@@ -83,10 +83,13 @@ namespace Alnotor
 					else
 					{
 						Dictionary<string, object> dictFields = new Dictionary<string, object>();
-						_dictWalkedObjects.Clear();
-						// Paths start with "." because the root path is empty, e.g. ".name" or
-						// ".items.0".
-						GetPrimitiveFields("", objObject, ref dictFields);
+						lock (_dictWalkedObjects)
+						{
+							_dictWalkedObjects.Clear();
+							// Paths start with "." because the root path is empty, e.g. ".name" or
+							// ".items.0".
+							GetPrimitiveFields("", objObject, ref dictFields);
+						}
 						string strType = objObject.GetType().ToString();
 						bw.Write(strType);
 						foreach (KeyValuePair<string, object> pair in dictFields)
@@ -200,7 +203,6 @@ namespace Alnotor
 			FieldInfo[] fi = objObject.GetType().GetFields(
 				BindingFlags.NonPublic |
 				BindingFlags.Public |
-				BindingFlags.Static |
 				BindingFlags.Instance);
 
 			//
