@@ -38,11 +38,11 @@ namespace Alnotor
 	public static class WSDAPI
 	{
 		/// <summary>
-		/// This overload passes a context by reference; the overload below passes IntPtr, which
+		/// This overload takes a context object; the overload below passes IntPtr, which
 		/// allows IntPtr.Zero for no context.
 		/// </summary>
 		[DllImport("wsdapi.dll")]
-		public static extern int WSDCreateDeviceHost([In, MarshalAs(UnmanagedType.LPWStr)]String pszLocalId, [In]ref IWSDXMLContext pContext, out IWSDDeviceHost ppDeviceHost);
+		public static extern int WSDCreateDeviceHost([In, MarshalAs(UnmanagedType.LPWStr)]String pszLocalId, [In]IWSDXMLContext pContext, out IWSDDeviceHost ppDeviceHost);
 
 		[DllImport("wsdapi.dll")]
 		public static extern int WSDCreateDeviceHost([In, MarshalAs(UnmanagedType.LPWStr)]String pszLocalId, [In]IntPtr pContext, out IWSDDeviceHost ppDeviceHost);
