@@ -478,7 +478,7 @@ namespace Alnotor
 
     public static string ToString(DateTime value)
     {
-        return dateTimeConverter.ConvertToString(value);
+        return dateTimeConverter.ConvertToString(null, CultureInfo.InvariantCulture, value);
     }
 
     public static string ToString(Guid value)
