@@ -509,8 +509,8 @@ namespace Alnotor.Warehouse.Compact
                 catch (Symbol.Exceptions.OperationFailureException opex)
                 {
                     // Only this failure offers a soft reset. Declining blocks further init
-                    // attempts; any other OperationFailureException keeps the reader and allows a
-                    // retry.
+                    // attempts; any other OperationFailureException clears the reader, so a later
+                    // call retries.
                     if (opex.Message == "SCAN_Enable")
                     {
                         System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(LR.Get("Error initializing the scanner. Perhaps restarting the terminal will help. Restart it?"), "",
@@ -526,6 +526,11 @@ namespace Alnotor.Warehouse.Compact
                             Log.Write(LR.Get("Couldn't initialize the terminal scanner."), opex);
                             preventInitReader = true;
                         }
+                    }
+                    else
+                    {
+                        reader = null;
+                        readerData = null;
                     }
                     return false;
                 }
