@@ -293,6 +293,11 @@ namespace Alnotor.Warehouse.Compact
                             preventInitReader = true;
                         }
                     }
+                    else
+                    {
+                        reader = null;
+                        readerData = null;
+                    }
                     return false;
                 }
                 catch (Exception exception)
