@@ -287,6 +287,11 @@ namespace Alnotor.Warehouse.Compact
 							this.preventInitReader = true;
 						}
 					}
+					else
+					{
+						reader = null;
+						readerData = null;
+					}
 					return false;
 				}
 				catch (Exception ex)// to avoid exceptions like SCAN_INVALID_READER_NAME
