@@ -373,7 +373,7 @@ namespace MelleVia.Printing.Management
         [DllImport("winspool.Drv", EntryPoint = "DocumentPropertiesW", SetLastError = true, ExactSpelling = true,
             CallingConvention = CallingConvention.StdCall)]
         public static extern int DocumentProperties(IntPtr hwnd, IntPtr hPrinter,
-            [MarshalAs(UnmanagedType.LPStr)] string pDeviceName, IntPtr pDevModeOutput, IntPtr pDevModeInput,
+            [MarshalAs(UnmanagedType.LPWStr)] string pDeviceName, IntPtr pDevModeOutput, IntPtr pDevModeInput,
             int fMode);
 
         /// <summary>
