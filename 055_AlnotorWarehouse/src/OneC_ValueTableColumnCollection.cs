@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace Alnotor.Warehouse
@@ -23,6 +24,7 @@ namespace Alnotor.Warehouse
         /// Добавить колонку
         /// </summary>
         /// <param name="strName">Название колонки</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Add(string strName)
         {
             // The name is passed on as the single argument, and the result is discarded.
@@ -33,6 +35,7 @@ namespace Alnotor.Warehouse
         /// Кол-во колонок
         /// </summary>
         /// <returns>Кол-во колонок</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public int Count()
         {
             // The automation result is unboxed straight to int, so any other boxed type throws
