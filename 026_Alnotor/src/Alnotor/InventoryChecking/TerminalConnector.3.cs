@@ -177,7 +177,7 @@ namespace Alnotor.InventoryChecking
                             val = "";
 
                         if (headers[col] == null || headers[col] == string.Empty)
-                            throw new KnownException("Пустое имя поля");
+                            continue;
 
                         string header = headers[col].ToLower();
                         if (uploadTableFieldToName.ContainsKey(header))
