@@ -109,6 +109,33 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A column of 1C's products table with no name (one the user left out of the upload) is skipped: the other columns
+        /// still upload.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(TerminalConnector), "AddIn.Cl.TerminalConnector")]
+        [InlineData(typeof(Alnotor.InventoryChecking.TerminalConnector), "AddIn.Inv.TerminalConnector")]
+        public void UploadSkipsAColumnWithNoName(Type inAssemblyOf, string progId)
+        {
+            string shlwapi = Path.Combine(Path.GetDirectoryName(inAssemblyOf.Assembly.Location), "libshlwapi.so");
+            if (!File.Exists(shlwapi))
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libshlwapi.so"), shlwapi);
+            var connector = (IReflect)Activator.CreateInstance(inAssemblyOf.Assembly.GetTypes().Single(t => t.GetCustomAttribute<ProgIdAttribute>()?.Value == progId));
+            string folder = Path.Combine(Path.GetTempPath(), "tsd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                object[] open = { OneCValues.Of(false, true, folder), "" };
+                Assert.True((bool)Call(connector, "Open", open), LastError(connector));
+                var products = new OneCValues { Колонки = OneCValues.Of(new OneCValues { Имя = "GoodsCode" }, new OneCValues { Имя = "" }, new OneCValues { Имя = "BarCode" }) };
+                products.Items.Add(OneCValues.Of("p-1", "не выгружается", "4600000000011"));
+                Assert.True((bool)Call(connector, "UploadTable", open[1], products, 0), LastError(connector));
+                Assert.Contains("4600000000011", File.ReadAllText(Path.Combine(folder, "Alnotor.Warehouse.ProductsBook.xml")));
+            }
+            finally { Directory.Delete(folder, true); Alnotor.Warehouse.Environment.Instance = null; }
+        }
+
+        /// <summary>
         /// The inventory driver opened on the data server (1C's settings array: the server, the database's id, no proxy, no
         /// port, rewrite the book) uploads 1C's products table to it: the units book, the book emptied, the products in
         /// batches (BeginUploadProducts, UploadProducts, EndUploadProducts); the server's book then holds them. Opened on a
