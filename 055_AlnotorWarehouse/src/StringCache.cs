@@ -17,6 +17,8 @@ namespace Alnotor.Warehouse
         private static Dictionary<string, Dictionary<int, CacheEntry>> innerList =
             new Dictionary<string, Dictionary<int, CacheEntry>>();
 
+        private static readonly object syncRoot = new object();
+
         static StringCache()
         {
             // Any environment update clears the current instance's slice, whichever instance
@@ -26,6 +28,8 @@ namespace Alnotor.Warehouse
 
         public static bool Contains(int key)
         {
+            lock (syncRoot)
+            {
             // A first lookup creates the instance slice as a side effect. Contains and GetValue
             // therefore write to the map too.
             if (!innerList.ContainsKey(Main.AppInstance.Id))
@@ -34,10 +38,13 @@ namespace Alnotor.Warehouse
                 return false;
             }
             return innerList[Main.AppInstance.Id].ContainsKey(key);
+            }
         }
 
         public static string GetValue(int index)
         {
+            lock (syncRoot)
+            {
             if (!innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id] = new Dictionary<int, CacheEntry>();
@@ -50,10 +57,13 @@ namespace Alnotor.Warehouse
             }
 
             return innerList[Main.AppInstance.Id][index].GetData();
+            }
         }
 
         public static void SetValue(int index, string value)
         {
+            lock (syncRoot)
+            {
             if (!innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id] = new Dictionary<int, CacheEntry>();
@@ -61,24 +71,31 @@ namespace Alnotor.Warehouse
 
             // Overwrites any existing entry and resets its SetAt time.
             innerList[Main.AppInstance.Id][index] = new CacheEntry(value);
+            }
         }
 
         public static void Invalidate(object o, EventArgs e)
         {
+            lock (syncRoot)
+            {
             if (innerList != null && innerList.ContainsKey(Main.AppInstance.Id))
             {
                 innerList[Main.AppInstance.Id].Clear();
+            }
             }
         }
 
         public static void Invalidate(int key)
         {
+            lock (syncRoot)
+            {
             if (innerList != null && innerList.ContainsKey(Main.AppInstance.Id))
             {
                 if (innerList[Main.AppInstance.Id].ContainsKey(key))
                 {
                     innerList[Main.AppInstance.Id].Remove(key);
                 }
+            }
             }
         }
     }
