@@ -416,6 +416,37 @@ namespace StampAddIn
             }
         }
 
+        // A terminal's user update check (IsUserUpdate) answers the date of the newest dated folder under "Client Installer"
+        // that is later than the terminal's, whatever order the folders are listed in.
+        [Fact]
+        public void UserUpdateCheckAnswersTheNewestFolder()
+        {
+            string core = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Alnotor.Compact.Core.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(core));
+            var parameters = new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = core };
+            Assert.False(System.CodeDom.Compiler.CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyInformationalVersion(\"2.5.0.0\")] class C { }").Errors.HasErrors);
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Client Installer/install20.ini", "[App]\nCabFiles=client.cab\n");
+            try
+            {
+                WriteCabinet(Path.Combine(root, "db", "Client Installer", "client.cab"), "Alnotor.Compact.Core.dll", File.ReadAllBytes(core));
+                foreach (string folder in new[] { "2024-01-05", "2024-03-07", "2025-06-15", "2024-02-11", "2024-04-01", "2024-05-09" })
+                    Directory.CreateDirectory(Path.Combine(root, "db", "Client Installer", folder));
+                string update = url.Replace("DataStorage.asmx", "UpdateService.asmx");
+                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = Path.Combine(root, "db") };
+                Func<string, string, string> call = (method, arguments) => CassiniTests.Send(update, string.Format(Soap,
+                    "<" + method + " xmlns=\"http://alnotor.ru/EasyWarehouse\">" + arguments + "</" + method + ">"), "\"http://alnotor.ru/EasyWarehouse/" + method + "\"");
+                call("InitializeService", "<strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance>");
+                Assert.Contains("2025", call("IsUserUpdate", "<strPreset></strPreset><dtClient>2000-01-01T00:00:00</dtClient>"));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
         // The database of a started data server in data-server mode (settings Mode Server, the data service's port),
         // registered as a 1C app of that name.
         static AppInstance AddServerModeDatabase(string root, string url, AppInstanceSettings settings, string name)
