@@ -61,6 +61,36 @@ namespace Enterprise.Tests
 		}
 
 		/// <summary>
+		/// A second upload of a table while one is running is refused, and the running one goes on to its end.
+		/// </summary>
+		[Fact]
+		public void ServerMode_ASecondUploadOfATable_IsRefusedAndTheFirstGoesOn()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var table = new DocumentTableInfo { Name = "Goods", IsSQLTable = false, ServerSide = true };
+				table.Fields.Add(new FieldInfo { FieldName = "Code", FieldType = "String" });
+				var environment = new Environment();
+				environment.Tables.Add(table);
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, "db", "Server", "Tables"));
+				var row = new Row();
+				row.SetField("Code", "c1");
+				admin.BeginUploadTable("Goods", true);
+				Assert.ThrowsAny<System.Exception>(() => admin.BeginUploadTable("Goods", true));
+				admin.UploadTableRows("Goods", WarehouseModel.Serializer.Serialize(new RowCollection { row }));
+				admin.EndUploadTable("Goods");
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
+		/// <summary>
 		/// A SQLite table kept on the data server: its Version, which the client's expression reads from the server
 		/// (HybridTable.Version), is its file's; while the server has no file, the client falls back to its own table's.
 		/// </summary>
