@@ -388,6 +388,11 @@ namespace Alnotor.Warehouse.Compact
         {
             Alnotor.CompactForms.FormControl.GlobalKeyDown -= FormControl_GlobalKeyDown;
             Alnotor.CompactForms.FormControl.GlobalKeyUp -= FormControl_GlobalKeyUp;
+            if (this._scanner != null)
+            {
+                this._scanner.Dispose();
+                this._scanner = null;
+            }
 
             base.Dispose();
         }
