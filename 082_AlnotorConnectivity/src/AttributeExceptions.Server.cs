@@ -38,6 +38,7 @@ namespace Alnotor.Connectivity
         public ArgumentsException(string message, string parameter) : base(string.Format("{0}  Параметр: {1}.", message, parameter)) { }
     }
 
+    [Serializable]
     public class AuthenticationException : Exception
     {
         public AuthenticationException(string message)
