@@ -546,7 +546,7 @@ namespace _1C
 					foreach(DictionaryEntry entry in methodAliasToRealName)
 					{
 						string realName = entry.Value as string;
-						if(mis[i].Name == realName)
+						if(mis[i].Name != realName)
 							continue;
 
 						ProxyMethodInfo pi = new ProxyMethodInfo(type, entry.Key as string, mis[i]);
