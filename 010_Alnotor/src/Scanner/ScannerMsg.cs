@@ -266,10 +266,10 @@ namespace Scanner
                         {
                             case (int)ScannerMessage.SM_DATAREADY:
                                 {
-                                    // Raised without a null check, so a data-ready message
-                                    // arriving with no subscriber throws NullReferenceException
-                                    // inside the message handler.
-                                    OnScannerReader(this, new EventArgs());
+                                    // Raised only when a subscriber is attached.
+                                    ScannerReader handler = OnScannerReader;
+                                    if (handler != null)
+                                        handler(this, new EventArgs());
                                 }
                                 break;
                             default:
