@@ -246,9 +246,11 @@ namespace Scanner
             {
                 if (msg.WParam == (IntPtr)ScannerMessage.SM_DATAREADY)
                 {
-                    // This throws if no handler is attached, which happens when SSI_Register fails
-                    // but messages still arrive.
-                    OnScannerReader(this, new EventArgs());
+                    // Raised only when a handler is attached, which it is not when SSI_Register
+                    // fails but messages still arrive.
+                    ScannerReader handler = OnScannerReader;
+                    if (handler != null)
+                        handler(this, new EventArgs());
                 }
             }
             base.WndProc(ref msg);
