@@ -53,7 +53,7 @@ namespace Com.Garveza {
 			[Register (".ctor", "(Lcom/garveza/r902Command;[B)V", "")]
 			public unsafe R902MetadataFlag (global::Com.Garveza.R902Command __self, byte[] mflagbyte) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 			{
-				string __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (base.GetType().DeclaringType) + ";[B)V";
+				string __id = "(Lcom/garveza/r902Command;[B)V";
 				if (Handle != IntPtr.Zero)
 					return;
 
@@ -85,7 +85,7 @@ __args [0] = new JniArgumentValue ((__self == null) ? IntPtr.Zero : ((global::Ja
 			[Register (".ctor", "(Lcom/garveza/r902Command;I)V", "")]
 			public unsafe R902MetadataFlag (global::Com.Garveza.R902Command __self, int mflag) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 			{
-				string __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (base.GetType().DeclaringType) + ";I)V";
+				string __id = "(Lcom/garveza/r902Command;I)V";
 				if (Handle != IntPtr.Zero)
 					return;
 
