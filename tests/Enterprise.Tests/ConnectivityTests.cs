@@ -41,6 +41,17 @@ namespace Enterprise.Tests
     }
 #pragma warning restore 618
 
+    /// <summary>A typical connector: each document event goes to the method subscribed for it.</summary>
+    public class DocumentEventsTestConnector : ConnectorTypical
+    {
+        public string Called;
+
+        public override bool Initialized { get { return true; } }
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { Called = methodName; return null; }
+    }
+
     public class ConnectivityTests
     {
         private static ConnectivityManager StartManager(params IConnectivityBase[] connectors)
@@ -94,6 +105,29 @@ namespace Enterprise.Tests
 
             Assert.Equal("Cells", connector.LastArg);
             Assert.Equal("rows of Cells for dev-1", result);
+        }
+
+        [Fact]
+        public void Document_appointing_and_appointed_events_each_reach_the_method_subscribed_for_it()
+        {
+            var connector = new DocumentEventsTestConnector { Id = "typical", Enabled = true };
+            connector.SubscribeEvent(EventType.DocumentAppointed, "Docs.Appointed");
+            connector.SubscribeEvent(EventType.DocumentAppointing, "Docs.Appointing");
+            var di = new DeviceInfo { DeviceId = "dev-1" };
+            var doc = new Document();
+            // The server opens a session for each call before it raises the events.
+            ServerSession.Add(di);
+            try
+            {
+                connector.DocumentAppointing(di, doc.DocumentTypeName, doc);
+                Assert.Equal("Docs.Appointing", connector.Called);
+                connector.DocumentAppointed(di, doc.DocumentTypeName, doc);
+                Assert.Equal("Docs.Appointed", connector.Called);
+            }
+            finally
+            {
+                ServerSession.Remove(Thread.CurrentThread);
+            }
         }
 
         // A saved connector collection (the settings the designer writes) reads back, an entry of an unknown type kept
