@@ -514,7 +514,7 @@ namespace Alnotor.Connectivity
 
 				Thread connectorThread = null;
 				// HttpContext.Current is held per thread, so it is captured here and set again on
-				// the pool thread. Handlers that run on that thread then see the request of the
+				// the handler's thread. Handlers that run on that thread then see the request of the
 				// caller.
 				var context = HttpContext.Current;
 				var handlerFunc = new WaitCallback((s) =>
@@ -583,7 +583,7 @@ namespace Alnotor.Connectivity
 					catch (Exception ex)
 					{
 						// An exception in the handler is stored and thrown again on the calling
-						// thread after the loop, because exceptions on pool threads cannot be
+						// thread after the loop, because exceptions on the handler's thread cannot be
 						// caught by the caller.
 						inThreadEx = ex;
 						return;
@@ -602,7 +602,7 @@ namespace Alnotor.Connectivity
 					}
 				});
 
-				ThreadPool.QueueUserWorkItem(handlerFunc);
+				new Thread(() => handlerFunc(null)) { IsBackground = true }.Start();
 
 				mre.WaitOne(timeout);
 				threads.Remove(connectorThread);
