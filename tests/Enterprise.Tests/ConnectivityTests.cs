@@ -52,6 +52,15 @@ namespace Enterprise.Tests
         public override object InvokeMethod(string methodName, object[] args) { Called = methodName; return null; }
     }
 
+    /// <summary>A server connector whose method returns a new list each call.</summary>
+    public class ListTestConnector : ConnectorBase
+    {
+        public override bool Initialized { get { return true; } }
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { return new System.Collections.Generic.List<string> { "Cells" }; }
+    }
+
     public class ConnectivityTests
     {
         private static ConnectivityManager StartManager(params IConnectivityBase[] connectors)
@@ -105,6 +114,31 @@ namespace Enterprise.Tests
 
             Assert.Equal("Cells", connector.LastArg);
             Assert.Equal("rows of Cells for dev-1", result);
+        }
+
+        [Fact]
+        public void Server_operation_after_a_handler_that_returned_a_list_leaves_the_list_as_it_was()
+        {
+            var strategy = new ServerEventsStrategyBase();
+            ServerConnectorsManager.Intialize(strategy);
+            ServerConnectorsManager.Add(new ListTestConnector { Id = "lists", Enabled = true });
+            strategy.AddHandler(new ServerEventInvokeInfo(EventType.TableUploaded, "lists", "Lists.Get"));
+            strategy.AddHandler(new ServerEventInvokeInfo(EventType.TableUploaded, "", "Mark"));
+            var environment = Alnotor.Warehouse.Environment.Instance;
+            Alnotor.Warehouse.Environment.Instance = new Alnotor.Warehouse.Environment();
+            var mark = new Operation { Name = "Mark", ServerHosted = true };
+            mark.Actions.Add(new AssignAction { Expression = "Marked = 1" });
+            Alnotor.Warehouse.Environment.Instance.Operations.Add(mark);
+            try
+            {
+                object result = ServerConnectorsManager.RunEvent(EventType.TableUploaded, new ServerEventParams(new DeviceInfo { DeviceId = "dev-1" }, null, new object[] { "Cells" }));
+
+                Assert.Equal(new[] { "Cells" }, (System.Collections.Generic.List<string>)result);
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = environment;
+            }
         }
 
         [Fact]
