@@ -13,7 +13,7 @@ namespace Alnotor.CloudLite
             WebRequest request = WebRequest.Create(apiUrl);
             try
             {
-                request.GetResponse();
+                request.GetResponse().Close();
                 // A successful response means the server did not challenge the probe, so no cloud
                 // sign-in is expected.
                 return false;
@@ -22,9 +22,10 @@ namespace Alnotor.CloudLite
             {
                 // The header is only read from an error response, such as a 401; failures with no
                 // response report false.
-                var response = wex.Response;
-
-                return CheckCloudLiteAuthorizationHeader(response);
+                using (var response = wex.Response)
+                {
+                    return CheckCloudLiteAuthorizationHeader(response);
+                }
             }
         }
 
