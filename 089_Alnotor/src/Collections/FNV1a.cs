@@ -25,7 +25,7 @@ namespace Alnotor.Collections
                         // The string's count is read from the object header, and hashing starts
                         // past it.
                         long nStringCountLength = IntPtr.Size + 4;
-                        nDataLength = Marshal.ReadInt32(intPtr, (int)nStringCountLength);
+                        nDataLength = Marshal.ReadInt32(intPtr, (int)nStringCountLength) * sizeof(char);
                         long nStringStartOffset = intPtr.ToInt64() + 4 + nStringCountLength;
                         intPtr = new IntPtr(nStringStartOffset);
                     }
