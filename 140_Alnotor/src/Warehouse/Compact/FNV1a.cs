@@ -18,8 +18,6 @@ namespace Alnotor.Warehouse.Compact
             // memory layout.
             GCHandle hObject = GCHandle.Alloc(objObject, GCHandleType.Weak);
 
-            // After an error the loop retries with the same handle, and it has no exit other than
-            // a successful return.
             while (true)
             {
                 try
@@ -32,10 +30,9 @@ namespace Alnotor.Warehouse.Compact
                     if (objObject is string)
                     {
                         // For a string, the character count sits after the method table pointer
-                        // and a 4-byte field, and the characters start 4 bytes after it. nSize is
-                        // the character count, not the byte count.
+                        // and a 4-byte field, and the characters start 4 bytes after it.
                         Int64 nOffset = IntPtr.Size + 4;
-                        nSize = Marshal.ReadInt32(p, (int)nOffset);
+                        nSize = Marshal.ReadInt32(p, (int)nOffset) * sizeof(char);
                         nOffset += p.ToInt64() + 4;
                         p = new IntPtr(nOffset);
 
@@ -66,6 +63,7 @@ namespace Alnotor.Warehouse.Compact
                     {
                         hObject.Free();
                     }
+                    throw;
                 }
             }
         }
