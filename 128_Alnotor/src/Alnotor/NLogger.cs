@@ -31,7 +31,7 @@ namespace Alnotor
         /// The stack trace block is added only when the event carries stackTrace set to true, as
         /// ProcessMessage does.
         /// </summary>
-        private const string LAYOUT_MESSAGES = @"[${longdate}]|${appdomain:format=short}|${threadid}|${message}${when:when='${event-properties:item=stackTrace}'=='true':inner=${newline}[Stacktrace]${stacktrace:format=Flat:topFrames=10}:inner=}";
+        private const string LAYOUT_MESSAGES = @"[${longdate}]|${appdomain:format=short}|${threadid}|${message}${when:when='${event-properties:item=stackTrace}'=='true':inner=${newline}[Stacktrace]${stacktrace:format=Flat:topFrames=10}}";
 
         private const string LAYOUT_BASE_2 =
             @"${onexception:${newline}//-------------------------------${newline}}${longdate}|${pad:padding=5:inner=${level:uppercase=true}}|${threadid}|${callsite:includeNamespace=false}| ${message}${onexception:EXCEPTION OCCURRED:${newline}[SOURCE] ${callsite:className=true:methodName=false}" +
@@ -274,6 +274,7 @@ namespace Alnotor
             fileTarget.FileName = path;
             fileTarget.ArchiveFileName = CreateArchivePathTemplate(path);
             fileTarget.ArchiveEvery = FileArchivePeriod.Day;
+            fileTarget.ArchiveAboveSize = fileSizeByteMax;
             fileTarget.ArchiveNumbering = ArchiveNumberingMode.DateAndSequence;
             // Allows the same file to be written by several targets or processes.
             fileTarget.ConcurrentWrites = true;
