@@ -17,7 +17,7 @@ namespace Alnotor.Reflect
 		static private Hashtable typeNameToAliasDictionaryForMethods;
 		static private Dictionary<string, string> typeNameToAlias;
 
-		static private Hashtable typeToProxy = new Hashtable();
+		static private Hashtable typeToProxy = Hashtable.Synchronized(new Hashtable());
 
 		static ReflectionAliases()
 		{
@@ -60,7 +60,7 @@ namespace Alnotor.Reflect
 				// table.
 				Dictionary<string, string> methodDict = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
 				Dictionary<string, string> propertyDict = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
-				if (typeNode.Attributes["alias"] != null)
+				if (typeNode.Attributes != null && typeNode.Attributes["alias"] != null)
 				{
 					typeNameToAlias[name] = typeNode.Attributes["alias"].Value;
 				}
@@ -200,7 +200,7 @@ namespace Alnotor.Reflect
 
 		public static ReflectionProxy GetProxy(System.Type type)
 		{
-			// Proxies are created once per type and cached; the table is not synchronized, so
+			// Proxies are created once per type and cached; the table is synchronized, but
 			// concurrent first calls may each build a proxy and the last write is kept.
 			ReflectionProxy proxy = typeToProxy[type] as ReflectionProxy;
 			if (proxy == null)
