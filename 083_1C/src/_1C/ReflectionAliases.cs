@@ -33,7 +33,7 @@ namespace _1C
         /// </summary>
         static ReflectionAliases()
         {
-            typeToProxy = new Hashtable();
+            typeToProxy = Hashtable.Synchronized(new Hashtable());
             LoadXml();
         }
 
@@ -85,7 +85,7 @@ namespace _1C
 
                 // The type alias is optional. A type without one keeps any alias stored for it by
                 // an earlier document.
-                if (nd.Attributes["alias"]!=null)
+                if (nd.Attributes!=null && nd.Attributes["alias"]!=null)
                     typeNameToAlias[typeName] = nd.Attributes["alias"].Value;
                 
                 foreach (XmlNode tag in nd.ChildNodes)
