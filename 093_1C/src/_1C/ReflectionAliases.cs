@@ -39,7 +39,7 @@ namespace _1C
 
 		// Summary:
 		//     Хеш, содержащий описания прокси (ProxyTypeInfo) для каждого типа.
-		private static Hashtable typeToProxy = new Hashtable();
+		private static Hashtable typeToProxy = Hashtable.Synchronized(new Hashtable());
 
 		/// <summary>
 		/// Runs once per AppDomain. If loading fails, the exception escapes the static constructor,
@@ -101,7 +101,7 @@ namespace _1C
 
 				// A type alias is stored only when the attribute is present, so an absent
 				// attribute leaves any earlier alias in place.
-				if (node.Attributes["alias"] != null)
+				if (node.Attributes != null && node.Attributes["alias"] != null)
 				{
 					typeNameToAlias[typeName] = node.Attributes["alias"].Value;
 				}
