@@ -26,7 +26,7 @@ namespace Alnotor.Warehouse
 		static ReflectionAliases()
 		{
 			// Created before LoadXml, so the proxy cache exists even when loading throws.
-			typeToProxy = new Hashtable();
+			typeToProxy = Hashtable.Synchronized(new Hashtable());
 			LoadXml();
 		}
 	
@@ -69,7 +69,7 @@ namespace Alnotor.Warehouse
 				// and the last one wins.
 				Hashtable hash = new Hashtable(new System.Collections.CaseInsensitiveHashCodeProvider(), new System.Collections.CaseInsensitiveComparer());
 				Hashtable hashProp = new Hashtable(new System.Collections.CaseInsensitiveHashCodeProvider(), new System.Collections.CaseInsensitiveComparer());
-				if (node.Attributes["alias"]!=null)
+				if (node.Attributes!=null && node.Attributes["alias"]!=null)
 					typeNameToAlias[name] = node.Attributes["alias"].Value;
 				foreach (XmlNode child in node.ChildNodes)
 				{
@@ -298,7 +298,7 @@ namespace Alnotor.Warehouse
 			// This covers the case where the static constructor's load did not complete.
 			if (!initialized) LoadXml();
 
-			// Proxies are cached per type and created once; the Hashtable is not locked, so
+			// Proxies are cached per type and created once; the Hashtable is synchronized, but
 			// concurrent first calls may create two.
 			ReflectionProxy o = typeToProxy[type] as ReflectionProxy;
 			if (o == null) 
