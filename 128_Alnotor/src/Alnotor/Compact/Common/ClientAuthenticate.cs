@@ -56,6 +56,8 @@ namespace Alnotor.Compact.Common
             // The reset runs before Login changes, so the token is cleared under the previous
             // login.
             ResetToken();
+            if (this.TokenSource != null)
+                this.TokenSource.SetToken(Login, null, null);
             this.Login = login;
             _password = password;
         }
