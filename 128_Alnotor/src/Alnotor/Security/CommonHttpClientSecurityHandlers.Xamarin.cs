@@ -32,6 +32,8 @@ namespace Alnotor.Security
         {
             // Runs before Login is replaced, so tokens are reset under the previous login.
             ResetToken();
+            if (TokenSource != null)
+                TokenSource.SetToken(Login, null, null);
             Login = login;
             _password = password;
         }
