@@ -46,20 +46,36 @@ namespace Alnotor.Warehouse.Compact
         public ICollection<TKey> Keys {
             get
             {
-                return new ThreadSafeCollection<TKey>(_dictInner.Keys);
+                _rwLock.AcquireReaderLock(Timeout);
+                try { return new ThreadSafeCollection<TKey>(_dictInner.Keys); }
+                finally { _rwLock.ReleaseReaderLock(); }
             }
         }
 
         public ICollection<TValue> Values
         {
-            get { return new ThreadSafeCollection<TValue>(_dictInner.Values); }
+            get
+            {
+                _rwLock.AcquireReaderLock(Timeout);
+                try { return new ThreadSafeCollection<TValue>(_dictInner.Values); }
+                finally { _rwLock.ReleaseReaderLock(); }
+            }
         }
 
         public TValue this[TKey key]
         {
-            get { return _dictInner[key]; }
-            // Setting through the indexer adds or overwrites without the lock.
-            set { _dictInner[key] = value; }
+            get
+            {
+                _rwLock.AcquireReaderLock(Timeout);
+                try { return _dictInner[key]; }
+                finally { _rwLock.ReleaseReaderLock(); }
+            }
+            set
+            {
+                _rwLock.AcquireWriterLock(Timeout);
+                try { _dictInner[key] = value; }
+                finally { _rwLock.ReleaseWriterLock(); }
+            }
         }
 
         /// <summary>
@@ -204,7 +220,9 @@ namespace Alnotor.Warehouse.Compact
 
         public void Add(KeyValuePair<TKey, TValue> item)
         {
-            ((ICollection<KeyValuePair<TKey, TValue>>)this._dictInner).Add(item);
+            _rwLock.AcquireWriterLock(Timeout);
+            try { ((ICollection<KeyValuePair<TKey, TValue>>)this._dictInner).Add(item); }
+            finally { _rwLock.ReleaseWriterLock(); }
         }
 
         public void Clear()
@@ -242,7 +260,9 @@ namespace Alnotor.Warehouse.Compact
 
         public bool Remove(KeyValuePair<TKey, TValue> item)
         {
-            return ((ICollection<KeyValuePair<TKey, TValue>>)this._dictInner).Remove(item);
+            _rwLock.AcquireWriterLock(Timeout);
+            try { return ((ICollection<KeyValuePair<TKey, TValue>>)this._dictInner).Remove(item); }
+            finally { _rwLock.ReleaseWriterLock(); }
         }
 
         /// <summary>
