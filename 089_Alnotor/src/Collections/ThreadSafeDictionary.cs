@@ -28,16 +28,18 @@ namespace Alnotor.Collections
 		public ICollection<TKey> Keys
 		{
 			get {
-				// Wraps the live key collection without taking the lock, so it can change while
-				// callers read it.
-				return new ThreadSafeCollection<TKey>(_dictInner.Keys);
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return new ThreadSafeCollection<TKey>(_dictInner.Keys); }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
 		public ICollection<TValue> Values
 		{
 			get {
-				return new ThreadSafeCollection<TValue>(_dictInner.Values);
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return new ThreadSafeCollection<TValue>(_dictInner.Values); }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
@@ -45,8 +47,9 @@ namespace Alnotor.Collections
 		{
 			get
 			{
-				// The getter takes no lock, so it can race with writers that use the lock.
-				return _dictInner[key];
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return _dictInner[key]; }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 			set
 			{
