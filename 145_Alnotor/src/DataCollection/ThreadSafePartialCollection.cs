@@ -80,10 +80,16 @@ namespace Alnotor.DataCollection
 
         int System.Collections.IList.Add(object obj)
         {
-            this.Add((T)obj);
-            // Returns the count read after the lock is released, so a concurrent Add can make this
-            // index point at another item.
-            return base.Count - 1;
+            _rwLock.AcquireWriterLock(Timeout);
+            try
+            {
+                this.Add((T)obj);
+                return base.Count - 1;
+            }
+            finally
+            {
+                _rwLock.ReleaseWriterLock();
+            }
         }
 
         void System.Collections.IList.Insert(int index, object obj)
@@ -201,10 +207,8 @@ namespace Alnotor.DataCollection
             }
             catch (ApplicationException ex)
             {
-                // This handler does not rethrow: the item is appended to the end instead of
-                // inserted, and this happens without the writer lock.
                 Log.LockTimeout(GetType() + ".Add: AcquireWriterLock timeout", ex);
-                base.Add(obj);  // Срабатывает даже в сброшенным блокировкам, но порядок вроде так и не будет сохранен
+                throw;
             }
             finally
             {
