@@ -176,6 +176,20 @@ namespace Enterprise.Tests
             }
         }
 
+        // A change of user drops the tokens the previous user signed in with: the next request carries the new login and
+        // password (Basic), not the previous user's refresh token.
+        [Fact]
+        public void ChangedCredentialsSignInWithTheNewUserNotThePreviousRefreshToken()
+        {
+            var auth = new Alnotor.Security.DefaultClientAuthenticate("http://localhost/Zalvavik/DataStorage.asmx") { TokenSource = new Alnotor.Security.TokenSource() };
+            auth.SetCredentials("Кладовщик", "2718");
+            auth.TokenSource.SetToken("Кладовщик", "access", "refresh", false);
+            auth.SetCredentials("Приёмщик", "1234");
+            var request = WebRequest.Create("http://localhost/Zalvavik/DataStorage.asmx");
+            auth.Request(request);
+            Assert.Equal("Basic Приёмщик:1234", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(request.Headers["Authorization"])));
+        }
+
         // The IP black list (Server/blacklist.dat of the database's data folder, db/Server): a request from a listed address, as the proxy in
         // front of the server names it, is refused with 403 whatever it asks; other addresses are served.
         [Fact]
