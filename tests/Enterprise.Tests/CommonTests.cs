@@ -45,6 +45,31 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void NLoggerMovesAFileThatPassesItsMaximumSizeToTheArchive()
+        {
+            string path = TempFile("main.log");
+            try
+            {
+                NLogger.SetLogProvider(path);
+                for (int i = 0; i < 600 && !(Log.Provider is NLogger); i++)
+                    Thread.Sleep(50);
+                string small = Path.Combine(Path.GetDirectoryName(path), "small.log");
+                ((NLogger)Log.Provider).AddFileTarget(small, 20000);
+
+                for (int i = 0; i < 100; i++)
+                    Log.Write("saving document " + i, new InvalidOperationException("disk is full"));
+                Log.Provider.Shutdown();
+
+                Assert.InRange(new FileInfo(small).Length, 1, 20000);
+                Assert.True(new FileInfo(path).Length > 20000);
+            }
+            finally
+            {
+                Log.Provider = null;
+            }
+        }
+
+        [Fact]
         public void LogWithoutProviderWritesItsFileAndDropsEntriesBelowTheLevel()
         {
             string path = TempFile("plain.log");
