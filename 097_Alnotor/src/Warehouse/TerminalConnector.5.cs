@@ -564,6 +564,8 @@ namespace Alnotor.Warehouse
 						foreach(Packing p_packing in product.Packings)
 							if(p_packing.Id.StartsWith(UnitId + "_"))
 								i++;
+						while(product.Packings.FindById(UnitId + "_" + (i+1).ToString(), true) != null)
+							i++;
 
 						packing.Id = UnitId + "_" + (i+1).ToString();
 					}
