@@ -371,6 +371,8 @@ namespace Alnotor.Warehouse
                 if (item.Id.StartsWith(basedOn + "_"))
                     qty++;
             }
+            while (packs.FindById(string.Format("{0}_{1}", basedOn, qty + 1)) != null)
+                qty++;
             return string.Format("{0}_{1}", basedOn, qty+1);
         }
 
