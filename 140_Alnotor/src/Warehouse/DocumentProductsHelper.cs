@@ -347,6 +347,8 @@ namespace Alnotor.Warehouse
 				if (pack.Id.StartsWith(basedOn + "_"))
 					existedPacksStartedWithBasedOn++;
 			}
+			while (packs.FindById(String.Format("{0}_{1}", basedOn, existedPacksStartedWithBasedOn + 1)) != null)
+				existedPacksStartedWithBasedOn++;
 			return String.Format("{0}_{1}", basedOn, existedPacksStartedWithBasedOn + 1);
 		}
 
