@@ -554,7 +554,8 @@ namespace Alnotor.InventoryChecking
 				if (ValuesArray != null)
 					GetConnectionParams(ValuesArray);
 
-				Connect();
+				if (!Connect() && lastException != null)
+					throw lastException;
 
 				if (!workWithServer && !UseExchangeFolder)
 				{
