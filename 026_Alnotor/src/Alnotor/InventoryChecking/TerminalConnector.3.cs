@@ -481,7 +481,7 @@ namespace Alnotor.InventoryChecking
                                     break;
                                 }
                             }
-                            if (addThisBarcode)
+                            if (addThisBarcode && !String.IsNullOrEmpty(barcode))
                                 newPacking.Barcode = newPacking.Barcode + "|" + barcode;
                         }
                     }
