@@ -526,7 +526,7 @@ namespace MelleVia.JalsaRia
 							{
 								// This changes the caller's predicate, so later tags in the same
 								// inventory start from the shortened length too.
-								predicate.TIDLength -= 2;	// попробовать прочитать короче
+								predicate.TIDLength = (byte)Math.Max(0, predicate.TIDLength - 2);	// попробовать прочитать короче
 							}
 							else
 							{
@@ -552,7 +552,7 @@ namespace MelleVia.JalsaRia
 							{
 								// Same shortening as for TID; the reduced UserLength also persists
 								// in the predicate.
-								predicate.UserLength -= 2;	// попробовать прочитать короче
+								predicate.UserLength = (byte)Math.Max(0, predicate.UserLength - 2);	// попробовать прочитать короче
 							}
 							else
 							{
