@@ -118,7 +118,7 @@ namespace Alnotor.Warehouse.Compact
                 _fTurnedOn = false;
             }
 
-            public void Dispose()
+            public override void Dispose()
             {
                 // Dispose only disables scanning; the window stays registered with the driver.
                 TurnOff();
