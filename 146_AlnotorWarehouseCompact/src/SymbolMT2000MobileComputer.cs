@@ -484,7 +484,7 @@ namespace Alnotor.Warehouse.Compact
 				OnScan(additionalCodeValue, additionalCodeType);
 			}
 
-			public void Dispose()
+			public override void Dispose()
 			{
 				base.Dispose();
 				// The read is cancelled before the reader is disabled and released.
