@@ -308,7 +308,7 @@ namespace Alnotor.Warehouse.Compact
 				OnScan(barcode);
 			}
 
-			public void Dispose()
+			public override void Dispose()
 			{
 				// The message window is disposed first so no further scan notifications arrive,
 				// then the reader is set back to no active device.
