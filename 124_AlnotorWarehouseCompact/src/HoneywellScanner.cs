@@ -125,7 +125,7 @@ namespace Alnotor.Warehouse.Compact
 			}
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			base.Dispose();
 
