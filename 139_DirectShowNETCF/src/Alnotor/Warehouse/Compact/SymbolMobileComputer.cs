@@ -546,7 +546,7 @@ namespace Alnotor.Warehouse.Compact
 			/// Scans stop before the reader is torn down, so no ReadNotify runs against a disposed
 			/// reader.
 			/// </summary>
-			public void Dispose()
+			public override void Dispose()
 			{
 
 				base.Dispose();
