@@ -103,13 +103,13 @@ namespace Alnotor.Printing
                 return GetDefaultPrinterLabelDir(PrinterModel);
             }
 
-            // For a bare name only the .lbl file decides, and whether the .raw file exists does
-            // not change the result.
+            // For a bare name the model's own directory is kept when either the .raw or the .lbl
+            // file exists there.
             checkPath =
                 Path.Combine(PathConfiguration.LabelTemplatesPath, Path.Combine(PrinterModel, labelFileName1C));
 
             // проверяем наличие файла этикетки, если нет, то берем модель принтера по умолчанию
-            if (!File.Exists(checkPath))
+            if (!File.Exists(checkPath) && !File.Exists(Path.Combine(PathConfiguration.LabelTemplatesPath, Path.Combine(PrinterModel, labelFileName))))
             {
                 return GetDefaultPrinterLabelDir(PrinterModel);
             }
