@@ -136,6 +136,21 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// Each driver opened on the data server with a database id that the connector does not know (1C's settings array:
+        /// the server, the id, no proxy, no port, rewrite the book) reports the failure and tells why.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(TerminalConnector))]
+        [InlineData(typeof(Alnotor.InventoryChecking.TerminalConnector))]
+        public void OpenOnAnUnknownDataServerDatabaseFails(Type type)
+        {
+            var connector = (IReflect)Activator.CreateInstance(type);
+            object[] open = { OneCValues.Of(true, Guid.NewGuid().ToString(), "", 0, true), "" };
+            Assert.False((bool)Call(connector, "Open", open));
+            Assert.Contains("Не удалось установить соединение с сервером.", LastError(connector));
+        }
+
+        /// <summary>
         /// The inventory driver opened on the data server (1C's settings array: the server, the database's id, no proxy, no
         /// port, rewrite the book) uploads 1C's products table to it: the units book, the book emptied, the products in
         /// batches (BeginUploadProducts, UploadProducts, EndUploadProducts); the server's book then holds them. Opened on a
