@@ -129,5 +129,17 @@ namespace Enterprise.Tests
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
             Call(reader, "Disconnect");
         }
+
+        /// <summary>With two tags in its field, the JalsaRia driver reads the TID of the tag asked for, not of the first that answers.</summary>
+        [Fact]
+        public void JalsaRiaDriverReadsTheTidOfTheTagAskedFor()
+        {
+            foreach (string lib in new[] { "libRRU9809.so", "libCP210xManufacturing.so" })
+                Assert.NotEqual(IntPtr.Zero, dlopen(System.IO.Path.Combine(ProgramRunner.OutDir, lib), 0x102));
+            Environment.SetEnvironmentVariable("JALSARIA_FIELD", "30351930644B50C0000003E9:E2801105200074AB12340000;311519306400000001000000:E2801105200074AB12350000");
+            object reader = Call(Api(), "ConnectToReader", "JalsaRia:RRU9809USB-L:COM3");
+            Assert.Equal("E2801105200074AB12350000", Get(Call(reader, "ReadTID", "311519306400000001000000", 0), "BinaryString"));
+            Call(reader, "Disconnect");
+        }
     }
 }
