@@ -79,7 +79,16 @@ namespace Alnotor.Warehouse
                 else if (v1 is long || v2 is long)
                     return Convert.ToInt64(v1) + Convert.ToInt64(v2);
                 else if (v1 is int || v2 is int)
-                    return Convert.ToInt32(v1) + Convert.ToInt32(v2);
+                {
+                    try
+                    {
+                        return Convert.ToInt32(v1) + Convert.ToInt32(v2);
+                    }
+                    catch (FormatException)
+                    {
+                        return v1.ToString() + v2.ToString();
+                    }
+                }
                 else
                     return v1.ToString() + v2.ToString();
             }
