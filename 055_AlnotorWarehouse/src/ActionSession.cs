@@ -166,9 +166,16 @@ namespace Alnotor.Warehouse
                 return new CDATA(args);
 
             // Any public method of this instance can be called from a script, matched
-            // case-insensitively; an overloaded name makes GetMethod throw
-            // AmbiguousMatchException.
-            MethodInfo method = GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            // case-insensitively; an overloaded name is bound by the arguments.
+            MethodInfo method;
+            try
+            {
+                method = GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.IgnoreCase);
+            }
+            catch (AmbiguousMatchException)
+            {
+                return GetType().InvokeMember(name, BindingFlags.InvokeMethod | BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance | BindingFlags.IgnoreCase, null, this, args);
+            }
             if (null == method)
                 throw new MissingMethodException("unknown function '" + name + "'");
 
