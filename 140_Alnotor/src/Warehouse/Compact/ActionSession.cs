@@ -1419,7 +1419,15 @@ namespace Alnotor.Warehouse.Compact
             }
             // Script functions are the public methods of this class, matched without regard to
             // case; for example, Is_Of_Type or Eval can be called from an expression.
-            var method = GetType().GetMethod(name, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+            MethodInfo method;
+            try
+            {
+                method = GetType().GetMethod(name, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+            }
+            catch (AmbiguousMatchException)
+            {
+                return GetType().InvokeMember(name, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public, null, this, args);
+            }
             if (method == null)
                 throw new MissingMethodException("unknown function '" + name + "'");
             return method.Invoke(this, args);
