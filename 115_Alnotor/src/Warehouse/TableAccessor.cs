@@ -796,6 +796,7 @@ namespace Alnotor.Warehouse
                 throw new ArgumentNullException("item");
 
             // Make up unique index
+            if (_count == -1) { int total = Count; }
             item.OriginalIndex = _count + _changedRows.AddedRowCount;
 
             // Make uid if empty
@@ -944,7 +945,14 @@ namespace Alnotor.Warehouse
 		public IEnumerator<Row> GetEnumerator()
         {
             // -----
-            return this;
+            int origIndex = -1;
+            for (int i = 0; ; i++)
+            {
+                Row row = _getRow(i, ref origIndex);
+                if (row == null)
+                    yield break;
+                yield return row;
+            }
         }
 
         /// <summary>
@@ -956,7 +964,7 @@ namespace Alnotor.Warehouse
             System.Collections.IEnumerable.GetEnumerator()
         {
             // -----
-            return this;
+            return GetEnumerator();
         }
 
         /// <summary>
@@ -1000,8 +1008,7 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
-        /// The accessor is its own enumerator, so all foreach loops over it share this cursor. Two
-        /// loops running at once interfere with each other.
+        /// The cursor of MoveNext and Reset; each foreach over the accessor has its own enumerator.
         /// </summary>
         Row current = null;
 
