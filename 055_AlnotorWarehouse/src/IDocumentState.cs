@@ -213,7 +213,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection retval = new DocumentStateCollection();
 			foreach (DocumentState ds in this)
-				if (ds.ModifiedDate == date)
+				if (ds.ModifiedDate.Date == date.Date)
 					retval.Add(ds);
 			return retval;
 		}
@@ -225,7 +225,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection retval = new DocumentStateCollection();
 			foreach (DocumentState ds in this)
-				if (ds.InProcessDate == date)
+				if (ds.InProcessDate.Date == date.Date)
 					retval.Add(ds);
 			return retval;
 		}
@@ -237,7 +237,7 @@ namespace Alnotor.Warehouse
 
 			DocumentStateCollection retval = new DocumentStateCollection();
 			foreach (DocumentState ds in this)
-				if (ds.FinishedDate == date)
+				if (ds.FinishedDate.Date == date.Date)
 					retval.Add(ds);
 			return retval;
 		}
