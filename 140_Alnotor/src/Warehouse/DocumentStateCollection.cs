@@ -101,9 +101,7 @@ namespace Alnotor.Warehouse
 			DocumentStateCollection DSC = new DocumentStateCollection();
 			foreach (DocumentState DS in this)
 			{
-				// Exact DateTime equality including ticks; a date-only value like 2024-01-05 00:00
-				// matches only states stamped at exactly midnight.
-				if (DS.ModifiedDate == date)
+				if (DS.ModifiedDate.Date == date.Date)
 					DSC.Add(DS);
 			}
 			return DSC;
@@ -115,7 +113,7 @@ namespace Alnotor.Warehouse
 			DocumentStateCollection DSC = new DocumentStateCollection();
 			foreach (DocumentState DS in this)
 			{
-				if (DS.InProcessDate == date)
+				if (DS.InProcessDate.Date == date.Date)
 					DSC.Add(DS);
 			}
 			return DSC;
@@ -127,7 +125,7 @@ namespace Alnotor.Warehouse
 			DocumentStateCollection DSC = new DocumentStateCollection();
 			foreach (DocumentState DS in this)
 			{
-				if (DS.FinishedDate == date)
+				if (DS.FinishedDate.Date == date.Date)
 					DSC.Add(DS);
 			}
 			return DSC;
