@@ -583,7 +583,7 @@ namespace Alnotor.Warehouse
                 this.dataSearchOrder
                     = DataSearchModeCollection.FromString(dataSearchOrderNames);
             }
-            else
+            else if (useNewFormat || String.IsNullOrEmpty(formater.ReadAttribute(schema, "serverTable", false)))
             {
                 this.dataSearchOrder.Clear();
 
