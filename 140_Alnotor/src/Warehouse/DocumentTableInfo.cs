@@ -342,6 +342,8 @@ namespace Alnotor.Warehouse
 				dataSearchOrder = DataSearchModeCollection.FromString(searchOrder);
 				return;
 			}
+			if (!valuesSet && !string.IsNullOrEmpty(formater.ReadAttribute(schema, "serverTable", false)))
+				return;
 			// This builds the order from the flags. With deviceSide, serverSide and the priority
 			// all true, the result is [Server, Device]. Without the priority it is [Device,
 			// Server]. Erp always goes last.
