@@ -209,6 +209,15 @@ namespace Enterprise.Tests
             Assert.Equal(12.0, session.CalcValue("2*A+AB"));
         }
 
+        [Fact]
+        public void ScriptCallsASessionFunctionWithOverloads()
+        {
+            var session = new ActionSession();
+            session["A"] = 5.0;
+
+            Assert.Equal(5.0, session.EvaluateExpression("FindTemplateValue(\"{A}\")"));
+        }
+
         sealed class Rows : IDataPageRetriever
         {
             public object[] Data;
