@@ -280,6 +280,19 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void TableOfAnOlderFileWithOnlyServerTableKeepsItsSearchOrder()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(new DocumentTableInfo { Name = "Stock", ServerSide = true });
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, " (serverSide|deviceSide|erpSide|searchOrder)=\"[^\"]*\"", "")
+                .Replace(" name=\"Stock\"", " name=\"Stock\" serverTable=\"true\"");
+            Assert.Contains("serverTable=", xml);
+
+            var loaded = (DocumentTableInfo)ReadWithin(xml);
+
+            Assert.True(loaded.ServerSide);
+        }
+
+        [Fact]
         public void PackingWithAChildNodeOfAnotherKindIsReadPastIt()
         {
             string xml = WarehouseModel.Serializer.Serialize(MakeProduct("p1", "Milk", "4600000000017"))
