@@ -38,6 +38,7 @@ namespace Alnotor.Connectivity
         public ArgumentsException(string message, string parameter) : base(string.Format("{0}  Параметр: {1}.", message, parameter)) { }
     }
 
+    [Serializable]
     public class AuthenticationException : Exception
     {
         public AuthenticationException(string message)
@@ -52,6 +53,7 @@ namespace Alnotor.Connectivity
     /// Если нужно передать детализированную информацию, то можно перехватить исключение ДО вызова Event, обработать и выбросить исключение из Event
     /// Одна из целей - не давать обрабатывать ошибку в двух разных местах (не обрабатывать exception дважды)
     /// </summary>
+    [Serializable]
     public class DatabaseException : Exception
     {
         public DatabaseException(string message)

@@ -287,6 +287,11 @@ namespace Alnotor.Warehouse.Compact
 							this.preventInitReader = true;
 						}
 					}
+					else
+					{
+						reader = null;
+						readerData = null;
+					}
 					return false;
 				}
 				catch (Exception ex)// to avoid exceptions like SCAN_INVALID_READER_NAME
@@ -479,7 +484,7 @@ namespace Alnotor.Warehouse.Compact
 				OnScan(additionalCodeValue, additionalCodeType);
 			}
 
-			public void Dispose()
+			public override void Dispose()
 			{
 				base.Dispose();
 				// The read is cancelled before the reader is disabled and released.

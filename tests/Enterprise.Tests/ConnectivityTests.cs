@@ -41,6 +41,26 @@ namespace Enterprise.Tests
     }
 #pragma warning restore 618
 
+    /// <summary>A typical connector: each document event goes to the method subscribed for it.</summary>
+    public class DocumentEventsTestConnector : ConnectorTypical
+    {
+        public string Called;
+
+        public override bool Initialized { get { return true; } }
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { Called = methodName; return null; }
+    }
+
+    /// <summary>A server connector whose method returns a new list each call.</summary>
+    public class ListTestConnector : ConnectorBase
+    {
+        public override bool Initialized { get { return true; } }
+        public override void Initialize() { }
+        public override void Deinitialize() { }
+        public override object InvokeMethod(string methodName, object[] args) { return new System.Collections.Generic.List<string> { "Cells" }; }
+    }
+
     public class ConnectivityTests
     {
         private static ConnectivityManager StartManager(params IConnectivityBase[] connectors)
@@ -94,6 +114,54 @@ namespace Enterprise.Tests
 
             Assert.Equal("Cells", connector.LastArg);
             Assert.Equal("rows of Cells for dev-1", result);
+        }
+
+        [Fact]
+        public void Server_operation_after_a_handler_that_returned_a_list_leaves_the_list_as_it_was()
+        {
+            var strategy = new ServerEventsStrategyBase();
+            ServerConnectorsManager.Intialize(strategy);
+            ServerConnectorsManager.Add(new ListTestConnector { Id = "lists", Enabled = true });
+            strategy.AddHandler(new ServerEventInvokeInfo(EventType.TableUploaded, "lists", "Lists.Get"));
+            strategy.AddHandler(new ServerEventInvokeInfo(EventType.TableUploaded, "", "Mark"));
+            var environment = Alnotor.Warehouse.Environment.Instance;
+            Alnotor.Warehouse.Environment.Instance = new Alnotor.Warehouse.Environment();
+            var mark = new Operation { Name = "Mark", ServerHosted = true };
+            mark.Actions.Add(new AssignAction { Expression = "Marked = 1" });
+            Alnotor.Warehouse.Environment.Instance.Operations.Add(mark);
+            try
+            {
+                object result = ServerConnectorsManager.RunEvent(EventType.TableUploaded, new ServerEventParams(new DeviceInfo { DeviceId = "dev-1" }, null, new object[] { "Cells" }));
+
+                Assert.Equal(new[] { "Cells" }, (System.Collections.Generic.List<string>)result);
+            }
+            finally
+            {
+                Alnotor.Warehouse.Environment.Instance = environment;
+            }
+        }
+
+        [Fact]
+        public void Document_appointing_and_appointed_events_each_reach_the_method_subscribed_for_it()
+        {
+            var connector = new DocumentEventsTestConnector { Id = "typical", Enabled = true };
+            connector.SubscribeEvent(EventType.DocumentAppointed, "Docs.Appointed");
+            connector.SubscribeEvent(EventType.DocumentAppointing, "Docs.Appointing");
+            var di = new DeviceInfo { DeviceId = "dev-1" };
+            var doc = new Document();
+            // The server opens a session for each call before it raises the events.
+            ServerSession.Add(di);
+            try
+            {
+                connector.DocumentAppointing(di, doc.DocumentTypeName, doc);
+                Assert.Equal("Docs.Appointing", connector.Called);
+                connector.DocumentAppointed(di, doc.DocumentTypeName, doc);
+                Assert.Equal("Docs.Appointed", connector.Called);
+            }
+            finally
+            {
+                ServerSession.Remove(Thread.CurrentThread);
+            }
         }
 
         // A saved connector collection (the settings the designer writes) reads back, an entry of an unknown type kept

@@ -176,6 +176,20 @@ namespace Enterprise.Tests
             }
         }
 
+        // A change of user drops the tokens the previous user signed in with: the next request carries the new login and
+        // password (Basic), not the previous user's refresh token.
+        [Fact]
+        public void ChangedCredentialsSignInWithTheNewUserNotThePreviousRefreshToken()
+        {
+            var auth = new Alnotor.Security.DefaultClientAuthenticate("http://localhost/Zalvavik/DataStorage.asmx") { TokenSource = new Alnotor.Security.TokenSource() };
+            auth.SetCredentials("Кладовщик", "2718");
+            auth.TokenSource.SetToken("Кладовщик", "access", "refresh", false);
+            auth.SetCredentials("Приёмщик", "1234");
+            var request = WebRequest.Create("http://localhost/Zalvavik/DataStorage.asmx");
+            auth.Request(request);
+            Assert.Equal("Basic Приёмщик:1234", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(request.Headers["Authorization"])));
+        }
+
         // The IP black list (Server/blacklist.dat of the database's data folder, db/Server): a request from a listed address, as the proxy in
         // front of the server names it, is refused with 403 whatever it asks; other addresses are served.
         [Fact]
@@ -409,6 +423,37 @@ namespace StampAddIn
                 string zip = answer.Substring(answer.IndexOf("<PrepareMainUpdateResult>") + 25);
                 zip = Path.Combine(root, "db") + zip.Substring(0, zip.IndexOf('<'));
                 Assert.Contains("Alnotor.Compact.Core.dll", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(zip)));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
+
+        // A terminal's user update check (IsUserUpdate) answers the date of the newest dated folder under "Client Installer"
+        // that is later than the terminal's, whatever order the folders are listed in.
+        [Fact]
+        public void UserUpdateCheckAnswersTheNewestFolder()
+        {
+            string core = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Alnotor.Compact.Core.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(core));
+            var parameters = new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = core };
+            Assert.False(System.CodeDom.Compiler.CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(parameters,
+                "[assembly: System.Reflection.AssemblyInformationalVersion(\"2.5.0.0\")] class C { }").Errors.HasErrors);
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings, null, "Client Installer/install20.ini", "[App]\nCabFiles=client.cab\n");
+            try
+            {
+                WriteCabinet(Path.Combine(root, "db", "Client Installer", "client.cab"), "Alnotor.Compact.Core.dll", File.ReadAllBytes(core));
+                foreach (string folder in new[] { "2024-01-05", "2024-03-07", "2025-06-15", "2024-02-11", "2024-04-01", "2024-05-09" })
+                    Directory.CreateDirectory(Path.Combine(root, "db", "Client Installer", folder));
+                string update = url.Replace("DataStorage.asmx", "UpdateService.asmx");
+                var instance = new AppInstance { Id = Guid.NewGuid().ToString(), Name = "test", Folder = Path.Combine(root, "db") };
+                Func<string, string, string> call = (method, arguments) => CassiniTests.Send(update, string.Format(Soap,
+                    "<" + method + " xmlns=\"http://alnotor.ru/EasyWarehouse\">" + arguments + "</" + method + ">"), "\"http://alnotor.ru/EasyWarehouse/" + method + "\"");
+                call("InitializeService", "<strAppInstance>" + System.Security.SecurityElement.Escape(instance.Serialize()) + "</strAppInstance>");
+                Assert.Contains("2025", call("IsUserUpdate", "<strPreset></strPreset><dtClient>2000-01-01T00:00:00</dtClient>"));
             }
             finally
             {

@@ -209,6 +209,15 @@ namespace Enterprise.Tests
             Assert.Equal(12.0, session.CalcValue("2*A+AB"));
         }
 
+        [Fact]
+        public void ScriptCallsASessionFunctionWithOverloads()
+        {
+            var session = new ActionSession();
+            session["A"] = 5.0;
+
+            Assert.Equal(5.0, session.EvaluateExpression("FindTemplateValue(\"{A}\")"));
+        }
+
         sealed class Rows : IDataPageRetriever
         {
             public object[] Data;
@@ -268,6 +277,19 @@ namespace Enterprise.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void TableOfAnOlderFileWithOnlyServerTableKeepsItsSearchOrder()
+        {
+            string xml = WarehouseModel.Serializer.Serialize(new DocumentTableInfo { Name = "Stock", ServerSide = true });
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, " (serverSide|deviceSide|erpSide|searchOrder)=\"[^\"]*\"", "")
+                .Replace(" name=\"Stock\"", " name=\"Stock\" serverTable=\"true\"");
+            Assert.Contains("serverTable=", xml);
+
+            var loaded = (DocumentTableInfo)ReadWithin(xml);
+
+            Assert.True(loaded.ServerSide);
         }
 
         [Fact]

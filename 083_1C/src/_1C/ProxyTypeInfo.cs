@@ -405,7 +405,7 @@ namespace _1C
 					{
 						string alias = entry.Key as string;
 						string realName = entry.Value as string;
-						if(alregAllMethod.Name == realName)
+						if(alregAllMethod.Name != realName)
 							continue;
 
 						ProxyPropertyInfo pi = new ProxyPropertyInfo(type, alias, alregAllMethod);
@@ -546,7 +546,7 @@ namespace _1C
 					foreach(DictionaryEntry entry in methodAliasToRealName)
 					{
 						string realName = entry.Value as string;
-						if(mis[i].Name == realName)
+						if(mis[i].Name != realName)
 							continue;
 
 						ProxyMethodInfo pi = new ProxyMethodInfo(type, entry.Key as string, mis[i]);

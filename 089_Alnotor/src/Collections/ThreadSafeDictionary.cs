@@ -28,16 +28,18 @@ namespace Alnotor.Collections
 		public ICollection<TKey> Keys
 		{
 			get {
-				// Wraps the live key collection without taking the lock, so it can change while
-				// callers read it.
-				return new ThreadSafeCollection<TKey>(_dictInner.Keys);
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return new ThreadSafeCollection<TKey>(_dictInner.Keys); }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
 		public ICollection<TValue> Values
 		{
 			get {
-				return new ThreadSafeCollection<TValue>(_dictInner.Values);
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return new ThreadSafeCollection<TValue>(_dictInner.Values); }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 		}
 
@@ -45,12 +47,29 @@ namespace Alnotor.Collections
 		{
 			get
 			{
-				// The indexer takes no lock, so it can race with writers that use the lock.
-				return _dictInner[key];
+				_rwLock.AcquireReaderLock(Timeout);
+				try { return _dictInner[key]; }
+				finally { _rwLock.ReleaseReaderLock(); }
 			}
 			set
 			{
-				_dictInner[key] = value;
+				bool bLocked = false;
+				try
+				{
+					_rwLock.AcquireWriterLock(Timeout);
+					bLocked = true;
+					_dictInner[key] = value;
+				}
+				catch (ApplicationException ex)
+				{
+					Log.LockTimeout(GetType() + ".this[]: AcquireWriterLock timeout", ex);
+					throw;
+				}
+				finally
+				{
+					if (bLocked)
+						_rwLock.ReleaseWriterLock();
+				}
 			}
 		}
 
@@ -170,7 +189,23 @@ namespace Alnotor.Collections
 
 		public void Add(KeyValuePair<TKey, TValue> item)
 		{
-			((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Add(item);
+			bool bLocked = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Timeout);
+				bLocked = true;
+				((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Add(item);
+			}
+			catch (ApplicationException ex)
+			{
+				Log.LockTimeout(GetType() + ".Add: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (bLocked)
+					_rwLock.ReleaseWriterLock();
+			}
 		}
 
 		public void Clear()
@@ -206,7 +241,25 @@ namespace Alnotor.Collections
 
 		public bool Remove(KeyValuePair<TKey, TValue> item)
 		{
-			return ((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Remove(item);
+			bool bResult = false;
+			bool bLocked = false;
+			try
+			{
+				_rwLock.AcquireWriterLock(Timeout);
+				bLocked = true;
+				bResult = ((ICollection<KeyValuePair<TKey, TValue>>)_dictInner).Remove(item);
+			}
+			catch (ApplicationException ex)
+			{
+				Log.LockTimeout(GetType() + ".Remove: AcquireWriterLock timeout", ex);
+				throw;
+			}
+			finally
+			{
+				if (bLocked)
+					_rwLock.ReleaseWriterLock();
+			}
+			return bResult;
 		}
 
 		public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()

@@ -177,7 +177,7 @@ namespace Alnotor.InventoryChecking
                             val = "";
 
                         if (headers[col] == null || headers[col] == string.Empty)
-                            throw new KnownException("Пустое имя поля");
+                            continue;
 
                         string header = headers[col].ToLower();
                         if (uploadTableFieldToName.ContainsKey(header))
@@ -481,7 +481,7 @@ namespace Alnotor.InventoryChecking
                                     break;
                                 }
                             }
-                            if (addThisBarcode)
+                            if (addThisBarcode && !String.IsNullOrEmpty(barcode))
                                 newPacking.Barcode = newPacking.Barcode + "|" + barcode;
                         }
                     }
