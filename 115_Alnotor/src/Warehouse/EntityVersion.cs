@@ -114,7 +114,7 @@ namespace Alnotor.Warehouse
 			System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", System.Reflection.BindingFlags.Instance|System.Reflection.BindingFlags.NonPublic);
 			// Items are placed into CollectionBase's private list field through reflection,
 			// bypassing OnValidate and OnInsert.
-			fieldInfo.SetValue(this, new ArrayList(_items));
+			fieldInfo.SetValue(this, new ArrayList(new ArrayList(_items).GetRange(0, _count)));
 		}
 
 		protected override void OnValidate(Object element)
