@@ -1053,6 +1053,8 @@ namespace Alnotor.Warehouse
                 operations = new OperationCollection();
             if (tables == null)
                 tables = new DocumentTableInfoCollection();
+            if (warehouses == null)
+                warehouses = new WarehouseCollection();
         }
 
         #endregion
