@@ -418,7 +418,7 @@ namespace Alnotor.Warehouse
                     terminalTmp = new RemovableDisk();
                     terminalTmp.Connect();
                 }
-                else throw new Exception(TR.Translate("AZ6t8g-242", @"Connected device not found."));
+                else return null;
             }
 
             return terminalTmp;
