@@ -340,7 +340,7 @@ namespace Alnotor.Warehouse
 					{
 						continue;
 					}
-					formater.WriteAttribute(schema, entry.XmlMemberName, entry.BasedOn.GetValue(this), false);
+					formater.WriteAttribute(schema, entry.XmlMemberName, (entry.MemberName == "EanAI") ? (object)eanAI.ToString() : entry.BasedOn.GetValue(this), false);
 				}
 			}
 
