@@ -352,6 +352,8 @@ namespace Alnotor.Warehouse
             }
             set
             {
+                if (eanAI != value)
+                    eanAICompat = null;
                 eanAI = value;                
             }
         }
