@@ -168,7 +168,9 @@ namespace Alnotor.Warehouse
             int size = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
             System.Reflection.FieldInfo f = typeof(CollectionBase).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            f.SetValue(this, new System.Collections.ArrayList(array));
+            System.Collections.ArrayList list = new System.Collections.ArrayList(array);
+            list.RemoveRange(size, list.Count - size);
+            f.SetValue(this, list);
         }
 
         protected override void OnValidate(object element)
