@@ -170,12 +170,12 @@ namespace Alnotor.Warehouse
 				bool process = true;
 				string fnameWithOutExtn = Path.GetFileNameWithoutExtension(file.Name);
 
-				// Compares names by substring, so "A" also matches a listed "AB.lbl". A matched
+				// Compares whole names without extension. A matched
 				// .lbl or .raw entry is replaced by the current file, so of two files sharing a
 				// name the later one in the listing wins.
 				foreach (string label in labels)
 				{
-					if (label.Contains(fnameWithOutExtn))
+					if (Path.GetFileNameWithoutExtension(label) == fnameWithOutExtn)
 					{
 						if (label.ToLower().EndsWith(".lbl"))
 						{
