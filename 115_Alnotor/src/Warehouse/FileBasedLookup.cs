@@ -89,7 +89,7 @@ namespace Alnotor.Warehouse
                 FileStream stream = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 reader = new BinaryReader(stream);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
-                length = reader.ReadInt32();
+                length = stream.Length == 0 ? 0 : reader.ReadInt32();
                 // Example: length 10 gives string data starting at byte (1 + 10) * 4 = 44.
                 offsetToStrings = (1 + length) * 4;
             }
@@ -120,13 +120,13 @@ namespace Alnotor.Warehouse
                 using (BinaryWriter writer = new BinaryWriter(stream))
                 {
                     // Записать длину волшебного массива
-                    writer.Write(data.Length);
+                    writer.Write(index1.Length);
 
                     // Записать заглушку на вставку смещений
                     for (int i = 0; i < index1.Length; i++)
                         writer.Write(0);
 
-                    int[] offsets = new int[index1.Length];
+                    int[] offsets = new int[data.Length];
                     int offset = 0;
 
                     // Пройтись по всем символам и распихать их по второму индексу регулируя смещения
@@ -248,6 +248,7 @@ namespace Alnotor.Warehouse
         {
             int lower = 0;
             int upper = currentUow.length - 1;
+            if (upper < 0) return new List<int>();
             int found_index;
             char c;
 
