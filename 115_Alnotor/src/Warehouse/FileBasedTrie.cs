@@ -227,9 +227,9 @@ namespace Alnotor.Warehouse
 					if (entry.str.Length > str.Length)
 					{
 						c = '\0';
-						break;
 					}
-                    c = str[position];
+                    else
+                        c = str[position];
                 }
                 else
 					c = str[position];
@@ -253,6 +253,7 @@ namespace Alnotor.Warehouse
 			
             //неуспешный поиск, добавляем...
 
+			long tagIndex = WriteValue(tag);
 			difIndex = difs.Allocate();
 			dif = new TrieEntry_Dif();
 			dif.c = c;
@@ -267,7 +268,7 @@ namespace Alnotor.Warehouse
 			difs[difIndex] = dif;
 
 			entry.strIndex = WriteKey(str);
-			entry.tagIndex = WriteValue(tag);
+			entry.tagIndex = tagIndex;
 			entry.difIndex = -1;
 			entries[entryIndex] = entry;
 
@@ -617,11 +618,10 @@ namespace Alnotor.Warehouse
 					{
 						entryIndex = dif.entryIndex;
 						found = true;
-						break;
 					}
                     // A '\0' dif at or before the position marks a shorter stored key ending
                     // there, so it is a prefix of str.
-                    if (dif.c == '\0' && dif.position <= position)
+                    else if (dif.c == '\0' && dif.position <= position)
                     {
                         entry = entries[dif.entryIndex];
 						tags.Add(new DictionaryEntry(entry.str, ReadValue(entry.tagIndex)));
