@@ -785,7 +785,12 @@ namespace Alnotor.Warehouse
                         nextLevelPointer = te.rightIndex;
 
                 if (nextLevelPointer == 0)
-                    return null;
+                {
+                    if (ind == str.Length)
+                        break;
+                    else
+                        return null;
+                }
             }
 
             ArrayList tags = new ArrayList();
