@@ -22,9 +22,9 @@ namespace Alnotor.Warehouse
 		#region Публичные методы класса
 
 		/// <summary>
-		/// Static field. Every new CellFolderExchanger replaces the core used by all instances.
+		/// Core of this exchanger, bound to its own file and owner.
 		/// </summary>
-		public static CellExchangeFileCore _exch;
+		public CellExchangeFileCore _exch;
 
 		public CellFolderExchanger(AppInstance currentApp, StorageConnector storageConnector)
 			: base(currentApp, storageConnector)
