@@ -82,9 +82,8 @@ using Alnotor.Warehouse.Design;
         {
             get
             {
-                // The getter looks for "{FirstCellId}" while the setter adds and removes
-                // "{FirstStorage.Barcode}", so a value set here is not reported back as true by
-                // this getter.
+                // The getter looks for the same "{FirstCellId}" value that the setter adds and
+                // removes.
                 foreach(FieldValue fv in query.Where)
                     if (fv.FieldName == "FirstCellId" && "{FirstCellId}".Equals(fv.Value))
                         return true;
@@ -96,11 +95,11 @@ using Alnotor.Warehouse.Design;
                 // "{FirstCellId}" entry.
                 if (FilterByFirstStorage != value)
                 {
-                    if (value) query.Where.Add(new FieldValue("FirstCellId", "{FirstStorage.Barcode}"));
+                    if (value) query.Where.Add(new FieldValue("FirstCellId", "{FirstCellId}"));
                     else
                     {
                         foreach(FieldValue fv in query.Where)
-                            if (fv.FieldName == "FirstCellId" && "{FirstStorage.Barcode}".Equals(fv.Value))
+                            if (fv.FieldName == "FirstCellId" && "{FirstCellId}".Equals(fv.Value))
                             {
                                 // Returns right after Remove so the foreach does not continue over
                                 // a modified collection.
@@ -119,8 +118,8 @@ using Alnotor.Warehouse.Design;
         {
             get
             {
-                // Same pairing as the first-storage filter: the getter matches "{SecondCellId}",
-                // the setter writes "{SecondStorage.Barcode}".
+                // Same pairing as the first-storage filter: the getter matches the
+                // "{SecondCellId}" value the setter writes.
                 foreach (FieldValue fv in query.Where)
                     if (fv.FieldName == "SecondCellId" && "{SecondCellId}".Equals(fv.Value))
                         return true;
@@ -130,11 +129,11 @@ using Alnotor.Warehouse.Design;
             {
                 if (FilterBySecondStorage != value)
                 {
-                    if (value) query.Where.Add(new FieldValue("SecondCellId", "{SecondStorage.Barcode}"));
+                    if (value) query.Where.Add(new FieldValue("SecondCellId", "{SecondCellId}"));
                     else
                     {
                         foreach (FieldValue fv in query.Where)
-                            if (fv.FieldName == "SecondCellId" && "{SecondStorage.Barcode}".Equals(fv.Value))
+                            if (fv.FieldName == "SecondCellId" && "{SecondCellId}".Equals(fv.Value))
                             {
                                 // Leaving the loop at once avoids enumerating the Where list after
                                 // it has changed.
