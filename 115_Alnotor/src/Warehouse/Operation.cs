@@ -184,7 +184,7 @@ namespace Alnotor.Warehouse
 					return true;
 				else if (fullscreen == InheritableBool.False)
 					return false;
-				else if (parentActivity != null)
+				else if (parentActivity != null && !ReferenceEquals(parentActivity, this))
 					return parentActivity.FullscreenValue;
 				else
 					return false;
