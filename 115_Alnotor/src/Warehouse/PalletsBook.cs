@@ -41,7 +41,7 @@ namespace Alnotor.Warehouse
         {
             // Stores the book as singleton data under its type name. Only one PalletsBook is
             // stored.
-            dataReader.WriteSingletonData("Alnotor.Warehouse.PalletsBook", typeof(PalletsBook));
+            dataReader.WriteSingletonData("Alnotor.Warehouse.PalletsBook", this);
         }
 
         /// <summary>
