@@ -152,7 +152,7 @@ namespace Alnotor.Warehouse
                             System.Drawing.Imaging.ImageFormat format = bitm.RawFormat;
                             // GIF, JPEG and PNG keep their format. Anything else, such as BMP, is
                             // re-encoded as JPEG.
-                            if (bitm.RawFormat != System.Drawing.Imaging.ImageFormat.Gif && bitm.RawFormat != System.Drawing.Imaging.ImageFormat.Jpeg && bitm.RawFormat != System.Drawing.Imaging.ImageFormat.Png)
+                            if (!bitm.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Gif) && !bitm.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Jpeg) && !bitm.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.Png))
                                 format = System.Drawing.Imaging.ImageFormat.Jpeg;
                             bitm.Save(ms, format);
                             byte[] bts = ms.ToArray();
