@@ -65,6 +65,10 @@ namespace Alnotor.Warehouse
             // UserName
             if (values.Contains("userName")) this.userName =
                     Convertion.Convert(values["userName"], typeof(string)) as string;
+
+            // LabelName
+            if (values.Contains("labelName")) this.labelName =
+                    Convertion.Convert(values["labelName"], typeof(string)) as string;
         }
 
 		#endregion
@@ -187,8 +191,8 @@ namespace Alnotor.Warehouse
         #region [ LabelName ]
 
         /// <summary>
-        /// LabelName is not read by the serialization constructor, so it stays null after that
-        /// path.
+        /// LabelName is read by the serialization constructor when its entry is present; otherwise
+        /// it stays null after that path.
         /// </summary>
         private string labelName;
 
