@@ -79,8 +79,8 @@ namespace Alnotor.Warehouse
             CancelAndWait();
 			// A normal start drops everything collected so far; a restart keeps the collected
 			// products and rewinds Index to 0 so the writer serializes them again from the first
-			// one.
-			if (!fRestart)
+			// one. Unsafe writing keeps no products, so a restart there drops everything too.
+			if (!fRestart || UnsafeWriting)
 			{
 				_products.Clear();
 			}
