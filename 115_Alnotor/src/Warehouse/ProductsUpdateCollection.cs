@@ -53,7 +53,10 @@ namespace Alnotor.Warehouse
             int count = (int)Alnotor.DataCollection.Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
             // If the field is not found, fi is null and SetValue throws.
             FieldInfo fi = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-            fi.SetValue(this, new System.Collections.ArrayList(items));
+            System.Collections.ArrayList list = new System.Collections.ArrayList(items);
+            if (count < list.Count)
+                list.RemoveRange(count, list.Count - count);
+            fi.SetValue(this, list);
         }
 
         #endregion // Serialization
