@@ -51,6 +51,13 @@ namespace Alnotor.Warehouse
                 this.multiline = (bool)Alnotor.DataCollection.Convertion.Convert(values["multiline"], typeof(bool));
             if (values.Contains("id"))
                 this.id = Alnotor.DataCollection.Convertion.Convert(values["id"], typeof(string)) as string;
+            if (values.Contains("packingIds"))
+            {
+                string[] ids = values["packingIds"] as string[];
+                if (ids != null)
+                    foreach (string packingId in ids)
+                        this.packingIds.Add(packingId);
+            }
         }
 
         #endregion // Serialization
