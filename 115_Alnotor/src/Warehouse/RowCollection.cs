@@ -227,8 +227,8 @@ namespace Alnotor.Warehouse
 			// -----
 			RowCollection result = new RowCollection();
 			// Matching follows the same rules as FindFirstByField. The rows in the result are
-			// shared, not copied. Adding them through Add rebinds them to the result's null
-			// document table.
+			// shared, not copied. They are added through InnerList, so they keep their document
+			// table.
 			foreach (Row row in this)
 			{
 				// A missing or null field is treated like an empty value.
@@ -237,7 +237,7 @@ namespace Alnotor.Warehouse
 				{
 					// A null or empty-string search value also selects rows whose field is null.
 					if (value == null || value.ToString() == string.Empty)
-						result.Add(row);
+						result.InnerList.Add(row);
 					else
 						continue;
 				}
@@ -245,7 +245,7 @@ namespace Alnotor.Warehouse
 				{
 					// Uses the same type-strict Equals rule as FindFirstByField.
 					if (field.Equals(value))
-						result.Add(row);
+						result.InnerList.Add(row);
 					else
 						continue;
 				}
