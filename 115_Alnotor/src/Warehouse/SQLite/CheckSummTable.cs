@@ -244,6 +244,13 @@ namespace Alnotor.Warehouse.SQLite
     {
         public HashCodeDataReaderCalculator() : base() {}
 
+        private static int bytesHash(byte[] b)
+        {
+            int h = 5381;
+            foreach (byte x in b) h = (h << 5) + h + x;
+            return h;
+        }
+
         /// <summary>
         /// Hashes every field of every row, reading the reader to its end. Fields go alternately
         /// into hash1 and hash2 by the parity of the running count, so the two accumulators split
@@ -264,6 +271,7 @@ namespace Alnotor.Warehouse.SQLite
                         hash = 5381;
                         Add(0, false); // чтобы знать - где был нулл
                     }
+                    else if (o is byte[]) hash = bytesHash((byte[])o);
                     else hash = o.GetHashCode();
                     // In C#, + binds tighter than ^, so the value is ((h << 5) + h + (h >> 27)) ^
                     // hash. For example, with h = 1 and hash = 0 this gives 32 + 1 + 0 = 33. The
