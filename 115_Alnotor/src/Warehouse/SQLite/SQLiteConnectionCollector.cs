@@ -49,7 +49,10 @@ namespace Alnotor.Warehouse.SQLite
 
         public static bool HasConnection(string filename)
         {
-            return _files.ContainsKey(filename);
+            lock (_lockFiles)
+            {
+                return _files.ContainsKey(filename);
+            }
         }
 
         public static void ReleaseConnection(string filename)
