@@ -1173,7 +1173,10 @@ namespace Alnotor.Warehouse
             Thread th = new Thread(new ParameterizedThreadStart(intAsyncUploadProducts));
             // The thread is registered before it starts, so EndUploadProducts cannot find the list
             // empty while this batch is still pending.
-            this.uploadThreads.Add(th);
+            lock (this.uploadThreads)
+            {
+                this.uploadThreads.Add(th);
+            }
             th.Start(bookPart);
 
             asyncCallsCount++;
@@ -1228,7 +1231,10 @@ namespace Alnotor.Warehouse
                 }
                 finally
                 {
-                    this.uploadThreads.Remove(Thread.CurrentThread);
+                    lock (this.uploadThreads)
+                    {
+                        this.uploadThreads.Remove(Thread.CurrentThread);
+                    }
                 }
             }
         }
