@@ -136,9 +136,9 @@ namespace Alnotor.Warehouse
                 else if (index > startIndex + capacity && index < startIndex + capacity + capacity / 2) // сдвиг вперед
                 {
                     int delta = capacity / 2;
-                    int start = index;
+                    int start = startIndex + delta + delta;
 
-                    ProductCollection products = connector.GetProducts(start, delta);
+                    ProductCollection products = connector.GetProducts(start, capacity - delta);
                     // Copy taken before overwriting, so the shifted rows are read from the old
                     // contents.
                     ArrayList southList = new ArrayList(list);
@@ -154,26 +154,26 @@ namespace Alnotor.Warehouse
                         if (delta + i < list.Count) list[delta + i] = products[i];
                         else list.Add(products[i]);
                     }
-                    // Window now starts delta rows before the index. With capacity 200 and index
-                    // 420, startIndex becomes 320.
-                    startIndex = index - delta;
+                    // Window now starts delta rows after the old start. With capacity 200 and an
+                    // old start of 200, startIndex becomes 300.
+                    startIndex += delta;
                 }
                 else if (index < startIndex && index > startIndex - capacity / 2) // сдвиг назад
                 {
                     int delta = capacity / 2;
                     int start =
-                        (index >= delta)
-                        ? index - delta
+                        (startIndex >= delta)
+                        ? startIndex - delta
                         : 0;
 
-                    ProductCollection newProducts = connector.GetProducts(start, delta);
+                    ProductCollection newProducts = connector.GetProducts(start, startIndex - start);
                     ArrayList northList = new ArrayList(list);
                     for (int i = 0; i < newProducts.Count; i++)
                     {
                         if (i < list.Count) list[i] = newProducts[i];
                         else list.Add(newProducts[i]);
                     }
-                    for (int i = 0; i < delta; i++)
+                    for (int i = 0; i < capacity - newProducts.Count; i++)
                     {
                         if (i >= northList.Count)
                             break;
@@ -288,12 +288,12 @@ namespace Alnotor.Warehouse
 
                     if (index >= prodCount)
                     {
-                        // Past the server rows, document products come first, then added products.
-                        // Count orders them the other way round.
-                        if (index - prodCount < docProducts.Count)
-                            return docProducts[index - prodCount];
+                        // Past the server rows, added products come first, then document products.
+                        // IndexOf and RemoveAt use the same order.
+                        if (index - prodCount < addedProducts.Count)
+                            return addedProducts[index - prodCount];
 
-                        return addedProducts[index - prodCount - docProducts.Count];
+                        return docProducts[index - prodCount - addedProducts.Count];
                     }
 
                     index = GetRealIndex(index);
@@ -324,7 +324,7 @@ namespace Alnotor.Warehouse
                     }
                 }
                 else
-                    return products[index];
+                    return index < products.Count ? products[index] : docProducts[index - products.Count];
             }
             set
             {
@@ -378,8 +378,18 @@ namespace Alnotor.Warehouse
         {
             if (productsOnServer)
             {
-                // IndexOf returns a server-side real index or an appended position, so it is
-                // marked as removed without passing through GetRealIndex.
+                if (addedProducts.Contains(value))
+                {
+                    addedProducts.Remove(value);
+                    return;
+                }
+                if (docProducts.Contains(value as Product))
+                {
+                    docProducts.Remove(value as Product);
+                    return;
+                }
+                // IndexOf returns a server-side real index here, so it is marked as removed
+                // without passing through GetRealIndex.
                 int index = IndexOf(value);
                 if (index == -1)
                     throw new InvalidOperationException();
@@ -425,8 +435,8 @@ namespace Alnotor.Warehouse
 
             int index = docProducts.IndexOf(prod);
 
-            // A document product's index is placed after server and added rows, unlike the
-            // indexer, which puts document products before added ones.
+            // A document product's index is placed after server and added rows, as in the
+            // indexer.
             if (index != -1)
             {
                 if (productsOnServer)
@@ -482,7 +492,7 @@ namespace Alnotor.Warehouse
             get
             {
                 if (productsOnServer)
-                    return totalProducts - removedIndexes.Count + addedProducts.Count + docProducts.Count;
+                    return Math.Max(totalProducts - removedIndexes.Count, 0) + addedProducts.Count + docProducts.Count;
                 else
                     return products.Count + docProducts.Count;
             }
@@ -1041,8 +1051,8 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
-        /// Walks the list by visible index. It skips indexes found in removedIndexes, although
-        /// those keys are real server indexes.
+        /// Walks the list by visible index. It maps each visible index to a real server index
+        /// before checking removedIndexes.
         /// </summary>
         internal class ServerProductsListEnumerator : IEnumerator
         {
@@ -1078,7 +1088,7 @@ namespace Alnotor.Warehouse
                 while (true)
                 {
                     currentIndex++;
-                    if (!list.removedIndexes.ContainsKey(currentIndex))
+                    if (!list.removedIndexes.ContainsKey(list.GetRealIndex(currentIndex)))
                         break;
                 }
 
