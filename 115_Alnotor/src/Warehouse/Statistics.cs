@@ -87,8 +87,7 @@ namespace Alnotor.Warehouse
 
 		/// <summary>
 		/// This is lazy creation without a lock; two threads calling it at first use could each
-		/// build an instance. The MAIN instance appends SQLITE_FIELDS to the base fields, so those
-		/// columns appear twice in its field list.
+		/// build an instance. The MAIN instance adds the Idx and Val columns to the base fields.
 		/// </summary>
 		public static Statistics Get()
 		{
@@ -99,7 +98,7 @@ namespace Alnotor.Warehouse
 			}
 			else
 			{
-				Statistics._statistics = new Statistics("MAIN", "MAIN", Statistics.SQLITE_FIELDS);
+				Statistics._statistics = new Statistics("MAIN", "MAIN", new SQLiteField[] { new SQLiteField("Idx", typeof(string), false, true, true), new SQLiteField("Val", typeof(string), false, false, false) });
 				result = Statistics._statistics;
 			}
 			return result;
@@ -989,7 +988,7 @@ namespace Alnotor.Warehouse
 					this.SetValue(new int?(pc.Count), null);
 				}
 
-				private StatProducts(string strId) : base(strId, "Products")
+				private StatProducts(string strId) : base(strId, "Products", Statistics.StatAppInstance.StatProducts.SQLITE_FIELDS)
 				{
 				}
 
@@ -1456,7 +1455,7 @@ namespace Alnotor.Warehouse
 				new SQLiteField("SearchTime", typeof(int), false, false, false)
 			};
 
-			public StatProduct(string strId) : base(strId, "Product")
+			public StatProduct(string strId) : base(strId, "Product", Statistics.StatProduct.SQLITE_FIELDS)
 			{
 			}
 
@@ -1563,6 +1562,7 @@ namespace Alnotor.Warehouse
 							list = this.GetKeys(lastValue);
 							List<SQLiteFieldValue> values = new List<SQLiteFieldValue>();
 							values.Add(new SQLiteFieldValue("Val", objValue));
+							values.Add(new SQLiteFieldValue("DateTime", DateTime.UtcNow));
 							this._sqlTable.Update(list, values);
 							result = true;
 						}
