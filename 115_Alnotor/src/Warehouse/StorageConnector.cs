@@ -1185,8 +1185,7 @@ namespace Alnotor.Warehouse
         {
             get
             {
-                // The cached cell exchanger is not cleared by OnAppChanged or Disconnect, so after
-                // switching databases it keeps pointing at the factory it was created from.
+                // Created once per selected database; OnAppChanged resets it to null.
                 if (cellExchanger != null) return cellExchanger;
                 if (exchangeFactory == null) throw new Exception(NO_EXCHANGE_HELPER);
                 cellExchanger = exchangeFactory.CreateCellExchanger();
@@ -1744,8 +1743,8 @@ namespace Alnotor.Warehouse
                     var clientAuth = authClient.ClientAuth;
                     clientAuth = DefaultClientAuthenticate.CreateAuthIfNeed(clientAuth, GetCurrentApp().GetSettings().GetDataServerAddress(), () => new TokenSource(), this);
                     clientAuth.SetToken(login, token);
-                    // The auth object built here is not assigned back to the client as in
-                    // SetLoginAndPassword.
+                    // The auth object is assigned back to the client as in SetLoginAndPassword.
+                    authClient.ClientAuth = clientAuth;
                     this.DataStorage.CheckConnection(string.Empty);
                     return token;
                 }
@@ -1864,6 +1863,7 @@ namespace Alnotor.Warehouse
             exchangeFactory = null;
             exchangeHelper = null;
             tableExchanger = null;
+            cellExchanger = null;
             StorageConnector sc = Instance;
             // currentAppId may hold a connection string while currentApp.Id is an id, so this
             // comparison can reset the shared instances even when the database is the same.
