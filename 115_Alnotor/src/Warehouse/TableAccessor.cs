@@ -315,6 +315,10 @@ namespace Alnotor.Warehouse
                 // With a parent set, add, delete and change events on the result are reported to
                 // this accessor. RemoveAt on the result refuses to work.
                 resultTableAccessor.parentAccessor = this;
+                DocumentQuery documentQuery = new DocumentQuery();
+                documentQuery.QueryParameters.Add(new DocumentQueryInternalParameter(0, value));
+                documentQuery.WhereExpression = string.Format("Item.{0}==@0", fieldName);
+                resultTableAccessor.curDocumentQuery = documentQuery;
                 // -----
                 return resultTableAccessor;
             }
@@ -820,6 +824,8 @@ namespace Alnotor.Warehouse
         {
             // The server table is emptied immediately. After that, all local state is reset and
             // reloaded.
+            if (parentAccessor != null)
+                throw new Exception("Unable to clear a table using child table accessor");
             try
             {
                 // -----
