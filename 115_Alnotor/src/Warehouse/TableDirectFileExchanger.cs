@@ -85,9 +85,9 @@ namespace Alnotor.Warehouse
             if (String.IsNullOrEmpty(tableName))
                 throw new ArgumentNullException("tableName");
 
-            // The name is not compared with the bound table here. Any non-empty name resolves to
-            // the single bound table.
-            if (_tableInfo == null)
+            // The name is compared with the bound table here. Any other name is treated as not
+            // found.
+            if (_tableInfo == null || tableName != _tableInfo.Name)
                 throw new Exception(string.Format(MultiLang.TR.Translate("AZ6tYQ-223", "A table named '{0}' was not found."), tableName));
             return _tableInfo;
         }
@@ -204,7 +204,14 @@ namespace Alnotor.Warehouse
             // Calling this with no upload in progress does nothing.
             if (_exchCore == null)
                 return;
-            _exchCore.ResetUpdate();
+            try
+            {
+                _exchCore.ResetUpdate();
+            }
+            finally
+            {
+                _exchCore = null;
+            }
         }
         /// <summary>
         /// Создает постраничный просмотрщик строк таблицы.
