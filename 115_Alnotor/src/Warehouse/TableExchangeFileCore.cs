@@ -628,18 +628,25 @@ namespace Alnotor.Warehouse
 				return null;
             for (int i = 0; i < _uploadTable.Rows.Count; i++)
             {
+                bool matched = false;
                 foreach (FieldInfo fi in _tableInfo.Fields)
                     if (fi.IsSQLKeyIndex)
                     {
-                        // A row matches when any one key-index field is equal, not all of them.
+                        // A row matches when every key-index field is equal.
                         // Only the first match is removed.
-                        if ((bool)GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
+                        if (!(bool)GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
                         {
-                            string res = _uploadTable.Rows[i].Uid;
-                            _uploadTable.Rows.RemoveAt(i);
-                            return res;
+                            matched = false;
+                            break;
                         }
+                        matched = true;
                     }
+                if (matched)
+                {
+                    string res = _uploadTable.Rows[i].Uid;
+                    _uploadTable.Rows.RemoveAt(i);
+                    return res;
+                }
             }
 			return null;
 		}
@@ -653,12 +660,19 @@ namespace Alnotor.Warehouse
 				return null;
 			for (int i = 0; i < _uploadTable.Rows.Count; i++)
 			{
+				bool matched = false;
 				foreach (FieldInfo fi in _tableInfo.Fields)
 					if (fi.IsSQLKeyIndex)
 					{
-						if ((bool)GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
-							return _uploadTable.Rows[i];
+						if (!(bool)GenericMath.Default.Equals(_uploadTable.Rows[i].GetField(fi.FieldName), row.GetField(fi.FieldName)))
+						{
+							matched = false;
+							break;
+						}
+						matched = true;
 					}
+				if (matched)
+					return _uploadTable.Rows[i];
 			}
 			return null;
 		}
