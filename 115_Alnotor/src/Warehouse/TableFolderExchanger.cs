@@ -197,7 +197,14 @@ namespace Alnotor.Warehouse
             TableExchangeFileCore _ec = _exchStorage.Get(tableName);
             if (_ec == null)
                 return;
-            _ec.ResetUpdate();
+            try
+            {
+                _ec.ResetUpdate();
+            }
+            finally
+            {
+                _exchStorage.Remove(tableName);
+            }
         }
         /// <summary>
         /// Создает постраничный просмотрщик строк таблицы.
