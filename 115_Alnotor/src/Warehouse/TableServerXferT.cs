@@ -70,10 +70,18 @@ namespace Alnotor.Warehouse
             if (node != null)
                 throw new Exception(TableExchangeFileCore.TABLE_UPDATE_STARTED);
             node = new TableUploadServerRowsCacheNode(tableName);
-            // The node is added before the server call. If BeginUploadTable throws, the node stays
-            // with UploadStarted false.
+            // The node is added before the server call. If BeginUploadTable throws, the node is
+            // removed again.
             _cacheStorage.Add(node);
-            this.DataStorage.BeginUploadTable(tableName, overwrite);
+            try
+            {
+                this.DataStorage.BeginUploadTable(tableName, overwrite);
+            }
+            catch
+            {
+                _cacheStorage.Remove(tableName);
+                throw;
+            }
             // Set only after the server accepted Begin. Rows and End are refused until then.
             node.UploadStarted = true;
         }
