@@ -416,7 +416,7 @@ namespace Alnotor.Warehouse
 
             while (pos < template.Length)
             {
-                int openPos = template.IndexOf("(", pos);
+                int openPos = IndexOfOpenParenOutsideBraces(template, pos);
                 if (openPos < 0)
                 {
                     break;
@@ -466,6 +466,22 @@ namespace Alnotor.Warehouse
             // Text between the parentheses must be an integer, otherwise this throws
             // FormatException.
             return Int32.Parse(res);
+        }
+
+        private static int IndexOfOpenParenOutsideBraces(string template, int fromPos)
+        {
+            int depth = 0;
+            for (int i = fromPos; i < template.Length; i++)
+            {
+                char c = template[i];
+                if (c == '{')
+                    depth++;
+                else if (c == '}' && depth > 0)
+                    depth--;
+                else if (c == '(' && depth == 0)
+                    return i;
+            }
+            return -1;
         }
         #endregion EAN-128 related functions
 
