@@ -52,6 +52,7 @@ internal class TriePersistCreator
         {
             cnt = 0;
             fullCnt = 0;
+            notTriedProduct = null;
             trieHash = new Dictionary<string, object>();
             lastPackingsBlock.Clear();
             lookupChars = new List<char>();
