@@ -421,8 +421,8 @@ namespace Alnotor.Warehouse
 		{
 			this.Id = newUser.Id;
 			this.Name = newUser.Name;
-			this.PasswordOnly = newUser.PasswordOnly;
-			this.BarcodeOnly = newUser.BarcodeOnly;
+			this.password = newUser.PasswordOnly;
+			this.barcode = newUser.BarcodeOnly;
 			this.Description = newUser.Description;
 			this.GroupId = newUser.GroupId;
 			newUser.RecalkWarehouseIds();
