@@ -59,8 +59,8 @@ namespace Alnotor.Warehouse
             : this()
         {
             Array warehouseCollection = info.GetValue("_items", typeof(object)) as Array;
-            // The count is read and converted but not used; the array length decides how many
-            // items are restored.
+            // The count decides how many items of the array are restored; the rest is spare
+            // capacity.
             int warehouseCount = (int)Alnotor.DataCollection.Convertion.Convert(
                 info.GetValue("_count", typeof(string)), typeof(int)
             );
@@ -69,7 +69,7 @@ namespace Alnotor.Warehouse
             // Writes the list field of CollectionBase through reflection, which bypasses
             // OnValidate and OnInsert for restored items.
             FieldInfo listFieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-            listFieldInfo.SetValue(this, new ArrayList(warehouseCollection));
+            listFieldInfo.SetValue(this, new ArrayList(warehouseCollection.Cast<object>().Take(warehouseCount).ToList()));
         }
 
         protected override void OnValidate(object element)
