@@ -86,8 +86,7 @@ namespace Alnotor.Warehouse
 		/// <summary>
 		/// This is the deserialization constructor. It puts the stored items straight into the
 		/// private list field of CollectionBase through reflection, so OnInsert never runs and
-		/// idToProduct and productLookup start out empty. FindById then returns null for these
-		/// items.
+		/// idToProduct and productLookup are filled here from the stored items.
 		/// </summary>
 		ProductCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
@@ -95,6 +94,15 @@ namespace Alnotor.Warehouse
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 			System.Reflection.FieldInfo fld = typeof(CollectionBase).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 			fld.SetValue(this, new ArrayList(items));
+			foreach (object item in items)
+			{
+				Product product = item as Product;
+				if (product == null)
+					continue;
+				productLookup[product] = true;
+				if (product.Id != null)
+					idToProduct[product.Id] = product;
+			}
 		}
 
 		[Alnotor.DataCollection.Xml.XmlSerializable]
@@ -334,6 +342,8 @@ namespace Alnotor.Warehouse
 			PackedProductCollection res = new PackedProductCollection();
 			foreach (var product in this)
 			{
+				if (product.Packings == null)
+					continue;
 				foreach (var packing in product.Packings)
 				{
 					try
