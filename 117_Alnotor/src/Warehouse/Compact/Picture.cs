@@ -311,7 +311,8 @@ namespace Alnotor.Warehouse.Compact
 
 			        case PreviewCommand.Stop:
 				        PreviewStop();
-				        _command = PreviewCommand.Stopped;
+				        if (_command == PreviewCommand.Stop)
+					        _command = PreviewCommand.Stopped;
 				        break;
 
 			        case PreviewCommand.Capture:
