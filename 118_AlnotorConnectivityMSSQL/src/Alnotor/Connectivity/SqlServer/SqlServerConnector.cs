@@ -811,6 +811,8 @@ namespace Alnotor.Connectivity.SqlServer
 						rows.Add(row);
 					}
 
+					r.Close();
+
 					if (returnParam != null)
 					{
 						var ret = new InvokeResult { Result = rows };
