@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Data.Common;
+using System.Text;
 
 namespace Alnotor.Connectivity.MSSQL
 {
@@ -22,13 +24,16 @@ namespace Alnotor.Connectivity.MSSQL
         public string Password { get; set; }
         public string ConnectionString()
         {
-            // Values are inserted exactly as typed, and a null becomes empty, e.g. "User Id=;".
+            // Values are quoted where needed so each stays a single value, and a null becomes empty, e.g. "User Id=;".
             // The final Password pair has no trailing semicolon.
-            return "data source=" + this.DataSource + ";" + "initial catalog=" + this.Catalog + ";" +
-                   "integrated security=" + this.IntegratedSecurity + ";" +
-                   "MultipleActiveResultSets=" + this.MultipleActiveResultSets + ";" +
-                   "User Id=" + this.UserId + ";" +
-                   "Password=" + this.Password;
+            var builder = new StringBuilder();
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "data source", this.DataSource);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "initial catalog", this.Catalog);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "integrated security", this.IntegratedSecurity);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "MultipleActiveResultSets", this.MultipleActiveResultSets);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "User Id", this.UserId);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "Password", this.Password);
+            return builder.ToString();
         }
     }
 }
