@@ -91,7 +91,7 @@ namespace Alnotor.Connectivity.MSSQL.DB
                 string newInternalName = parameterName + "_" + Guid.NewGuid().ToString( "N" );
 
                 //заменяем старое имя в sql запросе новым
-                rawSQL = rawSQL.Replace( parameterName, newInternalName );
+                rawSQL = Regex.Replace( rawSQL, @"(?<!\w)" + Regex.Escape( parameterName ) + @"(?!\w)", newInternalName );
 
                 //добавляем в список запросов параметров
                 queryParams.Add( newInternalName, parameterValue );
@@ -194,6 +194,7 @@ namespace Alnotor.Connectivity.MSSQL.DB
                     {
                         Log.Write( ex );
                         transaction.Rollback();
+                        throw;
                     }
                 }
             }
