@@ -53,12 +53,14 @@ namespace Alnotor.DataCollection.Remoting
 
 			// POST /testservice/DataCollection.asmx HTTP/1.1
 			string[] requestUri = headers[0].Split(' ');
+			if (requestUri.Length < 3)
+				return "HTTP/1.1 400 Bad Request\r\nContent-Length: 0\r\n\r\n";
 			string httpMethod = requestUri[0];
 			string urlStr = requestUri[1];
 			string httpProtocol = requestUri[2];
 
 			if (httpProtocol != "HTTP/1.1")
-				throw new System.NotSupportedException(string.Format("'{0}' protocol is not supported.", httpProtocol));
+				return "HTTP/1.1 505 HTTP Version Not Supported\r\nContent-Length: 0\r\n\r\n";
 
 			requestDone = false;
 			requestUrl = urlStr;
