@@ -193,8 +193,8 @@ namespace Alnotor.Barcoding
 			{
 				BitmapImage bmpImage = ToBitmapImage(this.BarcodeBitmap);
 				double modulSizeMultiplier = bt.Height * bt.Module * this.BarcodeBitmap.Width / this.BarcodeBitmap.Height;
-				// Drawn at its pixel size; the computed multiplier is not applied.
-				dc.DrawImage(bmpImage, new System.Windows.Rect(x, y, BarcodeBitmap.Width, BarcodeBitmap.Height));
+				// Drawn scaled to the measured width at height bt.Height * bt.Module.
+				dc.DrawImage(bmpImage, new System.Windows.Rect(x, y, modulSizeMultiplier, bt.Height * bt.Module));
 			}
 		}
 
