@@ -759,13 +759,18 @@ namespace Alnotor.Reporting {
                         Save();
                         // Close is executed on the parent so the command routes upward from there
                         // and does not reach this handler again. Cancel leaves the editor open.
-                        ApplicationCommands.Close.Execute(null, Parent as IInputElement);
+                        if (!haveUnsavedChanges) {
+                            ApplicationCommands.Close.Execute(null, Parent as IInputElement);
+                        }
                         break;
 
                     case MessageBoxResult.No:
                         ApplicationCommands.Close.Execute(null, Parent as IInputElement);
                         break;
                 }
+            }
+            else {
+                ApplicationCommands.Close.Execute(null, Parent as IInputElement);
             }
             e.Handled = true;
         }
