@@ -243,6 +243,8 @@ namespace Alnotor.Reporting
 
 			//Запоминаем, чтобы вернуть назад, если кто-то снова захочет использовать модель
 			var oldPageOrientation = printTicket.PageOrientation;
+			if (this.PageOrientation != null)
+				printTicket.PageOrientation = this.PageOrientation;
 
 			try
 			{
@@ -339,15 +341,13 @@ namespace Alnotor.Reporting
 
 			// A page that did not fit the previous sheet is still Current, so repeatCurrent reuses
 			// it instead of advancing.
+			Thickness margin = new Thickness(0);
 			while (repeatCurrent || enumerator.MoveNext())
 			{
-				repeatCurrent = false;
-
 				// Pages get no border unless a border sequence was supplied; a shorter sequence
-				// leaves the remaining pages unbordered.
-				Thickness margin = new Thickness(0);
-
-				if (marginEnumerator != null)
+				// leaves the remaining pages unbordered. A carried page keeps the border already
+				// fetched for it.
+				if (marginEnumerator != null && !repeatCurrent)
 				{
 					if (marginEnumerator.MoveNext())
 					{
@@ -358,6 +358,8 @@ namespace Alnotor.Reporting
 						margin = new Thickness(0);
 					}
 				}
+
+				repeatCurrent = false;
 
 				double totalHeight = 0;
 				double totalWidth = 0;
@@ -394,9 +396,9 @@ namespace Alnotor.Reporting
 						totalHeight += lineHeight;
 					}
 
-					// A page that would pass the sheet height closes this sheet; it is placed on
-					// the next one.
-					if (totalHeight + dp.Size.Height > maxWidth)
+					// A page that would pass the sheet height closes this sheet if it already holds
+					// pages; it is placed on the next one.
+					if (collectCanvas.Children.Count > 0 && totalHeight + dp.Size.Height > maxWidth)
 					{
 						finished = true;
 						break;
@@ -464,7 +466,7 @@ namespace Alnotor.Reporting
 				}
 				else
 				{
-					collectCanvasWidth = totalHeight;
+					collectCanvasWidth = totalWidth;
 				}
 
 				if (pageHeight != null)
@@ -484,7 +486,7 @@ namespace Alnotor.Reporting
 				docPages.Add(new DocumentPage(collectCanvas, new Size(collectCanvasWidth, collectCanvasHeight), Rect.Empty, Rect.Empty));
 
 				//Не поместившаяся страница переносится на следующий лист
-				repeatCurrent = finished && totalHeight > 0;
+				repeatCurrent = finished;
 			}
 
 			return new FlowDocumentPrintedReport(description, pageOrientation, docPages);
@@ -533,9 +535,8 @@ namespace Alnotor.Reporting
 			{
 				if (PageFrom > 0)
 				{
-					// The range length is capped by the page count; PageTo past the end still
-					// indexes from PageFrom and can run out of range.
-					return Math.Min(PageTo - PageFrom + 1, documentPages.Count);
+					// The range length is capped by the pages remaining from PageFrom to the end.
+					return Math.Min(PageTo - PageFrom + 1, documentPages.Count - PageFrom + 1);
 				}
 
 				return documentPages.Count;
@@ -696,10 +697,10 @@ namespace Alnotor.Reporting
 						dc.DrawRectangle(Brushes.White, null, new Rect(size));
 					}
 
-					// The page visual is attached as a child of the new visual, so it must not
-					// already have a visual parent.
-					visual.Children.Add(page.Visual);
+					// The page visual is rendered over the white background without being attached
+					// to a new visual parent.
 					bitmap.Render(visual);
+					bitmap.Render(page.Visual);
 
 					string path = "";
 
