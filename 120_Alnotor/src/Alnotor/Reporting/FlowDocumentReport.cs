@@ -115,16 +115,16 @@ namespace Alnotor.Reporting
 		{
 			this.document.PagePadding = this.PagePadding;
 
-			// This is the same instance, not a copy: the width, column width and padding set here
-			// stay on the caller's document after printing.
+			// This is the same instance, not a copy: the width, height, column width and padding set
+			// here stay on the caller's document after printing.
 			FlowDocument docCopy = this.document;
 
 			// Set page width from the PrintTicket
 			if (useFullPaperSize)
 			{
-				// Only the width follows the paper; the height keeps whatever the document already
-				// had.
+				// Both the width and the height follow the paper.
 				docCopy.PageWidth = printTicket.PageMediaSize.Width.Value;
+				docCopy.PageHeight = printTicket.PageMediaSize.Height.Value;
 			}
 			// One column as wide as the page, so the paginator never splits content into
 			// side-by-side columns.
