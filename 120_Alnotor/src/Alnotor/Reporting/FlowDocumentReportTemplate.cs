@@ -493,6 +493,8 @@ namespace Alnotor.Reporting
                 if (range1 == null)
                     break;
                 var range2 = GetEndTextRange(clone, range1);
+                if (range2 == null)
+                    break;
                 var range = new TextRange(range1.Start, range2.End);
 
                 // Strips the opening and closing marker.
@@ -592,6 +594,8 @@ namespace Alnotor.Reporting
 				if (range1 == null)
 					break;
 				var range2 = GetEndTextRange(range1.End, clone.document.ContentEnd);
+				if (range2 == null)
+					break;
 				currentPos = range2.End;
 				var range = new TextRange(range1.Start, range2.End);
 
@@ -841,6 +845,7 @@ namespace Alnotor.Reporting
 					innerBunch.fdrr.EndOffset = parentOffset + innerBunch.parentRelatedEnd;
 					ProcessRepetitiveRange(clone, env, innerBunch, dataSource);
 				}
+				env.CurrentItems = section;
 
 				if (hasBarcode)
 					CheckTableHasBarcode(tr, dataSource, env);
@@ -1268,8 +1273,15 @@ namespace Alnotor.Reporting
                 if (img != null) return new List<Image>{img};
                 return new List<Image>();
             }
-            // Any other block type, such as Section or List, throws. Saving walks images through
-            // here, so such documents fail to save.
+            if (block is Section)
+            {
+                return ((Section)block).Blocks.SelectMany(FindImages);
+            }
+            if (block is System.Windows.Documents.List)
+            {
+                return ((System.Windows.Documents.List)block).ListItems.SelectMany(x => x.Blocks).SelectMany(FindImages);
+            }
+            // Any other block type throws.
             throw new InvalidOperationException("Unknown block type: " + block.GetType());
         }
 
@@ -1385,7 +1397,9 @@ namespace Alnotor.Reporting
                 filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename);
             }
 
-            FlowDocumentReportTemplate frt = (FlowDocumentReportTemplate)System.Windows.Markup.XamlReader.Load(XmlReader.Create(new StreamReader(filename), new XmlReaderSettings()));
+            FlowDocumentReportTemplate frt;
+            using (var fileReader = new StreamReader(filename))
+                frt = (FlowDocumentReportTemplate)System.Windows.Markup.XamlReader.Load(XmlReader.Create(fileReader, new XmlReaderSettings()));
             frt.fileName = filename;
 
             SetImageSource(frt.Document);
