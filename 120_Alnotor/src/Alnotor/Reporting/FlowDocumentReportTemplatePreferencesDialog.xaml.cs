@@ -96,6 +96,17 @@ namespace Alnotor.Reporting
 
 		private void okButton_Click(object sender, RoutedEventArgs e)
 		{
+			// Borders are whole numbers; the dialog stays open while a border box is empty or
+			// holds a decimal separator.
+			int bordersAll = 0, bordersBottom = 0, bordersLeft = 0, bordersRight = 0, bordersTop = 0;
+			if (this.equalBorders.IsChecked == true
+				? !int.TryParse(this.pageBordersAll.Text, out bordersAll)
+				: !(int.TryParse(this.pageBordersBottom.Text, out bordersBottom)
+					&& int.TryParse(this.pageBordersLeft.Text, out bordersLeft)
+					&& int.TryParse(this.pageBordersRight.Text, out bordersRight)
+					&& int.TryParse(this.pageBordersTop.Text, out bordersTop)))
+				return;
+
 			var mediaSize = this.paperSizeBox.SelectedItem as PageMediaSizeItem;
 			// With no size selected the template gets Unknown, and only the typed width and height
 			// define the page.
@@ -114,16 +125,15 @@ namespace Alnotor.Reporting
 
 			if (this.equalBorders.IsChecked == true)
 			{
-				// Borders are whole numbers, and int.Parse throws on an empty box or on text
-				// holding a decimal separator.
-				this.reportTemplate.PageBordersAll = int.Parse(this.pageBordersAll.Text);
+				// Borders were parsed as whole numbers at the start of the handler.
+				this.reportTemplate.PageBordersAll = bordersAll;
 			}
 			else
 			{
-				this.reportTemplate.PageBordersBottom = int.Parse(this.pageBordersBottom.Text);
-				this.reportTemplate.PageBordersLeft = int.Parse(this.pageBordersLeft.Text);
-				this.reportTemplate.PageBordersRight = int.Parse(this.pageBordersRight.Text);
-				this.reportTemplate.PageBordersTop = int.Parse(this.pageBordersTop.Text);
+				this.reportTemplate.PageBordersBottom = bordersBottom;
+				this.reportTemplate.PageBordersLeft = bordersLeft;
+				this.reportTemplate.PageBordersRight = bordersRight;
+				this.reportTemplate.PageBordersTop = bordersTop;
 			}
 
 			// Margins are kept in device-independent units as typed, not converted from
@@ -146,8 +156,11 @@ namespace Alnotor.Reporting
 				// text boxes exist.
 				if (this.widthBox != null)
 				{
-					this.widthBox.Text = Math.Round(mediaSize.Width / MillimetersToPixels, 2).ToString("0.##");
-					this.heightBox.Text = Math.Round(mediaSize.Height / MillimetersToPixels, 2).ToString("0.##");
+					bool landscape = this.paperOrientationListBox != null && this.paperOrientationListBox.SelectedIndex == 1;
+					var width = landscape ? mediaSize.Height : mediaSize.Width;
+					var height = landscape ? mediaSize.Width : mediaSize.Height;
+					this.widthBox.Text = Math.Round(width / MillimetersToPixels, 2).ToString("0.##");
+					this.heightBox.Text = Math.Round(height / MillimetersToPixels, 2).ToString("0.##");
 				}
 			}
 		}
