@@ -75,16 +75,34 @@ namespace Alnotor.Reporting
     #region Layout override
 
     /// <summary>
-    /// Children are measured with the full available size, and the panel claims all of it. An
-    /// infinite available size is returned as is, which WPF rejects during layout.
+    /// Children are measured with the full available size, and the panel claims all of it. In an
+    /// infinite dimension the panel claims the size of its wrapped lines instead.
     /// </summary>
     protected override Size MeasureOverride(Size availableSize)
     {
+      double lineWidth = 0, lineHeight = 0, maxWidth = 0, totalHeight = 0;
+      int lineCount = 0;
       for (int i = 0; i < this.InternalChildren.Count; i++)
+      {
         this.InternalChildren[i].Measure(availableSize);
+        Size childSize = this.InternalChildren[i].DesiredSize;
+        if (lineCount > 0 && lineWidth + childSize.Width > availableSize.Width)
+        {
+          totalHeight += lineHeight;
+          lineWidth = 0;
+          lineHeight = 0;
+          lineCount = 0;
+        }
+        lineWidth += childSize.Width;
+        lineCount++;
+        maxWidth = Math.Max(maxWidth, lineWidth);
+        lineHeight = Math.Max(lineHeight, childSize.Height);
+      }
+      totalHeight += lineHeight;
       InvalidateVisual();
 
-      return availableSize;
+      return new Size(double.IsInfinity(availableSize.Width) ? maxWidth : availableSize.Width,
+                      double.IsInfinity(availableSize.Height) ? totalHeight : availableSize.Height);
     }
 
     protected override Size ArrangeOverride(Size finalSize)
