@@ -94,18 +94,24 @@ namespace Alnotor.Reporting
 			{
 				var ch = text[i];
 				// Any non-digit, separators included, triggers the filter; pasted text is then cut
-				// to digits, dots and commas up to MaxTextLength.
+				// to digits, plus one dot or comma when AllowDecimal, up to MaxTextLength.
 				if (!char.IsDigit(ch) || ((ch == '.' || ch == ',') && this.AllowDecimal))
 				{
 					var filteredText = new StringBuilder();
+					var hasSeparator = false;
 
 					foreach (var fch in this.Text)
 					{
 						if (filteredText.Length >= this.MaxTextLength)
 							break;
 
-						if (char.IsDigit(fch) || fch == '.' || fch == ',')
+						if (char.IsDigit(fch))
 							filteredText.Append(fch);
+						else if ((fch == '.' || fch == ',') && this.AllowDecimal && !hasSeparator)
+						{
+							filteredText.Append(fch);
+							hasSeparator = true;
+						}
 					}
 					// Assigning Text raises this handler again; the filtered text then passes the
 					// check only if it holds only digits.
