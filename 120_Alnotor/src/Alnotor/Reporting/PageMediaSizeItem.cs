@@ -12,7 +12,7 @@ namespace Alnotor.Reporting
 		/// Width and Height are divided by this number to give the figure shown with the "см"
 		/// suffix in DisplaySize.
 		/// </summary>
-		private const double Denominator = 3.779527559052381;
+		private const double Denominator = 37.79527559052381;
 
 		/// <summary>
 		/// Неразличимая погрешность вычислений
