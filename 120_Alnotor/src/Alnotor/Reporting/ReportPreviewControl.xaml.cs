@@ -271,7 +271,7 @@ namespace Alnotor.Reporting
         /// <summary>
         /// Zoomed in fits one page to the screen width less the margin, never above 100%; zoomed
         /// out uses half that scale. Example: screen 1920, page 800 gives (1920-40)/800 = 2.35,
-        /// capped to 1; zoomed out gives 1880/2/800 = 1.175.
+        /// capped to 1; zoomed out gives half of that, 0.5.
         /// </summary>
         private void ArrangeDocumentView(bool zoomedIn)
         {
@@ -287,6 +287,7 @@ namespace Alnotor.Reporting
             {
                 documentView.Cursor = ZoomInCursor;
                 double s = (SystemParameters.PrimaryScreenWidth - DocumentViewMargin) / 2 / Report.PageSize.Width;
+                if (s > 0.5) s = 0.5;
                 zoomTransform.ScaleX = s;
                 zoomTransform.ScaleY = s;
             }
