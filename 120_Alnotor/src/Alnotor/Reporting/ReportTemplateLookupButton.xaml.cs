@@ -89,6 +89,9 @@ namespace Alnotor.Reporting
 		/// </summary>
 		protected virtual void OnItemsSourceChanged()
 		{
+			if (!DesignerProperties.GetIsInDesignMode(this))
+				for (int i = 0; i < items.Count; i++)
+					this.arrowButton.ContextMenu.Items.RemoveAt(0);
 			items.Clear();
 			if (ItemsSource != null)
 				foreach (object item in ItemsSource)
