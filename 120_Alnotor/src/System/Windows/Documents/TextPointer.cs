@@ -172,10 +172,10 @@ namespace System.Windows.Documents
 					}
 					// Pads the row out to ExpandedColumnCount so that every row has the same
 					// width.
-					if (currentColumn <= sheet.Table.ExpandedColumnCount)
+					if (currentColumn < sheet.Table.ExpandedColumnCount)
 					{
 						var bonusCell = new TableCell();
-						bonusCell.ColumnSpan = sheet.Table.ExpandedColumnCount - currentColumn + 1;
+						bonusCell.ColumnSpan = sheet.Table.ExpandedColumnCount - currentColumn;
 						drow.Cells.Add(bonusCell);
 					}
 					// Moves on to the next row's merge list and queues this row's downward merges.
@@ -205,8 +205,10 @@ namespace System.Windows.Documents
 	    {
 		    if (tableStyle.Font != null)
 		    {
-			    dtable.FontFamily = new System.Windows.Media.FontFamily(tableStyle.Font.FontName);
-			    dtable.FontSize = tableStyle.Font.Size;
+			    if (tableStyle.Font.FontName != null)
+				    dtable.FontFamily = new System.Windows.Media.FontFamily(tableStyle.Font.FontName);
+			    if (tableStyle.Font.Size > 0)
+				    dtable.FontSize = tableStyle.Font.Size;
 		    }
 	    }
 
