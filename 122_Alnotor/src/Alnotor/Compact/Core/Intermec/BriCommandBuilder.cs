@@ -65,9 +65,9 @@ namespace Alnotor.Compact.Core.Intermec
                 long lenInBytes = (offset + length + 7) / 8 - offsetInBytes;
 
                 if (param.Field.ReadFullBank && (param.Field.BankId == RfidBankId.Epc))
-                    bri.Append(String.Format("EPCID = H{0}", HexString.GetString(bytes)));
+                    bri.Append(String.Format("EPCID = H{0} ", HexString.GetString(bytes)));
                 else if (param.Field.ReadFullBank && (param.Field.BankId == RfidBankId.Tid))
-                    bri.Append(String.Format("TAGID = H{0}", HexString.GetString(bytes)));
+                    bri.Append(String.Format("TAGID = H{0} ", HexString.GetString(bytes)));
                 else if (param.Field.BankId == RfidBankId.User)
                     bri.Append(String.Format("HEX({0}:{1},{2}) = H{3} ", bankNum, offsetInBytes, lenInBytes, HexString.GetString(bytes)));
                 else
@@ -89,8 +89,12 @@ namespace Alnotor.Compact.Core.Intermec
             {
                 bri.Append(" WHERE ");
 
+                bool first = true;
                 foreach (var param in command.WhereParams)
                 {
+                    if (!first)
+                        bri.Append(" AND ");
+                    first = false;
                     byte[] bytes = BitArray.RotateBytes(param.Field.Encode(param.Value));
                     int length;
                     if (param.Field.ReadFullBank)
@@ -121,7 +125,7 @@ namespace Alnotor.Compact.Core.Intermec
                         if (offsetInBytes == 0)
                             bri.Append(String.Format("EPCID = H{0}", HexString.GetString(bytes)));
                         else
-                            bri.Append(String.Format("HEX(1,{0},{1}) = H{2}", offsetInBytes, lenInBytes, HexString.GetString(bytes)));
+                            bri.Append(String.Format("HEX(1:{0},{1}) = H{2}", offsetInBytes, lenInBytes, HexString.GetString(bytes)));
                     }
                     else
                     {
