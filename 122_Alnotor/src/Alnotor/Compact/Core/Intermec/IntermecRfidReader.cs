@@ -109,7 +109,15 @@ namespace Alnotor.Compact.Core.Intermec
 
 			host = control;
 			if (reader != null)
-				DisposeReader_Async();
+			{
+				RemoveEventHandlers();
+				try
+				{
+					reader.Dispose();
+				}
+				catch { }
+				reader = null;
+			}
 
 			if (connectionThread == null)
 			{
@@ -349,7 +357,10 @@ namespace Alnotor.Compact.Core.Intermec
 
 				br.EventHandlerDCE += DCEConfig_EventHandlerDCE;
 
-				dce = br;
+				if (o_success)
+					dce = br;
+				else
+					br.Dispose();
 			}
 			catch (BasicReaderException eb)
 			{
@@ -539,7 +550,14 @@ namespace Alnotor.Compact.Core.Intermec
 		{
 			readerConnectionMutex.WaitOne();
 			// Stops any read left running so the next command starts fresh.
-			reader.Execute("READ STOP");
+			try
+			{
+				reader.Execute("READ STOP");
+			}
+			catch (Exception e)
+			{
+				Log.Write("Intermec ReadTags_Async", e);
+			}
 
 			while (true)
 			{
@@ -658,7 +676,14 @@ namespace Alnotor.Compact.Core.Intermec
 			{
 				try
 				{
-					var i = reader.Execute("READ STOP");
+					try
+					{
+						reader.Execute("READ STOP");
+					}
+					catch (Exception e)
+					{
+						Log.Write("Intermec WriteTags_Async", e);
+					}
 					var counter = 0;
 					bool skip = false;
 					String result = null;
@@ -699,7 +724,7 @@ namespace Alnotor.Compact.Core.Intermec
 					if (skip)
 						continue;
 
-					if (result.StartsWith(BRIConstants.BRI_WRITE_ERROR) || result.StartsWith(BRIConstants.BRI_COMMAND_ERROR))
+					if (result.StartsWith(BRIConstants.BRI_WRITE_ERROR) || result.StartsWith(BRIConstants.BRI_COMMAND_ERROR) || result.StartsWith(BRIConstants.ATTRIBUTE_NOTAG))
 					{
 						host.Invoke((RfidFailEventDelegate)OnFailedWrite, writeTagsRfidCommand, new InvalidOperationException(result), new RfidTag[0]);
 					}
@@ -719,9 +744,8 @@ namespace Alnotor.Compact.Core.Intermec
 				}
 				finally
 				{
-					// Runs on every pass, including continue, so writeTagsThread goes null while
-					// this loop still runs; a later WriteTags may then start a second thread.
-					writeTagsThread = null;
+					// Runs on every pass, including continue; writeTagsThread is cleared only
+					// when the loop returns.
 					readerIsWritingTheTag = false;
 				}
 			}
