@@ -129,6 +129,9 @@ namespace Alnotor.Warehouse.Compact
 		{
 			base.Dispose();
 
+			if (instance == this)
+				instance = null;
+
 			if (decoder != null)
 			{
 				decoder.Dispose();
