@@ -193,9 +193,9 @@ namespace Welcome
 
 		private void oneCfolderLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			// This uses Instance.Folder directly, not BaseDirectory, so it needs Program.Instance
-			// to be set.
-			string str = Path.Combine(this.Instance.Folder, "Обработки для 1С");
+			// This resolves against BaseDirectory, so it also works when Program.Instance is not
+			// set.
+			string str = Path.Combine(this.BaseDirectory, "Обработки для 1С");
 			if (Directory.Exists(str))
 			{
 				this.OpenPage(str, "");
