@@ -20,11 +20,11 @@ namespace Alnotor
         /// </remarks>
         public static String GetCurrentDirectory()
         {
-            // Calls the overload that reads the calling assembly, so the folder is that of the
+            // Reads the calling assembly here, so the folder is that of the
             // assembly calling this method, not of this library.
             String strCodeBase;
             // для CF
-            return GetCurrentDirectory(out strCodeBase);
+            return GetCurrentDirectory(Assembly.GetCallingAssembly(), out strCodeBase);
         }
 
         /// <summary>
