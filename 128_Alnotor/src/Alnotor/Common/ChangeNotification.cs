@@ -115,10 +115,12 @@ namespace Alnotor.Common
             // that thread silently and leaves its cache frozen.
             Thread threadFile = new Thread(new ThreadStart(this.FileThread));
             threadFile.Name = "File change notification";
+            threadFile.IsBackground = true;
             threadFile.Start();
 
             Thread threadDirectory = new Thread(new ThreadStart(this.DirectoryThread));
             threadDirectory.Name = "Directory change notification";
+            threadDirectory.IsBackground = true;
             threadDirectory.Start();
         }
         /// <summary>
@@ -130,11 +132,11 @@ namespace Alnotor.Common
         }
 
         /// <summary>
-        /// Closes the stop event without calling Stop. Disposing while the threads still wait on
-        /// the handle leaves them waiting on a closed handle.
+        /// Calls Stop to signal both threads, then closes the stop event.
         /// </summary>
         public void Dispose()
         {
+            Stop();
             NativeMethods.CloseHandle(_hStop);
         }
 
