@@ -22,6 +22,8 @@ internal static class IPAddressExtensions
         var bytes = ipAddress.GetAddressBytes();
         Array.Reverse(bytes);
         // BigInteger takes its bytes lowest first, hence the same reversal.
+        // A zero top byte keeps the value unsigned.
+        Array.Resize(ref bytes, bytes.Length + 1);
         return new BigInteger(bytes);
     }
 
@@ -35,7 +37,9 @@ internal static class IPAddressExtensions
 
     public static IPAddress ToIPv6Address(this ref BigInteger value)
     {
-        var bytes = value.ToByteArray();
+        var raw = value.ToByteArray();
+        var bytes = new byte[16];
+        Array.Copy(raw, bytes, Math.Min(raw.Length, bytes.Length));
         Array.Reverse(bytes);
         return new IPAddress(bytes);
     }
