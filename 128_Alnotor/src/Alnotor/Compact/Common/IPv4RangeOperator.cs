@@ -39,6 +39,7 @@ internal class IPv4RangeOperator : IRangeOperator
         while (adr <= End)
         {
             yield return adr.ToIPv4Address();
+            if (adr == End) break;
             adr++;
         }
     }
