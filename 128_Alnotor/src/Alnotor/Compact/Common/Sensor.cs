@@ -133,6 +133,7 @@ public class Sensor : Java.Lang.Object, ISensorEventListener
             if (_onRotation != null)
                 _onRotation.Invoke(orientation);
         }
+        _eventOneTime.Set();
     }
 
     private ScreenOrientation GetOrientationFromAcceleration(float[] arrValues)
@@ -261,13 +262,16 @@ public class Sensor : Java.Lang.Object, ISensorEventListener
     /// <returns></returns>
     private AutoResetEvent _eventOneTime = new AutoResetEvent(false);
     /// <summary>
-    /// Blocks until the callback fires, so it must not run on the main thread, where sensor events
+    /// Blocks until a sensor reading arrives, so it must not run on the main thread, where sensor events
     /// arrive by default, or the wait never ends.
     /// </summary>
     public ScreenOrientation GetOrientationOneTime()
     {
-        Initialize(OneTimeRotationCallback);
-        Start();
+        if (!Initialize(OneTimeRotationCallback))
+            return _lastOrientation;
+        _eventOneTime.Reset();
+        if (!Start())
+            return _lastOrientation;
         _eventOneTime.WaitOne();
         Stop();
         return _lastOrientation;
