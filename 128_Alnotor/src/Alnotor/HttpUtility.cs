@@ -15,14 +15,23 @@ namespace Alnotor
             string[] values;
             foreach (var item in query.TrimStart('?').Split('&'))
             {
-                    values = item.Split('=');
+                    if (item.Length == 0)
+                    {
+                        continue;
+                    }
+                    values = item.Split(new[] { '=' }, 2);
                     if (values.Length != 2)
                     {
-                        throw new ArgumentException("Invalid query");
+                        values = new[] { values[0], String.Empty };
                     }
-                    res[values[0]] = values[1]; 	//replace on exist key or add new key
+                    res[Decode(values[0])] = Decode(values[1]); 	//replace on exist key or add new key
             }
             return res;
+        }
+
+        private static string Decode(string s)
+        {
+            return Uri.UnescapeDataString(s.Replace('+', ' '));
         }
     }
 }
