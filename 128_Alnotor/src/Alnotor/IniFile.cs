@@ -89,12 +89,12 @@ namespace Alnotor
                             if (nPos != -1)
                             {
                                 // Get key from current string
-                                string strKey = strLine.Substring(0, nPos).ToLower();
+                                string strKey = strLine.Substring(0, nPos).Trim().ToLower();
                                 // Get value from current string after '='
                                 nPos++;
-                                // The key and value are not trimmed, so "a = 1" stores the key "a
-                                // " and the value " 1".
-                                string strValue = strLine.Substring(nPos, strLine.Length - nPos);
+                                // The key and value are trimmed, so "a = 1" stores the key "a"
+                                // and the value "1".
+                                string strValue = strLine.Substring(nPos, strLine.Length - nPos).Trim();
                                 // Add value to dictionary in current section
                                 dictCurrentSection.Add(strKey, strValue);
                             }
