@@ -70,8 +70,8 @@ namespace Alnotor
         public static bool Debug
         {
             get { return _levelLog == LevelLog.Debug; }
-            // Any assignment, including false, sets the level to Debug.
-            set { _levelLog = LevelLog.Debug; }
+            // True sets the level to Debug; false restores the default level if Debug was set.
+            set { if (value) _levelLog = LevelLog.Debug; else if (_levelLog == LevelLog.Debug) _levelLog = LevelLog.All; }
         }
 
 
@@ -243,8 +243,8 @@ namespace Alnotor
             }
             catch (Exception ex)
             {
-                string strStack = "\n" + GetStackTrace(ex, 0);
-                Write(strStack);
+                string strStack = "\n" + Environment.StackTrace;
+                Write(strMessage + strStack);
             }
         }
 
