@@ -41,9 +41,9 @@ namespace Alnotor
 					ref freeBytesUser,
 					ref totalFreeBytes))
 				{
-					// The storage can't hold more pages than the \WINDOWS\ volume's total size in
-					// pages; one page is left over for cache files.
-					var currentCountMax = (uint) (totalBytes/pageSize);
+					// The storage can't hold more pages than the \WINDOWS\ volume's free size
+					// (counting storage memory) in pages; one page is left over for cache files.
+					var currentCountMax = (uint) (totalFreeBytes/pageSize);
 					currentCountMax--; // 1 страницу оставим на кэш файлы
 
 					// If storage holds more pages than that limit, the excess must stay allocated,
@@ -133,7 +133,7 @@ namespace Alnotor
 				if (st.dwTotalPhys == 0)
 					return 0;
 				else
-					return (int)(st.dwAvailPhys * 100.0 / st.dwTotalPhys);
+					return 100 - (int)(st.dwAvailPhys * 100.0 / st.dwTotalPhys);
 			}
 			else
 			{
