@@ -61,7 +61,10 @@ namespace Alnotor.Security
                 using (CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                 {
                     byte[] plainTextBytes = new byte[cipherTextBytes.Length];
-                    int decryptedByteCount = cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                    int decryptedByteCount = 0;
+                    int bytesRead;
+                    while ((bytesRead = cryptoStream.Read(plainTextBytes, decryptedByteCount, plainTextBytes.Length - decryptedByteCount)) > 0)
+                        decryptedByteCount += bytesRead;
                     return Encoding.UTF8.GetString(plainTextBytes, 0, decryptedByteCount);
                 }
             }
