@@ -42,7 +42,9 @@ namespace Alnotor
 
             // The runtime object is looked up once, and every method below calls through this same
             // reference.
-            _pVMRuntime = JNIEnv.CallStaticObjectMethod(clazz, m_pGetRuntime);
+            IntPtr localRuntime = JNIEnv.CallStaticObjectMethod(clazz, m_pGetRuntime);
+            _pVMRuntime = JNIEnv.NewGlobalRef(localRuntime);
+            JNIEnv.DeleteLocalRef(localRuntime);
             _pMethodGetMinimumHeapSize = JNIEnv.GetMethodID(clazz, "getMinimumHeapSize", "()J");
             _pMethodSetMinimumHeapSize = JNIEnv.GetMethodID(clazz, "setMinimumHeapSize", "(J)J");
             _pMethodTrackExternalAllocation = JNIEnv.GetMethodID(clazz, "trackExternalAllocation", "(J)Z");
@@ -139,32 +141,33 @@ namespace Alnotor
         {
             if (_pMethodGetExternalBytesAllocated != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pMethodGetExternalBytesAllocated);
+                _pMethodGetExternalBytesAllocated = IntPtr.Zero;
             }
 
             if (_pMethodTrackExternalFree != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pMethodTrackExternalFree);
+                _pMethodTrackExternalFree = IntPtr.Zero;
             }
 
             if (_pMethodTrackExternalAllocation != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pMethodTrackExternalAllocation);
+                _pMethodTrackExternalAllocation = IntPtr.Zero;
             }
 
             if (_pMethodSetMinimumHeapSize != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pMethodSetMinimumHeapSize);
+                _pMethodSetMinimumHeapSize = IntPtr.Zero;
             }
 
             if (_pMethodGetMinimumHeapSize != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pMethodGetMinimumHeapSize);
+                _pMethodGetMinimumHeapSize = IntPtr.Zero;
             }
 
             if (_pVMRuntime != IntPtr.Zero)
             {
-                JNIEnv.DeleteLocalRef(_pVMRuntime);
+                JNIEnv.DeleteGlobalRef(_pVMRuntime);
+                _pVMRuntime = IntPtr.Zero;
             }
         }
     }
