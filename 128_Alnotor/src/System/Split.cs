@@ -80,7 +80,7 @@ namespace System
                                     j += one.Length + (length - one.Length);
                                     continue;
                                 }
-                                if (strings[i].Length >= (length - one.Length + 1))
+                                if (strings[i].Length >= (length - one.Length))
                                 {
                                     toReturn.Add(one);
                                     one = strings[i];
