@@ -73,8 +73,8 @@ namespace System
                         while (reader.Read())
                         {
                             // XAML is recognised only when the root element is the first node
-                            // read; the settings skip comments, processing instructions and
-                            // whitespace before it.
+                            // read after the XML declaration; the settings skip comments,
+                            // processing instructions and whitespace before it.
                             if (isFirst && reader.LocalName == "FlowDocumentReportTemplate")
                             {
                                 return LabelTypes.Xaml;
@@ -84,7 +84,8 @@ namespace System
                                 return LabelTypes.Xml;
                             }
 
-                            isFirst = false;
+                            if (reader.NodeType != XmlNodeType.XmlDeclaration)
+                                isFirst = false;
                         }
 
                     }
@@ -121,7 +122,8 @@ namespace System
                             return LabelTypes.Xml;
                         }
 
-                        isFirst = false;
+                        if (reader.NodeType != XmlNodeType.XmlDeclaration)
+                            isFirst = false;
                     }
                 }
                 catch (System.Xml.XmlException)
