@@ -214,7 +214,7 @@ namespace Alnotor.Warehouse
         {
             var folder = dev.GetDeviceObject(path) as PortableDeviceFolder;
             if (folder == null) return new string[0]; 
-            pattern = pattern.Replace("*", "[.]*");
+            pattern = "^" + Regex.Escape(pattern).Replace("\\*", ".*").Replace("\\?", ".") + "$";
             var result = new List<string>();
             foreach (var o in folder.Files)
             {
