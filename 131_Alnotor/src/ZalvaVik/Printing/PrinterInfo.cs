@@ -107,6 +107,12 @@ namespace Alnotor.ZalvaVik.Printing
 			}
 			// в этот раз ищем разделитель порта с конца
 			int port_delim = addressPort.LastIndexOf(':');
+			if (port_delim == protocolDelimiter)
+			{
+				// протокол не указан, только адрес и порт
+				protocol = ProtocolType.Tcp;
+				protocolDelimiter = -1;
+			}
             string address = addressPort.Substring(
 				protocolDelimiter + 1,
 				port_delim - protocolDelimiter - 1
