@@ -31,6 +31,7 @@ namespace Alnotor.Warehouse.Compact
             // Every live instance receives every key press.
             Alnotor.CompactForms.FormControl.GlobalKeyDown += FormControl_GlobalKeyDown;
             Alnotor.CompactForms.FormControl.GlobalKeyUp += FormControl_GlobalKeyUp;
+            LoadSettings();
         }
 
         /// <summary>
@@ -190,6 +191,10 @@ namespace Alnotor.Warehouse.Compact
         public override void TurnOn()
         {
             _fTurnedOn = true;
+            // The file's settings are applied on the first TurnOn only, so a later one does not
+            // undo the symbologies set since.
+            ApplySettings();
+            settings = null;
         }
 
         public override void TurnOff()
