@@ -46,7 +46,7 @@ namespace Alnotor.Warehouse.Compact
                 get
                 {
                     if (reader == null) return false;
-                    return reader.Info.IsEnabled;
+                    return isTurnedOn;
                 }
             }
             public Reader Reader
