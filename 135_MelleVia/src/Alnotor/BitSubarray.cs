@@ -54,9 +54,9 @@ namespace Alnotor
         public void Expand(uint howMuchBytes)
         {
             source.Expand(howMuchBytes);
-            // A fixed-length window grows by the byte count given, while the source grows in
+            // A fixed-length window grows by the bits in the byte count given, while the source grows in
             // bytes; an open window follows the source on its own.
-            if (length != -1) length += (int)howMuchBytes;
+            if (length != -1) length += (int)howMuchBytes * 8;
         }
 
         #endregion
