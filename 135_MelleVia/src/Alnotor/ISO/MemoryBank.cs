@@ -986,7 +986,10 @@ namespace MelleVia.ISO
                     byte ch = (byte)bits.Read (6);
 
                     if (ch == 0)
+                    {
+                        value.Append ('@');
                         continue;
+                    }
 
                     // Codes with bit 0x20 set stand for themselves (space, digits, punctuation).
                     // The others get 0x40 added (letters and '@' to '^').
