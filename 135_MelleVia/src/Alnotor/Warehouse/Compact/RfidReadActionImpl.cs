@@ -1258,9 +1258,9 @@ namespace Alnotor.Warehouse.Compact
 					// выполняем действия в потоке окна, так как с контрола считывателя идёт лишь вызов, без синхронизации
 					CompactForms.FormStack.Invoke(delegate
 					{
-						// In async mode only the first tag of each batch is handled at once. The
-						// rest are buffered and later drained by Begin(true), which runs one tag
-						// per resume.
+						// In async mode the tags of each batch are handled at once until a
+						// transition starts. The rest are buffered and later drained by
+						// Begin(true), which runs one tag per resume.
 						bool isDriving = !this.Working;
 						foreach(RfidTag tag in e.Tags)
 						{
@@ -1268,8 +1268,7 @@ namespace Alnotor.Warehouse.Compact
 								this.OnSuccessfulBackgroundRead(tag);
 							else
 							{
-								this.OnSuccessfulRead(tag);
-								isDriving = true;
+								isDriving = this.OnSuccessfulRead(tag) || !this.Working;
 							}
 						}
 						// The cycle count covers only tags handled through OnSuccessfulRead, so
