@@ -742,8 +742,9 @@ namespace Alnotor.Warehouse.Compact
             }
 
             HidePower();
-            // Assumes infoLabel exists. A state change before SetControls runs would throw here.
-            _updateInfoLabel();
+            // A state change before SetControls runs leaves infoLabel unset, so the update is skipped.
+            if (infoLabel != null)
+                _updateInfoLabel();
         }
 
         private void HideProgressBar()
