@@ -271,6 +271,7 @@ namespace Alnotor.Warehouse.Compact
             }
             RemoveEventHandlers();
             AddEventHandlers();
+            Session.WorkspaceForm.ResumeLayout();
         }
 
         /// <summary>
@@ -358,6 +359,10 @@ namespace Alnotor.Warehouse.Compact
                     formControl.SuspendLayout();
                 }
                 infoLabel.Visible = false;
+                if (formControl != null)
+                {
+                    formControl.ResumeLayout();
+                }
             }
             if (powerBar != null)
             {
