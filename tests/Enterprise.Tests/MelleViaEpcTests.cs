@@ -18,10 +18,11 @@ namespace Enterprise.Tests
             Assert.Equal("urn:epc:id:sgtin:4607001.077123.1001", back.URI);
             Assert.Equal("04607001771234", ((Epc.Sgtin)back).GTIN);
 
-            // SSCC-96 from its 18 digits (no company prefix list: 7 company digits).
+            // SSCC-96 from its 18 digits (no company prefix list: 7 company digits); the extension digit 1 leads the
+            // serial reference.
             Epc sscc = Epc.FromSSCC(0, "146070010000000016");
-            Assert.Equal("311519306400000001000000", sscc.BinaryString);
-            Assert.Equal("urn:epc:id:sscc:4607001.0000000001", Epc.Decode(sscc.BinaryString, true).URI);
+            Assert.Equal("31151930643B9ACA01000000", sscc.BinaryString);
+            Assert.Equal("urn:epc:id:sscc:4607001.1000000001", Epc.Decode(sscc.BinaryString, true).URI);
 
             Epc bad = Epc.Decode("30XYZ", false);
             Assert.False(bad.IsValid);

@@ -84,12 +84,12 @@ namespace MelleVia.GS1
         {
             if (string.IsNullOrEmpty(sscc))
                 throw new ArgumentNullException("sscc");
-            // Surrounding spaces are trimmed and a leading "(01)" is removed. Inner spaces stay
+            // Surrounding spaces are trimmed and a leading "(00)" is removed. Inner spaces stay
             // and will fail parsing later.
             if (sscc.IndexOf(' ') != -1)
                 sscc = sscc.Trim();
-            if (sscc.StartsWith("(01)"))
-                sscc = sscc.Substring("(01)".Length).Trim();
+            if (sscc.StartsWith("(00)"))
+                sscc = sscc.Substring("(00)".Length).Trim();
 
             if (sscc.Length > 18)
                 throw new ArgumentOutOfRangeException("sscc");
@@ -103,12 +103,12 @@ namespace MelleVia.GS1
             Sscc epc = new Sscc();
             epc.FilterValue = EpcFilterValue.GetValue(EpcScheme.SSCC, filterValue);
             // The first digit (extension) is skipped when finding the company. The reference is
-            // the digits between the company and the final check digit. For example, with a
-            // 7-digit company, "012345670000000019" gives company 1234567 and reference 000000001
-            // (the digits at 8..16).
+            // the extension digit followed by the digits between the company and the final check
+            // digit. For example, with a 7-digit company, "012345670000000019" gives company
+            // 1234567 and reference 0000000001 (digit 0 and the digits at 8..16).
             epc.company.SetCompanyByGTIN(sscc.Substring(1));
             int offs = 1 + epc.CompanyDigitCount;
-            epc.Reference = ulong.Parse(sscc.Substring(offs, sscc.Length - offs - 1));
+            epc.Reference = ulong.Parse(sscc[0] + sscc.Substring(offs, sscc.Length - offs - 1));
             return epc;
         }
 
@@ -528,9 +528,7 @@ namespace MelleVia.GS1
             {
                 if (IsCustom)
                 {
-                    if (Company == 0 && CustomCompanyPrefix != 0)
-                        return CustomCompanyPrefix.ToString();
-                    return "2";
+                    return referenceValue.ToString();
                 }
                 // The item part fills the 12 data digits left by the company. For example, with a
                 // 7-digit company, reference 42 becomes "00042".
@@ -1017,7 +1015,7 @@ namespace MelleVia.GS1
                     if (Company == 0 && ItemNumber == 0)
                         return "00000000";
                     string cprefix = company.GetCompanyEAN8PrefixString();
-                    string itemref = company.GetItemReferenceString(Reference);
+                    string itemref = Reference.ToString();
                     // EAN-8 has 7 data digits. Here zeros are inserted after the prefix, not in
                     // front of it as in EAN-13.
                     int required0count = 7 - (cprefix.Length + itemref.Length);
@@ -1121,6 +1119,8 @@ namespace MelleVia.GS1
                 if (Company != 0)
                     return this;
                 Sgtin se = new Sgtin();
+                se.FilterValue = FilterValue;
+                se.serial = serial;
                 string compet = this.EAN13;
                 se.Company = ulong.Parse(compet.Substring(0, 6));
                 se.Reference = ulong.Parse(compet.Substring(6, 6));
@@ -1660,17 +1660,17 @@ namespace MelleVia.GS1
                         throw new ArgumentException();
 
                     ulong company = (ulong) bits[coding.CompanyPrefixOffset, coding.CompanyPrefixLength];
-                    // The reference is cast to uint. The widest item field here (GIAI-96, 42 bits)
-                    // is wider than 32 bits.
-                    uint reference = (uint)bits[coding.ItemReferenceOffset, coding.ItemReferenceLength];
+                    // The reference is read as ulong, since the widest item field here (GIAI-96,
+                    // 42 bits) is wider than 32 bits.
+                    ulong reference = (ulong)bits[coding.ItemReferenceOffset, coding.ItemReferenceLength];
                     string serial = DecodeSerialNumber(bits);
 
                     Epc epc = null;
 
                     if (HeaderValue.EpcScheme == EpcScheme.SGTIN)
-                        epc = FromSGTIN(filterValue, company, reference, serial);
+                        epc = FromSGTIN(filterValue, company, (uint)reference, serial);
                     else if (HeaderValue.EpcScheme == EpcScheme.GDTI)
-                        epc = Epc.FromGDTI(filterValue, company, reference, serial);
+                        epc = Epc.FromGDTI(filterValue, company, (uint)reference, serial);
                     else if (HeaderValue.EpcScheme == EpcScheme.GRAI)
                         epc = Epc.FromGRAI(filterValue, company, reference, serial);
                     else if (HeaderValue.EpcScheme == EpcScheme.GIAI)
