@@ -822,10 +822,10 @@ namespace MelleVia.ISO
         }
 
         /// <summary>
-        /// This writes the alternative index and decimal-point position only for single-AI rows
-        /// whose IdString has '/'-separated alternatives with a "%x" marker. It returns false with
-        /// nothing written, so the caller falls back to secondary-table handling. Fixed length is
-        /// required here and throws otherwise.
+        /// This writes the alternative index for single-AI rows whose IdString has '/'-separated
+        /// alternatives, and the decimal-point position only when the chosen alternative has a
+        /// "%x" marker. Otherwise it returns false, so the caller falls back to secondary-table
+        /// handling. Fixed length is required here and throws otherwise.
         /// </summary>
         private bool _encodeBaseTableSecIDs(PackedEncNode node, BitStream bs)
         {
@@ -845,6 +845,9 @@ namespace MelleVia.ISO
             if (indexInIdString >= altArr.Length)
                 return false;
 
+            var indexMaxBitLen = EncodeHelper.Instance.GetMinBitLengthForRange(node.BaseRow.Constraint.ConstraintCount);
+            bs.Write(indexInIdString, indexMaxBitLen);
+
             var aiArrString = altArr[indexInIdString];
             var variableLenMarker = aiArrString.IndexOf("%x");
             if (variableLenMarker < 0)
@@ -860,9 +863,6 @@ namespace MelleVia.ISO
             if (cNode.MaxLen != cNode.MinLen)
                 throw new Exception("Base table row constraint alternative does not support variable length fields");
                         
-            var indexMaxBitLen = EncodeHelper.Instance.GetMinBitLengthForRange(node.BaseRow.Constraint.ConstraintCount);
-            bs.Write(indexInIdString, indexMaxBitLen);
-
             var decimalPointPosition = GetValueDecimalPointPosition(node.Nodes[0].Data);
 
             bs.Write(decimalPointPosition, EncodeHelper.Instance.GetMinBitLengthForRange(cNode.MaxLen));            
@@ -1107,13 +1107,19 @@ namespace MelleVia.ISO
             PackedObjectIDTableRow parentRow = PackedObjectIDTable.BaseTable.FindRowByIDVal(idValue);
             if (parentRow == null)
                 throw new Exception(String.Format("Unsupported ID value = {0}", idValue));
-            int ai = GetAiFromFindStr(parentRow.GetAI(0));
-            List<EncNode> nodeList = new List<EncNode>() { new EncNode() { Ai = ai, Data = ""} };
+            List<EncNode> nodeList = new List<EncNode>();
+            if (PackedObjectIDTable.BaseTable.GetCombinedRows().Exists(r => r.IdValue == parentRow.IdValue))
+            {
+                foreach (string combAi in parentRow.GetCombinedAiList())
+                    nodeList.Add(new EncNode() { Ai = Int32.Parse(combAi), Data = "" });
+            }
+            else
+                nodeList.Add(new EncNode() { Ai = GetAiFromFindStr(parentRow.GetAI(0)), Data = "" });
             return new PackedEncNode() { BaseRow = parentRow, Nodes = nodeList };
         }
 
         /// <summary>
-        /// This mirrors _encodeBaseTableSecIDs, but the index is read before the "%x" check. The
+        /// This mirrors _encodeBaseTableSecIDs; the index is read before the "%x" check. The
         /// bit widths must match the encoder, or every later field shifts. The AI of the node is
         /// replaced with the chosen alternative.
         /// </summary>
@@ -1163,7 +1169,7 @@ namespace MelleVia.ISO
         /// <summary>
         /// This reverses _encodeIDVals. ListCount / 2 pairs are split with / and % by
         /// MaxEntriesCount, and an odd remainder is read as a single ID. Each node starts with
-        /// empty Data, and its AI comes from the row's first AI.
+        /// empty Data, and its AIs come from the row's combined AI list, or else the row's first AI.
         /// </summary>
         private static PackNodeList _decodeEncNodeListByIDList(IDLPOHeader idlpoHeader, BitStream bs)
         {
@@ -1202,12 +1208,11 @@ namespace MelleVia.ISO
                 if (parentIdTable == null)
                     throw new Exception(String.Format("Secondary ID Table = {0} not supported", secondaryIDTable));
 
-                var findStr = GetAiStrToFind(node.Nodes[0].Ai);
-                PackedObjectIDTableRow secondaryRow = parentIdTable.FindRowByAiString(findStr);
-                if (secondaryRow == null)
-                    throw new Exception(String.Format("Secondary Table {0} does not contain AI = {1}", secondaryIDTable, findStr));
-                                                
                 var secAiId = (int)bs.Read(parentIdTable.IDBitSize);
+                PackedObjectIDTableRow secondaryRow = parentIdTable.FindRowByIDVal(secAiId);
+                if (secondaryRow == null)
+                    throw new Exception(String.Format("Secondary Table {0} does not contain ID = {1}", secondaryIDTable, secAiId));
+                node.Nodes[0].Ai = GetAiFromFindStr(secondaryRow.GetAI(0));
                 if (secondaryRow.Constraint.ConstraintCount != 1)
                     throw new Exception("Invalid Secondary ID Table format string");
                 
