@@ -52,6 +52,9 @@ namespace MelleVia.LLRP
 
                     var writeCommand = rfidCommand as RfidWriteCommand;
                     var writeAccess = GetWriteAccessParam(bankId, writeCommand.WriteParams);
+                    if (writeAccess == null)
+                        return;
+
                     int bankSizeLimit = minimalRfidChip.GetBankMaxSize(bankId);
                     // Offset is in 16-bit words, so it is doubled to bytes before adding the data
                     // length; e.g. offset 2 words and 6 bytes of data give 10 bytes, 80 bits.
@@ -238,16 +241,20 @@ namespace MelleVia.LLRP
             GetBankDataBitStream(bankId, writeParams.Cast<RfidCommandParam>(), ref array, ref range, ref tag);
             range = range.AlignToWords();
             var lockPayload = LockPayload.None;
+            bool dataFound = false;
             // The lock of the first parameter for this bank applies to the whole write; locks on
             // later parameters are ignored.
             foreach (var param in writeParams)
             {
                 if (param.Field.BankId == bankId)
                 {
+                    dataFound = true;
                     lockPayload = param.Lock;
                     break;
                 }
             }
+            if (!dataFound)
+                return null;
 
             return new AccessWrite
                        {
