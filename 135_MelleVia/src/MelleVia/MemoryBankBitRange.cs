@@ -47,20 +47,22 @@ namespace MelleVia
 			if (_offset == -1) return !(range.IsEmpty);
 			if (_length == -1) return range._length == -1;
 
-			return Contains(range._offset) && Contains(range._offset + range._length);
+			return Contains(range._offset) && range._offset + range._length <= _offset + _length;
 		}
 
 		public MemoryBankBitRange AlignToBytes()
 		{
 			var offset = _offset == -1 ? 0 : _offset - _offset % 8;
-			var length = _length == -1 ? 0 : _length + 7 - (_length + 7) % 8;
+			var length = _length == -1 ? 0 : _length + Math.Max(_offset, 0) - offset;
+			length += 7 - (length + 7) % 8;
 			return new MemoryBankBitRange(offset, length);
 		}
 
 		public MemoryBankBitRange AlignToWords()
 		{
 			var offset = _offset == -1 ? 0 : _offset - _offset % 16;
-			var length = _length == -1 ? 0 : _length + 15 - (_length + 15) % 16;
+			var length = _length == -1 ? 0 : _length + Math.Max(_offset, 0) - offset;
+			length += 15 - (length + 15) % 16;
 			return new MemoryBankBitRange(offset, length);
 		}
 
