@@ -381,7 +381,7 @@ namespace MelleVia.PackedObjects
 			}
 
 			// Each 1111 nibble adds 15. After three of them a 6-bit value follows, offset from 44
-			// by the encoder but read here only from minlen.
+			// by the encoder.
 			for (int i = 0; i < 3; i++)
 			{
 				int val = (int)bs.Read(4);
@@ -391,7 +391,7 @@ namespace MelleVia.PackedObjects
 				}
 			}
 
-			int len = (int)bs.Read(6) + minlen;
+			int len = (int)bs.Read(6) + 44 + minlen;
 			return len;
 		}
 
@@ -677,7 +677,7 @@ namespace MelleVia.PackedObjects
 			int rangeLen = GetMinBitLengthForRange(rangeVal);
 			if (rangeLen <= 0)
 			{
-				return 0;
+				return minlen;
 			}
 			return (int)bs.Read(rangeLen) + minlen;
 		}
