@@ -175,7 +175,7 @@ namespace MelleVia
             if (whereCI != null)
             {
                 // The grammar allows two 'where' clauses, but only the first one found is used. A
-                // where clause with neither read nor write passes a null command.
+                // where clause with neither read nor write is ignored.
                 Parse_Where(result, whereCI);
             }
 
@@ -271,6 +271,9 @@ namespace MelleVia
 
         private static void Parse_Where(RfidCommand command, CodeItem where)
         {
+            if(command == null)
+                return;
+
             foreach (CodeItem conditionCI in where.FindAllShallow("condition"))
             {
                 RfidField field = Parse_WhereField(conditionCI);
@@ -538,11 +541,15 @@ namespace MelleVia
                 return temp.Substring(1, temp.Length - 2);
             }
 
-            // A hex number or one with a 'b' suffix is only partly used here: only the digits
-            // token is read, and a hexadecimal digit run is not recognised at all.
+            // A '0x' prefix makes the digits token read as hexadecimal; a 'b' suffix is ignored,
+            // and a hexadecimal digit run containing letters is not recognised at all.
             CodeItem digitCI = valueCode.FindFirstShallow("digits");
             if (digitCI != null)
             {
+                if (valueCode.GetCode().Trim().StartsWith("0x"))
+                {
+                    return RfidCommandParserV1.ParseUint(ulong.Parse(digitCI.GetCode(), System.Globalization.NumberStyles.HexNumber).ToString());
+                }
                 return RfidCommandParserV1.ParseUint(digitCI.GetCode());
             }
 
