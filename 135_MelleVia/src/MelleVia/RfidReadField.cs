@@ -155,10 +155,9 @@ namespace MelleVia
 				fields[0].ToDoubleBytes(out from, out length);
 				uint fromTemp, lengthTemp;
 				fields[fields.Count - 1].ToDoubleBytes(out fromTemp, out lengthTemp);
-				// length is where the last field ends, counted from the bank start rather than
-				// from `from`: first field at 2 length 3 and last at 8 length 4 give from 2,
-				// length 12.
-				length = fromTemp + lengthTemp;
+				// length runs from `from` to where the last field ends: first field at 2 length 3
+				// and last at 8 length 4 give from 2, length 10.
+				length = fromTemp + lengthTemp - from;
 			}
 		}
 	}
