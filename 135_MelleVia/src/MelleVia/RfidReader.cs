@@ -106,6 +106,7 @@ namespace MelleVia
         {
             try
             {
+                LoadBannedTags();
                 XmlDocument doc = new XmlDocument();
 
                 var path = Path.Combine(PathConfiguration.MainPath, "bannedTags.xml");
@@ -130,8 +131,8 @@ namespace MelleVia
                 // The file is written first and the in-memory list is updated only after that. If
                 // the save fails, BannedTids is left unchanged.
                 doc.Save(path);
-                // If LoadBannedTags has not run yet, creating these lists here means that a later
-                // load returns the cache and never reads the file.
+                // If LoadBannedTags could not read the file, empty lists are created here so the
+                // new TID is still kept in memory.
                 if (BannedEpcs == null)
                     BannedEpcs = new List<string>();
                 if (BannedTids == null)
@@ -368,17 +369,17 @@ namespace MelleVia
 
             loadingDllStarted = true;
 
-            // On a normal first entry, an RfidReader already on CommonDevice.Current.Rfid is
-            // returned without scanning. This is skipped only when a nested call has been seen.
-            if (!doublePenetration)
-            {
-                var loaded = CommonDevice.Current.Rfid as RfidReader;
-                if (loaded != null)
-                    return loaded;
-            }
-
             try
             {
+                // On a normal first entry, an RfidReader already on CommonDevice.Current.Rfid is
+                // returned without scanning. This is skipped only when a nested call has been seen.
+                if (!doublePenetration)
+                {
+                    var loaded = CommonDevice.Current.Rfid as RfidReader;
+                    if (loaded != null)
+                        return loaded;
+                }
+
                 string cdPath;
                 var cdDir = Helper.GetCurrentDirectory(typeof(CommonDevice), out cdPath);
                 string ourImplPath = null;
@@ -1011,8 +1012,8 @@ namespace MelleVia
             if (exp == null)
                 return false;
             exp.SetField(nameAs, value);
-            // Returns false even after the field has been set.
-            return false;
+            // Returns true once the field has been set.
+            return true;
         }
     }
 
