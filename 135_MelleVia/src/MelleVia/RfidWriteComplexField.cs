@@ -137,7 +137,7 @@ namespace MelleVia
 				fields[0].ToDoubleBytes(out from, out length);
 				uint fromTemp, lengthTemp;
 				fields[fields.Count - 1].ToDoubleBytes(out fromTemp, out lengthTemp);
-				length = fromTemp + lengthTemp;
+				length = fromTemp + lengthTemp - from;
 			}
 		}
 		/// <summary>
@@ -148,9 +148,9 @@ namespace MelleVia
 		{
 			uint from, length;
 			ToDoubleBytes(out from, out length);
-			// Offsets count from the bank start, so bytes before the first field and in gaps
+			// Offsets count from the group start, so bytes before the first field and in gaps
 			// between fields stay zero.
-			byte[] result = new byte[length];
+			byte[] result = new byte[length * 2];
 			foreach (RfidWriteField field in fields)
 			{
 				uint fieldFrom, fieldLength;
@@ -166,7 +166,7 @@ namespace MelleVia
 					// rest zero.
 					if (resultIndex >= fieldFrom + fieldLength)
 						break;
-					result[resultIndex] = currentRecord[i];
+					result[resultIndex - from * 2] = currentRecord[i];
 					resultIndex++;
 				}
 			}
