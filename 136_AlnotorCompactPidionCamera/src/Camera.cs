@@ -169,6 +169,7 @@ namespace Alnotor.Compact.Pidion.Camera
                 return;
             if (Alnotor.CompactForms.FormStack.OwnerForm != null)
             {
+                Alnotor.CompactForms.FormStack.OwnerForm.KeyUp -= new System.Windows.Forms.KeyEventHandler(MainForm_KeyUp);
                 Alnotor.CompactForms.FormStack.OwnerForm.KeyUp += new System.Windows.Forms.KeyEventHandler(MainForm_KeyUp);
             }
 
