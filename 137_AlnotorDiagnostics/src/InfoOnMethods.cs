@@ -199,7 +199,7 @@ namespace Alnotor.Diagnostics
             if (CallCount == 0)
             {
                 TimeFirstCall = LastTime;
-                SelfTimeFirstCall = TotalTimeInnerMethods;
+                SelfTimeFirstCall = TimeFirstCall - TotalTimeInnerMethods;
             }
             CallCount++;
             _started = false;
@@ -313,7 +313,7 @@ namespace Alnotor.Diagnostics
             if (CallCount == 0)
             {
                 TimeFirstCall = LastTime;
-                // Unlike the base class, self time here is elapsed time minus nested time, e.g.
+                // As in the base class, self time here is elapsed time minus nested time, e.g.
                 // 500 ms with 300 ms inside children gives 200.
                 SelfTimeFirstCall = TimeFirstCall - TotalTimeInnerMethods;
             }
