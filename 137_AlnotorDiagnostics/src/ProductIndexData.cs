@@ -38,35 +38,44 @@ namespace Alnotor.Diagnostics
 
 
         StreamReader _sr;
+        int _wraps;
         /// <summary>
         /// read new barcode from productsIndex.txt
         /// </summary>
         /// <returns></returns>
         public string GetNextBarcode()
         {
-            string line = GetNextNonEmptyLine();
-            // Accepted lines have exactly two tab-separated fields; the first is '|'-separated and
-            // the barcode is its last item.
-            string[] parts = line.Split('\t');
-            if (parts.Length != 2)
+            _wraps = 0;
+            while (_wraps < 2)
             {
-                // Recurses per rejected line; a file with no valid line never returns and
-                // eventually overflows the stack.
-                return GetNextBarcode();
-            }
+                string line = GetNextNonEmptyLine();
+                if (string.IsNullOrEmpty(line))
+                {
+                    break;
+                }
+                // Accepted lines have exactly two tab-separated fields; the first is '|'-separated and
+                // the barcode is its last item.
+                string[] parts = line.Split('\t');
+                if (parts.Length != 2)
+                {
+                    // Skips rejected lines; a file with no valid line returns an empty barcode after a full pass.
+                    continue;
+                }
 
-            string[] parts2 = parts[0].Split('|');
-            if (parts2.Length <= 1)
-            {
-                return GetNextBarcode();
-            }
-            string barcode = parts2[parts2.Length-1];
+                string[] parts2 = parts[0].Split('|');
+                if (parts2.Length <= 1)
+                {
+                    continue;
+                }
+                string barcode = parts2[parts2.Length-1];
 
-            if (!IsValidBarcode(barcode))
-            {
-                return GetNextBarcode();
+                if (!IsValidBarcode(barcode))
+                {
+                    continue;
+                }
+                return barcode;
             }
-            return barcode;
+            return "";
         }
 
         public bool Exists
@@ -107,8 +116,8 @@ namespace Alnotor.Diagnostics
             string line = GetStreamReader().ReadLine();
             if (line == null)
             {
-                // Reopens the file to loop from the start; an empty file keeps returning null and
-                // GetNextNonEmptyLine then spins forever.
+                // Reopens the file to loop from the start; an empty file keeps returning null.
+                _wraps++;
                 _sr.Close();
                 _sr = null;
                 line = GetStreamReader().ReadLine();
@@ -123,7 +132,7 @@ namespace Alnotor.Diagnostics
             {
                 line = GetNextLine();
             }
-            while (string.IsNullOrEmpty(line));
+            while (string.IsNullOrEmpty(line) && _wraps < 2);
             return line;
         }
 
