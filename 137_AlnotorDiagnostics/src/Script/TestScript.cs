@@ -92,7 +92,7 @@ namespace Alnotor.Diagnostics.Script
             }
             try
             {
-                using (FileStream fs = new FileStream(GetScriptFileName(), System.IO.FileMode.Open))
+                using (FileStream fs = new FileStream(GetScriptFileName(), System.IO.FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     // A root of another type makes this null, and Instance then loads again on
                     // every access.
