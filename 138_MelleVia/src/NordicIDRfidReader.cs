@@ -548,6 +548,7 @@ namespace MelleVia
                 _cmdRead.DataBind();
 
                 short nSubCommands = 0;
+                _readField = null;
                 foreach (RfidCommandReadParam par in _cmdRead.ReadParams)
                 {
                     // Every non-EPC read param counts. The extra bank read is configured only when
@@ -578,6 +579,9 @@ namespace MelleVia
 
                         _nurApi.InventoryReadCtl = true;
 
+                        break;
+                    default:
+                        _nurApi.InventoryReadCtl = false;
                         break;
                 }
                 _nurApi.ClearTags();
@@ -640,12 +644,14 @@ namespace MelleVia
         {
             // Only stores the command. Reading starts later from the trigger through StartReading.
             _cmdRead = command;
+            _fWriting = false;
             LoadBannedTags();
         }
 
         protected override void WriteTagsInt(RfidWriteCommand command, bool immediately)
         {
             _cmdWrite = command;
+            _fWriting = true;
             LoadBannedTags();
             if (immediately)
             {
