@@ -387,6 +387,7 @@ namespace Alnotor.Warehouse.Compact
 							reader.ReadNotify += scanEventHandler;
 							// A barcode status notify can let your code know if the scanner is ON, OFF, or IN TRIGGER.
 							// The event handler will fire whenever the scanner changes state.
+							reader.StatusNotify -= new EventHandler(reader_StatusNotify);
 							reader.StatusNotify +=new EventHandler(reader_StatusNotify);
 							reader.Parameters.GetProperties(true);
 							// Read is one-shot. MyReader_ReadNotify clears isTurnedOn and, for
