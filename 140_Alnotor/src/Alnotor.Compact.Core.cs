@@ -31,7 +31,7 @@ namespace Alnotor
       private bool _fReceiveStop = true;
       private Queue<NetworkMessage> _queueReceive = new Queue<NetworkMessage>();
       private Queue<byte[]> _queueSend = new Queue<byte[]>();
-      private static List<byte> _listMessages = new List<byte>();
+      private List<byte> _listMessages = new List<byte>();
 
       public event EventHandler OnConnectCallback;
       public event EventHandler OnDisconnectCallback;
@@ -191,7 +191,8 @@ namespace Alnotor
         {
           NetworkMessage message = new NetworkMessage(msgCmd, objParams);
           byte[] data = message.SaveToBytesArray();
-          _queueSend.Enqueue(data);
+          lock (_queueSend)
+            _queueSend.Enqueue(data);
         }
         catch (Exception ex)
         {
@@ -290,7 +291,8 @@ namespace Alnotor
               }
 
               if (message.Command != MessageCommand.KeepAlive)
-                _queueReceive.Enqueue(message);
+                lock (_queueReceive)
+                  _queueReceive.Enqueue(message);
             }
 
             if (!fIncomplete)
@@ -313,9 +315,15 @@ namespace Alnotor
         {
           while (_eventStop != null && !_eventStop.WaitOne(50, false))
           {
-            while (_queueReceive.Count > 0 && !_eventStop.WaitOne(0, false))
+            while (!_eventStop.WaitOne(0, false))
             {
-              NetworkMessage message = _queueReceive.Dequeue();
+              NetworkMessage message;
+              lock (_queueReceive)
+              {
+                if (_queueReceive.Count == 0)
+                  break;
+                message = _queueReceive.Dequeue();
+              }
               OnMessage(message);
             }
           }
@@ -338,10 +346,13 @@ namespace Alnotor
           while (_eventStop != null && !_eventStop.WaitOne(50, false))
           {
             _listMessages.Clear();
-            while (_queueSend.Count > 0)
+            lock (_queueSend)
             {
-              byte[] data = _queueSend.Dequeue();
-              _listMessages.AddRange(data);
+              while (_queueSend.Count > 0)
+              {
+                byte[] data = _queueSend.Dequeue();
+                _listMessages.AddRange(data);
+              }
             }
 
             if (IsConnected)
@@ -415,6 +426,7 @@ namespace Alnotor
       protected static void Broadcast(byte[] bBuffer, IPAddress ipAddress, int nPort, int nTryNextPorts)
       {
         Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+        socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
         for (int nCurrentPort = nPort; nCurrentPort < nPort + nTryNextPorts; nCurrentPort++)
         {
           IPEndPoint iep = new IPEndPoint(ipAddress, nCurrentPort);
@@ -550,8 +562,12 @@ namespace Alnotor
                 return;
 
               int nReceived = _sockBroadcast.EndReceiveFrom(ar, ref epRemote);
-              if (nReceived == 0)
+              if (nReceived < 4)
+              {
+                EndPoint epNext = new IPEndPoint(IPAddress.Any, 0);
+                _sockBroadcast.BeginReceiveFrom(_bBuffer, 0, _bBuffer.Length, SocketFlags.None, ref epNext, new AsyncCallback(OnReceiveFrom), epNext);
                 return;
+              }
 
               byte[] data = new byte[nReceived];
               Array.Copy(_bBuffer, data, nReceived);
@@ -584,7 +600,7 @@ namespace Alnotor
       /// <returns>Преобразованные данные.</returns>
       public static byte[] Compress(byte[] bBuffer, int nIndex, int nLength)
       {
-        byte[] result = new byte[nLength - nIndex];
+        byte[] result = new byte[nLength];
         Array.Copy(bBuffer, nIndex, result, 0, result.Length);
         return result;
       }
@@ -843,13 +859,23 @@ namespace Alnotor
 
           while (_tcpListener != null)
           {
+            TcpClient tcpClient = null;
             try
             {
-              _tcpClient = _tcpListener.AcceptTcpClient();
+              tcpClient = _tcpListener.AcceptTcpClient();
             }
             catch
             {
             }
+
+            if (tcpClient == null)
+              continue;
+            if (_fConnected)
+            {
+              tcpClient.Close();
+              continue;
+            }
+            _tcpClient = tcpClient;
 
             if (_tcpClient != null)
             {
@@ -894,6 +920,7 @@ namespace Alnotor
             _tcpListener.Stop();
             _tcpListener = null;
           }
+          _fConnected = false;
           return true;
         }
       }
