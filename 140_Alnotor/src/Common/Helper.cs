@@ -69,14 +69,14 @@ namespace Alnotor.Common
             string s = "";
             if (bBuffer == null) return s;
 
-            // This branches on nLength - nOffset, not nLength, so the loops below treat nLength as
-            // a length counted from nOffset.
-            switch (nLength - nOffset)
+            // This branches on nLength, which the loops below also treat as a length counted from
+            // nOffset.
+            switch (nLength)
             {
                 case 0:
                     break;
                 case 1:
-                    s = Encoding.ASCII.GetString(bBuffer, nOffset, nLength - nOffset);
+                    s = Encoding.ASCII.GetString(bBuffer, nOffset, nLength);
                     break;
                 default:
                     int qt = 0;
