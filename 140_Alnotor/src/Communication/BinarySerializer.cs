@@ -104,6 +104,20 @@ namespace Alnotor.Communication
         {
             Type type = obj.GetType();
 
+            if (obj is Array)
+            {
+                foreach (Object item in (Array)obj)
+                {
+                    if (item == null)
+                        continue;
+                    if (IsPrimitive(item))
+                        WritePrimitive(bw, item);
+                    else
+                        WriteObject(bw, item);
+                }
+                return;
+            }
+
             PropertyInfo[] arrPropertyInfo = obj.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
 
             foreach (PropertyInfo propertyInfo in arrPropertyInfo)
@@ -205,6 +219,10 @@ namespace Alnotor.Communication
                 bw.Write((ulong)objValue);
             else if (objValue is ushort)
                 bw.Write((ushort)objValue);
+            else if (objValue is decimal)
+                bw.Write((decimal)objValue);
+            else if (objValue is DateTime)
+                bw.Write(((DateTime)objValue).ToBinary());
             else if (objValue is Enum)
                 bw.Write((Int32)objValue);
             else
