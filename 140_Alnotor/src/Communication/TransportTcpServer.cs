@@ -86,7 +86,13 @@ namespace Alnotor.Communication
             {
                 while (!_eventStop.WaitOne(1, false))
                 {
-                    _client = _listener.AcceptTcpClient();
+                    TcpClient client = _listener.AcceptTcpClient();
+                    if (_client != null)
+                    {
+                        _client.Close();
+                    }
+
+                    _client = client;
                     _stream = _client.GetStream();
 
                     base.Activate(false);
