@@ -45,7 +45,7 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
             {
                 case DocType.Sale: return 1;
                 case DocType.RefundSale: return 2;
-                case DocType.RefundBuy: return 7;
+                case DocType.RefundBuy: return RU.Atol.Drivers10.Fptr.Constants.LIBFPTR_RT_BUY_RETURN;
                 case DocType.Buy: return 4;
                 case DocType.DayReportClear: return 9;
                 case DocType.ProgrammingReport: return 5;
@@ -209,10 +209,10 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
         private bool _initDriver()
         {
             // The driver is configured only once per MAC address. When the stored MAC already
-            // equals _connectionString, the settings and Open() are skipped and the port is not
-            // rechecked, so every public operation can call this cheaply before talking to the
+            // equals _connectionString and the connection is open, the settings and Open() are
+            // skipped, so every public operation can call this cheaply before talking to the
             // device.
-            if (this._connectionString == _driver.GetSingleSetting(RU.Atol.Drivers10.Fptr.Constants.LIBFPTR_SETTING_MAC_ADDRESS))
+            if (this._connectionString == _driver.GetSingleSetting(RU.Atol.Drivers10.Fptr.Constants.LIBFPTR_SETTING_MAC_ADDRESS) && _driver.IsOpened)
             {
                 return true;
             }
