@@ -341,6 +341,8 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
 
         public override bool PrintString(string strText, bool fCenter)
         {
+            if (CharLineWidth <= 0)
+                return false;
             var bData = new List<byte>();
             //Команда 0x4c
             bData.AddRange(GetPrintBuffer(strText, fCenter));
