@@ -1097,14 +1097,13 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
         #region Utils
 
         /// <summary>
-        /// Reads eight little-endian bytes as cents. Dividing through float limits the precision to
-        /// about 7 significant digits, so large totals lose their kopecks.
+        /// Reads eight little-endian bytes as cents and divides them in double precision.
         /// </summary>
         private double ByteArrayToDouble(byte[] bArray)
         {
             double valueValue = 0;
             ulong ul = BitConverter.ToUInt64(bArray, 0);
-            valueValue = ul / (float)100;
+            valueValue = ul / (double)100;
             return valueValue;
         }
 
@@ -1557,6 +1556,7 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
                             bData = (byte)stream.ReadByte();
                             if (bData == 0x02)
                             {
+                            readAnswer:
                                 // длина ответа
                                 bLength = (byte)stream.ReadByte();
                                 // bPacket[0] holds the length byte, so that the checksum can be
@@ -1579,7 +1579,14 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
                                 if ((byte)stream.ReadByte() == GetCRC(bPacket, 0))
                                     stream.WriteByte(0x06);
                                 else
+                                {
                                     stream.WriteByte(0x15);
+                                    // ответ передаётся повторно, начиная с STX
+                                    if ((byte)stream.ReadByte() != 0x02)
+                                        return false;
+                                    nReadedCount = 1;
+                                    goto readAnswer;
+                                }
 
                                 // The body starts with the command code, followed by the error
                                 // code. Two-byte commands begin with 0xFF. For example, a 0xFF39
@@ -1599,12 +1606,13 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
                                     case 0x00: // команда выполнена
                                         return true;
                                     // Closing the shift here prints a Z report, and the shift is
-                                    // reopened before returning. The original command is not
-                                    // repeated, so the caller sees the result of OpenShift.
+                                    // reopened before the original command is sent again.
                                     case 0x4E: //смена превысила 24 часа
                                         if (!CloseShift())
                                             return false;
-                                        return OpenShift();
+                                        if (!OpenShift())
+                                            return false;
+                                        return Send(bBuffer, out bAnswer);
                                     case 0x50: // идет печать предыдущей команды - делаем задержку и повторяем запрос
                                         System.Threading.Thread.Sleep(1000);
                                         return Send(bBuffer, out bAnswer);
