@@ -414,10 +414,10 @@ namespace Alnotor.Compact.Core.CashRegister.WebKassa
 		{
 			switch (taxRate)
 			{
-				// The default-rate request maps to no tax here, while every rate other than
-				// explicit no-tax is treated as VAT at _defaultVAT.
+				// The default-rate request maps to VAT here, as does every rate other than
+				// explicit no-tax; all are treated as VAT at _defaultVAT.
 				case Warehouse.Compact.CRTaxRate.ApplyDefaultRate:
-					return TaxType.No;
+					return TaxType.VAT;
 
 				case Warehouse.Compact.CRTaxRate.NoTaxes:
 					return TaxType.No;
