@@ -125,7 +125,7 @@ namespace Alnotor.Compact.Core.CashRegister.Zebra
 
 		/// <summary>
 		/// Static, so the number is shared by all instances. It is reset only when OpenShift
-		/// succeeds on the first send, and it grows after each completed receipt, deposit or
+		/// succeeds, and it grows after each completed receipt, deposit or
 		/// payout.
 		/// </summary>
 		private static uint _nCheckNumber = 1;
@@ -194,16 +194,22 @@ namespace Alnotor.Compact.Core.CashRegister.Zebra
 				if (_lastError != CashRegisterError.InvalidDate)
 					return false;
 
-				// Resends up to 6 more times. The loop keeps sending even after a success and
-				// stops early only on an error other than InvalidDate. The result depends on the
-				// last send.
+				// Resends up to 6 more times. The loop stops on a success or on an error other
+				// than InvalidDate.
+				bool opened = false;
 				for (int i = 0; i < 6; i++)
 				{
 					// повторяем 6 раз
-					if (!Send(buf) && _lastError != CashRegisterError.InvalidDate) 
+					if (Send(buf))
+					{
+						opened = true;
+						break;
+					}
+					if (_lastError != CashRegisterError.InvalidDate) 
 						return false;
 				}
-				return _lastError==CashRegisterError.OK;
+				if (!opened)
+					return false;
 			}
 	            	
 			_nCheckNumber = 1;
@@ -283,8 +289,8 @@ namespace Alnotor.Compact.Core.CashRegister.Zebra
 			{
 				// A fractional quantity goes in thousandths as a 32-bit value split over two
 				// 16-bit properties. Example: 70.123 gives 70123, low word 4587, high word 1. The
-				// cast truncates.
-				UInt32 dwQuant = (UInt32)(args.Quantity * 1000);
+				// value is rounded.
+				UInt32 dwQuant = (UInt32)Math.Round(args.Quantity * 1000);
 				UInt16 nQusntLow = (UInt16)(dwQuant & 0x0000FFFF);
 				UInt16 nQusntHigth = (UInt16)(dwQuant >> 16);
 				data.Clear();
