@@ -10,6 +10,7 @@ namespace Android.Widget
         public ImageView(Android.Content.Context context) : base(context) { }
         public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
         public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) { Drawable = drawable; }
+        public void SetImageBitmap(Android.Graphics.Bitmap bm) { Drawable = new Android.Graphics.Drawables.BitmapDrawable(bm); }
     }
 
     public class SeekBar : Android.Views.View

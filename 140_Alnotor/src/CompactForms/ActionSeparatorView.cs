@@ -20,9 +20,9 @@ namespace Alnotor.CompactForms
 		public ActionSeparatorView (Context context)
 			:base(context)
 		{
-			BitmapFactory.DecodeStream(
+			SetImageBitmap(BitmapFactory.DecodeStream(
 				typeof(ActionSeparatorView).Assembly
-				.GetManifestResourceStream("Alnotor.Warehouse.Compact.Images.divider.png"));
+				.GetManifestResourceStream("Alnotor.Warehouse.Compact.Images.divider.png")));
 		}
 	}
 }
