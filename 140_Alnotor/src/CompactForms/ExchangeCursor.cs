@@ -36,6 +36,13 @@ namespace Alnotor.CompactForms
             {
                 pictureBox.Visible = true;
             });
+            animateMutex.Set();
+            if (thread == null)
+            {
+                thread = new Thread(new ThreadStart(AnimateExchange));
+                thread.IsBackground = true;
+                thread.Start();
+            }
 
             // Pumps pending messages so the visibility change is painted before the caller's work
             // continues on this thread.
@@ -46,6 +53,7 @@ namespace Alnotor.CompactForms
         {
             if (pictureBox == null)
                 return;
+            animateMutex.Reset();
             FormStack.Invoke(() =>
             {
                 pictureBox.Visible = false;
