@@ -197,8 +197,8 @@ namespace Alnotor.CompactForms
         Rectangle oldRectangle = Rectangle.Empty;
 
         /// <summary>
-        /// Lays out 66x22 buttons on one row at the given top. Each of the four button sets assigns
-        /// button1, which the KeyDown wiring below relies on.
+        /// Lays out 66x22 buttons on one row at the given top. Each button set assigns button1, which
+        /// the KeyDown wiring below relies on; a set not handled here gets the single OK button.
         /// </summary>
         private void SetButtons(int top, int width)
         {
@@ -208,6 +208,7 @@ namespace Alnotor.CompactForms
             switch (buttons)
             {
                 case MessageBoxButtons.OK:
+                default:
 
                     button1 = new AdvButton();
                     button1.Text = "OK";
