@@ -84,6 +84,7 @@ namespace Alnotor.CompactForms
 			if (width < 16) width = 16;
 			scrollBar.Size = new Size(width, Height);
 			scrollBar.Location = new Point(this.Width - width, 0);
+			CalcScroll();
 		}
 
 		/// <summary>
