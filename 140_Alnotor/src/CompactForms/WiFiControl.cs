@@ -91,6 +91,8 @@ namespace Alnotor.CompactForms
                     timer = null;
                 }
             }
+
+            active = false;
         }
 
         private void needUpdateData(object sender, EventArgs e)
