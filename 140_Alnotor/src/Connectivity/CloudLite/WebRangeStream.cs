@@ -69,7 +69,10 @@ namespace Alnotor.Connectivity.CloudLite
 
                 if (keyRequest == "Accept") httpRequest.Accept = valueRequest;
                 else if (keyRequest == "Content-Type") httpRequest.ContentType = valueRequest;
-                else httpRequest.Headers.Add(keyRequest, valueRequest);
+                else if (keyRequest == "User-Agent") httpRequest.UserAgent = valueRequest;
+                else if (keyRequest == "Referer") httpRequest.Referer = valueRequest;
+                else if (keyRequest == "Connection") httpRequest.Connection = valueRequest;
+                else if (!WebHeaderCollection.IsRestricted(keyRequest)) httpRequest.Headers.Add(keyRequest, valueRequest);
             }
             return httpRequest;
         }
@@ -223,6 +226,12 @@ namespace Alnotor.Connectivity.CloudLite
                         WebException webExc = (WebException)exc;
                         if (webExc.Response != null && webExc.Response is HttpWebResponse)
                         {
+                            // With Length unknown, a range starting past the data marks the end of the stream.
+                            if (Length < 0 && ((HttpWebResponse)webExc.Response).StatusCode == HttpStatusCode.RequestedRangeNotSatisfiable)
+                            {
+                                webExc.Response.Dispose();
+                                return result;
+                            }
                             switch (((HttpWebResponse)webExc.Response).StatusCode)
                             {
                                 // These statuses mean the resource or range is gone or the ETag no
