@@ -167,7 +167,7 @@ namespace Alnotor.Connectivity
                 to.InnerText = Convertion.ToString(source.OValue);
             }
 
-            bool hasSubnodes = false;
+            bool hasSubnodes = false, hasText = false;
             var doc = to.OwnerDocument;
             foreach (var node in source._childs)
             {
@@ -183,6 +183,7 @@ namespace Alnotor.Connectivity
                 else if (node.OName.StartsWith(TEXT_PREFIX))
                 {
                     to.InnerText = node.AsString();
+                    hasText = true;
                     continue;
                 }
 
@@ -191,7 +192,7 @@ namespace Alnotor.Connectivity
                 to.AppendChild(child);
                 FillXmlElement(node, child);
             }
-            if (!hasSubnodes)
+            if (!hasSubnodes && !hasText)
             {
                 if (source.OValue is DateTime && !string.IsNullOrEmpty(_defaultDateTimeFormat))
                     to.InnerText = ((DateTime)source.OValue).ToString(_defaultDateTimeFormat);
@@ -556,7 +557,7 @@ namespace Alnotor.Connectivity
                     var name = (fromNode.Childs[i].IsAttribute & needAttributePrefix ? ATTRIBUTE_PREFIX : "") + fromNode.Childs[i].OName;
                     var value = fromNode.Childs[i].OValue ?? new JObject();
                     toNode.Add(new JProperty(name, value));
-                    if(fromNode.OValue != null)
+                    if(fromNode.OValue != null && !toNode.Children<JProperty>().Any(p => p.Name == TEXT_PROPERTY_NAME))
                         toNode.Add(new JProperty(TEXT_PROPERTY_NAME, fromNode.OValue));
                     continue;
                 }
@@ -570,7 +571,8 @@ namespace Alnotor.Connectivity
                 {
                     if (!(fromNode.Childs[i].OValue is JArray))
                     {
-                        for (; i < fromNode.Childs.Count; i++)
+                        var arrayName = fromNode.Childs[i].OName;
+                        for (; i < fromNode.Childs.Count && fromNode.Childs[i].OName == arrayName; i++)
                         {
                             newNode.Add(fromNode.Childs[i].OValue);
                         }
