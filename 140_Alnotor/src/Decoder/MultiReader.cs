@@ -131,7 +131,7 @@ namespace Alnotor.Decoder
 
                 // Covers both null hints and a format list with no supported symbology, e.g. only
                 // UpcEanExtension, which would otherwise leave an empty list and decode nothing.
-                if (readers == null || readers.Count == 0)
+                if (formats == null || readers == null || readers.Count == 0)
                 {
                     this.readers = new List<IReader>();
                     this.readers.Add(new QRCodeReader());
