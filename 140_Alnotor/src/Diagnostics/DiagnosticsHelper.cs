@@ -257,7 +257,7 @@ namespace Alnotor.Diagnostics
         /// <summary>
         /// Rough estimate, not an exact heap size: each reference object counts two pointer sizes
         /// of header (16 bytes on 64-bit, 8 on 32-bit) plus its contents, and value types count
-        /// their marshalled size.
+        /// their marshalled size, or the sum of their fields when they cannot be marshalled.
         /// </summary>
         private static int MeasureObjectSizeInt(object obj, Dictionary<object, bool> alreadyCalculated)
         {
@@ -265,7 +265,19 @@ namespace Alnotor.Diagnostics
                 return 0;
 
             if (obj.GetType().IsValueType)
-                return Marshal.SizeOf(obj);
+            {
+                try
+                {
+                    return Marshal.SizeOf(obj);
+                }
+                catch (ArgumentException)
+                {
+                    var size = 0;
+                    foreach (FieldInfo fi in obj.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public))
+                        size += MeasureObjectSizeInt(fi.GetValue(obj), alreadyCalculated);
+                    return size;
+                }
+            }
 
             var result = (int)IntPtr.Size * 2;
             // An object reached a second time adds only its header, which also stops endless
