@@ -87,8 +87,11 @@ namespace GarteTor.Warehouse.Compact.Forms.CDLocalModel
         {
             if (e.KeyCode == Keycode.Back || e.KeyCode == Keycode.Escape || e.KeyCode == FormOptions.EscapeKey)
             {
-                currentState = ButtonClickState.Exit;
-                OnMainButtonClicked(this, null);
+                if (e.Action == KeyEventActions.Up)
+                {
+                    currentState = ButtonClickState.Exit;
+                    OnMainButtonClicked(this, null);
+                }
                 return true;
             }
             return base.DispatchKeyEvent(e);
@@ -289,6 +292,7 @@ namespace GarteTor.Warehouse.Compact.Forms.CDLocalModel
             ResetAllDataFromView();
             FormStack.OwnerForm.SubTitle = ABORTED_TEXT;
             //Set main View
+            RemoveView(mainView);
             AddView(mainView);
             _currentCDData = data;
             instructionTextView.Text = DIAGNOSTIC_ABORTED_TEXT;
@@ -900,6 +904,7 @@ namespace GarteTor.Warehouse.Compact.Forms.CDLocalModel
             RelativeLayout.LayoutParams mainButtonParams = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, (int)(Resources.DisplayMetrics.WidthPixels * 0.5f));
             mainButtonParams.AddRule(LayoutRules.AlignParentBottom);
             mainView.AddView(bodyView);
+            (mainBtnContainer.Parent as ViewGroup)?.RemoveView(mainBtnContainer);
             mainView.AddView(mainBtnContainer);
 
             return mainView;
