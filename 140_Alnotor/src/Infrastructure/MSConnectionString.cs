@@ -84,8 +84,8 @@ namespace Alnotor.Infrastructure
                             r.UrlScheme = uri.Scheme;
                             r.BaseIdentifier = sbaseIdentifier;
                             // Uri supplies the scheme's default port when none is written, so
-                            // 10501 is used only if Port comes back as 0.
-                            r.Port = uri.Port == 0 ? 10501 : uri.Port;
+                            // 10501 is used only if Port comes back as 0 or -1.
+                            r.Port = uri.Port <= 0 ? 10501 : uri.Port;
 
                             if (!String.IsNullOrEmpty(uri.Query))
                             {
