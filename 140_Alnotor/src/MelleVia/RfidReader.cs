@@ -107,8 +107,8 @@ namespace MelleVia
                 {
                     Log.Write(LR.Get("Couldn't load the list of banned placemarks"), ex);
                     // On a load failure the static lists stay null, so the next call tries the
-                    // file again. ShouldReadTag dereferences these lists, so they are null until a
-                    // load succeeds or a tag is saved.
+                    // file again. ShouldReadTag skips these lists while they are null, which lasts
+                    // until a load succeeds or a tag is saved.
                     return false;
                 }
             }
@@ -414,16 +414,15 @@ namespace MelleVia
                 }
             }
 
-            // Throws if the banned lists were never loaded or saved, since both fields start out
-            // null.
-            if (BannedEpcs.Contains(tag.TagId))
+            // A banned list that was never loaded or saved is still null and bans nothing.
+            if (BannedEpcs != null && BannedEpcs.Contains(tag.TagId))
             {
                 return false;
             }
 
             if (tag.TID != null)
             {
-                if (BannedTids.Contains(tag.TID.BinaryString))
+                if (BannedTids != null && BannedTids.Contains(tag.TID.BinaryString))
                 {
                     return false;
                 }
