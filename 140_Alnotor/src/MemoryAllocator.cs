@@ -33,7 +33,7 @@ namespace Alnotor
 		};
 
 		[DllImport("CoreDll.dll", SetLastError = false)]
-		public static extern void GlobalMemoryStatus(MEMORYSTATUS lpBuffer);
+		public static extern void GlobalMemoryStatus(ref MEMORYSTATUS lpBuffer);
 
 		/// <summary>
 		/// Fills the store page count, the RAM page count and the page size; the page size is
