@@ -186,6 +186,8 @@ namespace Alnotor.Platform.Metadata
                             Add(pObject as T);
                     }
                 }
+                else
+                    formater.Skip();
             }
         }
 
