@@ -175,8 +175,9 @@ namespace Alnotor.Printing.Labels
 			IntPtr pBits = IntPtr.Zero;
 			// CreateDIBSection takes the header by pointer, so it is copied into unmanaged memory
 			// first.
-			IntPtr hmData = LocalAlloc(Gptr, btmf.biSize);
+			IntPtr hmData = LocalAlloc(Gptr, btmf.biSize + 8);
 			Marshal.StructureToPtr(btmf, hmData, false);
+			Marshal.WriteInt32(hmData, (int)btmf.biSize + 4, 0x00FFFFFF);
 			IntPtr dib = CreateDIBSection(hDc, hmData, (uint)DIB_RGB_COLORS.DIB_RGB_COLORS, ref pBits, IntPtr.Zero, 0);
 			// The header is read back before LocalFree so that the file written below uses the
 			// header GDI received.
