@@ -130,10 +130,10 @@ namespace Alnotor.Printing
                     return false;
                 }
 
-                // Returns true as soon as the printer answered, even when CheckModelZPL gives
-                // null, so GetModel stops here and returns null without trying the CPCL probe.
+                // Returns true only when CheckModelZPL found a configured model; otherwise
+                // GetModel goes on to try the CPCL probe.
                 result = CheckModelZPL(model);
-                return true;
+                return result != null;
             }
             return false;
         }
