@@ -53,7 +53,7 @@ namespace System
 		{
 			if (targetType == typeof(String) && value == null)
 				return String.Empty;
-			else if (value is Double)
+			else if (value is Double && targetType == typeof(Double))
 				return Alnotor.Warehouse.Compact.QuickConvert.ToDouble(value);
 			else
 				return Alnotor.DataCollection.Convertion.Convert(value, targetType);
