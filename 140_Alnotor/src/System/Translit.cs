@@ -162,17 +162,18 @@ namespace System
             var isEmpty2 = String.IsNullOrEmpty(str2);
 
             string value;
+            var cacheKey = (isEmpty1 ? 0 : str1.Length).ToString(CultureInfo.InvariantCulture) + ":" + str1 + str2;
 
             if (!isEmpty1)
             {
-                if (_cache.TryGet(str1, out value))
+                if (_cache.TryGet(cacheKey, out value))
                     return value;
             }
             else
             {
                 if (!isEmpty2)
                 {
-                    if (_cache.TryGet(str2, out value))
+                    if (_cache.TryGet(cacheKey, out value))
                         return value;
                 }
             }
@@ -181,30 +182,30 @@ namespace System
             {
                 if(!isEmpty2 && !ContainsRU(str2))
                 {
-                    _cache.Add(str1, str2);
+                    _cache.Add(cacheKey, str2);
                     return str2;
                 }
                 else
                 {
                     var res1 = str1.ToCamelCaseEngName();
-                    _cache.Add(str1, res1);
+                    _cache.Add(cacheKey, res1);
                     return res1;
                 }
             }
             else if (!isEmpty1)
             {
-                _cache.Add(str1, str1);
+                _cache.Add(cacheKey, str1);
                 return str1;
             }
             else if (!isEmpty2 && ContainsRU(str2))
             {
                 var res = str2.ToCamelCaseEngName();
-                _cache.Add(str2, res);
+                _cache.Add(cacheKey, res);
                 return res;
             }
             else if(!isEmpty2)
             {
-                _cache.Add(str2, str2);
+                _cache.Add(cacheKey, str2);
                 return str2;
             }
 
