@@ -241,7 +241,7 @@ namespace Alnotor
             // Any snapshot left open is closed before a new one replaces the shared handle.
             if (!NativeMethods.IsInvalidHandle(_hSnapshot))
             {
-                NativeMethods.CloseHandle(_hSnapshot);
+                NativeMethods.CloseToolhelp32Snapshot(_hSnapshot);
                 _hSnapshot = System.IntPtr.Zero;
             }
 
@@ -348,7 +348,9 @@ namespace Alnotor
                 // Case-insensitive match. Returns -1 when no process matches.
                 if (current_process.szExeFile.ToLower() == strProcessName.ToLower())
                 {
-                    return GetProcessIndexFromID(current_process.th32ProcessID);
+                    int index = GetProcessIndexFromID(current_process.th32ProcessID);
+                    Close();
+                    return index;
                 }
                 current_process = GetNextProcess();
             }
@@ -365,7 +367,7 @@ namespace Alnotor
         {
             if (!NativeMethods.IsInvalidHandle(_hSnapshot))
             {
-                NativeMethods.CloseHandle(_hSnapshot);
+                NativeMethods.CloseToolhelp32Snapshot(_hSnapshot);
                 _hSnapshot = System.IntPtr.Zero;
             }
 
