@@ -89,7 +89,7 @@ namespace Alnotor
 		private const int		UDP_MAX_DELAY	= 250;
 		private const int		UDP_UPPER_DELAY	= 500;
 
-		private const string	_strProbe1		= @"<?xml version=""1.0"" encoding=""utf-8""?><soap:Envelope xmlns:soap=""http://www.w3.org/2003/05/soap-envelope"" xmlns:wsa=""http://schemas.xmlsoap.org/ws/2004/08/addressing"" xmlns:wsd=""http://schemas.xmlsoap.org/ws/2005/04/discovery"" xmlns:wsdp=""http://schemas.xmlsoap.org/ws/2006/02/devprof"" xmlns:ZalvaVik=""http://schemas.alnotor.ru/ws/zalvaVik""><soap:Header><wsa:To>urn:schemas-xmlsoap-org:ws:2005:04:discovery</wsa:To><wsa:Action>http://schemas.xmlsoap.org/ws/2005/04/discovery/Probe</wsa:Action><wsa:MessageID>";
+		private const string	_strProbe1		= @"<?xml version=""1.0"" encoding=""utf-8""?><soap:Envelope xmlns:soap=""http://www.w3.org/2003/05/soap-envelope"" xmlns:wsa=""http://schemas.xmlsoap.org/ws/2004/08/addressing"" xmlns:wsd=""http://schemas.xmlsoap.org/ws/2005/04/discovery"" xmlns:wsdp=""http://schemas.xmlsoap.org/ws/2006/02/devprof"" xmlns:ZalvaVik=""http://schemas.alnotor.ru/ws/zalvaVik"" xmlns:rdmpdev=""http://standards.iso.org/iso/24791-3/2009/rdmp""><soap:Header><wsa:To>urn:schemas-xmlsoap-org:ws:2005:04:discovery</wsa:To><wsa:Action>http://schemas.xmlsoap.org/ws/2005/04/discovery/Probe</wsa:Action><wsa:MessageID>";
 		private const string	_strProbe2		= @"</wsa:MessageID></soap:Header><soap:Body><wsd:Probe><wsd:Types>";
 		private const string	_strProbe3		= @"</wsd:Types></wsd:Probe></soap:Body></soap:Envelope>";
 
@@ -349,7 +349,7 @@ namespace Alnotor
 
 			try
 			{
-				EndPoint epSource = null;
+				EndPoint epSource = new IPEndPoint(IPAddress.Any, 0);
 				int nLength = _socket.EndReceiveFrom(ar, ref epSource);
 				string strBuffer = Encoding.UTF8.GetString(_bBuffer, 0, nLength);
 
@@ -380,6 +380,7 @@ namespace Alnotor
 					{
 						_onLeave(this, dvs);
 						_dictDevices.Remove(strWSAAddress);
+						dvs = null;
 					}
 					return;
 				}
@@ -408,7 +409,7 @@ namespace Alnotor
 					return;
 
 				string strDVaddrs = wsdata.GetValue("//wsd:XAddrs");
-				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strDVaddrs);
+				HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strDVaddrs.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries)[0]);
 				request.Method = "POST";
 				request.ContentType = "application/soap+xml";
 				request.ContentLength = bGet.Length;
