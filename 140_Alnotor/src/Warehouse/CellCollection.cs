@@ -55,7 +55,7 @@ namespace Alnotor.Warehouse
 				// The total adds the rows stored for this warehouse's StorageId in the SQLite
 				// table to the loaded entries; iterating by index only reaches the loaded entries,
 				// so Count can exceed what the enumerator yields.
-				if (UsingSQLTable)
+				if (UsingSQLTable && _warehouse != null)
 					return base.Count + (int)SQLTableCells.CountByWarehouse(_warehouse.StorageId);
                 else
 				    return base.Count;
@@ -318,9 +318,8 @@ namespace Alnotor.Warehouse
         [Intellisense(false)]
         public CellCollection FindByName(string name)
         {
-            // The result is built as a copy of this collection and matches are then added to it,
-            // so entries already present in the copy appear again.
-            CellCollection result = new CellCollection(this);
+            // The result starts empty and only the entries whose name matches are added to it.
+            CellCollection result = new CellCollection();
             if (Count == 0)
                 return result;
             foreach (Cell cell in this)
