@@ -283,9 +283,8 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				// this[index] has already passed the item through OnGetItem, and the result is
-				// passed to it once more here.
-				return this.OnGetItem(this[index], index);
+				// this[index] has already passed the item through OnGetItem.
+				return this[index];
 			}
 			set
 			{
@@ -608,6 +607,8 @@ namespace Alnotor.Warehouse
 			this.OnInsert(index, obj);
 
 			this.InnerList.Insert(index, obj);
+
+			this.OnInsertComplete(index, obj);
 		}
 
 		/// <summary>
