@@ -250,7 +250,7 @@ namespace Alnotor.Warehouse.Compact
             if (childCollection == null) return;
             // Returning here keeps the snapshot. It is cleared only after the controls have been
             // handed over.
-            if (Session.Workspace == null) return;
+            if (Session.Workspace == null || MainWorkflow == null) return;
             if (oldControls == null)
                 oldControls = new List<Control>();
             List<Control> newControls = new List<Control>();
