@@ -1164,8 +1164,8 @@ namespace Alnotor.Warehouse.Compact
                     // type or table cannot shadow them.
                     return this.sessionObjects[name];
                 case "document":
-                    // While only a description exists, it takes priority over the document object.
-                    if (this.DocumentDescription != null)
+                    // The description is used only while no document object exists.
+                    if (this.Document == null && this.DocumentDescription != null)
                         return this.DocumentDescription;
                     return this.Document;
                 case "unknownproduct":
