@@ -549,8 +549,12 @@ namespace Alnotor.Warehouse.Compact
                 // image stays.
                 if (!_endAnimation)
                 {
-                    if (saving1Drawable != null)
-                        aniImage.SetImageDrawable(Saving1Drawable);
+                    FormStack.InvokeIfNeeded(
+                    delegate
+                    {
+                        if (aniImage != null && saving1Drawable != null)
+                            aniImage.SetImageDrawable(Saving1Drawable);
+                    });
                 }
                     _isAnimating = false;
             });
