@@ -120,7 +120,7 @@ namespace Alnotor.Warehouse.Compact
 			}
 			else
 			{
-				val = '\"' + source + '\"';
+				val = '\"' + source.Replace("\"", "\\\"") + '\"';
 			}
 
 			string name = "";
