@@ -446,18 +446,19 @@ namespace Alnotor.Warehouse.Compact
 
 		    try
             {
-                // The flags are stored before the checks. Even a refused start leaves them set,
-                // and later reads of the "Only" and "Need" properties see them.
-                _exchangeObjects = exchangeFlags;
+                // The flags are stored only after the checks pass, so a refused start leaves the
+                // running exchange's flags as they were.
 
                 // Offline, only a documents-only run (or a run with no flags) may start.
-                if (Exhanging || FullBlocked || (!MainApp.Online && !IsNeedExchangeOnlyDocuments))
+                if (Exhanging || FullBlocked || (!MainApp.Online && (exchangeFlags & (~ExchangeObjectsFlags.Documents)) != 0))
                     return false;
 
                 // A non-null thread means a run is still in progress. ExchangeThread clears this
                 // field in its finally block.
                 if (mainExchangeThread != null)
                     return false;
+
+                _exchangeObjects = exchangeFlags;
 
                 aborting = false;
 
@@ -1277,7 +1278,8 @@ namespace Alnotor.Warehouse.Compact
 
 			// The step number is kept, so the loader can update the same step's percent.
 			int stateNum = SetExchangeState(Alnotor.LR.Get("Downloading goods directory"), true, 0, ExchangeMessageState.Process);
-			this._LoadProducts(stateNum);
+			if (!this._LoadProducts(stateNum) && !aborting)
+				SetExchangeState(stateNum, Alnotor.LR.Get("Downloading goods directory"), false, 0, ExchangeMessageState.Error);
 		}
 
 		private bool _LoadProducts(int stateNum)
@@ -1349,7 +1351,8 @@ namespace Alnotor.Warehouse.Compact
 		private void LoadTables()
 		{
 			int state = SetExchangeState(Alnotor.LR.Get("Downloading data tables"), true, 0, ExchangeMessageState.Process);
-			this._LoadTables(state);
+			if (!this._LoadTables(state) && !aborting)
+				SetExchangeState(state, Alnotor.LR.Get("Downloading data tables"), false, 0, ExchangeMessageState.Error);
 		}
 
 		public bool _LoadTables(int stateNum)
