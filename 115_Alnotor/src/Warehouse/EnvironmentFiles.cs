@@ -405,7 +405,7 @@ namespace Alnotor.Warehouse
 					Directory.CreateDirectory(to);
 
 				String toFile = Path.Combine(to, fileName);
-				File.Copy(fromFile, toFile);
+				File.Copy(fromFile, toFile, true);
 				RemoveFileFromList(allFiles, fileName);
 			}
 		}
