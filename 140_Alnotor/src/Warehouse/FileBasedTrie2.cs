@@ -1218,10 +1218,14 @@ namespace Alnotor.Warehouse
                         index = e.rightIndex;
                     }
 
-                    // A prefix whose last character matches a node with no down link also ends
-                    // here, so it returns null even when the prefix itself is a key.
+                    // A prefix whose last character matches a node with no down link ends the
+                    // walk here, and its own entry is still returned below.
                     if(index == 0)
                     {
+                        if(offset == str.Length)
+                        {
+                            break;
+                        }
                         //so there is no such word in the TRIE structure
                         return null;
                     }
