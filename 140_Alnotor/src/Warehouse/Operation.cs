@@ -150,7 +150,7 @@ namespace Alnotor.Warehouse
 				// Inherit takes the parent's value. With no parent the result is false.
 				if (fullscreen == InheritableBool.Inherit)
 				{
-					return parentActivity != null && parentActivity.FullscreenValue;
+					return parentActivity != null && !ReferenceEquals(parentActivity, this) && parentActivity.FullscreenValue;
 				}
 				else
 					return fullscreen == InheritableBool.True;
