@@ -184,6 +184,36 @@ namespace Enterprise.Tests
             finally { RemoveDatabase(instance); }
         }
 
+        /// <summary>
+        /// Copying a configuration again into the folder it was copied to before (the files are there already)
+        /// overwrites them: the second copy brings the changed document type.
+        /// </summary>
+        [Fact]
+        public void CopyEnvironmentOverwritesAnEarlierCopy()
+        {
+            string from = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
+            string to = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(from);
+            try
+            {
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(new DocumentType { Name = "Приход" });
+                Alnotor.Warehouse.Environment.PersistToDirectory(configuration, from);
+                EnvironmentFiles.CopyEnvironment(from, to);
+                configuration.DocumentTypes[0].ItemFormat = "второй";
+                Alnotor.Warehouse.Environment.PersistToDirectory(configuration, from);
+
+                EnvironmentFiles.CopyEnvironment(from, to);
+
+                Assert.Equal("второй", Alnotor.Warehouse.Environment.LoadFromDirectory(to, null).DocumentTypes[0].ItemFormat);
+            }
+            finally
+            {
+                Directory.Delete(from, true);
+                if (Directory.Exists(to)) Directory.Delete(to, true);
+            }
+        }
+
         private const string StampConnectorSource = @"
 namespace StampAddIn
 {
