@@ -214,6 +214,27 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// A prefix search for a stored key that has no longer key below it finds that key itself.
+        /// </summary>
+        [Fact]
+        public void FileBasedTrie2FindsAStoredKeyByItsWholeText()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var trie = new FileBasedTrie2(Path.Combine(folder, "products.trie"), true);
+                trie.Add("4600001", 7);
+
+                var found = trie.FindAllStartsWith("4600001");
+
+                Assert.NotNull(found);
+                Assert.Equal("4600001", (string)Assert.Single(found).Key);
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
         private const string StampConnectorSource = @"
 namespace StampAddIn
 {
