@@ -395,7 +395,6 @@ namespace Alnotor.Warehouse
 					break;
 
 			char c;
-			bool searchDifs = true;
 			if (i == minCount)
 			{
 				if (currentEntry.str.Length == str.Length)
@@ -410,10 +409,8 @@ namespace Alnotor.Warehouse
 				if (currentEntry.str.Length > str.Length)
 				{
 					// A new key that is a proper prefix of the entry branches on '\0' at its own
-					// length. Only a new link is added, so an existing '\0' link at that position
-					// is not followed.
+					// length. An existing '\0' link at that position is followed like any other.
 					c = '\0';
-					searchDifs = false;
 				}
 				else
 					c = str[i];
@@ -421,7 +418,7 @@ namespace Alnotor.Warehouse
 			else
 				c = str[i];
 
-			difIndex = searchDifs ? currentEntry.difIndex : -1;
+			difIndex = currentEntry.difIndex;
 			while (difIndex != -1)
 			{
 				TrieEntry_Dif currentEntryDif = difs[difIndex];
@@ -436,6 +433,7 @@ namespace Alnotor.Warehouse
 
 			// The link and the entry are both written at end of file. The parent is updated to
 			// point at the new link first, and the link chain is prepended.
+			long tagIndex = WriteValue(tag);
 			difIndex = difs.Allocate();
 
 			TrieEntry_Dif dif = new TrieEntry_Dif();
@@ -452,7 +450,7 @@ namespace Alnotor.Warehouse
 
 			TrieEntry entry = new TrieEntry();
 			entry.strIndex = WriteKey(str);
-			entry.tagIndex = WriteValue(tag);
+			entry.tagIndex = tagIndex;
 			entry.difIndex = -1;
 			entries[entryIndex] = entry;
 
@@ -781,17 +779,18 @@ namespace Alnotor.Warehouse
 				{
 					strIndex = i;
 					entryIndex = currentEntryDif.entryIndex;
-					goto start;
 				}
 				// A '\0' link at or before i marks a stored key that ends there, which is
 				// therefore a prefix of str.
-				if (currentEntryDif.c == '\0' && currentEntryDif.position <= i)
+				else if (currentEntryDif.c == '\0' && currentEntryDif.position <= i)
 				{
 					currentEntry = entries[currentEntryDif.entryIndex];
 					resultList.Add(new DictionaryEntry(currentEntry.str, ReadValue(currentEntry.tagIndex)));
 				}
 				difIndex = currentEntryDif.nextDifIndex;
 			}
+			if (entryIndex != -1)
+				goto start;
 
 			return resultList.ToArray(typeof(DictionaryEntry)) as DictionaryEntry[];
 		}
