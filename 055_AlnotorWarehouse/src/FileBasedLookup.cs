@@ -167,6 +167,7 @@ namespace Alnotor.Warehouse
             // match the key. Each character narrows the range.
             int upper = 0;
             int lower = currentUow.length - 1;
+            if (lower < 0) return new int[] { };
             int i;
             char c;
             for (i = 0; i < s.Length; i++)
@@ -302,7 +303,7 @@ namespace Alnotor.Warehouse
                 FileStream fstr = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 reader = new BinaryReader(fstr);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
-                length = reader.ReadInt32();
+                length = fstr.Length == 0 ? 0 : reader.ReadInt32();
                 // The strings begin after the 4-byte length and one 4-byte slot per index entry.
                 // For example, length 10 gives 44.
                 offsetToStrings = (1 + (length)) * 4;
