@@ -31,7 +31,7 @@ namespace Alnotor.Warehouse
 				reader = new BinaryReader(fs);
 				reader.BaseStream.Seek(0, SeekOrigin.Begin);
 
-				this.length = reader.ReadInt32();
+				this.length = fs.Length == 0 ? 0 : reader.ReadInt32();
 				this.offsetToStrings = (1 + length) * 4;
 			}
 			public void Dispose()
@@ -171,6 +171,7 @@ namespace Alnotor.Warehouse
 		{
 			int lowerBound = 0;
 			int upperBound = currentUow.length - 1;
+			if (upperBound < 0) return new int[0];
 			// Narrows [lowerBound, upperBound] one character position at a time. This relies on
 			// entries sorted so that all entries sharing a prefix are contiguous.
 			for (int i = 0; i < s.Length; i++)
