@@ -164,6 +164,7 @@ namespace Alnotor
             // up and lo bound the range of sorted entries whose prefix matches so far; each
             // character of the query narrows that range further.
             int lo = currentUow.length - 1;
+            if (lo < 0) return new int[] { };
 
             for (int i = 0; i < s.Length; i++)
             {
@@ -290,7 +291,7 @@ namespace Alnotor
                 FileStream stream = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 this.reader = new BinaryReader(stream);
                 reader.BaseStream.Seek(0, SeekOrigin.Begin);
-                length = reader.ReadInt32();
+                length = stream.Length == 0 ? 0 : reader.ReadInt32();
                 // The string area begins after the count and the N offset slots. For example, N =
                 // 3 gives (1 + 3) * 4 = 16.
                 offsetToStrings = (1 + length) * sizeof(int);
