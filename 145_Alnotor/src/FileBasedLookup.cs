@@ -176,6 +176,7 @@ namespace Alnotor
 			int first = 0;
 			// Searches the whole index range, then narrows it one char position at a time.
 			int last = currentUow.length - 1;
+			if (last < 0) return new int[0];
 
 			//Binary search in the index
 			for (int i = 0; i < s.Length; i++)
@@ -367,7 +368,7 @@ namespace Alnotor
 				FileStream file = new FileStream(lookup.fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
 				reader = new BinaryReader(file);
 				reader.BaseStream.Seek(0, SeekOrigin.Begin);
-				length = reader.ReadInt32();
+				length = file.Length == 0 ? 0 : reader.ReadInt32();
 
 				// The strings start after the header int and length index ints. For example,
 				// length 10 gives byte 44.
