@@ -398,7 +398,7 @@ namespace Alnotor.Warehouse
             NameValueCollection keys = null;
             while ( curOpenPos < template.Length )
             {
-                int openPos = template.IndexOf( "(", curOpenPos );
+                int openPos = IndexOfOpenParenOutsideBraces( template, curOpenPos );
                 if ( openPos < 0 )
                     break;
 
@@ -433,6 +433,22 @@ namespace Alnotor.Warehouse
         private static int GetAiFromStringPart( String str, int openPos, int endPos )
         {
             return int.Parse( str.Substring( openPos + 1, endPos - openPos - 1 ) );
+        }
+
+        private static int IndexOfOpenParenOutsideBraces( String template, int fromPos )
+        {
+            int depth = 0;
+            for ( int i = fromPos; i < template.Length; i++ )
+            {
+                Char ch = template[i];
+                if ( ch == '{' )
+                    depth++;
+                else if ( ch == '}' && depth > 0 )
+                    depth--;
+                else if ( ch == '(' && depth == 0 )
+                    return i;
+            }
+            return -1;
         }
 
         /// <summary>
