@@ -693,6 +693,8 @@ namespace Alnotor.Warehouse
 			
 			foreach (Product product in this)
 			{
+				if (product.Packings == null)
+					continue;
 				foreach (Packing packing in product.Packings)
 				{
 					// A failure in one packing, such as a bad date string, is logged, and the
