@@ -49,7 +49,7 @@ namespace Alnotor.Warehouse
         {
             if (_statistics != null)
                 return _statistics;
-            _statistics = new Statistics("MAIN", "MAIN", SQLITE_FIELDS);
+            _statistics = new Statistics("MAIN", "MAIN", new SQLiteField[] { new SQLiteField(SQLITE_FIELD_INDEX, typeof(String), false, true, true), new SQLiteField(SQLITE_FIELD_VALUE, typeof(String), false, false, false) });
             return _statistics;
         }
 
@@ -984,7 +984,7 @@ namespace Alnotor.Warehouse
                 }
 
                 private StatProducts(String strId)
-                    : base(strId, SQLITE_TABLE_NAME)
+                    : base(strId, SQLITE_TABLE_NAME, SQLITE_FIELDS)
                 {
                 }
 
@@ -1269,7 +1269,7 @@ namespace Alnotor.Warehouse
             };
 
             public StatProduct(String strId)
-                : base(strId, SQLITE_TABLE_NAME)
+                : base(strId, SQLITE_TABLE_NAME, SQLITE_FIELDS)
             {
             }
 
@@ -1751,8 +1751,8 @@ namespace Alnotor.Warehouse
             }
 
             /// <summary>
-            /// Upsert: the first write for an index inserts a row, and later writes change Val only
-            /// on the newest matching row. The row's DateTime key stays as it was here.
+            /// Upsert: the first write for an index inserts a row, and later writes change Val
+            /// and DateTime on the newest matching row.
             /// </summary>
             public bool Update(Object objIndex, Object objValue)
             {
@@ -1771,6 +1771,7 @@ namespace Alnotor.Warehouse
                     List<SQLiteFieldValue> listKeysRow = GetKeys(listLast);
                     List<SQLiteFieldValue> listValuesRow = new List<SQLiteFieldValue>();
                     listValuesRow.Add(new SQLiteFieldValue(SQLITE_FIELD_VALUE, objValue));
+                    listValuesRow.Add(new SQLiteFieldValue(SQLITE_FIELD_DATETIME, DateTime.UtcNow));
                     _sqlTable.Update(listKeysRow, listValuesRow);
 
                     return true;
