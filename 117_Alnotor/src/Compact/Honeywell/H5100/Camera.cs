@@ -268,7 +268,8 @@ namespace Alnotor.Compact.Honeywell.H5100
 						break;
 					case PreviewCommand.Stop:
 						PreviewStop();
-						_command = PreviewCommand.Stopped;
+						if (_command == PreviewCommand.Stop)
+							_command = PreviewCommand.Stopped;
 						break;
 					case PreviewCommand.Capture:
 						// The stream is stopped and a still taken before the capture is read.
