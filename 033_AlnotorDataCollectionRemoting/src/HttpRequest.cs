@@ -62,9 +62,10 @@ namespace Alnotor.DataCollection.Remoting
 		{
 			string[] split = StringOperations.Split(postRequest, "\r\n");
 			string[] metaData = split[0].Split(' ');
+			if (metaData.Length < 3) return "HTTP/1.1 400 Bad Request\r\nContent-Length: 0\r\n\r\n";
 			string url = metaData[1];
 			string httpVersion = metaData[2];
-			if (httpVersion != "HTTP/1.1") throw new NotSupportedException(String.Format("'{0}' protocol is not supported.", httpVersion));
+			if (httpVersion != "HTTP/1.1") return "HTTP/1.1 505 HTTP Version Not Supported\r\nContent-Length: 0\r\n\r\n";
 
 			requestDone = false;
 			requestUrl = url;
