@@ -154,9 +154,9 @@ namespace Alnotor.Warehouse
 		public static LabelTypes GetLabelType(StreamReader stream)
 		{
 			XmlReaderSettings setting = GetSetting();
-			// Only the first node read can yield FlowDocument. A node in the Alnotor.GlyphDesigner
-			// namespace at any depth yields DesignPageInfo. Malformed XML, or XML with neither,
-			// yields Text.
+			// Only the first node read after the XML declaration can yield FlowDocument. A node in
+			// the Alnotor.GlyphDesigner namespace at any depth yields DesignPageInfo. Malformed XML,
+			// or XML with neither, yields Text.
 			bool level0 = true;
 			using (XmlReader xmlReader = XmlReader.Create(stream, setting))
 			{
@@ -175,7 +175,8 @@ namespace Alnotor.Warehouse
 						{
 							return LabelTypes.DesignPageInfo;
 						}
-						level0 = false;
+						if (xmlReader.NodeType != XmlNodeType.XmlDeclaration)
+							level0 = false;
 					}
 				}
 				catch (XmlException)
@@ -413,7 +414,8 @@ namespace Alnotor.Warehouse
 									return LabelTypes.FlowDocument;
 								}
 							}
-							level0 = false;
+							if (xmlReader.NodeType != XmlNodeType.XmlDeclaration)
+								level0 = false;
 						}
 					}
 					catch (XmlException)
