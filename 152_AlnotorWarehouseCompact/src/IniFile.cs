@@ -65,11 +65,11 @@ namespace Alnotor.Warehouse.Compact
 						if (nNameEnd == -1)
 							continue;
 
-						string strName = strCurrent.Substring(0, nNameEnd).ToLower();
+						string strName = strCurrent.Substring(0, nNameEnd).Trim().ToLower();
 						nNameEnd++;
-						// Everything after the first '=' is kept untrimmed, so "a=b=c" gives
+						// Everything after the first '=' is kept, trimmed, so "a = b=c" gives
 						// "b=c".
-						string strValue = strCurrent.Substring(nNameEnd, strCurrent.Length - nNameEnd);
+						string strValue = strCurrent.Substring(nNameEnd, strCurrent.Length - nNameEnd).Trim();
 						// A name=value line before any header leaves dictValues null and throws; a
 						// repeated key also throws.
 						dictValues.Add( strName, strValue );
@@ -113,7 +113,7 @@ namespace Alnotor.Warehouse.Compact
 				if (!haveKey)
 					return nDefaultValue;
 
-				// A value starting with a sign or space returns the default here, so "-5" gives
+				// A value starting with a sign returns the default here, so "-5" gives
 				// the default, never -5; an empty value throws and is logged.
 				if (!char.IsDigit(strValue[0]))
 					return nDefaultValue;
