@@ -53,9 +53,7 @@ namespace Alnotor.Warehouse.Compact
 				{
 					if (reader == null)
 						return false;
-					// Reports only the reader's enabled state; it stays true between reads even
-					// after TurnOff, so it does not mean a read is pending.
-					return reader.Info.IsEnabled;
+					return isTurnedOn;
 				}
 			}
 
