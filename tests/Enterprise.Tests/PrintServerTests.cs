@@ -47,6 +47,16 @@ namespace Enterprise.Tests
             }
         }
 
+        // A network printer given in Web.config by address and port alone, without the protocol, is a TCP printer.
+        [Fact]
+        public void PrinterGivenByAddressAndPortAloneIsATcpPrinter()
+        {
+            var info = Alnotor.ZalvaVik.Printing.PrinterInfo.Parse("Zebra", "127.0.0.1:9100");
+            Assert.Equal(ProtocolType.Tcp, info.Protocol);
+            Assert.Equal("127.0.0.1", info.Address);
+            Assert.Equal(9100, info.Port);
+        }
+
         /// <summary>
         /// The network printer name in root's Web.config, a listener on loopback: the task gives what one job sent.
         /// </summary>
