@@ -119,5 +119,14 @@ namespace Enterprise.Tests
 
             Assert.False(new IniFile().Read(path + ".missing"));
         }
+
+        [Fact]
+        public void XamlLabelTemplateStartingWithAnXmlDeclarationIsXaml()
+        {
+            string xaml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<FlowDocumentReportTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" />";
+            Assert.Equal(LabelTypes.Xaml, xaml.GetTypeLabel());
+            using (var reader = new StreamReader(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xaml))))
+                Assert.Equal(LabelTypes.Xaml, String_Extensions2.GetTypeLabel(reader));
+        }
     }
 }
