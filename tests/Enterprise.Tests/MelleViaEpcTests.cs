@@ -1,3 +1,4 @@
+extern alias cerfid;
 using System;
 using MelleVia.GS1;
 using Xunit;
@@ -55,6 +56,16 @@ namespace Enterprise.Tests
             var back = MelleVia.RfidTag.RESERVED_BANK.Decode(new MelleVia.RfidBankData(MelleVia.RfidBankId.Reserved, MelleVia.HexString.GetString(bytes)), true);
             Assert.Equal(0x12345678, back.AccessPassword);
             Assert.Equal(unchecked((int)0x9ABCDEF0), back.KillPassword);
+        }
+
+        /// <summary>135's ISO memory bank coding (the client's build): a value in the 6-bit coding, capitals with an '@',
+        /// reads back whole.</summary>
+        [Fact]
+        public void SixBitValueWithAnAtSignReadsBackWhole()
+        {
+            var stream = new cerfid::MelleVia.BitStream();
+            cerfid::MelleVia.ISO.MemoryBank.BinaryCoding.Write6BitString(stream, "AB@CD");
+            Assert.Equal("AB@CD", cerfid::MelleVia.ISO.MemoryBank.BinaryCoding.Read6BitString(stream, 32));
         }
     }
 }
