@@ -36,8 +36,7 @@ namespace MelleVia.LLRP
         }
 
         /// <summary>
-        /// A read adds nothing for a bank with no requested fields. A write always adds an entry
-        /// for every bank, even one with no write parameters.
+        /// A read or a write adds nothing for a bank with no fields of its own.
         /// </summary>
         private static void FillAccessParams(Command llrpCommand, RfidCommand rfidCommand, RfidBankId bankId)
         {
@@ -58,6 +57,10 @@ namespace MelleVia.LLRP
                 var chip = rfidCommand.GetMinimalRfidChip(bankId);
 
                 var writeParam = GetWriteAccessParam(bankId, ((RfidWriteCommand)rfidCommand).WriteParams);
+                if (writeParam == null)
+                {
+                    return;
+                }
 
                 var maxBankSize = chip.GetBankMaxSize(bankId);
                 // реально записываем смещение на BitStream, умноженное на 2, т.к. hi-word offset не пишем
@@ -124,14 +127,21 @@ namespace MelleVia.LLRP
             RfidTag tempTag = new RfidTag(null, 0, 0, null, (ObjectIdentity)null);
 
             bool variableParamsPresent = false;
+            bool wasFound = false;
             foreach (var writeParam in writeParams)
             {
                 if (writeParam.Field.BankId == bankId)
                 {
+                    wasFound = true;
                     // Every parameter of this bank is set on the scratch tag before encoding,
                     // because a variable-size field depends on the other values.
                     writeParam.Field.SetValue(tempTag, writeParam.Value);
                 }
+            }
+
+            if (!wasFound)
+            {
+                return null;
             }
 
             foreach (var writeParam in writeParams)
