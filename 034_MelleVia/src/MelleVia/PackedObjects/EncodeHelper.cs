@@ -627,8 +627,8 @@ namespace MelleVia.PackedObjects
 
         #region De-Encode proc
         /// <summary>
-        /// Returns 0 when the range holds a single value, even if minlen is not 0. The encoder
-        /// writes no bits in that case.
+        /// Returns minlen when the range holds a single value. The encoder writes no bits in that
+        /// case.
         /// </summary>
         private int _auxDecodeLengthLess8Greater44(BitStream bs, int minlen, int maxlen)
         {
@@ -637,7 +637,7 @@ namespace MelleVia.PackedObjects
 
             if (bitsForRange <= 0)
             {
-                return 0;
+                return minlen;
             }
 
             return (int)bs.Read(bitsForRange) + minlen;
