@@ -779,9 +779,9 @@ namespace MelleVia.ISO
 
         /// <summary>
         /// Handles base rows whose slash-separated IdString marks an alternative with %x. The AI's
-        /// index is written in enough bits to cover ConstraintCount, followed by the decimal
-        /// position. It returns false without writing anything when the row does not qualify, so
-        /// the caller falls through to the secondary-table path.
+        /// index is written in enough bits to cover ConstraintCount for any alternative, followed
+        /// by the decimal position only for one with %x. Otherwise it returns false, so the caller
+        /// falls through to the secondary-table path.
         /// </summary>
         private bool _encodeBaseTableSecIDs(PackedEncNode node, BitStream bs)
         {
@@ -796,6 +796,10 @@ namespace MelleVia.ISO
             if (aiIndex < 0) return false;
 
             if (aiIndex >= fmtValArr.Length) return false;
+
+            int cBitSize = EncodeHelper.Instance.GetMinBitLengthForRange(node.BaseRow.Constraint.ConstraintCount);
+            bs.Write(aiIndex, cBitSize);
+
             if (fmtValArr[aiIndex].IndexOf("%x") < 0) return false;
  
             PackedObjectIDTableRowConstarint.ConstraintNodeList cNodeList = node.BaseRow.Constraint.GetConstraint(aiToFind);
@@ -806,9 +810,6 @@ namespace MelleVia.ISO
 
             if (cNode.MaxLen != cNode.MinLen)
                 throw new Exception("Base table row constraint alternative does not support variable length fields");
-
-            int cBitSize = EncodeHelper.Instance.GetMinBitLengthForRange(node.BaseRow.Constraint.ConstraintCount);
-            bs.Write(aiIndex, cBitSize);
 
             int valPointPos = EANUCC.GetValueDecimalPointPosition(node.Nodes[0].Data);
 
