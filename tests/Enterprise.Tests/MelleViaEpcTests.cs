@@ -30,6 +30,15 @@ namespace Enterprise.Tests
             Assert.ThrowsAny<FormatException>(() => Epc.Decode("30XYZ", true));
         }
 
+        /// <summary>An SGTIN set from an ordinary EAN-8 (3-digit company, 4-digit item) gives that EAN-8 back.</summary>
+        [Fact]
+        public void Ean8OfAnSgtinSetFromAnEan8ComesBackAsSet()
+        {
+            Epc.Sgtin sgtin = Epc.FromSGTIN(1, 4607001, 77123, "1");
+            sgtin.EAN8 = "46012340";
+            Assert.Equal("46012340", sgtin.EAN8);
+        }
+
         /// <summary>004's BitStream, which the codings read and write: a stream written from empty ends only when its
         /// bits are read, and a range's bytes are its own (past bit 0, and its tail in its last byte, not the padding).</summary>
         [Fact]
