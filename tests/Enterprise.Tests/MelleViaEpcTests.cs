@@ -39,6 +39,14 @@ namespace Enterprise.Tests
             Assert.Equal("46012340", sgtin.EAN8);
         }
 
+        /// <summary>An SSCC whose serial reference (extension digit first) passes 32 bits comes back whole from its tag.</summary>
+        [Fact]
+        public void SsccWithAReferencePast32BitsDecodesWhole()
+        {
+            Epc sscc = Epc.FromSSCC(0, "546070010000000018");
+            Assert.Equal("urn:epc:id:sscc:4607001.5000000001", Epc.Decode(sscc.BinaryString, true).URI);
+        }
+
         /// <summary>004's BitStream, which the codings read and write: a stream written from empty ends only when its
         /// bits are read, and a range's bytes are its own (past bit 0, and its tail in its last byte, not the padding).</summary>
         [Fact]
