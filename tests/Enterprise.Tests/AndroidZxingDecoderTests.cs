@@ -29,5 +29,29 @@ namespace Enterprise.Tests
             Assert.Equal(Format.Code128, result.BarcodeFormat);
             Assert.Null(new MultiReader().Decode(wrapper.GetLuminanceSource(PlanarYUVLuminanceWrapper.Rotation.NoRotaion)));
         }
+
+        [Fact]
+        public void DecodeWithoutHints_AfterQrOnlyHints_ReadsTheBarcodeAgain()
+        {
+            // 140's client decoder (Alnotor.Decoder): hints that allow QR codes only, then a decode without hints,
+            // which must go back to the full reader set and read the Code 128 barcode.
+            var code = new ZXing.OneD.Code128Writer().encode("ALNOTOR-0042", ZXing.BarcodeFormat.CODE_128, 300, 100);
+            var frame = new byte[code.Width * code.Height];
+            for (int y = 0; y < code.Height; y++)
+                for (int x = 0; x < code.Width; x++)
+                    frame[y * code.Width + x] = code[x, y] ? (byte)0 : (byte)255;
+            var wrapper = new PlanarYUVLuminanceWrapper(new YuvImage(frame, ImageFormatType.Nv21, code.Width, code.Height, null));
+            var image = new Com.Alnotor.Zxing.BinaryBitmap(new Com.Alnotor.Zxing.Common.HybridBinarizer(wrapper.GetLuminanceSource(PlanarYUVLuminanceWrapper.Rotation.NoRotaion)));
+            var reader = new Alnotor.Decoder.MultiReader();
+            var qrOnly = new System.Collections.Generic.Dictionary<Com.Alnotor.Zxing.DecodeHintType, object>
+            {
+                { Com.Alnotor.Zxing.DecodeHintType.PossibleFormats, new System.Collections.Generic.List<Format> { Format.QrCode } }
+            };
+
+            Assert.Null(reader.Decode(image, qrOnly));
+            var result = reader.Decode(image);
+            Assert.NotNull(result);
+            Assert.Equal("ALNOTOR-0042", result.Text);
+        }
     }
 }
