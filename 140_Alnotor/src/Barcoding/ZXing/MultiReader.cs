@@ -48,8 +48,7 @@ namespace Alnotor.Barcoding.ZXing
     /// <returns></returns>
     public Result Decode(BinaryBitmap image)
     {
-      // With null hints an existing reader list is kept, so formats chosen by an earlier call
-      // still apply.
+      // Clearing hints resets the reader list to the full default set.
       Hints = null;
       return decodeInternal(image);
     }
@@ -150,9 +149,9 @@ namespace Alnotor.Barcoding.ZXing
             readers.Add(new MultiFormatOneDReader(hints));
           }
         }
-        // Reached when no formats were given and no list existed yet, or when none of the given
-        // formats is handled here; then all six readers are used.
-        if (readers == null || readers.Count == 0)
+        // Reached when no formats were given, or when none of the given formats is handled
+        // here; then all six readers are used.
+        if (formats == null || readers == null || readers.Count == 0)
         {
           readers = new List<IReader>();
           readers.Add(new QRCodeReader());
