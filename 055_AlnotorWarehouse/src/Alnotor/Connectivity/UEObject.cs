@@ -268,7 +268,7 @@ namespace Alnotor.Connectivity
 			{
 				to.InnerText = Convertion.ToString(source.OValue);
 			}
-			bool hasNodes = false;
+			bool hasNodes = false, hasText = false;
 			XmlDocument owner = to.OwnerDocument;
 			foreach (UEObject node in source._childs)
 			{
@@ -286,6 +286,7 @@ namespace Alnotor.Connectivity
 					else if (node.OName.StartsWith(TEXT_PREFIX))
 					{
 						to.InnerText = node.AsString();
+						hasText = true;
 					}
 					else
 					{
@@ -297,9 +298,9 @@ namespace Alnotor.Connectivity
 				}
 			}
 
-			// When no child elements were written, the value decides the inner text and overwrites
-			// any "#" child text set above.
-			if (!hasNodes)
+			// When neither child elements nor a "#" child were written, the value decides the inner
+			// text.
+			if (!hasNodes && !hasText)
 			{
 				// The date format applies only when it is set on the node passed to ToXml; child
 				// nodes do not carry their own format.
@@ -731,9 +732,8 @@ namespace Alnotor.Connectivity
 					// null.
 					toNode.Add(new JProperty((fromNode.Childs[i].IsAttribute && needAttributePrefix ? ATTRIBUTE_PREFIX : string.Empty) + fromNode.Childs[i].OName, fromNode.Childs[i].OValue != null ? fromNode.Childs[i].OValue : new JObject()));
 
-					// The parent's own value is emitted as "#text" after each scalar child, so it
-					// repeats when there are several such children.
-					if (fromNode.OValue != null)
+					// The parent's own value is emitted once as "#text", after its first scalar child.
+					if (fromNode.OValue != null && !toNode.Children<JProperty>().Any(p => p.Name == TEXT_PROPERTY_NAME))
 					{
 						toNode.Add(new JProperty(TEXT_PROPERTY_NAME, fromNode.OValue));
 					}
@@ -755,9 +755,9 @@ namespace Alnotor.Connectivity
                     {
 						if (!(fromNode.Childs[i].OValue is JArray))
                         {
-                            // For scalar arrays, every remaining child through the end of the list
-                            // is added, whatever its name.
-                            while(i < fromNode.Childs.Count)
+                            // For scalar arrays, the following children of the same name are added.
+                            var arrayName = fromNode.Childs[i].OName;
+                            while(i < fromNode.Childs.Count && fromNode.Childs[i].OName == arrayName)
                             {
                                 node.Add(fromNode.Childs[i].OValue);
                                 i++;
