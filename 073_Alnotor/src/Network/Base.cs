@@ -26,7 +26,7 @@ namespace Alnotor.Network
         private Queue<byte[]> _queueSend = new Queue<byte[]>();
 
         protected byte[] _bBuffer;        
-        static readonly List<byte> _listMessages = new List<byte>();
+        readonly List<byte> _listMessages = new List<byte>();
 
         private bool _fConnected;
 
@@ -208,7 +208,8 @@ namespace Alnotor.Network
             {
                 var message = new NetworkMessage(msgCmd, objParams);
                 var bBuffer = message.SaveToBytesArray();
-                _queueSend.Enqueue(bBuffer);
+                lock (_queueSend)
+                    _queueSend.Enqueue(bBuffer);
             }
             catch (Exception ex)
             {
@@ -318,7 +319,8 @@ namespace Alnotor.Network
 
                             if (message.Command != MessageCommand.KeepAlive)
                             {
-                                _queueReceive.Enqueue(message);
+                                lock (_queueReceive)
+                                    _queueReceive.Enqueue(message);
                             }
                         }
 
@@ -345,9 +347,15 @@ namespace Alnotor.Network
             {
                 while (_eventStop != null && !_eventStop.WaitOne(50, false))
                 {
-                    while (_queueReceive.Count > 0 && !_eventStop.WaitOne(0, false))
+                    while (!_eventStop.WaitOne(0, false))
                     {
-                        NetworkMessage message = _queueReceive.Dequeue();
+                        NetworkMessage message;
+                        lock (_queueReceive)
+                        {
+                            if (_queueReceive.Count == 0)
+                                break;
+                            message = _queueReceive.Dequeue();
+                        }
                         OnMessage(message);
                     }
                 }
@@ -371,10 +379,13 @@ namespace Alnotor.Network
                 {
                     _listMessages.Clear();
 
-                    while (_queueSend.Count > 0)
+                    lock (_queueSend)
                     {
-                        var bBuffer = _queueSend.Dequeue();
-                        _listMessages.AddRange(bBuffer);
+                        while (_queueSend.Count > 0)
+                        {
+                            var bBuffer = _queueSend.Dequeue();
+                            _listMessages.AddRange(bBuffer);
+                        }
                     }
 
                     if (IsConnected)
@@ -459,6 +470,7 @@ namespace Alnotor.Network
         protected static void Broadcast(byte[] bBuffer, IPAddress ipAddress, int nPort, int nTryNextPorts)
         {
             var socketBroadcast = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            socketBroadcast.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
             for (var i = nPort; i < nPort + nTryNextPorts; i++)
             {
                 var iepBroadcast = new IPEndPoint(ipAddress, i);
