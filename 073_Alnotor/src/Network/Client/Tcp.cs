@@ -109,8 +109,10 @@ namespace Alnotor.Network.Client
                     }
 
                     int nReceived = _sockBroadcast.EndReceiveFrom(ar, ref epReceiveListen);
-                    if (nReceived == 0)
+                    if (nReceived < 4)
                     {
+                        EndPoint epNext = new IPEndPoint(IPAddress.Any, 0);
+                        _sockBroadcast.BeginReceiveFrom(_bBuffer, 0, _bBuffer.Length, SocketFlags.None, ref epNext, new AsyncCallback(OnReceiveFrom), epNext);
                         return;
                     }
 
