@@ -99,13 +99,23 @@ namespace Alnotor.Network.Server
 
 			while (_tcpListener != null)
 			{
+				TcpClient tcpClient = null;
 				// Здесь поток блокируется до тех пор, пока нет входящих коннектов
 				try
 				{
-					_tcpClient = _tcpListener.AcceptTcpClient ();
+					tcpClient = _tcpListener.AcceptTcpClient ();
 				}
 				catch
 				{ }
+
+				if (tcpClient == null)
+					continue;
+				if (_fConnected)
+				{
+					tcpClient.Close ();
+					continue;
+				}
+				_tcpClient = tcpClient;
 
 				// Входящий коннект определён, проверяем, что локальный и удалённый адреса соединения совпадают
         if (_tcpClient != null)
@@ -173,6 +183,7 @@ namespace Alnotor.Network.Server
 				_tcpListener.Stop ();
 				_tcpListener = null;
 			}
+			_fConnected = false;
 			return true;
 		}
 	}
