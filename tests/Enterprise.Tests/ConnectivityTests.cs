@@ -190,5 +190,21 @@ namespace Enterprise.Tests
             Assert.Equal(TimeoutBehavaior.ReInvoke, ((IConnector)unknown).TimeoutBehavaior);
             Assert.Contains(partner, serializer.Serialize(read));
         }
+
+        // An XML element with a text value and two attributes, and repeated valued elements followed by another
+        // element, convert to JSON: the text once, the array under its own name.
+        [Fact]
+        public void Xml_with_text_attributes_and_repeated_elements_converts_to_json()
+        {
+            var data = new UEObject();
+            data.FromXml("<doc><item a=\"1\" b=\"2\">text</item><v>1</v><v>2</v><w>3</w></doc>");
+
+            var json = Newtonsoft.Json.Linq.JObject.Parse(data.ToJson())["doc"];
+
+            Assert.Equal("text", (string)json["item"]["#text"]);
+            Assert.Equal("2", (string)json["item"]["b"]);
+            Assert.Equal("[\"1\",\"2\"]", json["v"].ToString(Newtonsoft.Json.Formatting.None));
+            Assert.Equal("3", (string)json["w"]);
+        }
     }
 }
