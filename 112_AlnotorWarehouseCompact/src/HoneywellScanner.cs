@@ -161,6 +161,9 @@ namespace Alnotor.Warehouse.Compact
         {
             base.Dispose();
 
+            if (instance == this)
+                instance = null;
+
             if (this.decoder != null)
             {
                 this.decoder.Dispose();
