@@ -28,6 +28,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void IntermecBri_ConnectsOnItsThread_AndTheTriggerReadsTheFieldsTag_WithoutLicence() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Intermec", "BriReader").IntermecBri_ConnectsOnItsThread_AndTheTriggerReadsTheFieldsTag_WithoutLicence(); }
 
+		[Fact]
+		public void IntermecBri_TurnedOnForAnotherHost_ConnectsAgainAndReads() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Intermec", "BriReaderHost").IntermecBri_TurnedOnForAnotherHost_ConnectsAgainAndReads(); }
+
 		/// <summary>Runs in a client domain of its own with the driver beside it (ClientDriverDomain), so the terminal test of
 		/// ClientRfidDriverTests makes its device first in its own.</summary>
 		public class Runner : System.MarshalByRefObject
@@ -81,6 +84,57 @@ namespace Enterprise.Tests
 				BRIReader.PressCenterTrigger(EVTADV_CenterTrigger_EventArgs.STATE.OFF);
 				closer.Stop();
 				Assert.True(refused);
+				reader.TurnOff();
+				lock (read)
+					Assert.Contains("3034257BF7194E4000001A85", read);
+			}
+
+			/// <summary>Each RFID screen turns the reader on for its own form: for a second host the reader connects again,
+			/// and its trigger still reads.</summary>
+			public void IntermecBri_TurnedOnForAnotherHost_ConnectsAgainAndReads()
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				var host = new MainForm();
+				var other = new Form();
+				System.IntPtr window = host.Handle;
+				window = other.Handle;
+				lock (BRIReader.Field)
+					BRIReader.Field.Add("3034257BF7194E4000001A85");
+
+				RfidReader.InitReader();
+				var reader = (RfidReader)CommonDevice.Current.Rfid;
+				foreach (Control control in new Control[] { host, other })
+				{
+					reader.TurnOn(control);
+					for (int i = 0; i < 100 && reader.State != RfidReaderState.Ready; i++)
+					{
+						Application.DoEvents();
+						Thread.Sleep(50);
+					}
+					Assert.Equal(RfidReaderState.Ready, reader.State);
+				}
+
+				var read = new List<string>();
+				var done = new ManualResetEvent(false);
+				reader.SuccessfulRead += (s, e) => { lock (read) { foreach (var tag in e.Tags) read.Add(tag.TagId); done.Set(); } };
+				// Demo notices (no licence) are closed.
+				var closer = new System.Windows.Forms.Timer { Interval = 100 };
+				closer.Tick += (sender, e) =>
+				{
+					foreach (var box in Application.OpenForms.OfType<MessageBox>().ToArray())
+						box.Close();
+				};
+				closer.Start();
+				BRIReader.PressCenterTrigger(EVTADV_CenterTrigger_EventArgs.STATE.ON);
+				reader.ReadTags(new RfidReadCommand());
+				for (int i = 0; i < 400 && !done.WaitOne(0); i++)
+				{
+					Application.DoEvents();
+					Thread.Sleep(25);
+				}
+				BRIReader.PressCenterTrigger(EVTADV_CenterTrigger_EventArgs.STATE.OFF);
+				closer.Stop();
 				reader.TurnOff();
 				lock (read)
 					Assert.Contains("3034257BF7194E4000001A85", read);
