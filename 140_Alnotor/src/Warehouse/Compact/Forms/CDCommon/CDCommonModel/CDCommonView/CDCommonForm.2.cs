@@ -667,8 +667,11 @@ namespace Alnotor.Warehouse.Compact.Forms.CDCommon.CDCommonModel.CDCommonView
 			{
 				// Overwrites the button state, so after the key press the main button also reports
 				// Exit until another method sets a new state.
-				currentState = ButtonClickState.Exit;
-				OnMainButtonClicked(this, null);
+				if (e.Action == KeyEventActions.Up)
+				{
+					currentState = ButtonClickState.Exit;
+					OnMainButtonClicked(this, null);
+				}
 				return true;
 			}
 			return base.DispatchKeyEvent(e);
