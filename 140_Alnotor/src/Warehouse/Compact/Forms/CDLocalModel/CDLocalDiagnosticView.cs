@@ -75,6 +75,7 @@ namespace Alnotor.Warehouse.Compact.Forms.CDLocalModel
         {
             base.SetAbortedDiagnosticData(token, data);
 
+            RemoveView(_mainView);
             AddView(_mainView);
 
             // A null response means nothing was learned, so both server rows show the aborted text
