@@ -429,8 +429,11 @@ namespace Alnotor.Warehouse.Compact.Forms.Common.CDViews
                     || e.KeyCode == Keycode.Escape
                     || e.KeyCode == FormOptions.EscapeKey)
             {
-                currentState = ButtonClickState.Exit;
-                OnMainButtonClicked(this, null);
+                if (e.Action == KeyEventActions.Up)
+                {
+                    currentState = ButtonClickState.Exit;
+                    OnMainButtonClicked(this, null);
+                }
                 return true;
             }
             
