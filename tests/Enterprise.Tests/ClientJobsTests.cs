@@ -46,6 +46,15 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Operation_OnAnUnlicensedType_RefusesTheFourthLine() { ClientDomain.Get<Runner>().Operation_OnAnUnlicensedType_RefusesTheFourthLine(); }
 
+		/// <summary>An operation's assignment of a plain text (no braces) stores the text as written: quotes and backslashes included.</summary>
+		[Fact]
+		public void Assignment_OfAPlainTextWithQuotesOrBackslashes_StoresItAsWritten()
+		{
+			var runner = ClientDomain.Get<Runner>();
+			Assert.Equal("say \"hi\" now", runner.AssignPlainText("say \"hi\" now"));
+			Assert.Equal(@"C:\Temp\new.txt", runner.AssignPlainText(@"C:\Temp\new.txt"));
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -153,6 +162,14 @@ namespace Enterprise.Tests
 				for (int i = 0; ; i++)
 					try { Directory.Delete(PathConfiguration.DocumentsPath, true); break; }
 					catch (IOException) when (i < 20) { System.Threading.Thread.Sleep(250); }
+			}
+
+			/// <summary> A new session's assignment action (Source into Target "path"); the variable's value afterwards. </summary>
+			public string AssignPlainText(string source)
+			{
+				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
+				new client::Alnotor.Warehouse.Compact.AssignAction { Source = source, Target = "path" }.Execute(session);
+				return session.EvaluateExpression("path") as string;
 			}
 
 			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
