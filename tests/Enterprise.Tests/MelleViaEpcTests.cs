@@ -1,3 +1,4 @@
+extern alias cerfid;
 using System;
 using MelleVia.GS1;
 using Xunit;
@@ -18,14 +19,32 @@ namespace Enterprise.Tests
             Assert.Equal("urn:epc:id:sgtin:4607001.077123.1001", back.URI);
             Assert.Equal("04607001771234", ((Epc.Sgtin)back).GTIN);
 
-            // SSCC-96 from its 18 digits (no company prefix list: 7 company digits).
+            // SSCC-96 from its 18 digits (no company prefix list: 7 company digits); the extension digit 1 leads the
+            // serial reference.
             Epc sscc = Epc.FromSSCC(0, "146070010000000016");
-            Assert.Equal("311519306400000001000000", sscc.BinaryString);
-            Assert.Equal("urn:epc:id:sscc:4607001.0000000001", Epc.Decode(sscc.BinaryString, true).URI);
+            Assert.Equal("31151930643B9ACA01000000", sscc.BinaryString);
+            Assert.Equal("urn:epc:id:sscc:4607001.1000000001", Epc.Decode(sscc.BinaryString, true).URI);
 
             Epc bad = Epc.Decode("30XYZ", false);
             Assert.False(bad.IsValid);
             Assert.ThrowsAny<FormatException>(() => Epc.Decode("30XYZ", true));
+        }
+
+        /// <summary>An SGTIN set from an ordinary EAN-8 (3-digit company, 4-digit item) gives that EAN-8 back.</summary>
+        [Fact]
+        public void Ean8OfAnSgtinSetFromAnEan8ComesBackAsSet()
+        {
+            Epc.Sgtin sgtin = Epc.FromSGTIN(1, 4607001, 77123, "1");
+            sgtin.EAN8 = "46012340";
+            Assert.Equal("46012340", sgtin.EAN8);
+        }
+
+        /// <summary>An SSCC whose serial reference (extension digit first) passes 32 bits comes back whole from its tag.</summary>
+        [Fact]
+        public void SsccWithAReferencePast32BitsDecodesWhole()
+        {
+            Epc sscc = Epc.FromSSCC(0, "546070010000000018");
+            Assert.Equal("urn:epc:id:sscc:4607001.5000000001", Epc.Decode(sscc.BinaryString, true).URI);
         }
 
         /// <summary>004's BitStream, which the codings read and write: a stream written from empty ends only when its
@@ -54,6 +73,16 @@ namespace Enterprise.Tests
             var back = MelleVia.RfidTag.RESERVED_BANK.Decode(new MelleVia.RfidBankData(MelleVia.RfidBankId.Reserved, MelleVia.HexString.GetString(bytes)), true);
             Assert.Equal(0x12345678, back.AccessPassword);
             Assert.Equal(unchecked((int)0x9ABCDEF0), back.KillPassword);
+        }
+
+        /// <summary>135's ISO memory bank coding (the client's build): a value in the 6-bit coding, capitals with an '@',
+        /// reads back whole.</summary>
+        [Fact]
+        public void SixBitValueWithAnAtSignReadsBackWhole()
+        {
+            var stream = new cerfid::MelleVia.BitStream();
+            cerfid::MelleVia.ISO.MemoryBank.BinaryCoding.Write6BitString(stream, "AB@CD");
+            Assert.Equal("AB@CD", cerfid::MelleVia.ISO.MemoryBank.BinaryCoding.Read6BitString(stream, 32));
         }
     }
 }
