@@ -23,6 +23,11 @@ namespace Alnotor.Warehouse.Compact.Bluetooth
 
         BluetoothSocket _socket;
 
+        Task<int> _pendingRead;
+        byte[] _pendingBuffer;
+        int _pendingStart;
+        int _pendingLength;
+
         public BluetoothStream(BluetoothSocket socket)
         {
             _socket = socket;
@@ -254,27 +259,36 @@ namespace Alnotor.Warehouse.Compact.Bluetooth
         }
         /// <summary>
         /// Returns 0 both on timeout and on any swallowed exception, so callers cannot tell a quiet
-        /// link from a failed one. On timeout the token is cancelled so the pending ReadAsync is
-        /// abandoned.
+        /// link from a failed one. On timeout the pending ReadAsync is kept, and the bytes it
+        /// receives are returned by the next call.
         /// </summary>
         private int ReadInternal(byte[] buffer, int offset, int count,int timeout)
         {
-            using (var source = new CancellationTokenSource())
+            try
             {
-                try
+                if (_pendingLength == 0)
                 {
-                    using (Task<int> readTask = _socket.InputStream.ReadAsync(buffer, offset, count, source.Token))
+                    if (_pendingRead == null)
                     {
-                        if (readTask.Wait(timeout))
-                            return readTask.Result;
-                        //двигаем токен
-                        source.Cancel();
+                        _pendingBuffer = new byte[count];
+                        _pendingRead = _socket.InputStream.ReadAsync(_pendingBuffer, 0, count);
                     }
+                    if (!_pendingRead.Wait(timeout))
+                        return 0;
+                    Task<int> readTask = _pendingRead;
+                    _pendingRead = null;
+                    _pendingStart = 0;
+                    _pendingLength = Math.Max(readTask.Result, 0);
                 }
-                //Интерфейс управления активностью сокета может уже не существовать (изменится  _socket.InputStream  VS. локальный readTask)
-                catch (AggregateException) { }
-                catch (Exception ex) { Log.Write("BluetoothStream.ReadInternal. Unexpected exception", ex); };
+                int copied = Math.Min(count, _pendingLength);
+                Array.Copy(_pendingBuffer, _pendingStart, buffer, offset, copied);
+                _pendingStart += copied;
+                _pendingLength -= copied;
+                return copied;
             }
+            //Интерфейс управления активностью сокета может уже не существовать (изменится  _socket.InputStream  VS. локальный readTask)
+            catch (AggregateException) { _pendingRead = null; }
+            catch (Exception ex) { Log.Write("BluetoothStream.ReadInternal. Unexpected exception", ex); };
             return 0;
 
         }
