@@ -188,7 +188,7 @@ namespace Alnotor.Warehouse.Compact
                 {
                     sf.Alignment = StringAlignment.Center;
                     sf.LineAlignment = StringAlignment.Center;
-                    g.DrawString("(" + quickNumber.ToString() + ")", quickNumberFont, new SolidBrush(color), new Rectangle(2, 0, quickNumberWidth, (int)itemSize.Height), sf);
+                    g.DrawString("(" + quickNumber.ToString() + ")", quickNumberFont, new SolidBrush(color), new Rectangle(itemLocation.X + 2, itemLocation.Y, quickNumberWidth, (int)itemSize.Height), sf);
                 }
 
             SizeF size = textMarkup.MeasureText(rText.Width - 2 - quickNumberWidth);
