@@ -231,40 +231,48 @@ namespace Alnotor.Warehouse.Compact
         /// </summary>
         private async void StartDiagnosticProcess()
         {
-            ShowWaitView();
-
-            _currentCDContext = CreateCDContext();
-
-            _controllerImpl.ViewMainButtonClicked -= OnMainButtonClicked;
-            _controllerImpl.ViewMainButtonClicked += OnMainButtonClicked;
-
-            CDContext result = await Task.Run(() =>
+            try
             {
-                return _handlers.Handle(_currentCDContext);
-            });
+                ShowWaitView();
 
-            // Kept even after cancellation so the Abort view can show partial data.
-            _currentDiagnosticResult = result.Response;
+                _currentCDContext = CreateCDContext();
 
-            if (!result.Request.CancellationToken.IsCancellationRequested)
-            {
-                _cancellationTokenSource = new CancellationTokenSource();
-                _setDiagnosticDataCT = _cancellationTokenSource.Token;
-                await Task.Run(() =>
+                _controllerImpl.ViewMainButtonClicked -= OnMainButtonClicked;
+                _controllerImpl.ViewMainButtonClicked += OnMainButtonClicked;
+
+                CDContext result = await Task.Run(() =>
                 {
-                    FormStack.InvokeIfNeeded(() =>
-                    {
-                        _controllerImpl.SetDiagnosticResultView(_waitViewCT, _currentDiagnosticResult);
-                    }, false);
+                    return _handlers.Handle(_currentCDContext);
                 });
 
-                _resultIsShown = true;
-            }
+                // Kept even after cancellation so the Abort view can show partial data.
+                _currentDiagnosticResult = result.Response;
 
-            FormStack.InvokeIfNeeded(() =>
+                if (!result.Request.CancellationToken.IsCancellationRequested)
+                {
+                    _cancellationTokenSource = new CancellationTokenSource();
+                    _setDiagnosticDataCT = _cancellationTokenSource.Token;
+                    await Task.Run(() =>
+                    {
+                        FormStack.InvokeIfNeeded(() =>
+                        {
+                            _controllerImpl.SetDiagnosticResultView(_waitViewCT, _currentDiagnosticResult);
+                        }, false);
+                    });
+
+                    _resultIsShown = true;
+                }
+
+                FormStack.InvokeIfNeeded(() =>
+                {
+                    _controllerImpl.CloseWaitView();
+                }, false);
+            }
+            catch (Exception ex)
             {
-                _controllerImpl.CloseWaitView();
-            }, false);
+                Log.Write(ex);
+                ShowSimpleDiagnosticForm();
+            }
         }
 
         private async void ShowSimpleDiagnosticForm()
@@ -305,6 +313,7 @@ namespace Alnotor.Warehouse.Compact
 
                 response.ExternalErrorMessage = _extretnalMessage;
                 response.App = _appInfo;
+                _currentDiagnosticResult = response;
 
                 await Task.Run(() =>
                 {
@@ -322,6 +331,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 Log.Write(ex);
+                DiagnosticProcessIsRun = false;
                 Baloon.ShowErrorAnyway(_extretnalMessage, 10000);
             }
         }
