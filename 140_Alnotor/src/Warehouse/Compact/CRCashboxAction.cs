@@ -129,8 +129,9 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 // Failures from the register calls and from conversion all end up here. Execution
-                // then continues to OnFinished.
+                // then returns without reaching OnFinished.
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
