@@ -35,7 +35,8 @@ namespace Alnotor.Warehouse.Compact.Camera
         {
             if (data == null)
             {
-                Alnotor.Log.Write("CameraPictureCallback: " + _onImage.Target.ToString() + " doesn't supported");
+                Alnotor.Log.Write("CameraPictureCallback: " + (_onImage != null && _onImage.Target != null ? _onImage.Target.ToString() : "null") + " doesn't supported");
+                if (_onComplete != null) _onComplete();
                 return;
             }
 
