@@ -137,15 +137,16 @@ namespace Alnotor.Warehouse.Compact
             int timeout
         )
         {
-            // The wait is split into three rounds, e.g. 7000 ms gives three waits of 2333 ms,
-            // about 7 s in total.
+            // Each wait lasts at most a third of the timeout, e.g. 2333 ms of 7000 ms, until
+            // about 7 s in total have passed.
             int oneStepTimeout = timeout / 3;
             if (oneStepTimeout < 1)
             {
                 oneStepTimeout = 1;
             }
             List<Task<TestUrlForCheckConnection>> remaingTasks = tasks.ToList();
-            for (int i = 0; i < 3; i++)
+            DateTime deadline = DateTime.UtcNow.AddMilliseconds(timeout);
+            while (DateTime.UtcNow < deadline)
             {
                 if (remaingTasks.Count == 0)
                 {
@@ -155,7 +156,7 @@ namespace Alnotor.Warehouse.Compact
                 Task[] remaingTasksArray = remaingTasks.ToArray();
                 waitResult = Task.WaitAny(
                     remaingTasksArray,
-                    oneStepTimeout
+                    Math.Max(1, Math.Min(oneStepTimeout, (int)(deadline - DateTime.UtcNow).TotalMilliseconds))
                     );
                 if (waitResult >= 0)
                 {
@@ -174,7 +175,7 @@ namespace Alnotor.Warehouse.Compact
                     }
                 }
             }
-            // Returns null when all rounds time out or no finished probe succeeded, even if probes
+            // Returns null when the timeout passes or no finished probe succeeded, even if probes
             // are still running.
             return null;
         }
