@@ -219,7 +219,7 @@ namespace Alnotor.Warehouse.Compact
 				}
 			}
 
-			return true;
+			return !this.Not;
 		}
        
 	}
