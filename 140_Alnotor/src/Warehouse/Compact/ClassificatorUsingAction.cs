@@ -514,7 +514,9 @@ namespace Alnotor.Warehouse.Compact
 					for (int i = 0; i < newProduct.ClassificatorIds.Count; i++)
 					{
 						Classificator alreadyExistsClassificator = ClassificatorsBook.Classificators.FindById(newProduct.ClassificatorIds[i]);
-						if (alreadyExistsClassificator.TypeId == classificator.TypeId)
+						if (alreadyExistsClassificator == null)
+							alreadyExistsClassificator = Session.Document.Classificators.FindById(newProduct.ClassificatorIds[i]);
+						if (alreadyExistsClassificator != null && alreadyExistsClassificator.TypeId == classificator.TypeId)
 							newProduct.ClassificatorIds.RemoveAt(i--);
 					}
 				}
@@ -573,12 +575,23 @@ namespace Alnotor.Warehouse.Compact
 			{
 				//Если необходимо исключительность, то тогда удаляется все и ставится один.
 				ClassificatorUsingCollection oldClassificatorUsings = Session.Document.ClassificatorUsings.FindByObjectId(objId);
-				// For an exclusive type, the first existing record for the object is repointed to
-				// the new classificator. Any further records for that object are not touched.
-				if (oldClassificatorUsings.Count > 0)
+				// For an exclusive type, every existing record of the same type for the object is
+				// repointed to the new classificator. Records of other types are not touched.
+				bool repointed = false;
+				for (int i = 0; i < oldClassificatorUsings.Count; i++)
 				{
-					//Если такая привязка уже есть, то перезапишем в нее ClassificatorId
-					oldClassificatorUsings[0].ClassificatorId = addedClassificator.Id;
+					Classificator oldClassificator = ClassificatorsBook.Classificators.FindById(oldClassificatorUsings[i].ClassificatorId);
+					if (oldClassificator == null)
+						oldClassificator = Session.Document.Classificators.FindById(oldClassificatorUsings[i].ClassificatorId);
+					if (oldClassificator != null && oldClassificator.TypeId == addedClassificator.TypeId)
+					{
+						//Если такая привязка уже есть, то перезапишем в нее ClassificatorId
+						oldClassificatorUsings[i].ClassificatorId = addedClassificator.Id;
+						repointed = true;
+					}
+				}
+				if (repointed)
+				{
 					Session.Document.Modified = true;
 					return;
 				}
