@@ -337,13 +337,17 @@ namespace Alnotor.Warehouse.Compact
                 // Each result request gets its own token, so a later reset cancels only this
                 // request.
                 ResetCancelToken();
+                var token = _token;
                 LinearLayout view = null;
-                await Task.Run(() => view = _diagnosticFormProviderTest.GetDiagnosticResultView(_token));
+                await Task.Run(() => view = _diagnosticFormProviderTest.GetDiagnosticResultView(token));
 
-                if (view != null)
+                if (view != null && !token.IsCancellationRequested)
                 {
                     (FormStack.OwnerForm as Android.App.Activity)?.RunOnUiThread(() =>
                     {
+                        if (token.IsCancellationRequested)
+                            return;
+
                         if (ChildCount > 0)
                             RemoveAllViews();
 
