@@ -35,16 +35,17 @@ namespace Alnotor.Warehouse.Compact.Config
         }
 
 	    /// <summary>
-	    /// Double-checked lock. Init runs inside the lock but after _instance is assigned, so
-	    /// another thread can see the instance before its parameters are filled.
+	    /// Double-checked lock. Init runs inside the lock before _instance is assigned, so
+	    /// another thread never sees the instance before its parameters are filled.
 	    /// </summary>
 	    public static Config Instance {
 	        get {
                 if (_instance == null) {
                     lock (SyncRoot) {
                         if (_instance == null) {
-	                        _instance = new Config();
-                            _instance.Init();
+	                        var instance = new Config();
+                            instance.Init();
+                            _instance = instance;
                         }   
                     }
                 }
