@@ -66,11 +66,29 @@ namespace Alnotor.Warehouse.Compact
         }
 
         /// <summary>
-        /// Unlike AddRecord, this calls the list directly without FormStack.Invoke.
+        /// Unlike AddRecord, this runs the list call on the main looper and waits for its result.
         /// </summary>
         public int AddRecordTemplateTableFormat(string messageFormatString, string stateFormatString, ExchangeMessageState state, object tag, int index)
         {
-            return _list.AddRecordTableStyle(messageFormatString, stateFormatString, state, tag, index);
+            if (Android.OS.Looper.MyLooper() == Android.OS.Looper.MainLooper)
+            {
+                return _list.AddRecordTableStyle(messageFormatString, stateFormatString, state, tag, index);
+            }
+            int result = -1;
+            Exception error = null;
+            var done = new ManualResetEventSlim(false);
+            new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
+            {
+                try { result = _list.AddRecordTableStyle(messageFormatString, stateFormatString, state, tag, index); }
+                catch (Exception ex) { error = ex; }
+                finally { done.Set(); }
+            });
+            done.Wait();
+            if (error != null)
+            {
+                throw error;
+            }
+            return result;
         }
 
         public override void UpdateOnShow()
@@ -140,9 +158,8 @@ namespace Alnotor.Warehouse.Compact
                     // only affects this wait.
                     this.cts = new System.Threading.CancellationTokenSource();
                     ShowWaitMessage(LR.Get("Waiting for connection diagnostics to complete... "), this, true);
-                    // The queued work only hides the wait message and marks the form stopped. It
-                    // does not wait for the diagnostic thread, which can still be running and will
-                    // later set Status to Stoped itself.
+                    // The queued work waits until the diagnostic thread sets Status to Stoped
+                    // itself, or the wait message is cancelled, and then hides the wait message.
                     ThreadPool.QueueUserWorkItem((object obj) => WaitProcessStoped(obj), this.cts.Token);
                     break;
 
@@ -157,10 +174,14 @@ namespace Alnotor.Warehouse.Compact
 
         private void WaitProcessStoped(object obj)
         {
+            var token = (CancellationToken)obj;
+            while (Status == ProgressStatus.Stopping && !token.IsCancellationRequested)
+            {
+                Thread.Sleep(100);
+            }
             FormStack.Invoke(() =>
             {
                 HideWaitMessage(this);
-                Status = ProgressStatus.Stoped;
             }, false);
         }
 
@@ -187,7 +208,7 @@ namespace Alnotor.Warehouse.Compact
                 {
                     try
                     {
-                        ClearRecords();
+                        FormStack.Invoke(() => ClearRecords(), false);
                         // Status is set inside the worker, so there is a short gap between
                         // queueing and InProgress during which the form still reports Stoped.
                         Status = ProgressStatus.InProgress;
