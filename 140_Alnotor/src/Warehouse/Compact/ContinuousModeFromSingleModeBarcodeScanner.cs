@@ -146,12 +146,19 @@ namespace Alnotor.Warehouse.Compact
                 return;
             }
 
+            if (_continuousModeDelay <= 0)
+            {
+                _continuousModeDelayTimer?.Stop();
+                _continuousModeDelayExpired = true;
+                return;
+            }
+
             try
             {
                 if (_continuousModeDelayTimer == null)
                 {
-                    // A delay of zero or less makes the Timer constructor or the Interval setter
-                    // throw ArgumentException. The error is logged and the flag stays false.
+                    // A delay of zero or less would make the Timer constructor or the Interval
+                    // setter throw ArgumentException, so such a delay is handled above.
                     _continuousModeDelayTimer = new System.Timers.Timer(_continuousModeDelay);
                     _continuousModeDelayTimer.Elapsed += OnTimedEvent;
                 }
