@@ -304,7 +304,11 @@ namespace Alnotor.Warehouse.Compact.Controls
 
         private void _rfidPictureBox_Touch(object sender, TouchEventArgs e)
         {
-            FormStack.OwnerForm.InvokeRfidClick();
+            if (e.Event.Action == MotionEventActions.Down)
+            {
+                FormStack.OwnerForm.InvokeRfidClick();
+                e.Handled = true;
+            }
         }
         #endregion
 
@@ -577,6 +581,44 @@ namespace Alnotor.Warehouse.Compact.Controls
             UpdateConnectionState();
             UpdateDownLabel();
             UpdateMessagePicture();
+        }
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            UnsubscribeAppEvents();
+            MessageCenter.Delivered += MessageCenter_Delivered;
+            MainApp.OnlineChanged += OnlineChanged;
+            MainApp.FolderBasedExchangeChanged += OnlineChanged;
+            DataStorage.Started += exchanger_Started;
+            DataStorage.Finished += exchanger_Ended;
+            _exchanger.ExchangeStateChanged += exchanger_ExchangeStateChanged;
+            _exchanger.Finished += exchanger_Ended;
+            _exchanger.Aborted += exchanger_Ended;
+            _exchanger.Started += exchanger_Started;
+            MainApp.CurrentUserChanged += MainApp_CurrentUserChanged;
+            _timerWiFi.Start();
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            _timerWiFi.Stop();
+            UnsubscribeAppEvents();
+            base.OnDetachedFromWindow();
+        }
+
+        private void UnsubscribeAppEvents()
+        {
+            MessageCenter.Delivered -= MessageCenter_Delivered;
+            MainApp.OnlineChanged -= OnlineChanged;
+            MainApp.FolderBasedExchangeChanged -= OnlineChanged;
+            DataStorage.Started -= exchanger_Started;
+            DataStorage.Finished -= exchanger_Ended;
+            _exchanger.ExchangeStateChanged -= exchanger_ExchangeStateChanged;
+            _exchanger.Finished -= exchanger_Ended;
+            _exchanger.Aborted -= exchanger_Ended;
+            _exchanger.Started -= exchanger_Started;
+            MainApp.CurrentUserChanged -= MainApp_CurrentUserChanged;
         }
 
         [return: GeneratedEnum]
