@@ -28,7 +28,7 @@ namespace Alnotor.Warehouse.Compact.Core.Rfid
 			// length, as in string(EPC:0,4).
 			g.GrammarRules.Add("rblock", "(name ws? '=' ws?)? datatype ws? '(' bank ':' from ',' length ')'");
 			g.GrammarRules.Add("write", "'write' ws (wblock ws? (',' ws? wblock)* )?");
-			g.GrammarRules.Add("wblock", "datatype ws? '(' bank ':' from ',' length ')' ws? = name ws? '=' ws?");
+			g.GrammarRules.Add("wblock", "datatype ws? '(' bank ':' from ',' length ')' ws? '=' ws? name");
 			g.GrammarRules.Add("datatype", "'string' | 'int' | 'bin'");
 			// A bank is a single digit or the name EPC or UII.
 			g.GrammarRules.Add("bank", "digit | 'EPC' | 'UII'");
