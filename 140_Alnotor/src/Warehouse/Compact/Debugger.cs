@@ -739,6 +739,8 @@ namespace Alnotor.Warehouse.Compact
 				if (!(fOK || _fStepMode || _dictBreakpoints.ContainsKey(strNextActionId))) return;
 				// Once halted, step mode stays on, so the following non-visual action halts too
 				// unless a Run, StepOver or StepOut command clears it.
+				// A Run signalled while nothing was halted is discarded before waiting.
+				_arrStepEvents[EVENTINDEX_RUN].Reset();
 				_fStepMode = true;
 				try
 				{
@@ -1153,9 +1155,9 @@ namespace Alnotor.Warehouse.Compact
 				ActionForm curActionForm = FormStack.Current as ActionForm;
 				ActionSession.ActiveSession.Workflow.SetDocument(doc);
 				// Leaving and re-entering the current visual action rebuilds its form from the new
-				// document. This throws if the current action is not visual.
-				curAction.BeforeLeave(true);
-				curAction.Begin(true);
+				// document. This is skipped if the current action is not visual.
+				curAction?.BeforeLeave(true);
+				curAction?.Begin(true);
 				curActionForm?.Refresh();
 			}));
 
