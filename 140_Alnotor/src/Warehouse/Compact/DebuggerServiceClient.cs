@@ -21,8 +21,8 @@ namespace Alnotor.Warehouse.Compact
 
         public bool ActionBegin(string strActionId)
         {
-            // Only the Binding and EndpointAddress constructor creates asyncMessager. With any
-            // other constructor, the queued methods throw NullReferenceException.
+            // Every constructor creates asyncMessager. After CloseAsyncMessager, the queued
+            // methods throw NullReferenceException.
             asyncMessager.Add(new ForSendMessage("ActionBegin", new object[] { strActionId }));
             return true;
         }
@@ -107,19 +107,27 @@ namespace Alnotor.Warehouse.Compact
         }
 
         public DebuggerServiceClient()
-        { }
+        {
+            this.asyncMessager = new AsyncMessager(this);
+        }
 
         public DebuggerServiceClient(string endpointConfigurationName)
             : base(endpointConfigurationName)
-        { }
+        {
+            this.asyncMessager = new AsyncMessager(this);
+        }
 
         public DebuggerServiceClient(string endpointConfigurationName, string remoteAddress)
             : base(endpointConfigurationName, remoteAddress)
-        { }
+        {
+            this.asyncMessager = new AsyncMessager(this);
+        }
 
         public DebuggerServiceClient(string endpointConfigurationName, EndpointAddress remoteAddress)
             : base(endpointConfigurationName, remoteAddress)
-        { }
+        {
+            this.asyncMessager = new AsyncMessager(this);
+        }
 
         internal void CloseAsyncMessager()
         {
