@@ -273,7 +273,7 @@ namespace Alnotor.Warehouse.Compact
                         decimal current = item.CurrentQuantity;
                         decimal declared = item.DeclaredQuantity;
 
-                        Packing basePacking = product.Packings.FindById(item.PackingId);
+                        Packing basePacking = packing;
                         current *= basePacking.UnitsQuantity;
                         declared *= basePacking.UnitsQuantity;
 
