@@ -313,17 +313,18 @@ namespace Alnotor.Warehouse.Compact
 
 
                 SizeF size = values[i].MeasureText(this.columnWidths[i] - totalBorders - 4);
-                if (height < size.Height)
-                    height = size.Height;
+                float cellHeight = size.Height;
 
-                // Border heights are added for every column, not just the tallest, so a row grows
-                // with the number of bordered columns.
+                // Border heights are added per column, and the tallest column sets the row height.
                 if (first)
-                    height += columns[i].RealTopBorder + columns[i].RealBottomBorder;
+                    cellHeight += columns[i].RealTopBorder + columns[i].RealBottomBorder;
                 else if (columns[i].RealBottomBorder > 0 && columns[i].RealTopBorder > 0)
-                    height += columns[i].RealBottomBorder;
+                    cellHeight += columns[i].RealBottomBorder;
                 else
-                    height += columns[i].RealTopBorder + columns[i].RealBottomBorder;
+                    cellHeight += columns[i].RealTopBorder + columns[i].RealBottomBorder;
+
+                if (height < cellHeight)
+                    height = cellHeight;
             }
             // Adds 2 pixels of padding above and below the text.
             return (int)height + 4;
