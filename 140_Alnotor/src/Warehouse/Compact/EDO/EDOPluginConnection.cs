@@ -431,10 +431,12 @@ namespace Alnotor.Warehouse.Compact.EDO
             // are updated before the call, so a failed call still leaves them marked as sent.
             if (forse || _lastSeenEDOProvider != currentEDOProvider || _lastSeenCryptoProvider != currentCryptoProvider)
             {
+                if (_remote == null)
+                    return;
                 _lastSeenEDOProvider = currentEDOProvider;
                 _lastSeenCryptoProvider = currentCryptoProvider;
-                // Unlike the other calls this one neither waits for the connection nor checks
-                // _remote for null.
+                // Unlike the other calls this one does not wait for the connection; without
+                // _remote it returns before the cached values change.
                 _remote.Invoke("setproviders", currentEDOProvider, currentCryptoProvider);
             }
         }
