@@ -65,12 +65,14 @@ namespace Alnotor.Warehouse.Compact.EDO.MDLP
             // against that byte form.
             using (XmlReader reader = XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(feedbackDocument))))
                 docsQ = ser.Deserialize(reader) as documents;
-            // A reply whose root item is not a result gives null here, and the state constructor
-            // then throws.
+            // A reply whose root item is not a result gives null here, and the document is then
+            // stored without feedback.
             document = docsQ?.Item as result;
 
 
-            DocumentsById.Documents[documentID] = new MDLPDocumentStateInfo(documentID, document);
+            DocumentsById.Documents[documentID] = document != null
+                ? new MDLPDocumentStateInfo(documentID, document)
+                : new MDLPDocumentStateInfo(documentID) { DocumentID = documentID };
             MDLPDocumentsStorage.Save(DocumentsById);
 
             return null;
