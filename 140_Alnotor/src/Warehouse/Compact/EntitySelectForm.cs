@@ -70,10 +70,11 @@ namespace Alnotor.Warehouse.Compact
         private ListItemCollection _itemsBeforeSearch;
 
         /// <summary>
-        /// Parent lists saved when drilling down. It is a queue, so after two levels the first step
-        /// back brings back the oldest list, not the one directly above.
+        /// Parent lists saved when drilling down. It is a stack, so each step back brings back the
+        /// list directly above, together with the row index that opened it.
         /// </summary>
-        private Queue<ListItemCollection> _upCollection = new Queue<ListItemCollection>();
+        private Stack<ListItemCollection> _upCollection = new Stack<ListItemCollection>();
+        private Stack<int> _upIndexes = new Stack<int>();
 
         public EntitySelectForm(Context context)
             : base(context)
@@ -273,7 +274,8 @@ namespace Alnotor.Warehouse.Compact
                             FormStack.OwnerForm.HideSoftInput(HideSoftInputFlags.None);
                         }
 
-                        _upCollection.Enqueue(_listbox.Items);
+                        _upCollection.Push(_listbox.Items);
+                        _upIndexes.Push(_upIndex);
                         _listbox.SetRefrehingState(true);
                         Task.Run(() =>
                         {
@@ -295,13 +297,14 @@ namespace Alnotor.Warehouse.Compact
 
         private void MoveProductListBoxUp()
         {
+            _upIndex = _upIndexes.Pop();
             if (_upListBoxScrollPosition != -1)
             {
-                _listbox.SetItemsCollection(_upCollection.Dequeue(), _upIndex, false, _upListBoxScrollPosition);
+                _listbox.SetItemsCollection(_upCollection.Pop(), _upIndex, false, _upListBoxScrollPosition);
             }
             else
             {
-                _listbox.SetItemsCollection(_upCollection.Dequeue(), _upIndex);
+                _listbox.SetItemsCollection(_upCollection.Pop(), _upIndex);
             }
 
             // Back to "no saved offset". A deeper second step up uses only the index.
