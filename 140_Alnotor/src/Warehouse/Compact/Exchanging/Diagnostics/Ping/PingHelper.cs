@@ -15,8 +15,8 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics.Ping
 		private const int    PING_RECV_BUFFER = 64;
 
 		/// <summary>
-		/// Sends one ICMP echo request and returns true as soon as any datagram arrives on the raw
-		/// socket, within timeout milliseconds.
+		/// Sends one ICMP echo request and returns true as soon as the matching echo reply arrives on
+		/// the raw socket, within timeout milliseconds.
 		/// </summary>
 		public static bool Ping(string ipAddr, int timeout)
 		{
@@ -54,11 +54,11 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics.Ping
 					{
 						if (socket.Available > 0)
 						{
-							// Any received ICMP datagram ends the wait, including replies that
-							// belong to other pings, because the packet is not matched against the
-							// request.
+							// Only an echo reply from the target that carries the identifier and
+							// sequence of the request ends the wait.
 							int r = socket.ReceiveFrom(_recvDataBuffer, _recvDataBuffer.Length, SocketFlags.None, ref epSnd);
-							if (r > 0) break;
+							if (IsEchoReply(_recvDataBuffer, r, packet.Message) &&
+								((IPEndPoint)epSnd).Address.Equals(ipepSnd.Address)) break;
 						}
 
 						// The wait polls every 5 ms and uses wall-clock time, so a change to the
@@ -76,6 +76,16 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics.Ping
 
 				return true;
 			}
+		}
+
+		private static bool IsEchoReply(byte[] buf, int len, byte[] request)
+		{
+			if (len < 1) return false;
+			int ihl = (buf[0] & 0x0F) * 4;
+			if (len < ihl + 8 || buf[ihl] != 0x00) return false;
+			for (int i = 0; i < 4; i++)
+				if (buf[ihl + 4 + i] != request[i]) return false;
+			return true;
 		}
 
 	}
