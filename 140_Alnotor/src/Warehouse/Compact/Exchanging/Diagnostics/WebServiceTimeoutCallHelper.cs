@@ -36,9 +36,10 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics
 		/// </summary>
 		public void Call()
 		{
-			// Set only after the call returns normally; if the call throws or is skipped as a
+			// Set only after the call returns normally; if the call is skipped as a
 			// duplicate, this stays false and the caller waits out the full timeout.
 			var done = false;
+			System.Exception error = null;
 
 			System.Threading.ThreadPool.QueueUserWorkItem(x =>
 			{
@@ -58,9 +59,10 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics
 					_call();
 					done = true;
 				}
-				catch
+				catch (System.Exception ex)
 				{
-					//do nothing
+					//passed back to the waiting caller
+					error = ex;
 				}
 
 				lock (_callStarted)
@@ -71,7 +73,7 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics
 
 			var start = System.DateTime.Now;
 
-			while (!done)
+			while (!done && error == null)
 			{
 				// The worker keeps running after the timeout is thrown; only the waiting stops.
 				if ((System.DateTime.Now - start).TotalMilliseconds > _timeout)
@@ -81,6 +83,11 @@ namespace Alnotor.Warehouse.Compact.Exchanging.Diagnostics
 
 				// Polls every 50 ms, so a call may be seen as done up to about 50 ms late.
 				System.Threading.Thread.Sleep(50);
+			}
+
+			if (error != null)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
 			}
 		}
 	}
