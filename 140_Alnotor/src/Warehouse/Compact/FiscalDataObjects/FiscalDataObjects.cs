@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using Alnotor.Compact.Common;
@@ -329,7 +330,7 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
             if (memInfo == null || memInfo.Length == 0)
                 return "";
 
-            object[] attribs = memInfo[0].GetCustomAttributes(typeof(CashRegisterError), false);
+            object[] attribs = memInfo[0].GetCustomAttributes(typeof(SimpleDescriptionAttribute), false);
 
             if (attribs == null || attribs.Length == 0)
                 return "";
@@ -834,8 +835,8 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
             sb.Append("T").Append(date.Hour.ToString("D2")).Append(date.Minute.ToString("D2")).Append(date.Second.ToString("D2"));
 
             // Math.Round on decimal rounds to even at the midpoint: 12.345 gives 12.34 and 12.355
-            // gives 12.36. The number is appended with the current culture's formatting.
-            sb.Append("&s=").Append(Math.Round(receiptSum, 2));
+            // gives 12.36. The number is appended with invariant culture formatting.
+            sb.Append("&s=").Append(Math.Round(receiptSum, 2).ToString(CultureInfo.InvariantCulture));
             sb.Append("&fn=").Append(fnNumber);
             sb.Append("&i=").Append(fdNumber);
             sb.Append("&fp=").Append(fp);
