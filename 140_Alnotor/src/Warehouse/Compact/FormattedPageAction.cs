@@ -176,8 +176,7 @@ namespace Alnotor.Warehouse.Compact
         /// </summary>
         private void SetControls()
         {
-            // This suspend has no matching resume here; the ResumeLayout in LocateControls, which
-            // always follows, balances it.
+            // This suspend is matched by the ResumeLayout at the end of this method.
             Session.WorkspaceForm.SuspendLayout();
             if (contentControl == null)
             {
@@ -202,6 +201,7 @@ namespace Alnotor.Warehouse.Compact
             contentControl.MouseMove += contentControl_MouseMove;
             contentControl.MouseDown += contentControl_MouseDown;
             contentControl.MouseUp += contentControl_MouseUp;
+            Session.WorkspaceForm.ResumeLayout();
         }
 
         public override void LocateControls()
