@@ -175,9 +175,8 @@ namespace Alnotor.Warehouse.Compact
                 g.FillRectangle(brush, rect);
                 rect = new Rectangle(offset.X, offset.Y, allBorder, height + allBorder);
                 g.FillRectangle(brush, rect);
-                // The right strip's x ignores offset.X; this equals the block's right edge only
-                // when the offset is 0.
-                rect = new Rectangle(width - allBorder, offset.Y, allBorder, height + allBorder);
+                // The right strip's x is taken from offset.X, so it sits at the block's right edge.
+                rect = new Rectangle(offset.X + width - allBorder, offset.Y, allBorder, height + allBorder);
                 g.FillRectangle(brush, rect);
             }
             else
