@@ -287,13 +287,18 @@ namespace Alnotor.Warehouse.Compact.Forms.CDCommon.CDCommonModel.CDCommonView
             }
             FormStack.InvokeIfNeeded(() =>
             {
+                var parameters = _lastMessageBoxParameters;
+                if (parameters == null)
+                {
+                    return;
+                }
                 MessageBox.Show
                 (
-                    _lastMessageBoxParameters.Message
-                    , _lastMessageBoxParameters.Caption
-                    , _lastMessageBoxParameters.Buttons
-                    , _lastMessageBoxParameters.ButtonText
-                    , _lastMessageBoxParameters.Callback
+                    parameters.Message
+                    , parameters.Caption
+                    , parameters.Buttons
+                    , parameters.ButtonText
+                    , parameters.Callback
                 );
             }, false);
             return true;
