@@ -1094,7 +1094,7 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
         }
         else
         {
-          View fatalErrorQrCodeView = this.GetFatalErrorQrCodeView("TEST TEST TEST", true);
+          View fatalErrorQrCodeView = this.GetFatalErrorQrCodeView(ALNOTOR_SUPPORT_URL, this._haveNetwork);
           new AndroidX.AppCompat.App.AlertDialog.Builder(this._context).SetView(fatalErrorQrCodeView).Create().Show();
         }
       }
@@ -1298,14 +1298,15 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
 
     /// <summary>
     /// Switches to the retry state and shows the read-instruction link. The link handler is removed
-    /// before it is added, so repeated calls keep one handler. The main button's handler is only
-    /// added here and relies on UnsubscribeAllButtonEvents having run.
+    /// before it is added, so repeated calls keep one handler. The main button's handler is handled
+    /// the same way.
     /// </summary>
     private void SetUserReturnState()
     {
       this.mainButton.Text = LR.Get("Fixed, try again");
       this.mainButton.SetBackgroundColor(Color.ParseColor("#E97219"));
       this.mainButton.SetTextColor(Android.Graphics.Color.White);
+      this.mainButton.Click -= new EventHandler(this.OnClickTryAgainButton);
       this.mainButton.Click += new EventHandler(this.OnClickTryAgainButton);
       this.mainButton.Invalidate();
       this.readInstructionHyperLinkTextView.Enabled = true;
@@ -1340,14 +1341,15 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
     }
 
     /// <summary>
-    /// Removes only the three handlers that are reassigned between passes. The Contact support
-    /// handler removes itself when clicked.
+    /// Removes the four handlers that are reassigned between passes. The Contact support
+    /// handler also removes itself when clicked.
     /// </summary>
     private void UnsubscribeAllButtonEvents()
     {
       this.mainButton.Click -= new EventHandler(this.OnClickReadInstructionButton);
       this.mainButton.Click -= new EventHandler(this.OnClickDoneButton);
       this.mainButton.Click -= new EventHandler(this.OnClickTryAgainButton);
+      this.mainButton.Click -= new EventHandler(this.OnClickConcatSupportButton);
     }
 
     /// <summary>
