@@ -1148,7 +1148,7 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
 
             if (needAppServerCheck || !checkAppServerPortIfAppServerNotOk || isPortOk)
             {
-                if (!needAppServerCheck && isLocalNetwork && isHostInSubnet && isPortOk && !_isHasNoSubnetsConnection)
+                if (appServerConnectionStatus == LocalConnectionDiagnosticsStatus.AppServerAddressNotOk && !needAppServerCheck && isLocalNetwork && isHostInSubnet && !_isHasNoSubnetsConnection && !isPortOk)
                 {
                     // Every alternative address is listed so the user sees each host that failed.
                     // The values are joined with PARAMS_SEPARATOR, and UpdateData splits on it
@@ -1357,7 +1357,7 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
 
             if (needAppServerCheck || !checkAppServerPortIfAppServerNotOk || isPortOk)
             {
-                // Unlike GetDiagnosticResult, this also requires the first ping to have failed and
+                // As in GetDiagnosticResult, this requires the first ping to have failed and
                 // the second probe to have failed too.
                 if (appServerConnectionStatus == LocalConnectionDiagnosticsStatus.AppServerAddressNotOk && !needAppServerCheck && isLocalNetwork && isHostInSubnet && !_isHasNoSubnetsConnection && !isPortOk)
                 {
@@ -1713,6 +1713,7 @@ namespace Alnotor.Warehouse.Compact.Forms.Common
             mainButton.Text = LR.Get("Fixed, try again");
             mainButton.SetBackgroundColor(Android.Graphics.Color.ParseColor("#E97219"));
             mainButton.SetTextColor(Android.Graphics.Color.White);
+            UnsubscribeAllButtonEvents();
             mainButton.Click += OnClickTryAgainButton;
             mainButton.Invalidate();
 
