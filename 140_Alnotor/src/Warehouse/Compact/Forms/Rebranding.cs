@@ -133,7 +133,7 @@ namespace Alnotor.Warehouse.Compact.Forms
         {
             // The bitmap is cloned before the stream closes, because a GDI+ bitmap keeps reading
             // from the stream it was built on.
-            using (var fs = new FileStream(path, FileMode.Open))
+            using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 var bitmap = new System.Drawing.Bitmap(fs);
 
