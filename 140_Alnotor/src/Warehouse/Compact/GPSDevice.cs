@@ -374,8 +374,8 @@ namespace Alnotor.Warehouse.Compact
 				if (!FormStack.OwnerForm.CheckHavePermission(Manifest.Permission.AccessFineLocation))
 				{
 					// The outer wait is set only after the inner grant/cancel wait finishes and
-					// the permission is re-checked; if that check throws inside the callback, this
-					// event is never set.
+					// the permission is re-checked; it is set even if that check throws inside the
+					// callback.
 					ManualResetEvent permissionResetEvent = new ManualResetEvent(false);
 					permissionResetEvent.Reset();
 					FormStack.OwnerForm.ShowMessagePermission(FormStack.OwnerForm,
@@ -431,18 +431,24 @@ namespace Alnotor.Warehouse.Compact
 								innerEvent.Set();
 							},
 							Alnotor.LR.Get("No rights to get a location!"));
-						// Waits at most 10 s for the user's answer, then goes on to the explicit
-						// permission check.
-						innerEvent.WaitOne(10000);
-						innerEvent.Dispose();
-						if ((int)Build.VERSION.SdkInt >= 23) //Check permissions ways changed in Android 6+
+						try
 						{
-							if (ContextCompat.CheckSelfPermission(Common.Context, Manifest.Permission.AccessFineLocation) != Permission.Granted)
+							// Waits at most 10 s for the user's answer, then goes on to the explicit
+							// permission check.
+							innerEvent.WaitOne(10000);
+							innerEvent.Dispose();
+							if ((int)Build.VERSION.SdkInt >= 23) //Check permissions ways changed in Android 6+
 							{
-								throw new GeoLocationException(Alnotor.LR.Get("No rights to get a location!"));
+								if (ContextCompat.CheckSelfPermission(Common.Context, Manifest.Permission.AccessFineLocation) != Permission.Granted)
+								{
+									throw new GeoLocationException(Alnotor.LR.Get("No rights to get a location!"));
+								}
 							}
 						}
-						permissionResetEvent.Set();
+						finally
+						{
+							permissionResetEvent.Set();
+						}
 					});
 					permissionResetEvent.WaitOne();
 				}
