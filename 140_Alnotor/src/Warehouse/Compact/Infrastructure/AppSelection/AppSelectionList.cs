@@ -204,7 +204,7 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
             }
             // Rescans after deletion so the manager's list matches what is left on disk.
             _appManager.SearchNewApps(null, true);
-            RefreshListBoxBinding();
+            FormStack.InvokeIfNeeded(RefreshListBoxBinding, false);
             FormStack.InvokeIfNeeded(CancelSelection, false);
         }
 
