@@ -178,13 +178,14 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
             {
             SearchNewApps(null, false);
             var supportedApps = new AppInstanceInfoList();
-            // Reads _apps without taking the lock, so a concurrent timer scan may be changing the
-            // list while it is enumerated.
-            foreach (var app in _apps)
-                {
-                if (!Config.Config.Instance.IsAppFiltered(app))
-                    supportedApps.Add(app);
-                }
+            // Reads _apps under the lock, so a concurrent timer scan cannot change the list while
+            // it is enumerated.
+            lock (_apps)
+                foreach (var app in _apps)
+                    {
+                    if (!Config.Config.Instance.IsAppFiltered(app))
+                        supportedApps.Add(app);
+                    }
             return supportedApps;
             }
 
