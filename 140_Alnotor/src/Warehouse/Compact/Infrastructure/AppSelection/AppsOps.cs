@@ -160,13 +160,13 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 				if (CheckConnection(cloudLiteHelper))
 				{
 					var result = cloudLiteHelper.CloudLiteDeviceCheckRegistration();
-					// The status is read from the result before the null check, so a null result
-					// would throw here rather than return null.
-					var strResult = result["Status"] as string;
+					// The status is read from the result after the null check, so a null result
+					// returns null.
 					if (result == null || !(bool)result.Result)
 					{
 						return null;
 					}
+					var strResult = result["Status"] as string;
 					// A non-empty error text switches CurrentStatus to Error. That is one of the
 					// exit conditions of the CloudLiteWaitRegister loop.
 					if (result.Contains("ErrorText"))
@@ -373,6 +373,8 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 				RegisterWaiter.Reset();
 				System.Threading.ThreadPool.QueueUserWorkItem(x => CloudLiteWaitRegister());
 				RegisterWaiter.Wait();
+				if (cancelRegister || CurrentStatus == Status.Error)
+					return;
 			}
 			var cloudHelper = GetCloudLiteConnection();
 			var savedAppInfo = CheckExistBase(connectionString);
@@ -990,8 +992,10 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 				}
 				catch (MSConnectionException msConnectionException)
 				{
-					// connectionString is still null when Parse throws, so this assignment throws
-					// NullReferenceException. That escapes to the caller's catch.
+					// connectionString is still null when Parse throws, so the exception with its
+					// trouble details is passed on to the caller's catch.
+					if (connectionString == null)
+						throw;
 					connectionString.Trouble = msConnectionException.Trouble;
 				}
 				catch
@@ -1084,9 +1088,9 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 				cloudHelper.ConnectionUrl = url;
 				cloudHelper.SessionKey = sessionId;
 
-				// For a gateway-only barcode, ParseAction returns null, so this dereference throws
-				// and the outer catch sends stats and rethrows.
-				if (!connectionString.Trouble.NoTrouble)
+				// For a gateway-only barcode, ParseAction returns null and there is no trouble
+				// to report.
+				if (connectionString != null && !connectionString.Trouble.NoTrouble)
 				{
 					var message = "Opening base over qrcode:{0}";
 					var success = false;
@@ -1365,6 +1369,8 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 								trouble.AddDiagnostics();
 								trouble.Info = LR.Get(ANOTHER_PRODUCT_FOR_CLIENT_TEXT);
 								trouble.AddDetail(mainAddress, LR.Get(ANOTHER_PRODUCT_FOR_CLIENT_TEXT));
+								WaitMessage.Hide(activity);
+								ErrorText = LR.Get("Selected database relates to another Alnotor Platform product! ");
 								return false;
 							}
 						}
@@ -1537,15 +1543,17 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.AppSelection
 		class FindRemoteServersTask : AsyncTask<Java.Lang.Void, Java.Lang.Void, List<MSServerInfo>>
 		{
 			/// <summary>
-			/// Weak references let the owner's list and callback be collected while the task is
-			/// still running.
+			/// A weak reference lets the owner's list be collected while the task is still
+			/// running. The callback is also held strongly so it survives until completion.
 			/// </summary>
 			private WeakReference<List<MSServerInfo>> _listServers;
 			private WeakReference<Action> completeAction;
+			private readonly Action _completeActionHold;
 			bool stopDiscovery;
 
 			public FindRemoteServersTask(List<MSServerInfo> listServers, Action completeAction = null)
 			{
+				_completeActionHold = completeAction;
 				if (completeAction != null)
 				{
 					this.completeAction = new WeakReference<Action>(completeAction);
