@@ -54,9 +54,8 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.Serialization.JsonFormat
                 if (child != null)
                 {
                     var rootObject = new JObject();
-                    // Post-decrement passes the current depth, so each sibling gets one less than
-                    // the one before it.
-                    ProcessObject(rootObject, child, innerCount--);
+                    // Each child is processed with one less than the collection's depth.
+                    ProcessObject(rootObject, child, innerCount - 1);
                     jarray.Add(rootObject);
                 }
             }
@@ -99,7 +98,7 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.Serialization.JsonFormat
                     try
                     {
                         var rootSubObject = new JObject();
-                        ProcessObject(rootSubObject, property.GetValue(entity), innerCount--);
+                        ProcessObject(rootSubObject, property.GetValue(entity), innerCount - 1);
                         rootObject.Add(new JProperty(property.Name.ToCamelCase(), rootSubObject));
                     }
 					catch { } // Object type wrong don't write.
@@ -144,7 +143,7 @@ namespace Alnotor.Warehouse.Compact.Infrastructure.Serialization.JsonFormat
                     catch
                     {
                         var rootSubObject = new JObject();
-                        ProcessObject(rootSubObject, fieldValue.Value, innerCount--);
+                        ProcessObject(rootSubObject, fieldValue.Value, innerCount - 1);
                         rootObject.Add(new JProperty(fName, rootSubObject));
                     } 
                 }
