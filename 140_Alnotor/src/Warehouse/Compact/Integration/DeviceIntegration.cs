@@ -117,12 +117,12 @@ namespace Alnotor.Warehouse.Compact.Integration
                 count++;
             }
 
-            if (MinAppVersion != ZeroVersion)
+            if (!IsEmptyMinAppVersion())
             {
                 count++;
             }
 
-            if (MaxAppVersion != ZeroVersion)
+            if (!IsEmptyMaxAppVersion())
             {
                 count++;
             }
