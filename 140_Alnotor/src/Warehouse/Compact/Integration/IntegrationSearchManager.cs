@@ -113,6 +113,11 @@ namespace Alnotor.Warehouse.Compact.Integration
             
             // Удаляем те интеграции, в которых указана только модель и пустое значение производителя
             // Интеграции для моделей выбираются через OrLike, не нужно дублировать то же условие
+            var modelOnly = all.Where(i => !i.IsEmptyModel() && i.IsEmptyManufacturer()).ToList();
+            if (modelOnly.Count == all.Count)
+            {
+                return modelOnly;
+            }
             all.RemoveAll(i => !i.IsEmptyModel() && i.IsEmptyManufacturer());
             
             // Если не осталось интересных интеграций с точной моделью и конкретным производителем,
@@ -208,6 +213,7 @@ namespace Alnotor.Warehouse.Compact.Integration
                 return false;
             }
 
+            var matched = false;
             foreach (var element in all)
             {
                 if (string.IsNullOrEmpty(element))
@@ -226,9 +232,13 @@ namespace Alnotor.Warehouse.Compact.Integration
                     }
                     
                     var result = condition(el);
-                    if (invert && !result || !invert && result)
+                    if (invert && result)
                     {
-                        return true;
+                        return false;
+                    }
+                    if (invert || result)
+                    {
+                        matched = true;
                     }
                 }
                 else if (condition(element))
@@ -237,7 +247,7 @@ namespace Alnotor.Warehouse.Compact.Integration
                 }
             }
 
-            return false;
+            return matched;
         }
 
         public static bool EqualsAnyManufacturer(string[] manufacturers, string manufacturer)
