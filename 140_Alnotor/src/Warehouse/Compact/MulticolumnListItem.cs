@@ -444,14 +444,14 @@ namespace Alnotor.Warehouse.Compact
                         // the single selection fill.
                         if (!isSelected && columns[i].BackColor != BackColor && columns[i].BackColor != Color.Transparent && columns[i].BackColor != Color.White) {
                             SolidBrush brush = new SolidBrush(columns[i].BackColor);
-                            g.FillRectangle(brush, new Rectangle(currPos + columns[i].RealLeftBorder, itemLocation.Y + columns[i].RealTopBorder, cw, (int)suggestedHeight));
+                            g.FillRectangle(brush, new Rectangle(currPos + columns[i].RealLeftBorder, itemLocation.Y + columns[i].RealTopBorder, cw, (int)itemSize.Height));
                             brush.Dispose();
                         }
                         this.markups[i].DrawText(g, foreColor, pos, columns[i].GetAlign());
 
                         // The border box is the full column width including the gap, and the row
                         // height without any preferred-height rule.
-                        DrawBorders(g, columns[i], i == columnWidths.Length - 1, Color.DarkGray, cw + ColumnSpan, (int)itemSize.Height, currPos, itemLocation.X);
+                        DrawBorders(g, columns[i], i == columnWidths.Length - 1, Color.DarkGray, cw + ColumnSpan, (int)itemSize.Height, currPos, itemLocation.Y);
 
                         // The next column starts after the full column width, including the
                         // ColumnSpan gap that was taken off the text width.
