@@ -31,7 +31,7 @@ namespace Enterprise.Tests
             var listener = new MyOrientationEventListener(Application.Context, seen.Add);
             foreach (int angle in new[] { 44, 46, 181, 300, 350, -1 })
                 listener.OnOrientationChanged(angle);
-            Assert.Equal("Portrait ReverseLandscape ReversePortrait Landscape Portrait Portrait", string.Join(" ", seen));
+            Assert.Equal("Portrait ReverseLandscape ReversePortrait Landscape Portrait Unspecified", string.Join(" ", seen));
         }
 
         /// <summary>A scanner's USB configuration (as the kiosk computers give one): the device by its product name,

@@ -28,9 +28,9 @@ namespace Alnotor.Warehouse.Compact
         {
             var so = ScreenOrientation.Unspecified;
             // Rounds to the nearest multiple of 90 and wraps 360 back to 0, e.g. 44 gives 0, 46
-            // gives 90, 350 gives 0. An unknown angle (-1) gives 0 as well and so reads as
-            // Portrait.
-            switch ((90 * ((orientation + 45) / 90)) % 360)
+            // gives 90, 350 gives 0. An unknown angle (-1) matches no case and so stays
+            // Unspecified.
+            switch (orientation < 0 ? -1 : (90 * ((orientation + 45) / 90)) % 360)
             {
                 case 0:
                     so = ScreenOrientation.Portrait;
