@@ -149,9 +149,10 @@ namespace Alnotor.Warehouse.Compact.Network
 
 											// The reply carries the incoming Id so the other side
 											// can match it to its request.
-											NetworkMessage msgResult = new NetworkMessage(message.Command, message.Id, message.Params);
+											NetworkMessage msgResult = new NetworkMessage(message.Command, message.Id, objResult);
 											byte[] bBufferResult = msgResult.SaveToBytesArray();
-											_queueSend.Enqueue(bBufferResult);
+											lock (_queueSend)
+												_queueSend.Enqueue(bBufferResult);
 										}
 									}
 									catch (Exception ex)
@@ -224,7 +225,8 @@ namespace Alnotor.Warehouse.Compact.Network
 								NetworkMessage request = new NetworkMessage(msgCmd, objParams);
 								byte[] bBuffer = request.SaveToBytesArray();
 
-								_queueSend.Enqueue(bBuffer);
+								lock (_queueSend)
+										_queueSend.Enqueue(bBuffer);
 						}
 						catch (Exception ex)
 						{
@@ -372,7 +374,8 @@ namespace Alnotor.Warehouse.Compact.Network
 														}
 														else if (nm.Command != MessageCommand.KeepAlive)
 														{
-															_queueReceive.Enqueue(nm);
+															lock (_queueReceive)
+																_queueReceive.Enqueue(nm);
 														}
 												}
 												if (!fUnfinishedPacket) 
@@ -406,9 +409,15 @@ namespace Alnotor.Warehouse.Compact.Network
 								// event.
 								while (_eventStop != null && !_eventStop.WaitOne(50, false))
 								{
-										while (_queueReceive.Count > 0 && !_eventStop.WaitOne(0, false))
+										while (!_eventStop.WaitOne(0, false))
 										{
-												NetworkMessage nm = _queueReceive.Dequeue();
+												NetworkMessage nm;
+												lock (_queueReceive)
+												{
+														if (_queueReceive.Count == 0)
+																break;
+														nm = _queueReceive.Dequeue();
+												}
 
 												OnMessage(nm);
 										}
@@ -425,9 +434,9 @@ namespace Alnotor.Warehouse.Compact.Network
 				}
 		
 		/// <summary>
-		/// Static, so it is shared by every instance of the class.
+		/// Per instance, so each connection batches its own messages.
 		/// </summary>
-		static List<byte> _listMessages = new List<byte>();
+		List<byte> _listMessages = new List<byte>();
 				
 				
 				protected virtual void QueueSendThread()
@@ -441,10 +450,13 @@ namespace Alnotor.Warehouse.Compact.Network
 									// All messages queued since the last pass go out as one
 									// buffer.
 									_listMessages.Clear();
-									while (_queueSend.Count > 0)
+									lock (_queueSend)
 									{
-										byte[] bBuffer = _queueSend.Dequeue();
-										_listMessages.AddRange(bBuffer);
+										while (_queueSend.Count > 0)
+										{
+											byte[] bBuffer = _queueSend.Dequeue();
+											_listMessages.AddRange(bBuffer);
+										}
 									}
 
 									if (IsConnected) Send(_listMessages.ToArray());
