@@ -9,11 +9,14 @@ namespace Alnotor.Warehouse.Compact
 	{
 		public event OnChangeCallback OnChange;
 
+		[SkipTrackingChanges]
 		private bool _fTracking;
 		public bool IsTracking { get { return _fTracking; } }
+		[SkipTrackingChanges]
 		private bool _fProcessing;
 		public bool IsProcessing { get { return _fProcessing; } }
 		private object _objParam;
+		[SkipTrackingChanges]
 		private ThreadSafeDictionary<int, int> _dictWalkedObjects = new ThreadSafeDictionary<int, int>();
 
 		/// <summary>
@@ -21,6 +24,7 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		private static Dictionary<Type, List<RuntimeFieldHandle>> _dictTypeFields = new Dictionary<Type, List<RuntimeFieldHandle>>();
 
+		[SkipTrackingChanges]
 		private Dictionary<int, object> _dictOldValues = new Dictionary<int, object>();
 
 		public void StartTracking(object objParam)
@@ -37,15 +41,22 @@ namespace Alnotor.Warehouse.Compact
 				_objParam = objParam;
 
 				_fProcessing = true;
-				_dictWalkedObjects.Clear();
+				try
+				{
+					_dictWalkedObjects.Clear();
+					_dictOldValues = new Dictionary<int, object>();
 
-				//
-				// Calc the current values of object's fields
-				//
-				ProcessComplex(this.GetType().ToString() + "|", this, ref _dictOldValues);
+					//
+					// Calc the current values of object's fields
+					//
+					ProcessComplex(this.GetType().ToString() + "|", this, ref _dictOldValues);
 
-				_fTracking = true;
-				_fProcessing = false;
+					_fTracking = true;
+				}
+				finally
+				{
+					_fProcessing = false;
+				}
 			}
 		}
 
@@ -334,42 +345,46 @@ namespace Alnotor.Warehouse.Compact
 		private static int _nPathIndex = 0;
 		private static Dictionary<string, int> _dictPathToIndex = new Dictionary<string, int>();
 		private static Dictionary<int, string> _dictIndexToPath = new Dictionary<int, string>();
+		private static readonly object _objPathLock = new object();
 
 		public static int AddPath(string strPath)
 		{
-			int nPathHashCode = (int)Hash.Get(strPath);
-			int[] deep = null;
-			// The first path stored under a hash wins; a different path with the same hash gets
-			// the same handle and GetPath returns the first one.
-			if (_dictPathHashes.TryGetValue(nPathHashCode, out deep))
-				return nPathHashCode;
-
-			string[] aStr = strPath.Split('.');
-
-			deep = new int[aStr.Length];
-
-			// Example: "A|.x.0" splits into "A|", "x", "0", each given the next free index the
-			// first time it is seen.
-			for (uint index = 0; index < aStr.Length; index++)
+			lock (_objPathLock)
 			{
-				string str = aStr[index];
+				int nPathHashCode = (int)Hash.Get(strPath);
+				int[] deep = null;
+				// The first path stored under a hash wins; a different path with the same hash gets
+				// the same handle and GetPath returns the first one.
+				if (_dictPathHashes.TryGetValue(nPathHashCode, out deep))
+					return nPathHashCode;
 
-				int nTheIndex = 0;
-				if (!_dictPathToIndex.TryGetValue(str, out nTheIndex))
+				string[] aStr = strPath.Split('.');
+
+				deep = new int[aStr.Length];
+
+				// Example: "A|.x.0" splits into "A|", "x", "0", each given the next free index the
+				// first time it is seen.
+				for (uint index = 0; index < aStr.Length; index++)
 				{
-					_dictPathToIndex.Add(str, _nPathIndex);
-					_dictIndexToPath.Add(_nPathIndex, str);
-					deep[index] = _nPathIndex;
+					string str = aStr[index];
 
-					_nPathIndex++;
+					int nTheIndex = 0;
+					if (!_dictPathToIndex.TryGetValue(str, out nTheIndex))
+					{
+						_dictPathToIndex.Add(str, _nPathIndex);
+						_dictIndexToPath.Add(_nPathIndex, str);
+						deep[index] = _nPathIndex;
+
+						_nPathIndex++;
+					}
+					else
+						deep[index] = nTheIndex;
 				}
-				else
-					deep[index] = nTheIndex;
+
+				_dictPathHashes.Add(nPathHashCode, deep);
+
+				return nPathHashCode;
 			}
-
-			_dictPathHashes.Add(nPathHashCode, deep);
-
-			return nPathHashCode;
 		}
 
 		public static string GetPath(int nHandle)
@@ -383,8 +398,11 @@ namespace Alnotor.Warehouse.Compact
 				for (uint index = 0; index < deep.Length; index++)
 				{
 					string str = null;
-					if (!_dictIndexToPath.TryGetValue(deep[index], out str))
-						throw new KeyNotFoundException(deep[index].ToString());
+					lock (_objPathLock)
+					{
+						if (!_dictIndexToPath.TryGetValue(deep[index], out str))
+							throw new KeyNotFoundException(deep[index].ToString());
+					}
 					strPath = strPath + "." + str;
 				}
 
