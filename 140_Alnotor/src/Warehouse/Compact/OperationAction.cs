@@ -166,6 +166,8 @@ namespace Alnotor.Warehouse.Compact {
 				// Returns that are not in OutKeys are copied under their own names; ReturnNull
 				// allows a null value to overwrite the session value.
 				foreach( FieldInfo ret in this.Operation.Returns ) {
+					if( OutKeys.Contains( ret.FieldName ) )
+						continue;
 					bool returnNull = false;
 					if( ret is ReturnFieldInfo )
 						returnNull = ( ret as ReturnFieldInfo ).ReturnNull;
@@ -567,6 +569,10 @@ namespace Alnotor.Warehouse.Compact {
 									needLocateControls = true;
 								_lastSFullscr = false;
 							}
+						} else {
+							if( _lastFullscr )
+								needLocateControls = true;
+							_lastSFullscr = false;
 						}
 						_lastFullscr = visAct.FullscreenValue;
 
