@@ -82,14 +82,14 @@ namespace Alnotor.Warehouse.Compact
 				var parentActivity = parentAction != null ? parentAction.ParentActivity : null;
 				operation.ParentActivity = parentActivity;
 
-                // A parent operation whose own execution context cannot run in the current mode
-                // may not start a nested operation.
+                // A parent operation may not start a nested operation whose execution context
+                // cannot run from the parent's execution context.
                 var parentOperation = ActionsApplication.GetParentOperation(parentActivity);
                 if (parentOperation != null)
                 {
                     //Check execution context
-                    if ((parentOperation.ExecutionContext == Platform.ExecutionContextType.Agnostic && !parentOperation.ExecutionContext.CanRunFromAgnostic())
-                        || (parentOperation.ExecutionContext == Platform.ExecutionContextType.Server && !parentOperation.ExecutionContext.CanRunOnServer()))
+                    if ((parentOperation.ExecutionContext == Platform.ExecutionContextType.Agnostic && !operation.ExecutionContext.CanRunFromAgnostic())
+                        || (parentOperation.ExecutionContext == Platform.ExecutionContextType.Server && !operation.ExecutionContext.CanRunOnServer()))
                     {
                         Alnotor.Log.Write(string.Format(Alnotor.LR.Get("Operation '{0}' (ExecutionContext = '{1}') cannot invoke operation '{2}' (ExecutionContext = '{3}') due to a conflict of execution contexts."), parentOperation.Name, parentOperation.ExecutionContext, operation.Name, operation.ExecutionContext), Alnotor.Log.LogType.Error);
                         return null;
