@@ -154,7 +154,10 @@ namespace Alnotor.Warehouse.Compact.PayMeRelease
 				if(template is string)
 					device = (string) template;
 				else
+				{
 					this.FinishByError(LR.Get("Failed to identify the device "), false);
+					return;
+				}
 				
 				String readerType = GetFromGlobalVars("PayMeReaderType", "Vi218");
 				Readers reader = null;
@@ -221,6 +224,7 @@ namespace Alnotor.Warehouse.Compact.PayMeRelease
 		private void InitSync()
 		{
 			PMEngine.Events = new Events(this, true);
+			this._loginWaiter.Reset();
 			this._pinpadAction.ShowState(LR.Get("Authorization"));
 			var version = GetVersion();
 			// The identifier is the package name and version joined by a space, for example
