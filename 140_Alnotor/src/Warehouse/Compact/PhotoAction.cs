@@ -138,6 +138,7 @@ namespace Alnotor.Warehouse.Compact
 			try {
 				p = (string)this.Session.ProcessTemplate(this.PathTemplate);
 
+				this.toMemory = false;
 				// An empty, null or non-image path means the picture is assigned to a workflow
 				// variable instead of being written to a file.
 				if (!this.IsFilePath(p)) {
@@ -197,8 +198,8 @@ namespace Alnotor.Warehouse.Compact
 					CameraDevice.Current.Quality = this.quality;
 					CameraDevice.Current.Height = this.height;
 					CameraDevice.Current.Width = this.width;
-					// Both Photo and Cancel are subscribed here, but RemoveControls only
-					// unsubscribes Photo.
+					// Both Photo and Cancel are subscribed here, and RemoveControls
+					// unsubscribes both.
 					CameraDevice.Current.Photo += this.PhotoImager_Photo;
 					CameraDevice.Current.Cancel += this.Current_Cancel;
 
@@ -297,8 +298,8 @@ namespace Alnotor.Warehouse.Compact
 				return;
 			}
 
-			// toMemory is only ever set to true, never reset, so once an instance has assigned to
-			// a variable it keeps doing so on later runs.
+			// toMemory is set again in every Begin from the current template result, so each run
+			// decides on its own whether to assign to a variable.
 			if (this.toMemory) {
 				AssignChange assignChange;
 				this.Session.SetTemplateValue(this.PathTemplate, picture, out assignChange);
@@ -340,6 +341,8 @@ namespace Alnotor.Warehouse.Compact
 
 			this.previewBox.Visible = true;
 			this.previewBox.Focus();
+
+			this.Session.WorkspaceForm.ResumeLayout();
 		}
 
 		/// <summary>
@@ -358,7 +361,7 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		private void previewBox_Click(object sender, EventArgs e)
 		{
-			if (CameraDevice.Current == null)
+			if (this.CameraType == CameraType.Camera || CameraDevice.Current == null)
 				return;
 
 			Picture p = CameraDevice.Current.MakePhoto ();
@@ -406,6 +409,9 @@ namespace Alnotor.Warehouse.Compact
 				if (this.flashButton != null) {
 					this.flashButton.Visible = false;
 				}
+
+				if (wkform != null)
+					wkform.ResumeLayout();
 			}
 			
 			// The camera is turned off even when the preview was never created, so leaving after a
@@ -422,6 +428,7 @@ namespace Alnotor.Warehouse.Compact
 				if (CameraDevice.Current != null) {
 					CameraDevice.Current.TurnOff();
 					CameraDevice.Current.Photo -= this.PhotoImager_Photo;
+					CameraDevice.Current.Cancel -= this.Current_Cancel;
 				}
 			}
 		}
