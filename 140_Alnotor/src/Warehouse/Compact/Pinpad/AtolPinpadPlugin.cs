@@ -305,6 +305,7 @@ namespace Alnotor.Warehouse.Compact.Pinpad
 				else
 				{
 					OK = false;
+					return;
 				}
 				OK = true;
 			}
