@@ -146,9 +146,10 @@ namespace Alnotor.Warehouse.Compact
             // under banker's rounding.
             if (!amount.StartsWith("{"))
             {
-                // GetAtKey returns null for a missing key, so calling ToString on it throws rather
-                // than falling through to the template path.
-                val = GetAtKey(Amount).ToString();
+                // GetAtKey returns null for a missing key, which falls through to the template
+                // path.
+                object atKey = GetAtKey(Amount);
+                val = atKey != null ? atKey.ToString() : null;
             }
 
             if (val != null)
@@ -169,7 +170,8 @@ namespace Alnotor.Warehouse.Compact
 
             if (!transId.StartsWith("{"))
             {
-                val = GetAtKey(pinpadTransactionIdKey).ToString();
+                object atKey = GetAtKey(pinpadTransactionIdKey);
+                val = atKey != null ? atKey.ToString() : null;
             }
 
             if (val != null)
@@ -178,7 +180,8 @@ namespace Alnotor.Warehouse.Compact
             }
             else
             {
-                return Session.FindTemplateValue(pinpadTransactionIdKey).ToString();
+                object templateValue = Session.FindTemplateValue(pinpadTransactionIdKey);
+                return templateValue != null ? templateValue.ToString() : null;
             }
         }
 
