@@ -71,13 +71,14 @@ namespace Alnotor.Warehouse.Compact
 					
 					CommonDevice.Current.VideoPlayer.Volume = this.Volume;
 					
-					// If Play throws, the VideoEnded subscription stays attached, because it is
-					// removed only in the handler.
+					// If Play throws, the VideoEnded subscription is removed in the catch block;
+					// otherwise it is removed in the handler.
 					try {
 						CommonDevice.Current.VideoPlayer.Play (this.Flow, this.Stretching, (string)file);
 						end = false;
 					}
 					catch (Exception ex) {
+						CommonDevice.Current.VideoPlayer.VideoEnded -= this.VideoPlayer_VideoEnded;
 						Log.Write (string.Format (LR.Get ("Video file playback error '{0}'"), (string)file), ex, Log.LogType.Error);
 						Baloon.ShowErrorAnyway (string.Format (LR.Get ("Video file playback error '{0}'") + ": {1}", (string)file, ex.Message));
 					}
