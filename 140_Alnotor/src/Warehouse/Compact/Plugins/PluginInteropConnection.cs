@@ -66,6 +66,7 @@ namespace Alnotor.Warehouse.Compact.Plugins
         public void OnServiceDisconnected(ComponentType name)
         {
             PrintToLogInfo("OnServiceDisconnected");
+            _binder = null;
             if (_invoker != null)
             {
                 _invoker.OnTimeout -= _invoker_OnTimeout;
