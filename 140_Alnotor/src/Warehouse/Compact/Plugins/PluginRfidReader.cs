@@ -208,6 +208,11 @@ namespace Alnotor.Warehouse.Compact.Plugins
         public override void Dispose()
         {
             base.Dispose();
+            if (_receiver != null)
+            {
+                Common.Context.UnregisterReceiver(_receiver);
+                _receiver = null;
+            }
             SetState(RfidReaderState.Disposing);
             try
             {
@@ -306,7 +311,7 @@ namespace Alnotor.Warehouse.Compact.Plugins
             if (!HasConnection || !_isTurnedOn)
                 return;
 
-            if (State != RfidReaderState.Idle)
+            if (State != RfidReaderState.Idle && State != RfidReaderState.Reading)
                 return;
 
             if (IsTriggerKey(e.KeyCode))
@@ -444,7 +449,7 @@ namespace Alnotor.Warehouse.Compact.Plugins
                     {
                         BankId = cmd.Reads[i].BankId,
                         OffsetInBits = cmd.Reads[i].OffsetInWords * 16,
-                        LengthInBits = cmd.Reads[i].OffsetInWords * 16
+                        LengthInBits = cmd.Reads[i].LengthInWords * 16
                     };
                 }
 
