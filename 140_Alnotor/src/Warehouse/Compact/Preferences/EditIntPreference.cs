@@ -50,7 +50,9 @@ namespace Alnotor.Warehouse.Compact.Preferences
                 // The default must be a boxed int, for example from an integer XML attribute; any
                 // other type fails this cast.
                 string tmp = ((int)defaultValue).ToString();
-                PersistString(tmp);
+                // A value already stored is kept; only an unset key takes the default.
+                if (GetPersistedInt(int.MinValue) == int.MinValue)
+                    PersistString(tmp);
                 base.SetDefaultValue(tmp);
             }
         }
