@@ -93,6 +93,8 @@ namespace Alnotor.Warehouse.Compact
 			base.Begin();
 			AfterBegin();
 			filterCheckBox.Checked = IsFilterTurnedOn;
+			filterCheckBox.CheckStateChanged -= filterCheckBox_CheckStateChanged;
+			filterCheckBox.CheckStateChanged += filterCheckBox_CheckStateChanged;
 		}
 
 		private void AfterBegin()
@@ -300,7 +302,7 @@ namespace Alnotor.Warehouse.Compact
 			try
 			{
 				selectedUrl = wff.Url;
-				using (IPrinterDevice device = wff.Result)
+				IPrinterDevice device = wff.Result;
 				{
 					AssignChange ac;
 					// The printer view is stored before the connection test, so the session holds
