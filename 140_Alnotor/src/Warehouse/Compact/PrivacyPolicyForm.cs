@@ -163,18 +163,18 @@ namespace Alnotor.Warehouse.Compact {
             AddView(mainLayout);
 
             // Fill runs on Initialize, on show and on restore, so the page may be downloaded
-            // several times. Each call blocks for up to five seconds.
-            Fill();
+            // several times. Each download runs on a worker thread and waits up to five seconds.
+            System.Threading.Tasks.Task.Run(() => Fill());
         }
 
         public override void UpdateOnShow() {
             base.UpdateOnShow();
-            Fill();
+            System.Threading.Tasks.Task.Run(() => Fill());
         }
 
         public override void UpdateOnRestore(FormControl childForm) {
             base.UpdateOnRestore(childForm);
-            Fill();
+            System.Threading.Tasks.Task.Run(() => Fill());
         }
 
         public override bool DispatchKeyEvent(KeyEvent e) {
