@@ -59,6 +59,8 @@ namespace Alnotor.Warehouse.Compact
             EnvironmentTest.EnvironmentTest.Instance.RegisterLastProductSelectForm(this);
             closeEvent.Reset();
             ScannedBarcode = "";
+            base.DialogResult = DialogResult.None;
+            selectedProduct = null;
 
             if (isDisposing)
             {
@@ -675,6 +677,12 @@ namespace Alnotor.Warehouse.Compact
                     return;
                 }
 
+                if (productListBox_ItemsBeforeSearch == null)
+                {
+                    productListBox_ItemsBeforeSearch = productListBox.Items;
+                    productListBox_IndexBeforeSearch = productListBox.SelectedIndex;
+                }
+
                 ShowWaitMessage(Alnotor.LR.Get("...searching..."));
                 IList list = null;
                 var searchCombinedModes = Environment.ProductSchema.SearchOrder.GetCombinedModes();
@@ -707,7 +715,7 @@ namespace Alnotor.Warehouse.Compact
                 }
                 
                 // Results use the item format of the list from before the search, so that list
-                // must already have been saved, which OnSearchQueryChanged does first.
+                // must already have been saved, which is done above if it was not yet.
                 InitializeForSearchResults(list, productListBox_ItemsBeforeSearch.ItemFormat);
 
                 if (list.Count == 0)
@@ -731,6 +739,7 @@ namespace Alnotor.Warehouse.Compact
             {
                 if (searchMode == SearchMode.SearchByEnter)
                 {
+                    searchTimer.Enabled = false;
                     Search();
                     e.Handled = true;
                 }
