@@ -50,7 +50,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			Product searched = value as Product;
 			// A product without an offset or a source trie cannot be found in any offsets list.
-			if (searched.Offset <= 0 || searched.SourceTrie == null)
+			if (searched == null || searched.Offset <= 0 || searched.SourceTrie == null)
 				return -1;
 			int wrapIdx = wrappers.IndexOf(searched.SourceTrie);
 			if (wrapIdx < 0)
@@ -223,6 +223,7 @@ namespace Alnotor.Warehouse.Compact
 		{
 			private ProductsFromOffsetList list;
 			int index = -1;
+			object current;
 			public ProdByOffsetEnumerator(ProductsFromOffsetList list)
 			{
 				this.list = list;
@@ -233,20 +234,22 @@ namespace Alnotor.Warehouse.Compact
 			{
 				get 
 				{
-					// Count is rechecked on every read, because reading items can remove
+					// Count is rechecked on every read, because reading items in MoveNext can remove
 					// duplicates and shrink the list.
 					if (index < 0 || index >= list.Count)
 						return null;
-					return list[index];
+					return current;
 				}
 			}
 
 			public bool MoveNext()
 			{
-				if (index < list.Count - 1)
+				while (index < list.Count - 1)
 				{
 					index++;
-					return true;
+					current = list[index];
+					if (index < list.Count)
+						return true;
 				}
 				return false;
 			}
