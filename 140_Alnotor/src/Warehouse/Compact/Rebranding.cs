@@ -88,7 +88,7 @@ namespace Alnotor.Warehouse.Compact
                 // Otherwise the "Configuration" subfolder is checked.
                 if (File.Exists(server))
                 {
-					result = checkLang ? GetFilePathWithLocale(server, filename) : GetFilePath(server, filename);
+					result = checkLang ? GetFilePathWithLocale(savePath, filename) : GetFilePath(savePath, filename);
 				} 
 				else {
                     var folderConfig = Path.Combine(savePath, baseId, "Configuration");
