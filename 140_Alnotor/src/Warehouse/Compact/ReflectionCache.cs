@@ -70,7 +70,7 @@ namespace Alnotor.Warehouse.Compact
         public static PropertyInfo GetProperty(Type type, string name)
         {
             ReflectionCacheInfo info = GetInfo(type, name);
-            if (info != null)
+            if (info != null && info.PropertyInfo != null)
                 return info.PropertyInfo;
 
             PropertyInfo propInfo = null;
@@ -89,7 +89,7 @@ namespace Alnotor.Warehouse.Compact
 
             // Misses are not stored, so an unknown name repeats the reflection lookup on every
             // call.
-            if (propInfo != null)
+            if (propInfo != null && info == null)
                 Add(type, name, new ReflectionCacheInfo(ReflectionCacheType.Property, propInfo));
 
             return propInfo;
