@@ -233,7 +233,7 @@ namespace Alnotor.Warehouse.Compact
         {
             // A reader that is turned off is shown with the "off" icon instead of its stored
             // power.
-            if (RfidReader.IsTurnedOn)
+            if (RfidReader != null && RfidReader.IsTurnedOn)
                 SetRfidValue(RfidReader.TxPower);
             else
                 SetRfidValue(0);
@@ -363,10 +363,12 @@ namespace Alnotor.Warehouse.Compact
             // here.
             if (this is  RfidSearchActionImpl)
                 return;
+            if (RfidReader == null)
+                return;
             uint level = RfidReader.TxPower;
             // Power drops in steps of 10 and never goes below 1. For example, 15 becomes 5, 7
             // becomes 1, and 1 stays 1.
-            if (level >= 10)
+            if (level > 10)
             {
                 level -= 10;
             }
@@ -382,6 +384,8 @@ namespace Alnotor.Warehouse.Compact
         protected virtual void UpPower(int delay)
         {
             if (this is RfidSearchActionImpl)
+                return;
+            if (RfidReader == null)
                 return;
             uint level = RfidReader.TxPower;
             // Power rises in steps of 10 and never goes above 100. For example, 85 becomes 95, and
