@@ -119,10 +119,10 @@ namespace Alnotor.Warehouse.Compact
                 if (RfidReader.State != RfidReaderState.TurnedOnTagActive)
                     return;
 
-                // diff = 30 - ScannedValue, then clamped to 50..80. The value is then ceil(100 *
-                // diff / 30); for example diff 50 gives 167, which UpdatePulsar cuts to 100.
+                // diff = 30 - ScannedValue, then clamped to 0..30. The value is then ceil(100 *
+                // diff / 30); for example diff 15 gives 50.
                 var diff = MaxRssiValue - searchInfo.ScannedValue - MinRssiValue;
-                diff = System.Math.Max(MinRssiValue, System.Math.Min(diff, MaxRssiValue));
+                diff = System.Math.Max(0, System.Math.Min(diff, MinMaxRssiDiff));
                 var rssiValue = (int)Java.Lang.Math.Ceil(100 / (MinMaxRssiDiff / (double)(diff)));
                 UpdatePulsar(rssiValue);
             }
@@ -432,7 +432,10 @@ namespace Alnotor.Warehouse.Compact
             {
                 SetScannedTagValue(null);
                 InfoLabelInvalidate();
-                UpdatePulsar(0);
+                FormStack.InvokeIfNeeded(() =>
+                {
+                    UpdatePulsar(0);
+                });
             }
         }
 
