@@ -172,6 +172,8 @@ namespace Alnotor.Warehouse.Compact
             // The list is never empty here because a value was just added. Math.Round rounds
             // halves to even, so an average of -60.5 becomes -60 and -61.5 becomes -62.
             int averageRssi = (int)Math.Round(LastRssiValues.Average());
+            PeriodMinRSSI = LastRssiValues.Min();
+            PeriodMaxRSSI = LastRssiValues.Max();
 
             ScannedValue = averageRssi;
 
