@@ -44,6 +44,7 @@ namespace Alnotor.Warehouse.Compact.Services
 
                 Notification notification = new AndroidX.Core.App.NotificationCompat.Builder(this, appChannelId)
                     .SetOngoing(true)
+                    .SetSmallIcon(ApplicationInfo.Icon)
                     .SetContentTitle(appChannelName)
                     .SetContentText("Started!")
                     .SetCategory(Notification.CategoryService)
