@@ -29,10 +29,9 @@ namespace Alnotor.Warehouse.Compact.Services
         private const string NOTIFICATION_ID_SEPARATOR = "%s$id%";
 
         /// <summary>
-        /// Per-instance counter starting at 0; the system may create a new receiver per broadcast,
-        /// so ids can repeat and replace earlier notifications.
+        /// Counter shared by all receiver instances in the process, so each broadcast gets fresh ids.
         /// </summary>
-        private int _notificationId = 0;
+        private static int _notificationId = 0;
 
         public override void OnReceive(Context context, Intent intent)
         {
