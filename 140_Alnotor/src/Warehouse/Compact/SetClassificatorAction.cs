@@ -186,7 +186,8 @@ namespace Alnotor.Warehouse.Compact
 					{
 						Classificator cl = ClassificatorsBook.Classificators.FindById(
 							newProduct.ClassificatorIds[i]);
-						if (cl.TypeId == classificator.TypeId)
+						if (cl == null) cl = Session.Document.Classificators.FindById(newProduct.ClassificatorIds[i]);
+						if (cl != null && cl.TypeId == classificator.TypeId)
 							newProduct.ClassificatorIds.RemoveAt(i--);
 					}
 				}
@@ -227,8 +228,8 @@ namespace Alnotor.Warehouse.Compact
 		}
 
 		/// <summary>
-		/// For an exclusive type, the first usage recorded for objId gets its classificator
-		/// replaced, whatever that classificator's type. Otherwise a new usage is added. Either way
+		/// For an exclusive type, the first usage recorded for objId whose classificator has the
+		/// same type gets its classificator replaced. Otherwise a new usage is added. Either way
 		/// the document is marked modified.
 		/// </summary>
 		private void AddClassificator(string objId, Classificator addedClassificator, bool exclusive)
@@ -239,9 +240,13 @@ namespace Alnotor.Warehouse.Compact
 				// проверка для удаления, остальные - µ(^__^)µ
 				ClassificatorUsingCollection cs = Session.Document.ClassificatorUsings.FindByObjectId(objId);
 
-				if (cs.Count > 0)
+				for (int i = 0; i < cs.Count; i++)
 				{
-					cs[0].ClassificatorId = addedClassificator.Id;
+					Classificator old = ClassificatorsBook.Classificators.FindById(cs[i].ClassificatorId);
+					if (old == null) old = Session.Document.Classificators.FindById(cs[i].ClassificatorId);
+					if (old == null || old.TypeId != addedClassificator.TypeId)
+						continue;
+					cs[i].ClassificatorId = addedClassificator.Id;
 					Session.Document.Modified = true;
 					return;
 				}
