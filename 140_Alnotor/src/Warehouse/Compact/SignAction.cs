@@ -92,6 +92,8 @@ namespace Alnotor.Warehouse.Compact
 			// Removing before adding keeps exactly one Signed handler across repeated Begin calls.
 			signControl.Signed -= SignControl_Signed;
 			signControl.Signed += SignControl_Signed;
+
+			this.Session.WorkspaceForm.ResumeLayout(false);
 		}
 
 		void SignControl_Signed(object sender, EventArgs e)
