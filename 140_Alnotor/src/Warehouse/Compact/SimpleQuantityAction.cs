@@ -191,10 +191,11 @@ namespace Alnotor.Warehouse.Compact
             // Controls are built or reused before they are shown or positioned.
             CreateInputControls();
 
-            // On a repeated start, boxes left over from a product with more packings are hidden
-            // instead of re-running SetControls.
+            // On a repeated start, SetControls runs and boxes left over from a product with more
+            // packings are hidden.
             if (repeatedly && msgLabel != null)
             {
+                SetControls();
                 for (int i = currentQuantitiesCount; i < inputBoxes.Count; i++)
                 {
                     (inputBoxes[i] as TextBox).Visible = false;
@@ -636,8 +637,8 @@ namespace Alnotor.Warehouse.Compact
             if (product != null && product.Product != null)
             {
 
-                // Without a policy one box sets the product's single quantity.
-                if (product.Product.QuantityPolicy == null)
+                // Without a policy or policy packings one box sets the product's single quantity.
+                if (product.Product.QuantityPolicy == null || product.Product.QuantityPolicy.PackingIds.Count == 0)
                 {
                     var tb = inputBoxes[0] as TextBox;
                     try
