@@ -47,8 +47,10 @@ namespace Alnotor.Warehouse.Compact.Statistics
                 }
             }
 
-            // The token is only checked inside the loop, so once Stop cancels this source it
-            // cannot be reused; a later Start would start a loop that exits immediately.
+            // The token is only checked inside the loop, and a cancelled source cannot be reused,
+            // so a fresh source is created before starting a new loop.
+            if (_senderCancelTokenSource.IsCancellationRequested)
+                _senderCancelTokenSource = new CancellationTokenSource();
             _senderTask = Task.Factory.StartNew(SendingProcessAsync, _senderCancelTokenSource.Token);
 
             IsStarted = true;
@@ -56,32 +58,42 @@ namespace Alnotor.Warehouse.Compact.Statistics
 
         public static bool EnqueuePackage(StatisticsPackage package)
         {
-            // The queue is a plain Queue shared with the sender task, and no lock is taken here.
-            if (_statisticsToSend.Count >= MAX_QUEUE_COUNT)
-                return false;
+            // The queue is a plain Queue shared with the sender task, so it is accessed under a lock.
+            lock (_statisticsToSend)
+            {
+                if (_statisticsToSend.Count >= MAX_QUEUE_COUNT)
+                    return false;
 
-            _statisticsToSend.Enqueue(package);
-            return true;
+                _statisticsToSend.Enqueue(package);
+                return true;
+            }
         }
 
         private static async Task SendingProcessAsync()
         {
+            var tokenSource = _senderCancelTokenSource;
             while (true)
             {
                 try
                 {
-                    if (_senderCancelTokenSource.IsCancellationRequested)
+                    if (tokenSource.IsCancellationRequested)
                         break;
 
-                    if (_statisticsToSend.Count == 0)
+                    StatisticsPackage package = null;
+                    lock (_statisticsToSend)
+                    {
+                        if (_statisticsToSend.Count > 0)
+                            package = _statisticsToSend.Dequeue();
+                    }
+
+                    if (package == null)
                     {
                         // The loop polls an empty queue every 3 seconds.
                         await Task.Delay(3000);
                         continue;
                     }
 
-                    var package = _statisticsToSend.Dequeue();
-                    await ElasticStatisticSender.SendMessageAsync(package.Message, package.LevelType, package.MessageTemplate, package.Arguments, _senderCancelTokenSource.Token);
+                    await ElasticStatisticSender.SendMessageAsync(package.Message, package.LevelType, package.MessageTemplate, package.Arguments, tokenSource.Token);
                     
                     // Sends are spaced at least 500 ms apart, so a full queue of 10 takes about 5
                     // seconds plus request time to drain.
