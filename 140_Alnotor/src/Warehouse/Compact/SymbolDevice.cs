@@ -20,6 +20,7 @@ namespace Alnotor.Warehouse.Compact
         private static Symbol.Display.Controller displayController;
         private static System.Threading.Thread backlightOffLoopThread;
         private static DateTime backlightTunOffTime;
+        private static readonly object backlightLock = new object();
 
         private static Symbol.Audio.Device audio;
         private static Symbol.Audio.Controller audioController;
@@ -297,11 +298,16 @@ namespace Alnotor.Warehouse.Compact
             while (backlightOffLoopThread != null && displayController != null && !MainApp.ForbidBacklightControl)
             {
                 System.Threading.Thread.Sleep(30 * 1000);
-                if (DateTime.Now > backlightTunOffTime)
+                lock (backlightLock)
                 {
-                    displayController.BacklightState = Symbol.Display.BacklightState.Off;
-                    // MaxValue keeps the light off until the next Wakeup sets a new deadline.
-                    backlightTunOffTime = DateTime.MaxValue;
+                    if (backlightOffLoopThread == null)
+                        break;
+                    if (DateTime.Now > backlightTunOffTime)
+                    {
+                        displayController.BacklightState = Symbol.Display.BacklightState.Off;
+                        // MaxValue keeps the light off until the next Wakeup sets a new deadline.
+                        backlightTunOffTime = DateTime.MaxValue;
+                    }
                 }
             }
         }
@@ -331,7 +337,8 @@ namespace Alnotor.Warehouse.Compact
         {
             // Clearing the field lets BacklightOffLoop exit after its current sleep of up to 30
             // seconds.
-            backlightOffLoopThread = null;
+            lock (backlightLock)
+                backlightOffLoopThread = null;
 
             // The scanner is stopped before the reader is released so no notify arrives for a
             // disposed reader.
