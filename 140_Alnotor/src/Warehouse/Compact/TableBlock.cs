@@ -235,26 +235,27 @@ namespace Alnotor.Warehouse.Compact
 					}
 				}
 				SizeF size = values[i].MeasureText(columnWidths[i] - lr - 4/*текст отступает до бордера на 2 пикселя*/);
-				if (result < size.Height) {
-					result = size.Height;
-				}
+				float h = size.Height;
 
 				// The first row counts both top and bottom borders. Later rows with both borders
 				// count only the bottom one, matching the way Paint skips their top border.
 				if (first) 
 				{
-					result += columns[i].RealTopBorder + columns[i].RealBottomBorder;
+					h += columns[i].RealTopBorder + columns[i].RealBottomBorder;
 				} 
 				else 
 				{
 					if (columns[i].RealBottomBorder > 0 && columns[i].RealTopBorder > 0)
 					{
-						result += columns[i].RealBottomBorder;
+						h += columns[i].RealBottomBorder;
 					}
 					else
 					{
-						result += columns[i].RealTopBorder + columns[i].RealBottomBorder;
+						h += columns[i].RealTopBorder + columns[i].RealBottomBorder;
 					}
+				}
+				if (result < h) {
+					result = h;
 				}
 			}
 
