@@ -71,8 +71,18 @@ namespace Alnotor.Warehouse.Compact.Testing
                 try
                 {
                     // Each top-level command gets its own thread, so they run in parallel;
-                    // exceptions inside these threads are not caught here.
-                    var l = new Thread(() => { command.DoWork(); });
+                    // exceptions inside these threads are logged within each thread.
+                    var l = new Thread(() =>
+                    {
+                        try
+                        {
+                            command.DoWork();
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Write("Test Exec Error", ex);
+                        }
+                    });
                     l.Start();   
                 }
                 catch (Exception ee)
