@@ -206,7 +206,7 @@ namespace Alnotor.Warehouse.Compact
 								             "Error loading packaging for product '{0}' ({1}) by offset in Trae [{2}]"),
 								product.Name, product.Id, dof.Second));
 						// Перехватываем ошибку, выбрасывать не будем
-						return new PackedProduct(product, product.Packings[dof.Second]);
+						return new PackedProduct(product, product.BasePacking);
 					}
 				}
 
