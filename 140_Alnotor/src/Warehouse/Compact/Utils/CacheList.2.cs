@@ -99,11 +99,11 @@ namespace Alnotor.Warehouse.Compact.Utils
 
         public void AddFirst(T value)
         {
-            // At capacity the oldest head item is dropped before adding, so AddFirst at max evicts
-            // the previous first item.
+            // At capacity the oldest tail item is dropped before adding, so AddFirst at max evicts
+            // the last item.
             if (max > 0 && cache.Count >= max)
             {
-                cache.RemoveFirst();
+                cache.RemoveLast();
             }
             cache.AddFirst(value);
         }
