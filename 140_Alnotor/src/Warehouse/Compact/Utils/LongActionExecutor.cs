@@ -130,7 +130,7 @@ namespace Alnotor.Warehouse.Compact.Utils
                                 Interlocked.Decrement(ref _inLongActionExecuteCounter);
                                 // Signalled last so a waiting RunLongAction or the progress timer
                                 // sees the counter already lowered.
-                                _actionCompleteEvent.Set();
+                                try { _actionCompleteEvent?.Set(); } catch (ObjectDisposedException) { }
                             }
                         }
                     });
