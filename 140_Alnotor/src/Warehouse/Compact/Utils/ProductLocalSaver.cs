@@ -80,16 +80,17 @@ namespace Alnotor.Warehouse.Compact.Utils
                 SaveTrie(index, Path.Combine(dir, "tmp_" + tripleFileName + ".trie"), products, "1", "");
                 // The lookup file is written only when the default products.trie.1 already exists
                 // and is non-empty, so search stays off until it has been enabled once.
-                if (IsSearchAvailable())
+                var searchAvailable = IsSearchAvailable();
+                if (searchAvailable)
                 {
                     SaveLookup(index, Path.Combine(dir, "tmp_" + tripleFileName + ".trie.1"), products);
                 }
 
                 if (!(MoveWithRemove(Path.Combine(dir, "tmp_" + productBookName + ".xml"), Path.Combine(dir, productBookName + ".xml"))
                     & MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie"), Path.Combine(dir, tripleFileName + ".trie"))
-                    & MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.1"), Path.Combine(dir, tripleFileName + ".trie.1"))
-                    & MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.2"), Path.Combine(dir, tripleFileName + ".trie.2"))
-                    & MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.3"), Path.Combine(dir, tripleFileName + ".trie.3"))))
+                    & (MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.1"), Path.Combine(dir, tripleFileName + ".trie.1")) | !searchAvailable)
+                    & (MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.2"), Path.Combine(dir, tripleFileName + ".trie.2")) | true)
+                    & (MoveWithRemove(Path.Combine(dir, "tmp_" + tripleFileName + ".trie.3"), Path.Combine(dir, tripleFileName + ".trie.3")) | true)))
                 {
                     throw new Exception("Ошибка переноса из tmp в реальные файлы.");
                 }
