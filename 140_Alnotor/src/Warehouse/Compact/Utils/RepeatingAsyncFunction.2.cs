@@ -69,9 +69,16 @@ namespace Alnotor.Warehouse.Compact.Utils
 						}
 						catch (Exception ex)
 						{
-							// Without a handler the exception escapes the thread-pool item and
-							// ends the loop.
-							if (ExceptionHandler == null) throw;
+							// Without a handler the loop ends and is marked as no longer started.
+							if (ExceptionHandler == null)
+							{
+								Log.Write("RepeatingAsyncFunction Function failed: " + ex, Log.LogType.Trace);
+								lock (_startLock)
+								{
+									if (_cts != null && _cts.Token == cancellationToken) Started = false;
+								}
+								return;
+							}
 							ExceptionHandler(ex, this);
 						}
 						
