@@ -199,9 +199,8 @@ namespace Alnotor.Warehouse.Compact
 				if (Session != null)
 				{
 					bool change_header = Session.SetHeaderText(HeaderText);
-					// When the header changed, the footer is not set here; either change triggers
-					// a relayout.
-					bool change_footer = change_header || Session.SetFooterText(FooterText);
+					// Header and footer are both set; either change triggers a relayout.
+					bool change_footer = Session.SetFooterText(FooterText);
 					if (change_header || change_footer)
 						Session.WorkspaceForm.LocateControls(this);
 				}
