@@ -34,8 +34,8 @@ namespace Alnotor.Warehouse
         /// </summary>
         private ContainerType(SerializationInfo info, StreamingContext context)
         {
-            // Only "barcode" is restored here. Going through the Barcode field directly skips the
-            // setter, so Ean128 is left unparsed after deserialization.
+            // Only "barcode" is restored here. Going through the Barcode setter also parses
+            // Ean128 after deserialization.
             Hashtable entries = new Hashtable();
             SerializationInfoEnumerator enumerator = info.GetEnumerator();
             while (enumerator.MoveNext())
@@ -44,7 +44,7 @@ namespace Alnotor.Warehouse
                 entries.Add(entry.Name, entry.Value);
             }
             if (entries.Contains("barcode"))
-                _barcode = Convertion.Convert(entries["barcode"], typeof(String)) as String;
+                Barcode = Convertion.Convert(entries["barcode"], typeof(String)) as String;
         }
 
         #endregion
