@@ -2088,9 +2088,8 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 		{
 			// AutoAppointed is the inverse of distributeByBarcode.
 			get { return !this.distributeByBarcode; }
-			// The setter ignores value and writes the inverse of the getter, which is the stored
-			// field itself, so distributeByBarcode keeps its value.
-			set { distributeByBarcode = !this.AutoAppointed; }
+			// The setter stores the inverse of value in distributeByBarcode.
+			set { distributeByBarcode = !value; }
 		}
 
 		public virtual bool ServerHosted
