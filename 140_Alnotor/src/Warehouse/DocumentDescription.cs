@@ -540,8 +540,11 @@ namespace Alnotor.Warehouse
             formater.WriteAttribute(schema, "description", description, false);
             formater.WriteAttribute(schema, "distributeByBarcode", distributeByBarcode, false);
             formater.WriteAttribute(schema, "documentTypeName", documentTypeName, false);
+            formater.WriteAttribute(schema, "finished", finished, false);
             formater.WriteAttribute(schema, "finishedDate", FinishedDate, false);
             formater.WriteAttribute(schema, "id", id, false);
+            formater.WriteAttribute(schema, "inProcess", inProcess, false);
+            formater.WriteAttribute(schema, "modified", modified, false);
             formater.WriteAttribute(schema, "modifiedDate", ModifiedDate, false);
             formater.WriteAttribute(schema, "name", name, false);
             formater.WriteAttribute(schema, "priority", priority, false);
