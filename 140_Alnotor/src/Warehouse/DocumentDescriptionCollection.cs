@@ -342,12 +342,12 @@ namespace Alnotor.Warehouse
             foreach (DocumentDescription documentDescription in this)
             {
                 if (string.Equals(documentDescription.Description, value, StringComparison.OrdinalIgnoreCase)
-                    || (documentDescription.Barcode ?? "").ToLower().Contains(value)
-                    || (documentDescription.WarehouseId ?? "").ToLower().Contains(value)
+                    || (documentDescription.Barcode ?? "").ToLower().Contains(value.ToLower())
+                    || (documentDescription.WarehouseId ?? "").ToLower().Contains(value.ToLower())
                     || documentDescription.CreateDate.ToString(System.Globalization.CultureInfo.CurrentCulture) == value
-                    || (documentDescription.UserName ?? "").ToLower().Contains(value)
-                    || (documentDescription.Name ?? "").ToLower().Contains(value)
-                    || (documentDescription.ToString() ?? "").ToLower().Contains(value))
+                    || (documentDescription.UserName ?? "").ToLower().Contains(value.ToLower())
+                    || (documentDescription.Name ?? "").ToLower().Contains(value.ToLower())
+                    || (documentDescription.ToString() ?? "").ToLower().Contains(value.ToLower()))
                     descriptionCollection.Add(documentDescription);
             }
             return descriptionCollection;
