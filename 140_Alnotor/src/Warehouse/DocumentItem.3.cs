@@ -318,7 +318,7 @@ namespace Alnotor.Warehouse
 
 		public IEnumerator GetEnumerator()
 		{
-			if (this.Initialize() == false) return null;
+			if (this.Initialize() == false) return new object[0].GetEnumerator();
 			return (IEnumerator)new SHDocumentItemsEnumerator(this);
 		}
 
@@ -418,7 +418,7 @@ namespace Alnotor.Warehouse
 			object result = Compact.DataExchanging.SHInvokeMethod(ServerObjectType.ItemCollection, this.uid, name, args);
 
 			// Remove and RemoveAt clear the cached pages only when the server returns boolean
-			// true, because positions after the removed line shift.
+			// true, because positions after the removed line shift. Insert always clears them.
 			if (NeetResetCacheAfterInvoke(name, result))
 				ResetCache();
 
@@ -468,8 +468,8 @@ namespace Alnotor.Warehouse
 		private bool NeetResetCacheAfterInvoke(string methodName, object invokeResult)
 		{
 			string testName = methodName.ToLowerInvariant();
-			return this.IfInvokeResultIsTrue(invokeResult)
-				&& Array.IndexOf(NEED_RESET_CACHE_MEMBERS, testName) >= 0;
+			return (this.IfInvokeResultIsTrue(invokeResult)
+				&& Array.IndexOf(NEED_RESET_CACHE_MEMBERS, testName) >= 0) || testName == "insert";
 		}
 
 		private bool IfInvokeResultIsTrue(object invokeResult)
