@@ -1151,13 +1151,15 @@ namespace Alnotor.Warehouse
 			// current items bound to it changes.
 			set
 			{
+				// The previously bound line's cache is cleared on every path, by uid or direct.
+				DocumentItem oldLine = BindedLine;
+				if (oldLine != null)
+					oldLine.ClearCache();
+
 				if (value != null)
 				{
 					value.ClearCache();
 
-					// The previously held line's cache is cleared here only on the
-					// direct-reference path; on the uid path the old target's cache is not
-					// touched.
 					if (string.IsNullOrEmpty(value.uid))
 					{
 						if (bindedLine != null)
