@@ -89,6 +89,7 @@ namespace Alnotor.Warehouse
 		{
 			base.OnClearComplete();
 
+			_items.Clear();
 			_itemsByUids.Clear();
 			_itemsByProductId.Clear();
 
@@ -141,7 +142,11 @@ namespace Alnotor.Warehouse
 				_itemsByUids.Remove(di.Uid);
 
 			if (!String.IsNullOrEmpty(di.ProductId) && _itemsByProductId.ContainsKey(di.ProductId))
+			{
 				_itemsByProductId[di.ProductId].Remove(di);
+				if (_itemsByProductId[di.ProductId].Count == 0)
+					_itemsByProductId.Remove(di.ProductId);
+			}
 		}
 
         internal bool CheckUpdateIndex(String fieldName)
@@ -182,7 +187,7 @@ namespace Alnotor.Warehouse
 
 		/// <summary>
 		/// The element count is read only to parse it; the list is rebuilt from the item array
-		/// alone, and uid and product indexes are not rebuilt.
+		/// alone; the item set and product index are rebuilt from it, the uid index is not.
 		/// </summary>
 		private DocumentItemCollection(SerializationInfo info, StreamingContext context)
 		{
@@ -193,6 +198,13 @@ namespace Alnotor.Warehouse
 			// CollectionBase exposes no setter for its inner list, so its private "list" field is
 			// written through reflection.
 			typeof(System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new ArrayList(arr));
+
+			foreach (var item in arr)
+			{
+				var documentItem = item as DocumentItem;
+				if (documentItem != null)
+					AddItem(documentItem);
+			}
 		}
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
@@ -1005,7 +1017,7 @@ namespace Alnotor.Warehouse
 					}
 		        }
 
-				return col;
+				return col ?? new DocumentItemCollection();
 	        }
 
 	        var result = new DocumentItemCollection();
