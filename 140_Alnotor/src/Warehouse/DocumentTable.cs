@@ -219,7 +219,7 @@ namespace Alnotor.Warehouse
                     DocumentType mainDocType = Environment.DocumentTypes.FindByName(this.ParentDocument.DocumentTypeName);
                     if (mainDocType != null)
                     {
-                        this.info = mainDocType.Tables.FindByName(this.Name);
+                        this.info = mainDocType.Tables.FindByName(this.name);
                         if (this.info != null)
                         {
                             // A template taken from the document type always describes a table
@@ -253,7 +253,7 @@ namespace Alnotor.Warehouse
                 {
                     // This assumes an active session with a document type; if ActiveSession or its
                     // DocumentType is null, this line throws rather than returning null.
-                    this.info = ActionSession.ActiveSession.DocumentType.Tables.FindByName(this.Name);
+                    this.info = ActionSession.ActiveSession.DocumentType.Tables.FindByName(this.name);
 
                     if (this.info != null)
                     {
