@@ -1026,6 +1026,12 @@ namespace Alnotor.Warehouse
                 }
                 Virtual = docType.Virtual;
                 Visible = docType.Visible;
+                Enabled = docType.Enabled;
+                OnUploadDocumentToServer = docType.OnUploadDocumentToServer;
+                FilterForSendingFromDevice = docType.FilterForSendingFromDevice;
+                FilterForShowingInList = docType.FilterForShowingInList;
+                SortingInList = docType.SortingInList;
+                PlayFinishSound = docType.PlayFinishSound;
                 WriteChangeInfoToDocument = docType.WriteChangeInfoToDocument;
                 return true;
             }
