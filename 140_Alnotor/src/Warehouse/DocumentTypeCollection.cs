@@ -33,9 +33,12 @@ namespace Alnotor.Warehouse
 			{
 				OnValidate(documentType);
 			}
-			// AddRange on InnerList bypasses OnInsert, so duplicates and repeated names in the
-			// source collection are not rejected here.
-			InnerList.AddRange(collection);
+			// Adding through List runs OnInsert, so duplicates and repeated names in the
+			// source collection are rejected here.
+			foreach( object documentType in collection )
+			{
+				List.Add(documentType);
+			}
 		}
 
 		/// <summary>
@@ -140,9 +143,15 @@ namespace Alnotor.Warehouse
 		public DocumentType this[ int index ]
 		{
 			get { return List[index] as DocumentType; }
-			// Writes to InnerList directly, so the setter skips validation, the duplicate check
-			// and OnSet.
-			set { InnerList[index] = value; }
+			// Removes then inserts through List, so validation and the duplicate check run; the old
+			// item is put back if the new one is refused.
+			set
+			{
+				DocumentType old = this[index];
+				List.RemoveAt(index);
+				try { List.Insert(index, value); }
+				catch { InnerList.Insert(index, old); throw; }
+			}
 		}
 
 		/// <summary>
