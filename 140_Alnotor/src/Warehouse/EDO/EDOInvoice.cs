@@ -98,7 +98,7 @@ namespace Alnotor.Warehouse.EDO
 
 							// Отчество is optional, so the attribute is left out rather than
 							// written empty.
-							var patronymic = doc.GetField("ОтчествоАгента").ToString();
+							var patronymic = Convert.ToString(doc.GetField("ОтчествоАгента"));
 							if (!string.IsNullOrEmpty(patronymic))
 								xFIO.SetAttributeValue("Отчество", patronymic);
 
@@ -148,7 +148,7 @@ namespace Alnotor.Warehouse.EDO
                                 new XAttribute("Фамилия", doc.GetField("ФамилияКонтрагента").ToString()),
                                 new XAttribute("Имя", doc.GetField("ИмяКонтрагента").ToString()));
 
-                    var patronymic = doc.GetField("ОтчествоКонтрагента").ToString();
+                    var patronymic = Convert.ToString(doc.GetField("ОтчествоКонтрагента"));
                     if (!string.IsNullOrEmpty(patronymic))
                         xFIO.SetAttributeValue("Отчество", patronymic);
 
