@@ -192,8 +192,8 @@ public void Save(string byerFilePath)
 			ИФП.Add(СФПрод);
 			СФПрод.Add(Прин);
 
-			// Errors while filling the signer are logged and then ignored. If the constructor
-			// throws, ИНС stays null and the next call fails.
+			// Errors while filling the signer are logged and then passed on to the caller, so no
+			// file is made with missing signer data.
 			EDOPerson ИНС = null;
 			try
 			{
@@ -205,6 +205,7 @@ public void Save(string byerFilePath)
 			{
 				Alnotor.Log.Write($"Error assigning fields to signer: parent=({parent}) users={parent?.Users} inn={parent?.Users?.ReceiverINN}, recieverName= {parent?.Users?.ReceiverName}");
 				Alnotor.Log.Write(ex);
+				throw;
             }
 
 			XElement xmlICT = ИНС.GetXElement();
