@@ -165,11 +165,10 @@ namespace Alnotor.Warehouse.EDO
             // signature is applied.
             if (FirstSignatureDone==false)
             {
-                // The flag is set before the plugin call, so if signing throws, the next call goes
-                // to the buyer's branch rather than retrying the seller's.
-                FirstSignatureDone = true;
-
+                // The flag is set after the plugin call, so if signing throws, the next call
+                // retries the seller's signature.
                 string[] signatureFile = ApplySignature(DocumentsFolder, cert, pin);
+                FirstSignatureDone = true;
                 if (signatureFile!=null && signatureFile.Length>0)
                 {
                     // The signature file is read back and kept as Base64 so it can be written into
@@ -185,7 +184,8 @@ namespace Alnotor.Warehouse.EDO
                 // The buyer file must exist on disk before the plugin signs that folder.
                 CreateCustomerInformationFile(Path.Combine(DocumentsFolder, byerFileDirectory));
                 string[] results= ApplySecondSignature(cert, pin);
-                SetCustomerSignature(results[0]);
+                if (results != null && results.Length > 0)
+                    SetCustomerSignature(results[0]);
                 return results;
             }
         }
@@ -229,7 +229,7 @@ namespace Alnotor.Warehouse.EDO
 
             // The meta entry stores the folder name relative to the container, not the full path
             // used for signing.
-            UpdateMetaFile(byerFileDirectory, applySignatureFile[0]);
+            UpdateMetaFile(byerFileDirectory, applySignatureFile != null && applySignatureFile.Length > 0 ? applySignatureFile[0] : "");
             return applySignatureFile;
         }
 
