@@ -173,7 +173,7 @@ namespace Alnotor.Warehouse.EDO
                 );
 
                 // Patronymic is optional and is added only when non-empty.
-                String otchestvo = doc.GetField("ОтчествоАгента").ToString();
+                String otchestvo = Convert.ToString(doc.GetField("ОтчествоАгента"));
                 if(!String.IsNullOrEmpty(otchestvo))
                 {
                     obj8.SetAttributeValue("Отчество", otchestvo);
@@ -232,7 +232,7 @@ namespace Alnotor.Warehouse.EDO
                     new XAttribute("Имя", doc.GetField("ИмяКонтрагента").ToString())
                 );
 
-                String otchestvo = doc.GetField("ОтчествоКонтрагента").ToString();
+                String otchestvo = Convert.ToString(doc.GetField("ОтчествоКонтрагента"));
                 if (!String.IsNullOrEmpty(otchestvo))
                 {
                     obj13.SetAttributeValue("Отчество", otchestvo);
