@@ -276,6 +276,8 @@ namespace Alnotor.Warehouse
 		public static Ean128AI AIFromString(string ai)
 		{
 			if (ai == null || ai.Length == 0) return Ean128AI.None;
+			ai = ai.Trim('(', ')');
+			if (ai.StartsWith("AI")) ai = ai.Substring(2);
 
 			// Prefix checks come first because these AIs carry a trailing digit, for example
 			// "3302", that the exact comparisons below would not match.
@@ -307,6 +309,7 @@ namespace Alnotor.Warehouse
 			Ean128AI aiType = AIFromString(aiString);
 
 			if (aiType == Ean128AI.None) return null;
+			aiString = aiString.TrimEnd(')');
 			if (rawvalue == null || rawvalue.Length == 0) return rawvalue;
 
 			// This tests whether the AIx flag bit is set in the enum value. AI23x = 185 is odd and
