@@ -167,7 +167,11 @@ namespace Alnotor.Warehouse.HYDB {
 				//1. Может ни одна из компонентов фаза еще не инициализирована - поэтому обновляем настройки
 				//2. Может в принципе нет данных по настройкам, то создаем их
 				//3. Может у пользователя нет прав на чтение настроек, то создаем настройки
-				Update();
+				try {
+					Update();
+				} catch (UnauthorizedAccessException) {
+				} catch (IOException) {
+				}
 				if (!settings.TryGetValue(tableName, out result)) {
 					result = new HYDBSettings();
 					settings[tableName] = result;
@@ -183,8 +187,8 @@ namespace Alnotor.Warehouse.HYDB {
 		public static ListDictionary GetVersions() {
 			var result = new ListDictionary();
 			foreach (var setting in settings) {
-				// A null value in the cache (a failed deserialize) would throw here.
-				result[setting.Key] = setting.Value.Version;
+				// A null value in the cache (a failed deserialize) gives a null version.
+				result[setting.Key] = setting.Value == null ? null : setting.Value.Version;
 			}
 			return result;
 		}
