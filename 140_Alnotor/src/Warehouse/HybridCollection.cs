@@ -306,9 +306,9 @@ namespace Alnotor.Warehouse
             {
                 lock (_collectionHeaders)
                 {
-                    // This counts headers of empty lists as well, while GetByIndexInclHeaders and
-                    // GetCountInclHeaders skip them.
-                    if (_collectionHeaders.ContainsKey(collection))
+                    // Headers of empty lists are skipped, as in GetByIndexInclHeaders and
+                    // GetCountInclHeaders.
+                    if (collection.Count > 0 && _collectionHeaders.ContainsKey(collection))
                         result--;
                 }
 
@@ -344,8 +344,8 @@ namespace Alnotor.Warehouse
             {
                 lock (_collectionHeaders)
                 {
-                    // Also counts headers of empty lists.
-                    if (_collectionHeaders.ContainsKey(collection))
+                    // Headers of empty lists are not counted.
+                    if (collection.Count > 0 && _collectionHeaders.ContainsKey(collection))
                         headers++;
                 }
 
