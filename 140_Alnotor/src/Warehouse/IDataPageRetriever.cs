@@ -130,7 +130,7 @@ namespace Alnotor.Warehouse
 				// shorten row count:
 				if (_truncatedRowCount < 0)
 				{
-					_truncatedRowCount = rowIndex + 1;
+					_truncatedRowCount = Math.Min(rowIndex + 1, GetLastCount());
 				}
 				else
 				{
@@ -530,7 +530,7 @@ namespace Alnotor.Warehouse
 
 			public int GetGlobalIndexOf(object obj)
 			{
-				if (obj == null)
+				if (obj == null || table == null)
 				{
 					// we never cache nulls
 					return -1;
