@@ -11,6 +11,7 @@ namespace Alnotor.Warehouse
 	/// Typed list of InfoString. Every insertion passes OnValidate, so null and foreign types are
 	/// rejected. Items cannot be replaced by index because OnSet throws.
 	/// </summary>
+	[Serializable]
 	[EntityType(EntityTypeCode.Collection)]
 	[LocalizedName("InfoString[]", "ru-RU")]
 	[LocalizedName("InfoString[]","")]
