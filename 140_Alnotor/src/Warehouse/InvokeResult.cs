@@ -291,7 +291,7 @@ namespace Alnotor.Warehouse
 			// Unlike InvokeArgs, the property lookup ignores case. "result" returns the Result
 			// property and "count" the entry count, never stored entries with those names.
 			PropertyInfo pi = thisType.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-			if (pi != null) return pi.GetValue(this, null);
+			if (pi != null && pi.GetIndexParameters().Length == 0) return pi.GetValue(this, null);
 			return Get(fieldName);
 		}
 
