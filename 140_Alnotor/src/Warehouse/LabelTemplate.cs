@@ -302,8 +302,11 @@ namespace Alnotor.Warehouse
 		public static void DropCachedTemplates()
 		{
 			_dictTemplates.Clear();
-			if (textBlocks != null)
-				textBlocks.Clear();
+			lock (textBlocksLock)
+			{
+				if (textBlocks != null)
+					textBlocks.Clear();
+			}
 		}
 
 		public TextBlock GetLabelTextBlock(string template, ILocalScope scope)
@@ -376,8 +379,11 @@ namespace Alnotor.Warehouse
 					tb = TextBlock.Parse(LR.Get("template processing error "));
 				}
 			}, 10000000);
-			thr.Start();
-			thr.Join();
+			lock (textBlocksLock)
+			{
+				thr.Start();
+				thr.Join();
+			}
 
 			return tb;
 		}
@@ -432,9 +438,15 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		private static Dictionary<string, TextBlock> textBlocks;
 
+		private static readonly object textBlocksLock = new object();
+
 		internal void PrintTo(IStreamDevice printer, ILocalScope scope)
 		{
-			string text = this.GetLabelTextBlock(this.TemplateCode, scope).ToString();
+			string text;
+			lock (textBlocksLock)
+			{
+				text = this.GetLabelTextBlock(this.TemplateCode, scope).ToString();
+			}
 			if (text == LR.Get("template processing error "))
 			{
 				throw new Exception(LR.Get("Couldn't process template to send to printer:") + this.TemplateCode);
@@ -462,7 +474,11 @@ namespace Alnotor.Warehouse
 
 		internal string GetLabel(ILocalScope scope)
 		{
-			string label = (string)this.GetLabelTextBlock(this.TemplateCode, scope);
+			string label;
+			lock (textBlocksLock)
+			{
+				label = (string)this.GetLabelTextBlock(this.TemplateCode, scope);
+			}
 			if (label == LR.Get("template processing error "))
 			{
 				throw new Exception(LR.Get("Couldn't process template to send to printer:") + this.TemplateCode);
