@@ -199,11 +199,13 @@ namespace Alnotor.Warehouse
                 _second.Dispose();
                 _second = null;
             }
+            GC.SuppressFinalize(this);
         }
 
         ~MergedRowCollection()
         {
-            Dispose();
+            // The parts are managed objects that may still be in use elsewhere; they are
+            // released only by an explicit Dispose.
         }
 
         #endregion
