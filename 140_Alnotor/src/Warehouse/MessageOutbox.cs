@@ -53,7 +53,11 @@ namespace Alnotor.Warehouse
 						}
 						lock (_outbox)
 						{
-							_outbox.Add(msg);
+							// A message already queued is not added a second time.
+							if (_outbox.FindById(msg.Id) == null)
+							{
+								_outbox.Add(msg);
+							}
 						}
 					}
 					catch (Exception x)
