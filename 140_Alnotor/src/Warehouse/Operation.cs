@@ -353,7 +353,9 @@ namespace Alnotor.Warehouse
 				BindingFlags.NonPublic | BindingFlags.Instance);
 
 			// Make the deed done...
-			infoList.SetValue(this, new ArrayList(items));
+			ArrayList restored = new ArrayList(items);
+			restored.RemoveRange(count, restored.Count - count);
+			infoList.SetValue(this, restored);
 		}
 
 		#endregion
