@@ -293,7 +293,7 @@ namespace Alnotor.Warehouse
             {
                 // Packing is read through the property, so this may trigger the lazy load by
                 // offset.
-                if (Packing == null)
+                if (Packing == null || (product != null && product.QuantityPolicy != null))
                     return Quantity;
                 else
                     return Packing.ConvertTo(Quantity, null);
@@ -320,7 +320,7 @@ namespace Alnotor.Warehouse
             {
                 // This uses the raw quantity field, not Quantity, so a quantity policy split is
                 // not reflected here.
-                if (product == null)
+                if (product == null || Packing == null)
                     return Quantity;
                 else
                     return Packing.ConvertTo(quantity, product.BasePacking);
