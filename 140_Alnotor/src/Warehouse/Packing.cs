@@ -81,11 +81,11 @@ namespace Alnotor.Warehouse
 				return null;
 			}
 
-			// A non-empty string is returned at once; an empty string falls through the switch and
-			// is returned unchanged.
+			// A non-empty string is returned at once; an empty string counts as not set.
 			if (objValue is string) {
 				if (!String.IsNullOrEmpty (objValue as string))
 					return objValue;
+				return null;
 			}
 
 			switch (System.Type.GetTypeCode (objValue.GetType ())) {
