@@ -387,6 +387,9 @@ namespace Alnotor.Warehouse
 			if (barcode != null) info.AddValue("barcode", barcode);
 			if (basePackingId != null) info.AddValue("basePackingId", basePackingId);
 			if (marking != null) info.AddValue("marking", marking);
+			if (sku != null) info.AddValue("sku", sku);
+			if (fields != null) info.AddValue("fields", fields);
+			if (classificatorIds != null) info.AddValue("classificatorIds", classificatorIds);
 			// Policy and version are always written, even when the policy is null.
 			info.AddValue("quantityPolicy", quantityPolicy);
 			info.AddValue("versionNumber", versionNumber);
@@ -430,6 +433,12 @@ namespace Alnotor.Warehouse
 				basePackingId = Convertion.Convert(_fields["basePackingId"], typeof(string)) as string;
 			if (_fields.Contains("marking"))
 				marking = Convertion.Convert(_fields["marking"], typeof(string)) as string;
+			if (_fields.Contains("sku"))
+				sku = Convertion.Convert(_fields["sku"], typeof(string)) as string;
+			if (_fields.Contains("fields"))
+				fields = _fields["fields"] as FieldValueCollection;
+			if (_fields.Contains("classificatorIds"))
+				classificatorIds = _fields["classificatorIds"] as StringCollection;
 			if (_fields.Contains("quantityPolicy"))
 				quantityPolicy = Convertion.Convert(_fields["quantityPolicy"], typeof(QuantityPolicy)) as QuantityPolicy;
 			if (_fields.Contains("versionNumber"))
@@ -871,7 +880,7 @@ namespace Alnotor.Warehouse
 			{
 				// Child nodes are read in a bounded loop; the Packings node always ends it, so
 				// nodes after it are not read here.
-				int loopCount = pcnt > 0 ? 3 : 4;
+				int loopCount = 4;
 
 				for(int i=0; i<loopCount; i++)
 				{
