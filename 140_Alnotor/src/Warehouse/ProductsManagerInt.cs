@@ -1909,7 +1909,7 @@ namespace Alnotor.Warehouse
             {
                 string bc = barcode.GetBarcodeInOppositeType();
                 if (bc != null)
-                    lst = _TrieFindByProductBarcode(bc, quick);
+                    lst = _TrieFindByProductBarcode(bc, quick, null, null, documentTrie);
             }
 
             return lst;
