@@ -32,8 +32,8 @@ public class ProductsUpdate : ISerializable
     { }
 
     /// <summary>
-    /// Binary deserialization restores only the modified products; removed ids and version stay
-    /// empty, because GetObjectData writes nothing else.
+    /// Binary deserialization restores the modified products, removed ids and version
+    /// written by GetObjectData.
     /// </summary>
     ProductsUpdate(SerializationInfo info, StreamingContext context)
     {
@@ -53,6 +53,17 @@ public class ProductsUpdate : ISerializable
                 this.modifiedProducts.Add(product);
             }
         }
+        if (values.Contains("removedProductIds"))
+        {
+            foreach (string id in values["removedProductIds"] as IEnumerable)
+            {
+                this.removedProductIds.Add(id);
+            }
+        }
+        if (values.Contains("version"))
+        {
+            this.version = values["version"] as string;
+        }
     }
 
     [LocalizedName("ModifiedProducts")]
@@ -65,6 +76,8 @@ public class ProductsUpdate : ISerializable
     void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
     {
         info.AddValue("modifiedProducts", this.modifiedProducts);
+        info.AddValue("removedProductIds", this.removedProductIds);
+        info.AddValue("version", this.version);
     }
 
     public StringCollection RemovedProductIds
