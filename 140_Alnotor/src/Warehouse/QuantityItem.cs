@@ -58,13 +58,22 @@ namespace Alnotor.Warehouse
         #region ISerializable Members
 
         /// <summary>
-        /// Writes entries named "packing" and "quantity", but the class has no constructor that
-        /// reads them back.
+        /// Writes entries named "packing" and "quantity", which the deserializing constructor
+        /// reads back.
         /// </summary>
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("packing", packing);
             info.AddValue("quantity", quantity);
+        }
+
+        /// <summary>
+        /// Restores packing and quantity from serialized data.
+        /// </summary>
+        protected QuantityItem(SerializationInfo info, StreamingContext context)
+        {
+            packing = (Packing)info.GetValue("packing", typeof(Packing));
+            quantity = info.GetDecimal("quantity");
         }
         #endregion
 
