@@ -44,6 +44,7 @@ namespace Alnotor.Warehouse
             // A repeated entry name would make Hashtable.Add throw.
             if (properties.Contains("multiline")) this.multiline = (bool)Convertion.Convert(properties["multiline"], typeof(bool));
             if (properties.Contains("id")) this.id = Convertion.Convert(properties["id"], typeof(string)) as string;
+            if (properties["packingIds"] is string[]) this.packingIds.AddRange((string[])properties["packingIds"]);
         }
 
         /// <summary>
@@ -83,12 +84,13 @@ namespace Alnotor.Warehouse
         #region ISerializable Members
 
         /// <summary>
-        /// Only multiline is written, so Id and PackingIds are not kept through binary
-        /// serialization.
+        /// Multiline, id and PackingIds (as a string array) are written.
         /// </summary>
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
         {
             info.AddValue("multiline", multiline);
+            info.AddValue("id", id);
+            info.AddValue("packingIds", packingIds.ToArray());
         }
         #endregion
 
