@@ -106,15 +106,14 @@ namespace Alnotor.Warehouse
     }
 
     /// <summary>
-    /// Deserialization restores into CollectionBase's private "list" field through reflection. The
-    /// size value is read but not used.
+    /// Deserialization adds the first "_count" entries of the stored "_items" array to the list.
     /// </summary>
     private QueryElementCollection(SerializationInfo info, StreamingContext context)
     {
       Array values = info.GetValue("_items", typeof(object)) as System.Array;
       int size = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
-      System.Reflection.FieldInfo fi = typeof(System.Collections.CollectionBase).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-      fi.SetValue(this, new System.Collections.ArrayList(values));
+      for (int i = 0; i < size; i++)
+        Add((IQueryElement)values.GetValue(i));
     }
   }
 
