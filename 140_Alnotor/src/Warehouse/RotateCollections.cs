@@ -49,12 +49,12 @@ namespace Alnotor.Warehouse
 		{
 			int i = _collection.IndexOf(value);
 
-			return RecalcIndex(i);
+			return i < 0 ? -1 : RecalcIndex(i);
 		}
 
 		public void Insert(int index, object value)
 		{
-			int i = RecalcIndex(index);
+			int i = _collection.Count - index;
 
 			_collection.Insert(i, value);
 		}
@@ -91,7 +91,8 @@ namespace Alnotor.Warehouse
 
 		public void CopyTo(Array array, int index)
 		{
-			_collection.CopyTo(array, RecalcIndex(index));
+			_collection.CopyTo(array, index);
+			Array.Reverse(array, index, _collection.Count);
 		}
 
 		public int Count
