@@ -487,13 +487,9 @@ namespace Alnotor.Warehouse
 		/// </returns>
 		public override int GetHashCode()
 		{
-			// The hash sums field values only, ignoring UID and field names, so rows equal by UID
-			// or keys but with other differing values can hash differently. The sum wraps on
-			// overflow without error because the code is unchecked by default.
-			int hashCode = 0;
-			foreach (FieldValue field in this.Fields) //если хеширование будет работать так все будет ОК
-				hashCode += ((field.Value == null) ? -1 : field.Value.GetHashCode()) * 17;
-			return hashCode;
+			// Rows equal by UID may differ in keys and rows equal by keys may differ in UID, so
+			// only a constant hash agrees with Equals for every pair of equal rows.
+			return 17;
 		}
 
 		/// <summary>
