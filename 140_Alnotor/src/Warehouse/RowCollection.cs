@@ -94,7 +94,7 @@ namespace Alnotor.Warehouse
                         return MainApp.DataStorageService.GetCollectionSum(this.GuidCollection, fieldName);
 
                     row = this.GetAt(0);
-                    if (row != null)
+                    if (row != null && row.ParentTable != null)
                         tableInfo = row.ParentTable.Info;
                 }
             }
