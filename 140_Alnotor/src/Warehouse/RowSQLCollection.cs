@@ -22,6 +22,7 @@ namespace Alnotor.Warehouse {
 
     SQLiteTableFile _tableFile = null;
     SQLiteQueryData _query = null;
+    bool _ownsTableFile = true;
 
     #endregion // Fields
 
@@ -43,6 +44,7 @@ namespace Alnotor.Warehouse {
       // Selections pass in a ready query and a shared file, so no default query is built here.
       this.internalSetTable(table);
       this._tableFile = tableFile;
+      this._ownsTableFile = false;
       this._query = query;
     }
 
@@ -60,7 +62,9 @@ namespace Alnotor.Warehouse {
     public override void Dispose() {
       // _tableFile is set to null so a second Dispose call does nothing.
       if (_tableFile != null) {
-        _tableFile.Dispose();
+        if (_ownsTableFile) {
+          _tableFile.Dispose();
+        }
         _tableFile = null;
       }
     }
@@ -92,6 +96,7 @@ namespace Alnotor.Warehouse {
           // The file is opened on first use in read-write mode from the Tables folder under the
           // documents path.
           _tableFile = GetTableFile(this.ParentTable.Info);
+          _ownsTableFile = true;
         }
         return _tableFile;
       }
