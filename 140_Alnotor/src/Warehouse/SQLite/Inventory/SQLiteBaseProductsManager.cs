@@ -310,6 +310,10 @@ namespace Alnotor.Warehouse.SQLite.Inventory
                                 }
 
                                 descSize++;
+                                if (descSize > barcode.Length)
+                                {
+                                    return packedProducts;
+                                }
                             }
                             else
                             {
