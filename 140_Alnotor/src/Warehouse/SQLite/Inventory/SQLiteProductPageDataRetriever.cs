@@ -165,10 +165,12 @@ namespace Alnotor.Warehouse.SQLite.Inventory
                             lastRowId = temp;
                         }
 
-                        // Records both ends of the page; for an empty page the second key becomes
-                        // lowerPageBoundary - 1, stored with -1.
-                        pageBoundaries[lowerPageBoundary] = firstRowId;
-                        pageBoundaries[lowerPageBoundary + products.Count - 1] = lastRowId;
+                        // Records both ends of the page; an empty page records nothing.
+                        if (products.Count > 0)
+                        {
+                            pageBoundaries[lowerPageBoundary] = firstRowId;
+                            pageBoundaries[lowerPageBoundary + products.Count - 1] = lastRowId;
+                        }
 
                         return products.ToArray();
                     }, false);
