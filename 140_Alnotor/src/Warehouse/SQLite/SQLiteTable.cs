@@ -459,7 +459,7 @@ namespace Alnotor.Warehouse.SQLite
 						"  UPDATE {1} SET {2} = lower(hex(randomblob(4))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(6))) \r\n" +
 						"    WHERE ROWID = NEW.ROWID;\r\n" +
 						"END",
-						"__UID_FILLER__", this.TableName, UID_FIELD_NAME);
+						"'__UID_FILLER_" + this._tableName + "'", this.TableName, UID_FIELD_NAME);
 					cmd.ExecuteNonQuery();
 				}
 			}
@@ -842,6 +842,11 @@ namespace Alnotor.Warehouse.SQLite
 			return null;
 		}
 
+		private bool IsUsableKey(SQLiteFieldValue key)
+		{
+			return key.IsRowUID || key.IsRowID || this.GetFieldByName(key.FieldName) != null;
+		}
+
 		/// <summary>
 		/// Adding or replacing a field changes the SQL of the cached insert, update and remove
 		/// commands, so those commands are released.
@@ -1041,10 +1046,10 @@ namespace Alnotor.Warehouse.SQLite
 			string ret = "";
 			foreach (List<SQLiteFieldIndex> indexListFields in indexListFieldsList)
 			{
-				// Names come only from the position in the list, for example MULTISEARCH_IDX_0 and
-				// MULTISEARCH_IDX_1. Dropping therefore needs the same parsed list that was used
-				// for creation.
-				ret += "DROP INDEX IF EXISTS 'MULTISEARCH_IDX_" + counter.ToString() + "' ;\r\n";
+				// Names come from the table name and the position in the list, for example
+				// MULTISEARCH_IDX_Orders_0 and MULTISEARCH_IDX_Orders_1. Dropping therefore needs
+				// the same parsed list that was used for creation.
+				ret += "DROP INDEX IF EXISTS 'MULTISEARCH_IDX_" + this._tableName + "_" + counter.ToString() + "' ;\r\n";
 				counter++;
 			}
 			return ret;
@@ -1054,7 +1059,7 @@ namespace Alnotor.Warehouse.SQLite
 		{
 			StringBuilder ret = new StringBuilder();
 
-			ret.Append("CREATE INDEX IF NOT EXISTS '" + "MULTISEARCH_IDX_" + counter.ToString() + "'" + 
+			ret.Append("CREATE INDEX IF NOT EXISTS '" + "MULTISEARCH_IDX_" + this._tableName + "_" + counter.ToString() + "'" + 
 				" ON " + this.TableName + "(");
 
 			for (int i = 0; i < fields.Count; i++)
@@ -1355,13 +1360,15 @@ namespace Alnotor.Warehouse.SQLite
 			try
 			{
 				// The remove command is cached, and its parameters follow the order of keys. Keys
-				// that are neither table fields nor ROWID are left out of the SQL but still take a
-				// parameter index here.
+				// that are neither table fields nor ROWID are left out of the SQL and are skipped
+				// here as well.
 				using (SQLiteCommand cmd = GetRemoveCommand(_connection, keys, false))
 				{
 					int paramIndex = 0;
 					foreach (SQLiteFieldValue key in keys)
 					{
+						if (!this.IsUsableKey(key))
+							continue;
 						cmd.Parameters[paramIndex].Value = SQLiteField.NetValueToSQLite(key.FieldValue);
 						paramIndex++;
 					}
@@ -1592,7 +1599,7 @@ namespace Alnotor.Warehouse.SQLite
 						}
 					}
 					//fill unused parameters
-					var endIndex = cmd.Parameters.Count - keys.Count;
+					var endIndex = cmd.Parameters.Count - keys.FindAll(this.IsUsableKey).Count;
 					while (paramIndex < endIndex)
 					{
 						cmd.Parameters[paramIndex].Value = DBNull.Value;
@@ -1602,6 +1609,8 @@ namespace Alnotor.Warehouse.SQLite
 					//fill parameters for where clause
 					foreach (SQLiteFieldValue key in keys)
 					{
+						if (!this.IsUsableKey(key))
+							continue;
 						cmd.Parameters[paramIndex].Value = SQLiteField.NetValueToSQLite(key.FieldValue);
 						paramIndex += 1;
 					}
@@ -2070,6 +2079,9 @@ namespace Alnotor.Warehouse.SQLite
 				sb.Append(" WHERE ");
 				foreach (SQLiteFieldValue keyField in keys)
 				{
+					if (!this.IsUsableKey(keyField))
+						continue;
+
 					if (keyIndex > 0)
 						sb.Append(" AND ");
 
@@ -2377,6 +2389,9 @@ namespace Alnotor.Warehouse.SQLite
 				sb.Append(" WHERE ");
 				foreach (SQLiteFieldValue keyField in keys)
 				{
+					if (!keyField.IsRowUID && this.GetFieldByNameAllowRowid(keyField.FieldName) == null)
+						continue;
+
 					if (keyIndex > 0)
 						sb.Append(" AND ");
 
