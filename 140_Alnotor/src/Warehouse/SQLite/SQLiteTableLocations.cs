@@ -17,7 +17,7 @@ namespace Alnotor.Warehouse.SQLite
 
 		private static object _lockTableInfo = new object();
 
-		private static DocumentTableInfo _locationsTableInfo;
+		private static volatile DocumentTableInfo _locationsTableInfo;
 
 		/// <summary>
 		/// Builds a Location by copying each column value into the field of the same name, so the
@@ -42,25 +42,29 @@ namespace Alnotor.Warehouse.SQLite
 			if (_locationsTableInfo != null)
 				return _locationsTableInfo;
 
-			// The first null check runs outside the lock, so two threads can both enter here and
-			// each rebuild the description; the last one assigned wins.
+			// The first null check runs outside the lock, so it is repeated inside; the description
+			// is built in full before it is shared.
 			lock (_lockTableInfo)
 			{
-				_locationsTableInfo = new DocumentTableInfo();
-				_locationsTableInfo.Name = TABLE_LOCATIONS_NAME;
+				if (_locationsTableInfo != null)
+					return _locationsTableInfo;
+
+				DocumentTableInfo tableInfo = new DocumentTableInfo();
+				tableInfo.Name = TABLE_LOCATIONS_NAME;
 				foreach (IndexedFieldInfo info in Warehouse.Environment.LocationSchema.AllFields)
 				{
 					if (!info.ReadOnly)
 					{
-						_locationsTableInfo.Fields.Add(TableRowFieldInfo.Create(info));
+						tableInfo.Fields.Add(TableRowFieldInfo.Create(info));
 					}
 				}
 
-				_locationsTableInfo.MultiColumnSearchIndexList = Warehouse.Environment.LocationSchema.GetSerializedMultiIndexString();
+				tableInfo.MultiColumnSearchIndexList = Warehouse.Environment.LocationSchema.GetSerializedMultiIndexString();
 				// Marks the table as a hierarchy in which a row's ParentId points at the Id of its
 				// parent row.
-				_locationsTableInfo.SetHierarchicalParams("LocatedIn", "Id", "ParentId");
+				tableInfo.SetHierarchicalParams("LocatedIn", "Id", "ParentId");
 
+				_locationsTableInfo = tableInfo;
 				return _locationsTableInfo;
 			}
 		}
