@@ -95,6 +95,7 @@ namespace Alnotor.Warehouse
             // The server value changed, so the next read must refetch.
             dataHolderLine = null;
             loaded = false;
+            ServerHostedValueCache.Set(ServerObjectType.Item, Uid, false);
         }
 
         //There is a binded line with the uid
