@@ -11,7 +11,7 @@ namespace Alnotor.Warehouse
   /// <summary>
   /// Client proxy for a row collection held on the server. Rows are fetched in pages of up to 100
   /// and cached by index; row uid to index lookups are cached too. Both caches are dropped when the
-  /// action flow changes or after a successful remove or removeat.
+  /// action flow changes, after a successful remove or removeat, or after an insert.
   /// </summary>
   public class ServerHostedTableRowCollection : 
     Expandable, IList, IMethodCaller, IXmlSelfSerializable, Alnotor.Warehouse.Compact.IServerQueryObject, Alnotor.Warehouse.Compact.IQueryable
@@ -253,6 +253,8 @@ namespace Alnotor.Warehouse
       // Rows without a uid cannot be located on the server, so they report -1.
       if (string.IsNullOrEmpty(shRow.Uid))
         return -1;
+
+      CheckFlowChanging();
 
       if (indexCache.ContainsKey(shRow.Uid))
         return indexCache[(value as ServerHostedRow).Uid];
@@ -549,17 +551,16 @@ namespace Alnotor.Warehouse
     /// <returns>A System.Collections.IEnumerator that can be used to iterate through the collection</returns>
     public System.Collections.IEnumerator GetEnumerator()
     {
-      // Returns null rather than an empty enumerator when the server selection cannot be created.
-      // foreach over this collection then throws.
+      // Returns an empty enumerator when the server selection cannot be created.
       if (!Initialize())
-        return null;
+        return new object[0].GetEnumerator();
       return new SHTableRowsEnumerator(this);
     }
 
     /// <summary>
     /// Compared against lower-cased method names.
     /// </summary>
-    static readonly string[] NEED_RESET_CACHE_MEMBERS = new string[] { "remove", "removeat" };
+    static readonly string[] NEED_RESET_CACHE_MEMBERS = new string[] { "remove", "removeat", "insert" };
     static readonly string[] DECREASE_COUNT_MEMBER_NAMES = new string[] { "remove", "removeat" };
     static readonly string[] INCREASE_COUNT_MEMBER_NAMES = new string[] { "add", "insert" };
 
@@ -585,13 +586,15 @@ namespace Alnotor.Warehouse
       object result_ = Alnotor.Warehouse.Compact.DataExchanging.SHInvokeMethod(
         ServerObjectType.TableRowCollection, keyName, name, args);
 
-      // Rows shift after a successful removal, so cached index positions become wrong.
+      // Rows shift after a successful removal or an insert, so cached index positions become wrong.
       if (NeetResetCacheAfterInvoke(name, result_))
         this.ResetCache();
 
-      // Only the local count field is adjusted. The Count property reads ServerHostedValueCache,
-      // which is not updated here.
+      // The local count field is adjusted, and a count already held in ServerHostedValueCache,
+      // which the Count property reads, is updated to match.
       UpdateCountAfterInvoke(name, result_);
+      if (count >= 0 && ServerHostedValueCache.Contains(ServerObjectType.TableRowCollection, GetIdCount()))
+        ServerHostedValueCache.Set(ServerObjectType.TableRowCollection, GetIdCount(), count);
 
       return result_;
     }
@@ -616,7 +619,7 @@ namespace Alnotor.Warehouse
     private bool NeetResetCacheAfterInvoke(string methodName, object invokeResult)
     {
       string lowerCaseMethodName = methodName.ToLowerInvariant();
-      return IfInvokeResultIsTrue(invokeResult) && Array.IndexOf(NEED_RESET_CACHE_MEMBERS, lowerCaseMethodName) >= 0;
+      return (IfInvokeResultIsTrue(invokeResult) || lowerCaseMethodName == "insert") && Array.IndexOf(NEED_RESET_CACHE_MEMBERS, lowerCaseMethodName) >= 0;
     }
 
     private bool IfInvokeResultIsTrue(object invokeResult)
@@ -739,7 +742,7 @@ namespace Alnotor.Warehouse
 
       localScope.SetVariableValue("Item", new Alnotor.Warehouse.ServerMathItem());
       Alnotor.Warehouse.Compact.DocumentQuery dq = new Alnotor.Warehouse.Compact.DocumentQuery();
-      dq.From = TableName;
+      dq.From = (this.query == null && returnFromSHOperation == false) ? TableName : uid;
 
       if (!String.IsNullOrEmpty(query.WhereExpression))
       {
