@@ -312,8 +312,10 @@ namespace Alnotor.Warehouse
                 // null also skips the check.
                 if (this.adText1 != value)
                 {
+                    string previous = this.adText1;
                     this.adText1 = value;
-                    this.OnAdText1();
+                    try { this.OnAdText1(); }
+                    catch (ArgumentException) { this.adText1 = previous; throw; }
                 }
             }
         }
@@ -330,8 +332,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.adText2 != value)
                 {
+                    string previous = this.adText2;
                     this.adText2 = value;
-                    this.OnAdText2();
+                    try { this.OnAdText2(); }
+                    catch (ArgumentException) { this.adText2 = previous; throw; }
                 }
             }
         }
@@ -348,8 +352,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.adText3 != value)
                 {
+                    string previous = this.adText3;
                     this.adText3 = value;
-                    this.OnAdText3();
+                    try { this.OnAdText3(); }
+                    catch (ArgumentException) { this.adText3 = previous; throw; }
                 }
             }
         }
@@ -367,8 +373,10 @@ namespace Alnotor.Warehouse
                 // The order matters as in AdText1: assign first, then validate in the hook.
                 if (this.сlicheText1 != value)
                 {
+                    string previous = this.сlicheText1;
                     this.сlicheText1 = value;
-                    this.OnClicheText1();
+                    try { this.OnClicheText1(); }
+                    catch (ArgumentException) { this.сlicheText1 = previous; throw; }
                 }
             }
         }
@@ -385,8 +393,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText2 != value)
                 {
+                    string previous = this.сlicheText2;
                     this.сlicheText2 = value;
-                    this.OnClicheText2();
+                    try { this.OnClicheText2(); }
+                    catch (ArgumentException) { this.сlicheText2 = previous; throw; }
                 }
             }
         }
@@ -403,8 +413,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText3 != value)
                 {
+                    string previous = this.сlicheText3;
                     this.сlicheText3 = value;
-                    this.OnClicheText3();
+                    try { this.OnClicheText3(); }
+                    catch (ArgumentException) { this.сlicheText3 = previous; throw; }
                 }
             }
         }
@@ -421,8 +433,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText4 != value)
                 {
+                    string previous = this.сlicheText4;
                     this.сlicheText4 = value;
-                    this.OnClicheText4();
+                    try { this.OnClicheText4(); }
+                    catch (ArgumentException) { this.сlicheText4 = previous; throw; }
                 }
             }
         }
@@ -439,8 +453,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText5 != value)
                 {
+                    string previous = this.сlicheText5;
                     this.сlicheText5 = value;
-                    this.OnClicheText5();
+                    try { this.OnClicheText5(); }
+                    catch (ArgumentException) { this.сlicheText5 = previous; throw; }
                 }
             }
         }
@@ -457,8 +473,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText6 != value)
                 {
+                    string previous = this.сlicheText6;
                     this.сlicheText6 = value;
-                    this.OnClicheText6();
+                    try { this.OnClicheText6(); }
+                    catch (ArgumentException) { this.сlicheText6 = previous; throw; }
                 }
             }
         }
@@ -475,8 +493,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText7 != value)
                 {
+                    string previous = this.сlicheText7;
                     this.сlicheText7 = value;
-                    this.OnClicheText7();
+                    try { this.OnClicheText7(); }
+                    catch (ArgumentException) { this.сlicheText7 = previous; throw; }
                 }
             }
         }
@@ -493,8 +513,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText8 != value)
                 {
+                    string previous = this.сlicheText8;
                     this.сlicheText8 = value;
-                    this.OnClicheText8();
+                    try { this.OnClicheText8(); }
+                    catch (ArgumentException) { this.сlicheText8 = previous; throw; }
                 }
             }
         }
@@ -511,8 +533,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText9 != value)
                 {
+                    string previous = this.сlicheText9;
                     this.сlicheText9 = value;
-                    this.OnClicheText9();
+                    try { this.OnClicheText9(); }
+                    catch (ArgumentException) { this.сlicheText9 = previous; throw; }
                 }
             }
         }
@@ -529,8 +553,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText10 != value)
                 {
+                    string previous = this.сlicheText10;
                     this.сlicheText10 = value;
-                    this.OnClicheText10();
+                    try { this.OnClicheText10(); }
+                    catch (ArgumentException) { this.сlicheText10 = previous; throw; }
                 }
             }
         }
@@ -547,8 +573,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.сlicheText11 != value)
                 {
+                    string previous = this.сlicheText11;
                     this.сlicheText11 = value;
-                    this.OnClicheText11();
+                    try { this.OnClicheText11(); }
+                    catch (ArgumentException) { this.сlicheText11 = previous; throw; }
                 }
             }
         }
@@ -982,8 +1010,10 @@ namespace Alnotor.Warehouse
                 // The order matters as in AdText1: assign first, then validate in the hook.
                 if (this.taxName1 != value)
                 {
+                    string previous = this.taxName1;
                     this.taxName1 = value;
-                    this.OnTaxName1();
+                    try { this.OnTaxName1(); }
+                    catch (ArgumentException) { this.taxName1 = previous; throw; }
                 }
             }
         }
@@ -1018,8 +1048,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.taxName2 != value)
                 {
+                    string previous = this.taxName2;
                     this.taxName2 = value;
-                    this.OnTaxName2();
+                    try { this.OnTaxName2(); }
+                    catch (ArgumentException) { this.taxName2 = previous; throw; }
                 }
             }
         }
@@ -1054,8 +1086,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.taxName3 != value)
                 {
+                    string previous = this.taxName3;
                     this.taxName3 = value;
-                    this.OnTaxName3();
+                    try { this.OnTaxName3(); }
+                    catch (ArgumentException) { this.taxName3 = previous; throw; }
                 }
             }
         }
@@ -1090,8 +1124,10 @@ namespace Alnotor.Warehouse
             {
                 if (this.taxName4 != value)
                 {
+                    string previous = this.taxName4;
                     this.taxName4 = value;
-                    this.OnTaxName4();
+                    try { this.OnTaxName4(); }
+                    catch (ArgumentException) { this.taxName4 = previous; throw; }
                 }
             }
         }
@@ -1250,8 +1286,8 @@ namespace Alnotor.Warehouse
         protected virtual void OnAdText1()
         {
             // The setter has already stored the new value when this runs, so the check reads the
-            // field, not a parameter. If it throws, the ArgumentException reaches the caller, but
-            // adText1 still holds the rejected string. A null value reaches this line and throws
+            // field, not a parameter. If it throws, the ArgumentException reaches the caller and
+            // the setter restores the previous adText1. A null value reaches this line and throws
             // NullReferenceException on Length. A length of exactly 57 passes and 58 throws. An
             // override that does not call the base method drops this limit.
             if (this.adText1.Length > 57)
@@ -1263,8 +1299,8 @@ namespace Alnotor.Warehouse
         /// </summary>
         protected virtual void OnAdText2()
         {
-            // Same rule as for AdText1. The field is assigned before this check, so a string over
-            // 57 characters stays stored after the exception. Null throws NullReferenceException
+            // Same rule as for AdText1. The field is assigned before this check, and a string over
+            // 57 characters is reverted by the setter after the exception. Null throws NullReferenceException
             // here.
             if (this.adText2.Length > 57)
                 throw new ArgumentException(LR.Get("The ad text string must not exceed 57 characters"));
@@ -1276,8 +1312,8 @@ namespace Alnotor.Warehouse
         protected virtual void OnAdText3()
         {
             // Same rule as for AdText1. The check reads the already-assigned field. Null fails on
-            // Length, and 58 or more characters throws ArgumentException with the value left in
-            // place.
+            // Length, and 58 or more characters throws ArgumentException with the previous value
+            // restored by the setter.
             if (this.adText3.Length > 57)
                 throw new ArgumentException(LR.Get("The ad text string must not exceed 57 characters"));
         }
@@ -1287,8 +1323,8 @@ namespace Alnotor.Warehouse
         /// </summary>
         protected virtual void OnClicheText1()
         {
-            // The check reads the field after the setter has written it, so a rejected string is
-            // still stored when the exception leaves the setter. Null fails on Length. This field
+            // The check reads the field after the setter has written it; the setter restores the
+            // previous string when the exception leaves it. Null fails on Length. This field
             // and the other cliche fields begin with a Cyrillic letter, not a Latin "c", so a text
             // search for "clicheText" in Latin letters will not find them.
             if (this.сlicheText1.Length > 57)
@@ -1572,7 +1608,7 @@ namespace Alnotor.Warehouse
         protected virtual void OnTaxName1()
         {
             // Tax names share the 57-character limit of the ad and cliche lines. The check runs on
-            // the already-stored field, so an over-long name stays in taxName1 after the
+            // the already-stored field, and the setter restores the previous taxName1 after the
             // exception. Null throws NullReferenceException.
             if (this.taxName1.Length > 57)
                 throw new ArgumentException(LR.Get("The tax name string must not exceed 57 characters"));
