@@ -79,9 +79,9 @@ namespace Alnotor.Warehouse
 			if (string.Equals(name, tableName, StringComparison.OrdinalIgnoreCase))
 			{
 				table = value;
+				return;
 			}
-			// Always forwarded to the parent as well, even when the name matches this table, so
-			// both scopes hold the new value.
+			// Names other than this table's are forwarded to the parent.
 			parentScope.SetVariableValue(name, value);
 		}
 
