@@ -62,6 +62,7 @@ namespace Alnotor.Warehouse
 				entry.tag = tag;
 				entry.difIndex = -1;
 				entries[entryIndex] = entry;
+				count++;
 			}
 			else
 			{
