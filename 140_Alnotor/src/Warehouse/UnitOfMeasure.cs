@@ -622,7 +622,7 @@ public class UnitOfMeasure : Expandable, IXmlSelfSerializable
             this.name = this.id;
 
         // Reads child nodes until none is left. A node other than "Fields" or "Barcodes" is
-        // neither read nor skipped, so the reader never moves past it.
+        // skipped unread.
         while (true)
         {
             string nodeName = "";
@@ -652,6 +652,10 @@ public class UnitOfMeasure : Expandable, IXmlSelfSerializable
             else if (String.Compare(nodeName, "Barcodes", true) == 0)
             {
                 // Barcodes come from the "barcode" attribute, so the node is skipped.
+                formater.Skip();
+            }
+            else
+            {
                 formater.Skip();
             }
         }
