@@ -265,6 +265,7 @@ namespace Alnotor.Warehouse
 				if( groupId != value )
 				{
 					groupId = value;
+					group = null;
 				}
 			}
 		}
