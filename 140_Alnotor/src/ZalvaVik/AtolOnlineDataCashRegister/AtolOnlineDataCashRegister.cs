@@ -1118,14 +1118,12 @@ public class AtolOnlineDataCashRegister : CashRegister
             if (receipt is not null
                 && receipt.Error == null)
             {
-                // Polls until the document leaves the Wait state. The loop also keeps going while
-                // the response carries an error other than the Timeout code, so only a non-Wait
-                // status with no error, or the Timeout error, ends it. There is no attempt limit;
+                // Polls until the document leaves the Wait state, whether or not the response
+                // carries an error. There is no attempt limit;
                 // a service that never leaves Wait blocks this thread indefinitely.
                 Task.Run(async () =>
                 {
-                    while (receipt.Status == StatusType.Wait ||
-                    receipt.Error != null && receipt.Error.Code != Convert.ToInt32(ApiErrorCode.Timeout))
+                    while (receipt.Status == StatusType.Wait)
                     {
                         // Each poll replaces receipt, so the caller sees the last polled state
                         // rather than the creation answer. A null returned here would raise inside
@@ -1193,13 +1191,12 @@ public class AtolOnlineDataCashRegister : CashRegister
             Quantity = product.Quantity
         };
 
-        // The result is sum minus price. For example, price 100 and sum 90 give -10, which is
-        // stored as Markup; sum 110 gives 10, which is stored as Discount. Quantity is not
-        // factored in, so for quantity 2 at price 100, a sum of 200 yields a "discount" of 100.
-        var discount = CalculateDiscount(product.Price, product.Sum);
+        // The result is price times quantity minus sum. For example, price 100 and sum 90 give 10,
+        // which is stored as Discount; sum 110 gives -10, which is stored as a Markup of 10.
+        var discount = CalculateDiscount(product.Price * Convert.ToDecimal(product.Quantity), product.Sum);
         if (discount < 0)
         {
-            position.Markup = discount;
+            position.Markup = -discount;
         }
         else
         {
@@ -1217,7 +1214,7 @@ public class AtolOnlineDataCashRegister : CashRegister
 
     private decimal CalculateDiscount(decimal price, decimal sum)
     {
-        return sum - price;
+        return price - sum;
     }
 
     private KnownTaxType GetKnownTaxType(VATRate taxType)
