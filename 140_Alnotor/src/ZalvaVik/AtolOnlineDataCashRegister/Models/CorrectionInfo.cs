@@ -30,9 +30,9 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
                                       ? CorrectionType.OnPrescription
                                       : CorrectionType.Independently;
 
-            // The date is converted to UTC before formatting, so it can move back a day. For
-            // example, 01:00 on 02.03 local time at UTC+3 is sent as "01.03.yyyy".
-            this.BaseDate = param.CorrectionReceiptSourceDocDate.ToUniversalTime().ToString("dd.MM.yyyy");
+            // The date is formatted as given, so the calendar day matches the document. For
+            // example, 01:00 on 02.03 local time at UTC+3 is sent as "02.03.yyyy".
+            this.BaseDate = param.CorrectionReceiptSourceDocDate.ToString("dd.MM.yyyy");
             this.BaseNumber = param.CorrectionReceiptSourceDocNumber;
         }
         
