@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Runtime.CompilerServices;
 
 namespace ZalvaVik
 {
@@ -12,9 +13,16 @@ namespace ZalvaVik
 		/// </summary>
 		public static bool TryValidateObjectRecursive(this object obj, List<ValidationResult> results)
 		{
+			return TryValidateObjectRecursive(obj, results, new HashSet<object>(new ReferenceComparer()));
+		}
+
+		private static bool TryValidateObjectRecursive(object obj, List<ValidationResult> results, HashSet<object> ancestors)
+		{
 			bool incorrect = true;
 			if (obj == null)
 				throw new ArgumentNullException(nameof(obj));
+			if (!ancestors.Add(obj))
+				return true;
 
 			var context = new ValidationContext(obj, serviceProvider: null, items: null);
 			if (!Validator.TryValidateObject(obj, context, results, validateAllProperties: true))
@@ -24,7 +32,7 @@ namespace ZalvaVik
 			{
 				// Strings and value types are skipped because annotations on them were already
 				// checked as part of the parent.
-				if (property.PropertyType == typeof(string) || property.PropertyType.IsValueType)
+				if (property.PropertyType == typeof(string) || property.PropertyType.IsValueType || property.GetIndexParameters().Length > 0)
 					continue;
 
 				// Only reference-type sequences match; a list of value types is treated as a
@@ -35,19 +43,33 @@ namespace ZalvaVik
 					{
 						// A null item in a sequence throws ArgumentNullException from the
 						// recursive call.
-						if (!TryValidateObjectRecursive(item, results))
+						if (!TryValidateObjectRecursive(item, results, ancestors))
 							incorrect = false;
 					}
 				}
 				else
 				{
 					var childObj = property.GetValue(obj);
-					if (childObj != null && !TryValidateObjectRecursive(childObj, results))
+					if (childObj != null && !TryValidateObjectRecursive(childObj, results, ancestors))
 						incorrect = false;
 				}
 			}
 
+			ancestors.Remove(obj);
 			return incorrect;
+		}
+
+		private sealed class ReferenceComparer : IEqualityComparer<object>
+		{
+			public new bool Equals(object x, object y)
+			{
+				return ReferenceEquals(x, y);
+			}
+
+			public int GetHashCode(object obj)
+			{
+				return RuntimeHelpers.GetHashCode(obj);
+			}
 		}
 	}
 }
