@@ -775,6 +775,7 @@ namespace Alnotor.Infrastructure
             res.Name = info.Name;
             res.PrintServerPort = info.PrintServerPort;
             res.PrintServerUseHttps = info.PrintServerUseHttps;
+            res.HasServerAuth = info.HasServerAuth;
 
             try
             {
