@@ -74,7 +74,7 @@ namespace Alnotor.Infrastructure
 				string id = uri.AbsolutePath.Trim(new char[] { '/' });
 				if (string.IsNullOrEmpty(id))
 				{
-					return null;
+					return FindByOldStyleAdress(conString);
 				}
 
 				AppInstance app = FindById(id);
