@@ -121,9 +121,11 @@ namespace Alnotor.Infrastructure
                 if (!string.IsNullOrEmpty(value))
                 {
                     string serverUrl = value.Trim();
-                    Uri uri = new Uri(serverUrl.HttpView());
+                    string httpUrl = serverUrl.HttpView();
+                    Uri uri = new Uri(httpUrl);
                     //if port is not specified, we assume it to be at the default port 10501
-                    serverUrl = string.Format("{0}://{1}:{2}", uri.Scheme, uri.Host, (uri.Port > 0) ? uri.Port : 10501).ToLower();
+                    bool portSpecified = !uri.IsDefaultPort || httpUrl.IndexOf(uri.Host + ":" + uri.Port, StringComparison.OrdinalIgnoreCase) >= 0;
+                    serverUrl = string.Format("{0}://{1}:{2}", uri.Scheme, uri.Host, (uri.Port > 0 && portSpecified) ? uri.Port : 10501).ToLower();
                     msServerAddress = serverUrl;
                     return;
                 }
