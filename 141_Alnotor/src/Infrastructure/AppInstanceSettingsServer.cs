@@ -65,9 +65,11 @@ namespace Alnotor.Infrastructure
 				{
 					return;
 				}
-				// Ports of all databases including this one, so a port found here is reused by
-				// some database, possibly this same one.
+				// Ports of all databases; the list is read from the stored settings, so this database's
+				// own ports are in it once and are taken out, and a port found here is used by another one.
 				List<int> usedPorts = GetSortedUsedPortList();
+				if (this.DataService != null) usedPorts.Remove(this.DataService.Port);
+				if (this.PrintService != null) usedPorts.Remove(this.PrintService.Port);
 				bool needGenerate = false;
 				if (this.DataService != null && usedPorts.IndexOf(this.DataService.Port) >= 0)
 				{
@@ -203,9 +205,9 @@ namespace Alnotor.Infrastructure
 				port = (ushort)(usedPorts[usedPorts.Count-1] + 1);
 			}
 
-			// Then step in pairs while either port is held by a live process. Nothing bounds the
-			// loop, and ushort wraps round at 65535.
-			while((!CheckPortForFree(port) || !CheckPortForFree((ushort)(port + 1))))
+			// Then step in pairs while either port is used by a database or held by a live process.
+			// Nothing bounds the loop, and ushort wraps round at 65535.
+			while(usedPorts.IndexOf(port) >= 0 || usedPorts.IndexOf(port + 1) >= 0 || (!CheckPortForFree(port) || !CheckPortForFree((ushort)(port + 1))))
 			{
 				port += 2;
 			}
