@@ -386,6 +386,8 @@ namespace Alnotor.Infrastructure
         public static void ExtractToFile(string strTemplateFileName, string strFileName, string strDestination)
         {
             byte[] buffer = ExtractFile(strTemplateFileName, strFileName);
+            if (buffer == null)
+                throw new Exception(string.Format("File '{0}' not found in template.", strFileName));
             
             using (var fss = new FileStream(strDestination, FileMode.Create))
             {
