@@ -354,8 +354,8 @@ namespace Alnotor.Infrastructure
 		}
 		/// <summary>
 		/// Returns the name unchanged if no database has it, ignoring case. Otherwise it adds one
-		/// plus the number of names containing it, so with "Shop" and "Shop 2" present, "Shop"
-		/// becomes "Shop 3".
+		/// plus the number of names containing it, or the next free number if that name is taken,
+		/// so with "Shop" and "Shop 2" present, "Shop" becomes "Shop 3".
 		/// </summary>
 		public string GenerateUniqueAppInstanceName(string template)
 		{
@@ -368,7 +368,13 @@ namespace Alnotor.Infrastructure
 
             int num = GetAppInstances(false).Where(i => i.Name.ToLower().IndexOf(lTempl) >= 0).Count();
 
-            return String.Format("{0} {1}", template, num + 1);
+            string name = String.Format("{0} {1}", template, num + 1);
+            while (GetAppInstances(false).Any(i => i.Name.ToLower() == name.ToLower()))
+            {
+                num++;
+                name = String.Format("{0} {1}", template, num + 1);
+            }
+            return name;
 		}
 	}
 }
