@@ -65,9 +65,12 @@ namespace Alnotor.Infrastructure
                 foreach (string strOFile in strFiles)
                 {
                     string newName = strOFile.Replace(appInstance.Folder, backupPath);
+                    while (true)
+                    {
                     try
                     {
                         File.Copy(strOFile, newName, true);
+                        break;
                     }
                     catch (Exception err)
                     {
@@ -83,10 +86,11 @@ namespace Alnotor.Infrastructure
                                         "Failed to copy file '{0}'! It might be used by another application!"),
                                     strOFile),
                                 TR.Translate("AXsNdA-129", "Copying file"), MessageBoxButtons.RetryCancel,
-                                MessageBoxIcon.Error) != DialogResult.OK)
+                                MessageBoxIcon.Error) != DialogResult.Retry)
                         {
                             return false;
                         }
+                    }
                     }
                 }
 
@@ -213,6 +217,7 @@ namespace Alnotor.Infrastructure
                     {
                         ms.StopDataServer(appInstance.Id);
                         bIsLocalServerStopped = true;
+                        ms.WaitForDataServiceStatus(appInstance.Id, WebServerStatus.StatusCode.Stoped, ms.Timeout);
                     }
                     catch (Exception err)
                     {
@@ -227,18 +232,21 @@ namespace Alnotor.Infrastructure
                     }
                 }
 
-                if (!EnsureFileAccess(appInstance, silent))
-                    return false;
-
                 if (!Directory.Exists(appInstance.Folder))
                     Directory.CreateDirectory(appInstance.Folder);
+
+                if (!EnsureFileAccess(appInstance, silent))
+                    return false;
 
                 string[] strFiles = Directory.GetFiles(appInstance.Folder, "*.*", SearchOption.AllDirectories);
                 foreach (string strFile in strFiles)
                 {
+                    while (true)
+                    {
                     try
                     {
                         File.Delete(strFile);
+                        break;
                     }
                     catch (Exception err)
                     {
@@ -251,8 +259,9 @@ namespace Alnotor.Infrastructure
                                     TR.Translate("AXsNiA-141",
                                         "Failed to delete file '{0}'\r\n It might be used by another application!"),
                                     strFile), TR.Translate("AXsNfg-135", "File deletion"),
-                                MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) != DialogResult.OK)
+                                MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) != DialogResult.Retry)
                             return false;
+                    }
                     }
                 }
 
@@ -264,9 +273,12 @@ namespace Alnotor.Infrastructure
                 foreach (string strOFile in strFiles)
                 {
                     string newName = strOFile.Replace(backupPath, appInstance.Folder);
+                    while (true)
+                    {
                     try
                     {
                         File.Copy(strOFile, newName, true);
+                        break;
                     }
                     catch (Exception err)
                     {
@@ -279,10 +291,11 @@ namespace Alnotor.Infrastructure
                                     TR.Translate("AXsNcA-128",
                                         "Failed to copy file '{0}'! It might be used by another application!"),
                                     strOFile), TR.Translate("AXsNdA-129", "Copying file"), MessageBoxButtons.RetryCancel,
-                                MessageBoxIcon.Error) != DialogResult.OK)
+                                MessageBoxIcon.Error) != DialogResult.Retry)
                         {
                             return false;
                         }
+                    }
                     }
                 }
             }
