@@ -282,7 +282,7 @@ namespace Alnotor.Infrastructure
             // Добавляем строки подключения по HTTPS
             foreach (string ip in allHostsForUri)
             {
-              string connString = string.Format("{0}://{1}:{2}/{3}", "https", ip, MainServerSettings.Current.HttpsPort, settings.ServerAppInstanceId);
+              string connString = string.Format("{0}://{1}:{2}/{3}", "https", ip, MainServerSettings.Current.HttpsPort, String.IsNullOrEmpty(settings.ServerAppInstanceId) ? this.parentInstance.Id : settings.ServerAppInstanceId);
               connectionStrings.Add(connString);
               swaggerStrings.Add(connString + "/swagger");
             }
@@ -293,7 +293,7 @@ namespace Alnotor.Infrastructure
           if (baseUri.Scheme == "https")
           {
             // Добавляем строку подключения по HTTP для основного хоста.
-            string connString = string.Format("{0}://{1}:{2}/{3}", "http", baseUri.Host, MainServerSettings.Current.Port, settings.ServerAppInstanceId);
+            string connString = string.Format("{0}://{1}:{2}/{3}", "http", baseUri.Host, MainServerSettings.Current.Port, String.IsNullOrEmpty(settings.ServerAppInstanceId) ? this.parentInstance.Id : settings.ServerAppInstanceId);
             connectionStrings.Add(connString);
             swaggerStrings.Add(connString + "/swagger");
           }
@@ -301,7 +301,7 @@ namespace Alnotor.Infrastructure
           // Строки подключения по HTTP
           foreach (string ip in allHostsForUri)
           {
-            string connString = string.Format("{0}://{1}:{2}/{3}", "http", ip, MainServerSettings.Current.Port, settings.ServerAppInstanceId);
+            string connString = string.Format("{0}://{1}:{2}/{3}", "http", ip, MainServerSettings.Current.Port, String.IsNullOrEmpty(settings.ServerAppInstanceId) ? this.parentInstance.Id : settings.ServerAppInstanceId);
             connectionStrings.Add(connString);
             swaggerStrings.Add(connString + "/swagger");
           }
