@@ -100,10 +100,8 @@ namespace Alnotor.Infrastructure
 			string oldFileName = Path.GetFileName(fullFilePath).ToLower();
 			foreach (FileSystemWatcher watcher in _watchers)
 			{
-				// The directory is compared ignoring case, but the filter is compared with its
-				// original case against a lower-cased name, so a name containing capitals does not
-				// match its own watcher.
-				if (watcher.Path.ToLower() == oldPath && watcher.Filter == oldFileName)
+				// The directory and the filter are both compared ignoring case.
+				if (watcher.Path.ToLower() == oldPath && watcher.Filter.ToLower() == oldFileName)
 					return watcher;
 			}
 			return null;
