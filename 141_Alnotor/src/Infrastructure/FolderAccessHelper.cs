@@ -70,9 +70,13 @@ namespace Alnotor.Infrastructure
                 var proc = StartProcess(_path, args);                
                 if (proc != null)
                 {
-                    // Waits at most 120000 ms; if the tool is still running then, reading ExitCode
-                    // throws instead of returning false.
-                    proc.WaitForExit(2 * 60 * 1000);
+                    // Waits at most 120000 ms; if the tool is still running then, false is
+                    // returned without reading ExitCode.
+                    if (!proc.WaitForExit(2 * 60 * 1000))
+                    {
+                        Log.Write(string.Format("timeout waiting for {0} {1}", _path, args), Log.LogType.Error);
+                        return false;
+                    }
                     if (proc.ExitCode != 0)
                     {
                         Log.Write(string.Format("exit code {0} for {1} {2}", proc.ExitCode, _path, args), Log.LogType.Error);
