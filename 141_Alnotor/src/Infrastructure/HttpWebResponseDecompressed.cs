@@ -20,8 +20,10 @@ namespace Alnotor.Infrastructure
       }
       catch (WebException ex)
       {
-        // If the failure had no response at all, such as a connection error, response stays null
-        // and later member calls throw NullReferenceException.
+        // If the failure had no response at all, such as a connection error, the original
+        // exception is passed on to the caller.
+        if (ex.Response == null)
+          throw;
         response = (HttpWebResponse)ex.Response;
       }
     }
