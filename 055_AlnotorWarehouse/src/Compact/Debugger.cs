@@ -647,6 +647,8 @@ namespace Alnotor.Warehouse.Compact
                 // Step mode is switched on before waiting, so the next OnFlow call also pauses
                 // unless a panel command clears it.
                 _fStepMode = true;
+                // A Run signalled while nothing was paused is discarded before waiting.
+                _arrStepEvents[EventIndexRun].Reset();
                 // Blocks the workflow thread in 40 ms slices so that a dropped panel connection
                 // ends the wait instead of hanging the thread forever.
                 while (Connected)
@@ -898,7 +900,7 @@ namespace Alnotor.Warehouse.Compact
 
         /// <summary>
         /// Does nothing unless a pause can be in progress. The Run event is set only while step
-        /// mode is on, so a later OnFlow doesn't see a leftover signal.
+        /// mode is on; OnFlow drops a leftover signal before it waits.
         /// </summary>
         private void Run()
         {
