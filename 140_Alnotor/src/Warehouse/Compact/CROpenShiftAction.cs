@@ -141,6 +141,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
