@@ -121,6 +121,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
