@@ -80,6 +80,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
@@ -87,7 +88,7 @@ namespace Alnotor.Warehouse.Compact
                 // on screen.
                 ActionSession.ActiveSession.WorkspaceForm.HideWaitMessage(this);
             }
-            // Runs even after a handled error, so the action always reports that it has finished.
+            // Not reached after a handled error, which has already finished the action.
             this.OnFinished();
         }
 
