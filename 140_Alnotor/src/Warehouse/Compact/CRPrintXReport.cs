@@ -130,8 +130,9 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception exc)
             {
                 // CRException and any other exception go to the shared handler. Execution then
-                // still reaches OnFinished.
+                // returns without reaching OnFinished.
                 ProcessCommonCRActionException(this.cashRegister, exc, this.ErrorDirection);
+                return;
             }
             finally
             {
