@@ -96,6 +96,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
