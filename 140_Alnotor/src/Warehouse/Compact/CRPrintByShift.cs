@@ -120,6 +120,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
