@@ -95,6 +95,7 @@ namespace Alnotor.Warehouse.Compact
             catch (Exception ex)
             {
                 ProcessCommonCRActionException(cashRegister, ex, ErrorDirection);
+                return;
             }
             finally
             {
@@ -102,7 +103,7 @@ namespace Alnotor.Warehouse.Compact
                 // removed.
                 ActionSession.ActiveSession.WorkspaceForm.HideWaitMessage(this);
             }
-            // Called even after an error has been handled, so the action pipeline always moves on.
+            // Not reached after a handled error, which has already finished the action.
             this.OnFinished();
         }
 
