@@ -55,6 +55,15 @@ namespace Enterprise.Tests
 			Assert.Equal(@"C:\Temp\new.txt", runner.AssignPlainText(@"C:\Temp\new.txt"));
 		}
 
+		/// <summary>A classificator condition on a product that lacks the excluded classificator holds, and its Not turns it round.</summary>
+		[Fact]
+		public void ClassificatorCondition_OnAProductWithoutTheExcludedClassificator_HoldsAndItsNotTurnsItRound()
+		{
+			var runner = ClientDomain.Get<Runner>();
+			Assert.True(runner.ProductLacksClassificator(false));
+			Assert.False(runner.ProductLacksClassificator(true));
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -170,6 +179,17 @@ namespace Enterprise.Tests
 				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
 				new client::Alnotor.Warehouse.Compact.AssignAction { Source = source, Target = "path" }.Execute(session);
 				return session.EvaluateExpression("path") as string;
+			}
+
+			/// <summary> A classificator condition (Not as given) excluding a classificator that the session's product does not have. </summary>
+			public bool ProductLacksClassificator(bool not)
+			{
+				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
+				var product = new client::Alnotor.Warehouse.Product();
+				session["product"] = product;
+				var condition = new client::Alnotor.Warehouse.Compact.ClassificatorCondition { Object = "{product}", Not = not };
+				condition.ExclusiveIds.Add("C1");
+				return condition.Execute(session);
 			}
 
 			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
