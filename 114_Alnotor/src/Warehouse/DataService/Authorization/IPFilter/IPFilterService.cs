@@ -23,8 +23,9 @@ namespace Alnotor.Warehouse.DataService.Authorization.IPFilter
                     {
                         if (_instance == null)
                         {
-                            _instance = new IPFilterService();
-                            _instance.Init();
+                            var instance = new IPFilterService();
+                            instance.Init();
+                            _instance = instance;
                         }
                     }
                 }
