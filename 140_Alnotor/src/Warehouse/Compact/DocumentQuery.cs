@@ -102,6 +102,8 @@ namespace Alnotor.Warehouse.Compact
 
 		string sourceWhereExpression = "";
 
+		string templateWhereExpression = null;
+
 		public string WhereExpression
 		{
 			get
@@ -112,7 +114,7 @@ namespace Alnotor.Warehouse.Compact
 					ConvertToWhereExpression();
 				return whereExpression;
 			}
-			set { whereExpression = value; }
+			set { whereExpression = value; templateWhereExpression = null; }
 		}
 
 		/// <summary>
@@ -162,7 +164,7 @@ namespace Alnotor.Warehouse.Compact
 					conditionString += "&&";
 				conditionString += fieldName + strValueTemplate;
 			}
-			whereExpression = conditionString;
+			WhereExpression = conditionString;
 		}
 
 		/// <summary>
@@ -172,6 +174,10 @@ namespace Alnotor.Warehouse.Compact
 		/// </summary>
 		private void PreProcessWhereExpression(ILocalScope session)
 		{
+			if (templateWhereExpression == null)
+				templateWhereExpression = whereExpression;
+			else
+				whereExpression = templateWhereExpression;
 			StringBuilder str = new StringBuilder(whereExpression.Length * 2);
 			int prevIndex = 0;
 			int index = 0;
@@ -191,8 +197,8 @@ namespace Alnotor.Warehouse.Compact
 				index = prevIndex;
 			}
 			str.Append(whereExpression.Substring(prevIndex));
-			// The substituted text overwrites whereExpression. Later runs of the same query see
-			// the already substituted values, not the templates.
+			// The substituted text is stored in whereExpression for this run. The templates are
+			// kept and restored at the start of the next run.
 			whereExpression = str.ToString();
 		}
 
@@ -853,8 +859,9 @@ namespace Alnotor.Warehouse.Compact
 				IList itemsToDelete = SelectLines(lines, scope);
 				if (itemsToDelete != null && itemsToDelete.Count > 0)
 				{
-					foreach (object item in itemsToDelete) lines.Remove(item);
-					return itemsToDelete.Count;
+					int deletedCount = itemsToDelete.Count;
+					foreach (object item in new ArrayList(itemsToDelete)) lines.Remove(item);
+					return deletedCount;
 				}
 				return 0;
 			}
