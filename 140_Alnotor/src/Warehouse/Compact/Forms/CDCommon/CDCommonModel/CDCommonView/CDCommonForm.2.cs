@@ -709,6 +709,7 @@ namespace Alnotor.Warehouse.Compact.Forms.CDCommon.CDCommonModel.CDCommonView
 				_mainButton.Click -= OnMainButtonClicked;
 				_mainButton.Click += OnMainButtonClicked;
 			}
+			(_mainButton.Parent as ViewGroup)?.RemoveView(_mainButton);
 			_contentLinearLayout.AddView(_scrollView);
 			_contentLinearLayout.AddView(_readInstructionHyperLinkTextView);
 			mainLayout.AddView(_contentLinearLayout);
