@@ -24,6 +24,7 @@ namespace Alnotor.Warehouse
 		private bool copySelection;
 		private FieldValueCollection where = new FieldValueCollection();
 		private string whereExpression = "";
+		private string templateWhereExpression = null;
 		private string sourceWhereExpression = "";
 		private IQueryElement whereRootElement;
 		private StringCollection groupBy = new StringCollection();
@@ -107,7 +108,7 @@ namespace Alnotor.Warehouse
 		public string WhereExpression
 		{
 			get { return whereExpression; }
-			set { whereExpression = value; }
+			set { whereExpression = value; templateWhereExpression = null; }
 		}
 
 		public string SourceWhereExpression
@@ -171,7 +172,7 @@ namespace Alnotor.Warehouse
 				whereString += left + right;
 			}
 
-			whereExpression = whereString;
+			WhereExpression = whereString;
 		}
 
 		public StringCollection GroupBy
@@ -212,12 +213,16 @@ namespace Alnotor.Warehouse
 		/// <param name="session">Сессия, в которой вычисляются шаблоны</param>
 		private void PreProcessWhereExpression(ILocalScope session)
 		{
+			if (templateWhereExpression == null)
+				templateWhereExpression = whereExpression;
+			else
+				whereExpression = templateWhereExpression;
 			StringBuilder builder = new System.Text.StringBuilder(whereExpression.Length * 2);
 
 			int curPos = 0, nextPos = 0;
 			// Each {...} is replaced with its value from the session, and unresolved templates are
-			// kept as written. Note this rewrites whereExpression itself, so templates are
-			// resolved only on the first run and later runs reuse those values.
+			// kept as written. The substituted text is stored in whereExpression for this run;
+			// the templates are kept and restored at the start of the next run.
 			while ((curPos = whereExpression.IndexOf('{', curPos)) != -1)
 			{
 				builder.Append(whereExpression.Substring(nextPos, curPos - nextPos));
