@@ -64,6 +64,16 @@ namespace Enterprise.Tests
 			Assert.False(runner.ProductLacksClassificator(true));
 		}
 
+		/// <summary>A query of the document lines whose condition names a session value ({pid}) filters, at each run, by the
+		/// value the session holds then; a query with no condition deletes all the lines and reports their count.</summary>
+		[Fact]
+		public void Query_FiltersByTheSessionValueOfEachRun_AndDeletesAllTheLines()
+		{
+			var runner = ClientDomain.Get<Runner>();
+			Assert.Equal(new[] { "1", "2" }, runner.SelectByProductTwice("1", "2"));
+			Assert.Equal("2:0", runner.DeleteAllLines());
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -174,6 +184,32 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> A new session's assignment action (Source into Target "path"); the variable's value afterwards. </summary>
+			static System.Collections.ArrayList TwoLines()
+			{
+				return new System.Collections.ArrayList { new client::Alnotor.Warehouse.DocumentItem { ProductId = "1" }, new client::Alnotor.Warehouse.DocumentItem { ProductId = "2" } };
+			}
+
+			public string[] SelectByProductTwice(string first, string second)
+			{
+				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
+				var query = new client::Alnotor.Warehouse.Compact.DocumentQuery { WhereExpression = "Item.ProductId == \"{pid}\"" };
+				var selected = new System.Collections.Generic.List<string>();
+				foreach (string pid in new[] { first, second })
+				{
+					new client::Alnotor.Warehouse.Compact.AssignAction { Source = pid, Target = "pid" }.Execute(session);
+					foreach (client::Alnotor.Warehouse.DocumentItem line in query.SelectLines(TwoLines(), session))
+						selected.Add(line.ProductId);
+				}
+				return selected.ToArray();
+			}
+
+			public string DeleteAllLines()
+			{
+				var lines = TwoLines();
+				int deleted = new client::Alnotor.Warehouse.Compact.DocumentQuery().DeleteLines(lines, new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null));
+				return deleted + ":" + lines.Count;
+			}
+
 			public string AssignPlainText(string source)
 			{
 				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
