@@ -17,9 +17,32 @@ namespace Enterprise.Tests
         [Fact]
         public void MdlpReceipt_IsKeptWithItsItemErrors_AndReadBack() { ClientDomain.Get<Runner>().MdlpReceipt_IsKeptWithItsItemErrors_AndReadBack(); }
 
+        /// <summary>A reply whose root item is no result (here a kiz_info) keeps the document with an unknown state.</summary>
+        [Fact]
+        public void MdlpReplyWithoutAResult_IsKeptAsUnknown_AndReadBack() { ClientDomain.Get<Runner>().MdlpReplyWithoutAResult_IsKeptAsUnknown_AndReadBack(); }
+
         public class Runner : MarshalByRefObject
         {
             const string processorType = "Alnotor.Warehouse.Compact.EDO.MDLP.MDLPFeedbackProcessor, Alnotor.Compact.Android";
+
+            public void MdlpReplyWithoutAResult_IsKeptAsUnknown_AndReadBack()
+            {
+                string folder = Path.Combine(Path.GetTempPath(), "AndroidEdoTests_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                PathConfiguration.DatabaseConfigurationPath = folder;
+                try
+                {
+                    Type type = Type.GetType(processorType, true);
+                    type.GetMethod("ProcessDocumentFeedback").Invoke(Activator.CreateInstance(type), new object[] { "doc-2", "<documents version=\"1.35\"><kiz_info /></documents>" });
+
+                    var restarted = (MDLPDocumentsStorage)type.GetProperty("DocumentsById").GetValue(Activator.CreateInstance(type));
+                    Assert.Equal("UNKNOWN", restarted.Documents["doc-2"].State);
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
 
             public void MdlpReceipt_IsKeptWithItsItemErrors_AndReadBack()
             {
