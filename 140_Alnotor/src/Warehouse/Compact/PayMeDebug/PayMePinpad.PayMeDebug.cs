@@ -86,9 +86,8 @@ namespace Alnotor.Warehouse.Compact.PayMeDebug
                 }
                 else
                 {
-                    // Reporting the error does not leave the method, so the purchase still goes on
-                    // below with an empty device name.
                     FinishByError(LR.Get("Определить устройство не удалось"));
+                    return;
                 }
 
                 // The setting must name a static property of Readers, such as Vi218; any other
@@ -162,6 +161,7 @@ namespace Alnotor.Warehouse.Compact.PayMeDebug
             // Events are created with login on so that an error during Init or Login goes to
             // LoginErrorOccured, which also releases the waiter.
             PMEngine.Events = new Events(this, true);
+            _loginWaiter.Reset();
             _pinpadAction.ShowState(LR.Get("Авторизация"));
             var v = GetVersion();
             PMEngine.Init(Token, $"{PackageName} {v}", "ru");
