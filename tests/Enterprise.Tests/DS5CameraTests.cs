@@ -31,6 +31,12 @@ namespace Enterprise.Tests
 			ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5", "PhotoStep").PhotoStep_InAnOperation_StoresTheCamerasPicture();
 		}
 
+		[Fact]
+		public void PhotoStep_AfterAVariableTarget_StoresTheNextPictureInItsFile()
+		{
+			ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5", "PhotoStepTwice").PhotoStep_AfterAVariableTarget_StoresTheNextPictureInItsFile();
+		}
+
 		/// <summary>Runs in the client's domain with the DS5 camera beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
@@ -70,6 +76,52 @@ namespace Enterprise.Tests
 						Color pixel = stored.GetPixel(400, 300);
 						Assert.True(pixel.B > 200 && pixel.R < 50 && pixel.G < 50, pixel.ToString());
 					}
+					workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Normal);
+				}
+				finally
+				{
+					File.Delete(scene);
+					ClientJobsTests.Runner.Cleanup(splash);
+				}
+			}
+
+			/// <summary>
+			/// The same photo step twice: its path template first names no image file (the picture goes to the variable),
+			/// then, assigned in between, an image file: the second picture is saved in that file.
+			/// </summary>
+			public void PhotoStep_AfterAVariableTarget_StoresTheNextPictureInItsFile()
+			{
+				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");
+				using (var image = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
+				{
+					using (Graphics g = Graphics.FromImage(image))
+						g.Clear(Color.Blue);
+					image.Save(scene, ImageFormat.Bmp);
+				}
+				System.Environment.SetEnvironmentVariable("DIRECTSHOW_SCENE", scene);
+				Form splash = null;
+				try
+				{
+					var login = ClientJobsTests.Runner.SignInForm(out splash,
+						"<DocumentType name=\"Photo\" alias=\"Photo\" cyclic=\"True\"><Actions>" +
+						"<AssignAction id=\"variable\" source=\"pic\" target=\"Shot\" />" +
+						"<PhotoAction id=\"photo\" name=\"photo\" pathTemplate=\"{Shot}\" />" +
+						"<AssignAction id=\"file\" source=\"shot2.jpg\" target=\"Shot\" nextDirection=\"photo\" />" +
+						"</Actions><Columns /></DocumentType>");
+					MainApp.Configuration["camera"]["shootKey"] = "F1";
+					login.Controls.OfType<TextBox>().Single().Text = "1234";
+					Assert.True(login.SignIn());
+					var workflow = MainApp.MainForm.ProcessDocuments(client::Alnotor.Warehouse.Environment.DocumentTypes.FindByName("Photo"));
+					ClientJobsTests.Runner.WaitForStep<client::Alnotor.Warehouse.Compact.PhotoAction>(workflow);
+					FormControl.RaiseGlobalKeyUp(this, new KeyEventArgs(Keys.F1));
+					ClientJobsTests.Runner.WaitFor(() => "shot2.jpg".Equals(workflow.Session.FindTemplateValue("{Shot}")));
+					Assert.Equal("shot2.jpg", workflow.Session.FindTemplateValue("{Shot}"));
+					ClientJobsTests.Runner.WaitForStep<client::Alnotor.Warehouse.Compact.PhotoAction>(workflow);
+
+					string shot = Path.Combine(client::Alnotor.Warehouse.PathConfiguration.DocumentsPath, "shot2.jpg");
+					FormControl.RaiseGlobalKeyUp(this, new KeyEventArgs(Keys.F1));
+					ClientJobsTests.Runner.WaitFor(() => File.Exists(shot));
+					Assert.True(File.Exists(shot));
 					workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Normal);
 				}
 				finally
