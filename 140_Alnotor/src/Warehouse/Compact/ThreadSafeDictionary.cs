@@ -9,9 +9,9 @@ namespace Alnotor.Warehouse.Compact
 	#region thread safe dictionary
 
 	/// <summary>
-	/// Only Add, ContainsKey, Remove, TryGetValue, Clear and the enumerators take the lock. The
-	/// indexer, Count, Keys, Values, CopyTo and the pair-based members read or write the inner
-	/// dictionary without it.
+	/// Add, ContainsKey, Remove, TryGetValue, Clear, the indexer, Keys, Values, the pair-based Add
+	/// and Remove and the enumerators take the lock. Count, CopyTo, Contains and IsReadOnly read
+	/// the inner dictionary without it.
 	/// </summary>
 	public class ThreadSafeDictionary<TKey, TValue> : IDictionary<TKey, TValue>
 	{
@@ -518,9 +518,7 @@ namespace Alnotor.Warehouse.Compact
 			catch (ApplicationException Ex)
 			{
                 Alnotor.Log.LockTimeout(this.GetType().ToString() + ".Add: AcquireWriterLock timeout", Ex);
-				// On a lock timeout the item is appended without the lock and without the checks,
-				// instead of the error being rethrown.
-				base.Add (obj);
+				throw;
 			}
 			finally
 			{
