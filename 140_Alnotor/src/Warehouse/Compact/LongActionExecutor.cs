@@ -116,7 +116,7 @@ namespace Alnotor.Warehouse.Compact
                     // Releases waiters in WaitPreviousLongActionComplete and the
                     // waitActionComplete branch, and tells the pooled progress task that the
                     // action finished before progressDelay.
-                    _actionCompleteEvent.Set();
+                    try { _actionCompleteEvent?.Set(); } catch (ObjectDisposedException) { }
                 }
                 finally
                 {
