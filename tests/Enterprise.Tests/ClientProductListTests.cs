@@ -101,6 +101,43 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// The same search with Enter pressed at once, before the list's typing pause has passed: the server's product is
+		/// listed and stays listed after the pause.
+		/// </summary>
+		[Fact]
+		public void ServerMode_TheListsSearch_SentAtOnceWithEnter_FindsTheServersProduct()
+		{
+			string root, url;
+			Alnotor.DataStorage admin;
+			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
+			try
+			{
+				var type = new DocumentType { Name = "Приход", Cyclic = true };
+				var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
+				scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
+				type.Actions.Add(scan);
+				var environment = new Environment();
+				environment.DocumentTypes.Add(type);
+				environment.ProductSchema.ServerSide = true;
+				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+				var products = new ProductCollection();
+				var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
+				product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
+				products.Add(product);
+				admin.BeginUploadProducts(true, true, true);
+				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+				admin.EndUploadProducts(true, true);
+
+				string got = ClientDriverDomain.Get<Runner>().SearchTheListAtOnce(url, "mil");
+				Assert.True(got == "Milk (piece)", got);
+			}
+			finally
+			{
+				DataServerTests.Stop(server, root);
+			}
+		}
+
 		/// <summary>Runs in the client's domain.</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -164,6 +201,61 @@ namespace Enterprise.Tests
 				{
 					if (type != null) type.Dispose();
 					// The client domain's next tests search on the device again.
+					MainApp.Configuration.AppSettings["serverSideInventory"] = "false";
+					MainApp.Configuration.SaveDocument();
+					MainApp.ServerSideInventory = false;
+					if (MainApp.MainForm != null) MainApp.MainForm.Dispose();
+					if (splash != null) splash.Dispose();
+				}
+			}
+
+			/// <summary>
+			/// As SearchTheList, but the query is typed and sent with Enter in one go; the lines listed a second later.
+			/// </summary>
+			public string SearchTheListAtOnce(string url, string query)
+			{
+				ClientExchangeTests.Runner.SignIn(url, "Ivanov", "serverSideInventory", "true");
+				MainApp.Online = MainApp.DataStorageService.CheckConnection(5000);
+				System.Windows.Forms.Form splash = null;
+				System.Windows.Forms.Timer type = null;
+				try
+				{
+					type = new System.Windows.Forms.Timer { Interval = 200 };
+					splash = (System.Windows.Forms.Form)FormStack.Show(typeof(SplashForm));
+					string found = null;
+					int ticks = 0;
+					var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+					var keyDown = typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", flags);
+					type.Tick += (sender, e) =>
+					{
+						ProductSelectForm form = client::Alnotor.Warehouse.Compact.EnvironmentTest.EnvironmentTest.Instance.LastProductSelectForm;
+						if (form == null || !form.Visible)
+							return;
+						var list = (client::Alnotor.CompactForms.ListBox)typeof(ProductSelectForm).GetField("productListBox", flags).GetValue(form);
+						var box = (System.Windows.Forms.Control)typeof(ProductSelectForm).GetField("searchBox", flags).GetValue(form);
+						if (box.Text != query)
+						{
+							box.Text = query;
+							keyDown.Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+						}
+						else if (++ticks == 5)
+						{
+							found = string.Join(",", Enumerable.Range(0, list.Items.Count).Select(i => list.Items[i].Text));
+							keyDown.Invoke(form, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Escape) });
+						}
+					};
+					type.Start();
+					var document = new ClientDocument { Id = "new_1", DocumentTypeName = "Приход", CreateDate = System.DateTime.Now };
+					ActionWorkflow workflow = ActionWorkflow.Create(document);
+					workflow.Start();
+					ClientJobsTests.Runner.WaitFor(() => found != null);
+					if (found != null)
+						workflow.Stop(client::Alnotor.Warehouse.Compact.ApplicationState.Stop);
+					return found;
+				}
+				finally
+				{
+					if (type != null) type.Dispose();
 					MainApp.Configuration.AppSettings["serverSideInventory"] = "false";
 					MainApp.Configuration.SaveDocument();
 					MainApp.ServerSideInventory = false;
