@@ -254,6 +254,7 @@ namespace Alnotor.Warehouse.Compact
         {
             ProductsFromOffsetList list = null;
             int index = -1;
+            object current;
 
             public ProdByOffsetEnumerator(ProductsFromOffsetList list)
             {
@@ -271,16 +272,18 @@ namespace Alnotor.Warehouse.Compact
                     if (index < 0 || index >= list.Count)
                         return null;
 
-                    return list[index];
+                    return current;
                 }
             }
 
             public bool MoveNext()
             {
-                if (index < list.Count - 1)
+                while (index < list.Count - 1)
                 {
                     index++;
-                    return true;
+                    current = list[index];
+                    if (index < list.Count)
+                        return true;
                 }
 
                 return false;
