@@ -68,7 +68,7 @@ namespace Alnotor.Warehouse.Compact
 		public static PropertyInfo GetProperty(Type type, string name)
 		{
 			var fromCache = GetInfo(type, name);
-			if (fromCache != null)
+			if (fromCache != null && fromCache.PropertyInfo != null)
 				return fromCache.PropertyInfo;
 
 			PropertyInfo propInfo = null;
@@ -86,7 +86,7 @@ namespace Alnotor.Warehouse.Compact
 
 			// Misses are not stored, so an unknown name repeats the reflection lookup on every
 			// call.
-			if (propInfo != null)
+			if (propInfo != null && fromCache == null)
 				Add(type, name, new ReflectionCacheInfo(ReflectionCacheType.Property, propInfo));
 
 			return propInfo;
