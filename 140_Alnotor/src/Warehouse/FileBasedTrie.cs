@@ -77,9 +77,9 @@ namespace Alnotor.Warehouse
 			{
 				get
 				{
-					// Divides by 24, but WriteEntry_Private writes 12 bytes per entry. Callers
-					// only test this against zero.
-					return trie.currentUof.entriesAccessor.reader.BaseStream.Length / 24;
+					// WriteEntry_Private writes 12 bytes per entry. Callers only test this
+					// against zero.
+					return trie.currentUof.entriesAccessor.reader.BaseStream.Length / 12;
 				}
 			}
 
@@ -755,7 +755,6 @@ namespace Alnotor.Warehouse
 					if (foundStop)
 					{
 						resultList.Add(new DictionaryEntry(currentEntry.str, ReadValue(currentEntry.tagIndex)));
-						foundStop = false;
 					}
 					c = str[i];
 				}
@@ -790,7 +789,10 @@ namespace Alnotor.Warehouse
 				difIndex = currentEntryDif.nextDifIndex;
 			}
 			if (entryIndex != -1)
+			{
+				foundStop = false;
 				goto start;
+			}
 
 			return resultList.ToArray(typeof(DictionaryEntry)) as DictionaryEntry[];
 		}
