@@ -228,7 +228,7 @@ namespace Alnotor.Warehouse
 
             //write to vals file
             currentUof.valsAccessor.writer.BaseStream.Seek(VersionCode.Length, SeekOrigin.Begin);
-            currentUof.valsAccessor.writer.Write(count + 1);
+            currentUof.valsAccessor.writer.Write(count);
         }
 
 
@@ -618,7 +618,6 @@ namespace Alnotor.Warehouse
             {
                 entry.c = str[0];
                 index = entries.WriteEntry(entry);
-                IncreaseCount();
             }
             else
             {
