@@ -144,7 +144,7 @@ namespace Alnotor.Warehouse
                 // elements lower than rowIndex is empty
 
                 if(_truncatedRowCount < 0)
-                    _truncatedRowCount = rowIndex + 1;
+                    _truncatedRowCount = Math.Min(rowIndex + 1, GetLastCount());
                 else                
                     _truncatedRowCount = Math.Min(_truncatedRowCount, rowIndex +1);
 
