@@ -207,7 +207,7 @@ namespace Alnotor.Warehouse
             // Public properties win over stored values, matched case-insensitively, so "count"
             // returns the Count property rather than a value stored under "count".
             var prop = thisType.GetProperty(fieldName, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
-            if (prop != null)
+            if (prop != null && prop.GetIndexParameters().Length == 0)
                 return prop.GetValue(this, null);
 
             return this[fieldName];
