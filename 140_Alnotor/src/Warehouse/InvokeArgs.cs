@@ -196,7 +196,7 @@ namespace Alnotor.Warehouse
 			// or "Values" cannot be read through GetField.
 			if(thisType == null) thisType = this.GetType();
 			PropertyInfo pi = thisType.GetProperty(fieldName);
-			if (pi != null) return pi.GetValue(this, null);
+			if (pi != null && pi.GetIndexParameters().Length == 0) return pi.GetValue(this, null);
 			return GetArg(fieldName);
 		}
 
