@@ -213,14 +213,13 @@ namespace Alnotor.Warehouse
             return currentUof.valsAccessor.reader.ReadInt32();
         }
         /// <summary>
-        /// Updates the cached count and writes a value to the header. Adding to an empty trie calls
-        /// this twice, once for the root and once for the key.
+        /// Updates the cached count and writes it to the header.
         /// </summary>
         private void IncreaseCount()
         {
             count++;
             currentUof.valsAccessor.writer.BaseStream.Seek(VersionCode.Length, SeekOrigin.Begin);
-            currentUof.valsAccessor.writer.Write(count + 1);
+            currentUof.valsAccessor.writer.Write(count);
         }
 
         /// <summary>
@@ -305,7 +304,6 @@ namespace Alnotor.Warehouse
             {
                 te.c = str[0];
                 pos = entries.WriteEntry(te);
-                IncreaseCount();
             }
             else
                 te = entries[0];
