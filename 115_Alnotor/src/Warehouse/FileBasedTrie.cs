@@ -592,7 +592,6 @@ namespace Alnotor.Warehouse
 					if (collect)
 					{
 						tags.Add(new DictionaryEntry(entry.str, ReadValue(entry.tagIndex)));
-						collect = false;
 						c = str[position];
 					}
 					else
@@ -631,6 +630,7 @@ namespace Alnotor.Warehouse
 
 				if (!found)
 					return tags.ToArray(typeof(DictionaryEntry)) as DictionaryEntry[];
+				collect = false;
 			} while (true);
 		}
 
