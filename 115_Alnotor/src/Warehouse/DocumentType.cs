@@ -768,9 +768,10 @@ namespace Alnotor.Warehouse
 			
 			foreach (object item in collection)
 				this.OnValidate(item);
-			// Only item types are checked here. AddRange on InnerList skips OnInsert, so repeated
-			// items or names in the source collection are kept.
-			this.InnerList.AddRange(collection);
+			// Adding through List runs OnInsert, so repeated items or names in the source
+			// collection are rejected.
+			foreach (object item in collection)
+				this.List.Add(item);
 		}
 
 		private DocumentTypeCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
