@@ -235,6 +235,30 @@ namespace Enterprise.Tests
             finally { Directory.Delete(folder, true); }
         }
 
+        /// <summary>
+        /// The trie counts each key once, and a trie opened again from its files reads the same count.
+        /// </summary>
+        [Fact]
+        public void FileBasedTrie2CountsItsKeysOnceAndKeepsTheCountWhenReopened()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sc-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string file = Path.Combine(folder, "products.trie");
+                var trie = new FileBasedTrie2(file, true);
+                trie.Add("4600001", 7);
+                trie.Add("4600002", 8);
+                Assert.Equal(2, trie.Count);
+                trie.Dispose();
+
+                var reopened = new FileBasedTrie2(file, false);
+                Assert.Equal(2, reopened.Count);
+                reopened.Dispose();
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
         private const string StampConnectorSource = @"
 namespace StampAddIn
 {
