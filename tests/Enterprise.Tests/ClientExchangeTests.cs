@@ -52,6 +52,33 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>
+		/// A document whose lines were cleared and whose line was then added again is saved with that line.
+		/// </summary>
+		[Fact]
+		public void FolderMode_ALineAddedAgainAfterTheLinesWereCleared_IsSaved()
+		{
+			AppInstance instance = StorageConnectorTests.AddFolderDatabase();
+			string folder = null;
+			try
+			{
+				folder = ClientDomain.Get<Runner>().SaveDocumentWithItsLinesClearedAndAddedAgain("new_term-3", "Приход");
+
+				var connector = (StorageConnector)StorageConnectorTests.CreateByProgId("Alnotor.Warehouse.StorageConnector");
+				StorageConnectorTests.Invoke((IReflect)connector, "УстановитьТекущуюБазуСМАРТСБезАвт", instance.Id);
+				connector.ExchangeFolder = folder;
+				Document read = connector.GetDocument("new_term-3");
+				DocumentItem line = (DocumentItem)Assert.Single(read.CurrentItems);
+				Assert.Equal("p-1", line.ProductId);
+				Assert.Equal(2m, line.CurrentQuantity);
+			}
+			finally
+			{
+				StorageConnectorTests.RemoveDatabase(instance);
+				if (folder != null) Directory.Delete(folder, true);
+			}
+		}
+
 		[Fact]
 		public void ServerMode_TheExchangeUploadsTheFinishedDocumentToTheDataServer()
 		{
@@ -324,6 +351,25 @@ namespace Enterprise.Tests
 				document.Finished = true;
 				Assert.True(DocumentStorage.Persist(document, true, false));
 				Assert.True(File.Exists(Path.Combine(folder, document.GetDocumentFileNameByDocumentType())));
+				return folder;
+			}
+
+			/// <summary>
+			/// The client's start as SaveFinishedDocument's; a document of the type whose lines are cleared and whose line
+			/// is added again is finished and saved. Returns the documents folder.
+			/// </summary>
+			public string SaveDocumentWithItsLinesClearedAndAddedAgain(string id, string documentTypeName)
+			{
+				string folder = SaveFinishedDocument(id + "-first", documentTypeName);
+				var document = new ClientDocument { Id = id, DocumentTypeName = documentTypeName, CreateDate = DateTime.Now };
+				ClientDocumentItem line = ClientDocumentItem.Create();
+				line.ProductId = "p-1";
+				line.CurrentQuantity = 2m;
+				document.CurrentItems.Add(line);
+				document.CurrentItems.Clear();
+				document.CurrentItems.Add(line);
+				document.Finished = true;
+				Assert.True(DocumentStorage.Persist(document, true, false));
 				return folder;
 			}
 
