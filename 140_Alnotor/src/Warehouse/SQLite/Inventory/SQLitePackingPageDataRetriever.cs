@@ -158,10 +158,12 @@ namespace Alnotor.Warehouse.SQLite.Inventory
                     }
 
                     // Both ends of every page are recorded, so neighbouring pages can be found by
-                    // RowId instead of by a slow offset. For an empty page, count - 1 makes the
-                    // second key lowerPageBoundary - 1, stored with -1.
-                    pageBoundaries[lowerPageBoundary] = firstRowId;
-                    pageBoundaries[lowerPageBoundary + packings.Count - 1] = lastRowId;
+                    // RowId instead of by a slow offset. An empty page records nothing.
+                    if (packings.Count > 0)
+                    {
+                        pageBoundaries[lowerPageBoundary] = firstRowId;
+                        pageBoundaries[lowerPageBoundary + packings.Count - 1] = lastRowId;
+                    }
 
                     return packings.ToArray();
                 }, false);
