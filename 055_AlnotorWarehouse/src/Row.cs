@@ -298,18 +298,12 @@ namespace Alnotor.Warehouse
 		}
 
 		/// <summary>
-		/// Sums hashes of values only, so order of fields does not matter and the uid is not used;
-		/// a null value counts as -1, e.g. two null fields give -34.
+		/// Rows equal by uid may differ in keys and rows equal by keys may differ in uid, so only
+		/// a constant hash agrees with Equals for every pair of equal rows.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			int res = 0;
-			foreach (FieldValue fv in Fields)
-			{
-				res += (fv.Value == null ? -1 : fv.Value.GetHashCode()) * 17;
-			}
-
-			return res;
+			return 17;
 		}
 
 		public override bool Equals(object obj)
