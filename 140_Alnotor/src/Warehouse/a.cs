@@ -721,13 +721,7 @@ namespace Alnotor.Warehouse {
                     this.fields.Add(field);
                 }
             }
-            int maxIterationCount;
-            if ((packingsCount > 0)) {
-                maxIterationCount = 3;
-            }
-            else {
-                maxIterationCount = 4;
-            }
+            int maxIterationCount = 4;
             // The loop stops at the first Packings node or when no node remains. Nodes that come
             // after Packings are not read by this constructor.
             for (int i = 0; (i < maxIterationCount); i = (i + 1)) {
