@@ -375,6 +375,10 @@ namespace Alnotor.Warehouse
                 info.AddValue("basePackingId", basePackingId);
             if (marking != null)
                 info.AddValue("marking", marking);
+            if (fields != null)
+                info.AddValue("fields", fields);
+            if (classificatorIds != null)
+                info.AddValue("classificatorIds", classificatorIds);
             info.AddValue("quantityPolicy", quantityPolicy);
 			info.AddValue("versionNumber", this.versionNumber);
 		}
@@ -410,6 +414,10 @@ namespace Alnotor.Warehouse
 				this.basePackingId = Convertion.Convert(table["basePackingId"], typeof(string)) as string;
 			if (table.Contains("marking"))
 				this.marking = Convertion.Convert(table["marking"], typeof(string)) as string;
+			if (table.Contains("fields"))
+				this.fields = table["fields"] as FieldValueCollection;
+			if (table.Contains("classificatorIds"))
+				this.classificatorIds = table["classificatorIds"] as StringCollection;
 			if (table.Contains("quantityPolicy"))
 				this.quantityPolicy = Convertion.Convert(table["quantityPolicy"], typeof(QuantityPolicy)) as QuantityPolicy;
 			if (table.Contains("versionNumber"))
