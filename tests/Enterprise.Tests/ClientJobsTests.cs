@@ -74,6 +74,14 @@ namespace Enterprise.Tests
 			Assert.Equal("2:0", runner.DeleteAllLines());
 		}
 
+		/// <summary>A product counted under its quantity policy (boxes of 12, then units) with a box chosen: 29 units make
+		/// 2 boxes and 5 units, and its quantity in units is 29, not converted through the box once more.</summary>
+		[Fact]
+		public void QuantityPolicy_SplitsTheQuantity_AndCountsItInUnitsOnce()
+		{
+			Assert.Equal(new[] { 2m, 5m, 29m }, ClientDomain.Get<Runner>().SplitUnderQuantityPolicy(29m));
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -226,6 +234,22 @@ namespace Enterprise.Tests
 				var condition = new client::Alnotor.Warehouse.Compact.ClassificatorCondition { Object = "{product}", Not = not };
 				condition.ExclusiveIds.Add("C1");
 				return condition.Execute(session);
+			}
+
+			/// <summary> The packed product's split of the quantity (boxes, units) and its quantity in units. </summary>
+			public decimal[] SplitUnderQuantityPolicy(decimal quantity)
+			{
+				var product = new client::Alnotor.Warehouse.Product { Id = "p1" };
+				var box = new client::Alnotor.Warehouse.Packing { Id = "box", UnitsQuantity = 12m };
+				product.Packings.Add(box);
+				product.Packings.Add(new client::Alnotor.Warehouse.Packing { Id = "unit", UnitsQuantity = 1m });
+				var policy = new client::Alnotor.Warehouse.QuantityPolicy();
+				policy.PackingIds.Add("box");
+				policy.PackingIds.Add("unit");
+				product.QuantityPolicy = policy;
+				var packed = new client::Alnotor.Warehouse.PackedProduct(product, box);
+				packed.Quantity = quantity;
+				return new[] { packed.Quantities[0].Quantity, packed.Quantities[1].Quantity, packed.QuantityInUnits };
 			}
 
 			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
