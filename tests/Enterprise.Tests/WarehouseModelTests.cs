@@ -253,6 +253,24 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void RotatedLinesShowTheLastLineFirstAndTakeNewLinesWhereInserted()
+        {
+            Document document = MakeDocument(2);
+            var rotated = document.CurrentItems.VirtualRotate();
+            var first = new DocumentItem { ProductId = "p3" };
+            var last = new DocumentItem { ProductId = "p4" };
+
+            Assert.Equal(-1, rotated.IndexOf(first));
+            rotated.Insert(0, first);
+            rotated.Insert(rotated.Count, last);
+
+            var shown = new object[rotated.Count];
+            rotated.CopyTo(shown, 0);
+            Assert.Equal(new[] { "p3", "p2", "p1", "p4" }, shown.Select(line => ((DocumentItem)line).ProductId));
+            Assert.Equal(3, rotated.IndexOf(last));
+        }
+
+        [Fact]
         public void ProductWhoseLinesWereRemovedHasNoFirstLine()
         {
             Document document = MakeDocument(2);
