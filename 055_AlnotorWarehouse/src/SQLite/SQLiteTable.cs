@@ -374,12 +374,12 @@ namespace Alnotor.Warehouse.SQLite
                     // The trigger gives a row a random UID after insert only when it was inserted
                     // with ''. The value is 16 random bytes written as lowercase hex in 8-4-4-4-12
                     // groups, 36 characters in all.
-                    cmd.CommandText = string.Format(@"CREATE TRIGGER IF NOT EXISTS __UID_FILLER__ AFTER INSERT ON {0}
+                    cmd.CommandText = string.Format(@"CREATE TRIGGER IF NOT EXISTS '__UID_FILLER_{2}' AFTER INSERT ON {0}
 FOR EACH ROW WHEN NEW.__UID__ = ''
 BEGIN
   UPDATE {1} SET __UID__ = lower(hex(randomblob(4))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(2))) || '-' || lower(hex(randomblob(6))) 
     WHERE ROWID = NEW.ROWID;
-END", TableName, TableName);
+END", TableName, TableName, _tableName);
                     cmd.ExecuteNonQuery();
                 }
             }
@@ -1218,6 +1218,11 @@ END", TableName, TableName);
             return null;
         }
 
+        private bool IsUsableKey(SQLiteFieldValue key)
+        {
+            return key.IsRowUID || key.IsRowID || GetFieldByName(key.FieldName) != null;
+        }
+
         private SQLiteField GetFieldByNameAllowRowid(string fieldName)
         {
             SQLiteField field = GetFieldByName(fieldName);
@@ -1431,7 +1436,7 @@ END", TableName, TableName);
             string retValue = "";
             foreach (List<SQLiteFieldIndex> item in multiIndexList)
             {
-                retValue += "DROP INDEX IF EXISTS " + '\'' + "MULTISEARCH_IDX_" + indexCounter.ToString() + '\'' + " ;\r\n";
+                retValue += "DROP INDEX IF EXISTS " + '\'' + "MULTISEARCH_IDX_" + _tableName + "_" + indexCounter.ToString() + '\'' + " ;\r\n";
                 indexCounter++;
             }
             return retValue;
@@ -1440,7 +1445,7 @@ END", TableName, TableName);
         private string GetCreateMultiColumnIndex(List<SQLiteFieldIndex> fields, int counter)
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("CREATE INDEX IF NOT EXISTS " + '\'' + "MULTISEARCH_IDX_" + counter.ToString() + '\'');
+            sb.Append("CREATE INDEX IF NOT EXISTS " + '\'' + "MULTISEARCH_IDX_" + _tableName + "_" + counter.ToString() + '\'');
             sb.Append(" ON " + this.TableName + "(");
 
             for (int i = 0; i < fields.Count; i++)
@@ -1744,7 +1749,9 @@ END", TableName, TableName);
                     foreach (SQLiteFieldValue keyFieldValue in keys)
                     {
                         // Parameters are filled in the order of keys, which must be the order
-                        // GetRemoveSQL used to build the command.
+                        // GetRemoveSQL used to build the command; keys it left out are skipped.
+                        if (!IsUsableKey(keyFieldValue))
+                            continue;
                         cmdRemove.Parameters[i].Value = SQLiteField.NetValueToSQLite(keyFieldValue.FieldValue);
                         i++;
                     }
@@ -1975,7 +1982,7 @@ END", TableName, TableName);
                     // case-insensitive field takes two slots (the value and its lowercase copy),
                     // and key slots last. For example, two values with one case-insensitive field
                     // plus one key gives 4 parameters, and keysIndex = 4 - 1 = 3.
-                    int keysIndex = cmdUpdate.Parameters.Count - keys.Count;
+                    int keysIndex = cmdUpdate.Parameters.Count - keys.FindAll(IsUsableKey).Count;
                     // Value slots that received no value, such as when a UID entry was skipped,
                     // are filled with NULL so the key values still land in the final slots.
                     while (i < keysIndex)
@@ -1986,6 +1993,8 @@ END", TableName, TableName);
 
                     foreach (SQLiteFieldValue keyValue in keys)
                     {
+                        if (!IsUsableKey(keyValue))
+                            continue;
                         cmdUpdate.Parameters[i].Value = SQLiteField.NetValueToSQLite(keyValue.FieldValue);
                         i++;
                     }
@@ -2444,6 +2453,8 @@ END", TableName, TableName);
                 sb.Append(" WHERE ");
                 foreach (SQLiteFieldValue keyValue in keys)
                 {
+                    if (!IsUsableKey(keyValue))
+                        continue;
                     if (j > 0)
                         sb.Append(" AND ");
 
@@ -2721,6 +2732,8 @@ END", TableName, TableName);
                 sb.Append(" WHERE ");
                 foreach (SQLiteFieldValue keyValue in keys)
                 {
+                    if (!keyValue.IsRowUID && GetFieldByNameAllowRowid(keyValue.FieldName) == null)
+                        continue;
                     if (i > 0)
                         sb.Append(" AND ");
                     if (keyValue.IsRowUID)
