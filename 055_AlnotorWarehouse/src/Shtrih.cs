@@ -351,8 +351,10 @@ namespace Alnotor.Warehouse
 			{
 				if (adText1 != value)
 				{
+					string previous = adText1;
 					adText1 = value;
-					OnAdText1();
+					try { OnAdText1(); }
+					catch (ArgumentException) { adText1 = previous; throw; }
 				}
 			}
 		}
@@ -372,8 +374,10 @@ namespace Alnotor.Warehouse
 			{
 				if (adText2 != value)
 				{
+					string previous = adText2;
 					adText2 = value;
-					OnAdText2();
+					try { OnAdText2(); }
+					catch (ArgumentException) { adText2 = previous; throw; }
 				}
 			}
 		}
@@ -393,8 +397,10 @@ namespace Alnotor.Warehouse
 			{
 				if (adText3 != value)
 				{
+					string previous = adText3;
 					adText3 = value;
-					OnAdText3();
+					try { OnAdText3(); }
+					catch (ArgumentException) { adText3 = previous; throw; }
 				}
 			}
 		}
@@ -414,8 +420,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText1 != value)
 				{
+					string previous = сlicheText1;
 					сlicheText1 = value;
-					OnClicheText1();
+					try { OnClicheText1(); }
+					catch (ArgumentException) { сlicheText1 = previous; throw; }
 				}
 			}
 		}
@@ -435,8 +443,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText2 != value)
 				{
+					string previous = сlicheText2;
 					сlicheText2 = value;
-					OnClicheText2();
+					try { OnClicheText2(); }
+					catch (ArgumentException) { сlicheText2 = previous; throw; }
 				}
 			}
 		}
@@ -452,8 +462,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText3 != value)
 				{
+					string previous = сlicheText3;
 					сlicheText3 = value;
-					OnClicheText3();
+					try { OnClicheText3(); }
+					catch (ArgumentException) { сlicheText3 = previous; throw; }
 				}
 			}
 		}
@@ -469,8 +481,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText4 != value)
 				{
+					string previous = сlicheText4;
 					сlicheText4 = value;
-					OnClicheText4();
+					try { OnClicheText4(); }
+					catch (ArgumentException) { сlicheText4 = previous; throw; }
 				}
 			}
 		}
@@ -486,8 +500,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText5 != value)
 				{
+					string previous = сlicheText5;
 					сlicheText5 = value;
-					OnClicheText5();
+					try { OnClicheText5(); }
+					catch (ArgumentException) { сlicheText5 = previous; throw; }
 				}
 			}
 		}
@@ -503,8 +519,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText6 != value)
 				{
+					string previous = сlicheText6;
 					сlicheText6 = value;
-					OnClicheText6();
+					try { OnClicheText6(); }
+					catch (ArgumentException) { сlicheText6 = previous; throw; }
 				}
 			}
 		}
@@ -520,8 +538,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText7 != value)
 				{
+					string previous = сlicheText7;
 					сlicheText7 = value;
-					OnClicheText7();
+					try { OnClicheText7(); }
+					catch (ArgumentException) { сlicheText7 = previous; throw; }
 				}
 			}
 		}
@@ -537,8 +557,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText8 != value)
 				{
+					string previous = сlicheText8;
 					сlicheText8 = value;
-					OnClicheText8();
+					try { OnClicheText8(); }
+					catch (ArgumentException) { сlicheText8 = previous; throw; }
 				}
 			}
 		}
@@ -554,8 +576,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText9 != value)
 				{
+					string previous = сlicheText9;
 					сlicheText9 = value;
-					OnClicheText9();
+					try { OnClicheText9(); }
+					catch (ArgumentException) { сlicheText9 = previous; throw; }
 				}
 			}
 		}
@@ -571,8 +595,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText10 != value)
 				{
+					string previous = сlicheText10;
 					сlicheText10 = value;
-					OnClicheText10();
+					try { OnClicheText10(); }
+					catch (ArgumentException) { сlicheText10 = previous; throw; }
 				}
 			}
 		}
@@ -592,8 +618,10 @@ namespace Alnotor.Warehouse
 			{
 				if (сlicheText11 != value)
 				{
+					string previous = сlicheText11;
 					сlicheText11 = value;
-					OnClicheText11();
+					try { OnClicheText11(); }
+					catch (ArgumentException) { сlicheText11 = previous; throw; }
 				}
 			}
 		}
@@ -1008,8 +1036,10 @@ namespace Alnotor.Warehouse
 			{
 				if (taxName1 != value)
 				{
+					string previous = taxName1;
 					taxName1 = value;
-					OnTaxName1();
+					try { OnTaxName1(); }
+					catch (ArgumentException) { taxName1 = previous; throw; }
 				}
 			}
 		}
@@ -1046,8 +1076,10 @@ namespace Alnotor.Warehouse
 			{
 				if (taxName2 != value)
 				{
+					string previous = taxName2;
 					taxName2 = value;
-					OnTaxName2();
+					try { OnTaxName2(); }
+					catch (ArgumentException) { taxName2 = previous; throw; }
 				}
 			}
 		}
@@ -1080,8 +1112,10 @@ namespace Alnotor.Warehouse
 			{
 				if (taxName3 != value)
 				{
+					string previous = taxName3;
 					taxName3 = value;
-					OnTaxName3();
+					try { OnTaxName3(); }
+					catch (ArgumentException) { taxName3 = previous; throw; }
 				}
 			}
 		}
@@ -1114,8 +1148,10 @@ namespace Alnotor.Warehouse
 			{
 				if (taxName4 != value)
 				{
+					string previous = taxName4;
 					taxName4 = value;
-					OnTaxName4();
+					try { OnTaxName4(); }
+					catch (ArgumentException) { taxName4 = previous; throw; }
 				}
 			}
 		}
