@@ -362,16 +362,18 @@ namespace Alnotor.Warehouse
             {
                 if (adText1 != value)
                 {
+                    string previous = adText1;
                     adText1 = value;
-                    OnAdText1();
+                    try { OnAdText1(); }
+                    catch (ArgumentException) { adText1 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnAdText1()
         {
-            // Runs only after the field has been assigned, so an overlong value is already stored
-            // when the exception reaches the caller. A null value clears the text and passes.
+            // Runs only after the field has been assigned; the setter restores the previous value
+            // when the exception leaves this check. A null value clears the text and passes.
             if (adText1 != null && adText1.Length > 57)
             {
                 // The 57-character limit is per line and counts UTF-16 characters, not printed
@@ -391,8 +393,10 @@ namespace Alnotor.Warehouse
             {
                 if (adText2 != value)
                 {
+                    string previous = adText2;
                     adText2 = value;
-                    OnAdText2();
+                    try { OnAdText2(); }
+                    catch (ArgumentException) { adText2 = previous; throw; }
                 }
             }
         }
@@ -418,8 +422,10 @@ namespace Alnotor.Warehouse
             {
                 if (adText3 != value)
                 {
+                    string previous = adText3;
                     adText3 = value;
-                    OnAdText3();
+                    try { OnAdText3(); }
+                    catch (ArgumentException) { adText3 = previous; throw; }
                 }
             }
         }
@@ -448,8 +454,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText1 != value)
                 {
+                    string previous = сlicheText1;
                     сlicheText1 = value;
-                    OnClicheText1();
+                    try { OnClicheText1(); }
+                    catch (ArgumentException) { сlicheText1 = previous; throw; }
                 }
             }
         }
@@ -458,7 +466,7 @@ namespace Alnotor.Warehouse
         {
             // All seventeen cliché lines follow one rule. A changed value must be null or at
             // most 57 characters. The field is assigned
-            // before this check, so the overlong text stays stored when the exception is thrown.
+            // before this check, and the setter restores the previous text when the exception is thrown.
             if (сlicheText1 != null && сlicheText1.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
@@ -476,8 +484,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText2 != value)
                 {
+                    string previous = сlicheText2;
                     сlicheText2 = value;
-                    OnClicheText2();
+                    try { OnClicheText2(); }
+                    catch (ArgumentException) { сlicheText2 = previous; throw; }
                 }
             }
         }
@@ -501,8 +511,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText3 != value)
                 {
+                    string previous = сlicheText3;
                     сlicheText3 = value;
-                    OnClicheText3();
+                    try { OnClicheText3(); }
+                    catch (ArgumentException) { сlicheText3 = previous; throw; }
                 }
             }
         }
@@ -526,8 +538,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText4 != value)
                 {
+                    string previous = сlicheText4;
                     сlicheText4 = value;
-                    OnClicheText4();
+                    try { OnClicheText4(); }
+                    catch (ArgumentException) { сlicheText4 = previous; throw; }
                 }
             }
         }
@@ -551,8 +565,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText5 != value)
                 {
+                    string previous = сlicheText5;
                     сlicheText5 = value;
-                    OnClicheText5();
+                    try { OnClicheText5(); }
+                    catch (ArgumentException) { сlicheText5 = previous; throw; }
                 }
             }
         }
@@ -576,8 +592,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText6 != value)
                 {
+                    string previous = сlicheText6;
                     сlicheText6 = value;
-                    OnClicheText6();
+                    try { OnClicheText6(); }
+                    catch (ArgumentException) { сlicheText6 = previous; throw; }
                 }
             }
         }
@@ -601,8 +619,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText7 != value)
                 {
+                    string previous = сlicheText7;
                     сlicheText7 = value;
-                    OnClicheText7();
+                    try { OnClicheText7(); }
+                    catch (ArgumentException) { сlicheText7 = previous; throw; }
                 }
             }
         }
@@ -626,8 +646,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText8 != value)
                 {
+                    string previous = сlicheText8;
                     сlicheText8 = value;
-                    OnClicheText8();
+                    try { OnClicheText8(); }
+                    catch (ArgumentException) { сlicheText8 = previous; throw; }
                 }
             }
         }
@@ -651,8 +673,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText9 != value)
                 {
+                    string previous = сlicheText9;
                     сlicheText9 = value;
-                    OnClicheText9();
+                    try { OnClicheText9(); }
+                    catch (ArgumentException) { сlicheText9 = previous; throw; }
                 }
             }
         }
@@ -676,8 +700,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText10 != value)
                 {
+                    string previous = сlicheText10;
                     сlicheText10 = value;
-                    OnClicheText10();
+                    try { OnClicheText10(); }
+                    catch (ArgumentException) { сlicheText10 = previous; throw; }
                 }
             }
         }
@@ -701,8 +727,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText11 != value)
                 {
+                    string previous = сlicheText11;
                     сlicheText11 = value;
-                    OnClicheText11();
+                    try { OnClicheText11(); }
+                    catch (ArgumentException) { сlicheText11 = previous; throw; }
                 }
             }
         }
@@ -726,8 +754,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText12 != value)
                 {
+                    string previous = сlicheText12;
                     сlicheText12 = value;
-                    OnClicheText12();
+                    try { OnClicheText12(); }
+                    catch (ArgumentException) { сlicheText12 = previous; throw; }
                 }
             }
         }
@@ -751,8 +781,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText13 != value)
                 {
+                    string previous = сlicheText13;
                     сlicheText13 = value;
-                    OnClicheText13();
+                    try { OnClicheText13(); }
+                    catch (ArgumentException) { сlicheText13 = previous; throw; }
                 }
             }
         }
@@ -776,8 +808,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText14 != value)
                 {
+                    string previous = сlicheText14;
                     сlicheText14 = value;
-                    OnClicheText14();
+                    try { OnClicheText14(); }
+                    catch (ArgumentException) { сlicheText14 = previous; throw; }
                 }
             }
         }
@@ -801,8 +835,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText15 != value)
                 {
+                    string previous = сlicheText15;
                     сlicheText15 = value;
-                    OnClicheText15();
+                    try { OnClicheText15(); }
+                    catch (ArgumentException) { сlicheText15 = previous; throw; }
                 }
             }
         }
@@ -826,8 +862,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText16 != value)
                 {
+                    string previous = сlicheText16;
                     сlicheText16 = value;
-                    OnClicheText16();
+                    try { OnClicheText16(); }
+                    catch (ArgumentException) { сlicheText16 = previous; throw; }
                 }
             }
         }
@@ -851,8 +889,10 @@ namespace Alnotor.Warehouse
             {
                 if (сlicheText17 != value)
                 {
+                    string previous = сlicheText17;
                     сlicheText17 = value;
-                    OnClicheText17();
+                    try { OnClicheText17(); }
+                    catch (ArgumentException) { сlicheText17 = previous; throw; }
                 }
             }
         }
