@@ -75,8 +75,9 @@ namespace Alnotor.Warehouse
             if (String.Equals(name, tableName, StringComparison.OrdinalIgnoreCase))
             {
                 table = value;
+                return;
             }
-            // The parent is set as well, even when the name is this scope's table.
+            // Names other than this table's are forwarded to the parent.
             parentScope.SetVariableValue(name, value);
         }
 
