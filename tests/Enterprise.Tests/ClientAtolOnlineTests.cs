@@ -30,6 +30,11 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SaleReceipt_IsSentAndItsReportRead() { ClientDomain.Get<Runner>().SaleReceipt_IsSentAndItsReportRead(); }
 
+		/// <summary>The last receipt's positions carry the discount or markup of their sum against price times quantity.</summary>
+		[Fact]
+		public void SaleReceipt_PositionsOfSeveralUnitsCarryTheirOwnDiscountOrMarkup() { ClientDomain.Get<Runner>().OnThread("PositionsDiscountAndMarkup"); }
+
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
@@ -123,6 +128,86 @@ namespace Enterprise.Tests
 					CashRegister refused = settings.CreateCashRegister();
 					Assert.True(refused.SetParams(settings));
 					Assert.False(refused.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+				}
+				finally
+				{
+					listener.Close();
+				}
+			}
+
+			/// <summary>Runs the named job on a thread of its own, as SaleReceipt_IsSentAndItsReportRead does.</summary>
+			public void OnThread(string job)
+			{
+				Exception error = null;
+				var step = new Thread(() => { try { GetType().GetMethod(job, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this, null); } catch (System.Reflection.TargetInvocationException e) { error = e.InnerException; } }) { IsBackground = true };
+				step.Start();
+				Assert.True(step.Join(60000), "the register did not finish");
+				if (error != null)
+					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+			}
+
+			/// <summary>A loopback service at /possystem/v4/ that answers each request by its path; returns the register's settings.</summary>
+			static AtolOnline Serve(List<string> asked, Func<string, string> answer, out HttpListener listener)
+			{
+				var l = new TcpListener(IPAddress.Loopback, 0);
+				l.Start();
+				int port = ((IPEndPoint)l.LocalEndpoint).Port;
+				l.Stop();
+				var server = listener = new HttpListener();
+				server.Prefixes.Add("http://127.0.0.1:" + port + "/possystem/v4/");
+				server.Start();
+				new Thread(() =>
+				{
+					try
+					{
+						while (true)
+						{
+							HttpListenerContext context = server.GetContext();
+							using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+								asked.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+							context.Response.KeepAlive = false;
+							byte[] data = Encoding.UTF8.GetBytes(answer(context.Request.Url.AbsolutePath));
+							context.Response.ContentType = "application/json";
+							context.Response.OutputStream.Write(data, 0, data.Length);
+							context.Response.Close();
+						}
+					}
+					catch (HttpListenerException) { }
+					catch (ObjectDisposedException) { }
+					catch (InvalidOperationException) { }
+				}) { IsBackground = true }.Start();
+				return new AtolOnline
+				{
+					BaseURL = "http://127.0.0.1:" + port + "/possystem/v4/",
+					Group = "group1",
+					Login = "user",
+					Password = Encryptor.EncryptString("secret", "ENCRYPTION_KEY_PLACEHOLDER"),
+					INN = "7700000001",
+					Email = "shop@example.org",
+					PaymentAddress = "shop.example.org",
+				};
+			}
+
+			const string Done = "{\"uuid\":\"u1\",\"status\":\"done\",\"device_code\":\"KKT1\",\"timestamp\":\"14.12.2026 02:00:01\",\"payload\":{\"fiscal_receipt_number\":7,\"shift_number\":3,\"total\":59.0,\"ecr_registration_number\":\"RN1\",\"fiscal_document_number\":11,\"fiscal_document_attribute\":12345}}";
+
+			void PositionsDiscountAndMarkup()
+			{
+				var asked = new List<string>();
+				AtolOnline settings = Serve(asked, path => path.EndsWith("/getToken") ? "{\"token\":\"t1\"}" : Done, out HttpListener listener);
+				try
+				{
+					CashRegister register = settings.CreateCashRegister();
+					Assert.True(register.SetParams(settings));
+					Assert.True(register.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					// two at full price, three sold 3.00 cheaper, one sold 2.00 dearer
+					Assert.True(register.SalePosition(new CashRegPositionArgs { Name = "Milk", Price = 10, Quantity = 2, Sum = 20, TaxRate = CRTaxRate.Twenty }));
+					Assert.True(register.SalePosition(new CashRegPositionArgs { Name = "Bread", Price = 10, Quantity = 3, Sum = 27, TaxRate = CRTaxRate.Twenty }));
+					Assert.True(register.SalePosition(new CashRegPositionArgs { Name = "Kefir", Price = 10, Quantity = 1, Sum = 12, TaxRate = CRTaxRate.Twenty }));
+					Assert.True(register.CloseCheckBase("", 59, 59, 0, 0, 0, 0, 0, 0, 0, 0, 0));
+					var receipt = new client::Alnotor.Warehouse.Compact.FiscalDataObjects.Receipt();
+					Assert.True(register.GetLastReceiptInfo(receipt));
+					Assert.Equal(new object[] { 0m, null, 3m, null, null, 2m }, new object[] { receipt.Positions[0].Discount, receipt.Positions[0].Markup,
+						receipt.Positions[1].Discount, receipt.Positions[1].Markup, receipt.Positions[2].Discount, receipt.Positions[2].Markup });
 				}
 				finally
 				{
