@@ -34,6 +34,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SaleReceipt_PositionsOfSeveralUnitsCarryTheirOwnDiscountOrMarkup() { ClientDomain.Get<Runner>().OnThread("PositionsDiscountAndMarkup"); }
 
+		/// <summary>A receipt the service fails while it is polled is reported as failed, not polled for ever.</summary>
+		[Fact]
+		public void SaleReceipt_FailedByTheServiceIsReported() { ClientDomain.Get<Runner>().OnThread("FailedReceipt"); }
 
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
@@ -208,6 +211,26 @@ namespace Enterprise.Tests
 					Assert.True(register.GetLastReceiptInfo(receipt));
 					Assert.Equal(new object[] { 0m, null, 3m, null, null, 2m }, new object[] { receipt.Positions[0].Discount, receipt.Positions[0].Markup,
 						receipt.Positions[1].Discount, receipt.Positions[1].Markup, receipt.Positions[2].Discount, receipt.Positions[2].Markup });
+				}
+				finally
+				{
+					listener.Close();
+				}
+			}
+
+			void FailedReceipt()
+			{
+				var asked = new List<string>();
+				AtolOnline settings = Serve(asked, path => path.EndsWith("/getToken") ? "{\"token\":\"t1\"}"
+					: path.EndsWith("/sell") ? "{\"uuid\":\"u1\",\"status\":\"wait\",\"timestamp\":\"14.12.2026 02:00:00\"}"
+					: "{\"uuid\":\"u1\",\"status\":\"fail\",\"error\":{\"code\":32,\"text\":\"validation failed\",\"type\":\"system\"},\"timestamp\":\"14.12.2026 02:00:01\"}", out HttpListener listener);
+				try
+				{
+					CashRegister register = settings.CreateCashRegister();
+					Assert.True(register.SetParams(settings));
+					Assert.True(register.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					Assert.True(register.SalePosition(new CashRegPositionArgs { Name = "Milk", Price = 10, Quantity = 2, Sum = 20, TaxRate = CRTaxRate.Twenty }));
+					Assert.False(register.CloseCheckBase("", 20, 20, 0, 0, 0, 0, 0, 0, 0, 0, 0));
 				}
 				finally
 				{
