@@ -55,6 +55,33 @@ namespace Enterprise.Tests
 			Assert.Equal(@"C:\Temp\new.txt", runner.AssignPlainText(@"C:\Temp\new.txt"));
 		}
 
+		/// <summary>A classificator condition on a product that lacks the excluded classificator holds, and its Not turns it round.</summary>
+		[Fact]
+		public void ClassificatorCondition_OnAProductWithoutTheExcludedClassificator_HoldsAndItsNotTurnsItRound()
+		{
+			var runner = ClientDomain.Get<Runner>();
+			Assert.True(runner.ProductLacksClassificator(false));
+			Assert.False(runner.ProductLacksClassificator(true));
+		}
+
+		/// <summary>A query of the document lines whose condition names a session value ({pid}) filters, at each run, by the
+		/// value the session holds then; a query with no condition deletes all the lines and reports their count.</summary>
+		[Fact]
+		public void Query_FiltersByTheSessionValueOfEachRun_AndDeletesAllTheLines()
+		{
+			var runner = ClientDomain.Get<Runner>();
+			Assert.Equal(new[] { "1", "2" }, runner.SelectByProductTwice("1", "2"));
+			Assert.Equal("2:0", runner.DeleteAllLines());
+		}
+
+		/// <summary>A product counted under its quantity policy (boxes of 12, then units) with a box chosen: 29 units make
+		/// 2 boxes and 5 units, and its quantity in units is 29, not converted through the box once more.</summary>
+		[Fact]
+		public void QuantityPolicy_SplitsTheQuantity_AndCountsItInUnitsOnce()
+		{
+			Assert.Equal(new[] { 2m, 5m, 29m }, ClientDomain.Get<Runner>().SplitUnderQuantityPolicy(29m));
+		}
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -165,11 +192,64 @@ namespace Enterprise.Tests
 			}
 
 			/// <summary> A new session's assignment action (Source into Target "path"); the variable's value afterwards. </summary>
+			static System.Collections.ArrayList TwoLines()
+			{
+				return new System.Collections.ArrayList { new client::Alnotor.Warehouse.DocumentItem { ProductId = "1" }, new client::Alnotor.Warehouse.DocumentItem { ProductId = "2" } };
+			}
+
+			public string[] SelectByProductTwice(string first, string second)
+			{
+				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
+				var query = new client::Alnotor.Warehouse.Compact.DocumentQuery { WhereExpression = "Item.ProductId == \"{pid}\"" };
+				var selected = new System.Collections.Generic.List<string>();
+				foreach (string pid in new[] { first, second })
+				{
+					new client::Alnotor.Warehouse.Compact.AssignAction { Source = pid, Target = "pid" }.Execute(session);
+					foreach (client::Alnotor.Warehouse.DocumentItem line in query.SelectLines(TwoLines(), session))
+						selected.Add(line.ProductId);
+				}
+				return selected.ToArray();
+			}
+
+			public string DeleteAllLines()
+			{
+				var lines = TwoLines();
+				int deleted = new client::Alnotor.Warehouse.Compact.DocumentQuery().DeleteLines(lines, new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null));
+				return deleted + ":" + lines.Count;
+			}
+
 			public string AssignPlainText(string source)
 			{
 				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
 				new client::Alnotor.Warehouse.Compact.AssignAction { Source = source, Target = "path" }.Execute(session);
 				return session.EvaluateExpression("path") as string;
+			}
+
+			/// <summary> A classificator condition (Not as given) excluding a classificator that the session's product does not have. </summary>
+			public bool ProductLacksClassificator(bool not)
+			{
+				var session = new client::Alnotor.Warehouse.Compact.ActionSession((Document)null, null, null);
+				var product = new client::Alnotor.Warehouse.Product();
+				session["product"] = product;
+				var condition = new client::Alnotor.Warehouse.Compact.ClassificatorCondition { Object = "{product}", Not = not };
+				condition.ExclusiveIds.Add("C1");
+				return condition.Execute(session);
+			}
+
+			/// <summary> The packed product's split of the quantity (boxes, units) and its quantity in units. </summary>
+			public decimal[] SplitUnderQuantityPolicy(decimal quantity)
+			{
+				var product = new client::Alnotor.Warehouse.Product { Id = "p1" };
+				var box = new client::Alnotor.Warehouse.Packing { Id = "box", UnitsQuantity = 12m };
+				product.Packings.Add(box);
+				product.Packings.Add(new client::Alnotor.Warehouse.Packing { Id = "unit", UnitsQuantity = 1m });
+				var policy = new client::Alnotor.Warehouse.QuantityPolicy();
+				policy.PackingIds.Add("box");
+				policy.PackingIds.Add("unit");
+				product.QuantityPolicy = policy;
+				var packed = new client::Alnotor.Warehouse.PackedProduct(product, box);
+				packed.Quantity = quantity;
+				return new[] { packed.Quantities[0].Quantity, packed.Quantities[1].Quantity, packed.QuantityInUnits };
 			}
 
 			public void Operation_ScansTwoProducts_WithTheirQuantities_AndFinishing_SavesTheDocument()
