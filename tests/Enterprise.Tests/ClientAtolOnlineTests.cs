@@ -41,69 +41,20 @@ namespace Enterprise.Tests
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
-			public void SaleReceipt_IsSentAndItsReportRead()
-			{
-				Exception error = null;
-				var step = new Thread(() => { try { SaleReceipt(); } catch (Exception e) { error = e; } }) { IsBackground = true };
-				step.Start();
-				Assert.True(step.Join(60000), "the register did not finish");
-				if (error != null)
-					System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
-			}
+			public void SaleReceipt_IsSentAndItsReportRead() { OnThread("SaleReceipt"); }
 
 			void SaleReceipt()
 			{
 				var asked = new List<string>();
 				bool refuse = false;
-				var l = new TcpListener(IPAddress.Loopback, 0);
-				l.Start();
-				int port = ((IPEndPoint)l.LocalEndpoint).Port;
-				l.Stop();
-				var listener = new HttpListener();
-				listener.Prefixes.Add("http://127.0.0.1:" + port + "/possystem/v4/");
-				listener.Start();
-				new Thread(() =>
-				{
-					try
-					{
-						while (true)
-						{
-							HttpListenerContext context = listener.GetContext();
-							string body;
-							using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-								body = reader.ReadToEnd();
-							string path = context.Request.Url.AbsolutePath;
-							asked.Add(context.Request.HttpMethod + " " + path + " " + context.Request.Headers["Token"] + " " + body);
-							string answer = path.EndsWith("/getToken")
-								? (refuse ? "{\"error\":{\"code\":12,\"text\":\"wrong\",\"type\":\"system\"}}" : "{\"token\":\"t1\"}")
-								: path.EndsWith("/sell")
-									? "{\"uuid\":\"u1\",\"status\":\"wait\",\"timestamp\":\"14.12.2026 02:00:00\"}"
-									: "{\"uuid\":\"u1\",\"status\":\"done\",\"device_code\":\"KKT1\",\"timestamp\":\"14.12.2026 02:00:01\",\"payload\":{\"fiscal_receipt_number\":7,\"shift_number\":3,\"total\":20.0,\"ecr_registration_number\":\"RN1\",\"fiscal_document_number\":11,\"fiscal_document_attribute\":12345}}";
-							// One connection a request: under Mono a request of this test sometimes never reached this listener
-							// (the client waited its timeout, on CI and on two cores here); a kept-alive connection is not reused then.
-							context.Response.KeepAlive = false;
-							byte[] data = Encoding.UTF8.GetBytes(answer);
-							context.Response.ContentType = "application/json";
-							context.Response.OutputStream.Write(data, 0, data.Length);
-							context.Response.Close();
-						}
-					}
-					catch (HttpListenerException) { }
-					catch (ObjectDisposedException) { }
-					catch (InvalidOperationException) { }
-				}) { IsBackground = true }.Start();
+				AtolOnline settings = Serve(asked, path => path.EndsWith("/getToken")
+					? (refuse ? "{\"error\":{\"code\":12,\"text\":\"wrong\",\"type\":\"system\"}}" : "{\"token\":\"t1\"}")
+					: path.EndsWith("/sell")
+						? "{\"uuid\":\"u1\",\"status\":\"wait\",\"timestamp\":\"14.12.2026 02:00:00\"}"
+						: "{\"uuid\":\"u1\",\"status\":\"done\",\"device_code\":\"KKT1\",\"timestamp\":\"14.12.2026 02:00:01\",\"payload\":{\"fiscal_receipt_number\":7,\"shift_number\":3,\"total\":20.0,\"ecr_registration_number\":\"RN1\",\"fiscal_document_number\":11,\"fiscal_document_attribute\":12345}}",
+					out HttpListener listener);
 				try
 				{
-					var settings = new AtolOnline
-					{
-						BaseURL = "http://127.0.0.1:" + port + "/possystem/v4/",
-						Group = "group1",
-						Login = "user",
-						Password = Encryptor.EncryptString("secret", "ENCRYPTION_KEY_PLACEHOLDER"),
-						INN = "7700000001",
-						Email = "shop@example.org",
-						PaymentAddress = "shop.example.org",
-					};
 					CashRegister register = settings.CreateCashRegister();
 					Assert.True(register.SetParams(settings));
 					Assert.True(register.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
@@ -138,7 +89,7 @@ namespace Enterprise.Tests
 				}
 			}
 
-			/// <summary>Runs the named job on a thread of its own, as SaleReceipt_IsSentAndItsReportRead does.</summary>
+			/// <summary>Runs the named job on a thread of its own, as a cash register action's step thread drives the register.</summary>
 			public void OnThread(string job)
 			{
 				Exception error = null;
@@ -167,7 +118,9 @@ namespace Enterprise.Tests
 						{
 							HttpListenerContext context = server.GetContext();
 							using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-								asked.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+								asked.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + context.Request.Headers["Token"] + " " + reader.ReadToEnd());
+							// One connection a request: under Mono a request of this test sometimes never reached this listener
+							// (the client waited its timeout, on CI and on two cores here); a kept-alive connection is not reused then.
 							context.Response.KeepAlive = false;
 							byte[] data = Encoding.UTF8.GetBytes(answer(context.Request.Url.AbsolutePath));
 							context.Response.ContentType = "application/json";

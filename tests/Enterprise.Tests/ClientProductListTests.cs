@@ -75,23 +75,7 @@ namespace Enterprise.Tests
 			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
 			try
 			{
-				var type = new DocumentType { Name = "Приход", Cyclic = true };
-				var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
-				scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
-				type.Actions.Add(scan);
-				var environment = new Environment();
-				environment.DocumentTypes.Add(type);
-				environment.ProductSchema.ServerSide = true;
-				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
-				var products = new ProductCollection();
-				var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
-				product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
-				products.Add(product);
-				products.Add(new Product { Id = "p-2", Name = "Bread" });
-				admin.BeginUploadProducts(true, true, true);
-				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
-				admin.EndUploadProducts(true, true);
-
+				SetServerSideProducts(admin);
 				string got = ClientDriverDomain.Get<Runner>().SearchTheList(url, "mil", "kefir");
 				Assert.True(got == "Milk (piece)|;nothing found", got);
 			}
@@ -113,22 +97,7 @@ namespace Enterprise.Tests
 			var server = ClientExchangeTests.StartServerWithOperator(out root, out url, out admin);
 			try
 			{
-				var type = new DocumentType { Name = "Приход", Cyclic = true };
-				var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
-				scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
-				type.Actions.Add(scan);
-				var environment = new Environment();
-				environment.DocumentTypes.Add(type);
-				environment.ProductSchema.ServerSide = true;
-				admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
-				var products = new ProductCollection();
-				var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
-				product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
-				products.Add(product);
-				admin.BeginUploadProducts(true, true, true);
-				admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
-				admin.EndUploadProducts(true, true);
-
+				SetServerSideProducts(admin);
 				string got = ClientDriverDomain.Get<Runner>().SearchTheListAtOnce(url, "mil");
 				Assert.True(got == "Milk (piece)", got);
 			}
@@ -136,6 +105,30 @@ namespace Enterprise.Tests
 			{
 				DataServerTests.Stop(server, root);
 			}
+		}
+
+		/// <summary>
+		/// Gives the data server a configuration whose products are searched there (its product schema's Server mode), a
+		/// scan step that shows the list, and the products Milk (a piece) and Bread.
+		/// </summary>
+		static void SetServerSideProducts(Alnotor.DataStorage admin)
+		{
+			var type = new DocumentType { Name = "Приход", Cyclic = true };
+			var scan = new ScanAction { Id = "scan", AutoShowSelectionList = true };
+			scan.KeyJumps.Add(new KeyToAction { Key = System.Windows.Forms.Keys.Escape, Action = "return" });
+			type.Actions.Add(scan);
+			var environment = new Environment();
+			environment.DocumentTypes.Add(type);
+			environment.ProductSchema.ServerSide = true;
+			admin.SetEnvironment(WarehouseModel.Serializer.Serialize(environment));
+			var products = new ProductCollection();
+			var product = new Product { Id = "p-1", Name = "Milk", BasePackingId = "pcs" };
+			product.Packings.Add(new Packing { Id = "pcs", Name = "piece", UnitsQuantity = 1m, Barcode = "4600000000011" });
+			products.Add(product);
+			products.Add(new Product { Id = "p-2", Name = "Bread" });
+			admin.BeginUploadProducts(true, true, true);
+			admin.UploadProducts(WarehouseModel.Serializer.Serialize(products));
+			admin.EndUploadProducts(true, true);
 		}
 
 		/// <summary>Runs in the client's domain.</summary>

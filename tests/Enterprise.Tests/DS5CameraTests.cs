@@ -40,11 +40,8 @@ namespace Enterprise.Tests
 		/// <summary>Runs in the client's domain with the DS5 camera beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
-			/// <summary>
-			/// The client's photo step (140's PhotoAction) in an operation: it turns the camera plug-in on, the shoot key takes the
-			/// photo, and the step saves the picture under its path template in the documents folder.
-			/// </summary>
-			public void PhotoStep_InAnOperation_StoresTheCamerasPicture()
+			/// <summary>A blue picture in a temporary BMP that the camera sees (DIRECTSHOW_SCENE); returns its path.</summary>
+			static string BlueScene()
 			{
 				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");
 				using (var image = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
@@ -54,6 +51,16 @@ namespace Enterprise.Tests
 					image.Save(scene, ImageFormat.Bmp);
 				}
 				System.Environment.SetEnvironmentVariable("DIRECTSHOW_SCENE", scene);
+				return scene;
+			}
+
+			/// <summary>
+			/// The client's photo step (140's PhotoAction) in an operation: it turns the camera plug-in on, the shoot key takes the
+			/// photo, and the step saves the picture under its path template in the documents folder.
+			/// </summary>
+			public void PhotoStep_InAnOperation_StoresTheCamerasPicture()
+			{
+				string scene = BlueScene();
 				Form splash = null;
 				try
 				{
@@ -91,14 +98,7 @@ namespace Enterprise.Tests
 			/// </summary>
 			public void PhotoStep_AfterAVariableTarget_StoresTheNextPictureInItsFile()
 			{
-				string scene = Path.Combine(Path.GetTempPath(), "scene-" + Guid.NewGuid().ToString("N") + ".bmp");
-				using (var image = new Bitmap(64, 48, PixelFormat.Format24bppRgb))
-				{
-					using (Graphics g = Graphics.FromImage(image))
-						g.Clear(Color.Blue);
-					image.Save(scene, ImageFormat.Bmp);
-				}
-				System.Environment.SetEnvironmentVariable("DIRECTSHOW_SCENE", scene);
+				string scene = BlueScene();
 				Form splash = null;
 				try
 				{
