@@ -42,6 +42,7 @@ namespace AndroidX.Preference
 
         // Values persist under the preference's key in the default shared preferences.
         ISharedPreferences Store => PreferenceManager.GetDefaultSharedPreferences(null);
+        public ISharedPreferences SharedPreferences => Store;
         protected virtual string GetPersistedString(string defaultReturnValue) => Key == null ? defaultReturnValue : Store.GetString(Key, defaultReturnValue);
         protected virtual bool PersistString(string value) => Key != null && Store.Edit().PutString(Key, value).Commit();
         protected int GetPersistedInt(int defaultReturnValue) => Key == null ? defaultReturnValue : Store.GetInt(Key, defaultReturnValue);

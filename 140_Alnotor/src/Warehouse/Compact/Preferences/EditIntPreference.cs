@@ -50,8 +50,7 @@ namespace Alnotor.Warehouse.Compact.Preferences
                 // The default must be a boxed int, for example from an integer XML attribute; any
                 // other type fails this cast.
                 string tmp = ((int)defaultValue).ToString();
-                // A value already stored is kept; only an unset key takes the default.
-                if (GetPersistedInt(int.MinValue) == int.MinValue)
+                if (SharedPreferences == null || !SharedPreferences.Contains(Key))
                     PersistString(tmp);
                 base.SetDefaultValue(tmp);
             }
