@@ -420,7 +420,7 @@ namespace Alnotor.Infrastructure
             var proc = OpenPage(url, instance != null ? String.Format("/id {0} /fromdesktop", instance.Id) : "/fromdesktop");
             // Blocks the caller until the wizard exits; proc is null if the start failed, and the
             // exit code is not used.
-            if (waitForResult)
+            if (waitForResult && proc != null)
             {
                 proc.WaitForExit();
                 int ret = proc.ExitCode;
