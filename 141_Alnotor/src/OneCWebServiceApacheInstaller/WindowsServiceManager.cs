@@ -76,6 +76,28 @@ namespace OneCWebServiceApacheInstaller
         [DllImport("advapi32.dll", SetLastError = true)]
         public static extern bool CloseServiceHandle(IntPtr hSCObject);
 
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool QueryServiceStatusEx(SafeHandle hService, int infoLevel, IntPtr lpBuffer, int cbBufSize, out int pcbBytesNeeded);
+
+        private static int GetServiceProcessId(ServiceController sc)
+        {
+            // SERVICE_STATUS_PROCESS is 36 bytes; dwProcessId sits at offset 28.
+            IntPtr buffer = Marshal.AllocHGlobal(36);
+            try
+            {
+                int needed;
+                if (!QueryServiceStatusEx(sc.ServiceHandle, 0, buffer, 36, out needed))
+                {
+                    throw new Exception(string.Format("Error querying service: {0}", Marshal.GetLastWin32Error()));
+                }
+                return Marshal.ReadInt32(buffer, 28);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
+
 
         public static void InstallApacheService(string serviceName, string apacheRoot)
         {
@@ -91,7 +113,7 @@ namespace OneCWebServiceApacheInstaller
 
             // "-k runservice" makes httpd run under the Service Control Manager; the service name
             // doubles as its display name.
-            IntPtr serviceHandle = CreateService(serviceManagerHandler, serviceName, serviceName, SERVICE_ALL_ACCESS, SERVICE_WIN32_OWN_PROCESS, SERVICE_AUTO_START, SERVICE_ERROR_NORMAL, BinPath + " -k runservice", null, IntPtr.Zero, null, null, null);
+            IntPtr serviceHandle = CreateService(serviceManagerHandler, serviceName, serviceName, SERVICE_ALL_ACCESS, SERVICE_WIN32_OWN_PROCESS, SERVICE_AUTO_START, SERVICE_ERROR_NORMAL, "\"" + BinPath + "\" -k runservice", null, IntPtr.Zero, null, null, null);
 
             // The last error is read right after the failed call so no other API call can
             // overwrite it.
@@ -164,9 +186,13 @@ namespace OneCWebServiceApacheInstaller
                         // reports not stopped.
                         if (sc.Status != System.ServiceProcess.ServiceControllerStatus.Stopped)
                         {
-                            Process p1 = Process.GetProcessById(Convert.ToInt32(sc.ServiceHandle));
-                            p1.Kill();
-                            p1.WaitForExit();
+                            int pid = GetServiceProcessId(sc);
+                            if (pid != 0)
+                            {
+                                Process p1 = Process.GetProcessById(pid);
+                                p1.Kill();
+                                p1.WaitForExit();
+                            }
                         }
                     }
                 }
