@@ -13,6 +13,7 @@ namespace Alnotor.CompactForms
                 _lastDynUpdated = _lastDynUpdated,
 
                 ActiveForeColor = ActiveForeColor,
+                ActiveBackColor = ActiveBackColor,
                 ActiveContentAlign = ActiveContentAlign,
                 ActiveFont = ActiveFont,
 
