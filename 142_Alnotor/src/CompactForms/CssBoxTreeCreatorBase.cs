@@ -725,14 +725,17 @@ namespace Alnotor.CompactForms
                 ContentAlignment? childAlignment = null;
 
                 // Only the first child that sets an alignment is used. Children without a tag
-                // object inherit the parent's, but a child is only reached here when its tag
-                // object is an HtmlTextBlock, so that assignment never runs.
+                // object inherit the parent's.
                 for (int i = 0; i < box.Boxes.Count; i++)
                 {
                     HtmlTextBlock textBlock = box.Boxes[i].TagObject as HtmlTextBlock;
 
                     if (textBlock == null)
+                    {
+                        if (box.Boxes[i].TagObject == null)
+                            box.Boxes[i].TagObject = box.TagObject;
                         continue;
+                    }
 
                     if (!childAlignment.HasValue && textBlock.HasAlign)
                         childAlignment = textBlock.ContentAlign;
