@@ -244,10 +244,10 @@ namespace Alnotor.CompactForms
             if (inplaceBlock.NeedSelectableBorderParent)
             {
                 Dictionary<string,string> ad = null;
-                if (inplaceBlock.Attributes != null)
+                if (dct != null)
                 {
                     ad = new Dictionary<string,string>();
-                    foreach (var kv in inplaceBlock.Attributes)
+                    foreach (var kv in dct)
                     {
                         ad[kv.Key] = kv.Value;
                     }
@@ -297,14 +297,14 @@ namespace Alnotor.CompactForms
             }
             else
             {
-                var chtag = new HtmlTag("span", false, inplaceBlock.Attributes);
+                var chtag = new HtmlTag("span", false, dct);
                 var hcc = new CssHardBlockControl(inplaceBlock, _ctx.Markuper);
                 var box = new CssBoxCustomControl(hcc, chtag);
                 box.ParentBox = _ctx.CurrentRoot;
                 box.Display = "inline-block";
                 box.HtmlContainer = _ctx.Container;
                 box.TagObject = inplaceBlock;
-                SetCssBoxAttributes(box, inplaceBlock.Attributes, "span");
+                SetCssBoxAttributes(box, dct, "span");
             }
 
             // Создаем контекст
