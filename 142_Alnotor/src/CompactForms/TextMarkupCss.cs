@@ -592,6 +592,12 @@ namespace Alnotor.CompactForms
 				TextMarkupCss.VerifyGlobalCssData();
 				// Data is read again after VerifyGlobalCssData. If no stylesheet could be loaded
 				// it is still null at this point.
+				if (Data == null)
+				{
+					Data = cssData;
+					return;
+				}
+
 				Data.Combine(cssData);
 			}
 
