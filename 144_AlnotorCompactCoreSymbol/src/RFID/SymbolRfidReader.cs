@@ -246,7 +246,7 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                 // Asking the user to find the internal tag happens only when no saved ban list
                 // could be loaded. It therefore runs once per device until a tag is stored
                 // successfully.
-                if (needBanTags)
+                if (needBanTags && reader != null)
                 {
                     if (!LoadBannedTags())
                     {
@@ -329,9 +329,9 @@ namespace Alnotor.Compact.Core.Symbol.RFID
         }
 
         /// <summary>
-        /// The access-stop event calls ProcessWriteResult here and again inside myUpdateStatus. The
-        /// procWitingCnt guard in ProcessWriteResult is what keeps that double call from being
-        /// counted twice when calls overlap.
+        /// The access-stop event calls ProcessWriteResult here and returns, so myUpdateStatus does
+        /// not call it a second time. The procWitingCnt guard in ProcessWriteResult keeps
+        /// overlapping calls from being counted twice.
         /// </summary>
         void Events_StatusNotify(object sender, StatusEventArgs e)
         {
@@ -340,6 +340,7 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                 if (readerIsWritingTags)
                 {
                     ProcessWriteResult();
+                    return;
                 }
                 else if (findingInternalTag)
                 {
@@ -518,7 +519,7 @@ namespace Alnotor.Compact.Core.Symbol.RFID
             {
                 case MelleVia.LockPayload.Blocked: lockPrivil = LOCK_PRIVILEGE.READ_WRITE; break;
                 case MelleVia.LockPayload.WriteBlocked: lockPrivil = LOCK_PRIVILEGE.READ_WRITE; break;
-                case MelleVia.LockPayload.Permanent: lockPrivil = LOCK_PRIVILEGE.PERMA_UNLOCK; break;
+                case MelleVia.LockPayload.Permanent: lockPrivil = LOCK_PRIVILEGE.PERMA_LOCK; break;
                 default: break;
             }
             if (lockPrivil != LOCK_PRIVILEGE.NONE)
@@ -551,7 +552,7 @@ namespace Alnotor.Compact.Core.Symbol.RFID
                     {
                         case MelleVia.LockPayload.Blocked: lockPrivil = LOCK_PRIVILEGE.READ_WRITE; break;
                         case MelleVia.LockPayload.WriteBlocked: lockPrivil = LOCK_PRIVILEGE.WRITE; break;
-                        case MelleVia.LockPayload.Permanent: lockPrivil = LOCK_PRIVILEGE.PERMA_UNLOCK; break;
+                        case MelleVia.LockPayload.Permanent: lockPrivil = LOCK_PRIVILEGE.PERMA_LOCK; break;
                         default: break;
                     }
                     if (lockPrivil != LOCK_PRIVILEGE.NONE)
