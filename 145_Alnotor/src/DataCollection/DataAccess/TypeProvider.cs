@@ -339,6 +339,7 @@ namespace Alnotor.DataCollection.DataAccess
 						t = asm.GetType(typeName);
 						if (t != null)
 						{
+							lock(typesLookup.SyncRoot)
 							if(!typesLookup.ContainsKey(t.Name))
 								typesLookup.Add(t.Name, t);
 							return t;							
@@ -347,6 +348,7 @@ namespace Alnotor.DataCollection.DataAccess
 						t = asm.GetType(ns + '.' + typeName);
 						if(t != null)
 						{
+							lock(typesLookup.SyncRoot)
 							if(!typesLookup.ContainsKey(t.Name))
 								typesLookup.Add(t.Name, t);											
 							return t;
