@@ -138,11 +138,15 @@ namespace Alnotor.DataCollection
 		/// </summary>
 		public void Remove(object value)
 		{
-			// Every chunk is scanned, and each one loses its first matching element. A value
-			// present in several chunks loses one occurrence per chunk.
+			// Chunks are scanned in order, and only the first matching element in the first chunk
+			// that contains the value is removed.
 			foreach(ArrayList arrayListDecl in _list)
 			{
-				if (arrayListDecl.Contains(value)) arrayListDecl.Remove(value);
+				if (arrayListDecl.Contains(value))
+				{
+					arrayListDecl.Remove(value);
+					return;
+				}
 			}
 		}
 
@@ -163,21 +167,32 @@ namespace Alnotor.DataCollection
 		{
 			get 
 			{
-				// The indexer assumes every chunk before the last is full. For example, with
-				// capacity 10000, index 23456 maps to chunk 2, slot 3456. After a Remove this
-				// mapping no longer matches the order in which elements were added.
-				int nPart = index/_nMaxCapacity;
-				int nElementIndex = index%_nMaxCapacity;
+				// The indexer walks the chunks in order, subtracting each chunk's count until the
+				// chunk holding the position is found. After a Remove this mapping no longer
+				// matches the order in which elements were added.
+				int nElementIndex = index;
+				ArrayList arrayList = GetPart(ref nElementIndex);
 
-				return _list[nPart][nElementIndex];
+				return arrayList[nElementIndex];
 			}
 			set
 			{
-				int nPart = index/_nMaxCapacity;
-				int nElementIndex = index%_nMaxCapacity;
+				int nElementIndex = index;
+				ArrayList arrayList = GetPart(ref nElementIndex);
 
-				_list[nPart][nElementIndex] = value;
+				arrayList[nElementIndex] = value;
 			}
+		}
+
+		private ArrayList GetPart(ref int index)
+		{
+			foreach(ArrayList arrayListDecl in _list)
+			{
+				if (index < arrayListDecl.Count) return arrayListDecl;
+				index -= arrayListDecl.Count;
+			}
+
+			throw new ArgumentOutOfRangeException("index");
 		}
 
 		/// <summary>
