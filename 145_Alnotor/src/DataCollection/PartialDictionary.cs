@@ -85,8 +85,11 @@ namespace Alnotor.DataCollection {
             }
 
             // The first bucket with free room takes the key, so buckets fill in order. Adding a
-            // key that already sits in another bucket is not detected; the duplicate lands in the
-            // next free bucket.
+            // key that already sits in any bucket throws, as Dictionary does.
+            if (ContainsKey(key)) {
+                throw new ArgumentException("An item with the same key has already been added.");
+            }
+
             foreach (var bucket in _list) {
                 if (bucket.Count < _nMaxCapacity) {
                     bucket.Add(key, value);
