@@ -57,12 +57,12 @@ namespace Alnotor.DataCollection
                     int innerIndex = subList.IndexOf(item);
                     if (innerIndex != -1)
                     {
-                        // Flat index of the first match; with a capacity of 500, slot 20 in chunk
-                        // 3 gives 3*500+20 = 1520.
-                        result = outerIndex * _nMaxCapacity + innerIndex;
+                        // Flat index of the first match: the sizes of the chunks before it plus
+                        // its slot, as the indexer walks them.
+                        result = outerIndex + innerIndex;
                         break;
                     }
-                    outerIndex++;
+                    outerIndex += subList.Count;
                 }
                 return result;
             }
@@ -87,10 +87,11 @@ namespace Alnotor.DataCollection
                     _rwLock.AcquireReaderLock(Timeout);
                     lockAcquired = true;
 
-                    // Assumes all chunks before the last are full, as Add keeps them; index 1234
-                    // with capacity 500 gives chunk 2, slot 234.
-                    int outerIndex = index / _nMaxCapacity; // Находим внешний блок списка
-                    int innerIndex = index % _nMaxCapacity; // Получаем внутренний индекс
+                    // Walks the chunks by their actual sizes, since a Remove can leave a chunk short.
+                    int outerIndex = 0; // Находим внешний блок списка
+                    int innerIndex = index; // Получаем внутренний индекс
+                    while (outerIndex < _list.Count && innerIndex >= _list[outerIndex].Count)
+                        innerIndex -= _list[outerIndex++].Count;
                     return _list[outerIndex][innerIndex];
                 }
                 catch (ApplicationException ex)
@@ -111,8 +112,10 @@ namespace Alnotor.DataCollection
                     _rwLock.AcquireWriterLock(Timeout);
                     lockAcquired = true;
 
-                    int outerIndex = index / _nMaxCapacity; // Находим внешний блок списка
-                    int innerIndex = index % _nMaxCapacity; // Получаем внутренний индекс
+                    int outerIndex = 0; // Находим внешний блок списка
+                    int innerIndex = index; // Получаем внутренний индекс
+                    while (outerIndex < _list.Count && innerIndex >= _list[outerIndex].Count)
+                        innerIndex -= _list[outerIndex++].Count;
                     _list[outerIndex][innerIndex] = value;
                 }
                 catch (ApplicationException ex)
@@ -135,12 +138,11 @@ namespace Alnotor.DataCollection
                 _rwLock.AcquireWriterLock(Timeout);
                 lockAcquired = true;
 
-                // New items go to the first chunk with room, so a Remove can make later Adds land
-                // inside the list instead of at the end, and it breaks the full-chunk rule the
-                // indexer relies on.
+                // New items go only to the last chunk, if it has room, so they always land at the
+                // end of the list.
                 foreach (List<T> subList in _list)
                 {
-                    if (subList.Count >= _nMaxCapacity) continue;
+                    if (subList != _list[_list.Count - 1] || subList.Count >= _nMaxCapacity) continue;
 
                     // На этом подсписке найдется место
                     subList.Add(item);
