@@ -249,6 +249,7 @@ namespace Alnotor.DataCollection.Xml
             if (stringValue == null)
             {
                 bag.writer.WriteString(NullValue);
+                bag.writer.WriteEndElement();
             }
             else if (stringValue.Length == 0)
             {
@@ -627,7 +628,15 @@ namespace Alnotor.DataCollection.Xml
         /// </summary>
         public void Serialize(object root, ISerializationHelper helper, string filename)
         {
-            Serialize(root, helper, new XmlTextWriter(filename, Encoding.UTF8), false);
+            XmlTextWriter writer = new XmlTextWriter(filename, Encoding.UTF8);
+            try
+            {
+                Serialize(root, helper, writer, false);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
 
@@ -670,7 +679,15 @@ namespace Alnotor.DataCollection.Xml
         /// </summary>
         public IDictionary<object, UInt32> SerializeWithIndex(object root, ISerializationHelper helper, string filename)
         {
-            return Serialize(root, helper, new XmlTextWriter(filename, Encoding.UTF8), true);
+            XmlTextWriter writer = new XmlTextWriter(filename, Encoding.UTF8);
+            try
+            {
+                return Serialize(root, helper, writer, true);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
 
 
@@ -1668,7 +1685,7 @@ namespace Alnotor.DataCollection.Xml
         {
             StringReader stringReader = new StringReader(xml);
             XmlReader xmlReader = CreateReader(stringReader);
-            return Deserialize(xmlReader);
+            return Deserialize(xmlReader, helper ?? this.helper);
         }
 
 
