@@ -186,9 +186,8 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             }
             catch (System.Exception ex)
             {
-                // When the exact match fails, the first declared method whose name contains
-                // strName is used, ignoring parameters, so an overloaded or similar name can pick
-                // the wrong method.
+                // When the exact match fails, the first declared method named strName is used,
+                // ignoring parameters, so an overloaded name can pick the wrong method.
                 method = FindMethod(strName, arrParams);
                 if(method == null)
                 {
@@ -204,7 +203,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             var arrMethods = this._class.GetDeclaredMethods();
             foreach(var m in arrMethods)
             {
-                if (m.Name.Contains(strName))
+                if (m.Name == strName)
                     return m;
             }
             
