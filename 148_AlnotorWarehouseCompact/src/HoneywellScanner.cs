@@ -54,6 +54,7 @@ namespace Alnotor.Warehouse.Compact {
 
 			// Re-arms the trigger after release; the key-down handler removed itself when the scan
 			// started.
+			FormControl.GlobalKeyDown -= FormControl_GlobalKeyDown;
 			FormControl.GlobalKeyDown += new KeyEventHandler(FormControl_GlobalKeyDown);
 		}
 
