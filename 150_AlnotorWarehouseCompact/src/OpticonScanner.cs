@@ -58,10 +58,10 @@ namespace Alnotor.Warehouse.Compact
             if (this.scanPressed)
                 return;
             // turn on scanning by SCAN button
-            if (bd != null && this.isTurnOn && e.KeyCode == OpticonScanner.SCAN_KEY1)
+            if (bd != null && this.isTurnOn && (e.KeyCode == Keys.F5 || e.KeyCode == Keys.F17))
             {
                 // The pressed key is remembered so that only its release stops the read.
-                this.activeScanKey = OpticonScanner.SCAN_KEY1;
+                this.activeScanKey = e.KeyCode;
                 e.Handled = true;
                 this.scanPressed = true;
                 try
