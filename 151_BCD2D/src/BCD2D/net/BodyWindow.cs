@@ -1229,12 +1229,12 @@ namespace BCD2D.net
 
 		public bool SetCodeInfo(_CODE39SET pSetting)
 		{
-			byte mask = g_pFWData[CODE39_SETUP_OFFSET];
-
 			// Code39 is the only setter that reads the engine first and then pushes the result.
 			// All other SetCodeInfo overloads change only the cached block until
 			// SetBarCode_Settings runs.
 			GetBarCode_Settings(true);
+
+			byte mask = g_pFWData[CODE39_SETUP_OFFSET];
 
 			if (Convert.ToBoolean(pSetting.Mask & CODE39_ENABLE))
 			{
@@ -2110,7 +2110,7 @@ namespace BCD2D.net
 
 					Thread.Sleep(300);
 
-					if (RcvBuffer[total - 3] == PACKET_START && RcvBuffer[total - 2] == PACKET_COMMAND_DATA && RcvBuffer[total - 1] == PACKET_END)
+					if (RcvBuffer[readbytes - 3] == PACKET_START && RcvBuffer[readbytes - 2] == PACKET_COMMAND_DATA && RcvBuffer[readbytes - 1] == PACKET_END)
 					{
 						fstatus = false;
 					}
@@ -2132,7 +2132,8 @@ namespace BCD2D.net
 		}
 
 		/// <summary>
-		/// Enabling reads the settings and, when the engine reports code-ID on, sends them back.
+		/// Enabling reads the settings and, when the engine reports code-ID on, turns the prefix
+		/// table on and sends them back.
 		/// Disabling clears the prefix table (only if code-ID was on) and always sends. Every
 		/// BarcodeException is caught and turned into false.
 		/// </summary>
@@ -2158,6 +2159,7 @@ namespace BCD2D.net
 				{
 					try
 					{
+						SetCodeiDSupport(true);
 						SetBarCode_Settings();
 					}
 					catch (BarcodeException e)
@@ -2192,9 +2194,9 @@ namespace BCD2D.net
 
 		public bool SetCodeiDSupport(bool bEnable)
 		{
-			// The prefix table changes only while byte 29 has the disable bit set. Otherwise
-			// nothing is written and false is returned.
-			if (Convert.ToBoolean((g_pFWData[29]) & CODEID_Disable))
+			// Enabling changes the prefix table only while byte 29 has the disable bit set, and
+			// disabling only while it is clear. Otherwise nothing is written and false is returned.
+			if (Convert.ToBoolean((g_pFWData[29]) & CODEID_Disable) == bEnable)
 			{
 				if (bEnable)
 				{
@@ -2265,7 +2267,7 @@ namespace BCD2D.net
 		/// <summary>
 		/// This powers the engine through KernelIoControl, opens the serial port and reads the
 		/// 128-byte settings block into g_pFWData. It returns m_bCodeID when a complete frame
-		/// arrives, whether or not its checksum matches. Otherwise it throws BarcodeException.
+		/// with a matching checksum arrives. Otherwise it throws BarcodeException.
 		/// </summary>
 		public bool GetBarCode_Settings(bool bEnable)
 		{
@@ -2287,7 +2289,17 @@ namespace BCD2D.net
 
 			Thread.Sleep(300);
 
-			commDevice.Init();
+			// A port that cannot be opened powers the engine down again.
+			try
+			{
+				commDevice.Init();
+			}
+			catch (BarcodeException)
+			{
+				StopScan();
+
+				throw;
+			}
 
 			commDevice.Send((byte)PACKET_STANDBY);
 
@@ -2328,9 +2340,9 @@ namespace BCD2D.net
 					Thread.Sleep(300);
 
 					// A reply counts as complete only when its last three bytes are START, DATA
-					// and END. A reply with fewer than three bytes so far would index before the
-					// buffer start.
-					if (FWData[cnt - 3] == PACKET_START &&
+					// and END. A reply with fewer than three bytes so far keeps waiting for more
+					// data.
+					if (cnt >= 3 && FWData[cnt - 3] == PACKET_START &&
 						FWData[cnt - 2] == PACKET_COMMAND_DATA &&
 						FWData[cnt - 1] == PACKET_END)
 					{
@@ -2350,7 +2362,7 @@ namespace BCD2D.net
 						}
 
 						if (cksum != cksum2)
-							return m_bCodeID;
+							break;
 
 						// The lead byte at index 0 is dropped, so g_pFWData[0] holds frame byte 1.
 						// Every *_OFFSET constant indexes this shifted copy, not the raw frame.
@@ -2365,8 +2377,8 @@ namespace BCD2D.net
 			if (fstatus == false)
 				return m_bCodeID;
 
-			// This is reached only when ReceiveData returns 0 before a complete frame arrives. The
-			// engine is powered down before the exception is thrown.
+			// This is reached when ReceiveData returns 0 before a complete frame arrives, or when
+			// the checksum does not match. The engine is powered down before the exception is thrown.
 			commDevice.ClosePort();
 
 			if (!(KernelIoControl(0x10100D4, IntPtr.Zero, 0, t1, 0, ref iOutBytes)))
@@ -2466,8 +2478,8 @@ namespace BCD2D.net
 				else if (bSetCodeID == true)
 				{
 					// The code type is the ASCII digit minus '0'. Letters from the prefix table
-					// give values above 9, for example 'A' gives 17.
-					m_nCodeType = eachchar - 0x30;
+					// give values above 9, for example 'A' gives 10.
+					m_nCodeType = eachchar >= 'A' ? eachchar - 'A' + 10 : eachchar - 0x30;
 				}
 				else
 					m_StrBarCodeData = m_StrBarCodeData + Chr(eachchar).ToString();
@@ -2481,7 +2493,9 @@ namespace BCD2D.net
 			}
 
 			// The result is cut to m_unLen characters, which counts every byte before the
-			// terminator.
+			// terminator except the code-ID prefix.
+			if (bSetCodeID == true && m_unLen > 0)
+				m_unLen--;
 			m_StrBarCodeData = m_StrBarCodeData.Substring(0, (int)m_unLen);
 
 			return m_StrBarCodeData;
@@ -2565,7 +2579,7 @@ namespace BCD2D.net
 			if (hPort != (System.IntPtr)INVALID_HANDLE)
 			{
 
-				bRet = DeviceIoControl(hPort, IOC_ReadBarCode, IntPtr.Zero, 0, BarCodeData, Marshal.SizeOf(BarCodeData), ref iReturnedBytes, IntPtr.Zero);
+				bRet = DeviceIoControl(hPort, IOC_ReadBarCode, IntPtr.Zero, 0, BarCodeData, BarCodeData.Length, ref iReturnedBytes, IntPtr.Zero);
 
 				if (!bRet)
 				{
