@@ -220,8 +220,7 @@ namespace BCD2D.net
 
 		private void SetConnectionTimeOut()
 		{
-			// These values are only stored in the field; nothing shown here passes them to
-			// CESetCommTimeouts.
+			// These values are stored in the field and then passed to CESetCommTimeouts.
 			commTimeout = new CommTimeout();
 			// With uint.MaxValue as the interval and both totals at 0, a read returns at once with
 			// whatever bytes are already queued, possibly zero.
@@ -230,6 +229,7 @@ namespace BCD2D.net
 			commTimeout.ReadTotalTimeoutMultiplier = 0;
 			commTimeout.WriteTotalTimeoutConstant = 5;
 			commTimeout.WriteTotalTimeoutMultiplier = 0;
+			CESetCommTimeouts( hPort, commTimeout );
 		}
 
 
@@ -243,6 +243,8 @@ namespace BCD2D.net
 			// The order matters: the queue, state and event mask all need the handle this call
 			// returns.
 			hPort = OpenPort();			// Open specified id port
+			if( hPort == (IntPtr)INVALID_HANDLE )
+				throw new BarcodeException( "Unable to open port " + sPort );
 			SetupComm();				// Setup communication specifications ( comm size only ) 
 			SetDCB();					// Setup Device Control Block ( baudrate, #of bits, False,etc )
 			SetConnectionTimeOut();		// Setup Timeout specifications
@@ -287,7 +289,9 @@ namespace BCD2D.net
 					if( !(Convert.ToBoolean( CEWaitCommEvent( hPort, ref productEvent, IntPtr.Zero ) ) ) )
 					{
 						CEWaitForSingleObject( ClosePortEvent, 1000 );
-						ThreadEvent.Reset();
+						ManualResetEvent threadEvent = ThreadEvent;
+						if( threadEvent != null )
+							threadEvent.Reset();
 						break;
 					}
 					
@@ -433,20 +437,33 @@ namespace BCD2D.net
 		}
 
 		/// <summary>
-		/// Holds only the four fields used here. Its layout is what is marshaled to SetCommState.
+		/// Mirrors the native DCB. Its layout is what is marshaled to SetCommState.
 		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
 		class DeviceControlBlock
 		{
+			public uint	DCBlength = (uint)Marshal.SizeOf(typeof(DeviceControlBlock));
 			public uint	BaudRate;
+			public uint	fFlags = 1;		// fBinary
+			public ushort	wReserved;
+			public ushort	XonLim;
+			public ushort	XoffLim;
 			public byte	Size;
 			public byte	Parity;
 			public byte	StopBits;
+			public byte	XonChar;
+			public byte	XoffChar;
+			public byte	ErrorChar;
+			public byte	EofChar;
+			public byte	EvtChar;
+			public ushort	wReserved1;
 		}
 
 		/// <summary>
 		/// Field order must stay as it is, because the layout is what the native timeouts call
 		/// would read.
 		/// </summary>
+		[StructLayout(LayoutKind.Sequential)]
 		class CommTimeout
 		{
 			public uint ReadIntervalTimeout;
