@@ -88,17 +88,17 @@ namespace BCD2D.net
         public static extern int RegDeleteValue(IntPtr hKey, string lpValueName);
 
         /// <summary>
-        /// A [Out] string cannot take text back from native code; the name buffer passed in is not
-        /// filled.
+        /// The name is written into the StringBuilder passed in, which must hold at least cbName
+        /// characters.
         /// </summary>
         [DllImport("CoreDLL.DLL")]
-        public static extern int RegEnumKey(IntPtr hKey, int dwIndex, [Out] string lpName, int cbName);
+        public static extern int RegEnumKey(IntPtr hKey, int dwIndex, StringBuilder lpName, int cbName);
 
         [DllImport("CoreDll.DLL")]
-        public static extern int RegEnumKeyEx(IntPtr hKey, int dwIndex, [Out] string lpName, ref int lpcbName, int lpReserved, [Out] string lpClass, ref int lpcbClass, int lpftLastWriteTime);
+        public static extern int RegEnumKeyEx(IntPtr hKey, int dwIndex, StringBuilder lpName, ref int lpcbName, int lpReserved, StringBuilder lpClass, ref int lpcbClass, int lpftLastWriteTime);
 
         [DllImport("CoreDLL.DLL")]
-        public static extern int RegEnumValue(IntPtr hKey, int dwIndex, [Out] string lpValueName, ref int lpcbValueName, ref int lpReserved, ref int lpType, ref byte lpData, ref int lpcbData);
+        public static extern int RegEnumValue(IntPtr hKey, int dwIndex, StringBuilder lpValueName, ref int lpcbValueName, ref int lpReserved, ref int lpType, ref byte lpData, ref int lpcbData);
 
         [DllImport("CoreDLL.DLL")]
         public static extern int RegLoadKey(IntPtr hKey, string lpSubKey, string lpFile);
@@ -116,7 +116,7 @@ namespace BCD2D.net
         public static extern int RegOpenKeyEx(IntPtr hKey, [MarshalAs(UnmanagedType.LPWStr)] string lpSubKey, Int32 ulOptions, Int32 samDesired, ref IntPtr phkResult);
                
         [DllImport("CoreDLL.DLL")]
-        public static extern int RegQueryValue(IntPtr hKey, string lpSubKey, string lpValue, ref int lpcbValue);
+        public static extern int RegQueryValue(IntPtr hKey, string lpSubKey, StringBuilder lpValue, ref int lpcbValue);
 
         /// <summary>
         /// The IntPtr overload needs lpcbData set to the buffer size in bytes; on return it holds
