@@ -18,6 +18,7 @@ namespace Alnotor.ZalvaVik.Desktop
         private readonly AuthorizationService _authorizationService;
         private readonly AuthorizationOptions _authorizationOptions;
         private bool _skipEnabled;
+        private int _authorizeVersion;
 
         public LKAuthorizationPage(StartWizard wizard)
         {
@@ -141,6 +142,7 @@ namespace Alnotor.ZalvaVik.Desktop
 
         private async Task Authorize()
         {
+            var version = ++_authorizeVersion;
             Login.Visibility = Visibility.Hidden;
             Cancel.Visibility = Visibility.Visible;
             LKWait.Visibility = Visibility.Visible;
@@ -149,6 +151,8 @@ namespace Alnotor.ZalvaVik.Desktop
             LKWait.IsAdornerVisible = true;
 
             var tables = await _authorizationService.Authorize();
+            if (version != _authorizeVersion)
+                return;
 
             // A null result means the service could not be reached, and the user only gets the
             // message below.
@@ -156,6 +160,8 @@ namespace Alnotor.ZalvaVik.Desktop
             {
                 var getUserInfoTask = _authorizationService.GetUserInformation(tables);
                 await getUserInfoTask;
+                if (version != _authorizeVersion)
+                    return;
 
                 var userInfo = getUserInfoTask.Result;
                 LKConnectionSettings.SaveAlnotorUserInfoFile(userInfo);
@@ -192,12 +198,17 @@ namespace Alnotor.ZalvaVik.Desktop
             }
             else
             {
+                Login.Visibility = Visibility.Visible;
+                Cancel.Visibility = Visibility.Hidden;
+                LKWait.Visibility = Visibility.Hidden;
+                LKWait.IsAdornerVisible = false;
                 MessageBox.Show(MultiLang.TR.Translate("ClMsg-1", "Failed to connect to personal-account.example. Please check the status of your internet connection and try again later."));
             }
         }
 
         private void Cancel_Click(object sender, RoutedEventArgs e)
         {
+            _authorizeVersion++;
             Login.Visibility = Visibility.Visible;
             Cancel.Visibility = Visibility.Hidden;
             LKWait.Visibility = Visibility.Hidden;
