@@ -172,7 +172,7 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud {
                     Thread.Sleep(1000);
                     if (MSCloudLiteConnectionSettings.IsMSCloudLiteConnectionError)
                         break;
-                    if(connector.IsConnected == true)
+                    if(connector?.IsConnected == true)
                     {
                         this.ConnectionSuccess = true;
                         break;
