@@ -228,11 +228,12 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud {
             }
             catch (Exception ex)
             {
+                Log.Write("Waiting for internet exchange registration failed: " + ex.Message, Log.LogType.Info);
                 this.http?.Close();            
                 this.http = null;              
             }
 
-            if (!this.breakedUp)
+            if (!this.breakedUp && ctx != null)
             {
                 StartWizard.WizardWindow?.Activate();
 
@@ -337,7 +338,7 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud {
                     Thread.Sleep(1000);
                     if (MSCloudLiteConnectionSettings.IsMSCloudLiteConnectionError)
                         break;
-                    if (connector.IsConnected == true)
+                    if (connector?.IsConnected == true)
                     {
                         this.ConnectionSuccess = true;
                         break;
