@@ -224,8 +224,10 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud
                                 IsNew = true,
                             } });
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            exchangeErrorInternal = ex.Message;
+                            MSCloudLiteConnectionSettings.IsMSCloudLiteConnectionError = true;
                             OnPropertiesChanged?.Invoke();
                             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
                             return;
@@ -237,9 +239,17 @@ namespace Alnotor.ZalvaVik.Desktop.Products.Cloud
                         MSCloudLiteConnectionSettings.IsMSCloudLiteConnectionError = true;
                         OnPropertiesChanged?.Invoke();
                         PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
+                        return;
                     }
                 }
-                // The not-connected and null-connector paths also reach this wait. While the error
+                else
+                {
+                    MSCloudLiteConnectionSettings.IsMSCloudLiteConnectionError = true;
+                    OnPropertiesChanged?.Invoke();
+                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
+                    return;
+                }
+                // Only a successful registration reaches this wait. While the error
                 // flag is set, ExchangeSuccessVisibility keeps the success panel hidden even after
                 // ExchangeSuccess becomes true. The wait is 3 * 1000 = 3000 ms.
                 Thread.Sleep(3 * 1000);
