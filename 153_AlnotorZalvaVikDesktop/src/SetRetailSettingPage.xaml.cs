@@ -63,8 +63,8 @@ namespace Alnotor.ZalvaVik.Desktop
                 }
                 if (!_proccesingVisibility && _parent != null)
                 {
-                    _parent.BackEnabled = false;
-                    _parent.ForwardEnabled = false;
+                    _parent.BackEnabled = true;
+                    _parent.ForwardEnabled = true;
                 }
                 OnPropertyChanged();
             }
@@ -82,7 +82,7 @@ namespace Alnotor.ZalvaVik.Desktop
             if (Uri.TryCreate(Url, UriKind.Absolute, out urlSevece) == false)
                 throw new ArgumentException(MultiLang.TR.Translate("SRDM-2", "Invalid SetRetail server address entered"));
 
-            if (urlSevece.Port != 80)
+            if (urlSevece.Port != 80 && !(urlSevece.Scheme == Uri.UriSchemeHttps && urlSevece.IsDefaultPort))
                 throw new ArgumentException(MultiLang.TR.Translate("SRDM-3", "Enter the port as a separate value"));
 
             if (string.IsNullOrEmpty(Port))
@@ -189,6 +189,11 @@ namespace Alnotor.ZalvaVik.Desktop
 
         private void Close_Executed(object sender, ExecutedRoutedEventArgs e)
         {
+            if (e.Parameter is bool && ((bool)e.Parameter) == false)
+            {
+                ApplicationCommands.Close.Execute(false, Parent as IInputElement);
+                return;
+            }
             // The lock and flag stop a second save from starting while one is running.
             lock (_locker)
             {
