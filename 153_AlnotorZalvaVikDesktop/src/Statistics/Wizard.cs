@@ -332,9 +332,14 @@ namespace Alnotor.ZalvaVik.Desktop.Statistics
                 }
                 finally
                 {
-                    SendStatistics();
-
-                    Instance.Dispose();
+                    try
+                    {
+                        Instance.Dispose();
+                    }
+                    finally
+                    {
+                        SendStatistics();
+                    }
                     // Dropped pages and the current page are not cleared here.
                     ConfigurationCommonValues.Clear();
                     _visitedPages.Clear();
