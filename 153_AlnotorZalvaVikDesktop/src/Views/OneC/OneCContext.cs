@@ -884,6 +884,7 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
                         Application.Current.Dispatcher.BeginInvoke((ThreadStart)FinishMainBaseConfiguring);
                     }
                 });
+                waitTask.IsBackground = true;
                 waitTask.Start();
 
                 // The launched executable may be a starter that hands off to another process and
@@ -1263,12 +1264,14 @@ namespace Alnotor.ZalvaVik.Desktop.Views.OneC
                     // picked base is used instead, which may be "8.2/8.3".
                     if (this.OneCInfo.ConnectedBase1CVersion.Major == 0 && newSelectedBase != null)
                     {
+                        bs.Version = newSelectedBase.OneCVersion;
                         if (newSelectedBase.OneCVersion == "8.2/8.3")
                         {
                             var oneCVersion = OneCVersionLocation.GetOneCRegisteredVersion(); 
                             var oneCVer = new Version(oneCVersion.Major, oneCVersion.Minor).ToString();                            
+                            if (oneCVersion.Major != 0)
+                                bs.Version = oneCVer;
                         }
-                        bs.Version = newSelectedBase.OneCVersion;
                     }
                     else
                     {
