@@ -200,7 +200,7 @@ namespace Alnotor.CompactForms.ActionBar
 
 		public override void SetAlpha(int alpha)
 		{
-			this.Alpha = alpha;
+			this.tilePaint.Alpha = alpha;
 		}
 
 		public override void SetColorFilter(ColorFilter colorFilter)
