@@ -263,7 +263,7 @@ namespace Alnotor.CompactForms.ActionBar
         /// </summary>
         private void DeleteSubMenu()
         {
-            _baseActivity.Menu.RemoveItem(SubMenuId);
+            _baseActivity.Menu?.RemoveItem(SubMenuId);
             if (_submenu != null)
             {
                 _submenu.Dispose();
