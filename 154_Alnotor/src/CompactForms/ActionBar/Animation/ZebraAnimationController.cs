@@ -87,12 +87,15 @@ namespace Alnotor.CompactForms.ActionBar.Animation
 
         public void StartAnimation()
         {
-            if (_disposed || _isAnimationRunning)
+            if (_disposed)
                 return;
 
             // Starting cancels any pending delayed stop, so a new exchange is not cut off by an
             // older Online timer.
             CancelDelayedStop();
+            if (_isAnimationRunning)
+                return;
+
             _animationStartedUtc = DateTime.UtcNow;
             _loadingAnimation?.Start();
             _isAnimationRunning = true;
