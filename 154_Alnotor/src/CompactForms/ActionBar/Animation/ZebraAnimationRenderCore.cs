@@ -60,7 +60,7 @@ public class ZebraAnimationRenderCore : Drawable, IDisposable
     public void Dispose()
     {
         Dispose(true);
-        GC.SuppressFinalize(this);
+        base.Dispose();
     }
 
     private void Dispose(bool disposing)
@@ -305,7 +305,7 @@ public class ZebraAnimationRenderCore : Drawable, IDisposable
                 while (x < w)
                 {
                     matrix.SetTranslate(x, 0);
-                    _progressCanvas.DrawBitmap(_stripeTile, matrix, _tilePaint);
+                    _progressCanvas.DrawBitmap(_stripeTile, matrix, null);
                     x += tw;
                 }
 
@@ -332,6 +332,9 @@ public class ZebraAnimationRenderCore : Drawable, IDisposable
             {
                 if (_speedTransitionAnimator != null)
                 {
+                    _speedTransitionAnimator.Update -= OnSpeedAndWidthTransitionUpdate;
+                    _speedTransitionAnimator.AnimationEnd -= OnSpeedAndWidthTransitionEnd;
+                    _speedTransitionAnimator.AnimationCancel -= OnSpeedAndWidthTransitionEnd;
                     SafeDisposeAnimator(_speedTransitionAnimator);
                     _speedTransitionAnimator = null;
                 }
@@ -682,6 +685,9 @@ public class ZebraAnimationRenderCore : Drawable, IDisposable
             {
                 if (_speedTransitionAnimator != null)
                 {
+                    _speedTransitionAnimator.Update -= OnSpeedAndWidthTransitionUpdate;
+                    _speedTransitionAnimator.AnimationEnd -= OnSpeedAndWidthTransitionEnd;
+                    _speedTransitionAnimator.AnimationCancel -= OnSpeedAndWidthTransitionEnd;
                     SafeDisposeAnimator(_speedTransitionAnimator);
                     _speedTransitionAnimator = null;
                 }
@@ -707,7 +713,7 @@ public class ZebraAnimationRenderCore : Drawable, IDisposable
     
     public override void SetAlpha(int alpha)
     {
-        Alpha = alpha;
+        if (_tilePaint != null) _tilePaint.Alpha = alpha;
     }
 
     public override void SetColorFilter(ColorFilter? colorFilter)
