@@ -54,7 +54,12 @@ namespace Alnotor.CompactForms
 
 		public override bool OnKeyDown(Keycode keyCode, KeyEvent e)
 		{
-			KeyEventArgs args = new KeyEventArgs(false, e.KeyCode, e);
+			return HandleKeyDown(new KeyEventArgs(false, e.KeyCode, e));
+		}
+
+		private bool HandleKeyDown(KeyEventArgs args)
+		{
+			KeyEvent e = args.Event;
 			if (KeyDown != null)
 				KeyDown(this, args);
 			bool result;
@@ -108,7 +113,7 @@ namespace Alnotor.CompactForms
 
 		void IKeysDispatcher.AcceptKeyDown(KeyEventArgs e)
 		{
-			OnKeyDown(e.KeyCode, e.Event);
+			HandleKeyDown(e);
 		}
 
 		void IKeysDispatcher.AcceptKeyUp(KeyEventArgs e)
