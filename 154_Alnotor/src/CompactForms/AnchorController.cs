@@ -90,15 +90,19 @@ namespace Alnotor.CompactForms
 				//исходным размером родителя считается его ADesignSize
 				if (parentControl is IAnchorHost)
 				{
-                    // Only an IAnchorHost parent records the control's start point and size here;
-                    // for other parents those come from control_Resize.
+                    // The control's start point and size are recorded here for every parent;
+                    // later changes made elsewhere come from control_Resize.
                     IAnchorHost parentAsAdv = parentControl as IAnchorHost;
 					controlStartPoint = control.Location;
 					parentOldSize = parentAsAdv.ADesignSize;
 					controlOldSize = control.Size;
 				}
 				else
+				{
+					controlStartPoint = control.Location;
+					controlOldSize = control.Size;
 					parentOldSize = parentControl.ClientSize;
+				}
 			}
 		}
 
