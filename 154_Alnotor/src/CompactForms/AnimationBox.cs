@@ -318,8 +318,11 @@ namespace Alnotor.CompactForms
                             }
                         case PictureBoxSizeMode.CenterImage:
                             {
-                                e.Graphics.DrawImage(this.currentFrame, this.ClientRectangle,
-                                    0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height, GraphicsUnit.Pixel, wAttr);
+                                e.Graphics.DrawImage(this.currentFrame, new Rectangle(
+                                    this.ClientRectangle.X + (this.ClientRectangle.Width - this.currentFrame.Width) / 2,
+                                    this.ClientRectangle.Y + (this.ClientRectangle.Height - this.currentFrame.Height) / 2,
+                                    this.currentFrame.Width, this.currentFrame.Height),
+                                    0, 0, this.currentFrame.Width, this.currentFrame.Height, GraphicsUnit.Pixel, wAttr);
                                 break;
                             }
                         case PictureBoxSizeMode.StretchImage:
@@ -345,8 +348,11 @@ namespace Alnotor.CompactForms
                             }
                         case PictureBoxSizeMode.CenterImage:
                             {
-                                e.Graphics.DrawImage(this.currentFrame, this.ClientRectangle,
-                                    0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height, GraphicsUnit.Pixel, wAttr);
+                                e.Graphics.DrawImage(this.currentFrame, new Rectangle(
+                                    this.ClientRectangle.X + (this.ClientRectangle.Width - this.currentFrame.Width) / 2,
+                                    this.ClientRectangle.Y + (this.ClientRectangle.Height - this.currentFrame.Height) / 2,
+                                    this.currentFrame.Width, this.currentFrame.Height),
+                                    0, 0, this.currentFrame.Width, this.currentFrame.Height, GraphicsUnit.Pixel, wAttr);
                                 break;
                             }
                         case PictureBoxSizeMode.StretchImage:
