@@ -79,6 +79,7 @@ namespace Android.Widget
     public class LinearLayout : Android.Views.ViewGroup
     {
         public LinearLayout(Android.Content.Context context) : base(context) { }
+        public Orientation Orientation { get; set; }
 
         public new class LayoutParams : Android.Views.ViewGroup.MarginLayoutParams
         {
@@ -92,4 +93,6 @@ namespace Android.Widget
     public class PopupWindow : Java.Lang.Object
     {
     }
+
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
 }

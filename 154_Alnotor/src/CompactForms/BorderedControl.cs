@@ -23,6 +23,7 @@ namespace Alnotor.CompactForms
             // The default thickness is 1 dip; for example, at density 2 the strips are 2 pixels
             // thick.
             int widthBorder = (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, 1, base.Context.Resources.DisplayMetrics);
+            this.Orientation = Android.Widget.Orientation.Vertical;
 
             this._layoutBorderTop = new LinearLayout(base.Context);
             this._layoutBorderTop.LayoutParameters = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, widthBorder);
