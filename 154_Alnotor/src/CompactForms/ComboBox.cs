@@ -63,9 +63,8 @@ namespace Alnotor.CompactForms
             _actv.InputType = Android.Text.InputTypes.Null;
 
             var adapter = new ListBoxAdapter(Items);
-            // This first adapter always has an empty first row, even though the WithEmptyItem
-            // property starts false; UpdateAdapter uses the property instead.
-            adapter.WithEmptyItem = true;
+            // This first adapter follows the WithEmptyItem property, as UpdateAdapter does.
+            adapter.WithEmptyItem = WithEmptyItem;
             adapter.GrayscaleEvenItems = false;
             _actv.Adapter = adapter;
 
