@@ -216,7 +216,7 @@ namespace Alnotor.CompactForms
 				ILocalScope scope = null;
 				object variableValue = TextMarkup.SessionUtils.GetVariable(source, scope);
 
-				if (CheckIsCachedMeasure(width, height, variableValue, template))
+				if (variableValue != null && CheckIsCachedMeasure(width, height, variableValue, template))
 				{
 					return _lastMeasureResult;
 				}
