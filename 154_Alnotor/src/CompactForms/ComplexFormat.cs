@@ -354,7 +354,7 @@ namespace Alnotor.CompactForms
                         // expressions in it resolve like the template's own blocks.
                         if (constantText.IndexOfAny(TextBlockParser.ImportantChars) == -1)
                         {
-                            result.FormattedString = Formatter.Format(source, constantText, value);
+                            result.FormattedString = Formatter.Format(source, formatPrefix + constantText, value);
                             result.FormattedBlock = null;
                         }
                         else
