@@ -107,14 +107,15 @@ namespace Alnotor.CompactForms
 			{
 				return false;
 			}
+			bool wasShowing = _defaultDlg.IsShowing;
 			FormStack.InvokeIfNeeded(new ThreadStart(() =>
 				{
 					_defaultDlg?.Hide();
 					if (resetCancelAction)
 						_onCancelAction = null;
 				}), false);
-			// This reads IsShowing right away and may run before the posted Hide does.
-			return _defaultDlg != null && _defaultDlg.IsShowing;
+			// IsShowing is read before the hide is requested.
+			return wasShowing;
 		}
 		
 		public static bool Pause()
@@ -152,7 +153,8 @@ namespace Alnotor.CompactForms
 		{
 			if (!IsShown)
 			{
-				ShowDialog(null);
+				ShowDialog(text, null);
+				return;
 			}
 			_defaultDlg?.ShowMessage(text);
 		}
