@@ -58,8 +58,9 @@ namespace Alnotor.CompactForms.Controllers
                 {
                     // Wrapped in a root element so that UpdateControlProperties can read each
                     // child element as a property.
-                    _formPropertiesTemplate = string.Format("<Templ>{0}</Templ>", formProperties);
-                    UpdateControlProperties(_control, _formPropertiesTemplate);
+                    string formPropertiesTemplate = string.Format("<Templ>{0}</Templ>", formProperties);
+                    UpdateControlProperties(_control, formPropertiesTemplate);
+                    _formPropertiesTemplate = formPropertiesTemplate;
                 }
             }
             catch
