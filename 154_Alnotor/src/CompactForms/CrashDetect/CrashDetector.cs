@@ -83,8 +83,8 @@ namespace Alnotor.CompactForms.CrashDetect {
 
                     var message = messageSb.ToString();
                     Action agreeCallback = () => { SendLogsToDevelopers(context, bundle, docPath, applicationPath); };
-                    // Runs on "Not now", on timeout and on any dismissal, so
-                    // CrashLogsSendingCompleteOrCanceled can be raised even when the user agreed.
+                    // Runs on "Not now", on timeout and on any dismissal without consent, so
+                    // CrashLogsSendingCompleteOrCanceled is raised once when the user does not agree.
                     Action dismissCallback = () => { OnSent(bundle); };
 
                     var dialog = CreateRequestPermissionForm(context, title, message, agreeCallback, dismissCallback);
@@ -133,23 +133,28 @@ namespace Alnotor.CompactForms.CrashDetect {
             // Not cancelable, so only the buttons or the timeout can close the dialog.
             alertDialogBuilder.SetCancelable(false);
 
+            var handled = false;
+
             // We're not asking again, close the dialog and don't send anything to developers
             alertDialogBuilder.SetNeutralButton(LR.Get("Not now"), (sender, e) => {
+                handled = true;
                 dismissCallback?.Invoke();
             });
 
             // Save in preferences that user allowed to send logs and callback.
             alertDialogBuilder.SetPositiveButton(LR.Get("Allow"), (sender, e) => {
+                handled = true;
                 // Commit writes synchronously so the consent survives a crash right after; later
                 // calls skip the dialog and send at once.
                 prefs.Edit().PutBoolean(SENDING_USER_DATA_PERMISSION_GIVEN_KEY, true).Commit();
                 agreeCallback?.Invoke();
             });
 
-            // The listener holds the callback only weakly; if the lambda is collected before
-            // dismissal, OnSent is not raised.
+            // The listener keeps the callback alive until dismissal; it runs only when no
+            // button has already handled the dialog.
             var dismissListener = new DismissListener(() => {
-                dismissCallback?.Invoke();
+                if (!handled)
+                    dismissCallback?.Invoke();
             });
 
             alertDialogBuilder.SetOnDismissListener(dismissListener);
@@ -513,16 +518,19 @@ namespace Alnotor.CompactForms.CrashDetect {
         }
         
 		/// <summary>Listener that calls callback provided in the constructor when the dialog is dismissed.
-		/// Uses weak action reference.</summary>
+		/// Keeps the action alive for as long as the listener exists.</summary>
 		private class DismissListener : Java.Lang.Object, IDialogInterfaceOnDismissListener
         {
             /// <summary>
-            /// Weak reference: the dialog does not keep the callback alive by itself.
+            /// Reference used to look up the callback on dismissal.
             /// </summary>
             private WeakReference<Action>? _actionReference;
 
+            private readonly Action? _action;
+
             public DismissListener(Action? actionReference) : base()
             {
+                _action = actionReference;
                 if(actionReference != null)
                     _actionReference = new WeakReference<Action>(actionReference);
             }
@@ -539,13 +547,16 @@ namespace Alnotor.CompactForms.CrashDetect {
         }
 
         /// <summary>Handler that is used to dismiss the dialog once timeout has expired.
-        /// Uses weak action references.</summary>
+        /// Keeps the action alive for as long as the handler exists.</summary>
         private class TimeoutHandler : Handler
         {
             private WeakReference<Action>? _actionReference;
 
+            private readonly Action? _action;
+
             public TimeoutHandler(Action? actionReference) : base()
             {
+                _action = actionReference;
                 if (actionReference != null)
                     _actionReference = new WeakReference<Action>(actionReference);
             }
