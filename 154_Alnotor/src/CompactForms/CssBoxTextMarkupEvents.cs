@@ -105,7 +105,7 @@ namespace Alnotor.CompactForms
         {
             if (_root != null && _root.HtmlContainer != null && sender != null)
             {
-                _root.HtmlContainer.HandleMouseDown(new ControlAdapter(sender as Control, true), Utils.Convert(e.Location));
+                _root.HtmlContainer.HandleMouseUp(new ControlAdapter(sender as Control, true), Utils.Convert(e.Location), new RMouseEvent((e.Button & MouseButtons.Left) != 0));
             }
         }
 
