@@ -213,9 +213,9 @@ namespace Alnotor.CompactForms {
 			// attributes, and the control itself fills that span at 100% by 100%.
 			if (inplaceBlock.NeedSelectableBorderParent) {
 				Dictionary<string, string> parentAttr = null;
-				if (inplaceBlock.Attributes != null) {
+				if (attributes != null) {
 					parentAttr = new Dictionary<string, string>();
-					foreach ( var pair in inplaceBlock.Attributes) {
+					foreach ( var pair in attributes) {
 						parentAttr[pair.Key] = pair.Value;
 					}
 				}
@@ -271,14 +271,14 @@ namespace Alnotor.CompactForms {
 				cssBoxCustom.Height = "100%";
 				
 			} else {
-				var tag = new HtmlTag("span", false, inplaceBlock.Attributes);
+				var tag = new HtmlTag("span", false, attributes);
 				var cssBoxCustom = new CssBoxCustomControl(new CssHardBlockControl(inplaceBlock, _ctx.Markuper), tag);
 
 				cssBoxCustom.ParentBox = _ctx.CurrentRoot;
 				cssBoxCustom.Display = "inline-block";
 				cssBoxCustom.HtmlContainer = _ctx.Container;
 				cssBoxCustom.TagObject = inplaceBlock;
-				SetCssBoxAttributes(cssBoxCustom, inplaceBlock.Attributes, "span");	
+				SetCssBoxAttributes(cssBoxCustom, attributes, "span");	
 				
 
 			}
