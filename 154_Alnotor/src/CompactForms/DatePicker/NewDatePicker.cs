@@ -78,7 +78,7 @@ namespace Alnotor.CompactForms.DatePicker
             {
                 // Invariant culture keeps the '/' separator literal, so the text matches the mask
                 // in every locale.
-                Text = date.ToString(format, CultureInfo.InvariantCulture);
+                Text = date.ToString(this.format, CultureInfo.InvariantCulture);
             }
             else
             {
