@@ -13,6 +13,8 @@ namespace AndroidX.Fragment.App
     {
         public Android.App.Activity Activity => null;
         public Bundle Arguments { get; set; }
+        /// <summary>Whether the fragment is kept across a configuration change (nothing is recreated here).</summary>
+        public bool RetainInstance { get; set; }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnResume() { }
         public virtual void OnPause() { }

@@ -28,6 +28,7 @@ namespace Alnotor.CompactForms.DatePicker
             TimePickerFragment frag = new TimePickerFragment();
             frag._dt = dt;
             frag.timeSelectedHandler = onTimeSelected;
+            frag.RetainInstance = true;
             return frag;
         }
 
