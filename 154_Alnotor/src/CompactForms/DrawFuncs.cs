@@ -131,9 +131,10 @@ namespace Alnotor.CompactForms
 			{
 				byte* pData = (byte*)bmpdata.Scan0.ToPointer();
 
-				// Byte count is taken as Width*Height*3, with no per-row stride.
-				int size = b.Width * b.Height * 3;
+				// Byte count of one row's pixels; rows are stepped by the stride.
+				int size = b.Width * 3;
 
+				for (int y = 0; y < b.Height; y++, pData += bmpdata.Stride)
 				for (int i = 0; i < size; i += 3)
 				{
 					// White
@@ -176,8 +177,8 @@ namespace Alnotor.CompactForms
 
 				if (rect.Top != 0)
 				{
-					// Rows are stepped as Width*3 bytes, so row 2 starts at 2*Width*3.
-					start_i = rect.Top * w3 * 3;
+					// Rows are stepped by the stride, so row 2 starts at 2*Stride.
+					start_i = rect.Top * bmpdata.Stride;
 				}
 
 				for (int i = 0; i < rect.Height; i++)
@@ -195,8 +196,8 @@ namespace Alnotor.CompactForms
 					}
 
 					// Skip the pixels right of the rectangle. With the Left skip, each row
-					// advances exactly Width*3 bytes.
-					start_i += (b.Width - rect.Width - rect.Left) * 3;
+					// advances exactly Stride bytes.
+					start_i += bmpdata.Stride - (rect.Width + rect.Left) * 3;
 
 				}
 			}
@@ -219,15 +220,16 @@ namespace Alnotor.CompactForms
 			{
 				byte* pData = (byte*)bmpdata.Scan0.ToPointer();
 
-				int size = b.Width * b.Height * 3;
+				int size = b.Width * 3;
 
+				for (int y = 0; y < b.Height; y++, pData += bmpdata.Stride)
 				for (int i = 0; i < size; i += 3)
 				{
-					// The cast keeps only the low byte, so results below zero wrap. For example,
-					// 100-55 gives 45, but 30-55 gives 231.
-					pData[i] = (byte)(pData[i] - (255 - modColor.R));
-					pData[i + 1] = (byte)(pData[i + 1] - (255 - modColor.G));
-					pData[i + 2] = (byte)(pData[i + 2] - (255 - modColor.B));
+					// Results below zero are clamped to zero. For example,
+					// 100-55 gives 45, but 30-55 gives 0.
+					pData[i] = (byte)Math.Max(0, pData[i] - (255 - modColor.R));
+					pData[i + 1] = (byte)Math.Max(0, pData[i + 1] - (255 - modColor.G));
+					pData[i + 2] = (byte)Math.Max(0, pData[i + 2] - (255 - modColor.B));
 				}
 			}
 			finally
