@@ -248,7 +248,7 @@ namespace Alnotor.CompactForms
         {
             if (_innerBlock != null)
             {
-                _innerBlock.ToFormattedString(sb);
+                _innerBlock.ToString(sb);
             }
         }
 
