@@ -250,8 +250,8 @@ namespace Alnotor.CompactForms
             }
 
             /// <summary>
-            /// Builds a new set for the forward direction; reverse reuses the existing set when one
-            /// exists, swapping its child animation for the shrinking one.
+            /// Builds a new set for the forward direction; when a set already exists, reverse
+            /// replaces it with a new set holding the shrinking animation.
             /// </summary>
             AnimatorSet GetAnimation(bool reverse = false)
             {
@@ -268,7 +268,9 @@ namespace Alnotor.CompactForms
                 }
                 else
                 {
-                    anim.ChildAnimations.Clear();
+                    anim.Cancel();
+                    anim = new AnimatorSet();
+                    anim.SetDuration(300);
 
                     var animScaleX = PropertyValuesHolder.OfFloat("ScaleX", 1.5f, 1f);
                     var animScaleY = PropertyValuesHolder.OfFloat("ScaleY", 1.5f, 1f);
