@@ -219,11 +219,11 @@ namespace Alnotor.CompactForms
 				if (wantMaxLen > value.Length)
 					return value;
 
-				// For a target under 5, exactly 5 characters are returned, so this needs a value
-				// at least 5 long.
+				// For a target under 5 there is no room for "...", so the value is just cut to
+				// the target length.
 				if(wantMaxLen < 5)
 				{
-					return value.Substring(0, 5);
+					return value.Substring(0, wantMaxLen);
 				}
 
 				wantMaxLen -= 3;
@@ -387,9 +387,10 @@ namespace Alnotor.CompactForms
         ///</summary>
         public static int GetFract(Double value, int n)
         {
-            // Rounds the fractional part scaled by 10^n. When rounding reaches the next whole
-            // number, the result can equal 10^n, for example 2.999 with n=2 gives 100.
-            return (int)Math.Round(GetFract(value) * Math.Pow(10, n));
+            // Rounds the fractional part of the absolute value scaled by 10^n. When rounding
+            // reaches the next whole number, the result wraps to 0, for example 2.999 with n=2 gives 0.
+            double scale = Math.Pow(10, n);
+            return (int)(Math.Round(GetFract(Math.Abs(value)) * scale) % scale);
         }
     }
 
