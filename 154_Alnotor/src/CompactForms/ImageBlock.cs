@@ -263,6 +263,8 @@ namespace Alnotor.CompactForms
                 if (image == null || width > 20000 || width < 0)
                 {
                     lastMeasure = System.Drawing.Size.Empty;
+                    lmW = width;
+                    lmH = maxHeight;
                     return System.Drawing.Size.Empty;
                 }
                 int maxH = 0;
