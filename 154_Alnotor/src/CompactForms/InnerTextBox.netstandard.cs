@@ -86,9 +86,8 @@ namespace Alnotor.CompactForms
 
 		protected override void OnSelectionChanged(int selStart, int selEnd)
 		{
-			// The length passed is inclusive, so a range from 2 to 5 gives 4, while
-			// SelectionLength gives 3.
-			var args1 = new SelectionChangedEventArgs(selStart, (selEnd - selStart) + 1);
+			// The length passed matches SelectionLength, so a range from 2 to 5 gives 3.
+			var args1 = new SelectionChangedEventArgs(selStart, selEnd - selStart);
 
 			if (SelectionChanged != null)
 			{
