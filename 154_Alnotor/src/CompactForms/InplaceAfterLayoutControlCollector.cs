@@ -153,7 +153,7 @@ namespace Alnotor.CompactForms
                         // entries than children throws here.
                         View ctrl = children[curChild++];
                         if (onlyFocused && !ctrl.IsFocused)
-                            return;
+                            continue;
                         var ctrlWF = new Control(ctrl, false);
                         ctxForId.Value.SaveControlContext(ctrlWF);
                     }
