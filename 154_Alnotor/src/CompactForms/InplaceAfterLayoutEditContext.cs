@@ -33,7 +33,7 @@ namespace Alnotor.CompactForms
             // The view is cast with "as" and used without a null check, so this method expects a
             // TextBox-based view.
             if (edit.Focused && _keyboardHasShowed)
-                ShowSoftKeyboard(edit, false);
+                ShowSoftKeyboard(edit.EditText, false);
             DisconnectEvents(edit);
         }
 
@@ -180,7 +180,7 @@ namespace Alnotor.CompactForms
             DisconnectEvents(sender as TextBox);
             try
             {
-                ShowSoftKeyboard(sender as TextBox, false);
+                ShowSoftKeyboard((sender as TextBox)?.EditText, false);
             }
             catch (Exception ex)
             {
