@@ -214,7 +214,7 @@ namespace Alnotor.CompactForms
         /// </summary>
         public virtual object GetTemplateValue()
         {
-            string template = TextBlock.GetAttribute("value");
+            string template = TextBlock == null ? null : TextBlock.GetAttribute("value");
             if (string.IsNullOrEmpty(template))
                 return "";
             if (TextMarkup.SessionUtils == null || TextBlock == null)
@@ -258,7 +258,7 @@ namespace Alnotor.CompactForms
         /// </summary>
         protected virtual void RaiseOnValueEntered(IInplaceControlContext activatingContext)
         {
-            bool handled = true;
+            bool handled = false;
             if (TextMarkup.ExternalEvents != null)
             {
                 InplaceValueEnteredEventArgs ea = new InplaceValueEnteredEventArgs()
