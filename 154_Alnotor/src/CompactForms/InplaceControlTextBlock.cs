@@ -415,7 +415,8 @@ namespace Alnotor.CompactForms
 
             // Initial focus uses the mouse position so the control can place its caret or
             // selection where the user clicked.
-            if (InplaceContextStorage.ActiveControl != null)
+            if (InplaceContextStorage.ActiveControl != null &&
+                InplaceContextStorage.ActiveControlContext == ctx)
             {
                 ctx.PerformInitializationFocus(InplaceContextStorage.ActiveControl, 
                     ea.X, ea.Y);
