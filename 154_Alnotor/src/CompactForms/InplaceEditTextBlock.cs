@@ -213,11 +213,11 @@ namespace Alnotor.CompactForms
 
 					if (Enabled)
 					{
-						Win32Native.SetTextColor(hdc, _cachedProps.Color.ToArgb());
+						Win32Native.SetTextColor(hdc, ColorTranslator.ToWin32(_cachedProps.Color));
 					}
 					else
 					{
-						Win32Native.SetTextColor(hdc, _cachedPropsDisabled.Color.ToArgb());
+						Win32Native.SetTextColor(hdc, ColorTranslator.ToWin32(_cachedPropsDisabled.Color));
 					}
 
 					Win32Native.DrawText(hdc, text, text.Length, ref rc, fmt);
