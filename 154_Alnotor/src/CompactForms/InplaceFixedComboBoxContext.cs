@@ -149,9 +149,9 @@ namespace Alnotor.CompactForms
             {
                 i++;
                 object itmVal = GetTemplatedObjectValue(itm, tpl);
-                // This is a reference comparison, so boxed numbers or separate but equal strings
-                // never match.
-                if (val == itmVal)
+                // This is a value comparison, so boxed numbers or separate but equal strings
+                // match.
+                if (object.Equals(val, itmVal))
                     return i;
             }
             return -1;
