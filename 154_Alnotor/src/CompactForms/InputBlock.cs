@@ -98,9 +98,8 @@ namespace Alnotor.CompactForms
 
         private void et_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
-            // This handler is attached to et.EditText, so whether the sender is a TextBox depends
-            // on which object raises the event.
-            var textBox = sender as TextBox;
+            // This handler is attached to et.EditText, so the sender is the inner edit view.
+            var textBox = sender as Android.Widget.TextView;
 
             TextBlock.ValueChanged(((InputBlock)(this.Block)).Name, textBox.Text);
         }
