@@ -153,8 +153,8 @@ namespace Alnotor.CompactForms
                 if (code != Keycode.Enter)
                 {
                     var sended = false;
-                    // Text produced by the converter is appended but does not update refBarcode,
-                    // so Enter and the timeout see only Unicode characters.
+                    // Text produced by the converter is appended and updates refBarcode, so Enter
+                    // and the timeout see it as well.
                     if (KeyEventToString != null)
                     {
                         string s = KeyEventToString.Invoke(keyEvent);
@@ -162,6 +162,7 @@ namespace Alnotor.CompactForms
                         if (!string.IsNullOrEmpty(s))
                         {
                             kie.Barcode.Append(s);
+                            refBarcode.barcode = kie.Barcode.ToString();
                             sended = true;
                         }
                     }
@@ -208,6 +209,8 @@ namespace Alnotor.CompactForms
                 {
                     barcode = (string)((RefBarcode)obj).barcode;
                 }
+
+                refBarcode.barcode = null;
 
                 ClearInput();
 
