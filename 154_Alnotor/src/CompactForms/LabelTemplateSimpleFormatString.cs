@@ -198,6 +198,8 @@ namespace Alnotor.CompactForms
         {
             if (string.IsNullOrEmpty(fillPattern))
                 return 0;
+            if (startArrPos < 0 || startArrPos >= arr.Length)
+                return 0;
 
             int strPos = 0;
             int fillCount = 0;
