@@ -25,6 +25,8 @@ namespace Alnotor.CompactForms
 		{
 			_emptyListItem = items.EmptyListItem;
 			Items = items;
+			foreach (var c in new[] { _cache, _cacheSelected, _cacheSelectedChecked, _cacheGrayed, _cacheGrayedChecked, _cacheSelectedGrayed, _cacheSelectedGrayedChecked, _cacheChecked })
+				c.Clear();
 		}
 
 		public bool WithEmptyItem { get; set; }
