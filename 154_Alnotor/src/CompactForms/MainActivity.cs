@@ -1493,14 +1493,17 @@ namespace Alnotor.CompactForms
 							_pendingStorageDeny = deny;
 							return;
 						}
+
+						success?.Invoke();
+						return;
 					}
 					else
 					{
 						ActivityCompat.RequestPermissions(this, listPermissionsRationale.ToArray(), code);
 					}
 
-					// On API 30 and later, when manager access is already granted, no dialog is
-					// shown, yet a callback is still registered under this code.
+					// The callback is registered under the code of the permission dialog
+					// requested above.
 					_permDict.Add(code, states =>
 					{
 						if (states.Any(x => x == false))
