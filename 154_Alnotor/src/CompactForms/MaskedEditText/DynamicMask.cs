@@ -140,11 +140,17 @@ namespace Alnotor.CompactForms.MaskedEditText
 
                            if (GetRaw().Equals(newText.ToString()))
                            {
+                               characters.Clear();
+                               newCursorPos += @string.Length;
+                               control.Break();
                                return;
                            }
 
                            InternalRemove(0, Count(Options.Characters.All), out removeShift);
                            InternalInsert(currentText, 0, out removeShift, false);
+                           characters.Clear();
+                           control.Break();
+                           return;
                        }
                    }
                    else
