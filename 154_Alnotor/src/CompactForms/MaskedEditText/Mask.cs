@@ -114,20 +114,25 @@ namespace Alnotor.CompactForms.MaskedEditText {
             }
             var result = true;
             if (testString.Length > 0) {
-                // The queue is rebuilt for every node, so each node is compared against the first
-                // character of testString only.
+                // One queue is shared by all nodes, so each node is compared against the next
+                // character of testString.
+                var list = new Queue<char>(testString);
                 ForEachNode((n, c) => {
-                    var list = new Queue<char>(testString);
-                    var character = list.Dequeue();
+                    if (list.Count == 0) {
+                        c.Break();
+                        return;
+                    }
+                    var character = list.Peek();
                     // Fixed nodes fail only when hasMask is set and the character differs from the
                     // separator.
                     if (n.IsHardcoded) {
-                        if (hasMask && character != n.Character) {
+                        if (hasMask && list.Dequeue() != n.Character) {
                             c.Break();
                             result = false;
                         }
                         return;
                     }
+                    list.Dequeue();
                     if (n.Regex != null && !Regex.Match(character.ToString(), n.Regex).Success) {
                         if (!(allowEmpty && character.Equals(MaskEmptyChar))) {
                             c.Break();
@@ -421,7 +426,7 @@ namespace Alnotor.CompactForms.MaskedEditText {
         /// empty string clears all overrides.
         /// </summary>
         public void OverrideMask(string newMask) {
-            if (newMask.Length != Count(false))
+            if (newMask.Length != 0 && newMask.Length != Count(false))
                 return;
             var characters = new Queue<char>(newMask);
             var clearMask = characters.Count == 0;
