@@ -165,8 +165,7 @@ namespace Alnotor.CompactForms.MaskedEditText
                 bool separtorFound = false;
                 string separatorChar = string.Empty;
 
-                // Without a separator nothing is copied into nn, so an empty string is what gets
-                // converted.
+                // Without a separator only the digits are copied into nn.
                 if (text.Contains(DOT_CHAR.ToString()) || text.Contains(COMMA_CHAR.ToString()))
                 {
                     foreach (char c in text)
@@ -183,13 +182,25 @@ namespace Alnotor.CompactForms.MaskedEditText
                         }
                     }
                 }
+                else
+                {
+                    foreach (char c in text)
+                    {
+                        if (char.IsDigit(c))
+                        {
+                            nn.Append(c);
+                        }
+                    }
+                }
 
                 string result = Convertion.Convert(nn.ToString(), DataCollection.Convertion.ToType(this.ValueType)).ToString();
 
-                // Puts back a trailing separator that the conversion drops while the user is
-                // typing, so "5," stays "5," instead of becoming "5".
-                if (separtorFound && result.Length == 1)
-                    result += separatorChar;
+                // Puts back a trailing separator and zero fraction that the conversion drops while
+                // the user is typing, so "5," stays "5," instead of becoming "5".
+                string tail = nn.ToString().Substring(nn.ToString().IndexOf(separatorChar));
+                if (separtorFound && !result.Contains(DOT_CHAR.ToString()) && !result.Contains(COMMA_CHAR.ToString())
+                    && tail.Skip(1).All(ch => ch == '0'))
+                    result += tail;
 
                 return result;
             }
