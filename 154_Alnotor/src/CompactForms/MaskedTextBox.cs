@@ -372,7 +372,7 @@ namespace Alnotor.CompactForms
                 int retPos;
                 if (e.KeyCode == Keys.Back)
                 {
-                    _mask.Remove(SelectionStart - 1, len, out retPos);
+                    _mask.Remove(SelectionLength > 0 ? SelectionStart : SelectionStart - 1, len, out retPos);
                 }
                 else
                 {
