@@ -179,6 +179,8 @@ namespace Android.Views
     {
         protected AbsSavedState(Android.OS.Parcel source) { }
         protected AbsSavedState(Android.OS.IParcelable superState) { }
+        /// <summary>The empty state a view's saved state is built on when it has no parent state.</summary>
+        public static AbsSavedState EmptyState { get; } = new AbsSavedState((Android.OS.IParcelable)null);
         public virtual void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) { }
     }
 }

@@ -17,7 +17,7 @@ namespace Alnotor.CompactForms.MaterialSlider
         /// <summary>
         /// Used only to build the CREATOR instance.
         /// </summary>
-        public CustomState() : base((Parcel)null) { }
+        public CustomState() : base(AbsSavedState.EmptyState) { }
         public CustomState(Parcel source) : base(source)
         {
             progress = source.ReadInt();
