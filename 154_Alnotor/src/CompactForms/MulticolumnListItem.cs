@@ -68,6 +68,8 @@ namespace Alnotor.CompactForms
 		public override View ConvertView (ViewGroup viewParent, View viewConvert, bool fGrayed, bool fSelected)
 		{
 			ListBox.ItemRow item = (ListBox.ItemRow)viewConvert;
+			if (((ViewGroup)item).ChildCount != _columns.Count)
+				return GetItemView (viewParent, fGrayed, fSelected);
 			if (Common.IsArrows || HostListBox != null && HostListBox.MarkSelectedItems) {
 				int nHorizMove = (int)TypedValue.ApplyDimension (ComplexUnitType.Dip, 3, FormStack.OwnerForm.Resources.DisplayMetrics);
 				item.SetPadding (2 * nHorizMove, 0, 2 * nHorizMove, 0);
@@ -135,7 +137,7 @@ namespace Alnotor.CompactForms
 			int[] nWidths = _columns.GetWidths (nItemsWidth);
 
 			// Without a session the row is returned with padding but no column views, so a later
-			// ConvertView on it will find no children.
+			// ConvertView builds a new row instead of reusing it.
 			if (null == FormStack.Session)
 				return item;
 			Object objScope = CompiledExpression.DefaultLocalScope.GetVariableValue ("Item");
@@ -153,8 +155,8 @@ namespace Alnotor.CompactForms
 					formatter.Refresh (this);
 					formatter.Trim ();
 					View viewColumn = formatter.GetView (column.Align);
-					// A column whose format yields no view is skipped, which shifts the child
-					// indexes that ConvertView relies on.
+					// A column whose format yields no view is skipped, so ConvertView builds a new
+					// row instead of reusing this one.
 					if (null != viewColumn) {
 						LinearLayout.LayoutParams params1 = new LinearLayout.LayoutParams (
 							nProchWidth, ViewGroup.LayoutParams.FillParent);
