@@ -50,9 +50,7 @@ namespace Alnotor.CompactForms
 
         public static void HideProgress(string name)
         {
-            // The dialog is hidden before the source for the name is removed and disposed.
-            ProgressDialogCustom.Hide("");
-
+            bool noneLeft;
             lock (cancellationTokenSources)
             {
                 CancellationTokenSource cts = null;
@@ -61,6 +59,15 @@ namespace Alnotor.CompactForms
                     cancellationTokenSources.Remove(name);
                     cts.Dispose();
                 }
+
+                noneLeft = cancellationTokenSources.Count == 0;
+            }
+
+            // The dialog is hidden only once no registered operation remains, outside the lock:
+            // the hide waits for the UI thread, whose Cancel handler takes the lock.
+            if (noneLeft)
+            {
+                ProgressDialogCustom.Hide("");
             }
         }
 
