@@ -92,10 +92,10 @@ namespace Alnotor.CompactForms
             if (color == Color.Empty)
                 return;
             // Each color gets its index once, in order of first use, starting at 1. An entry is
-            // written for every colored node, repeats included, so indexes stay correct only while
-            // colors are not repeated.
-            if (!this._colors.ContainsKey(color))
-                this._colors.Add(color, this._colors.Count + 1);
+            // written only at the first use of each color, so indexes match the table.
+            if (this._colors.ContainsKey(color))
+                return;
+            this._colors.Add(color, this._colors.Count + 1);
             sb.Append(@"\red");
             sb.Append(color.R);
             sb.Append(@"\green");
