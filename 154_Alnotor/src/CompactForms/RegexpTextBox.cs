@@ -21,7 +21,7 @@ namespace Alnotor.CompactForms
                 {
                     // The pattern is anchored so it must match the whole text, not just part of
                     // it.
-                    this.regex = new System.Text.RegularExpressions.Regex('^' + value + '$');
+                    this.regex = new System.Text.RegularExpressions.Regex("^(?:" + value + ")$");
                 }
                 catch (Exception)
                 {
