@@ -35,7 +35,12 @@ namespace Alnotor.CompactForms {
             // single plain text block.
             if (str.IndexOfAny(TextBlockParser.ImportantChars) < 0)
             {
-                return new TextTextBlock(str);
+                TextBlock plain = new TextTextBlock(str);
+                if (trim)
+                {
+                    plain.Trim();
+                }
+                return plain;
             }
 
             // New-line splitting is turned off whenever a markuper is present, whatever the caller
