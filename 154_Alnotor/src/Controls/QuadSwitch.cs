@@ -166,6 +166,7 @@ namespace Alnotor.Controls
             mToggleMiddle1Color = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE1_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleMiddle2Color = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE2_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleRightColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_RIGHT_COLOR, UtilsTri.GetAccentColor(Context));
+            mRightToLeft = bundle.GetBoolean(BUNDLE_KEY_RIGHT_TO_LEFT, false);
             
             // This runs before the state is applied so that every icon slot is filled when the
             // appearance is rebuilt.
