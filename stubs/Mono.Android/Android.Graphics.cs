@@ -217,6 +217,8 @@ namespace Android.Graphics.Drawables
     {
         public virtual void Draw(Android.Graphics.Canvas canvas) { }
         public virtual void SetAlpha(int alpha) { }
+        /// <summary>The drawable's own state, shared with no other drawable (each GetDrawable here is a new one).</summary>
+        public virtual Drawable Mutate() => this;
         public int Alpha { get; set; }
         public virtual void SetColorFilter(Android.Graphics.ColorFilter colorFilter) { }
         public void SetColorFilter(Android.Graphics.Color color, Android.Graphics.PorterDuff.Mode mode) { }

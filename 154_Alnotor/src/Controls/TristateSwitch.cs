@@ -293,7 +293,7 @@ namespace Alnotor.Controls
         {
             // The cast needs rounded_border_bkg to be a shape drawable; any other type throws
             // InvalidCastException.
-            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             GradientDrawable shape = (GradientDrawable)bkg;
             shape.SetColor(mCurrentState == TristateState.Left ? mToggleLeftColor : 
                 (mCurrentState == TristateState.Middle ? mToggleMiddleColor : mToggleRightColor));
@@ -302,7 +302,7 @@ namespace Alnotor.Controls
 
         public override Drawable GetSwitchCurrentBkgDrawable()
         {
-            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             GradientDrawable shape = (GradientDrawable)bkg;
             shape.SetColor(mCurrentState == TristateState.Left ? mBkgLeftColor : 
                 (mCurrentState == TristateState.Middle ? mBkgMiddleColor : mBkgRightColor));
