@@ -12,6 +12,7 @@ namespace Alnotor.Drawing
     public class Graphics : IDisposable
     {
         private bool _ownCanvas;
+        private int _clipSaveCount = -1;
 
         public Graphics(Canvas cnv, bool ownCanvas)
         {
@@ -43,8 +44,11 @@ namespace Alnotor.Drawing
             {
                 using (var r = new Android.Graphics.Rect(value.Left, value.Top, value.Right, value.Bottom))
                 {
-                    // Replace discards any previous clip.
-                    Cnv.ClipRect(r, Android.Graphics.Region.Op.Replace);
+                    // Restoring the saved state discards any previous clip.
+                    if (_clipSaveCount >= 0)
+                        while (Cnv.SaveCount > _clipSaveCount) Cnv.Restore();
+                    _clipSaveCount = Cnv.Save();
+                    Cnv.ClipRect(r);
                 }
             }
         }
