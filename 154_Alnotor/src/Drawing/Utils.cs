@@ -60,6 +60,16 @@ namespace Alnotor.Drawing
         public static System.Windows.Forms.Keys ToWinFormsKey(this Android.Views.Keycode kc)
         {
             System.Windows.Forms.Keys result;
+            if (kc >= Android.Views.Keycode.Num0 && kc <= Android.Views.Keycode.Num9)
+                return System.Windows.Forms.Keys.D0 + (kc - Android.Views.Keycode.Num0);
+            switch (kc)
+            {
+                case Android.Views.Keycode.DpadLeft: return System.Windows.Forms.Keys.Left;
+                case Android.Views.Keycode.DpadRight: return System.Windows.Forms.Keys.Right;
+                case Android.Views.Keycode.DpadUp: return System.Windows.Forms.Keys.Up;
+                case Android.Views.Keycode.DpadDown: return System.Windows.Forms.Keys.Down;
+                case Android.Views.Keycode.Del: return System.Windows.Forms.Keys.Back;
+            }
             // Maps a key by matching enum names; when no name matches, TryParse leaves the default
             // value of Keys.
             System.Enum.TryParse(kc.ToString(), out result);
@@ -75,7 +85,8 @@ namespace Alnotor.Drawing
         /// <returns></returns>
         public static System.Drawing.Rectangle RectangleToClient(this Android.Views.View view, System.Drawing.Rectangle rect)
         {
-            return new System.Drawing.Rectangle(view.PointToClient(rect.Location), rect.Size);
+            var origin = view.PointToScreen(System.Drawing.Point.Empty);
+            return new System.Drawing.Rectangle(rect.X - origin.X, rect.Y - origin.Y, rect.Width, rect.Height);
         }
 
         /// <summary>
@@ -101,10 +112,10 @@ namespace Alnotor.Drawing
         /// <returns></returns>
         public static System.Drawing.Point PointToScreen(this Android.Views.View view, System.Drawing.Point pt)
         {
-            // pt is overwritten as well, so the result is the view's position on the screen.
+            // The view's position on the screen is added to pt.
             int[] c = new int[] { pt.X, pt.Y };
             view.GetLocationOnScreen(c);
-            return new System.Drawing.Point(c[0], c[1]);
+            return new System.Drawing.Point(c[0] + pt.X, c[1] + pt.Y);
         }
 
         public static System.Drawing.Point PointToScreen(this Android.Views.IViewParent view, System.Drawing.Point pt)
