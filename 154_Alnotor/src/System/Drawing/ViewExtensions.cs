@@ -70,25 +70,23 @@ namespace System.Drawing
         }
 
         /// <summary>
-        /// GetLocationInWindow overwrites both array slots, so the point passed in never affects
-        /// the result; it returns the view's window position.
+        /// The view's screen position is subtracted from the screen point passed in.
         /// </summary>
         public static Point PointToClient(this Android.Views.View view, Point pt)
         {
             var locationI = new int[2] { pt.X, pt.Y };
-            view.GetLocationInWindow(locationI);
-            return new Point(locationI[0], locationI[1]);
+            view.GetLocationOnScreen(locationI);
+            return new Point(pt.X - locationI[0], pt.Y - locationI[1]);
         }
 
         /// <summary>
-        /// As with PointToClient, the input point is overwritten and the view's screen position is
-        /// returned.
+        /// The view's screen position is added to the client point passed in.
         /// </summary>
         public static Point PointToScreen(this Android.Views.View view, Point pt)
         {
             var locationI = new int[2] { pt.X, pt.Y };
             view.GetLocationOnScreen(locationI);
-            return new Point(locationI[0], locationI[1]);
+            return new Point(pt.X + locationI[0], pt.Y + locationI[1]);
         }
 
         /// <summary>
