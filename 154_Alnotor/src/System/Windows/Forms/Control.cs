@@ -45,6 +45,7 @@ namespace System.Windows.Forms
 	            if (View != view) Dispose();
 	            View = view;
 	            _ownview = ownview;
+	            _isDisposed = false;
         }
 
 		/// <summary>
@@ -128,7 +129,7 @@ namespace System.Windows.Forms
 							if (_editTextDrawable == null)
 								_editTextDrawable = new EditText(Alnotor.Common.Context);
 							if (vGroup != null)
-								vGroup.Background = _editTextDrawable.Background;
+								vGroup.Background = _editTextDrawable.Background.GetConstantState().NewDrawable();
 						}
 					}
 				}
