@@ -52,7 +52,8 @@ namespace System.Windows.Forms
 
 		public override void Dispose()
 		{
-			_disconnectEvents();
+			if (InternalTextBox != null)
+				_disconnectEvents();
 			base.Dispose();
 		}
 
