@@ -39,7 +39,8 @@ namespace Alnotor.Core
 
    var refAssemblies = GetRefAssemblies(assembly, referencedAssemblies);
 
-   // Only the default references are passed to the compiler; refAssemblies does not reach parms.
+   // The collected reference paths are passed to the compiler along with the defaults.
+   parms.ReferencedAssemblies.AddRange(refAssemblies.ToArray());
    var results = provider.CompileAssemblyFromSource(parms, code);
 
    if(results.Errors.HasErrors)
@@ -55,7 +56,7 @@ namespace Alnotor.Core
 
    // The "runas" verb asks for elevation; declining it makes Process.Start throw, so the exe is
    // then left in the temp folder.
-   var proc = Process.Start(new ProcessStartInfo(parms.OutputAssembly, String.Join(" ", args)) { Verb = "runas" });
+   var proc = Process.Start(new ProcessStartInfo(parms.OutputAssembly, String.Join(" ", args.Select(QuoteArgument))) { Verb = "runas" });
    proc.WaitForExit();
    File.Delete(parms.OutputAssembly);
   }
@@ -82,6 +83,25 @@ namespace Alnotor.Core
    }
 
    return paths;
+  }
+
+  static String QuoteArgument(String arg)
+  {
+   if(String.IsNullOrEmpty(arg))
+    return "\"\"";
+   if(arg.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+    return arg;
+   var sb = new StringBuilder("\"");
+   int slashes = 0;
+   foreach(var c in arg)
+   {
+    if(c == '\\') { slashes++; continue; }
+    sb.Append('\\', c == '"' ? slashes * 2 + 1 : slashes);
+    slashes = 0;
+    sb.Append(c);
+   }
+   sb.Append('\\', slashes * 2).Append('"');
+   return sb.ToString();
   }
 
   static String GetTempFilePathWithExtension(String extension)
