@@ -96,11 +96,12 @@ namespace MelleVia.PrintProcessor.Util
                 {
                     case CommandParser.Add:
                         // The string matches the KEY_EXEC and VALUE_ADD pair that Parse accepts.
-                        // Remove requests no elevation here.
+                        // Remove requests elevation with the arguments it was started with.
                         UACHelper.ElevateToUACIfNeed("-exec add", true);                                   
                         viewModel.AddPrinterProcessor();
                         break;
                     case CommandParser.Remove:
+                        UACHelper.ElevateToUACIfNeed(string.Join(" ", args), true);
                         viewModel.RemovePrinterProcessor();
                         break;
                 }
