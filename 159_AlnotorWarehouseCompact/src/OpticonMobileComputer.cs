@@ -35,14 +35,14 @@ namespace Alnotor.Warehouse.Compact
                 }
                 else
                 {
-                    // This text is never cached, so later calls retry the read.
-                    return "error opticon code generating";
+                    // The base id is never cached, so later calls retry the read.
+                    return base.GetDeviceId();
                 }
             }
             catch (Exception ex)
             {
                 Log.Write(LR.Get("Couldn't get the serial number using the Opticon function."), ex);
-                // Only a thrown exception falls back to the base id; a short serial does not.
+                // A thrown exception also falls back to the base id.
                 return base.GetDeviceId();
             }
         }
