@@ -97,7 +97,7 @@ namespace ZalvaVik.Datalogic
             // it does not handle either are stored without any change.
             if (!util.ConfigMethods.ContainsKey(type))
             {
-                EnableHardcoded(type, configuration, true);
+                EnableHardcoded(type, configuration, enable);
                 configuration.Store(manager, true);
                 return;
             }
