@@ -54,9 +54,9 @@ namespace ZalvaVik.Raltaria
             }
             finally
             {
-                // When the wait times out, the event is disposed while the posted action may still
-                // call Set on it later.
-                if (mre != null) mre.Dispose();
+                // When the wait times out, the event is left undisposed because the posted action
+                // may still call Set on it later.
+                if (mre != null && mre.WaitOne(0)) mre.Dispose();
             }
         }
 
