@@ -79,7 +79,7 @@ namespace BraroLin.UnitechEA360Plugin
 
             _barcodeTypeToSymbologyName = new Dictionary<BarcodeType, string>();
             _barcodeTypeToSymbologyName[BarcodeType.DataMatrix] = "sym_DataMatrix";
-            _barcodeTypeToSymbologyName[BarcodeType.DataMatrix] = "sym_Aztec";
+            _barcodeTypeToSymbologyName[BarcodeType.Aztec] = "sym_Aztec";
             _barcodeTypeToSymbologyName[BarcodeType.CodabarNW7] = "sym_Codebar";
             _barcodeTypeToSymbologyName[BarcodeType.Code11] = "sym_Code11";
             _barcodeTypeToSymbologyName[BarcodeType.Code32] = "sym_Code32";
