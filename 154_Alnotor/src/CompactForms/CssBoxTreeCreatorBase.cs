@@ -717,9 +717,9 @@ namespace Alnotor.CompactForms
 					{
 						if (!keepAlign.HasValue && htb.HasAlign)
 							keepAlign = htb.ContentAlign;
-						if (childBox.TagObject == null)
-							childBox.TagObject = box.TagObject;
 					}
+					if (childBox.TagObject == null)
+						childBox.TagObject = box.TagObject;
 				}
 				box.TagObject = null;
 				if (keepAlign.HasValue)
