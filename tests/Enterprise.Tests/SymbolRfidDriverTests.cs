@@ -25,12 +25,16 @@ namespace Enterprise.Tests
 	/// RFID3 and ResourceCoordination stand-ins: the client's RfidReader finds it; while the reader service is stopped its
 	/// turning on fails and leaves no reader (no power to read), and the next turning on connects; without an RFID licence
 	/// the check answers no; a trigger pull reads the field's tag, and the release stops the read. A write filtered by a
-	/// tag's EPC writes that tag's EPC bank alone and is reported written; one whose filter matches no tag is not.
+	/// tag's EPC writes that tag's EPC bank alone and is reported written; one whose filter matches no tag is not. A trigger
+	/// release while writing stops the write and reports it once.
 	/// </summary>
 	public class SymbolRfidDriverTests
 	{
 		[Fact]
 		public void SymbolRfid_IsFound_RetriesAfterAFailedConnect_AndTheTriggerReadsTheFieldsTag_WithoutLicence() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol.RFID").SymbolRfid_IsFound_RetriesAfterAFailedConnect_AndTheTriggerReadsTheFieldsTag_WithoutLicence(); }
+
+		[Fact]
+		public void SymbolRfid_ATriggerReleaseWhileWriting_ReportsTheWriteOnce() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol.RFID", "WriteRelease").SymbolRfid_ATriggerReleaseWhileWriting_ReportsTheWriteOnce(); }
 
 		/// <summary>Runs in the client's domain with the plug-in beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -88,6 +92,33 @@ namespace Enterprise.Tests
 				for (int i = 0; i < 30; i++) { Application.DoEvents(); Thread.Sleep(50); }
 				Assert.Equal(1, written);
 				Assert.Equal("3034257BF7194E4000001A86", System.BitConverter.ToString(tag.Epc).Replace("-", ""));
+				reader.TurnOff();
+				lock (RFIDReader.Field)
+					RFIDReader.Field.Clear();
+			}
+
+			public void SymbolRfid_ATriggerReleaseWhileWriting_ReportsTheWriteOnce()
+			{
+				MainApp.ParseArgs(new string[0]);
+				Assert.True(MainApp.StartupInitialize());
+				System.IntPtr window = new MainForm().Handle;
+				var tag = new FieldTag("3034257BF7194E4000001A85", "E2801105200074AB12340000");
+				lock (RFIDReader.Field)
+					RFIDReader.Field.Add(tag);
+				RfidReader.InitReader();
+				var reader = (RfidReader)CommonDevice.Current.Rfid;
+				RFIDReader.Running = true;
+				reader.TurnOn(null);
+				Assert.Equal(RfidReaderState.On, reader.State);
+
+				int written = 0;
+				reader.SuccessfulWrite += (s, e) => Interlocked.Increment(ref written);
+				reader.WriteTags((RfidWriteCommand)RfidCommand.Parse("write epc(4,12) = (hex)\"3034257BF7194E4000001A86\" where (hex) epc(4,12) == \"3034257BF7194E4000001A85\""), true);
+				// The release, before the write timer's first round, stops the sequence: its access-stop event reports the write.
+				Trigger.Press(TriggerState.OFF);
+				for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
+				Assert.Equal(RfidReaderState.On, reader.State);
+				Assert.Equal(1, written);
 				reader.TurnOff();
 				lock (RFIDReader.Field)
 					RFIDReader.Field.Clear();
