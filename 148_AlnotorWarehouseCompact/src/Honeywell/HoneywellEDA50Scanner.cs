@@ -141,6 +141,8 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             // Before OnCreated the request is stored and replayed once the first reader is
             // created.
+            if (!created)
+                deferredTurnOn = false;
             if (isTurned)
             {
                 if (!created)
