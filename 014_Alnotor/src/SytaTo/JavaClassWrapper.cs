@@ -179,7 +179,7 @@ namespace SytaTo
             }
             catch (System.Exception e)
             {
-                // Falls back to the first declared method whose name contains the caller's name,
+                // Falls back to the first declared method whose name is the caller's name,
                 // ignoring parameter types; the original lookup error is rethrown if none matches.
                 method = FindMethod(strName, arrParams);
                 if (method == null)
@@ -193,7 +193,7 @@ namespace SytaTo
             var list = _class.GetDeclaredMethods();
             foreach (var method in list)
             {
-                if (method.Name.Contains(strName))
+                if (method.Name == strName)
                     return method;
             }
             return null;
