@@ -162,7 +162,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
             try { method = _class.GetMethod(strName, arrParamTypes); }
             catch (System.Exception ex)
             {
-                // When the exact signature fails, the first declared method whose name contains
+                // When the exact signature fails, the first declared method whose name is
                 // strName is used, whatever its parameters are.
                 method = FindMethod(strName, arrParams);
                 if (method == null)
@@ -175,7 +175,7 @@ namespace Alnotor.Warehouse.Compact.Honeywell
         {
             foreach (var item in _class.GetDeclaredMethods())
             {
-                if (item.Name.Contains(strName))
+                if (item.Name == strName)
                     return item;
             }
             return null;
