@@ -265,8 +265,8 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
             }
             catch (System.Exception ex)
             {
-                // When the exact signature is not found, the first declared method whose name
-                // contains the caller's name is used. The original lookup exception is rethrown
+                // When the exact signature is not found, the first declared method
+                // named as the caller is used. The original lookup exception is rethrown
                 // only if nothing matches.
                 method = FindMethod(strMethodName, arrParams);
                 if (method == null)
@@ -278,7 +278,7 @@ namespace Alnotor.Warehouse.Compact.Ixvenor
         {
             Java.Lang.Reflect.Method[] arrMethods = _class.GetDeclaredMethods();
             foreach (Java.Lang.Reflect.Method method in arrMethods)
-                if (method.Name.Contains(strName))
+                if (method.Name == strName)
                     return method;
             return null;
         }
