@@ -377,7 +377,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 			}
 			catch (System.Exception ex)
 			{
-				// Fallback: the first declared method whose name contains strName, regardless of
+				// Fallback: the first declared method whose name is strName, regardless of
 				// its parameters; the original exception is rethrown if none matches.
 				method = FindMethod(strName, arrParams);
 
@@ -393,7 +393,7 @@ namespace Alnotor.Warehouse.Compact.PiTECH
 			Method[] methods = _class.GetDeclaredMethods();
 			foreach (Method method in methods)
 			{
-				if (method.Name.Contains(strName))
+				if (method.Name == strName)
 				{
 					return method;
 				}
