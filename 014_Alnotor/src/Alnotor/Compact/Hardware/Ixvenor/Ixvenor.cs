@@ -559,7 +559,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 			}
 			catch (System.Exception ex)
 			{
-				// On a failed exact lookup, any declared method whose name contains the wanted
+				// On a failed exact lookup, any declared method whose name is the wanted
 				// name is taken, ignoring parameters; with overloads the first found wins.
 				method = FindMethod(strMethod, arrParams);
 				if (method == null)
@@ -576,7 +576,7 @@ namespace Alnotor.Compact.Hardware.Ixvenor
 		{
 			foreach (Method method in this._class.GetDeclaredMethods())
 			{
-				if (method.Name.Contains(strName))
+				if (method.Name == strName)
 				{
 					return method;
 				}
