@@ -143,7 +143,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 			}
 			catch (System.Exception exError)
 			{
-				// Fallback takes the first declared method whose name contains the caller's name,
+				// Fallback takes the first declared method whose name is the caller's name,
 				// ignoring parameter types.
 				method = FindMethod(strMethodName, arrParams);
 				if (method == null)
@@ -160,7 +160,7 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.PiTECH
 
 			foreach (var method in methods)
 			{
-				if (method.Name.Contains(strName))
+				if (method.Name == strName)
 				{
 					return method;
 				}
