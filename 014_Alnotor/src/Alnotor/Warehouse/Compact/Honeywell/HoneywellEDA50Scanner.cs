@@ -149,6 +149,14 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 			this.TurnOffInternal(false);
 		}
 
+		public override void TurnOff()
+		{
+			// A turn-on still waiting for OnCreated is dropped, so the scanner does not end up on.
+			if (!created)
+				deferredTurnOn = false;
+			base.TurnOff();
+		}
+
 		protected void TurnOffInternal(bool force) {
 			// force lets a caller push the disable to the readers even when isTurned is already
 			// false.
