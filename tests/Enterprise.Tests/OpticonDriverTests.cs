@@ -4,6 +4,9 @@ using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
 using CommonDevice = client::Alnotor.Warehouse.Compact.CommonDevice;
 using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 using BarcodeDecoder = Opticon.Bcrctl.BarcodeDecoder;
+using FormControl = client::Alnotor.CompactForms.FormControl;
+using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
+using Keys = System.Windows.Forms.Keys;
 
 namespace Enterprise.Tests
 {
@@ -16,6 +19,13 @@ namespace Enterprise.Tests
 	{
 		[Fact]
 		public void Opticon_IsTheDevice_WithModelAndSerialAsId_AndItsScanArrivesMapped() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Opticon").Opticon_IsTheDevice_WithModelAndSerialAsId_AndItsScanArrivesMapped(); }
+
+		/// <summary>
+		/// The Opticon H-19 driver (150, Alnotor.Compact.Core.Opticon.H19.dll, over the H1xSDK stand-in): either scan key
+		/// (F5, F17) presses the reader's trigger, and the code in front of it reaches the client's scan event.
+		/// </summary>
+		[Fact]
+		public void OpticonH19_ScanKeyReadsTheCode() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Opticon.H19").OpticonH19_ScanKeyReadsTheCode(); }
 
 		/// <summary>Runs in the client's domain with the Opticon driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -37,6 +47,24 @@ namespace Enterprise.Tests
 
 				device.TurnOffScanner();
 				Assert.False(BarcodeDecoder.Last.Decode("12345670", BarcodeDecoder.CodeIdTypes.STANDARD25));
+			}
+
+			public void OpticonH19_ScanKeyReadsTheCode()
+			{
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Compact.Core.Opticon.H19", device.GetType().Assembly.GetName().Name);
+
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				device.TurnOnScanner();
+				H1xSDK.BarcodeDevice.Label = "4600000000003";
+				foreach (Keys key in new[] { Keys.F5, Keys.F17 })
+				{
+					scan = null;
+					FormControl.RaiseGlobalKeyDown(null, new KeyEventArgs(key));
+					FormControl.RaiseGlobalKeyUp(null, new KeyEventArgs(key));
+					Assert.Equal("4600000000003", scan.Barcode);
+				}
 			}
 		}
 	}
