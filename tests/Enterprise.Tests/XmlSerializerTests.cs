@@ -98,5 +98,22 @@ namespace Enterprise.Tests
 				Assert.Same(loaded, loaded.Packings.FindById("box").Product);
 			}
 		}
+
+		// A write to a file with a helper given leaves the whole document in it, and the file free to read.
+		[Fact]
+		public void SerializeToAFileWithAHelperLeavesTheWholeDocument()
+		{
+			DcXmlSerializer serializer = Alnotor.Warehouse.WarehouseModel.CreateSerializer();
+			string path = Path.GetTempFileName();
+			try
+			{
+				serializer.Serialize(new Alnotor.Warehouse.Product { Id = "p1", Name = "Milk" }, serializer.Helper, path);
+				Assert.Equal("Milk", ((Alnotor.Warehouse.Product)serializer.DeserializeFile(path)).Name);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		}
 	}
 }
