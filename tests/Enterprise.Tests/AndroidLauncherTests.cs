@@ -172,6 +172,30 @@ namespace Enterprise.Tests
 		}
 
 		/// <summary>
+		/// A form's home button set before Android created the options menu needs no menu yet; the menu, once
+		/// created, gets the overflow with the form's item.
+		/// </summary>
+		[Fact]
+		public void HomeButtonMode_SetBeforeTheOptionsMenu_TheMenuGetsTheOverflowLater()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			try
+			{
+				activity.MenuItems.Add(new MenuItem("Settings"));
+				activity.ActionBarManager.SetHomeButtonMode(HomeButtonMode.BackArrow);
+				Assert.Null(activity.Menu);
+
+				activity.OnCreateOptionsMenu(new Menu());
+				Assert.NotNull(activity.Menu.FindItem(ActionBarManager.SubMenuId));
+			}
+			finally
+			{
+				FormStack.OwnerForm = null;
+			}
+		}
+
+		/// <summary>
 		/// Bluetooth on Android 14: with a permission not granted the activity asks for it; the user's grant starts
 		/// the Bluetooth enable prompt and runs the work; while that prompt is open a second grant starts none, once its
 		/// result came the next grant starts it again; a refusal runs nothing.
