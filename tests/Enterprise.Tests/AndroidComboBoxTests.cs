@@ -67,5 +67,33 @@ namespace Enterprise.Tests
 				FormStack.OwnerForm = null;
 			}
 		}
+
+		/// <summary>
+		/// A new combo box without the empty row: a pick from its drop-down, before any items collection is set, selects
+		/// the item at that position and shows its text.
+		/// </summary>
+		[Fact]
+		public void ANewComboBoxWithoutEmptyRow_SelectsThePickedItem()
+		{
+			var activity = new Launcher();
+			activity.Create();
+			try
+			{
+				var combo = new ComboBox(activity);
+				combo.Items.Add("Milk");
+				combo.Items.Add("Bread");
+				var field = (CustomAutoCompleteTextView)combo.GetChildAt(0);
+
+				field.OnItemClick(null, null, 1, 1);
+				Assert.Equal(1, combo.SelectedIndex);
+				Assert.Same(combo.Items[1], combo.SelectedItem);
+				Assert.Equal("Bread", combo.Text);
+			}
+			finally
+			{
+				ComboBox.SetPoppedUp(false);
+				FormStack.OwnerForm = null;
+			}
+		}
 	}
 }
