@@ -21,6 +21,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SystemFormat_ShowsTheValuePaddedToItsWidth() { ClientDomain.Get<Runner>().SystemFormat_ShowsTheValuePaddedToItsWidth(); }
 
+		[Fact]
+		public void NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus() { ClientDomain.Get<Runner>().NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -67,6 +70,19 @@ namespace Enterprise.Tests
 				format.TextBlocks.Add(new client::Alnotor.CompactForms.SysFormatTextBlock(5, "0", null));
 				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, 42, null, null, null);
 				Assert.Equal("00042", result.FormattedBlock.DisplayedText);
+			}
+
+			/// <summary>
+			/// A value format of two sections ("0.0;0.0 owed"): a negative value takes the second section, whose text parts
+			/// are formatted as that section, so the number shows without its minus sign.
+			/// </summary>
+			public void NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus()
+			{
+				var format = new HtmlTextBlock();
+				foreach (string part in new[] { "0.0", ";", "0.0", " owed" })
+					format.TextBlocks.Add(new client::Alnotor.CompactForms.TextTextBlock(part));
+				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, -5, null, null, null);
+				Assert.Equal("5.0 owed", result.FormattedString);
 			}
 		}
 	}
