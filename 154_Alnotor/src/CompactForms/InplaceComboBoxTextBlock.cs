@@ -131,7 +131,7 @@ namespace Alnotor.CompactForms
 				int color = 0;
 				if (cssProps.HasColor)
 				{
-					color = cssProps.Color.ToArgb();
+					color = ColorTranslator.ToWin32(cssProps.Color);
 				}
 				else if (!ctx.IsEnabled)
 				{
