@@ -64,11 +64,11 @@ namespace Alnotor.CompactForms
             CssDisabledProp = TextMarkup.GetCssEditProperties(ComboTextBlock.ClassName, ComboTextBlock.GetAttribute("style"), false, false, false);
             if (CssProp.HasColor)
             {
-                control.TextColor = CssProp.Color.ToArgb();
+                control.TextColor = ColorTranslator.ToWin32(CssProp.Color);
             }
             if (CssDisabledProp.HasColor)
             {
-                control.DisabledTextColor = CssDisabledProp.Color.ToArgb();
+                control.DisabledTextColor = ColorTranslator.ToWin32(CssDisabledProp.Color);
             }
 
             // The selected text is set before the list is filled, so the shown value comes from
