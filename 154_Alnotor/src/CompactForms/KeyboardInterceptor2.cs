@@ -171,6 +171,8 @@ namespace Alnotor.CompactForms
                 try { barcode = (string)obj; }
                 catch (Exception) { barcode = ((RefBarcode)obj).barcode; }
 
+                refBarcode.barcode = null;
+
                 ClearInput();
 
                 if (!string.IsNullOrEmpty(barcode))
