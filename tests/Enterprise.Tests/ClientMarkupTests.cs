@@ -24,6 +24,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus() { ClientDomain.Get<Runner>().NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus(); }
 
+		[Fact]
+		public void MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength() { ClientDomain.Get<Runner>().MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -83,6 +86,15 @@ namespace Enterprise.Tests
 					format.TextBlocks.Add(new client::Alnotor.CompactForms.TextTextBlock(part));
 				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, -5, null, null, null);
 				Assert.Equal("5.0 owed", result.FormattedString);
+			}
+
+			/// <summary>
+			/// "M3"/"M4" leave no room for "...": the value is cut to that length, and one of that length is kept.
+			/// </summary>
+			public void MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength()
+			{
+				Assert.Equal("abc", client::Alnotor.CompactForms.Formatter.FormatString("M3", "abc", null));
+				Assert.Equal("abcd", client::Alnotor.CompactForms.Formatter.FormatString("M4", "abcdefgh", null));
 			}
 		}
 	}
