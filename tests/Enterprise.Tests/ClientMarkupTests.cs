@@ -27,6 +27,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength() { ClientDomain.Get<Runner>().MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength(); }
 
+		[Fact]
+		public void CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount() { ClientDomain.Get<Runner>().CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -95,6 +98,16 @@ namespace Enterprise.Tests
 			{
 				Assert.Equal("abc", client::Alnotor.CompactForms.Formatter.FormatString("M3", "abc", null));
 				Assert.Equal("abcd", client::Alnotor.CompactForms.Formatter.FormatString("M4", "abcdefgh", null));
+			}
+
+			/// <summary>
+			/// "RURc"/"USDc" give the cents: 2.999 rounds to 3.00 (cents 0), -12.35 has 35 cents.
+			/// </summary>
+			public void CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount()
+			{
+				var invariant = System.Globalization.CultureInfo.InvariantCulture;
+				Assert.Equal("0", client::Alnotor.CompactForms.Formatter.FormatPrimitive("RURc", 2.999, invariant));
+				Assert.Equal("35", client::Alnotor.CompactForms.Formatter.FormatPrimitive("USDc", -12.35, invariant));
 			}
 		}
 	}
