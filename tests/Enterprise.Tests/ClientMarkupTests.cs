@@ -30,6 +30,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount() { ClientDomain.Get<Runner>().CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount(); }
 
+		[Fact]
+		public void SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart() { ClientDomain.Get<Runner>().SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -108,6 +111,20 @@ namespace Enterprise.Tests
 				var invariant = System.Globalization.CultureInfo.InvariantCulture;
 				Assert.Equal("0", client::Alnotor.CompactForms.Formatter.FormatPrimitive("RURc", 2.999, invariant));
 				Assert.Equal("35", client::Alnotor.CompactForms.Formatter.FormatPrimitive("USDc", -12.35, invariant));
+			}
+
+			/// <summary>
+			/// A filled right or centre part as wide as the line leaves nothing to fill: the line is that part.
+			/// </summary>
+			public void SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart()
+			{
+				foreach (var align in new[] { ContentAlignment.TopRight, ContentAlignment.TopCenter })
+				{
+					var line = new client::Alnotor.CompactForms.LabelTemplateSimpleFormatString();
+					line.Add(new client::Alnotor.CompactForms.LabelTemplateSimpleFormatNode { Data = "Total: 100", Align = align, FillString = true });
+					line.Initialize(10);
+					Assert.Equal("Total: 100", line.ResultString);
+				}
 			}
 		}
 	}
