@@ -126,6 +126,7 @@ namespace Alnotor.Controls
             mToggleLeftColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_LEFT_COLOR, Color.White.ToArgb());
             mToggleMiddleColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleRightColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_RIGHT_COLOR, UtilsTri.GetAccentColor(Context));
+            mRightToLeft = bundle.GetBoolean(BUNDLE_KEY_RIGHT_TO_LEFT, false);
             SetMissingImages();
             // A missing key falls back to Left.
             State = (TristateState) bundle.GetInt(BUNDLE_KEY_STATE, (int) TristateState.Left);
