@@ -372,7 +372,7 @@ namespace Alnotor.Controls
         /// </summary>
         public override Drawable GetSwitchCurrentToggleBkgDrawable()
         {
-            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable)d).SetColor(mCurrentState == QuadState.Left ? mToggleLeftColor :
                     mCurrentState == QuadState.Middle1 ? mToggleMiddle1Color :
                         mCurrentState == QuadState.Middle2 ? mToggleMiddle2Color : mToggleRightColor);
@@ -381,7 +381,7 @@ namespace Alnotor.Controls
 
         public override Drawable GetSwitchCurrentBkgDrawable()
         {
-            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable)d).SetColor(mCurrentState == QuadState.Left ? mBkgLeftColor :
                     mCurrentState == QuadState.Middle1 ? mBkgMiddle1Color :
                         mCurrentState == QuadState.Middle2 ? mBkgMiddle2Color : mBkgRightColor);
