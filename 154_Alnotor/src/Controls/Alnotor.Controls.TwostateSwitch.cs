@@ -312,14 +312,14 @@ namespace Alnotor.Controls
 		{
             // The cast requires rounded_border_bkg to inflate to a GradientDrawable. A new
             // drawable is fetched on every call.
-            Drawable td = Android.Support.V4.Content.ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable td = Android.Support.V4.Content.ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable) td).SetColor(mIsChecked ? mToggleCheckedColor : mToggleNotCheckedColor);
 			return td;
 		}
 
 		public override Drawable GetSwitchCurrentBkgDrawable()
 		{
-            Drawable td = Android.Support.V4.Content.ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable td = Android.Support.V4.Content.ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable) td).SetColor(mIsChecked ? mBkgCheckedColor : mBkgNotCheckedColor);
 			return td;
 		}
