@@ -90,5 +90,25 @@ namespace Enterprise.Tests
 			Assert.False(token.IsCancellationRequested);
 			Assert.False(ProgressCancellationService.GetCancellationToken("print").CanBeCanceled);
 		}
+
+		/// <summary>Two works shown under their names: the first one's end leaves the dialog to the second, whose end hides it.</summary>
+		[Fact]
+		public void Progress_StaysWhileAnotherWorkRuns()
+		{
+			ProgressCancellationService.ShowProgress("export");
+			ProgressCancellationService.ShowProgress("import");
+			Android.App.Dialog dialog = Android.App.Dialog.Front;
+			try
+			{
+				ProgressCancellationService.HideProgress("export");
+				Assert.True(dialog.IsShowing);
+				Assert.True(ProgressCancellationService.GetCancellationToken("import").CanBeCanceled);
+			}
+			finally
+			{
+				ProgressCancellationService.HideProgress("import");
+			}
+			Assert.False(dialog.IsShowing);
+		}
 	}
 }
