@@ -33,6 +33,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart() { ClientDomain.Get<Runner>().SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart(); }
 
+		[Fact]
+		public void DateInput_BackspaceOverASelection_RemovesTheSelectedDigits() { ClientDomain.Get<Runner>().DateInput_BackspaceOverASelection_RemovesTheSelectedDigits(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -125,6 +128,28 @@ namespace Enterprise.Tests
 					line.Initialize(10);
 					Assert.Equal("Total: 100", line.ResultString);
 				}
+			}
+
+			/// <summary>
+			/// A date input (the inplace date editor's masked box): the month selected and erased with Backspace, the digits
+			/// typed take its place.
+			/// </summary>
+			public void DateInput_BackspaceOverASelection_RemovesTheSelectedDigits()
+			{
+				using (var box = new DateBox { ValueType = System.TypeCode.DateTime, Mask = "dd.MM.yyyy" })
+				{
+					box.Text = "12.05.2024";
+					box.Select(3, 2);
+					box.Press(System.Windows.Forms.Keys.Back);
+					box.Type("06");
+					Assert.Equal("12.06.2024", box.Text);
+				}
+			}
+
+			class DateBox : client::Alnotor.CompactForms.MaskedTextBox
+			{
+				public void Press(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
+				public void Type(string text) { foreach (char c in text) OnKeyPress(new System.Windows.Forms.KeyPressEventArgs(c)); }
 			}
 		}
 	}
