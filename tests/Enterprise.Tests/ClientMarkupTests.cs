@@ -36,6 +36,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void DateInput_BackspaceOverASelection_RemovesTheSelectedDigits() { ClientDomain.Get<Runner>().DateInput_BackspaceOverASelection_RemovesTheSelectedDigits(); }
 
+		[Fact]
+		public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole() { ClientDomain.Get<Runner>().InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -146,10 +149,34 @@ namespace Enterprise.Tests
 				}
 			}
 
+			/// <summary>
+			/// An inplace input's mask of two alternatives takes a key only when the text it makes matches one of them whole.
+			/// </summary>
+			public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole()
+			{
+				using (var box = new PatternBox { Regexp = @"\d+|[A-Z]+" })
+				{
+					box.Text = "12";
+					box.Select(2, 0);
+					Assert.True(box.Takes('3'));
+					Assert.False(box.Takes('A'));
+				}
+			}
+
 			class DateBox : client::Alnotor.CompactForms.MaskedTextBox
 			{
 				public void Press(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
 				public void Type(string text) { foreach (char c in text) OnKeyPress(new System.Windows.Forms.KeyPressEventArgs(c)); }
+			}
+
+			class PatternBox : client::Alnotor.CompactForms.RegexpTextBox
+			{
+				public bool Takes(char c)
+				{
+					var e = new System.Windows.Forms.KeyPressEventArgs(c);
+					OnKeyPress(e);
+					return !e.Handled;
+				}
 			}
 		}
 	}
