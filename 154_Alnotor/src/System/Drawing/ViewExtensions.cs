@@ -54,12 +54,22 @@ namespace System.Drawing
         }
 
         /// <summary>
-        /// Matches by enum name only; a key code with no same-named Keys member leaves key at its
-        /// default of zero.
+        /// Digits, arrows and Del are mapped directly; other codes match by enum name, and one
+        /// with no same-named Keys member leaves key at its default of zero.
         /// </summary>
         public static Keys ToWinFormsKey(this Android.Views.Keycode kc)
         {
             Keys key;
+            if (kc >= Android.Views.Keycode.Num0 && kc <= Android.Views.Keycode.Num9)
+                return Keys.D0 + (kc - Android.Views.Keycode.Num0);
+            switch (kc)
+            {
+                case Android.Views.Keycode.DpadLeft: return Keys.Left;
+                case Android.Views.Keycode.DpadRight: return Keys.Right;
+                case Android.Views.Keycode.DpadUp: return Keys.Up;
+                case Android.Views.Keycode.DpadDown: return Keys.Down;
+                case Android.Views.Keycode.Del: return Keys.Back;
+            }
             Enum.TryParse(kc.ToString(), out key); 
             return key;
         }
