@@ -14,6 +14,7 @@ namespace System.Drawing
     public class Graphics : IDisposable
     {
         bool _ownCanvas = false;
+        int _clipSaveCount = -1;
 
         /// <summary>
         /// ownCanvas decides whether Dispose releases the canvas; pass false for canvases supplied
@@ -48,12 +49,16 @@ namespace System.Drawing
                 var rect = Cnv.ClipBounds;
                 return new Rectangle(rect.Left, rect.Top, rect.Width(), rect.Height());
             }
-            // Replace discards any earlier clip, so nested clips do not intersect; the canvas clip
-            // is set to exactly this rectangle.
+            // Restoring the saved state discards any earlier clip, so nested clips do not intersect.
             set
             {
                 using (var area = new Android.Graphics.Rect(value.Left, value.Top, value.Right, value.Bottom))
-                    Cnv.ClipRect(area, Android.Graphics.Region.Op.Replace);
+                {
+                    if (_clipSaveCount >= 0)
+                        while (Cnv.SaveCount > _clipSaveCount) Cnv.Restore();
+                    _clipSaveCount = Cnv.Save();
+                    Cnv.ClipRect(area);
+                }
             }
         }
 
