@@ -64,6 +64,27 @@ namespace Enterprise.Tests
 		}
 
 		[Fact]
+		public void UnitechPlugin_DisablingAztecSetsTheScannersAztecSymbology()
+		{
+			var service = new UnitechDeviceService();
+			service.OnCreate();
+			var bind = new Intent("com.alnotor.intent.barcodeDevicePlugin");
+			var plugin = new IRemoteBarcodeDeviceInterfaceStub.Proxy(service.OnBind(bind), "com.alnotor.barcoding.IRemoteBarcodeDeviceInterface");
+			var scanService = new HostReceiver();
+			Application.Context.RegisterReceiver(scanService, new IntentFilter("techain.intent.action.SETUP_PARAMETERS"));
+			try
+			{
+				plugin.DisableBarcodeType((int)BarcodeType.Aztec);
+				Assert.Contains(scanService.Scans, i => i.HasExtra("sym_Aztec") && !i.GetBooleanExtra("sym_Aztec", true));
+			}
+			finally
+			{
+				Application.Context.UnregisterReceiver(scanService);
+				service.OnUnbind(bind);
+			}
+		}
+
+		[Fact]
 		public void UnitechPluginScan_ReachesTheOpenOperation_AsTheProductsLine() { ClientDriverDomain.Get<Runner>("BraroLin.UnitechEA360Plugin").UnitechPluginScan_ReachesTheOpenOperation_AsTheProductsLine(); }
 
 		/// <summary>Runs in the client's domain with no device driver beside it (ClientDriverDomain).</summary>
