@@ -19,6 +19,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Skorpio4Plugin_ReadOverBinderReachesTheHostWithItsTypeMapped() { ClientDriverDomain.Get<Runner>("ZalvaVik.Dl.S4").Skorpio4Plugin_ReadOverBinderReachesTheHostWithItsTypeMapped(); }
 
+		[Fact]
+		public void Skorpio4Plugin_DisablingGs1128TurnsItsGs1ModeOff() { ClientDriverDomain.Get<Runner>("ZalvaVik.Dl.S4").Skorpio4Plugin_DisablingGs1128TurnsItsGs1ModeOff(); }
+
 		/// <summary>Runs in a domain of its own (the plug-in starts its own log).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -27,6 +30,26 @@ namespace Enterprise.Tests
 				public readonly List<Intent> Scans = new List<Intent>();
 
 				public override void OnReceive(Context context, Intent intent) => Scans.Add(intent);
+			}
+
+			public void Skorpio4Plugin_DisablingGs1128TurnsItsGs1ModeOff()
+			{
+				var service = (Service)System.Activator.CreateInstance(System.Type.GetType("ZalvaVik.Datalogic.Skorpio4Service, ZalvaVik.Dl.S4"), true);
+				service.OnCreate();
+				var bind = new Intent("com.alnotor.intent.barcodeDevicePlugin");
+				var plugin = new IRemoteBarcodeDeviceInterfaceStub.Proxy(service.OnBind(bind), "com.alnotor.barcoding.IRemoteBarcodeDeviceInterface");
+				try
+				{
+					var gs1Mode = Com.Datalogic.Decode.Configuration.ScannerProperties.Edit(null).Code128.Gs1128;
+					plugin.EnableBarcodeType((int)BarcodeType.Gs1_128, false);
+					Assert.True(gs1Mode.Get());
+					plugin.DisableBarcodeType((int)BarcodeType.Gs1_128);
+					Assert.False(gs1Mode.Get());
+				}
+				finally
+				{
+					service.OnUnbind(bind);
+				}
 			}
 
 			public void Skorpio4Plugin_ReadOverBinderReachesTheHostWithItsTypeMapped()
