@@ -27,9 +27,20 @@ namespace Enterprise.Tests
 		[Fact]
 		public void OpticonH19_ScanKeyReadsTheCode() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Opticon.H19").OpticonH19_ScanKeyReadsTheCode(); }
 
+		[Fact]
+		public void OpticonSerialId_WithAShortSerial_TakesTheBaseId() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Opticon.SerialId").OpticonSerialId_WithAShortSerial_TakesTheBaseId(); }
+
 		/// <summary>Runs in the client's domain with the Opticon driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			public void OpticonSerialId_WithAShortSerial_TakesTheBaseId()
+			{
+				Opticon.Sysctl.SystemInfo.Serial = "2014";
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Warehouse.Compact.OpticonMobileComputer", device.GetType().FullName);
+				Assert.Equal(new client::Alnotor.Warehouse.Compact.MobileComputer().GetDeviceId(), device.GetDeviceId());
+			}
+
 			public void Opticon_IsTheDevice_WithModelAndSerialAsId_AndItsScanArrivesMapped()
 			{
 				Opticon.Sysctl.SystemInfo.Model = "H21";
