@@ -21,6 +21,24 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SystemFormat_ShowsTheValuePaddedToItsWidth() { ClientDomain.Get<Runner>().SystemFormat_ShowsTheValuePaddedToItsWidth(); }
 
+		[Fact]
+		public void NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus() { ClientDomain.Get<Runner>().NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus(); }
+
+		[Fact]
+		public void MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength() { ClientDomain.Get<Runner>().MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength(); }
+
+		[Fact]
+		public void CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount() { ClientDomain.Get<Runner>().CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount(); }
+
+		[Fact]
+		public void SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart() { ClientDomain.Get<Runner>().SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart(); }
+
+		[Fact]
+		public void DateInput_BackspaceOverASelection_RemovesTheSelectedDigits() { ClientDomain.Get<Runner>().DateInput_BackspaceOverASelection_RemovesTheSelectedDigits(); }
+
+		[Fact]
+		public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole() { ClientDomain.Get<Runner>().InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -67,6 +85,98 @@ namespace Enterprise.Tests
 				format.TextBlocks.Add(new client::Alnotor.CompactForms.SysFormatTextBlock(5, "0", null));
 				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, 42, null, null, null);
 				Assert.Equal("00042", result.FormattedBlock.DisplayedText);
+			}
+
+			/// <summary>
+			/// A value format of two sections ("0.0;0.0 owed"): a negative value takes the second section, whose text parts
+			/// are formatted as that section, so the number shows without its minus sign.
+			/// </summary>
+			public void NegativeSection_OfTwoTextParts_ShowsTheNumberWithoutMinus()
+			{
+				var format = new HtmlTextBlock();
+				foreach (string part in new[] { "0.0", ";", "0.0", " owed" })
+					format.TextBlocks.Add(new client::Alnotor.CompactForms.TextTextBlock(part));
+				var result = new client::Alnotor.CompactForms.ComplexFormat(format).Refresh(null, -5, null, null, null);
+				Assert.Equal("5.0 owed", result.FormattedString);
+			}
+
+			/// <summary>
+			/// "M3"/"M4" leave no room for "...": the value is cut to that length, and one of that length is kept.
+			/// </summary>
+			public void MiddleFormat_UnderFiveCharacters_CutsTheValueToItsLength()
+			{
+				Assert.Equal("abc", client::Alnotor.CompactForms.Formatter.FormatString("M3", "abc", null));
+				Assert.Equal("abcd", client::Alnotor.CompactForms.Formatter.FormatString("M4", "abcdefgh", null));
+			}
+
+			/// <summary>
+			/// "RURc"/"USDc" give the cents: 2.999 rounds to 3.00 (cents 0), -12.35 has 35 cents.
+			/// </summary>
+			public void CentsFormat_CarriesARoundedUpFraction_AndShowsTheCentsOfANegativeAmount()
+			{
+				var invariant = System.Globalization.CultureInfo.InvariantCulture;
+				Assert.Equal("0", client::Alnotor.CompactForms.Formatter.FormatPrimitive("RURc", 2.999, invariant));
+				Assert.Equal("35", client::Alnotor.CompactForms.Formatter.FormatPrimitive("USDc", -12.35, invariant));
+			}
+
+			/// <summary>
+			/// A filled right or centre part as wide as the line leaves nothing to fill: the line is that part.
+			/// </summary>
+			public void SimpleLabelLine_WithAFilledPartAsWideAsTheLine_IsThatPart()
+			{
+				foreach (var align in new[] { ContentAlignment.TopRight, ContentAlignment.TopCenter })
+				{
+					var line = new client::Alnotor.CompactForms.LabelTemplateSimpleFormatString();
+					line.Add(new client::Alnotor.CompactForms.LabelTemplateSimpleFormatNode { Data = "Total: 100", Align = align, FillString = true });
+					line.Initialize(10);
+					Assert.Equal("Total: 100", line.ResultString);
+				}
+			}
+
+			/// <summary>
+			/// A date input (the inplace date editor's masked box): the month selected and erased with Backspace, the digits
+			/// typed take its place.
+			/// </summary>
+			public void DateInput_BackspaceOverASelection_RemovesTheSelectedDigits()
+			{
+				using (var box = new DateBox { ValueType = System.TypeCode.DateTime, Mask = "dd.MM.yyyy" })
+				{
+					box.Text = "12.05.2024";
+					box.Select(3, 2);
+					box.Press(System.Windows.Forms.Keys.Back);
+					box.Type("06");
+					Assert.Equal("12.06.2024", box.Text);
+				}
+			}
+
+			/// <summary>
+			/// An inplace input's mask of two alternatives takes a key only when the text it makes matches one of them whole.
+			/// </summary>
+			public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole()
+			{
+				using (var box = new PatternBox { Regexp = @"\d+|[A-Z]+" })
+				{
+					box.Text = "12";
+					box.Select(2, 0);
+					Assert.True(box.Takes('3'));
+					Assert.False(box.Takes('A'));
+				}
+			}
+
+			class DateBox : client::Alnotor.CompactForms.MaskedTextBox
+			{
+				public void Press(System.Windows.Forms.Keys key) { OnKeyDown(new System.Windows.Forms.KeyEventArgs(key)); }
+				public void Type(string text) { foreach (char c in text) OnKeyPress(new System.Windows.Forms.KeyPressEventArgs(c)); }
+			}
+
+			class PatternBox : client::Alnotor.CompactForms.RegexpTextBox
+			{
+				public bool Takes(char c)
+				{
+					var e = new System.Windows.Forms.KeyPressEventArgs(c);
+					OnKeyPress(e);
+					return !e.Handled;
+				}
 			}
 		}
 	}

@@ -166,6 +166,7 @@ namespace Alnotor.Controls
             mToggleMiddle1Color = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE1_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleMiddle2Color = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE2_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleRightColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_RIGHT_COLOR, UtilsTri.GetAccentColor(Context));
+            mRightToLeft = bundle.GetBoolean(BUNDLE_KEY_RIGHT_TO_LEFT, false);
             
             // This runs before the state is applied so that every icon slot is filled when the
             // appearance is rebuilt.
@@ -371,7 +372,7 @@ namespace Alnotor.Controls
         /// </summary>
         public override Drawable GetSwitchCurrentToggleBkgDrawable()
         {
-            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable)d).SetColor(mCurrentState == QuadState.Left ? mToggleLeftColor :
                     mCurrentState == QuadState.Middle1 ? mToggleMiddle1Color :
                         mCurrentState == QuadState.Middle2 ? mToggleMiddle2Color : mToggleRightColor);
@@ -380,7 +381,7 @@ namespace Alnotor.Controls
 
         public override Drawable GetSwitchCurrentBkgDrawable()
         {
-            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable d = ContextCompat.GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             ((GradientDrawable)d).SetColor(mCurrentState == QuadState.Left ? mBkgLeftColor :
                     mCurrentState == QuadState.Middle1 ? mBkgMiddle1Color :
                         mCurrentState == QuadState.Middle2 ? mBkgMiddle2Color : mBkgRightColor);

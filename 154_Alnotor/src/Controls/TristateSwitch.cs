@@ -126,6 +126,7 @@ namespace Alnotor.Controls
             mToggleLeftColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_LEFT_COLOR, Color.White.ToArgb());
             mToggleMiddleColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_MIDDLE_COLOR, UtilsTri.GetPrimaryColor(Context));
             mToggleRightColor = bundle.GetInt(BUNDLE_KEY_TOGGLE_RIGHT_COLOR, UtilsTri.GetAccentColor(Context));
+            mRightToLeft = bundle.GetBoolean(BUNDLE_KEY_RIGHT_TO_LEFT, false);
             SetMissingImages();
             // A missing key falls back to Left.
             State = (TristateState) bundle.GetInt(BUNDLE_KEY_STATE, (int) TristateState.Left);
@@ -293,7 +294,7 @@ namespace Alnotor.Controls
         {
             // The cast needs rounded_border_bkg to be a shape drawable; any other type throws
             // InvalidCastException.
-            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             GradientDrawable shape = (GradientDrawable)bkg;
             shape.SetColor(mCurrentState == TristateState.Left ? mToggleLeftColor : 
                 (mCurrentState == TristateState.Middle ? mToggleMiddleColor : mToggleRightColor));
@@ -302,7 +303,7 @@ namespace Alnotor.Controls
 
         public override Drawable GetSwitchCurrentBkgDrawable()
         {
-            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg);
+            Drawable bkg = GetDrawable(Context, Resource.Drawable.rounded_border_bkg).Mutate();
             GradientDrawable shape = (GradientDrawable)bkg;
             shape.SetColor(mCurrentState == TristateState.Left ? mBkgLeftColor : 
                 (mCurrentState == TristateState.Middle ? mBkgMiddleColor : mBkgRightColor));

@@ -54,12 +54,22 @@ namespace System.Drawing
         }
 
         /// <summary>
-        /// Matches by enum name only; a key code with no same-named Keys member leaves key at its
-        /// default of zero.
+        /// Digits, arrows and Del are mapped directly; other codes match by enum name, and one
+        /// with no same-named Keys member leaves key at its default of zero.
         /// </summary>
         public static Keys ToWinFormsKey(this Android.Views.Keycode kc)
         {
             Keys key;
+            if (kc >= Android.Views.Keycode.Num0 && kc <= Android.Views.Keycode.Num9)
+                return Keys.D0 + (kc - Android.Views.Keycode.Num0);
+            switch (kc)
+            {
+                case Android.Views.Keycode.DpadLeft: return Keys.Left;
+                case Android.Views.Keycode.DpadRight: return Keys.Right;
+                case Android.Views.Keycode.DpadUp: return Keys.Up;
+                case Android.Views.Keycode.DpadDown: return Keys.Down;
+                case Android.Views.Keycode.Del: return Keys.Back;
+            }
             Enum.TryParse(kc.ToString(), out key); 
             return key;
         }
@@ -70,25 +80,23 @@ namespace System.Drawing
         }
 
         /// <summary>
-        /// GetLocationInWindow overwrites both array slots, so the point passed in never affects
-        /// the result; it returns the view's window position.
+        /// The view's screen position is subtracted from the screen point passed in.
         /// </summary>
         public static Point PointToClient(this Android.Views.View view, Point pt)
         {
             var locationI = new int[2] { pt.X, pt.Y };
-            view.GetLocationInWindow(locationI);
-            return new Point(locationI[0], locationI[1]);
+            view.GetLocationOnScreen(locationI);
+            return new Point(pt.X - locationI[0], pt.Y - locationI[1]);
         }
 
         /// <summary>
-        /// As with PointToClient, the input point is overwritten and the view's screen position is
-        /// returned.
+        /// The view's screen position is added to the client point passed in.
         /// </summary>
         public static Point PointToScreen(this Android.Views.View view, Point pt)
         {
             var locationI = new int[2] { pt.X, pt.Y };
             view.GetLocationOnScreen(locationI);
-            return new Point(locationI[0], locationI[1]);
+            return new Point(pt.X + locationI[0], pt.Y + locationI[1]);
         }
 
         /// <summary>
