@@ -148,6 +148,7 @@ namespace Android.Graphics
         }
         public int Save() { clips.Push(ClipBounds); return clips.Count - 1; }
         public void Restore() { if (clips.Count > 1) clips.Pop(); }
+        public void RestoreToCount(int saveCount) { while (clips.Count > saveCount && clips.Count > 1) clips.Pop(); }
         public bool ClipRect(Rect rect) => ClipRect(rect.Left, rect.Top, rect.Right, rect.Bottom);
         public bool ClipRect(float left, float top, float right, float bottom)
         {

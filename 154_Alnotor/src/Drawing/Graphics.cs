@@ -46,7 +46,7 @@ namespace Alnotor.Drawing
                 {
                     // Restoring the saved state discards any previous clip.
                     if (_clipSaveCount >= 0)
-                        while (Cnv.SaveCount > _clipSaveCount) Cnv.Restore();
+                        Cnv.RestoreToCount(_clipSaveCount);
                     _clipSaveCount = Cnv.Save();
                     Cnv.ClipRect(r);
                 }

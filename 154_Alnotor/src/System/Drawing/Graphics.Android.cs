@@ -55,7 +55,7 @@ namespace System.Drawing
                 using (var area = new Android.Graphics.Rect(value.Left, value.Top, value.Right, value.Bottom))
                 {
                     if (_clipSaveCount >= 0)
-                        while (Cnv.SaveCount > _clipSaveCount) Cnv.Restore();
+                        Cnv.RestoreToCount(_clipSaveCount);
                     _clipSaveCount = Cnv.Save();
                     Cnv.ClipRect(area);
                 }
