@@ -12,7 +12,7 @@ namespace Alnotor.CompactForms
 
         public static bool Kiosk { get; set; }
 
-        /// <summary>The device's key that acts as Enter in text boxes (none by default; issue 18, h120).</summary>
+        /// <summary>The device's key that acts as Enter in text boxes (none by default).</summary>
         public static Keycode EnterKey { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace Alnotor.CompactForms
     /// <summary>
     /// The Android forms' look (the Android version of the shared FormStyle, written from its Android callers): the
     /// style in use and the horizontal space between a form's views and their edges, in pixels; the views' colours and
-    /// fonts (issue 18, h120).
+    /// fonts.
     /// </summary>
     public class FormStyle
     {

@@ -9,7 +9,7 @@ namespace Alnotor.Warehouse.Design
 	public delegate void GridViewEventHandler(object sender, GridView gridView);
 
 	/// <summary>
-	/// The designer's documents page's grid (DocumentsForm; written from its callers, issue 15: the control is in no
+	/// The designer's documents page's grid (DocumentsForm; written from its callers: the control is in no
 	/// part): the database's documents, of the filter's types or all, read through the connector, one row a document.
 	/// Rows added are new documents; Save removes the removed ones from the database and writes the others. The page
 	/// edits no products or units, so they never change here.

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
-	/// The documents page's "generate" dialog (written from its caller, DocumentsForm, issue 15: the form is in no
+	/// The documents page's "generate" dialog (written from its caller, DocumentsForm: the form is in no
 	/// part): one of the configuration's document types is chosen, and OK writes a new document of that type to
 	/// the database through the host's connector.
 	/// </summary>

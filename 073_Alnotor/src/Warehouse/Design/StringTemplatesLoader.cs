@@ -7,7 +7,7 @@ using DevExpress.XtraTreeList;
 namespace Alnotor.Warehouse.Design
 {
 	/// <summary>
-	/// The string editors' templates (written from its callers, issue 15: the templates file is in no part): the
+	/// The string editors' templates (written from its callers: the templates file is in no part): the
 	/// templates resource (none ships, so no templates), with the document type's and the configuration's tables
 	/// added as content types, kept a document type at a time until it changes. Build fills the string editor's
 	/// tree (StringEditorForm.CreateTemplateNode); the intellisense reads the content types and the document.

@@ -5,7 +5,7 @@ using System.Reflection;
 namespace Alnotor.ZalvaVik.Design
 {
 	/// <summary>
-	/// Written from its caller (087's Main, issue 15; in no part): an assembly the designer or an add-in asks for
+	/// Written from its caller (087's Main; in no part): an assembly the designer or an add-in asks for
 	/// and that is not found beside the program is loaded from the program's AddIns folder, where Main loads the
 	/// add-ins from.
 	/// </summary>
