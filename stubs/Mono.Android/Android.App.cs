@@ -52,7 +52,7 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode) { }
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
-        // for the Android forms' launcher (issue 18)
+        // for the Android forms' launcher
         protected virtual void OnStart() { }
         protected virtual void OnStop() { }
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
@@ -144,7 +144,7 @@ namespace Android.App
         protected Dialog(Context context, bool cancelable, EventHandler cancelHandler) { }
         protected Dialog(Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) { }
         public bool IsShowing { get; private set; }
-        // for 154's message box keys (issue 18, h120): the focused view of the dialog's window (none is laid out here)
+        // for 154's message box keys: the focused view of the dialog's window (none is laid out here)
         public Android.Views.View CurrentFocus { get; set; }
         public virtual void Show()
         {
@@ -181,7 +181,7 @@ namespace Android.App
         public virtual void SetTitle(string title) { }
         public Android.Views.Window Window { get; } = new Android.Views.Window();
         public void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params) { }
-        // for 154's progress dialog (issue 18, h107): no window feature or layout is shown here; the dialog in front
+        // for 154's progress dialog: no window feature or layout is shown here; the dialog in front
         // (the last one shown that still shows) takes the device's keys: its key listener first, then Back cancels it
         // if it is cancelable, as Android's Dialog.dispatchKeyEvent does
         static readonly System.Collections.Generic.List<Dialog> showing = new System.Collections.Generic.List<Dialog>();
@@ -191,7 +191,7 @@ namespace Android.App
         Android.Content.IDialogInterfaceOnKeyListener keyListener;
         public bool RequestWindowFeature(int featureId) => true;
         public void SetContentView(int layoutResID) { }
-        // for 154's wait dialog (issue 18, h120): the key hooks (a key the dialog takes is not Back's cancel), the
+        // for 154's wait dialog: the key hooks (a key the dialog takes is not Back's cancel), the
         // cancel event, hiding (no longer showing, not dismissed) and a content view
         public virtual bool OnKeyDown(Android.Views.Keycode keyCode, Android.Views.KeyEvent e) => false;
         public virtual bool OnKeyUp(Android.Views.Keycode keyCode, Android.Views.KeyEvent e) => false;

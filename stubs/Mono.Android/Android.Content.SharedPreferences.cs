@@ -218,7 +218,7 @@ namespace Java.Util
 {
     public sealed class Locale : Java.Lang.Object
     {
-        // for 140's GeoLocationService (issue 18): the device's locale
+        // for 140's GeoLocationService: the device's locale
         public static Locale Default { get; } = new Locale();
     }
 }

@@ -38,7 +38,7 @@ namespace Android.Content
                 if (r.Item2.Actions.Contains(intent.Action))
                     r.Item1.OnReceive(r.Item3, intent);
         }
-        // for 154's Android list (issue 18, h130): a context's resources are the app's, one for the process (the
+        // for 154's Android list: a context's resources are the app's, one for the process (the
         // display's metrics, the system's)
         public virtual Android.Content.Res.Resources Resources => Android.Content.Res.Resources.System;
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
@@ -88,7 +88,7 @@ namespace Android.Content
         public virtual Context CreatePackageContext(string packageName, PackageContextFlags flags) => throw new Android.Content.PM.PackageManager.NameNotFoundException(packageName);
         public virtual void SendOrderedBroadcast(Intent intent, string receiverPermission) => SendBroadcast(intent);
         public virtual Android.Content.Res.Resources.Theme Theme { get; } = new Android.Content.Res.Resources.Theme();
-        // for 154's switches (issue 18, h120): no theme or style attribute is set here, so each reads its default
+        // for 154's switches: no theme or style attribute is set here, so each reads its default
         public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) => new Android.Content.Res.TypedArray();
         public Android.Content.Res.TypedArray ObtainStyledAttributes(int resid, int[] attrs) => new Android.Content.Res.TypedArray();
         // no drawable resource file is read here: a drawable resource comes as a plain shape drawable

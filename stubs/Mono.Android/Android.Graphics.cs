@@ -56,7 +56,7 @@ namespace Android.Graphics
         {
             public float Top, Ascent, Descent, Bottom;
         }
-        // for 154's Android views (issue 18, h120): the text's bounds in the metrics above, the stroke's ends and joins
+        // for 154's Android views: the text's bounds in the metrics above, the stroke's ends and joins
         public float Ascent() => -0.8f * TextSize;
         public float Descent() => 0.2f * TextSize;
         public void GetTextBounds(string text, int start, int end, Rect bounds)
@@ -73,7 +73,7 @@ namespace Android.Graphics
 
     public class Typeface : Java.Lang.Object
     {
-        // for 154's Android font (issue 18, h120): a typeface of a family in a style
+        // for 154's Android font: a typeface of a family in a style
         public static Typeface SansSerif { get; } = new Typeface();
         public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface { Style = style };
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface { Style = style };
@@ -118,7 +118,7 @@ namespace Android.Graphics
     public class Canvas : Java.Lang.Object
     {
         public Canvas(Bitmap bitmap) { clips.Peek().Right = Width = bitmap.Width; clips.Peek().Bottom = Height = bitmap.Height; }
-        // for 154's Android views (issue 18, h120): the bitmap's size, a clip that replaces the last, circles
+        // for 154's Android views: the bitmap's size, a clip that replaces the last, circles
         public int Width { get; }
         public int Height { get; }
         public bool ClipRect(Rect rect, Region.Op op)

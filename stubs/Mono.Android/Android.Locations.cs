@@ -1,4 +1,4 @@
-// Stand-in for Android.Locations of Mono.Android, for 140's GeoLocationService (issue 18). The device's location
+// Stand-in for Android.Locations of Mono.Android, for 140's GeoLocationService. The device's location
 // providers ("gps", "network") are off until the device's side enables them (LocationManager.Enable, for a test); a
 // fix the device's side reports (LocationManager.Report) is its provider's last known location and reaches the
 // listeners registered for that provider. No geocoder is installed (Geocoder.IsPresent false: no address is found).

@@ -176,7 +176,7 @@ namespace Android.OS
         // no message loop runs: a posted action is not run
         public bool Post(System.Action action) => true;
         public bool PostDelayed(System.Action action, long delayMillis) => true;
-        // for 154's progress control (issue 18, h120): a message is handled when sent (no loop queues it)
+        // for 154's progress control: a message is handled when sent (no loop queues it)
         public virtual void HandleMessage(Message msg) { callback?.Invoke(msg); }
         public bool SendEmptyMessage(int what) { HandleMessage(new Message { What = what }); return true; }
         // a handler of the messages given as a callback (148's Honeywell scanner, the decoder's results)

@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's input events, for 140's test-script event injector (issue 18): a motion event is made (MotionEvent.Obtain, in Android.Views.cs; nothing
+// Stand-in for Mono.Android's input events, for 140's test-script event injector: a motion event is made (MotionEvent.Obtain, in Android.Views.cs; nothing
 // reads it: nothing is injected); no key character map is loaded (GetEvents finds no events for the text: null, as
 // Android's for characters the map cannot produce); the uptime clock counts from the process's start. No Java VM is
 // here: the injector's reflected InputManager.injectInputEvent injects nothing.

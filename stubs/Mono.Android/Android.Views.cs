@@ -47,7 +47,7 @@ namespace Android.Views
         // No layout is inflated here: there is no view tree to find a view in.
         public static View Inflate(Android.Content.Context context, int resource, ViewGroup root) => null;
         public View FindViewById(int id) => FindViewTraversal(id);
-        // for 154's switches (issue 18, h120): a view is found by its id in the views added to it (this one first)
+        // for 154's switches: a view is found by its id in the views added to it (this one first)
         public int Id { get; set; }
         protected virtual View FindViewTraversal(int id) => id != 0 && id == Id ? this : null;
         public View() { }
@@ -67,7 +67,7 @@ namespace Android.Views
         {
             public StatusBarVisibility Visibility { get; set; }
         }
-        // for the Android forms' launcher (issue 18): a view knows the group it was added to
+        // for the Android forms' launcher: a view knows the group it was added to
         public IViewParent Parent { get; internal set; }
         public interface IOnClickListener : Android.Runtime.IJavaObject
         {
@@ -77,7 +77,7 @@ namespace Android.Views
         public bool HasFocus { get; private set; }
         public void ClearFocus() { SetFocus(false); }
         public bool RequestFocus() { SetFocus(true); return true; }
-        // for 154's Android text box (issue 18, h120): a focus change reaches OnFocusChanged and FocusChange; a layout
+        // for 154's Android text box: a focus change reaches OnFocusChanged and FocusChange; a layout
         // change (none comes here: no layout pass runs) would be told by LayoutChange
         void SetFocus(bool focus)
         {
@@ -121,7 +121,7 @@ namespace Android.Views
         public bool Clickable { get; set; }
         public bool FocusableInTouchMode { get; set; }
         public void SetPadding(int left, int top, int right, int bottom) { }
-        // for 154's Android views (issue 18, h120): the XML constructors, the key, touch and click hooks (a key event
+        // for 154's Android views: the XML constructors, the key, touch and click hooks (a key event
         // goes to OnKeyDown/OnKeyUp, a click to the click listener and Click), drawing and the view's place
         public View(Android.Content.Context context, Android.Util.IAttributeSet attrs) : this(context) { }
         public View(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : this(context) { }
@@ -152,7 +152,7 @@ namespace Android.Views
         public bool CallOnClick() { clickListener?.OnClick(this); return clickListener != null; }
         // no layout here: no view lies in a direction from another
         public View FocusSearch(FocusSearchDirection direction) => null;
-        // virtual for 154's Android combo box (h137), which hands it on to its edit view
+        // virtual for 154's Android combo box, which hands it on to its edit view
         public virtual bool Enabled { get; set; } = true;
         public bool IsFocused => HasFocus;
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
@@ -160,7 +160,7 @@ namespace Android.Views
         protected virtual Android.OS.IParcelable OnSaveInstanceState() => null;
         protected virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
         public Android.Content.Res.Resources Resources => Context?.Resources;
-        // for 154's Android list (issue 18, h130): the key listener (a key event reaches it), the long-click listener (no
+        // for 154's Android list: the key listener (a key event reaches it), the long-click listener (no
         // long press comes here: no touch screen), the visibility hook (told when Visibility is set) and an invalidation
         // from another thread (nothing is drawn here)
         public interface IOnKeyListener : Android.Runtime.IJavaObject
@@ -281,7 +281,7 @@ namespace Android.Views
 
     public abstract class LayoutInflater : Java.Lang.Object
     {
-        // for 154's wait dialog (issue 18, h120): no layout is inflated here (as View.Inflate)
+        // for 154's wait dialog: no layout is inflated here (as View.Inflate)
         class Inflater : LayoutInflater { }
         public static LayoutInflater From(Android.Content.Context context) => new Inflater();
         public View Inflate(int resource, ViewGroup root) => null;
@@ -436,7 +436,7 @@ namespace Android.Widget
         public TextView(Android.Content.Context context) : base(context) { }
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        // for 154's Android combo box (h137): a text set (another than the one held) tells AfterTextChanged, whose
+        // for 154's Android combo box: a text set (another than the one held) tells AfterTextChanged, whose
         // handler may edit it (IEditable over this view's text)
         string text;
         public string Text
@@ -459,7 +459,7 @@ namespace Android.Widget
             public override string ToString() => view.Text;
         }
         public void SetTextColor(Android.Graphics.Color color) { }
-        // for the Android forms' action bar (issue 18): the text's buffer kind, typeface, gravity and hint are kept
+        // for the Android forms' action bar: the text's buffer kind, typeface, gravity and hint are kept
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
         public void SetText(Java.Lang.ICharSequence text, BufferType type) { Text = text?.ToString(); }
         public Android.Graphics.Typeface Typeface { get; private set; }
@@ -467,7 +467,7 @@ namespace Android.Widget
         public Android.Views.GravityFlags Gravity { get; set; }
         public string Hint { get; set; }
         public void SetHintTextColor(Android.Graphics.Color color) { }
-        // for 154's Android text box (issue 18, h120): the XML constructor, the text's size, and the hooks of a text
+        // for 154's Android text box: the XML constructor, the text's size, and the hooks of a text
         // change, a selection change and the soft keyboard's editor action (none comes by itself here)
         public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public float TextSize { get; private set; }
@@ -486,7 +486,7 @@ namespace Android.Widget
     public class EditText : TextView
     {
         public Android.Text.InputTypes InputType { get; set; }
-        // for 154's Android text box (issue 18, h120): the selection (a cursor at the start here)
+        // for 154's Android text box: the selection (a cursor at the start here)
         public EditText() { }
         public EditText(Android.Content.Context context) : base(context) { }
         public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }

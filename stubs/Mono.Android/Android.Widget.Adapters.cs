@@ -1,5 +1,5 @@
 // Stand-in for the Mono.Android (Xamarin/.NET for Android) list adapters, filter and AndroidX SwipeRefreshLayout that
-// 154's Android list calls (issue 18, h130): called members only. An adapter keeps its items and hands out the views
+// 154's Android list calls: called members only. An adapter keeps its items and hands out the views
 // its subclass makes; no list view draws them here.
 using System;
 
@@ -11,7 +11,7 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public virtual int GetItemViewType(int position) => 0;
         public abstract Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent);
-        // no list view observes an adapter here (no drop-down shows; h137)
+        // no list view observes an adapter here (no drop-down shows)
         public void NotifyDataSetChanged() { }
     }
 

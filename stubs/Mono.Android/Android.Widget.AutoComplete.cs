@@ -1,5 +1,5 @@
 // Stand-in for the Mono.Android (Xamarin/.NET for Android) and Material types that 154's Android combo box (ComboBox,
-// CustomAutoCompleteTextView) calls (issue 18, h137): called members only. No drop-down popup is shown here: a pick
+// CustomAutoCompleteTextView) calls: called members only. No drop-down popup is shown here: a pick
 // from it is the item click listener's own OnItemClick.
 using System;
 

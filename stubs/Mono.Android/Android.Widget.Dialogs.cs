@@ -115,7 +115,7 @@ namespace Android.Graphics
 namespace AndroidX.RecyclerView.Widget
 {
     /// <summary>
-    /// A list of views bound by an adapter (for 154's Android list, issue 18, h130). No message loop or drawing runs
+    /// A list of views bound by an adapter (for 154's Android list). No message loop or drawing runs
     /// here, so the layout pass is done at once: when the adapter is set or tells of a change, the layout manager lays
     /// out every position (none is off the screen), taking a holder of the position's view type (one that held it
     /// before, else a new one from the adapter), binding it and adding its view in order; a changed item is bound again

@@ -1,5 +1,5 @@
 // Stand-in for the parts of Mono.Android and the AndroidX AppCompat, DrawerLayout, Core and Material bindings that the
-// Android forms' launcher (154's MainActivity, its ActionBarManager and NavigationMenuManager) calls (issue 18):
+// Android forms' launcher (154's MainActivity, its ActionBarManager and NavigationMenuManager) calls:
 // the support action bar and toolbar, the drawer and its toggle, the search view, the navigation view's menu, the
 // relative layout and the soft keyboard. Nothing is drawn or shown: a menu keeps its items, an action bar its title,
 // subtitle and whether it shows, a drawer whether it is open, the search view its query.

@@ -54,7 +54,7 @@ namespace AndroidX.Preference
 
         public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
 
-        // for 154's switch preferences (issue 18, h120): the widget's layout, the click listener, and a change the
+        // for 154's switch preferences: the widget's layout, the click listener, and a change the
         // preference asks its listener (or the PreferenceChange handlers) to take
         public int WidgetLayoutResource { get; set; }
         public IOnPreferenceClickListener OnPreferenceClickListener { get; set; }

@@ -9,7 +9,7 @@ namespace AndroidX.AppCompat.App
 {
     public class AppCompatActivity : Activity
     {
-        // for the Android forms' launcher (issue 18): the toolbar taken as the action bar gives a support action bar
+        // for the Android forms' launcher: the toolbar taken as the action bar gives a support action bar
         public ActionBar SupportActionBar { get; private set; }
         public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { SupportActionBar = toolbar == null ? null : new ActionBar(); }
         public void SetSupportProgressBarIndeterminateVisibility(bool visible) { }
@@ -22,8 +22,8 @@ namespace AndroidX.AppCompat.App
         protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
         protected AlertDialog(Context context, bool cancelable, EventHandler cancelHandler) : base(context, cancelable, cancelHandler) { }
         protected AlertDialog(Context context, bool cancelable, IDialogInterfaceOnCancelListener cancelListener) : base(context, cancelable, cancelListener) { }
-        // The buttons are not shown: a click is the listener's own OnClick, or (for 154's Android message box, issue 18,
-        // h130) a click of the button GetButton gives (positive -1, negative -2, neutral -3), which tells the listener and
+        // The buttons are not shown: a click is the listener's own OnClick, or (for 154's Android message box)
+        // a click of the button GetButton gives (positive -1, negative -2, neutral -3), which tells the listener and
         // dismisses the dialog, as Android's does. Its message is not shown either.
         readonly System.Collections.Generic.Dictionary<int, Android.Widget.Button> buttons = new System.Collections.Generic.Dictionary<int, Android.Widget.Button>();
         public void SetButton(int whichButton, string text, IDialogInterfaceOnClickListener listener)
