@@ -123,7 +123,7 @@ namespace Enterprise.Tests
 		[Fact]
 		public void LocalizePreferences_TranslatesTheTree_ButNotValuesOrSelfLocalized()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "h96-lang-" + Guid.NewGuid().ToString("N"));
+			string dir = Path.Combine(Path.GetTempPath(), "preferences-lang-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			string file = Path.Combine(dir, "lang." + System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName + ".txt");
 			File.WriteAllLines(file, new[] { "Scanner\tСканер", "Beep\tСигнал", "On\tВкл", "Loud\tГромко", "Settings\tНастройки" });

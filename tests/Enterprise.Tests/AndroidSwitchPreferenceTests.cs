@@ -31,7 +31,7 @@ namespace Enterprise.Tests
 		public void Click_TogglesTheSwitch_StateIsStoredAndSummarized()
 		{
 			var context = new Android.App.Activity();
-			string key = "h120-tristate-" + Guid.NewGuid().ToString("N");
+			string key = "tristate-preference-" + Guid.NewGuid().ToString("N");
 			var preference = new TristatePreference(context, "Off", "Auto", "On") { Key = key, AdditionalValue = 2 };
 			var widget = Bind(preference, context);
 			Assert.Equal(TristateState.Left, widget.State);
