@@ -1,5 +1,0 @@
-using Alnotor.DataCollection;
-
-namespace MelleVia
-{
-}
