@@ -23,22 +23,22 @@ namespace Alnotor.Warehouse.EDO
                 DocumentType = docType;
             XDocument document = new XDocument();
             XElement element = new XElement("Card", new XAttribute("xmlns", "http://api-invoice.taxcom.ru/card"));
-            XElement obj = new XElement("Identifiers", new XAttribute("InternalId", id),new XAttribute("ExternalIdentifier", ExternalIdentifier));
-            XElement obj2 = new XElement(
+            XElement identifiers = new XElement("Identifiers", new XAttribute("InternalId", id),new XAttribute("ExternalIdentifier", ExternalIdentifier));
+            XElement type = new XElement(
                 "Type", 
                 new XAttribute("Name", DocumentType),
                 new XAttribute("ResignRequired", "true")
             );
             // The time part of DateTime.Now.Date is midnight, so the time always reads 12:00:00
             // with this 12-hour pattern.
-            XElement obj3 = new XElement("Description", new XAttribute("Date", DateTime.Now.Date.ToString("dd.MM.yyyy hh:mm:ss")), new XAttribute("Title", ""));
-            XElement obj4 = new XElement("Sender");
-            XElement obj5 = new XElement("Receiver");
-            XElement obj6 = new XElement("Abonent", new XAttribute("Id", users.SenderId), new XAttribute("Name", users.SenderName), new XAttribute("Inn", users.SenderINN), new XAttribute("Kpp", users.SenderKPP));
-            XElement obj7 = new XElement("Abonent", new XAttribute("Id", users.ReceiverId), new XAttribute("Name", users.ReceiverName), new XAttribute("Inn", users.ReceiverINN), new XAttribute("Kpp", users.ReceiverKPP));
-            obj4.Add(obj6);
-            obj5.Add(obj7);
-            element.Add(obj, obj2, obj3, obj4, obj5);
+            XElement description = new XElement("Description", new XAttribute("Date", DateTime.Now.Date.ToString("dd.MM.yyyy hh:mm:ss")), new XAttribute("Title", ""));
+            XElement sender = new XElement("Sender");
+            XElement receiver = new XElement("Receiver");
+            XElement senderAbonent = new XElement("Abonent", new XAttribute("Id", users.SenderId), new XAttribute("Name", users.SenderName), new XAttribute("Inn", users.SenderINN), new XAttribute("Kpp", users.SenderKPP));
+            XElement receiverAbonent = new XElement("Abonent", new XAttribute("Id", users.ReceiverId), new XAttribute("Name", users.ReceiverName), new XAttribute("Inn", users.ReceiverINN), new XAttribute("Kpp", users.ReceiverKPP));
+            sender.Add(senderAbonent);
+            receiver.Add(receiverAbonent);
+            element.Add(identifiers, type, description, sender, receiver);
             document.Add(element);
             BodyXML = new XmlDocument();
             using (XmlReader reader = document.CreateReader())
@@ -136,8 +136,8 @@ namespace Alnotor.Warehouse.EDO
                 new XAttribute("ИдФайл", NameXMLNoEx), 
                 new XAttribute("ВерсФорм", "5.01")
             );
-            XElement obj = parent.getSVUchDocObr();
-            XElement obj3 = new XElement("Документ", 
+            XElement participants = parent.getSVUchDocObr();
+            XElement documentElement = new XElement("Документ", 
                 new XAttribute("КНД", "1115125"),
                 new XAttribute("Функция", "ДОП"),
                 new XAttribute("ПоФактХЖ", "Документ об отгрузке товаров (выполнении работ), передаче имущественных прав (документ об оказании услуг)"),
@@ -148,7 +148,7 @@ namespace Alnotor.Warehouse.EDO
             );
             // The invoice number comes from the document's EDOCounter field; a null field throws
             // on ToString.
-            XElement obj4 = new XElement("СвСчФакт",
+            XElement invoiceInfo = new XElement("СвСчФакт",
                 new XAttribute("НомерСчФ", doc.GetField("EDOCounter").ToString()),
                 new XAttribute("ДатаСчФ", date.ToString("dd.MM.yyyy")),
                 new XAttribute("КодОКВ", "643")
@@ -156,8 +156,8 @@ namespace Alnotor.Warehouse.EDO
             DocumentNumber = doc.GetField("EDOCounter").ToString();
             DocumentDate = date.ToString("dd.MM.yyyy");
             
-            XElement obj5 = new XElement("СвПрод");
-            XElement obj6 = new XElement("ИдСв");
+            XElement seller = new XElement("СвПрод");
+            XElement sellerId = new XElement("ИдСв");
             
             // A 12-character INN takes the individual-entrepreneur branch with a personal name;
             // any other length is written as an organisation with KPP.
@@ -167,7 +167,7 @@ namespace Alnotor.Warehouse.EDO
                     new XAttribute("ИННФЛ", Users.SenderINN)
                 );
 
-                XElement obj8 = new XElement("ФИО",
+                XElement sellerFullName = new XElement("ФИО",
                     new XAttribute("Фамилия", doc.GetField("ФамилияАгента").ToString()),
                     new XAttribute("Имя", doc.GetField("ИмяАгента").ToString())
                 );
@@ -176,48 +176,48 @@ namespace Alnotor.Warehouse.EDO
                 String otchestvo = Convert.ToString(doc.GetField("ОтчествоАгента"));
                 if(!String.IsNullOrEmpty(otchestvo))
                 {
-                    obj8.SetAttributeValue("Отчество", otchestvo);
+                    sellerFullName.SetAttributeValue("Отчество", otchestvo);
                 }
 
-                IdSvIP.Add(obj8);
-                obj6.Add(IdSvIP);
+                IdSvIP.Add(sellerFullName);
+                sellerId.Add(IdSvIP);
             }
             else
             {
-                XElement obj7 = new XElement("СвЮЛУч",
+                XElement sellerOrganization = new XElement("СвЮЛУч",
                 new XAttribute("ИННЮЛ", Users.SenderINN),
                 new XAttribute("НаимОрг", Users.SenderName),
                 new XAttribute("КПП", Users.SenderKPP)
                 );
-                obj6.Add(obj7);
+                sellerId.Add(sellerOrganization);
             }
 
-            XElement obj9 = new XElement("Адрес");
+            XElement sellerAddress = new XElement("Адрес");
             
             // Region code is always written; the remaining address parts are added only when
             // present in the document.
-            XElement obj10 = new XElement("АдрРФ",new XAttribute("КодРегион", doc.GetField("АгентКодРегиона").ToString()));
+            XElement sellerAddressRF = new XElement("АдрРФ",new XAttribute("КодРегион", doc.GetField("АгентКодРегиона").ToString()));
 
             if (!IsNullOrEmptyDocField("АгентРайон"))
-                obj10.SetAttributeValue("Район", doc.GetField("АгентРайон").ToString());
+                sellerAddressRF.SetAttributeValue("Район", doc.GetField("АгентРайон").ToString());
             if (!IsNullOrEmptyDocField("АгентГород"))
-                obj10.SetAttributeValue("Город", doc.GetField("АгентГород").ToString());
+                sellerAddressRF.SetAttributeValue("Город", doc.GetField("АгентГород").ToString());
             if (!IsNullOrEmptyDocField("АгентНаселПункт"))
-                obj10.SetAttributeValue("НаселПункт", doc.GetField("АгентНаселПункт").ToString());
+                sellerAddressRF.SetAttributeValue("НаселПункт", doc.GetField("АгентНаселПункт").ToString());
             if (!IsNullOrEmptyDocField("АгентУлица"))
-                obj10.SetAttributeValue("Улица", doc.GetField("АгентУлица").ToString());
+                sellerAddressRF.SetAttributeValue("Улица", doc.GetField("АгентУлица").ToString());
             if (!IsNullOrEmptyDocField("АгентДом"))
-                obj10.SetAttributeValue("Дом", doc.GetField("АгентДом").ToString());
+                sellerAddressRF.SetAttributeValue("Дом", doc.GetField("АгентДом").ToString());
             if (!IsNullOrEmptyDocField("АгентКорпус"))
-                obj10.SetAttributeValue("Корпус", doc.GetField("АгентКорпус").ToString());
+                sellerAddressRF.SetAttributeValue("Корпус", doc.GetField("АгентКорпус").ToString());
             if (!IsNullOrEmptyDocField("АгентКварт"))
-                obj10.SetAttributeValue("Кварт", doc.GetField("АгентКварт").ToString());
+                sellerAddressRF.SetAttributeValue("Кварт", doc.GetField("АгентКварт").ToString());
             
-            obj9.Add(obj10);
-            obj5.Add(obj6, obj9);
+            sellerAddress.Add(sellerAddressRF);
+            seller.Add(sellerId, sellerAddress);
 
-            XElement obj11 = new XElement("СвПокуп");
-            XElement obj12 = new XElement("ИдСв");
+            XElement buyer = new XElement("СвПокуп");
+            XElement buyerId = new XElement("ИдСв");
 
             // Same INN-length rule as for the seller, applied to the receiver with counterparty
             // name fields.
@@ -227,7 +227,7 @@ namespace Alnotor.Warehouse.EDO
                     new XAttribute("ИННФЛ", Users.ReceiverINN)
                 );
 
-                XElement obj13 = new XElement("ФИО",
+                XElement buyerFullName = new XElement("ФИО",
                     new XAttribute("Фамилия", doc.GetField("ФамилияКонтрагента").ToString()),
                     new XAttribute("Имя", doc.GetField("ИмяКонтрагента").ToString())
                 );
@@ -235,58 +235,58 @@ namespace Alnotor.Warehouse.EDO
                 String otchestvo = Convert.ToString(doc.GetField("ОтчествоКонтрагента"));
                 if (!String.IsNullOrEmpty(otchestvo))
                 {
-                    obj13.SetAttributeValue("Отчество", otchestvo);
+                    buyerFullName.SetAttributeValue("Отчество", otchestvo);
                 }
 
-                IdSvIP.Add(obj13);
-                obj12.Add(IdSvIP);
+                IdSvIP.Add(buyerFullName);
+                buyerId.Add(IdSvIP);
             }
             else
             {
-                XElement obj14 = new XElement("СвЮЛУч",
+                XElement buyerOrganization = new XElement("СвЮЛУч",
                     new XAttribute("ИННЮЛ", Users.ReceiverINN),
                     new XAttribute("НаимОрг", Users.ReceiverName),
                     new XAttribute("КПП", Users.ReceiverKPP)
                 );
-                obj12.Add(obj14);
+                buyerId.Add(buyerOrganization);
             }
             
-            XElement obj15 = new XElement("Адрес");
+            XElement buyerAddress = new XElement("Адрес");
 
-            XElement obj16 = new XElement("АдрРФ", 
+            XElement buyerAddressRF = new XElement("АдрРФ", 
                 new XAttribute("КодРегион", doc.GetField("КонтрагентКодРегиона").ToString())
             );
 
             if (!IsNullOrEmptyDocField("КонтрагентРайон"))
-                obj16.SetAttributeValue("Район", doc.GetField("КонтрагентРайон").ToString());
+                buyerAddressRF.SetAttributeValue("Район", doc.GetField("КонтрагентРайон").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентГород"))
-                obj16.SetAttributeValue("Город", doc.GetField("КонтрагентГород").ToString());
+                buyerAddressRF.SetAttributeValue("Город", doc.GetField("КонтрагентГород").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентНаселПункт"))
-                obj16.SetAttributeValue("НаселПункт", doc.GetField("КонтрагентНаселПункт").ToString());
+                buyerAddressRF.SetAttributeValue("НаселПункт", doc.GetField("КонтрагентНаселПункт").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентУлица"))
-                obj16.SetAttributeValue("Улица", doc.GetField("КонтрагентУлица").ToString());
+                buyerAddressRF.SetAttributeValue("Улица", doc.GetField("КонтрагентУлица").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентДом"))
-                obj16.SetAttributeValue("Дом", doc.GetField("КонтрагентДом").ToString());
+                buyerAddressRF.SetAttributeValue("Дом", doc.GetField("КонтрагентДом").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентКорпус"))
-                obj16.SetAttributeValue("Корпус", doc.GetField("КонтрагентКорпус").ToString());
+                buyerAddressRF.SetAttributeValue("Корпус", doc.GetField("КонтрагентКорпус").ToString());
             if (!IsNullOrEmptyDocField("КонтрагентКварт"))
-                obj16.SetAttributeValue("Кварт", doc.GetField("КонтрагентКварт").ToString());
+                buyerAddressRF.SetAttributeValue("Кварт", doc.GetField("КонтрагентКварт").ToString());
 
-            obj15.Add(obj16);
-            obj11.Add(obj12, obj15);
+            buyerAddress.Add(buyerAddressRF);
+            buyer.Add(buyerId, buyerAddress);
 
-            XElement obj17 = new XElement("ИнфПолФХЖ1");
-            XElement obj18 = new XElement("ТекстИнф", 
+            XElement extraInfo = new XElement("ИнфПолФХЖ1");
+            XElement onlyServicesInfo = new XElement("ТекстИнф", 
                 new XAttribute("Идентиф", "ТолькоУслуги"),
                 new XAttribute("Значен", "false")
             );
             
-            obj17.Add(obj18);
-            obj4.Add(obj5, obj11, obj17);
+            extraInfo.Add(onlyServicesInfo);
+            invoiceInfo.Add(seller, buyer, extraInfo);
 
-            XElement obj19 = new XElement("ТаблСчФакт");
+            XElement table = new XElement("ТаблСчФакт");
             
-            int num = 1;
+            int lineNumber = 1;
             decimal suma_s_nalogom = 0;
             decimal suma_b_nalogov = 0;
             decimal suma_nalog = 0;
@@ -307,8 +307,8 @@ namespace Alnotor.Warehouse.EDO
                     suma_nalog += +(decimal)item.GetField("СуммаНалога");
 
                     // Line numbers count only emitted lines, so skipped lines leave no gaps.
-                    XElement obj20 = new XElement("СведТов",
-                        new XAttribute("НомСтр", num++),
+                    XElement line = new XElement("СведТов",
+                        new XAttribute("НомСтр", lineNumber++),
                         new XAttribute("НаимТов", item.ProductName),
                         new XAttribute("ОКЕИ_Тов", GetOKEI(item.PackingName)),
                         new XAttribute("КолТов", ToDecimalString(item.CurrentQuantity)),
@@ -317,77 +317,77 @@ namespace Alnotor.Warehouse.EDO
                         new XAttribute("СтТовБезНДС", ToDecimalString(item.GetField("СуммаБезНалога"))),
                         new XAttribute("СтТовУчНал", ToDecimalString(item.GetField("СуммаСНалогом")))
                     );
-                    XElement obj21 = new XElement("Акциз");
-                    XElement obj22 = new XElement("БезАкциз", "без акциза");
-                    obj21.Add(obj22);
+                    XElement excise = new XElement("Акциз");
+                    XElement noExcise = new XElement("БезАкциз", "без акциза");
+                    excise.Add(noExcise);
 
-                    XElement obj23 = new XElement("СумНал");
+                    XElement lineTax = new XElement("СумНал");
                     // Unlike the totals, this value goes through Convert.ToDecimal, so non-decimal
                     // numeric types are accepted here.
-                    XElement obj_23_1 = new XElement("СумНал", ToDecimalString(Convert.ToDecimal(item.GetField("СуммаНалога"))));
-                    obj23.Add(obj_23_1);
+                    XElement lineTaxSum = new XElement("СумНал", ToDecimalString(Convert.ToDecimal(item.GetField("СуммаНалога"))));
+                    lineTax.Add(lineTaxSum);
 
-                    obj20.Add(obj21,obj23);
+                    line.Add(excise,lineTax);
 
 
                     // A non-empty excise field is written as an additional "cis" info entry on the
                     // line.
                     if (!IsNullOrEmptyDocItemField("Акциз", item))
                     {
-                        XElement obj24 = new XElement("ИнфПолФХЖ2",
+                        XElement cisInfo = new XElement("ИнфПолФХЖ2",
                             new XAttribute("Идентиф", "cis"),
                             new XAttribute("Значен", item.GetField("Акциз").ToString())
                         );
-                        obj20.Add(obj24);
+                        line.Add(cisInfo);
                     }
-                    obj19.Add(obj20);
+                    table.Add(line);
 
                 }
             }
 
             // Totals are the sums of the emitted lines, so they match the table even when lines
             // are skipped.
-            XElement obj27 = new XElement("ВсегоОпл",
+            XElement totals = new XElement("ВсегоОпл",
                 new XAttribute("СтТовБезНДСВсего", ToDecimalString(suma_b_nalogov)),
                 new XAttribute("СтТовУчНалВсего", ToDecimalString(suma_s_nalogom))
             );
-            XElement obj28 = new XElement("СумНалВсего",new XElement("СумНал", ToDecimalString(suma_nalog)));
-            obj27.Add(obj28);
-            obj19.Add(obj27);
+            XElement totalTax = new XElement("СумНалВсего",new XElement("СумНал", ToDecimalString(suma_nalog)));
+            totals.Add(totalTax);
+            table.Add(totals);
 
 
-            XElement obj29 = new XElement("СвПродПер");
-            XElement obj30 = new XElement("СвПер",
+            XElement transfer = new XElement("СвПродПер");
+            XElement transferInfo = new XElement("СвПер",
                 new XAttribute("СодОпер", "Товары переданы")
             );
             // The document basis is required in the output, so "Отсутствует" is written when the
             // field is empty.
             if (!IsNullOrEmptyDocField("ДокументОснование"))
             {
-                XElement obj31 = new XElement("ОснПер",
+                XElement transferBasis = new XElement("ОснПер",
                     new XAttribute("НаимОсн", doc.GetField("ДокументОснование").ToString())
                 );
-                obj30.Add(obj31);
+                transferInfo.Add(transferBasis);
             }
             else
             {
-                XElement obj31 = new XElement("ОснПер",
+                XElement transferBasis = new XElement("ОснПер",
                     new XAttribute("НаимОсн", "Отсутствует")
                 );
-                obj30.Add(obj31);
+                transferInfo.Add(transferBasis);
             }
             
-            obj29.Add(obj30);
+            transfer.Add(transferInfo);
             
 
             signerPerson.URFaceINN = Users.SenderINN;
             signerPerson.URName = Users.SenderName;
-            XElement obj32 = signerPerson.GetXElement();
+            XElement signer = signerPerson.GetXElement();
             // Child order here fixes element order in the file: invoice details, table, transfer
             // info, signer.
-            obj3.Add(obj4, obj19, obj29, obj32);
+            documentElement.Add(invoiceInfo, table, transfer, signer);
 
-            element.Add(obj, obj3);
+            element.Add(participants, documentElement);
             document.Add(element);
             BodyXML = new XmlDocument();
             using (XmlReader reader = document.CreateReader())
