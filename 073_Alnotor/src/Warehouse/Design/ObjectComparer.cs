@@ -57,13 +57,11 @@ namespace Alnotor.Warehouse.Design
         /// <returns></returns>
         public static object GetPropertyValue(string name, Type type, object obj)
         {
-            object ret = type.InvokeMember(name,
+            return type.InvokeMember(name,
                         BindingFlags.Instance |
                          BindingFlags.Public | BindingFlags.NonPublic |
                         BindingFlags.GetField | BindingFlags.GetProperty,
                         null, obj, null);
-
-            return ret;
         }
 
         private static bool CheckDocPropName(string name)
@@ -327,14 +325,12 @@ namespace Alnotor.Warehouse.Design
             {
                 try
                 {
-                    var q = type1.InvokeMember("op_Equality",
+                    var equal = type1.InvokeMember("op_Equality",
                        BindingFlags.InvokeMethod | BindingFlags.NonPublic |
                        BindingFlags.Static | BindingFlags.Public,
                        null, null, new object[] { obj1, obj2 });
 
-                    bool q1 = (bool)q;
-
-                    return q1;
+                    return (bool)equal;
                 }
                 catch { }
             }
