@@ -226,8 +226,7 @@ namespace System
                 }
                 else
                 {
-                    var res = str1.ToCamelCaseEngName();
-                    return res;
+                    return str1.ToCamelCaseEngName();
                 }
             }
             else if (!isEmpty1)
@@ -236,8 +235,7 @@ namespace System
             }
             else if (!isEmpty2 && ContainsRU(str2))
             {
-                var res = str2.ToCamelCaseEngName();
-                return res;
+                return str2.ToCamelCaseEngName();
             }
             else
                 return str2;
