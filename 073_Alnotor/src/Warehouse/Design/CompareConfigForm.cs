@@ -318,9 +318,7 @@ namespace Alnotor.Warehouse.Design
             Alnotor.Warehouse.Environment environment = connector.GetEnvironment();
             environment.CheckDefaultHandlers();
 
-            EnvironmentControl newEnvControl = this.CreateDesignEnvironment(parent, connector, environment);
-
-            return newEnvControl;
+            return this.CreateDesignEnvironment(parent, connector, environment);
         }
 
         /// <summary>
@@ -804,8 +802,7 @@ namespace Alnotor.Warehouse.Design
         {
             Font font = this.Font;
             string score = manager.GetColorizedDisplayText();
-            string complete = TextColorizer.Current.FinalizeText(score);
-            return complete;
+            return TextColorizer.Current.FinalizeText(score);
 
         }
 
@@ -832,7 +829,7 @@ namespace Alnotor.Warehouse.Design
                 e.Graphics.FillRectangle(backBrush, e.Bounds);
                 // The state icon is drawn only when there is an indent and the node has a state
                 // image.
-                bool flag = index > 0 && e.Node.StateImageIndex >= 0;
+                bool drawStateImage = index > 0 && e.Node.StateImageIndex >= 0;
                 Rectangle indentRect = new Rectangle(e.Bounds.Left + 16 * (index - 1), e.Bounds.Top, 16, 16);
                 Rectangle Rect = (index <= 0)
                                     ? e.Bounds
@@ -842,7 +839,7 @@ namespace Alnotor.Warehouse.Design
                 if (!e.Node.Selected)
                     e.Graphics.FillRectangle(backBrush, e.Bounds);
 
-                if (flag)
+                if (drawStateImage)
                 {
                     Image image = tl.StateImageList.Images[e.Node.StateImageIndex];
                     if (image != null)
@@ -1163,8 +1160,7 @@ namespace Alnotor.Warehouse.Design
             var recs = from kvp in complianceNode
                        where kvp.Key == node
                        select kvp.Value;
-            TreeListNode otherNode = recs.FirstOrDefault();
-            return otherNode;
+            return recs.FirstOrDefault();
         }
 
         /// <summary>
@@ -2803,9 +2799,7 @@ namespace Alnotor.Warehouse.Design
             object oldObj = GetNodeValue(envHost1, currentNode, out DisplayText);
             object obj = GetNodeValue(envHost2, node, out DisplayText);
 
-            List<string> changedProps = ObjectComparer.GetChangedProperties(oldObj, obj);
-
-            return changedProps;
+            return ObjectComparer.GetChangedProperties(oldObj, obj);
         }
 
         public object GetPropValue2Object(string PropName)
@@ -2827,9 +2821,7 @@ namespace Alnotor.Warehouse.Design
 
             object obj = GetNodeValue(envHost2, node, out DisplayText);
 
-            object res = ObjectComparer.GetPropertyValue(PropName, obj.GetType(), obj);
-
-            return res;
+            return ObjectComparer.GetPropertyValue(PropName, obj.GetType(), obj);
         }
 
         public string SaveObjectToString(object obj)
