@@ -547,100 +547,100 @@ namespace DecodeApi.net
     /// </summary>
     protected uint[] Se955Sym = new uint[24]
     {
-      56U,
-      57U,
-      58U,
-      26U,
-      25U,
-      5U,
-      13U,
-      24U,
-      34U,
-      16U,
-      54U,
-      18U,
-      12U,
-      33U,
-      22U,
-      10U,
-      42U,
-      27U,
-      29U,
-      28U,
-      20U,
-      9U,
-      37U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE1,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_ISBT128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COUPON_CODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
       0U
     };
     protected uint[] Se655Sym = new uint[24]
     {
-      56U,
-      57U,
-      58U,
-      26U,
-      25U,
-      5U,
-      13U,
-      24U,
-      34U,
-      16U,
-      54U,
-      18U,
-      12U,
-      33U,
-      22U,
-      10U,
-      42U,
-      27U,
-      29U,
-      28U,
-      20U,
-      9U,
-      37U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE1,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_ISBT128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COUPON_CODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
       0U
     };
     protected uint[] Se4500Sym = new uint[41]
     {
-      56U,
-      57U,
-      58U,
-      26U,
-      25U,
-      5U,
-      13U,
-      24U,
-      34U,
-      16U,
-      54U,
-      18U,
-      12U,
-      33U,
-      22U,
-      10U,
-      42U,
-      27U,
-      29U,
-      28U,
-      20U,
-      60U,
-      59U,
-      55U,
-      35U,
-      4U,
-      23U,
-      61U,
-      48U,
-      19U,
-      45U,
-      40U,
-      21U,
-      38U,
-      49U,
-      41U,
-      3U,
-      9U,
-      37U,
-      36U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE1,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_BOOKLAND_EAN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_ISBT128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DISCRETE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COUPON_CODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_US_POSTNET,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_US_PLANET,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UK_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_JAPANESE_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AUSTRALIAN_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DUTCH_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_USPS_4CB,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_POST_US4,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COMPOSITE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_PDF417,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MICRO_PDF417,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DATAMATRIX,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MAXICODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_QR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MICRO_QR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AZTEC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CHINESE_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_KOREAN_POSTAL,
       0U
     };
     /// <summary>
@@ -649,110 +649,110 @@ namespace DecodeApi.net
     /// </summary>
     protected uint[] It5x00Sym = new uint[51]
     {
-      3U,
-      10U,
-      12U,
-      13U,
-      16U,
-      17U,
-      18U,
-      19U,
-      21U,
-      26U,
-      25U,
-      33U,
-      38U,
-      40U,
-      44U,
-      45U,
-      60U,
-      49U,
-      62U,
-      56U,
-      57U,
-      6U,
-      7U,
-      4U,
-      31U,
-      11U,
-      35U,
-      59U,
-      23U,
-      42U,
-      53U,
-      54U,
-      15U,
-      37U,
-      46U,
-      8U,
-      36U,
-      52U,
-      14U,
-      47U,
-      24U,
-      61U,
-      32U,
-      34U,
-      50U,
-      20U,
-      63U,
-      64U,
-      65U,
-      58U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AZTEC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE49,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COMPOSITE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DATAMATRIX,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MAXICODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MICRO_PDF417,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_OCR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_PDF417,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_US_POSTNET,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_QR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_RSS,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_BPO,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CANPOST,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AUSTRALIAN_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_IATA_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABLOCK,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_JAPANESE_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_US_PLANET,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_DUTCH_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TLCODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE32,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_PLESSEY,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CHINAPOST,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_KOREAN_POSTAL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TELEPEN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE16K,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_POSICODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_USPS_4CB,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_IDTAG,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_ISBT128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_STRAIGHT_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_COUPON_CODE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_LABEL,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_HANXIN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GRIDMATRIX,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE1,
       0U
     };
     protected uint[] IS4813Sym = new uint[24]
     {
-      56U,
-      57U,
-      26U,
-      25U,
-      16U,
-      18U,
-      33U,
-      13U,
-      10U,
-      42U,
-      46U,
-      12U,
-      37U,
-      51U,
-      1U,
-      2U,
-      30U,
-      43U,
-      52U,
-      54U,
-      27U,
-      29U,
-      28U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_PLESSEY,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_STANDARD_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AIRLINE_2OF5_13_DIGIT,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_AIRLINE_2OF5_15_DIGIT,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_HONGKONG_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_NEC_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TELEPEN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
       0U
     };
     protected uint[] N4313Sym = new uint[24]
     {
-      10U,
-      16U,
-      33U,
-      43U,
-      18U,
-      50U,
-      31U,
-      37U,
-      12U,
-      13U,
-      24U,
-      52U,
-      56U,
-      57U,
-      25U,
-      26U,
-      42U,
-      46U,
-      27U,
-      29U,
-      28U,
-      8U,
-      54U,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODABAR,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE39,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_INTERLEAVED_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_NEC_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE93,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_STRAIGHT_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_IATA_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MATRIX_2OF5,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE11,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CODE128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN128,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TELEPEN,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCA,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_UPCE,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN13,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_EAN8,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_MSI,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_PLESSEY,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_14,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_LIMITED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_GS1_DATABAR_EXPANDED,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_CHINAPOST,
+      (uint) CDecodeApi.BAR_TYPE.DCD_SYM_TRIOPTIC,
       0U
     };
     /// <summary>
@@ -841,88 +841,88 @@ namespace DecodeApi.net
 
     public unsafe uint aDecodeGetModuleType(uint* pdwModuleType)
     {
-      return CDecodeApi.DecodeApiGet(131073U, IntPtr.Zero, 0U, 0U, pdwModuleType);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_MODULE_TYPE, IntPtr.Zero, 0U, 0U, pdwModuleType);
     }
 
     public unsafe uint aDecodeGetModuleName(char* wcsModuleName, uint* pdwSize)
     {
       // 260 is passed as the buffer capacity, so the caller's buffer must hold at least 260
       // characters. The same applies to the other string getters below.
-      return CDecodeApi.DecodeApiGet(131074U, new IntPtr((void*) wcsModuleName), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_MODULE_NAME, new IntPtr((void*) wcsModuleName), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeGetModuleVersion(char* wcsModuleVersion, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(131075U, new IntPtr((void*) wcsModuleVersion), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_MODULE_VERSION, new IntPtr((void*) wcsModuleVersion), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeGetAPIVersion(char* wcsAPIVersion, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(131078U, new IntPtr((void*) wcsAPIVersion), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_API_VERSION, new IntPtr((void*) wcsAPIVersion), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeGetDriverVersion(char* wcsDriverVersion, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(131076U, new IntPtr((void*) wcsDriverVersion), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_DRIVER_VERSION, new IntPtr((void*) wcsDriverVersion), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeGetSupport2D(uint* pIsSupported2D)
     {
-      return CDecodeApi.DecodeApiGet(131077U, IntPtr.Zero, 0U, 0U, pIsSupported2D);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_INFO_SUPPORT_2D, IntPtr.Zero, 0U, 0U, pIsSupported2D);
     }
 
     public unsafe uint aDecodeOemInit()
     {
-      return CDecodeApi.DecodeApiSet(196609U, IntPtr.Zero, 0U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_OEM_INIT, IntPtr.Zero, 0U, 0U);
     }
 
     public unsafe uint aDecodeSetDefaultAll()
     {
-      return CDecodeApi.DecodeApiSet(196610U, IntPtr.Zero, 0U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_DEFAULT_ALL, IntPtr.Zero, 0U, 0U);
     }
 
     public unsafe uint aDecodeSetDecodeEnable(uint bEnable)
     {
-      return CDecodeApi.DecodeApiSet(196611U, IntPtr.Zero, 0U, bEnable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_DECODE_ENABLE, IntPtr.Zero, 0U, bEnable);
     }
 
     public unsafe uint aDecodeGetDecodeEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196611U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_DECODE_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetResultTarget(IntPtr hResultTarget)
     {
       // The window handle is sent as the number argument, narrowed to 32 bits, which fits handles
       // on this platform.
-      return CDecodeApi.DecodeApiSet(196612U, IntPtr.Zero, 0U, (uint) (int) hResultTarget);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_RESULT_TARGET, IntPtr.Zero, 0U, (uint) (int) hResultTarget);
     }
 
     public unsafe uint aDecodeGetResultTarget(IntPtr* phResultTarget)
     {
       // The IntPtr slot is written through a uint pointer. This works only while IntPtr is 32 bits
       // wide.
-      return CDecodeApi.DecodeApiGet(196612U, IntPtr.Zero, 0U, 0U, (uint*) phResultTarget);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_RESULT_TARGET, IntPtr.Zero, 0U, 0U, (uint*) phResultTarget);
     }
 
     public unsafe uint aDecodeSetResultType(uint dwResultType)
     {
-      return CDecodeApi.DecodeApiSet(196613U, IntPtr.Zero, 0U, dwResultType);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_RESULT_TYPE, IntPtr.Zero, 0U, dwResultType);
     }
 
     public unsafe uint aDecodeGetResultType(uint* pdwResultType)
     {
-      return CDecodeApi.DecodeApiGet(196613U, IntPtr.Zero, 0U, 0U, pdwResultType);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_RESULT_TYPE, IntPtr.Zero, 0U, 0U, pdwResultType);
     }
 
     public unsafe uint aDecodeSetResultSymIdEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196614U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_RESULT_SYM_ID_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetResultSymIdEnable(uint* pEnabled)
     {
-      return CDecodeApi.DecodeApiGet(196614U, IntPtr.Zero, 0U, 0U, pEnabled);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_RESULT_SYM_ID_ENABLE, IntPtr.Zero, 0U, 0U, pEnabled);
     }
 
     public unsafe uint aDecodeGetResult(IntPtr pDecodeResult)
@@ -930,17 +930,17 @@ namespace DecodeApi.net
       int cb = Marshal.SizeOf(typeof (CDecodeApi.DECODE_RESULT));
       // pdwNumber is null, so no length comes back. The caller's buffer must be at least
       // Marshal.SizeOf(DECODE_RESULT) bytes.
-      return CDecodeApi.DecodeApiGet(196615U, pDecodeResult, (uint) cb, 0U, (uint*) null);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_RESULT, pDecodeResult, (uint) cb, 0U, (uint*) null);
     }
 
     public unsafe uint aDecodeSetPrefixEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196616U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_PREFIX_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetPrefixEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196616U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_PREFIX_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetPrefix(char* wcsPrefix)
@@ -948,157 +948,157 @@ namespace DecodeApi.net
       // The setter also declares 260 characters, so the prefix buffer must be readable for 260
       // characters, not just up to its terminator. The same holds for the postfix and beep-file
       // setters.
-      return CDecodeApi.DecodeApiSet(196617U, new IntPtr((void*) wcsPrefix), 260U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_PREFIX, new IntPtr((void*) wcsPrefix), MAX_PATH, 0U);
     }
 
     public unsafe uint aDecodeGetPrefix(char* wcsPrefix, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(196617U, new IntPtr((void*) wcsPrefix), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_PREFIX, new IntPtr((void*) wcsPrefix), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeSetPostfixEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196618U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_POSTFIX_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetPostfixEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196618U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_POSTFIX_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetPostfix(char* wcsPostfix)
     {
-      return CDecodeApi.DecodeApiSet(196619U, new IntPtr((void*) wcsPostfix), 260U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_POSTFIX, new IntPtr((void*) wcsPostfix), MAX_PATH, 0U);
     }
 
     public unsafe uint aDecodeGetPostfix(char* wcsPostfix, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(196619U, new IntPtr((void*) wcsPostfix), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_POSTFIX, new IntPtr((void*) wcsPostfix), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeSetTerminator(uint dwTerminator)
     {
-      return CDecodeApi.DecodeApiSet(196620U, IntPtr.Zero, 0U, dwTerminator);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TERMINATOR, IntPtr.Zero, 0U, dwTerminator);
     }
 
     public unsafe uint aDecodeGetTerminator(uint* pdwTerminator)
     {
-      return CDecodeApi.DecodeApiGet(196620U, IntPtr.Zero, 0U, 0U, pdwTerminator);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_TERMINATOR, IntPtr.Zero, 0U, 0U, pdwTerminator);
     }
 
     public unsafe uint aDecodeSetTriggerMode(uint dwTriggerMode)
     {
-      return CDecodeApi.DecodeApiSet(196621U, IntPtr.Zero, 0U, dwTriggerMode);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TRIGGER_MODE, IntPtr.Zero, 0U, dwTriggerMode);
     }
 
     public unsafe uint aDecodeGetTriggerMode(uint* pdwTriggerMode)
     {
-      return CDecodeApi.DecodeApiGet(196621U, IntPtr.Zero, 0U, 0U, pdwTriggerMode);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_TRIGGER_MODE, IntPtr.Zero, 0U, 0U, pdwTriggerMode);
     }
 
     public unsafe uint aDecodeSetTriggerInterval(uint dwTriggerInterval)
     {
-      return CDecodeApi.DecodeApiSet(196622U, IntPtr.Zero, 0U, dwTriggerInterval);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TRIGGER_INTERVAL, IntPtr.Zero, 0U, dwTriggerInterval);
     }
 
     public unsafe uint aDecodeGetTriggerInterval(uint* pdwTriggerInterval)
     {
-      return CDecodeApi.DecodeApiGet(196622U, IntPtr.Zero, 0U, 0U, pdwTriggerInterval);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_TRIGGER_INTERVAL, IntPtr.Zero, 0U, 0U, pdwTriggerInterval);
     }
 
     public unsafe uint aDecodeSetTriggerOn(uint dwTriggerOn)
     {
-      return CDecodeApi.DecodeApiSet(196623U, IntPtr.Zero, 0U, dwTriggerOn);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TRIGGER_ON, IntPtr.Zero, 0U, dwTriggerOn);
     }
 
     public unsafe uint aDecodeSetTriggerEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196624U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TRIGGER_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetTriggerEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196624U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_TRIGGER_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetTriggerTimeout(uint dwTriggerTimeout)
     {
-      return CDecodeApi.DecodeApiSet(196625U, IntPtr.Zero, 0U, dwTriggerTimeout);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_TRIGGER_TIMEOUT, IntPtr.Zero, 0U, dwTriggerTimeout);
     }
 
     public unsafe uint aDecodeGetTriggerTimeout(uint* pdwTriggerTimeout)
     {
-      return CDecodeApi.DecodeApiGet(196625U, IntPtr.Zero, 0U, 0U, pdwTriggerTimeout);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_TRIGGER_TIMEOUT, IntPtr.Zero, 0U, 0U, pdwTriggerTimeout);
     }
 
     public unsafe uint aDecodeSetLedEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196635U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_LED_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetLedEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196635U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_LED_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetBeepEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196636U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_BEEP_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetBeepEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196636U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_BEEP_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetBeepSuccessFile(char* wcsBeepSuccessFile)
     {
-      return CDecodeApi.DecodeApiSet(196638U, new IntPtr((void*) wcsBeepSuccessFile), 260U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_BEEP_SUCCESS_FILE, new IntPtr((void*) wcsBeepSuccessFile), MAX_PATH, 0U);
     }
 
     public unsafe uint aDecodeGetBeepSuccessFile(char* wcsBeepSuccessFile, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(196638U, new IntPtr((void*) wcsBeepSuccessFile), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_BEEP_SUCCESS_FILE, new IntPtr((void*) wcsBeepSuccessFile), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeSetBeepFailFile(char* wcsBeepFailFile)
     {
-      return CDecodeApi.DecodeApiSet(196639U, new IntPtr((void*) wcsBeepFailFile), 260U, 0U);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_BEEP_FAIL_FILE, new IntPtr((void*) wcsBeepFailFile), MAX_PATH, 0U);
     }
 
     public unsafe uint aDecodeGetBeepFailFile(char* wcsBeepFailFile, uint* pdwSize)
     {
-      return CDecodeApi.DecodeApiGet(196639U, new IntPtr((void*) wcsBeepFailFile), 260U, 0U, pdwSize);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_BEEP_FAIL_FILE, new IntPtr((void*) wcsBeepFailFile), MAX_PATH, 0U, pdwSize);
     }
 
     public unsafe uint aDecodeSetVibratorEnable(uint enable)
     {
-      return CDecodeApi.DecodeApiSet(196640U, IntPtr.Zero, 0U, enable);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_VIBRATOR_ENABLE, IntPtr.Zero, 0U, enable);
     }
 
     public unsafe uint aDecodeGetVibratorEnable(uint* pEnable)
     {
-      return CDecodeApi.DecodeApiGet(196640U, IntPtr.Zero, 0U, 0U, pEnable);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_VIBRATOR_ENABLE, IntPtr.Zero, 0U, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSetVibratorSuccessInterval(uint dwVibratorSuccessInterval)
     {
-      return CDecodeApi.DecodeApiSet(196641U, IntPtr.Zero, 0U, dwVibratorSuccessInterval);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_VIBRATOR_SUCCESS_INTERVAL, IntPtr.Zero, 0U, dwVibratorSuccessInterval);
     }
 
     public unsafe uint aDecodeGetVibratorSuccessInterval(uint* pdwVibratorSuccessInterval)
     {
-      return CDecodeApi.DecodeApiGet(196641U, IntPtr.Zero, 0U, 0U, pdwVibratorSuccessInterval);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_VIBRATOR_SUCCESS_INTERVAL, IntPtr.Zero, 0U, 0U, pdwVibratorSuccessInterval);
     }
 
     public unsafe uint aDecodeSetVibratorFailInterval(uint dwVibratorFailInterval)
     {
-      return CDecodeApi.DecodeApiSet(196642U, IntPtr.Zero, 0U, dwVibratorFailInterval);
+      return CDecodeApi.DecodeApiSet(DECODEAPI_CONFIG_VIBRATOR_FAIL_INTERVAL, IntPtr.Zero, 0U, dwVibratorFailInterval);
     }
 
     public unsafe uint aDecodeGetVibratorFailInterval(uint* pdwVibratorFailInterval)
     {
-      return CDecodeApi.DecodeApiGet(196642U, IntPtr.Zero, 0U, 0U, pdwVibratorFailInterval);
+      return CDecodeApi.DecodeApiGet(DECODEAPI_CONFIG_VIBRATOR_FAIL_INTERVAL, IntPtr.Zero, 0U, 0U, pdwVibratorFailInterval);
     }
 
     /// <summary>
@@ -1106,12 +1106,12 @@ namespace DecodeApi.net
     /// </summary>
     public unsafe uint aDecodeSymSetEnable(uint symIndex, uint enable)
     {
-      return CDecodeApi.aDecodeSetSymProp(symIndex, 2U, IntPtr.Zero, enable);
+      return CDecodeApi.aDecodeSetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_ENABLE, IntPtr.Zero, enable);
     }
 
     public unsafe uint aDecodeSymGetEnable(uint symIndex, uint* pEnable)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 2U, IntPtr.Zero, 0U, pEnable);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_ENABLE, IntPtr.Zero, 0U, pEnable);
     }
 
     /// <summary>
@@ -1120,7 +1120,7 @@ namespace DecodeApi.net
     /// </summary>
     public unsafe uint aDecodeSymSetEnableAll(uint enable)
     {
-      uint num1 = 1;
+      uint allSet = 1;
       uint dwModuleType;
       // The module type picks which table is walked. The return value of this call is not checked,
       // so dwModuleType is used as written.
@@ -1133,7 +1133,7 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.Se4500Sym[index1], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
@@ -1143,7 +1143,7 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.N4313Sym[index2], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
@@ -1153,7 +1153,7 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.IS4813Sym[index2], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
@@ -1163,7 +1163,7 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.Se955Sym[index1], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
@@ -1173,7 +1173,7 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.Se655Sym[index1], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
@@ -1183,54 +1183,54 @@ namespace DecodeApi.net
           {
             if (this.aDecodeSymSetEnable(this.It5x00Sym[index1], enable) == 0U)
             {
-              num1 = 0U;
+              allSet = 0U;
               break;
             }
           }
           break;
       }
-      return num1;
+      return allSet;
     }
 
     public unsafe uint aDecodeSymGetName(uint symIndex, char* pName)
     {
       // Count 0 and a null length pointer mean pName must be big enough for whatever name the
       // native side writes.
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 4U, new IntPtr((void*) pName), 0U, (uint*) null);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_NAME, new IntPtr((void*) pName), 0U, (uint*) null);
     }
 
     public unsafe uint aDecodeSymGetMinMaxEnable(uint symIndex, uint* pEnable)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 5U, IntPtr.Zero, 0U, pEnable);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_MIN_MAX_ENABLE, IntPtr.Zero, 0U, pEnable);
     }
 
     public unsafe uint aDecodeSymSetMinMax(uint symIndex, int min, int max)
     {
       // min goes in the high 16 bits and max in the low 16 bits. For example, min 4 and max 55
       // give 0x00040037 = 262199. Values outside 0..65535 do not survive the packing.
-      uint num = (uint) (min << 16) + (uint) ((int) (ushort) max & (int) ushort.MaxValue);
-      return CDecodeApi.aDecodeSetSymProp(symIndex, 6U, IntPtr.Zero, num);
+      uint minMax = (uint) (min << 16) + (uint) ((int) (ushort) max & (int) ushort.MaxValue);
+      return CDecodeApi.aDecodeSetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_MIN_MAX, IntPtr.Zero, minMax);
     }
 
     public unsafe uint aDecodeSymSetSymId(uint symIndex, uint symId)
     {
-      return CDecodeApi.aDecodeSetSymProp(symIndex, 9U, IntPtr.Zero, symId);
+      return CDecodeApi.aDecodeSetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_SYMID, IntPtr.Zero, symId);
     }
 
     public unsafe uint aDecodeSymGetSymId(uint symIndex, uint* pSymId)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 9U, IntPtr.Zero, 0U, pSymId);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_SYMID, IntPtr.Zero, 0U, pSymId);
     }
 
     public unsafe uint aDecodeSymGetLocalPropCount(uint symIndex, uint* pCount)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 10U, IntPtr.Zero, 0U, pCount);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_LOCAL_PROP_COUNT, IntPtr.Zero, 0U, pCount);
     }
 
     public unsafe uint aDecodeSymGetLocalPropName(uint symIndex, uint localPropIndex, char* wszPropName)
     {
       // The local property index travels in the count argument, not in the property index.
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 11U, new IntPtr((void*) wszPropName), localPropIndex, (uint*) null);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_LOCAL_PROP_NAME, new IntPtr((void*) wszPropName), localPropIndex, (uint*) null);
     }
 
     /// <summary>
@@ -1239,22 +1239,21 @@ namespace DecodeApi.net
     /// </summary>
     public unsafe uint aDecodeSymSetLocalPropEnable(uint symIndex, uint localPropIndex, uint enable)
     {
-      uint num;
+      uint propIndex;
       if (0U != enable)
       {
-        num = localPropIndex;
+        propIndex = localPropIndex;
       }
       else
       {
-        num = 2147483648U | localPropIndex;
+        propIndex = 2147483648U | localPropIndex;
       }
-      uint propIndex = num;
-      return CDecodeApi.aDecodeSetSymProp(symIndex, 12U, IntPtr.Zero, propIndex);
+      return CDecodeApi.aDecodeSetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_LOCAL_PROP_ENABLE, IntPtr.Zero, propIndex);
     }
 
     public unsafe uint aDecodeSymGetLocalPropEnable(uint symIndex, uint localPropIndex, uint* pEnable)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 12U, IntPtr.Zero, localPropIndex, pEnable);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_LOCAL_PROP_ENABLE, IntPtr.Zero, localPropIndex, pEnable);
     }
 
     public unsafe IntPtr aDecodeImageCreateDibBMPFORMAT(CDecodeApi.BMP_FORMAT* pBmpFromat, int w, int h)
@@ -1465,12 +1464,12 @@ namespace DecodeApi.net
 
     public unsafe uint aDecodeSymSetRedundancy(uint symIndex, uint redundancy)
     {
-      return CDecodeApi.aDecodeSetSymProp(symIndex, 13U, IntPtr.Zero, redundancy);
+      return CDecodeApi.aDecodeSetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_REDUNDANCY, IntPtr.Zero, redundancy);
     }
 
     public unsafe uint aDecodeSymSGetRedundancy(uint symIndex, uint* pRedundancy)
     {
-      return CDecodeApi.aDecodeGetSymProp(symIndex, 13U, IntPtr.Zero, 0U, pRedundancy);
+      return CDecodeApi.aDecodeGetSymProp(symIndex, (uint) CDecodeApi.PROP_TYPE.DCD_PROP_REDUNDANCY, IntPtr.Zero, 0U, pRedundancy);
     }
   }
 }
