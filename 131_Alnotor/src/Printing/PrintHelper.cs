@@ -130,20 +130,20 @@ namespace Alnotor.Printing
             {
                 using (Stream stream = File.OpenRead(fullName))
                 {
-                    var obj1 = XmlToDynamic.ParseXML(stream);
+                    var parsed = XmlToDynamic.ParseXML(stream);
                     // A single `PrinterModel` element parses as a dictionary, while several parse
                     // as a list; both shapes are handled below.
-                    var obj2 = ((Dictionary<string, object>)obj1)["PrinterModels"];
-                    var obj3 = (obj2 as Dictionary<string, object>)["PrinterModel"];
-                    if (obj3 is Dictionary<string, object>)
+                    var printerModels = parsed["PrinterModels"];
+                    var printerModel = (printerModels as Dictionary<string, object>)["PrinterModel"];
+                    if (printerModel is Dictionary<string, object>)
                     {
-                        var setting = new PrinterSetting(obj3 as Dictionary<string, object>);
+                        var setting = new PrinterSetting(printerModel as Dictionary<string, object>);
                         // If two entries share a Name, the later one replaces the earlier.
                         printerSettings[setting.Name] = setting;
                     }
                     else
                     {
-                        var arrSetting = obj3 as List<object>;
+                        var arrSetting = printerModel as List<object>;
                         foreach (var val in arrSetting)
                         {
                             var setting = new PrinterSetting(val as Dictionary<string, object>);
