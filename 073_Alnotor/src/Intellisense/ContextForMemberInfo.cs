@@ -85,27 +85,27 @@ namespace Alnotor.Intellisense
 		/// <param name="changedTypeInfoTo"></param>
 		internal static void CheckMembers(TypeInfo typeInfo, TypeInfo changedTypeInfoTo)
 		{
-			var list2 = changedTypeInfoTo.Members;
+			var members = changedTypeInfoTo.Members;
 			// Only non-folder members are keyed by name. ToDictionary throws if two non-folder
 			// members share a name, so overloads must not appear twice in the description.
-			var dictionary2 = list2.Where(m => m.IsFolder == false).ToDictionary(m => m.Name); // dictionary - для быстрого поиска
+			var membersByName = members.Where(m => m.IsFolder == false).ToDictionary(m => m.Name); // dictionary - для быстрого поиска
 			bool bAdd = false;
 			foreach (var member in typeInfo.Members)
 			{
-				if (!dictionary2.ContainsKey(member.Name))
+				if (!membersByName.ContainsKey(member.Name))
 				{
-					list2.Add(member);
+					members.Add(member);
 					bAdd = true;
 				}
 				else // нашли уже
 				{
-					var mIndoc = dictionary2[member.Name];
+					var mIndoc = membersByName[member.Name];
 					// The engine member replaces the described member in the same position, and
 					// keeps the description's comment if it has none of its own.
 					if (String.IsNullOrEmpty(member.Comment) && !String.IsNullOrEmpty(mIndoc.Comment))
 						member.Comment = mIndoc.Comment;
-					int index = list2.IndexOf(mIndoc);
-					list2[index] = member;
+					int index = members.IndexOf(mIndoc);
+					members[index] = member;
 				}
 			}
 			changedTypeInfoTo.Constructors = typeInfo.Constructors;
@@ -114,7 +114,7 @@ namespace Alnotor.Intellisense
 			// The list is re-sorted only when members were appended; replacing in place keeps the
 			// existing order.
 			if (bAdd)
-				changedTypeInfoTo.Members = list2.OrderBy(m => m, new MemberInfoComparer()).ToList();
+				changedTypeInfoTo.Members = members.OrderBy(m => m, new MemberInfoComparer()).ToList();
 
 		}
 
