@@ -300,18 +300,14 @@ namespace Alnotor.Warehouse
         public string GetCommonDocumentFileName()
         {
             // The common name ignores the type. Example: id "42" gives "doc_42.xml".
-            string str = GetCommonDocumentFileNameWithoutExt(this.Id) + ".xml";
-            
-            return str;
+            return GetCommonDocumentFileNameWithoutExt(this.Id) + ".xml";
         }
 
         [ComVisible(false)]
         [Intellisense(false)]
         public string GetCommonTrackDocumentFileName() //для серверного документа
         {
-            string str = "doc_" + Document.NormalizeDocumentName(this.Id) + ".track";
-            
-            return str;
+            return "doc_" + Document.NormalizeDocumentName(this.Id) + ".track";
         }
         
         [ComVisible(false)]
@@ -321,9 +317,7 @@ namespace Alnotor.Warehouse
             DateTime dt = DateTime.Now;
             // The "hh" format is a 12-hour clock, so times in the morning and the afternoon give
             // the same name.
-            string str = "doc_" + Document.NormalizeDocumentName(this.Id) + string.Format("_{0}_{1}", dt.ToString("dd.MM.yyyy_hh.mm.ss"), backupType) + ".xml";
-            
-            return str;
+            return "doc_" + Document.NormalizeDocumentName(this.Id) + string.Format("_{0}_{1}", dt.ToString("dd.MM.yyyy_hh.mm.ss"), backupType) + ".xml";
         }
 
         [ComVisible(false)]
@@ -331,27 +325,21 @@ namespace Alnotor.Warehouse
         public string GetBackupTrackDocumentFileName(string backupType)
         {
             DateTime dt = DateTime.Now;
-            string str = "doc_" + Document.NormalizeDocumentName(this.Id) + string.Format("_{0}_{1}", dt.ToString("dd.MM.yyyy_hh.mm.ss"), backupType) + ".track";
-            
-            return str;
+            return "doc_" + Document.NormalizeDocumentName(this.Id) + string.Format("_{0}_{1}", dt.ToString("dd.MM.yyyy_hh.mm.ss"), backupType) + ".track";
         }
 
         [ComVisible(false)]
         [Intellisense(false)]
         public string GetDocumentFileNameByDocumentType() //типизированное имя документа
         {
-            string str = GetDocumentFileNameByDocumentTypeWithoutExt() + ".xml";
-            
-            return str;
+            return GetDocumentFileNameByDocumentTypeWithoutExt() + ".xml";
         }
 
         [ComVisible(false)]
         [Intellisense(false)]
         public string GetTempDocumentFileNameByDocumentType()
         {
-            string str = "tmp_" + DocumentTypeName + "_" + Document.NormalizeDocumentName(this.Id) + ".tmp";
-            
-            return str;
+            return "tmp_" + DocumentTypeName + "_" + Document.NormalizeDocumentName(this.Id) + ".tmp";
         }
 
         private string GetDocumentFileNameByDocumentTypeWithoutExt()
@@ -372,9 +360,7 @@ namespace Alnotor.Warehouse
         [Intellisense(false)]
         public string GetDocumentAttachmentsPathByDocumentType() //типизированное имя документа
         {
-            string path = GetDocumentFileNameByDocumentTypeWithoutExt() + "\\";
-
-            return path;
+            return GetDocumentFileNameByDocumentTypeWithoutExt() + "\\";
         }
 
         /// <summary>
@@ -392,8 +378,7 @@ namespace Alnotor.Warehouse
         [Intellisense(false)]
         public static string GetCommonDocumentAttachmentsPath(string id)
         {
-            string path = GetCommonDocumentFileNameWithoutExt(id) + "\\";
-            return path;
+            return GetCommonDocumentFileNameWithoutExt(id) + "\\";
         }
 
         [LocalizedName("Id", "ru-RU")]
