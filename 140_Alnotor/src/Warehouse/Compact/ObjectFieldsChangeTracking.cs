@@ -199,30 +199,30 @@ namespace Alnotor.Warehouse.Compact
 
 			foreach (KeyValuePair<int, object> pair in dictOld)
 			{
-				object obj = null;
+				object newValue = null;
 
-				if (dictNew.TryGetValue(pair.Key, out obj))
+				if (dictNew.TryGetValue(pair.Key, out newValue))
 				{
-					if (!IsEqual(pair.Value, obj))
+					if (!IsEqual(pair.Value, newValue))
 					{
-						string str = ObjectChangesPath.GetPath(pair.Key);
+						string path = ObjectChangesPath.GetPath(pair.Key);
 						// Add throws if two keys map to the same path string; the catch in
 						// GetChanges then logs it and no event is raised.
-						dictChanges.Add(str, obj);
+						dictChanges.Add(path, newValue);
 					}
 					dictNew.Remove(pair.Key);
 				}
 				else
 				{
-					string str = ObjectChangesPath.GetPath(pair.Key);
-					dictChanges.Add(str, null);
+					string path = ObjectChangesPath.GetPath(pair.Key);
+					dictChanges.Add(path, null);
 				}
 			}
 
 			foreach (KeyValuePair<int, object> pair in dictNew)
 			{
-				string str = ObjectChangesPath.GetPath(pair.Key);
-				dictChanges.Add(str, pair.Value);
+				string path = ObjectChangesPath.GetPath(pair.Key);
+				dictChanges.Add(path, pair.Value);
 			}
 
 			return dictChanges;
