@@ -145,9 +145,9 @@ namespace Alnotor.Warehouse.Design
                     }
                 }
             }
-            catch (Exception ex0)
+            catch (Exception ex)
             {
-                Log.Write(MultiLang.TR.Translate("BLIXFQ-1800", "Error in determining the paths to ZalvaVik on the device"), ex0);
+                Log.Write(MultiLang.TR.Translate("BLIXFQ-1800", "Error in determining the paths to ZalvaVik on the device"), ex);
             }
             return programPathes.ToArray();
         }
@@ -167,35 +167,35 @@ namespace Alnotor.Warehouse.Design
             {
                 throw new Exception(MultiLang.TR.Translate("BLIXGQ-1801", "The settings file was not found on the terminal along the way:") + from);
             }
-            string l = Path.Combine(Path.GetTempPath(), "ZalvaVik.exe.config");
-            terminal.CopyFileFromDevice(l, from, true);
+            string localConfig = Path.Combine(Path.GetTempPath(), "ZalvaVik.exe.config");
+            terminal.CopyFileFromDevice(localConfig, from, true);
 
             XmlDocument document = new XmlDocument();
             // A null resolver stops the loader from fetching external DTDs or entities referenced
             // by the config.
             document.XmlResolver = null;
-            document.Load(l);
-            string str3;
+            document.Load(localConfig);
+            string documentsFolder;
             // documentsPath missing or empty means the default Documents subfolder of appPath, for
             // example "\Application\ZalvaVik\Documents".
             XmlNode node = document.SelectSingleNode("configuration/appSettings/add[@key='documentsPath']");
             if (node == null)
             {
-                str3 = Path.Combine(appPath, "Documents");
+                documentsFolder = Path.Combine(appPath, "Documents");
             }
             else
             {
                 XmlAttribute attribute = node.Attributes["value"];
                 if ((attribute == null) || (attribute.Value == null) || (attribute.Value == string.Empty))
                 {
-                    str3 = Path.Combine(appPath, "Documents");
+                    documentsFolder = Path.Combine(appPath, "Documents");
                 }
                 else
                 {
-                    str3 = attribute.Value;
+                    documentsFolder = attribute.Value;
                 }
             }
-            return str3;
+            return documentsFolder;
         }
 
         /// <summary>
