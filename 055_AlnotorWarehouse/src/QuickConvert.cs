@@ -35,9 +35,9 @@ namespace Alnotor.Warehouse
 			// parse.
 			if (value is string)
 			{
-				string student = value as string;
-				student = student.Replace(",", ".");
-				return Convert.ToDouble(student, System.Globalization.CultureInfo.InvariantCulture);
+				string source = value as string;
+				source = source.Replace(",", ".");
+				return Convert.ToDouble(source, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			else
 			{
@@ -49,14 +49,14 @@ namespace Alnotor.Warehouse
 		{
 			if (value is string)
 			{
-				string student = value as string;
+				string source = value as string;
 				// Accepts "1" or "true" in any case; empty and null mean false; any other text
 				// throws and names valueName in the message.
-				if (student == "1" || string.Compare(student, "True", true) == 0)
+				if (source == "1" || string.Compare(source, "True", true) == 0)
 					return true;
-				if (student == null || student.Length == 0 || student == "0" || string.Compare(student, "False", true) == 0)
+				if (source == null || source.Length == 0 || source == "0" || string.Compare(source, "False", true) == 0)
 					return false;
-				throw new Exception("Cannot convert " + valueName + "= " + student + " to boolean.");
+				throw new Exception("Cannot convert " + valueName + "= " + source + " to boolean.");
 			}
 			else
 			{
