@@ -456,16 +456,16 @@ namespace SmartsExchange
         /// </summary>
         Dictionary<InfoPosition, PositionType_Alnotor> GetPosition()
         {
-            var o = new Dictionary<InfoPosition, PositionType_Alnotor>();
+            var positions = new Dictionary<InfoPosition, PositionType_Alnotor>();
             foreach (var pos in egdoc.Document.Item.Content)
             {
                 string FormA = pos.FARegId.Id;
                 string AlcCode = pos.Product.AlcCode;
                 string F2 = pos.InformF2?.F2RegId;
                 InfoPosition data = new InfoPosition(AlcCode, FormA, F2);
-                o.Add(data, pos);
+                positions.Add(data, pos);
             }
-            return o;
+            return positions;
         }
         ProductInfo_v2_Alnotor FindProduct(string AlcCode)
         {
