@@ -199,8 +199,7 @@ namespace Alnotor.Warehouse.Compact
 							// gives 1.02; a shorter string throws and is logged, leaving the
 							// cached value unchanged.
 							string fwv = version.Substring(0, 4);
-							float fwvv = float.Parse(fwv);
-							firmwareVersion = fwvv;
+							firmwareVersion = float.Parse(fwv);
 							readedFirmware = true;
 						}
 						catch (Exception)
@@ -273,9 +272,9 @@ namespace Alnotor.Warehouse.Compact
 		public override void BackupSymbologySettings()
 		{
 			// The dictionary is refilled in place; assigning it back keeps the same reference.
-			var list1 = Symbologies;
-			BackupSymbologies(ref list1);
-			Symbologies = list1;
+			var symbologies = Symbologies;
+			BackupSymbologies(ref symbologies);
+			Symbologies = symbologies;
 		}
 
 		public override void RestoreSymbologySettings()
