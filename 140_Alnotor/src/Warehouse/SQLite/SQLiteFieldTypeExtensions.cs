@@ -1,5 +1,5 @@
-// The SQLiteFieldType extensions, moved here from SQLiteDataTypeMapping.cs: the model (Alnotor.Warehouse.Com)
-// compiles them with 055's SQLiteFieldDict (the mapping file keeps 140's copy of that).
+// The SQLiteFieldType extensions, moved here from SQLiteFieldDict.cs: the model (Alnotor.Warehouse.Com)
+// compiles them with 055's SQLiteFieldDict (SQLiteFieldDict.cs keeps 140's copy of that).
 using System.Collections.Generic;
 using System.Data;
 using System.Runtime.InteropServices;
