@@ -1,5 +1,5 @@
-// The class Message, moved here from Message.cs: the model (Alnotor.Warehouse.Com) compiles it with 055's
-// MessageCollection and MessageCenter (Message.cs keeps 140's copies of those two).
+// The class Message, moved here from MessageCollectionAndCenter.cs: the model (Alnotor.Warehouse.Com) compiles it with 055's
+// MessageCollection and MessageCenter (MessageCollectionAndCenter.cs keeps 140's copies of those two).
 using System;
 using System.Runtime.Serialization;
 using Alnotor.DataCollection;
