@@ -1,4 +1,4 @@
-// The class FormattedPageBlock, moved here from FormattedPageBlock.cs, whose FormattedPageBlockCollection
+// The class FormattedPageBlock, moved here from FormattedPageBlockCollection.cs, whose FormattedPageBlockCollection
 // repeats 055's (the Alnotor.Warehouse.Com assembly compiles 055's).
 using System;
 using System.Runtime.InteropServices;
