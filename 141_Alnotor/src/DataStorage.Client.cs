@@ -6,7 +6,7 @@ namespace Alnotor
 
     /// <summary>
     /// Members of the data service client that neither 141's DataStorage.cs nor 115's DataStorage*.cs and
-    /// Alnotor.Warehouse.cs hold (the generated remainder is not in the repo). Written from its callers in
+    /// DataStorage.Connection.cs hold (the generated remainder is not in the repo). Written from its callers in
     /// Alnotor.Infrastructure and the storage connector: the shared instance, the completed events and callback
     /// fields of the operations in 141's DataStorage.cs that 115's files lack, the settings and version operations
     /// AppInstanceSettings and PlatformComponents call, and IUserAuthenticateClient.

@@ -7,7 +7,7 @@ namespace Alnotor {
     
     
     /// <remarks/>
-    // The class attributes stand once, in Alnotor.Warehouse.cs.
+    // The class attributes stand once, in DataStorage.Connection.cs.
     public partial class DataStorage : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <remarks/>

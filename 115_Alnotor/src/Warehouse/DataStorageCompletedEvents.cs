@@ -1,4 +1,4 @@
-// The async completion types of the DataStorage SOAP client (DataStorage*.cs, Alnotor.Warehouse.cs), in the form
+// The async completion types of the DataStorage SOAP client (DataStorage*.cs), in the form
 // the SOAP proxy generator writes them (the generated file is not in the repo). The other completed-event delegates
 // of this service stand in 141's DataStorageCompletedEvents.cs (the same class, namespace Alnotor). Written here: the
 // operations whose async methods in these files raise a *CompletedEventArgs (with Result from the results array; its
