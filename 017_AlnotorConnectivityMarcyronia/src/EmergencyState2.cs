@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using EmergencyLevel2 = Alnotor.Marcyronia.EmergencyLevel;
+using EmergencyLevel = Alnotor.Marcyronia.EmergencyLevel;
 
 namespace Alnotor.Connectivity.Marcyronia
 {
@@ -11,7 +11,7 @@ namespace Alnotor.Connectivity.Marcyronia
     /// </summary>
     public class EmergencyState2
     {
-        private static EmergencyLevel2 level = EmergencyLevel2.No;
+        private static EmergencyLevel level = EmergencyLevel.No;
         private static Exception lastException;
         private static string theDrive;
 
@@ -28,9 +28,9 @@ namespace Alnotor.Connectivity.Marcyronia
             // Below 1000 free bytes the level is Critical; otherwise it is Error. Either way,
             // level is no longer None.
             if (testFree < 1000)
-                level = EmergencyLevel2.Critical;
+                level = EmergencyLevel.Critical;
             else
-                level = EmergencyLevel2.Error;
+                level = EmergencyLevel.Error;
 
             LogWrite("Критическая ситуация на диске " + drive + ". Доступно " + testFree + " байт.", Alnotor.Log.LogType.Error);
         }
@@ -43,7 +43,7 @@ namespace Alnotor.Connectivity.Marcyronia
         private static void LogWrite(string text, Alnotor.Log.LogType loglevel = Alnotor.Log.LogType.Error)
         {
             // If the event log write throws, the ordinary log entry below is still written.
-            if (level == EmergencyLevel2.Critical)
+            if (level == EmergencyLevel.Critical)
             {
                 // нулевой уровень, критический
                 try
@@ -62,7 +62,7 @@ namespace Alnotor.Connectivity.Marcyronia
         {
             // Only this class can set level, and nothing here returns it to None, so after any
             // Enter every call throws.
-            if (level != EmergencyLevel2.No) throw new Exception(Alnotor.LR.Get("Серевер находится в аварийном состоянии. Дисковые операции затруднены или невозможны. Срочно обратитесь к администратору сервера."));
+            if (level != EmergencyLevel.No) throw new Exception(Alnotor.LR.Get("Серевер находится в аварийном состоянии. Дисковые операции затруднены или невозможны. Срочно обратитесь к администратору сервера."));
         }
     }
 }
