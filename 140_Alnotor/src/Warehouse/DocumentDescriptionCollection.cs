@@ -28,9 +28,9 @@ namespace Alnotor.Warehouse
         {
             if (collection == null)
                 throw new ArgumentNullException("collection");
-            foreach (object obj in (IEnumerable)collection)
+            foreach (object obj in collection)
                 this.OnValidate(obj);
-            this.InnerList.AddRange((ICollection)collection);
+            this.InnerList.AddRange(collection);
         }
 
         /// <summary>
@@ -40,14 +40,14 @@ namespace Alnotor.Warehouse
         /// </summary>
         private DocumentDescriptionCollection(SerializationInfo info, StreamingContext context)
         {
-            Array array = info.GetValue("_items", typeof(object)) as Array;
-            int num = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
-            typeof(System.Collections.CollectionBase).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue((object)this, (object)new ArrayList((ICollection)array));
+            Array items = info.GetValue("_items", typeof(object)) as Array;
+            int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
+            typeof(System.Collections.CollectionBase).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(this, new ArrayList(items));
         }
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("_items", (object)this.InnerList.ToArray());
+            info.AddValue("_items", this.InnerList.ToArray());
             info.AddValue("_count", this.InnerList.Count);
         }
 
@@ -70,17 +70,17 @@ namespace Alnotor.Warehouse
 
         public int Add(DocumentDescription documentDescription)
         {
-            return this.List.Add((object)documentDescription);
+            return this.List.Add(documentDescription);
         }
 
         public int IndexOf(DocumentDescription documentDescription)
         {
-            return this.List.IndexOf((object)documentDescription);
+            return this.List.IndexOf(documentDescription);
         }
 
         public bool Contains(DocumentDescription documentDescription)
         {
-            return this.List.Contains((object)documentDescription);
+            return this.List.Contains(documentDescription);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Alnotor.Warehouse
         {
             try
             {
-                this.List.Remove((object)documentDescription);
+                this.List.Remove(documentDescription);
             }
             catch
             {
@@ -394,29 +394,29 @@ namespace Alnotor.Warehouse
                 {
                     DocumentDescription x = this[index];
                     DocumentDescription y = this[index + s];
-                    if (this.Compare((object)x, (object)y) > 0)
+                    if (this.Compare(x, y) > 0)
                     {
-                        innerList[index] = (object)y;
-                        innerList[index + s] = (object)x;
+                        innerList[index] = y;
+                        innerList[index + s] = x;
                     }
                 }
                 s = GetNextCombStep(s);
             }
-            for (int index1 = 1; index1 < count; ++index1)
+            for (int pass = 1; pass < count; ++pass)
             {
-                bool flag = false;
-                for (int index2 = 0; index2 < count - index1; ++index2)
+                bool swapped = false;
+                for (int index = 0; index < count - pass; ++index)
                 {
-                    DocumentDescription x = this[index2];
-                    DocumentDescription y = this[index2 + 1];
-                    if (this.Compare((object)x, (object)y) > 0)
+                    DocumentDescription x = this[index];
+                    DocumentDescription y = this[index + 1];
+                    if (this.Compare(x, y) > 0)
                     {
-                        innerList[index2] = (object)y;
-                        innerList[index2 + 1] = (object)x;
-                        flag = true;
+                        innerList[index] = y;
+                        innerList[index + 1] = x;
+                        swapped = true;
                     }
                 }
-                if (!flag)
+                if (!swapped)
                     break;
             }
         }
@@ -503,10 +503,10 @@ namespace Alnotor.Warehouse
         {
             ICollection lines = this.SelectLines(localScope, dq);
             if (lines == null)
-                return (object)null;
+                return null;
             foreach (object line in lines)
                 return line;
-            return (object)null;
+            return null;
         }
     }
 }
