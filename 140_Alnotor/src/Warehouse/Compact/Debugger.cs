@@ -451,17 +451,17 @@ namespace Alnotor.Warehouse.Compact
 			if (e.Value is ServerHostedDocument || e.Value is ServerHostedDocumentItemCollection || e.Value is MainMenuListItem) return;
 			try
 			{
-				object obj = e.Value;
+				object value = e.Value;
 
 				// Simple values are serialized as they are. Anything else is wrapped in
 				// DebugObjectInfo, which carries the key name.
-				if (!DebugObjectInfo.IsSimpleType(obj))
+				if (!DebugObjectInfo.IsSimpleType(value))
 				{
-					obj = new DebugObjectInfo(obj, e.Name);
+					value = new DebugObjectInfo(value, e.Name);
 				}
 
-				string str = DataExchanging.SaveObjectToString(obj);
-				ClientOpen().ActionSessionSet(e.Name, str);
+				string serializedValue = DataExchanging.SaveObjectToString(value);
+				ClientOpen().ActionSessionSet(e.Name, serializedValue);
 
 			}
 			catch
@@ -522,17 +522,17 @@ namespace Alnotor.Warehouse.Compact
 				{
 					try
 					{
-						object obj = pair.Value;
-						if (!DebugObjectInfo.IsSimpleType(obj))
+						object value = pair.Value;
+						if (!DebugObjectInfo.IsSimpleType(value))
 						{
-							obj = new DebugObjectInfo(obj, pair.Key);
+							value = new DebugObjectInfo(value, pair.Key);
 						}
 
-						string str = DataExchanging.SaveObjectToString(obj);
+						string serializedValue = DataExchanging.SaveObjectToString(value);
 						// Values that fail to serialize are skipped. If none serialize, the
 						// panel's session view is cleared instead of being sent an empty
 						// dictionary.
-						dict.Add(pair.Key, str);
+						dict.Add(pair.Key, serializedValue);
 					}
 					catch (Exception) { }
 				}
@@ -682,14 +682,14 @@ namespace Alnotor.Warehouse.Compact
 				{
 					try
 					{
-						object obj = pair.Value;
+						object value = pair.Value;
 
-						if (!DebugObjectInfo.IsSimpleType(obj))
+						if (!DebugObjectInfo.IsSimpleType(value))
 						{
-							obj = new DebugObjectInfo(obj, pair.Key);
+							value = new DebugObjectInfo(value, pair.Key);
 						}
-						string str = DataExchanging.SaveObjectToString(obj);
-						dict.Add(pair.Key, str);
+						string serializedValue = DataExchanging.SaveObjectToString(value);
+						dict.Add(pair.Key, serializedValue);
 					}
 					catch (Exception) { }
 				}
@@ -1167,11 +1167,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			try
 			{
-				object obj = DataExchanging.LoadObjectFromString(strValue);
+				object value = DataExchanging.LoadObjectFromString(strValue);
 				// Suppression is set before the write and always reset in finally, so the panel's
 				// own edit is not echoed back to it.
 				_fSupressSessionChanges = true;
-				ActionSession.ActiveSession.SetWithoutEvent(strKey, obj);
+				ActionSession.ActiveSession.SetWithoutEvent(strKey, value);
 				return true;
 			}
 			catch
