@@ -17,7 +17,7 @@ namespace Alnotor.Warehouse.Design
 
 		private DesignHost host;
 
-		private object obj;
+		private object editedObject;
 
 		public ObjectManagerEditableTextUndoRedo(ObjectManager objectManager, string newValue)
 		{
@@ -27,7 +27,7 @@ namespace Alnotor.Warehouse.Design
 			this.oldValue = (objectManager as ActionManager)?.GetEditableText();
 			this.newValue = newValue;
 			this.host = this.objectManager.Host;
-			this.obj = objectManager.Object;
+			this.editedObject = objectManager.Object;
 		}
 
 		/// <summary>
@@ -36,13 +36,13 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		public override void Redo()
 		{
-			this.objectManager = (this.host.GetManager(this.obj) as ObjectManager);
+			this.objectManager = (this.host.GetManager(this.editedObject) as ObjectManager);
 			this.objectManager.OnValueChanged(this.newValue);
 		}
 
 		public override void Undo()
 		{
-			this.objectManager = (this.host.GetManager(this.obj) as ObjectManager);
+			this.objectManager = (this.host.GetManager(this.editedObject) as ObjectManager);
 			this.objectManager.OnValueChanged(this.oldValue);
 		}
 	}
@@ -60,7 +60,7 @@ namespace Alnotor.Warehouse.Design
 
 		private DesignHost host;
 
-		private object obj;
+		private object editedObject;
 
 		public SetPropertyUndoRedo(PropertyGrid propertyGrid, IObjectManager om, PropertyDescriptor propertyDescriptor, object oldValue)
 		{
@@ -72,13 +72,12 @@ namespace Alnotor.Warehouse.Design
 			// The new value is read from the object right away, so this must be created after the
 			// property grid has applied the edit.
 			this.newValue = propertyDescriptor.GetValue(om.Object);
-			this.obj = om.Object;
+			this.editedObject = om.Object;
 		}
 
 		private void Update()
 		{
-			ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
-			this.om = objectManager;
+			this.om = this.host.GetManager(this.editedObject) as ObjectManager;
 			this.om.UpdateView();
 			this.om.Host.NotifyChanged(this.om);
 			this.propertyGrid.Refresh();
@@ -86,13 +85,13 @@ namespace Alnotor.Warehouse.Design
 
 		public override void Redo()
 		{
-			this.propertyDescriptor.SetValue(this.obj, this.newValue);
+			this.propertyDescriptor.SetValue(this.editedObject, this.newValue);
 			this.Update();
 		}
 
 		public override void Undo()
 		{
-			this.propertyDescriptor.SetValue(this.obj, this.oldValue);
+			this.propertyDescriptor.SetValue(this.editedObject, this.oldValue);
 			this.Update();
 		}
 	}
@@ -101,7 +100,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private ObjectManager om;
 
-		private object obj;
+		private object editedObject;
 
 		private string oldName;
 
@@ -115,21 +114,19 @@ namespace Alnotor.Warehouse.Design
 			this.om = (om as ObjectManager);
 			this.oldName = oldName;
 			this.newName = newName;
-			this.obj = om.Object;
+			this.editedObject = om.Object;
 		}
 
 		private void Update()
 		{
-			ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
-			this.om = objectManager;
+			this.om = this.host.GetManager(this.editedObject) as ObjectManager;
 			this.om.UpdateView();
 			this.om.Host.NotifyChanged(this.om);
 		}
 
 		public override void Redo()
 		{
-            ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
-			this.om = objectManager;
+            this.om = this.host.GetManager(this.editedObject) as ObjectManager;
 			// SetName takes the name to apply first and the name it replaces second; Undo swaps
 			// the two.
 			this.om.SetName(this.newName, this.oldName);
@@ -138,8 +135,7 @@ namespace Alnotor.Warehouse.Design
 
 		public override void Undo()
 		{
-			ObjectManager objectManager = host.GetManager(obj) as ObjectManager;
-			om = objectManager;
+			om = host.GetManager(editedObject) as ObjectManager;
 			om.SetName(oldName, newName);
 			Update();
 		}
@@ -189,7 +185,7 @@ namespace Alnotor.Warehouse.Design
 	{
 		private TreeListNode parentNode;
 
-		private object obj;
+		private object removedObject;
 
 		private object parentObj;
 
@@ -213,7 +209,7 @@ namespace Alnotor.Warehouse.Design
 			this.parentNode = node.ParentNode;
 			this.objectManager = (host.GetManager(node) as ObjectManager);
 			this.nodeName = node.GetDisplayText(0);
-			this.obj = this.objectManager.Object;
+			this.removedObject = this.objectManager.Object;
 			// The node must have a parent; index is its position among its siblings and is
 			// restored on Undo.
 			this.index = this.parentNode.Nodes.IndexOf(node);
@@ -225,9 +221,9 @@ namespace Alnotor.Warehouse.Design
 		{
 			try
 			{
-				ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
+				ObjectManager objectManager = this.host.GetManager(this.removedObject) as ObjectManager;
 				this.redoNode = objectManager.ObjectNode;
-				IObjectManager objectManager2 = this.host.GetManager(this.parentNode);
+				IObjectManager parentObjectManager = this.host.GetManager(this.parentNode);
 				// The node is deleted before the manager is deassociated, because DeleteNode still
 				// needs the manager to update the selection.
 				UndoRedo.DeleteNode(this.host, this.redoNode);
@@ -235,21 +231,20 @@ namespace Alnotor.Warehouse.Design
                 {
 					this.host.Deassociate(objectManager);
                 }
-                if (objectManager2 != null)
+                if (parentObjectManager != null)
                 {
-                    objectManager2.OnChildManagerRemoved(objectManager);
+                    parentObjectManager.OnChildManagerRemoved(objectManager);
 				}
-				this.host.NotifyChanged(objectManager2);
+				this.host.NotifyChanged(parentObjectManager);
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				string text = ex.Message;
 			}
 		}
 
 		private void UndoDirField()
 		{
-			this.redoNode = DirFieldsManager.PasteDirFields(this.parentManager, this.obj as FieldInfoCollection, this.nodeName);
+			this.redoNode = DirFieldsManager.PasteDirFields(this.parentManager, this.removedObject as FieldInfoCollection, this.nodeName);
 			this.redoNode.TreeList.SetNodeIndex(this.redoNode, this.index);
 			UndoRedo.SetSelectedNode(this.host, this.redoNode);
 		}
@@ -276,13 +271,13 @@ namespace Alnotor.Warehouse.Design
 					DirFieldsManager dirFieldsManager = this.parentManager as DirFieldsManager;
 					if (dirFieldsManager != null)
 					{
-						this.redoNode = dirFieldsManager.AddField(this.obj as FieldInfo);
+						this.redoNode = dirFieldsManager.AddField(this.removedObject as FieldInfo);
 						this.redoNode.TreeList.SetNodeIndex(this.redoNode, this.index);
 						UndoRedo.SetSelectedNode(this.host, this.redoNode);
 					}
 					else
 					{
-                        this.redoNode = this.parentManager.PasteItem(this.obj);
+                        this.redoNode = this.parentManager.PasteItem(this.removedObject);
                         this.parentNode.TreeList.SetNodeIndex(this.redoNode, this.index);
                         var collection = ObjectManager.GetCollection(this.parentManager);
 						if (collection != null)
@@ -290,16 +285,16 @@ namespace Alnotor.Warehouse.Design
 							// The collection is checked first because PasteItem may already have
 							// added the object; adding it again would duplicate it before it is
 							// moved back to its old index.
-							if (collection.IndexOf(this.obj) == -1)
-								collection.Add(this.obj);
+							if (collection.IndexOf(this.removedObject) == -1)
+								collection.Add(this.removedObject);
 							
-							collection.ChangeItemIndex(collection.IndexOf(this.obj), this.index);
+							collection.ChangeItemIndex(collection.IndexOf(this.removedObject), this.index);
 						}
 						this.parentNode.TreeList.MakeNodeVisible(this.redoNode);
 						// Managers for the restored object's whole subtree are rebuilt, since
 						// removing the node deassociated them.
-						this.host.RecursiveCreateObjectManagers(this.obj, true);
-						this.host.UpdateView(this.obj);
+						this.host.RecursiveCreateObjectManagers(this.removedObject, true);
+						this.host.UpdateView(this.removedObject);
 						UndoRedo.SetSelectedNode(this.host, this.redoNode);
 					}
 				}
@@ -322,7 +317,7 @@ namespace Alnotor.Warehouse.Design
 
 		private ObjectManager parentManager;
 
-		private object obj;
+		private object movedObject;
 
 		internal bool isGroup = false;
 
@@ -332,7 +327,7 @@ namespace Alnotor.Warehouse.Design
 			this.sourceNode = sourceNode;
 			this.sourceInd = sourceNode.ParentNode.Nodes.IndexOf(sourceNode);
 			this.parentManager = (host.GetManager(sourceNode.ParentNode) as ObjectManager);
-			this.obj = host.GetManager(sourceNode).Object;
+			this.movedObject = host.GetManager(sourceNode).Object;
 		}
 
 		public override void Redo()
@@ -352,13 +347,12 @@ namespace Alnotor.Warehouse.Design
 			// since; the node currently showing the object is used instead.
 			if (this.sourceNode.TreeList == null)
             {
-                ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
-				this.sourceNode = objectManager.ObjectNode;
+                this.sourceNode = (this.host.GetManager(this.movedObject) as ObjectManager).ObjectNode;
 			}
-			int num = collection.IndexOf(this.obj);
-			if (num > -1)
+			int currentIndex = collection.IndexOf(this.movedObject);
+			if (currentIndex > -1)
 			{
-				collection.ChangeItemIndex(num, this.redoIndex);
+				collection.ChangeItemIndex(currentIndex, this.redoIndex);
 				this.host.TreeList.SetNodeIndex(this.sourceNode, this.redoIndex);
 			}
             if (!isGroup)
@@ -375,10 +369,10 @@ namespace Alnotor.Warehouse.Design
 			{
 				return;
 			}
-			object @object = this.host.GetManager(this.sourceNode).Object;
+			object sourceObject = this.host.GetManager(this.sourceNode).Object;
 			// The current position is saved before the object moves back, so Redo can return it
 			// there. For example, moving an item from 2 to 5 records 5 here and restores 2.
-			this.redoIndex = collection.IndexOf(@object);
+			this.redoIndex = collection.IndexOf(sourceObject);
 			if (this.redoIndex > -1)
 			{
 				collection.ChangeItemIndex(this.redoIndex, this.sourceInd);
@@ -409,7 +403,7 @@ namespace Alnotor.Warehouse.Design
 
 		private TreeListNode redoParentNode;
 
-		private object obj;
+		private object movedObject;
 
 		private object parentObject;
 
@@ -423,13 +417,13 @@ namespace Alnotor.Warehouse.Design
 			this.sourceNode = sourceNode;
 			this.parentNode = sourceNode.ParentNode;
 			this.sourceInd = this.parentNode.Nodes.IndexOf(sourceNode);
-			this.obj = host.GetManager(sourceNode).Object;
+			this.movedObject = host.GetManager(sourceNode).Object;
 			this.parentObject = host.GetManager(this.parentNode).Object;
 		}
 
 		private void Restore()
 		{
-            ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
+            ObjectManager objectManager = this.host.GetManager(this.movedObject) as ObjectManager;
 			this.sourceNode = objectManager.ObjectNode;
 
 			objectManager = (host.GetManager(this.parentObject) as ObjectManager);
@@ -465,25 +459,23 @@ namespace Alnotor.Warehouse.Design
 		{
 			if (this.sourceNode.TreeList == null)
             {
-                ObjectManager objectManager = this.host.GetManager(this.obj) as ObjectManager;
-				this.sourceNode = objectManager.ObjectNode;
+                this.sourceNode = (this.host.GetManager(this.movedObject) as ObjectManager).ObjectNode;
 			}
 			// redoParentNode is set only by Undo, so Redo depends on Undo having run first.
 			if (this.redoParentNode.TreeList == null)
             {
-                ObjectManager objectManager = this.host.GetManager(this.redoParentObject) as ObjectManager;
-				this.redoParentNode = objectManager.ObjectNode;
+                this.redoParentNode = (this.host.GetManager(this.redoParentObject) as ObjectManager).ObjectNode;
 			}
 			this.host.RemoveFromCollection(this.sourceNode);
 			this.host.TreeList.MoveNode(this.sourceNode, this.redoParentNode);
 			this.host.TreeList.SetNodeIndex(this.sourceNode, this.redoInd);
 			this.host.AddToCollection(this.sourceNode);
-			IObjectManager objectManager2 = this.host.GetManager(this.sourceNode);
-			this.host.NotifyChanged(objectManager2);
+			IObjectManager sourceManager = this.host.GetManager(this.sourceNode);
+			this.host.NotifyChanged(sourceManager);
 
 			if (!isGroup)
 			{
-                objectManager2.UpdateView();
+                sourceManager.UpdateView();
                 UndoRedo.SetSelectedNode(this.host, this.sourceNode);
             }
 		}
