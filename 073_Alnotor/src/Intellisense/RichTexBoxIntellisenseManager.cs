@@ -63,9 +63,9 @@ namespace Alnotor.Intellisense
         {
             if (RichTextboxHelper.LastWordIs(richTextbox, term))
             {
-                int num = term.Length;
+                int termLength = term.Length;
                 int start = richTextbox.SelectionStart;
-                DeleteWord(richTextbox, start - num, num);
+                DeleteWord(richTextbox, start - termLength, termLength);
             }
         }
 
@@ -179,8 +179,8 @@ namespace Alnotor.Intellisense
                 return lastWordStartPosition;
             }
             // After "new", the "(" is removed as well, so the constructor suggestion replaces it.
-            bool flag = this.IsNew();
-            if ((item == "(") & flag)
+            bool afterNew = this.IsNew();
+            if ((item == "(") & afterNew)
             {
                 lastWordStartPosition--;
                 DeleteWord(textBox, lastWordStartPosition, textBox.SelectionStart - lastWordStartPosition);
@@ -193,7 +193,7 @@ namespace Alnotor.Intellisense
             while (lastWordStartPosition > 1)
             {
                 item = textBox.Text.Substring(lastWordStartPosition - 1, 1);
-                if ((item == "(") & flag)
+                if ((item == "(") & afterNew)
                 {
                     lastWordStartPosition--;
                     DeleteWord(textBox, lastWordStartPosition, textBox.SelectionStart - lastWordStartPosition);
