@@ -44,10 +44,10 @@ namespace Alnotor.Warehouse.Design
 							if (key == null)
 								return nok;
 
-							object key3 = key.GetValue("AppID");
+							object appId = key.GetValue("AppID");
 							// The class must point to an AppID equal to its own CLSID, written in
 							// upper case with braces.
-							if (key3 == null || !clss.Equals(key3))
+							if (appId == null || !clss.Equals(appId))
 								return nok;
 
 							area = "AppID\\" + clss;
@@ -96,8 +96,8 @@ namespace Alnotor.Warehouse.Design
 			{
 				SetRegPermission(key);
 
-				object key3 = key.GetValue("AppID");
-				if (key3 == null || !ClassID.Equals(key3))
+				object appId = key.GetValue("AppID");
+				if (appId == null || !ClassID.Equals(appId))
 				{
 					key.SetValue("AppID", ClassID);
 				}
@@ -179,12 +179,12 @@ namespace Alnotor.Warehouse.Design
 						try
 						{
 							string areaApp = "Software\\Classes\\AppID\\" + clss;
-							var key2 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(areaApp, true);
-							if (key2 == null)
+							var appIdKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(areaApp, true);
+							if (appIdKey == null)
 							{
-								key2 = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(areaApp);
+								appIdKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(areaApp);
 							}
-							SetRegPermission(key2);
+							SetRegPermission(appIdKey);
 							FixAccessPermissionForApp("Software\\Classes\\AppID\\" + clss, "AccessPermission");
 							FixAccessPermissionForApp("Software\\Classes\\AppID\\" + clss, "LaunchPermission");
 						}
@@ -286,10 +286,10 @@ namespace Alnotor.Warehouse.Design
 			var subKeyK = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key);
 			if (subKeyK != null)
 			{
-				object obj = subKeyK.GetValue(subkey, null);
-				if (obj == null)
+				object descriptorValue = subKeyK.GetValue(subkey, null);
+				if (descriptorValue == null)
 					return false;
-				System.Security.AccessControl.RawSecurityDescriptor sec = new System.Security.AccessControl.RawSecurityDescriptor(obj as byte[], 0);
+				System.Security.AccessControl.RawSecurityDescriptor sec = new System.Security.AccessControl.RawSecurityDescriptor(descriptorValue as byte[], 0);
 				var acl = sec.DiscretionaryAcl;
 				var enumer = acl.GetEnumerator();
 				while (enumer.MoveNext())
@@ -316,14 +316,14 @@ namespace Alnotor.Warehouse.Design
 					if (subKeyK != null)
 					{
 						System.Security.AccessControl.RawSecurityDescriptor rSecDsc;
-						object obj = subKeyK.GetValue(subkey, null);
-						if (obj == null)
+						object descriptorValue = subKeyK.GetValue(subkey, null);
+						if (descriptorValue == null)
 						{
 							rSecDsc = InitializeEmptySecurityDescriptor();
 						}
 						else
 						{
-							rSecDsc = new System.Security.AccessControl.RawSecurityDescriptor(obj as byte[], 0);
+							rSecDsc = new System.Security.AccessControl.RawSecurityDescriptor(descriptorValue as byte[], 0);
 						}
 						var acl = rSecDsc.DiscretionaryAcl;
 						bool modified = false;
