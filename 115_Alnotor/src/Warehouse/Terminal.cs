@@ -438,17 +438,17 @@ namespace Alnotor.Warehouse
             try
             {
                 // The request structure is copied into unmanaged memory because CeRapiInvoke takes
-                // a raw pointer. The same size num is later used to skip the result header.
-                int num = Marshal.SizeOf<GetProcessListParams>(pGetProcessLP);
-                ptrSendData = Marshal.AllocHGlobal(num);
+                // a raw pointer. That size is later used to skip the result header.
+                int paramsSize = Marshal.SizeOf<GetProcessListParams>(pGetProcessLP);
+                ptrSendData = Marshal.AllocHGlobal(paramsSize);
                 Marshal.StructureToPtr<GetProcessListParams>(pGetProcessLP, ptrSendData, true);
 
                 IntPtr ptrRecvData = IntPtr.Zero;
 
                 //Bit conversion for IntPtr - Gives back byte array for a supplied class object.
-                byte[] binaryParams = new byte[num];
+                byte[] binaryParams = new byte[paramsSize];
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < paramsSize; i++)
                 {
                     binaryParams[i] = Marshal.ReadByte(ptrSendData, i);
                 }
@@ -467,7 +467,7 @@ namespace Alnotor.Warehouse
                 // CEPROCESSENTRY records. With a 12-byte header and two entries, the records start
                 // at offset 12 and at 12 plus one entry size.
                 int nStructSze = Marshal.SizeOf(typeof(CEPROCESSENTRY));
-                IntPtr tmpPtr = (IntPtr)((long)ptrRecvData + num);
+                IntPtr tmpPtr = (IntPtr)((long)ptrRecvData + paramsSize);
 
                 ProcessInfo[] procDat = new ProcessInfo[processList.nEntries];
 
@@ -514,16 +514,16 @@ namespace Alnotor.Warehouse
             try
             {
 
-                int num = Marshal.SizeOf<TerminateProcessParams>(termProc);
-                ptrSendData = Marshal.AllocHGlobal(num);
+                int paramsSize = Marshal.SizeOf<TerminateProcessParams>(termProc);
+                ptrSendData = Marshal.AllocHGlobal(paramsSize);
                 Marshal.StructureToPtr<TerminateProcessParams>(termProc, ptrSendData, true);
 
                 IntPtr ptrRecvData = IntPtr.Zero;
 
                 //Bit conversion for IntPtr - Gives back byte array for a supplied class object.
-                byte[] binaryParams = new byte[num];
+                byte[] binaryParams = new byte[paramsSize];
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < paramsSize; i++)
                 {
                     binaryParams[i] = Marshal.ReadByte(ptrSendData, i);
                 }
