@@ -947,16 +947,12 @@ namespace Alnotor.Warehouse
 
 		protected Environment GetLocalEnvironment()
 		{
-			object obj = GetObjectFromMainDataFolder(ENV_FILENAME, false);
-			if (obj == null)
-				return null;
-			return obj as Environment;
+			return GetObjectFromMainDataFolder(ENV_FILENAME, false) as Environment;
 		}
 
 		public PrintersBook GetPrintersBook()
 		{
-			object obj = GetObjectFromMainDataFolder(PRINTERS_FILENAME, false);
-			return obj as PrintersBook;
+			return GetObjectFromMainDataFolder(PRINTERS_FILENAME, false) as PrintersBook;
 		}
 
 		public void SetPrintersBook(PrintersBook book)
@@ -966,8 +962,7 @@ namespace Alnotor.Warehouse
 
 		public CashRegistersBook GetCashRegistersBook()
 		{
-			object obj = GetObjectFromMainDataFolder(CASHREGISTERS_FILENAME, false);
-			return obj as CashRegistersBook;
+			return GetObjectFromMainDataFolder(CASHREGISTERS_FILENAME, false) as CashRegistersBook;
 		}
 
 		public void SetCashRegistersBook(CashRegistersBook book)
@@ -982,8 +977,7 @@ namespace Alnotor.Warehouse
 
 		public ServerEvents GetServerEventsBook()
 		{
-			object obj = GetObjectFromMainDataFolder(SERVEREVENTS_FILENAME, false);
-			return obj as ServerEvents;
+			return GetObjectFromMainDataFolder(SERVEREVENTS_FILENAME, false) as ServerEvents;
 		}
 
 		public void SetServerEventsBook(ServerEvents book)
@@ -993,8 +987,7 @@ namespace Alnotor.Warehouse
 
 		public ServerTasks GetServerTasksBook()
 		{
-			object obj = GetObjectFromMainDataFolder(SERVERTASKS_FILENAME, false);
-			return obj as ServerTasks;
+			return GetObjectFromMainDataFolder(SERVERTASKS_FILENAME, false) as ServerTasks;
 		}
 
 		public void SetServerTasksBook(ServerTasks book)
@@ -1180,9 +1173,9 @@ namespace Alnotor.Warehouse
 					dir = FolderInfo.GetPlatformBackupPath();
 
 				DateTime now = DateTime.Now;
-				string str = ExchangeOps.SaveObjectToString(document, serializer);
+				string content = ExchangeOps.SaveObjectToString(document, serializer);
 				string fname = document.GetBackupDocumentFileName(backupType);
-				ExchangeOps.SaveXmlContent(Path.Combine(dir, fname), str);
+				ExchangeOps.SaveXmlContent(Path.Combine(dir, fname), content);
 			}
 			catch (Exception ex)
 			{
