@@ -400,13 +400,13 @@ namespace Alnotor.Warehouse
           string fn = Path.Combine(configFolder, Path.GetFileName(docName));
           string tfn = Path.Combine(terminalDocumentsFolder, docName);
           terminal.CopyFileFromDevice(fn, tfn, true);
-          object obj = LoadObjectFromFile(fn);
+          object loaded = LoadObjectFromFile(fn);
           File.Delete(fn);
           // A readable XML of another type is skipped. Only a file that fails to load at all stops
           // the whole cleanup with an error.
-          if (obj != null && !(obj is Document))
+          if (loaded != null && !(loaded is Document))
             continue;
-          Document doc = obj as Document;
+          Document doc = loaded as Document;
           if (doc == null)
             throw new KnownException("Не удалось загрузить документ '" + docName + "'");
 
@@ -445,11 +445,11 @@ namespace Alnotor.Warehouse
           string fn = Path.Combine(configFolder, Path.GetFileName(docName));
           string tfn = Path.Combine(terminalDocumentsFolder, docName);
           TryCopyFile(tfn, fn);
-          object obj = LoadObjectFromFile(fn);
+          object loaded = LoadObjectFromFile(fn);
           File.Delete(fn);
-          if (obj != null && !(obj is Document))
+          if (loaded != null && !(loaded is Document))
             continue;
-          Document doc = obj as Document;
+          Document doc = loaded as Document;
           if (doc == null)
             throw new KnownException("Не удалось загрузить документ '" + term + "'");
 
@@ -892,10 +892,10 @@ namespace Alnotor.Warehouse
         terminal.CopyFileFromDevice(fn, tfn, true);
 
         // Документ загружается в объект Document.
-        object obj = null;
+        object loaded = null;
         try
         {
-          obj = LoadObjectFromFile(fn);
+          loaded = LoadObjectFromFile(fn);
         }
         catch (Exception e)
         {
@@ -908,9 +908,9 @@ namespace Alnotor.Warehouse
         {
           File.Delete(fn);
         }
-        if (obj != null && !(obj is Document))
+        if (loaded != null && !(loaded is Document))
           continue;
-        Document doc = obj as Document;
+        Document doc = loaded as Document;
         if (doc == null)
           continue;
 
@@ -944,11 +944,11 @@ namespace Alnotor.Warehouse
         terminal.CopyFileFromDevice(fn, tfn, true);
 
         // Документ загружается в объект DocumentDescription.
-        object obj = LoadObjectFromFile(fn);
+        object loaded = LoadObjectFromFile(fn);
         File.Delete(fn);
-        if (obj != null && !(obj is DocumentDescription))
+        if (loaded != null && !(loaded is DocumentDescription))
           continue;
-        DocumentDescription doc = obj as DocumentDescription;
+        DocumentDescription doc = loaded as DocumentDescription;
         if (doc == null)
           continue;
 
@@ -1019,10 +1019,10 @@ namespace Alnotor.Warehouse
         string tfn = Path.Combine(docsFolder, d);
         TryCopyFile(tfn, fn);
         // Документ загружается в объект Document.
-        object obj = null;
+        object loaded = null;
         try
         {
-          obj = LoadObjectFromFile(fn);
+          loaded = LoadObjectFromFile(fn);
         }
         catch (Exception err)
         {
@@ -1031,9 +1031,9 @@ namespace Alnotor.Warehouse
           Log.Write(string.Format("Не удалось загрузить (как документ) файл '{0}'.", fn), err);
         }
         File.Delete(fn);
-        if (obj != null && !(obj is Document))
+        if (loaded != null && !(loaded is Document))
           continue;
-        Document doc = obj as Document;
+        Document doc = loaded as Document;
         if (doc == null)
           continue;
 
@@ -1066,11 +1066,11 @@ namespace Alnotor.Warehouse
         TryCopyFile(tfn, fn);
 
         // Документ загружается в объект DocumentDescription.
-        object obj = LoadObjectFromFile(fn);
+        object loaded = LoadObjectFromFile(fn);
         File.Delete(fn);
-        if (obj != null && !(obj is DocumentDescription))
+        if (loaded != null && !(loaded is DocumentDescription))
           continue;
-        DocumentDescription doc = obj as DocumentDescription;
+        DocumentDescription doc = loaded as DocumentDescription;
         if (doc == null)
           continue;
 
