@@ -502,10 +502,10 @@ namespace Alnotor.Warehouse
             else
                 TryCopyFile(tableDeviceFileName, tableLocalFileName);
 
-            object obj = null;
+            object loaded = null;
             try
             {
-                obj = LoadObjectFromFile(tableLocalFileName);
+                loaded = LoadObjectFromFile(tableLocalFileName);
             }
             finally
             {
@@ -514,10 +514,10 @@ namespace Alnotor.Warehouse
             }
 
             // A file that parses to some other type is treated the same as a missing one.
-            if (obj != null && !(obj is DocumentTable))
+            if (loaded != null && !(loaded is DocumentTable))
                 return null;
 
-            return obj as DocumentTable;
+            return loaded as DocumentTable;
         }
 
         /// <summary>
@@ -569,18 +569,18 @@ namespace Alnotor.Warehouse
                 else
                     TryCopyFile(deviceFileName, localFileName);
 
-                object obj = null;
+                object loaded = null;
                 try
                 {
-                    obj = LoadObjectFromFile(localFileName);
+                    loaded = LoadObjectFromFile(localFileName);
                 }
                 finally
                 {
                     File.Delete(localFileName);
                 }
-                if (obj != null  && !(obj is GlobalVars))
+                if (loaded != null  && !(loaded is GlobalVars))
                     return null;
-                retval = obj as GlobalVars;
+                retval = loaded as GlobalVars;
             }
             catch (Exception err)
             {
