@@ -32,10 +32,10 @@ namespace Alnotor.InventoryChecking
 				// Each file is copied into the config folder and loaded from there. The local copy
 				// is deleted right after loading. Files that do not deserialize to a Document are
 				// silently skipped.
-				object obj = LoadObjectFromFile(localFileName);
+				object loaded = LoadObjectFromFile(localFileName);
 				File.Delete(localFileName);
-				if (obj == null || !(obj is Document)) continue;
-				Document doc = obj as Document;
+				if (loaded == null || !(loaded is Document)) continue;
+				Document doc = loaded as Document;
 				if (doc == null) continue;
 				retVal.Add(doc);
 			}
@@ -56,10 +56,10 @@ namespace Alnotor.InventoryChecking
 				string localFileName = Path.Combine(configFolder, Path.GetFileName(file));
 				string remoteFileName = Path.Combine(docsFolder, file);
 				TryCopyFile(remoteFileName, localFileName);
-				object obj = LoadObjectFromFile(localFileName);
+				object loaded = LoadObjectFromFile(localFileName);
 				File.Delete(localFileName);
-				if (obj == null || !(obj is DocumentDescription)) continue;
-				DocumentDescription doc = obj as DocumentDescription;
+				if (loaded == null || !(loaded is DocumentDescription)) continue;
+				DocumentDescription doc = loaded as DocumentDescription;
 				if (doc == null) continue;
 				retVal.Add(doc);
 			}
@@ -668,10 +668,10 @@ namespace Alnotor.InventoryChecking
                 }
                 else TryCopyFile(remoteFileName, localFileName);
 
-				object obj = null;
+				object loaded = null;
 				try
 				{
-					obj = LoadObjectFromFile(localFileName);
+					loaded = LoadObjectFromFile(localFileName);
 				}
 				finally
 				{
@@ -680,8 +680,8 @@ namespace Alnotor.InventoryChecking
 				}
 
 				// An object of any other type is treated as if no global vars exist.
-				if (obj == null || obj != null && !(obj is GlobalVars)) return null;
-				globalVars = obj as GlobalVars;
+				if (loaded == null || loaded != null && !(loaded is GlobalVars)) return null;
+				globalVars = loaded as GlobalVars;
 			}
 			catch (Exception ex)
 			{
@@ -907,18 +907,18 @@ namespace Alnotor.InventoryChecking
 			}
 			else TryCopyFile(remoteFileName, localFileName);
 
-			object obj = null;
+			object loaded = null;
 			try
 			{
-				obj = LoadObjectFromFile(localFileName);
+				loaded = LoadObjectFromFile(localFileName);
 			}
 			finally
 			{
 				File.Delete(localFileName);
 			}
 
-			if (obj == null || (obj != null && !(obj is Alnotor.Warehouse.Environment))) return null;
-			return obj as Alnotor.Warehouse.Environment;
+			if (loaded == null || (loaded != null && !(loaded is Alnotor.Warehouse.Environment))) return null;
+			return loaded as Alnotor.Warehouse.Environment;
 		}
 		public Alnotor.Warehouse.Environment GetEnvironment() 
 		{
