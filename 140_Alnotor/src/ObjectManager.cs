@@ -125,7 +125,7 @@ namespace Alnotor
 
 		public static object GetObjectField(object objParent, string strFieldPath)
 		{
-			object obj = objParent;
+			object current = objParent;
 			object objAttribute = null;
 			string[] arFields = ParsePath(objParent, strFieldPath);
 
@@ -143,22 +143,22 @@ namespace Alnotor
 					// "Items.2.Item".
 					i++;
 					string strType = arFields[i];
-					objAttribute = GetFieldValue(obj, nIndex, strType);
+					objAttribute = GetFieldValue(current, nIndex, strType);
 				}
 				else
-					objAttribute = GetFieldValue(obj, strFieldName);
+					objAttribute = GetFieldValue(current, strFieldName);
 				if (objAttribute == null)
 					return null;
 	
-				obj = objAttribute;
+				current = objAttribute;
 			}
 
-			return obj;
+			return current;
 		}
 
 		public static bool SetObjectField(object objParent, string strFieldPath, object objNewValue)
 		{
-			object obj = objParent;
+			object current = objParent;
 			object objAttribute = null;
 			string[] arFields = ParsePath(objParent, strFieldPath);
 			
@@ -173,40 +173,40 @@ namespace Alnotor
 					int nIndex = int.Parse(strFieldName);
 					i++;
 					string strType = arFields[i];
-					objAttribute = GetFieldValue(obj, nIndex, strType);
+					objAttribute = GetFieldValue(current, nIndex, strType);
 					// When the list item is a primitive, it is replaced directly in the list
 					// instead of being descended into.
 					if (ObjectExchange.IsPrimitive(objAttribute))
 					{
-						return SetFieldValue(ref obj, strFieldName, objNewValue);
+						return SetFieldValue(ref current, strFieldName, objNewValue);
 					}
 				}
 				else
-					objAttribute = GetFieldValue(obj, strFieldName);
+					objAttribute = GetFieldValue(current, strFieldName);
 				if (objAttribute == null)
 				{
 					// A missing sub-object is created with its field type's parameterless
 					// constructor and stored before the walk goes deeper. For this reason a set
 					// can leave new objects behind even when it later fails.
-					FieldInfo info = GetField(ref obj, strFieldName);
+					FieldInfo info = GetField(ref current, strFieldName);
 
 					if (info == null)
 						return false;
 
 					objAttribute = Activator.CreateInstance(info.FieldType);
 
-					SetFieldValue(ref obj, strFieldName, objAttribute);
+					SetFieldValue(ref current, strFieldName, objAttribute);
 				}
-				obj = objAttribute;
+				current = objAttribute;
 			}
 
-			if (obj == null)
+			if (current == null)
 			{
 				Log.Write("SetObjectField: object is null");
 				return false;
 			}
 
-			return SetFieldValue(ref obj, arFields[arFields.Length - 1], objNewValue);
+			return SetFieldValue(ref current, arFields[arFields.Length - 1], objNewValue);
 		}
 
 		private static FieldInfo GetField(ref object objObject, string strFieldName)
@@ -256,8 +256,7 @@ namespace Alnotor
 			if (info == null)
 				return null;
 
-			object propety = info.GetValue(objObject);
-			return propety;
+			return info.GetValue(objObject);
 		}
 
 		private static object GetFieldValue(object objObject, int nIndex, string strType)
@@ -278,12 +277,12 @@ namespace Alnotor
 				i++;
 			}
 
-			object obj = null;
+			object item = null;
 			// Current throws when MoveNext ran past the end, which means the index is beyond the
 			// last item. That exception is the signal to grow the list.
 			try 
 			{ 
-				obj = enumerator.Current;
+				item = enumerator.Current;
 			}
 			catch
 			{
@@ -294,18 +293,18 @@ namespace Alnotor
 					// last one, which sits at index 4.
 					for (; i <= nIndex; i++)
 					{ 
-						obj = CreateObject(strType);
+						item = CreateObject(strType);
 
-						if (obj == null)
+						if (item == null)
 							return null;
 						IList list = (IList)objObject;
-						try { list.Add(obj); }
+						try { list.Add(item); }
 						catch (Exception ex) { Log.Write(ex); }
 					}
 				}
 			}
 
-			return obj;
+			return item;
 		}
 
 		private static object CreateObject(string strType)
