@@ -151,12 +151,12 @@ namespace Alnotor.CompactForms
                 }
                 else
                 {
-                    object obj = GetListItemObjectForSession(ctrl);
-                    if (obj != null)
+                    object listItem = GetListItemObjectForSession(ctrl);
+                    if (listItem != null)
                     {
-                        if (IsNeedSetTemplateValue(ctrl, template, obj))
+                        if (IsNeedSetTemplateValue(ctrl, template, listItem))
                             TextMarkup.SessionUtils.SetTemplateValue(template, value,
-                                new KeyValuePair<string, object>("Item", obj));
+                                new KeyValuePair<string, object>("Item", listItem));
                     }
                     else
                     {
@@ -174,17 +174,17 @@ namespace Alnotor.CompactForms
         /// For a checkbox bound to a row, a template of the form {Item.field} naming a common field
         /// is not written.
         /// </summary>
-        private bool IsNeedSetTemplateValue(System.Windows.Forms.Control ctrl, string template, object obj)
+        private bool IsNeedSetTemplateValue(System.Windows.Forms.Control ctrl, string template, object listItem)
         {
             if (!(ctrl is CheckBox))
                 return true;
-            if (obj == null)
+            if (listItem == null)
                 return true;
 
             if (string.IsNullOrEmpty(template))
                 return true;
 
-            if (obj.GetType().Name != "Row")
+            if (listItem.GetType().Name != "Row")
                 return true;
 
             //убираем фигурные скобки
@@ -225,16 +225,14 @@ namespace Alnotor.CompactForms
             ILocalScope curLocalScope = GetListItemSessionByControl(ctrl);
             if (curLocalScope != null)
                 return TextMarkup.SessionUtils.ExtractTemplate(template, curLocalScope);
-            object obj = GetListItemObjectForSession(ctrl);
-            if (obj != null)
+            object listItem = GetListItemObjectForSession(ctrl);
+            if (listItem != null)
             {
-                object retVal = TextMarkup.SessionUtils.ExtractTemplate(template,
-                    new KeyValuePair<string, object>("Item", obj));
-                return retVal;
+                return TextMarkup.SessionUtils.ExtractTemplate(template,
+                    new KeyValuePair<string, object>("Item", listItem));
             }
 
-            object ret = TextMarkup.SessionUtils.ExtractTemplate(template, curLocalScope);
-            return ret;
+            return TextMarkup.SessionUtils.ExtractTemplate(template, curLocalScope);
         }
 
         public virtual bool IsEnabled
