@@ -97,11 +97,11 @@ namespace Alnotor.Warehouse.Compact
                     }
                     else
                     {
-                        object obj = this.Session.FindTemplateValue(this.QuantityObject, true);
-                        if (obj is PackedProduct)
-                            product = (PackedProduct)obj;
-                        else if (obj is DocumentItem)
-                            docItem = (DocumentItem)obj;
+                        object templateValue = this.Session.FindTemplateValue(this.QuantityObject, true);
+                        if (templateValue is PackedProduct)
+                            product = (PackedProduct)templateValue;
+                        else if (templateValue is DocumentItem)
+                            docItem = (DocumentItem)templateValue;
                     }
                     if (product != null)
                         return product.Quantity;
@@ -167,23 +167,23 @@ namespace Alnotor.Warehouse.Compact
             }
             else
             {
-                object obj = this.Session.FindTemplateValue(this.QuantityObject, true);
-                if (obj == null)
+                object templateValue = this.Session.FindTemplateValue(this.QuantityObject, true);
+                if (templateValue == null)
                 {
                     MessageBox.Show(String.Format(LR.Get("Using the '{0}' pattern, the object was not found in the session."), this.QuantityObject));
                     Log.Write(String.Format(LR.Get("SimpleQuantityAction error: No object was found in the session using the '{0}' pattern."), this.QuantityObject));
                     throw new Exception(String.Format(LR.Get("Using the '{0}' pattern, the object was not found in the session."), this.QuantityObject));
                 }
 
-                if (obj is PackedProduct)
-                    product = (PackedProduct)obj;
-                else if (obj is DocumentItem)
-                    docItem = (DocumentItem)obj;
+                if (templateValue is PackedProduct)
+                    product = (PackedProduct)templateValue;
+                else if (templateValue is DocumentItem)
+                    docItem = (DocumentItem)templateValue;
                 else
                 {
-                    MessageBox.Show(String.Format(LR.Get("Using the '{0}' template, an object of the '{1} ' type was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, obj.GetType().Name));
-                    Log.Write(String.Format(LR.Get("SimpleQuantityAction error: Using the '{0}' pattern, an object of type '{1} ' was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, obj.GetType().Name));
-                    throw new Exception(String.Format(LR.Get("Using the '{0}' template, an object of the '{1} ' type was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, obj.GetType().Name));
+                    MessageBox.Show(String.Format(LR.Get("Using the '{0}' template, an object of the '{1} ' type was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, templateValue.GetType().Name));
+                    Log.Write(String.Format(LR.Get("SimpleQuantityAction error: Using the '{0}' pattern, an object of type '{1} ' was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, templateValue.GetType().Name));
+                    throw new Exception(String.Format(LR.Get("Using the '{0}' template, an object of the '{1} ' type was found, which is not supported. The PackedProduct and DocumentItem types are supported."), this.QuantityObject, templateValue.GetType().Name));
                 }
             }
 
@@ -667,17 +667,17 @@ namespace Alnotor.Warehouse.Compact
                         TextBox tb = inputBoxes[i] as TextBox;
                         try
                         {
-                            string str = tb.Text;
-                            Alnotor.Warehouse.Compact.Action.MacrosRecorder.AddTO(TO_FUNCTION_SET_QUANTITY_VALUE_NAME, i, str);
+                            string quantityText = tb.Text;
+                            Alnotor.Warehouse.Compact.Action.MacrosRecorder.AddTO(TO_FUNCTION_SET_QUANTITY_VALUE_NAME, i, quantityText);
                             // Empty boxes are skipped, so no quantity item is added for that
                             // packing.
-                            if (string.IsNullOrEmpty(str)) continue;
+                            if (string.IsNullOrEmpty(quantityText)) continue;
                             decimal q = 0;
                             // An EAN-128 quantity in the text is used first; only a result of 0
                             // falls back to plain number parsing.
-                            q = (decimal)Ean128.GetQty(str);
+                            q = (decimal)Ean128.GetQty(quantityText);
                             if (q == 0)
-                                q = Convertion.ToDecimal(str);
+                                q = Convertion.ToDecimal(quantityText);
 
                             Packing packing = product.Product.Packings.FindById(product.Product.QuantityPolicy.PackingIds[i]);
                             if (packing == null)
