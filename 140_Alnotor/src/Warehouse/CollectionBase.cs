@@ -260,10 +260,10 @@ namespace Alnotor.Warehouse
 				{
 					bool refreshed;
 					// The refreshed flag is not used.
-					object obj = this._Cache.RetrieveElement(index, out refreshed);
+					object element = this._Cache.RetrieveElement(index, out refreshed);
 
-					this.OnRemoteElementRetrieved(index, obj);
-					return OnGetItem(obj, index);
+					this.OnRemoteElementRetrieved(index, element);
+					return OnGetItem(element, index);
 				}
 
 				else
@@ -334,9 +334,9 @@ namespace Alnotor.Warehouse
 			// same reference as the original last item.
 			while (this.List[0] != last)
 			{
-				object obj = this.List[0];
+				object first = this.List[0];
 				this.RemoveAt(0);
-				this.List.Insert(index, obj);
+				this.List.Insert(index, first);
 				index = index - 1;
 			}
 		}
