@@ -99,19 +99,19 @@ namespace Alnotor.Communication
             msg.Command = msgCmd;
             msg.Id = Guid.NewGuid();
 
-            string str = System.Text.Encoding.Unicode.GetString(bParams, nIndex, nLength);
+            string paramsText = System.Text.Encoding.Unicode.GetString(bParams, nIndex, nLength);
 
             int start = 0;
             List<Object> listParams = new List<object>();
 
-            int split = str.IndexOf('\0');
+            int split = paramsText.IndexOf('\0');
             while (split != -1)
             {
-                string one = str.Substring(start, split - start);
-                object obj = DataExchanging.LoadObjectFromString(one);
-                listParams.Add(obj);
+                string one = paramsText.Substring(start, split - start);
+                object parameter = DataExchanging.LoadObjectFromString(one);
+                listParams.Add(parameter);
                 start = split + 1;
-                split = str.IndexOf('\0', start);
+                split = paramsText.IndexOf('\0', start);
             }
 
             msg.Params = listParams.ToArray();
@@ -167,17 +167,17 @@ namespace Alnotor.Communication
 
                     String strIn = System.Text.Encoding.Unicode.GetString(arrIn, 0, arrIn.Length);
 
-                    object obj;
+                    object parameter;
                     try
                     {
-                        obj = DataExchanging.LoadObjectFromString(strIn);
+                        parameter = DataExchanging.LoadObjectFromString(strIn);
                     }
                     catch (SerializationException ex)
                     {
-                        obj = ex.Message;
+                        parameter = ex.Message;
                     }
 
-                    listParams.Add(obj);
+                    listParams.Add(parameter);
                 }
 
                 msg.Params = listParams.ToArray();
@@ -208,10 +208,10 @@ namespace Alnotor.Communication
 
             List<Byte> bOut = new List<byte>();
 
-            foreach (Object obj in Params)
+            foreach (Object parameter in Params)
             {
-                String str = DataExchanging.SaveObjectToString(obj);
-                Byte[] arr = System.Text.Encoding.Unicode.GetBytes(str);
+                String serializedParameter = DataExchanging.SaveObjectToString(parameter);
+                Byte[] arr = System.Text.Encoding.Unicode.GetBytes(serializedParameter);
 
                 bOut.AddRange(BitConverter.GetBytes(arr.Length));
                 bOut.AddRange(arr);
