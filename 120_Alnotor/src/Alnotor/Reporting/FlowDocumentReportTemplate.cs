@@ -498,12 +498,12 @@ namespace Alnotor.Reporting
                 var range = new TextRange(range1.Start, range2.End);
 
                 // Strips the opening and closing marker.
-                var str = range.Text.Substring(1, range.Text.Length - 2);
-                if (str == null)
+                var expression = range.Text.Substring(1, range.Text.Length - 2);
+                if (expression == null)
                     break;
 
                 // Пустое выражение - зачем было моргать лампочкой...
-                if (str.IsEmptyOrNull())
+                if (expression.IsEmptyOrNull())
                 {
                     range.Text = "";
                     continue;
@@ -511,32 +511,32 @@ namespace Alnotor.Reporting
 
                 env.Caret = range.Start;
 
-                object obj = GetPathValue(str, dataSource, env);
+                object value = GetPathValue(expression, dataSource, env);
                 // In design preview a missing value shows a message instead. It is highlighted in
                 // white on red when the evaluator reports a NotFoundObject.
                 if (aprintOps.DesignPreview)
                 {
-                    if (obj == null)
+                    if (value == null)
                     {
-                        range.Text = string.Format("не найдено значение '{0}'", str);
+                        range.Text = string.Format("не найдено значение '{0}'", expression);
                     }
 
-                    var obj_nf = obj as NotFoundObject;
+                    var notFound = value as NotFoundObject;
 
-                    if (obj_nf!=null)
+                    if (notFound!=null)
                     {
-                        range.Text = string.Format("не найдено значение '{0}'", obj_nf.Path);
+                        range.Text = string.Format("не найдено значение '{0}'", notFound.Path);
 
                         range.ApplyPropertyValue(TextElement.BackgroundProperty, new SolidColorBrush(Colors.Red));
                         range.ApplyPropertyValue(TextElement.ForegroundProperty, new SolidColorBrush(Colors.White));
                     }
-                    else if (obj != null)
+                    else if (value != null)
                     {
-                        range.Text = string.Format("{0}", obj);
+                        range.Text = string.Format("{0}", value);
                     }
                 }
                 else
-                    range.Text = string.Format("{0}", obj);
+                    range.Text = string.Format("{0}", value);
 			}
 		}
 
@@ -560,14 +560,14 @@ namespace Alnotor.Reporting
 					continue;
 				BarcodeControl control = data as BarcodeControl;
 				{
-					string str = control.BarcodeText;
-					if (str.StartsWith("{") || str.StartsWith("["))
+					string barcodeText = control.BarcodeText;
+					if (barcodeText.StartsWith("{") || barcodeText.StartsWith("["))
 					{
-						if (str.EndsWith("}") || str.EndsWith("]"))
+						if (barcodeText.EndsWith("}") || barcodeText.EndsWith("]"))
 						{
-							str = str.Substring(1, str.Length - 2);
-							if (hs.Add(str))
-								list.Add(str);
+							barcodeText = barcodeText.Substring(1, barcodeText.Length - 2);
+							if (hs.Add(barcodeText))
+								list.Add(barcodeText);
 						}
 					}
 				}
@@ -599,42 +599,42 @@ namespace Alnotor.Reporting
 				currentPos = range2.End;
 				var range = new TextRange(range1.Start, range2.End);
 
-				var str = range.Text.Substring(1, range.Text.Length - 2);
-				if (str == null)
+				var variable = range.Text.Substring(1, range.Text.Length - 2);
+				if (variable == null)
 					break;
 
-				if (str.IsEmptyOrNull())
+				if (variable.IsEmptyOrNull())
 					continue;
-				if (str.StartsWith("global::"))
+				if (variable.StartsWith("global::"))
 					continue;
 
-				if (str == "№")
+				if (variable == "№")
 					continue;
 
 				// Отбраcываем функции
-				int i = str.IndexOf("SUM(");
+				int i = variable.IndexOf("SUM(");
 				if (i > -1)
-					str = str.Substring("SUM(".Length);
+					variable = variable.Substring("SUM(".Length);
 
 				// Отбраcываем аргументы
-				i = str.IndexOf(',');
+				i = variable.IndexOf(',');
 				if (i > 0)
-					str = str.Substring(0, i);
+					variable = variable.Substring(0, i);
 
 				// Отбраcываем форматирование даты.
-				i = str.IndexOf('.');
+				i = variable.IndexOf('.');
 				if (i > 0)
-					str = str.Substring(0, i);
+					variable = variable.Substring(0, i);
 
 				// Отбраcываем форматирование чего-то там
-				i = str.IndexOf(':');
+				i = variable.IndexOf(':');
 				if (i > 0)
-					str = str.Substring(0, i);
+					variable = variable.Substring(0, i);
 
-				if(!repetitiveVars.Contains(str))
+				if(!repetitiveVars.Contains(variable))
 				{
-					repetitiveVars.Add(str);
-					vars.Add(str);
+					repetitiveVars.Add(variable);
+					vars.Add(variable);
 				}
 			}
 			return vars;
@@ -660,28 +660,28 @@ namespace Alnotor.Reporting
 
 			// Only barcode text wrapped entirely in markers is treated as a placeholder; any other
 			// text is printed as is.
-			string str = barcodeControl.BarcodeText.Trim();
-			if (string.IsNullOrEmpty(str))
+			string barcodeText = barcodeControl.BarcodeText.Trim();
+			if (string.IsNullOrEmpty(barcodeText))
 				return;
-			if (str.StartsWith("{") || str.StartsWith("["))
+			if (barcodeText.StartsWith("{") || barcodeText.StartsWith("["))
 			{
-				if (str.EndsWith("}") || str.EndsWith("]"))
+				if (barcodeText.EndsWith("}") || barcodeText.EndsWith("]"))
 				{
-					str = str.Substring(1, str.Length - 2);
-                    object obj = GetPathValue(str, dataSource, env);
-                    NotFoundObject obj_nf = obj as NotFoundObject;
+					barcodeText = barcodeText.Substring(1, barcodeText.Length - 2);
+                    object value = GetPathValue(barcodeText, dataSource, env);
+                    NotFoundObject notFound = value as NotFoundObject;
                     // A missing value clears the barcode, and the NotFoundObject is kept only in
                     // design preview so the editor can show it. A null value leaves the text
                     // unchanged.
-                    if (obj_nf != null)
+                    if (notFound != null)
                     {
                         barcodeControl.BarcodeText = "";
                         if (aprintOps != null && aprintOps.DesignPreview)
-                            barcodeControl.NotFoundObject = obj_nf;
+                            barcodeControl.NotFoundObject = notFound;
                     }
                     else { 
-                            if (obj != null)
-                                barcodeControl.BarcodeText = obj.ToString();
+                            if (value != null)
+                                barcodeControl.BarcodeText = value.ToString();
                         }
 				}
 			}
@@ -740,17 +740,17 @@ namespace Alnotor.Reporting
 		{
 			FlowDocumentReportRange logicalRange = bunch.fdrr;
 
-			object obj = GetPathValue(logicalRange.SourcePath, dataSource, env);
+			object sourceValue = GetPathValue(logicalRange.SourcePath, dataSource, env);
 			// With a null source the template content stays unexpanded, and its placeholders are
 			// later filled against the root data source.
-			if (obj == null)
+			if (sourceValue == null)
 				return;
 
 			// Throws ArgumentException when the value is not enumerable.
-			IEnumerable items = ToEnumerable(obj);
+			IEnumerable items = ToEnumerable(sourceValue);
 			bool first = true;
 
-			RepetitiveSection section = new RepetitiveSection { Items = obj };
+			RepetitiveSection section = new RepetitiveSection { Items = sourceValue };
 
 			int index = 0;
 			// Offset just past the last copy. The handler below shifts it by every edit made
