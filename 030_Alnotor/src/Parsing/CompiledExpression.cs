@@ -809,11 +809,11 @@ namespace Alnotor.Parsing
                 {
                     // The name was pushed after the object, so it is popped first.
                     string propertyName = ((string)frame.PopValue());
-                    object obj = frame.PopValue();
+                    object target = frame.PopValue();
 
                     // TreatNullReferencesAsNulls wins over ThrowNullReferences: the read yields
                     // null and evaluation goes on. With neither set, Evaluate returns null.
-                    if (obj == null)
+                    if (target == null)
                     {
                         if (frame.expr.TreatNullReferencesAsNulls)
                         {
@@ -833,10 +833,10 @@ namespace Alnotor.Parsing
                     // appended and TryGetType is asked again. For global::System.Math.PI, "System"
                     // grows to "System.Math"; once a type is found, the next segment, "PI", is
                     // read as a public static property.
-                    EvaluationFrame.GlobalObject go = obj as EvaluationFrame.GlobalObject;
+                    EvaluationFrame.GlobalObject go = target as EvaluationFrame.GlobalObject;
                     if (go == null)
                     {
-                        frame.PushValue(GetPropertyValue(obj, propertyName, frame.localScope));
+                        frame.PushValue(GetPropertyValue(target, propertyName, frame.localScope));
                     } else
                     {
                         if (go.type != null)
@@ -918,9 +918,9 @@ namespace Alnotor.Parsing
                 {
                     // Starts a GlobalObject from the first segment. No type lookup is made until a
                     // '.' segment is appended.
-                    object value = (string)frame.PopValue();
+                    string firstSegment = (string)frame.PopValue();
                     EvaluationFrame.GlobalObject go = new EvaluationFrame.GlobalObject();
-                    go.typeName.Append((string)value);
+                    go.typeName.Append(firstSegment);
                     frame.PushValue(go);
                 }
             }
@@ -936,11 +936,11 @@ namespace Alnotor.Parsing
                     // Stack order is object, name, value, so they pop in reverse.
                     object value = frame.PopValue();
                     string propertyName = (string)frame.PopValue();
-                    object obj = frame.PopValue();
+                    object target = frame.PopValue();
 
-                    EvaluationFrame.GlobalObject go = obj as EvaluationFrame.GlobalObject;
+                    EvaluationFrame.GlobalObject go = target as EvaluationFrame.GlobalObject;
                     if (go == null)
-                        SetPropertyValue(obj, propertyName, value, frame.localScope);
+                        SetPropertyValue(target, propertyName, value, frame.localScope);
                     else
                     {
                         if (go.type != null)
@@ -1041,11 +1041,11 @@ namespace Alnotor.Parsing
 
                     if (callType == MethodCallType.Member)
                     {
-                        object obj = frame.PopValue();
+                        object target = frame.PopValue();
 
                         // Same null rules as Access: TreatNullReferencesAsNulls first, then
                         // ThrowNullReferences, otherwise stop and return null.
-                        if (obj == null)
+                        if (target == null)
                         {
                             if (frame.expr.TreatNullReferencesAsNulls)
                             {
@@ -1059,10 +1059,10 @@ namespace Alnotor.Parsing
                             return;
                         }
 
-                        EvaluationFrame.GlobalObject go = obj as EvaluationFrame.GlobalObject;
+                        EvaluationFrame.GlobalObject go = target as EvaluationFrame.GlobalObject;
                         
                         if (go == null)
-                            value = InvokeMethod(obj, methodName, mcf);
+                            value = InvokeMethod(target, methodName, mcf);
                         else
                         {
                             // A static call needs the dotted name to have resolved to a type.
