@@ -453,67 +453,67 @@ namespace Alnotor.Parsing
             int mergingCounter = 0;
             while (revert.Count > 0)
             {
-                object obj = revert.Pop();
+                object token = revert.Pop();
 
-                if (obj is Operator)
+                if (token is Operator)
                 {
-                    if (obj == Operator.And)
+                    if (token == Operator.And)
                     {
                         // The right operand was pushed last, so it is popped first.
-                        object r = merge.Pop();
-                        object l = merge.Pop();
+                        object right = merge.Pop();
+                        object left = merge.Pop();
 
                         // A right operand that is already an And node takes the left one in at the
                         // front. This turns the right-nested chain from "a b c" into one And node
                         // with items [a, b, c] instead of nested pairs. The Or branch below does
                         // the same.
-                        GrammarRuleAndNode and = r as GrammarRuleAndNode;
+                        GrammarRuleAndNode and = right as GrammarRuleAndNode;
                         if (and != null)
-                            and.Items.Insert(0, (GrammarRuleItem)l);
+                            and.Items.Insert(0, (GrammarRuleItem)left);
                         else
                         {
                             and = new GrammarRuleAndNode();
-                            and.Items.Add((GrammarRuleItem)l);
-                            and.Items.Add((GrammarRuleItem)r);
+                            and.Items.Add((GrammarRuleItem)left);
+                            and.Items.Add((GrammarRuleItem)right);
                         }
 
                         merge.Push(and);
                     }
-                    else if (obj == Operator.Or)
+                    else if (token == Operator.Or)
                     {
-                        object r = merge.Pop();
-                        object l = merge.Pop();
+                        object right = merge.Pop();
+                        object left = merge.Pop();
 
-                        GrammarRuleOrNode or = r as GrammarRuleOrNode;
+                        GrammarRuleOrNode or = right as GrammarRuleOrNode;
                         if (or != null)
-                            or.Items.Insert(0, (GrammarRuleItem)l);
+                            or.Items.Insert(0, (GrammarRuleItem)left);
                         else
                         {
                             or = new GrammarRuleOrNode();
-                            or.Items.Add((GrammarRuleItem)l);
-                            or.Items.Add((GrammarRuleItem)r);
+                            or.Items.Add((GrammarRuleItem)left);
+                            or.Items.Add((GrammarRuleItem)right);
                         }
 
                         merge.Push(or);
                     }
-                    else if (obj == Operator.Question)
+                    else if (token == Operator.Question)
                     {
                         GrammarRuleItem item = (GrammarRuleItem)merge.Pop();
                         // ? allows 0 to 1 repetitions; + and * below use int.MaxValue as the
                         // unbounded upper limit.
                         merge.Push(new GrammarRuleQuantifierItem(item, 0, 1));
                     }
-                    else if (obj == Operator.Plus)
+                    else if (token == Operator.Plus)
                     {
                         GrammarRuleItem item = (GrammarRuleItem)merge.Pop();
                         merge.Push(new GrammarRuleQuantifierItem(item, 1, int.MaxValue));
                     }
-                    else if (obj == Operator.Star)
+                    else if (token == Operator.Star)
                     {
                         GrammarRuleItem item = (GrammarRuleItem)merge.Pop();
                         merge.Push(new GrammarRuleQuantifierItem(item, 0, int.MaxValue));
                     }
-                    else if (obj == Operator.Not)
+                    else if (token == Operator.Not)
                     {
                         GrammarRuleItem item = (GrammarRuleItem)merge.Pop();
                         merge.Push(new GrammarRuleNotItem(item));
@@ -522,7 +522,7 @@ namespace Alnotor.Parsing
                         throw new InvalidOperationException();
                 }
                 else
-                    merge.Push(obj);
+                    merge.Push(token);
             }
 
             // The one remaining item is the root. An empty or whitespace-only definition leaves
