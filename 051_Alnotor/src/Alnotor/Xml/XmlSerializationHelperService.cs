@@ -484,9 +484,9 @@ namespace Alnotor.Xml
 				{
 					// For static serialization the Type itself stands in for the instance, and
 					// static properties are set on it.
-					object obj = info.schema.objectType;
-					PopulateObjectDefault(obj, info);
-					return obj;
+					object staticTarget = info.schema.objectType;
+					PopulateObjectDefault(staticTarget, info);
+					return staticTarget;
 				}
 				else if (xca.SerializationType == XmlTypeSerializationType.ValueType)
 				{
@@ -542,9 +542,9 @@ namespace Alnotor.Xml
 				if (lst == null)
 				{
 					lst = new ArrayList();
-					foreach (object obj in info.Items)
+					foreach (object item in info.Items)
 					{
-						lst.Add(obj);
+						lst.Add(item);
 					}
 				}
 
@@ -558,9 +558,9 @@ namespace Alnotor.Xml
 			{
 				// Direct class serialization
 
-				object obj = Activator.CreateInstance(info.schema.objectType);
-				PopulateObjectDefault(obj, info);
-				return obj;
+				object instance = Activator.CreateInstance(info.schema.objectType);
+				PopulateObjectDefault(instance, info);
+				return instance;
 			}
 		}
 
@@ -687,9 +687,9 @@ namespace Alnotor.Xml
 			{
 				// The list is cleared first, so its items are replaced, not appended.
 				lst.Clear();
-				foreach (object obj1 in items)
+				foreach (object item in items)
 				{
-					lst.Add(obj1);
+					lst.Add(item);
 				}
 				return;
 			}
