@@ -22,28 +22,28 @@ namespace Alnotor.GlyphDesigner
         /// </summary>
         public static PointF ProjectPointToDirection(Point p, Point directionPoint0, Point directionPoint1)
         {
-            double num =
+            double lengthSquared =
                 (directionPoint0.X - directionPoint1.X)*(directionPoint0.X - directionPoint1.X) +
                 (directionPoint0.Y - directionPoint1.Y)*(directionPoint0.Y - directionPoint1.Y);
             // Both terms are the dot product of (p - d0) and (d1 - d0), written with flipped
             // signs, divided by the squared line length.
-            double num2 = ((directionPoint0.Y - p.Y)*(directionPoint0.Y - directionPoint1.Y) -
-                           (directionPoint0.X - p.X)*(directionPoint1.X - directionPoint0.X))/num;
+            double t = ((directionPoint0.Y - p.Y)*(directionPoint0.Y - directionPoint1.Y) -
+                           (directionPoint0.X - p.X)*(directionPoint1.X - directionPoint0.X))/lengthSquared;
 
-            return new PointF((float)(directionPoint0.X + num2*(directionPoint1.X - directionPoint0.X)),
-                (float)(directionPoint0.Y + num2*(directionPoint1.Y - directionPoint0.Y)));
+            return new PointF((float)(directionPoint0.X + t*(directionPoint1.X - directionPoint0.X)),
+                (float)(directionPoint0.Y + t*(directionPoint1.Y - directionPoint0.Y)));
         }
 
         public static PointF ProjectPointToDirection(PointF p, PointF directionPoint0, PointF directionPoint1)
         {
-            double num =
+            double lengthSquared =
                 (directionPoint0.X - directionPoint1.X)*(directionPoint0.X - directionPoint1.X) +
                 (directionPoint0.Y - directionPoint1.Y)*(directionPoint0.Y - directionPoint1.Y);
-            double num2 = ((directionPoint0.Y - p.Y)*(directionPoint0.Y - directionPoint1.Y) -
-                           (directionPoint0.X - p.X)*(directionPoint1.X - directionPoint0.X))/num;
+            double t = ((directionPoint0.Y - p.Y)*(directionPoint0.Y - directionPoint1.Y) -
+                           (directionPoint0.X - p.X)*(directionPoint1.X - directionPoint0.X))/lengthSquared;
 
-            return new PointF((float) (directionPoint0.X + num2*(directionPoint1.X - directionPoint0.X)),
-                (float) (directionPoint0.Y + num2*(directionPoint1.Y - directionPoint0.Y)));
+            return new PointF((float) (directionPoint0.X + t*(directionPoint1.X - directionPoint0.X)),
+                (float) (directionPoint0.Y + t*(directionPoint1.Y - directionPoint0.Y)));
         }
 
         public static Point[] RoundPoints(PointF[] pnts)
