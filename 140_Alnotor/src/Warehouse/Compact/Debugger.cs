@@ -1826,28 +1826,28 @@ namespace Alnotor.Warehouse.Compact
 				ILocalScope ls = null;
 				ls = ActionSession.ActiveSession;
 				string topKeyx = keyPath[0];
-				object obj = null;
+				object current = null;
 				if (topKeyx == "#EvaluteExpression")
 				{
-					obj = new WrapperForEvaluteExpression();
+					current = new WrapperForEvaluteExpression();
 				}
 				else
 				{
-					obj = ls.GetVariableValue(topKeyx);
+					current = ls.GetVariableValue(topKeyx);
 				}
-				if (obj == null) return result;
+				if (current == null) return result;
 				for (int i = 1; i < keyPath.Length; i++)
 				{
-					obj = FindPropValue(obj, ls, keyPath[i]);
-					if (obj == null) return result;
+					current = FindPropValue(current, ls, keyPath[i]);
+					if (current == null) return result;
 				}
 				if (keyPath[keyPath.Length - 1] == "#IEnumerable")
 				{
-					FillArrayElements(obj, result, from, pageSize);
+					FillArrayElements(current, result, from, pageSize);
 				}
 				else
 				{
-					GetObjProperties(obj, result);
+					GetObjProperties(current, result);
 				}
 				return result;
 			}
@@ -1878,13 +1878,13 @@ namespace Alnotor.Warehouse.Compact
 			{
 				_objEvaluateResult = null;
 				EvaluateType evalueType = (EvaluateType)nEvaluateType;
-				object obj = Evaluate(strExpression, evalueType);
-				if (obj == null) return null;
-				if (!DebugObjectInfo.IsSimpleType(obj))
+				object result = Evaluate(strExpression, evalueType);
+				if (result == null) return null;
+				if (!DebugObjectInfo.IsSimpleType(result))
 				{
-					obj = new DebugObjectInfo(obj, "", strExpression, "", DebugObjectInfo.DebugObjectType.Evaluate);
+					result = new DebugObjectInfo(result, "", strExpression, "", DebugObjectInfo.DebugObjectType.Evaluate);
 				}
-				return DataExchanging.SaveObjectToString(obj);
+				return DataExchanging.SaveObjectToString(result);
 			}
 			catch { return null; }
 		}
@@ -1905,36 +1905,36 @@ namespace Alnotor.Warehouse.Compact
 			// it can serialize.
 			if (!(obj is RowSQLCollection)) return;
 			RowSQLCollection collection = obj as RowSQLCollection;
-			RowCollection collection2 = new RowCollection();
+			RowCollection rows = new RowCollection();
 			foreach (Row row in collection)
 			{
-				collection2.Add(row);
+				rows.Add(row);
 			}
-			obj = collection2;
+			obj = rows;
 		}
 
 		private object EvaluteExpression(string strExpression, EvaluateType evaluate)
 		{
-			object obj = null;
+			object result = null;
 			switch (evaluate)
 			{
 				case EvaluateType.Expression:
 					CheckExpressionQuery(ref strExpression);
-					obj = ActionSession.ActiveSession.EvaluateExpression(strExpression);
-					if (obj is Alnotor.Parsing.CompiledExpression.SelectFrame)
+					result = ActionSession.ActiveSession.EvaluateExpression(strExpression);
+					if (result is Alnotor.Parsing.CompiledExpression.SelectFrame)
 					{
-						obj = (obj as Alnotor.Parsing.CompiledExpression.SelectFrame).Run(Alnotor.Parsing.CompiledExpression.DefaultLocalScope);
-						CheckRowSQLCollection(ref obj);
+						result = (result as Alnotor.Parsing.CompiledExpression.SelectFrame).Run(Alnotor.Parsing.CompiledExpression.DefaultLocalScope);
+						CheckRowSQLCollection(ref result);
 					}
 					break;
 				case EvaluateType.Template:
-					obj = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToString();
+					result = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToString();
 					break;
 				case EvaluateType.TemplateToFormattedString:
-					obj = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToFormattedString();
+					result = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToFormattedString();
 					break;
 			}
-			return obj;
+			return result;
 		}
 		private void EvaluateThread(object objParam)
 		{
