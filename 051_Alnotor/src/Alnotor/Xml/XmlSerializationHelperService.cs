@@ -440,28 +440,28 @@ namespace Alnotor.Xml
 				if (pi == null)
 					throw new System.MissingMemberException(string.Format("Cannot find member {1} in {0}.", schema.objectType.FullName, entry.memberName));
 
-				object o = pi.GetValue(obj, null);
+				object memberValue = pi.GetValue(obj, null);
 				// Attribute values are written as strings; Type values go through the provider so
 				// they can be resolved on reading.
 				if (entry.treatAsAttribute)
-					if (o is Type)
+					if (memberValue is Type)
 						if (typeProvider != null)
-							o = typeProvider.GetTypeName(o as Type);
+							memberValue = typeProvider.GetTypeName(memberValue as Type);
 						else
-							o = TypeProvider.MainProvider.GetTypeName(o as Type);
+							memberValue = TypeProvider.MainProvider.GetTypeName(memberValue as Type);
 					else
-						o = Convertion.ToString(o);
+						memberValue = Convertion.ToString(memberValue);
 
 				// Values equal to the entry's default are left out; reading leaves such members
 				// untouched.
-				if (object.Equals(o, entry.defaultValue))
+				if (object.Equals(memberValue, entry.defaultValue))
 					// Skipping unnecessary serialization
 					continue;
 
 				// Cheking for ICollection awaring serializtion (not IList ancestor but implements IList)
-				if (entry == schema.embeddedListEntry && o is ICollection) info.OverrideItems(o as ICollection);
+				if (entry == schema.embeddedListEntry && memberValue is ICollection) info.OverrideItems(memberValue as ICollection);
 
-				info.AddValue(entry, o);
+				info.AddValue(entry, memberValue);
 			}
 
 			// A list or dictionary with no embedded list property writes its own contents as
@@ -597,25 +597,25 @@ namespace Alnotor.Xml
 						value = Convertion.Convert(value, prop.PropertyType);
 
 				// skipping content for list types serialized as custom classses
-				object o = prop.GetValue(obj, null);
+				object currentValue = prop.GetValue(obj, null);
 
 				// skipping own list serialization
 				if (entry.schemaEntry == info.schema.embeddedListEntry)
 				{
 					// The embedded list is filled once here and its items cleared, so the fill
 					// after the loop adds nothing more.
-					PopulateListDefault(o, info.Items);
+					PopulateListDefault(currentValue, info.Items);
 					info.OverrideItems(null);
 				}
 
 				if (!entry.schemaEntry.treatAsAttribute)
 					// only attributes could not be XmlSerializationInfo for simple (nonobject) types
-					if (o != null && value is XmlSerializationInfo)
+					if (currentValue != null && value is XmlSerializationInfo)
 					{
 						if (helperForInnerObjects == null)
-							PopulateObjectDefault(o, (XmlSerializationInfo)value);
+							PopulateObjectDefault(currentValue, (XmlSerializationInfo)value);
 						else
-							helperForInnerObjects.PopulateObject(o, (XmlSerializationInfo)value);
+							helperForInnerObjects.PopulateObject(currentValue, (XmlSerializationInfo)value);
 						continue;
 					}
 
@@ -624,7 +624,7 @@ namespace Alnotor.Xml
 				if (!prop.CanWrite)
 				{
 					if (value is IEnumerable && IsListOrDictionaryType(prop.PropertyType))
-						PopulateListDefault(o, value as IEnumerable);
+						PopulateListDefault(currentValue, value as IEnumerable);
 				}
 				else
 					prop.SetValue(obj, value, null);
@@ -635,8 +635,7 @@ namespace Alnotor.Xml
 			else if (info.Items != null)
 			{
 				PropertyInfo prop = info.schema.objectType.GetProperty(info.schema.embeddedListEntry.memberName);
-				object o = prop.GetValue(obj, null);
-				PopulateListDefault(o, info.Items);
+				PopulateListDefault(prop.GetValue(obj, null), info.Items);
 			}
 		}
 
