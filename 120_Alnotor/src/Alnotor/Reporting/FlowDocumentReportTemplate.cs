@@ -341,8 +341,7 @@ namespace Alnotor.Reporting
 			// The report is built on an XAML round-trip copy, so the template's document is not
 			// modified by building. SaveAsXml does briefly convert this template's images to
 			// base64 and back.
-			FlowDocumentReportTemplate result = LoadFromString(frt.SaveAsXml());
-			return result;
+			return LoadFromString(frt.SaveAsXml());
 		}
 
         public FlowDocumentReport BuildReport(object dataSource, AdditionalPrintOptions aprintOps=null)
@@ -1058,10 +1057,10 @@ namespace Alnotor.Reporting
 
 				var range = new TextRange(range1.Start, range2.End);
 
-				var str = range.Text.Substring(1, range.Text.Length - 2);
+				var expression = range.Text.Substring(1, range.Text.Length - 2);
 
                 // Пустое выражение - зачем было моргать лампочкой...
-                if (str.IsEmptyOrNull())
+                if (expression.IsEmptyOrNull())
                 {
                     range.Text = "";
                     continue;
@@ -1069,11 +1068,11 @@ namespace Alnotor.Reporting
 
 				env.Caret = range.Start;
 
-				object obj = GetPathValue(str, dataSource, env);
-				if (obj == null)
+				object value = GetPathValue(expression, dataSource, env);
+				if (value == null)
 					range.Text = "";
 				else
-					range.Text = obj.ToString();
+					range.Text = value.ToString();
 			}
 		}
 
@@ -1321,10 +1320,10 @@ namespace Alnotor.Reporting
         }
         private static void SetSource(Image img)
         {
-            string str = img.Tag as string;
+            string base64Image = img.Tag as string;
             // An empty Tag leaves the image as it is.
-            if (string.IsNullOrEmpty(str)) return;
-            MemoryStream ms = new MemoryStream(Convert.FromBase64String(str));
+            if (string.IsNullOrEmpty(base64Image)) return;
+            MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64Image));
             ms.Position = 0;
 
             var source = new System.Windows.Media.Imaging.BitmapImage();
@@ -1352,12 +1351,12 @@ namespace Alnotor.Reporting
             var images = this.TransformImagesTo64(this.Document);
             this.Document = images;
 
-            var str = XamlWriter.Save(this);
-            str = str.ReplaceBrackets();
+            var xaml = XamlWriter.Save(this);
+            xaml = xaml.ReplaceBrackets();
 
             using (StreamWriter s = new StreamWriter(filename))
             {
-                s.Write(str);
+                s.Write(xaml);
             }
             // Images are restored only after the file is written. If writing throws, they remain
             // as base64 in Tag with no Source.
@@ -1373,10 +1372,10 @@ namespace Alnotor.Reporting
             
             var images = this.TransformImagesTo64(this.Document);
             this.Document = images;
-            var str = XamlWriter.Save(this);
-            str = str.ReplaceBrackets();
+            var xaml = XamlWriter.Save(this);
+            xaml = xaml.ReplaceBrackets();
             SetImageSource(images);
-            return str;
+            return xaml;
         }
 
         /// <summary>
