@@ -721,8 +721,8 @@ namespace Alnotor.Parsing
             if (p.itemsString.Count == 0)
                 return;
 
-            object obj = p.itemsString[p.itemsString.Count - 1];
-            if (obj == Operator.Or || obj == Operator.OpenBr || obj == Operator.Not)
+            object previousToken = p.itemsString[p.itemsString.Count - 1];
+            if (previousToken == Operator.Or || previousToken == Operator.OpenBr || previousToken == Operator.Not)
                 return;
 
             MergeStack(p, Operator.And);
