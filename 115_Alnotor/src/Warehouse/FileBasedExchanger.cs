@@ -121,8 +121,7 @@ namespace Alnotor.Warehouse
 		{
 			try
 			{
-				var ret = GetLabelNames();
-				return ret;
+				return GetLabelNames();
 			}
 			catch (Exception ex)
 			{
@@ -674,8 +673,7 @@ namespace Alnotor.Warehouse
 		{
 			if (products == null)
 				GetProducts();
-			var collection = FilterDocumentsForPropName.FilterProductsForProp(ProductsBook.Products, propName, value);
-			return collection;
+			return FilterDocumentsForPropName.FilterProductsForProp(ProductsBook.Products, propName, value);
 		}
 
 		#endregion	
@@ -692,8 +690,7 @@ namespace Alnotor.Warehouse
 		protected string GetLocalProductsVersion(string folder)
 		{
 			string filePath = Path.Combine(folder, "products.ver");
-			string content = ExchangeOps.ReadTextFile(filePath);
-			return content;
+			return ExchangeOps.ReadTextFile(filePath);
 		}
 
 		/// <summary>
