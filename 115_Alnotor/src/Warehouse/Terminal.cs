@@ -301,8 +301,7 @@ namespace Alnotor.Warehouse
 			// If key is not a DeviceRegistryKey, regKey is null and the next line throws
 			// NullReferenceException.
 			RemoteDevice.DeviceRegistryKey regKey = key as RemoteDevice.DeviceRegistryKey;
-			object result = regKey.GetValue(valueName, defaultValue);
-			return result;
+			return regKey.GetValue(valueName, defaultValue);
 		}
 
 		public string[] EnumFiles(string path, string pattern)
