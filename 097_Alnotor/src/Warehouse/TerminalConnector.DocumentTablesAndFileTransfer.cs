@@ -458,8 +458,7 @@ namespace Alnotor.Warehouse
 
         private DocumentTable DownloadDocumentTableFromServer(string tableName)
         {
-            DocumentTable result = this.storageConnector.GetTable(tableName);
-            return result;
+            return this.storageConnector.GetTable(tableName);
         }
 
         private DocumentTable DownloadDocumentTableFromTerminal(string tableName)
