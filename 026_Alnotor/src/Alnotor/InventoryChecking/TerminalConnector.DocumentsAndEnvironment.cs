@@ -260,8 +260,7 @@ namespace Alnotor.InventoryChecking
 				// instead of the whole book. The stored value is cast to int before it is widened
 				// to long.
 				long offset = (int)productsTrie["\\id" + id];
-				Product p = TerminalConnector.Serializer.DeserializeFilePartially(productsPath, offset) as Product;
-				return p;
+				return TerminalConnector.Serializer.DeserializeFilePartially(productsPath, offset) as Product;
 			}
 			else return null;
 		}
