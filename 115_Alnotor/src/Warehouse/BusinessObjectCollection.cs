@@ -319,9 +319,9 @@ namespace Alnotor.Warehouse
 		public void GetIDsOfNames(ref Guid iid, string[] names, int cNames, int lcid, int[] rgDispId)
 		{
 			ITypeInfo ti = this.GetTypeInfo();
-			// flag stays true only if the type info resolved every name; any -1 or exception
+			// allNamesResolved stays true only if the type info resolved every name; any -1 or exception
 			// switches to the alias and helper fallbacks.
-			bool flag = true;
+			bool allNamesResolved = true;
 			try
 			{
 				if (ti != null)
@@ -329,15 +329,15 @@ namespace Alnotor.Warehouse
 				foreach (int i in rgDispId)
 					if (i == -1)
 					{
-						flag = false;
+						allNamesResolved = false;
 						break;
 					}
 			}
 			catch
 			{
-				flag = false;
+				allNamesResolved = false;
 			}
-			if (!flag)
+			if (!allNamesResolved)
 			{
 				// Alias names are matched case-insensitively; if several aliases share a name, the
 				// last one enumerated wins.
@@ -355,14 +355,14 @@ namespace Alnotor.Warehouse
 			// Helper resolution runs after the alias pass and may overwrite ids the alias pass
 			// set; its errors are swallowed, so unresolved names keep whatever the earlier passes
 			// left.
-			if (!flag)
+			if (!allNamesResolved)
 			{
 				try
 				{
 					IntPtr p;
 					ti.GetTypeAttr(out p);
 					TYPEATTR typeattr = (TYPEATTR)Marshal.PtrToStructure(p, typeof(TYPEATTR));
-					ReflectionHelper.getds(names, ti, typeattr, cNames, ref rgDispId, out flag);
+					ReflectionHelper.getds(names, ti, typeattr, cNames, ref rgDispId, out allNamesResolved);
 				}
 				catch
 				{
