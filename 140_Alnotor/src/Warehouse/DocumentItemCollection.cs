@@ -904,7 +904,7 @@ namespace Alnotor.Warehouse
             DocumentItemCollection result = new DocumentItemCollection();
             foreach (DocumentItem line in this)
             {
-                bool flag = false;
+                bool differs = false;
                 foreach (FieldValue f in fields)
                 {
                     if ( ( dT == null || dT.Columns.FindByFieldName( f.FieldName ) != null ) )
@@ -914,20 +914,20 @@ namespace Alnotor.Warehouse
                         {
                             if (f.Value != null && !String.IsNullOrEmpty(f.ToString()))
                             {
-                                flag = true;
+                                differs = true;
                                 break;
                             }
                         }
                         else if (!(curr.Equals(f)))
                         {
-                            flag = true;
+                            differs = true;
                             break;
                         }
                     }
                 }
 
 
-                if (!flag)
+                if (!differs)
                 {
                     result.Add(line);
                 }
