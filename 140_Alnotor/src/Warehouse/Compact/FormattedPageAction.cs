@@ -720,20 +720,20 @@ namespace Alnotor.Warehouse.Compact
             else if ((keyValue > 48 && keyValue <= 57) || (keyValue > 96 && keyValue <= 105))  // WinCE /CF code difference
             {
                 // после Compact Framework 3.5 - юзается еще и новый код - "1"=97
-                int num = 0;
+                int buttonNumber = 0;
                 if (keyValue > 48 && keyValue <= 57)
                 {
                     // Maps the code to the button number: 49 gives 1 and 57 gives 9; 97 gives 1 on
                     // the other scheme.
-                    num = keyValue + 1 - 49;
+                    buttonNumber = keyValue + 1 - 49;
                     quickOpNum = keyValue + 1 - 49;
                 }
                 else if (keyValue > 96 && keyValue <= 105)
                 {
-                    num = keyValue + 1 - 97;
+                    buttonNumber = keyValue + 1 - 97;
                     quickOpNum = keyValue + 1 - 97;
                 }
-                if (buttonDirections.ContainsKey(num))
+                if (buttonDirections.ContainsKey(buttonNumber))
                 {
                     isQuickKey = true;
                     // One-shot timer: the jump fires 300 ms later unless another key cancels it.
