@@ -1039,15 +1039,15 @@ namespace Alnotor.Warehouse
                                 iPack.Id = iPack.Name;
                             else
                             {
-                                int num = 2;
+                                int suffix = 2;
                                 while (true)
                                 {
-                                    if (product.Packings.FindById(iPack.Name + "_" + num.ToString()) == null)
+                                    if (product.Packings.FindById(iPack.Name + "_" + suffix.ToString()) == null)
                                     {
-                                        iPack.Id = iPack.Name + "_" + num.ToString();
+                                        iPack.Id = iPack.Name + "_" + suffix.ToString();
                                         break;
                                     }
-                                    num++;
+                                    suffix++;
                                 }
                             }
                             product.Packings.Add(iPack);
