@@ -365,8 +365,8 @@ namespace Alnotor.Warehouse.Design
         public override string GetDisplayText()
         {
             // The displayed count is the number of users whose GroupId equals this group's Id.
-            int num = Host.Users.Cast<User>().Where(u => u.GroupId == UserGroup.Id).Count();
-            return string.Format(TR.Translate("BLI2dg-1965", "Group: {0}; crawlers: {1}"), UserGroup.Name, num);
+            int userCount = Host.Users.Cast<User>().Where(u => u.GroupId == UserGroup.Id).Count();
+            return string.Format(TR.Translate("BLI2dg-1965", "Group: {0}; crawlers: {1}"), UserGroup.Name, userCount);
         }
 
         public override string GetIconName()
