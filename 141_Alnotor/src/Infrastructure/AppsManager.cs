@@ -366,13 +366,13 @@ namespace Alnotor.Infrastructure
 		            .FirstOrDefault();
             if (result == null) return template;
 
-            int num = GetAppInstances(false).Where(i => i.Name.ToLower().IndexOf(lTempl) >= 0).Count();
+            int instanceCount = GetAppInstances(false).Where(i => i.Name.ToLower().IndexOf(lTempl) >= 0).Count();
 
-            string name = String.Format("{0} {1}", template, num + 1);
+            string name = String.Format("{0} {1}", template, instanceCount + 1);
             while (GetAppInstances(false).Any(i => i.Name.ToLower() == name.ToLower()))
             {
-                num++;
-                name = String.Format("{0} {1}", template, num + 1);
+                instanceCount++;
+                name = String.Format("{0} {1}", template, instanceCount + 1);
             }
             return name;
 		}
