@@ -717,8 +717,8 @@ namespace Alnotor.Warehouse.Compact
                     const bool fWaitAll = false;
                     // WaitOne(int, bool) with exitContext false behaves like a plain timed wait.
                     // The 40 ms slices let a disconnect end the loop.
-                    bool flag = errorEvent.WaitOne(nTimeoutInMS, fWaitAll);
-                    if (flag)
+                    bool errorSignalled = errorEvent.WaitOne(nTimeoutInMS, fWaitAll);
+                    if (errorSignalled)
                         break;
                 }
             }
