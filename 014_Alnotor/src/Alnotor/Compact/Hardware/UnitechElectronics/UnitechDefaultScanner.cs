@@ -511,16 +511,16 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
             // EXT carries the high byte of the value in _barcodesHexForTSD. For QR_CODE, 61477 is
             // 0xF025, so NUM is 0x25 = 37, and 293 / 256 = 1, so EXT is 1. A type absent from that
             // table sends EXT 0. An unmapped type sends nothing.
-            bool flag = barcodeIntent > 239;
+            bool extended = barcodeIntent > 239;
 
             Bundle bundle = new Bundle();
             bundle.PutInt("INDEX", 1);
-            bundle.PutBoolean("EXTEND", flag);
+            bundle.PutBoolean("EXTEND", extended);
             bundle.PutByte("NUM", (sbyte)barcodeIntent);
             // 1 enables, 0 disables.
             bundle.PutByte("VALUE", (sbyte)Convert.ToByte(enable));
 
-            if (flag)
+            if (extended)
             {
                 _barcodesHexForTSD.TryGetValue(barcodeType, out int barcodeHex);
                 barcodeHex = barcodeHex / 256;
