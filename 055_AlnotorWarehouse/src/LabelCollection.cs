@@ -34,7 +34,7 @@ namespace Alnotor.Warehouse
         /// </summary>
         private LabelCollection(SerializationInfo info, StreamingContext context)
         {
-            Array array = info.GetValue("_items", typeof(System.Object)) as Array;
+            Array items = info.GetValue("_items", typeof(System.Object)) as Array;
             // "_count" is converted to int but does not affect the restored items; the array alone
             // determines the contents.
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
@@ -42,7 +42,7 @@ namespace Alnotor.Warehouse
             System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
             // Assigning the field bypasses Add and OnInsert, so no insert hooks run for the
             // restored items.
-            fieldInfo.SetValue(this, new ArrayList(array));
+            fieldInfo.SetValue(this, new ArrayList(items));
         }
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
