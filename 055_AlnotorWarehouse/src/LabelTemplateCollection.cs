@@ -43,11 +43,11 @@ namespace Alnotor.Warehouse
         /// </summary>
         private LabelTemplateCollection(SerializationInfo info, StreamingContext context)
         {
-            Array array = info.GetValue("_items", typeof(System.Object)) as Array;
+            Array items = info.GetValue("_items", typeof(System.Object)) as Array;
             int count = (int)Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
 
             System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-            fieldInfo.SetValue(this, new ArrayList(array));
+            fieldInfo.SetValue(this, new ArrayList(items));
         }
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
