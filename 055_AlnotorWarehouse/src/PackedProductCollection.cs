@@ -29,7 +29,7 @@ namespace Alnotor.Warehouse
 		//\en {0}Graph constructor.
 		private PackedProductCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
 		{
-			System.Array array = info.GetValue("_items", typeof(object)) as System.Array;
+			System.Array items = info.GetValue("_items", typeof(object)) as System.Array;
 			// The stored count is read to match the written data but is not used; the item array
 			// alone rebuilds the list.
 			int _count = (int)DataCollection.Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
@@ -37,7 +37,7 @@ namespace Alnotor.Warehouse
 			// The private "list" field of CollectionBase is replaced through reflection, because
 			// this constructor has no other way to fill the base storage.
 			var lf = typeof(System.Collections.CollectionBase).GetField("list", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			lf.SetValue(this, new System.Collections.ArrayList(array));
+			lf.SetValue(this, new System.Collections.ArrayList(items));
 		}
 		
 		void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
