@@ -100,13 +100,13 @@ namespace Alnotor.Warehouse {
 		}
 
 		private ProductsUpdateCollection(SerializationInfo info, StreamingContext context){
-			Array array = info.GetValue("_items", typeof(Object)) as Array;
+			Array items = info.GetValue("_items", typeof(Object)) as Array;
 			// The count is read but unused; the item array alone defines the restored contents.
 			int count = (int)Alnotor.DataCollection.Convertion.Convert(info.GetValue("_count", typeof(String)), typeof(int));
 			// Fills the base class's private "list" field through reflection, so this depends on
 			// the CollectionBase field name and fails if no such field exists.
 			System.Reflection.FieldInfo listField = typeof(System.Collections.CollectionBase).GetField("list", BindingFlags.Instance | BindingFlags.NonPublic);
-			listField.SetValue(this, new System.Collections.ArrayList(array));
+			listField.SetValue(this, new System.Collections.ArrayList(items));
 		}
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context){
