@@ -24,14 +24,14 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		private QuantityItemCollection(SerializationInfo info, StreamingContext context)
 		{
-			Array array = info.GetValue("_items", typeof(object)) as Array;
+			Array items = info.GetValue("_items", typeof(object)) as Array;
 			// The stored count is read but not used; the list length comes from the array alone.
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
 			// Fill list
 			System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-			// ArrayList(array) throws if "_items" was missing or not an array.
-			fieldInfo.SetValue(this, new ArrayList(array));
+			// ArrayList(items) throws if "_items" was missing or not an array.
+			fieldInfo.SetValue(this, new ArrayList(items));
 		}
 
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
