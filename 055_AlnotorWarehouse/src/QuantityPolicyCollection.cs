@@ -24,12 +24,12 @@ namespace Alnotor.Warehouse
 		/// </summary>
 		private QuantityPolicyCollection(SerializationInfo info, StreamingContext context)
 		{
-			Array array = info.GetValue("_items", typeof(object)) as Array;
+			Array items = info.GetValue("_items", typeof(object)) as Array;
 			int count = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
 			// Fill list
 			System.Reflection.FieldInfo fieldInfo = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-			fieldInfo.SetValue(this, new ArrayList(array));
+			fieldInfo.SetValue(this, new ArrayList(items));
 		}
 
 		/// <summary>
