@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse
 
 		private UserGroupCollection(SerializationInfo info, StreamingContext context)
 		{
-			Array array = info.GetValue("_items", typeof(object)) as Array;
+			Array items = info.GetValue("_items", typeof(object)) as Array;
 			// The count is read but not used; the item array alone defines the contents.
 			int cnt = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
@@ -46,7 +46,7 @@ namespace Alnotor.Warehouse
 			// constructor runs without the normal insert path and therefore without OnInsert
 			// validation.
 			System.Reflection.FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-			arrayListField.SetValue(this, new ArrayList(array));
+			arrayListField.SetValue(this, new ArrayList(items));
 		}
 
 		#region ISerializable Members
