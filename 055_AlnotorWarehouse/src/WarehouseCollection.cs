@@ -48,14 +48,14 @@ namespace Alnotor.Warehouse
 
 		private WarehouseCollection(SerializationInfo info, StreamingContext context)
 		{
-			Array array = info.GetValue("_items", typeof(object)) as Array;
+			Array items = info.GetValue("_items", typeof(object)) as Array;
 			// The count is read but not used; the item array alone defines the contents.
 			int cnt = (int)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(int));
 
 			// Sets the private list of CollectionBase by reflection, so deserialized items bypass
 			// OnInsert and its duplicate-Id check.
 			System.Reflection.FieldInfo arrayListField = typeof(CollectionBase).GetField("list", BindingFlags.NonPublic | BindingFlags.Instance);
-			arrayListField.SetValue(this, new ArrayList(array));
+			arrayListField.SetValue(this, new ArrayList(items));
 		}
 
 		#region ISerializable Members
