@@ -1037,32 +1037,32 @@ namespace CydaLix
 		/// </summary>
 		private int GetLastErrorInternal(ref string ErrorDescription)
 		{
-			string str = "";
-			int num;
+			string prefix = "";
+			int errorCode;
 			if (_lastException == null)
 			{
 				if (!string.IsNullOrEmpty(_lastErrorMsg))
 				{
-					ErrorDescription = str + _lastErrorMsg;
-					num = 1;
+					ErrorDescription = prefix + _lastErrorMsg;
+					errorCode = 1;
 				}
 				else
 				{
 					ErrorDescription = "";
-					num = 0;
+					errorCode = 0;
 				}
 			}
 			else
 			{
 				StringBuilder msgBuilder = new StringBuilder();
 				if (!string.IsNullOrEmpty(_lastErrorMsg))
-					msgBuilder.Append(str).Append(_lastErrorMsg).Append(" Описание ошибки: ").Append(_lastException.GetType().FullName + ", ").Append(_lastException.Message);
+					msgBuilder.Append(prefix).Append(_lastErrorMsg).Append(" Описание ошибки: ").Append(_lastException.GetType().FullName + ", ").Append(_lastException.Message);
 				else
-					msgBuilder.Append(str).Append(_lastException.Message);
+					msgBuilder.Append(prefix).Append(_lastException.Message);
 				ErrorDescription = msgBuilder.ToString();
-				num = 1;
+				errorCode = 1;
 			}
-			return num;
+			return errorCode;
 		}
 
 		/// <summary>
