@@ -113,7 +113,7 @@ namespace Alnotor.DataCollection.Remoting
 		{
 			OnBeginReceive();
 
-			int num;
+			int bytesReceived;
 			int available = socket.Available;
 			if (available == 0)
 				receivedData = new byte[1024];
@@ -123,21 +123,21 @@ namespace Alnotor.DataCollection.Remoting
 			try
 			{
 				// Try to receive data (block..)
-				num = socket.Receive(receivedData);
+				bytesReceived = socket.Receive(receivedData);
 
 				// not data? session done
-				if (num == 0)
+				if (bytesReceived == 0)
 				{
 					socket.Close();
 					return false;
 				}
 
 				// check if any bytes are buffer ahead
-				if (num != receivedData.Length)
+				if (bytesReceived != receivedData.Length)
 				{
 					// copy only the amount of bytes read
-					byte[] abValues = new byte[num];
-					Array.Copy(receivedData, 0, abValues, 0, num);
+					byte[] abValues = new byte[bytesReceived];
+					Array.Copy(receivedData, 0, abValues, 0, bytesReceived);
 					receivedData = abValues;
 				}
 			}
