@@ -285,7 +285,7 @@ namespace MelleVia.Nordic
                 // inverted before scaling. For example, a raw 4 becomes 15, which scales to 79.
                 for(var antNum = 0; antNum < 32; antNum++)
                 {
-                    var num = antNum + 1;
+                    var antennaNumber = antNum + 1;
                     // EnabledAntennas holds zero-based indices, while the reported antenna number
                     // is antNum + 1.
                     bool enabled = _readerApi.EnabledAntennas.Contains(antNum);
@@ -309,7 +309,7 @@ namespace MelleVia.Nordic
                     else if (_power == 0)
                         _power = 1;
 
-                    var item = new RfidAntennaInfo(num, true, enabled, 1M, _power);
+                    var item = new RfidAntennaInfo(antennaNumber, true, enabled, 1M, _power);
                     res.Antennas.Add(item);
                 }
 
@@ -319,7 +319,7 @@ namespace MelleVia.Nordic
             var deviceCaps = _readerApi.GetDeviceCaps();
             for (var antNum = 0; antNum < deviceCaps.maxAnt; antNum++)
             {
-                var num = antNum + 1;
+                var antennaNumber = antNum + 1;
                 bool enabled = _readerApi.EnabledAntennas.Contains(antNum);
                 int defaultPower = _readerApi.AntennaPower[antNum];
 
@@ -330,7 +330,7 @@ namespace MelleVia.Nordic
                 // gives round(1000/19), which is 53.
                 var power = Normalize19To100(defaultPower);
 
-                var item = new RfidAntennaInfo(num, true, enabled, 1M, power);
+                var item = new RfidAntennaInfo(antennaNumber, true, enabled, 1M, power);
                 res.Antennas.Add(item);
             }
             return res;
