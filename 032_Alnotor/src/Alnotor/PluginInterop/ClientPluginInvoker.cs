@@ -196,13 +196,13 @@ namespace Alnotor.PluginInterop
         // Method for retrieving multiple values
 		public static bool GetResultObjects<T1, T2>(object result, ref T1 a1, ref T2 a2)
 		{
-			object[] array = result as object[];
-			if (array == null || array.Length != 2)
+			object[] values = result as object[];
+			if (values == null || values.Length != 2)
 			{
 				return false;
 			}
-			a1 = (T1)array[0];
-			a2 = (T2)array[1];
+			a1 = (T1)values[0];
+			a2 = (T2)values[1];
 			return true;
 		}
 
