@@ -327,9 +327,9 @@ namespace Alnotor.Connectivity.MedusaCloud.Security
 				aes.KeySize = 256;
 				aes.BlockSize = 128;
 				aes.Mode = CipherMode.CBC;
-				using (var deсryptor = aes.CreateDecryptor(key, IV))
+				using (var decryptor = aes.CreateDecryptor(key, IV))
 				using (var ms = new MemoryStream())
-				using (CryptoStream cs = new CryptoStream(ms, deсryptor, CryptoStreamMode.Write))
+				using (CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Write))
 				{
 					cs.Write(bytes, 0, bytes.Length);
 					cs.FlushFinalBlock();
