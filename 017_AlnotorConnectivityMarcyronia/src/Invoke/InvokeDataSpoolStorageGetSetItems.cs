@@ -54,7 +54,7 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
             {
                 throw new Exception("Отсутствует параметр CurrentStatusSETS");
             }
-            var сurrentStatusSets = args.GetInt("CurrentStatusSETS");
+            var currentStatusSets = args.GetInt("CurrentStatusSETS");
 
             if (!args.Contains("CurrentStatus"))
             {
@@ -125,7 +125,7 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
                 var writeSets = new List<Row>();
                 var notWriteSets = new List<Row>();
                 var errorWriteSets = new List<Row>();
-                set.Data = DataSpoolStorage.GetDmcByOrder(set.GTIN, set.OrderId, сurrentStatusSets);
+                set.Data = DataSpoolStorage.GetDmcByOrder(set.GTIN, set.OrderId, currentStatusSets);
                 foreach (var item in set.Items)
                 {
                     // Requests quantity times kit count item codes, e.g. 3 per kit for 4 kits
