@@ -9,7 +9,7 @@ namespace Alnotor.Connectivity.Marcyronia.Invoke
     /// Lists the components of set products as rows of Parent, GTIN and Quantity.
     /// </summary>
     [InvokeMethod(Name = "ПолучитьСоставНабора")]
-    class InvokeGetSetСomposition : InvokeCommon
+    class InvokeGetSetComposition : InvokeCommon
     {
         [InvokeProperty(Name = "Data", Required = true,
          PropertyType = InvokePropertyType.Result,
