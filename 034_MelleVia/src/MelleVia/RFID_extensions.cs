@@ -48,7 +48,7 @@ namespace MelleVia
     /// Also hidden from COM. It passes only the reader URL, not the reader object.
     /// </summary>
     [ComVisible(false)]
-    public delegate void RfidReaderStatusСhanged(String readerUrl);
+    public delegate void RfidReaderStatusChanged(String readerUrl);
 
 
     public delegate void RfidTagButtonEventHandler(object sender, RfidButtonEventArgs e);

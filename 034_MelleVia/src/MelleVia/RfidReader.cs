@@ -816,7 +816,7 @@ public abstract partial class RfidReader:
     /// <summary>
     /// Статическое событие изменения статуса подключения считывателя
     /// </summary>
-    public static event RfidReaderStatusСhanged Static_StatusChanged;
+    public static event RfidReaderStatusChanged Static_StatusChanged;
 
     /// <summary>
     /// Статическое событие изменения метки

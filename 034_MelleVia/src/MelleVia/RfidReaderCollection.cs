@@ -461,7 +461,7 @@ namespace MelleVia
         #region Events
 
         public event RfidReaderStatusChangedInternal StatusChangedInternal;
-        public event RfidReaderStatusСhanged StatusChanged;
+        public event RfidReaderStatusChanged StatusChanged;
         #endregion
     }
     
