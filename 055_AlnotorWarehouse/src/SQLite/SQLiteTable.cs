@@ -1181,8 +1181,8 @@ END", TableName, TableName, _tableName);
                     _connection = _file.GetConnection(inTransaction);
                     // The handler is removed before it is added, so the same connection never ends
                     // up with it attached twice.
-                    _connection.ConnectionDisposing -= Сonnection_ConnectionDisposing;
-                    _connection.ConnectionDisposing += Сonnection_ConnectionDisposing;
+                    _connection.ConnectionDisposing -= Connection_ConnectionDisposing;
+                    _connection.ConnectionDisposing += Connection_ConnectionDisposing;
                     res = true;
                 }
                 else
@@ -1195,11 +1195,11 @@ END", TableName, TableName, _tableName);
         /// The cached commands are bound to the connection being disposed, so they are released
         /// with it rather than reused on a dead connection.
         /// </summary>
-        private void Сonnection_ConnectionDisposing(SQLiteCustomConnection connection)
+        private void Connection_ConnectionDisposing(SQLiteCustomConnection connection)
         {
             if (connection != null)
             {
-                connection.ConnectionDisposing -= Сonnection_ConnectionDisposing;
+                connection.ConnectionDisposing -= Connection_ConnectionDisposing;
                 ReleaseCommands();
             }
         }

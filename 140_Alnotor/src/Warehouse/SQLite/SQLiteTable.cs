@@ -791,8 +791,8 @@ namespace Alnotor.Warehouse.SQLite
                 if (this._connection == null)
                 {
                     this._connection = this._file.GetConnection(inTransaction);
-                    this._connection.ConnectionDisposing -= this.Сonnection_ConnectionDisposing;
-                    this._connection.ConnectionDisposing += this.Сonnection_ConnectionDisposing;
+                    this._connection.ConnectionDisposing -= this.Connection_ConnectionDisposing;
+                    this._connection.ConnectionDisposing += this.Connection_ConnectionDisposing;
                     return true;
                 }
                 return false;
@@ -802,11 +802,11 @@ namespace Alnotor.Warehouse.SQLite
         /// Cached commands are bound to the closing connection, so they are released here and
         /// rebuilt on the next use.
         /// </summary>
-        private void Сonnection_ConnectionDisposing(SQLiteCustomConnection connection)
+        private void Connection_ConnectionDisposing(SQLiteCustomConnection connection)
         {
             if (connection != null)
             {
-                connection.ConnectionDisposing -= this.Сonnection_ConnectionDisposing;
+                connection.ConnectionDisposing -= this.Connection_ConnectionDisposing;
                 this.ReleaseCommands();
             }
         }
