@@ -44,8 +44,8 @@ namespace Special.Design
             this.componentService = new ComponentService((Special.DataServices.IServiceProvider)designApp.ModelProviders, (Special.DataServices.IServiceProvider)designApp.VisualProviders);
             // Handlers are attached before anything can be added, so every block registered on
             // this page ends up in designBlocksByVisual and gets initialized.
-            this.componentService.ComponentAdded += new ComponentServiceEventHandler(сomponentService_ComponentAdded);
-            this.componentService.ComponentRemoved += new ComponentServiceEventHandler(сomponentService_ComponentRemoved);
+            this.componentService.ComponentAdded += new ComponentServiceEventHandler(componentService_ComponentAdded);
+            this.componentService.ComponentRemoved += new ComponentServiceEventHandler(componentService_ComponentRemoved);
             this.selectionService = new SelectionService();
             this.selectionService.ComponentsSelecting += new SelectionServiceEventHandler(selectionService_ComponentsSelecting);
 
@@ -395,7 +395,7 @@ namespace Special.Design
             }
         }
 
-        private void сomponentService_ComponentAdded(ComponentService service, object sender, ComponentServiceEventArgs e)
+        private void componentService_ComponentAdded(ComponentService service, object sender, ComponentServiceEventArgs e)
         {
             // The block is mapped by its visual before its designers initialize, so
             // GetDesignBlockByVisual already finds it during initialization.
@@ -422,7 +422,7 @@ namespace Special.Design
         /// </summary>
         public event ComponentServiceEventHandler ComponentAdded;
 
-        private void сomponentService_ComponentRemoved(ComponentService service, object sender, ComponentServiceEventArgs e)
+        private void componentService_ComponentRemoved(ComponentService service, object sender, ComponentServiceEventArgs e)
         {
             // Subscribers run before the visual mapping is dropped, so lookups by visual still
             // work inside their handlers.
