@@ -24,13 +24,13 @@ namespace Alnotor.Intellisense
 		/// Context for creates a tree of variables that are defined in loadDocument.xml
 		/// </summary>
 		/// <param name="assignEditMode">Flag that the LoadDocument are in edit mode</param>
-		/// <param name="аction">Card Type</param>
-		public ForLoadDocumentData(bool assignEditMode, Alnotor.Warehouse.Action аction, StringTemplatesLoader st)
+		/// <param name="action">Card Type</param>
+		public ForLoadDocumentData(bool assignEditMode, Alnotor.Warehouse.Action action, StringTemplatesLoader st)
 		{
 			// Setting IsServerContext through the property also sets contextInfo, so it must go
 			// through the setter and not the field.
 			AssignEditMode = assignEditMode;
-			Action = аction;
+			Action = action;
 			IsServerContext = st.IsServerContext;
 			DocType = st.DocType;
 			Host = st.Host;
