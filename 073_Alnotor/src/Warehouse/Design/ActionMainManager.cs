@@ -431,7 +431,7 @@ namespace Alnotor.Warehouse.Design
 			base.OnSaved();
 			// After saving, the algorithm counts as unchanged and its tab loses the changed mark.
 			AlgorithmChanged = false;
-			Host.EnvironmentHost?.MainForm?.SetСhangedTabAlgorithm(this, false);
+			Host.EnvironmentHost?.MainForm?.SetChangedTabAlgorithm(this, false);
 		}
   }
 }

@@ -276,7 +276,7 @@ namespace Alnotor.Warehouse.Design
 		public bool OpenAlgorithmInTab { get; set; }
 
 		/// <summary>A page's algorithm has edits not written back (a star on its tab).</summary>
-		internal void SetСhangedTabAlgorithm(ActionMainManager manager, bool isChanged)
+		internal void SetChangedTabAlgorithm(ActionMainManager manager, bool isChanged)
 		{
 			foreach (Form form in MdiChildren)
 				if (form.Tag == manager)

@@ -93,7 +93,7 @@ namespace Alnotor.Warehouse.Design
             TabForms[actionMainManager.Id] = afd;
             if (actionMainManager.AlgorithmChanged)
             {
-                mainForm.SetСhangedTabAlgorithm(actionMainManager, true);
+                mainForm.SetChangedTabAlgorithm(actionMainManager, true);
             }
             form.Show();
             form.BringToFront();
