@@ -139,11 +139,11 @@ namespace Alnotor.Connectivity.OneC
 
 			try
 			{
-				int сonnectionCount = -1;
-				сonnectionCount = Interlocked.Increment(ref _connectionCount);
+				int connectionCount = -1;
+				connectionCount = Interlocked.Increment(ref _connectionCount);
 				// The counter is raised before the busy check and lowered in the finally below on
 				// every path, including this throw, so a rejected call still releases its slot.
-				if (OneC8_ComConnector.IsServerBusy(сonnectionCount, MaxConcurrentWaitingConnections))
+				if (OneC8_ComConnector.IsServerBusy(connectionCount, MaxConcurrentWaitingConnections))
 				{
 					throw new TimeoutException(string.Format("Превышено максимальное количество обращений к серверу!"));
 				}
