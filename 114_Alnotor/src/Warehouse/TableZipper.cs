@@ -64,10 +64,10 @@ namespace Alnotor.Warehouse
             dataFolder = strConnectionDataFolder;
             // Files left from an earlier run are not in zipDictionary, so nothing else would ever
             // remove them.
-            СleanDataFolder();
+            CleanDataFolder();
         }
 
-        private void СleanDataFolder()
+        private void CleanDataFolder()
         {
             // The pattern matches the Tables_{guid}.zip names built in GetSingleZipTask.
             string[] tableFiles = Directory.EnumerateFiles(dataFolder, "Table*.zip*").ToArray();
