@@ -209,7 +209,7 @@ namespace Alnotor.Warehouse
 			Environment environment = Environment.Current;
 			bool createBook = false;
 			if (environment != null)
-				createBook = GetСreateDocProductsBook(environment);
+				createBook = GetCreateDocProductsBook(environment);
 
 			foreach (Document document in documents)
 			{

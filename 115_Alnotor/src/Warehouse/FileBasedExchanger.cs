@@ -568,7 +568,7 @@ namespace Alnotor.Warehouse
 
 		#region Server Info
 
-		protected bool GetСreateDocProductsBook(Environment env)
+		protected bool GetCreateDocProductsBook(Environment env)
 		{
 			switch (env.ProductSchema.DocumentProductsSavingMode)
 			{

@@ -202,7 +202,7 @@ namespace Alnotor.Warehouse
 			if (environment != null)
 			{
 				//Create a ProductBook if document rules require creating it or not
-				createBook = GetСreateDocProductsBook(environment);
+				createBook = GetCreateDocProductsBook(environment);
 			}
 			
 			foreach (Document document in documents)
