@@ -1004,12 +1004,12 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
         /// first, then the first seven bytes of the remaining 15 characters. Exceptions are logged
         /// and rethrown.
         /// </summary>
-        string GetHexFromWareСode(string wareCode)
+        string GetHexFromWareCode(string wareCode)
         {
-            string hexСode = "";
+            string hexCode = "";
 
             if (String.IsNullOrEmpty(wareCode) || (wareCode.Length != 29))
-                return hexСode;
+                return hexCode;
 
             try
 
@@ -1017,7 +1017,7 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
                 long gtin;
 
                 if (!long.TryParse(wareCode.Substring(0, 14), out gtin))
-                    return hexСode;
+                    return hexCode;
 
                 byte[] gtinBytes = BitConverter.GetBytes(gtin);
 
@@ -1033,14 +1033,14 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
                     listHexFromInt.Add(strHex.ToString());
                 }
 
-                hexСode = "00 05 " + listHexFromInt[5] + " " + listHexFromInt[4] + " " + listHexFromInt[3] + " " + listHexFromInt[2] + " " + listHexFromInt[1] + " " + listHexFromInt[0] + " ";
+                hexCode = "00 05 " + listHexFromInt[5] + " " + listHexFromInt[4] + " " + listHexFromInt[3] + " " + listHexFromInt[2] + " " + listHexFromInt[1] + " " + listHexFromInt[0] + " ";
 
                 string str1 = wareCode.Substring(14);
-                var byteСodeToChar = Encoding.GetEncoding(TextEncoding.DOS_RUSSIAN).GetBytes(str1);
+                var byteCodeToChar = Encoding.GetEncoding(TextEncoding.DOS_RUSSIAN).GetBytes(str1);
 
                 List<string> listHexFromChar = new List<string>();
 
-                foreach (byte b in byteСodeToChar)
+                foreach (byte b in byteCodeToChar)
                 {
                     if (len > 7) // byte[8]
                         break;
@@ -1050,7 +1050,7 @@ namespace Alnotor.Compact.Core.CashRegister.Atol
                     listHexFromChar.Add(strHex.ToString());
                 }
 
-                return hexСode + listHexFromChar[0] + " " + listHexFromChar[1] + " " + listHexFromChar[2] + " " + listHexFromChar[3] + " " + listHexFromChar[4] + " " + listHexFromChar[5] + " " + listHexFromChar[6];
+                return hexCode + listHexFromChar[0] + " " + listHexFromChar[1] + " " + listHexFromChar[2] + " " + listHexFromChar[3] + " " + listHexFromChar[4] + " " + listHexFromChar[5] + " " + listHexFromChar[6];
 
             }
             catch (Exception ex)
