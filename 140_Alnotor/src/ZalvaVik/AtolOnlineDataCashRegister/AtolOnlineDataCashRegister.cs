@@ -30,7 +30,7 @@ public class AtolOnlineDataCashRegister : CashRegister
     private CashRegister.DocType _lastDocType;
     private DateTime _tokenExpirationTime;
     private CheckCloseRequest _checkRequest;
-    private CorrectionContentRequest _сorrectionCheckRequest;
+    private CorrectionContentRequest _correctionCheckRequest;
     private Receipt _lastBaseReceipt;
 
     /// <summary>
@@ -622,7 +622,7 @@ public class AtolOnlineDataCashRegister : CashRegister
     /// </summary>
     public override bool WritePayAgentProps(CRPayAgentProps props)
     {
-        if (_сorrectionCheckRequest is not null)
+        if (_correctionCheckRequest is not null)
         {
             return true;
         }
@@ -635,7 +635,7 @@ public class AtolOnlineDataCashRegister : CashRegister
 
     public override bool WritePayBankAgentProps(CRPayBankAgentProps props)
     {
-        if (_сorrectionCheckRequest is not null)
+        if (_correctionCheckRequest is not null)
         {
             return true;
         }
@@ -681,11 +681,11 @@ public class AtolOnlineDataCashRegister : CashRegister
     /// </summary>
     public override bool WriteCorrectionReceiptParams(CRCorrectionReceiptParams p)
     {
-        if (_сorrectionCheckRequest is null || _сorrectionCheckRequest.Correction is null)
+        if (_correctionCheckRequest is null || _correctionCheckRequest.Correction is null)
         {
             return false;
         }
-        _сorrectionCheckRequest.Correction.CorrectionInfo = new CorrectionInfo(p);
+        _correctionCheckRequest.Correction.CorrectionInfo = new CorrectionInfo(p);
         return true;
     }
 
@@ -716,7 +716,7 @@ public class AtolOnlineDataCashRegister : CashRegister
         _lastDocType = openCheckParameters.DocType;
         if (IsLastDocCorrection)
         {
-            _сorrectionCheckRequest = new CorrectionContentRequest(_settings);
+            _correctionCheckRequest = new CorrectionContentRequest(_settings);
         }
         else
         {
@@ -869,7 +869,7 @@ public class AtolOnlineDataCashRegister : CashRegister
         finally
         {
             _checkRequest = null;
-            _сorrectionCheckRequest = null;
+            _correctionCheckRequest = null;
         }
     }
 
@@ -951,14 +951,14 @@ public class AtolOnlineDataCashRegister : CashRegister
     /// </summary>
     private bool CloseCorrectionCheck(string strText, double cash, double sum, double electronMoney, double prepayment, double credit, double anotherSum)
     {
-        AddCashPayment(cash, _сorrectionCheckRequest.Correction);
-        AddBankPayment(electronMoney, _сorrectionCheckRequest.Correction);
-        AddAdvancePayment(prepayment, _сorrectionCheckRequest.Correction);
-        AddCreditOrPostPayment(credit, _сorrectionCheckRequest.Correction);
-        AddOtherPayment(anotherSum, _сorrectionCheckRequest.Correction);
+        AddCashPayment(cash, _correctionCheckRequest.Correction);
+        AddBankPayment(electronMoney, _correctionCheckRequest.Correction);
+        AddAdvancePayment(prepayment, _correctionCheckRequest.Correction);
+        AddCreditOrPostPayment(credit, _correctionCheckRequest.Correction);
+        AddOtherPayment(anotherSum, _correctionCheckRequest.Correction);
 
         ResetError();
-        return CreateReceipt(_сorrectionCheckRequest);
+        return CreateReceipt(_correctionCheckRequest);
     }
 
     /// <summary>
