@@ -344,12 +344,12 @@ namespace Alnotor.CompactForms
             // even after the throw.
             _data[vp] = views;
 
-            var markupViewBehavуor = vp as ITextMarkupViewBehavior;
-            if( markupViewBehavуor == null )
+            var markupViewBehavior = vp as ITextMarkupViewBehavior;
+            if( markupViewBehavior == null )
                 throw new InvalidOperationException("AddChildsInt. Not supportted control type");
 
             int i = 0;
-            foreach (var ctxInner in markupViewBehavуor.GetMarkuper().ContextStorage)
+            foreach (var ctxInner in markupViewBehavior.GetMarkuper().ContextStorage)
             {
                 // Views beyond the number of contexts are neither added to the parent nor mapped.
                 if (i >= views.Count)
