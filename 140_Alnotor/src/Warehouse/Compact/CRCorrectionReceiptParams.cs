@@ -10,10 +10,7 @@ namespace Alnotor.Warehouse.Compact
 		#region Private Fields
 		private CRCorrectionType _correctionReceiptType;
 		private string _correctionReceiptName;
-		/// <summary>
-		/// The field name starts with a Cyrillic 'с'. Search for it by the property name.
-		/// </summary>
-		private DateTime _сorrectionReceiptSourceDocDate;
+		private DateTime _correctionReceiptSourceDocDate;
 		private string _correctionReceiptSourceDocNumber;
 		#endregion
 
@@ -32,8 +29,8 @@ namespace Alnotor.Warehouse.Compact
 
 		public DateTime CorrectionReceiptSourceDocDate
 		{
-			get { return _сorrectionReceiptSourceDocDate; }
-			set { _сorrectionReceiptSourceDocDate = value; }
+			get { return _correctionReceiptSourceDocDate; }
+			set { _correctionReceiptSourceDocDate = value; }
 		}
 
 		public string CorrectionReceiptSourceDocNumber
