@@ -354,10 +354,8 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
     {
         public decimal Quantity
         {
-            // The backing field name starts with a non-Latin letter. It is used as written in both
-            // the property and the field declaration.
-            get { return _сount; }
-            set { _сount = value; }
+            get { return _count; }
+            set { _count = value; }
         }
 
         public decimal Price
@@ -448,7 +446,7 @@ namespace Alnotor.Warehouse.Compact.FiscalDataObjects
         { get; set; }
         public int MarkPosition
         { get; set; }
-        decimal _сount;
+        decimal _count;
         decimal _price;
         decimal _tax;
         string _taxName;
