@@ -4,9 +4,7 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Enums
 {
     /// <summary>
     /// Values are explicit, 1 through 25, with no 0 member, so a default PaymentSubjectType matches
-    /// no defined subject. The serialized form is the EnumMember string, not the number. The first
-    /// member's name begins with the Cyrillic letter С, so a search for the Latin spelling
-    /// "Commodity" will not find it.
+    /// no defined subject. The serialized form is the EnumMember string, not the number.
     /// </summary>
     public enum PaymentSubjectType
     {
@@ -14,7 +12,7 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Enums
         /// Товар            
         /// </summary>
         [EnumMember(Value = "commodity")]
-        Сommodity = 1,
+        Commodity = 1,
         /// <summary>
         /// Подакцизный товар  
         /// </summary>

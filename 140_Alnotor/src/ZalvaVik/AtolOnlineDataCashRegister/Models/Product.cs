@@ -93,7 +93,7 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
 		/// </summary> 
 		[JsonProperty("payment_object")]
 		[JsonConverter(typeof(StringEnumConverter))]
-		[DefaultValue(PaymentSubjectType.Сommodity)]
+		[DefaultValue(PaymentSubjectType.Commodity)]
 		public PaymentSubjectType PaymentObject { get; private set; }
 
 		/// <summary>
@@ -162,13 +162,13 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Models
 		{
 			if (positionType == null)
 			{
-				return PaymentSubjectType.Сommodity;
+				return PaymentSubjectType.Commodity;
 			}
 
 			switch (positionType)
 			{
 				case PositionType.Goods:
-					return PaymentSubjectType.Сommodity;
+					return PaymentSubjectType.Commodity;
 				case PositionType.ExciseGoods:
 					return PaymentSubjectType.Excisable;
 				case PositionType.Job:
