@@ -297,7 +297,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Documents
     {
         //  КИ/КИТУ в кассовом чеке
         [JsonProperty(PropertyName = "cis")]
-        public string Сis { get; set; }
+        public string Cis { get; set; }
 
         //  Цена товара в чеке
         [JsonProperty(PropertyName = "product_cost")]
