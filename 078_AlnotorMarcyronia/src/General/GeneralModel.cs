@@ -1171,7 +1171,7 @@ namespace Alnotor.Marcyronia.General.GeneralModel
         // 1 оборот по купле/продаже
         SaleBuy = 1,
         // 2 комиссия
-        Commisыion,
+        Commission,
         // 3 агент
         Agent,
         // 4 контракт
