@@ -56,26 +56,25 @@ namespace Alnotor.Warehouse
         string adText3;
 
         /// <summary>
-        /// Up to seventeen cliché lines, each limited to 57 characters by its setter. The field
-        /// names begin with a Cyrillic "с", so a search with the Latin letter will not find them.
+        /// Up to seventeen cliché lines, each limited to 57 characters by its setter.
         /// </summary>
-        string сlicheText1;
-        string сlicheText2;
-        string сlicheText3;
-        string сlicheText4;
-        string сlicheText5;
-        string сlicheText6;
-        string сlicheText7;
-        string сlicheText8;
-        string сlicheText9;
-        string сlicheText10;
-        string сlicheText11;
-        string сlicheText12;
-        string сlicheText13;
-        string сlicheText14;
-        string сlicheText15;
-        string сlicheText16;
-        string сlicheText17;
+        string clicheText1;
+        string clicheText2;
+        string clicheText3;
+        string clicheText4;
+        string clicheText5;
+        string clicheText6;
+        string clicheText7;
+        string clicheText8;
+        string clicheText9;
+        string clicheText10;
+        string clicheText11;
+        string clicheText12;
+        string clicheText13;
+        string clicheText14;
+        string clicheText15;
+        string clicheText16;
+        string clicheText17;
 
 
         [LocalizedName("AccessPassword")]
@@ -448,16 +447,15 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText1
         {
-            // The backing field name starts with a Cyrillic letter, unlike the property name.
-            get { return сlicheText1; }
+            get { return clicheText1; }
             set
             {
-                if (сlicheText1 != value)
+                if (clicheText1 != value)
                 {
-                    string previous = сlicheText1;
-                    сlicheText1 = value;
+                    string previous = clicheText1;
+                    clicheText1 = value;
                     try { OnClicheText1(); }
-                    catch (ArgumentException) { сlicheText1 = previous; throw; }
+                    catch (ArgumentException) { clicheText1 = previous; throw; }
                 }
             }
         }
@@ -467,7 +465,7 @@ namespace Alnotor.Warehouse
             // All seventeen cliché lines follow one rule. A changed value must be null or at
             // most 57 characters. The field is assigned
             // before this check, and the setter restores the previous text when the exception is thrown.
-            if (сlicheText1 != null && сlicheText1.Length > 57)
+            if (clicheText1 != null && clicheText1.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -479,22 +477,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText2
         {
-            get { return сlicheText2; }
+            get { return clicheText2; }
             set
             {
-                if (сlicheText2 != value)
+                if (clicheText2 != value)
                 {
-                    string previous = сlicheText2;
-                    сlicheText2 = value;
+                    string previous = clicheText2;
+                    clicheText2 = value;
                     try { OnClicheText2(); }
-                    catch (ArgumentException) { сlicheText2 = previous; throw; }
+                    catch (ArgumentException) { clicheText2 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText2()
         {
-            if (сlicheText2 != null && сlicheText2.Length > 57)
+            if (clicheText2 != null && clicheText2.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -506,22 +504,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText3
         {
-            get { return сlicheText3; }
+            get { return clicheText3; }
             set
             {
-                if (сlicheText3 != value)
+                if (clicheText3 != value)
                 {
-                    string previous = сlicheText3;
-                    сlicheText3 = value;
+                    string previous = clicheText3;
+                    clicheText3 = value;
                     try { OnClicheText3(); }
-                    catch (ArgumentException) { сlicheText3 = previous; throw; }
+                    catch (ArgumentException) { clicheText3 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText3()
         {
-            if (сlicheText3 != null && сlicheText3.Length > 57)
+            if (clicheText3 != null && clicheText3.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -533,22 +531,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText4
         {
-            get { return сlicheText4; }
+            get { return clicheText4; }
             set
             {
-                if (сlicheText4 != value)
+                if (clicheText4 != value)
                 {
-                    string previous = сlicheText4;
-                    сlicheText4 = value;
+                    string previous = clicheText4;
+                    clicheText4 = value;
                     try { OnClicheText4(); }
-                    catch (ArgumentException) { сlicheText4 = previous; throw; }
+                    catch (ArgumentException) { clicheText4 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText4()
         {
-            if (сlicheText4 != null && сlicheText4.Length > 57)
+            if (clicheText4 != null && clicheText4.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -560,22 +558,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText5
         {
-            get { return сlicheText5; }
+            get { return clicheText5; }
             set
             {
-                if (сlicheText5 != value)
+                if (clicheText5 != value)
                 {
-                    string previous = сlicheText5;
-                    сlicheText5 = value;
+                    string previous = clicheText5;
+                    clicheText5 = value;
                     try { OnClicheText5(); }
-                    catch (ArgumentException) { сlicheText5 = previous; throw; }
+                    catch (ArgumentException) { clicheText5 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText5()
         {
-            if (сlicheText5 != null && сlicheText5.Length > 57)
+            if (clicheText5 != null && clicheText5.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -587,22 +585,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText6
         {
-            get { return сlicheText6; }
+            get { return clicheText6; }
             set
             {
-                if (сlicheText6 != value)
+                if (clicheText6 != value)
                 {
-                    string previous = сlicheText6;
-                    сlicheText6 = value;
+                    string previous = clicheText6;
+                    clicheText6 = value;
                     try { OnClicheText6(); }
-                    catch (ArgumentException) { сlicheText6 = previous; throw; }
+                    catch (ArgumentException) { clicheText6 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText6()
         {
-            if (сlicheText6 != null && сlicheText6.Length > 57)
+            if (clicheText6 != null && clicheText6.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -614,22 +612,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText7
         {
-            get { return сlicheText7; }
+            get { return clicheText7; }
             set
             {
-                if (сlicheText7 != value)
+                if (clicheText7 != value)
                 {
-                    string previous = сlicheText7;
-                    сlicheText7 = value;
+                    string previous = clicheText7;
+                    clicheText7 = value;
                     try { OnClicheText7(); }
-                    catch (ArgumentException) { сlicheText7 = previous; throw; }
+                    catch (ArgumentException) { clicheText7 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText7()
         {
-            if (сlicheText7 != null && сlicheText7.Length > 57)
+            if (clicheText7 != null && clicheText7.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -641,22 +639,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText8
         {
-            get { return сlicheText8; }
+            get { return clicheText8; }
             set
             {
-                if (сlicheText8 != value)
+                if (clicheText8 != value)
                 {
-                    string previous = сlicheText8;
-                    сlicheText8 = value;
+                    string previous = clicheText8;
+                    clicheText8 = value;
                     try { OnClicheText8(); }
-                    catch (ArgumentException) { сlicheText8 = previous; throw; }
+                    catch (ArgumentException) { clicheText8 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText8()
         {
-            if (сlicheText8 != null && сlicheText8.Length > 57)
+            if (clicheText8 != null && clicheText8.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -668,22 +666,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText9
         {
-            get { return сlicheText9; }
+            get { return clicheText9; }
             set
             {
-                if (сlicheText9 != value)
+                if (clicheText9 != value)
                 {
-                    string previous = сlicheText9;
-                    сlicheText9 = value;
+                    string previous = clicheText9;
+                    clicheText9 = value;
                     try { OnClicheText9(); }
-                    catch (ArgumentException) { сlicheText9 = previous; throw; }
+                    catch (ArgumentException) { clicheText9 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText9()
         {
-            if (сlicheText9 != null && сlicheText9.Length > 57)
+            if (clicheText9 != null && clicheText9.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -695,22 +693,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText10
         {
-            get { return сlicheText10; }
+            get { return clicheText10; }
             set
             {
-                if (сlicheText10 != value)
+                if (clicheText10 != value)
                 {
-                    string previous = сlicheText10;
-                    сlicheText10 = value;
+                    string previous = clicheText10;
+                    clicheText10 = value;
                     try { OnClicheText10(); }
-                    catch (ArgumentException) { сlicheText10 = previous; throw; }
+                    catch (ArgumentException) { clicheText10 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText10()
         {
-            if (сlicheText10 != null && сlicheText10.Length > 57)
+            if (clicheText10 != null && clicheText10.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -722,22 +720,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText11
         {
-            get { return сlicheText11; }
+            get { return clicheText11; }
             set
             {
-                if (сlicheText11 != value)
+                if (clicheText11 != value)
                 {
-                    string previous = сlicheText11;
-                    сlicheText11 = value;
+                    string previous = clicheText11;
+                    clicheText11 = value;
                     try { OnClicheText11(); }
-                    catch (ArgumentException) { сlicheText11 = previous; throw; }
+                    catch (ArgumentException) { clicheText11 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText11()
         {
-            if (сlicheText11 != null && сlicheText11.Length > 57)
+            if (clicheText11 != null && clicheText11.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -749,22 +747,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText12
         {
-            get { return сlicheText12; }
+            get { return clicheText12; }
             set
             {
-                if (сlicheText12 != value)
+                if (clicheText12 != value)
                 {
-                    string previous = сlicheText12;
-                    сlicheText12 = value;
+                    string previous = clicheText12;
+                    clicheText12 = value;
                     try { OnClicheText12(); }
-                    catch (ArgumentException) { сlicheText12 = previous; throw; }
+                    catch (ArgumentException) { clicheText12 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText12()
         {
-            if (сlicheText12 != null && сlicheText12.Length > 57)
+            if (clicheText12 != null && clicheText12.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -776,22 +774,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText13
         {
-            get { return сlicheText13; }
+            get { return clicheText13; }
             set
             {
-                if (сlicheText13 != value)
+                if (clicheText13 != value)
                 {
-                    string previous = сlicheText13;
-                    сlicheText13 = value;
+                    string previous = clicheText13;
+                    clicheText13 = value;
                     try { OnClicheText13(); }
-                    catch (ArgumentException) { сlicheText13 = previous; throw; }
+                    catch (ArgumentException) { clicheText13 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText13()
         {
-            if (сlicheText13 != null && сlicheText13.Length > 57)
+            if (clicheText13 != null && clicheText13.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -803,22 +801,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText14
         {
-            get { return сlicheText14; }
+            get { return clicheText14; }
             set
             {
-                if (сlicheText14 != value)
+                if (clicheText14 != value)
                 {
-                    string previous = сlicheText14;
-                    сlicheText14 = value;
+                    string previous = clicheText14;
+                    clicheText14 = value;
                     try { OnClicheText14(); }
-                    catch (ArgumentException) { сlicheText14 = previous; throw; }
+                    catch (ArgumentException) { clicheText14 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText14()
         {
-            if (сlicheText14 != null && сlicheText14.Length > 57)
+            if (clicheText14 != null && clicheText14.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -830,22 +828,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText15
         {
-            get { return сlicheText15; }
+            get { return clicheText15; }
             set
             {
-                if (сlicheText15 != value)
+                if (clicheText15 != value)
                 {
-                    string previous = сlicheText15;
-                    сlicheText15 = value;
+                    string previous = clicheText15;
+                    clicheText15 = value;
                     try { OnClicheText15(); }
-                    catch (ArgumentException) { сlicheText15 = previous; throw; }
+                    catch (ArgumentException) { clicheText15 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText15()
         {
-            if (сlicheText15 != null && сlicheText15.Length > 57)
+            if (clicheText15 != null && clicheText15.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -857,22 +855,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText16
         {
-            get { return сlicheText16; }
+            get { return clicheText16; }
             set
             {
-                if (сlicheText16 != value)
+                if (clicheText16 != value)
                 {
-                    string previous = сlicheText16;
-                    сlicheText16 = value;
+                    string previous = clicheText16;
+                    clicheText16 = value;
                     try { OnClicheText16(); }
-                    catch (ArgumentException) { сlicheText16 = previous; throw; }
+                    catch (ArgumentException) { clicheText16 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText16()
         {
-            if (сlicheText16 != null && сlicheText16.Length > 57)
+            if (clicheText16 != null && clicheText16.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
@@ -884,22 +882,22 @@ namespace Alnotor.Warehouse
         [Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
         public string ClicheText17
         {
-            get { return сlicheText17; }
+            get { return clicheText17; }
             set
             {
-                if (сlicheText17 != value)
+                if (clicheText17 != value)
                 {
-                    string previous = сlicheText17;
-                    сlicheText17 = value;
+                    string previous = clicheText17;
+                    clicheText17 = value;
                     try { OnClicheText17(); }
-                    catch (ArgumentException) { сlicheText17 = previous; throw; }
+                    catch (ArgumentException) { clicheText17 = previous; throw; }
                 }
             }
         }
 
         protected virtual void OnClicheText17()
         {
-            if (сlicheText17 != null && сlicheText17.Length > 57)
+            if (clicheText17 != null && clicheText17.Length > 57)
             {
                 throw new ArgumentException("Строка текста клише не может быть больше 57 символов");
             }
