@@ -42,26 +42,21 @@ namespace Alnotor.Warehouse
 		private string adText1;
 		private string adText2;
 		private string adText3;
-		/// <summary>
-		/// The cliche field names begin with a Cyrillic letter, not a Latin "c". A search for the
-		/// Latin spelling will not find them, and new code that refers to these fields must use the
-		/// same character.
-		/// </summary>
-		private string сlicheText1;
-		private string сlicheText2;
-		private string сlicheText3;
-		private string сlicheText4;
-		private string сlicheText5;
-		private string сlicheText6;
-		private string сlicheText7;
-		private string сlicheText8;
-		private string сlicheText9;
+		private string clicheText1;
+		private string clicheText2;
+		private string clicheText3;
+		private string clicheText4;
+		private string clicheText5;
+		private string clicheText6;
+		private string clicheText7;
+		private string clicheText8;
+		private string clicheText9;
 		/// <summary>
 		/// Only the last two header lines have default text. Lines 1 to 9 start as null, so a new
 		/// instance prints just these two header lines unless other lines are set.
 		/// </summary>
-		private string сlicheText10 = "          ТОРГОВЫЙ ОБЪЕКТ № 1";
-		private string сlicheText11 = "          ДОБРО ПОЖАЛОВАТЬ !";
+		private string clicheText10 = "          ТОРГОВЫЙ ОБЪЕКТ № 1";
+		private string clicheText11 = "          ДОБРО ПОЖАЛОВАТЬ !";
 		/// <summary>
 		/// Font numbers are kept as text. The summaries give a range of 1 to 7, and this class
 		/// stores whatever text is assigned. Every part of the receipt defaults to font "1" except
@@ -415,15 +410,15 @@ namespace Alnotor.Warehouse
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText1
 		{
-			get { return сlicheText1; }
+			get { return clicheText1; }
 			set
 			{
-				if (сlicheText1 != value)
+				if (clicheText1 != value)
 				{
-					string previous = сlicheText1;
-					сlicheText1 = value;
+					string previous = clicheText1;
+					clicheText1 = value;
 					try { OnClicheText1(); }
-					catch (ArgumentException) { сlicheText1 = previous; throw; }
+					catch (ArgumentException) { clicheText1 = previous; throw; }
 				}
 			}
 		}
@@ -431,174 +426,174 @@ namespace Alnotor.Warehouse
 		/// Header lines use the same 57 character limit as the ad lines, with their own message. A
 		/// 58 character line throws an ArgumentException, and a 57 character line is accepted.
 		/// </summary>
-		protected virtual void OnClicheText1() { if (сlicheText1.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText1() { if (clicheText1.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText2", "")] 
 		[Summary("Текст клише (строка №2), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText2
 		{
-			get { return сlicheText2; }
+			get { return clicheText2; }
 			set
 			{
-				if (сlicheText2 != value)
+				if (clicheText2 != value)
 				{
-					string previous = сlicheText2;
-					сlicheText2 = value;
+					string previous = clicheText2;
+					clicheText2 = value;
 					try { OnClicheText2(); }
-					catch (ArgumentException) { сlicheText2 = previous; throw; }
+					catch (ArgumentException) { clicheText2 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText2() { if (сlicheText2.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText2() { if (clicheText2.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText3", "")] 
 		[Summary("Текст клише (строка №3), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText3
 		{
-			get { return сlicheText3; }
+			get { return clicheText3; }
 			set
 			{
-				if (сlicheText3 != value)
+				if (clicheText3 != value)
 				{
-					string previous = сlicheText3;
-					сlicheText3 = value;
+					string previous = clicheText3;
+					clicheText3 = value;
 					try { OnClicheText3(); }
-					catch (ArgumentException) { сlicheText3 = previous; throw; }
+					catch (ArgumentException) { clicheText3 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText3() { if (сlicheText3.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText3() { if (clicheText3.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText4", "")] 
 		[Summary("Текст клише (строка №4), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText4
 		{
-			get { return сlicheText4; }
+			get { return clicheText4; }
 			set
 			{
-				if (сlicheText4 != value)
+				if (clicheText4 != value)
 				{
-					string previous = сlicheText4;
-					сlicheText4 = value;
+					string previous = clicheText4;
+					clicheText4 = value;
 					try { OnClicheText4(); }
-					catch (ArgumentException) { сlicheText4 = previous; throw; }
+					catch (ArgumentException) { clicheText4 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText4() { if (сlicheText4.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText4() { if (clicheText4.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText5", "")] 
 		[Summary("Текст клише (строка №5), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText5
 		{
-			get { return сlicheText5; }
+			get { return clicheText5; }
 			set
 			{
-				if (сlicheText5 != value)
+				if (clicheText5 != value)
 				{
-					string previous = сlicheText5;
-					сlicheText5 = value;
+					string previous = clicheText5;
+					clicheText5 = value;
 					try { OnClicheText5(); }
-					catch (ArgumentException) { сlicheText5 = previous; throw; }
+					catch (ArgumentException) { clicheText5 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText5() { if (сlicheText5.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText5() { if (clicheText5.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText6", "")] 
 		[Summary("Текст клише (строка №6), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText6
 		{
-			get { return сlicheText6; }
+			get { return clicheText6; }
 			set
 			{
-				if (сlicheText6 != value)
+				if (clicheText6 != value)
 				{
-					string previous = сlicheText6;
-					сlicheText6 = value;
+					string previous = clicheText6;
+					clicheText6 = value;
 					try { OnClicheText6(); }
-					catch (ArgumentException) { сlicheText6 = previous; throw; }
+					catch (ArgumentException) { clicheText6 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText6() { if (сlicheText6.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText6() { if (clicheText6.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText7", "")] 
 		[Summary("Текст клише (строка №7), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText7
 		{
-			get { return сlicheText7; }
+			get { return clicheText7; }
 			set
 			{
-				if (сlicheText7 != value)
+				if (clicheText7 != value)
 				{
-					string previous = сlicheText7;
-					сlicheText7 = value;
+					string previous = clicheText7;
+					clicheText7 = value;
 					try { OnClicheText7(); }
-					catch (ArgumentException) { сlicheText7 = previous; throw; }
+					catch (ArgumentException) { clicheText7 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText7() { if (сlicheText7.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText7() { if (clicheText7.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText8", "")] 
 		[Summary("Текст клише (строка №8), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText8
 		{
-			get { return сlicheText8; }
+			get { return clicheText8; }
 			set
 			{
-				if (сlicheText8 != value)
+				if (clicheText8 != value)
 				{
-					string previous = сlicheText8;
-					сlicheText8 = value;
+					string previous = clicheText8;
+					clicheText8 = value;
 					try { OnClicheText8(); }
-					catch (ArgumentException) { сlicheText8 = previous; throw; }
+					catch (ArgumentException) { clicheText8 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText8() { if (сlicheText8.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText8() { if (clicheText8.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText9", "")] 
 		[Summary("Текст клише (строка №9), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText9
 		{
-			get { return сlicheText9; }
+			get { return clicheText9; }
 			set
 			{
-				if (сlicheText9 != value)
+				if (clicheText9 != value)
 				{
-					string previous = сlicheText9;
-					сlicheText9 = value;
+					string previous = clicheText9;
+					clicheText9 = value;
 					try { OnClicheText9(); }
-					catch (ArgumentException) { сlicheText9 = previous; throw; }
+					catch (ArgumentException) { clicheText9 = previous; throw; }
 				}
 			}
 		}
-		protected virtual void OnClicheText9() { if (сlicheText9.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText9() { if (clicheText9.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText10", "")] 
 		[Summary("Текст клише (строка №10), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText10
 		{
-			get { return сlicheText10; }
+			get { return clicheText10; }
 			set
 			{
-				if (сlicheText10 != value)
+				if (clicheText10 != value)
 				{
-					string previous = сlicheText10;
-					сlicheText10 = value;
+					string previous = clicheText10;
+					clicheText10 = value;
 					try { OnClicheText10(); }
-					catch (ArgumentException) { сlicheText10 = previous; throw; }
+					catch (ArgumentException) { clicheText10 = previous; throw; }
 				}
 			}
 		}
@@ -606,22 +601,22 @@ namespace Alnotor.Warehouse
 		/// This check also covers the default text, but only when a different value is assigned.
 		/// The initial value never passes through this hook.
 		/// </summary>
-		protected virtual void OnClicheText10() { if (сlicheText10.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText10() { if (clicheText10.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("ClicheText11", "")] 
 		[Summary("Текст клише (строка №11), не более 57 символов","")]
 		[Editor("Alnotor.Warehouse.Design.StringEditor, Alnotor.ZalvaVik.Design", typeof(UITypeEditor))]
 		public string ClicheText11
 		{
-			get { return сlicheText11; }
+			get { return clicheText11; }
 			set
 			{
-				if (сlicheText11 != value)
+				if (clicheText11 != value)
 				{
-					string previous = сlicheText11;
-					сlicheText11 = value;
+					string previous = clicheText11;
+					clicheText11 = value;
 					try { OnClicheText11(); }
-					catch (ArgumentException) { сlicheText11 = previous; throw; }
+					catch (ArgumentException) { clicheText11 = previous; throw; }
 				}
 			}
 		}
@@ -629,7 +624,7 @@ namespace Alnotor.Warehouse
 		/// This check also covers the default text, but only when a different value is assigned.
 		/// The initial value never passes through this hook.
 		/// </summary>
-		protected virtual void OnClicheText11() { if (сlicheText11.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
+		protected virtual void OnClicheText11() { if (clicheText11.Length > 57) { throw new ArgumentException("Строка текста клише не может быть больше 57 символов"); } }
 
 		[LocalizedName("FontCheck", "")] 
 		[Summary("Текст в чеке (от 1 до 7)","")]

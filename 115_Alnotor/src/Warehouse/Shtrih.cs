@@ -383,13 +383,13 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText1;
+				return clicheText1;
 			}
 			set
 			{
-				if (сlicheText1 != value)
+				if (clicheText1 != value)
 				{
-					сlicheText1 = value;
+					clicheText1 = value;
 					OnClicheText1();
 				}
 			}
@@ -398,7 +398,7 @@ namespace Alnotor.Warehouse
 		/// Starts as null like the other header lines before the tenth. The truncation hook runs
 		/// only when the property is assigned.
 		/// </summary>
-		string сlicheText1;
+		string clicheText1;
 		protected virtual void OnClicheText1()
 		{
 			if (ClicheText1.Length > nMaxChars)
@@ -410,18 +410,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText2;
+				return clicheText2;
 			}
 			set
 			{
-				if (сlicheText2 != value)
+				if (clicheText2 != value)
 				{
-					сlicheText2 = value;
+					clicheText2 = value;
 					OnClicheText2();
 				}
 			}
 		}
-		string сlicheText2;
+		string clicheText2;
 		protected virtual void OnClicheText2()
 		{
 			if (ClicheText2.Length > nMaxChars)
@@ -433,18 +433,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText3;
+				return clicheText3;
 			}
 			set
 			{
-				if (сlicheText3 != value)
+				if (clicheText3 != value)
 				{
-					сlicheText3 = value;
+					clicheText3 = value;
 					OnClicheText3();
 				}
 			}
 		}
-		string сlicheText3;
+		string clicheText3;
 		protected virtual void OnClicheText3()
 		{
 			if (ClicheText3.Length > nMaxChars)
@@ -456,18 +456,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText4;
+				return clicheText4;
 			}
 			set
 			{
-				if (сlicheText4 != value)
+				if (clicheText4 != value)
 				{
-					сlicheText4 = value;
+					clicheText4 = value;
 					OnClicheText4();
 				}
 			}
 		}
-		string сlicheText4;
+		string clicheText4;
 		protected virtual void OnClicheText4()
 		{
 			if (ClicheText4.Length > nMaxChars)
@@ -479,18 +479,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText5;
+				return clicheText5;
 			}
 			set
 			{
-				if (сlicheText5 != value)
+				if (clicheText5 != value)
 				{
-					сlicheText5 = value;
+					clicheText5 = value;
 					OnClicheText5();
 				}
 			}
 		}
-		string сlicheText5;
+		string clicheText5;
 		protected virtual void OnClicheText5()
 		{
 			if (ClicheText5.Length > nMaxChars)
@@ -502,18 +502,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText6;
+				return clicheText6;
 			}
 			set
 			{
-				if (сlicheText6 != value)
+				if (clicheText6 != value)
 				{
-					сlicheText6 = value;
+					clicheText6 = value;
 					OnClicheText6();
 				}
 			}
 		}
-		string сlicheText6;
+		string clicheText6;
 		protected virtual void OnClicheText6()
 		{
 			if (ClicheText6.Length > nMaxChars)
@@ -525,18 +525,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText7;
+				return clicheText7;
 			}
 			set
 			{
-				if (сlicheText7 != value)
+				if (clicheText7 != value)
 				{
-					сlicheText7 = value;
+					clicheText7 = value;
 					OnClicheText7();
 				}
 			}
 		}
-		string сlicheText7;
+		string clicheText7;
 		protected virtual void OnClicheText7()
 		{
 			if (ClicheText7.Length > nMaxChars)
@@ -548,18 +548,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText8;
+				return clicheText8;
 			}
 			set
 			{
-				if (сlicheText8 != value)
+				if (clicheText8 != value)
 				{
-					сlicheText8 = value;
+					clicheText8 = value;
 					OnClicheText8();
 				}
 			}
 		}
-		string сlicheText8;
+		string clicheText8;
 		protected virtual void OnClicheText8()
 		{
 			if (ClicheText8.Length > nMaxChars)
@@ -571,18 +571,18 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText9;
+				return clicheText9;
 			}
 			set
 			{
-				if (сlicheText9 != value)
+				if (clicheText9 != value)
 				{
-					сlicheText9 = value;
+					clicheText9 = value;
 					OnClicheText9();
 				}
 			}
 		}
-		string сlicheText9;
+		string clicheText9;
 		protected virtual void OnClicheText9()
 		{
 			if (ClicheText9.Length > nMaxChars)
@@ -594,13 +594,13 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText10;
+				return clicheText10;
 			}
 			set
 			{
-				if (сlicheText10 != value)
+				if (clicheText10 != value)
 				{
-					сlicheText10 = value;
+					clicheText10 = value;
 					OnClicheText10();
 				}
 			}
@@ -610,7 +610,7 @@ namespace Alnotor.Warehouse
 		/// defaults bypass the setter, so they are never cut by the hook. This one is well under
 		/// the limit.
 		/// </summary>
-		string сlicheText10 = @"          ТОРГОВЫЙ ОБЪЕКТ № 1";
+		string clicheText10 = @"          ТОРГОВЫЙ ОБЪЕКТ № 1";
 		protected virtual void OnClicheText10()
 		{
 			if (ClicheText10.Length > nMaxChars)
@@ -622,13 +622,13 @@ namespace Alnotor.Warehouse
 		{
 			get
 			{
-				return сlicheText11;
+				return clicheText11;
 			}
 			set
 			{
-				if (сlicheText11 != value)
+				if (clicheText11 != value)
 				{
-					сlicheText11 = value;
+					clicheText11 = value;
 					OnClicheText11();
 				}
 			}
@@ -637,7 +637,7 @@ namespace Alnotor.Warehouse
 		/// Default header line with leading spaces. It is assigned directly to the field, so it is
 		/// not checked against nMaxChars.
 		/// </summary>
-		string сlicheText11 = @"          ДОБРО ПОЖАЛОВАТЬ !";
+		string clicheText11 = @"          ДОБРО ПОЖАЛОВАТЬ !";
 		protected virtual void OnClicheText11()
 		{
 			if (ClicheText11.Length > nMaxChars)

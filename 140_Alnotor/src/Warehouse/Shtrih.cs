@@ -32,21 +32,17 @@ namespace Alnotor.Warehouse
         private string adText1;
         private string adText2;
         private string adText3;
-        /// <summary>
-        /// The eleven cliche fields start with a Cyrillic "с", while their properties use a Latin
-        /// "C". Keep this in mind when renaming or searching.
-        /// </summary>
-        private string сlicheText1;
-        private string сlicheText2;
-        private string сlicheText3;
-        private string сlicheText4;
-        private string сlicheText5;
-        private string сlicheText6;
-        private string сlicheText7;
-        private string сlicheText8;
-        private string сlicheText9;
-        private string сlicheText10;
-        private string сlicheText11;
+        private string clicheText1;
+        private string clicheText2;
+        private string clicheText3;
+        private string clicheText4;
+        private string clicheText5;
+        private string clicheText6;
+        private string clicheText7;
+        private string clicheText8;
+        private string clicheText9;
+        private string clicheText10;
+        private string clicheText11;
         /// <summary>
         /// Font choices are stored as text. The 1-7 range in the summaries is not enforced by any
         /// shown hook.
@@ -367,16 +363,16 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №1), не более 57 символов")]
         public string ClicheText1
         {
-            get { return this.сlicheText1; }
+            get { return this.clicheText1; }
             set
             {
                 // The order matters as in AdText1: assign first, then validate in the hook.
-                if (this.сlicheText1 != value)
+                if (this.clicheText1 != value)
                 {
-                    string previous = this.сlicheText1;
-                    this.сlicheText1 = value;
+                    string previous = this.clicheText1;
+                    this.clicheText1 = value;
                     try { this.OnClicheText1(); }
-                    catch (ArgumentException) { this.сlicheText1 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText1 = previous; throw; }
                 }
             }
         }
@@ -388,15 +384,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №2), не более 57 символов")]
         public string ClicheText2
         {
-            get { return this.сlicheText2; }
+            get { return this.clicheText2; }
             set
             {
-                if (this.сlicheText2 != value)
+                if (this.clicheText2 != value)
                 {
-                    string previous = this.сlicheText2;
-                    this.сlicheText2 = value;
+                    string previous = this.clicheText2;
+                    this.clicheText2 = value;
                     try { this.OnClicheText2(); }
-                    catch (ArgumentException) { this.сlicheText2 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText2 = previous; throw; }
                 }
             }
         }
@@ -408,15 +404,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №3), не более 57 символов")]
         public string ClicheText3
         {
-            get { return this.сlicheText3; }
+            get { return this.clicheText3; }
             set
             {
-                if (this.сlicheText3 != value)
+                if (this.clicheText3 != value)
                 {
-                    string previous = this.сlicheText3;
-                    this.сlicheText3 = value;
+                    string previous = this.clicheText3;
+                    this.clicheText3 = value;
                     try { this.OnClicheText3(); }
-                    catch (ArgumentException) { this.сlicheText3 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText3 = previous; throw; }
                 }
             }
         }
@@ -428,15 +424,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №4), не более 57 символов")]
         public string ClicheText4
         {
-            get { return this.сlicheText4; }
+            get { return this.clicheText4; }
             set
             {
-                if (this.сlicheText4 != value)
+                if (this.clicheText4 != value)
                 {
-                    string previous = this.сlicheText4;
-                    this.сlicheText4 = value;
+                    string previous = this.clicheText4;
+                    this.clicheText4 = value;
                     try { this.OnClicheText4(); }
-                    catch (ArgumentException) { this.сlicheText4 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText4 = previous; throw; }
                 }
             }
         }
@@ -448,15 +444,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №5), не более 57 символов")]
         public string ClicheText5
         {
-            get { return this.сlicheText5; }
+            get { return this.clicheText5; }
             set
             {
-                if (this.сlicheText5 != value)
+                if (this.clicheText5 != value)
                 {
-                    string previous = this.сlicheText5;
-                    this.сlicheText5 = value;
+                    string previous = this.clicheText5;
+                    this.clicheText5 = value;
                     try { this.OnClicheText5(); }
-                    catch (ArgumentException) { this.сlicheText5 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText5 = previous; throw; }
                 }
             }
         }
@@ -468,15 +464,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №6), не более 57 символов")]
         public string ClicheText6
         {
-            get { return this.сlicheText6; }
+            get { return this.clicheText6; }
             set
             {
-                if (this.сlicheText6 != value)
+                if (this.clicheText6 != value)
                 {
-                    string previous = this.сlicheText6;
-                    this.сlicheText6 = value;
+                    string previous = this.clicheText6;
+                    this.clicheText6 = value;
                     try { this.OnClicheText6(); }
-                    catch (ArgumentException) { this.сlicheText6 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText6 = previous; throw; }
                 }
             }
         }
@@ -488,15 +484,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №7), не более 57 символов")]
         public string ClicheText7
         {
-            get { return this.сlicheText7; }
+            get { return this.clicheText7; }
             set
             {
-                if (this.сlicheText7 != value)
+                if (this.clicheText7 != value)
                 {
-                    string previous = this.сlicheText7;
-                    this.сlicheText7 = value;
+                    string previous = this.clicheText7;
+                    this.clicheText7 = value;
                     try { this.OnClicheText7(); }
-                    catch (ArgumentException) { this.сlicheText7 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText7 = previous; throw; }
                 }
             }
         }
@@ -508,15 +504,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №8), не более 57 символов")]
         public string ClicheText8
         {
-            get { return this.сlicheText8; }
+            get { return this.clicheText8; }
             set
             {
-                if (this.сlicheText8 != value)
+                if (this.clicheText8 != value)
                 {
-                    string previous = this.сlicheText8;
-                    this.сlicheText8 = value;
+                    string previous = this.clicheText8;
+                    this.clicheText8 = value;
                     try { this.OnClicheText8(); }
-                    catch (ArgumentException) { this.сlicheText8 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText8 = previous; throw; }
                 }
             }
         }
@@ -528,15 +524,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №9), не более 57 символов")]
         public string ClicheText9
         {
-            get { return this.сlicheText9; }
+            get { return this.clicheText9; }
             set
             {
-                if (this.сlicheText9 != value)
+                if (this.clicheText9 != value)
                 {
-                    string previous = this.сlicheText9;
-                    this.сlicheText9 = value;
+                    string previous = this.clicheText9;
+                    this.clicheText9 = value;
                     try { this.OnClicheText9(); }
-                    catch (ArgumentException) { this.сlicheText9 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText9 = previous; throw; }
                 }
             }
         }
@@ -548,15 +544,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №10), не более 57 символов")]
         public string ClicheText10
         {
-            get { return this.сlicheText10; }
+            get { return this.clicheText10; }
             set
             {
-                if (this.сlicheText10 != value)
+                if (this.clicheText10 != value)
                 {
-                    string previous = this.сlicheText10;
-                    this.сlicheText10 = value;
+                    string previous = this.clicheText10;
+                    this.clicheText10 = value;
                     try { this.OnClicheText10(); }
-                    catch (ArgumentException) { this.сlicheText10 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText10 = previous; throw; }
                 }
             }
         }
@@ -568,15 +564,15 @@ namespace Alnotor.Warehouse
         [Summary("Текст клише (строка №11), не более 57 символов")]
         public string ClicheText11
         {
-            get { return this.сlicheText11; }
+            get { return this.clicheText11; }
             set
             {
-                if (this.сlicheText11 != value)
+                if (this.clicheText11 != value)
                 {
-                    string previous = this.сlicheText11;
-                    this.сlicheText11 = value;
+                    string previous = this.clicheText11;
+                    this.clicheText11 = value;
                     try { this.OnClicheText11(); }
-                    catch (ArgumentException) { this.сlicheText11 = previous; throw; }
+                    catch (ArgumentException) { this.clicheText11 = previous; throw; }
                 }
             }
         }
@@ -1324,10 +1320,8 @@ namespace Alnotor.Warehouse
         protected virtual void OnClicheText1()
         {
             // The check reads the field after the setter has written it; the setter restores the
-            // previous string when the exception leaves it. Null fails on Length. This field
-            // and the other cliche fields begin with a Cyrillic letter, not a Latin "c", so a text
-            // search for "clicheText" in Latin letters will not find them.
-            if (this.сlicheText1.Length > 57)
+            // previous string when the exception leaves it. Null fails on Length.
+            if (this.clicheText1.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1338,7 +1332,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText2.Length > 57)
+            if (this.clicheText2.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1349,7 +1343,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText3.Length > 57)
+            if (this.clicheText3.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1360,7 +1354,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText4.Length > 57)
+            if (this.clicheText4.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1371,7 +1365,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText5.Length > 57)
+            if (this.clicheText5.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1382,7 +1376,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText6.Length > 57)
+            if (this.clicheText6.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1393,7 +1387,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText7.Length > 57)
+            if (this.clicheText7.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1404,7 +1398,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText8.Length > 57)
+            if (this.clicheText8.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1415,7 +1409,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText9.Length > 57)
+            if (this.clicheText9.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1426,7 +1420,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText10.Length > 57)
+            if (this.clicheText10.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
@@ -1437,7 +1431,7 @@ namespace Alnotor.Warehouse
         {
             // Same 57-character rule as ClicheText1, checked after assignment. Null throws
             // NullReferenceException.
-            if (this.сlicheText11.Length > 57)
+            if (this.clicheText11.Length > 57)
                 throw new ArgumentException(LR.Get("The cliche text string must not exceed 57 characters"));
         }
 
