@@ -1109,7 +1109,7 @@ namespace Alnotor.Warehouse
 		}
 		#endregion
 
-		#region internal for SQL сreator
+		#region internal for SQL creator
 
 		internal void UpdateFieldValue(Row row)
 		{

@@ -393,7 +393,7 @@ namespace MelleVia.JalsaRia
         /// <param name="Totallen">Length of pEPCList</param>
         /// <param name="CardNum">Found tags count</param>
         /// <param name="frmComPortindex">Com port index</param>
-        /// <returns>0 if Oкay. 249 - No tags found</returns>
+        /// <returns>0 if Okay. 249 - No tags found</returns>
         [DllImport(DLL_NAME, CallingConvention = CallingConvention.StdCall)]
         public static extern int Inventory_G2(
             ref byte ComAdr,
@@ -457,7 +457,7 @@ namespace MelleVia.JalsaRia
         /// <param name="WordPtr">Start word</param>
         /// <param name="Num">how many words to read</param>
         /// <param name="Password">Libraries Password. Eight words</param>
-        /// <param name="MaskMem">Мask size. 0-EPC,1-TID,2-UserBank</param>
+        /// <param name="MaskMem">Mask size. 0-EPC,1-TID,2-UserBank</param>
         /// <param name="MaskAdr">Mask start address 2 bytes. Each byte is a word</param>
         /// <param name="MaskLen">Mask length</param>
         /// <param name="MaskData">Mask data. Length determined by MaskLen</param>
@@ -910,7 +910,7 @@ namespace MelleVia.JalsaRia
         /// <param name="WordPtr">Start word memory address high byte</param>
         /// <param name="Num">how many words to read</param>
         /// <param name="Password">Libraries Password. Eight words</param>
-        /// <param name="MaskMem">Мask size. 0-EPC,1-TID,2-UserBank</param>
+        /// <param name="MaskMem">Mask size. 0-EPC,1-TID,2-UserBank</param>
         /// <param name="MaskAdr">Mask start address 2 bytes. Each byte is a word</param>
         /// <param name="MaskLen">Mask length</param>
         /// <param name="MaskData">Mask data. Length determined by MaskLen</param>

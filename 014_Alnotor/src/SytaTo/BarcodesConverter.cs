@@ -74,7 +74,7 @@ namespace SytaTo
         }
 
         /// <summary>
-        /// Конвертирует типы штрихкодов из Barcoding в RS.Сore
+        /// Конвертирует типы штрихкодов из Barcoding в RS.Core
         /// </summary>
         /// <returns>BarcodeTypes.unknown или нужный тип</returns>
         public static BarcodeTypes BarcodeTypeToRS(BarcodeType barcodeType)

@@ -281,7 +281,7 @@ namespace Alnotor.Intellisense
 			return members;
 		}
 
-		#region Tree sourсes
+		#region Tree sources
 		private bool CheckFolderEmpty(MemberInfo memberInfo)
 		{
 			// Non-folders, and folders missing from the type cache, always count as non-empty.

@@ -195,7 +195,7 @@ namespace Alnotor.Communication
         #region Methods
 
         /// <summary>
-        /// Сonverts the message to an array of bytes.
+        /// Converts the message to an array of bytes.
         /// </summary>
         /// <returns></returns>
         public Byte[] SaveToBytesArray()

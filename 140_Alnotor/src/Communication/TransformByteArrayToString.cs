@@ -61,7 +61,7 @@ namespace Alnotor.Communication
 
         #region Transformer
         /// <summary>
-        /// Сonverts data from bytes[] to string, encoding is UTF8 by default
+        /// Converts data from bytes[] to string, encoding is UTF8 by default
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>
@@ -73,7 +73,7 @@ namespace Alnotor.Communication
         }
 
         /// <summary>
-        /// Сonverts data from string to bytes[], encoding is UTF8 by default
+        /// Converts data from string to bytes[], encoding is UTF8 by default
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>

@@ -64,7 +64,7 @@ namespace Alnotor.Communication
         #region Transformer
 
         /// <summary>
-        /// Сonverts data from string to bytes[], encoding is UTF8 by default
+        /// Converts data from string to bytes[], encoding is UTF8 by default
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>
@@ -76,7 +76,7 @@ namespace Alnotor.Communication
         }
 
         /// <summary>
-        /// Сonverts data from bytes[] to string, encoding is UTF8 by default
+        /// Converts data from bytes[] to string, encoding is UTF8 by default
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>

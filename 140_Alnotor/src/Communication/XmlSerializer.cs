@@ -55,7 +55,7 @@ namespace Alnotor.Communication
 
         #region ISerializer
         /// <summary>
-        /// Сonverts data from view [input type] to view [output type]
+        /// Converts data from view [input type] to view [output type]
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>
@@ -74,7 +74,7 @@ namespace Alnotor.Communication
 
         //десериализация
         /// <summary>
-        /// Сonverts data from view [output type] to view [input type]
+        /// Converts data from view [output type] to view [input type]
         /// </summary>
         /// <param name="obj"></param>
         /// <returns></returns>

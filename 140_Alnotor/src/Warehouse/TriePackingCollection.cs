@@ -244,7 +244,7 @@ namespace Alnotor.Warehouse
 			return new TriePackingCollectionEnumerator(this, count);
 		}
 		/// <summary>
-		/// Перекрытый метод нужен для того, чтоб по этой коллекции проходить циклом forеach()
+		/// Перекрытый метод нужен для того, чтоб по этой коллекции проходить циклом foreach()
 		/// </summary>
 		/// <returns></returns>
 		public override IEnumerator<Packing> GetEnumerator()

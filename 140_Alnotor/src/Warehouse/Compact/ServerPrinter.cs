@@ -35,7 +35,7 @@ namespace Alnotor.Warehouse.Compact
 			printerModel = "ServerPrinter";
 		}
 
-		#region PrinterBase overrеid methods
+		#region PrinterBase overreid methods
 		public override string Name { get { return printerName; } }
 		public override string PrinterModel { get { return printerModel; } }
 
