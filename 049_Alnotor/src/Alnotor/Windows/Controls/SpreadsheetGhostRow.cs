@@ -11,9 +11,9 @@ namespace Alnotor.Windows.Controls
     /// </summary>
     public class SpreadsheetGhostRow : Control
     {
-        public static DependencyProperty AlignmentProperty = DependencyProperty.Register("Alignment", typeof(System.Windows.TextAlignment), typeof(SpreadsheetGhostRow), (PropertyMetadata)new FrameworkPropertyMetadata((object)TextAlignment.Center));
-        public static DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(SpreadsheetGhostRow), (PropertyMetadata)new FrameworkPropertyMetadata((object)string.Empty));
-        public static DependencyProperty IsVisibleIfSpreadsheetIsReadOnlyProperty = DependencyProperty.Register("IsVisibleIfSpreadsheetIsReadOnly", typeof(bool), typeof(SpreadsheetGhostRow), (PropertyMetadata)new FrameworkPropertyMetadata((object)true));
+        public static DependencyProperty AlignmentProperty = DependencyProperty.Register("Alignment", typeof(System.Windows.TextAlignment), typeof(SpreadsheetGhostRow), new FrameworkPropertyMetadata(TextAlignment.Center));
+        public static DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(SpreadsheetGhostRow), new FrameworkPropertyMetadata(string.Empty));
+        public static DependencyProperty IsVisibleIfSpreadsheetIsReadOnlyProperty = DependencyProperty.Register("IsVisibleIfSpreadsheetIsReadOnly", typeof(bool), typeof(SpreadsheetGhostRow), new FrameworkPropertyMetadata(true));
         private Visibility visibility;
         private Rect bounds;
         private SpreadsheetGhostRowDataCollection data = new SpreadsheetGhostRowDataCollection();
@@ -40,7 +40,7 @@ namespace Alnotor.Windows.Controls
             }
             set
             {
-                this.SetValue(SpreadsheetGhostRow.AlignmentProperty, (object)value);
+                this.SetValue(SpreadsheetGhostRow.AlignmentProperty, value);
             }
         }
 
@@ -52,7 +52,7 @@ namespace Alnotor.Windows.Controls
             }
             set
             {
-                this.SetValue(SpreadsheetGhostRow.TextProperty, (object)value);
+                this.SetValue(SpreadsheetGhostRow.TextProperty, value);
             }
         }
 
@@ -64,7 +64,7 @@ namespace Alnotor.Windows.Controls
             }
             set
             {
-                this.SetValue(SpreadsheetGhostRow.IsVisibleIfSpreadsheetIsReadOnlyProperty, (object)value);
+                this.SetValue(SpreadsheetGhostRow.IsVisibleIfSpreadsheetIsReadOnlyProperty, value);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Alnotor.Windows.Controls
             // A column with no entry yields null rather than a value.
             SpreadsheetGhostRowData ghostRowData = this.data[adapterColumnName];
             if (ghostRowData == null)
-                return (object)null;
+                return null;
             else if (string.Equals(ghostRowData.Value, SpreadsheetGhostRowData.SumAboveValue, StringComparison.InvariantCultureIgnoreCase))
                 return spreadsheet.GetColumnSumAbove(spreadsheet.GetDataSourceColumnIndex(columnIndex));
             else
