@@ -62,7 +62,7 @@ namespace Alnotor.Windows.Controls
 		public object ToolboxContent
 		{
 			get { return GetValue(ToolboxContentProperty); }
-			set { SetValue(ToolboxContentProperty, (object)value); }
+			set { SetValue(ToolboxContentProperty, value); }
 		}
 
 		protected override void OnGotFocus(RoutedEventArgs e)
