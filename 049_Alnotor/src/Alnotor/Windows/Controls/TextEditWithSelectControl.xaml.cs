@@ -58,7 +58,7 @@ namespace Alnotor.Windows.Controls
 
 		public object SelectedItem
 		{
-			get { return (object)GetValue(SelectedItemProperty); }
+			get { return GetValue(SelectedItemProperty); }
 			// SelectedText is refreshed only through this wrapper; WPF bindings call SetValue
 			// directly, so they change SelectedItem without updating SelectedText.
 			set { SetValue(SelectedItemProperty, value); if (value == null) SelectedText = ""; else {if (value is IIdentityObject) SelectedText = (value as IIdentityObject).GetIdentity(); else SelectedText = value.ToString(); }}
