@@ -43,7 +43,7 @@ namespace Alnotor.Warehouse
             Array tmpList = info.GetValue("_items", typeof(object)) as Array;
             // "_count" is written as an Int32 and read back through Convertion.Convert, so a value
             // stored in another form is still turned into an Int32.
-            Int32 count = (Int32)(object)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
+            Int32 count = (Int32)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
 
             // Add items to list
             System.Reflection.FieldInfo fieldList = typeof(System.Collections.CollectionBase).GetField(
@@ -337,7 +337,7 @@ namespace Alnotor.Warehouse
             if (data.Contains("newId"))
                 this.newId = Convertion.Convert(data["newId"], typeof(string)) as string;
             if (data.Contains("isPacking"))
-                this.isPacking = (bool)(object)Convertion.Convert(data["isPacking"], typeof(bool));
+                this.isPacking = (bool)Convertion.Convert(data["isPacking"], typeof(bool));
 
         }
 
@@ -473,7 +473,7 @@ namespace Alnotor.Warehouse
             // This restores items the same way as FieldValueCollection does: the array under
             // "_items" goes straight into the private list of CollectionBase, without Add.
             Array tmpList = info.GetValue("_items", typeof(object)) as Array;
-            Int32 count = (Int32)(object)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
+            Int32 count = (Int32)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
 
             // Add items to list
             System.Reflection.FieldInfo fieldList = typeof(System.Collections.CollectionBase).GetField(
@@ -622,7 +622,7 @@ namespace Alnotor.Warehouse
                 this.prefix = Convertion.Convert(data["prefix"], typeof(string)) as string;
             // A missing showEmpty key leaves the field false.
             if (data.Contains("showEmpty"))
-                this.showEmpty = (bool)(object)Convertion.Convert(data["showEmpty"], typeof(bool));
+                this.showEmpty = (bool)Convertion.Convert(data["showEmpty"], typeof(bool));
             if (data.Contains("emptyString"))
                 this.emptyString = Convertion.Convert(data["emptyString"], typeof(string)) as string;
 
@@ -788,7 +788,7 @@ namespace Alnotor.Warehouse
             // This restores items the same way as the other collections: the "_items" array goes
             // directly into the private list of CollectionBase, without Add.
             Array tmpList = info.GetValue("_items", typeof(object)) as Array;
-            Int32 count = (Int32)(object)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
+            Int32 count = (Int32)Convertion.Convert(info.GetValue("_count", typeof(string)), typeof(Int32));
 
             // Add items to list
             System.Reflection.FieldInfo fieldList = typeof(System.Collections.CollectionBase).GetField(
