@@ -569,7 +569,7 @@ namespace Alnotor.DataCollection.Xml
 
         private IDictionary<object, UInt32> Serialize(object root, ISerializationHelper helper, XmlWriter writer, bool buildIndex, IDictionary<string, object> contextParams)
         {
-            return Serialize(root, helper, writer, buildIndex, (object)null, contextParams);
+            return Serialize(root, helper, writer, buildIndex, null, contextParams);
         }
 
         private IDictionary<object, UInt32> Serialize(object root, ISerializationHelper helper, XmlWriter writer, bool buildIndex, object context, IDictionary<string, object> contextParams)
@@ -610,7 +610,7 @@ namespace Alnotor.DataCollection.Xml
         /// </summary>
         public void Serialize(object root, ISerializationHelper helper, XmlWriter writer)
         {
-            Serialize(root, helper, writer, (object)null);
+            Serialize(root, helper, writer, null);
         }
 
         /// <summary>
