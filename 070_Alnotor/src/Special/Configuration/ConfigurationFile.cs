@@ -49,7 +49,7 @@ namespace Special.Configuration
 			/// <param name="value">Значение.</param>
 			public void Add(string key, string value)
 			{
-				base.Add((object)key, (object)value);
+				base.Add(key, value);
 			}
 			
 
@@ -61,7 +61,7 @@ namespace Special.Configuration
 			{
 				get
 				{
-					string result = base[(object)key] as string;
+					string result = base[key] as string;
 					// A key the section lacks is asked of NotFoundValue's handler (the handheld client's
 					// global variables) where one is set.
 					if (result == null && NotFoundValue != null) result = Convert.ToString(NotFoundValue(this, key));
@@ -72,7 +72,7 @@ namespace Special.Configuration
 				}
 				set
 				{
-					base[(object)key] = value;
+					base[key] = value;
 				}
 			}
 
