@@ -23,7 +23,7 @@ namespace Special.Design
 
 		public override UITypeEditorEditStyle GetEditStyle (ITypeDescriptorContext context)
 		{
-			if ((object)context.PropertyDescriptor is Special.Design.PropertyDescriptor)
+			if (context.PropertyDescriptor is Special.Design.PropertyDescriptor)
 			{
 				return UITypeEditorEditStyle.DropDown;
 			}
@@ -45,7 +45,7 @@ namespace Special.Design
 			{
 				try
 				{
-					Special.Design.PropertyDescriptor pd2 = (object)context.PropertyDescriptor as Special.Design.PropertyDescriptor;
+					Special.Design.PropertyDescriptor pd2 = context.PropertyDescriptor as Special.Design.PropertyDescriptor;
 
 					DesignPage page = pd2.DesignPage;
 					if (page == null)
