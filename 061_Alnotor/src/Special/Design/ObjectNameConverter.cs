@@ -19,7 +19,7 @@ namespace Special.Design
 
 		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
 		{
-			Special.Design.PropertyDescriptor pp = (object)context.PropertyDescriptor as Special.Design.PropertyDescriptor;
+			Special.Design.PropertyDescriptor pp = context.PropertyDescriptor as Special.Design.PropertyDescriptor;
 
 			if (pp != null)
 			{
@@ -38,7 +38,7 @@ namespace Special.Design
 
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
 		{
-			Special.Design.PropertyDescriptor pp = (object)context.PropertyDescriptor as Special.Design.PropertyDescriptor;
+			Special.Design.PropertyDescriptor pp = context.PropertyDescriptor as Special.Design.PropertyDescriptor;
 
 			if (pp != null)
 			{
