@@ -388,9 +388,9 @@ namespace Special.Design
 		public static object GetPropertyOwner(ITypeDescriptorContext context)
 		{
 			// The casts through object make the type test apply to the custom descriptor type.
-			if ((object)context.PropertyDescriptor is Special.Design.PropertyDescriptor)
+			if (context.PropertyDescriptor is Special.Design.PropertyDescriptor)
 			{ 
-				return ((object)context.PropertyDescriptor as Special.Design.PropertyDescriptor).PropertyOwner;
+				return (context.PropertyDescriptor as Special.Design.PropertyDescriptor).PropertyOwner;
 			}
 			
 			WrapperPropertyDescriptor wpd = context.PropertyDescriptor as WrapperPropertyDescriptor;
