@@ -50,7 +50,7 @@ namespace Alnotor.GlyphDesigner
                 properties.Add(pd);
             }
 
-            var borderWidth = (object)properties.Find("BorderWidth", true) as PropertyDescriptor;
+            var borderWidth = properties.Find("BorderWidth", true) as PropertyDescriptor;
             if (borderWidth != null)
             {
                 properties.Remove(borderWidth);
@@ -61,7 +61,7 @@ namespace Alnotor.GlyphDesigner
                 properties.Add(borderWidth);
             }
 
-            var borderColor = (object)properties.Find("BorderColor", true) as PropertyDescriptor;
+            var borderColor = properties.Find("BorderColor", true) as PropertyDescriptor;
             if (borderColor != null)
             {
                 properties.Remove(borderColor);
