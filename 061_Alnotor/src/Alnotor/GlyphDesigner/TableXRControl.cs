@@ -43,7 +43,7 @@ namespace Alnotor.GlyphDesigner
 			{
 				// The page panel is the glyph's grandparent; the cast yields null if that parent
 				// is some other type.
-				return (object)hostGlyph.Parent.Parent as PageTransformPanel;
+				return hostGlyph.Parent.Parent as PageTransformPanel;
 			}
 		}
 
