@@ -324,7 +324,7 @@ namespace Alnotor.Reporting
             var ptm = GetProperty(pq, "printTicketManager");
             if (ptm == null)
                 ptm = Activator.CreateInstance(types.GetType("System.Printing.PrintTicketManager"),
-                    new object[] { (object)pq.FullName, (object)pq.ClientPrintSchemaVersion });
+                    new object[] { pq.FullName, pq.ClientPrintSchemaVersion });
             var tiket = (PrintTicket)CallMethod(ptm, "ConvertDevModeToPrintTicket", new object[] { devMode });
             return tiket;
         }
