@@ -477,7 +477,7 @@ namespace Alnotor.Warehouse
 
         public object Clone()
         {
-            return (object)new DocumentDescription(this);
+            return new DocumentDescription(this);
         }
 
         /// <summary>
