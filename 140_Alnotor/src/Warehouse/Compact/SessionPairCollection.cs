@@ -68,7 +68,7 @@ namespace Alnotor.Warehouse.Compact
         /// <returns>Adding an element to the collection</returns>
         public int Add(SessionPair sessPair)
         {
-            return List.Add((object)sessPair);
+            return List.Add(sessPair);
         }
 
         /// <summary>
