@@ -142,7 +142,7 @@ namespace Alnotor.Warehouse
 
                 if (value)
                 {
-                    query.Where.Add(new FieldValue("FirstCellId", (object)"{FirstCellId}"));
+                    query.Where.Add(new FieldValue("FirstCellId", "{FirstCellId}"));
                     return;
                 }
                 
@@ -182,7 +182,7 @@ namespace Alnotor.Warehouse
 
                 if (value)
                 {
-                    query.Where.Add(new FieldValue("SecondCellId", (object)"{SecondCellId}"));
+                    query.Where.Add(new FieldValue("SecondCellId", "{SecondCellId}"));
                     return;
                 }
                 
