@@ -33,7 +33,7 @@ namespace Alnotor.Warehouse
             formater.WriteAttribute(schema, "video", this.Video);
             // The volume is always written, even at its default.
             formater.WriteAttribute(schema, "volume", volume, true);
-            formater.WriteAttribute(schema, "stretching", (object)Stretching);
+            formater.WriteAttribute(schema, "stretching", Stretching);
 
         }
 
