@@ -1320,7 +1320,7 @@ namespace Alnotor.Barcoding
 			formater.WriteAttribute(schema, "barcodeRaw", BarcodeRaw);
 			// The enum is passed as an object; the reading constructor accepts either numeric or
 			// name form.
-			formater.WriteAttribute(schema, "barcodeType", (object)BarcodeType);
+			formater.WriteAttribute(schema, "barcodeType", BarcodeType);
 			formater.WriteAttribute(schema, "hardware", Hardware);
 		}
 
