@@ -527,7 +527,7 @@ namespace Alnotor.Warehouse
 
             try
             {
-                serializer.Serialize((object)table, tablePath);
+                serializer.Serialize(table, tablePath);
             }
             catch
             {
