@@ -3066,7 +3066,7 @@ namespace Alnotor.Warehouse.Design
 
                 if (configEl is Environment)
                 {
-                    Alnotor.Warehouse.EnvironmentFiles.Serializer.Serialize((object)envToSave, origConfigPath);
+                    Alnotor.Warehouse.EnvironmentFiles.Serializer.Serialize(envToSave, origConfigPath);
                 }
                 else
                 {
