@@ -58,7 +58,7 @@ namespace Alnotor.Warehouse.Design {
 
             OperationManager eom = new OperationManager(op, this.Host.DocumentTypesHost);
             TreeListNode et = this.Host.DocumentTypesHost.AddNode(eom, parentNode);
-            this.Host.DocumentTypesHost.RecursiveCreateObjectManagers((object)op, false);
+            this.Host.DocumentTypesHost.RecursiveCreateObjectManagers(op, false);
 
             // This is the index within the whole tree list, not within this section, and it is
             // what the debugger receives.
