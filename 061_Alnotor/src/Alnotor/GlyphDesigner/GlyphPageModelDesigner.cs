@@ -33,7 +33,7 @@ namespace Alnotor.GlyphDesigner
             }
             catch (InvalidPrinterException)
             {
-                var newPaperSize = new PaperSize(MultiLang.TR.Translate((object)"BLLsLw-11", "New Label"), 400, 200);
+                var newPaperSize = new PaperSize(MultiLang.TR.Translate("BLLsLw-11", "New Label"), 400, 200);
 
                 DesignPage.PrintingPage.AddPaperSize(newPaperSize);
 
@@ -161,9 +161,9 @@ namespace Alnotor.GlyphDesigner
         /// The PageScale setter compares against these exact localised strings, so the scale editor
         /// must offer the same text.
         /// </summary>
-        internal static string fitPage = MultiLang.TR.Translate((object)"BNLYdg-131", "The whole page");
-        internal static string fitWidth = MultiLang.TR.Translate((object)"BNLYew-132", "By width");
-        internal static string fitHeight = MultiLang.TR.Translate((object)"BNLYfg-133", "By height");
+        internal static string fitPage = MultiLang.TR.Translate("BNLYdg-131", "The whole page");
+        internal static string fitWidth = MultiLang.TR.Translate("BNLYew-132", "By width");
+        internal static string fitHeight = MultiLang.TR.Translate("BNLYfg-133", "By height");
 
         public string PageScale
         {
@@ -293,12 +293,12 @@ namespace Alnotor.GlyphDesigner
                 properties.Remove(removeDescriptor);
 
             var pageScaleDescroptor = new PropertyDescriptor(
-                this, "PageScale", MultiLang.TR.Translate((object)"BLNGHQ-120", "Scale"), new Attribute[]
+                this, "PageScale", MultiLang.TR.Translate("BLNGHQ-120", "Scale"), new Attribute[]
                 {
                     new EditorAttribute(typeof(PageScaleEditor),
                         typeof(UITypeEditor)),
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLNGHQ-120", "Scale")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwCA-45", "Page"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLNGHQ-120", "Scale")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwCA-45", "Page"))
                 });
 
             properties.Add(pageScaleDescroptor);
@@ -310,10 +310,10 @@ namespace Alnotor.GlyphDesigner
             // RefreshProperties.All on format, printer and orientation makes the grid reread
             // width, height and margins after a change.
             var paperSizeDescriptor = new PropertyDescriptor(
-                this, "PaperSize", MultiLang.TR.Translate((object)"BLLyLA-88", "Format"), new Attribute[]
+                this, "PaperSize", MultiLang.TR.Translate("BLLyLA-88", "Format"), new Attribute[]
                 {                   
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLyLA-88", "Format")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwBg-44", "Label")),
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLyLA-88", "Format")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwBg-44", "Label")),
                     new EditorAttribute(typeof(PrintingPageEditor),
                         typeof(UITypeEditor)),
                     new RefreshPropertiesAttribute(RefreshProperties.All)
@@ -322,78 +322,78 @@ namespace Alnotor.GlyphDesigner
             properties.Add(paperSizeDescriptor);
 
             var widthDescriptor = new PropertyDescriptor(
-                this, "PaperWidth", MultiLang.TR.Translate((object)"BLLyXQ-116", "Width"), new Attribute[]
+                this, "PaperWidth", MultiLang.TR.Translate("BLLyXQ-116", "Width"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLyXQ-116", "Width")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwBg-44", "Label"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLyXQ-116", "Width")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwBg-44", "Label"))
                 });
 
             var heightDescriptor = new PropertyDescriptor(
-                this, "PaperHeight", MultiLang.TR.Translate((object)"BLLwLQ-54", "Height"), new Attribute[]
+                this, "PaperHeight", MultiLang.TR.Translate("BLLwLQ-54", "Height"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwLQ-54", "Height")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwBg-44", "Label"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwLQ-54", "Height")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwBg-44", "Label"))
                 });
 
             var printerDescriptor = new PropertyDescriptor(this, "SelectedPrinter",
-                MultiLang.TR.Translate((object)"BLLwJw-53", "Printer"), new Attribute[]
+                MultiLang.TR.Translate("BLLwJw-53", "Printer"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwJw-53", "Printer")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwJw-53", "Printer")),
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwJw-53", "Printer")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwJw-53", "Printer")),
                     new EditorAttribute(typeof(PrinterSelector),
                         typeof(UITypeEditor)),
                     new RefreshPropertiesAttribute(RefreshProperties.All)
                 });
 
             var landscapeDescriptor = new PropertyDescriptor(
-                this, "Landscape", MultiLang.TR.Translate((object)"BLLwIA-52", "Landscape orientation"), new Attribute[]
+                this, "Landscape", MultiLang.TR.Translate("BLLwIA-52", "Landscape orientation"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwIA-52", "Landscape orientation")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwBg-44", "Label")),
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwIA-52", "Landscape orientation")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwBg-44", "Label")),
                     new RefreshPropertiesAttribute(RefreshProperties.All)
                 });
 
 
             var leftMDescriptor = new PropertyDescriptor(
-                this, "LeftMargin", MultiLang.TR.Translate((object)"BLLwHQ-51", "Left margin"), new Attribute[]
+                this, "LeftMargin", MultiLang.TR.Translate("BLLwHQ-51", "Left margin"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwHQ-51", "Left margin")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwDw-47", "Margins"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwHQ-51", "Left margin")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwDw-47", "Margins"))
                 });
 
             var rightMDescriptor = new PropertyDescriptor(
-                this, "RightMargin", MultiLang.TR.Translate((object)"BLLwFg-50", "Indentation on the right"), new Attribute[]
+                this, "RightMargin", MultiLang.TR.Translate("BLLwFg-50", "Indentation on the right"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwFg-50", "Indentation on the right")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwDw-47", "Margins"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwFg-50", "Indentation on the right")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwDw-47", "Margins"))
                 });
 
             var topMDescriptor = new PropertyDescriptor(
-                this, "TopMargin", MultiLang.TR.Translate((object)"BLLwFA-49", "Top indentation"), new Attribute[]
+                this, "TopMargin", MultiLang.TR.Translate("BLLwFA-49", "Top indentation"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwFA-49", "Top indentation")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwDw-47", "Margins"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwFA-49", "Top indentation")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwDw-47", "Margins"))
                 });
 
             var bottomMDescriptor = new PropertyDescriptor(
-                this, "BottomMargin", MultiLang.TR.Translate((object)"BLLwDw-48", "Bottom indent"), new Attribute[]
+                this, "BottomMargin", MultiLang.TR.Translate("BLLwDw-48", "Bottom indent"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwDw-48", "Bottom indent")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwDw-47", "Margins"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwDw-48", "Bottom indent")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwDw-47", "Margins"))
                 });
 
             var gridSizeDescriptor = new PropertyDescriptor(
-                DesignPage, "GridSize", MultiLang.TR.Translate((object)"BLLwCQ-46", "Grid Pitch"), new Attribute[]
+                DesignPage, "GridSize", MultiLang.TR.Translate("BLLwCQ-46", "Grid Pitch"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwCQ-46", "Grid Pitch")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwCA-45", "Page"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwCQ-46", "Grid Pitch")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwCA-45", "Page"))
                 });
 
             var sizeInMillimeterDescriptor = new PropertyDescriptor(
-                DesignPage, "SizeInMillimeter", MultiLang.TR.Translate((object)"BLLwBA-43", "Label Size (mm)"), new Attribute[]
+                DesignPage, "SizeInMillimeter", MultiLang.TR.Translate("BLLwBA-43", "Label Size (mm)"), new Attribute[]
                 {
-                    new DisplayNameAttribute(MultiLang.TR.Translate((object)"BLLwBA-43", "Label Size (mm)")),
-                    new CategoryAttribute(MultiLang.TR.Translate((object)"BLLwBg-44", "Label"))
+                    new DisplayNameAttribute(MultiLang.TR.Translate("BLLwBA-43", "Label Size (mm)")),
+                    new CategoryAttribute(MultiLang.TR.Translate("BLLwBg-44", "Label"))
                 });
 
             properties.Add(printerDescriptor);
