@@ -134,7 +134,7 @@ namespace Alnotor.GlyphDesigner
             // Only an empty name is rejected. A name of spaces passes.
             if (nameTextBox.Text == null || nameTextBox.Text == string.Empty)
             {
-                MessageBox.Show(TR.Translate((object)"BLLttA-34", "You need to specify the label name."));
+                MessageBox.Show(TR.Translate("BLLttA-34", "You need to specify the label name."));
                 return false;
             }
 
@@ -148,7 +148,7 @@ namespace Alnotor.GlyphDesigner
             }
             catch
             {
-                MessageBox.Show(TR.Translate((object)"BLLtsw-33", "The label width is set incorrectly."));
+                MessageBox.Show(TR.Translate("BLLtsw-33", "The label width is set incorrectly."));
                 return false;
             }
 
@@ -160,7 +160,7 @@ namespace Alnotor.GlyphDesigner
             }
             catch
             {
-                MessageBox.Show(TR.Translate((object)"BLLtsA-32", "The label height is set incorrectly."));
+                MessageBox.Show(TR.Translate("BLLtsA-32", "The label height is set incorrectly."));
                 return false;
             }
 
