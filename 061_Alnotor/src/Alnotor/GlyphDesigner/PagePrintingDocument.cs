@@ -24,7 +24,7 @@ namespace Alnotor.GlyphDesigner
             PrinterSettings = this.designPage.PrintingPage.PrinterSettings;
             DefaultPageSettings = this.designPage.PrintingPage.PageSettings;
             DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
-            DocumentName = MultiLang.TR.Translate((object)"BLNGng-122", "ZalvaVik - Label");
+            DocumentName = MultiLang.TR.Translate("BLNGng-122", "ZalvaVik - Label");
             OriginAtMargins = true;
         }
 
