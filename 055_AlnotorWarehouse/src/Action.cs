@@ -39,14 +39,14 @@ namespace Alnotor.Warehouse
 			// Every attribute is read as optional; a missing breakPoint reads as false and a
 			// missing indent leaves the field at 0.
 			this.breakPoint = Convert.ToBoolean(formater.ReadAttribute(schema, "breakPoint", false));
-			this.id = (string)formater.ReadAttribute(schema, "id", false);
+			this.id = formater.ReadAttribute(schema, "id", false);
 			// indent is converted only when the attribute exists, so an absent value keeps the
 			// default of 0 instead of failing in Convert.ToInt32.
 			object indent = formater.ReadAttribute(schema, "indent", false);
 			if (indent != null)
 				this.indent = Convert.ToInt32(indent);
-			this.name = (string)formater.ReadAttribute(schema, "name", false);
-			this.nextDirection = (string)formater.ReadAttribute(schema, "nextDirection", false);
+			this.name = formater.ReadAttribute(schema, "name", false);
+			this.nextDirection = formater.ReadAttribute(schema, "nextDirection", false);
 		}
 
 		//serialization
