@@ -1577,11 +1577,11 @@ namespace Alnotor.Warehouse.Compact
                     objResult = currentActionSession.EvaluateExpression(strExpression);
                     break;
                 case EvaluateType.Template:
-                    string objResultString = currentActionSession.ProcessTemplate((string)strExpression);
+                    string objResultString = currentActionSession.ProcessTemplate(strExpression);
                     objResult = objResultString.ToString();
                     break;
                 case EvaluateType.TemplateToFormattedString:
-                    string objResultString2 = currentActionSession.ProcessTemplate((string)strExpression);
+                    string objResultString2 = currentActionSession.ProcessTemplate(strExpression);
                     objResult = objResultString2.ToString();
                     break;
             }
@@ -1641,7 +1641,7 @@ namespace Alnotor.Warehouse.Compact
         {
             string objResultString = DataExchangingForDebugger.SaveObjectToString(document);
             var client = ClientOpen();
-            client.DocumentChanged((string)objResultString);
+            client.DocumentChanged(objResultString);
         }
 
         /// <summary>
