@@ -109,7 +109,7 @@ namespace Alnotor.Warehouse.Compact
         {
             for( Int32 i = listCodePosCRCount.Count -1; i > -1; i -- )
             {
-                CodePosCRCount item = (CodePosCRCount) listCodePosCRCount[i];
+                CodePosCRCount item = listCodePosCRCount[i];
                 if( pos >= item.CodePosition )
                 {
                     return item.CRCount;
