@@ -41,17 +41,17 @@ namespace Alnotor.Warehouse.SQLite
 
 		private List<SQLiteField> GetQueryFields(DocumentQuery dq)
 		{
-			return GetQueryFields(dq, (SQLiteTable)_tableFile.EnvironmentTable);
+			return GetQueryFields(dq, _tableFile.EnvironmentTable);
 		}
 
 		private List<string> GetOrderByList(DocumentQuery dq)
 		{
-			return GetOrderByList(dq, (SQLiteTable)_tableFile.EnvironmentTable);
+			return GetOrderByList(dq, _tableFile.EnvironmentTable);
 		}
 
 		private List<SQLiteField> GetGroupByList(DocumentQuery dq)
 		{
-			return GetGroupByList(dq, (SQLiteTable)_tableFile.EnvironmentTable);
+			return GetGroupByList(dq, _tableFile.EnvironmentTable);
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace Alnotor.Warehouse.SQLite
 			// ROWID gives a fixed order when the query defines no sort.
 			if (orderByFields.Count <= 0)
 			{ //sort by rowid for non-predefined order
-				sortID = (string)"ROWID";
+				sortID = "ROWID";
 			}
 			groupByFields = GetGroupByList(dq);
 
@@ -266,7 +266,7 @@ namespace Alnotor.Warehouse.SQLite
 			// With no inherited sort, ROWID is used both as the sort ID and as the sort clause.
 			if (string.IsNullOrEmpty(tmpSortFields))
 			{
-				tmpSortID = (string)"ROWID";
+				tmpSortID = "ROWID";
 				tmpSortFields = "ROWID";
 			}
 
@@ -460,7 +460,7 @@ namespace Alnotor.Warehouse.SQLite
 			SQLiteQueryInfo newInfo = new SQLiteQueryInfo();
 
 
-			List<SQLiteField> newFields = GetQueryFields(dq, (SQLiteTable)table);
+			List<SQLiteField> newFields = GetQueryFields(dq, table);
 
 
 			if (newFields.Count <= 0)
@@ -501,11 +501,11 @@ namespace Alnotor.Warehouse.SQLite
 			// parent
 			newInfo.GroupByFields.AddRange(queryInfo.GroupByFields);
 
-			newInfo.GroupByFields.AddRange(GetGroupByList(dq, (SQLiteTable)table));
+			newInfo.GroupByFields.AddRange(GetGroupByList(dq, table));
 
 
 			newInfo.SortID = "";
-			newInfo.SortByFields = GetOrderByList(dq, (SQLiteTable)table);
+			newInfo.SortByFields = GetOrderByList(dq, table);
 			// A sort given in the new query replaces the parent's; the parent's sort is kept only
 			// when none is given.
 			if ((newInfo.SortByFields.Count <= 0) && (queryInfo.SortByFields != null))
@@ -515,7 +515,7 @@ namespace Alnotor.Warehouse.SQLite
 
 			if (newInfo.SortByFields.Count <= 0)
 			{ //sort by rowid for non-predefined order
-				newInfo.SortID = (string)"ROWID";
+				newInfo.SortID = "ROWID";
 			}
 
                 // where parameters
