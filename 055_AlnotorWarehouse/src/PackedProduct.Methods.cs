@@ -67,7 +67,7 @@ namespace Alnotor.Warehouse
                 {
                     if (pack.BarcodeForSerializing == null)
                     {
-                        pack.BarcodeForSerializing = pack.Barcodes.Count == 0 ? "" : (string)pack.Barcodes[0];
+                        pack.BarcodeForSerializing = pack.Barcodes.Count == 0 ? "" : pack.Barcodes[0];
                     }
 
                     product.Packings.serializingPackings.Add(pack);
