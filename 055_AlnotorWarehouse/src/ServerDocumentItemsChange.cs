@@ -28,7 +28,7 @@ namespace Alnotor.Warehouse
                 ServerDocumentItem destSdi = null;
                 // Current items are searched first; declared items only when no current item has
                 // the same Uid.
-                foreach (DocumentItem ldi in document.CurrentItems as DocumentItemCollection)
+                foreach (DocumentItem ldi in document.CurrentItems)
                 {
                     if (!(ldi is ServerDocumentItem))
                         continue;
@@ -40,7 +40,7 @@ namespace Alnotor.Warehouse
                 }
                 if (destSdi == null)
                 {
-                    foreach (DocumentItem ldi in document.DeclaredItems as DocumentItemCollection)
+                    foreach (DocumentItem ldi in document.DeclaredItems)
                     {
                         if (!(ldi is ServerDocumentItem))
                             continue;
