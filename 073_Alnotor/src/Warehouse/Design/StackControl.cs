@@ -38,12 +38,12 @@ namespace Alnotor.Warehouse.Design
             /// </summary>
             public override string ToString()
             {
-                if (this.action.Name != null && (string)this.action.Name != string.Empty)
-                    return (string)this.action.Name;
+                if (this.action.Name != null && this.action.Name != string.Empty)
+                    return this.action.Name;
 
                 object[] attrs = action.GetType().GetCustomAttributes(typeof(DisplayTypeNameAttribute), true);
                 if (attrs == null || attrs.Length == 0)
-                    return (string)action.GetType().ToString();
+                    return action.GetType().ToString();
 
                 return (attrs[0] as DisplayTypeNameAttribute).DisplayName;
             }
