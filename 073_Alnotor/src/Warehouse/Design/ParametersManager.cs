@@ -38,7 +38,7 @@ namespace Alnotor.Warehouse.Design
 		public override IObjectManager[] CreateChildManagers() {
 			ObjectManagerCollection col = new ObjectManagerCollection();
 			foreach (FieldInfo fi in this.Fields)
-                col.Add(ParameterManager.Create(fi, (DesignHost)this.Host));
+                col.Add(ParameterManager.Create(fi, this.Host));
 			return col.ToArray();
 		}
 
@@ -57,7 +57,7 @@ namespace Alnotor.Warehouse.Design
 			FieldInfo fi = new FieldInfo();
 			fi.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			fi.FieldType = "String";
-            ParameterManager fm = ParameterManager.Create(fi, (DesignHost)this.Host);
+            ParameterManager fm = ParameterManager.Create(fi, this.Host);
 			TreeListNode tln = base.Host.AddNode(fm, this.ObjectNode);
 			base.Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, tln);
 			base.Host.SelectNewNode(tln);
@@ -72,7 +72,7 @@ namespace Alnotor.Warehouse.Design
             if (!base.Host.IsUniqueName(this.Object, newField.FieldName, "FieldName", this.ObjectNode.Nodes)) {
                 newField.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
             }
-            ParameterManager wm = ParameterManager.Create(newField, (DesignHost)this.Host);
+            ParameterManager wm = ParameterManager.Create(newField, this.Host);
 			TreeListNode tln = base.Host.AddNode(wm, this.ObjectNode);
 			base.Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, tln);
 			base.Host.SelectNewNode(tln);
@@ -93,7 +93,7 @@ namespace Alnotor.Warehouse.Design
 		#region IParametersManager Members
 
 		public IObjectManager CreateParameterManager(FieldInfo info) {
-            return ParameterManager.Create(info, (DesignHost)this.Host);
+            return ParameterManager.Create(info, this.Host);
 		}
 
 		#endregion
