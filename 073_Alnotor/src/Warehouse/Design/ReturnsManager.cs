@@ -58,7 +58,7 @@ namespace Alnotor.Warehouse.Design
 			ReturnFieldInfo fi = new ReturnFieldInfo();
 			fi.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			fi.FieldType = "String";
-			ParameterManager fm = ParameterManager.Create(fi, (DesignHost)this.Host);
+			ParameterManager fm = ParameterManager.Create(fi, this.Host);
 			TreeListNode tln = base.Host.AddNode(fm, this.ObjectNode);
 			base.Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, tln);
 			base.Host.SelectNewNode(tln);
@@ -73,7 +73,7 @@ namespace Alnotor.Warehouse.Design
 			if (!base.Host.IsUniqueName(this.Object, newField.FieldName, "FieldName", this.ObjectNode.Nodes)) {
 				newField.FieldName = FieldManager.FindNewName(this.ObjectNode.Nodes);
 			}
-            ParameterManager wm = ParameterManager.Create(newField, (DesignHost)this.Host);
+            ParameterManager wm = ParameterManager.Create(newField, this.Host);
 			TreeListNode tln = base.Host.AddNode(wm, this.ObjectNode);
 			base.Host.EnvironmentHost.TreeList.undoRedo.AddPaste(Host.EnvironmentHost, tln);
 			base.Host.SelectNewNode(tln);
@@ -98,9 +98,9 @@ namespace Alnotor.Warehouse.Design
 		/// </summary>
 		public IObjectManager CreateParameterManager(FieldInfo field) {
 			if (field is ReturnFieldInfo)
-                return ParameterManager.Create((field as ReturnFieldInfo), (DesignHost)this.Host);
+                return ParameterManager.Create((field as ReturnFieldInfo), this.Host);
 			else
-                return ParameterManager.Create(field, (DesignHost)this.Host);
+                return ParameterManager.Create(field, this.Host);
 		}
 
 		#endregion
