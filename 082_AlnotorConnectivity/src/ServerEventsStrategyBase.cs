@@ -1147,8 +1147,8 @@ namespace Alnotor.Connectivity
 				ActionSession session = new ActionSession(doc, doc.DocumentType);
 				ActionResult ar = OperationAction.Execute(op, session);
 
-				needSave = ((bool)Convertion.ToBoolean(session.GetVariableValue("NeedSave")));
-				needRestore = ((bool)Convertion.ToBoolean(session.GetVariableValue("NeedRestore")));
+				needSave = Convertion.ToBoolean(session.GetVariableValue("NeedSave"));
+				needRestore = Convertion.ToBoolean(session.GetVariableValue("NeedRestore"));
 
 				if (!ar.IsSuccess && !string.IsNullOrEmpty(ar.Error))
 				{
