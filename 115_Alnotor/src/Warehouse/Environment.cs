@@ -995,7 +995,7 @@ namespace Alnotor.Warehouse
                     }
                     else
                     {
-                        attribute.BasedOn.SetValue(this, Convertion.Convert(strAttr, attribute.MemberType as Type), null);
+                        attribute.BasedOn.SetValue(this, Convertion.Convert(strAttr, attribute.MemberType), null);
                     }
                 }
             }
