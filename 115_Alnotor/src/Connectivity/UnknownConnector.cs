@@ -80,7 +80,7 @@ namespace Alnotor.Connectivity
         {
             try
             {
-                var idMember = (Dictionary<string, object>)XmlToDynamic.ParseXML(description);
+                var idMember = XmlToDynamic.ParseXML(description);
                 var element = idMember.FirstOrDefault().Value as IDictionary<string, object>;
                 id = XmlToDynamic.ReadString(element, "id");
                 timeoutBehavaior = XmlToDynamic.ReadString(element, "timeoutBehavaior");
