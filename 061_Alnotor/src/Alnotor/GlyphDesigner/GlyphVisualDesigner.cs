@@ -157,7 +157,7 @@ namespace Alnotor.GlyphDesigner
             set
             {
                 TransformationGroup group = transformPanel.TransformGroups[ComponentGlyph];
-                group.CenterPoint = (Point)value;
+                group.CenterPoint = value;
             }
         }
 
@@ -174,13 +174,13 @@ namespace Alnotor.GlyphDesigner
                 {
                     float angleDiff = value - rotationAngle;
 
-                    Rectangle old = (Rectangle)ComponentGlyph.VirtualBounds;
+                    Rectangle old = ComponentGlyph.VirtualBounds;
 
                     // Применяем поворот для проверки границ
                     transformPanel.TransformGroups[0].Rotate(angleDiff);
 
                     // Вычисляем новые границы после поворота
-                    Rectangle newBounds = (Rectangle)ComponentGlyph.VirtualBounds;
+                    Rectangle newBounds = ComponentGlyph.VirtualBounds;
 
                     // Восстанавливаем исходную матрицу
                     transformPanel.TransformGroups[0].Rotate(-angleDiff);
@@ -215,13 +215,13 @@ namespace Alnotor.GlyphDesigner
         {
             this.rotationAngle = rotationAngle;
 
-            Rectangle old = (Rectangle)ComponentGlyph.VirtualBounds;
+            Rectangle old = ComponentGlyph.VirtualBounds;
 
             // Применяем поворот для проверки границ
             transformPanel.TransformGroups[0].Matrix.Multiply(matrix);
 
             // Вычисляем новые границы после поворота
-            Rectangle newBounds = (Rectangle)ComponentGlyph.VirtualBounds;
+            Rectangle newBounds = ComponentGlyph.VirtualBounds;
 
             // Корректируем положение и размер контрольной панели
             int deltaX = newBounds.Location.X - old.Location.X;
