@@ -2488,7 +2488,7 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 			{
 				InitDocumentCounter();
 
-				barcode = (formater.ReadAttribute(schema, "barcode") as string);
+				barcode = formater.ReadAttribute(schema, "barcode");
 				createDate = (DateTime)Alnotor.DataCollection.Convertion.Convert(formater.ReadAttribute(schema, "createDate"),
 					typeof(DateTime));
 				object ochangeDate = Alnotor.DataCollection.Convertion.Convert(formater.ReadAttribute(schema, "lastChangeDate"),
@@ -2496,26 +2496,26 @@ Packing packing = CommitDeclared_GetItemPacking(item);
 				// Files without lastChangeDate fall back to createDate.
 				lastChangeDate = (ochangeDate == null) ? createDate : (DateTime)ochangeDate;
 
-				description = (formater.ReadAttribute(schema, "description") as string);
+				description = formater.ReadAttribute(schema, "description");
 
-				deviceId = (formater.ReadAttribute(schema, "deviceId") as string);
-				deviceIP = (formater.ReadAttribute(schema, "deviceIP") as string);
-				deviceName = (formater.ReadAttribute(schema, "deviceName") as string);
+				deviceId = formater.ReadAttribute(schema, "deviceId");
+				deviceIP = formater.ReadAttribute(schema, "deviceIP");
+				deviceName = formater.ReadAttribute(schema, "deviceName");
 
 				distributeByBarcode = Convert.ToBoolean(formater.ReadAttribute(schema, "distributeByBarcode"));
-				documentTypeName = (formater.ReadAttribute(schema, "documentTypeName") as string);
-				id = formater.ReadAttribute(schema, "id") as string;
+				documentTypeName = formater.ReadAttribute(schema, "documentTypeName");
+				id = formater.ReadAttribute(schema, "id");
 				licenseStatus = Convert.ToInt32(formater.ReadAttribute(schema, "licenseStatus"));
 				// 0 (a missing attribute) is mapped to the default status 2 used by the
 				// parameterless constructor.
 				if (licenseStatus == 0) licenseStatus = 2;
-				name = (formater.ReadAttribute(schema, "name") as string);
+				name = formater.ReadAttribute(schema, "name");
 				priority = Convert.ToInt32(formater.ReadAttribute(schema, "priority"));
 				serverHosted = Convert.ToBoolean(formater.ReadAttribute(schema, "serverHosted"));
-				appointment = (formater.ReadAttribute(schema, "appointment") as string);
-				userId = (formater.ReadAttribute(schema, "userId") as string);
-				userName = (formater.ReadAttribute(schema, "userName") as string);
-				warehouseId = (formater.ReadAttribute(schema, "warehouseId") as string);
+				appointment = formater.ReadAttribute(schema, "appointment");
+				userId = formater.ReadAttribute(schema, "userId");
+				userName = formater.ReadAttribute(schema, "userName");
+				warehouseId = formater.ReadAttribute(schema, "warehouseId");
 
 				try
 				{
