@@ -136,7 +136,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.Product == product)
                     arr.Add(p);
@@ -153,7 +153,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 // Reading Packing may lazily load a packing by offset for each element.
                 if (p.Packing == packing)
@@ -171,7 +171,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.SSCC == sSCC)
                     arr.Add(p);
@@ -189,7 +189,7 @@ namespace Alnotor.Warehouse
         public PackedProductCollection FindByIds(string productId, string packingId)
         {
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 //добавим условие, что все входящие свойства не могут быть null
                 if (p.Product != null && p.Packing != null && p.Product.Id == productId && p.Packing.Id == packingId)
@@ -205,7 +205,7 @@ namespace Alnotor.Warehouse
         public PackedProductCollection FindByProductId(string productId)
         {
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.Product != null && p.Product.Id == productId)
                     arr.Add(p);
@@ -222,7 +222,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.ExpiredDate == expiredDate)
                     arr.Add(p);
@@ -239,7 +239,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.Quantity == quantity)
                     arr.Add(p);
@@ -256,7 +256,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 if (p.RegistrationDate == registrationDate)
                     arr.Add(p);
@@ -274,7 +274,7 @@ namespace Alnotor.Warehouse
             if (Count == 0)
                 return new PackedProductCollection();
             PackedProductCollection arr = new PackedProductCollection();
-            foreach (PackedProduct p in (PackedProductCollection)this)
+            foreach (PackedProduct p in this)
             {
                 // ClassificatorIds is assumed non-null on every product present.
                 if (p.Product != null && p.Product.ClassificatorIds.Contains(classId))
