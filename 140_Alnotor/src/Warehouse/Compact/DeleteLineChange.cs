@@ -200,10 +200,10 @@ namespace Alnotor.Warehouse.Compact
 
         public DeleteLineChange(XmlSerializationSchema schema, XmlSerializationFormatter formater)
         {
-            packingIndex = (string)formater.ReadAttribute(schema, "packingIndex", false);
+            packingIndex = formater.ReadAttribute(schema, "packingIndex", false);
             quantity = Convertion.ToDecimal(formater.ReadAttribute(schema, "quantity", false));
             Time = (DateTime)Convertion.Convert(formater.ReadAttribute(schema, "time", false), typeof(DateTime));
-            UserId = (string)formater.ReadAttribute(schema, "userId", false);
+            UserId = formater.ReadAttribute(schema, "userId", false);
             // The node is optional; when absent or not an ArrayList, the indexes stay null and the
             // change does nothing.
             deleteCurrentIndexes = formater.ReadNode(this, schema, "DeleteCurrentIndexes", false) as ArrayList;
