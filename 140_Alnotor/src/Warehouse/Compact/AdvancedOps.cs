@@ -61,7 +61,7 @@ namespace Alnotor.Warehouse.Compact
 			decimal newQuantity = packing != null ? quantity * packing.UnitsQuantity : quantity;
 			for (int i = 0; i < product.QuantityPolicy.PackingIds.Count; i++)
 			{
-				string packingId = (string)product.QuantityPolicy.PackingIds[i];
+				string packingId = product.QuantityPolicy.PackingIds[i];
 				Packing qpacking = product.Packings.FindById(packingId);
 				if (qpacking == null)
 					throw new Exception("Packing for product.Id = " + product.Id + " not found.");
