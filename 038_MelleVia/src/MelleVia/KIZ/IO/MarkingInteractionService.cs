@@ -148,7 +148,7 @@ namespace MelleVia.KIZ.IO
             if (certificateElement == null)
                 throw new XmlException("Сертификат подписи не найден");
 
-            var certificate = new X509Certificate2((byte[])Convert.FromBase64String(certificateElement.InnerText));
+            var certificate = new X509Certificate2(Convert.FromBase64String(certificateElement.InnerText));
             if (!signedXml.CheckSignature(certificate.PublicKey.Key))
                 throw new SecurityException("Сообщение было подписано неверным сертификатом");
         }
