@@ -1264,7 +1264,7 @@ namespace Alnotor.Warehouse.Compact
 								}
 							}
 
-							scanner.RaiseScan(tmpString, (BarcodeType)barcodeType);
+							scanner.RaiseScan(tmpString, barcodeType);
 						}
 					}
 					base.WndProc(ref msg);
