@@ -24,7 +24,7 @@ namespace Alnotor.Warehouse.Compact
             scanner = new HoneywellScanner();
             // The camera is built on the imager scanner, so it exists only when the scanner is not
             // a laser; PhotoImager returns null on laser units.
-            if (!(bool)scanner.IsLaser)
+            if (!scanner.IsLaser)
                 camera = new Camera(scanner);
 		}
 
