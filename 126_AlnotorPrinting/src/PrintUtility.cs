@@ -106,7 +106,7 @@ namespace Alnotor.Printing
                 // The template takes the orientation from the user's print ticket before the
                 // reports are built, so the layout follows the chosen printer.
                 if (pt.PageOrientation.HasValue)
-                    printTemplate.PageOrientation = (System.Printing.PageOrientation)pt.PageOrientation.Value;
+                    printTemplate.PageOrientation = pt.PageOrientation.Value;
 
                 printTemplate.BuildAndPrepareReports(pt, reportData.ToArray(), null).Print(queue);
                 return queue.FullName;
