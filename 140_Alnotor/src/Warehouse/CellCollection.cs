@@ -297,7 +297,7 @@ namespace Alnotor.Warehouse
             if (MainApp.GetOne().ServerSearchAvailable && MainApp.Online)
             {
                 // Without a current warehouse an empty warehouse id is sent.
-                result = DataExchanging.GetCellByIdentity(barcode, MainApp.CurrentWarehouse != null ? MainApp.CurrentWarehouse.Id : "") as Cell;
+                result = DataExchanging.GetCellByIdentity(barcode, MainApp.CurrentWarehouse != null ? MainApp.CurrentWarehouse.Id : "");
             }
             return result;
         }
@@ -307,7 +307,7 @@ namespace Alnotor.Warehouse
             Cell result = null;
             if (MainApp.GetOne().ServerSearchAvailable && MainApp.Online)
             {
-                result = DataExchanging.GetCellById(id, MainApp.CurrentWarehouse != null ? MainApp.CurrentWarehouse.Id : "") as Cell;
+                result = DataExchanging.GetCellById(id, MainApp.CurrentWarehouse != null ? MainApp.CurrentWarehouse.Id : "");
             }
             return result;
         }
