@@ -717,8 +717,8 @@ namespace Alnotor.Warehouse.Compact
                     const bool fWaitAll = false;
                     // WaitOne(int, bool) with exitContext false behaves like a plain timed wait.
                     // The 40 ms slices let a disconnect end the loop.
-                    bool flag = errorEvent.WaitOne(nTimeoutInMS, fWaitAll);
-                    if (flag)
+                    bool errorSignalled = errorEvent.WaitOne(nTimeoutInMS, fWaitAll);
+                    if (errorSignalled)
                         break;
                 }
             }
@@ -1577,11 +1577,11 @@ namespace Alnotor.Warehouse.Compact
                     objResult = currentActionSession.EvaluateExpression(strExpression);
                     break;
                 case EvaluateType.Template:
-                    string objResultString = currentActionSession.ProcessTemplate((string)strExpression);
+                    string objResultString = currentActionSession.ProcessTemplate(strExpression);
                     objResult = objResultString.ToString();
                     break;
                 case EvaluateType.TemplateToFormattedString:
-                    string objResultString2 = currentActionSession.ProcessTemplate((string)strExpression);
+                    string objResultString2 = currentActionSession.ProcessTemplate(strExpression);
                     objResult = objResultString2.ToString();
                     break;
             }
@@ -1641,7 +1641,7 @@ namespace Alnotor.Warehouse.Compact
         {
             string objResultString = DataExchangingForDebugger.SaveObjectToString(document);
             var client = ClientOpen();
-            client.DocumentChanged((string)objResultString);
+            client.DocumentChanged(objResultString);
         }
 
         /// <summary>

@@ -121,8 +121,7 @@ namespace Alnotor.Warehouse
 		{
 			try
 			{
-				var ret = GetLabelNames();
-				return ret;
+				return GetLabelNames();
 			}
 			catch (Exception ex)
 			{
@@ -569,7 +568,7 @@ namespace Alnotor.Warehouse
 
 		#region Server Info
 
-		protected bool GetСreateDocProductsBook(Environment env)
+		protected bool GetCreateDocProductsBook(Environment env)
 		{
 			switch (env.ProductSchema.DocumentProductsSavingMode)
 			{
@@ -674,8 +673,7 @@ namespace Alnotor.Warehouse
 		{
 			if (products == null)
 				GetProducts();
-			var collection = FilterDocumentsForPropName.FilterProductsForProp(ProductsBook.Products, propName, value);
-			return collection;
+			return FilterDocumentsForPropName.FilterProductsForProp(ProductsBook.Products, propName, value);
 		}
 
 		#endregion	
@@ -692,8 +690,7 @@ namespace Alnotor.Warehouse
 		protected string GetLocalProductsVersion(string folder)
 		{
 			string filePath = Path.Combine(folder, "products.ver");
-			string content = ExchangeOps.ReadTextFile(filePath);
-			return content;
+			return ExchangeOps.ReadTextFile(filePath);
 		}
 
 		/// <summary>
@@ -947,16 +944,12 @@ namespace Alnotor.Warehouse
 
 		protected Environment GetLocalEnvironment()
 		{
-			object obj = GetObjectFromMainDataFolder(ENV_FILENAME, false);
-			if (obj == null)
-				return null;
-			return obj as Environment;
+			return GetObjectFromMainDataFolder(ENV_FILENAME, false) as Environment;
 		}
 
 		public PrintersBook GetPrintersBook()
 		{
-			object obj = GetObjectFromMainDataFolder(PRINTERS_FILENAME, false);
-			return obj as PrintersBook;
+			return GetObjectFromMainDataFolder(PRINTERS_FILENAME, false) as PrintersBook;
 		}
 
 		public void SetPrintersBook(PrintersBook book)
@@ -966,8 +959,7 @@ namespace Alnotor.Warehouse
 
 		public CashRegistersBook GetCashRegistersBook()
 		{
-			object obj = GetObjectFromMainDataFolder(CASHREGISTERS_FILENAME, false);
-			return obj as CashRegistersBook;
+			return GetObjectFromMainDataFolder(CASHREGISTERS_FILENAME, false) as CashRegistersBook;
 		}
 
 		public void SetCashRegistersBook(CashRegistersBook book)
@@ -982,8 +974,7 @@ namespace Alnotor.Warehouse
 
 		public ServerEvents GetServerEventsBook()
 		{
-			object obj = GetObjectFromMainDataFolder(SERVEREVENTS_FILENAME, false);
-			return obj as ServerEvents;
+			return GetObjectFromMainDataFolder(SERVEREVENTS_FILENAME, false) as ServerEvents;
 		}
 
 		public void SetServerEventsBook(ServerEvents book)
@@ -993,8 +984,7 @@ namespace Alnotor.Warehouse
 
 		public ServerTasks GetServerTasksBook()
 		{
-			object obj = GetObjectFromMainDataFolder(SERVERTASKS_FILENAME, false);
-			return obj as ServerTasks;
+			return GetObjectFromMainDataFolder(SERVERTASKS_FILENAME, false) as ServerTasks;
 		}
 
 		public void SetServerTasksBook(ServerTasks book)
@@ -1180,9 +1170,9 @@ namespace Alnotor.Warehouse
 					dir = FolderInfo.GetPlatformBackupPath();
 
 				DateTime now = DateTime.Now;
-				string str = ExchangeOps.SaveObjectToString(document, serializer);
+				string content = ExchangeOps.SaveObjectToString(document, serializer);
 				string fname = document.GetBackupDocumentFileName(backupType);
-				ExchangeOps.SaveXmlContent(Path.Combine(dir, fname), str);
+				ExchangeOps.SaveXmlContent(Path.Combine(dir, fname), content);
 			}
 			catch (Exception ex)
 			{

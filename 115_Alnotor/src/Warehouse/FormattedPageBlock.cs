@@ -1,98 +1,73 @@
+// The class FormattedPageBlock, moved here from FormattedPageBlockCollection.cs, whose FormattedPageBlockCollection
+// repeats 055's (the Alnotor.Warehouse.Com assembly compiles 055's).
 using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 
 namespace Alnotor.Warehouse
 {
-
-	/// <summary>
-	/// Strongly typed collection of FormattedPageBlock objects
-	/// </summary>
 	[ComVisible(false)]
-	public class FormattedPageBlockCollection : System.Collections.CollectionBase
-	{		
-		public FormattedPageBlockCollection()
+	public class FormattedPageBlock
+	{
+		public FormattedPageBlock()
 		{
 		}
 
-		public FormattedPageBlockCollection(ICollection collection)
+		public System.Drawing.Color BackColor
 		{
-			if (collection == null)
-			{
-				throw new ArgumentNullException("collection");
-			}
-
-			// Every element is validated before AddRange, so an invalid source adds nothing.
-			foreach (object obj in collection)
-			{
-				OnValidate(obj);
-			}
-
-			InnerList.AddRange(collection);
+			get { return backColor; }
+			set { backColor = value; }
 		}
 
-		protected override void OnValidate(object element)
+		public System.Drawing.Color ForeColor
 		{
-			// A null, or a type that is not a FormattedPageBlock or derived from it, is rejected
-			// with an ArgumentException that names the bad element.
-			if (element == null || !typeof (FormattedPageBlock).IsAssignableFrom(element.GetType()))
-			{
-				throw new ArgumentException(string.Format("{0} cannot contain '{1}'. It can only contain objects of {2} type", this.GetType().ToString(), element == null ? "<null>" : element.ToString(), typeof (FormattedPageBlock).FullName));
-			}
-			
-			base.OnValidate(element);
+			get { return foreColor; }
+			set { foreColor = value; }
+		}
+
+		public int LeftBorder
+		{
+			get { return leftBorder; }
+			set { leftBorder = value; }
+		}
+
+		public int RightBorder
+		{
+			get { return rightBorder; }
+			set { rightBorder = value; }
+		}
+
+		public int TopBorder
+		{
+			get { return topBorder; }
+			set { topBorder = value; }
+		}
+
+		public int BottomBorder
+		{
+			get { return bottomBorder; }
+			set { bottomBorder = value; }
+		}
+
+		public int AllBorder
+		{
+			get { return allBorder; }
+			set { allBorder = value; }
 		}
 
 		/// <summary>
-		/// Adds the block to the end of the collection
-		/// </summary>		
-		public int Add(FormattedPageBlock block)
-		{			
-			return this.List.Add(block);
-		}
-
-		/// <summary>
-		/// Returs block index in the collection. If the block is not found in the collection, returns -1.
+		/// Transparent by default, so the page background shows through the block.
 		/// </summary>
-		public int IndexOf(FormattedPageBlock block)
-		{
-			return this.List.IndexOf(block);
-		}
-
+		private System.Drawing.Color backColor = System.Drawing.Color.Transparent;
+		private System.Drawing.Color foreColor = System.Drawing.Color.Black;
+		private int leftBorder = 0;
+		private int rightBorder = 0;
+		private int topBorder = 0;
+		private int bottomBorder = 0;
 		/// <summary>
-		/// Determines whether the block is in the collection.
+		/// AllBorder is stored apart from the four per-side values; this class does not combine
+		/// them.
 		/// </summary>
-		public bool Contains(FormattedPageBlock block)
-		{
-			return this.List.Contains(block);
-		}
-
-		/// <summary>
-		/// Removes the block from the collection
-		/// </summary>
-		public void Remove(FormattedPageBlock block)
-		{
-			this.List.Remove(block);
-		}
-
-		/// <summary>
-		/// Inserts the block at the specified position.
-		/// </summary>
-		public void Insert(int index, FormattedPageBlock block)
-		{
-			// Goes through the same validation as Add; an index outside 0..Count throws.
-			this.List.Insert(index, block);
-		}
-
-		/// <summary>
-		/// Gets the block at the specified index.
-		/// </summary>
-		public FormattedPageBlock this[int index]
-		{
-			get
-			{
-				return this.List[index] as FormattedPageBlock;
-			}
-		}
+		private int allBorder = 0;
 	}
 }

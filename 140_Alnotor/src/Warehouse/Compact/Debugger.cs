@@ -451,17 +451,17 @@ namespace Alnotor.Warehouse.Compact
 			if (e.Value is ServerHostedDocument || e.Value is ServerHostedDocumentItemCollection || e.Value is MainMenuListItem) return;
 			try
 			{
-				object obj = e.Value;
+				object value = e.Value;
 
 				// Simple values are serialized as they are. Anything else is wrapped in
 				// DebugObjectInfo, which carries the key name.
-				if (!DebugObjectInfo.IsSimpleType(obj))
+				if (!DebugObjectInfo.IsSimpleType(value))
 				{
-					obj = new DebugObjectInfo(obj, e.Name);
+					value = new DebugObjectInfo(value, e.Name);
 				}
 
-				string str = DataExchanging.SaveObjectToString(obj);
-				ClientOpen().ActionSessionSet(e.Name, str);
+				string serializedValue = DataExchanging.SaveObjectToString(value);
+				ClientOpen().ActionSessionSet(e.Name, serializedValue);
 
 			}
 			catch
@@ -522,17 +522,17 @@ namespace Alnotor.Warehouse.Compact
 				{
 					try
 					{
-						object obj = pair.Value;
-						if (!DebugObjectInfo.IsSimpleType(obj))
+						object value = pair.Value;
+						if (!DebugObjectInfo.IsSimpleType(value))
 						{
-							obj = new DebugObjectInfo(obj, pair.Key);
+							value = new DebugObjectInfo(value, pair.Key);
 						}
 
-						string str = DataExchanging.SaveObjectToString(obj);
+						string serializedValue = DataExchanging.SaveObjectToString(value);
 						// Values that fail to serialize are skipped. If none serialize, the
 						// panel's session view is cleared instead of being sent an empty
 						// dictionary.
-						dict.Add(pair.Key, str);
+						dict.Add(pair.Key, serializedValue);
 					}
 					catch (Exception) { }
 				}
@@ -682,14 +682,14 @@ namespace Alnotor.Warehouse.Compact
 				{
 					try
 					{
-						object obj = pair.Value;
+						object value = pair.Value;
 
-						if (!DebugObjectInfo.IsSimpleType(obj))
+						if (!DebugObjectInfo.IsSimpleType(value))
 						{
-							obj = new DebugObjectInfo(obj, pair.Key);
+							value = new DebugObjectInfo(value, pair.Key);
 						}
-						string str = DataExchanging.SaveObjectToString(obj);
-						dict.Add(pair.Key, str);
+						string serializedValue = DataExchanging.SaveObjectToString(value);
+						dict.Add(pair.Key, serializedValue);
 					}
 					catch (Exception) { }
 				}
@@ -1167,11 +1167,11 @@ namespace Alnotor.Warehouse.Compact
 		{
 			try
 			{
-				object obj = DataExchanging.LoadObjectFromString(strValue);
+				object value = DataExchanging.LoadObjectFromString(strValue);
 				// Suppression is set before the write and always reset in finally, so the panel's
 				// own edit is not echoed back to it.
 				_fSupressSessionChanges = true;
-				ActionSession.ActiveSession.SetWithoutEvent(strKey, obj);
+				ActionSession.ActiveSession.SetWithoutEvent(strKey, value);
 				return true;
 			}
 			catch
@@ -1826,28 +1826,28 @@ namespace Alnotor.Warehouse.Compact
 				ILocalScope ls = null;
 				ls = ActionSession.ActiveSession;
 				string topKeyx = keyPath[0];
-				object obj = null;
+				object current = null;
 				if (topKeyx == "#EvaluteExpression")
 				{
-					obj = new WrapperForEvaluteExpression();
+					current = new WrapperForEvaluteExpression();
 				}
 				else
 				{
-					obj = ls.GetVariableValue(topKeyx);
+					current = ls.GetVariableValue(topKeyx);
 				}
-				if (obj == null) return result;
+				if (current == null) return result;
 				for (int i = 1; i < keyPath.Length; i++)
 				{
-					obj = FindPropValue(obj, ls, keyPath[i]);
-					if (obj == null) return result;
+					current = FindPropValue(current, ls, keyPath[i]);
+					if (current == null) return result;
 				}
 				if (keyPath[keyPath.Length - 1] == "#IEnumerable")
 				{
-					FillArrayElements(obj, result, from, pageSize);
+					FillArrayElements(current, result, from, pageSize);
 				}
 				else
 				{
-					GetObjProperties(obj, result);
+					GetObjProperties(current, result);
 				}
 				return result;
 			}
@@ -1878,13 +1878,13 @@ namespace Alnotor.Warehouse.Compact
 			{
 				_objEvaluateResult = null;
 				EvaluateType evalueType = (EvaluateType)nEvaluateType;
-				object obj = Evaluate(strExpression, evalueType);
-				if (obj == null) return null;
-				if (!DebugObjectInfo.IsSimpleType(obj))
+				object result = Evaluate(strExpression, evalueType);
+				if (result == null) return null;
+				if (!DebugObjectInfo.IsSimpleType(result))
 				{
-					obj = new DebugObjectInfo(obj, "", strExpression, "", DebugObjectInfo.DebugObjectType.Evaluate);
+					result = new DebugObjectInfo(result, "", strExpression, "", DebugObjectInfo.DebugObjectType.Evaluate);
 				}
-				return DataExchanging.SaveObjectToString(obj);
+				return DataExchanging.SaveObjectToString(result);
 			}
 			catch { return null; }
 		}
@@ -1905,36 +1905,36 @@ namespace Alnotor.Warehouse.Compact
 			// it can serialize.
 			if (!(obj is RowSQLCollection)) return;
 			RowSQLCollection collection = obj as RowSQLCollection;
-			RowCollection collection2 = new RowCollection();
+			RowCollection rows = new RowCollection();
 			foreach (Row row in collection)
 			{
-				collection2.Add(row);
+				rows.Add(row);
 			}
-			obj = collection2;
+			obj = rows;
 		}
 
 		private object EvaluteExpression(string strExpression, EvaluateType evaluate)
 		{
-			object obj = null;
+			object result = null;
 			switch (evaluate)
 			{
 				case EvaluateType.Expression:
 					CheckExpressionQuery(ref strExpression);
-					obj = ActionSession.ActiveSession.EvaluateExpression(strExpression);
-					if (obj is Alnotor.Parsing.CompiledExpression.SelectFrame)
+					result = ActionSession.ActiveSession.EvaluateExpression(strExpression);
+					if (result is Alnotor.Parsing.CompiledExpression.SelectFrame)
 					{
-						obj = (obj as Alnotor.Parsing.CompiledExpression.SelectFrame).Run(Alnotor.Parsing.CompiledExpression.DefaultLocalScope);
-						CheckRowSQLCollection(ref obj);
+						result = (result as Alnotor.Parsing.CompiledExpression.SelectFrame).Run(Alnotor.Parsing.CompiledExpression.DefaultLocalScope);
+						CheckRowSQLCollection(ref result);
 					}
 					break;
 				case EvaluateType.Template:
-					obj = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToString();
+					result = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToString();
 					break;
 				case EvaluateType.TemplateToFormattedString:
-					obj = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToFormattedString();
+					result = ActionSession.ActiveSession.ProcessTemplate(strExpression).ToFormattedString();
 					break;
 			}
-			return obj;
+			return result;
 		}
 		private void EvaluateThread(object objParam)
 		{

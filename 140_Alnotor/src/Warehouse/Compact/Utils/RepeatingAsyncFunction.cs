@@ -1,56 +1,106 @@
 using System;
-using System.Timers;
-using AndroidX.AppCompat.App;
+using System.Threading;
+
 
 namespace Alnotor.Warehouse.Compact.Utils
 {
-    /// <summary>
-    /// Repeats an action on the UI thread of ActivityStack.Activity every interval ms, using a
-    /// System.Timers timer.
-    /// </summary>
-    public class RepeatingAsyncFunction : Java.Lang.Object, Java.Lang.IRunnable
+    public class RepeatingAsyncFunction
     {
-        private readonly Action _function;
-        private readonly long _interval;
-
-        public RepeatingAsyncFunction(Action function, long interval)
-        {
-            _function = () => { ActivityStack.Activity.RunOnUiThread(function); };
-            _interval = interval;
-        }
-
-        public void Run()
-        {
-            _function.Invoke();
-        }
-
+        private readonly object _startLock = new object();
+        
         /// <summary>
-        /// Each call creates a fresh timer. Stop followed by Start restarts the countdown from
-        /// zero. With instant set, the action also runs once right away.
+        /// -1 waits forever between runs, so the function runs once and then only stops on cancel.
         /// </summary>
-        public void Start(bool instant)
+        private int _repeatDelay;
+        private CancellationTokenSource _cts;
+
+        public bool Started { get; private set; }
+
+        public int RepeatDelay
         {
-            timer = new Timer {Interval = _interval, Enabled = true};
-            timer.Elapsed += new ElapsedEventHandler(Callback);
-            if(instant)
-                _function.Invoke();
+            get => _repeatDelay;
+            set
+            {
+                // Values below -1 are rejected because WaitOne accepts only -1 or non-negative
+                // timeouts.
+                if (value < -1) throw new ArgumentOutOfRangeException("RepeatDelay");
+                _repeatDelay = value;
+            }
         }
 
-        private void Callback(object sender, ElapsedEventArgs e)
+        public Action<Exception, RepeatingAsyncFunction> ExceptionHandler;
+        public Action<CancellationToken> Function;
+
+        public RepeatingAsyncFunction(System.Action func, int repeatDelay) : this(ct => func(), repeatDelay)
+        {}
+
+        public RepeatingAsyncFunction(Action<CancellationToken> func, int repeatDelay)
         {
-            _function.Invoke();
+            Function = func;
+            RepeatDelay = repeatDelay;
+        }
+
+        public void Start(bool immediately = true)
+        {
+            // Checked again inside the lock so two concurrent callers cannot start two loops.
+            if (Started) return;
+            lock (_startLock)
+            {
+                if (Started) return;
+                // Cancels any earlier loop before replacing its token source.
+                _cts?.Cancel();
+                _cts = new CancellationTokenSource();
+
+				ThreadPool.QueueUserWorkItem(ct =>
+				{
+					var cancellationToken = (CancellationToken) ct;
+
+					// With immediately false the first run waits one delay, ending early if
+					// cancelled.
+					if (!immediately) cancellationToken.WaitHandle.WaitOne(_repeatDelay);
+					if (cancellationToken.IsCancellationRequested) return;
+
+					do
+					{
+						try
+						{
+							Log.Write("RepeatingAsyncFunction Start call Function", Log.LogType.Trace);
+							Function(cancellationToken);
+						}
+						catch (Exception ex)
+						{
+							// Without a handler the loop ends and is marked as no longer started.
+							if (ExceptionHandler == null)
+							{
+								Log.Write("RepeatingAsyncFunction Function failed: " + ex, Log.LogType.Trace);
+								lock (_startLock)
+								{
+									if (_cts != null && _cts.Token == cancellationToken) Started = false;
+								}
+								return;
+							}
+							ExceptionHandler(ex, this);
+						}
+						
+					} while (!cancellationToken.IsCancellationRequested && !cancellationToken.WaitHandle.WaitOne(_repeatDelay));
+
+				}, _cts.Token);
+
+				Started = true;
+            }
         }
 
         public void Stop()
         {
-            if (timer != null)
+            if (!Started) return;
+            lock (_startLock)
             {
-                timer.Enabled = false;
-                timer.Elapsed -= Callback;
-                timer.Dispose();
+                if (!Started) return;
+                // Only signals the token; a Function already running finishes unless it observes
+                // the token.
+                _cts.Cancel();
+                Started = false;
             }
         }
-
-        private Timer timer;
     }
 }
