@@ -84,8 +84,8 @@ namespace Alnotor.Compact.Core.CheckWay
 
                 mInputStream = mSerialPort.InputStream;
                 mReadThread = new ReadThread(this);
-                mReadThread.Start();
                 mIsAlive = true;
+                mReadThread.Start();
 
             }
             catch (System.Exception e)
