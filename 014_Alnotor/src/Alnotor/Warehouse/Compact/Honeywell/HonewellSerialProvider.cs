@@ -79,9 +79,11 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 			if (async)
 				return tcs.Task;
 
-			// Blocks the caller until the listener completes the source; a failure surfaces here
-			// as an AggregateException, which GetSerial catches to fall back to the broadcast.
-			Task.Factory.StartNew(() => tcs.Task.Wait()).Wait();
+			// Blocks the caller until the listener completes the source, at most 5000 ms, after which
+			// "" is returned; a failure surfaces here as an AggregateException, which GetSerial
+			// catches to fall back to the broadcast.
+			if (!tcs.Task.Wait(5000))
+				return Task.FromResult("");
 			return Task.FromResult(tcs.Task.Result);
 		}
 
@@ -101,7 +103,10 @@ namespace Alnotor.Warehouse.Compact.Honeywell
 			if (async)
 				return tcs.Task;
 
-			Task.Factory.StartNew(() => tcs.Task.Wait()).Wait();
+			// The receiver runs on the main thread, so a caller on it gets no reply: after 5000 ms
+			// "" is returned.
+			if (!tcs.Task.Wait(5000))
+				return Task.FromResult("");
 			return Task.FromResult(tcs.Task.Result);
 		}
 
