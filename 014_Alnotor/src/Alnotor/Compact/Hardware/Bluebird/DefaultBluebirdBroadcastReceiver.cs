@@ -44,7 +44,7 @@ namespace Alnotor.Compact.Hardware.Bluebird
                         barcodeData = Encoding.GetEncoding("Shift-JIS")    //!!! some devices have CP932, but not the opposite..
                             .GetString(rawBarcodeData);
                     }
-                    catch (Java.IO.UnsupportedEncodingException ex)
+                    catch (ArgumentException ex)
                     {
                         Log.Write(ex);
                     }
