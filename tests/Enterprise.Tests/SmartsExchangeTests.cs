@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.ServiceModel;
+using System.Text;
+using System.Threading.Tasks;
+using Alnotor.ArmEgaisClasses.ArmEgaisService;
 using Alnotor.DataCollection.DataAccess;
 using Alnotor.DataCollection.Xml;
 using Alnotor.Egais;
@@ -190,6 +195,52 @@ namespace Enterprise.Tests
             Assert.Equal(0, doc.DeclaredItems.Count);
             Assert.Equal((int)SimpleDocumentValidator.DocumentValidationState.Error, doc.GetField(SimpleDocumentValidator.StateFieldName));
             Assert.Contains("DeclaredItems", (string)doc.GetField(SimpleDocumentValidator.MessageFieldNmae));
+        }
+
+        /// <summary>
+        /// The stock service's reply to a query by box (a loopback listener plays it) becomes one row a record,
+        /// with the mark, product code and forms A and B.
+        /// </summary>
+        [Fact]
+        public void StockQueryRepliesBecomeRows()
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/arm/");
+            listener.Start();
+            Task server = Task.Run(() =>
+            {
+                HttpListenerContext ctx = listener.GetContext();
+                new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                string rest(string pdf) => "<rest><barcode>" + pdf + "</barcode><alcode>0300000000000000001</alcode><alcname>ВОДКА</alcname><formaId>FA-1</formaId><formbId>FB-1</formbId></rest>";
+                byte[] reply = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>"
+                    + "<queryRestsResponse xmlns=\"http://tempuri.org/\"><queryRestsResult>" + rest("PDF-1") + rest("PDF-2") + "</queryRestsResult></queryRestsResponse></s:Body></s:Envelope>");
+                ctx.Response.ContentType = "text/xml; charset=utf-8";
+                ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                ctx.Response.Close();
+            });
+            try
+            {
+                var client = new WarehouseClient(new BasicHttpBinding(), new EndpointAddress("http://127.0.0.1:" + port + "/arm/Warehouse.svc"));
+
+                var rows = ResultQuery.GetRowsFromQuery(client, "boxnumber", "BOX-1").Cast<Row>().ToList();
+
+                Assert.True(server.Wait(5000));
+                Assert.Equal(new[] { "PDF-1", "PDF-2" }, rows.Select(r => (string)r.GetField("АлкоПДФ")));
+                Assert.All(rows, r =>
+                {
+                    Assert.Equal("0300000000000000001", r.GetField("АлкоКод"));
+                    Assert.Equal("FA-1", r.GetField("ФА"));
+                    Assert.Equal("FB-1", r.GetField("ФБ"));
+                });
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }

@@ -121,11 +121,19 @@ namespace SmartsExchange
 
 
 
+        /// <summary>
+        /// The service's records as a List&lt;ResultQuery&gt;, or null when it returns none.
+        /// </summary>
         public static object GetResQueryARM(WarehouseClient client, string param, string value)
         {
             var queryRQ = new queryRestsRequest() { param = param, value = value };
             var res = client.queryRests(queryRQ);
-            return res;
+            if (res == null || res.Length == 0)
+                return null;
+            var retList = new List<ResultQuery>();
+            foreach (var item in res)
+                retList.Add(new ResultQuery() { barcode = item.barcode, alcode = item.alcode, alcname = item.alcname, forma = item.formaId, formb = item.formbId });
+            return retList;
 
 
         }
