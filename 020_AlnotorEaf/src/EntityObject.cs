@@ -372,22 +372,19 @@ namespace Alnotor.Eaf
 			where TEntity : EntityObject
 			where TEntry : EntryObject<TEntity>
 		{
-			// Double-checked locking on this: the lookup and each list are created at most once
-			// per entity and entry type.
+			// Looked up and added under a lock on this: the lookup and each list are created at
+			// most once per entity and entry type.
 			EntryList list;
 			if (entryListLookup==null)
 				lock (this)
 					if (entryListLookup==null)
 						entryListLookup = new Dictionary<Type, EntryList>();
-			if (!entryListLookup.TryGetValue(typeof(TEntry), out list))
-			{
-				lock (this)
-					if (!entryListLookup.TryGetValue(typeof(TEntry), out list))
-					{
-						list = new EntryList<TEntity,TEntry>((TEntity)(object)this);
-						entryListLookup.Add( typeof(TEntry), list );
-					}
-			}
+			lock (this)
+				if (!entryListLookup.TryGetValue(typeof(TEntry), out list))
+				{
+					list = new EntryList<TEntity,TEntry>((TEntity)(object)this);
+					entryListLookup.Add( typeof(TEntry), list );
+				}
 			// Lists are keyed by entry type, so one entry type always maps to the same list,
 			// created on first request.
 			return (EntryList<TEntity, TEntry>)list;
