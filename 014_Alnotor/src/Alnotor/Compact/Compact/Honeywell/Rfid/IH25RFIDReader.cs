@@ -644,6 +644,9 @@ namespace Alnotor.Compact.Compact.Honeywell.Rfid
                 RFIDData.Tags.Clear();
             _reader.StopRead();
             _reader.RemoveOnTagReadListener(_listener);
+            // Batches still queued or on a pool worker are stored before the tags are used.
+            while (_processingTags || !_tagsQueue.IsEmpty)
+                Thread.Sleep(10);
         }
 
 
@@ -829,7 +832,7 @@ namespace Alnotor.Compact.Compact.Honeywell.Rfid
                 }
             }
 
-            public Dictionary<string, RfidTag> Tags { get; } = new Dictionary<string, RfidTag>();
+            public ConcurrentDictionary<string, RfidTag> Tags { get; } = new ConcurrentDictionary<string, RfidTag>();
 
             public IH25RfidData(IRfidToolsInterface reader) : base(reader)
             {
