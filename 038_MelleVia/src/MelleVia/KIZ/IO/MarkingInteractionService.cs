@@ -149,7 +149,7 @@ namespace MelleVia.KIZ.IO
                 throw new XmlException("Сертификат подписи не найден");
 
             var certificate = new X509Certificate2(Convert.FromBase64String(certificateElement.InnerText));
-            if (!signedXml.CheckSignature(certificate.PublicKey.Key))
+            if (!signedXml.CheckSignature(certificate, false))
                 throw new SecurityException("Сообщение было подписано неверным сертификатом");
         }
 
