@@ -62,10 +62,10 @@ namespace ZalvaVikInstaller
             try
             {
                 DirectorySecurity directorySecurity = Directory.GetAccessControl(commonPath);
-                SecurityIdentifier securityIden = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                SecurityIdentifier securityIden = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
 
                 directorySecurity.AddAccessRule(new FileSystemAccessRule(securityIden,
-                    FileSystemRights.FullControl,
+                    FileSystemRights.Modify,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.None,
                     AccessControlType.Allow));

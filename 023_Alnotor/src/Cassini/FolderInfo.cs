@@ -248,7 +248,8 @@ namespace Alnotor.Infrastructure
 		{
 			string returnValue = Path.Combine(GetPlatformInstallDir(), PATH_LABELTEMPLATES);
 
-			CreateDirWithFullRights(returnValue);
+			// An install folder: only the installer writes it, so users get no rights to change it.
+			Directory.CreateDirectory(returnValue);
 
 			return returnValue;
 		}
@@ -262,7 +263,8 @@ namespace Alnotor.Infrastructure
 			}
 
 			string returnValue = Path.Combine(resultValue, PATH_CONNECTIVITY);
-			CreateDirWithFullRights(returnValue);
+			// An install folder of the connector assemblies: users get no rights to change it.
+			Directory.CreateDirectory(returnValue);
 
 			return returnValue;
 		}
@@ -650,11 +652,12 @@ namespace Alnotor.Infrastructure
 			try
 			{
 				DirectorySecurity sec = Directory.GetAccessControl(path);
-				SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+				SecurityIdentifier users = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
 
-				// Allow Everyone full control over the directory and its contents.
-				sec.AddAccessRule(new FileSystemAccessRule(everyone,
-															 FileSystemRights.FullControl,
+				// Let the local users change the directory and its contents (the desktop tools and each user's
+				// 1C connector share these files); changing permissions or owner is left to owner and administrators.
+				sec.AddAccessRule(new FileSystemAccessRule(users,
+															 FileSystemRights.Modify,
 															 InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
 															 PropagationFlags.None,
 															 AccessControlType.Allow));

@@ -818,8 +818,8 @@ namespace Alnotor.ZalvaVik
 		}
 
         /// <summary>
-        /// Grants Everyone full control over the shared ProgramData\Alnotor tree, inherited by
-        /// subfolders and files.
+        /// Grants the local users the right to change the shared ProgramData\Alnotor tree, inherited
+        /// by subfolders and files.
         /// </summary>
         private void GenerateBaseDataPath()
         {
@@ -830,11 +830,11 @@ namespace Alnotor.ZalvaVik
 
             System.Security.AccessControl.DirectorySecurity ds = Directory.GetAccessControl(appDataFolder);
 
-            System.Security.Principal.SecurityIdentifier everyone = new System.Security.Principal.SecurityIdentifier(
-                System.Security.Principal.WellKnownSidType.WorldSid, null);
+            System.Security.Principal.SecurityIdentifier users = new System.Security.Principal.SecurityIdentifier(
+                System.Security.Principal.WellKnownSidType.BuiltinUsersSid, null);
 
             ds.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(
-                everyone, System.Security.AccessControl.FileSystemRights.FullControl,
+                users, System.Security.AccessControl.FileSystemRights.Modify,
                 System.Security.AccessControl.InheritanceFlags.ContainerInherit
                 | System.Security.AccessControl.InheritanceFlags.ObjectInherit, System.Security.AccessControl.PropagationFlags.None,
                 System.Security.AccessControl.AccessControlType.Allow));
