@@ -34,12 +34,12 @@ namespace MelleVia.KIZ.IO
                     }
                     catch (WebException ex)
                     {
-                        // Only an HTTP 401 triggers one retry with Basic credentials; any other
-                        // WebException is swallowed here without logging, and a failing retry
-                        // reaches the outer catch.
+                        // Only an HTTP 401 triggers one retry with Basic credentials (the host's
+                        // appSettings "StatCredentials", as user:password); any other WebException
+                        // is swallowed here without logging, and a failing retry reaches the outer catch.
                         if (ex.Status == WebExceptionStatus.ProtocolError && ex.Response is HttpWebResponse && ((HttpWebResponse)ex.Response).StatusCode == HttpStatusCode.Unauthorized)
                         {
-                            string base64cred = Convert.ToBase64String(Encoding.ASCII.GetBytes("USERNAME:PASSWORD"));
+                            string base64cred = Convert.ToBase64String(Encoding.ASCII.GetBytes(System.Configuration.ConfigurationManager.AppSettings["StatCredentials"]));
                             reqClient.Headers[HttpRequestHeader.Authorization] = String.Format("Basic {0}", base64cred);
                             string dataUrl = StatUrl;
                             reqClient.UploadString(dataUrl, base64str);
