@@ -1,5 +1,6 @@
 using System;
 using Alnotor.PluginInterop;
+using Alnotor.PluginInterop.Rfid;
 using Com.Alnotor.Plugin;
 using Xunit;
 
@@ -48,6 +49,16 @@ namespace Enterprise.Tests
             Assert.False(client.InvokeFunc("Beep", isSilent: true).GetAt<bool>(0));
             Assert.False(client.InvokeFunc("Deposit", "not a number", "cash", isSilent: true).GetAt<bool>(0));
             Assert.False(client.InvokeFunc("Refund", isSilent: true).GetAt<bool>(0));
+        }
+
+        [Fact]
+        public void MessageReadsTheBridgeTypesAndNoOtherNamedType()
+        {
+            var sent = new RfidServiceReadCommand { Banks = new[] { new RfidServiceReadBank { BankId = RfidServiceBankId.TID } } };
+            var read = (RfidServiceReadCommand)ObjectSerializer.Deserialize(ObjectSerializer.Serialize(sent));
+
+            Assert.Equal(RfidServiceBankId.TID, read.Banks[0].BankId);
+            Assert.Throws<Newtonsoft.Json.JsonSerializationException>(() => ObjectSerializer.Deserialize("{\"$type\":\"System.Text.StringBuilder, mscorlib\"}"));
         }
     }
 }

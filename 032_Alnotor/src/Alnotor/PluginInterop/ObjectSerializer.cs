@@ -15,7 +15,8 @@ namespace Alnotor.PluginInterop
 		static ISerializationBinder _customBinder = new NoAssemblySerializationBinder();
 
 		/// <summary>
-		/// Binder to change AssemblyName to search for executable Assembly in different versions of plugins
+		/// Binder to change AssemblyName to search for executable Assembly in different versions of plugins;
+		/// it binds only the types that the bridge's messages carry (IsMessageType), any other is not resolved
 		/// </summary>
 		public class NoAssemblySerializationBinder: DefaultSerializationBinder
 		{
@@ -27,7 +28,7 @@ namespace Alnotor.PluginInterop
 				{
                     System.Type typeResult = base.BindToType(assemblyName, typeName);
 					if (typeResult != null)
-						return typeResult;
+						return IsMessageType(typeResult) ? typeResult : null;
 					if (string.IsNullOrEmpty(typeName))
 						return null;
 				}
@@ -40,8 +41,23 @@ namespace Alnotor.PluginInterop
 					{
 						_cacheType.Add(typeName, result);
 					}
-					return result;
+					return result != null && IsMessageType(result) ? result : null;
 				}
+			}
+
+			/// <summary>
+			/// The bridge's own types (results, RFID commands), the exception of a failed call, enums, primitives,
+			/// strings, and lists and arrays of them
+			/// </summary>
+			private static bool IsMessageType(Type type)
+			{
+				if (type.IsArray)
+					return IsMessageType(type.GetElementType());
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+					return IsMessageType(type.GetGenericArguments()[0]);
+				return type.Assembly == typeof(ObjectSerializer).Assembly || typeof(Exception).IsAssignableFrom(type)
+					|| type.IsEnum || type.IsPrimitive || type == typeof(string) || type == typeof(object)
+					|| type.FullName == "System.Collections.ListDictionaryInternal"; // an exception's Data
 			}
 
 			private Type GetTypeInternal(string typeName)
