@@ -191,6 +191,29 @@ namespace Enterprise.Tests
             Assert.Contains(partner, serializer.Serialize(read));
         }
 
+        // The 1C HTTP client signing in as a Windows user whose logon fails (wrong password or domain) sends nothing.
+        [Fact]
+        public void Http_client_with_a_failed_windows_logon_sends_no_request()
+        {
+            var listener = new System.Net.HttpListener();
+            string url = "http://127.0.0.1:" + CassiniTests.FreePort() + "/";
+            listener.Prefixes.Add(url);
+            listener.Start();
+            try
+            {
+                var received = listener.GetContextAsync();
+                var client = new Alnotor.Connectivity.OneC.Http1CClient.AlnotorHttpExtension { Url = url + "hs", Timeout = 3000 };
+                client.SetUserNamePassword("win:store@nodomain", "wrong");
+
+                Assert.Throws<InvalidOperationException>(() => client.InvokeWithInpersonation("Ping", "{}", ""));
+                Assert.False(received.Wait(300));
+            }
+            finally
+            {
+                listener.Close();
+            }
+        }
+
         // An XML element with a text value and two attributes, and repeated valued elements followed by another
         // element, convert to JSON: the text once, the array under its own name.
         [Fact]

@@ -108,8 +108,8 @@ namespace Alnotor.Connectivity.OneC.Http1CClient
             }
             catch (Exception ex)
             {
-                // A failed logon is only logged and leaves newId null, so the next call goes out
-                // without impersonation and retries the logon.
+                // A failed logon is only logged and leaves newId null; the next call retries the
+                // logon and, failing again, is not sent (GetWebRequest).
                 Alnotor.Log.Write(ex);
 
             }
@@ -252,7 +252,10 @@ namespace Alnotor.Connectivity.OneC.Http1CClient
             if (UseWinAuth == true)
             {
                 // DefaultCredentials belong to the current thread's identity, which inside
-                // InvokeWithInpersonation is the impersonated user.
+                // InvokeWithInpersonation is the impersonated user. Without a logon they would be
+                // the process's own, so the request is not sent.
+                if (newId == null)
+                    throw new InvalidOperationException("The Windows logon of '" + username + "' failed; the request is not sent");
                 request.Credentials = System.Net.CredentialCache.DefaultCredentials;
             }
 
