@@ -7,6 +7,7 @@ using Alnotor.Compact.Hardware.Space_ONE;
 using Alnotor.Warehouse.Compact.Newland;
 using Android.App;
 using Android.Content;
+using App.Torrador.Barcodetray;
 using Xunit;
 using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
 
@@ -14,7 +15,8 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// 014's intent-based scanners over the client (Alnotor.Compact.Hardware): the vendor scanner service's broadcast
-    /// reaches the client's scan event with the code and the type the driver maps its symbology to.
+    /// reaches the client's scan event with the code and the type the driver maps its symbology to; a setting read from
+    /// the barcode tray's service comes back as the service sends it.
     /// </summary>
     public class HardwareScannerTests
     {
@@ -26,6 +28,24 @@ namespace Enterprise.Tests
 
         [Fact]
         public void RalsaNoScanner_TakesAScanAfterTheFirstTurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").RalsaNoScanner_TakesAScanAfterTheFirstTurnOn(); }
+
+        [Fact]
+        public void RalsaNoTray_CouponReportReadsBackAsTheTraySendsIt()
+        {
+            var tray = new IBarcodeInterfaceStub.Proxy(new CouponReportTray());
+            Assert.Equal<object>(2, tray.SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report());
+        }
+
+        /// <summary>The barcode tray's service, whose coupon report setting is 2 (of the values its setter takes).</summary>
+        class CouponReportTray : Android.OS.Binder
+        {
+            protected override bool OnTransact(int code, Android.OS.Parcel data, Android.OS.Parcel reply, Android.OS.TransactionFlags flags)
+            {
+                reply.WriteNoException();
+                reply.WriteInt(2);
+                return true;
+            }
+        }
 
         [Fact]
         public void AtolOsReceiver_MapsTheSymbologyName() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").AtolOsReceiver_MapsTheSymbologyName(); }

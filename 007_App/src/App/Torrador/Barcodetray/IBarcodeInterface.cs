@@ -679,7 +679,7 @@ namespace App.Torrador.Barcodetray
         /// JAN UCC Coupon ExtendedCode.
         /// </summary>
         /// <returns></returns>
-        bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
+        int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
 
         /// <summary>
         /// Code 128 Length 1 Setting option. The barcode scanner will only

@@ -998,9 +998,9 @@ namespace App.Torrador.Barcodetray
 				case 103:
 				{
 					data.EnforceInterface (descriptor);
-					bool _result = this.SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report ();
+					int _result = this.SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report ();
 					reply.WriteNoException ();
-					reply.WriteInt ((_result) ? 1 : 0);
+					reply.WriteInt (_result);
 					return true;
 				}
 				case 104:

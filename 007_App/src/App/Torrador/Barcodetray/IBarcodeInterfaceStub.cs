@@ -126,7 +126,7 @@ namespace App.Torrador.Barcodetray
 		public abstract bool SE4750_GetUPC_EAN_JAN_EAN8_JAN8_Extend();
 		public abstract int SE4750_GetUPC_EAN_JAN_BooklandISBNFormat();
 		public abstract bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Extended_Code();
-		public abstract bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
+		public abstract int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
 		public abstract bool SE4750_SetCode128Length1(int nLength);
 		public abstract bool SE4750_SetCode128Length2(int nLength);
 		public abstract bool SE4750_SetISBTConcatencation(int nConcatenation);

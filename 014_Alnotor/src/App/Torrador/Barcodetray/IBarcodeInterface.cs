@@ -254,7 +254,7 @@ namespace App.Torrador.Barcodetray
 
         bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Extended_Code();
 
-        bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
+        int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
 
         bool SE4750_GetUPC_EAN_JAN_8_CheckDigit();
 

@@ -653,19 +653,19 @@ namespace App.Torrador.Barcodetray
             }
 
             /// <summary>
-            /// Reads the coupon report setting as a bool. Any nonzero reply gives true.
+            /// Reads the coupon report setting, the value its setter takes.
             /// </summary>
-            public bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report()
+            public int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report()
             {
                 Android.OS.Parcel _data = Android.OS.Parcel.Obtain();
                 Android.OS.Parcel _reply = Android.OS.Parcel.Obtain();
-                bool _result = false;
+                int _result = 0;
                 try
                 {
                     _data.WriteInterfaceToken(IBarcodeInterfaceStub.descriptor);
                     remote.Transact(IBarcodeInterfaceStub.TransactionSE4750_GetUPC_EAN_JAN_UCC_Coupon_Report, _data, _reply, (Android.OS.TransactionFlags)0);
                     _reply.ReadException();
-                    _result = (0 != _reply.ReadInt());
+                    _result = _reply.ReadInt();
                 }
                 finally
                 {

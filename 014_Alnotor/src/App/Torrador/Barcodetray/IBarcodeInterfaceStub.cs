@@ -1249,7 +1249,7 @@ namespace App.Torrador.Barcodetray
         public abstract bool SE4750_GetUPC_EAN_JAN_EAN8_JAN8_Extend();
         public abstract int SE4750_GetUPC_EAN_JAN_BooklandISBNFormat();
         public abstract bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Extended_Code();
-        public abstract bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
+        public abstract int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report();
         public abstract bool SE4750_GetUPC_EAN_JAN_8_CheckDigit();
         public abstract bool SE4750_GetUPC_EAN_JAN_13_CheckDigit();
         public abstract bool SE4750_SetCode128Length1(int nLength);
