@@ -604,16 +604,16 @@ namespace App.Torrador.Barcodetray
                 return __rval;
             }
 
-            public bool SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report()
+            public int SE4750_GetUPC_EAN_JAN_UCC_Coupon_Report()
             {
                 var _data = Parcel.Obtain();
                 var _reply = Parcel.Obtain();
-                bool __rval = default(bool);
+                int __rval = default(int);
                 try {
                     _data.WriteInterfaceToken(descriptor);
                     remote.Transact(IBarcodeInterfaceStub.TransactionSE4750_GetUPC_EAN_JAN_UCC_Coupon_Report, _data, _reply, 0);
                     _reply.ReadException();
-                    __rval = (_reply.ReadInt() != 0);
+                    __rval = _reply.ReadInt();
 
                 } finally {
                     _reply.Recycle();
