@@ -25,9 +25,10 @@ namespace Enterprise.Tests
 	/// the device's Scan with the SDK's symbology name mapped, and the next scan does so after a handler failed on one; so
 	/// does the InfoWedge data broadcast of the Dorvator MC62; the iData 25 scanner service's result reaches it with its
 	/// code id mapped, and nothing after the device is disposed; the Emdoor RT36L's bundled result maps its code id, EAN-13
-	/// by the code's length; the Cilico M85 takes the type from the first extra that maps (UPC-A refined by the length),
-	/// else from the code's length, and drops reads while off; the Poscenter scanner's broadcast without its type extra
-	/// reaches Scan as the unknown type; the RalsaNo scanner turned on after its start takes the barcode tray's broadcast.
+	/// by the code's length; the Emdoor RT42G shows the settings alert it is given at the first start; the Cilico M85
+	/// takes the type from the first extra that maps (UPC-A refined by the length), else from the code's length, and
+	/// drops reads while off; the Poscenter scanner's broadcast without its type extra reaches Scan as the unknown type;
+	/// the RalsaNo scanner turned on after its start takes the barcode tray's broadcast.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -71,6 +72,9 @@ namespace Enterprise.Tests
 		public void EmdoorRT36L_BundledResultMapsItsCodeIdByLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdoorRT36L_BundledResultMapsItsCodeIdByLength(); }
 
 		[Fact]
+		public void EmdoorRT42G_FirstStartShowsTheSettingsAlertItIsGiven() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").EmdoorRT42G_FirstStartShowsTheSettingsAlertItIsGiven(); }
+
+		[Fact]
 		public void CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength(); }
 
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
@@ -96,6 +100,8 @@ namespace Enterprise.Tests
 
 			public void EmdoorRD40TE_BroadcastReachesTheDevicesScanAndTheScannerStaysOn()
 			{
+				// the scanner's settings notice was shown at an earlier start (a first start shows it and waits)
+				Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().PutString("isFirstRun", "false").Commit();
 				var device = new RD40TE_MobileComputer(Application.Context);
 				var scanned = new System.Collections.Generic.List<string>();
 				int type = 0;
@@ -151,6 +157,28 @@ namespace Enterprise.Tests
 
 				Assert.Equal(new[] { "4607001234561 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13, "4607001234561 12 " + (int)client::Alnotor.Barcoding.BarcodeType.EAN13_2, "ABC-1 -1" }, scanned);
 				device.Scanner.Dispose();
+			}
+
+			public void EmdoorRT42G_FirstStartShowsTheSettingsAlertItIsGiven()
+			{
+				Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Application.Context).Edit().Remove("isFirstRun").Commit();
+				// the (modal) notice is noted and closed
+				string shown = null;
+				var closer = new System.Windows.Forms.Timer { Interval = 100 };
+				closer.Tick += (sender, e) =>
+				{
+					foreach (var box in System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OfType<client::Alnotor.CompactForms.MessageBox>(System.Windows.Forms.Application.OpenForms)))
+					{
+						shown = box.Message;
+						box.Close();
+					}
+				};
+				closer.Start();
+				var scanner = new RT42GScanner(Application.Context, "Turn the widget input mode off.");
+				closer.Stop();
+
+				Assert.Equal("Turn the widget input mode off.", shown);
+				scanner.Dispose();
 			}
 
 			public void CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength()

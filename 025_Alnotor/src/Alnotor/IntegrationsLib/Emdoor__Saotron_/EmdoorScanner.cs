@@ -46,12 +46,13 @@ namespace Alnotor.IntegrationsLib.Emdoor__Saotron_
         /// <summary>
         /// ChangeSettingsAlert and BarcodeIntentFilter are virtual members called during base
         /// construction. Subclass constructor bodies have not run yet, so a value assigned in a
-        /// subclass constructor is not seen here.
+        /// subclass constructor is not seen here: a subclass hands its alert in as changeSettingsAlert.
         /// </summary>
-        public EmdoorScanner(Context context)
+        public EmdoorScanner(Context context, string changeSettingsAlert = null)
         {
             isNeedTurnOnAfterResume = false;
             _context = context;
+            ChangeSettingsAlert = changeSettingsAlert;
             // The first-run flag lives in the app's default shared preferences and is shared by
             // every scanner type. The alert therefore shows at most once per install, not once per
             // device model.

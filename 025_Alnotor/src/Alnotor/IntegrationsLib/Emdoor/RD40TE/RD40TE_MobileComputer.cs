@@ -4,7 +4,7 @@ namespace Alnotor.IntegrationsLib.Emdoor.RD40TE
     {
         protected override string Model => "RTT40";
         /// <summary>
-        /// This alert is passed to the scanner, but it is assigned after the base first-run check.
+        /// This alert is passed to the scanner, whose base shows it on first run.
         /// </summary>
         static string _settingsAlertMessage = "To scan correctly, you need to launch the 'Scanner configuration' application, enter the 'General Settings' menu and turn off the 'Widget input mode' option.";
 

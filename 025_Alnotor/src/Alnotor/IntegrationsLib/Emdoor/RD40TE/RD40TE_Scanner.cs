@@ -32,14 +32,13 @@ namespace Alnotor.IntegrationsLib.Emdoor.RD40TE
         /// The keys of _packageLaunchIntent are lowercase package names mapped to full activity
         /// names, and lookups lowercase before matching.
         /// </summary>
-        public RD40TE_Scanner(Context context, string settingsAlertMessage) : base(context)
+        public RD40TE_Scanner(Context context, string settingsAlertMessage) : base(context, settingsAlertMessage)
         {            
             _isSettingsAvailable = true;
             _packageLaunchIntent = new Dictionary<string, string>()
             {
                 { "com.bld.settings.scan", "com.bld.settings.scan.ui.MainActivity" },
             };
-            ChangeSettingsAlert = settingsAlertMessage;
         }
 
         public RD40TE_Scanner(Context context) : base(context)

@@ -191,15 +191,13 @@ namespace Alnotor.IntegrationsLib.Emdoor.RT36L
 
         /// <summary>
         /// The package is set before the try block so it is valid even if registration throws. The
-        /// alert assigned here comes after the base constructor has already checked it on first
-        /// run.
+        /// alert goes to the base constructor, which shows it on first run.
         /// </summary>
-        public RT42GScanner(Context context, string settingsAlertMessage = "") : base(context)
+        public RT42GScanner(Context context, string settingsAlertMessage = "") : base(context, settingsAlertMessage)
         {
             _settingsPackageName = "com.bld.settings.scan";
             try
             {
-                ChangeSettingsAlert = settingsAlertMessage;
                 // The base constructor has already registered the receiver, so this call is a
                 // no-op because of the flag guard.
                 RegisterReceiver();
