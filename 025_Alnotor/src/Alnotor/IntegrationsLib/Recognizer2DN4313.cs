@@ -350,8 +350,11 @@ partial class Recognizer2DN4313
 				barcodeInterface.N4313_SetCode39FullASCII (value);
 				return true;
 			case Recognizer.RecognizerSymbology.Codabar:
+				barcodeInterface.N4313_SetCodabarTransmitStartStopChar (value);
+				return true;
 			case Recognizer.RecognizerSymbology.DataMatrix:
 			case Recognizer.RecognizerSymbology.PDF417:
+				return false;
 			case Recognizer.RecognizerSymbology.Interleaved2of5:
 				barcodeInterface.N4313_SetInterleaved2of5ConvertITFTo14Digit (value);
 				barcodeInterface.N4313_SetInterleaved2of5FollettFormatting (value);
@@ -594,8 +597,11 @@ partial class Recognizer2DN4313
 				value = barcodeInterface.N4313_GetCode39FullASCII();
 				return true;
 			case RecognizerSymbology.Codabar:
+				value = barcodeInterface.N4313_GetCodabarTransmitStartStopChar();
+				return true;
 			case RecognizerSymbology.DataMatrix:
 			case RecognizerSymbology.PDF417:
+				return false;
 			case RecognizerSymbology.Interleaved2of5:
 				value = barcodeInterface.N4313_GetInterleaved2of5ConvertITFTo14Digit();
 				value = barcodeInterface.N4313_GetInterleaved2of5FollettFormatting();
