@@ -121,6 +121,14 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void PathCallWithADigitLiteralTakesTheIntOverload()
+        {
+            // Math.Max has overloads for int, long, double, ...: the digit literals take the int one, as C# does.
+            object max = Evaluation.Evaluate(null, "global::System.Math.Max(3, 5)");
+            Assert.Equal(5, max);
+        }
+
+        [Fact]
         public void XamlLabelTemplateStartingWithAnXmlDeclarationIsXaml()
         {
             string xaml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<FlowDocumentReportTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" />";

@@ -145,6 +145,9 @@ namespace Alnotor {
             return null;
         }
 
+        static readonly Type[] numericTypes = { typeof(int), typeof(uint), typeof(double), typeof(float), typeof(long), typeof(ulong),
+                                            typeof(short), typeof(ushort), typeof(byte), typeof(sbyte) };
+
         /// <summary>
         /// Arguments may only be double-quoted strings or literals that start with a digit. Commas
         /// split arguments even inside quotes, and no-argument calls are handled elsewhere.
@@ -199,11 +202,16 @@ namespace Alnotor {
                     // Every numeric literal is read as double and later converted to the chosen
                     // parameter type, so "3" can bind to an int parameter.
                     argValues[i] = Double.Parse(arg);
-                    MatchParameterAny(mis, misParams, i, typeof(int), typeof(uint), typeof(double), typeof(float), typeof(long), typeof(ulong),
-                                            typeof(short), typeof(ushort), typeof(byte), typeof(sbyte));
+                    MatchParameterAny(mis, misParams, i, numericTypes);
                 } else
                     throw new ArgumentException();
             }
+
+            // A digit literal fits every numeric overload; of several, the one taking the first type
+            // of numericTypes (int) wins.
+            for (int i = 0; i < args.Length && mis.Count > 1; i++)
+                if (argValues[i] is double)
+                    PreferParameter(mis, misParams, i, numericTypes);
 
             if (mis.Count == 0)
                 return null;
@@ -235,6 +243,21 @@ namespace Alnotor {
                     mis.RemoveAt(i);
                     misParams.RemoveAt(i);
                     i--;
+                }
+        }
+
+        static void PreferParameter(List<System.Reflection.MethodInfo> mis, List<System.Reflection.ParameterInfo[]> misParams,
+                      int parameterIndex, params Type[] parameterTypes) {
+            // The first type that some candidate takes exactly keeps only the candidates taking it.
+            foreach (var type in parameterTypes)
+                if (misParams.Any((p) => p[parameterIndex].ParameterType == type)) {
+                    for (int i = 0; i < mis.Count; i++)
+                        if (misParams[i][parameterIndex].ParameterType != type) {
+                            mis.RemoveAt(i);
+                            misParams.RemoveAt(i);
+                            i--;
+                        }
+                    return;
                 }
         }
 
