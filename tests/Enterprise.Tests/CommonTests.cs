@@ -129,6 +129,13 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void PathCallWithAStringLiteralTakesTheStringOverload()
+        {
+            // String.Equals takes a string or an object: the quoted literal takes the string one.
+            Assert.Equal(true, Evaluation.Evaluate("Done", "Equals(\"Done\")"));
+        }
+
+        [Fact]
         public void XamlLabelTemplateStartingWithAnXmlDeclarationIsXaml()
         {
             string xaml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<FlowDocumentReportTemplate xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" />";

@@ -208,10 +208,12 @@ namespace Alnotor {
             }
 
             // A digit literal fits every numeric overload; of several, the one taking the first type
-            // of numericTypes (int) wins.
+            // of numericTypes (int) wins. A quoted literal prefers a string parameter to an object one.
             for (int i = 0; i < args.Length && mis.Count > 1; i++)
                 if (argValues[i] is double)
                     PreferParameter(mis, misParams, i, numericTypes);
+                else
+                    PreferParameter(mis, misParams, i, typeof(string));
 
             if (mis.Count == 0)
                 return null;
