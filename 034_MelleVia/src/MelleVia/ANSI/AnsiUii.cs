@@ -29,11 +29,10 @@ namespace MelleVia.ANSI
 		public bool Optimized { get; set; }
 
 		/// <summary>
-		/// The setter stores only while Optimized is true. Otherwise the assignment is dropped
-		/// without error.
+		/// The setter stores under the current scheme, as LocationCode's does.
 		/// </summary>
 		[RfidField(RfidBankId.EPC)]
-		public String AssetId { get { return this[DataIdentifier.ID_11S.IDString]; } set { if (Optimized) this[DataIdentifier.ID_11S.IDString] = value; } }
+		public String AssetId { get { return this[DataIdentifier.ID_11S.IDString]; } set { this[DataIdentifier.ID_11S.IDString] = value; } }
 
 		[RfidField(RfidBankId.EPC)]
 		public String LocationCode { get { return this[DataIdentifier.ID_26L.IDString]; } set { this[DataIdentifier.ID_26L.IDString] = value; } }
