@@ -75,6 +75,32 @@ namespace Enterprise.Tests
             Assert.Equal(unchecked((int)0x9ABCDEF0), back.KillPassword);
         }
 
+        /// <summary>An ANSI UII on the full OID scheme keeps the asset id it is given and encodes it, as it does the
+        /// location code.</summary>
+        [Fact]
+        public void AnsiUiiOnTheFullOidSchemeKeepsAndEncodesItsAssetId()
+        {
+            var uii = new MelleVia.ANSI.AnsiUii { Optimized = false };
+            uii.LocationCode = "B7";
+            int withoutAssetId = uii.Encode(false).Length;
+            uii.AssetId = "A123";
+            Assert.Equal("A123", uii.AssetId);
+            Assert.Equal("26L=B7, 11S=A123", uii.GetEncodedDataDescription());
+            Assert.True(uii.Encode(false).Length > withoutAssetId);
+        }
+
+        /// <summary>An SGTIN filter value's subtype is its own: 4 (an inner pack) and 5 (reserved) each give their own
+        /// name and description, and the subtypes number as the filter values do.</summary>
+        [Fact]
+        public void SgtinFilterValuesGiveTheirOwnSubtypes()
+        {
+            Assert.Equal("PackTradeItemGrouping", EpcFilterValue.SGTIN_PackTradeItemGrouping.ObjectSubType.ToString());
+            Assert.Equal("Упаковка для траспортировки", MelleVia.Extensions.GetDescription(EpcFilterValue.SGTIN_PackTradeItemGrouping.ObjectSubType));
+            Assert.Equal("Reserved2", EpcFilterValue.SGTIN_Reserved2.ObjectSubType.ToString());
+            for (byte value = 0; value < 8; value++)
+                Assert.Equal(value, (int)EpcFilterValue.GetValue(EpcScheme.SGTIN, value).ObjectSubType);
+        }
+
         /// <summary>135's ISO memory bank coding (the client's build): a value in the 6-bit coding, capitals with an '@',
         /// reads back whole.</summary>
         [Fact]

@@ -78,118 +78,118 @@ namespace MelleVia
         PackTradeItemGrouping = 4,
 
         [ObjectIdentityDescription("Зарезервировано")]
-        Reserved2 = 4,
+        Reserved2 = 5,
 
         [ObjectIdentityDescription("Контейнер/Паллета")]
-        UnitLoad = 5,
+        UnitLoad = 6,
 
         [ObjectIdentityDescription("Составная часть объекта")]
-        UnitInsideTradeItem = 6,
+        UnitInsideTradeItem = 7,
 
         [ObjectIdentityDescription("Для продажи, любой")]
-        AcquisitionItem_Unspecified = 7,
+        AcquisitionItem_Unspecified = 8,
 
         [ObjectIdentityDescription("Для автоматизированной продажи, любой")]
-        AcquisitionItem_AutomatedProcess = 8,
+        AcquisitionItem_AutomatedProcess = 9,
 
         [ObjectIdentityDescription("Для ручной продажи")]
-        AcquisitionItem_ManualProcess = 9,
+        AcquisitionItem_ManualProcess = 10,
 
         [ObjectIdentityDescription("Для продажи (зарезервированно)")]
-        AcquisitionItem_FutureUse = 10,
+        AcquisitionItem_FutureUse = 11,
 
         [ObjectIdentityDescription("Для выдачи на руки, любой")]
-        ItemForCirculation_Unspecified = 11,
+        ItemForCirculation_Unspecified = 12,
 
         [ObjectIdentityDescription("Для выдачи на руки, для автмоатической сортировки")]
-        ItemForCirculation_ForAutomaticSorting = 12,
+        ItemForCirculation_ForAutomaticSorting = 13,
 
         [ObjectIdentityDescription("Для выдачи на руки, не для автмоатической сортировки")]
-        ItemForCirculation_NotForAutomaticSorting = 13,
+        ItemForCirculation_NotForAutomaticSorting = 14,
 
         [ObjectIdentityDescription("Для выдачи на руки (зарезервированно)")]
-        ItemForCirculation_FutureUse = 14,
+        ItemForCirculation_FutureUse = 15,
 
         [ObjectIdentityDescription("Не для выдачи на руки, любой")]
-        ItemNotForCirculation_Unspecified = 15,
+        ItemNotForCirculation_Unspecified = 16,
 
         [ObjectIdentityDescription("Не для выдачи на руки (зарезервированно)")]
-        ItemNotForCirculation_FutureUse = 16,
+        ItemNotForCirculation_FutureUse = 17,
 
         [ObjectIdentityDescription("Для внутреннего использования, любой")]
-        ForLocalUse_Unspecified = 17,
+        ForLocalUse_Unspecified = 18,
 
         [ObjectIdentityDescription("Для внутреннего использования (зарезервированно)")]
-        ForLocalUse_FutureUse = 18,
+        ForLocalUse_FutureUse = 19,
 
         [ObjectIdentityDescription("Для внутреннего использования, любой")]
-        ForLocalUse2_Unspecified = 19,
+        ForLocalUse2_Unspecified = 20,
 
         [ObjectIdentityDescription("Для внутреннего использования (зарезервированно)")]
-        ForLocalUse2_FutureUse = 20,
+        ForLocalUse2_FutureUse = 21,
 
         [ObjectIdentityDescription("Не определено (зарезервированно)")]
-        ForFutureUse_Unspecified = 21,
+        ForFutureUse_Unspecified = 22,
 
         [ObjectIdentityDescription("Не определено (зарезервированно)")]
-        ForFutureUse_FutureUse = 22,
+        ForFutureUse_FutureUse = 23,
 
         /// <summary>
         /// Used when no type information is present. This is separate from Unknown (-1).
         /// </summary>
         [ObjectIdentityDescription("Информация о типе отсутствует")]
-        NoInformation = 23,
+        NoInformation = 24,
 
         [ObjectIdentityDescription("Списанный объект, любой")]
-        DiscardedItem_Unspecified = 24,
+        DiscardedItem_Unspecified = 25,
 
         [ObjectIdentityDescription("Списанный объект, подлежит продаже")]
-        DiscardedItem_ForSale = 25,
+        DiscardedItem_ForSale = 26,
 
         [ObjectIdentityDescription("Списанный объект, продан")]
-        DiscardedItem_Sold = 26,
+        DiscardedItem_Sold = 27,
 
         [ObjectIdentityDescription("Списанный объект, для утилизации)")]
-        DiscardedItem_ForDisposal = 27,
+        DiscardedItem_ForDisposal = 28,
 
         [ObjectIdentityDescription("Списанный объект (зарезервированно)")]
-        DiscardedItem_FutureUse = 28,
+        DiscardedItem_FutureUse = 29,
 
         /// <summary>
         /// The patron card, library equipment, circulation and discarded-item groups each begin
         /// with an "Unspecified" value. They end with a "FutureUse" value for reserved codes.
         /// </summary>
         [ObjectIdentityDescription("Читательский билет, любой")]
-        PatronCard_Unspecified = 29,
+        PatronCard_Unspecified = 30,
 
         [ObjectIdentityDescription("Читательский билет, взрослый")]
-        PatronCard_Adult = 30,
+        PatronCard_Adult = 31,
 
         [ObjectIdentityDescription("Читательский билет, подростковый")]
-        PatronCard_Young = 31,
+        PatronCard_Young = 32,
 
         [ObjectIdentityDescription("Читательский билет, для ребенка")]
-        PatronCard_Child = 32,
+        PatronCard_Child = 33,
 
         [ObjectIdentityDescription("Читательский билет, зарезервированно")]
-        PatronCard_FutureUse = 33,
+        PatronCard_FutureUse = 34,
 
         [ObjectIdentityDescription("Библиотечное оборудование, любое")]
-        LibraryEquipment_Unspecified = 34,
+        LibraryEquipment_Unspecified = 35,
 
         [ObjectIdentityDescription("Библиотечное оборудование, компьютер")]
-        LibraryEquipment_PersonalComputer = 35,
+        LibraryEquipment_PersonalComputer = 36,
 
         [ObjectIdentityDescription("Библиотечное оборудование, видеопроектор")]
-        LibraryEquipment_VideoProjector = 36,
+        LibraryEquipment_VideoProjector = 37,
 
         [ObjectIdentityDescription("Библиотечное оборудование, кинопроектор")]
-        LibraryEquipment_OverheadProjector = 37,
+        LibraryEquipment_OverheadProjector = 38,
 
         [ObjectIdentityDescription("Библиотечное оборудование, доска")]
-        LibraryEquipment_Whiteboard = 38,
+        LibraryEquipment_Whiteboard = 39,
 
         [ObjectIdentityDescription("Библиотечное оборудование (зарезервированно)")]
-        LibraryEquipment_FutureUse = 39,
+        LibraryEquipment_FutureUse = 40,
     }
 }

@@ -169,7 +169,7 @@ namespace MelleVia.GS1
 
                 if (this == SGTIN_Reserved2)
                 {
-                    return ObjectIdentitySubType.PackTradeItemGrouping;
+                    return ObjectIdentitySubType.Reserved2;
                 }
 
                 if (this == SGTIN_PackTradeItemGrouping)
