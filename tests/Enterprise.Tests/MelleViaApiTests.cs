@@ -100,5 +100,18 @@ namespace Enterprise.Tests
             Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
             Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
         }
+
+        /// <summary>Each COM interface and class of MelleVia.Api has its own Guid, so registering it gives each its own
+        /// IID or CLSID (the reader collection's and the reader settings collection's among them).</summary>
+        [Fact]
+        public void ComTypesOfTheApiEachHaveTheirOwnGuid()
+        {
+            Assembly asm = Api().GetType().Assembly;
+            var shared = asm.GetTypes()
+                .Where(t => t.IsPublic && t.GetCustomAttributes(typeof(GuidAttribute), false).Length > 0)
+                .GroupBy(t => t.GUID).Where(g => g.Count() > 1)
+                .Select(g => string.Join(", ", g.Select(t => t.FullName))).ToList();
+            Assert.Empty(shared);
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace MelleVia
 	/// List of RFID reader settings
 	/// </summary>
 
-	[Guid( "CA69A0FB-BE15-4c3b-896E-7A011EE8749D" ), ComVisible( true )]
+	[Guid( "AB809388-5D80-4245-A1B9-30C212ADBAF2" ), ComVisible( true )]
 	public interface IRfidReaderInfoCollection
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace MelleVia
 	/// <summary>
 	/// List of RFID reader settings
 	/// </summary>
-	[ComVisible( true ), Guid( "D9185C03-4FDA-4771-9184-533170843F14" )]
+	[ComVisible( true ), Guid( "D579A7E4-7330-4B84-A901-9733FCD43A91" )]
 	public class RfidReaderInfoCollection : System.Collections.Generic.List<RfidReaderInfo>, IRfidReaderInfoCollection
 	{
 	}
