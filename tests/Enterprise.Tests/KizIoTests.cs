@@ -40,5 +40,20 @@ namespace Enterprise.Tests
             Assert.Equal("Milk", info.Name);
             Assert.Null(info.Brand);
         }
+
+        /// <summary>A page of marked KIZes read as LoadAllStockedMarkedKiz reads it: a record without a marking date is
+        /// read with the empty date, beside one that has its date; a waybill (the other copy of the converter) too.</summary>
+        [Fact]
+        public void MarkedKizWithoutAMarkingDateIsRead()
+        {
+            var page = Newtonsoft.Json.Linq.JObject.Parse(
+                "{\"results\":[{\"kiz\":\"RU-1\",\"markedDate\":null},{\"kiz\":\"RU-2\",\"markedDate\":\"2021-12-14T16:00:00\"}]}");
+            var list = page["results"].Select(item => item.ToObject<StockedMarkedKizFromGism>()).ToList();
+
+            Assert.Equal("RU-1", list[0].Kiz);
+            Assert.Equal(default(System.DateTime), list[0].MarkedDate);
+            Assert.Equal(new System.DateTime(2021, 12, 14, 16, 0, 0), list[1].MarkedDate);
+            Assert.Equal(default(System.DateTime), Newtonsoft.Json.JsonConvert.DeserializeObject<WayBillInSingle>("{\"wbid\":1,\"DocRegDate\":\"\"}").DocRegDate);
+        }
     }
 }

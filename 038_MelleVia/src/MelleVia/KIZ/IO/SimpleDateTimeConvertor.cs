@@ -18,8 +18,9 @@ namespace MelleVia.KIZ.IO
             if (DateTime.TryParse(reader.Value?.ToString(), out var date))
                 return date;
 
-            // Any text that does not parse becomes null instead of raising an error.
-            return null;
+            // Any text that does not parse becomes null instead of raising an error, or the empty
+            // date for a DateTime property, which cannot hold null.
+            return objectType == typeof(DateTime) ? (object)default(DateTime) : null;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -4,7 +4,7 @@ namespace MelleVia.KIZ.IO.JsonConverters
 	{
 		/// <summary>
 		/// Returns null instead of throwing when the text is missing or not a date, so an empty
-		/// string yields null.
+		/// string yields null; for a DateTime property, which cannot hold null, the empty date.
 		/// </summary>
 		public override object ReadJson(Newtonsoft.Json.JsonReader reader, System.Type objectType, object existingValue, Newtonsoft.Json.JsonSerializer serializer)
 		{
@@ -23,7 +23,7 @@ namespace MelleVia.KIZ.IO.JsonConverters
 			// machines.
 			if (!System.DateTime.TryParse((string)obj, out result))
 			{
-				return null;
+				return objectType == typeof(System.DateTime) ? (object)default(System.DateTime) : null;
 			}
 			return result;
 		}
