@@ -41,11 +41,12 @@ namespace MelleVia
 
         #region Реконнект
         /// <summary>
-        /// Retries action until it completes without an OctaneSdkException. There is no upper
-        /// limit: the first four attempts follow each other at once, then each further attempt
+        /// Retries action until it completes without an OctaneSdkException, up to maxAttempts
+        /// times (no limit by default); the OctaneSdkException of the last attempt then reaches the
+        /// caller. The first four attempts follow each other at once, then each further attempt
         /// waits 3000 ms. Exceptions of other types are not caught and leave the loop.
         /// </summary>
-        private static void TryCatchQueryLoop(Action action, Action catchAction = null)
+        private static void TryCatchQueryLoop(Action action, Action catchAction = null, int maxAttempts = int.MaxValue)
         {
             bool success = false;
             int attempt = 0;
@@ -61,8 +62,11 @@ namespace MelleVia
                 {
                     Log.Write("Impinj Reader Wrapper OctaneSdkException: ", e);
 
-                    // catchAction runs after every failed attempt, before the next try; Execute
-                    // passes Reconnect here.
+                    if (attempt >= maxAttempts)
+                        throw;
+
+                    // catchAction runs after every failed attempt but the last, before the next try;
+                    // Execute passes Reconnect here.
                     if (catchAction != null)
                         catchAction.Invoke();
                 }
@@ -283,6 +287,8 @@ namespace MelleVia
         /// <summary>
         /// Runs action against the current SDK reader. After a failure it reconnects and retries,
         /// so the call may end up on a different ImpinjReader instance than the one it started on.
+        /// A call that still fails on its fourth attempt, after three reconnects, fails for good:
+        /// its OctaneSdkException reaches the caller.
         /// The default of T is returned only if action never assigned a value.
         /// </summary>
         private T Execute<T>(Func<ImpinjReader, T> action)
@@ -296,7 +302,7 @@ namespace MelleVia
             () =>
             {
                 Reconnect();
-            });
+            }, 4);
             return value;
         }
 

@@ -144,10 +144,12 @@ namespace Impinj.OctaneSdk
         {
         }
 
+        /// <summary>As the reader does, refuses an id that names no op sequence.</summary>
         public void DeleteOpSequence(uint sequenceId)
         {
             lock (_sequences)
-                _sequences.RemoveAll(s => s.Id == sequenceId);
+                if (_sequences.RemoveAll(s => s.Id == sequenceId) == 0)
+                    throw new OctaneSdkException("No op sequence with id " + sequenceId + ".");
         }
 
         public void DeleteAllOpSequences()

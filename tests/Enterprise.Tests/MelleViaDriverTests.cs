@@ -79,6 +79,19 @@ namespace Enterprise.Tests
                 InventoryIds(reader, "30351930644B50C0000003E9", "311519306400000001000000"));
             Call(reader, "Disconnect");
         }
+
+        /// <summary>071's reader wrapper: a call the reader refuses for good (deleting an op sequence it does not hold)
+        /// fails to its caller after its reconnects instead of reconnecting for ever.</summary>
+        [Fact]
+        public void ImpinjWrapperCallRefusedForGoodReachesTheCaller()
+        {
+            var wrapper = new MelleVia.ImpinjReaderWrapper();
+            wrapper.Connect("127.0.0.1", 5084);
+            var call = System.Threading.Tasks.Task.Run(() => wrapper.DeleteOpSequence(4711));
+
+            Assert.Equal(0, System.Threading.Tasks.Task.WaitAny(new[] { call }, 30000));
+            Assert.IsType<Impinj.OctaneSdk.OctaneSdkException>(call.Exception.InnerException);
+        }
     
         [Fact]
         public void MotorolaDriverInventoriesItsStandInsTags()
