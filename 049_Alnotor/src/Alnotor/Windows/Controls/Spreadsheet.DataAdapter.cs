@@ -172,17 +172,24 @@ namespace Alnotor.Windows.Controls
                 return rowValue;
 
             // Shows the wait cursor only on a cache miss, where the path is evaluated against the
-            // object.
+            // object, and puts the previous cursor back once the value is read.
+            Cursor oldCursor = Mouse.OverrideCursor;
             Mouse.OverrideCursor = Cursors.Wait;
+            try
+            {
+                T row = GetRow(rowIndex);
+                if (row == null)
+                    return null;
 
-            T row = GetRow(rowIndex);
-            if (row == null)
-                return null;
+                rowValue = row.GetType().GetPath(propertyName, row);
+                cachedRow[propertyName] = rowValue;
 
-            rowValue = row.GetType().GetPath(propertyName, row);
-            cachedRow[propertyName] = rowValue;
-
-            return rowValue;
+                return rowValue;
+            }
+            finally
+            {
+                Mouse.OverrideCursor = oldCursor;
+            }
         }
 
         public virtual bool CanSetDataAt(Spreadsheet spreadsheet, int rowIndex, int columnIndex)
