@@ -87,11 +87,11 @@ namespace Alnotor.Windows.Controls
 			get {
                 if (spreadsheet != null)
                 {
-                    // Two definitions with the same Name, including two with a null Name, both
-                    // report the index of the earlier one in ColumnDefinitions. First throws if
-                    // nothing matches, so this definition must be in that collection once it is
-                    // attached.
-                    SpreadsheetColumnDefinition first = spreadsheet.ColumnDefinitions.First((i) => object.Equals(i.GetValue(NameProperty), GetValue(NameProperty)));
+                    // Two definitions with the same Name both report the index of the earlier one
+                    // in ColumnDefinitions; a definition without a Name reports its own. First
+                    // throws if nothing matches, so this definition must be in that collection
+                    // once it is attached.
+                    SpreadsheetColumnDefinition first = ((string)GetValue(NameProperty)).IsEmptyOrNull() ? this : spreadsheet.ColumnDefinitions.First((i) => object.Equals(i.GetValue(NameProperty), GetValue(NameProperty)));
                     if (first != null && first != this)
                         return spreadsheet.ColumnDefinitions.IndexOf(first);
                     else
