@@ -48,17 +48,12 @@ namespace TheArtOfDev.HtmlRenderer.Compact.Adapters
     private readonly Stack<Rect> _savedClips = new Stack<Rect>();
 
     /// <summary>
-    /// The shared Paint is built only here, so an adapter made through the three-argument
-    /// constructor alone leaves _paint null.
+    /// The shared Paint is built by the three-argument constructor, which this one calls, so
+    /// both constructors give an adapter that draws.
     /// </summary>
     public GraphicsAdapter(Canvas g, bool useGdiPlusTextRendering)
       : this(g, useGdiPlusTextRendering, false)
     {
-      _paint = new Paint();
-      _paint.AntiAlias = true;
-      _paint.FilterBitmap = true;
-      _paint.Dither = true;
-      Flags = PaintFlags.AntiAlias | PaintFlags.FilterBitmap | PaintFlags.Dither;
     }
 
     public GraphicsAdapter(Canvas g, bool useGdiPlusTextRendering, bool releaseGraphics)
@@ -69,6 +64,11 @@ namespace TheArtOfDev.HtmlRenderer.Compact.Adapters
 
       _g = g;
       _releaseGraphics = releaseGraphics;
+      _paint = new Paint();
+      _paint.AntiAlias = true;
+      _paint.FilterBitmap = true;
+      _paint.Dither = true;
+      Flags = PaintFlags.AntiAlias | PaintFlags.FilterBitmap | PaintFlags.Dither;
     }
 
     /// <summary>
