@@ -53,6 +53,46 @@ namespace Alnotor.Warehouse
 				this.id = Alnotor.DataCollection.Convertion.Convert(table["id"], typeof(string)) as string;
 			if (table.Contains("cashRegisterName"))
 				this.cashRegisterName = Alnotor.DataCollection.Convertion.Convert(table["cashRegisterName"], typeof(string)) as string;
+			if (table.Contains("adminPassword"))
+				this.adminPassword = Alnotor.DataCollection.Convertion.Convert(table["adminPassword"], typeof(string)) as string;
+			if (table.Contains("userPassword"))
+				this.userPassword = Alnotor.DataCollection.Convertion.Convert(table["userPassword"], typeof(string)) as string;
+			if (table.Contains("sectionName1"))
+				this.sectionName1 = Alnotor.DataCollection.Convertion.Convert(table["sectionName1"], typeof(string)) as string;
+			if (table.Contains("sectionName2"))
+				this.sectionName2 = Alnotor.DataCollection.Convertion.Convert(table["sectionName2"], typeof(string)) as string;
+			if (table.Contains("sectionName3"))
+				this.sectionName3 = Alnotor.DataCollection.Convertion.Convert(table["sectionName3"], typeof(string)) as string;
+			if (table.Contains("sectionName4"))
+				this.sectionName4 = Alnotor.DataCollection.Convertion.Convert(table["sectionName4"], typeof(string)) as string;
+			if (table.Contains("sectionName5"))
+				this.sectionName5 = Alnotor.DataCollection.Convertion.Convert(table["sectionName5"], typeof(string)) as string;
+			if (table.Contains("sectionName6"))
+				this.sectionName6 = Alnotor.DataCollection.Convertion.Convert(table["sectionName6"], typeof(string)) as string;
+			if (table.Contains("sectionName7"))
+				this.sectionName7 = Alnotor.DataCollection.Convertion.Convert(table["sectionName7"], typeof(string)) as string;
+			if (table.Contains("sectionName8"))
+				this.sectionName8 = Alnotor.DataCollection.Convertion.Convert(table["sectionName8"], typeof(string)) as string;
+			if (table.Contains("sectionName9"))
+				this.sectionName9 = Alnotor.DataCollection.Convertion.Convert(table["sectionName9"], typeof(string)) as string;
+			if (table.Contains("sectionName10"))
+				this.sectionName10 = Alnotor.DataCollection.Convertion.Convert(table["sectionName10"], typeof(string)) as string;
+			if (table.Contains("sectionName11"))
+				this.sectionName11 = Alnotor.DataCollection.Convertion.Convert(table["sectionName11"], typeof(string)) as string;
+			if (table.Contains("sectionName12"))
+				this.sectionName12 = Alnotor.DataCollection.Convertion.Convert(table["sectionName12"], typeof(string)) as string;
+			if (table.Contains("sectionName13"))
+				this.sectionName13 = Alnotor.DataCollection.Convertion.Convert(table["sectionName13"], typeof(string)) as string;
+			if (table.Contains("sectionName14"))
+				this.sectionName14 = Alnotor.DataCollection.Convertion.Convert(table["sectionName14"], typeof(string)) as string;
+			if (table.Contains("sectionName15"))
+				this.sectionName15 = Alnotor.DataCollection.Convertion.Convert(table["sectionName15"], typeof(string)) as string;
+			if (table.Contains("messageOpenShift24"))
+				this.messageOpenShift24 = Alnotor.DataCollection.Convertion.Convert(table["messageOpenShift24"], typeof(string)) as string;
+			if (table.Contains("messageOpenShift"))
+				this.messageOpenShift = Alnotor.DataCollection.Convertion.Convert(table["messageOpenShift"], typeof(string)) as string;
+			if (table.Contains("messageCloseShift"))
+				this.messageCloseShift = Alnotor.DataCollection.Convertion.Convert(table["messageCloseShift"], typeof(string)) as string;
 		}
 
 		private string id;
@@ -564,8 +604,8 @@ namespace Alnotor.Warehouse
 		#region ISerializable Members
 
 		/// <summary>
-		/// Null fields are skipped, and the deserializing constructor then leaves them null because
-		/// the key is absent.
+		/// Null fields are skipped, and the deserializing constructor then leaves them at their
+		/// defaults because the key is absent.
 		/// </summary>
 		void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
 		{
@@ -573,6 +613,46 @@ namespace Alnotor.Warehouse
                 info.AddValue("id", id);
             if (cashRegisterName != null)
                 info.AddValue("cashRegisterName", cashRegisterName);
+            if (adminPassword != null)
+                info.AddValue("adminPassword", adminPassword);
+            if (userPassword != null)
+                info.AddValue("userPassword", userPassword);
+            if (sectionName1 != null)
+                info.AddValue("sectionName1", sectionName1);
+            if (sectionName2 != null)
+                info.AddValue("sectionName2", sectionName2);
+            if (sectionName3 != null)
+                info.AddValue("sectionName3", sectionName3);
+            if (sectionName4 != null)
+                info.AddValue("sectionName4", sectionName4);
+            if (sectionName5 != null)
+                info.AddValue("sectionName5", sectionName5);
+            if (sectionName6 != null)
+                info.AddValue("sectionName6", sectionName6);
+            if (sectionName7 != null)
+                info.AddValue("sectionName7", sectionName7);
+            if (sectionName8 != null)
+                info.AddValue("sectionName8", sectionName8);
+            if (sectionName9 != null)
+                info.AddValue("sectionName9", sectionName9);
+            if (sectionName10 != null)
+                info.AddValue("sectionName10", sectionName10);
+            if (sectionName11 != null)
+                info.AddValue("sectionName11", sectionName11);
+            if (sectionName12 != null)
+                info.AddValue("sectionName12", sectionName12);
+            if (sectionName13 != null)
+                info.AddValue("sectionName13", sectionName13);
+            if (sectionName14 != null)
+                info.AddValue("sectionName14", sectionName14);
+            if (sectionName15 != null)
+                info.AddValue("sectionName15", sectionName15);
+            if (messageOpenShift24 != null)
+                info.AddValue("messageOpenShift24", messageOpenShift24);
+            if (messageOpenShift != null)
+                info.AddValue("messageOpenShift", messageOpenShift);
+            if (messageCloseShift != null)
+                info.AddValue("messageCloseShift", messageCloseShift);
 		}
 
 		#endregion

@@ -333,5 +333,24 @@ namespace Enterprise.Tests
 
             Assert.Equal(7, loaded.ProductsXmlSizeForSupportUpdates);
         }
+
+        // A register's passwords, section names and shift prompts come back from its serialized form.
+        [Fact]
+        public void CashRegisterKeepsItsPasswordsSectionsAndPromptsThroughSerialization()
+        {
+            var register = new CashRegister { Id = "kkm1", CashRegisterName = "Till 1", AdminPassword = "30", UserPassword = "1", SectionName1 = "Bakery", SectionName15 = "Dairy", MessageCloseShift = "Close the shift now?" };
+            var info = new System.Runtime.Serialization.SerializationInfo(typeof(CashRegister), new System.Runtime.Serialization.FormatterConverter());
+            var context = new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.All);
+            ((System.Runtime.Serialization.ISerializable)register).GetObjectData(info, context);
+
+            var copy = (CashRegister)Activator.CreateInstance(typeof(CashRegister), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { info, context }, null);
+
+            Assert.Equal("Till 1", copy.CashRegisterName);
+            Assert.Equal("30", copy.AdminPassword);
+            Assert.Equal("1", copy.UserPassword);
+            Assert.Equal("Bakery", copy.SectionName1);
+            Assert.Equal("Dairy", copy.SectionName15);
+            Assert.Equal("Close the shift now?", copy.MessageCloseShift);
+        }
     }
 }
