@@ -939,7 +939,8 @@ namespace Alnotor.Warehouse
         /// </summary>
         public FieldValueCollection Fields
         {
-            get { return Fields; }
+            // ZReport keeps no free fields: a new empty collection is returned on every read.
+            get { return new FieldValueCollection(); }
         }
         /// <summary>
         /// GetProperty

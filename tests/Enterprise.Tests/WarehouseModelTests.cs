@@ -352,5 +352,12 @@ namespace Enterprise.Tests
             Assert.Equal("Dairy", copy.SectionName15);
             Assert.Equal("Close the shift now?", copy.MessageCloseShift);
         }
+
+        // A Z report's free fields read as an empty collection.
+        [Fact]
+        public void ZReportFieldsReadAsAnEmptyCollection()
+        {
+            Assert.Equal(0, new ZReport().Fields.Count);
+        }
     }
 }

@@ -576,7 +576,8 @@ namespace Alnotor.Warehouse
 		}
 
 		public FieldValueCollection Fields {
-			get { return Fields; }
+			// ZReport keeps no free fields: a new empty collection is returned on every read.
+			get { return new FieldValueCollection(); }
 		}
 
 		public System.Reflection.PropertyInfo GetProperty(string propertyName, FieldInfoCollection declaredFields)
