@@ -18,7 +18,7 @@ namespace Alnotor.Warehouse
     EntityBind("Alnotor.Warehouse.Zebra"),
     Summary("ККМ", ""),
     LocalizedName("Zebra", ""),
-    Guid("ED41998B-8808-43EA-8D65-87A4AA594CA1"),
+    Guid("98796D96-3957-43bf-80F7-69EEAAC607CC"),
     ProgId("Alnotor.Warehouse.Zebra"),
     ClassInterface(ClassInterfaceType.AutoDual)
     ]

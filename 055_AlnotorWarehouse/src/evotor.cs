@@ -12,8 +12,8 @@ namespace Alnotor.Warehouse
     [EntityBind("Alnotor.Warehouse.Evotor")]
     [Summary("ККМ", "")]
     [LocalizedName("Evotor", "")]
-    [Guid("ED41998B-8808-43EA-8D65-87A4AA594CA1")]
-    [ProgId("Alnotor.Warehouse.Atol")]
+    [Guid("BEC25D9E-0D9D-4625-BADE-6E7A8EAE3130")]
+    [ProgId("Alnotor.Warehouse.Evotor")]
     [ClassInterface(ClassInterfaceType.AutoDual)]
     class Evotor : CashRegister
     {

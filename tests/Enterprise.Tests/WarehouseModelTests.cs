@@ -359,5 +359,16 @@ namespace Enterprise.Tests
         {
             Assert.Equal(0, new ZReport().Fields.Count);
         }
+
+        // The Atol, Evotor and Zebra registers each have their own COM class identifier and ProgId.
+        [Fact]
+        public void CashRegisterClassesHaveTheirOwnComIdentifiers()
+        {
+            var types = new[] { "Atol", "Evotor", "Zebra" }.Select(n => typeof(CashRegister).Assembly.GetType("Alnotor.Warehouse." + n, true)).ToList();
+            var progIds = types.Select(t => ((System.Runtime.InteropServices.ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(System.Runtime.InteropServices.ProgIdAttribute))).Value).ToList();
+
+            Assert.Equal(3, types.Select(t => t.GUID).Distinct().Count());
+            Assert.Equal(3, progIds.Distinct().Count());
+        }
     }
 }
