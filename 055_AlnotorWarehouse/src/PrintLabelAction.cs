@@ -104,8 +104,8 @@ namespace Alnotor.Warehouse
         }
 
         /// <summary>
-        /// A print that returns false is only logged and the step still succeeds. Only an exception
-        /// gives InternalError.
+        /// A print that returns false puts its message in the session and goes to ErrorDirection; with
+        /// none set it gives InternalError, as an exception does.
         /// </summary>
         public ActionResult Begin(ActionSession session, SimpleApplication parentApp)
         {
@@ -169,6 +169,10 @@ namespace Alnotor.Warehouse
                         errorMessage = LR.Get("Printing failed!");
 
                     Log.Write("PrintLabelAction.Exec.Begin()", new Exception(errorMessage));
+                    session["errormessage"] = errorMessage;
+                    if (!string.IsNullOrEmpty(errorDirection))
+                        return new ActionResult(errorDirection, ApplicationState.Normal, errorMessage);
+                    return new ActionResult("", ApplicationState.InternalError, errorMessage);
                 }
             }
             catch (Exception e)

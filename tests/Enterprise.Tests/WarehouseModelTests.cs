@@ -199,6 +199,38 @@ namespace Enterprise.Tests
             }
         }
 
+        sealed class OfflinePrinters : Alnotor.Warehouse.Managers.IPrintingManager
+        {
+            public bool PrintLabelWithMapping(string warehouseId, string documentTypeName, string userName, string templateName, string[] keys, object[] values, int labelsCount) { return false; }
+            public bool PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count) { return false; }
+            public string FindPrinterId(string warehouseId, string documentTypeName, string userName, string templateName) { return null; }
+        }
+
+        // A server operation's print step whose printer fails takes its error direction, the message in the session.
+        [Fact]
+        public void PrintStepWhosePrinterFailsTakesTheErrorDirection()
+        {
+            string dir = TempDir();
+            var previous = Alnotor.Warehouse.Managers.PrintingContext.Current;
+            var previousApp = Main.AppInstance;
+            Alnotor.Warehouse.Managers.PrintingContext.Current = new OfflinePrinters();
+            Main.AppInstance = new Alnotor.Infrastructure.AppInstance { Name = "Print test", Folder = dir };
+            try
+            {
+                var session = new ActionSession();
+                var result = new PrintLabelAction { LabelName = "Label", ErrorDirection = "printFailed" }.Begin(session, null);
+
+                Assert.Equal("printFailed", result.NextActionName);
+                Assert.False(string.IsNullOrEmpty(session["errormessage"] as string));
+            }
+            finally
+            {
+                Alnotor.Warehouse.Managers.PrintingContext.Current = previous;
+                Main.AppInstance = previousApp;
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void CalcValueSubstitutesNamesAfterANumberAndKeepsLongerNames()
         {
