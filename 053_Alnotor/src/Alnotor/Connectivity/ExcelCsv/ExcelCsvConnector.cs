@@ -862,7 +862,7 @@ namespace Alnotor.Connectivity.ExcelCsv
                     result = new XlsxConverter(StorageAccessProvider);
                     break;
                 case ConverterType.Xml:
-                    result = null;
+                    result = new XmlConverter(StorageAccessProvider);
                     break;
             }
             // These settings are forced back to defaults here, and InitDataConverter sets them
