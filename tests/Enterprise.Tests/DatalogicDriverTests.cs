@@ -1,6 +1,9 @@
 extern alias client;
 using Xunit;
 using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
+using BluetoothDevice = client::Alnotor.Warehouse.Compact.BluetoothDevice;
+using BluetoothDiscoveryCallback = client::Alnotor.Warehouse.Compact.BluetoothDiscoveryCallback;
+using BluetoothInterface = client::Alnotor.Warehouse.Compact.BluetoothInterface;
 using CommonDevice = client::Alnotor.Warehouse.Compact.CommonDevice;
 using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 
@@ -24,9 +27,64 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Falcon_IsTheDevice_AndItsWindowTakesTheRead() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic.Falcon").Falcon_IsTheDevice_AndItsWindowTakesTheRead(); }
 
+		/// <summary>
+		/// The Memor X3 driver (069, Alnotor.Compact.Core.Datalogic.Memor.X3): its Bluetooth ring scanner, made for the
+		/// device of a name, takes that device from the discovery and not another one found after it.
+		/// </summary>
+		[Fact]
+		public void MemorX3RingScanner_TakesTheNamedDeviceOfTheDiscovery() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic.Memor.X3").MemorX3RingScanner_TakesTheNamedDeviceOfTheDiscovery(); }
+
+		/// <summary>A radio whose discovery finds the given devices, in order.</summary>
+		class FoundRadio : BluetoothInterface
+		{
+			public BluetoothDevice[] Devices;
+			public readonly System.Threading.ManualResetEvent Done = new System.Threading.ManualResetEvent(false);
+
+			protected override System.Collections.Generic.List<BluetoothDevice> DiscoverDevices(int maxDevices, BluetoothDiscoveryCallback onDeviceFound, System.Threading.WaitHandle stopEvent)
+			{
+				foreach (var device in Devices)
+					onDeviceFound(device);
+				Done.Set();
+				return new System.Collections.Generic.List<BluetoothDevice>(Devices);
+			}
+		}
+
+		/// <summary>A device that counts its connections.</summary>
+		class CountedDevice : BluetoothDevice
+		{
+			public int Connections;
+
+			public CountedDevice(string name, byte address) : base(name, new byte[] { address, 0, 0, 0, 0, 0 }) { }
+
+			public override System.IO.Stream Connect()
+			{
+				Connections++;
+				return new System.IO.MemoryStream();
+			}
+		}
+
 		/// <summary>Runs in the client's domain with the Datalogic driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			public void MemorX3RingScanner_TakesTheNamedDeviceOfTheDiscovery()
+			{
+				var device = CommonDevice.Current;
+				Assert.Equal("Alnotor.Warehouse.Compact.MemorX3MobileComputer", device.GetType().FullName);
+				var ring = new CountedDevice("FS02", 1);
+				var other = new CountedDevice("Headset", 2);
+				var radio = new FoundRadio { Devices = new BluetoothDevice[] { ring, other } };
+				var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+				device.GetType().GetField("_bluetooth", flags).SetValue(device, radio);
+
+				var scannerType = device.GetType().Assembly.GetType("Alnotor.Compact.Core.Datalogic.Memor.X3.PostechFS02RingScaner.PostechFs02RingBarcodeScaner");
+				var scanner = System.Activator.CreateInstance(scannerType, flags | System.Reflection.BindingFlags.Public, null, new object[] { "FS02" }, null);
+				Assert.True(radio.Done.WaitOne(10000));
+
+				Assert.Same(ring, scannerType.GetField("_device", flags).GetValue(scanner));
+				Assert.Equal(1, ring.Connections);
+				Assert.Equal(0, other.Connections);
+			}
+
 			public void Datalogic_IsTheDevice_WithNameAndSerialAsId_AndItsScanArrivesMapped()
 			{
 				datalogic.device.Device.Name = "Skorpio X3";

@@ -14,12 +14,14 @@ namespace Alnotor.Compact.Core.Datalogic.Memor.X3.PostechFS02RingScaner
     {
 
         private BluetoothDevice _device;
+        private readonly string _btName;
         private bool _isEnabled = true;
         private byte[] _sizeBuffer;
 
 
         public PostechFs02RingBarcodeScaner(string btName)
         {
+            _btName = btName;
             if (CommonDevice.Current.Bluetooth != null)
             {
                 var btInterface = CommonDevice.Current.Bluetooth;
@@ -38,7 +40,11 @@ namespace Alnotor.Compact.Core.Datalogic.Memor.X3.PostechFS02RingScaner
 
         private void OnBluetoothDeviceFound(BluetoothDevice device)
         {
-            // Every discovered device replaces the previous one and triggers a connection attempt.
+            // Only the device of the requested name is taken; it triggers a connection attempt.
+            if (device.Name != _btName)
+            {
+                return;
+            }
             _device = device;
             PrepareBefore();
         }
