@@ -203,5 +203,19 @@ namespace Enterprise.Tests
             var unknown = Assert.Throws<SUZException>(() => OrderCodes(Suz("unknown-conn"), 1, 1));
             Assert.Contains("Connection unknown-conn is not registered", unknown.Message);
         }
+
+        [Fact]
+        public void SignInToken_KeepsItsUrlSafeTextAfterItsClaimsAreRead()
+        {
+            string Url64(string json) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(json)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            long exp = (long)(DateTime.UtcNow.AddHours(10) - new DateTime(1970, 1, 1)).TotalSeconds;
+            string token = Url64("{\"alg\":\"GOST3410\"}") + "." + Url64("{\"exp\":" + exp + ",\"full_name\":\"~~~???>>>\"}") + ".c2ln_bmF0dXJl-";
+            Assert.True(token.IndexOf('-') >= 0 && token.IndexOf('_') >= 0);
+            var response = Newtonsoft.Json.JsonConvert.DeserializeObject<Alnotor.Marcyronia.ISMP.ISMPModel.Auth.TokenResponse>("{\"token\":\"" + token + "\"}");
+
+            Assert.True(response.IsEnable);
+            Assert.Equal(exp, response.GetJwtToken().Expired);
+            Assert.Equal(token, response.EncodedTokenBase64);
+        }
     }
 }

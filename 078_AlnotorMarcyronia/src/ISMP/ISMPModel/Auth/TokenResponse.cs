@@ -66,12 +66,11 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Auth
             if (_jwtToken != null)
                 return _jwtToken;
 
-            // Rewrites the stored token in place from the URL-safe alphabet to standard Base64.
-            // After the first call, EncodedTokenBase64 returns this altered text. The cache is not
-            // reset, because the setter is bypassed.
-            _token = _token.Replace('-', '+').Replace('_', '/');
+            // Decodes a copy turned from the URL-safe alphabet to standard Base64; the stored token,
+            // which is sent back to the service, stays as it was issued.
+            var token = _token.Replace('-', '+').Replace('_', '/');
             // JWT token has 3 parts split by . - we need to get 1 part
-            var tokenBodyPart = GetJwtTokenBodyPart(_token);
+            var tokenBodyPart = GetJwtTokenBodyPart(token);
             // FromBase64String throws FormatException if the body is still not valid Base64 after
             // padding.
             var decodedBytes = Convert.FromBase64String(Utils.PadBase64Token(tokenBodyPart));
@@ -86,7 +85,7 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.Auth
         /// </summary>
         private string GetJwtTokenBodyPart(string jwtToken)
         {
-            // Callers pass _token only after its own empty check, so this throw is a guard only.
+            // The caller passes the token only after its own empty check, so this throw is a guard only.
             if (string.IsNullOrEmpty(jwtToken))
                 throw new ArgumentException(nameof(jwtToken));
 
