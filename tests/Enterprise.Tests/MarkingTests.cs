@@ -217,5 +217,14 @@ namespace Enterprise.Tests
             Assert.Equal(exp, response.GetJwtToken().Expired);
             Assert.Equal(token, response.EncodedTokenBase64);
         }
+
+        [Fact]
+        public void GS1ProductCard_KeepsItsTnVedCode()
+        {
+            var product = Newtonsoft.Json.JsonConvert.DeserializeObject<Alnotor.Marcyronia.ISMP.ISMPModel.GS1Product.GS1Product>(
+                "{\"id\":1,\"gtin\":\"" + Gtin + "\",\"tnVedCode\":\"6403990000\"}");
+
+            Assert.Equal<object>("6403990000", product.TnVedCode);
+        }
     }
 }

@@ -56,6 +56,6 @@ namespace Alnotor.Marcyronia.ISMP.ISMPModel.GS1Product
         [JsonProperty(PropertyName = "goodTurnFlag")]
         public bool GoodTurnFlag { get; set; }
         [JsonProperty(PropertyName = "tnVedCode")]
-        public bool TnVedCode { get; set; }
+        public string TnVedCode { get; set; }
     }
 }
