@@ -883,7 +883,7 @@ namespace Alnotor
               {
                 _tcpClient.Close();
                 _tcpClient = null;
-                return;
+                continue;
               }
 
               _fConnected = true;
