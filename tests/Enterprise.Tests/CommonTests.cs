@@ -120,19 +120,28 @@ namespace Enterprise.Tests
             Assert.False(new IniFile().Read(path + ".missing"));
         }
 
-        [Fact]
-        public void PathCallWithADigitLiteralTakesTheIntOverload()
+        public class PathCalls : MarshalByRefObject
         {
-            // Math.Max has overloads for int, long, double, ...: the digit literals take the int one, as C# does.
-            object max = Evaluation.Evaluate(null, "global::System.Math.Max(3, 5)");
-            Assert.Equal(5, max);
+            // Math.Max has overloads for int, long, double, ...: the digit literals take the int one, as C# does;
+            // String.Equals takes a string or an object: the quoted literal takes the string one.
+            public string Run() { return Evaluation.Evaluate(null, "global::System.Math.Max(3, 5)") + "|" + Evaluation.Evaluate("Done", "Equals(\"Done\")"); }
         }
 
         [Fact]
-        public void PathCallWithAStringLiteralTakesTheStringOverload()
+        public void PathCallsWithLiteralsTakeTheOverloadOfTheLiteral()
         {
-            // String.Equals takes a string or an object: the quoted literal takes the string one.
-            Assert.Equal(true, Evaluation.Evaluate("Done", "Equals(\"Done\")"));
+            // In a domain of its own: the extension-method lookup reads every loaded assembly's types, and under Mono
+            // the WPF-bound ones that other tests load cannot be read.
+            AppDomain domain = AppDomain.CreateDomain("paths", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var calls = (PathCalls)domain.CreateInstanceAndUnwrap(typeof(PathCalls).Assembly.FullName, typeof(PathCalls).FullName);
+                Assert.Equal("5|True", calls.Run());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]

@@ -117,8 +117,9 @@ namespace Enterprise.Tests
                     Form form = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
                     if (form == null || !form.IsHandleCreated)
                         continue;
-                    var button = (Button)form.Controls.Find("UpdateBtn", true)[0];
-                    if ((bool)form.Invoke(new Func<bool>(() => button.Enabled && button.Text == text)))
+                    // Looked up on the form's thread, which may still be adding its controls.
+                    Button button = null;
+                    if ((bool)form.Invoke(new Func<bool>(() => (button = (Button)form.Controls.Find("UpdateBtn", true)[0]).Enabled && button.Text == text)))
                     {
                         form.BeginInvoke(new MethodInvoker(button.PerformClick));
                         return true;
