@@ -199,6 +199,38 @@ namespace Enterprise.Tests
             }
         }
 
+        sealed class OfflinePrinters : Alnotor.Warehouse.Managers.IPrintingManager
+        {
+            public bool PrintLabelWithMapping(string warehouseId, string documentTypeName, string userName, string templateName, string[] keys, object[] values, int labelsCount) { return false; }
+            public bool PrintLabel(string printerId, string templateName, string[] keys, object[] values, int count) { return false; }
+            public string FindPrinterId(string warehouseId, string documentTypeName, string userName, string templateName) { return null; }
+        }
+
+        // A server operation's print step whose printer fails takes its error direction, the message in the session.
+        [Fact]
+        public void PrintStepWhosePrinterFailsTakesTheErrorDirection()
+        {
+            string dir = TempDir();
+            var previous = Alnotor.Warehouse.Managers.PrintingContext.Current;
+            var previousApp = Main.AppInstance;
+            Alnotor.Warehouse.Managers.PrintingContext.Current = new OfflinePrinters();
+            Main.AppInstance = new Alnotor.Infrastructure.AppInstance { Name = "Print test", Folder = dir };
+            try
+            {
+                var session = new ActionSession();
+                var result = new PrintLabelAction { LabelName = "Label", ErrorDirection = "printFailed" }.Begin(session, null);
+
+                Assert.Equal("printFailed", result.NextActionName);
+                Assert.False(string.IsNullOrEmpty(session["errormessage"] as string));
+            }
+            finally
+            {
+                Alnotor.Warehouse.Managers.PrintingContext.Current = previous;
+                Main.AppInstance = previousApp;
+                Directory.Delete(dir, true);
+            }
+        }
+
         [Fact]
         public void CalcValueSubstitutesNamesAfterANumberAndKeepsLongerNames()
         {
@@ -332,6 +364,43 @@ namespace Enterprise.Tests
             var loaded = (ProductSchema)ReadWithin(xml);
 
             Assert.Equal(7, loaded.ProductsXmlSizeForSupportUpdates);
+        }
+
+        // A register's passwords, section names and shift prompts come back from its serialized form.
+        [Fact]
+        public void CashRegisterKeepsItsPasswordsSectionsAndPromptsThroughSerialization()
+        {
+            var register = new CashRegister { Id = "kkm1", CashRegisterName = "Till 1", AdminPassword = "30", UserPassword = "1", SectionName1 = "Bakery", SectionName15 = "Dairy", MessageCloseShift = "Close the shift now?" };
+            var info = new System.Runtime.Serialization.SerializationInfo(typeof(CashRegister), new System.Runtime.Serialization.FormatterConverter());
+            var context = new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.All);
+            ((System.Runtime.Serialization.ISerializable)register).GetObjectData(info, context);
+
+            var copy = (CashRegister)Activator.CreateInstance(typeof(CashRegister), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { info, context }, null);
+
+            Assert.Equal("Till 1", copy.CashRegisterName);
+            Assert.Equal("30", copy.AdminPassword);
+            Assert.Equal("1", copy.UserPassword);
+            Assert.Equal("Bakery", copy.SectionName1);
+            Assert.Equal("Dairy", copy.SectionName15);
+            Assert.Equal("Close the shift now?", copy.MessageCloseShift);
+        }
+
+        // A Z report's free fields read as an empty collection.
+        [Fact]
+        public void ZReportFieldsReadAsAnEmptyCollection()
+        {
+            Assert.Equal(0, new ZReport().Fields.Count);
+        }
+
+        // The Atol, Evotor and Zebra registers each have their own COM class identifier and ProgId.
+        [Fact]
+        public void CashRegisterClassesHaveTheirOwnComIdentifiers()
+        {
+            var types = new[] { "Atol", "Evotor", "Zebra" }.Select(n => typeof(CashRegister).Assembly.GetType("Alnotor.Warehouse." + n, true)).ToList();
+            var progIds = types.Select(t => ((System.Runtime.InteropServices.ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(System.Runtime.InteropServices.ProgIdAttribute))).Value).ToList();
+
+            Assert.Equal(3, types.Select(t => t.GUID).Distinct().Count());
+            Assert.Equal(3, progIds.Distinct().Count());
         }
     }
 }
