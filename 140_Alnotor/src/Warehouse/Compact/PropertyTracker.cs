@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
 using System.Collections;
 
 namespace Alnotor.Warehouse.Compact
@@ -474,17 +475,10 @@ namespace Alnotor.Warehouse.Compact
       if (obj == null) return 0;
       // Получает базовый хеш
       int iBaseHash = obj.GetHashCode();
-      // Добавляет к хешу условный адрес данного объекта в памяти
-      GCHandle hndGcHandle = GCHandle.Alloc(obj, GCHandleType.Weak);
-      // A weak handle's value is a per-allocation handle id, not the object's address. It gives
-      // different values for separate objects even when they are equal.
-      IntPtr pntGcHandle = (IntPtr)hndGcHandle;
-      // Because a fresh handle is allocated each time, the same unchanged object may hash
-      // differently between snapshots. Identity is folded in so that equal but distinct objects
-      // differ.
-      int iAddressHash = pntGcHandle.ToInt32();
-      // Очищает выделенную память
-      hndGcHandle.Free();
+      // Identity is folded in so that equal but distinct objects differ; it stays the same for the
+      // same object between snapshots, and is scaled so it does not cancel a base hash that is
+      // itself the identity. Value types are boxed afresh on every read, so they hash by value only.
+      int iAddressHash = (obj is ValueType) ? 0 : unchecked(RuntimeHelpers.GetHashCode(obj) * 31);
             
       // Возвращает XOR хеши хеш данных и адреса
       return (iBaseHash ^ iAddressHash);
