@@ -57,12 +57,12 @@ namespace Alnotor.Warehouse.Design
 			switch (_client.State)
 			{
 				case CommunicationState.Created:
-				case CommunicationState.Closing:
-				case CommunicationState.Closed:
 					_client.Open();
 					break;
-				// A faulted WCF channel cannot be reopened, so a new one is built and opened
-				// through the recursive call.
+				// A closing, closed or faulted WCF channel cannot be reopened, so a new one is built
+				// and opened through the recursive call.
+				case CommunicationState.Closing:
+				case CommunicationState.Closed:
 				case CommunicationState.Faulted:
 					_client = (DebuggerServiceClient)ClientCreate();
 					return ClientOpen();

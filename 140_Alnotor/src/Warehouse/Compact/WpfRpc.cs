@@ -47,10 +47,10 @@ namespace Alnotor.Warehouse.Compact
             switch (_client.State)
             {
                 case CommunicationState.Created:
-                case CommunicationState.Closing:
-                case CommunicationState.Closed:
                     _client.Open();
                     break;
+                case CommunicationState.Closing:
+                case CommunicationState.Closed:
                 case CommunicationState.Faulted:
                     _client = (DebuggerServiceClient)ClientCreate();
                     return ClientOpen();
