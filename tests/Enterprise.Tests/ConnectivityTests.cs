@@ -164,6 +164,17 @@ namespace Enterprise.Tests
             }
         }
 
+        // The Internet exchange connector's "New external document found" handler is subscribed to the document list
+        // event, not to AllEvents (which no event raised for one type reaches).
+        [Fact]
+        public void Internet_exchange_new_external_document_handler_is_subscribed_to_the_document_list_event()
+        {
+            var strategy = new ServerEventsStrategyBase();
+            strategy.CollectEventHandlers(new Alnotor.Connectivity.CloudLite.CloudLiteConnector { NewExternalDocumentListHandler = "OnNewDocuments" });
+
+            Assert.True(strategy.EventExists(EventType.ListDocuments));
+        }
+
         // A saved connector collection (the settings the designer writes) reads back, an entry of an unknown type kept
         // as it was.
         [Fact]

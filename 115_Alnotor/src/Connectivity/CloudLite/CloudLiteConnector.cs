@@ -54,7 +54,7 @@ namespace Alnotor.Connectivity.CloudLite
         [Browsable(false)]
         [ml_Category("BLL-Cg-669", "Event Handlers")]
         [ml_DisplayName("BLL-Cw-670", "New external document found")]
-        [EventHandlerProperty(EventType.AllEvents, true)]
+        [EventHandlerProperty(EventType.ListDocuments, true)]
         public string NewExternalDocumentListHandler { get; set; }
 
         [Browsable(false)]
