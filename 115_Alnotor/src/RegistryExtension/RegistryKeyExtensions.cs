@@ -122,6 +122,8 @@ namespace RegistryExtension
                     if (registryKeyV2 != null)
                     {
                        result = registryKeyV2.Invoke(new object[] { hKey, true, false, false, hiveKey == _hiveKeys[RegistryHive.PerformanceData] });
+                       // The key owns hKey here; the unused safe handle must not close it.
+                       ((SafeHandle)safeHandle).SetHandleAsInvalid();
                     }
                     else if (registryKeyV4 != null)
                     {
