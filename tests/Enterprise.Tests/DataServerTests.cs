@@ -655,5 +655,35 @@ namespace StampAddIn
                 Stop(server, root);
             }
         }
+
+        // The cells upload (BeginUploadCells, UploadCells, EndUploadCells) writes the warehouse's cells into the cells
+        // book of the data folder (Alnotor.Warehouse.Cells.sqlite).
+        [Fact]
+        public void UploadedCellsAreWrittenToTheCellsBook()
+        {
+            string root, url;
+            AppInstanceSettings settings;
+            var server = StartServer(out root, out url, out settings);
+            try
+            {
+                var configuration = new Alnotor.Warehouse.Environment();
+                configuration.DocumentTypes.Add(new Alnotor.Warehouse.DocumentType { Name = "Приход" });
+                configuration.Warehouses.Add(new Alnotor.Warehouse.Warehouse { Id = "1", Name = "Склад", StorageId = "s1" });
+                var cells = new Alnotor.Warehouse.CellCollection();
+                cells.Add(new Alnotor.Warehouse.Cell { Id = "c1", Barcode = "A-01", Name = "A-01" });
+                Func<string, string, string> call = (method, body) => CassiniTests.Send(url, string.Format(Soap,
+                    "<" + method + " xmlns=\"http://alnotor.ru/EasyWarehouse\">" + body + "</" + method + ">"), "\"http://alnotor.ru/EasyWarehouse/" + method + "\"");
+                Assert.Contains("SetEnvironmentResponse", call("SetEnvironment", "<xml>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(configuration)) + "</xml>"));
+                Assert.Contains("BeginUploadCellsResponse", call("BeginUploadCells", "<warehouseId>1</warehouseId><overwrite>true</overwrite>"));
+                Assert.Contains("UploadCellsResponse", call("UploadCells", "<uploadingCellsXml>" +
+                    System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(cells)) + "</uploadingCellsXml>"));
+                Assert.Contains("EndUploadCellsResponse", call("EndUploadCells", ""));
+            }
+            finally
+            {
+                Stop(server, root);
+            }
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace Alnotor.Warehouse
 
 			_templateCells.Clear();
 
-			_tableCells = SQLiteFile.GetCellsFileByFileName(_fileName, SQLiteFile.OpenType.ReadOnly);
+			_tableCells = SQLiteFile.GetCellsFileByFileName(_fileName, SQLiteFile.OpenType.ReadWrite);
 			if (_uploadOverwrite)
 			{
 				SQLiteTableCells cells = _tableCells.Cells;
