@@ -12,6 +12,8 @@ using AtolOnline = client::Alnotor.Warehouse.AtolOnline;
 using CashRegister = client::Alnotor.Warehouse.Compact.CashRegister;
 using CashRegPositionArgs = client::Alnotor.Warehouse.Compact.CashRegPositionArgs;
 using CRTaxRate = client::Alnotor.Warehouse.Compact.CRTaxRate;
+using CRTaxRateRow = client::Alnotor.Warehouse.Compact.CRTaxRateRow;
+using CRShtrihTaxTable = client::Alnotor.Compact.Core.CashRegister.Shtrih.CRShtrihTaxTable;
 using OpenCheckParameters = client::Alnotor.Warehouse.Compact.OpenCheckParameters;
 
 namespace Enterprise.Tests
@@ -38,10 +40,24 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SaleReceipt_FailedByTheServiceIsReported() { ClientDomain.Get<Runner>().OnThread("FailedReceipt"); }
 
+		/// <summary>A Shtrih register's tax table (six rows read from the device, tagged 1 to 6) gives the twenty percent rate
+		/// the first row, as eighteen, and its fraction form the fifth, as 18/118.</summary>
+		[Fact]
+		public void ShtrihTaxTable_TwentyPercentFindsItsRow() { ClientDomain.Get<Runner>().ShtrihTaxTable_TwentyPercentFindsItsRow(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
 			public void SaleReceipt_IsSentAndItsReportRead() { OnThread("SaleReceipt"); }
+
+			public void ShtrihTaxTable_TwentyPercentFindsItsRow()
+			{
+				var table = new CRShtrihTaxTable();
+				for (int i = 1; i <= 6; i++)
+					table.AddRow(new CRTaxRateRow { Name = "row" + i, Tag = i });
+				Assert.Equal(1, table.GetTaxNumber(CRTaxRate.Twenty));
+				Assert.Equal(5, table.GetTaxNumber(CRTaxRate.TwentyHundreedTwenty));
+			}
 
 			void SaleReceipt()
 			{

@@ -46,10 +46,12 @@ namespace Alnotor.Compact.Core.CashRegister.Shtrih
                 case CRTaxRate.Ten:
                     return 2;
                 case CRTaxRate.Eighteen:
+                case CRTaxRate.Twenty:
                     return 1;
                 case CRTaxRate.TenHundreedTen:
                     return 6;
                 case CRTaxRate.EighteenHundreedEighteen:
+                case CRTaxRate.TwentyHundreedTwenty:
                     return 5;
                 // Any unlisted rate returns -1, which GetTaxNumber passes on without scanning the
                 // rows.
