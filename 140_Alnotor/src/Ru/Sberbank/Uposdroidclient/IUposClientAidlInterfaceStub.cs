@@ -13,7 +13,7 @@ namespace Ru.Sberbank.Uposdroidclient
         /// Must match the descriptor used by the remote side, or EnforceInterface rejects every
         /// call.
         /// </summary>
-        private const string descriptor = "ru.sberbank.uposdroidclient.UposClientAidlInterface";
+        private const string descriptor = "ru.sberbank.uposdroidclient.IUposClientAidlInterface";
 
         /// <summary>
         /// Binder's standard interface query code; answered with the descriptor in the default

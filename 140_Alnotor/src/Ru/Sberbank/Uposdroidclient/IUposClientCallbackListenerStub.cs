@@ -12,7 +12,7 @@ namespace Ru.Sberbank.Uposdroidclient
         /// Must match the remote listener's descriptor, or EnforceInterface fails on every
         /// callback.
         /// </summary>
-        private const string descriptor = "ru.sberbank.uposdroidclient.UposClientCallbackListener";
+        private const string descriptor = "ru.sberbank.uposdroidclient.IUposClientCallbackListener";
 
         private const int InterfaceTransaction = 1598968902;
 
