@@ -36,9 +36,8 @@ namespace Alnotor.Warehouse.Compact.Pinpad
         AndroidOps.DeployPluginFromUrl(FormStack.OwnerForm, link,filename,null,null,true);
 
       }
-      // GetPinpadConnectionPayMob never returns null here, since it always constructs a client, so
-      // this branch never deploys; constructing the client also starts a service bind as a side
-      // effect.
+      // GetPinpadConnectionPayMob returns null when the bank's payment service is not installed;
+      // when it is, constructing the client also starts a service bind as a side effect.
       if (pinpadServiceProviderName == PayMobSberName && GetPinpadConnectionPayMob(null) == null)
       {
 
@@ -214,6 +213,9 @@ namespace Alnotor.Warehouse.Compact.Pinpad
 
     public static IPinpadService GetPinpadConnectionPayMob(IPinpadAction action)
     {
+      Intent intent = new Intent(SystemConst.ACTION_AIDL).SetComponent(new ComponentName(SystemConst.packageName, SystemConst.patchService));
+      if (MainApp.Context.PackageManager.QueryIntentServices(intent, 0).Count == 0)
+        return null;
       return new PayMobClient(action);
     }
 
