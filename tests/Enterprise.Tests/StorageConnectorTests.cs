@@ -273,6 +273,18 @@ namespace StampAddIn
 }";
 
         /// <summary>
+        /// An exchange factory built from a server address gives a table exchanger (it was built with the absent
+        /// application instance and failed on it).
+        /// </summary>
+        [Fact]
+        public void ServerExchangeFactoryBuiltFromAnAddressGivesATableExchanger()
+        {
+            var factory = new ServerExchangeFactory("http://127.0.0.1:1/", new StorageConnector(false));
+
+            Assert.NotNull(factory.CreateTableExchanger());
+        }
+
+        /// <summary>
         /// A folder-exchange database in apps.xml (settings.xml Mode Folder) whose configuration holds one document
         /// type, "Приход" unless another is named; the folder is temporary.
         /// </summary>

@@ -262,6 +262,12 @@ namespace Alnotor.Warehouse
 
 		}
 
+		public CellServerExchanger(String strServerUrl, StorageConnector storageConnector)
+			: base(strServerUrl, storageConnector)
+		{
+
+		}
+
 		public CellCollection GetCells(String strWarehouseId)
 		{
 			String inventoryData = this.DataStorage.GetCells(strWarehouseId);

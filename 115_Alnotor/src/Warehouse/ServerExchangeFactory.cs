@@ -66,14 +66,18 @@ namespace Alnotor.Warehouse
 
         public ITableExchanger CreateTableExchanger()
         {
-            // The table and cell exchangers always receive the application instance, which is null
-            // when the factory was built from an address.
-            return new TableServerExchanger(app, connector);
+            // Like the common exchanger, the table and cell exchangers take the address when the
+            // factory was built from one, otherwise the application instance.
+            if (string.IsNullOrEmpty(_strServerUrl))
+                return new TableServerExchanger(app, connector);
+            return new TableServerExchanger(_strServerUrl, connector);
         }
 
         public ICellExchanger CreateCellExchanger()
         {
-            return new CellServerExchanger(app, connector);
+            if (string.IsNullOrEmpty(_strServerUrl))
+                return new CellServerExchanger(app, connector);
+            return new CellServerExchanger(_strServerUrl, connector);
         }
     }
 }

@@ -22,6 +22,11 @@ namespace Alnotor.Warehouse
         {
         }
 
+        public TableServerExchanger(string strServerUrl, StorageConnector storageConnector)
+            : base(strServerUrl, storageConnector)
+        {
+        }
+
         /// <summary>
         /// Отправляет накопленные в кэше строки на сервер и очищает кэш
         /// </summary>
