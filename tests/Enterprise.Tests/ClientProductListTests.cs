@@ -108,6 +108,16 @@ namespace Enterprise.Tests
 		}
 
 		/// <summary>
+		/// The device's SQLite products book (Inventory.cpv of its documents folder): a packing read from it carries the
+		/// barcode of its row, not the row's barcodes view.
+		/// </summary>
+		[Fact]
+		public void SQLiteBook_APackingReadFromIt_CarriesItsBarcode()
+		{
+			Assert.Equal("4600000000011", ClientDriverDomain.Get<Runner>().ReadAPackingFromTheSQLiteBook());
+		}
+
+		/// <summary>
 		/// Gives the data server a configuration whose products are searched there (its product schema's Server mode), a
 		/// scan step that shows the list, and the products Milk (a piece) and Bread.
 		/// </summary>
@@ -134,6 +144,30 @@ namespace Enterprise.Tests
 		/// <summary>Runs in the client's domain.</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			/// <summary>Writes one packing row into the device's SQLite products book and reads the packing back; its barcode.</summary>
+			public string ReadAPackingFromTheSQLiteBook()
+			{
+				string book = client::Alnotor.Warehouse.SQLite.Inventory.Tables.ProductTable.GetDatabasePath(false);
+				try
+				{
+					using (var table = client::Alnotor.Warehouse.SQLite.Inventory.Tables.PackingTable.CreateTable(client::Alnotor.Warehouse.SQLite.SQLiteFile.OpenType.ReadWrite, false))
+						table.InsertOrUpdate(new System.Collections.Generic.List<client::Alnotor.Warehouse.SQLite.SQLiteFieldValue>
+						{
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("InventoryItemId", "p-1"),
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("UnitOfMeasureId", "pcs"),
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("Barcode", "4600000000011"),
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("BarcodesView", "4600000000011, 4600000000028"),
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("Name", "piece"),
+							new client::Alnotor.Warehouse.SQLite.SQLiteFieldValue("UnitsQuantity", 1m),
+						});
+					return client::Alnotor.Warehouse.SQLite.Inventory.SQLiteBaseProductsManager.Instance.FindPacking("p-1", "pcs", null, -1).Barcode;
+				}
+				finally
+				{
+					System.IO.File.Delete(book);
+				}
+			}
+
 			/// <summary>The client's start against the data server and its exchange, which brings the products book; its messages.</summary>
 			public string DownloadProducts(string url)
 			{

@@ -147,8 +147,8 @@ namespace Alnotor.Warehouse.SQLite.Inventory.Tables
             var packing = new Packing();
             i++; //skip product id
             packing.Id = reader.GetValue<string>(i++);
-            i++; //Skip barcode view string
             packing.Barcode = reader.GetValue<string>(i++);
+            i++; //Skip barcode view string
             packing.Name = reader.GetValue<string>(i++);
             packing.Marking = reader.GetValue<string>(i++);
             i++;// integer - skip
