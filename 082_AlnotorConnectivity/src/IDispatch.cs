@@ -41,6 +41,13 @@ namespace Alnotor.Connectivity
         int GetTypeInfoCount(out uint pctinfo);
 
         [PreserveSig]
+        int GetTypeInfo(
+            uint nInfo,
+            int lcid,
+            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.TypeToTypeInfoMarshaler, CustomMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+            out System.Type type);
+
+        [PreserveSig]
         int GetIDsOfNames(
             int riid,
             string[] rgszNames,
@@ -58,12 +65,5 @@ namespace Alnotor.Connectivity
             ref object pVarResult,
             System.IntPtr pExcepInfo,
             out uint puArgErr);
-
-        [PreserveSig]
-        int GetTypeInfo(
-            uint nInfo,
-            int lcid,
-            [MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.TypeToTypeInfoMarshaler, CustomMarshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-            out System.Type type);
     }
 }

@@ -105,5 +105,29 @@ namespace Enterprise.Tests
             Assert.Same(missing, typeof(MelleVia.Api).GetProperty("Static_Exception").GetValue(null));
             ((_1C.IInitDone)addIn).Done();
         }
+
+        delegate int ComSlot(IntPtr self, IntPtr a, IntPtr b, IntPtr c, IntPtr d, IntPtr e, IntPtr f, IntPtr g, IntPtr h);
+        static readonly ComSlot[] slots = new ComSlot[7]; // live while the runtime's wrapper may still call Release
+
+        /// <summary>
+        /// The host's connection as native code lays it out (IUnknown's three slots, then GetTypeInfoCount, GetTypeInfo,
+        /// GetIDsOfNames, Invoke; each slot answers its own number): a GetIDsOfNames call through the add-in's IDispatch
+        /// reaches the GetIDsOfNames slot.
+        /// </summary>
+        [Fact]
+        public void HostConnectionsGetIDsOfNamesReachesItsVtableSlot()
+        {
+            IntPtr vtable = Marshal.AllocHGlobal(IntPtr.Size * 7), obj = Marshal.AllocHGlobal(IntPtr.Size);
+            for (int i = 0; i < 7; i++)
+            {
+                int n = i;
+                slots[i] = (self, a, b, c, d, e, f, g, h) => { if (n == 0) Marshal.WriteIntPtr(b, self); return n == 0 ? 0 : n < 3 ? 1 : n; };
+                Marshal.WriteIntPtr(vtable, i * IntPtr.Size, Marshal.GetFunctionPointerForDelegate(slots[i]));
+            }
+            Marshal.WriteIntPtr(obj, vtable);
+            var host = (Alnotor.Connectivity.IDispatch)Marshal.GetObjectForIUnknown(obj);
+            Assert.Equal(5, host.GetIDsOfNames(0, null, 0, 0, out long id));
+        }
+
     }
 }
