@@ -129,5 +129,16 @@ namespace Enterprise.Tests
             Assert.Equal(5, host.GetIDsOfNames(0, null, 0, 0, out long id));
         }
 
+        /// <summary>
+        /// A decimal amount a wrapped member returns reaches 1C with its digits: the framework's outgoing conversion
+        /// (Proxy_ExtensionMethods.Pack, which every method and property result passes) gives 12345678.91, not a
+        /// rounded single-precision number.
+        /// </summary>
+        [Fact]
+        public void DecimalResultReachesOneCWithItsDigits()
+        {
+            MethodInfo pack = typeof(_1C.Proxy).Assembly.GetType("_1C.Proxy_ExtensionMethods").GetMethod("Pack", new[] { typeof(object) });
+            Assert.Equal(12345678.91, pack.Invoke(null, new object[] { 12345678.91m }));
+        }
     }
 }

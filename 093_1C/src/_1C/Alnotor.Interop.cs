@@ -40,10 +40,9 @@ namespace _1C
             if (obj.GetType() == typeof(DateTime))
                 return obj;
 
-            // Decimal is narrowed to Single, so the caller receives the nearest float and not the
-            // exact decimal value.
+            // Decimal is passed as Double, which keeps an amount's significant digits.
             if (obj is Decimal)
-                return System.Convert.ToSingle((Decimal)obj);
+                return System.Convert.ToDouble((Decimal)obj);
 
             if (obj is Array)
             {
