@@ -1481,7 +1481,7 @@ namespace Alnotor.Reflect
          FillNamesDispMap();
 
          // The id was incremented after the last assignment, so the highest id in use is one less
-         // than it. When no aliases exist, the result is 0.
+         // than it. When no member is numbered, the result is 0.
          _maxDispId = id - 1;
       }
    }
