@@ -77,10 +77,9 @@ namespace Alnotor.Warehouse.Compact
             {
                 if (MainApp.MainForm != null)
                 {
-                    // Enabling runs asynchronously on the UI thread, so the value returned here is
-                    // read before the delegate runs. It stays false unless the delegate has
-                    // already finished.
-                    CompactForms.FormStack.BeginInvoke(new ThreadStart(delegate ()
+                    // Enabling runs on the UI thread and is waited for, so the value returned here
+                    // is the delegate's result.
+                    CompactForms.FormStack.Invoke(new ThreadStart(delegate ()
                     {
                         try
                         {
@@ -93,7 +92,7 @@ namespace Alnotor.Warehouse.Compact
                             MessageBox.Show(LR.Get("Couldn't enable Bluetooth!"), "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                             retValue = false;
                         }
-                    }), new object[] { });
+                    }));
                 }                
             }
             else
@@ -107,8 +106,8 @@ namespace Alnotor.Warehouse.Compact
             {
                 if (MainApp.MainForm != null)
                 {
-                    // Like Enable, the result is taken before the queued disable has run. Nothing
-                    // is queued when no main form exists.
+                    // The result is taken before the queued disable has run. Nothing is queued
+                    // when no main form exists.
                     CompactForms.FormStack.BeginInvoke(new ThreadStart(delegate ()
                     {
                         try

@@ -1,8 +1,10 @@
 extern alias client;
 using Xunit;
 using BarcodeType = client::Alnotor.Barcoding.BarcodeType;
+using BluetoothInterface = client::Alnotor.Warehouse.Compact.BluetoothInterface;
 using CommonDevice = client::Alnotor.Warehouse.Compact.CommonDevice;
 using MainApp = client::Alnotor.Warehouse.Compact.MainApp;
+using MainForm = client::Alnotor.Warehouse.Compact.MainForm;
 using ScanEventArgs = client::Alnotor.Barcoding.ScanEventArgs;
 
 namespace Enterprise.Tests
@@ -31,6 +33,10 @@ namespace Enterprise.Tests
 		/// </summary>
 		[Fact]
 		public void MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol.MT2000").MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128(); }
+
+		/// <summary>The Symbol driver's Bluetooth (081) with the client's main form up: Enable reports the radio it switched on.</summary>
+		[Fact]
+		public void SymbolBluetooth_EnableWithTheMainForm_ReportsSuccess() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Symbol", "Bluetooth").SymbolBluetooth_EnableWithTheMainForm_ReportsSuccess(); }
 
 		/// <summary>Runs in the client's domain with the Symbol driver beside it (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
@@ -72,6 +78,15 @@ namespace Enterprise.Tests
 				Assert.True(Symbol.Barcode.Reader.Last.Fire("]d2010460000000000321", Symbol.Barcode.DecoderTypes.DATAMATRIX));
 				Assert.Equal("]d2010460000000000321", scan.Barcode);
 				Assert.Equal(BarcodeType.DataMatrix, scan.BarcodeData.BarcodeType);
+			}
+
+			public void SymbolBluetooth_EnableWithTheMainForm_ReportsSuccess()
+			{
+				Symbol.ResourceCoordination.TerminalInfo.UnitId = new byte[] { 1, 2, 3 };
+				MainApp.MainForm = new MainForm();
+				var radio = (BluetoothInterface)System.Activator.CreateInstance(System.Type.GetType("Alnotor.Warehouse.Compact.SymbolBluetoothInterface, Alnotor.Compact.Core.Symbol", true));
+				Assert.True(radio.Enable());
+				Assert.True(radio.Enabled);
 			}
 
 			public void MT2000_IsTheDevice_AndItsGs1ReadArrivesAsCode128()
