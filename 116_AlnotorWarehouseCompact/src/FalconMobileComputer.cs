@@ -125,7 +125,7 @@ namespace Alnotor.Warehouse.Compact
 				// Only UPC-A reads get a known type; every other symbology is passed on as
 				// Unknown.
 				if (nType == CodeId.UPC_A)
-					type = BarcodeType.Code128_E2E2C;
+					type = BarcodeType.UPCA;
 
 				OnScan(data, type);
 			}

@@ -27,6 +27,10 @@ namespace Enterprise.Tests
 		[Fact]
 		public void Falcon_IsTheDevice_AndItsWindowTakesTheRead() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic.Falcon").Falcon_IsTheDevice_AndItsWindowTakesTheRead(); }
 
+		/// <summary>The Falcon driver's UPC-A read arrives as UPC-A.</summary>
+		[Fact]
+		public void Falcon_UpcARead_ArrivesAsUpcA() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Datalogic.Falcon", "UpcA").Falcon_UpcARead_ArrivesAsUpcA(); }
+
 		/// <summary>
 		/// The Memor X3 driver (069, Alnotor.Compact.Core.Datalogic.Memor.X3): its Bluetooth ring scanner, made for the
 		/// device of a name, takes that device from the discovery and not another one found after it.
@@ -117,6 +121,16 @@ namespace Enterprise.Tests
 				device.TurnOnScanner();
 				Assert.True(Terminal.API.DcdHandle.Last.Read("4600000000003", Terminal.API.CodeId.EAN_13));
 				Assert.Equal("4600000000003", scan.Barcode);
+			}
+
+			public void Falcon_UpcARead_ArrivesAsUpcA()
+			{
+				var device = CommonDevice.Current;
+				ScanEventArgs scan = null;
+				device.Scan += (sender, e) => scan = e;
+				device.TurnOnScanner();
+				Assert.True(Terminal.API.DcdHandle.Last.Read("036000291452", Terminal.API.CodeId.UPC_A));
+				Assert.Equal(BarcodeType.UPCA, scan.BarcodeData.BarcodeType);
 			}
 		}
 	}
