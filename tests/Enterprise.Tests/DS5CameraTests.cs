@@ -37,6 +37,10 @@ namespace Enterprise.Tests
 			ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5", "PhotoStepTwice").PhotoStep_AfterAVariableTarget_StoresTheNextPictureInItsFile();
 		}
 
+		/// <summary>123's DS5 barcode scanner (in the camera's assembly): a type enabled alone is the one left on.</summary>
+		[Fact]
+		public void DS5Scanner_QrCodeEnabledAlone_IsOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Camera.DS5", "Symbologies").DS5Scanner_QrCodeEnabledAlone_IsOn(); }
+
 		/// <summary>Runs in the client's domain with the DS5 camera beside it (ClientDriverDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
@@ -129,6 +133,15 @@ namespace Enterprise.Tests
 					File.Delete(scene);
 					ClientJobsTests.Runner.Cleanup(splash);
 				}
+			}
+
+			public void DS5Scanner_QrCodeEnabledAlone_IsOn()
+			{
+				var scanner = new global::Alnotor.Warehouse.Compact.DS5BarcodeScanner();
+				scanner.EnableBarcodeType(client::Alnotor.Barcoding.BarcodeType.QRCode, true);
+				bool on = false;
+				DSIC.Barcode.Wrapper.DSBarcodeGetSymbologyEnable(DSIC.Barcode.Wrapper.SYMBOLOGY.BC_QR_CODE, ref on);
+				Assert.True(on);
 			}
 
 			public void DS5Camera_ShootKey_TakesThePhotoThroughTheGraph()

@@ -122,7 +122,7 @@ namespace Alnotor.Warehouse.Compact
 			/// Only the symbologies listed here get a concrete type; every other one, including the
 			/// common 1D codes, is reported as BarcodeType.INVALID.
 			/// </summary>
-			private BarcodeType GetBarcodeType(Wrapper.SYMBOLOGY symbology)
+			internal static BarcodeType GetBarcodeType(Wrapper.SYMBOLOGY symbology)
 			{
 				if (symbology == Wrapper.SYMBOLOGY.BC_S2OF5_IATA)
 					return BarcodeType.IATATwoOfFive;
@@ -247,18 +247,21 @@ namespace Alnotor.Warehouse.Compact
 		/// <inheritdoc />
 		public override void EnableBarcodeType(BarcodeType type, Boolean enableOnlyThis)
 		{
-			// The cast assumes BarcodeType values match Wrapper.SYMBOLOGY values one to one.
-			var enum_type = (Wrapper.SYMBOLOGY)type;
 			if (enableOnlyThis)
 				Wrapper.DSBarcodeSetSymbologyAllDisable();
-			Wrapper.DSBarcodeSetSymbologyEnable(enum_type, true);
+			// BarcodeType and Wrapper.SYMBOLOGY numbers differ: the symbologies that GetBarcodeType
+			// reports as this type are the ones switched.
+			for (var iSym = 0; iSym <= 0x52; iSym++)
+				if (ScannerMessageWindow.GetBarcodeType((Wrapper.SYMBOLOGY)iSym) == type)
+					Wrapper.DSBarcodeSetSymbologyEnable((Wrapper.SYMBOLOGY)iSym, true);
 		}
 
 		/// <inheritdoc />
 		public override void DisableBarcodeType(BarcodeType type)
 		{
-			var enum_type = (Wrapper.SYMBOLOGY)type;
-			Wrapper.DSBarcodeSetSymbologyEnable(enum_type, false);
+			for (var iSym = 0; iSym <= 0x52; iSym++)
+				if (ScannerMessageWindow.GetBarcodeType((Wrapper.SYMBOLOGY)iSym) == type)
+					Wrapper.DSBarcodeSetSymbologyEnable((Wrapper.SYMBOLOGY)iSym, false);
 		}
 
 		/// <summary>
