@@ -678,6 +678,7 @@ namespace StampAddIn
                 Assert.Contains("BeginUploadCellsResponse", call("BeginUploadCells", "<warehouseId>1</warehouseId><overwrite>true</overwrite>"));
                 Assert.Contains("UploadCellsResponse", call("UploadCells", "<uploadingCellsXml>" +
                     System.Security.SecurityElement.Escape(Alnotor.Warehouse.WarehouseModel.Serializer.Serialize(cells)) + "</uploadingCellsXml>"));
+                System.Threading.Thread.Sleep(1000); // an upload that runs past a second
                 Assert.Contains("EndUploadCellsResponse", call("EndUploadCells", ""));
             }
             finally

@@ -48,6 +48,7 @@ namespace Alnotor.Warehouse
 						string parseFileFromListPath = System.IO.Path.Combine(AppInstance.Folders.MainDataFolder, "Alnotor.Warehouse.Cells.sqlite");
 						if (System.IO.File.Exists(parseFileFromListPath))
 							File.Copy(parseFileFromListPath, path, true);
+					_cellsUploadPath = path;
 					_cellsExch = new CellExchangeFileCore(path, new CellExchangeSupport(this));
 					_cellsExch.BeginUploadCells(warehouse.StorageId, overwrite);
 				}
@@ -120,8 +121,8 @@ namespace Alnotor.Warehouse
 							"Выгрузка ячеек не начата или прервана с ошибкой. Для начала выгрузки следует вызвать BeginUploadCells.");
 						_cellsExch.EndUploadCells();
 
-					string uploadedName = CreateDocumentUploadFileName("Alnotor.Warehouse.Cells.sqlite");
-					string src = System.IO.Path.Combine(AppInstance.Folders.MainDataFolder, uploadedName);
+					// the file BeginUploadCells made (its name carries that call's time)
+					string src = _cellsUploadPath;
 					string dest = System.IO.Path.Combine(AppInstance.Folders.MainDataFolder, "Alnotor.Warehouse.Cells.sqlite");
 
 					File.Copy(src, dest, true);

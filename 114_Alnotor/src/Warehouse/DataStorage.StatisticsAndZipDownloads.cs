@@ -242,6 +242,7 @@ namespace Alnotor.Warehouse
 
         #region cells
         private static CellExchangeFileCore _cellsExch;
+        private static string _cellsUploadPath;
         private static object _cellsExchlock = new object();
 
         #endregion
