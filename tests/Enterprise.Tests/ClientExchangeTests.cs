@@ -325,9 +325,52 @@ namespace Enterprise.Tests
 			}
 		}
 
+		/// <summary>A zhttp request whose reply is taken asynchronously (BeginGetResponse/EndGetResponse) reads the server's gzip
+		/// answer unpacked, as its synchronous reply is read.</summary>
+		[Fact]
+		public void ZHttp_AsynchronousReplyInGzip_IsReadUnpacked() { ClientDomain.Get<Runner>().ZHttpAsynchronousReplyInGzip(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : MarshalByRefObject
 		{
+			public void ZHttpAsynchronousReplyInGzip()
+			{
+				var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+				free.Start();
+				int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+				free.Stop();
+				var server = new System.Net.HttpListener();
+				server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+				server.Start();
+				try
+				{
+					server.BeginGetContext(result =>
+					{
+						var context = server.EndGetContext(result);
+						new StreamReader(context.Request.InputStream).ReadToEnd();
+						context.Response.AddHeader("Content-Encoding", "gzip");
+						using (var gzip = new System.IO.Compression.GZipStream(context.Response.OutputStream, System.IO.Compression.CompressionMode.Compress))
+						{
+							byte[] answer = System.Text.Encoding.UTF8.GetBytes("<ok/>");
+							gzip.Write(answer, 0, answer.Length);
+						}
+						context.Response.Close();
+					}, null);
+					client::Alnotor.Web.ZHttpProtocol.Register();
+					var request = System.Net.WebRequest.Create("zhttp://127.0.0.1:" + port + "/DataStorage.asmx");
+					request.Method = "POST";
+					using (var body = request.GetRequestStream())
+						body.Write(new byte[] { (byte)'<', (byte)'a', (byte)'/', (byte)'>' }, 0, 4);
+					using (var response = request.EndGetResponse(request.BeginGetResponse(null, null)))
+					using (var reader = new StreamReader(response.GetResponseStream()))
+						Assert.Equal("<ok/>", reader.ReadToEnd());
+				}
+				finally
+				{
+					server.Close();
+				}
+			}
+
 			/// <summary>The client's start over a folder configuration with the document type; returns its documents folder.</summary>
 			public string SaveFinishedDocument(string id, string documentTypeName)
 			{

@@ -55,7 +55,7 @@ namespace Alnotor.Web
         }
         public override WebResponse EndGetResponse(IAsyncResult asyncResult)
         {
-            return request.EndGetResponse(asyncResult);
+            return new ZHttpWebResponse((HttpWebResponse)request.EndGetResponse(asyncResult), uri);
         }
         public override Stream GetRequestStream()
         {

@@ -24,6 +24,12 @@ namespace Alnotor.Web
             // object is being built.
             response = (HttpWebResponse)request.GetResponse();
         }
+
+        internal ZHttpWebResponse(HttpWebResponse response, Uri uri)
+        {
+            this.uri = uri;
+            this.response = response;
+        }
         public override long ContentLength
         {
             get
