@@ -136,6 +136,7 @@ namespace Android.Hardware.Usb
     public class UsbDeviceConnection : Java.Lang.Object
     {
         public bool ClaimInterface(UsbInterface intf, bool force) => true;
+        public void Close() { }
         /// <summary>The control request is taken: all its bytes are transferred.</summary>
         public int ControlTransfer(UsbAddressing requestType, int request, int value, int index, byte[] buffer, int length, int timeout) => length;
         /// <summary>Reads the endpoint's next report within the timeout; none: -1.</summary>

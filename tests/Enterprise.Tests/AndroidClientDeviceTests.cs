@@ -24,6 +24,10 @@ namespace Enterprise.Tests
         [Fact]
         public void UsbScanner_DeviceNotAttached_TakesNoCode() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").UsbScanner_DeviceNotAttached_TakesNoCode(); }
 
+        /// <summary>A disposed scanner closes its connection: a report the device sends afterwards is left for the next reader.</summary>
+        [Fact]
+        public void UsbScanner_Disposed_ReadsNoMoreFromTheDevice() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").UsbScanner_Disposed_ReadsNoMoreFromTheDevice(); }
+
         [Fact]
         public void OrientationListener_SnapsToTheNearestQuarterTurn()
         {
@@ -66,6 +70,33 @@ namespace Enterprise.Tests
                 Assert.True(done.WaitOne(5000));
                 Assert.Equal("ABC12", scanned);
                 Assert.Equal("SN-0042", scanner.Serial);
+            }
+
+            public void UsbScanner_Disposed_ReadsNoMoreFromTheDevice()
+            {
+                var endpoint = new UsbEndpoint(64);
+                var device = new UsbDevice("Kiosk HID", "SN-0043", new UsbInterface(endpoint));
+                UsbManager.Attach(device);
+                try
+                {
+                    new DefaultUsbScanner(Application.Context, new ProductConfiguration("Kiosk HID")).Dispose();
+                    Thread.Sleep(300);
+                    endpoint.Send(new byte[] { 0x02, 2, (byte)'7', (byte)'8' });
+                    Thread.Sleep(300);
+
+                    var next = new UsbCommutator(Application.Context, new ProductConfiguration("Kiosk HID"));
+                    string scanned = null;
+                    var done = new ManualResetEvent(false);
+                    next.OnRecieved += reports => { scanned = DefaultUsbScanner.UsbProtocolDefaultAlgorithm(reports); done.Set(); };
+                    Assert.Equal(UsbError.NoError, next.OpenUsbConnection().StatusError);
+                    next.StartReadDataFromConnection();
+                    Assert.True(done.WaitOne(5000));
+                    Assert.Equal("78", scanned);
+                }
+                finally
+                {
+                    UsbManager.Detach(device);
+                }
             }
 
             public void UsbScanner_DeviceNotAttached_TakesNoCode()

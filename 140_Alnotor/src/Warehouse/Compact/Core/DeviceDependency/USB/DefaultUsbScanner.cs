@@ -32,10 +32,11 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
 
         protected override void Dispose(bool disposing)
         {
-            // Unhooks from the commutator so a disposed scanner gets no more barcodes; the
-            // commutator itself is not closed here.
+            // Unhooks from the commutator so a disposed scanner gets no more barcodes, and closes
+            // the commutator it opened, which ends its read loop.
             _usbDataListener.UnsubscribeFromListenerEvent();
             _usbDataListener.BarcodeHandled -= OnScanned;
+            _usbCommutator.CloseUsbConnection();
             base.Dispose(disposing);
         }
 

@@ -12,8 +12,9 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
     /// In no part; written from its callers (DefaultUsbScanner, UsbDataListener, the Atol kiosk computers): opens the
     /// device and interface that the configuration names, in the steps UsbError lists (asking the user's permission
     /// first; granted, it opens again and reads), switches the interface's protocol where the configuration gives a
-    /// control transfer, and reads the device's reports on a thread of its own until the device is detached. The
-    /// reports that come back to back, until a read times out, are one barcode, handed on as a queue.
+    /// control transfer, and reads the device's reports on a thread of its own until the device is detached or the
+    /// connection is closed. The reports that come back to back, until a read times out, are one barcode, handed on as a
+    /// queue.
     /// </summary>
     public class UsbCommutator
     {
@@ -80,13 +81,21 @@ namespace Alnotor.Warehouse.Compact.Core.DeviceDependency.USB
             new Thread(ReadData) { IsBackground = true }.Start();
         }
 
+        public void CloseUsbConnection()
+        {
+            var connection = _connection;
+            _connection = null;
+            connection?.Close();
+        }
+
         private void ReadData()
         {
             var reports = new Queue<byte[]>();
-            while (_connection != null)
+            UsbDeviceConnection connection;
+            while ((connection = _connection) != null)
             {
                 var buffer = new byte[_endPoints.ReadPoint.MaxPacketSize];
-                if (_connection.BulkTransfer(_endPoints.ReadPoint, buffer, buffer.Length, READ_TIMEOUT) > 0)
+                if (connection.BulkTransfer(_endPoints.ReadPoint, buffer, buffer.Length, READ_TIMEOUT) > 0)
                 {
                     reports.Enqueue(buffer);
                 }
