@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using Alnotor.Security;
 using Xunit;
+using AtolDocType = client::ZalvaVik.AtolOnlineDataCashRegister.Enums.DocType;
 using AtolOnline = client::Alnotor.Warehouse.AtolOnline;
 using CashRegister = client::Alnotor.Warehouse.Compact.CashRegister;
 using CashRegPositionArgs = client::Alnotor.Warehouse.Compact.CashRegPositionArgs;
@@ -40,6 +41,10 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SaleReceipt_FailedByTheServiceIsReported() { ClientDomain.Get<Runner>().OnThread("FailedReceipt"); }
 
+		/// <summary>Each ATOL document type is written as its own operation and read back as itself.</summary>
+		[Fact]
+		public void DocType_EachTypeKeepsItsOwnName() { ClientDomain.Get<Runner>().DocType_EachTypeKeepsItsOwnName(); }
+
 		/// <summary>A Shtrih register's tax table (six rows read from the device, tagged 1 to 6) gives the twenty percent rate
 		/// the first row, as eighteen, and its fraction form the fifth, as 18/118.</summary>
 		[Fact]
@@ -57,6 +62,13 @@ namespace Enterprise.Tests
 					table.AddRow(new CRTaxRateRow { Name = "row" + i, Tag = i });
 				Assert.Equal(1, table.GetTaxNumber(CRTaxRate.Twenty));
 				Assert.Equal(5, table.GetTaxNumber(CRTaxRate.TwentyHundreedTwenty));
+			}
+
+			public void DocType_EachTypeKeepsItsOwnName()
+			{
+				var converter = new Newtonsoft.Json.Converters.StringEnumConverter();
+				Assert.Equal("[\"sell\",\"sell_refund\",\"buy\",\"buy_refund\"]", Newtonsoft.Json.JsonConvert.SerializeObject(new[] { AtolDocType.In, AtolDocType.InReturn, AtolDocType.Out, AtolDocType.OutReturn }, converter));
+				Assert.Equal(AtolDocType.OutReturn, Newtonsoft.Json.JsonConvert.DeserializeObject<AtolDocType>("\"buy_refund\"", converter));
 			}
 
 			void SaleReceipt()

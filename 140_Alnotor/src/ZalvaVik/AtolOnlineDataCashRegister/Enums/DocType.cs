@@ -10,16 +10,16 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.Enums
         /// <summary>
         /// Numbering starts at 1, so default(DocType), which is 0, matches no member.
         /// </summary>
-        [EnumMember(Value = "can_fly")]
+        [EnumMember(Value = "sell")]
         In = 1,
 
-        [EnumMember(Value = "can_fly")]
+        [EnumMember(Value = "sell_refund")]
         InReturn = 2,
 
-        [EnumMember(Value = "can_fly")]
+        [EnumMember(Value = "buy")]
         Out = 3,
 
-        [EnumMember(Value = "can_fly")]
+        [EnumMember(Value = "buy_refund")]
         OutReturn = 4
     }
 }
