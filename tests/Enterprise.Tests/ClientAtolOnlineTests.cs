@@ -41,6 +41,10 @@ namespace Enterprise.Tests
 		[Fact]
 		public void SaleReceipt_FailedByTheServiceIsReported() { ClientDomain.Get<Runner>().OnThread("FailedReceipt"); }
 
+		/// <summary>A login the service answers with an unsupported protocol version and then with an empty reply fails the check.</summary>
+		[Fact]
+		public void Login_EmptyReplyToTheSecondTokenRequestIsRefused() { ClientDomain.Get<Runner>().OnThread("EmptySecondToken"); }
+
 		/// <summary>Each ATOL document type is written as its own operation and read back as itself.</summary>
 		[Fact]
 		public void DocType_EachTypeKeepsItsOwnName() { ClientDomain.Get<Runner>().DocType_EachTypeKeepsItsOwnName(); }
@@ -69,6 +73,23 @@ namespace Enterprise.Tests
 				var converter = new Newtonsoft.Json.Converters.StringEnumConverter();
 				Assert.Equal("[\"sell\",\"sell_refund\",\"buy\",\"buy_refund\"]", Newtonsoft.Json.JsonConvert.SerializeObject(new[] { AtolDocType.In, AtolDocType.InReturn, AtolDocType.Out, AtolDocType.OutReturn }, converter));
 				Assert.Equal(AtolDocType.OutReturn, Newtonsoft.Json.JsonConvert.DeserializeObject<AtolDocType>("\"buy_refund\"", converter));
+			}
+
+			void EmptySecondToken()
+			{
+				var asked = new List<string>();
+				AtolOnline settings = Serve(asked, path => asked.Count == 1 ? "{\"error\":{\"code\":21,\"text\":\"unsupported\",\"type\":\"system\"}}" : "", out HttpListener listener);
+				try
+				{
+					CashRegister register = settings.CreateCashRegister();
+					Assert.True(register.SetParams(settings));
+					Assert.False(register.OpenCheckBase(new OpenCheckParameters { DocType = CashRegister.DocType.Sale }));
+					Assert.Equal(2, asked.Count);
+				}
+				finally
+				{
+					listener.Close();
+				}
 			}
 
 			void SaleReceipt()

@@ -54,10 +54,10 @@ namespace ZalvaVik.AtolOnlineDataCashRegister.DataService
                 return response.Token;
             }
 
-            // The second request is identical to the first, so a null response here would throw
-            // NullReferenceException rather than the authorization error.
+            // The second request is identical to the first; a null response here is the
+            // authorization error too.
             response = TryGetToken(authorization, url);
-            if (!string.IsNullOrEmpty(response.Token))
+            if (response != null && !string.IsNullOrEmpty(response.Token))
             {
                 FFDVersion = Alnotor.Warehouse.AtolOnline.FfdVersion.Version105;
                 return response.Token;
