@@ -1162,18 +1162,18 @@ namespace Alnotor.Warehouse.Compact
             switch (this._typeReader)
             {
                 case ReaderType.ID_MOD_2D_44507:
-                    name = "Code128_2D_4507";
-                    result = Reader.engine2D_4507.Code128_2D_4507(
-                        this.Mode(isWrite), ref this.code128.enableCode128,
-                        ref this.code128.enableGS1_128, ref this.code128.enableISBT128,
-                        ref this.code128.enableIsbtConcatenation,
-                        ref this.code128.isbtConcatenationRedundancy);
+                    name = "Code11_2D_4507";
+                    result = Reader.engine2D_4507.Code11_2D_4507(
+                        this.Mode(isWrite), ref this.code11.enable,
+                        ref this.code11.numberOfCheckDigits, ref this.code11.transmitCheckDigit,
+                        ref this.code11.length1, ref this.code11.length2);
                     break;
                 case ReaderType.ID_MOD_1D_955:
-                    name = "Code128_1D_SE955";
-                    result = Reader.engine1D_SE955.Code128_1D_SE955(
-                        this.Mode(isWrite), ref this.code128.enableCode128,
-                        ref this.code128.enableGS1_128, ref this.code128.enableISBT128);
+                    name = "Code11_1D_SE955";
+                    result = Reader.engine1D_SE955.Code11_1D_SE955(
+                        this.Mode(isWrite), ref this.code11.enable,
+                        ref this.code11.numberOfCheckDigits, ref this.code11.transmitCheckDigit,
+                        ref this.code11.length1, ref this.code11.length2);
                     break;
                 default:
                     this.LogErrorUnknownReader();
