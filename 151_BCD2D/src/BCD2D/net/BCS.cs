@@ -851,14 +851,14 @@ namespace BCD2D.net
         /// Default enable function for GETCode39
         /// </summary>
         /// <returns></returns>
-        [DllImport("BCS.dll", EntryPoint = "GETISBT128")]
+        [DllImport("BCS.dll", EntryPoint = "GETCode39")]
         public static extern bool GETCode39();
 
         /// <summary>
         /// Default enable function for GETISBT128
         /// </summary>
         /// <returns></returns>
-        [DllImport("BCS.dll", EntryPoint = "GETCode39")]
+        [DllImport("BCS.dll", EntryPoint = "GETISBT128")]
         public static extern bool GETISBT128();
         #endregion
 
