@@ -9,6 +9,7 @@ using Alnotor.IntegrationsLib.iData;
 using Alnotor.IntegrationsLib.Jalrilor;
 using Alnotor.IntegrationsLib.Kozen.L200;
 using Alnotor.IntegrationsLib.Newland;
+using Alnotor.IntegrationsLib.Newland.NLS_NQ1500;
 using Alnotor.IntegrationsLib.Seuic;
 using Android.App;
 using Android.Content;
@@ -28,7 +29,8 @@ namespace Enterprise.Tests
 	/// by the code's length; the Emdoor RT42G shows the settings alert it is given at the first start; the Cilico M85
 	/// takes the type from the first extra that maps (UPC-A refined by the length), else from the code's length, and
 	/// drops reads while off; the Poscenter scanner's broadcast without its type extra reaches Scan as the unknown type;
-	/// the RalsaNo scanner turned on after its start takes the barcode tray's broadcast.
+	/// the RalsaNo scanner turned on after its start takes the barcode tray's broadcast; the Newland NQ1500's result reaches
+	/// its scanner, and nothing after the device is disposed.
 	/// </summary>
 	public class IntegrationsLibDriverTests
 	{
@@ -77,9 +79,27 @@ namespace Enterprise.Tests
 		[Fact]
 		public void CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").CilicoM85_TypeFromTheFirstMappedExtraElseFromTheLength(); }
 
+		[Fact]
+		public void NewlandNQ1500_ResultReachesTheScannerUntilTheDeviceIsDisposed() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").NewlandNQ1500_ResultReachesTheScannerUntilTheDeviceIsDisposed(); }
+
 		/// <summary>Runs in the client's domain (ClientDriverDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
+			public void NewlandNQ1500_ResultReachesTheScannerUntilTheDeviceIsDisposed()
+			{
+				var device = new NQ1500MobileComputer(Application.Context);
+				var scanner = device.Scanner;
+				var scanned = new System.Collections.Generic.List<string>();
+				scanner.Scan += (sender, e) => scanned.Add(e.BarcodeData.BarcodeRaw);
+				var result = new Intent("nlscan.action.SCANNER_RESULT");
+				result.PutExtra("SCAN_BARCODE1", "4607001234561");
+				Application.Context.SendBroadcast(result);
+				device.Dispose();
+				Application.Context.SendBroadcast(result);
+
+				Assert.Equal(new[] { "4607001234561" }, scanned);
+			}
+
 			public void KozenL200_BroadcastReachesTheDevicesScanOnce()
 			{
 				var device = new KozenL200MobileComputer(Application.Context);

@@ -1,6 +1,7 @@
 using System;
 using Android.Content;
 using Alnotor.Barcoding;
+using Alnotor.Compact.API23Plus.Utils;
 using Alnotor.Warehouse.Compact;
 using System.Collections.Generic;
 using Alnotor.Warehouse.Compact.Preferences;
@@ -124,6 +125,12 @@ namespace Alnotor.IntegrationsLib.Newland.NLS_NQ1500
         }
         protected override void TurnOnInternal() {
         	isTurnedOn = true;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            _context.SafeUnregisterReceiver(_receiver);
+            base.Dispose(disposing);
         }
 	}
 }

@@ -139,6 +139,12 @@ namespace Alnotor.IntegrationsLib.Newland.NLS_NQ1500
 		{
 			isTurnedOn = true;
 		}
+
+		protected override void Dispose(bool disposing)
+		{
+			_context.SafeUnregisterReceiver(_receiver);
+			base.Dispose(disposing);
+		}
 	}
 #pragma warning restore CA1416
 }
