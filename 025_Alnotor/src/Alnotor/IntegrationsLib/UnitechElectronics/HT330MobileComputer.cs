@@ -46,5 +46,15 @@ namespace Alnotor.IntegrationsLib.UnitechElectronics
                 return _scanner;
             }
         }
+
+        public override void Dispose()
+        {
+            if (_scanner != null)
+            {
+                _scanner.Dispose();
+                _scanner = null;
+            }
+            base.Dispose();
+        }
     }
 }

@@ -54,5 +54,15 @@ namespace Alnotor.Compact.Hardware.UnitechElectronics
         {
             this._context = context;
         }
+
+        public override void Dispose()
+        {
+            if (this._scanner != null)
+            {
+                this._scanner.Dispose();
+                this._scanner = null;
+            }
+            base.Dispose();
+        }
     }
 }
