@@ -39,6 +39,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole() { ClientDomain.Get<Runner>().InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole(); }
 
+		[Fact]
+		public void NumberInput_LeftWithText_IsNotValid() { ClientDomain.Get<Runner>().NumberInput_LeftWithText_IsNotValid(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -161,6 +164,27 @@ namespace Enterprise.Tests
 					Assert.True(box.Takes('3'));
 					Assert.False(box.Takes('A'));
 				}
+			}
+
+			/// <summary>
+			/// Text that is no number, left in a numeric inplace input when focus leaves it, is reported as not valid.
+			/// </summary>
+			public void NumberInput_LeftWithText_IsNotValid()
+			{
+				var block = new client::Alnotor.CompactForms.InplaceEditTextBlock();
+				block.SetAttribute("datatype", "Int32");
+				var edit = new LeavingEdit { TextBlock = block };
+				using (var box = new client::Alnotor.CompactForms.RegexpTextBox { Text = "abc" })
+				{
+					edit.Leave(box);
+					Assert.False(edit.LastValueValid);
+				}
+			}
+
+			class LeavingEdit : client::Alnotor.CompactForms.InplaceEditContext
+			{
+				public LeavingEdit() : base(null) { }
+				public void Leave(client::Alnotor.CompactForms.RegexpTextBox box) { _leaveControl(box); }
 			}
 
 			class DateBox : client::Alnotor.CompactForms.MaskedTextBox

@@ -356,8 +356,8 @@ namespace Alnotor.CompactForms
 			{
 				if ( ctrl != null )
 				{
-					SaveControlContext( ctrl );
 					LastValueValid = true;
+					SaveControlContext( ctrl );
 				}
 			}
 			catch ( Exception )
