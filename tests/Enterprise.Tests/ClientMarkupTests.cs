@@ -42,6 +42,9 @@ namespace Enterprise.Tests
 		[Fact]
 		public void NumberInput_LeftWithText_IsNotValid() { ClientDomain.Get<Runner>().NumberInput_LeftWithText_IsNotValid(); }
 
+		[Fact]
+		public void DoubledClosingBrace_InText_ShowsAsOneBrace() { ClientDomain.Get<Runner>().DoubledClosingBrace_InText_ShowsAsOneBrace(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -179,6 +182,14 @@ namespace Enterprise.Tests
 					edit.Leave(box);
 					Assert.False(edit.LastValueValid);
 				}
+			}
+
+			/// <summary>
+			/// A doubled closing brace in a message's text stands for one brace: "Sum }} total" shows as "Sum } total".
+			/// </summary>
+			public void DoubledClosingBrace_InText_ShowsAsOneBrace()
+			{
+				Assert.Equal("Sum } total", TextBlock.Parse("Sum }} total").DisplayedText);
 			}
 
 			class LeavingEdit : client::Alnotor.CompactForms.InplaceEditContext

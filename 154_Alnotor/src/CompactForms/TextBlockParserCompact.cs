@@ -500,17 +500,17 @@ namespace Alnotor.CompactForms {
 			for( int i = 0; i < str.Length; i++ ) {
 				char c = str[i];
 				if( c == '{') {
-					res.Append('{');
 					if (lastChar == '{') {
 						lastChar = '\0';
 						continue;
 					}
+					res.Append('{');
 				} else if (c == '}') {
-					res.Append('}');
 					if (lastChar == '}') {
 						lastChar = '\0';
 						continue;
 					}
+					res.Append('}');
 				} else if (c == '\\') {
 					if (lastChar == '\\') {
 						res.Append('\\');
