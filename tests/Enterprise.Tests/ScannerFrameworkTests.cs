@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Alnotor;
 using Alnotor.Barcoding.Preference;
 using Xunit;
@@ -46,6 +47,23 @@ namespace Enterprise.Tests
 			Assert.Equal(string.Empty, ScannerSettingsSerializer.Serialize(null));
 			Assert.Empty(ScannerSettingsSerializer.Deserialize(ScannerSettingsSerializer.Serialize(null)));
 			Assert.Empty(ScannerSettingsSerializer.Deserialize(ScannerSettingsSerializer.Serialize(new ScannerSettings())));
+		}
+
+		[Fact]
+		public void SettingsScreen_FromSharedPreferencesSkipsAComboBoxAndShowsTheSwitch()
+		{
+			var settings = new ScannerSettings();
+			settings.Add(new ComboBoxTypeScannerSetting("Mode", new List<ComboBoxTypeScannerSettingEntry>(), "1"));
+			settings.Add(new SwitchTypeScannerSetting("EAN13", true));
+			// Its constructor only reads the device's language, which the stand-in's configuration lacks.
+			var service = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SettingsService));
+			var screen = new BarcodePreferenceFragment().PreferenceManager.CreatePreferenceScreen(Android.App.Application.Context);
+
+			typeof(SettingsService).GetMethod("MakeScreenFromSharedPreferences", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(service, new object[] { screen, settings, Android.App.Application.Context });
+
+			Assert.Equal("EAN13", Assert.IsType<AndroidX.Preference.SwitchPreferenceCompat>(screen.GetPreference(0)).Key);
+			Assert.Equal(1, screen.PreferenceCount);
 		}
 
 		[Fact]

@@ -125,7 +125,11 @@ namespace Alnotor.Barcoding.Perference
         {
             foreach (object o in settings)
             {
-                SwitchPreferenceCompat switchPreferenceCompat = AddButton(o as SwitchTypeScannerSetting, context);
+                if (!(o is SwitchTypeScannerSetting switchSetting))
+                {
+                    continue;
+                }
+                SwitchPreferenceCompat switchPreferenceCompat = AddButton(switchSetting, context);
                 screen.AddPreference(switchPreferenceCompat);
             }
             return screen;

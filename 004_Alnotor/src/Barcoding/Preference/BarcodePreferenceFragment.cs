@@ -294,6 +294,8 @@ namespace Alnotor.Barcoding.Preference
         {
             foreach (var setting in settings)
             {
+                if (!(setting is SwitchTypeScannerSetting))
+                    continue;
                 SwitchPreferenceCompat sw = this.AddButton(setting as SwitchTypeScannerSetting, context);
                 screen.AddPreference(sw);
             }
