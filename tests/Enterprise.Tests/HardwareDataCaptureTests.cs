@@ -24,6 +24,9 @@ namespace Enterprise.Tests
         public void ZebraDataWedgeScanner_DefaultTypesAfterOneTypeOnly() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").ZebraDataWedgeScanner_DefaultTypesAfterOneTypeOnly(); }
 
         [Fact]
+        public void DataWedgeScanner_InitializeEndsWithTheDecodersReply() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").DataWedgeScanner_InitializeEndsWithTheDecodersReply(); }
+
+        [Fact]
         public void SunmiScanner_TakesOneScanATurnOn() { ClientDriverDomain.Get<Runner>("Alnotor.Compact.Core.Android").SunmiScanner_TakesOneScanATurnOn(); }
 
         [Fact]
@@ -70,6 +73,45 @@ namespace Enterprise.Tests
                 Assert.Equal("true", decoders.GetString("decoder_ean8"));
                 Application.Context.UnregisterReceiver(sent);
                 scanner.Dispose();
+            }
+
+            /// <summary>A new profile gets its default decoders; Initialize ends only when DataWedge has answered them.</summary>
+            public void DataWedgeScanner_InitializeEndsWithTheDecodersReply()
+            {
+                var scanner = new Alnotor.Compact.Hardware.DataWedge.DataWedgeScannerBase(Application.Context);
+                var dataWedge = new DataWedgeReplier();
+                Application.Context.RegisterReceiver(dataWedge, new IntentFilter("com.symbol.datawedge.api.ACTION"));
+                try
+                {
+                    var initialize = scanner.Initialize();
+
+                    Assert.NotNull(dataWedge.HeldDecoders);
+                    Assert.False(initialize.IsCompleted);
+                    Application.Context.SendBroadcast(dataWedge.HeldDecoders);
+                    Assert.True(initialize.Wait(5000));
+                }
+                finally
+                {
+                    scanner.DisconnectFromDecoder();
+                    Application.Context.UnregisterReceiver(dataWedge);
+                }
+            }
+
+            /// <summary>Answers each DataWedge command with SUCCESS at once, but holds the answer to the BARCODE
+            /// plug-in's configuration.</summary>
+            class DataWedgeReplier : BroadcastReceiver
+            {
+                public Intent HeldDecoders;
+                public override void OnReceive(Context context, Intent intent)
+                {
+                    var reply = new Intent("com.symbol.datawedge.api.RESULT_ACTION");
+                    reply.PutExtra("COMMAND_IDENTIFIER", intent.GetStringExtra("COMMAND_IDENTIFIER"));
+                    reply.PutExtra("RESULT", "SUCCESS");
+                    if (intent.GetBundleExtra("com.symbol.datawedge.api.SET_CONFIG")?.GetBundle("PLUGIN_CONFIG")?.GetString("PLUGIN_NAME") == "BARCODE")
+                        HeldDecoders = reply;
+                    else if (intent.HasExtra("COMMAND_IDENTIFIER"))
+                        context.SendBroadcast(reply);
+                }
             }
 
             /// <summary>The last SET_CONFIG that the driver sent to DataWedge.</summary>

@@ -233,7 +233,7 @@ namespace Alnotor.Compact.Hardware.DataWedge
 			await intentHelper.SendAndRecieveAsync(setConfig);
 		}
 
-		internal async void SetDecoders(ICollection<KeyValuePair<string, string>> decoderList, string packageName)
+		internal async Task SetDecoders(ICollection<KeyValuePair<string, string>> decoderList, string packageName)
 		{
 			Log.LogCatTrace("MS-DataWedge", nameof(SetDecoders));
 

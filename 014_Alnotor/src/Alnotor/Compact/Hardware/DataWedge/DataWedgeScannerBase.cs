@@ -249,7 +249,7 @@ namespace Alnotor.Compact.Hardware.DataWedge
             {
                 await api.SetIntentOuputEnabled(true);
                 await api.SetKeystrokeOuputEnabled(false);
-                api.SetDecoders(DataWedgeConst.ZebraDefaultBarcodeSettings, context.PackageName);
+                await api.SetDecoders(DataWedgeConst.ZebraDefaultBarcodeSettings, context.PackageName);
             }
         }
 
