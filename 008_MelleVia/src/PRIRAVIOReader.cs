@@ -17,6 +17,8 @@ namespace MelleVia
             try
             {
                 _serial = new System.IO.Ports.SerialPort(strPort, nBaudrate);
+                // A command's reply is waited for up to 10 seconds, the reader API's reply timeout.
+                _serial.ReadTimeout = 10000;
                 _serial.Open();
                 // Order on open: reset, then idle time 80, then the report format from
                 // packetOption. Only the result of the last step is returned.
@@ -209,8 +211,8 @@ namespace MelleVia
 
         /// <summary>
         /// Writes "&gt;" + strData + CRLF. When strResult comes in as null, no reply is read at
-        /// all. Otherwise a reply is read only if bytes are already waiting after a single
-        /// Sleep(0). If nothing has arrived yet, this returns true and leaves strResult unchanged.
+        /// all. Otherwise the reply is waited for up to the port's ReadTimeout; a reply that does
+        /// not arrive in time makes this return false.
         /// </summary>
         private bool SendData(string strData, ref string strResult)
         {
@@ -230,10 +232,6 @@ namespace MelleVia
             
             try
             {
-                System.Threading.Thread.Sleep(0);
-                if (_serial.BytesToRead == 0)
-                    return true;
-                
                 // A reply must begin with '>'. Anything else empties the input buffer so the
                 // leftover bytes are not taken as the next reply.
                 char b = (char)_serial.ReadByte();
@@ -244,7 +242,7 @@ namespace MelleVia
                 }
 
                 strResult = "";
-                while (_serial.BytesToRead > 0)
+                while (true)
                 {
                     b = (char)_serial.ReadByte();
                     // '\r' ends the reply. The byte after it, the '\n' of the CRLF, is read and
