@@ -15,14 +15,10 @@ namespace Enterprise.Tests
         static object _api;
 
         /// <summary>
-        /// The one Api object of the test run, as a COM client holds its own: a released Api disconnects every reader
-        /// when the finalizer disposes it.
+        /// The one Api object of the test run, as a COM client holds its own.
         /// </summary>
         internal static object Api()
         {
-            // Another test's released Api disconnects every reader from its finalizer: let those run before a reader connects.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             if (_api == null)
             {
                 Assembly asm = Assembly.LoadFrom(System.IO.Path.Combine(ProgramRunner.OutDir, "MelleVia.Api.dll"));
@@ -99,6 +95,29 @@ namespace Enterprise.Tests
             Assert.Equal("RfidException", e.InnerException.GetType().Name);
             Assert.StartsWith("Попытка записи, без открытия лицензии RFID библиотеки", e.InnerException.Message);
             Assert.Equal(tagId, BitConverter.ToString(tag.Epc).Replace("-", ""));
+        }
+
+        /// <summary>Another Api object that a client creates and releases leaves the readers connected through this one
+        /// when the collector finalizes it.</summary>
+        [Fact]
+        public void ReleasedSecondApiLeavesTheReadersConnected()
+        {
+            object api = Api();
+            object reader = Call(api, "ConnectToReader", "ISBC:SLR1104:COM3");
+            try
+            {
+                // Created on a thread of its own, so no stack slot keeps it alive.
+                var thread = new System.Threading.Thread(() => Activator.CreateInstance(api.GetType()));
+                thread.Start();
+                thread.Join();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.Equal(true, Get(reader, "IsConnected"));
+            }
+            finally
+            {
+                Call(reader, "Disconnect");
+            }
         }
 
         /// <summary>Each COM interface and class of MelleVia.Api has its own Guid, so registering it gives each its own

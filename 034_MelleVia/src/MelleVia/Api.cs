@@ -24,7 +24,10 @@ namespace MelleVia
         {
             try
             {
-                this.Dispose();
+                // The readers are shared by every Api, so a collected Api disconnects them only
+                // when the process or domain is shutting down.
+                if (Environment.HasShutdownStarted)
+                    this.Dispose();
             }
             catch (Exception ex)
             {
