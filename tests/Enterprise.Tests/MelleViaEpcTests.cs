@@ -63,6 +63,22 @@ namespace Enterprise.Tests
             Assert.True(stream.IsEOF());
         }
 
+        /// <summary>A custom field of zero length, which prints as an open length "(offset,*)", decodes the bits left in
+        /// the stream, as a field of their length does.</summary>
+        [Fact]
+        public void CustomFieldOfZeroLengthDecodesTheBitsLeft()
+        {
+            Func<uint, MelleVia.CustomRfidField> field = length => (MelleVia.CustomRfidField)Activator.CreateInstance(
+                typeof(MelleVia.CustomRfidField), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+                null, new object[] { "rest", MelleVia.RfidBankId.EPC, 8u, length, MelleVia.CustomRfidFieldConvertion.Hex }, null);
+            Assert.Equal("rest = (hex)EPCUII(8,*)", field(0).ToString());
+            var open = new MelleVia.BitStream("30ABCD");
+            open.Read(8);
+            var sized = new MelleVia.BitStream("30ABCD");
+            sized.Read(8);
+            Assert.Equal(field(16).Decode(sized), field(0).Decode(open));
+        }
+
         /// <summary>The Reserved bank's passwords come back from their encoding as written (big-endian words).</summary>
         [Fact]
         public void ReservedBankPasswordsComeBackFromTheirEncoding()

@@ -89,20 +89,22 @@ namespace MelleVia
         public override object Decode(BitStream stream)
         {
             // The default conversion falls through to an ArgumentException on decode, while on
-            // encode it writes nothing.
+            // encode it writes nothing. A zero length is open, as ToString prints it: the field
+            // takes every bit left in the stream.
+            int lengthInBits = this.LengthInBits == 0 ? stream.Length - stream.ReadOffset : this.LengthInBits;
             switch (this.Convertion)
             {
                 case CustomRfidFieldConvertion.Hex:
-                    return stream.ReadHex(this.LengthInBits);
+                    return stream.ReadHex(lengthInBits);
                 case CustomRfidFieldConvertion.Int:
                     // Int and UInt decode the same way; the sign is not restored.
-                    return stream.Read(this.LengthInBits);
+                    return stream.Read(lengthInBits);
                 case CustomRfidFieldConvertion.UInt:
-                    return stream.Read(this.LengthInBits);
+                    return stream.Read(lengthInBits);
                 case CustomRfidFieldConvertion.ANSI:
-                    return ISO.MemoryBank.BinaryCoding.ReadANSIString(stream, this.LengthInBits);
+                    return ISO.MemoryBank.BinaryCoding.ReadANSIString(stream, lengthInBits);
                 case CustomRfidFieldConvertion.ASCII:
-                    return ISO.MemoryBank.BinaryCoding.ReadASCIIString(stream, this.LengthInBits);
+                    return ISO.MemoryBank.BinaryCoding.ReadASCIIString(stream, lengthInBits);
             }
 
             throw new ArgumentException();
