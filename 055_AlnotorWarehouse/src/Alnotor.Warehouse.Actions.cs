@@ -776,8 +776,9 @@ namespace Alnotor.Warehouse
 				bool first = false;
 				bool second = false;
 				GetStoragesInFieldList(NormalizedComparingFields, out first, out second);
-				_isFirstStorageInComparingFields = first;
+				// The second flag is set first: the check outside the lock looks at the first flag alone.
 				_isSecondStorageInComparingFields = second;
+				_isFirstStorageInComparingFields = first;
 			}
 		}
 
