@@ -132,5 +132,37 @@ namespace Enterprise.Tests
                 }
             }
         }
+
+        [Fact]
+        public void HeadRequestAcceptingGzipWithLongContentLengthAnswers()
+        {
+            int port;
+            string root = CopyPrintServer(out port);
+            // Drives the worker request as .NET's HttpResponse does for a HEAD: a Content-Length over 1024, no body.
+            File.WriteAllText(Path.Combine(root, "head.ashx"),
+                "<%@ WebHandler Language=\"C#\" Class=\"HeadHandler\" %>\n" +
+                "public class HeadHandler : System.Web.IHttpHandler { public bool IsReusable { get { return false; } }\n" +
+                " public void ProcessRequest(System.Web.HttpContext context) {\n" +
+                "  var wr = (System.Web.HttpWorkerRequest)((System.IServiceProvider)context).GetService(typeof(System.Web.HttpWorkerRequest));\n" +
+                "  wr.SendStatus(200, \"OK\"); wr.SendCalculatedContentLength(4000); wr.FlushResponse(true); } }\n");
+
+            using (var server = StartPrintServer(root, port))
+            {
+                try
+                {
+                    var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/Zalvavik/head.ashx");
+                    request.Proxy = null;
+                    request.Timeout = 30000;
+                    request.Method = "HEAD";
+                    request.Headers["Accept-Encoding"] = "gzip";
+                    using (var response = (HttpWebResponse)request.GetResponse())
+                        Assert.Equal(4000, response.ContentLength);
+                }
+                finally
+                {
+                    Stop(server, root);
+                }
+            }
+        }
     }
 }

@@ -1007,11 +1007,11 @@ namespace Cassini
 		    int bytesLength = 0;
 
 			// Compression is decided once, on the final flush, before any header is written. It
-			// needs more than one buffered block or a Content-Length over 1024, plus "gzip"
-			// anywhere in Accept-Encoding.
+			// needs a buffered body block, more than one or a Content-Length over 1024, plus
+			// "gzip" anywhere in Accept-Encoding.
 			if (!ignoreCompress && finalFlush && !_headersSent) //If we are going to flush headers... compress
             {
-				if ((_responseBodyBytes.Count > 1) || (responceContentLen > 1024))
+				if ((_responseBodyBytes.Count > 1) || (responceContentLen > 1024 && _responseBodyBytes.Count > 0))
 				{
 					var accectableEncodings = _knownRequestHeaders[GetKnownRequestHeaderIndex("Accept-Encoding")];
 					if (accectableEncodings != null && accectableEncodings.Contains("gzip"))
