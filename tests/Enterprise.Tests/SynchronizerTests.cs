@@ -146,6 +146,29 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
+        /// A CSV download by a template with a section marker line and a control row configured: the control row holds
+        /// the count of lines written, its own included, which the marker line (not written) does not add to.
+        /// </summary>
+        [Fact]
+        public void CsvDownloadControlRowCountsTheLinesWritten()
+        {
+            File.WriteAllText(Path.Combine(AppData, "Alnotor.ZalvaVik.Synchronizer.exe.config"),
+                "<configuration><appSettings><add key=\"exchangeformat\" value=\"csv\" /><add key=\"checkLine\" value=\"CHECK\" />" +
+                "<add key=\"uploadConvertFolder\" value=\"" + ToTerminal + "\" /><add key=\"downloadConvertFolder\" value=\"" + FromTerminal + "\" />" +
+                "</appSettings></configuration>");
+            PutDocumentOnPhone();
+            string templates = Path.Combine(AppData, "Templates", "Download");
+            Directory.CreateDirectory(templates);
+            File.WriteAllLines(Path.Combine(templates, "Документ.csv"), new[] { "#{Document.CurrentItems}", "ProductId;CurrentQuantity" },
+                System.Text.Encoding.GetEncoding(1251));
+
+            Run("Alnotor.ZalvaVik.Synchronizer.exe", "download close closeerr");
+
+            string[] lines = File.ReadAllLines(Path.Combine(FromTerminal, "Приход 7.csv"), System.Text.Encoding.GetEncoding(1251));
+            Assert.StartsWith("\"CHECK\";\"" + lines.Length + "\"", lines[lines.Length - 1]);
+        }
+
+        /// <summary>
         /// The code's error paths: a document type without a template (and no "Документ.xls") ends the download with
         /// the template error, and with no phone the run cannot connect; both exit with 1.
         /// </summary>

@@ -1633,9 +1633,7 @@ namespace Alnotor.ZalvaVik
 
                         if (curLine.TrimStart().StartsWith("#"))
                         {
-                            // Marker lines are not copied to the output but still add to _check,
-                            // so the control count also covers the template's marker lines.
-                            _check++;
+                            // Marker lines are not copied to the output, so they add nothing to _check.
                             int i1 = curLine.IndexOf('{');
                             int i2 = curLine.IndexOf('}');
 
