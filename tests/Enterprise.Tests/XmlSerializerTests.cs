@@ -99,6 +99,17 @@ namespace Enterprise.Tests
 			}
 		}
 
+		// 051's helper service made without a type provider takes an ArrayList by the ArrayList helper: its schema is
+		// the list's own, and its data is read from the list.
+		[Fact]
+		public void HelperServiceDescribesAnArrayListAsAList()
+		{
+			var service = new global::Alnotor.Xml.XmlSerializationHelperService();
+			global::Alnotor.Xml.XmlSerializationSchema schema = service.GetSerializationSchema(typeof(ArrayList));
+			Assert.Null(schema["key"]);
+			Assert.NotNull(service.GetObjectData(schema, new ArrayList { 1, 2 }));
+		}
+
 		// A write to a file with a helper given leaves the whole document in it, and the file free to read.
 		[Fact]
 		public void SerializeToAFileWithAHelperLeavesTheWholeDocument()

@@ -26,7 +26,7 @@ namespace Alnotor.Xml
 			// leaves both lookups empty, so every type then goes through the defaults.
 			specializedHelpersLookupByType[typeof(StringDictionary)] = (IXmlSerializationHelper)new StringDictionaryHelper();
 			specializedHelpersLookupByType[typeof(DictionaryEntry)] = (IXmlSerializationHelper)new DictionaryEntryHelper();
-			specializedHelpersLookupByType[typeof(ArrayList)] = (IXmlSerializationHelper)new DictionaryEntryHelper();
+			specializedHelpersLookupByType[typeof(ArrayList)] = (IXmlSerializationHelper)new ArrayListHelper(typeof(ArrayList));
 		}
 
 		/// <summary>
