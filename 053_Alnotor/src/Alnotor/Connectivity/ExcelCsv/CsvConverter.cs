@@ -689,7 +689,7 @@ namespace Alnotor.Connectivity.ExcelCsv
 									if (onlyBase)
 										product.SetField("price", price);
 									else
-										product.SetField("price", price);
+										packing.SetField("price", price);
 								}
 								else if (qtyPolicyColumn == i)
 								{
