@@ -39,6 +39,12 @@ namespace Enterprise.Tests
 		[Fact]
 		public void InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole() { ClientDomain.Get<Runner>().InputMask_WithAlternatives_TakesOnlyTextOneOfThemMatchesWhole(); }
 
+		[Fact]
+		public void NumberInput_LeftWithText_IsNotValid() { ClientDomain.Get<Runner>().NumberInput_LeftWithText_IsNotValid(); }
+
+		[Fact]
+		public void DoubledClosingBrace_InText_ShowsAsOneBrace() { ClientDomain.Get<Runner>().DoubledClosingBrace_InText_ShowsAsOneBrace(); }
+
 		/// <summary>Runs in the client's domain (ClientDomain).</summary>
 		public class Runner : System.MarshalByRefObject
 		{
@@ -161,6 +167,35 @@ namespace Enterprise.Tests
 					Assert.True(box.Takes('3'));
 					Assert.False(box.Takes('A'));
 				}
+			}
+
+			/// <summary>
+			/// Text that is no number, left in a numeric inplace input when focus leaves it, is reported as not valid.
+			/// </summary>
+			public void NumberInput_LeftWithText_IsNotValid()
+			{
+				var block = new client::Alnotor.CompactForms.InplaceEditTextBlock();
+				block.SetAttribute("datatype", "Int32");
+				var edit = new LeavingEdit { TextBlock = block };
+				using (var box = new client::Alnotor.CompactForms.RegexpTextBox { Text = "abc" })
+				{
+					edit.Leave(box);
+					Assert.False(edit.LastValueValid);
+				}
+			}
+
+			/// <summary>
+			/// A doubled closing brace in a message's text stands for one brace: "Sum }} total" shows as "Sum } total".
+			/// </summary>
+			public void DoubledClosingBrace_InText_ShowsAsOneBrace()
+			{
+				Assert.Equal("Sum } total", TextBlock.Parse("Sum }} total").DisplayedText);
+			}
+
+			class LeavingEdit : client::Alnotor.CompactForms.InplaceEditContext
+			{
+				public LeavingEdit() : base(null) { }
+				public void Leave(client::Alnotor.CompactForms.RegexpTextBox box) { _leaveControl(box); }
 			}
 
 			class DateBox : client::Alnotor.CompactForms.MaskedTextBox
